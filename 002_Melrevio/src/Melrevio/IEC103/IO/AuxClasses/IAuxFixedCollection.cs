@@ -1,0 +1,77 @@
+using System.Collections.Generic;
+
+namespace Melrevio.IEC103.IO.AuxClasses
+{
+	/// <summary>
+	/// Тип операции с коллекцией.
+	/// </summary>
+	public enum OperationAtCollection
+	{
+		/// <summary>
+		/// Вставка.
+		/// </summary>
+		Insert,
+
+		/// <summary>
+		/// Установка в указанном индексе.
+		/// </summary>
+		Set,
+
+		/// <summary>
+		/// Удаление.
+		/// </summary>
+		Remove,
+
+		/// <summary>
+		/// Очистить.
+		/// </summary>
+		Clear
+	}
+
+	/// <summary>
+	/// Тип сообщения об изменении коллекции.
+	/// </summary>
+	public enum NoticeOfCollection
+	{
+ 	   /// <summary>
+		/// Вставка завершена.
+		/// </summary>
+		InsertComplete,
+ 
+		/// <summary>
+		/// Установка в указанном индексе завершена.
+		/// </summary>
+		SetComplete,
+ 
+		/// <summary>
+		/// Удаление завершено.
+		/// </summary>
+		RemoveComplete,
+ 
+		/// <summary>
+		/// Очистить завершено.
+		/// </summary>
+		ClearComplete
+	}
+
+	/// <summary>
+	/// Collection with a fixed set of slots: it offers indexed set but no add or remove, so Count
+	/// does not change through this interface.
+	/// </summary>
+	public interface IAuxFixedCollection<T>
+	{
+		int Count { get; }
+		/// <summary>
+		/// Setting by index replaces an existing slot; an index outside 0 to Count minus 1 has no
+		/// defined slot.
+		/// </summary>
+		T this[int index] { get; set; }
+		bool Contains(T item);
+		void CopyTo(T[] array, int index);
+		IEnumerator<T> GetEnumerator();
+		/// <summary>
+		/// Returns the slot position of the item, the counterpart of the indexer getter.
+		/// </summary>
+		int IndexOf(T item);
+	}
+}

@@ -1,0 +1,94 @@
+namespace Melrevio.IEC103.IO.Iec60870Part5.Protocol103
+{
+	using System;
+	using Melrevio.IEC103.IO.Iec60870Part5.Protocol103;
+
+
+	/// <summary>
+	/// Блок данных прикладного уровня.
+	/// Представляет информацию о готовности приемной стороны к обработке ожидаемых файлов.
+	/// </summary>
+	public class AsduOfAckForDisturbanceDataTransm : AsduOfOrderForDisturbDataTransm
+	{
+		#region Поля
+
+		private byte _channelNumber;
+		private ushort _faultNumber;
+		/// <summary>
+		/// Defaults to a value in the 64..95 range that the setter enforces.
+		/// </summary>
+		private TypeOfOrder _orderType = TypeOfOrder.DisturbTransmittedSuccessfully;
+
+		#endregion
+
+		/// <summary>
+		/// Инициализирует новый блок данных.
+		/// </summary>
+		/// <remarks>
+		/// После вызова этого конструктора, следует задать значения свойствам: Fun; OrderType; FaultNumber; ChannelNumber.<para/>
+		/// Значения полей перед добавлением в сигнал: CauseOfTransmToControl.TransmOfDisturbData; Inf = 0.
+		/// </remarks>
+		public AsduOfAckForDisturbanceDataTransm()
+		{
+			CauseOfTransmission = CauseOfTransmToControl.TransmOfDisturbData;
+			Inf = 0;
+		}
+
+		protected override TypeIdentification Type
+		{
+			get { return TypeIdentification.AckForDisturbanceDataTransm; }
+		}
+
+		protected override int BytesCount
+		{
+			get { return 11; }
+		}
+
+		public new byte Fun
+		{
+			get { return base.Fun; }
+			set { base.Fun = value; }
+		}
+
+		public new TypeOfOrder OrderType
+		{
+			get { return _orderType; }
+			set
+			{
+				// Acknowledgement orders are restricted to 64..95, unlike the base order's range
+				// of 1..31.
+				if ((byte)value < 64 || (byte)value > 95) 
+					throw new ArgumentException("Аргумент задан неверно.");
+				_orderType = value;
+			}
+		}
+
+		public new ushort FaultNumber
+		{
+			get { return _faultNumber; }
+			set { _faultNumber = value; }
+		}
+
+		public new byte ChannelNumber
+		{
+			get { return _channelNumber; }
+			set { _channelNumber = value; }
+		}
+
+		/// <summary>
+		/// Возвращает двоичное представление блока данных.
+		/// </summary>
+		/// <returns>Двоичное представление блока данных.</returns>
+		public override byte[] GetBytes()
+		{
+			var bytes = base.GetBytes();
+			bytes[6] = (byte)_orderType;
+			bytes[7] = 0x01;
+			// BitConverter uses the machine's byte order, which is little-endian on ordinary .NET
+			// hosts.
+			BitConverter.GetBytes(_faultNumber).CopyTo(bytes, 8);
+			bytes[10] = _channelNumber;
+			return bytes;
+		}
+	}
+}

@@ -1,0 +1,31 @@
+#region using
+
+using MementoMaster;
+
+#endregion
+
+namespace Melrevio.CZGLib.CZG
+{
+    /// <summary>
+    /// Биновская индексация.
+    /// </summary>
+    public enum CzgConfigLanguage {
+        /// <summary>
+        /// Zero means no language; the other values start at 1, unlike the CzgLangsMask bit values.
+        /// </summary>
+        None = 0,
+        /// <summary>
+        /// Русский
+        /// </summary>
+        Russian = 1,
+        /// <summary>
+        /// Английский
+        /// </summary>
+        English = 2,
+        /// <summary>
+        /// Испанский
+        /// </summary>
+        Spanish = 3
+    }
+
+}

@@ -1,0 +1,255 @@
+namespace Melrevio.CZGLib.CZG.Protects {
+    /// <summary>
+    /// Основные типы реагирующего тела
+    /// </summary>
+    public enum CZGReactingBodyType {
+
+        /// <summary>
+        /// РО, имеющий проток по «равно»
+        /// </summary>
+        PRO = 1,
+
+        /// <summary>
+        /// РО без протока
+        /// </summary>
+        FRO = 2,
+
+        /// <summary>
+        /// РО без протока по «равно»
+        /// </summary>
+        TRO = 3,
+
+        /// <summary>
+        /// РО с протоком и входом включения осциллографирования
+        /// </summary>
+        PROF = 4,
+
+        /// <summary>
+        /// РО без протока по «равно» и с входом включения осциллографирования
+        /// </summary>
+        TROF = 5
+    }
+
+    /// <summary>
+    /// Вид реагирующего тела
+    /// </summary>
+    public enum CZGReactingBodyKind {
+
+        /// <summary>
+        /// РО по минимальному напряжению
+        /// </summary>
+        ULess = 0,
+
+        /// <summary>
+        /// РО по минимальному току
+        /// </summary>
+        ILess = 1,
+
+        /// <summary>
+        /// РО по максимальному напряжению
+        /// </summary>
+        UMore = 2,
+
+        /// <summary>
+        /// РО по максимальному току
+        /// </summary>
+        IMore = 3
+    }
+
+    /// <summary>
+    /// Типы защит
+    /// </summary>
+    public enum CZGProtectType {
+
+        /// <summary>
+        /// Простая защита
+        /// </summary>
+        ReactingBody = 0,
+
+        /// <summary>
+        /// Полная защита
+        /// </summary>
+        Protect = 1
+    }
+
+    /// <summary>
+    /// Состояния работы
+    /// </summary>
+    public enum CZGProtectWorkState {
+
+        /// <summary>
+        /// Выключена
+        /// </summary>
+        Off = 0,
+
+        /// <summary>
+        /// Включена
+        /// </summary>
+        On = 1
+    }
+
+    /// <summary>
+    /// Тип выключения защиты сигналом Включения
+    /// </summary>
+    public enum CZGProtectOffSignalEdge {
+
+        /// <summary>
+        /// Отключается по спаду
+        /// </summary>
+        Falling = 0,
+
+        /// <summary>
+        /// Отключается по фронту
+        /// </summary>
+        Rising = 1,
+
+        /// <summary>
+        /// По спаду блокируется, становясь On
+        /// </summary>
+        On_Falling = 2,
+
+        /// <summary>
+        /// По фронту блокируется, становясь On
+        /// </summary>
+        On_Rising = 3
+    }
+
+    /// <summary>
+    /// Тип вызова измерительной части защиты
+    /// </summary>
+    public enum CZGCallIzmType {
+
+        /// <summary>
+        /// Значение по умолчанию
+        /// </summary>
+        None = 0,
+
+        /// <summary>
+        /// Аналоговый вход
+        /// </summary>
+        Analog = 1,
+
+        /// <summary>
+        /// Защита
+        /// </summary>
+        Protect = 2,
+
+        /// <summary>
+        /// Ресурс ключа
+        /// </summary>
+        SwitchResource = 3,
+    }
+
+    /// <summary>
+    /// Варианты вызывающей части защит
+    /// </summary>
+    public enum CZGProtectCallIzmType {
+
+        /// <summary>
+        /// Значение по умолчанию
+        /// </summary>
+        None = 0,
+
+        /// <summary>
+        /// Выходная защита
+        /// </summary>
+        ProtectOutput = 1,
+
+        /// <summary>
+        /// Измерительная защита
+        /// </summary>
+        ProtectMeasuring = 2,
+
+        /// <summary>
+        /// Входная защита
+        /// </summary>
+        ProtectInput = 3
+    }
+
+    /// <summary>
+    /// Привязка защит к измерительным величинам
+    /// </summary>
+    public enum ProtectMeasuringBindingType {
+
+        /// <summary>
+        /// Вычисленный вектор защиты
+        /// </summary>
+        OwnProtectVectorBinding = 0,
+        /// <summary>
+        /// Общий вектор измеренных переменных
+        /// </summary>
+        CommonVectorBinding = 1,
+        /// <summary>
+        /// Не используется
+        /// </summary>
+        NoBinding = 2
+    }
+
+    /// <summary>
+    /// Единица измерения для измерительных защит
+    /// </summary>
+    public enum CzgCallIzmVectorModuleUnitType {
+
+        /// <summary>
+        /// Номинальная величина
+        /// </summary>
+        Nominal = 0,
+
+        /// <summary>
+        /// Абсолютная величина
+        /// </summary>
+        Absolute = 1
+    }
+
+    /// <summary>
+    /// Режим вызова входов измерительной защиты в режиме «модуль» или «угол»
+    /// </summary>
+    public enum CzgCallIzmVectorMeasuringType {
+
+        /// <summary>
+        /// Обычный режим
+        /// </summary>
+        ModuleAngle = 0,
+
+        /// <summary>
+        /// Режим "частота"
+        /// </summary>
+        ModuleFrequency = 1
+    }
+
+    /// <summary>
+    /// Единица измерения тока для измерительных защит
+    /// </summary>
+    public enum SwitchCallIzmCurrentMeasuringUnit {
+        /// <summary>
+        /// Zero is the default, so nominal units apply unless another unit is set.
+        /// </summary>
+        Nominal = 0,
+        SecondaryMeaning = 1,
+        PrimaryMeaning = 2
+    }
+
+    /// <summary>
+    /// Типы вызывающей части защит
+    /// </summary>
+    public enum SwitchCallIzmType {
+        /// <summary>
+        /// Zero is the default, meaning no calling part is set.
+        /// </summary>
+        None = 0,
+        Resource = 1,
+        OffTable = 2,
+        OnTable = 3
+    }
+
+    /// <summary>
+    /// Варианты визуализации напряжений фаз 
+    /// </summary>
+    public enum ROOutputVisiblePhasesInARMLogicEmulation {
+        /// <summary>
+        /// Zero is the default, so one phase is shown unless changed.
+        /// </summary>
+        OnePhase = 0,
+        ThreePhases = 1,
+    }
+}

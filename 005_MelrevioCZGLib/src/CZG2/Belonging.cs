@@ -1,0 +1,8 @@
+namespace Melrevio.CZGLib.CZG2 {
+    /// <summary>
+    /// No explicit values, so RPA is 0 and ACS is 1.
+    /// </summary>
+    public enum Belonging : int {
+        RPA, ACS
+    }
+}

@@ -1,0 +1,31 @@
+using Melrevio.CZGLib.CZG2.Chains;
+using Melrevio.CZGLib.CZG2.Logic;
+using Melrevio.CZGLib.CZG2.Matrix;
+using Melrevio.CZGLib.CZGFileIO;
+using Melrevio.CZGLib.LZG;
+using Melrevio.CZGLib.CZGConceptModel.Chains;
+using Melrevio.CZGLib.CZG2.CalcMeas;
+using Melrevio.CZGLib.CZG2.Measurings;
+using MementoMaster;
+using Melrevio.CZGLib.CZG2.Protocols.Iec104Client;
+using Melrevio.CZGLib.CZG2.Protocols.MMSClient;
+using Melrevio.CZGLib.CZG2.Twfl;
+
+namespace Melrevio.CZGLib.CZG2.Blocks
+{
+    /// <summary>
+    /// Тип событий, которые становятся источником сигнала
+    /// </summary>
+    public enum SignalSourceType
+    {
+        /// <summary>
+        /// None is zero, so a default-initialized source has no type.
+        /// </summary>
+        None,
+        Goose,
+        Switch,
+        QualityGoose,
+        ValidityGoose,
+        CalcMeas
+    }
+}

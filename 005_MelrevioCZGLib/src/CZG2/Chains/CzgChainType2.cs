@@ -1,0 +1,34 @@
+using Melrevio.CZGLib.ETAL;
+using Melrevio.CZGLib.CZG;
+using MementoMaster;
+using Melrevio.CZGLib.CZG2.Blocks;
+using Melrevio.CZGLib.CZG2.Logic;
+using Melrevio.CZGLib.LZG;
+using Melrevio.CZGLib.CZG2.SlowLogic;
+using Melrevio.CZGLib.CZGConceptModel.Chains;
+using Melrevio.CZGLib.CZG2.Matrix;
+using Melrevio.CZGLib.CZG2.SettlementCycle;
+
+namespace Melrevio.CZGLib.CZG2.Chains
+{
+    /// <summary>
+    /// Тип канала
+    /// </summary>
+    public enum CzgChainType2
+    {
+        /// <summary>
+        /// The numbers are explicit and may be stored, so new chain types take new numbers and
+        /// existing ones are never reused.
+        /// </summary>
+        None = 0,
+        Real = 1,  // Реальный
+        Calculated = 2, // Расчетный
+        Decimated = 3,     // Децимирующий
+        Virtual = 4,   // Виртуальный
+
+        /// <summary>
+        /// This value continues the explicit numbering after Virtual.
+        /// </summary>
+        Telemetry = 5
+    }
+}

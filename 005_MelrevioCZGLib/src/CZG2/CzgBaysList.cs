@@ -1,0 +1,11 @@
+using Melrevio.CZGLib.CZG;
+
+namespace Melrevio.CZGLib.CZG2
+{
+	public class CzgBaysList : CzgChildObjectList<CzgBay>
+	{
+		public CzgBaysList(CZGObject owner) : base(owner)
+		{
+		}
+	}
+}

@@ -1,0 +1,61 @@
+using Melrevio.Common;
+using MementoMaster;
+using Melrevio.CZGLib.CZG2.Matrix;
+using Melrevio.CZGLib.CZG2.SettlementCycle;
+using Melrevio.CZGLib.CZGFileIO;
+using Melrevio.CZGLib.Helpers;
+using Melrevio.CZGLib.CZG2.Hdr;
+using Melrevio.CZGLib.LZG2;
+
+namespace Melrevio.CZGLib.CZG2
+{
+    /// <summary>
+    /// Тип коммутационного аппарата. В зависимости от типа КА в выпадающых списках будут доступны кнопки управления, которые нам нужны.
+    /// </summary>
+    public enum SwitchControlType
+    {
+        /// <summary>
+        /// Values are implicit from zero, so inserting or reordering members changes the numbers of
+        /// every member after the insertion point.
+        /// </summary>
+        CurrentBreaker,  //Выключатель с односторонним приводом
+        Switch,          //Выключатель с двухторонним приводом
+        Other, 
+        GroundingKnife       //Заземляющие ножи     
+    }
+    /// <summary>
+    /// Тип выражения
+    /// </summary>
+    public enum SwitchControlSubType
+    {
+        SinglePhase,        //Однофазный            
+        ThreePhaseCommonDrive,       //Трёхфазный с общим приводом
+        ThreePhaseSplitDrive      //Трёхфазный с независимым приводом
+    }
+
+    /// <summary>
+    /// Members are numbered implicitly from zero and the warning below applies. New kinds go only
+    /// at the end, because the old .arh format stores these numbers.
+    /// </summary>
+    public enum SwitchSignalSourceType: int
+    {
+        //ВНИМАНИЕ! нельзя добавлять в этот список элементы с более низкими порядковыми номерами, 
+        //т.к. это нарушит сохранение .arh в старом формате
+        Imos,       //внешний
+        InGoose_Dp, //внутренний
+        Sl_Bool,     //внутренний
+        Sl_Dp,      //внутренний
+        InGoose_Bool,//внутренний
+        VirtualInput, //внутренний
+    }
+
+    /// <summary>
+    /// None is zero, so a default-initialized field means no control signal is selected.
+    /// </summary>
+    public enum SwitchControlSignalTypes
+    {
+        None,
+        OffSignal,   
+        OnSignal,
+    }
+}

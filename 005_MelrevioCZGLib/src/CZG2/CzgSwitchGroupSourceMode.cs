@@ -1,0 +1,6 @@
+namespace Melrevio.CZGLib.CZG2 {
+        /// <summary>
+        /// Источник управления группой выключателем
+        /// </summary>
+        public enum CzgSwitchGroupSourceMode { ECK = 0x01, Imos = 0x02, DecoderSignal = 0x03, Button = 0x04 }
+}

@@ -1,0 +1,6 @@
+namespace Melrevio.CZGLib.CZG2
+{
+	internal class CzgUserFunctionsSaveAlgorithm_5_0_0_2 : CzgUserFunctionsSaveAlgorithm_4_5_0_9
+	{
+	}
+}

@@ -1,0 +1,10 @@
+using Melrevio.CZGLib.CZG;
+using Melrevio.CZGLib.CZGFileIO;
+using Melrevio.CZGLib.ETAL;
+
+namespace Melrevio.CZGLib.CZG2.Logic
+{
+    internal class CzgLogicElementsLoadAlgorithm_5_0_0_2 : CzgLogicElementsLoadAlgorithm_4_5_0_9
+    {
+    }
+}

@@ -1,0 +1,42 @@
+namespace Melrevio.CZGLib.CZG2.Logic
+{
+    /// <summary>
+    /// Тип выдержки времени.
+    /// </summary>
+    public enum DelayType
+    {
+        Work = 0,
+        Return = 1
+    }
+
+    /// <summary>
+    /// Категория элемента логики.
+    /// </summary>
+    public enum LogicElementCategory
+    {
+        Element = 0,
+        FunctionalBlock = 1
+    }
+
+    /// <summary>
+    /// Тип постоянной времени одновибратора.
+    /// </summary>
+    public enum MonostableConstantType
+    {
+        NotInterrupted = 0,
+        Interrupted = 1
+    }
+
+    /// <summary>
+    /// Тип триггера.
+    /// </summary>
+    public enum TriggerType
+    {
+        /// <summary>
+        /// The explicit values start at 8 rather than 0, so a default-initialized field holds no
+        /// defined trigger.
+        /// </summary>
+        FTrig = 8,
+        RTrig = 9
+    }
+}

@@ -1,0 +1,16 @@
+namespace Melrevio.CZGLib.CZG2.LogicOutputs
+{
+    /// <summary>
+    /// Тип сигнала логики.
+    /// </summary>
+    public enum LogicSignalType : byte
+    {
+        /// <summary>
+        /// The enum is byte-backed and the values are explicit. Names are escaped where they are C#
+        /// keywords.
+        /// </summary>
+        @bool = 0,
+        dp = 1,
+        @float = 2
+    }
+}

@@ -1,0 +1,30 @@
+using System;
+using Melrevio.CZGLib.Properties;
+using Melrevio.CZGLib.CZG2.MnemoScheme.ElementImages;
+
+namespace Melrevio.CZGLib.CZG2.MnemoScheme.Elements
+{
+    /// <summary>
+    /// Тиристор
+    /// </summary>
+    [Serializable]
+    public class Thyristor : SchemeElementWithImage
+    {
+        /// <summary>
+        /// Stateless image element; the picture comes from the image object passed to the base
+        /// constructor.
+        /// </summary>
+        public Thyristor()
+            : base(new ThyristorImage())
+        {
+        }
+
+        /// <summary>
+        /// Localized display name taken from resources.
+        /// </summary>
+        public override string Description
+        {
+            get { return Resources.Thyristor; }
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using System;
+using Melrevio.CZGLib.CZG;
+using Melrevio.CZGLib.CZG.Cloning;
+using Melrevio.CZGLib.CZG.Protects;
+using Melrevio.CZGLib.LZG.Units;
+using Melrevio.CZGLib.LZG2.Protects;
+
+namespace Melrevio.CZGLib.CZG2.Protects
+{
+    /// <summary>
+    /// Container of a protection's physical inputs, filled from the protection template in template
+    /// order.
+    /// </summary>
+    [Serializable]
+    public class CzgProtectPhysInputList : CzgProtectChildElementsContainer<CzgProtectPhysInput>
+    {
+        private CzgProtect2 czgProtect2;
+
+        public CzgProtectPhysInputList(CzgProtect2 owner, LzgProtect2 lzgProtect)
+            : base(owner)
+        {
+            czgProtect2 = owner;
+            foreach (var lzgProtectPhysInput in lzgProtect.PhysInputs)
+                Add(new CzgProtectPhysInput(czgProtect2, lzgProtectPhysInput));
+        }
+
+        /// <summary>
+        /// The path ends with the protection name, not a list name.
+        /// </summary>
+        public override string GetPath()
+        {
+            return Owner.GetPath() + Features.PathSeparationSymbol + czgProtect2.Name;
+        }
+    }
+}

@@ -1,0 +1,111 @@
+using Melrevio.Common;
+using Melrevio.Common.Properties;
+using Melrevio.CZGLib.CZG;
+using Melrevio.CZGLib.CZGFileIO;
+using Melrevio.CZGLib.ETAL;
+using Melrevio.CZGLib.CZG2.TWFL;
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+
+namespace Melrevio.CZGLib.CZG2.TWFL
+{
+	/// <summary>
+	/// Loads travelling-wave fault-location parameters. The data comes from an .arh archive, or
+	/// from a file found under the configuration's folder, before the per-line section settings are
+	/// read.
+	/// </summary>
+	internal class CzgWavesLocationLoadAlgorithm : CzgComponentLoadAlgorithm2<CzgWaveFaultLocationParameters>
+	{
+		protected override void LoadComponentData(IETALReader czgLoader, string componentName, CzgWaveFaultLocationParameters component)
+		{
+			string text = component.Owner.FileName ?? string.Empty;
+			// For an archive, the parameters are loaded only if it contains a matching file and
+			// the configuration supports this feature. Otherwise the file data is left untouched.
+			if (text.ToLower(CultureInfo.CurrentCulture).EndsWith(".arh"))
+			{
+				string text2 = string.Format("{0}_{1}", Path.GetFileNameWithoutExtension(component.Owner.FileName), Features.TwflXmlFile);
+				string text3 = "*" + Features.TwflXmlFile;
+				if (File.Exists(text) && ArhFile.ArhContainsFiles(text, text3) && component.Owner.VisibleOMPSupported())
+				{
+					using (ArhFile arhFile = new ArhFile(text, ArhVersion.None))
+					{
+						// If no entry matches, the name falls back to "<archive name>_" plus the
+						// file suffix.
+						string text4 = Path.Combine(arhFile.TempDir, arhFile.GetFiles(text3).FirstOrDefault<string>() ?? text2);
+						component.Owner.WaveFaultLocationParameters.Load(text4, arhFile.TempDir);
+					}
+				}
+			}
+			else
+			{
+				string fileName = string.IsNullOrEmpty(text) ? component.Owner.CzgFileName : text;
+				string directoryName = Path.GetDirectoryName(fileName);
+				if (!string.IsNullOrEmpty(directoryName))
+				{
+					try
+					{
+						// Searches subfolders too and takes the first match. When there is none, a
+						// null file name is passed on to Load.
+						string fileName2 = (from name in Directory.EnumerateFiles(directoryName, "*_" + Features.TwflXmlFile, SearchOption.AllDirectories)
+						select name).FirstOrDefault<string>();
+						component.Owner.WaveFaultLocationParameters.Load(fileName2, text);
+					}
+					catch (Exception ex)
+					{
+						this.LogError(string.Format("Error TWFL: {0}", ex.Message));
+						// A failure is logged, and the section settings below are skipped.
+						return;
+					}
+				}
+			}
+			this.LoadCzgWaveFaultLocation(czgLoader, componentName, component);
+		}
+
+		protected virtual void LoadCzgWaveFaultLocation(IETALReader czgLoader, string sectionName, CzgWaveFaultLocationParameters czgComponent)
+		{
+			if (czgComponent != null && czgComponent.HFOscillography != null)
+			{
+				bool isWaveFault = czgComponent.Owner.Client.IsWaveFault;
+				// With travelling-wave fault location, one element holds the start-signal choice,
+				// so it is excluded from the line count. Each line then carries 4 input flags
+				// instead of 1.
+				int num = czgLoader.GetElementsCount(sectionName) - (isWaveFault ? 1 : 0);
+				int num2 = isWaveFault ? 4 : 1;
+				string text = "none";
+				if (isWaveFault)
+				{
+					czgComponent.HFOscillography.StartSignalOscillSelect = czgLoader.ReadElementParameterAsString(sectionName, "InputSignalOsill", 0, string.Empty);
+				}
+				for (int i = 0; i < num; i++)
+				{
+					if (czgComponent.ParametersLines.Count <= i)
+					{
+						// Lines missing from the model are created, so that every element in the
+						// file has a line to fill.
+						czgComponent.ParametersLines.Add(new ParametersLinesModel(i, czgComponent.Owner));
+					}
+					int num3 = 0;
+					while (num3 < num2)
+					{
+						czgComponent.ParametersLines[i].InputFunction[num3].EditFromARMAndTerm = czgLoader.ReadElementParameterAsBool(sectionName, string.Format("{0} {1}", Resources.Line, i + 1), num3, false);
+						num3++;
+					}
+					// The two selections follow the input flags. For example, with 4 flags they
+					// are at parameters 4 and 5.
+					czgComponent.ParametersLines[i].StartVFLSelectItem = czgLoader.ReadElementParameterAsString(sectionName, string.Format("{0} {1}", Resources.Line, i + 1), num3++, text);
+					czgComponent.ParametersLines[i].SignalRPVSelectItem = czgLoader.ReadElementParameterAsString(sectionName, string.Format("{0} {1}", Resources.Line, i + 1), num3, text);
+				}
+			}
+		}
+
+		protected override void DefineComponentsRequiredForLoad(CzgConfig2 czgConfig, CzgComponentLoadAlgorithmBase<CzgWaveFaultLocationParameters, CzgConfig2>.IRequiredComponentForLoadAccepter required)
+		{
+			base.DefineComponentsRequiredForLoad(czgConfig, required);
+			// The matrix must be loaded first.
+			required.ComponentWithState(czgConfig.Matrix, CzgComponentLoadState.Loaded);
+		}
+	}
+}

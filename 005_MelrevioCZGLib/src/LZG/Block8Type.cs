@@ -1,0 +1,15 @@
+namespace Melrevio.CZGLib.LZG
+{
+    /// <summary>
+    /// The value 7 follows 4 with no gap filler; 5 and 6 are not members.
+    /// </summary>
+    public enum Block8Type
+    {
+        None = 0,
+        Signal = 1,
+        Unhook = 2,
+        Recept = 3,
+        Virtual = 4,
+        UnhookSignal = 7
+    }
+}

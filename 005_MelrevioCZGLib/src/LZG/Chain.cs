@@ -1,0 +1,40 @@
+using Melrevio.CZGLib.LZG.Protects;
+using Melrevio.CZGLib.LZG.CalcMeasuring;
+using Melrevio.CZGLib.LZG.Logic;
+using Melrevio.CZGLib.LZG.Signals;
+using Melrevio.CZGLib.ETAL;
+using Melrevio.CZGLib.CZG;
+
+
+namespace Melrevio.CZGLib.LZG
+{
+    /// <summary>
+    /// Тип входного параметра
+    /// </summary>
+    public enum ChainInputType
+    {
+        /// <summary>
+        /// -1 marks no type; the real codes start at 1, so 0 is not a member.
+        /// </summary>
+        None = -1,
+        /// <summary>
+        /// Напряжение
+        /// </summary>
+        Voltage = 1,
+
+        /// <summary>
+        /// Ток
+        /// </summary>
+        Current = 2
+    }
+
+    /// <summary>
+    /// The number stored for each operand kind; members must not be renumbered.
+    /// </summary>
+    public enum ChainFunctionOperandType
+    {
+        Number = 0,
+        Sample = 1,
+        IMOS=2
+    }
+}

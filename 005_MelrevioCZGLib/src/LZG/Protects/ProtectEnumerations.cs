@@ -1,0 +1,100 @@
+namespace Melrevio.CZGLib.LZG.Protects
+{
+    /// <summary>
+    /// Number of phases the input uses.
+    /// </summary>
+    public enum ProtectInputPhaseUsingType
+    {
+        One = 0,
+        Three = 1,
+        OneOrThree = 2
+    }
+
+    /// <summary>
+    /// Which range limits are in use.
+    /// </summary>
+    public enum ProtectMeasuringRangeUsing
+    {
+        NotUse = 0,
+        UseMax = 1,
+        UseMin = 2,
+        UseMinMax = 3,
+        UseSetting = 4
+    }
+
+    /// <summary>
+    /// Whether the setting can be edited; Hidden is 3.
+    /// </summary>
+    public enum ProtectUstavkaEditPermission
+    {
+        NotEnable = 0,
+        Enable = 1,
+        DependsOnProtect = 2,
+        Hidden = 3
+    }
+
+    /// <summary>
+    /// Whether the setting is expressed in nominal or absolute units.
+    /// </summary>
+    public enum ProtectUstavkaUnitType
+    {
+        Nominal = 0,
+        Absolute = 1,
+        NominalOrAbsolute = 2
+    }
+
+    /// <summary>
+    /// Same numbering as ProtectUstavkaUnitType and UnitMode.
+    /// </summary>
+    public enum MeasurandViewType
+    {
+        Nominal = 0,
+        Absolte = 1,
+        NominalOrAbsolute = 2
+    }
+
+    /// <summary>
+    /// Whether binding a signal to the input is required.
+    /// </summary>
+    public enum ProtectInputSignalBindingNecessity
+    {
+        Necessery = 0,
+        Optional = 1
+    }
+
+    /// <summary>
+    /// Whether the output is shown on the LCD.
+    /// </summary>
+    public enum ProtectOutputLCDShowing
+    {
+        NotShow = 0,
+        Show = 1,
+
+        /// <summary>
+        /// Отображать в ЖКИ, если защита трёхфазная
+        /// </summary>
+        ShowIfThreePhase = 2
+    }
+
+    /// <summary>
+    /// -1 marks no type; 2 allows either voltage or current.
+    /// </summary>
+    public enum ProtectInputMeasurandType
+    {
+        None = -1,
+        Voltage = 0,
+        Current = 1,
+        VoltageOrCurrent = 2,
+        Resistance = 3
+    }
+
+    /// <summary>
+    /// Whether a vector, an average, or either is bound.
+    /// </summary>
+    public enum ProtectInputBindVectorType
+    {
+        Vector = 0,
+        Avarage = 1,
+        VectorOrAvarage = 2
+    }
+}

@@ -1,0 +1,21 @@
+using Melrevio.CZGLib.LZG.Protects;
+using Melrevio.CZGLib.ETAL;
+
+namespace Melrevio.CZGLib.LZG.Protects
+{
+    /// <summary>
+    /// Whether the output is computed or real.
+    /// </summary>
+    public enum ProtectOutputType
+    {
+        /// <summary>
+        /// Вычисляемый параметр
+        /// </summary>
+        Computed = 0,
+
+        /// <summary>
+        /// Реальный параметр
+        /// </summary>
+        Real = 1
+    }
+}

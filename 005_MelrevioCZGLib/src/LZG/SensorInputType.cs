@@ -1,0 +1,16 @@
+namespace Melrevio.CZGLib.LZG
+{
+    /// <summary>
+    /// Starts at 0, unlike ChainInputType where Voltage is 1; do not convert between the two by
+    /// casting.
+    /// </summary>
+    public enum SensorInputType
+    {
+        /// <summary>
+        /// -1 marks no type.
+        /// </summary>
+        None = -1,
+        Voltage = 0,
+        Current = 1
+    }
+}

@@ -1,0 +1,37 @@
+namespace Melrevio.CZGLib.LZG.Units
+{
+    /// <summary>
+    /// Единица измерения
+    /// </summary>
+    public enum Unit
+    {
+        /// <summary>
+        /// Stored codes with gaps: 8 to 11 are not members, and the logic codes start at 12.
+        /// </summary>
+        V = 0,
+        A = 1,
+        Second = 2,
+        Degree = 3,
+        Ohm = 4,
+        Watt = 5,
+        DimensionlessQuantity = 6,
+        Hz = 7,
+        /// <summary>
+        /// The logic codes 12, 50, 58 and 59 are not consecutive; do not compute them.
+        /// </summary>
+        Logic = 12,
+        Logic8 = 50,
+        Logic2 = 58,
+        Logic4 = 59
+    }
+
+    /// <summary>
+    /// Nominal, absolute, or either.
+    /// </summary>
+    public enum UnitMode
+    {
+        Nominal = 0,
+        Absolute = 1,
+        NominalOrAbsolute = 2
+    }
+}

@@ -1,0 +1,43 @@
+namespace Melrevio.CZGLib.LZG2.Blocks
+{
+    /// <summary>
+    /// 0 marks no block; the codes run 1 to 24 without gaps.
+    /// </summary>
+    public enum LzgBlockType2
+    {
+        None = 0,
+        Module_Control = 1,
+        Module_Indication = 2,
+        Module_BinaryInput = 3,
+        Module_BinaryOutput = 4,
+        Module_AnalogInput = 5,
+        Module_CPU = 6,
+        Module_VOutput = 7,
+        Module_BinaryInOut = 8,
+        Module_Connecting = 9,
+        Module_VInput = 10,
+        Module_Sync = 11,
+
+        /// <summary>
+        /// Codes from 12 on follow the earlier ones in sequence; new modules take the next free
+        /// number.
+        /// </summary>
+        Module_SmvInput = 12,
+        Module_VAnalogInput = 13,
+        Module_Transceiver = 14,
+        Module_Autosinchronization = 15,
+        Module_CPU_SV = 16,
+        Module_LinearFilter = 17,
+
+        /// <summary>
+        /// Codes 18 to 24 are consecutive.
+        /// </summary>
+        Module_PowerAmplifier = 18,
+        Module_SwitchgearControl = 19,
+        Module_ESwitchKeys = 20,
+        Module_CPU_Twfl = 21,
+        Module_AnalogInput_Twfl = 22,
+        Module_DigitalProcessUnit = 23,
+        Module_DigitalInterfaceUnit = 24
+    }
+}

@@ -1,0 +1,5 @@
+using Melrevio.CZGLib.LZG2.Protects;
+
+namespace Melrevio.CZGLib.LZG2.Blocks.SV
+{
+}

@@ -1,0 +1,27 @@
+using Melrevio.CZGLib.LZG2.Protects;
+using Melrevio.CZGLib.LZG2.Blocks;
+using Melrevio.CZGLib.LZG2.Memory;
+using Melrevio.CZGLib.LZG;
+using Melrevio.CZGLib.LZG2.CalcMeasuring;
+using Melrevio.CZGLib.LZG.Logic;
+using Melrevio.CZGLib.PipecranScreens;
+using Melrevio.CZGLib.ETAL;
+using Melrevio.CZGLib.CZG;
+using Melrevio.CZGLib.LZG.Signals;
+using IEC61850.IEC61850ed1;
+using IEC61850TreeModel;
+
+
+namespace Melrevio.CZGLib.LZG2.Blocks
+{
+    /// <summary>
+    /// The section type; the values are stored, so members keep their numbers.
+    /// </summary>
+    public enum SectionTypes
+    {
+        EscOneBit = 0,
+        EscMultipleBits = 1,
+        Button = 2,
+        Relay = 3
+    }
+}

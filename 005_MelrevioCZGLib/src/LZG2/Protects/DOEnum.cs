@@ -1,0 +1,5 @@
+using Melrevio.CZGLib.ETAL;
+
+namespace Melrevio.CZGLib.LZG2.Protects
+{
+}

@@ -1,0 +1,8 @@
+namespace ProjectDataProvider.Enums
+{
+    /// <summary>
+    /// Kind of a DataProviderMessage, stored in its Type.
+    /// </summary>
+    public enum MessageType { Data, Event, Command, RemoveElement, UpdateDataParameters, AddElement, UpdateRequestParameters }
+
+}

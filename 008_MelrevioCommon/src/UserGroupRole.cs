@@ -1,0 +1,29 @@
+namespace Melrevio.Common
+{
+  /// <summary>
+  /// User roles in each group
+  /// </summary>
+  public enum UserGroupRole
+  {
+    /// <summary>
+    /// Nothing
+    /// </summary>
+    None,
+    /// <summary>
+    /// Administrator
+    /// </summary>
+    Admin,
+    /// <summary>
+    /// Adjuster
+    /// </summary>
+    Adjuster,
+    /// <summary>
+    /// User
+    /// </summary>
+    User,
+    /// <summary>
+    /// Dropped
+    /// </summary>
+    Other
+  }
+}

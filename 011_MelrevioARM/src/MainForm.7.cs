@@ -1,0 +1,302 @@
+#region using
+
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Text;
+using System.Windows;
+using System.Windows.Forms;
+using Melrevio.ARM.Properties;
+using Melrevio.ARMForms;
+using Melrevio.ARMForms.DbForms;
+using Melrevio.ARMForms.Dialogs;
+using Melrevio.ARMForms.Statistic;
+using Melrevio.ARMForms.Views;
+using Melrevio.ARMLib;
+using Melrevio.ARMLib.Authentication;
+using Melrevio.ARMLib.BaseApp;
+using Melrevio.ARMLib.Classes;
+using Melrevio.ARMLib.Classes.MessageBuilder.Factories;
+using Melrevio.ARMLib.Data;
+using Melrevio.ARMLib.DataBase.Queries;
+using Melrevio.ARMLib.Debug;
+using Melrevio.ARMLib.Events;
+using Melrevio.ARMLib.Exceptions;
+using Melrevio.ARMLib.ModBus;
+using Melrevio.ARMLib.ReclosingLogic;
+using Melrevio.ARMLib.Terminals;
+using Melrevio.ARMLib.Terminals.TerminalE3;
+using Melrevio.Archiver;
+using Melrevio.CZGForms.Dialogs;
+using Melrevio.CZGForms.Views;
+using Melrevio.CZGLib.Authentication;
+using Melrevio.CZGLib.CZG;
+using Melrevio.CZGLib.CZG.Configuration;
+using Melrevio.CZGLib.CZG.Version;
+using Melrevio.CZGLib.CZGDatabaseSQLQuery;
+using Melrevio.CZGLib.CzgVerification;
+using Melrevio.CzgServices.DiffRestore;
+using Melrevio.CzgServices.DiffRestore.DataTypes;
+using Melrevio.CzgServices.DiffRestore.UiConfig;
+using Melrevio.CzgServices.Platform;
+using Melrevio.CzgServices.Services;
+using Melrevio.CzgServices.Ui;
+using Melrevio.CzgServices.User;
+using Melrevio.CzgServices.User.DataTypes;
+using Melrevio.CzgServices.Versions;
+using Melrevio.Common;
+using Melrevio.Common.Managers;
+using Melrevio.Common.Types;
+using Melrevio.Common.Validators;
+using Melrevio.ConvertToComtrade;
+using Melrevio.CzgServices;
+using Melrevio.ExprCalc;
+using Melrevio.Licensing;
+using Melrevio.LogicEditor;
+using Melrevio.UUtils;
+using NLog;
+using Terminal = Melrevio.CZGWpfPresentation.Views.Terminal;
+
+#endregion
+
+namespace Melrevio.ARM
+{
+    public sealed partial class MainForm : Form, ISettingsSupport, ICommandSubscriber
+    {
+        #region ICommandSubscriber Members
+
+        public void HandleResponse(TCPConnection connection, ARMTask task, GetModBusPacket packet)
+        {
+            switch (packet.Message)
+            {
+                case Messages.CONNECT_REQUEST:
+
+                    if (connection != null)
+                    {
+                        string newSalt =
+                            EncodingHelper.GetStringFromZeroBasedByteArray(packet.Data);
+                        string hash =
+                            DeviceHelper.GetMd5Hash(userPassword + newSalt);
+
+                        var data = new byte[]
+                            {
+                                (byte)Encoding.Unicode.GetBytes(userName).Length,
+                                (byte)(hash.Length << 1)
+                            }.ToList();
+
+                        data.AddRange(Encoding.Unicode.GetBytes(userName));
+                        data.AddRange(Encoding.Unicode.GetBytes(hash));
+
+                        connection.Send(
+                            PutModBusPacket.ToArray(0, Commands.USER_REQUEST, 0, 0,
+                                                    data));
+                    }
+                    break;
+
+                case Messages.VERSION_REQUEST:
+
+                    if (connection != null)
+                    {
+                        connection.ServVersion =
+                            EncodingHelper.GetStringFromZeroBasedByteArray(packet.Data);
+
+                        if (connection.ServVersion != string.Empty)
+                        {
+                            var old_version = new CZGVersion(2, 1, 3, 4);
+                            GateAuthorization =
+                                (CZGVersion)connection.ServVersion >= new CZGVersion(3, 0, 0, 0);
+
+                            if (GateAuthorization)
+                            {
+                                if (!ApplicationCore.FindConnectAddresses(IPAddress.Parse(connection.RemoteIPAddress)))
+                                {
+                                    ApplicationCore.
+                                        LoginedAddresses.
+                                        Add(IPAddress.Parse(connection.RemoteIPAddress));
+
+                                    this.EnterToSystem(connection);
+                                }
+                                else if ((CZGVersion)connection.ServVersion > old_version)
+                                {
+                                    connection.Send(PutModBusPacket.ToArray(0, Commands.GET_FORM_ALLOWS,
+                                                                            10000, 0));
+                                }
+                                else
+                                {
+                                    connection.Send(PutModBusPacket.ToArray(0, Commands.INFO_MODE,
+                                                                            10000, 0));
+                                }
+                            }
+                            else
+                            {
+                                if (!ApplicationCore.FindConnectAddresses(IPAddress.Parse(connection.RemoteIPAddress)))
+                                {
+                                    ApplicationCore.LoginedAddresses.Add(IPAddress.Parse(connection.RemoteIPAddress));
+                                    this.EnterToSystem(false, false);
+                                }
+
+                                if ((CZGVersion)connection.ServVersion > old_version)
+                                {
+                                    connection.Send(PutModBusPacket.ToArray(0, Commands.GET_FORM_ALLOWS,
+                                                                            10000, 0));
+                                }
+                                else
+                                {
+                                    connection.Send(PutModBusPacket.ToArray(0, Commands.INFO_MODE,
+                                                                            10000, 0));
+                                }
+                            }
+                        }
+                    }
+                    break;
+
+                case Messages.USER_ACCEPTED:
+                    if (connection != null)
+                    {
+                        Log.Info(Resources.MainForm_HandleResponse_Пользователь_ +
+                                 userName + Resources.MainForm_HandleResponse__авторизован_ +
+                                 string.Format(Resources.ConnectionInfo, connection.RemoteIPAddress,
+                                               connection.TCPPort, connection.Line));
+
+                        using (var bufferMemory =
+                            new MemoryStream(packet.Data.ToArray(), false))
+                        {
+                            try
+                            {
+                                var binFormatter = new BinaryFormatter();
+                                FormAllowsModes = (FormAllows)binFormatter.Deserialize(bufferMemory);
+
+                                if (FormAllowsModes != null)
+                                {
+                                    CurrentUser = FormAllowsModes.UserRec;
+
+                                    this.InvokeControlAction(form => form.AppendTerminalStatusPanel());
+                                }
+
+                                if ((CZGVersion)connection.ServVersion > new CZGVersion(2, 1, 3, 4))
+                                {
+                                    connection.Send(PutModBusPacket.ToArray(0, Commands.GET_FORM_ALLOWS,
+                                                                            10000, 0));
+                                }
+                                else
+                                {
+                                    connection.Send(PutModBusPacket.ToArray(0, Commands.INFO_MODE,
+                                                                            10000, 0));
+                                }
+                            }
+                            catch (SerializationException ex)
+                            {
+                                DebugManager.AppendDebugMessageWithLevel(ARMLib.Properties.Resources.BaseApplication_HandleResponse_Ошибка_десериализации_объектов_БД_, ex, DebugLevel.ERROR);
+                            }
+                            catch (InvalidCastException ex)
+                            {
+                                DebugManager.AppendDebugMessageWithLevel(ARMLib.Properties.Resources.BaseApplication_HandleResponse_Ошибка_преобразования_объектов_БД_, ex, DebugLevel.ERROR);
+                            }
+                        }
+                    }
+
+                    if (connection != null && IsOffline)
+                    {
+                        IsOffline = false;
+
+                        treeViewTerminalMenu.Nodes.Clear();
+                        this.UpdateTerminalsCountLabel();
+                        ApplicationCore.RemoveTerminals();
+                    }
+                    break;
+                case Messages.USER_NOT_EXISTS:
+                    if (connection != null)
+                    {
+                        string generalMessage =
+                            string.Format(Resources.GateServer, connection.RemoteIPAddress) +
+                            Common.Properties.Resources.Melrevio_ARM_UserNotExists;
+
+                        Log.Info(generalMessage);
+
+                        connection.Blocked = true;
+
+                        if (ApplicationCore.tcpConnections.All(con => con.Blocked))
+                            toolStripMenuItemUserChange_Click(toolStripMenuItemUserChange,
+                                                              EventArgs.Empty);
+                    }
+                    break;
+
+                case Messages.DIAGNOSTIC_RESULT:
+                    EnterToSystem(connection);
+                    break;
+            }
+        }
+
+        #endregion
+
+        private void ApplicationCore_VerifyCoreHandler(object sender, VerifyEventHandlerArgs e)
+        {
+            if (e.Messages.MessagesCount == 0)
+                return;
+
+            e.VerifyResult = false;
+
+            Log.Info(Resources.MainForm_ApplicationCore_VerifyCoreHandler_FoundErrors);
+
+            using (var errorsForm = new CzgWithVerificationErrorsSaveDialog(true))
+            {
+                //----- Вывести сообщения
+                errorsForm.VerificationResult = e.Messages;
+
+                // Разрешить ошибки
+                if (errorsForm.ShowDialog() == DialogResult.OK)
+                {
+                    foreach (CzgConfigVerificationMessage message in errorsForm.ResolvingErrors)
+                    {
+                        message.ErrorResolver.Resolve(e.Config);
+
+                        Log.Info(Resources.MainForm_ApplicationCore_VerifyCoreHandler_ErrorResolved + message.Text);
+                    }
+
+                    e.VerifyResult = true;
+                }
+            }
+        }
+
+        private void ApplicationCore_MessageHandler(object sender, MessageEventArgs e)
+        {
+            switch (e.MsgType)
+            {
+                case MessageType.INFORMATION:
+                    Log.Info(e.Msg);
+                    Common.Common.ShowInfo(e.Msg);
+                    break;
+                case MessageType.ERROR:
+                    if (string.IsNullOrEmpty(e.Msg) && e.Exc != null)
+                    {
+                        Log.Error($"{e.Exc.Message} \n {e.Exc.StackTrace}");
+                        Common.Common.ShowError(e.Exc.Message);
+                    }
+                    else if (!string.IsNullOrEmpty(e.Msg) && e.Exc == null)
+                    {
+                        Log.Error($"{e.Msg}");
+                        Common.Common.ShowError(e.Msg);
+                    }
+                    else if (!string.IsNullOrEmpty(e.Msg) && e.Exc != null)
+                    {
+                        Log.Error($"{e.Msg} \n {e.Exc.Message} \n {e.Exc.StackTrace}");
+                        Common.Common.ShowError(string.Format("{0}", e.Msg));
+                    }
+                    break;
+            }
+
+            if (e.Exc is BugWindowCallableException)
+            {
+                Invoke(new Action(
+                           () =>
+                           {
+                               var window = new CZGWpfPresentation.Views.SendBugWindow(GetCurrentTeminalConfigPath());
+                               window.ShowDialog();
+                           }));
+            }
+        }
+    }
+}

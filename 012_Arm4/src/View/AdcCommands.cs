@@ -1,0 +1,23 @@
+using Arm4.Model;
+
+namespace Arm4.View
+{
+    /// <summary>
+    /// ADC service commands. Values start at 1 and are sent to the terminal.
+    /// </summary>
+    enum AdcCommands
+    {
+        AdcCalibration = 1,
+        WriteValues = 2,
+        ReturnPreviousValues = 3,
+        ResetTimeout = 4,
+        CompleteCalibration = 5,
+        CompleteWork = 6,
+        ModeAutoсhangeOfCoefficients = 7,
+        ViewMode = 8,
+        SelectBlock = 9,
+        SelectRange = 10,
+        SetValueOfPreciceChannel = 11,
+        SetValueOfRoughChannel = 12
+    }
+}

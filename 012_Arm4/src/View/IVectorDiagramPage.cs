@@ -1,0 +1,10 @@
+namespace Arm4.View
+{
+    /// <summary>
+    /// Redraws the vectors after they change.
+    /// </summary>
+    interface IVectorDiagramPage
+    {
+        void NotifyVectorsChanged();
+    }
+}

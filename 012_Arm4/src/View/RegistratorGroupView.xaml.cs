@@ -1,0 +1,28 @@
+using System.Windows;
+using System.Windows.Controls;
+using Arm4.Properties;
+using Arm4.Service;
+using Melrevio.CZGLib.CZG.PropertyClasses;
+
+namespace Arm4.View
+{
+    /// <summary>
+    /// Interaction logic for RegistratorGroupView.xaml
+    /// </summary>
+    public partial class RegistratorGroupView
+    {
+        public RegistratorGroupView()
+        {
+            InitializeComponent();
+            // Extra columns are generated from the config at construction, so the view needs a
+            // loaded configuration before it is created.
+            RegColumn.AddRegInterfaceColumnToDataGrid(CalcValuesList, MainViewModel.T200Static.Config);
+            RegColumn.AddRegJournalsColumnToDataGrid(CalcValuesList, MainViewModel.T200Static.Config);
+        }
+        
+        private void RegistratorGroupView_OnLoaded(object sender, RoutedEventArgs e)
+        {
+            ClipboardRadGridViewSettings.Attach(CalcValuesList);
+        }
+    }
+}

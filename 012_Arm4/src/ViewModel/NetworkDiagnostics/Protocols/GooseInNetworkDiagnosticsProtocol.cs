@@ -1,0 +1,17 @@
+using System.Linq;
+using Melrevio.CZGLib.CZG;
+using Melrevio.CZGLib.CZG2;
+using Melrevio.CZGLib.CZG2.Iec61850;
+using Melrevio.CZGLib.LZG2;
+
+namespace Arm4.ViewModel.NetworkDiagnostics.Protocols
+{
+    internal sealed class GooseInNetworkDiagnosticsProtocol : NetworkDiagnosticsProtocol
+    {
+        public GooseInNetworkDiagnosticsProtocol(CzgConfig2 config, LzgProgramProtocolCounters counters)
+            : base(config, counters, config.Iec61850Settings.InGooseSettings.PacketSettings.Count)
+        {
+
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Melrevio.Gate.DeviceConnection
+{
+    internal enum TerminalChangeState
+    {
+        None,
+        Found,
+        Lost,
+        Changed
+    }
+}

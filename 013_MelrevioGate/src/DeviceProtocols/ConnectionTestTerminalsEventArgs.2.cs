@@ -1,0 +1,7 @@
+namespace Melrevio.Gate.DeviceProtocols
+{
+    /// <summary>
+    /// Raised through IDeviceProtocol.ConnectionTestTerminalHandler.
+    /// </summary>
+    internal delegate void ConnectionTestTerminalHandler(object sender, ConnectionTestTerminalsEventArgs e);
+}

@@ -1,0 +1,9 @@
+namespace Melrevio.Gate
+{
+    interface IChangable
+    {
+        bool IsChanged { get; }
+        void AcceptChanges();
+        void DeclineChanges();
+    }
+}

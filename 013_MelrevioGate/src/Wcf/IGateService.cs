@@ -1,0 +1,21 @@
+using System;
+using System.ServiceModel;
+using Melrevio.Common.Constants;
+using Melrevio.ARMLib.Data;
+using Melrevio.Cryptography;
+
+namespace Melrevio.Gate.Wcf
+{
+    /// <summary>
+    /// The WCF contract; changing a signature breaks existing clients.
+    /// </summary>
+    [ServiceContract()]
+    public interface IGateService
+    {
+        [OperationContract()]
+        String GetServerVersion();
+        
+        [OperationContract()]
+        FormAllows Login(String userName, String password);
+    }
+}

@@ -1,0 +1,11 @@
+namespace LogicEditor.Graph.LogicElements
+{
+  public enum CalcBlockAssignment
+  {
+    /// <summary>
+    /// -1 marks no assignment, keeping 0 for SettlementCycle.
+    /// </summary>
+    None = -1,
+    SettlementCycle = 0,
+  }
+}

@@ -1,0 +1,15 @@
+namespace LogicEditor.Graph.LogicElements
+{
+  /// <summary>
+  /// Тип коннектора
+  /// </summary>
+  public enum ConnectorType
+  {
+    /// <summary>
+    /// None is 0, so a default-initialised connector has no direction.
+    /// </summary>
+    None = 0,
+    In = 1,
+    Out = 2,
+  }
+}

@@ -1,0 +1,16 @@
+namespace LogicEditor.Graph.LogicElements
+{
+  /// <summary>
+  /// Тип сигнала
+  /// </summary>
+  public enum SchemeSignalType
+  {
+    /// <summary>
+    /// Any (-1) lies outside the concrete types, which are numbered 0 to 2.
+    /// </summary>
+    Any = -1,
+    @bool = 0,
+    dp = 1,
+    @float = 2,
+  }
+}

@@ -1,0 +1,9 @@
+namespace Cfg.Modbus
+{
+    public abstract class BaseServerMsg
+    {
+        public bool IsBad { get; protected set; }
+    }
+
+    
+}

@@ -1,0 +1,10 @@
+using LogicEditor.Graph.LogicElements;
+
+namespace LogicEditor
+{
+    /// <summary>
+    /// The event data travels in OpenFuncBlockPropsWindowsEventArgs.
+    /// </summary>
+    public delegate void OpenFuncBlockPropsWindowsEventHandler(object sender,
+        OpenFuncBlockPropsWindowsEventArgs e);
+}

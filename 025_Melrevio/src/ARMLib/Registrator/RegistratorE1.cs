@@ -1,0 +1,58 @@
+using System;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
+using Melrevio.Common;
+
+namespace Melrevio.ARMLib.Registrator
+{
+    public class RegistratorE1 : ARM.Registrator.Registratorr
+    {
+        public BE2704Events Events2704 { get; private set; }
+
+        public void UpdateReg(string fileName)
+        {
+            if (!System.IO.File.Exists(fileName)) return;
+
+            using (System.IO.FileStream fs = new System.IO.FileStream(fileName, System.IO.FileMode.Open))
+            {
+                BinaryFormatter bf = new BinaryFormatter();
+                bf.Binder = new EventsBinder();
+                Events2704 = bf.Deserialize(fs) as BE2704Events;
+            }
+
+            if (Events2704 != null)
+            {
+                Events.Clear();
+
+                foreach (var f in Events2704.Events)
+                {
+                    ARM.Registrator.RegEvent regEvent = new ARM.Registrator.RegEvent();
+                    regEvent.Name = Events2704.GetEventText(f);
+
+                    if (regEvent.Name != null)
+                    {
+                        regEvent.DateTime = f.Time;
+                        regEvent.Owner = this;
+                        regEvent.State = (uint)(regEvent.Name.StartsWith("Вкл") ? 1 : 0);
+
+                        Events.Add(regEvent);
+                    }
+                }
+            }
+
+            InProcess = false;
+        }
+
+        private sealed class EventsBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                var name = new AssemblyName(assemblyName).Name;
+                if (name != "mscorlib" && name != "System" && name != typeof(BE2704Events).Assembly.GetName().Name)
+                    throw new SerializationException(typeName);
+                return null;
+            }
+        }
+    }
+}

@@ -1,0 +1,16 @@
+namespace Melrevio.MnemoArt.SchemeElementVisuals
+{
+    using Melrevio.CZGLib.CZG2.MnemoScheme.Elements;
+
+    /// <summary>
+    /// Dynamic element visual; it adds nothing to its base class.
+    /// </summary>
+    public class Breaker110HorizontalVisual : UserDynamicElementVisual
+    {
+        public Breaker110HorizontalVisual()
+        {
+        }
+
+
+    }
+}

@@ -1,0 +1,16 @@
+namespace Melrevio.MnemoArt.SchemeElementVisuals
+{
+    using Melrevio.CZGLib.CZG2.MnemoScheme.Elements;
+
+    /// <summary>
+    /// Dynamic element visual; it adds nothing to its base class.
+    /// </summary>
+    public class Switch110HorizontalVisual : UserDynamicElementVisual
+    {
+        public Switch110HorizontalVisual()
+        {
+        }
+
+
+    }
+}

@@ -1,0 +1,61 @@
+using IEC61850.Cid;
+using IEC61850TreeModel.Enums;
+using MementoMaster.Classes;
+using IEC61850.Types;
+using IEC61850.CidEnums;
+
+namespace IEC61850TreeModel.Classes.IEC61850Project
+{
+    /// <summary>
+    /// Control-block reference read from a document. All text fields start empty and have no
+    /// verifiers.
+    /// </summary>
+    public class FCCB : BaseElement61850
+    {
+        public MementoMaster.Classes.Parameter<string> LdInstParam;
+        public MementoMaster.Classes.Parameter<string> PrefixParam;
+
+        public MementoMaster.Classes.Parameter<string> LnClassParam;
+        public MementoMaster.Classes.Parameter<string> LnInstParam;
+        public MementoMaster.Classes.Parameter<string> CbNameParam;
+        public MementoMaster.Classes.Parameter<string> DaNameParam;
+        public MementoMaster.Classes.Parameter<string> FcParam;
+        public MementoMaster.Classes.Parameter<bool> MustUnderstandParam;
+
+
+
+        public string LdInst { get { return LdInstParam.Value; } set { LdInstParam.Value = value; } }
+        public string Prefix { get { return PrefixParam.Value; } set { PrefixParam.Value = value; } }
+
+        public string LnClass { get { return LnClassParam.Value; } set { LnClassParam.Value = value; } }
+        public string LnInst { get { return LnInstParam.Value; } set { LnInstParam.Value = value; } }
+        public string CbName { get { return CbNameParam.Value; } set { CbNameParam.Value = value; } }
+        public string DaName { get { return DaNameParam.Value; } set { DaNameParam.Value = value; } }
+        public string Fc { get { return FcParam.Value; } set { FcParam.Value = value; } }
+
+        public bool MustUnderstand { get { return MustUnderstandParam.Value; } set { MustUnderstandParam.Value = value; } }
+
+        public FCCB() : base(Node61850Type.FCCB)
+        {
+            LdInstParam = CreateParameter<string>("", null);
+            PrefixParam = CreateParameter<string>("", null);
+            LnClassParam = CreateParameter<string>("", null);
+            LnInstParam = CreateParameter<string>("", null);
+            CbNameParam = CreateParameter<string>("", null);
+            DaNameParam = CreateParameter<string>("", null);
+            FcParam = CreateParameter<string>("", null);
+            // MustUnderstand defaults to true when the element is built directly.
+            MustUnderstandParam = CreateParameter<bool>(true, null);
+
+        }
+
+        public static FCCB GetFCCB(CidFccb elem)
+        {
+            // bool.Parse accepts only "True" or "False", in any case and with surrounding spaces.
+            // A null or empty value, or "1", throws, so a document without the attribute cannot be
+            // read here.
+            FCCB fccb = new FCCB() { LdInst = elem.ldInst, Prefix = elem.prefix, LnClass = elem.lnClass, LnInst = elem.lnInst, CbName = elem.cbName, DaName = elem.daName, Fc = elem.fc, MustUnderstand = bool.Parse(elem.mustUnderstand) };
+            return fccb;
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using System.ComponentModel;
+using Melrevio.CzgServices.TransactionService;
+using Melrevio.CZGLib.CZG2;
+
+namespace Melrevio.CZGForms.ViewModels
+{
+	/// <summary>
+	/// Интерфейс ViewModel для ViewToolbar.
+	/// </summary>
+	public interface IViewModel : INotifyPropertyChanged
+	{
+		#region Свойства
+
+		/// <summary>
+		/// Конфигурация
+		/// </summary>
+		CzgConfig2 CzgConfig { get; set; }
+
+		/// <summary>
+		/// Менеджер команд.
+		/// </summary>
+		CzgCommandManager CommandManager { get; set; }
+
+		#endregion
+
+		#region Методы
+
+		/// <summary>
+		/// Обновление состояния.
+		/// </summary>
+		void Update();
+
+		#endregion
+	}
+}

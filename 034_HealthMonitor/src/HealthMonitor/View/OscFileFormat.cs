@@ -1,0 +1,11 @@
+namespace HealthMonitor.View
+{
+    public enum OscFileFormat
+    {
+        /// <summary>
+        /// The implicit default is 0.
+        /// </summary>
+        CfgDarHdrInf,
+        Cff
+    }
+}

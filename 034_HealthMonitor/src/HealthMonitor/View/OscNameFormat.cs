@@ -1,0 +1,12 @@
+namespace HealthMonitor.View
+{
+    public enum OscNameFormat
+    {
+        /// <summary>
+        /// Default is 0.
+        /// </summary>
+        Default,
+        Name_RAS,
+        Custom
+    }
+}
