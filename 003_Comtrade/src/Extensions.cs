@@ -18,7 +18,7 @@ namespace Comtrade
         /// <param name="fileName">The string to fileName.</param>
         /// <param name="extension">The string checking for extension.</param>
         /// <returns>true if the value is not empty and contains the specified extension; otherwise, false.</returns>
-        public static bool HasExtension(string fileName, string extension)
+        public static bool HasExtension(this string fileName, string extension)
         {
             // Path.GetExtension includes the leading dot, so extension must be passed as ".cfg",
             // not "cfg".

@@ -1,6 +1,6 @@
 namespace Comtrade
 {
-    using Comtrade.Properties;
+    using global::Comtrade.Properties;
 
     using System;
     using System.Collections.Generic;

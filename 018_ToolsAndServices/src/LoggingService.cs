@@ -6,7 +6,8 @@ namespace ToolsAndServices
     {
         Info = 0,
         Error,
-        FatalError
+        FatalError,
+        Exception
     }
 
     public delegate void LogHandler(LogService.LogRecord message);

@@ -279,7 +279,7 @@ namespace Shared
         /// <param name="input">Строка, для проферки</param>
         /// <param name="exclusionChar">Массив допустимых для прохождения провекр символов</param>
         /// <returns>Возвращает true если строка содержит только цифры, русские и английские буквы</returns>
-        public static bool StringContainsOnlyDigitalAndRusAndEngSymbolsExclusion(string input, char[] exclusionChar)
+        public static bool StringContainsOnlyDigitalAndRusAndEngSymbolsExclusion(this string input, char[] exclusionChar)
         {
             return input.ToCharArray().All(ch => (RusSymbols + EngSymbols + NumericSymbols).Contains(ch.ToString(), StringComparison.CurrentCultureIgnoreCase) || (exclusionChar != null && exclusionChar.Contains(ch)));
         }

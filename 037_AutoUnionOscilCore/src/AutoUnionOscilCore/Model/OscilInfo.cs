@@ -35,7 +35,7 @@ namespace AutoUnionOscilCore.Model
             DeviceInfoCountToAdd = DevicesToAddMinCount;
             Devices = new System.Collections.ObjectModel.ObservableCollection<DeviceInfo>();
             OutputEncoding = SupportedEncodings.UTF8;
-            SaveFormatUnionOscill = ComtradeFile.ASCII;
+            SaveFormatUnionOscill = ComtradeFile.CfgDat;
         }
 
         public System.Collections.ObjectModel.ObservableCollection<DeviceInfo> Devices { set; get; }

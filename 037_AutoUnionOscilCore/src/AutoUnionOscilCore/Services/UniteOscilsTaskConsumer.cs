@@ -62,7 +62,7 @@ namespace AutoUnionOscilCore.Services
                                 resultFileNamePath = Path.Combine(item.Pattern.ResultOscillogramFolder, pathUnionFile + string.Format("({0})", i=i + 1));
                             }
 
-                            if (item.Pattern.SaveFormatUnionOscill == ComtradeFile.Cfg)
+                            if (item.Pattern.SaveFormatUnionOscill == ComtradeFile.CfgDat)
                             {
                                 uniteComtrade.SaveFiles(Path.ChangeExtension(resultFileNamePath, FileConstants.CfgFileExtension), false, false);
                             }
