@@ -444,7 +444,7 @@ namespace Comtrade
 		/// <param name="createInf">
 		/// Create INF file?
 		/// </param>
-		public void SaveFiles(String fileName, Boolean createHdr, Boolean createInf)
+		public void SaveFiles(String fileName, Boolean createHdr = false, Boolean createInf = false)
 		{
 			// The extension must equal the CFG constant exactly. Any other extension, including
 			// none, sends the save down the combined CFF path.
