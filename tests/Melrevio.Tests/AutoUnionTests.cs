@@ -1,0 +1,168 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using AutoUnionOscilCore.Model;
+using AutoUnionOscilCore.Services;
+using Comtrade;
+using UnionOscilCore.Model;
+using Xunit;
+
+namespace Melrevio.Tests
+{
+    /// <summary>037 AutoUnionOscilCore: uniting oscillograms by hand and automatically, and its settings rules.</summary>
+    public class AutoUnionTests : IDisposable
+    {
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "union-tests-" + Guid.NewGuid().ToString("N"));
+
+        public AutoUnionTests()
+        {
+            Directory.CreateDirectory(_dir);
+        }
+
+        public void Dispose()
+        {
+            try { Directory.Delete(_dir, true); } catch (IOException) { }
+        }
+
+        private static void WriteRecord(string cfgPath, string station, DateTime trigger, double[] ia)
+        {
+            using (var record = ComtradeTests.MakeRecord(FileType.Ascii, station, ia))
+            {
+                record.CfgLayout.StartPoint = new Timestamp(trigger.AddMilliseconds(-2));
+                record.CfgLayout.TriggerPoint = new Timestamp(trigger);
+                record.SaveFiles(cfgPath, false, false);
+            }
+        }
+
+        [Fact]
+        public void Two_oscillograms_chosen_by_hand_are_united_under_their_prefixes()
+        {
+            // as HealthMonitor's manual union does: files listed in ManualUnionOscill, prefixes set, united, saved
+            var t = new DateTime(2024, 2, 1, 10, 0, 0, 2);
+            var first = Path.Combine(_dir, "a.cfg");
+            var second = Path.Combine(_dir, "b.cfg");
+            WriteRecord(first, "PS-1", t, new[] { 1.0, 2.0, 3.0, 4.0 });
+            WriteRecord(second, "PS-2", t.AddMilliseconds(1), new[] { 10.0, 20.0, 30.0, 40.0 });
+
+            var union = new ManualUnionOscill { ResultOscillogramFolder = _dir };
+            foreach (var path in new[] { first, second })
+                union.OscillsCollection.Add(new OscillogramInfo(new global::Comtrade.Comtrade(path, false), path, union, false));
+            union.OscillsCollection[0].Prefix = "Bay1";
+            union.OscillsCollection[1].Prefix = "Bay2";
+            Assert.True(union.OscillsCollection.All(o => o.ExistFile));
+
+            var comtrades = ComtradeOperations.LoadOscills(union.OscillsCollection.Select(x => x.OscillogramPath).ToList(), null, true, false);
+            var united = ComtradeOperations.UniteComtrades(comtrades, union.OscillsCollection.Select(x => x.Prefix).ToList(), Encoding.UTF8, union.UseMinFrequency);
+            var result = Path.Combine(_dir, "united.cfg");
+            united.SaveFiles(result);
+
+            using (var back = new global::Comtrade.Comtrade(result))
+            {
+                var layout = back.CfgLayout;
+                Assert.Equal(new[] { "Bay1 - Ia", "Bay2 - Ia" }, layout.AnalogChannels.Select(c => c.ChId).ToArray());
+                Assert.Equal(new[] { 1, 2 }, layout.AnalogChannels.Select(c => c.An).ToArray());
+                Assert.Equal(new[] { "Bay1 - Trip", "Bay2 - Trip" }, layout.DigitalChannels.Select(c => c.ChId).ToArray());
+                // the second record starts 1 ms (one sample at 1000 Hz) later: NaN before it, NaN after the first ends
+                Assert.Equal(new[] { 1.0, 2.0, 3.0, 4.0, double.NaN }, layout.AnalogChannels[0].AValues.ToArray());
+                Assert.Equal(new[] { double.NaN, 10.0, 20.0, 30.0, 40.0 }, layout.AnalogChannels[1].AValues.ToArray());
+            }
+        }
+
+        [Fact]
+        public void Service_unites_new_oscillograms_of_all_devices_of_a_pattern()
+        {
+            var dev1 = Directory.CreateDirectory(Path.Combine(_dir, "dev1")).FullName;
+            var dev2 = Directory.CreateDirectory(Path.Combine(_dir, "dev2")).FullName;
+            var result = Directory.CreateDirectory(Path.Combine(_dir, "result")).FullName;
+
+            var settings = new PatternSettings();
+            new PatternSettingsService().AddNewPatterns(settings);
+            var pattern = settings.Patterns.Single();
+            pattern.ResultOscillogramFolder = result;
+            pattern.WaitingPeriod = 60;
+            pattern.Devices.Add(new DeviceInfo { FolderPath = dev1, Prefix = "T1" });
+            pattern.Devices.Add(new DeviceInfo { FolderPath = dev2, Prefix = "T2" });
+
+            var service = new UniteOscillsService();
+            var run = service.StartAsync(settings);
+            try
+            {
+                Thread.Sleep(500); // the producer sets up its folder watchers when it starts
+                var t = new DateTime(2024, 2, 1, 10, 0, 0, 2);
+                WriteRecord(Path.Combine(dev1, "r1.cfg"), "PS-1", t, new[] { 1.0, 2.0, 3.0, 4.0 });
+                WriteRecord(Path.Combine(dev2, "r2.cfg"), "PS-2", t.AddMilliseconds(100), new[] { 5.0, 6.0, 7.0, 8.0 });
+
+                string[] united = new string[0];
+                var watch = Stopwatch.StartNew();
+                while (watch.Elapsed < TimeSpan.FromSeconds(20) && (united.Length == 0 || !File.Exists(Path.ChangeExtension(united[0], ".txt"))))
+                {
+                    Thread.Sleep(200);
+                    united = Directory.GetFiles(result, "*.cfg");
+                }
+
+                Assert.Single(united);
+                Thread.Sleep(200);
+                using (var back = new global::Comtrade.Comtrade(united[0]))
+                    Assert.Equal(new[] { "T1 - Ia", "T2 - Ia" }, back.CfgLayout.AnalogChannels.Select(c => c.ChId).ToArray());
+                Assert.Contains(File.ReadAllLines(Path.ChangeExtension(united[0], ".txt")), l => l.Contains("Успешно (2/2)"));
+                Assert.False(run.IsFaulted);
+            }
+            finally
+            {
+                service.Cancel();
+            }
+        }
+
+        [Fact]
+        public void Pattern_settings_keep_names_unique_and_survive_save_and_load()
+        {
+            var settings = new PatternSettings { PatternCountToAdd = 2 };
+            var service = new PatternSettingsService();
+            service.AddNewPatterns(settings);
+            service.RemovePattern(settings, settings.Patterns[0]);
+            service.AddNewPatterns(settings);
+            // the lowest free number is reused
+            Assert.Equal(new[] { "Шаблон_2", "Шаблон_1", "Шаблон_3" }, settings.Patterns.Select(p => p.Name).ToArray());
+
+            var pattern = settings.Patterns[0];
+            pattern.Devices.Add(new DeviceInfo { FolderPath = "/osc/a", Prefix = "A1" });
+            pattern.Devices.Add(new DeviceInfo { FolderPath = "/osc/b", Prefix = "B.2" });
+            new PatternService().MoveDeviceInfo(pattern, pattern.Devices[1], -1);
+            new PatternService().MoveDeviceInfo(pattern, pattern.Devices[0], -1); // off the top: ignored
+            pattern.SaveFormatUnionOscill = ComtradeFile.Cff;
+
+            var file = Path.Combine(_dir, "patterns.xml");
+            SaveLoadService.Save(settings, file);
+            var loaded = SaveLoadService.Load<PatternSettings>(file);
+            Assert.Equal(3, loaded.Patterns.Count);
+            Assert.Equal(new[] { "B.2", "A1" }, loaded.Patterns[0].Devices.Select(d => d.Prefix).ToArray());
+            Assert.Equal(ComtradeFile.Cff, loaded.Patterns[0].SaveFormatUnionOscill);
+            Assert.Equal(500, loaded.Patterns[0].SignalDifferenceTime);
+        }
+
+        [Fact]
+        public void Bad_prefixes_and_counts_are_refused()
+        {
+            var device = new DeviceInfo { Prefix = "Ячейка.1" };
+            Assert.ThrowsAny<Exception>(() => device.Prefix = "T 1!");
+            Assert.Equal("Ячейка.1", device.Prefix);
+
+            var union = new ManualUnionOscill();
+            var path = Path.Combine(_dir, "a.cfg");
+            WriteRecord(path, "PS-1", new DateTime(2024, 2, 1), new[] { 1.0, 2.0, 3.0, 4.0 });
+            var info = new OscillogramInfo(new global::Comtrade.Comtrade(path, false), path, union, false);
+            var ex = Assert.ThrowsAny<Exception>(() => info.Prefix = "T 1");
+            Assert.Contains("Префикс", ex.Message);
+            Assert.False(union.IsValidOscills);
+            info.Prefix = "T1";
+            Assert.True(union.IsValidOscills);
+
+            Assert.Throws<ArgumentOutOfRangeException>(() => new Pattern { DeviceInfoCountToAdd = 0 });
+            Assert.Throws<ArgumentOutOfRangeException>(() => new PatternSettings { PatternCountToAdd = 1000 });
+        }
+    }
+}
