@@ -1,0 +1,74 @@
+using System;
+using System.IO;
+using Melrevio.Archiver;
+using Xunit;
+
+namespace Melrevio.Tests
+{
+    /// <summary>
+    /// 024 Melrevio.Archiver. Packing and unpacking run in the native ArhLib64.dll, which is not here:
+    /// these tests cover what the managed side decides before and after that call.
+    /// </summary>
+    public class ArchiverTests : IDisposable
+    {
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "arh-tests-" + Guid.NewGuid().ToString("N"));
+
+        public ArchiverTests()
+        {
+            Directory.CreateDirectory(_dir);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(_dir, true);
+        }
+
+        [Fact]
+        public void Unpacking_an_oscillogram_reports_the_archiver_failure_and_removes_its_temporary_folder()
+        {
+            var archive = Path.Combine(_dir, "rec.A4");
+            File.WriteAllBytes(archive, new byte[] { 1, 2, 3 });
+
+            // without ArhLib64 the call fails inside and comes back as the undefined code
+            var ex = Assert.Throws<ArhException>(() => ArhHelper.UnPackOscillogramm(archive, null));
+            Assert.Contains("Archive extract error", ex.Message);
+            Assert.Contains("Undefined code error", ex.Message);
+            Assert.Empty(Directory.GetDirectories(_dir));
+            Assert.False(File.Exists(Path.Combine(_dir, "rec.o4")));
+        }
+
+        [Fact]
+        public void Command_lines_with_characters_the_archiver_cannot_take_are_refused_before_the_call()
+        {
+            var ex = Assert.Throws<ArhException>(() => ArhHelper.SendCommandLine("-n \"Ostrava-é.arh\" -xt tmp", out _));
+            Assert.Equal("Incorrect symbols in file path: é", ex.Message);
+
+            // Cyrillic letters and the listed typographic signs pass; ѐ, Ѝ, ѝ and other scripts do not
+            Assert.True(ArhHelper.CheckFilePathCorrectSymbols("Подстанция №5 «Юг» – 2024.arh", out var bad));
+            Assert.Equal(string.Empty, bad);
+            Assert.False(ArhHelper.CheckFilePathCorrectSymbols("ѝ.arh", out bad));
+            Assert.Equal("ѝ", bad);
+            Assert.False(ArhHelper.CheckFilePathCorrectSymbols("Ωmega.arh", out bad));
+            Assert.Equal("Ω", bad);
+        }
+
+        [Fact]
+        public void Return_codes_map_to_their_messages_and_unknown_codes_to_one_message()
+        {
+            Assert.Equal("Archiver message code 0", ArhHelper.GetArhReturnCodeDescription(0));
+            Assert.Equal("Archiver message code 33", ArhHelper.GetArhReturnCodeDescription(33));
+            Assert.Equal("Undefined code error", ArhHelper.GetArhReturnCodeDescription(34));
+            Assert.Equal("Undefined code error", ArhHelper.GetArhReturnCodeDescription(-1));
+        }
+
+        [Fact]
+        public void Too_long_target_paths_are_not_extracted()
+        {
+            var deep = Path.Combine(_dir, new string('d', 240));
+            var archive = Path.Combine(deep, "rec.A4");
+            // nothing is created or thrown; the expected oscillogram path comes back
+            Assert.Equal(Path.Combine(deep, "rec.o4"), ArhHelper.UnPackOscillogramm(archive, null));
+            Assert.False(Directory.Exists(deep));
+        }
+    }
+}
