@@ -72,6 +72,34 @@ namespace Melrevio.Tests
             }
         }
 
+        [Theory]
+        [InlineData(true, 1000)]
+        [InlineData(false, 2000)]
+        public void Oscillograms_of_different_rates_are_resampled_to_the_chosen_one(bool useMinFrequency, int expectedRate)
+        {
+            // the same 8 ms ramp recorded at 1000 Hz and at 2000 Hz
+            var slow = ComtradeTests.MakeRecord(FileType.Ascii, "PS-1", Enumerable.Range(0, 9).Select(i => (double)i).ToArray(),
+                                                Enumerable.Range(0, 9).Select(i => i >= 4).ToArray(), 1000);
+            var fast = ComtradeTests.MakeRecord(FileType.Ascii, "PS-2", Enumerable.Range(0, 17).Select(i => i / 2.0).ToArray(),
+                                                Enumerable.Range(0, 17).Select(i => i >= 8).ToArray(), 2000);
+
+            var united = ComtradeOperations.UniteComtrades(new[] { slow, fast }, new[] { "A", "B" }.ToList(), Encoding.UTF8, useMinFrequency);
+
+            var layout = united.CfgLayout;
+            var samples = 8 * expectedRate / 1000 + 1;
+            Assert.Equal(expectedRate, layout.SamplingFrequency.Samplings.Single().Samp);
+            Assert.Equal(samples, layout.Timestamps.Count);
+            foreach (var channel in layout.AnalogChannels)
+            {
+                Assert.Equal(samples, channel.AValues.Count);
+                // a ramp stays a ramp; the last resampled point is taken one period early (ComtradeOperations says so), so it is left out
+                for (var i = 0; i < samples - 1; i++)
+                    Assert.Equal(i * 1000.0 / expectedRate, channel.AValues[i], 6);
+            }
+            foreach (var channel in layout.DigitalChannels)
+                Assert.Equal(Enumerable.Range(0, samples).Select(i => (bool?)(i * 1000 / expectedRate >= 4)).ToArray(), channel.DValues.ToArray());
+        }
+
         [Fact]
         public void Service_unites_new_oscillograms_of_all_devices_of_a_pattern()
         {

@@ -23,7 +23,7 @@ namespace Melrevio.Tests
         }
 
         /// <summary>Builds a record the way 023 does: channels with A/B scaling, a rate, a trigger time.</summary>
-        internal static global::Comtrade.Comtrade MakeRecord(FileType fileType, string station = "PS-1", double[] ia = null, bool[] trip = null)
+        internal static global::Comtrade.Comtrade MakeRecord(FileType fileType, string station = "PS-1", double[] ia = null, bool[] trip = null, int rate = 1000)
         {
             ia = ia ?? new[] { 0.0, 1.5, -2.25, 3.0 };
             trip = trip ?? new[] { false, true, true, false };
@@ -41,10 +41,10 @@ namespace Melrevio.Tests
             };
             cfg.DigitalChannels = new[] { new DigitalChannel(cfg.Version) { Dn = 1, ChId = "Trip", Ph = string.Empty, Ccbm = string.Empty, Y = false } };
             cfg.SamplingFrequency.NRates = 1;
-            cfg.SamplingFrequency.Samplings = new[] { new SampleRate { Samp = 1000, EndSamp = ia.Length } };
+            cfg.SamplingFrequency.Samplings = new[] { new SampleRate { Samp = rate, EndSamp = ia.Length } };
             cfg.StartPoint = new Timestamp(new DateTime(2024, 2, 1, 10, 0, 0));
             cfg.TriggerPoint = new Timestamp(new DateTime(2024, 2, 1, 10, 0, 0, 2));
-            cfg.Timestamps = ia.Select((v, i) => (decimal?)(i / 1000m)).ToList();
+            cfg.Timestamps = ia.Select((v, i) => (decimal?)((decimal)i / rate)).ToList();
             foreach (var v in ia) cfg.AnalogChannels[0].AValues.Add(v);
             foreach (var d in trip) cfg.DigitalChannels[0].DValues.Add(d);
             return new global::Comtrade.Comtrade(cfg, new DatLayout(cfg, Encoding.UTF8), Encoding.UTF8);
