@@ -44,6 +44,16 @@ namespace WAVE_7949_3_3_8
         {
         }
         /// <summary>
+        /// Starts with an empty delay line: every stored sample, the position and OUT are zero.
+        /// </summary>
+        public short Init()
+        {
+            arr = new PILOT_FL_LIB.VECTOR_0_20();
+            i = (short)(0);
+            OUT = (float)(0f);
+            return (short)(0);
+        }
+        /// <summary>
         /// Has no state of its own to restore on a warm restart, so it only reports success.
         /// </summary>
         public short RInit()

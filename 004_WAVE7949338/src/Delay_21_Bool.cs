@@ -42,6 +42,16 @@ namespace WAVE_7949_3_3_8
         {
         }
         /// <summary>
+        /// Starts with an empty delay line: every stored value, the position and OUT are false/zero.
+        /// </summary>
+        public short Init()
+        {
+            arr = new PILOT_FL_LIB.VECTOR_0_20b();
+            i = (short)(0);
+            OUT = (bool)(false);
+            return (short)(0);
+        }
+        /// <summary>
         /// Has no state of its own to restore on a warm restart.
         /// </summary>
         public short RInit()

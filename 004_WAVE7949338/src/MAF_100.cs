@@ -47,6 +47,17 @@ namespace WAVE_7949_3_3_8
         public MAF_100()
         {
         }
+        /// <summary>
+        /// Starts with an empty window: the ring buffer, running sum, write index and OUT are zero.
+        /// </summary>
+        public short Init()
+        {
+            W100 = new PILOT_FL_LIB.VECTOR_0_99();
+            sum = (float)(0f);
+            pos = (short)(0);
+            OUT = (float)(0f);
+            return (short)(0);
+        }
         public short RInit()
         {
             return (short)(0);
