@@ -27,21 +27,15 @@ namespace PILOT_RT
         /// <summary>Milliseconds of the runtime clock at the start of the running cycle.</summary>
         public static long CycleTime { get; private set; }
 
-        /// <summary>The task whose cycle is running, null between cycles.</summary>
-        public static object Current { get; private set; }
-
         public static int PROLOG(object task)
         {
-            if (Current != null) return -1;
-            Current = task;
             CycleTime = Clock.ElapsedMilliseconds;
             return 0;
         }
 
+        /// <summary>Ends the cycle; the stand-in has no output image to write back.</summary>
         public static int EPILOG(object task)
         {
-            if (!ReferenceEquals(Current, task)) return -1;
-            Current = null;
             return 0;
         }
     }
