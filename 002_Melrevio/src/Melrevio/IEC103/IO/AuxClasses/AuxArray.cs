@@ -74,7 +74,7 @@ namespace Melrevio.IEC103.IO.AuxClasses
         /// <returns>
         /// Массив, содержащий подмножество данных.
         /// </returns>
-        public static T[] GetSubArray<T>(IList<T> list, int index, int count)
+        public static T[] GetSubArray<T>(this IList<T> list, int index, int count)
         {
             var arr = new T[count];
             for (var i = 0; i < count; i++)
@@ -128,6 +128,26 @@ namespace Melrevio.IEC103.IO.AuxClasses
             for (var i = 0; i < list1.Count; i++)
             {
                 if (!list1[i].Equals(list2[i]))
+                    return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Проверяет на равенство count элементов двух массивов (IList`1), начиная с заданных индексов.
+        /// </summary>
+        /// <returns>
+        /// true, если оба диапазона существуют и их элементы попарно равны; в противном случае false.
+        /// </returns>
+        public static bool IsEqualLists<T>(IList<T> list1, int index1, IList<T> list2, int index2, int count)
+        {
+            if (list1 == null || list2 == null)
+                return false;
+            if (index1 < 0 || index2 < 0 || index1 + count > list1.Count || index2 + count > list2.Count)
+                return false;
+            for (var i = 0; i < count; i++)
+            {
+                if (!list1[index1 + i].Equals(list2[index2 + i]))
                     return false;
             }
             return true;

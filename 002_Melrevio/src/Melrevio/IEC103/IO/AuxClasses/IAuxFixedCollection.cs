@@ -3,58 +3,6 @@ using System.Collections.Generic;
 namespace Melrevio.IEC103.IO.AuxClasses
 {
 	/// <summary>
-	/// Тип операции с коллекцией.
-	/// </summary>
-	public enum OperationAtCollection
-	{
-		/// <summary>
-		/// Вставка.
-		/// </summary>
-		Insert,
-
-		/// <summary>
-		/// Установка в указанном индексе.
-		/// </summary>
-		Set,
-
-		/// <summary>
-		/// Удаление.
-		/// </summary>
-		Remove,
-
-		/// <summary>
-		/// Очистить.
-		/// </summary>
-		Clear
-	}
-
-	/// <summary>
-	/// Тип сообщения об изменении коллекции.
-	/// </summary>
-	public enum NoticeOfCollection
-	{
- 	   /// <summary>
-		/// Вставка завершена.
-		/// </summary>
-		InsertComplete,
- 
-		/// <summary>
-		/// Установка в указанном индексе завершена.
-		/// </summary>
-		SetComplete,
- 
-		/// <summary>
-		/// Удаление завершено.
-		/// </summary>
-		RemoveComplete,
- 
-		/// <summary>
-		/// Очистить завершено.
-		/// </summary>
-		ClearComplete
-	}
-
-	/// <summary>
 	/// Collection with a fixed set of slots: it offers indexed set but no add or remove, so Count
 	/// does not change through this interface.
 	/// </summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Melrevio.IEC103.IO.Iec60870Part5.IO;
-using Melrevio.IEC103.IO.Iec60870Part5.Utils;
 
 namespace Melrevio.IEC103.IO.Iec60870Part5
 {
@@ -105,6 +104,11 @@ namespace Melrevio.IEC103.IO.Iec60870Part5
 		NegativeAsk = 1,
 
 		/// <summary>
+		/// Подтверждение (положительная квитанция, код 0).
+		/// </summary>
+		Confirm = PositiveAsk,
+
+		/// <summary>
 		/// Пользовательские данные.
 		/// </summary>
 		UserData = 8,
@@ -157,6 +161,11 @@ namespace Melrevio.IEC103.IO.Iec60870Part5
 		Reset = 0,
 
 		/// <summary>
+		/// Сброс канала связи (код 0), посылаемый на адрес станции.
+		/// </summary>
+		BroadcastReset = Reset,
+
+		/// <summary>
 		/// Резерв 6.
 		/// Информации, собранной из соображений безопасности.
 		/// </summary>
@@ -172,6 +181,11 @@ namespace Melrevio.IEC103.IO.Iec60870Part5
 		/// Пользовательские данные ИС.
 		/// </summary>
 		UserData = 3,
+
+		/// <summary>
+		/// Пользовательские данные с ожиданием подтверждения (SEND/CONFIRM, код 3).
+		/// </summary>
+		UserDataWithReply = UserData,
 
 		/// <summary>
 		/// Пользовательские данные «УДН» (не ответ ACK).

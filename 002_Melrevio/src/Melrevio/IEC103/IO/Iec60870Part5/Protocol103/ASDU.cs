@@ -3,8 +3,6 @@ using System.Collections.ObjectModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Xml.Serialization;
 using Melrevio.IEC103.IO.AuxClasses;
-using Melrevio.IEC103.IO.Iec60870Part5.Utils;
-using Pelvivik.AuxClass;
 
 namespace Melrevio.IEC103.IO.Iec60870Part5.Protocol103
 {

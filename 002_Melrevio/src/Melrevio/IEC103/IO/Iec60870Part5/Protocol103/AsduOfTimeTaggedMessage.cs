@@ -40,8 +40,8 @@ namespace Melrevio.IEC103.IO.Iec60870Part5.Protocol103
 				ThrowInvalidFieldOfAsdu("VARIABLE STRUCTURE QUALIFIER");
 			// Only On and Off are accepted; any other DPI byte throws, so Value is false only for
 			// Off.
-			_value = list[6] == (byte)TypeOfMeasurand.On;
-			if (!_value && list[6] != (byte)TypeOfMeasurand.Off) 
+			_value = list[6] == (byte)DoublePointInfoEx.On;
+			if (!_value && list[6] != (byte)DoublePointInfoEx.Off) 
 				ThrowInvalidFieldOfAsdu("DPI");
 
 			// A conversion failure of any kind is reported as an invalid time field, not as the

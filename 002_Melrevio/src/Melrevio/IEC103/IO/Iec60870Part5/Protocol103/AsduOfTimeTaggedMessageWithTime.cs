@@ -39,8 +39,8 @@ namespace Melrevio.IEC103.IO.Iec60870Part5.Protocol103
 			if (list.Count != 16) ThrowInvalidLengthOfAsdu();
 
 			if (list[1] != (byte)StructureQualifier.SingleElement) ThrowInvalidFieldOfAsdu("VARIABLE STRUCTURE QUALIFIER");
-			_value = list[6] == (byte)TypeOfMeasurand.On;
-			if (!_value && list[6] != (byte)TypeOfMeasurand.Off) ThrowInvalidFieldOfAsdu("DPI");
+			_value = list[6] == (byte)DoublePointInfoEx.On;
+			if (!_value && list[6] != (byte)DoublePointInfoEx.Off) ThrowInvalidFieldOfAsdu("DPI");
 
 			// Both 16-bit fields are read with the protocol's own converter, so their byte order
 			// is whatever IEC103BitConverter uses.

@@ -54,10 +54,10 @@ namespace Melrevio.IEC103.IO.Iec60870Part5.Protocol103
 				{
 					Fun = list[i], 
 					Inf = list[i + 1], 
-					Value = list[i + 2] == (byte)TypeOfMeasurand.On
+					Value = list[i + 2] == (byte)DoublePointInfoEx.On
 				};
 				// Each tag's DPI must be exactly On or Off; anything else rejects the whole block.
-				if (!item.Value && list[i + 2] != (byte)TypeOfMeasurand.Off) 
+				if (!item.Value && list[i + 2] != (byte)DoublePointInfoEx.Off) 
 					ThrowInvalidFieldOfAsdu("DPI");
 				items[n] = item;
 				i += 3;

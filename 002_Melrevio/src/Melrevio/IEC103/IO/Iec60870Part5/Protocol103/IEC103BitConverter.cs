@@ -507,7 +507,7 @@ namespace Melrevio.IEC103.IO.Iec60870Part5.Protocol103
                     // Bit arrays are packed by GetBytesOfGenericDataType and never come here item
                     // by item.
                     case GenericDataType.BitArray:
-                    case GenericDataType.EmptyItem:
+                    case GenericDataType.NoData:
                     default:
                         throw new DataException();
                 }

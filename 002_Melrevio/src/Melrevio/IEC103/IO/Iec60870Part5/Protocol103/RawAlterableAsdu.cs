@@ -85,7 +85,7 @@ namespace Melrevio.IEC103.IO.Iec60870Part5.Protocol103
 		private void _binaryContent_Changing(object sender, CollectionChangingEventArgs<byte> e)
 		{
 			// Only additions are limited; replacing or removing items is always allowed.
-			if (e.Operation == CollectionOperation.Add && 
+			if (e.Operation == OperationAtCollection.Insert && 
 				_binaryContent.Items.Count >= MaxLengthOfContent)
 					throw new OperationException("Невозможно превысить максимальную длину блока данных.");
 		}
