@@ -61,7 +61,11 @@ namespace HFTProtocols
             //Пустой ответ
             NullAnswer = 3,
             //Прочие ошибки
-            OtherError = 4
+            OtherError = 4,
+            //Соединение закрыто
+            CONNECTION_CLOSED = 5,
+            //Порт отказал в соединении
+            PORT_CONNECTION_REFUSED = 6
         }
         public enum UserRoles : byte
         {

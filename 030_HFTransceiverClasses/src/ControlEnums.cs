@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using HFTransceiverClasses.Properties;
-using SettingsEnums;
+using static HFTransceiverClasses.SettingsEnums;
 
 namespace HFTransceiverClasses
 {

@@ -535,6 +535,10 @@ namespace HFTransceiverClasses
             AcMode1 = 0x19,
             AcMode2 = 0x1a,
             AcMode3 = 0x1b ,
+            // Уровень сигнала АК (Data2 - уровень в дБ)
+            EvLevelAC_Upper = 0x1c,
+            EvLevelAC_Nn = 0x1d,
+            EvLevelAC_TooLow = 0x1e,
         };
 
         /// <summary>

@@ -1,4 +1,3 @@
-using Sybenor.Memento;
 
 namespace HFTransceiverClasses
 {

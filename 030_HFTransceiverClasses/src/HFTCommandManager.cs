@@ -5,7 +5,7 @@ using System.Linq;
 using System.Threading;
 using HFTProtocols;
 using HFTProtocols.Classes;
-using HFTProtocols.Enums;
+using static HFTProtocols.Enums;
 using HFTransceiverClasses.Properties;
 using ToolsAndServices;
 using static HFTProtocols.Dictionaries;
@@ -95,8 +95,8 @@ namespace HFTransceiverClasses
 
             lock (cmbBuffLockObj)
             {
-                if (cmd.Command == HFTModbusCommands.ChangeWorkMode)
-                    CmdBuffer.RemoveAll(x => x.Command == HFTModbusCommands.ChangeWorkMode);
+                if (cmd.Command == HFTModbusCommands.WRITE_WORK_MODE)
+                    CmdBuffer.RemoveAll(x => x.Command == HFTModbusCommands.WRITE_WORK_MODE);
 
                 CmdBuffer.Add(cmd);
             }
@@ -150,7 +150,7 @@ namespace HFTransceiverClasses
                     var key = CommandsNames.ContainsKey(cmdName) ? CommandsNames[cmdName] : cmdName.ToString();
 
                     // CurrentState is polled often, so it is not logged to keep the log readable.
-                    if (cmdName != HFTModbusCommands.CurrentState)
+                    if (cmdName != HFTModbusCommands.READ_CURRENT_STATE)
                     {
                         if (!execResult)
                             LogService.LogError(key + HFTransceiverClasses.Properties.Resources.CommandError);
@@ -194,7 +194,7 @@ namespace HFTransceiverClasses
             if (execResultCode == HFTModbusInnerResultCodes.CONNECTION_CLOSED || execResultCode == HFTModbusInnerResultCodes.PORT_CONNECTION_REFUSED)
                 _terminal.Disconnect(true);
 
-            if (execResultCode != HFTModbusInnerResultCodes.OK)
+            if (execResultCode != HFTModbusInnerResultCodes.Ok)
                 return false;
 
             var parseElrovan = HFTCommandParser.ParseCommand(cmd, _terminal);
@@ -238,7 +238,7 @@ namespace HFTransceiverClasses
 
             var key = CommandsNames.ContainsKey(cmdName) ? CommandsNames[cmdName] : cmdName.ToString();
 
-            if (cmdName != HFTModbusCommands.CurrentState)
+            if (cmdName != HFTModbusCommands.READ_CURRENT_STATE)
             {
                 if (!execResult)
                     LogService.LogError(key + HFTransceiverClasses.Properties.Resources.CommandError);
@@ -252,11 +252,11 @@ namespace HFTransceiverClasses
 
         public void ReadTermInfo(CmdCompletedCallBack cb = null)
         {
-            ExecCommand(HFTModbusCommands.Info, cb);
+            ExecCommand(HFTModbusCommands.READ_INFO, cb);
         }
         public void SyncDateTime(CmdCompletedCallBack cb = null)
         {
-            ExecCommand(HFTModbusCommands.WriteTime, cb);
+            ExecCommand(HFTModbusCommands.SET_DATE_TIME, cb);
         }
 
         /// <summary>
@@ -273,27 +273,27 @@ namespace HFTransceiverClasses
 
         public void ReadWarningEvents(CmdCompletedCallBack cb = null)
         {
-            ExecCommand(HFTModbusCommands.ReadWarningEvents, cb);
+            ExecCommand(HFTModbusCommands.READ_WARNING_EVENTS, cb);
         }
 
         public void ReadOperationalEvents(CmdCompletedCallBack cb = null)
         {
-            ExecCommand(HFTModbusCommands.ReadOperationalEvents, cb);
+            ExecCommand(HFTModbusCommands.READ_OPERATIONAL_EVENTS, cb);
         }
 
         public void ReadTechnologicalEvents(CmdCompletedCallBack cb = null)
         {
-            ExecCommand(HFTModbusCommands.ReadTechnologicalEvents, cb);
+            ExecCommand(HFTModbusCommands.READ_TECHNOLOGICAL_EVENTS, cb);
         }
 
         public void ReadACEvents(CmdCompletedCallBack cb = null)
         {
-            ExecCommand(HFTModbusCommands.ReadACEvents, cb);
+            ExecCommand(HFTModbusCommands.READ_AC_EVENTS, cb);
         }
 
         public void ReadOscillParams(CmdCompletedCallBack cb = null)
         {
-            ExecCommand(HFTModbusCommands.ReadOscillParams1, cb);
+            ExecCommand(HFTModbusCommands.READ_OSCILL_PARAMS, cb);
         }
 
         /// <summary>
@@ -302,13 +302,13 @@ namespace HFTransceiverClasses
         /// </summary>
         public void ReadOscill(byte oscillIndex, CmdCompletedCallBack cb = null)
         {
-            ExecCommand((HFTModbusCommands)(byte)((byte)HFTModbusCommands.ReadOscill + oscillIndex), cb);
+            ExecCommand((HFTModbusCommands)(byte)((byte)HFTModbusCommands.READ_OSCILL + oscillIndex), cb);
         }
 
 
         public void ReadCurrentState(CmdCompletedCallBack cb = null)
         {
-            ExecCommand(HFTModbusCommands.CurrentState, cb);
+            ExecCommand(HFTModbusCommands.READ_CURRENT_STATE, cb);
         }
 
         /// <summary>
@@ -318,20 +318,20 @@ namespace HFTransceiverClasses
         public void RemoteControl(ControlEnums.ControlCommands cmd, CmdCompletedCallBack cb = null)
         {
             _terminal.Control.Control = cmd;
-            ExecCommand(HFTModbusCommands.RemoteControl, cb);
+            ExecCommand(HFTModbusCommands.REMOTE_CONTROL, cb);
         }
         public void ReadGroup2Param(CmdCompletedCallBack cb = null)
         {
-            ExecCommand(HFTModbusCommands.Group2Params, cb);
+            ExecCommand(HFTModbusCommands.READ_GROUP2_PARAMS, cb);
         }
         public void ReadGroup3Param(CmdCompletedCallBack cb = null)
         {
-            ExecCommand(HFTModbusCommands.Group3Params, cb);
+            ExecCommand(HFTModbusCommands.READ_GROUP3_PARAMS, cb);
         }
 
         public void ReadPasswords(CmdCompletedCallBack cb = null)
         {
-            ExecCommand(HFTModbusCommands.ReadPasswords, cb);
+            ExecCommand(HFTModbusCommands.READ_PASSWORDS, cb);
         }
         /// <summary>
         /// Order matters: the callback on the last read fires only after all five have been
@@ -349,11 +349,11 @@ namespace HFTransceiverClasses
 
         public void WriteGroup2Param(CmdCompletedCallBack cb = null)
         {
-            ExecCommand(HFTModbusCommands.WriteGroup2Params, cb);
+            ExecCommand(HFTModbusCommands.WRITE_GROUP2_PARAMS, cb);
         }
         public void WriteGroup3Param(CmdCompletedCallBack cb = null)
         {
-            ExecCommand(HFTModbusCommands.WriteGroup3Params, cb);
+            ExecCommand(HFTModbusCommands.WRITE_GROUP3_PARAMS, cb);
         }
         /// <summary>
         /// The test type is stored only for TestTransmitter, so other modes leave the previous
@@ -364,16 +364,16 @@ namespace HFTransceiverClasses
             _terminal.Control.WorkMode = mode;
             if (mode == WorkModeTypes.TestTransmitter)
                 _terminal.Control.TransmitterTest = modeData;
-            ExecCommand(HFTModbusCommands.ChangeWorkMode, cb);
+            ExecCommand(HFTModbusCommands.WRITE_WORK_MODE, cb);
         }
         public void WriteInfo(CmdCompletedCallBack cb = null)
         {
-            ExecCommand(HFTModbusCommands.WriteInfo, cb);
+            ExecCommand(HFTModbusCommands.WRITE_INFO, cb);
         }
 
         public void WritePasswords(CmdCompletedCallBack cb)
         {
-            ExecCommand(HFTModbusCommands.WritePasswords, cb);
+            ExecCommand(HFTModbusCommands.WRITE_PASSWORDS, cb);
         }
 
         /// <summary>

@@ -26,38 +26,38 @@ namespace HFTransceiverClasses
             // matters.
             switch (HFTProtocols.Dictionaries.MajorCommand(mCommand.Command))
             {
-                case HFTProtocols.Enums.HFTModbusCommands.CmdLinePowerState:
+                case HFTProtocols.Enums.HFTModbusCommands.READ_CURRENT_STATE:
                     return ParseStates(mCommand.AnswerContent, terminal);
-                case HFTProtocols.Enums.HFTModbusCommands.CmdHFTGroup_2_Go:
-                case HFTProtocols.Enums.HFTModbusCommands.CmdHFTGroup_2_Write:
+                case HFTProtocols.Enums.HFTModbusCommands.READ_GROUP2_PARAMS:
+                case HFTProtocols.Enums.HFTModbusCommands.WRITE_GROUP2_PARAMS:
                     return ParseGroup2(mCommand.AnswerContent, terminal);
-                case HFTProtocols.Enums.HFTModbusCommands.CmdHFTGroup_3_Go:
-                case HFTProtocols.Enums.HFTModbusCommands.CmdHFTGroup_3_Write:
+                case HFTProtocols.Enums.HFTModbusCommands.READ_GROUP3_PARAMS:
+                case HFTProtocols.Enums.HFTModbusCommands.WRITE_GROUP3_PARAMS:
                     return ParseGroup3(mCommand.AnswerContent, terminal);
-                case HFTProtocols.Enums.HFTModbusCommands.CmdHFTInfo_Go:
-                case HFTProtocols.Enums.HFTModbusCommands.CmdHFTInfo_Write:
+                case HFTProtocols.Enums.HFTModbusCommands.READ_INFO:
+                case HFTProtocols.Enums.HFTModbusCommands.WRITE_INFO:
                     return ParseTermInfo(mCommand.AnswerContent, terminal);
-                case HFTProtocols.Enums.HFTModbusCommands.CmdWorkMode_Get:
+                case HFTProtocols.Enums.HFTModbusCommands.WRITE_WORK_MODE:
                     return ParseWorkMode(mCommand.AnswerContent, terminal);
-                case HFTProtocols.Enums.HFTModbusCommands.CmdHFTDate_Go:
+                case HFTProtocols.Enums.HFTModbusCommands.SET_DATE_TIME:
                     return ParseDate(mCommand.AnswerContent, terminal);
-                case HFTProtocols.Enums.HFTModbusCommands.CmdHFTGroup_PSWRD_Go:
-                case HFTProtocols.Enums.HFTModbusCommands.CmdHFTGroup_PSWRD_Write:
+                case HFTProtocols.Enums.HFTModbusCommands.READ_PASSWORDS:
+                case HFTProtocols.Enums.HFTModbusCommands.WRITE_PASSWORDS:
                     return ParsePasswords(mCommand.AnswerContent, terminal);
-                case HFTProtocols.Enums.HFTModbusCommands.CmdUanKontrol:
+                case HFTProtocols.Enums.HFTModbusCommands.REMOTE_CONTROL:
                     return ParseRemoteControl(mCommand.AnswerContent, terminal);
-                case HFTProtocols.Enums.HFTModbusCommands.CmdOscillogramma_GetParams:
+                case HFTProtocols.Enums.HFTModbusCommands.READ_OSCILL_PARAMS:
                     return ParseOscillParams(mCommand.AnswerContent, terminal);
-                case HFTProtocols.Enums.HFTModbusCommands.CmdOscillogramma_GetOsc1:
+                case HFTProtocols.Enums.HFTModbusCommands.READ_OSCILL:
                     return ParseOscill(mCommand.Command , mCommand.AnswerContent, terminal);
-                case HFTProtocols.Enums.HFTModbusCommands.CmdEventsWarn: 
-                case HFTProtocols.Enums.HFTModbusCommands.CmdEventsOperational:
-                case HFTProtocols.Enums.HFTModbusCommands.CmdEventsTechnological:
-                case HFTProtocols.Enums.HFTModbusCommands.CmdEventsAk:
+                case HFTProtocols.Enums.HFTModbusCommands.READ_WARNING_EVENTS: 
+                case HFTProtocols.Enums.HFTModbusCommands.READ_OPERATIONAL_EVENTS:
+                case HFTProtocols.Enums.HFTModbusCommands.READ_TECHNOLOGICAL_EVENTS:
+                case HFTProtocols.Enums.HFTModbusCommands.READ_AC_EVENTS:
                     return ParseEvents(mCommand.Command , mCommand.AnswerContent, terminal);
-                case HFTProtocols.Enums.HFTModbusCommands.CmdFirstByteError:
-                case HFTProtocols.Enums.HFTModbusCommands.CmdUanError_LackReply:
-                case HFTProtocols.Enums.HFTModbusCommands.CmdUanError_Command:
+                case HFTProtocols.Enums.HFTModbusCommands.CONTROL_SUMM_ERROR:
+                case HFTProtocols.Enums.HFTModbusCommands.IN_WORK_CHANGING_ERROR:
+                case HFTProtocols.Enums.HFTModbusCommands.UNKNOW_COMMAND:
                     return false;
                 default:
                  return false;
@@ -557,16 +557,16 @@ namespace HFTransceiverClasses
                 RegEvent regEvent;
                 switch (cmd)
                 {
-                    case HFTProtocols.Enums.HFTModbusCommands.CmdEventsWarn:
+                    case HFTProtocols.Enums.HFTModbusCommands.READ_WARNING_EVENTS:
                         regEvent = new WarningEvent(code);
                         break;
-                    case HFTProtocols.Enums.HFTModbusCommands.CmdEventsOperational:
+                    case HFTProtocols.Enums.HFTModbusCommands.READ_OPERATIONAL_EVENTS:
                         regEvent = new OperationalEvent(code);
                         break;
-                    case HFTProtocols.Enums.HFTModbusCommands.CmdEventsTechnological:
+                    case HFTProtocols.Enums.HFTModbusCommands.READ_TECHNOLOGICAL_EVENTS:
                         regEvent = new TechnologicalEvent(code);
                         break;
-                    case HFTProtocols.Enums.HFTModbusCommands.CmdEventsAk:
+                    case HFTProtocols.Enums.HFTModbusCommands.READ_AC_EVENTS:
                         regEvent = new ACEvent(code);
                         break;
                     default:

@@ -2,8 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using HFTProtocols.Classes;
-using HFTProtocols.Dictionaries;
-using HFTProtocols.Enums;
+using static HFTProtocols.Dictionaries;
+using static HFTProtocols.Enums;
 
 namespace HFTransceiverClasses
 {
@@ -20,42 +20,42 @@ namespace HFTransceiverClasses
 		{
 			byte[] packet = null;
 
-			switch (ModbusConstants.MajorCommand(cmd))
+			switch (cmd.MajorCommand())
 			{
-				case HFTModbusCommands.INF_RESET:
-				case HFTModbusCommands.INF_SAVE_ALL_PARAMS:
-				case HFTModbusCommands.PARAMS_FACTORY_DEFAULTS:
-				case HFTModbusCommands.GET_DATE_TIME:
-				case HFTModbusCommands.GET_INFO:
-				case HFTModbusCommands.GET_GROUP_2:
-				case HFTModbusCommands.GET_GROUP_3:
-				case HFTModbusCommands.TEST_HFT_GET_STATE:
-				case HFTModbusCommands.ACCOUNT_SYST_RESET:
-				case HFTModbusCommands.ACCOUNT_INF_RESET:
-				case HFTModbusCommands.ACCOUNT_RESET:
+				case HFTModbusCommands.READ_CURRENT_STATE:
+				case HFTModbusCommands.READ_PASSWORDS:
+				case HFTModbusCommands.READ_WARNING_EVENTS:
+				case HFTModbusCommands.READ_OPERATIONAL_EVENTS:
+				case HFTModbusCommands.READ_INFO:
+				case HFTModbusCommands.READ_GROUP2_PARAMS:
+				case HFTModbusCommands.READ_GROUP3_PARAMS:
+				case HFTModbusCommands.READ_TECHNOLOGICAL_EVENTS:
+				case HFTModbusCommands.READ_AC_EVENTS:
+				case HFTModbusCommands.READ_OSCILL_PARAMS:
+				case HFTModbusCommands.READ_OSCILL:
 					packet = new byte[]
 					{
 					};
 					break;
-				case HFTModbusCommands.TEST_HFT:
+				case HFTModbusCommands.WRITE_WORK_MODE:
 					packet = HFTCommandShaper.GetWorkModePacket(terminal);
 					break;
-				case HFTModbusCommands.SET_GROUP_2:
+				case HFTModbusCommands.WRITE_GROUP2_PARAMS:
 					packet = HFTCommandShaper.GetGroup2Packet(terminal);
 					break;
-				case HFTModbusCommands.SET_GROUP_3:
+				case HFTModbusCommands.WRITE_GROUP3_PARAMS:
 					packet = HFTCommandShaper.GetGroup3Packet(terminal);
 					break;
 				case HFTModbusCommands.SET_DATE_TIME:
 					packet = HFTCommandShaper.GetDateTimePacket(terminal);
 					break;
-				case HFTModbusCommands.SET_PASSWORDS:
+				case HFTModbusCommands.WRITE_PASSWORDS:
 					packet = HFTCommandShaper.GetPasswordPacket(terminal);
 					break;
 				case HFTModbusCommands.REMOTE_CONTROL:
 					packet = HFTCommandShaper.GetRemoteControlPacket(terminal);
 					break;
-				case HFTModbusCommands.SET_INFO:
+				case HFTModbusCommands.WRITE_INFO:
 					packet = HFTCommandShaper.GetInfoPacket(terminal);
 					break;
 			}

@@ -239,14 +239,14 @@ namespace HFTransceiverClasses
             LineNameParam = CreateParameter("", Verifyers.NameLenght30);
             FactoryNumberParam = CreateParameter("", Verifyers.NameLenght6);
             SwVersionParam = CreateParameter("", Verifyers.NameLenght5);
-            ManufactureDateParam = CreateParameter(new DateTime(), null);
-            WorkDateParam = CreateParameter(new DateTime(), null);
-            ComplectnessParam = CreateParameter(Properties.Resources.HFTTerminal_Complectness, null);
-            FuncPurposeParam = CreateParameter(Properties.Resources.HFTTerminal_FuncPurpose, null);
-            InterefaceParam = CreateParameter(Properties.Resources.HFTTerminal_Interface, null);
-            LastUpdateDateParam = CreateParameter(new DateTime(), null);
-            LastChangeParamDateParam = CreateParameter(new DateTime(), null);
-            ManufacturerParam = CreateParameter(Properties.Resources.NameOfManufacturer, null);
+            ManufactureDateParam = CreateParameter(new DateTime());
+            WorkDateParam = CreateParameter(new DateTime());
+            ComplectnessParam = CreateParameter(Properties.Resources.HFTTerminal_Complectness);
+            FuncPurposeParam = CreateParameter(Properties.Resources.HFTTerminal_FuncPurpose);
+            InterefaceParam = CreateParameter(Properties.Resources.HFTTerminal_Interface);
+            LastUpdateDateParam = CreateParameter(new DateTime());
+            LastChangeParamDateParam = CreateParameter(new DateTime());
+            ManufacturerParam = CreateParameter(Properties.Resources.NameOfManufacturer);
         }
         /// <summary>
         /// Сохраняем данные в Xml файл

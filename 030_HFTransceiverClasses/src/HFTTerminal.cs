@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using HFTProtocols.Classes;
-using HFTProtocols.Enums;
+using static HFTProtocols.Enums;
 using HFTransceiverClasses.Properties;
 using Melrevio.Base;
 using ToolsAndServices;
@@ -155,11 +155,11 @@ namespace HFTransceiverClasses
             get
             {
                 if (IsOffline) return false;
-                bool role = Connection.UserRole == UserRoles.Administrator &&
+                bool role = Connection.UserRole == UserRoles.admin &&
                            Connection.Password == DataModel.Settings.HftParameters.AdminPassword ||
-                           Connection.UserRole == UserRoles.Service &&
+                           Connection.UserRole == UserRoles.relay_engineer &&
                            Connection.Password == DataModel.Settings.HftParameters.ServicePassword ||
-                           Connection.UserRole == UserRoles.User &&
+                           Connection.UserRole == UserRoles.@operator &&
                            Connection.Password == DataModel.Settings.HftParameters.UserPassword;
 
 
@@ -172,7 +172,7 @@ namespace HFTransceiverClasses
         /// </summary>
         public UserRoles AutorizedRole
         {
-            get { return UserAutorized ? Connection.UserRole : UserRoles.Unlogin; }
+            get { return UserAutorized ? Connection.UserRole : UserRoles.Default; }
         }
 
 
@@ -180,13 +180,13 @@ namespace HFTransceiverClasses
         {
             switch (role)
             {
-                case UserRoles.Administrator:
+                case UserRoles.admin:
                     return DataModel.Settings.HftParameters.AdminPassword == pass;
 
-                case UserRoles.Service:
+                case UserRoles.relay_engineer:
                     return DataModel.Settings.HftParameters.ServicePassword == pass;
 
-                case UserRoles.User:
+                case UserRoles.@operator:
                     return DataModel.Settings.HftParameters.UserPassword == pass;
 
                 default:
@@ -213,7 +213,7 @@ namespace HFTransceiverClasses
         public void Logout()
         {
             if (!UserAutorized) return;
-            Connection.UserRole = UserRoles.Unlogin;
+            Connection.UserRole = UserRoles.Default;
             Connection.Password = 0;
         }
 

@@ -114,10 +114,10 @@ namespace HFTProtocols.Classes
                 sender.Receive(buf);
                 switch((CryptAlgorithm)buf[0])
                 {
-                    case CryptAlgorithm.Des:
+                    case CryptAlgorithm.DES:
                         Crypter = DESDataCrypter.GetInstance(Password.ToString());
                         break;
-                    case CryptAlgorithm.Gamma:
+                    case CryptAlgorithm.GammaStream:
                         Crypter = GammaDataCrypter.GetInstance(Password.ToString());
                         break;
                     case CryptAlgorithm.None:

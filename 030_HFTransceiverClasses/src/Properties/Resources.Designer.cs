@@ -686,5 +686,29 @@ namespace HFTransceiverClasses.Properties {
                 return ResourceManager.GetString("WorkModeFault", resourceCulture);
             }
         }
+        
+        internal static string HFTTerminal_Complectness {
+            get {
+                return ResourceManager.GetString("HFTTerminal_Complectness", resourceCulture);
+            }
+        }
+        
+        internal static string HFTTerminal_FuncPurpose {
+            get {
+                return ResourceManager.GetString("HFTTerminal_FuncPurpose", resourceCulture);
+            }
+        }
+        
+        internal static string HFTTerminal_Interface {
+            get {
+                return ResourceManager.GetString("HFTTerminal_Interface", resourceCulture);
+            }
+        }
+        
+        internal static string NameOfManufacturer {
+            get {
+                return ResourceManager.GetString("NameOfManufacturer", resourceCulture);
+            }
+        }
     }
 }
