@@ -236,7 +236,7 @@ namespace IEC61850.Cid
         /// Returns defVal when the element is null, the attribute is missing, or the text cannot be
         /// converted to T; isOptional is not used.
         /// </summary>
-        public static T GetAttrValue<T>(XmlElement xmlElement, Expression<Func<object>> o, T defVal, bool isOptional = false)
+        public static T GetAttrValue<T>(XmlElement xmlElement, Expression<Func<object>> o, T defVal = default(T), bool isOptional = false)
         {
             var defaultValue = string.Empty;
             if (!TryGetAttrStringValue(xmlElement, o, defaultValue, out defaultValue))

@@ -22,8 +22,8 @@ namespace IEC61850.Cid
         /// does not change the node.
         /// </summary>
         public List<CidLn> LnList { get { return childs.OfType<CidLn>().ToList(); } }
-        public List<CidCertificate> GOOSESecurityList { get { return childs.OfType<CidCertificate>().Where(x => x.NodeName == "GOOSESecurity").ToList(); } }
-        public List<CidCertificate> SMVSecurity { get { return childs.OfType<CidCertificate>().Where(x => x.NodeName == "SMVSecurity").ToList(); } }
+        public List<CidCertificate> GOOSESecurityList { get { return childs.OfType<CidCertificate>().Where(x => x.NodeType == CidEnums.CidNodeTypes.GOOSESecurity).ToList(); } }
+        public List<CidCertificate> SMVSecurity { get { return childs.OfType<CidCertificate>().Where(x => x.NodeType == CidEnums.CidNodeTypes.SMVSecurity).ToList(); } }
 
 
         public CidAccessPoint(XmlElement xmlElement = null)

@@ -12,7 +12,7 @@ namespace IEC61850.Cid
         public List<CidPrivate> PrivateList { get { return childs.OfType<CidPrivate>().ToList(); } }
         public CidPrivate PrivateMelrevio { get { return childs.OfType<CidPrivate>().FirstOrDefault(x => x.type == CidEnums.PrivateTypes.MELREVIO); } }
 
-        protected CidBaseElement(CidEnums.CidNodeTypes nType, XmlElement xmlElement)
+        protected CidBaseElement(CidEnums.CidNodeTypes nType, XmlElement xmlElement = null)
             : base(nType, xmlElement)
         {
         }

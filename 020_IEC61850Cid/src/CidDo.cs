@@ -1,4 +1,4 @@
-using IEC61850.CID;
+using static IEC61850.CidEnums;
 using System.Xml;
 
 namespace IEC61850.Cid
@@ -29,8 +29,8 @@ namespace IEC61850.Cid
             XmlElement e = xmlElement;
             // name and type are read as not mandatory and default to empty, but Save always writes
             // both.
-            name = GetAttrValue(e, () => name, string.Empty, isMandatory:false);
-            type = GetAttrValue(e, () => type, string.Empty, isMandatory: false);
+            name = GetAttrValue(e, () => name, string.Empty, isOptional: true);
+            type = GetAttrValue(e, () => type, string.Empty, isOptional: true);
             accessControl = GetAttrValueOptional(e, () => accessControl, string.Empty);
             transient = GetAttrValueOptional(e, () => transient, false);
         }

@@ -1,4 +1,4 @@
-using IEC61850.CID;
+using static IEC61850.CidEnums;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml;

@@ -1,4 +1,4 @@
-using IEC61850.CID;
+using static IEC61850.CidEnums;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
@@ -21,7 +21,7 @@ namespace IEC61850.Cid
             base.Load(xmlElement);
             if (xmlElement == null || xmlElement.Name != this.NodeName) return;
             var e = xmlElement;
-            name = GetAttrValue(e, () => name, string.Empty, isMandatory: false);
+            name = GetAttrValue(e, () => name, string.Empty, isOptional: true);
             // ix defaults to 0 and is omitted on save when 0, so an explicit ix of 0 does not
             // survive a round trip.
             ix = GetAttrValueOptional(e, () => ix, (uint)0);

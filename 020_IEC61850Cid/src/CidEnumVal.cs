@@ -20,7 +20,7 @@ namespace IEC61850.Cid
             var e = xmlElement;
 
             // ord defaults to 0 when absent but is always written, so a missing ord saves as 0.
-            ord = GetAttrValue(e, () => ord, 0, isMandatory: false );
+            ord = GetAttrValue(e, () => ord, 0, isOptional: true );
             desc = GetAttrValueOptional(e, () => desc, "");
             value = e.InnerText;
         }

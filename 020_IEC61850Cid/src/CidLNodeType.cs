@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
-using IEC61850.Cid.CidEnums;
+using static IEC61850.CidEnums;
 
 
 namespace IEC61850.Cid

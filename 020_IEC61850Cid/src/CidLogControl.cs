@@ -1,6 +1,6 @@
 using System.Xml;
 
-using IEC61850.Cid.CidEnums;
+using static IEC61850.CidEnums;
 
 
 namespace IEC61850.Cid

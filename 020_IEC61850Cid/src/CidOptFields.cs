@@ -1,4 +1,4 @@
-using IEC61850.Cid.CidEnums;
+using static IEC61850.CidEnums;
 using System.Xml;
 
 namespace IEC61850.Cid

@@ -32,7 +32,7 @@ namespace IEC61850.Cid {
             name = GetAttrValue(xe, () => name, "", false);
             // A missing ix loads as 0, and Save writes ix only when it is non-zero, so an explicit
             // ix of 0 is not written back.
-            ix = GetAttrValueOptional(xe, () => ix, 0);
+            ix = GetAttrValueOptional(xe, () => ix, 0u);
 
             var xes = xe.ChildNodes.OfType<XmlElement>();
 

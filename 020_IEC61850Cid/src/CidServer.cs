@@ -34,7 +34,7 @@ namespace IEC61850.Cid {
 
             // timeout defaults to 30; Save writes it only when it differs, so a loaded value of 30
             // is dropped from the output.
-            timeout = GetAttrValueOptional(xe, () => timeout, 30);
+            timeout = GetAttrValueOptional(xe, () => timeout, 30u);
 
             var xes = xe.ChildNodes.OfType<XmlElement>();
 

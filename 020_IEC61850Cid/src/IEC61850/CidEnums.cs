@@ -1033,7 +1033,8 @@ namespace IEC61850
             SSD,
             SCD,
             CID,
-            SED
+            SED,
+            UnKnown
         }
 
         public enum PredefinedPTypePhysConnEnum//В соответствии с ГОСТ Р МЭК 61850-6 П2

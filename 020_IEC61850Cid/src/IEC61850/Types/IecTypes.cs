@@ -1,5 +1,4 @@
 using System;
-using IEC61850.Model;
 
 
 namespace IEC61850.Types
