@@ -187,7 +187,7 @@ namespace Melrevio.Archiver
         /// <param name="archiveFile">Путь к файлу осциллограммы (*.о4 или *.О4)</param>
         /// <param name="folder"></param>
         /// <returns>Путь к распакованному файлу осциллограммы (*.О4)</returns>
-        public static string UnPackOscillogramm(string archiveFile, string folder)
+        public static string UnPackOscillogramm(string archiveFile, string folder = null)
         {
             // The extension is lower-cased and ".a" becomes ".o", e.g. "rec.A4" becomes "rec.o4";
             // an extension already starting with ".o" keeps its letters but ends up lower-case.

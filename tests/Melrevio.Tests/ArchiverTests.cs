@@ -30,7 +30,7 @@ namespace Melrevio.Tests
             File.WriteAllBytes(archive, new byte[] { 1, 2, 3 });
 
             // without ArhLib64 the call fails inside and comes back as the undefined code
-            var ex = Assert.Throws<ArhException>(() => ArhHelper.UnPackOscillogramm(archive, null));
+            var ex = Assert.Throws<ArhException>(() => ArhHelper.UnPackOscillogramm(archive));
             Assert.Contains("Archive extract error", ex.Message);
             Assert.Contains("Undefined code error", ex.Message);
             Assert.Empty(Directory.GetDirectories(_dir));
@@ -67,7 +67,7 @@ namespace Melrevio.Tests
             var deep = Path.Combine(_dir, new string('d', 240));
             var archive = Path.Combine(deep, "rec.A4");
             // nothing is created or thrown; the expected oscillogram path comes back
-            Assert.Equal(Path.Combine(deep, "rec.o4"), ArhHelper.UnPackOscillogramm(archive, null));
+            Assert.Equal(Path.Combine(deep, "rec.o4"), ArhHelper.UnPackOscillogramm(archive));
             Assert.False(Directory.Exists(deep));
         }
     }
