@@ -1,0 +1,31 @@
+// Part of Syrotec.AltFXtension, the maker's own library, written from its callers.
+using System.Globalization;
+
+namespace Syrotec.AltFXtension
+{
+    public static class StringExtension
+    {
+        /// <summary>True when the string is null or "".</summary>
+        public static bool IsEmpty(this string value)
+        {
+            return string.IsNullOrEmpty(value);
+        }
+
+        public static bool IsNotEmpty(this string value)
+        {
+            return !string.IsNullOrEmpty(value);
+        }
+
+        /// <summary>string.Format with the current culture.</summary>
+        public static string ToFormat(this string format, params object[] args)
+        {
+            return string.Format(format, args);
+        }
+
+        /// <summary>string.Format with the invariant culture.</summary>
+        public static string ToInvariantFormat(this string format, params object[] args)
+        {
+            return string.Format(CultureInfo.InvariantCulture, format, args);
+        }
+    }
+}
