@@ -20,7 +20,7 @@ namespace Melrevio.Common
         {
             if (!File.Exists(fileName)) { return false; }
 
-            using (Cryptography.Cryptography cryptography = new Cryptography.Cryptography())
+            using (Cryptography cryptography = new Cryptography())
             {
                 try
                 {
@@ -53,7 +53,7 @@ namespace Melrevio.Common
 
         public static CzgGeneratorRights GetCzgGeneratorRights(string fileName)
         {
-            return (CzgGeneratorRights)GetProgramRights(fileName, DalbezaProgram.CzgGenerator);
+            return (CzgGeneratorRights)GetProgramRights(fileName, DalbezaProgram.CZGGen);
         }
 
         public static int AddProgramToRightsRecord(int rightsRecord, DalbezaProgram program, int programRights)
@@ -76,7 +76,7 @@ namespace Melrevio.Common
         {
             if (!File.Exists(fileName)) { return 0; }
 
-            using (Cryptography.Cryptography cryptography = new Cryptography.Cryptography())
+            using (Cryptography cryptography = new Cryptography())
             {
                 byte[] enryptedData = cryptography.DecryptData(fileName);
                 string data = Encoding.Unicode.GetString(enryptedData);
@@ -96,7 +96,7 @@ namespace Melrevio.Common
             {
                 case DalbezaProgram.LogicEditor:
                     return 0;
-                case DalbezaProgram.CzgGenerator:
+                case DalbezaProgram.CZGGen:
                     return 1;
                 default:
                     return -1;
@@ -107,7 +107,7 @@ namespace Melrevio.Common
         {
             if (File.Exists(fileName))
             {
-                using (Cryptography.Cryptography cryptography = new Cryptography.Cryptography())
+                using (Cryptography cryptography = new Cryptography())
                 {
                     byte[] enryptedData = cryptography.DecryptData(fileName);
                     string data = Encoding.Unicode.GetString(enryptedData);
@@ -128,13 +128,13 @@ namespace Melrevio.Common
 
         public static string Encrypt(string text)
         {
-            return Cryptography.Cryptography.ConvertStringToHex(Cryptography.Cryptography.Transform(text, CryptoService.CreateEncryptor(DESKey, DESVector)));
+            return Cryptography.ConvertStringToHex(Cryptography.Transform(text, CryptoService.CreateEncryptor(DESKey, DESVector)));
         }
 
         public static string Decrypt(string text)
         {
-            text = Cryptography.Cryptography.ConvertHexToString(text);
-            return Cryptography.Cryptography.Transform(text, CryptoService.CreateDecryptor(DESKey, DESVector));
+            text = Cryptography.ConvertHexToString(text);
+            return Cryptography.Transform(text, CryptoService.CreateDecryptor(DESKey, DESVector));
         }
     }
 }

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Melrevio.Cryptography;
 using Melrevio.Common;
 
 namespace Melrevio.Common
@@ -39,7 +38,7 @@ namespace Melrevio.Common
 			if (Encoding == null)
 				return true;
 
-			using (Cryptography.Cryptography cryptography = new Cryptography.Cryptography())
+			using (Cryptography cryptography = new Cryptography())
 			{
 				try
 				{

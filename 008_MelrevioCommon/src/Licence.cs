@@ -8,7 +8,6 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using Melrevio.Common.Properties;
-using Melrevio.Cryptography;
 using Melrevio.UUtils;
 
 namespace Melrevio.Common

@@ -287,7 +287,7 @@ namespace Melrevio.Common
           // SaveIni writes last.
           if (pline == null && previousComments.Count > 0)
           {
-            IniComments sComments = new IniComments();
+            sComments = new IniComments();
             sComments.Before = new List<string>();
             sComments.Before.AddRange(previousComments.ToArray());
             m_SectionComments.Add(m_finishCommentsName, sComments);
