@@ -722,7 +722,35 @@ namespace Melrevio.Common
 
             HdrView = 0x004d,
 
-            UpaskDigitalSettings = 0x004E
+            UpaskDigitalSettings = 0x004E,
+
+            // формы ARM, открываемые по имени класса, и записи прав доступа
+            ExplorerForm = 0x004F, frmSetting = 0x0050, TassMessageForm = 0x0051, TerminalWrite = 0x0052, RightsIndex = 0x0053,
+
+            // имена, под которыми формы известны в ARMLib и ARMForms
+            UserAdministratorForm = UserAdminForm, fUserRights = UserAdminForm, MenuEditor = MenuEditorForm,
+            CommonState = TerminalCommonStateForm, BlockState = TerminalBlockStateForm,
+            UserEditor = UserEditForm, fUserEdit = UserEditForm, fmFileManager = FileManager,
+            MeasureDetail = RecCircuitMeasures, Vectors = VectorMeasures, ProtectsMeasure = ProtectMeasures,
+            E1Measurands = E1_Measurands, E1MailFunction = E1Mailfunction, RegisteredEvents = RegEvents,
+            EditingHardwareView = BlocksHardwareConfigurationView, CalculatedMeasures = CalcMeasuresForm,
+            TrendForm = TrendsForm, CalcMeasSettings = CalcMeaSettings, SmvBlockStates = SmvBlockStatesForm,
+
+            // формы терминалов E3 (меню терминала)
+            eOsc = 0x0100, eExplorerTree, eSoe, eIndexDat, eMtz3, eMtz4, eTz, eZdz, ePo, eMirror, eOutput,
+            eErrorLog, eSdtu, eFaultInfo, eAutomationLogic, eAutomationLogicList, eSwitchLogicList, ePhases,
+            eProgramLinings, eExtPassiveSignals, eAutomationGroups, eOscForTuning, eOscBrowser, eProtect1,
+            eProtect2, eDT, eEndToEndSettings, eConfigE3, eConfigArchive, eEventPassive, eScoperIRIG,
+            eOscilloscopeBSI, eErrorPrintCancelled, eDigDiscrets, eOutputLogic, eCongigurableModule,
+            eSetVFunction, eCalcProcStatistics, eOscGBeKStatistic, eOscSettings, eOscAnalogsSettings,
+            eMeasTransClass, eOscClc, eSetpointRegsError, eIndexAddressesASDU, eDelPrepare, eHMI, eHMIEditor,
+            ePhasorDiagram, eTransferFunctions, eAlarmsFunctions, eAlarmsGroups, eConnectionVersion,
+            eCounters1, eSvSensors, eDlgSettings, eProtPar, ePassOsc, eASUSetup, eRecordsControl,
+            eCommandsControl, eASU, eErrors, eGroups, eSetpointSource, eLampDescattor, eCountersc,
+            eReserveCountersc, eIncoherenceCounter, eOutOfCommisionCharachteristics, eOutputSignals,
+            eDiscrets, eFavoriteForms, ePhasorSynchronizer, ePhasorSynchronizerTransduser,
+            ePhasorSynchronizerTuning, eSystemParameters, eMainConfigOptions, eAccessItems, eFirsmwareUpdate,
+            eEventRecords, eE1Measurand, eAccess61850
         }
 
         /// <summary>
