@@ -1,0 +1,210 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.IsolatedStorage;
+using System.Linq;
+using System.Reflection;
+using Ionic.Zip;
+using Melrevio.Common;
+using Melrevio.Common.ZIP;
+using Melrevio.Licensing;
+using Melrevio.UUtils;
+using Xunit;
+
+namespace Melrevio.Tests
+{
+    /// <summary>
+    /// Melrevio.Common (008, 027, 032) and Melrevio.UUtils (021).
+    /// </summary>
+    public class CommonTests : IDisposable
+    {
+        private readonly string dir = Path.Combine(Path.GetTempPath(), "CommonTests_" + Guid.NewGuid().ToString("N"));
+
+        public CommonTests() { Directory.CreateDirectory(dir); }
+
+        public void Dispose() { Directory.Delete(dir, true); }
+
+        [Fact]
+        public void IniReaderKeepsValuesAndCommentsThroughSaveAndLoad()
+        {
+            var file = Path.Combine(dir, "a.ini");
+            File.WriteAllLines(file, new[] { "# before section", "[Main] # right of section", "; before key", "Port=502", "Name=Term 1", "[Other]", "Ratio=1.5", "# at end" });
+
+            var ini = new XmlINIReader(file, false);
+            Assert.True(ini.IsLoad);
+            Assert.Equal(502, ini.ReadInt("Main", "Port", 0));
+            Assert.Equal("Term 1", ini.ReadString("Main", "Name", ""));
+            Assert.Equal("dflt", ini.ReadString("Main", "Missing", "dflt"));
+            Assert.True(ini.WriteInt("Other", "Count", 7, true));
+            Assert.False(ini.WriteInt("Nope", "Count", 7, false));
+
+            var copy = Path.Combine(dir, "b.ini");
+            ini.SaveIni(copy);
+            var text = File.ReadAllText(copy);
+            Assert.Contains("# before section", text);
+            Assert.Contains("# right of section", text);
+            Assert.Contains("; before key", text);
+            Assert.Contains("# at end", text);
+
+            var again = new XmlINIReader(copy, false);
+            Assert.Equal(502, again.ReadInt("Main", "Port", 0));
+            Assert.Equal(7, again.ReadInt("Other", "Count", 0));
+            Assert.Equal(1.5, again.ReadDouble("Other", "Ratio", 0), 3);
+        }
+
+        [Fact]
+        public void IniReaderRefusesMissingFile()
+        {
+            Assert.Throws<FileNotFoundException>(() => new XmlINIReader(Path.Combine(dir, "none.ini"), false));
+        }
+
+        [Fact]
+        public void ZipPackerPacksFilesAtArchiveRoot()
+        {
+            var src = Directory.CreateDirectory(Path.Combine(dir, "src")).FullName;
+            File.WriteAllText(Path.Combine(src, "one.txt"), "first file");
+            File.WriteAllText(Path.Combine(src, "two.txt"), "second file");
+            var zip = Path.Combine(dir, "out.zip");
+
+            using (var packer = new ZipPacker(zip))
+                packer.AddFiles(Directory.GetFiles(src)).Zip();
+
+            using (var archive = ZipFile.Read(zip))
+            {
+                Assert.Equal(new[] { "one.txt", "two.txt" }, archive.Entries.Select(e => e.FileName).OrderBy(x => x));
+                var outDir = Path.Combine(dir, "unpacked");
+                archive.ExtractAll(outDir);
+                Assert.Equal("second file", File.ReadAllText(Path.Combine(outDir, "two.txt")));
+            }
+        }
+
+        [Fact]
+        public void HiddenStorageRoundTripThroughIsolatedStorage()
+        {
+            using (var store = IsolatedStorageFile.GetUserStoreForAssembly())
+            {
+                var sub = store.GetDirByLevel(1, HiddenStorage.HStorageOpenMode.CreateDirAndOpen);
+                Assert.False(string.IsNullOrEmpty(sub));
+                var name = Path.Combine(sub, "CommonTests_" + Guid.NewGuid().ToString("N") + ".dat");
+                try
+                {
+                    store.WriteText(name, "запись 1");
+                    Assert.Equal("запись 1", store.ReadText(name));
+                    Assert.Contains(name, store.GetFileNamesByLevel(1, "CommonTests_*.dat"));
+                }
+                finally
+                {
+                    store.DeleteFile(name.TrimStart('/', '\\'));
+                }
+            }
+        }
+
+        [Fact]
+        public void LicenceChecksRefuseWithoutAKey()
+        {
+            // no key: the signed-licence parser gives nothing, and no paid edition is granted
+            Assert.Equal(string.Empty, LicenseCollector.ParseLicence("not a licence"));
+            Assert.Equal(string.Empty, LicenseCollector.ParseLicence(CryptographyHelper.Encrypt("payload#sign#00ff")));
+            Assert.Equal(CzgGeneratorLicense.Free, LicenseCollector.GetLicenseByFuncCode());
+
+            var missing = Path.Combine(dir, "License.lic");
+            Assert.False(CryptographyHelper.IsVerifyProgram(missing, DalbezaProgram.CZGGen));
+            Assert.Equal(DalbezaProgram.None, CryptographyHelper.GetProgrammsAllows(missing));
+            var info = LicenseInfo.Parse(missing);
+            Assert.False(info.LicenseFileExist);
+            Assert.False(info.AllowLogicEditor);
+
+            // a file that is not an encrypted licence is refused with LicenseException
+            File.WriteAllText(missing, "plain text");
+            Assert.Throws<LicenseException>(() => CryptographyHelper.IsVerifyProgram(missing, DalbezaProgram.ARM));
+        }
+
+        [Fact]
+        public void ProgramRightsArePackedFourBitsPerProgram()
+        {
+            var record = CryptographyHelper.AddProgramToRightsRecord(0, DalbezaProgram.LogicEditor, (int)LogicEditorRight.LogicSim);
+            record = CryptographyHelper.AddProgramToRightsRecord(record, DalbezaProgram.CZGGen, (int)CzgGeneratorRights.Unlimited);
+            Assert.Equal(0x23, record);
+            Assert.Equal((int)LogicEditorRight.LogicSim, CryptographyHelper.GetProgramRights(record, DalbezaProgram.LogicEditor));
+            Assert.Equal((int)CzgGeneratorRights.Unlimited, CryptographyHelper.GetProgramRights(record, DalbezaProgram.CZGGen));
+            Assert.Equal(0, CryptographyHelper.GetProgramRights(record, DalbezaProgram.ARM));
+        }
+
+        [Fact]
+        public void SettingsTextEncryptionRoundTrip()
+        {
+            var hex = CryptographyHelper.Encrypt("password 1");
+            Assert.NotEqual("password 1", hex);
+            Assert.Matches("^[0-9A-F]+( [0-9A-F]+)*$", hex);
+            Assert.Equal("password 1", CryptographyHelper.Decrypt(hex));
+        }
+
+        [Fact]
+        public void FileSystemFilterMatchesExtensionsAndRefusesPlainFilesForAnEncoding()
+        {
+            var file = Path.Combine(dir, "cfg.CZG");
+            File.WriteAllText(file, "not encrypted");
+            var filter = new FileSystemFilter { Extentions = new List<string> { ".czg" } };
+            Assert.True(filter.MatchFile(file));
+            Assert.False(filter.MatchFile(Path.Combine(dir, "cfg.txt")));
+
+            filter.Encoding = "4";
+            Assert.False(filter.MatchFile(file));
+            Assert.True(filter.MatchFile(file, true));
+        }
+
+        [Fact]
+        public void EverySharedResourceStringIsInTheResx()
+        {
+            var props = typeof(Melrevio.Common.Properties.Resources)
+                .GetProperties(BindingFlags.Public | BindingFlags.Static)
+                .Where(p => p.PropertyType == typeof(string)).ToList();
+            Assert.True(props.Count > 600);
+            Assert.All(props, p => Assert.False(string.IsNullOrEmpty((string)p.GetValue(null)), p.Name));
+            Assert.Equal("OK", Melrevio.Common.Properties.Resources.ButtonText_Ok);
+            // format strings take the arguments their callers pass
+            Assert.Equal("File copy error: b.txt", string.Format("[{0}]: " + Melrevio.Common.Properties.Resources.GateFileManager_ExecuteCopy___6, "Copy", "b.txt").Substring(8));
+        }
+
+        [Fact]
+        public void TestGroupNamesRoundTrip()
+        {
+            foreach (TestGroupEnum g in Enum.GetValues(typeof(TestGroupEnum)))
+                Assert.Equal(g, SybenorEnum.GetTestGroupType(SybenorEnum.GetTestGroupName(g)));
+        }
+
+        [Fact]
+        public void CommonParametersShareOneValueUnderTheCallersNames()
+        {
+            var old = ResourceHelper.GetParameter(CommonParamType.Language);
+            try
+            {
+                ResourceHelper.SetParameter(CommonParamType.cultureName, "ru");
+                Assert.Equal("ru", ResourceHelper.GetParameter(CommonParamType.LanguageType));
+                Assert.Equal("ru", ResourceHelper.GetParameter(CommonParamType.Language));
+                ResourceHelper.SetParameter(CommonParamType.DBFileName, "x.mdb");
+                Assert.Equal("x.mdb", ResourceHelper.GetParameter(CommonParamType.DataBasePath));
+                Assert.Throws<ArgumentOutOfRangeException>(() => ResourceHelper.GetParameter(CommonParamType.All));
+            }
+            finally
+            {
+                ResourceHelper.SetParameter(CommonParamType.Language, old);
+            }
+        }
+
+        [Fact]
+        public void DeclensionFollowsRussianNumberRules()
+        {
+            string F(int n) => ResourceHelper.GetDeclension(n, "день", "дня", "дней");
+            Assert.Equal(new[] { "день", "дня", "дней", "дней", "день", "дня", "дней" }, new[] { 1, 3, 5, 11, 21, 22, 112 }.Select(F));
+        }
+
+        [Fact]
+        public void ZeroBasedTerminalStringsRoundTrip()
+        {
+            var bytes = EncodingHelper.GetZeroBazedByteArrayFromString("ABC");
+            Assert.Equal(0, bytes.Last());
+            Assert.Equal("ABC", EncodingHelper.GetStringFromZeroBasedByteArray(bytes, 0));
+        }
+    }
+}
