@@ -32,7 +32,7 @@ namespace Melrevio.IEC103.IO.Iec60870Part5
 			{
 				throw new ArgumentException("Конфликт значений аргументов.");
 			}
-			else if (Type != FrameFT12Type.Auto && (Function == SecondaryFunction.E5 || Function == SecondaryFunction.A2))
+			else if (Type != FrameFT12Type.SingleSign && (Function == SecondaryFunction.E5 || Function == SecondaryFunction.A2))
 			{
 				throw new ArgumentException("Конфликт значений аргументов.");
 			}

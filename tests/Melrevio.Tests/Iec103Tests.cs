@@ -1,0 +1,194 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using Melrevio.IEC103.IO.AuxClasses;
+using Melrevio.IEC103.IO.Iec60870Part5;
+using Melrevio.IEC103.IO.Iec60870Part5.IO;
+using Melrevio.IEC103.IO.Iec60870Part5.Protocol103;
+using Xunit;
+
+namespace Melrevio.Tests
+{
+    /// <summary>002 Melrevio.IEC103.IO: FT1.2 frames and ASDUs through the master stack, and its checks.</summary>
+    public class Iec103Tests
+    {
+        /// <summary>Test double of the port: records what is sent and answers with queued station replies.</summary>
+        private class FakeLine : ISerialIO
+        {
+            public readonly List<byte[]> Sent = new List<byte[]>();
+            private readonly Queue<byte> _in = new Queue<byte>();
+
+            public float TimeoutRate { get; set; }
+            public bool isOpen { get { return true; } }
+
+            public void Reply(params byte[] frame) { foreach (var b in frame) _in.Enqueue(b); }
+            public void Send(IList<byte> buffer) { Sent.Add(buffer.ToArray()); }
+
+            public byte[] Receive(int count)
+            {
+                if (_in.Count < count) throw new TimeoutException();
+                return Enumerable.Range(0, count).Select(i => _in.Dequeue()).ToArray();
+            }
+
+            public byte Receive()
+            {
+                if (_in.Count == 0) throw new TimeoutException();
+                return _in.Dequeue();
+            }
+        }
+
+        private static byte Sum(IEnumerable<byte> bytes) { return (byte)bytes.Sum(b => b); }
+
+        /// <summary>Fixed secondary frame: 10 C A CS 16.</summary>
+        private static byte[] Fixed(byte control, byte address)
+        {
+            return new byte[] { 0x10, control, address, (byte)(control + address), 0x16 };
+        }
+
+        /// <summary>Variable secondary frame: 68 L L 68 C A data CS 16.</summary>
+        private static byte[] Variable(byte control, byte address, byte[] data)
+        {
+            var body = new[] { control, address }.Concat(data).ToArray();
+            return new byte[] { 0x68, (byte)body.Length, (byte)body.Length, 0x68 }
+                .Concat(body).Concat(new[] { Sum(body), (byte)0x16 }).ToArray();
+        }
+
+        private static ApplicationLayer Master(FakeLine line)
+        {
+            return new ApplicationLayer { SerialIO = line, Address = 1 };
+        }
+
+        [Fact]
+        public void GeneralInterrogationFrameAndTerminationAsduRoundTrip()
+        {
+            var line = new FakeLine();
+            var master = Master(line);
+
+            // Send: general interrogation, scan number 5; the station confirms.
+            line.Reply(Fixed(0x00, 1));
+            Assert.True(master.SendAsdu(new AsduOfGeneralInterrogation { Address = 1, InfoId = 5 }));
+            // 68 09 09 68, C = PRM|FCV|SEND/CONFIRM (0x53), A = 1, ASDU 07 81 09 01 FF 00 05, CS, 16.
+            Assert.Equal(new byte[] { 0x68, 0x09, 0x09, 0x68, 0x53, 0x01, 0x07, 0x81, 0x09, 0x01, 0xFF, 0x00, 0x05, 0xEA, 0x16 },
+                line.Sent[0]);
+
+            // Receive: termination of general interrogation, encoded by the stack's own ASDU writer.
+            var raw = new RawAlterableAsdu { RawType = 8, RawStructure = 0x81, CauseOfTransmission = 10, Address = 1, Fun = 255, Inf = 0 };
+            raw.BinaryContent.Add(5);
+            line.Reply(Variable(0x08, 1, raw.GetBytes()));
+            PermanentAsdu got = null;
+            master.AsduReceived += (s, e) => got = e.Asdu;
+            // Stopped by the count of one, not by the station running out of data.
+            Assert.False(master.DoReceivingAsdu(1));
+
+            // Class 1 poll: 10 7A 01 7B 16 (FCB toggled since the first frame).
+            Assert.Equal(new byte[] { 0x10, 0x7A, 0x01, 0x7B, 0x16 }, line.Sent[1]);
+            var term = Assert.IsType<AsduOfGeneralInterrogTermination>(got);
+            Assert.Equal(5, term.ScanNumber);
+            Assert.Equal(CauseOfTransmToMonitor.TerminationOfGeneralInterrog, term.CauseOfTransmission);
+        }
+
+        [Fact]
+        public void ResetIsConfirmedByPositiveAckOrE5()
+        {
+            var line = new FakeLine();
+            var master = Master(line);
+            line.Reply(Fixed(0x00, 1));
+            Assert.True(master.Reset(false));
+            Assert.Equal(new byte[] { 0x10, 0x40, 0x01, 0x41, 0x16 }, line.Sent[0]);
+            line.Reply(0xE5);
+            Assert.True(master.Reset(true));
+            // Negative acknowledgement: not a confirmed reset.
+            line.Reply(Fixed(0x01, 1));
+            Assert.False(master.Reset(true));
+        }
+
+        [Theory]
+        [InlineData(0, "контрольной суммой")]   // checksum off by one
+        [InlineData(1, "маркером начала")]      // second L differs from the first
+        [InlineData(2, "адресом")]              // reply from another station
+        [InlineData(3, "маркером конца")]       // no 0x16 at the end
+        public void BrokenReplyFramesAreRejectedAfterEveryRetry(int fault, string message)
+        {
+            var line = new FakeLine();
+            var link = new TransportLayer { SerialIO = line, Address = 1, RetryCount = 2, TimeoutAfterError = 0 };
+            for (var i = 0; i < link.RetryCount; i++)
+            {
+                var frame = Variable(0x08, 1, new byte[] { 0x08, 0x81, 0x0A, 0x01, 0xFF, 0x00, 0x05 });
+                if (fault == 0) frame[frame.Length - 2]++;
+                if (fault == 1) frame[2]++;
+                if (fault == 2) { frame[5] = 2; frame[frame.Length - 2]++; }
+                if (fault == 3) frame[frame.Length - 1] = 0x17;
+                line.Reply(frame);
+            }
+            var ex = Assert.Throws<InvalidFrameException>(() =>
+                link.DoSession(new PrimaryFrameFT12(FrameFT12Type.Auto, PrimaryFunction.QueryDataClass1, null, false)));
+            Assert.Contains(message, ex.Message);
+            Assert.Equal(2, line.Sent.Count);
+            // A retry repeats the same frame, FCB included.
+            Assert.Equal(line.Sent[0], line.Sent[1]);
+            Assert.True(link.LastError);
+        }
+
+        [Fact]
+        public void ReplyWithFunctionNotAllowedForTheRequestIsRejected()
+        {
+            var line = new FakeLine();
+            var link = new TransportLayer { SerialIO = line, Address = 1 };
+            // Line status (11) is no answer to a class 2 poll.
+            line.Reply(Fixed(0x0B, 1));
+            var ex = Assert.Throws<InvalidFrameException>(() =>
+                link.DoSession(new PrimaryFrameFT12(FrameFT12Type.Auto, PrimaryFunction.QueryDataClass2, null, false)));
+            Assert.Contains("запрещенной функцией", ex.Message);
+        }
+
+        [Fact]
+        public void QueriesAndResetCannotBeBroadcast()
+        {
+            Assert.Throws<ArgumentException>(() => new PrimaryFrameFT12(FrameFT12Type.Auto, PrimaryFunction.Reset, null, true));
+            Assert.Throws<ArgumentException>(() => new PrimaryFrameFT12(FrameFT12Type.Auto, PrimaryFunction.QueryDataClass1, null, true));
+            Assert.True(new PrimaryFrameFT12(FrameFT12Type.Auto, PrimaryFunction.BroadcastUserData, new byte[] { 1 }, true).Broadcast);
+        }
+
+        [Theory]
+        [InlineData(1, false)]
+        [InlineData(2, true)]
+        public void TimeTaggedMessageTakesOnlyOnOrOffAsDpi(byte dpi, bool on)
+        {
+            // Type 1: header, DPI, four-octet time, supplementary information.
+            var asdu = (AsduOfTimeTaggedMessage)IEC103BitConverter.ToAsdu(
+                new byte[] { 0x01, 0x81, 0x01, 0x01, 0xA0, 0x10, dpi, 0x10, 0x27, 0x05, 0x0A, 0x00 });
+            Assert.Equal(on, asdu.Value);
+        }
+
+        [Fact]
+        public void TimeTaggedMessageWithTransientDpiIsRefused()
+        {
+            Assert.Throws<InvalidAsduException>(() => new AsduOfTimeTaggedMessage(
+                new byte[] { 0x01, 0x81, 0x01, 0x01, 0xA0, 0x10, 0x03, 0x10, 0x27, 0x05, 0x0A, 0x00 }));
+        }
+
+        [Fact]
+        public void TagCountMustMatchTheLengthOfTransmittedTags()
+        {
+            // Type 29, two tags announced but only one present.
+            var bytes = new byte[] { 0x1D, 0x81, 0x1F, 0x01, 0xB2, 0x00, 0x01, 0x00, 0x02, 0x00, 0x00, 0xA0, 0x10, 0x02 };
+            Assert.Throws<InvalidAsduException>(() => new AsduOfTransmissionOfTags(bytes));
+            // The converter does not throw: it hands the block on untyped.
+            Assert.IsType<UnknownPermanentAsdu>(IEC103BitConverter.ToAsdu(bytes));
+            bytes[8] = 1;
+            var tags = Assert.IsType<AsduOfTransmissionOfTags>(IEC103BitConverter.ToAsdu(bytes));
+            Assert.True(tags.Items[0].Value);
+        }
+
+        [Fact]
+        public void AddressBytesCompareFromAnOffsetWithinRange()
+        {
+            var ip = IPAddress.Parse("10.0.0.7");
+            Assert.True(AuxIPAddress.Equals(ip, new byte[] { 0xFF, 10, 0, 0, 7 }, 1));
+            Assert.False(AuxIPAddress.Equals(ip, new byte[] { 0xFF, 10, 0, 0, 8 }, 1));
+            // The range would run past the end: not equal, no exception.
+            Assert.False(AuxIPAddress.Equals(ip, new byte[] { 0xFF, 10, 0, 0 }, 1));
+        }
+    }
+}
