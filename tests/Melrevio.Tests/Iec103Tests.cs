@@ -1,11 +1,16 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.IO;
 using System.Net;
+using System.Xml.Serialization;
 using Melrevio.IEC103.IO.AuxClasses;
 using Melrevio.IEC103.IO.Iec60870Part5;
 using Melrevio.IEC103.IO.Iec60870Part5.IO;
 using Melrevio.IEC103.IO.Iec60870Part5.Protocol103;
+using Melrevio.IEC103.IO.Iec60870Part5.Protocol103.Sybenor;
+using Pelvivik.Oscill.Business;
+using Pelvivik.Oscill.Parser.Comtrade;
 using Xunit;
 
 namespace Melrevio.Tests
@@ -14,7 +19,7 @@ namespace Melrevio.Tests
     public class Iec103Tests
     {
         /// <summary>Test double of the port: records what is sent and answers with queued station replies.</summary>
-        private class FakeLine : ISerialIO
+        internal class FakeLine : ISerialIO
         {
             public readonly List<byte[]> Sent = new List<byte[]>();
             private readonly Queue<byte> _in = new Queue<byte>();
@@ -41,20 +46,20 @@ namespace Melrevio.Tests
         private static byte Sum(IEnumerable<byte> bytes) { return (byte)bytes.Sum(b => b); }
 
         /// <summary>Fixed secondary frame: 10 C A CS 16.</summary>
-        private static byte[] Fixed(byte control, byte address)
+        internal static byte[] Fixed(byte control, byte address)
         {
             return new byte[] { 0x10, control, address, (byte)(control + address), 0x16 };
         }
 
         /// <summary>Variable secondary frame: 68 L L 68 C A data CS 16.</summary>
-        private static byte[] Variable(byte control, byte address, byte[] data)
+        internal static byte[] Variable(byte control, byte address, byte[] data)
         {
             var body = new[] { control, address }.Concat(data).ToArray();
             return new byte[] { 0x68, (byte)body.Length, (byte)body.Length, 0x68 }
                 .Concat(body).Concat(new[] { Sum(body), (byte)0x16 }).ToArray();
         }
 
-        private static ApplicationLayer Master(FakeLine line)
+        internal static ApplicationLayer Master(FakeLine line)
         {
             return new ApplicationLayer { SerialIO = line, Address = 1 };
         }
@@ -86,6 +91,80 @@ namespace Melrevio.Tests
             var term = Assert.IsType<AsduOfGeneralInterrogTermination>(got);
             Assert.Equal(5, term.ScanNumber);
             Assert.Equal(CauseOfTransmToMonitor.TerminationOfGeneralInterrog, term.CauseOfTransmission);
+        }
+
+        /// <summary>Station side of a file transfer (ASDU 120..125, Sybenor file numbers), replies in the order the master asks.</summary>
+        internal static void ServeFile(FakeLine line, FileNumber file, byte[] content, int extraInLastSegment = 0)
+        {
+            byte lo = (byte)file, hi = (byte)((ushort)file >> 8);
+            Func<byte, byte[], byte[]> asdu = (type, body) =>
+                Variable(0x08, 1, new byte[] { type, 0x01, 0x71, 0x01, 0x00, 0x00, lo, hi }.Concat(body).ToArray());
+            var len = content.Length;
+            line.Reply(Fixed(0x00, 1));                                                              // select: confirmed
+            line.Reply(asdu(120, new byte[] { (byte)len, (byte)(len >> 8), (byte)(len >> 16), 0 }));  // file ready
+            line.Reply(Fixed(0x00, 1));                                                              // call file
+            line.Reply(asdu(121, new byte[] { 1, (byte)len, (byte)(len >> 8), (byte)(len >> 16), 0 }));
+            line.Reply(Fixed(0x00, 1));                                                              // call section
+            for (var i = 0; i < len; i += 200)
+            {
+                var part = content.Skip(i).Take(200).ToList();
+                if (i + 200 >= len) part.AddRange(new byte[extraInLastSegment]);
+                line.Reply(asdu(125, new byte[] { 1, (byte)part.Count }.Concat(part).ToArray()));   // segment
+            }
+            line.Reply(asdu(123, new byte[] { 1, 1 }));                                              // last section
+            line.Reply(Fixed(0x00, 1));                                                              // ack confirmed
+        }
+
+        [Fact]
+        public void FileIsLoadedFromTheTerminalInSegments()
+        {
+            var line = new FakeLine();
+            var content = Enumerable.Range(0, 450).Select(i => (byte)(i * 7)).ToArray();
+            ServeFile(line, FileNumber.ConfigDcf, content);
+            Assert.Equal(content, Helper.LoadFile(FileNumber.ConfigDcf, Master(line), null));
+            // The last frame acknowledges the received file (ASDU 124, file 0x8001, section 1, 1 = received).
+            Assert.Equal(new byte[] { 124, 0x01, 0x71, 0x01, 0x00, 0x00, 0x01, 0x80, 1, 1 }, line.Sent.Last().Skip(6).Take(10));
+        }
+
+        [Fact]
+        public void MoreDataThanDeclaredAbortsTheFileWithNegativeAck()
+        {
+            var line = new FakeLine();
+            ServeFile(line, FileNumber.ConfigDcf, new byte[] { 1, 2, 3 }, extraInLastSegment: 1);
+            line.Reply(Fixed(0x00, 1));                                                              // negative ack confirmed
+            var ex = Assert.Throws<FileException>(() => Helper.LoadFile(FileNumber.ConfigDcf, Master(line), null));
+            Assert.Contains("больше данных", ex.Message);
+            // ASDU 124 with 2 = failed transfer.
+            Assert.Contains(line.Sent, f => f.Length > 15 && f[6] == 124 && f[15] == 2);
+        }
+
+        [Fact]
+        public void OscillogramConvertsToComtrade99AndSurvivesXml()
+        {
+            var osc = new Oscillogram { Number = 3, DateTime = new DateTime(2026, 3, 1), TriggerTime = TimeSpan.FromHours(10), PointsCount = 4, IntervalMicroseconds = 1000 };
+            var ch = new Oscillogram.AnalogChannel { Number = 1, RatedPrimaryValue = 1000, RatedSecondaryValue = 5, ReferenceFactor = 0.5f };
+            foreach (short p in new short[] { 0, 100, -100, 50 }) ch.RawPoints.Add(p);
+            osc.AnalogChannels.Add(ch);
+            // Sparse discrete points: the value is held forward and the leading gap takes the first one.
+            osc.DiscretePoints.Add(new Oscillogram.DiscretePoint { Fun = 160, Inf = 84, Offset = 1, Value = true });
+            osc.DiscretePoints.Add(new Oscillogram.DiscretePoint { Fun = 160, Inf = 84, Offset = 3, Value = false });
+
+            var c = Helper.ConvertToComtradeOscillogram(osc, "ПС-1", 7,
+                new[] { new AnalogChannelInfo { Name = "Ia", Phase = "A", CurcuitComponent = "", UnitSecondary = "A" } },
+                new[] { new DiscreteChannelInfo { Fun = 160, Inf = 84, Name = "Пуск" } }, 0.5f);
+            Assert.Equal(200, ((AnalogChannelConfig)c.ChannelConfigs[0]).Primary);
+            Assert.Equal("Пуск", c.ChannelConfigs[1].ID);
+            Assert.Equal(1000.0, c.ChannelData[0].Rate);
+            Assert.Equal(new short[] { 1, 1, 1, 0 }, c.ChannelData[0].Channels[1].Values);
+            Assert.Equal(new DateTime(2026, 3, 1, 9, 59, 59, 500), c.StartTime);
+
+            var xml = new XmlSerializer(typeof(Comtrade99Oscillogram), c.OverridenTypes);
+            var text = new StringWriter();
+            xml.Serialize(text, c);
+            var back = (Comtrade99Oscillogram)xml.Deserialize(new StringReader(text.ToString()));
+            Assert.Equal(new short[] { 0, 100, -100, 50 }, back.ChannelData[0].Channels[0].Values);
+            Assert.Equal("ПС-1", back.StationName);
+            Assert.Equal(c.TriggerTime, back.TriggerTime);
         }
 
         [Fact]
