@@ -40,6 +40,39 @@ namespace HFTUIClasses.Controls
         }
         #endregion
     
+        #region IUpdatable
+        /// <summary>
+        /// Shows the LocalDataModel info, which every handler edits; reading from and writing to
+        /// the terminal is offered only while it is online.
+        /// </summary>
+        public void UpdateView()
+        {
+            var inf = Terminal.LocalDataModel.Settings.HftInfo;
+            tbObjectName.Text = inf.ObjectName;
+            tbLineName.Text = inf.LineName;
+            tbSerialNum.Text = inf.FactoryNumber;
+            var ver = (inf.SwVersion ?? string.Empty).Split('.');
+            tbMajorVer.Text = ver[0];
+            tbMinorVer.Text = ver.Length > 1 ? ver[1] : string.Empty;
+            tbManufacMonth.Text = inf.ManufactureDate.Month.ToString("00");
+            tbManufacYear.Text = inf.ManufactureDate.Year.ToString("0000");
+            tbStartDay.Text = inf.WorkDate.Day.ToString("00");
+            tbStartMonth.Text = inf.WorkDate.Month.ToString("00");
+            tbStartYear.Text = inf.WorkDate.Year.ToString("0000");
+            tbLastUpdateDay.Text = inf.LastUpdateDate.Day.ToString("00");
+            tbLastUpdateMonth.Text = inf.LastUpdateDate.Month.ToString("00");
+            tbLastUpdateYear.Text = inf.LastUpdateDate.Year.ToString("0000");
+            tbLastChangeDay.Text = inf.LastChangeParamDate.Day.ToString("00");
+            tbLastChangeMonth.Text = inf.LastChangeParamDate.Month.ToString("00");
+            tbLastChangeYear.Text = inf.LastChangeParamDate.Year.ToString("0000");
+            tbComplectness.Text = inf.Complectness;
+            tbPurpose.Text = inf.FuncPurpose;
+            tbInterface.Text = inf.Intereface;
+            tbManufacturer.Text = inf.Manufacturer;
+            btnReadFromTerminal.Enabled = btnWriteToTerminal.Enabled = Terminal.IsOnline;
+        }
+        #endregion
+
         #region Sending snapshot
         /// <summary>
         /// Notifies the single subscriber, if any, after each committed edit.

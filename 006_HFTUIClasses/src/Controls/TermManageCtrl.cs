@@ -75,6 +75,22 @@ namespace HFTUIClasses.Controls
         {
             base.Dispose();
         } 
+        /// <summary>
+        /// Commands need a live device, so the control is enabled only online. The AC mode list
+        /// follows the remote device; the stored mode is selected with the handler detached, so a
+        /// refresh does not write it back.
+        /// </summary>
+        public void UpdateView()
+        {
+            Enabled = Terminal != null && Terminal.IsOnline;
+            if (Terminal == null) return;
+            ddlACMode.SelectedValueChanged -= ddlACMode_SelectedValueChanged;
+            ddlACMode.Items.Clear();
+            var modes = ControlEnums.ACWorkModeStateDatasources.FirstOrDefault(MatchesRemoteDevice).Value;
+            modes?.ForEach(x => ddlACMode.Items.Add(new RadListDataItem(x.Value, x.Key)));
+            ddlACMode.SelectedValue = Terminal.DataModel.Settings.HftParameters.ACWorkMode;
+            ddlACMode.SelectedValueChanged += ddlACMode_SelectedValueChanged;
+        }
         #endregion
 
         #region Event Handlers
@@ -84,47 +100,47 @@ namespace HFTUIClasses.Controls
             // Only the local reset asks for confirmation; any answer other than Yes leaves the
             // command unsent.
             if (DialogService.ShowConfirmation(this, Resources.TermRestartConfirmation) != DialogResult.Yes) return;
-                Terminal.CommandManager.RemoteControl(ControlEnums.ControlCommands.ResetControlMicro, CmdUpdateCallBack);
+                Terminal.CommandManager.RemoteControl(ControlEnums.ControlCommands.Reset, CmdUpdateCallBack);
         }
 
         private void btnLocalStart_Click(object sender, EventArgs e)
         {
-            Terminal.CommandManager.RemoteControl(ControlEnums.ControlCommands.StartPARD0, CmdUpdateCallBack);
+            Terminal.CommandManager.RemoteControl(ControlEnums.ControlCommands.Start, CmdUpdateCallBack);
         }
 
         private void btnLocalManipStart_Click(object sender, EventArgs e)
         {
-            Terminal.CommandManager.RemoteControl(ControlEnums.ControlCommands.ManipPARD0, CmdUpdateCallBack);
+            Terminal.CommandManager.RemoteControl(ControlEnums.ControlCommands.ManipStart, CmdUpdateCallBack);
         }
 
         private void btnRemoteReset1_Click(object sender, EventArgs e)
         {
-            Terminal.CommandManager.RemoteControl(ControlEnums.ControlCommands.ResetPA1CCD1AntDrv1, CmdUpdateCallBack);
+            Terminal.CommandManager.RemoteControl(ControlEnums.ControlCommands.Reset1, CmdUpdateCallBack);
         }
 
         private void btnRemoteReset2_Click(object sender, EventArgs e)
         {
-            Terminal.CommandManager.RemoteControl(ControlEnums.ControlCommands.ResetPA2CCD2AntDrv2, CmdUpdateCallBack);
+            Terminal.CommandManager.RemoteControl(ControlEnums.ControlCommands.Reset2, CmdUpdateCallBack);
         }
 
         private void btnRemoteStart1_Click(object sender, EventArgs e)
         {
-            Terminal.CommandManager.RemoteControl(ControlEnums.ControlCommands.StartPA1CCD1AntDrv1, CmdUpdateCallBack);
+            Terminal.CommandManager.RemoteControl(ControlEnums.ControlCommands.Start1, CmdUpdateCallBack);
         }
 
         private void btnRemoteStart2_Click(object sender, EventArgs e)
         {
-            Terminal.CommandManager.RemoteControl(ControlEnums.ControlCommands.StartPA2CCD2AntDrv2, CmdUpdateCallBack);
+            Terminal.CommandManager.RemoteControl(ControlEnums.ControlCommands.Start2, CmdUpdateCallBack);
         }
 
         private void btnRemoteManipStart1_Click(object sender, EventArgs e)
         {
-            Terminal.CommandManager.RemoteControl(ControlEnums.ControlCommands.ManipPARD1AntDrv1, CmdUpdateCallBack);
+            Terminal.CommandManager.RemoteControl(ControlEnums.ControlCommands.ManipStart1, CmdUpdateCallBack);
         }
 
         private void btnRemoteManipStart2_Click(object sender, EventArgs e)
         {
-            Terminal.CommandManager.RemoteControl(ControlEnums.ControlCommands.ManipPARD2AntDrv2, CmdUpdateCallBack);
+            Terminal.CommandManager.RemoteControl(ControlEnums.ControlCommands.ManipStart2, CmdUpdateCallBack);
         }
 
         void CmdUpdateCallBack(HFTModbusCommand cmd, bool res)

@@ -7,7 +7,7 @@ using MementoMaster.Classes;
 using Telerik.WinControls.UI;
 using ToolsAndServices;
 using HFTUIClasses.Classes;
-using HFTProtocols.Enums;
+using static HFTProtocols.Enums;
 using HFTUIClasses.Forms;
 
 namespace HFTUIClasses.Controls
@@ -218,17 +218,17 @@ namespace HFTUIClasses.Controls
 
             // Editing requires a Supervisor or Service role in Storage or Diagnostics mode.
             // Offline mode allows editing for any role and mode.
-            Enabled = (new List<UserRoles> { UserRoles.Supervisor, UserRoles.Service }.Contains(Terminal.AutorizedRole) &&
-                       new List<StateEnums.WorkModeTypes> { StateEnums.WorkModeTypes.Storage, StateEnums.WorkModeTypes.Diagnostics }.Contains(Terminal.States.WorkMode)) || Terminal.IsOffline;
+            Enabled = (new List<UserRoles> { UserRoles.admin, UserRoles.relay_engineer }.Contains(Terminal.AutorizedRole) &&
+                       new List<StateEnums.WorkModeTypes> { StateEnums.WorkModeTypes.TestTransmitter, StateEnums.WorkModeTypes.Disabled }.Contains(Terminal.States.WorkMode)) || Terminal.IsOffline;
             // Beyond the control-wide rule, these four groups are editable only in Diagnostics
             // mode or offline.
             gbProtect.Enabled = gbCommonParams.Enabled = 
-                gbSignalization.Enabled = gbACParams.Enabled = (Terminal.States.WorkMode == StateEnums.WorkModeTypes.Diagnostics) || Terminal.IsOffline;
+                gbSignalization.Enabled = gbACParams.Enabled = (Terminal.States.WorkMode == StateEnums.WorkModeTypes.Disabled) || Terminal.IsOffline;
             // Attenuator and output-level settings are editable in Diagnostics or Storage mode, or
             // offline.
-            gbSettings.Enabled = (Terminal.States.WorkMode == StateEnums.WorkModeTypes.Diagnostics || Terminal.States.WorkMode == StateEnums.WorkModeTypes.Storage) || Terminal.IsOffline;
+            gbSettings.Enabled = (Terminal.States.WorkMode == StateEnums.WorkModeTypes.Disabled || Terminal.States.WorkMode == StateEnums.WorkModeTypes.TestTransmitter) || Terminal.IsOffline;
             // Output correction is editable only in Storage mode or offline.
-            gbCorrection.Enabled = (Terminal.States.WorkMode == StateEnums.WorkModeTypes.Storage) || Terminal.IsOffline;
+            gbCorrection.Enabled = (Terminal.States.WorkMode == StateEnums.WorkModeTypes.TestTransmitter) || Terminal.IsOffline;
             #endregion
         }
 
@@ -430,7 +430,7 @@ namespace HFTUIClasses.Controls
         /// </summary>
         private void UpdateACParams()
         {
-            gbACParams.Visible = settings.RemoteDevice != SettingsEnums.RemoteDeviceCodes.NoRemoteDevice;
+            gbACParams.Visible = settings.RemoteDevice != SettingsEnums.RemoteDeviceCodes.Code_0x00;
             List<byte> values = SettingsEnums.GetAC1ParamValues(settings.RemoteDevice,settings.LineType);
             // With no AC1 values for this remote device and line type, the subgroup is hidden and
             // its list keeps its previous items.
@@ -448,10 +448,10 @@ namespace HFTUIClasses.Controls
 
             // This final assignment hides the whole AC group both when no remote device is chosen
             // and when the device has no AC parameters.
-            gbACParams.Visible = settings.RemoteDevice != SettingsEnums.RemoteDeviceCodes.NoACParams &&
-                                 settings.RemoteDevice != SettingsEnums.RemoteDeviceCodes.NoRemoteDevice;
+            gbACParams.Visible = settings.RemoteDevice != SettingsEnums.RemoteDeviceCodes.Code_0x04 &&
+                                 settings.RemoteDevice != SettingsEnums.RemoteDeviceCodes.Code_0x00;
             // The AC2 subgroup is shown only for KPA. Its list is still refilled for every device.
-            gbAC2Param.Visible = settings.RemoteDevice == SettingsEnums.RemoteDeviceCodes.KPA;            
+            gbAC2Param.Visible = settings.RemoteDevice == SettingsEnums.RemoteDeviceCodes.Code_0x05;            
             ddlAC2Param.SelectedValueChanged -= new EventHandler(ddlAC2Param_SelectedValueChanged);
             ddlAC2Param.Items.Clear();
             // Keys are cast to byte so that SelectedValue matches the byte setting and the

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using HFTProtocols.Classes;
-using HFTProtocols.Enums;
+using static HFTProtocols.Enums;
 using HFTUIClasses.Classes;
 using HFTUIClasses.Forms;
 using HFTUIClasses.Properties;
@@ -73,14 +73,14 @@ namespace HFTUIClasses.Controls
             ddlPreOscillTime.SelectedValue = settings.PreRecordTime;
             ddlPreOscillTime.SelectedValueChanged += DdlPreOscillTimeSelectedValueChanged;
 
-            var terminalIsIdleState = Terminal.States.WorkMode == StateEnums.WorkModeTypes.Idle;
+            var terminalIsIdleState = Terminal.States.WorkMode == StateEnums.WorkModeTypes.Disabled;
             // Only an Administrator may change passwords, and only while the device is idle.
-            gbPasswords.Enabled = Terminal.AutorizedRole == UserRoles.Administator && terminalIsIdleState;
+            gbPasswords.Enabled = Terminal.AutorizedRole == UserRoles.admin && terminalIsIdleState;
             // Offline, both groups stay editable whatever the role. Online, only Administrator or
             // Service may edit, and only while the device is idle.
             gbOscillParams.Enabled = gbDateTime.Enabled =
-                (Terminal.AutorizedRole == UserRoles.Administator ||
-                 Terminal.AutorizedRole == UserRoles.Service) && terminalIsIdleState ||
+                (Terminal.AutorizedRole == UserRoles.admin ||
+                 Terminal.AutorizedRole == UserRoles.relay_engineer) && terminalIsIdleState ||
                 Terminal.IsOffline;
         }
 
@@ -127,7 +127,7 @@ namespace HFTUIClasses.Controls
 
         private void btnAdminPass_Click(object sender, EventArgs e)
         {
-            ChangePass(UserRoles.Administator, Terminal.DataModel.Settings.HftParameters.AdminPassword);
+            ChangePass(UserRoles.admin, Terminal.DataModel.Settings.HftParameters.AdminPassword);
         }
 
         private void ChangePass(UserRoles role, ushort pass)
@@ -148,13 +148,13 @@ namespace HFTUIClasses.Controls
 
                 switch (role)
                 {
-                    case UserRoles.Administator:
+                    case UserRoles.admin:
                         settings.AdminPassword = password;
                         break;
-                    case UserRoles.Service:
+                    case UserRoles.relay_engineer:
                         settings.ServicePassword = password;
                         break;
-                    case UserRoles.User:
+                    case UserRoles.@operator:
                         settings.UserPassword = password;
                         break;
                 }
@@ -171,12 +171,12 @@ namespace HFTUIClasses.Controls
 
         private void btnServicePass_Click(object sender, EventArgs e)
         {
-            ChangePass(UserRoles.Service, Terminal.DataModel.Settings.HftParameters.ServicePassword);
+            ChangePass(UserRoles.relay_engineer, Terminal.DataModel.Settings.HftParameters.ServicePassword);
         }
 
         private void btnUserPass_Click(object sender, EventArgs e)
         {
-            ChangePass(UserRoles.User, Terminal.DataModel.Settings.HftParameters.UserPassword);
+            ChangePass(UserRoles.@operator, Terminal.DataModel.Settings.HftParameters.UserPassword);
         }
 
         private void btnSetDateTimeManualy_Click(object sender, EventArgs e)
@@ -195,7 +195,7 @@ namespace HFTUIClasses.Controls
         {
             switch (cmd.Command)
             {
-                case HFTModbusCommands.DateTime:
+                case HFTModbusCommands.SET_DATE_TIME:
                     if (res)
                         DialogService.ShowInfoMessage(Resources.HTFMonitor_SetDateTime);
                     else

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using HFTProtocols.Classes;
-using HFTProtocols.Enums;
+using static HFTProtocols.Enums;
 using HFTransceiverClasses;
 using static HFTransceiverClasses.ControlEnums;
 using WorkModeTypes = HFTransceiverClasses.StateEnums.WorkModeTypes;
@@ -61,13 +61,13 @@ namespace HFTUIClasses.Controls
 
         public void UpdateView()
         {
-            bool autoriz = Terminal.AutorizedRole == UserRoles.Engineer || Terminal.AutorizedRole == UserRoles.Admin;
+            bool autoriz = Terminal.AutorizedRole == UserRoles.relay_engineer || Terminal.AutorizedRole == UserRoles.admin;
             WorkModeTypes workMode = Terminal.States.WorkMode;
-            bool visible = (workMode == WorkModeTypes.Receiver_with_signals ||
-                            workMode == WorkModeTypes.Transmit)
+            bool visible = (workMode == WorkModeTypes.TestReceiver ||
+                            workMode == WorkModeTypes.TestTransmitter)
                            && autoriz;
-            gbTransmitter.Visible = workMode == WorkModeTypes.Transmit && visible;
-            gbReceiver.Visible = workMode == WorkModeTypes.Receiver_with_signals && visible;
+            gbTransmitter.Visible = workMode == WorkModeTypes.TestTransmitter && visible;
+            gbReceiver.Visible = workMode == WorkModeTypes.TestReceiver && visible;
             // Can stop the timer but never start it; only Activate does.
             timer.Enabled = timer.Enabled && gbReceiver.Visible;
         }
@@ -104,7 +104,7 @@ namespace HFTUIClasses.Controls
             while (ser < table.Count && !table[ser]) ser++;
             // First checked row i sends test type i + 1 while i is below 7, else 0; row 2 sends 3.
             ser = ser < 7 ? ser + 1 : 0;
-            Terminal.CommandManager.WriteWorkMode(ExecuteCmdCallBack, WorkModeTypes.Transmit, (TransmitterTestTypes) ser);
+            Terminal.CommandManager.WriteWorkMode(ExecuteCmdCallBack, WorkModeTypes.TestTransmitter, (TransmitterTestTypes) ser);
         }
         private void ExecuteCmdCallBack(HFTModbusCommand cmd, bool res)
         {
@@ -121,8 +121,8 @@ namespace HFTUIClasses.Controls
             {
                 // Skips the tick while a receiver-test read is queued, so requests do not stack
                 // every second.
-                if (Terminal.CommandManager.CmdInQueue(HFTModbusCommands.CMD_GEY_RECEIVER_TEST)) return;
-                Terminal.CommandManager.WriteWorkMode(ExecuteCmdCallBack, WorkModeTypes.Receiver_with_signals, default(TransmitterTestTypes));
+                if (Terminal.CommandManager.CmdInQueue(HFTModbusCommands.WRITE_WORK_MODE)) return;
+                Terminal.CommandManager.WriteWorkMode(ExecuteCmdCallBack, WorkModeTypes.TestReceiver, default(TransmitterTestTypes));
             }
             catch (Exception ex)
             {

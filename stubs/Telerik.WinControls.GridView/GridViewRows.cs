@@ -1,0 +1,63 @@
+// Stand-in for Telerik UI for WinForms (not served by any registry): grid rows are DataGridView rows;
+// the grid's row template makes every row a GridViewRowInfo.
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace Telerik.WinControls.UI
+{
+    public class GridViewRowInfo : DataGridViewRow
+    {
+    }
+
+    public class GridViewRowCollection : IEnumerable<GridViewRowInfo>
+    {
+        private readonly DataGridViewRowCollection rows;
+
+        internal GridViewRowCollection(DataGridViewRowCollection rows)
+        {
+            this.rows = rows;
+        }
+
+        public int Count => rows.Count;
+        public GridViewRowInfo this[int index] => (GridViewRowInfo)rows[index];
+        public int Add(params object[] values) { return rows.Add(values); }
+        public void Clear() { rows.Clear(); }
+        public IEnumerator<GridViewRowInfo> GetEnumerator() { return Enumerable.Range(0, rows.Count).Select(i => (GridViewRowInfo)rows[i]).GetEnumerator(); }
+        IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
+    }
+
+    /// <summary>The cell a tooltip is asked for.</summary>
+    public class GridDataCellElement
+    {
+        public GridDataCellElement(GridViewRowInfo rowInfo, int columnIndex)
+        {
+            RowInfo = rowInfo;
+            ColumnIndex = columnIndex;
+        }
+
+        public GridViewRowInfo RowInfo { get; }
+        public int ColumnIndex { get; }
+        public object Value => RowInfo?.Cells[ColumnIndex].Value;
+    }
+
+    public delegate void GridViewCellEventHandler(object sender, GridViewCellEventArgs e);
+
+    public class GridViewCellEventArgs : System.EventArgs
+    {
+        public GridViewCellEventArgs(GridViewRowInfo row, GridViewDataColumn column, int rowIndex, int columnIndex)
+        {
+            Row = row;
+            Column = column;
+            RowIndex = rowIndex;
+            ColumnIndex = columnIndex;
+        }
+
+        public GridViewRowInfo Row { get; }
+        public GridViewDataColumn Column { get; }
+        public int RowIndex { get; }
+        public int ColumnIndex { get; }
+        public object Value => Row?.Cells[ColumnIndex].Value;
+    }
+}

@@ -1,0 +1,31 @@
+// Stand-in for Telerik UI for WinForms (not served by any registry): the element tree is reduced to
+// the root element of each control, whose Enabled reaches the control itself.
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Telerik.WinControls
+{
+    public class RadElement
+    {
+        private readonly Control owner;
+        private bool enabled = true;
+
+        public RadElement(Control owner = null)
+        {
+            this.owner = owner;
+        }
+
+        public bool Enabled
+        {
+            get { return owner?.Enabled ?? enabled; }
+            set { enabled = value; if (owner != null) owner.Enabled = value; }
+        }
+
+        /// <summary>Bounds the designer recorded for the control; the control's own bounds rule.</summary>
+        public Rectangle ControlBounds { get; set; }
+        public bool StretchHorizontally { get; set; }
+        public bool EnableBorderHighlight { get; set; }
+        public bool EnableElementShadow { get; set; }
+        public bool ApplyShapeToControl { get; set; }
+    }
+}
