@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using IEC61850.Cid;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using IEC61850.Types;
 using IEC61850TreeModel.Enums;
 using MementoMaster.Classes;
@@ -268,7 +268,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
             {
                 // Quality and time stamp always show as plain attributes, even when flagged as
                 // linked.
-                return IsLinked && !IsQ && !IsT ? Enums.Node61850Type.LinkedAttribute : Enums.Node61850Type.Attribute;
+                return IsLinked && !IsQ && !IsT ? Enums.Node61850Type.Attribute_Linked : Enums.Node61850Type.Attribute;
             }
         }
 
@@ -400,7 +400,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
             set { ValKindParam.Value = value; }
         }
 
-        public virtual TypeSignal TypeSignal { get { return TypeSignal.Empty; } }
+        public virtual TypeSignal TypeSignal { get { return TypeSignal.NotSet; } }
         public bool IsDiscreteOrAnalog
         {
             get { return TypeSignal == TypeSignal.Discrete || TypeSignal == TypeSignal.Analog; }
@@ -427,10 +427,10 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
         protected Attribute61850() : base(Enums.Node61850Type.Attribute)
         {
             Type = string.Empty;
-            bType = BType.Empty;
+            bType = BType.NotSpecified;
             CreateParams();
             Necessity = "M";
-            Fc = FCEnum.Empty;
+            Fc = FCEnum.NotSpecified;
         }
 
         public Attribute61850(Attribute61850 attr) : base(attr)
@@ -469,7 +469,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
             sAddrParam = CreateParameter("",
                 Veryfyers.normalizedString);
             sAddrParam.Name = "sAddr";
-            ValKindParam = CreateParameter(ValKindEnum.Nominal);
+            ValKindParam = CreateParameter(ValKindEnum.NotSpecified);
             IxParam = CreateParameter(0u);
             IsLinkedParam = CreateParameter(false);
         }
@@ -524,7 +524,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
                     }
                     break;
                 case BType.Quality:
-                    newDa = new AttributeQuality(FCEnum.Empty);
+                    newDa = new AttributeQuality(FCEnum.NotSpecified);
                     break;
                 case BType.Unicode255:
                     newDa = new AttributeUnicode255("");
@@ -681,7 +681,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
                     break;
                 // Empty and structure types yield no attribute and end in the null return below;
                 // their children are built elsewhere.
-                case BType.Empty:
+                case BType.NotSpecified:
                     break;
                 case BType.Struct:
                     break;
@@ -728,7 +728,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
             newDa.Qchg = da.qchg;
             newDa.Name = da.name;
             // NotSet on the type leaves the instance or default valKind in place.
-            if (da.valKind != ValKindEnum.NotSet)
+            if (da.valKind != ValKindEnum.NotSpecified)
                 newDa.ValKind = da.valKind;
             return newDa;
         }
@@ -744,7 +744,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
             {
                 name = bda.name,
                 bType = bda.bType,
-                fc = FCEnum.Empty,
+                fc = FCEnum.NotSpecified,
                 type = bda.type,
                 CidScl = bda.CidScl
             };

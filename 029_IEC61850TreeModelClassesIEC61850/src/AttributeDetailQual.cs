@@ -244,8 +244,8 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
             PropertiesParam.AddRange(propParams);
             // Name and Desc go through AddReplaceProperty, so calling this again replaces those
             // two entries rather than adding them twice. Both are shown read-only.
-            AddReplaceProperty(new PropParameter(this,"propGridName", GetValue: ()=> Name, ValueType: Name.GetType(),IsReadOnly: true));
-            AddReplaceProperty(new PropParameter(this,"propGridDesc", GetValue: ()=> Desc, ValueType: Desc.GetType(),IsReadOnly: true));
+            AddReplaceProperty(new PropParameter(this,"propGridName", null, ()=> Name, Name.GetType(), true));
+            AddReplaceProperty(new PropParameter(this,"propGridDesc", null, ()=> Desc, Desc.GetType(), true));
         }
 
 

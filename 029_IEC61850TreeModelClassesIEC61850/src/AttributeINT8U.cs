@@ -50,6 +50,6 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
             return PackToCid(dai);
         }
 
-        public override CidEnums.TypeSignal TypeSignal => CidEnums.TypeSignal.Binary;
+        public override CidEnums.TypeSignal TypeSignal => CidEnums.TypeSignal.Discrete;
     }
 }

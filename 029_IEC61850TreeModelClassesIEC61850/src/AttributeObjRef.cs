@@ -1,7 +1,7 @@
 using IEC61850.Cid;
 using IEC61850TreeModel.Enums;
 using MementoMaster.Classes;
-using MementoMaster.MementoClasses;
+using MementoMaster.Classes;
 
 namespace IEC61850TreeModel.Classes.IEC61850Project
 {

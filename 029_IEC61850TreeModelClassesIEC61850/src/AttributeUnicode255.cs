@@ -58,6 +58,6 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
             var dai = new CidDai(null);
             return PackToCid(dai);
         }
-        public override CidEnums.TypeSignal TypeSignal => CidEnums.TypeSignal.Binary;
+        public override CidEnums.TypeSignal TypeSignal => CidEnums.TypeSignal.Discrete;
     }
 }

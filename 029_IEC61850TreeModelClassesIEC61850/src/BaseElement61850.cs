@@ -3,18 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel;
 using IEC61850.Types;
-using IEC61850.Constructions;
 using IEC61850TreeModel.Enums;
-using IEC61850TreeModel.Forms;
-using IEC61850TreeModel.Classes.Templates;
 using IEC61850TreeModel.Classes.IEC61850Project;
 using ProjectDataProvider.Classes;
 using MementoMaster.Classes;
 using IEC61850.Cid;
-using IEC61850.Cid.Huet;
 using System.Diagnostics.CodeAnalysis;
-using IEC61850TreeModel.Classes.Loader;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using System.Xml;
 
 namespace IEC61850TreeModel.Classes.IEC61850Project
@@ -41,10 +36,10 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
         }
 
         /// <summary>
-        /// An element counts as removed when no IED.IED is found on its parent chain, so an IED.IED
+        /// An element counts as removed when no IED is found on its parent chain, so an IED
         /// itself is never reported as removed.
         /// </summary>
-        public bool IsRemoved { get { return GetParent<IED.IED>() == null; }}
+        public bool IsRemoved { get { return GetParent<IED>() == null; }}
        
         public string GetUnusedIndexedName(string name)
         {
@@ -197,9 +192,9 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
         public List<T> GetElements<T>()
         {
             var list = new List<T>();
-            // The search root is the owning IED.IED, or this node when it is one; an element
+            // The search root is the owning IED, or this node when it is one; an element
             // outside any IED gets an empty list.
-            var source = this is IED.IED ? this : GetParent<IED.IED>();
+            var source = this is IED ? this : GetParent<IED>();
             if (source != null) list.AddRange(source.GetAllSubElements().OfType<T>());
             return list;
         }
@@ -420,7 +415,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
         }
 
 
-        public abstract CidBase PackToCid();
+        public virtual CidBase PackToCid() { return null; }
 
         public virtual CidBase PackToCid(CidBase cid)
         {
@@ -455,9 +450,9 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
 
         
 
-        public virtual IED.IED IED
+        public virtual IED IED
         {
-            get { return this.GetParent<IED.IED>(); }
+            get { return this.GetParent<IED>(); }
         }
 
         public virtual Lib61850 Library

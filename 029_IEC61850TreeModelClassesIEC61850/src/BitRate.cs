@@ -1,8 +1,7 @@
 using System;
 using IEC61850.Cid;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using IEC61850TreeModel.Enums;
-using IEC61850.Cid.HuetSpec;
 using MementoMaster.Classes;
 using IEC61850.Types;
 

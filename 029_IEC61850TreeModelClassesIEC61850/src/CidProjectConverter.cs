@@ -1,8 +1,7 @@
 #region using
 
 using IEC61850.Cid;
-using IEC61850.CidEnums;
-using IEC61850.Extentions;
+using static IEC61850.CidEnums;
 using IEC61850TreeModel.Classes.IEC61850Project;
 using IEC61850TreeModel.Enums;
 
@@ -46,130 +45,130 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
             // break would add every child twice.
             switch (cidElement.NodeType)
             {
-                case CidNodeTypes.CidNTCommunication:
+                case CidNodeTypes.Communication:
                     elem = Communication.GetCommunication((CidCommunication) cidElement);
                     break;
-                case CidNodeTypes.CidNTSubNetwork:
+                case CidNodeTypes.SubNetwork:
                     elem = SubNetwork.GetSubNetwork((CidSubNetwork) cidElement);
                     break;
-                case CidNodeTypes.CidNTDevContainer:
+                case CidNodeTypes.CID:
                     // The device container is built with a null first argument, so it has no tree
                     // parent here. The parent is set when the result is attached by AddElement.
                     elem = DevContainer.GetDevContainer(null, (Cid) cidElement);
                     break;
-                case CidNodeTypes.CidNTHeader:
+                case CidNodeTypes.Header:
                     elem = Header.GetHeader((CidHeader) cidElement);
                     break;
                 // History items return early, so their file children are never converted by this
                 // loop.
-                case CidNodeTypes.CidNTHitem:
+                case CidNodeTypes.HItem:
                     elem = Hitem.GetHitem((CidHItem) cidElement);
                     return elem;
-                case CidNodeTypes.CidNTHistory:
+                case CidNodeTypes.History:
                     elem = History.GetHistory((CidHistory) cidElement);
                     break;
-                case CidNodeTypes.CidNTIED:
+                case CidNodeTypes.IED:
                     // IED, logical device, LN0 and LN all take genByTemplate and return early.
                     // Their factories must pass the flag down to the children themselves.
                     elem = IED.GetIed((CidIed) cidElement, genByTemplate);
                     return elem;
-                case CidNodeTypes.CidNTAp:
+                case CidNodeTypes.AccessPoint:
                     elem = AP.GetAp((CidAccessPoint) cidElement);
                     break;
-                case CidNodeTypes.CidNTServer:
+                case CidNodeTypes.Server:
                     elem = Server.GetServer((CidServer) cidElement);
                     break;
-                case CidNodeTypes.CidNTServerAt:
+                case CidNodeTypes.ServerAt:
                     elem = ServerAt.GetServerAt((CidServerAt) cidElement);
                     break;
-                case CidNodeTypes.CidNTLDevice:
+                case CidNodeTypes.LDevice:
                     elem = LogicalDevice.GetLogicalDevice((CidLDevice) cidElement, genByTemplate);
                     return elem;
-                case CidNodeTypes.CidNTLN0:
+                case CidNodeTypes.LN0:
                     elem = LN0.GetLN0((CidLn0) cidElement, genByTemplate);
                     return elem;
-                case CidNodeTypes.CidNTLN:
+                case CidNodeTypes.LN:
                     elem = LN.GetLN((CidLn) cidElement, genByTemplate);
                     return elem;
-                case CidNodeTypes.CidNTDataSet:
+                case CidNodeTypes.DataSet:
                     elem = DS.GetDS((CidDataSet) cidElement);
                     break;
-                case CidNodeTypes.CidNTFcda:
+                case CidNodeTypes.FCDA:
                     elem = FCDA.GetFCDA((CidFcda) cidElement);
                     break;
-                case CidNodeTypes.CidNTFCCB:
+                case CidNodeTypes.FCCB:
                     elem = FCCB.GetFCCB((CidFccb) cidElement);
                     break;
-                case CidNodeTypes.CidNTGseControl:
+                case CidNodeTypes.GSEControl:
                     elem = GseControl.GetGseControl((CidGseControl) cidElement);
                     break;
-                case CidNodeTypes.CidNTSampledValueControl:
+                case CidNodeTypes.SampledValueControl:
                     elem = SVControl.GetSvControl((CidSampledValueControl) cidElement);
                     break;
-                case CidNodeTypes.CidNTSettingControl:
+                case CidNodeTypes.SettingControl:
                     elem = SettingControl.GetSettingControl((CidSettingControl) cidElement);
                     break;
-                case CidNodeTypes.CidNTReportControl:
+                case CidNodeTypes.ReportControl:
                     elem = Report.GetReportControl((CidReportControl) cidElement);
                     break;
-                case CidNodeTypes.CidNTRptEnabled:
+                case CidNodeTypes.RptEnabled:
                     elem = RptEnabled.GetRptEnabled((CidRptEnabled) cidElement);
                     break;
-                case CidNodeTypes.CidNTInputs:
+                case CidNodeTypes.Inputs:
                     elem = Inputs.GetInputs((CidInputs) cidElement);
                     break;
-                case CidNodeTypes.CidNTExtRef:
+                case CidNodeTypes.ExtRef:
                     elem = ExtRef.GetExtRef((CidExtRef) cidElement);
                     break;
-                case CidNodeTypes.CidNTBitRate:
+                case CidNodeTypes.BitRate:
                     elem = BitRate.GetBitRate((CidBitRate) cidElement);
                     break;
-                case CidNodeTypes.CidNTConnectedAp:
+                case CidNodeTypes.ConnectedAP:
                     elem = ConnectedAP.GetConnectedAP((CidConnectedAp) cidElement);
                     break;
                 // The same file node type P becomes a different tree class depending on its
                 // parent. Under a physical connection it becomes P_PhysConn, and elsewhere it
                 // becomes P. This reads cidElement.Parent, so a P node with a null Parent throws
                 // here.
-                case CidNodeTypes.CidNTP:
-                    elem = cidElement.Parent.NodeType == CidNodeTypes.CidNTPhysConnType
+                case CidNodeTypes.P:
+                    elem = cidElement.Parent.NodeType == CidNodeTypes.PhysConn
                         ? (BaseElement61850) P_PhysConn.GetP((CidP) cidElement)
                         : P.GetP((CidP) cidElement);
                     break;
-                case CidNodeTypes.CidNTPhysConn:
+                case CidNodeTypes.PhysConn:
                     elem = PhysConn.GetPhysConn((CidPhysConn) cidElement);
                     break;
-                case CidNodeTypes.CidNTAddress:
+                case CidNodeTypes.Address:
                     elem = Address.GetAddres((CidAddress) cidElement);
                     break;
-                case CidNodeTypes.CidNTSMV:
+                case CidNodeTypes.SMV:
                     elem = SMV.GetSMV((CidSmv) cidElement);
                     break;
-                case CidNodeTypes.CidNTGSE:
+                case CidNodeTypes.GSE:
                     elem = GSE.GetGSE((CidGse) cidElement);
                     break;
-                case CidNodeTypes.CidNTMinTime:
+                case CidNodeTypes.MinTime:
                     elem = MinTime.GetMinTime((CidDurationInMilliSec) cidElement);
                     break;
-                case CidNodeTypes.CidNTMaxTime:
+                case CidNodeTypes.MaxTime:
                     elem = MaxTime.GetMaxTime((CidDurationInMilliSec) cidElement);
                     break;
-                case CidNodeTypes.CidNTOptFields:
+                case CidNodeTypes.OptFields:
                     elem = OptFields.GetOptFields((CidOptFields) cidElement);
                     break;
-                case CidNodeTypes.CidNTLogControl:
+                case CidNodeTypes.LogControl:
                     elem = LogControl.GetLogControl((CidLogControl) cidElement);
                     break;
-                case CidNodeTypes.CidNTTrgOps:
+                case CidNodeTypes.TrgOps:
                     elem = TrgOps.GetTrgOps((CidTrgOps) cidElement);
                     break;
-                case CidNodeTypes.CidNTClientLN:
+                case CidNodeTypes.ClientLN:
                     elem = ClientLN.GetClientLn((CidClientLN) cidElement);
                     break;
                 // Voltage-mapping privates, and nodes of this type that are not CidPrivate, yield
                 // null and drop their whole subtree. The parent still receives that null through
                 // AddElement below.
-                case CidNodeTypes.CidNTPrivate:
+                case CidNodeTypes.Private:
                 {
                     CidPrivate privatrelem = cidElement as CidPrivate;
                     if (privatrelem != null && privatrelem.type != PrivateTypes.SclVoltageMapping)
@@ -178,157 +177,157 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
                         return null;
                 }
                     break;
-                case CidNodeTypes.CidNTAssociation:
+                case CidNodeTypes.Association:
                     elem = Association.GetAssociation((CidAssociation) cidElement);
                     break;
-                case CidNodeTypes.CidNTServices:
+                case CidNodeTypes.Services:
                     elem = Services.GetServices((CidServices) cidElement);
                     break;
-                case CidNodeTypes.CidNTAuthentication:
+                case CidNodeTypes.Authentication:
                     elem = Authentication.GetAuthentication((CidAuthentication) cidElement);
                     break;
                 // Several file node types share one service class, and the Node61850Type argument
                 // is what tells them apart in the tree. A generic ServiceWithOptionalMax is always
                 // tagged DynAssociation.
-                case CidNodeTypes.CidNTServiceWithOptionalMax:
+                case CidNodeTypes.DynAssociation:
                     elem = ServiceWithOptionalMax.GeServiceWithOptionalMax(
                         (CidServiceWithOptionalMax) cidElement, Node61850Type.DynAssociation);
                     break;
-                case CidNodeTypes.CidNTSettingGroups:
+                case CidNodeTypes.SettingGroups:
                     elem = SettingGroups.GetSettingGroups((CidSettingGroups) cidElement);
                     break;
                 // ServiceYesNo nodes are told apart only by the type passed in, for example SGEdit
                 // versus ConfSG. The matching case must be kept when a new yes/no service is
                 // added.
-                case CidNodeTypes.CidNTServiceYesNo:
+                case CidNodeTypes.SGEdit:
                     elem = ServiceYesNo.GetServiceYesNo((CidServiceYesNo) cidElement, Node61850Type.SGEdit);
                     break;
-                case CidNodeTypes.CidNTConfSG:
+                case CidNodeTypes.ConfSG:
                     elem = ServiceYesNo.GetServiceYesNo((CidServiceYesNo) cidElement, Node61850Type.ConfSG);
                     break;
-                case CidNodeTypes.CidNTGetDirectory:
+                case CidNodeTypes.GetDirectory:
                     elem = ServiceYesNo.GetServiceYesNo((CidServiceYesNo) cidElement, Node61850Type.GetDirectory);
                     break;
-                case CidNodeTypes.CidNTGetDataObjectDefinition:
+                case CidNodeTypes.GetDataObjectDefinition:
                     elem = ServiceYesNo.GetServiceYesNo((CidServiceYesNo) cidElement,
                         Node61850Type.GetDataObjectDefinition);
                     break;
-                case CidNodeTypes.CidNTDataObjectDirectory:
+                case CidNodeTypes.DataObjectDirectory:
                     elem = ServiceYesNo.GetServiceYesNo((CidServiceYesNo) cidElement, Node61850Type.DataObjectDirectory);
                     break;
-                case CidNodeTypes.CidNTGetDataSetValue:
+                case CidNodeTypes.GetDataSetValue:
                     elem = ServiceYesNo.GetServiceYesNo((CidServiceYesNo) cidElement, Node61850Type.GetDataSetValue);
                     break;
-                case CidNodeTypes.CidNTSetDataSetValue:
+                case CidNodeTypes.SetDataSetValue:
                     elem = ServiceYesNo.GetServiceYesNo((CidServiceYesNo) cidElement, Node61850Type.SetDataSetValue);
                     break;
-                case CidNodeTypes.CidNTDataSetDirectory:
+                case CidNodeTypes.DataSetDirectory:
                     elem = ServiceYesNo.GetServiceYesNo((CidServiceYesNo) cidElement, Node61850Type.DataSetDirectory);
                     break;
-                case CidNodeTypes.CidNTConfDataSet:
+                case CidNodeTypes.ConfDataSet:
                     elem = ServiceForConfDataSet.GetServiceForConfDataSet((CidServiceForConfDataSet) cidElement,
                         Node61850Type.ConfDataSet);
                     break;
-                case CidNodeTypes.CidNTDynDataSet:
+                case CidNodeTypes.DynDataSet:
                     elem =
                         ServiceWithMaxAndMaxAttributes.GetServiceWithMaxAndMaxAttributes(
                             (CidServiceWithMaxAndMaxAttributes) cidElement, Node61850Type.DynDataSet);
                     break;
-                case CidNodeTypes.CidNTReadWrite:
+                case CidNodeTypes.ReadWrite:
                     elem = ServiceYesNo.GetServiceYesNo((CidServiceYesNo) cidElement, Node61850Type.ReadWrite);
                     break;
-                case CidNodeTypes.CidNTTimerActivatedControl:
+                case CidNodeTypes.TimerActivatedControl:
                     elem = ServiceYesNo.GetServiceYesNo((CidServiceYesNo) cidElement,
                         Node61850Type.TimerActivatedControl);
                     break;
-                case CidNodeTypes.CidNTConfReportControl:
+                case CidNodeTypes.ConfReportControl:
                     elem =
                         ServiceConfReportControl.GetServiceConfReportControl(
                             (CidServiceConfReportControl) cidElement, Node61850Type.ConfReportControl);
                     break;
-                case CidNodeTypes.CidNTGetCBValues:
+                case CidNodeTypes.GetCBValues:
                     elem = ServiceYesNo.GetServiceYesNo((CidServiceYesNo) cidElement, Node61850Type.GetCBValues);
                     break;
-                case CidNodeTypes.CidNTConfLogControl:
+                case CidNodeTypes.ConfLogControl:
                     elem = ServiceWithMax.GetServiceWithMax((CidServiceWithMax) cidElement,
                         Node61850Type.ConfLogControl);
                     break;
-                case CidNodeTypes.CidNTReportSettings:
+                case CidNodeTypes.ReportSettings:
                     elem = ReportSettings.GetReportSettings((CidReportSettings) cidElement);
                     break;
-                case CidNodeTypes.CidNTLogSettings:
+                case CidNodeTypes.LogSettings:
                     elem = LogSettings.GetLogSettings((CidLogSettings) cidElement);
                     break;
-                case CidNodeTypes.CidNTGSESettings:
+                case CidNodeTypes.GSESettings:
                     elem = GSESettings.GetGSESettings((CidGSESettings) cidElement);
                     break;
-                case CidNodeTypes.CidNTSMVSettings:
+                case CidNodeTypes.SMVSettings:
                     elem = SMVSettings.GetSMVSettings((CidSMVSettings) cidElement);
                     break;
-                case CidNodeTypes.CidNTGSEDir:
+                case CidNodeTypes.GSEDir:
                     elem = ServiceYesNo.GetServiceYesNo((CidServiceYesNo) cidElement, Node61850Type.GSEDir);
                     break;
-                case CidNodeTypes.CidNTGOOSE:
+                case CidNodeTypes.GOOSE:
                     elem = ServiceWithMax.GetServiceWithMax((CidServiceWithMax) cidElement, Node61850Type.GOOSE);
                     break;
-                case CidNodeTypes.CidNTGSSE:
+                case CidNodeTypes.GSSE:
                     elem = ServiceWithMax.GetServiceWithMax((CidServiceWithMax) cidElement, Node61850Type.GSSE);
                     break;
-                case CidNodeTypes.CidNTSMVsc:
+                case CidNodeTypes.SMVsc:
                     elem = ServiceWithMax.GetServiceWithMax((CidServiceWithMax) cidElement, Node61850Type.SMVsc);
                     break;
-                case CidNodeTypes.CidNTFileHandling:
+                case CidNodeTypes.FileHandling:
                     elem = ServiceYesNo.GetServiceYesNo((CidServiceYesNo) cidElement, Node61850Type.FileHandling);
                     break;
-                case CidNodeTypes.CidNTConfLNs:
+                case CidNodeTypes.ConfLNs:
                     elem = ConfLNs.GetConfLNs((CidConfLNs) cidElement);
                     break;
-                case CidNodeTypes.CidNTClientServices:
+                case CidNodeTypes.ClientServices:
                     elem = ClientServices.GetClientServices((CidClientServices) cidElement);
                     break;
-                case CidNodeTypes.CidNTConfLdName:
+                case CidNodeTypes.ConfLdName:
                     elem = ServiceYesNo.GetServiceYesNo((CidServiceYesNo) cidElement, Node61850Type.ConfLdName);
                     break;
-                case CidNodeTypes.CidNTSupSubscription:
+                case CidNodeTypes.SupSubscription:
                     elem = ServiceWithMax.GetServiceWithMax((CidServiceWithMax) cidElement,
                         Node61850Type.SupSubscription);
                     break;
-                case CidNodeTypes.CidNTConfSigRef:
+                case CidNodeTypes.ConfSigRef:
                     elem = ServiceWithMax.GetServiceWithMax((CidServiceWithMax) cidElement, Node61850Type.ConfSigRef);
                     break;
-                case CidNodeTypes.CidNTGoosePublisher:                
+                case CidNodeTypes.GoosePublisher:                
                     elem = GoosePublisher.GetGoosePublisher((CidGoosePublisher) cidElement);
                     break;
-                case CidNodeTypes.CidNTGoOutMsg:
+                case CidNodeTypes.GooseOutMsg:
                     elem = GooseOutMsg.GetGooseOutMsg((CidGooseOutMsg) cidElement);
                     break;
-                case CidNodeTypes.CidNTGoosesubscriber:
+                case CidNodeTypes.GooseSubscriber:
                     elem = GooseSubscriber.GetGooseSubscriber((CidGooseSubscriber) cidElement);
                     break;
-                case CidNodeTypes.CidNTGoInMsg:
+                case CidNodeTypes.GooseInMsg:
                     elem = GooseInMsg.GetGooseInMsg((CidGooseInMsg) cidElement);
                     break;
-                case CidNodeTypes.CidNTGoInMsgItem:
+                case CidNodeTypes.GooseInMsgItem:
                     elem = GooseInMsgItem.GetGooseInMsgItem((CidGooseInMsgItem) cidElement);
                     break;
-                case CidNodeTypes.CidNTDataSetList:
+                case CidNodeTypes.DataSetList:
                     elem = DataSetList.GetDataSetList((CidDataSetList)cidElement);
                     break;
-                case CidNodeTypes.CidNTDataSetPrivate:
+                case CidNodeTypes.DataSetPrivate:
                     elem = DataSetPrivate.GetDataSetPrivate((CidDataSetPrivate)cidElement);
                     break;
-                case CidNodeTypes.CidNTDataSetItem:
+                case CidNodeTypes.DataSetItem:
                     elem = DataSetItem.GetDataSetItem((CidDataSetItem)cidElement);
                     break;
-                case CidNodeTypes.CidNTSignal:
+                case CidNodeTypes.Signal:
                     elem = Signal.GetSignal((CidSignal)cidElement);
                     break;
-                case CidNodeTypes.CidNTControlPrivate:
+                case CidNodeTypes.ControlPrivate:
                     elem = ControlPrivate.GetControlPrivate((CidControlPrivate)cidElement);
                     break;
                 // NotDefined and any unlisted type return null without visiting their children, so
                 // unknown subtrees are dropped silently.
-                case CidNodeTypes.CidNTNotDefined:
+                case CidNodeTypes.None:
                 default:
                     return null;
             }

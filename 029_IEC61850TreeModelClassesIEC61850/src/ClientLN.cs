@@ -4,12 +4,9 @@ using System;
 using System.Xml;
 using IEC61850;
 using IEC61850.Cid;
-using IEC61850.CidEnums;
-using IEC61850.Extentions;
+using static IEC61850.CidEnums;
 using IEC61850.Types;
-using IEC61850TreeModel.Classes.Forms;
 using IEC61850TreeModel.Enums;
-using IEC61850TreeModel.Interfaces;
 using MementoMaster.Classes;
 
 #endregion

@@ -4,8 +4,6 @@ using System;
 using System.Xml;
 using IEC61850.Cid;
 using IEC61850TreeModel.Enums;
-using IEC61850TreeModel.Interfaces;
-using IEC61850TreeModel.Interfaces.TreeModel.TreeShow;
 using MementoMaster.Classes;
 
 #endregion

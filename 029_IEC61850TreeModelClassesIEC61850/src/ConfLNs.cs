@@ -1,14 +1,10 @@
-using IEC61850.Common;
 using IEC61850.Cid;
 
 using MementoMaster;
 using MementoMaster.Classes;
 using MementoMaster.Interfaces;
-using MementoModel.Classes;
 
-using IEC61850TreeModel.Classes.IEC61850Project.CidSchema;
 using IEC61850TreeModel.Enums;
-using IEC61850TreeModel.Misc;
 
 using Node61850Type = IEC61850TreeModel.Enums.Node61850Type;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using IEC61850.Cid;
-using MementoModel.Classes;
 using MementoMaster;
 using MementoMaster.Classes;
 using MementoMaster.Interfaces;

@@ -2,10 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 
 using IEC61850.Cid;
-using IEC61850.Common;
 
 using MementoMaster;
-using MementoModel.Classes;
 using MementoMaster.Classes;
 using MementoMaster.Interfaces;
 

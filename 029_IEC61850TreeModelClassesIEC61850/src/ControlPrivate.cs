@@ -1,9 +1,7 @@
 using IEC61850.Cid;
-using IEC61850.Common;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using MementoMaster.Classes;
 using MementoMaster.Interfaces;
-using MementoModel.Classes;
 
 namespace IEC61850TreeModel.Classes.IEC61850Project
 {
@@ -131,7 +129,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
       
       public override string ToString()
       {
-         return string.Format("{0}:{1}", CidEnums.GetSignalTypeDescription(Type), ObjectValue);
+         return string.Format("{0}:{1}", IEC61850.CidEnums.GetSignalTypeDescription(Type), ObjectValue);
       }
    }
 }

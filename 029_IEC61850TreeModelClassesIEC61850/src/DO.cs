@@ -6,7 +6,7 @@ using IEC61850.Cid;
 using IEC61850.Types;
 using IEC61850TreeModel.Enums;
 using IEC61850TreeModel.Intefaces;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 
 namespace IEC61850TreeModel.Classes.IEC61850Project
 {

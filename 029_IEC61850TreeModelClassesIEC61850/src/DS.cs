@@ -5,7 +5,7 @@ using MementoMaster.Classes;
 using IEC61850.Cid;
 using IEC61850.Types;
 using IEC61850TreeModel.Enums;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 
 namespace IEC61850TreeModel.Classes.IEC61850Project
 {
@@ -37,16 +37,16 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
 
         Dictionary<DataSetStructType, int> groupSize = new Dictionary<DataSetStructType, int>()
         {
-            { DataSetStructType.FullFcda , 1 },
-            { DataSetStructType.FullFcdaFc , 2 },
-            { DataSetStructType.FullFcdaFcQT , 3 },
-            { DataSetStructType.Dataset , 1 },
+            { DataSetStructType.Value , 1 },
+            { DataSetStructType.ValueQuality , 2 },
+            { DataSetStructType.ValueQualityTime , 3 },
+            { DataSetStructType.DataObject , 1 },
             { DataSetStructType.Custom , 1 }
         };
 
         public DS() : base(Node61850Type.DS)
         {
-            StructTypeParam = CreateParameter(DataSetStructType.FullFcda);
+            StructTypeParam = CreateParameter(DataSetStructType.Value);
             UpdateProperties();
         }
 
@@ -58,7 +58,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
 
         public DS(DS node) : base(node)
         {
-            StructTypeParam = CreateParameter(DataSetStructType.FullFcda);
+            StructTypeParam = CreateParameter(DataSetStructType.Value);
             NameParam.ValueVerifyer = Veryfyers.tDataSetName;
             Desc = node.Desc;
             Name = node.Name;
@@ -170,7 +170,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
             if (fcda == null) return;
             // In layouts with a group size of 1, only the entry itself is removed. Otherwise its
             // whole group goes with it. An entry with a null group removes only itself.
-            if (StructType == DataSetStructType.FullFcda || StructType == DataSetStructType.Custom)
+            if (StructType == DataSetStructType.Value || StructType == DataSetStructType.Custom)
                 fcda.Remove();
             else
             {
@@ -208,7 +208,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
                     // In FullFcda layout an entry points at a data object, so the signal is
                     // matched through the parent data object of its attribute. In the other
                     // layouts it is matched directly on the value attribute.
-                    if (StructType == DataSetStructType.FullFcda)
+                    if (StructType == DataSetStructType.Value)
                         signal = signals.FirstOrDefault(x => SignalsTypes.GetParentDataObject(x.Attribute) == fcda.Node);
                     else if (fcda.IsValueAttribute)
                         signal = signals.FirstOrDefault(x => x.Attribute == fcda.Node);
@@ -218,7 +218,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
                     DataSetItem item = new DataSetItem()
                     {
                         num = fcdaOrder++,
-                        signalType = signal?.Type ?? ObjectTypesEnum.NotDefined,
+                        signalType = signal?.Type ?? ObjectTypesEnum.None,
                         index = signal?.Index ?? -1,
                         subIndex = signal?.SubIndex ?? -1
                     };
@@ -278,7 +278,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
             fcStructs.ForEach(fcda => GetFcdaList(fcda.Node).ForEach(x =>
             {
                 // If FullFcda and attribute not present in dataset add this attribute, else skip it
-                if (StructType != DataSetStructType.FullFcda || FcdaList.All(fc => fc.Node != x.Node))
+                if (StructType != DataSetStructType.Value || FcdaList.All(fc => fc.Node != x.Node))
                     AddElement(x);
             }));
         }
@@ -306,7 +306,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
                         res.Add(new FCDA { Node = node, Fc = (node is DO) ? attr.Fc : FCEnum.SP });
                 }
             }
-            else if (StructType == DataSetStructType.FullFcda)
+            else if (StructType == DataSetStructType.Value)
             {
                 List<BaseElement61850> doList = new List<BaseElement61850>();
                 if (node.IsDataObject) doList.Add(node);
@@ -342,7 +342,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
                     // share that object so RemoveFcda can delete them together.
                     FcdaGroup fcdaGroup = new FcdaGroup();
                     res.Add(new FCDA() { Node = a, Fc = a.Fc, FcdaGroup = fcdaGroup });
-                    if (StructType == DataSetStructType.FullFcdaFc || StructType == DataSetStructType.FullFcdaFcQT)
+                    if (StructType == DataSetStructType.ValueQuality || StructType == DataSetStructType.ValueQualityTime)
                     {
                         var dObj = SignalsTypes.GetParentDataObject(a);
                         if (dObj == null) continue;
@@ -350,7 +350,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
                         var q = doAttrs.FirstOrDefault(x => x.IsQ);
                         if (q != null)
                             res.Add(new FCDA() { Node = q, Fc = q.Fc, FcdaGroup = fcdaGroup });
-                        if (StructType == DataSetStructType.FullFcdaFcQT)
+                        if (StructType == DataSetStructType.ValueQualityTime)
                         {
                             var t = doAttrs.FirstOrDefault(x => x.IsT);
                             if (t != null)

@@ -1,8 +1,6 @@
 using IEC61850.Cid;
-using IEC61850.Common;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using MementoMaster.Classes;
-using MementoModel.Classes;
 using MementoMaster.Interfaces;
 
 using Node61850Type = IEC61850TreeModel.Enums.Node61850Type;
@@ -41,7 +39,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
          // The cast makes the parameter a Parameter<uint>; without it a literal 0 would create an
          // int parameter.
          numParam = CreateParameter((uint)0);
-         signalTypeParam = CreateParameter(ObjectTypesEnum.UNDEFINED);
+         signalTypeParam = CreateParameter(ObjectTypesEnum.None);
          indexParam = CreateParameter(0);
          subIndexParam = CreateParameter(0);
       }

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using IEC61850.Cid;
-using IEC61850.Common;
-using IEC61850.CidEnums;
-using MementoModel.Classes;
+using static IEC61850.CidEnums;
 using MementoMaster.Classes;
 using MementoMaster.Interfaces;
 
@@ -44,7 +42,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
       void CreateParams()
       {
          nameParam = CreateParameter("");
-         structTypeParam = CreateParameter(DataSetStructType.UNDEFINED);
+         structTypeParam = CreateParameter(DataSetStructType.Custom);
       }
       public override void LoadFromCid(CidBase cidBase)
       {

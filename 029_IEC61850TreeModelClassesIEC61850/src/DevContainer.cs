@@ -4,13 +4,8 @@ using System.ComponentModel;
 using System.Linq;
 using MementoMaster.Classes;
 using IEC61850.Cid;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using IEC61850TreeModel.Enums;
-using IEC61850TreeModel.BaseTreeModel;
-using IEC61850TreeModel.Classes.ProjectConverters;
-using IEC61850TreeModel.Classes.FormsAdapter.DrawObjects;
-using IEC61850TreeModel.Classes.ProjectCreator;
-using IEC61850TreeModel.Classes.ProjectDataTransfer;
 
 namespace IEC61850TreeModel.Classes.IEC61850Project
 {

@@ -1,7 +1,7 @@
 using System;
 using IEC61850.Cid;
 using IEC61850TreeModel.Enums;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using MementoMaster.Interfaces;
 
 namespace IEC61850TreeModel.Classes.IEC61850Project
@@ -35,9 +35,9 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
         public DurationInMilliSec(Node61850Type nt):base(nt)
         {
             // The defaults are 0, m and s, which describe zero milliseconds until a value is set.
-            ValueParam = CreateParameter<uint>(0, null);
-            MultiplierParam = CreateParameter<UnitMultiplierEnum>(UnitMultiplierEnum.m, null);
-            UnitParam = CreateParameter<SIUnitEnum>(SIUnitEnum.s, null);
+            ValueParam = CreateParameter<uint>(0);
+            MultiplierParam = CreateParameter<UnitMultiplierEnum>(UnitMultiplierEnum.m);
+            UnitParam = CreateParameter<SIUnitEnum>(SIUnitEnum.s);
         }
 
         public override void UpdateProperties()

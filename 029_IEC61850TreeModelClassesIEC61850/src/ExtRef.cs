@@ -3,7 +3,7 @@ using IEC61850TreeModel.Enums;
 using MementoMaster.Interfaces;
 using System.Xml.Serialization;
 using IEC61850.Cid;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using IEC61850.Types;
 using ProjectDataProvider;
 using MementoMaster.Classes;
@@ -83,16 +83,16 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
             IntAddrParam = CreateParameter<string>("", Veryfyers.normalizedString);
             // ServiceType defaults to Report and pServT defaults to Unknown. A new element
             // therefore differs from one read with other values.
-            ServiceTypeParam = CreateParameter<ServiceType>(ServiceType.Report, null);
+            ServiceTypeParam = CreateParameter<ServiceType>(ServiceType.Report);
             SrcLdInstParam = CreateParameter<string>("", Veryfyers.tLDInst);
             SrcPrefixParam = CreateParameter<string>("", Veryfyers.tPrefix);
             SrcLnClassParam = CreateParameter<string>("", Veryfyers.tLNClassEnum);
             SrcLnInstParam = CreateParameter<string>("", Veryfyers.tLNInst);
             SrcLnCbNameParam = CreateParameter<string>("", Veryfyers.tCBName);
-            pLNParam = CreateParameter<string>("", null);
-            pDOParam = CreateParameter<string>("", null);
-            pDAParam = CreateParameter<string>("", null);
-            pServTParam = CreateParameter<ServiceType>(ServiceType.Unknown, null);
+            pLNParam = CreateParameter<string>("");
+            pDOParam = CreateParameter<string>("");
+            pDAParam = CreateParameter<string>("");
+            pServTParam = CreateParameter<ServiceType>(ServiceType.NotSpecified);
 
         }
 

@@ -2,7 +2,7 @@ using IEC61850.Cid;
 using IEC61850TreeModel.Enums;
 using MementoMaster.Classes;
 using IEC61850.Types;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 
 namespace IEC61850TreeModel.Classes.IEC61850Project
 {
@@ -37,15 +37,15 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
 
         public FCCB() : base(Node61850Type.FCCB)
         {
-            LdInstParam = CreateParameter<string>("", null);
-            PrefixParam = CreateParameter<string>("", null);
-            LnClassParam = CreateParameter<string>("", null);
-            LnInstParam = CreateParameter<string>("", null);
-            CbNameParam = CreateParameter<string>("", null);
-            DaNameParam = CreateParameter<string>("", null);
-            FcParam = CreateParameter<string>("", null);
+            LdInstParam = CreateParameter<string>("");
+            PrefixParam = CreateParameter<string>("");
+            LnClassParam = CreateParameter<string>("");
+            LnInstParam = CreateParameter<string>("");
+            CbNameParam = CreateParameter<string>("");
+            DaNameParam = CreateParameter<string>("");
+            FcParam = CreateParameter<string>("");
             // MustUnderstand defaults to true when the element is built directly.
-            MustUnderstandParam = CreateParameter<bool>(true, null);
+            MustUnderstandParam = CreateParameter<bool>(true);
 
         }
 

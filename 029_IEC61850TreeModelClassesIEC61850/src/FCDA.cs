@@ -1,5 +1,5 @@
 using IEC61850.Cid;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using IEC61850.Types;
 using MementoMaster.Interfaces;
 using System.Collections.Generic;
@@ -135,8 +135,8 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
        
         private void CreateParams()
         {
-            FcParam = CreateParameter<FCEnum>(FCEnum.Other, null);
-            IxParam = CreateParameter<uint>(0, null);
+            FcParam = CreateParameter<FCEnum>(FCEnum.NotSpecified);
+            IxParam = CreateParameter<uint>(0);
             // Node and group start with no value, so a new FCDA has a null Node.
             NodeParam = CreateParameter<BaseElement61850>((IValueVerifyer)null);
             FcdaGroupParam = CreateParameter<FcdaGroup>((IValueVerifyer)null);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using IEC61850TreeModel.Enums;
-using IEC61850TreeModel.Classes.MmsMapping;
 using IEC61850.Cid;
 using System.Xml;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using IEC61850TreeModel.Enums;
-using IEC61850TreeModel.Classes.IEC61850Project.Lnodes;
 using IEC61850.Cid;
 
 namespace IEC61850TreeModel.Classes.IEC61850Project

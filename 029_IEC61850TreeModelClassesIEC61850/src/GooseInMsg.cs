@@ -249,42 +249,42 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
         private void CreateParams()
         {
             dstMacParam = CreateParameter(
-                def_value: "01-0c-cd-01-00-01",
-                vv: Veryfyers.MacAddressVerifyer);
+                defVal: "01-0c-cd-01-00-01",
+                verifyer: Veryfyers.MacAddressVerifyer);
             dstMacParam.Name = "dstMac";
 
             useVlanParam = CreateParameter(
-                def_value: false);
+                defVal: false);
 
             vlanIdParam = CreateParameter(
-                def_value: 0u,
-                vv: new MinMaxVerifyer<UInt32>(0u, 0xffff + 1));
+                defVal: 0u,
+                verifyer: new MinMaxVerifyer<UInt32>(0u, 0xffff + 1));
             vlanIdParam.Name = "vlanId";
 
             appIdParam = CreateParameter(
-                def_value: 0x3ffeu,
-                vv: new MinMaxVerifyer<UInt32>(0u, 0x3fff));
+                defVal: 0x3ffeu,
+                verifyer: new MinMaxVerifyer<UInt32>(0u, 0x3fff));
                 appIdParam.Name = "appId";
 
             gooseIdParam = CreateParameter(
-                def_value: "goID");
+                defVal: "goID");
 
             cbRefParam = CreateParameter(
-                def_value: "Goose_out");
+                defVal: "Goose_out");
 
             dsRefParam = CreateParameter(
-                def_value: "Goose_DataSet");
+                defVal: "Goose_DataSet");
 
             confRevParam = CreateParameter(
-                def_value: 1u,
-                vv: new MinMaxVerifyer<UInt32>(0u, 0xffff + 1));
+                defVal: 1u,
+                verifyer: new MinMaxVerifyer<UInt32>(0u, 0xffff + 1));
             confRevParam.Name = "confRev";
 
             useFixedLengthEncodingParam = CreateParameter(
-                def_value: false);
+                defVal: false);
 
             noDataBehParam = CreateParameter(
-                def_value: NoDataBehEnum.PreviousValue);
+                defVal: NoDataBehEnum.PreviousValue);
         }
 
         /// <summary>

@@ -1,6 +1,6 @@
 using IEC61850;
 using IEC61850.Cid;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using IEC61850TreeModel.Enums;
 using IEC61850TreeModel.Properties;
 using MementoMaster.Classes;
@@ -427,76 +427,76 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
         private void CreateParams()
         {
             numParam = CreateParameter(
-                    def_value: 0u);
+                    defVal: 0u);
 
             typeParam = CreateParameter(
-                    def_value: GooseInMsgItemType.BOOLEAN);
+                    defVal: GooseInMsgItemType.@bool);
 
             param0Param = CreateParameter(
-                    def_value: 0);
+                    defVal: 0);
 
             param1Param = CreateParameter(
-                    def_value: 0);
+                    defVal: 0);
 
             param2Param = CreateParameter(
-                    def_value: 0);
+                    defVal: 0);
 
             param3Param = CreateParameter(
-                    def_value: 0);
+                    defVal: 0);
 
             param4Param = CreateParameter(
-                    def_value: 0);
+                    defVal: 0);
 
             param5Param = CreateParameter(
-                    def_value: 0);
+                    defVal: 0);
 
             iedNameParam = CreateParameter(
-                    def_value: "");
+                    defVal: "");
 
             ldInstParam = CreateParameter(
-                    def_value: "");
+                    defVal: "");
 
             prefixParam = CreateParameter(
-                    def_value: "");
+                    defVal: "");
 
             lnClassParam = CreateParameter(
-                    def_value: "");
+                    defVal: "");
 
             lnInstParam = CreateParameter(
-                    def_value: "");
+                    defVal: "");
 
             doNameParam = CreateParameter(
-                    def_value: "");
+                    defVal: "");
 
             daNameParam = CreateParameter(
-                    def_value: "");
+                    defVal: "");
 
             descParam = CreateParameter(
-                    def_value: "");
+                    defVal: "");
 
             serviceTypeParam = CreateParameter(
-                    def_value: "");
+                    defVal: "");
 
             srcLDInstParam = CreateParameter(
-                    def_value: "");
+                    defVal: "");
 
             srcPrefixParam = CreateParameter(
-                    def_value: "");
+                    defVal: "");
 
             srcLNClassParam = CreateParameter(
-                    def_value: "");
+                    defVal: "");
 
             srcLNInstParam = CreateParameter(
-                    def_value: "");
+                    defVal: "");
 
             srcCBNameParam = CreateParameter(
-                    def_value: "");
+                    defVal: "");
 
             intAddrParam = CreateParameter(
-                    def_value: 0);
+                    defVal: 0);
 
             mmsNameParam = CreateParameter(
-                    def_value: "");
+                    defVal: "");
         }
 
         public GooseInMsgItem()

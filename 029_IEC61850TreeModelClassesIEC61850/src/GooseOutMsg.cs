@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MementoMaster.Enums;
 using IEC61850TreeModel.Enums;
 using IEC61850.Cid;
 using IEC61850.Types;

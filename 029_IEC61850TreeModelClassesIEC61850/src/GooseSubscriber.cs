@@ -1,7 +1,7 @@
 using System;
 using IEC61850.Cid;
 using IEC61850TreeModel.Enums;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 
 namespace IEC61850TreeModel.Classes.IEC61850Project
 {

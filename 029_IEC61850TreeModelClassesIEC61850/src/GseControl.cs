@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using IEC61850TreeModel.Enums;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using IEC61850.Cid;
 using IEC61850.Types;
 using MementoMaster.Classes;
@@ -29,7 +29,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
 
         public GseControl() : base(Node61850Type.GSEControl)
         {
-            TypeParam = CreateParameter<GSEControlTypeEnum>(GSEControlTypeEnum.SendingGOOSE);
+            TypeParam = CreateParameter<GSEControlTypeEnum>(GSEControlTypeEnum.GOOSE);
             // AppId is a string checked by the tAppID verifier and starts empty.
             AppIdParam = CreateParameter<string>("", Veryfyers.tAppID);
             AppIdParam.Name = "AppId";

@@ -1,5 +1,5 @@
 using IEC61850.Cid;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using IEC61850TreeModel.Enums;
 using IEC61850TreeModel.Intefaces;
 using System;
@@ -241,7 +241,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
 
             cdcMap.Clear();
             // Only elements with a known CDC become DOTypes. Undef ones are left out of the merge.
-            var prepared_cdc = allSDO.OfType<ICdc>().Where(x => x.Cdc != Cdc.Undef).OfType<BaseElement61850>();
+            var prepared_cdc = allSDO.OfType<ICdc>().Where(x => x.Cdc != CDCEnum.None).OfType<BaseElement61850>();
             var cdcList = prepared_cdc.ToList();
             cdcList.ForEach(sd =>
             {

@@ -396,12 +396,12 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
         /// for a model is removed when that model is selected, e.g. status_only removes them all.
         /// </summary>
         static Dictionary<CtlModelValues, Dictionary<CtlModelTypes, Necessity>> CtlModelRules = new Dictionary<CtlModelValues, Dictionary<CtlModelTypes, Necessity>> {
-            {  CtlModelValues.status_only, new Dictionary<CtlModelTypes, Necessity> {} },
-            {  CtlModelValues.direct_with_normal_security, new Dictionary<CtlModelTypes, Necessity> {
+            {  CtlModelValues.statusOnly, new Dictionary<CtlModelTypes, Necessity> {} },
+            {  CtlModelValues.directWithNormalSecurity, new Dictionary<CtlModelTypes, Necessity> {
                 { CtlModelTypes.ctlNum, Necessity.M },
                 { CtlModelTypes.Oper, Necessity.O }
             } },
-            {  CtlModelValues.sbo_with_normal_security, new Dictionary<CtlModelTypes, Necessity> {
+            {  CtlModelValues.sboWithNormalSecurity, new Dictionary<CtlModelTypes, Necessity> {
                 { CtlModelTypes.SBO, Necessity.M },
                 { CtlModelTypes.ctlNum, Necessity.M },
                 { CtlModelTypes.Oper, Necessity.M },
@@ -409,7 +409,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
                 { CtlModelTypes.sboTimeout, Necessity.M },
                 { CtlModelTypes.sboClass, Necessity.M }
             } },
-            {  CtlModelValues.sbo_with_enhanced_security, new Dictionary<CtlModelTypes, Necessity> {
+            {  CtlModelValues.sboWithEnhancedSecurity, new Dictionary<CtlModelTypes, Necessity> {
                 { CtlModelTypes.SBOw, Necessity.M },
                 { CtlModelTypes.ctlNum, Necessity.M },
                 { CtlModelTypes.Oper, Necessity.M },
@@ -418,7 +418,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
                 { CtlModelTypes.operTimeout, Necessity.M },
                 { CtlModelTypes.sboClass, Necessity.M }
             } },
-            {  CtlModelValues.direct_with_enhanced_security, new Dictionary<CtlModelTypes, Necessity> {
+            {  CtlModelValues.directWithEnhancedSecurity, new Dictionary<CtlModelTypes, Necessity> {
                 { CtlModelTypes.ctlNum, Necessity.M },
                 { CtlModelTypes.Oper, Necessity.O },
                 { CtlModelTypes.operTimeout, Necessity.M }
@@ -440,11 +440,11 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
         /// removed (false); SelOpn and SelCls are kept only for sbo_with_enhanced_security.
         /// </summary>
         static Dictionary<CtlModelValues, Dictionary<string, Dictionary<string, bool>>> CtlModelLnRules = new Dictionary<CtlModelValues, Dictionary<string, Dictionary<string, bool>>> {
-            {  CtlModelValues.status_only, new Dictionary<string, Dictionary<string, bool>> { {"CSWI", new Dictionary<string, bool> { { "SelOpn", false },{ "SelCls", false } }  }  } },
-            {  CtlModelValues.direct_with_normal_security, new Dictionary<string, Dictionary<string, bool>> { {"CSWI", new Dictionary<string, bool> { { "SelOpn", false },{ "SelCls", false } }  }  } },
-            {  CtlModelValues.direct_with_enhanced_security, new Dictionary<string, Dictionary<string, bool>> { {"CSWI", new Dictionary<string, bool> { { "SelOpn", false },{ "SelCls", false } }  }  } },
-            {  CtlModelValues.sbo_with_normal_security, new Dictionary<string, Dictionary<string, bool>> { {"CSWI", new Dictionary<string, bool> { { "SelOpn", false },{ "SelCls", false } }  }  } },
-            {  CtlModelValues.sbo_with_enhanced_security, new Dictionary<string, Dictionary<string, bool>> { {"CSWI", new Dictionary<string, bool> { { "SelOpn", true },{ "SelCls", true } }  }  } }
+            {  CtlModelValues.statusOnly, new Dictionary<string, Dictionary<string, bool>> { {"CSWI", new Dictionary<string, bool> { { "SelOpn", false },{ "SelCls", false } }  }  } },
+            {  CtlModelValues.directWithNormalSecurity, new Dictionary<string, Dictionary<string, bool>> { {"CSWI", new Dictionary<string, bool> { { "SelOpn", false },{ "SelCls", false } }  }  } },
+            {  CtlModelValues.directWithEnhancedSecurity, new Dictionary<string, Dictionary<string, bool>> { {"CSWI", new Dictionary<string, bool> { { "SelOpn", false },{ "SelCls", false } }  }  } },
+            {  CtlModelValues.sboWithNormalSecurity, new Dictionary<string, Dictionary<string, bool>> { {"CSWI", new Dictionary<string, bool> { { "SelOpn", false },{ "SelCls", false } }  }  } },
+            {  CtlModelValues.sboWithEnhancedSecurity, new Dictionary<string, Dictionary<string, bool>> { {"CSWI", new Dictionary<string, bool> { { "SelOpn", true },{ "SelCls", true } }  }  } }
         };
         #endregion
 

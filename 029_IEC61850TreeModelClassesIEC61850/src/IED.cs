@@ -1,16 +1,11 @@
 using System;
 using System.Linq;
 using IEC61850.Cid;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using IEC61850TreeModel.Enums;
 using IEC61850.Types;
-using IEC61850TreeModel.Adapters;
-using IEC61850TreeModel.Classes.TreeModel;
-using IEC61850TreeModel.LibUserFunc;
 using MementoMaster.Classes;
 using MementoMaster.Interfaces;
-using IEC61850TreeModel.Classes.OtherUserFunc;
-using IEC61850TreeModel.Classes.ProjectConverters;
 using Microsoft.Win32;
 
 namespace IEC61850TreeModel.Classes.IEC61850Project

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using IEC61850.CidEnums;
-using IEC61850TreeModel.Interfaces;
+using static IEC61850.CidEnums;
 
 namespace IEC61850TreeModel.Classes.IEC61850Project
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using IEC61850.Cid;
-using IEC61850.Types.Veryfyers;
+using static IEC61850.Types.Veryfyers;
 using IEC61850TreeModel.Enums;
 using MementoMaster.Classes;
 
@@ -41,14 +41,14 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
 
             bufTimeParam = CreateParameter<uint>(0u);
             ldParam = CreateParameter<LogicalDevice>();
-            lnClassParam = CreateParameter("LLN0", tLNClassEnum.Verifyer);
+            lnClassParam = CreateParameter("LLN0", tLNClassEnum);
             lnClassParam.Name = "lnClass";
-            lnInstParam = CreateParameter("", tLNInst.Verifyer);
+            lnInstParam = CreateParameter("", tLNInst);
             lnInstParam.Name = "lnInst";
             logEnaParam = CreateParameter(true);
-            logNameParam = CreateParameter("", tLogName.Verifyer);
+            logNameParam = CreateParameter("", tLogName);
             logNameParam.Name = "logName";
-            prefixParam = CreateParameter("", tPrefix.Verifyer);
+            prefixParam = CreateParameter("", tPrefix);
             prefixParam.Name = "prefix";
             reasonCodeParam = CreateParameter(true);
             UpdateProperties();

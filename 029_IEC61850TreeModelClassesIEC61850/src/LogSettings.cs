@@ -1,6 +1,6 @@
 using System;
 using IEC61850.Cid;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using IEC61850TreeModel.Enums;
 using MementoMaster.Classes;
 
@@ -70,9 +70,9 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
         public LogSettings()
             : base(Node61850Type.LogSettings)
         {
-            logEnaParam = CreateParameter(ServiceSettingsEnum.Dynamic);
-            trgOpsParam = CreateParameter(ServiceSettingsEnum.Dynamic);
-            intgPdParam = CreateParameter(ServiceSettingsEnum.Dynamic);
+            logEnaParam = CreateParameter(ServiceSettingsEnum.Dyn);
+            trgOpsParam = CreateParameter(ServiceSettingsEnum.Dyn);
+            intgPdParam = CreateParameter(ServiceSettingsEnum.Dyn);
 
             UpdateProperties();
         }

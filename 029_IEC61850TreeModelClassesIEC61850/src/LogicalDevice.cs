@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using IEC61850.Cid;
-using IEC61850.CidEnums;
-using IEC61850.Types.Veryfyers;
+using static IEC61850.CidEnums;
+using static IEC61850.Types.Veryfyers;
 using IEC61850TreeModel.Enums;
 using MementoMaster.Classes;
 
@@ -124,9 +124,9 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
 
         private void CreateParams()
         {
-            InstParam = CreateParameter("", tLDInst.Verifyer);
+            InstParam = CreateParameter("", tLDInst);
             InstParam.Name = "Inst";
-            LdNameParam = CreateParameter("", tLDName.Verifyer);
+            LdNameParam = CreateParameter("", tLDName);
             LdNameParam.Name = "LdName";
         }
 
@@ -155,7 +155,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
                     return true;
                 }, () => this.LdName, this.LdName.GetType(), false),
 
-                this.InstProperty = new PropParameter(this, "Inst", o =>
+                (this.InstProperty = new PropParameter(this, "Inst", o =>
                 {
                     try
                     {
@@ -166,7 +166,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
                         return false;
                     }
                     return true;
-                }, () => this.Inst, this.Inst.GetType(), false)
+                }, () => this.Inst, this.Inst.GetType(), false))
             };
 
             // AddRange is used rather than replace, so repeated calls can duplicate the LdName and

@@ -3,8 +3,6 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using IEC61850TreeModel.MementoModel;
-    using IEC61850TreeModel.MementoModel.AbstractNodes;
     using MementoMaster.Classes;
     using MementoMaster.Interfaces;
     using IEC61850TreeModel.Enums;

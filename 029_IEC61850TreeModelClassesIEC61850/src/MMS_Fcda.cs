@@ -2,8 +2,6 @@
  {
     using System.Collections.Generic;
     using System.Linq;
-    using IEC61850TreeModel.MementoModel;
-    using IEC61850TreeModel.MementoModel.AbstractNodes;
     using MementoMaster.Classes;
     using MementoMaster.Interfaces;
 
@@ -11,7 +9,7 @@
     using IEC61850TreeModel.Properties;
     using System.Xml;
     using IEC61850.Cid;
-    using IEC61850.CidEnums;
+    using static IEC61850.CidEnums;
     using System;
 
     /// <summary>
@@ -74,7 +72,7 @@
             // attribute reads as 0, which is false.
             UseInCalcMeasParam = CreateParameter(true);
             DONumParam = CreateParameter(0);
-            TypeSignalParam = CreateParameter(TypeSignal.NoDef);
+            TypeSignalParam = CreateParameter(TypeSignal.NotSet);
             IedNameParam = CreateParameter(string.Empty);
             ldInstParam = CreateParameter(string.Empty);
             prefixParam = CreateParameter(string.Empty);
@@ -452,7 +450,7 @@
             Desc = CidBase.GetAttrValue<string>(node, "Desc", "", false);
             UseInCalcMeas = (CidBase.GetAttrValue<int>(node, "UseInCalc", 0 , false) != 0);
             DONum = CidBase.GetAttrValue<int>(node, "DoNum", 0, false);
-            TypeSignal = CidBase.GetAttrValue<TypeSignal>(node, "Type", TypeSignal.NoDef, false);
+            TypeSignal = CidBase.GetAttrValue<TypeSignal>(node, "Type", TypeSignal.NotSet, false);
             IedName = CidBase.GetAttrValue<string>(node, "IedName", "", false);
             ldInst = CidBase.GetAttrValue<string>(node, "ldInst","", false);
             prefix = CidBase.GetAttrValue<string>(node, "prefix", "", false);

@@ -3,8 +3,6 @@
     using System.Xml;
     using IEC61850.Cid;
     using IEC61850TreeModel.Enums;
-    using IEC61850TreeModel.MementoModel;
-    using IEC61850TreeModel.MementoModel.AbstractNodes;
     using MementoMaster.Classes;
 
     /// <summary>

@@ -2,11 +2,9 @@
 
 using System.Linq;
 using System.Xml;
-using IEC61850TreeModel.Classes.IEC61850Project.DataSets;
 using IEC61850TreeModel.Enums;
 using IEC61850TreeModel.Properties;
 using IEC61850.Cid;
-using IEC61850TreeModel.Classes.IEC61850Project.ReportControlBlocks;
 
 #endregion
 

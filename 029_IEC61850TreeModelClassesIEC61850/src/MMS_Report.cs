@@ -253,7 +253,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
                                           return true;
                                       }, () => IntgPd, IntgPd.GetType())
                     {Category = Properties.Resources.MMS_DS_MmsReportSettingsCategory_Name};
-            intDP.ReadOnly = MMS_IED == null || MMS_IED.IntgPdRSType != SGCBRWSType.Editable;
+            intDP.ReadOnly = MMS_IED == null || MMS_IED.IntgPdRSType != IEC61850.CidEnums.ServiceSettingsEnum.Conf;
             AddReplaceProperty(intDP);
 
             var bufTimePP =
@@ -272,7 +272,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
                                       },
                                   () => BufTime, BufTime.GetType())
                     {Category = Properties.Resources.MMS_DS_MmsReportSettingsCategory_Name};
-            bufTimePP.ReadOnly = MMS_IED == null || MMS_IED.BufTimeRSType != SGCBRWSType.Editable;
+            bufTimePP.ReadOnly = MMS_IED == null || MMS_IED.BufTimeRSType != IEC61850.CidEnums.ServiceSettingsEnum.Conf;
             AddReplaceProperty(bufTimePP);
 
             // cbName property overrides
@@ -280,7 +280,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
             {
                 NameProperty.Category = Properties.Resources.MMS_DS_MmsReportSettingsCategory_Name;
                 NameProperty.Name = Properties.Resources.MMS_DS_MmsReportNameProperty_Name;
-                NameProperty.ReadOnly = MMS_IED == null || MMS_IED.CBNameRSType != SGCBRWSType.Editable;
+                NameProperty.ReadOnly = MMS_IED == null || MMS_IED.CBNameRSType != IEC61850.CidEnums.ServiceSettingsEnum.Conf;
                 AddReplaceProperty(NameProperty);
             }
             AddReplaceProperty(new PropParameter(this, Properties.Resources.MMS_DS_MmsReportBufferedProperty_Name,
@@ -304,7 +304,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
                 // One read-only flag covers every OptFields entry. It is applied to
                 // PropertiesParam after the renames so that all entries get it, including
                 // segmentation.
-                bool readOnly = MMS_IED == null || MMS_IED.OptFieldsRSType != SGCBRWSType.Editable;
+                bool readOnly = MMS_IED == null || MMS_IED.OptFieldsRSType != IEC61850.CidEnums.ServiceSettingsEnum.Conf;
                 if (OptFields.SeqNumProperty != null)
                 {
                     OptFields.SeqNumProperty.Name = @"sequence-number";
@@ -352,7 +352,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
             }
             if (TrgOps != null)
             {
-                bool readOnly = MMS_IED == null || MMS_IED.TrgOpsRSType != SGCBRWSType.Editable;
+                bool readOnly = MMS_IED == null || MMS_IED.TrgOpsRSType != IEC61850.CidEnums.ServiceSettingsEnum.Conf;
                 if (TrgOps.DchgProperty != null)
                 {
                     TrgOps.DchgProperty.Name = @"data-change";

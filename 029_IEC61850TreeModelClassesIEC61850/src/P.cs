@@ -3,7 +3,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
     using System;
     using System.Linq;
     using IEC61850.Cid;
-    using IEC61850.CidEnums;
+    using static IEC61850.CidEnums;
     using IEC61850TreeModel.Enums;
     using IEC61850.Types;
 

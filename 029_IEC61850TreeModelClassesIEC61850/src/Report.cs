@@ -6,7 +6,6 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
     using MementoMaster.Classes;
     using MementoMaster.Interfaces;
     using IEC61850.Cid;
-    using IEC61850TreeModel.Classes.IEC61850Project.ConductingEquipment;
     using IEC61850TreeModel.Enums;
     using IEC61850.Types;
 

@@ -5,7 +5,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
     using System.Linq;
     using MementoMaster.Classes;
     using IEC61850.Cid;
-    using IEC61850.CidEnums;
+    using static IEC61850.CidEnums;
     using IEC61850TreeModel.Enums;
 
     /// <summary>

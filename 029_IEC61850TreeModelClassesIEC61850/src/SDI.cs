@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using IEC61850;
 using IEC61850.Cid;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using IEC61850TreeModel.Intefaces;
 using MementoMaster.Classes;
 using ProjectDataProvider.Classes;

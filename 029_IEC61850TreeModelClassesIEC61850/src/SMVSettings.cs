@@ -1,6 +1,6 @@
 using System;
 using IEC61850.Cid;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using IEC61850TreeModel.Enums;
 using MementoMaster.Classes;
 

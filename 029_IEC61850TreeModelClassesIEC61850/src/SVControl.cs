@@ -1,6 +1,6 @@
 using IEC61850;
 using IEC61850.Cid;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 
 using IEC61850TreeModel.Enums;
 

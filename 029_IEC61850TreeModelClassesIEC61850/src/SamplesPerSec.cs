@@ -1,6 +1,5 @@
 using System;
 using System.Xml;
-using MemoryProject.Classes;
 using MementoMaster.Classes;
 using IEC61850.Cid;
 using IEC61850TreeModel.Enums;
@@ -27,7 +26,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
 		public SamplesPerSec() : base(Node61850Type.SamplesPerSec)
 		{
 			// Starts at zero until a loaded element overwrites it.
-			ValueParam = CreateParameter<uint>(0, null);
+			ValueParam = CreateParameter<uint>(0);
 			UpdateProperties();
 		}
 

@@ -2,8 +2,6 @@ using System;
 using System.Linq;
 using IEC61850.Cid;
 using IEC61850TreeModel.Enums;
-using IEC61850TreeModel.Interfaces;
-using Lib61850;
 using MementoMaster.Classes;
 
 namespace IEC61850TreeModel.Classes.IEC61850Project

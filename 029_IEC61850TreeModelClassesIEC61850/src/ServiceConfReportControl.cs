@@ -1,6 +1,6 @@
 using System;
 using IEC61850.Cid;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using IEC61850TreeModel.Enums;
 using MementoMaster.Classes;
 
@@ -106,7 +106,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
             switch (Node61850Type)
             {
                 case Node61850Type.ConfReportControl:
-                    cidType = CidNodeTypes.SERVICE_CONF_REPORT_CONTROL;
+                    cidType = CidNodeTypes.ConfReportControl;
                     break;
 
                 default:

@@ -1,6 +1,6 @@
 using System;
 using IEC61850.Cid;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using IEC61850TreeModel.Enums;
 using MementoMaster.Classes;
 
@@ -80,7 +80,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
             switch (Node61850Type)
             {
                 case Node61850Type.ConfDataSet:
-                    cidType = CidNodeTypes.SERVICE_FOR_CONF_DATA_SET;
+                    cidType = CidNodeTypes.ConfDataSet;
                     break;
 
                 default:

@@ -1,6 +1,6 @@
 using System;
 using IEC61850.Cid;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using IEC61850TreeModel.Enums;
 using MementoMaster.Classes;
 
@@ -82,8 +82,8 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
         private void CreateParams()
         {
             // Both settings default to FIX until a file or copy supplies another value.
-            cbNameParam = CreateParameter<ServiceSettingsEnum>(ServiceSettingsEnum.FIX);
-            datSetParam = CreateParameter<ServiceSettingsEnum>(ServiceSettingsEnum.FIX);
+            cbNameParam = CreateParameter<ServiceSettingsEnum>(ServiceSettingsEnum.Fix);
+            datSetParam = CreateParameter<ServiceSettingsEnum>(ServiceSettingsEnum.Fix);
         }
 
         /// <summary>

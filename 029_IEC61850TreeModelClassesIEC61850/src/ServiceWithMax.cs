@@ -1,6 +1,6 @@
 using System;
 using IEC61850.Cid;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using IEC61850TreeModel.Enums;
 using MementoMaster.Classes;
 
@@ -82,22 +82,22 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
             switch (Node61850Type)
             {
                 case Node61850Type.ConfLogControl:
-                    cidType = CidNodeTypes.SERVICE_CONF_LOG_CONTROL;
+                    cidType = CidNodeTypes.ConfLogControl;
                     break;
                 case Node61850Type.GOOSE:
-                    cidType = CidNodeTypes.SERVICE_GOOSE;
+                    cidType = CidNodeTypes.GOOSE;
                     break;
                 case Node61850Type.GSSE:
-                    cidType = CidNodeTypes.SERVICE_GSSE;
+                    cidType = CidNodeTypes.GSSE;
                     break;
                 case Node61850Type.SMVsc:
-                    cidType = CidNodeTypes.SERVICE_SMVSC;
+                    cidType = CidNodeTypes.SMVsc;
                     break;
                 case Node61850Type.SupSubscription:
-                    cidType = CidNodeTypes.SERVICE_SUP_SUBSCRIPTION;
+                    cidType = CidNodeTypes.SupSubscription;
                     break;
                 case Node61850Type.ConfSigRef:
-                    cidType = CidNodeTypes.SERVICE_CONF_SIG_REF;
+                    cidType = CidNodeTypes.ConfSigRef;
                     break;
 
                 default:

@@ -1,5 +1,5 @@
 using IEC61850.Cid;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using IEC61850TreeModel.Enums;
 
 namespace IEC61850TreeModel.Classes.IEC61850Project
@@ -34,46 +34,46 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
             switch (Node61850Type)
             {
                 case Node61850Type.SGEdit:
-                    cidType = CidNodeTypes.SERVICE_SG_EDIT;
+                    cidType = CidNodeTypes.SGEdit;
                     break;
                 case Node61850Type.ConfSG:
-                    cidType = CidNodeTypes.SERVICE_CONF_SG;
+                    cidType = CidNodeTypes.ConfSG;
                     break;
                 case Node61850Type.GetDirectory:
-                    cidType = CidNodeTypes.SERVICE_GET_DIRECTORY;
+                    cidType = CidNodeTypes.GetDirectory;
                     break;
                 case Node61850Type.GetDataObjectDefinition:
-                    cidType = CidNodeTypes.SERVICE_GET_DATA_OBJECT_DEFINITION;
+                    cidType = CidNodeTypes.GetDataObjectDefinition;
                     break;
                 case Node61850Type.DataObjectDirectory:
-                    cidType = CidNodeTypes.SERVICE_DATA_OBJECT_DIRECTORY;
+                    cidType = CidNodeTypes.DataObjectDirectory;
                     break;
                 case Node61850Type.GetDataSetValue:
-                    cidType = CidNodeTypes.SERVICE_GET_DATA_SET_VALUE;
+                    cidType = CidNodeTypes.GetDataSetValue;
                     break;
                 case Node61850Type.SetDataSetValue:
-                    cidType = CidNodeTypes.SERVICE_SET_DATA_SET_VALUE;
+                    cidType = CidNodeTypes.SetDataSetValue;
                     break;
                 case Node61850Type.DataSetDirectory:
-                    cidType = CidNodeTypes.SERVICE_DATA_SET_DIRECTORY;
+                    cidType = CidNodeTypes.DataSetDirectory;
                     break;
                 case Node61850Type.ReadWrite:
-                    cidType = CidNodeTypes.SERVICE_READ_WRITE;
+                    cidType = CidNodeTypes.ReadWrite;
                     break;
                 case Node61850Type.TimerActivatedControl:
-                    cidType = CidNodeTypes.SERVICE_TIMER_ACTIVATED_CONTROL;
+                    cidType = CidNodeTypes.TimerActivatedControl;
                     break;
                 case Node61850Type.GetCBValues:
-                    cidType = CidNodeTypes.SERVICE_GET_CB_VALUES;
+                    cidType = CidNodeTypes.GetCBValues;
                     break;
                 case Node61850Type.GSEDir:
-                    cidType = CidNodeTypes.SERVICE_GSE_DIR;
+                    cidType = CidNodeTypes.GSEDir;
                     break;
                 case Node61850Type.FileHandling:
-                    cidType = CidNodeTypes.SERVICE_FILE_HANDLING;
+                    cidType = CidNodeTypes.FileHandling;
                     break;
                 case Node61850Type.ConfLdName:
-                    cidType = CidNodeTypes.SERVICE_CONF_LD_NAME;
+                    cidType = CidNodeTypes.ConfLdName;
                     break;
                 default:
                     throw new System.ArgumentException("Node61850Type");

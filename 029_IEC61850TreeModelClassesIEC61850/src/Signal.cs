@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using IEC61850.Cid;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using IEC61850TreeModel.Enums;
 using MementoMaster.Classes;
 
@@ -54,9 +54,9 @@ namespace IEC61850TreeModel.Classes.IEC61850Project {
             base.CreateParameters();
             // TypeParam is declared in a base class but created here along with this class's own
             // parameters.
-            TypeParam               = CreateParameter<ObjectTypesEnum>(ObjectTypesEnum.Unknown);
+            TypeParam               = CreateParameter<ObjectTypesEnum>(ObjectTypesEnum.None);
             AttrTypeParam           = CreateParameter<AttrType>(AttrType.Value);
-            TypeParamSecond         = CreateParameter<ObjectTypesEnum>(ObjectTypesEnum.Unknown);
+            TypeParamSecond         = CreateParameter<ObjectTypesEnum>(ObjectTypesEnum.None);
             ObjectValueSecondParam  = CreateParameter<object>();
             SignalQParam            = CreateParameter<Signal>();
             SignalTParam            = CreateParameter<Signal>();
@@ -91,7 +91,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project {
                 // Without a device or attribute the signal is reset to an unlinked state, with
                 // Index and SubIndex of -1.
                 Path = "";
-                Type = ObjectTypesEnum.Unknown;
+                Type = ObjectTypesEnum.None;
                 Index = SubIndex = -1;
                 AttrType = AttrType.Value;
             } else {
@@ -153,7 +153,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project {
                         if (SignalT == null) {
                             // Each companion is created only once; later syncs just relink its
                             // attribute, object and type.
-                            SignalT = new Signal { AttrType = AttrType.T };
+                            SignalT = new Signal { AttrType = AttrType.t };
                             signalContainer.InsertElement(SignalT, index + 1);
                         }
                         SignalT.Attribute = temp;
@@ -163,7 +163,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project {
                     temp = attributes.FirstOrDefault(x => x.IsQ);
                     if (temp != null) {
                         if (SignalQ == null) {
-                            SignalQ = new Signal { AttrType = AttrType.Q };
+                            SignalQ = new Signal { AttrType = AttrType.q };
                             signalContainer.InsertElement(SignalQ, index + 1);
                         }
                         SignalQ.Attribute = temp;
@@ -185,7 +185,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project {
         }
 
         public override string ToString() {
-            return string.Format("{0}:{1}", Type.GetSignalTypeDescription(), ObjectValue);
+            return string.Format("{0}:{1}", GetSignalTypeDescription(Type), ObjectValue);
         }
 
         public override void AfterAdded() {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using IEC61850.Cid;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using IEC61850TreeModel.Enums;
 using MementoMaster.Classes;
 using MementoMaster.Interfaces;

@@ -527,7 +527,9 @@ namespace IEC61850
             Switch,
             SwitchOn,
             SwitchOff,
-            ElKey
+            ElKey,
+            // members used by the IEC 61850 tree model (IEC61850TreeModel)
+            UNDEFINED, SPCSO1, SPCSO2, DPCSO1, DPCSO2, Ena0, Rcd, LogCommand, ModeCmd
         }
 
         public enum CtlModelTypes//Блок 6.4.5.11
@@ -539,7 +541,9 @@ namespace IEC61850
             stSeld,//Блок 6.4.5.2.3
             sboTimeout,
             operTimeout,
-            sboClass//Блок 6.4.5.37
+            sboClass, //Блок 6.4.5.37
+            // members used by the IEC 61850 tree model (IEC61850TreeModel)
+            ctlNum
         }
 
         /// <summary>
@@ -621,7 +625,9 @@ namespace IEC61850
             TrgOps,
             OptFlds,
             SvOptFlds,
-            Validity
+            Validity,
+            // members used by the IEC 61850 tree model (IEC61850TreeModel)
+            BTIME6, VisString65
         }
 
         public enum CDCEnum//В соответствии с ГОСТ Р МЭК 61850-7-3 Таблица 1 – Краткое изложение концепции класса данного общего типа (CDC)
@@ -680,7 +686,9 @@ namespace IEC61850
             VSD,
             SOFT,
             CONF,//Класс данных версия настройки
-            AUTH//Класс данных активное полнофункционального приспособления
+            AUTH, //Класс данных активное полнофункционального приспособления
+            // members used by the IEC 61850 tree model (IEC61850TreeModel)
+            SPV, ST, Data, SingleUserDefined, ACC, MX, TCS
         }
 
         public enum LLN0Enum { LLN0 = 0 };
@@ -989,6 +997,8 @@ namespace IEC61850
             SlowLogicDBit,
             SlowLogicAnalog,
             FastLogic,
+            // members used by the IEC 61850 tree model (IEC61850TreeModel)
+            CONTROL_SPCSO, CONTROL_DPCSO, STATUS_INTSTATE, PhysConn, Mmxu, Mmxn, Mv, ControlBlk_DO_ctlModel, ControlBlk_DO_ctlNum, ControlBlk_DO_ctlVal, ControlBlk_DO_measuredVal, Data_Object_In_Instance_Name_Space, FunctCat_EE, FunctCat_EFunctCat_H_H_RLN, Input_Signal_BOOLEAN, Input_Signal_FLOAT, Logical_Device, Logical_Node, Output_Signal_BOOLEAN, Output_Signal_FLOAT, Output_Signal_INT32, Report_Control, Signal_BOOLEAN, Signal_FLOAT, Signal_INT32, Signal_Visible_String
         }
         
         public enum FCEnum//Блок 7.4 функциональные ограничения (FC)
@@ -1110,7 +1120,9 @@ namespace IEC61850
         public enum PrivateTypes
         {
             Other = 0,
-            MELREVIO = 1
+            MELREVIO = 1,
+            // members used by the IEC 61850 tree model (IEC61850TreeModel)
+            DataSetCfg, Draw, IED_OTHER_DATA, SclVoltageMapping
         }
 
         /// <summary>
@@ -1137,7 +1149,9 @@ namespace IEC61850
             range = 14,
             orCat = 15,
             orIdent = 16,
-            ctlNum = 17
+            ctlNum = 17,
+            // members used by the IEC 61850 tree model (IEC61850TreeModel)
+            Value, BOOLEAN, Coded_enum, Enumerated, FLOAT32, FLOAT64, Int16, Int16U, Int32, Int32U, Int64, Int8, Int8U, Octet16, Octet64, Octet8, Quality, TimeStamp, Unknown
         }
         #endregion
 
@@ -1196,7 +1210,9 @@ namespace IEC61850
             /// </summary>
             Dyn = 0,
             Conf, 
-            Fix
+            Fix,
+            // members used by the IEC 61850 tree model (IEC61850TreeModel)
+            Unknown
         }
 
         public enum GSEControlTypeEnum

@@ -1,12 +1,11 @@
 using MementoMaster.Interfaces;
 using IEC61850TreeModel.Enums;
-using IEC61850TreeModel.Utils;
-using IEC61850TreeModel.Classes.Private;
 using IEC61850TreeModel.Intefaces;
 using IEC61850.Cid;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using System;
 using ProjectDataProvider.Classes;
+using IEC61850TreeModel.Classes.IEC61850Project;
 using MementoMaster.Classes;
 
 namespace IEC61850TreeModel.Classes
@@ -32,7 +31,7 @@ namespace IEC61850TreeModel.Classes
         public Inputs()
             : base(Node61850Type.Inputs)
         {
-            AddReplaceProperty(new PropParameter(this, nameof(NodeType), null,
+            AddReplaceProperty(new PropParameter(this, "NodeType", null,
                 () => nameof(Inputs), typeof(string), false, null));
         }
 

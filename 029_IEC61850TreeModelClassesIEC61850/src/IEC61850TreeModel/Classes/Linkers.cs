@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using IEC61850.Cid;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using IEC61850TreeModel.Classes.IEC61850Project;
 using IEC61850TreeModel.Enums;
 using MementoMaster.Classes;
@@ -79,7 +79,7 @@ namespace IEC61850TreeModel.Classes
             ObjectValueParam = CreateParameter<object>(null);
             // The type parameter starts at the enum's default value, so a link that is never
             // loaded still has a valid Type.
-            TypeParam = CreateParameter(default(ObjectTypesEnum), null);
+            TypeParam = CreateParameter(default(ObjectTypesEnum));
             base.CreateParameters();
         }
 

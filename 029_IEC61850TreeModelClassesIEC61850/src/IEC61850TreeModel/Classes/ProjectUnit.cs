@@ -37,7 +37,7 @@ namespace IEC61850TreeModel.Classes
         {
             NameParam = CreateParameter(String.Empty, Veryfyers.normalizedString);
             NameParam.Name = "Name";
-            CommentParam = CreateParameter(String.Empty, null);
+            CommentParam = CreateParameter(String.Empty);
             TagParam = CreateParameter<Object>(null);
         }
 
@@ -88,12 +88,7 @@ namespace IEC61850TreeModel.Classes
             PropertiesParam.Clear();
         }
     }
-    public delegate string GetValue();
-    public delegate void  SetValue(Object value);
-
-    public delegate void  SetGroupValue(Object tag,Object value);
-    public delegate string GetGroupValue(Object tag);
-    public delegate List<Object> GetValues();
+    // GetValue/SetValue/GetGroupValue/SetGroupValue/GetValues: declared in CopyDelegates.cs (the form callers use)
 
     /// <summary>
     /// A named, editable property. Getters and setters are supplied as delegates, either for one

@@ -1,5 +1,5 @@
 using IEC61850.Cid;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using IEC61850TreeModel.Classes;
 using IEC61850TreeModel.Enums;
 
