@@ -1,0 +1,130 @@
+using System;
+using System.IO;
+using System.Linq;
+using IEC61850.Cid;
+using IEC61850TreeModel.Classes.IEC61850Project;
+using Xunit;
+
+namespace Melrevio.Tests
+{
+    /// <summary>
+    /// The SCL model (assembly IEC61850) and the IEC 61850 tree model (IEC61850TreeModel): load a
+    /// small CID file, read it back, save it, and build the editable tree from it.
+    /// </summary>
+    public class Iec61850ModelTests : IDisposable
+    {
+        const string Scl = @"<?xml version=""1.0"" encoding=""UTF-8""?>
+<SCL xmlns=""http://www.iec.ch/61850/2003/SCL"" version=""2007"" revision=""B"">
+  <Header id=""T1"" />
+  <IED name=""TERM1"" manufacturer=""SYBENOR"" type=""R1"" configVersion=""1.0"">
+    <AccessPoint name=""AP1"" desc=""main"">
+      <Server timeout=""45"">
+        <Authentication />
+        <LDevice inst=""PROT"">
+          <LN0 lnClass=""LLN0"" inst="""" lnType=""LLN0_T"" />
+          <LN prefix=""Q0"" lnClass=""XCBR"" inst=""1"" lnType=""XCBR_T"">
+            <DOI name=""Pos"">
+              <DAI name=""ctlModel""><Val>status-only</Val></DAI>
+            </DOI>
+          </LN>
+        </LDevice>
+      </Server>
+    </AccessPoint>
+  </IED>
+  <DataTypeTemplates>
+    <LNodeType id=""LLN0_T"" lnClass=""LLN0"" />
+    <LNodeType id=""XCBR_T"" lnClass=""XCBR""><DO name=""Pos"" type=""DPC_T"" /></LNodeType>
+    <DOType id=""DPC_T"" cdc=""DPC""><DA name=""ctlModel"" bType=""Enum"" fc=""CF"" /></DOType>
+  </DataTypeTemplates>
+</SCL>";
+
+        readonly string dir = Path.Combine(Path.GetTempPath(), "iec61850-" + Guid.NewGuid().ToString("N"));
+        readonly string file;
+
+        public Iec61850ModelTests()
+        {
+            Directory.CreateDirectory(dir);
+            file = Path.Combine(dir, "term.cid");
+            File.WriteAllText(file, Scl);
+        }
+
+        public void Dispose() => Directory.Delete(dir, true);
+
+        static CidLn Xcbr(Cid cid) =>
+            cid.IedList.Single().AccessPointList.Single().Server.LDeviceList.Single().LnList.Single();
+
+        [Fact]
+        public void LoadsIedLogicalNodeAndAttributeValue()
+        {
+            var cid = new Cid(file);
+
+            Assert.Equal(IEC61850.CidEnums.SCLFileType.CID, cid.SCLFileType);
+            Assert.Equal("TERM1", cid.IedList.Single().name);
+            Assert.Equal(45u, cid.IedList.Single().AccessPointList.Single().Server.timeout);
+            var ln = Xcbr(cid);
+            Assert.Equal("Q0", ln.prefix);
+            Assert.Equal("XCBR", ln.LNodeType.lnClass);
+            Assert.Equal("status-only", ln.DoiList.Single().DaiList.Single().ValList.Single().value);
+        }
+
+        [Fact]
+        public void UnknownExtensionLoadsAsUnKnownFileType()
+        {
+            var other = Path.Combine(dir, "term.xml");
+            File.Copy(file, other);
+            Assert.Equal(IEC61850.CidEnums.SCLFileType.UnKnown, new Cid(other).SCLFileType);
+        }
+
+        [Fact]
+        public void SavedFileLoadsBackWithTheSameContent()
+        {
+            var saved = Path.Combine(dir, "saved.cid");
+            new Cid(file).Save(saved);
+
+            var again = new Cid(saved);
+            Assert.Equal("TERM1", again.IedList.Single().name);
+            Assert.Equal("status-only", Xcbr(again).DoiList.Single().DaiList.Single().ValList.Single().value);
+        }
+
+        [Fact]
+        public void TreeModelIsBuiltFromTheFile()
+        {
+            var lib = Path.Combine(dir, "lib61850.xml");
+            File.WriteAllText(lib, "<lib><enums /><daTypes /><doTypes /><lnTypes /></lib>");
+            Lib61850.Library = new Lib61850(lib);
+
+            var container = (DevContainer)CidProjectConverter.ConvertProject(new Cid(file));
+
+            var ied = container.SubElements.OfType<IED>().Single();
+            Assert.Equal("TERM1", ied.Name);
+            var ap = ied.SubElements.OfType<AP>().Single();
+            Assert.Equal("AP1", ap.Name);
+            Assert.Equal("main", ap.Desc);
+            var ln = ied.GetAllSubElements<LN>().Single();
+            Assert.Equal("Q0XCBR1", ln.Name);
+            Assert.True(ln.IsXCBR);
+            Assert.Equal("Pos", ln.SubElements.OfType<DO>().Single().Name);
+        }
+
+        [Fact]
+        public void IcdGeneratedFromTheTreeLoadsBack()
+        {
+            var lib = Path.Combine(dir, "lib61850.xml");
+            File.WriteAllText(lib, "<lib><enums /><daTypes /><doTypes /><lnTypes /></lib>");
+            Lib61850.Library = new Lib61850(lib);
+            var container = (DevContainer)CidProjectConverter.ConvertProject(new Cid(file));
+
+            var icd = Path.Combine(dir, "out.icd");
+            ICDFileGenerator.GenerateICD(container).Save(icd);
+
+            var again = new Cid(icd);
+            Assert.Equal(IEC61850.CidEnums.SCLFileType.ICD, again.SCLFileType);
+            var ied = again.IedList.Single();
+            Assert.Equal("TERM1", ied.name);
+            Assert.Equal("AP1", ied.AccessPointList.Single().name);
+            var ln = Xcbr(again);
+            Assert.Equal("XCBR", ln.lnClass);
+            Assert.Equal("XCBR", ln.LNodeType.lnClass);
+        }
+    }
+}
