@@ -9,7 +9,6 @@ namespace Melrevio.CZGLib {
     using System.Xml.Linq;
 
     using Melrevio.CZGLib.CZG.Version;
-    using Melrevio.CZGLib.WaveFaultLocation;
 
     using Microsoft.Win32;
 

@@ -1,4 +1,3 @@
-using Melrevio.CZGLib.CZG.Ioport;
 using Melrevio.CZGLib.CZG.Logic;
 using Melrevio.CZGLib.ETAL;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.ObjectModel;
-using Melrevio.CZGLib.CZG.Common;
 using Melrevio.CZGLib.ETAL;
 
 namespace Melrevio.CZGLib.CZG

@@ -2,27 +2,7 @@ using System.Collections.Generic;
 
 namespace Melrevio.CZGLib.CZG
 {
-    /// <summary>
-    /// Состояние загрузки компонента config-файла.
-    /// </summary>
-    enum CzgComponentLoadState
-    {
-        /// <summary>
-        /// Stages are ordered from least to most loaded. Prerequisite checks compare them with
-        /// &lt;, so new members must be inserted in stage order, not appended.
-        /// </summary>
-        PreLoad,
-        ElementsIdentfyPerfomed,
-        ElementCreated,
-        ElementLinkPerfomed,
-        ElementDataDirectLinked,
-        ElementDataLinked,
-        ElementFilled,
-        /// <summary>
-        /// Loaded is the highest stage and satisfies any requirement.
-        /// </summary>
-        Loaded,
-    }
+    // CzgComponentLoadState (Start, ElementsCreated, Loaded) is declared in CzgEnums.cs.
 
     /// <summary>
     /// Параметры компонента config-файла, необходимого загрузки другого компонента.
@@ -182,11 +162,11 @@ namespace Melrevio.CZGLib.CZG
         /// <param name="component">Компонент конфигурационного файла.</param>
         public CzgComponentLoadState GetComponentLoadState(ICzgComponent component)
         {
-            // A component that was never set counts as PreLoad, the lowest stage, so it meets only
-            // PreLoad requirements.
+            // A component that was never set counts as Start, the lowest stage, so it meets only
+            // Start requirements.
             return m_ComponentsLoadState.ContainsKey(component)
                 ? m_ComponentsLoadState[component]
-                : CzgComponentLoadState.PreLoad;
+                : CzgComponentLoadState.Start;
         }
     }
 }

@@ -14,6 +14,7 @@ using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG.Memory;
 using System.IO;
 using Melrevio.CZGLib.Properties;
+using Melrevio.CZGLib.CZG.Program;
 
 namespace Melrevio.CZGLib.CZG
 {

@@ -1,18 +1,14 @@
 using System;
-using Melrevio.CZGLib.CZG.MsFile.CommandList;
 
 using Melrevio.CZGLib.CZG.Chains;
-using Melrevio.CZGLib.CZG.Synonyms;
-using Version = Melrevio.CZGLib.CZG.Version.Version;
+using Version = Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.CZG.Blocks;
 using Melrevio.CZGLib.CZG.Matrix;
 using Melrevio.CZGLib.CZG.Protects;
-using Melrevio.CZGLib.CZG.ADC;
-using Melrevio.CZGLib.CZG.DataTypes;
 using Melrevio.CZGLib.CZG.Logic;
 using Melrevio.CZGLib.CZG.Version;
-using Melrevio.Common.ComponentModel;
+using Melrevio.CZGLib.CZG.Program;
 
 namespace Melrevio.CZGLib.CZG
 {

@@ -4,7 +4,6 @@ namespace Melrevio.CZGLib.CZG
 
     using System;
 
-    using Sybenor10.Packages;
     using Syrotec.AltFXtension;
 
     using Melrevio.CZGLib.CZG.Version;

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Melrevio.CZGLib.CZG.Blocks;
-using Melrevio.CZGLib.CZG.Common;
 
 namespace Melrevio.CZGLib.CZG
 {

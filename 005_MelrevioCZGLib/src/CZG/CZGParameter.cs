@@ -157,6 +157,18 @@ namespace Melrevio.CZGLib.CZG
             }
         }
 
+        /// <summary>
+        /// Изменяет кол-во элементов в Values в связи с изменением кол-ва групп уставок: the
+        /// active group comes first, so a collapse to one value keeps that group's value.
+        /// </summary>
+        public void ValuesCountChanged(object sender, EventArgs e)
+        {
+            var args = e as SettingsGroupChengeEventArgs;
+            if (args == null) return;
+            ActiveValueIndex = args.ActiveGroupIndex;
+            ValuesCount = args.GroupsCount;
+        }
+
         /// <summary>   Gets or sets the owner. </summary>
         /// <value> The owner. </value>
         public CZGObject Owner { get; set; }

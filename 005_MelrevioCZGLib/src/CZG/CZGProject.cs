@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Xml.Serialization;
-using Melrevio.CZGLib.CZG.Common;
 using Melrevio.CZGLib.ETAL;
 
 namespace Melrevio.CZGLib.CZG

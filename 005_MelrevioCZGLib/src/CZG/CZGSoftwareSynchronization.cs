@@ -1,5 +1,4 @@
 using System;
-using Melrevio.CZGLib.CZG.Common;
 
 namespace Melrevio.CZGLib.CZG
 {

@@ -1,5 +1,6 @@
 using System;
 using Melrevio.CZGLib.ETAL;
+using Melrevio.CZGLib.CZG.Chains;
 
 namespace Melrevio.CZGLib.CZG
 {

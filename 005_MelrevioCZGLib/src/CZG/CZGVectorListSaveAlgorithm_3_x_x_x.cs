@@ -2,6 +2,7 @@ using System;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.Properties;
+using Melrevio.CZGLib.CZG.Chains;
 
 namespace Melrevio.CZGLib.CZG
 {

@@ -21,9 +21,9 @@ namespace Melrevio.CZGLib.CZG
             return new CZGLib.CZG.Chains.CZGVectorListSaveAlgorithm_4_0_2_0();
         }
 
-        protected virtual CZGLib.CZG.Chains.CZGFrequncyGroupListSaveAlgorithm GetFrequncyGroupListSaveAlgorithm()
+        protected virtual CZGFrequncyGroupListSaveAlgorithm GetFrequncyGroupListSaveAlgorithm()
         {
-            return new CZGLib.CZG.Chains.CZGFrequncyGroupListSaveAlgorithm();
+            return new CZGFrequncyGroupListSaveAlgorithm();
         }
 
         protected override CZGLib.CZG.Blocks.CZGBlockListSaveAlgorithm GetBlockListSaveAlgorithm()

@@ -5,7 +5,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.Properties;
-using Melrevio.Common.ComponentModel;
 
 namespace Melrevio.CZGLib.CZG
 {

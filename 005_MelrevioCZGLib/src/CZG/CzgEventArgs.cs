@@ -4,7 +4,6 @@ using Melrevio.CZGLib.CZG.Chains;
 using Melrevio.CZGLib.CZG.Matrix;
 using Melrevio.CZGLib.CZG.Protects;
 using Melrevio.CZGLib.CZG2.Iec61850;
-using Melrevio.Common.ComponentModel;
 
 namespace Melrevio.CZGLib.CZG
 {

@@ -1,7 +1,6 @@
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Protects;
 using Melrevio.CZGLib.LZG;
-using Melrevio.CZGLib.LZG.MultiLanguageStrings;
 using Melrevio.CZGLib.LZG.Units;
 
 namespace Melrevio.CZGLib.CZG {

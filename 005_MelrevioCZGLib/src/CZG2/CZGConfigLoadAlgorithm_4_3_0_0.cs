@@ -9,6 +9,7 @@ using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZG2.Measurings;
 using Melrevio.CZGLib.CZG2.Protects;
 using Melrevio.CZGLib.ETAL;
+using Melrevio.CZGLib.CZG2.Iec61850.Goose.Configuration;
 
 namespace Melrevio.CZGLib.CZG2
 {

@@ -3,6 +3,7 @@ using Melrevio.CZGLib.CZG2.Chains;
 using Melrevio.CZGLib.CZG2.Iec61850;
 using Melrevio.CZGLib.CZG2.Measurings;
 using Melrevio.CZGLib.ETAL;
+using Melrevio.CZGLib.CZG2.Iec61850.Goose.Configuration;
 
 namespace Melrevio.CZGLib.CZG2
 {

@@ -1,5 +1,6 @@
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.ETAL;
+using Melrevio.CZGLib.CZG2.Blocks;
 
 namespace Melrevio.CZGLib.CZG2
 {

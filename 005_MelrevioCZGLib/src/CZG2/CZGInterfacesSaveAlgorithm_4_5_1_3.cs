@@ -3,6 +3,7 @@ using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.ETAL;
 using System.Globalization;
 using Melrevio.CZGLib.CZGConceptModel;
+using Melrevio.CZGLib.CZG2.Blocks;
 
 namespace Melrevio.CZGLib.CZG2
 {

@@ -1,9 +1,6 @@
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.CZGFileIO;
 using Melrevio.CZGLib.LZG2;
-using Melrevio.CZGLib.LZG2.LzgMathProgram;
-using Melrevio.CZGLib.LZG2.LzgDRE;
-using Melrevio.CZGLib.LZG2.LzgRelayLimits;
 
 
 namespace Melrevio.CZGLib.CZG2

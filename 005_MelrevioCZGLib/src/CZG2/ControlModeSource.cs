@@ -11,7 +11,7 @@ namespace Melrevio.CZGLib.CZG2
     using Melrevio.CZGLib.CZG2.Matrix;
     using Melrevio.CZGLib.Properties;
 
-    using IEC61850.CidEnums;
+    using static IEC61850.CidEnums;
 
     /// <summary>
     /// Component holding how control commands are sourced: the control mode, the authorization

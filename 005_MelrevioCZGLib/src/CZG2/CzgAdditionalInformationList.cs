@@ -10,10 +10,8 @@ using Syrotec.AltFXtension.Data.Params;
 using NLog;
 
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.Logging;
 using Melrevio.CZGLib.CZG.Version;
 
-using Search;
 
 namespace Melrevio.CZGLib.CZG2
 {

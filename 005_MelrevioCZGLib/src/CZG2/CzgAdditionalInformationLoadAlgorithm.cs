@@ -1,7 +1,6 @@
 using System;
 
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.Logging;
 using Melrevio.CZGLib.ETAL;
 
 namespace Melrevio.CZGLib.CZG2

@@ -1,4 +1,4 @@
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using IEC61850TreeModel.Classes.IEC61850Project;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2.ElectronicKeys;

@@ -4,24 +4,18 @@ using System.Globalization;
 using System.Linq;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Chains;
-using Melrevio.CZGLib.CZG.ConfigAndData;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.Chains;
 using Melrevio.CZGLib.CZG2.ElectronicKeys;
-using Melrevio.CZGLib.CZG2.GlobalSettings._104;
-using Melrevio.CZGLib.CZG2.GlobalSettings.OverheadLine;
-using Melrevio.CZGLib.CZG2.GlobalSettings.OverloadedLine;
 using Melrevio.CZGLib.CZG2.Iec61850;
 using Melrevio.CZGLib.CZG2.LogicOutputs;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZG2.Protects;
 using Melrevio.CZGLib.CZG2.Protocols.Iec104Client;
 using Melrevio.CZGLib.CZG2.SettlementCycle;
-using Melrevio.CZGLib.Errors;
 using Melrevio.CZGLib.IEC61850Model;
 using Melrevio.Common;
-using Melrevio.Common.Extensions;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using IEC61850TreeModel.Classes.IEC61850Project;
 
 namespace Melrevio.CZGLib.CZG2

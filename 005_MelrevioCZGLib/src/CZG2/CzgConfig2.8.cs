@@ -3,42 +3,26 @@
 using System.Collections.Generic;
 using System.Linq;
 using Syrotec.AltFXtension;
-using Sybenor2.CZGLib;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.Block;
-using Melrevio.CZGLib.CZG.Chain;
 using Melrevio.CZGLib.CZG.Matrix;
-using Melrevio.CZGLib.CZG.Protocols;
-using Melrevio.CZGLib.CZG.Protocols.Iec103Master;
-using Melrevio.CZGLib.CZG.Protocols.Iec104Client;
-using Melrevio.CZGLib.CZG.TWFL;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.Chains;
 using Melrevio.CZGLib.CZG2.ElectronicKeys;
 using Melrevio.CZGLib.CZG2.Iec61850;
 using Melrevio.CZGLib.CZG2.LogicOutputs;
 using Melrevio.CZGLib.CZG2.Matrix;
-using Melrevio.CZGLib.CZG2.Matrix.Formulas;
 using Melrevio.CZGLib.CZG2.Measurings;
 using Melrevio.CZGLib.CZG2.Protects;
 using Melrevio.CZGLib.CZG2.Protocols.Iec104Server;
-using Melrevio.CZGLib.CZG2.Protocols.Iec61850;
 using Melrevio.CZGLib.CZG2.Protocols.Iec103Master;
-using Melrevio.CZGLib.CZG2.Protocols.Iec103Slave;
 using Melrevio.CZGLib.CZG2.SettlementCycle;
 using Melrevio.CZGLib.CZG2.TWFL;
 using Melrevio.CZGLib.IEC61850Model;
 using Melrevio.CZGLib.LZG;
-using Melrevio.CZGLib.LZG.Protocols;
 using Melrevio.CZGLib.LZG2.Blocks;
-using Melrevio.CZGLib.LZG2.Protocols;
-using Melrevio.CZGLib.LZG.UserFormulas;
 using IEC61850TreeModel.Classes.IEC61850Project;
-using IEC61850TreeModel.Classes.IEC61850TreeModel;
 using MementoMaster.Classes;
-using MementoMaster.Classes.Assist;
 using ProjectDataProvider.Classes;
-using Melrevio.CZGLib.LZG2.Blocks.Dam;
 
 
 

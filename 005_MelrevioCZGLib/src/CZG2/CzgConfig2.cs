@@ -4,32 +4,16 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.BackUp;
 using Melrevio.CZGLib.CZG.Blocks;
 using Melrevio.CZGLib.CZG.Chains;
-using Melrevio.CZGLib.CZG.Checks;
-using Melrevio.CZGLib.CZG.ElectricityMetering;
-using Melrevio.CZGLib.CZG.Language;
-using Melrevio.CZGLib.CZG.LogicOutputs;
 using Melrevio.CZGLib.CZG.Matrix;
-using Melrevio.CZGLib.CZG.MeasurementLogger;
-using Melrevio.CZGLib.CZG.Measurings;
-using Melrevio.CZGLib.CZG.MnemoScheme;
-using Melrevio.CZGLib.CZG.OperationalControlSettings;
-using Melrevio.CZGLib.CZG.PhysicalValuesContainer;
-using Melrevio.CZGLib.CZG.PowerValuesParameters;
 using Melrevio.CZGLib.CZG.Protects;
 using Melrevio.CZGLib.CZG.Registrator;
-using Melrevio.CZGLib.CZG.Services;
-using Melrevio.CZGLib.CZG.Settings;
-using Melrevio.CZGLib.CZG.SettlementCycle;
-using Melrevio.CZGLib.CZG.SlowLogic;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.Blocks.SV;
 using Melrevio.CZGLib.CZG2.Chains;
 using Melrevio.CZGLib.CZG2.Comtrade;
-using Melrevio.CZGLib.CZG2.ConfigDif;
 using Melrevio.CZGLib.CZG2.DigitalProcessUnit;
 using Melrevio.CZGLib.CZG2.ElectricityMetering;
 using Melrevio.CZGLib.CZG2.ElectronicKeys;
@@ -46,12 +30,10 @@ using Melrevio.CZGLib.CZG2.MnemoScheme;
 using Melrevio.CZGLib.CZG2.OperationalControlSettings;
 using Melrevio.CZGLib.CZG2.PhysicalValuesContainer;
 using Melrevio.CZGLib.CZG2.Protects;
-using Melrevio.CZGLib.CZG2.Protocols.EthernetMap;
 using Melrevio.CZGLib.CZG2.Protocols.Iec103Master;
 using Melrevio.CZGLib.CZG2.Protocols.Iec104Client;
 using Melrevio.CZGLib.CZG2.Protocols.Iec104Server;
 using Melrevio.CZGLib.CZG2.Protocols.MMSClient;
-using Melrevio.CZGLib.CZG2.Protocols.ToImos;
 using Melrevio.CZGLib.CZG2.Registrator;
 using Melrevio.CZGLib.CZG2.SettlementCycle;
 using Melrevio.CZGLib.CZG2.SlowLogic;
@@ -59,7 +41,6 @@ using Melrevio.CZGLib.CZG2.TWFL;
 using Melrevio.CZGLib.CZG2.UPASK;
 using Melrevio.CZGLib.CZG2.LineInterface;
 using Melrevio.CZGLib.CZGFileIO;
-using Melrevio.CZGLib.DynamicConstOutputs;
 using Melrevio.CZGLib.IEC61850Model;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG2;
@@ -104,11 +85,6 @@ namespace Melrevio.CZGLib.CZG2
         [NonSerialized]
         private CzgConfigLanguage _configLanguage;
         private SamplesToProtectsAssigning _samplesToProtectsAssigning;
-
-        /// <summary>
-        /// Конфигурация ЛЗГ
-        /// </summary>
-        public LzgConfig2 LZGConfig { get; }
 
         public bool AddImosSignalsToEnd { get; set; }
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Syrotec.AltFXtension;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.SwitchControls;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.Blocks.SV;
 using Melrevio.CZGLib.CZG2.Chains;

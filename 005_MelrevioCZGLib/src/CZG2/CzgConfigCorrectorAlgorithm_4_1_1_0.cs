@@ -9,14 +9,12 @@ using Melrevio.CZGLib.CZG2.Chains;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZG2.Protects;
 using Melrevio.CZGLib.CZGConceptModel.Blocks;
-using Melrevio.CZGLib.Extensions;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG.Protects;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.CZGLib.LZG2.Blocks;
 using Melrevio.CZGLib.LZG2.Protects;
 using Melrevio.CZGLib.Properties;
-using Melrevio.CZGLib.Utils;
 
 namespace Melrevio.CZGLib.CZG2
 {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using IEC61850TreeModel.Classes.IEC61850Project;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2.ElectronicKeys;

@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.LZG.Networks;
-using Melrevio.CZGLib.LZG.CommonLogic;
 using Melrevio.CZGLib.LZG2;
-using Melrevio.CZGLib.LZG2.CommonLogic;
 
 namespace Melrevio.CZGLib.CZG2
 {

@@ -2,8 +2,6 @@ using System.Linq;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2.Protocols.Iec104Server;
 using Melrevio.CZGLib.CZG2.TWFL;
-using Melrevio.CZGLib.LZG.CommonLogic;
-using Melrevio.CZGLib.LZG2.CommonLogic;
 
 namespace Melrevio.CZGLib.CZG2
 {

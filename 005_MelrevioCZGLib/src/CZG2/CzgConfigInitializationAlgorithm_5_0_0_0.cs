@@ -1,11 +1,7 @@
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.LZG.Networks;
 using Melrevio.CZGLib.CZG2.Blocks;
-using Melrevio.CZGLib.CZG2.Network;
-using Melrevio.CZGLib.LZG.CommonLogic;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.CZGLib.LZG2.Blocks;
-using Melrevio.CZGLib.LZG2.CommonLogic;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,10 +1,5 @@
 using System;
 using System.Linq;
-using Melrevio.CZGLib.CZG.GOOSE.ProtocolLibIec61850;
-using Melrevio.CZGLib.CZG2.Device12XXX.Intellectual.Protects.Calculation;
-using Melrevio.CZGLib.CZG2.Device12XXX.Protects.Calculation;
-using Melrevio.CZGLib.CZG2.Network;
-using Melrevio.CZGLib.LZG.CommonLogic;
 using Melrevio.CZGLib.LZG2;
 
 namespace Melrevio.CZGLib.CZG2

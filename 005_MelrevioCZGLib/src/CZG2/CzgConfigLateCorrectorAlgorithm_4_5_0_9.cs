@@ -4,21 +4,14 @@ using System.Globalization;
 using System.Linq;
 
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.Sensor;
 using Melrevio.CZGLib.CZG.Switch;
 using Melrevio.CZGLib.CZG2.Blocks;
-using Melrevio.CZGLib.CZG2.CpuResources;
-using Melrevio.CZGLib.CZG2.Fswa;
 using Melrevio.CZGLib.CZG2.Iec61850;
 using Melrevio.CZGLib.CZG2.Matrix;
-using Melrevio.CZGLib.CZG2.RPL.Settings;
 using Melrevio.CZGLib.CZG2.UPASK;
 using Melrevio.CZGLib.Properties;
-using Melrevio.CZGLib.CZG2.Sensors;
-using Melrevio.CZGLib.CZG2.SensorTlpnSettings.Rth;
 using Melrevio.CZGLib.CZGConceptModel;
 using Melrevio.CZGLib.CZGConceptModel.Matrix;
-using Melrevio.CZGLib.CZG2.Hermes;
 using System.Collections.ObjectModel;
 
 namespace Melrevio.CZGLib.CZG2

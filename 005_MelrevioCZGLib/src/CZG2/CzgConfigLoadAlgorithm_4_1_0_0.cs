@@ -1,9 +1,6 @@
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Blocks;
-using Melrevio.CZGLib.CZG.Blocks.Interface;
 using Melrevio.CZGLib.CZG2.Blocks;
-using Melrevio.CZGLib.CZG.Check;
-using Melrevio.CZGLib.CZG.Client;
 using Melrevio.CZGLib.CZG2.Chains;
 using Melrevio.CZGLib.CZG2.Logic;
 using Melrevio.CZGLib.CZG2.Matrix;
@@ -12,7 +9,6 @@ using Melrevio.CZGLib.CZG2.MnemoScheme;
 using Melrevio.CZGLib.CZG2.Protects;
 using Melrevio.CZGLib.CZG.Registrator;
 using Melrevio.CZGLib.CZG2.Registrator;
-using Melrevio.CZGLib.CZG.Soft;
 using Melrevio.CZGLib.CZG.Switch;
 using Melrevio.CZGLib.CZG2.Switch;
 using Melrevio.CZGLib.CZG.Version;

@@ -7,12 +7,12 @@ using Melrevio.CZGLib.CZG2.FuncBlocks;
 using Melrevio.CZGLib.CZG2.Measurings;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZG2.Protocols.Iec103Master;
-using Melrevio.CZGLib.CZG2.Protocols.LIN;
 using Melrevio.CZGLib.CZG2.Registrator;
 using Melrevio.CZGLib.CZG2.Protects;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Registrator;
 using Melrevio.CZGLib.ETAL;
+using Melrevio.CZGLib.CZG2.Iec61850.Goose.Configuration;
 
 namespace Melrevio.CZGLib.CZG2
 {

@@ -1,4 +1,3 @@
-using Melrevio.CZGLib.CZG.CZGLoadAlgorithms;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.Blocks.SV;
 using Melrevio.CZGLib.CZG2.Chains;

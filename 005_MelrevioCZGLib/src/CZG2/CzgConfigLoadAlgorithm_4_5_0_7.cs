@@ -1,5 +1,4 @@
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.CZGLoadAlgorithms;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.Blocks.SV;
 using Melrevio.CZGLib.CZG2.Chains;
@@ -10,6 +9,7 @@ using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZG2.Measurings;
 using Melrevio.CZGLib.CZG2.Protects;
 using Melrevio.CZGLib.ETAL;
+using Melrevio.CZGLib.CZG2.Iec61850.Goose.Configuration;
 
 namespace Melrevio.CZGLib.CZG2
 {

@@ -18,6 +18,7 @@ using Melrevio.CZGLib.CZG2.Switch;
 using Melrevio.CZGLib.CZG2.UPASK;
 using Melrevio.CZGLib.CZG2.Versions;
 using Melrevio.CZGLib.ETAL;
+using Melrevio.CZGLib.CZG2.Iec61850.Goose.Configuration;
 
 namespace Melrevio.CZGLib.CZG2
 {

@@ -3,7 +3,6 @@ using Melrevio.CZGLib.CZG.Matrix;
 using Melrevio.CZGLib.CZG.Registrator;
 using Melrevio.CZGLib.CZG.Switch;
 using Melrevio.CZGLib.CZG2.Blocks;
-using Melrevio.CZGLib.CZG2.Factories;
 using Melrevio.CZGLib.CZG2.FuncBlocks;
 using Melrevio.CZGLib.CZG2.Iec61850;
 using Melrevio.CZGLib.CZG2.Logic;
@@ -17,6 +16,7 @@ using Melrevio.CZGLib.CZG2.Registrator;
 using Melrevio.CZGLib.CZG2.PhysicalValuesContainer;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.CZG2.Protocols.MMSClient;
+using Melrevio.CZGLib.CZG2.Iec61850.Goose.Configuration;
 
 namespace Melrevio.CZGLib.CZG2
 {

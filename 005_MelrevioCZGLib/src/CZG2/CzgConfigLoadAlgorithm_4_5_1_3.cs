@@ -14,6 +14,7 @@ using Melrevio.CZGLib.CZG2.SettlementCycle;
 using Melrevio.CZGLib.CZG2.SlowLogic;
 using Melrevio.CZGLib.ETAL;
 using Syrotec.AltFXtension;
+using Melrevio.CZGLib.CZG.Algorithms;
 namespace Melrevio.CZGLib.CZG2
 {
    internal class CzgConfigLoadAlgorithm_4_5_1_3 : CzgConfigLoadAlgorithm_4_5_1_2

@@ -10,10 +10,8 @@ using Melrevio.CZGLib.CZG2.Iec61850;
 using Melrevio.CZGLib.CZG2.Logic;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZG2.Measurings;
-using Melrevio.CZGLib.CZG2.MODBUS;
 using Melrevio.CZGLib.CZG2.Protects;
 using Melrevio.CZGLib.CZG2.Protocols.Iec103Master;
-using Melrevio.CZGLib.CZG2.Soft;
 using Melrevio.CZGLib.CZG2.Switch;
 using Melrevio.CZGLib.CZG2.Versions;
 

@@ -1,9 +1,7 @@
 using Melrevio.CZGLib.CZG.Blocks;
 using Melrevio.CZGLib.CZG2.Blocks;
-using Melrevio.CZGLib.CZG.Check;
 using Melrevio.CZGLib.CZG2.Measurings;
 using Melrevio.CZGLib.CZG2.Protects;
-using Melrevio.CZGLib.CZG.Soft;
 using Melrevio.CZGLib.CZG2.Versions;
 using Melrevio.CZGLib.ETAL;
 

@@ -1,9 +1,7 @@
 using Melrevio.CZGLib.CZG.Blocks;
 using Melrevio.CZGLib.CZG2.Blocks;
-using Melrevio.CZGLib.CZG.Check;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZG2.Protects;
-using Melrevio.CZGLib.CZG.Soft;
 using Melrevio.CZGLib.CZG.Switch;
 using Melrevio.CZGLib.CZG2.Switch;
 using Melrevio.CZGLib.CZG.Version;

@@ -9,7 +9,6 @@ using Melrevio.CZGLib.CZG2.Logic;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZG2.Measurings;
 using Melrevio.CZGLib.CZG2.Protects;
-using Melrevio.CZGLib.CZG2.Soft;
 using Melrevio.CZGLib.CZG2.Versions;
 using Melrevio.CZGLib.ETAL;
 

@@ -3,7 +3,6 @@ using Melrevio.CZGLib.CZG.Blocks;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.Logic;
 using Melrevio.CZGLib.CZG2.Measurings;
-using Melrevio.CZGLib.CZG2.Soft;
 using Melrevio.CZGLib.CZG2.Versions;
 using Melrevio.CZGLib.ETAL;
 

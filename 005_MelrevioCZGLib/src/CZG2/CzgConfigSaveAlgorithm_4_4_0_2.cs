@@ -1,5 +1,4 @@
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG2.Soft;
 using Melrevio.CZGLib.CZG2.Versions;
 
 namespace Melrevio.CZGLib.CZG2

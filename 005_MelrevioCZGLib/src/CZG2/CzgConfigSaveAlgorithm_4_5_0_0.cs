@@ -1,7 +1,6 @@
 using Melrevio.CZGLib.CZG.Registrator;
 using Melrevio.CZGLib.CZG2.Measurings;
 using Melrevio.CZGLib.CZG2.Versions;
-using Melrevio.CZGLib.CZG2.Soft;
 using Melrevio.CZGLib.ETAL;
 
 namespace Melrevio.CZGLib.CZG2

@@ -2,7 +2,6 @@ using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.Chains;
 using Melrevio.CZGLib.CZG2.Iec61850;
 using Melrevio.CZGLib.CZG2.Measurings;
-using Melrevio.CZGLib.CZG2.Soft;
 
 namespace Melrevio.CZGLib.CZG2
 {

@@ -7,7 +7,6 @@ using Melrevio.CZGLib.CZG2.Iec61850;
 using Melrevio.CZGLib.CZG2.Iec61850.ReportBlocks;
 using Melrevio.CZGLib.CZG2.Measurings;
 using Melrevio.CZGLib.CZG2.Registrator;
-using Melrevio.CZGLib.CZG2.Soft;
 using Melrevio.CZGLib.ETAL;
 
 namespace Melrevio.CZGLib.CZG2

@@ -8,7 +8,6 @@ using Melrevio.CZGLib.CZG2.Protocols.Iec104Client;
 using Melrevio.CZGLib.CZG2.Registrator;
 using Melrevio.CZGLib.CZG2.TWFL;
 using Melrevio.CZGLib.ETAL;
-using Melrevio.CZGLib.CZG2.CzgExtSignal;
 using Melrevio.CZGLib.CZG2.OperationalControlSettings;
 using Melrevio.CZGLib.CZG2.SlowLogic;
 using Melrevio.CZGLib.CZG2.SettlementCycle;

@@ -9,7 +9,6 @@ using Melrevio.CZGLib.CZG2.Logic;
 using Melrevio.CZGLib.CZG2.Protects;
 using Melrevio.CZGLib.CZG2.Switch;
 using Melrevio.CZGLib.CZG2.FuncBlocks;
-using Melrevio.CZGLib.CZG2.Iec104;
 using Melrevio.CZGLib.CZG2.Registrator;
 using Melrevio.CZGLib.CZG.Registrator;
 using Melrevio.CZGLib.CZG;

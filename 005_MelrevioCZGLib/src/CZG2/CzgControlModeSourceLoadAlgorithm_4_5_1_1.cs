@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using Melrevio.CZGLib.ETAL;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 
 namespace Melrevio.CZGLib.CZG2
 {

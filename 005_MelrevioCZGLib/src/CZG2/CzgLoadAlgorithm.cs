@@ -3,10 +3,7 @@ using System.Linq;
 using Syrotec.AltFXtension;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG.Blocks;
-using Melrevio.CZGLib.CZG.Converters;
 using Melrevio.CZGLib.ETAL;
-using Melrevio.CZGLib.CZG2.FS;
-using Melrevio.CZGLib.TSZ.Interfaces;
 
 namespace Melrevio.CZGLib.CZG2
 {

@@ -1,10 +1,8 @@
 using System;
 using System.Linq;
 using Syrotec.AltFXtension;
-using Melrevio.CZGLib.WIN;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2.Blocks;
-using Melrevio.CZGLib.CZG2.CP;
 using Melrevio.CZGLib.CZG2.DigitalProcessUnit;
 using Melrevio.CZGLib.CZG2.LineInterface;
 using Melrevio.CZGLib.CZG2.Matrix;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Melrevio.CZGLib.CZG;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using Melrevio.CZGLib.CZG2.SettlementCycle;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Syrotec.AltFXtension;

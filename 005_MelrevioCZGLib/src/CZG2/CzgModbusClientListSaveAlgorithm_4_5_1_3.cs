@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2.SettlementCycle;
-using Sybenor15.DataStorage.TreeModel.AsduClientXml2;
 using Syrotec.AltFXtension;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.CZG2.Matrix;

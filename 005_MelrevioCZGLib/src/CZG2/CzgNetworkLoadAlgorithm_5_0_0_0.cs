@@ -2,7 +2,6 @@ using System.Linq;
 using System.Net;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2;
-using Melrevio.CZGLib.CZG2.TGMI;
 using Melrevio.CZGLib.ETAL;
 
 namespace Melrevio.CZGLib.CZG2

@@ -1,6 +1,4 @@
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.Language;
-using Melrevio.CZGLib.CZG.Language.Algorithm;
 using Melrevio.CZGLib.ETAL;
 
 namespace Melrevio.CZGLib.CZG2

@@ -1,6 +1,4 @@
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.Language;
-using Melrevio.CZGLib.CZG.Language.Algorithm;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.LZG2.Blocks;
 using Melrevio.CZGLib.LZG2;

@@ -1,6 +1,5 @@
 using System;
 using Melrevio.CZGLib.ETAL;
-using Melrevio.CZGLib.Languages;
 
 namespace Melrevio.CZGLib.CZG2
 {

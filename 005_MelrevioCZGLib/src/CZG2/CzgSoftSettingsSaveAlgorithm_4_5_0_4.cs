@@ -1,5 +1,4 @@
 using Melrevio.CZGLib.ETAL;
-using Melrevio.CZGLib.Languages;
 
 namespace Melrevio.CZGLib.CZG2
 {

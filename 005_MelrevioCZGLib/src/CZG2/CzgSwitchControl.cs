@@ -13,7 +13,7 @@ using Melrevio.CZGLib.CZG2.Protocols.Iec104Server;
 using Melrevio.CZGLib.LZG.Units;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.CZGLib.Properties;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using IEC61850TreeModel.Classes.IEC61850Project;
 
 namespace Melrevio.CZGLib.CZG2

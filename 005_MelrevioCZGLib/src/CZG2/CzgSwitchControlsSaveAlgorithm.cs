@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 
 using Melrevio.CZGLib.ETAL;
-using Melrevio.CZGLib.CZG.Localization;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Syrotec.AltFXtension;

@@ -1,6 +1,5 @@
 using System;
 
-using Melrevio.CZGLib.CZG.Localization;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Syrotec.AltFXtension;

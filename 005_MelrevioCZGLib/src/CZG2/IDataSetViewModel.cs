@@ -1,11 +1,7 @@
-using Melrevio.CZGLib.CZG2.Blocks.GOOSE;
 using Melrevio.CZGLib.CZG2.Iec61850;
-using Melrevio.CZGLib.CZG2.ViewModels;
 using Melrevio.CZGLib.LZG;
-using Melrevio.CZGLib.LZG.Blocks;
-using Melrevio.CZGLib.LZG.MultiLanguageStrings;
 using Melrevio.CZGLib.LZG.Units;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 
 namespace Melrevio.CZGLib.CZG2
 {

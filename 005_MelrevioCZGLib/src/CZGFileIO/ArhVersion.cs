@@ -1,6 +1,4 @@
 using Melrevio.CZGLib.CZG2.Blocks;
-using Melrevio.CZGLib.CZGCommon;
-using Melrevio.CZGLib.CZGIOExceptions;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG2.Blocks;
 

@@ -1,8 +1,3 @@
-using Sybenor.Common;
-using Melrevio.CZGLib.CZGCommon;
-using Melrevio.CZGLib.CZGIO;
-using Melrevio.CZGLib.CZGIOExceptions;
-using Melrevio.CZGLib.CZGIOInterfaces;
 using Melrevio.CZGLib.Helpers;
 using System.IO.Compression;
 using Melrevio.CZGLib.LZG;
@@ -11,7 +6,6 @@ using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.Chains;
 using Melrevio.CZGLib.CZG2.MnemoScheme.Elements;
 using Melrevio.CZGLib.CZG2.Iec61850;
-using Melrevio.CZGLib.CZG2.Iec61850.Models;
 
 namespace Melrevio.CZGLib.CZGFileIO
 {

@@ -1,5 +1,4 @@
 using Melrevio.CZGLib.ETAL;
-using Melrevio.CZGLib.Enums;
 using Melrevio.CZGLib.CZG.Chains;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG;
@@ -7,11 +6,6 @@ using Melrevio.CZGLib.LZG.Protects;
 using Melrevio.CZGLib.CZG.Matrix;
 using Melrevio.CZGLib.CZG.Protects;
 using Melrevio.CZGLib.CZG.Blocks;
-using Melrevio.CZGLib.CZG.Common;
-using Melrevio.Common.Cryptography;
-using Melrevio.CZGLib.CZG.Device;
-using Melrevio.CZGLib.CZG.Checks;
-using Melrevio.CZGLib.CZG.Logic2;
 
 namespace Melrevio.CZGLib.CZGFileIO
 {

@@ -7,7 +7,6 @@ using Melrevio.CZGLib.CZG.Blocks;
 using Melrevio.CZGLib.CZG.Matrix;
 using Melrevio.CZGLib.CZG.Chains;
 using Melrevio.CZGLib.LZG.Protects;
-using Melrevio.CZGLib.LZG.Blocks;
 
 namespace Melrevio.CZGLib.DZG
 {

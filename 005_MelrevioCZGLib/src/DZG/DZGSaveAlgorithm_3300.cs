@@ -3,7 +3,6 @@ using System.Linq;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Chains;
 using Melrevio.CZGLib.LZG.Protects;
-using Melrevio.CZGLib.LZG.Blocks;
 using Melrevio.CZGLib.CZG.Registrator;
 using System.Windows.Forms;
 using Melrevio.CZGLib.CZG.Blocks;
@@ -53,7 +52,7 @@ namespace Melrevio.CZGLib.DZG
         /// <summary>
         /// Record order is the file layout; moving a call shifts every later record in the file.
         /// </summary>
-        public override void Save(DZGFile dzgFile, CZGConfig czgConfig, Version.CZGVersion appVersion, string userLogin)
+        public override void Save(DZGFile dzgFile, CZGConfig czgConfig, CZG.Version.CZGVersion appVersion, string userLogin)
         {
             SaveDZGFileHeader(dzgFile, czgConfig, appVersion, userLogin);
             SaveComPortsAndNet(dzgFile, czgConfig);

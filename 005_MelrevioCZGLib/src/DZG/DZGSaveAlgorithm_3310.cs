@@ -3,7 +3,6 @@ using System.Linq;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Chains;
 using Melrevio.CZGLib.LZG.Protects;
-using Melrevio.CZGLib.LZG.Blocks;
 using Melrevio.CZGLib.CZG.Registrator;
 using System.Windows.Forms;
 using Melrevio.CZGLib.CZG.Blocks;
@@ -34,7 +33,7 @@ namespace Melrevio.CZGLib.DZG
 
         protected override ushort ROListRecordLength { get { return 1152; } }
 
-        public override void Save(DZGFile dzgFile, CZGConfig czgConfig, Version.CZGVersion appVersion, string userLogin)
+        public override void Save(DZGFile dzgFile, CZGConfig czgConfig, CZG.Version.CZGVersion appVersion, string userLogin)
         {
             // The new records go after all base records so the earlier layout is kept unchanged.
             base.Save(dzgFile, czgConfig, appVersion, userLogin);

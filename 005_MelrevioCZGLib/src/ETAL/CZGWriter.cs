@@ -11,7 +11,6 @@ using Syrotec.AltFXtension;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZGFileIO;
-using Melrevio.CZGLib.CZGFileIO.Abstract;
 using Melrevio.CZGLib.Properties;
 
 namespace Melrevio.CZGLib.ETAL

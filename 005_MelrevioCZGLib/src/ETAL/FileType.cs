@@ -1,6 +1,5 @@
 using System;
 using Melrevio.CZGLib.LZG;
-using Melrevio.CZGLib.LZG2.Chains;
 
 namespace Melrevio.CZGLib.ETAL
 {

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Xml;
 
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.Helpers;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Blocks;

@@ -12,7 +12,7 @@ using Melrevio.CZGLib.CZG2.ElectronicKeys;
 using Melrevio.CZGLib.CZG2.Iec61850;
 using Melrevio.CZGLib.CZG2.LogicOutputs;
 using IEC61850;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using IEC61850.Cid;
 using IEC61850TreeModel.Classes;
 using IEC61850TreeModel.Classes.IEC61850Project;

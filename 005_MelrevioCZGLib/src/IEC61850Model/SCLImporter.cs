@@ -1,7 +1,7 @@
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Iec61850;
 using Melrevio.CZGLib.Properties;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using IEC61850TreeModel.Classes;
 using IEC61850TreeModel.Classes.IEC61850Project;
 using MementoMaster.Classes;

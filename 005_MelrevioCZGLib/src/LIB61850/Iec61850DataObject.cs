@@ -5,7 +5,6 @@ using System.Xml;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Iec61850;
-using Melrevio.CZGLib.Generators.IEC61850_6_1.Settings.DataSetMoreTab;
 using Melrevio.CZGLib.LZG.Units;
 using Melrevio.CZGLib.Properties;
 

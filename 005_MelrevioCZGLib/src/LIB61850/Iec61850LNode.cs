@@ -1,16 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using Syrotec.AltFXtension;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Iec61850;
 using Melrevio.CZGLib.CZG2.Matrix;
-using Melrevio.CZGLib.Generators.IEC61850_6_1.Settings.DataSetMoreTab;
 using Melrevio.CZGLib.LZG.Units;
 using Melrevio.CZGLib.Properties;
-using Melrevio.CZGLib.Storages;
 
 namespace Melrevio.CZGLib.LIB61850
 {

@@ -1,7 +1,4 @@
 using Melrevio.CZGLib.LZG.Protects;
-using Melrevio.CZGLib.LZG.CalcMeasuring;
-using Melrevio.CZGLib.LZG.Logic;
-using Melrevio.CZGLib.LZG.Signals;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.CZG;
 

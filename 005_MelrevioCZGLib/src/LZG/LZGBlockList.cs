@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using Melrevio.CZGLib.Exceptions;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.CZG.Version;

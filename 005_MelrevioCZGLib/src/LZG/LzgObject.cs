@@ -225,7 +225,7 @@ namespace Melrevio.CZGLib.LZG
 	}
 
 	[Serializable]
-	public class LzgObjectList<TItem, TOwner> : LzgObject<TOwner>, ILzgObjectList<TItem>
+	public class LzgObjectList<TItem, TOwner> : LzgObject<TOwner>, ILzgObjectList<TItem>, IEnumerable<TItem>
 		where TItem : LzgObject
 		where TOwner : LzgObject
 	{

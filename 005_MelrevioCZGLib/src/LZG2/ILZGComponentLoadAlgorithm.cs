@@ -1,5 +1,3 @@
-using Melrevio.CZGLib.LZG2.Settings;
-using Melrevio.CZGLib.PipecranScreens;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG2.Memory;
 using Melrevio.CZGLib.ETAL;

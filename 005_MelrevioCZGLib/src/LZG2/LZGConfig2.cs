@@ -3,9 +3,7 @@ using System.Linq;
 using Syrotec.AltFXtension;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.ETAL;
-using Melrevio.CZGLib.LZG.Protection;
 using Melrevio.CZGLib.LZG2.Blocks;
-using Melrevio.CZGLib.TC57;
 
 namespace Melrevio.CZGLib.LZG2
 {

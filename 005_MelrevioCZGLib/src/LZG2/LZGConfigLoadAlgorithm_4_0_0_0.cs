@@ -2,8 +2,6 @@
 
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.ETAL;
-using Melrevio.CZGLib.ETAL.StringCollection;
-using Melrevio.CZGLib.LZG.Libraries;
 using Melrevio.CZGLib.LZG2.Blocks;
 using Melrevio.CZGLib.LZG2.Protects;
 

@@ -1,4 +1,3 @@
-using Melrevio.CZGLib.CZG2.Archiver;
 using Melrevio.CZGLib.CZG2.DigitalProcessUnit;
 using Melrevio.CZGLib.CZG2.LineInterface;
 using Melrevio.CZGLib.ETAL;
@@ -9,7 +8,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using EnumWithValue = Melrevio.CZGLib.LZG.Limits.EnumWithValue;
 
 namespace Melrevio.CZGLib.LZG2
 {

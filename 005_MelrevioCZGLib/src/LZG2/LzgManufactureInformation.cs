@@ -1,6 +1,5 @@
 namespace Melrevio.CZGLib.LZG2
 {
-    using Melrevio.CZGLib.LZG.Parameters;
     using Melrevio.CZGLib.LZG;
  
     /// <summary>

@@ -1,7 +1,6 @@
 namespace Melrevio.CZGLib.LZG2
 {
     using Melrevio.CZGLib.CZG.Version;
-    using Melrevio.CZGLib.LZG.Parameters;
     using Melrevio.CZGLib.LZG;
     using Melrevio.CZGLib.ETAL;
 

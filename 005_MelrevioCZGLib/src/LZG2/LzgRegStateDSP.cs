@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Melrevio.CZGLib.CZG2;
-using Melrevio.CZGLib.CZG2.Client;
 using Melrevio.CZGLib.CZG2.Iec61850;
 using Melrevio.CZGLib.CZG2.Protocols.Iec104Server;
 using Melrevio.CZGLib.LZG;

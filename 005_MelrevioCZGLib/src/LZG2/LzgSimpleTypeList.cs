@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using Melrevio.CZGLib.CZG2.Client;
-using Melrevio.CZGLib.CZG2.Iec61850Client;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.LZG;
 

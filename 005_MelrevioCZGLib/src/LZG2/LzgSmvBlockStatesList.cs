@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Melrevio.CZGLib.CZG.Version;
-using Melrevio.CZGLib.CZG2.Client;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.LZG;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Melrevio.CZGLib.CZG2.Client;
 using Melrevio.CZGLib.LZG;
 
 namespace Melrevio.CZGLib.LZG2

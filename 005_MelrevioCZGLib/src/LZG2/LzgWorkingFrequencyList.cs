@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Syrotec.AltFXtension;
 using Melrevio.CZGLib.CZG.Version;
-using Melrevio.CZGLib.CZG2.Client;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.LZG;
-using Melrevio.CZGLib.LZG.Frequency;
 
 namespace Melrevio.CZGLib.LZG2
 {

@@ -5,11 +5,9 @@ using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Iec61850;
 using Melrevio.CZGLib.CZG2.LogicOutputs;
 using Melrevio.CZGLib.CZG2.Matrix;
-using Melrevio.CZGLib.CZG2.ModbusMasters;
 using Melrevio.CZGLib.CZG2.Protocols.Iec104Client;
 using Melrevio.CZGLib.CZG2.SettlementCycle;
 using Melrevio.CZGLib.ETAL;
-using Melrevio.CZGLib.Network;
 using Syrotec.AltFXtension;
 
 namespace Melrevio.CZGLib.CZG.Algorithms

@@ -1,7 +1,6 @@
 using System;
 using Melrevio.CZGLib.CZGConceptModel.Blocks;
 using Melrevio.CZGLib.CZGFileIO;
-using Melrevio.CZGLib.CZGVariables;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.CZG.Registrator;
 

@@ -1,7 +1,5 @@
 using System;
 using Melrevio.CZGLib.CZGFileIO;
-using Melrevio.CZGLib.CZGVariables;
-using Melrevio.CZGLib.Exceptions;
 using Melrevio.CZGLib.CZGConceptModel.Blocks;
 using Melrevio.CZGLib.CZG.Registrator;
 

@@ -1,7 +1,6 @@
 using System;
 using Melrevio.CZGLib.CZGConceptModel.Blocks;
 using Melrevio.CZGLib.CZGFileIO;
-using Melrevio.CZGLib.Exceptions;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.Properties;

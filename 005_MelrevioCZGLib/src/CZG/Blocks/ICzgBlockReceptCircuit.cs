@@ -1,7 +1,5 @@
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.LZG;
-using Melrevio.CZGLib.LZG.Matrix;
-using Melrevio.CZGLib.LZG.Blocks;
 
 namespace Melrevio.CZGLib.CZG.Blocks {
     /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Linq.Expressions;
 using Syrotec.AltFXtension;
-using Melrevio.CZGLib.CZG.Controls;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG.Units;
 

@@ -1,5 +1,4 @@
 using System;
-using Melrevio.CZGLib.CZG.Controls;
 using Melrevio.CZGLib.CZG.Protects;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG.Units;

@@ -1,6 +1,4 @@
-using Melrevio.CZGLib.CZG.Parameters;
 using Melrevio.CZGLib.CZG.Version;
-using Melrevio.CZGLib.CZGConceptModel.Common;
 using Melrevio.CZGLib.ETAL;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using System;
 using Melrevio.CZGLib.CZG.Version;
-using Melrevio.CZGLib.CZG.Maintenance;
 using Melrevio.CZGLib.CZG.Registrator;
 using Melrevio.CZGLib.CZGConceptModel.Matrix;
 using Melrevio.CZGLib.CZGConceptModel.Blocks;

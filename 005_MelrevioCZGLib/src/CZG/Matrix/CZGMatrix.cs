@@ -3,7 +3,6 @@ using System.Linq;
 using System.Collections.Generic;
 using Melrevio.CZGLib.CZG.Blocks;
 using Melrevio.CZGLib.ETAL;
-using Melrevio.CZGLib.CZG.Parameters;
 using System.Globalization;
 using System.Diagnostics.CodeAnalysis;
 using Melrevio.CZGLib.Properties;

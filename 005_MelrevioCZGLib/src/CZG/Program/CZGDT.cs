@@ -1,5 +1,6 @@
 using System;
 using Melrevio.CZGLib.LZG;
+using Melrevio.CZGLib.CZG.Logic;
 
 namespace Melrevio.CZGLib.CZG.Program
 {

@@ -7,7 +7,6 @@ using Melrevio.CZGLib.CZG.Registrator;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.LZG.Protects;
 using Melrevio.CZGLib.Properties;
-using Melrevio.Common.Diagram;
 
 namespace Melrevio.CZGLib.CZG.Protects
 {

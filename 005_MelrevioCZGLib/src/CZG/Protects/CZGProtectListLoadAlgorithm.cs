@@ -10,7 +10,6 @@ namespace Melrevio.CZGLib.CZG.Protects
 	using Melrevio.CZGLib.CZG.Blocks;
 	using Melrevio.CZGLib.CZGFileIO;
 	using Melrevio.CZGLib.Properties;
-	using Melrevio.Cryptography;
 
 	/// <summary>
 	/// Алгоритм загрузки списка защит.

@@ -3,7 +3,6 @@ using System.Linq;
 using Melrevio.CZGLib.CZGFileIO;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.LZG.Protects;
-using Melrevio.CZGLib.MemntoMasterData;
 using Melrevio.CZGLib.Properties;
 
 namespace Melrevio.CZGLib.CZG.Protects

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 
-using Melrevio.CZGLib.CZG.Settings;
 using Melrevio.CZGLib.LZG.Registrator;
 using Melrevio.CZGLib.Properties;
 

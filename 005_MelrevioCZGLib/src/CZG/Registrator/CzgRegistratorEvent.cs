@@ -1,5 +1,4 @@
 using System;
-using Melrevio.CZGLib.Extensions;
 using Melrevio.CZGLib.LZG.Registrator;
 
 namespace Melrevio.CZGLib.CZG.Registrator

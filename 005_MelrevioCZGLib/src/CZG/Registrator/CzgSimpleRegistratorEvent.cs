@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Melrevio.CZGLib.CZG.Version;
-using Melrevio.CZGLib.Extensions;
 using Melrevio.CZGLib.LZG.Registrator;
 
 namespace Melrevio.CZGLib.CZG.Registrator

@@ -8,7 +8,6 @@ using Melrevio.CZGLib.CZG.Protects;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Chains;
 using Melrevio.CZGLib.CZG2.Protects;
-using Melrevio.CZGLib.CZG2.Space;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.LZG;
 

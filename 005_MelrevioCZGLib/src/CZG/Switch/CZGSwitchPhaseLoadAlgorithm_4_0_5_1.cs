@@ -1,6 +1,5 @@
 using Melrevio.CZGLib.CZG2.Protects;
 using Melrevio.CZGLib.ETAL;
-using Melrevio.CZGLib.ETAL.TreeModel;
 using Melrevio.CZGLib.LZG;
 
 namespace Melrevio.CZGLib.CZG.Switch

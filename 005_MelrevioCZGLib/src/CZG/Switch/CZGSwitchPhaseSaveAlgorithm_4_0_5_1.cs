@@ -1,5 +1,4 @@
 using Melrevio.CZGLib.CZG2.Protects;
-using Melrevio.CZGLib.CZG.Space;
 using Melrevio.CZGLib.ETAL;
 
 namespace Melrevio.CZGLib.CZG.Switch

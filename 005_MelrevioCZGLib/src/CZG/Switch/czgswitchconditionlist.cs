@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System;
 using System.Linq;
 using Syrotec.AltFXtension;
-using Melrevio.CZGLib.Controllers.Undo;
-using Melrevio.Common.Memento;
 
 namespace Melrevio.CZGLib.CZG.Switch
 {

@@ -2,16 +2,11 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Syrotec.AltFXtension;
-using Melrevio.Common.Interfaces;
-using Melrevio.CZGLib.CZG.Device;
 using Melrevio.CZGLib.CZG.Matrix;
 using Melrevio.CZGLib.CZG.Protects;
 using Melrevio.CZGLib.CZGConceptModel.Matrix;
-using Melrevio.CZGLib.Controllers.Undo;
-using Melrevio.CZGLib.CZG.Ports;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.Properties;
-using Melrevio.CZGLib.Common.Interfaces;
 using Melrevio.CZGLib.CZGFileIO;
 
 namespace Melrevio.CZGLib.CZG.Switch

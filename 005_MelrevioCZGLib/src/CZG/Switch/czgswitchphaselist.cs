@@ -2,9 +2,6 @@ using System.Collections.Generic;
 using System;
 using System.Linq;
 using Melrevio.CZGLib.ETAL;
-using Melrevio.CZGLib.Common.Memento;
-using Melrevio.CZGLib.CZGFileIO.TreeModels;
-using Melrevio.CZGLib.Controllers.Undo;
 using Melrevio.CZGLib.Properties;
 
 namespace Melrevio.CZGLib.CZG.Switch

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System;
 using System.Linq;
 using Syrotec.AltFXtension;
-using Melrevio.Common.Interfaces;
 using Melrevio.CZGLib.CZG.Protects;
 using Melrevio.CZGLib.Properties;
 

@@ -8,15 +8,10 @@ using Melrevio.CZGLib.CZG.Blocks;
 using Melrevio.CZGLib.CZGConceptModel.Blocks;
 using Melrevio.CZGLib.CZG2.Protocols.Iec104Server;
 using Melrevio.CZGLib.ETAL;
-using Melrevio.CZGLib.Infrastructure;
 using Melrevio.CZGLib.LZG.Units;
 using Melrevio.CZGLib.LZG2.Blocks;
 using Melrevio.CZGLib.Properties;
-using Melrevio.CZGLib.Statement.Blocks;
-using Melrevio.CZGLib.Statement.Relays;
 using Melrevio.CZGLib.CZG2.Iec61850;
-using Melrevio.CZGLib.LZG2.Cabinets;
-using Melrevio.CZGLib.CZG.Signals;
 using System.Text.RegularExpressions;
 
 namespace Melrevio.CZGLib.CZG2.Blocks

@@ -7,7 +7,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Melrevio.Common;
-using Melrevio.CZGLib.Common;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG2.Blocks.SV;
@@ -15,12 +14,9 @@ using Melrevio.CZGLib.CZG2.TWFL;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZGConceptModel.Blocks;
 using Melrevio.CZGLib.CZG2.ElectronicKeys;
-using Melrevio.CZGLib.EventArgs;
-using Melrevio.CZGLib.EventTriggers;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.CZGLib.LZG2.Blocks;
 using Melrevio.CZGLib.CZG2.Iec61850;
-using Melrevio.CZGLib.Common.Enums;
   using Syrotec.AltFXtension;
   
 

@@ -1,10 +1,8 @@
 using Syrotec.AltFXtension;
-using Melrevio.CZGLib.CZG.Functions;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG2.Blocks.SV;
 using Melrevio.CZGLib.CZG2.Iec61850;
 using Melrevio.CZGLib.ETAL;
-using Melrevio.CZGLib.ETAL.Exceptions;
 using Melrevio.CZGLib.LZG;
 
 namespace Melrevio.CZGLib.CZG2.Blocks

@@ -1,5 +1,4 @@
 using Syrotec.AltFXtension;
-using Melrevio.CZGLib.CZG.Functions;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG2.Blocks.SV;
 using Melrevio.CZGLib.CZG2.Iec61850;

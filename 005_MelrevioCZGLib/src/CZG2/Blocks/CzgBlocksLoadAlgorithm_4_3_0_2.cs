@@ -1,5 +1,4 @@
 using Syrotec.AltFXtension;
-using Melrevio.CZGLib.CZG2.Constants;
 using Melrevio.CZGLib.CZG2.Iec61850;
 using Melrevio.CZGLib.CZGFileIO;
 using Melrevio.CZGLib.ETAL;

@@ -1,4 +1,3 @@
-using Melrevio.CZGLib.CZG.Functions;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG2.Blocks.SV;
 using Melrevio.CZGLib.CZG2.Iec61850;

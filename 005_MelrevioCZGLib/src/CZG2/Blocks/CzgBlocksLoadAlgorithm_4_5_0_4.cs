@@ -4,7 +4,6 @@ using Melrevio.CZGLib.CZGFileIO;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.CZGLib.LZG2.Blocks;
-using Melrevio.CZGLib.LZG2.Blocks.SV.SVBlockASDU;
 
 namespace Melrevio.CZGLib.CZG2.Blocks
 {

@@ -9,8 +9,6 @@ namespace Melrevio.CZGLib.CZG2.Blocks
     using LZG;
     using LZG2.Blocks;
     using PhysicalValuesContainer;
-    using Util.Helpers;
-    using Util.Named;
 
     internal class CzgBlocksLoadAlgorithm_4_5_1_1 : CzgBlocksLoadAlgorithm_4_5_1_0
     {

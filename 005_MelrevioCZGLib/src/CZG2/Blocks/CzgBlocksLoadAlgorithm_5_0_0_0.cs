@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Syrotec.AltFXtension;
-using Melrevio.CZGLib.CZG2.Constants;
 using Melrevio.CZGLib.CZG2.Iec61850;
 using Melrevio.CZGLib.CZGFileIO;
 using Melrevio.CZGLib.ETAL;

@@ -1,6 +1,5 @@
 using Melrevio.CZGLib.CZGFileIO;
 using Melrevio.CZGLib.ETAL;
-using Melrevio.CZGLib.PackableX2.PackToEtal;
 
 namespace Melrevio.CZGLib.CZG2.Blocks
 {

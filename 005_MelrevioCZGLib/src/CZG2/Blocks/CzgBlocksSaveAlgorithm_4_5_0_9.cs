@@ -1,6 +1,5 @@
 using System.Linq;
 using Melrevio.CZGLib.CZG2.Blocks.SV;
-using Melrevio.CZGLib.CZG2.Config;
 using Melrevio.CZGLib.ETAL;
 
 namespace Melrevio.CZGLib.CZG2.Blocks

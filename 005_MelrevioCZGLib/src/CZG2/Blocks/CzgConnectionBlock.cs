@@ -1,5 +1,4 @@
 using System;
-using Melrevio.CZGLib.Soft;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.LZG2.Blocks;
 using Melrevio.CZGLib.LZG;

@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Melrevio.Common.Data;
-using Melrevio.CZGLib.Soft;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.LZG2.Blocks;
 using Melrevio.CZGLib.LZG;
-using ILzgTreeItem = Melrevio.CZGLib.LZG.ILzgTreeItem;
 
 namespace Melrevio.CZGLib.CZG2.Blocks
 {

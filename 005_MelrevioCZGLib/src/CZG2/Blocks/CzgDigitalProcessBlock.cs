@@ -1,6 +1,6 @@
 using System;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG2.DigitalProcessUnit.DigitalProcessingData;
+using static Melrevio.CZGLib.CZG2.DigitalProcessUnit.DigitalProcessingData;
 using Melrevio.CZGLib.LZG2.Blocks;
 
 namespace Melrevio.CZGLib.CZG2.Blocks {

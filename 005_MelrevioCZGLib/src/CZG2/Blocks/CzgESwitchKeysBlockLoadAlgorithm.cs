@@ -4,7 +4,6 @@ using System.Linq;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2.ElectronicKeys;
 using Melrevio.CZGLib.CZG2.Matrix;
-using Melrevio.CZGLib.CZG2.Relay;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.LZG2.Blocks;
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
+using JetBrains.Annotations;
 using System.Linq;
 using Syrotec.AltFXtension;
 using Melrevio.Archiver;
@@ -8,7 +9,6 @@ using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2.ElectronicKeys;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.LZG;
-using Melrevio.CZGLib.LZG.Blocks;
 using Melrevio.CZGLib.LZG2.Blocks;
 // ReSharper disable SuggestBaseTypeForParameter
 

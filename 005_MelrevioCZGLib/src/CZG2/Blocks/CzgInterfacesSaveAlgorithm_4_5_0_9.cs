@@ -1,4 +1,3 @@
-using Melrevio.CZGLib.CZG2.Blocks.BINP;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.CZG;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Melrevio.Common;
-using Melrevio.Common.Data;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.LZG2.Blocks;
 

@@ -1,4 +1,4 @@
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using Melrevio.CZGLib.CZG2.Iec61850;
 using Melrevio.CZGLib.CZG2.LogicOutputs;
 using Melrevio.CZGLib.CZG2.Logic;
@@ -7,10 +7,7 @@ using Melrevio.CZGLib.CZGConceptModel.Blocks;
 using Melrevio.CZGLib.CZGFileIO;
 using Melrevio.CZGLib.Helpers;
 using Melrevio.CZGLib.LZG2;
-using Melrevio.CZGLib.LZG2.Protocols.Iec61850;
-using Melrevio.CZGLib.LZG2.Protocols.Iec61850.Iec61850StationStructure;
 using MementoMaster;
-using Melrevio.CZGLib.CZG2.Iec61850.Models;
 
 namespace Melrevio.CZGLib.CZG2.Blocks
 {

@@ -4,12 +4,10 @@ using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZGFileIO;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.CZGConceptModel.Chains;
-using Melrevio.CZGLib.CZG2.CalcMeas;
 using Melrevio.CZGLib.CZG2.Measurings;
 using MementoMaster;
 using Melrevio.CZGLib.CZG2.Protocols.Iec104Client;
 using Melrevio.CZGLib.CZG2.Protocols.MMSClient;
-using Melrevio.CZGLib.CZG2.Twfl;
 
 namespace Melrevio.CZGLib.CZG2.Blocks
 {

@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Linq;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.CzgControls;
 using Melrevio.CZGLib.CZG2.ElectronicKeys;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.LZG2.Blocks;

@@ -1,15 +1,13 @@
 using System;
 using System.Globalization;
 using System.Linq;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Protects;
 using Melrevio.CZGLib.CZGConceptModel.Chains;
-using Melrevio.CZGLib.CZGConceptModel.Chains.ChainGroups;
 using Melrevio.CZGLib.CZG2.Iec61850;
 using Melrevio.CZGLib.CZG2.Protocols.Iec104Server;
 using Melrevio.CZGLib.CZG2.SettlementCycle;
-using Melrevio.CZGLib.Lang;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG2.Blocks;
 

@@ -6,7 +6,6 @@ using System.Xml.Serialization;
 using Syrotec.AltFXtension;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Chains;
-using Melrevio.CZGLib.CZG2.Consts;
 
 namespace Melrevio.CZGLib.CZG2.Chains
 {

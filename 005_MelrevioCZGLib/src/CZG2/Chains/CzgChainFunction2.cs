@@ -8,9 +8,6 @@ using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.CZGLib.LZG2.Blocks;
-using Melrevio.CZGLib.LZG2.Slots;
-using Melrevio.CZGLib.Diagram;
-using Melrevio.CZGLib.Diagram.Drivers;
 
 namespace Melrevio.CZGLib.CZG2.Chains
 {

@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
-using Melrevio.CZGLib.Asdu;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Protects;
 using Melrevio.CZGLib.LZG;
-using Melrevio.CZGLib.LZG.Blocks.SignalouThyristorKey;
 using Melrevio.CZGLib.LZG2.Blocks;
 using Melrevio.CZGLib.Properties;
 

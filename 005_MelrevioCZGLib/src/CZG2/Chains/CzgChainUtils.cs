@@ -1,5 +1,4 @@
 using System;
-using Melrevio.CZGLib.Lang;
 
 namespace Melrevio.CZGLib.CZG2.Chains
 {

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Syrotec.AltFXtension;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG2.Consts;
 using Melrevio.CZGLib.CZG2.Protects;
 using Melrevio.CZGLib.CZGConceptModel.Chains;
 using Melrevio.CZGLib.LZG;

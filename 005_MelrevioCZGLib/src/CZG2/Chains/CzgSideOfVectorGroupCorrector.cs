@@ -1,12 +1,12 @@
 using System;
 using System.Linq;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.Blocks.Measures;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.CZGLib.LZG2.Blocks;
 using Melrevio.CZGLib.Properties;
+using Melrevio.CZGLib.CZG2.VectorGroupCorrection;
 
 namespace Melrevio.CZGLib.CZG2.Chains
 {

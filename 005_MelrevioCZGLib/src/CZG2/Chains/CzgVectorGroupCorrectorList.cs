@@ -4,6 +4,7 @@ using Syrotec.AltFXtension;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.LZG2;
+using Melrevio.CZGLib.CZG2.VectorGroupCorrection;
 
 namespace Melrevio.CZGLib.CZG2.Chains
 {

@@ -1,7 +1,6 @@
 using Melrevio.CZGLib.CZG.Chains;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.LZG;
-using Melrevio.CZGLib.LZG2.Slots;
 
 namespace Melrevio.CZGLib.CZG2.Chains
 {

@@ -4,7 +4,6 @@ using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2.Hdr;
 using Melrevio.CZGLib.CZG2.Inf;
 using Melrevio.CZGLib.Properties;
-using Melrevio.Common.Linq;
 
 namespace Melrevio.CZGLib.CZG2.Comtrade
 {

@@ -3,7 +3,6 @@ using System.Linq;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2.Inf;
 using Melrevio.CZGLib.Properties;
-using Melrevio.Common.Linq;
 
 namespace Melrevio.CZGLib.CZG2.Comtrade
 {

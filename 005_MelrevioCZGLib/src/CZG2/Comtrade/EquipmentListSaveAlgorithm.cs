@@ -2,7 +2,6 @@ using System;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.CZGFileIO;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.ELF;
 using Melrevio.CZGLib.Properties;
 
 namespace Melrevio.CZGLib.CZG2.Comtrade

@@ -1,6 +1,5 @@
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.ETAL;
-using Melrevio.CZGLib.CZG2.HotPoints;
 using Melrevio.CZGLib.CZG2.UPASK;
 
 namespace Melrevio.CZGLib.CZG2.DigitalProcessUnit

@@ -6,7 +6,6 @@ namespace Melrevio.CZGLib.CZG2.DigitalProcessUnit
 
     using Melrevio.CZGLib.CZG;
     using Melrevio.CZGLib.ETAL;
-    using Melrevio.CZGLib.Controls;
     using Melrevio.CZGLib.CZG2.Matrix;
     using Syrotec.AltFXtension;
 

@@ -7,7 +7,6 @@ using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZG2.UPASK;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.Properties;
-using Melrevio.CZGLib.CZG2.HotPoints;
 using Syrotec.AltFXtension;
 
 namespace Melrevio.CZGLib.CZG2.DigitalProcessUnit

@@ -10,7 +10,6 @@ using Melrevio.Common;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG2.ElectricityMetering.Calendar;
-using Melrevio.CZGLib.CZG2.Extensions;
 using Melrevio.CZGLib.CZG2.Protects;
 using Melrevio.CZGLib.CZGFileIO;
 using Melrevio.CZGLib.ETAL;

@@ -4,7 +4,6 @@ using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2.Protects;
 using Melrevio.CZGLib.LZG2.FuncBlocks;
 
-using Melrevio.CZGLib.Utils;
 
 namespace Melrevio.CZGLib.CZG2.FuncBlocks
 {

@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Syrotec.AltFXtension;
-using Melrevio.Common.Helpers;
 using Melrevio.CZGLib.IEC61850Model;
 using IEC61850TreeModel.Enums;
 using MementoMaster.Classes;
-using IEC61850TreeModel.Interfaces;
 using IEC61850TreeModel.Classes;
 using IEC61850TreeModel.Classes.IEC61850Project;
 

@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CZGLib.CZG2;
-using CZGLib.Sections;
 using IEC61850;
-using IEC61850.CidEnums;
-using IEC61850.GCompiler;
+using static IEC61850.CidEnums;
 using IEC61850TreeModel.Classes.IEC61850Project;
 
 namespace Melrevio.CZGLib.CZG2.Iec61850

@@ -4,19 +4,13 @@ using System.Linq;
 using System.Security.Principal;
 using System.Security.Cryptography.X509Certificates;
 using Syrotec.AltFXtension;
-using Melrevio.CZGLib.Classes;
 using Melrevio.CZGLib.CZG;
-using Melrevio.Cryptography;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using IEC61850TreeModel.Classes.IEC61850Project;
 using Microsoft.SqlServer.Server;
 using NLog;
 using Melrevio.Common;
 using System.Collections.Concurrent;
-using ProjectDataProvider.Provider.Sybenor;
-using ProjectDataProvider.Provider;
-using ProjectDataProvider.Provider.Sybenor.MD;
-using ProjectDataProvider.Provider.Sybenor.Settings;
 using System.Diagnostics.Eventing.Reader;
 
 namespace Melrevio.CZGLib.CZG2.Iec61850

@@ -7,7 +7,7 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
     using Melrevio.CZGLib.CZG2.Blocks;
     using Melrevio.CZGLib.CZG2.Matrix;
     using Melrevio.CZGLib.Properties;
-    using IEC61850.CidEnums;
+    using static IEC61850.CidEnums;
     using static IEC61850TreeModel.Classes.IEC61850Project.IEC61850StructureBuilder;
     using IEC61850TreeModel.Classes.IEC61850Project;
     using IEC61850TreeModel.Enums;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Syrotec.AltFXtension;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.Badge;
 using Melrevio.CZGLib.CZG.Matrix;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.Matrix;

@@ -1,17 +1,14 @@
 using System;
 using System.Linq;
 using Syrotec.AltFXtension;
-using Melrevio.CZGLib.CzgIni;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.ElectronicKeys;
-using Melrevio.CZGLib.CZG2.EnableSwitches;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.IEC61850Model;
 using Melrevio.CZGLib.IEC61850Model.IEDContainer;
 using Melrevio.CZGLib.IEC61850Model.IEDContainer.LNodes;
 using Melrevio.CZGLib.Properties;
-using IEC61850.CidEnums;
-using IEC61850.SCLEnums;
+using static IEC61850.CidEnums;
 using IEC61850TreeModel.Classes;
 using IEC61850TreeModel.Classes.IEC61850Project;
 

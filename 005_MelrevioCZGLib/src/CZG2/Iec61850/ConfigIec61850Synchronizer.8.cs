@@ -2,8 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Syrotec.AltFXtension;
-using SybenorDeviceLib.iec61850;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using IEC61850TreeModel.Classes.IEC61850Project;
 
 namespace Melrevio.CZGLib.CZG2.Iec61850

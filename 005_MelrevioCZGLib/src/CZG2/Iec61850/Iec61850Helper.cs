@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Melrevio.CZGLib.CZG.Version;
-using Melrevio.CZGLib.LZG.BaseNodes;
 using Melrevio.CZGLib.Properties;
 
 namespace Melrevio.CZGLib.CZG2.Iec61850

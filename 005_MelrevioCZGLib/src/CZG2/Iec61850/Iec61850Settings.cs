@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Melrevio.CZGLib.LIB61850;
 using Melrevio.CZGLib.LZG2;
+using Melrevio.CZGLib.CZG2.Iec61850.Goose.Configuration;
 
 namespace Melrevio.CZGLib.CZG2.Iec61850
 {

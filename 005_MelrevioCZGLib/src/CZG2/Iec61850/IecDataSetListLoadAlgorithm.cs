@@ -6,7 +6,6 @@ using Melrevio.CZGLib.CZG2.Chains;
 using Melrevio.CZGLib.CZG2.ElectronicKeys;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZG2.Measurings;
-using Melrevio.CZGLib.CZG2.SwitchControl;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.LIB61850;
 using Melrevio.CZGLib.LZG2;

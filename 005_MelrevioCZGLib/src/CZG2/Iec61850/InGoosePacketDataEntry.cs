@@ -4,12 +4,10 @@ using System.Linq;
 using Syrotec.AltFXtension;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Registrator;
-using Melrevio.CZGLib.CZG.Type;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.Protocols.Iec104Server;
 using Melrevio.CZGLib.CZG2.SettlementCycle;
-using Melrevio.CZGLib.Helper;
 using Melrevio.CZGLib.LZG.Units;
 using Melrevio.CZGLib.LZG2.Blocks;
 

@@ -77,7 +77,7 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
     /// <param name="virtualInputsBlock">Блок виртуальных входов</param>
     /// <param name="startCircuit">Начальная цепь</param>
     /// <returns>Свободный индекс</returns>
-    protected override int SearchFreeIndex(CzgConfig2 config, ref CzgVirtualInputsBlock virtualInputsBlock, CzgDigitalBlockCircuit startCircuit = null)
+    protected override int SearchFreeIndex(CzgConfig2 config, out CzgVirtualInputsBlock virtualInputsBlock, CzgDigitalBlockCircuit startCircuit = null)
     {
       // Collects the blocks already used through either slot of any entry; entries whose slots are
       // null contribute nothing.

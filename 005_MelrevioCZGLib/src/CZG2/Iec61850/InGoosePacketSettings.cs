@@ -8,11 +8,10 @@ using Syrotec.AltFXtension;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG2.Blocks;
-using Melrevio.CZGLib.CZG2.Iec61850.IecDataSetSignals;
-using Melrevio.CZGLib.CZG2.Iec61850.Settings;
 using Melrevio.CZGLib.LZG.Units;
 using Melrevio.CZGLib.Properties;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
+using Melrevio.CZGLib.CZG2.Iec61850.Goose.Configuration;
 
 
 namespace Melrevio.CZGLib.CZG2.Iec61850

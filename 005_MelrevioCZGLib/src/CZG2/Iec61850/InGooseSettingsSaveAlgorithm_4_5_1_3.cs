@@ -2,12 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using Melrevio.CZGLib.CZG2.Data;
 using Melrevio.CZGLib.CZG2.SettlementCycle;
 using Melrevio.CZGLib.ETAL;
-using Melrevio.CZGLib.ETAL.Save;
-using Melrevio.CZGLib.LZG.Signals;
-using Melrevio.Serialization;
 
 namespace Melrevio.CZGLib.CZG2.Iec61850
 {

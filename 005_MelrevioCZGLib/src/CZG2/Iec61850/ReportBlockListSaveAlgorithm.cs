@@ -1,13 +1,7 @@
 using System;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG2.Data;
 using Melrevio.CZGLib.CZG2.Iec61850;
 using Melrevio.CZGLib.ETAL;
-using Melrevio.CZGLib.ETAL.Save;
-using Melrevio.CZGLib.LZG.ComponentProperties;
-using Melrevio.CZGLib.LZG.Signals;
-using Melrevio.Json.Editable;
-using Melrevio.Serialization;
 
 namespace Melrevio.CZGLib.CZG2.Iec61850
 {

@@ -4,8 +4,6 @@ using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2.Comtrade;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZGFileIO;
-using Melrevio.CZGLib.CZGFileIO.CZG2_ComponentLoaders;
-using Melrevio.CZGLib.CZGFileIO.CZG4_ComponentSavers;
 using Melrevio.CZGLib.ETAL;
 using Syrotec.AltFXtension;
 

@@ -1,7 +1,6 @@
 using Melrevio.Archiver;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.ETAL;
-using Melrevio.CZGLib.Framework;
 
 namespace Melrevio.CZGLib.CZG2.LineInterface
 {

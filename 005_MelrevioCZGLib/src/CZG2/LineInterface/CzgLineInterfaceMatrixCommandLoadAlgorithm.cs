@@ -3,7 +3,6 @@ using System.Linq;
 using Syrotec.AltFXtension;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.ETAL;
-using Melrevio.CZGLib.Framework;
 using Melrevio.CZGLib.CZG2.Matrix;
 
 namespace Melrevio.CZGLib.CZG2.LineInterface

@@ -2,7 +2,6 @@ using System;
 using Melrevio.Archiver;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.ETAL;
-using Melrevio.CZGLib.Framework;
 using Melrevio.Common.Properties;
 using Syrotec.AltFXtension;
 

@@ -3,7 +3,6 @@ using System.Linq;
 using Melrevio.Archiver;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.ETAL;
-using Melrevio.CZGLib.Framework;
 using Melrevio.Common.Properties;
 using Syrotec.AltFXtension;
 

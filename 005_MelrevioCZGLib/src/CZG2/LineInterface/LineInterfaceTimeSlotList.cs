@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.Framework;
 
 namespace Melrevio.CZGLib.CZG2.LineInterface
 {

@@ -2,8 +2,6 @@ using System.Linq;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZGFileIO;
 using Melrevio.CZGLib.ETAL;
-using Melrevio.CZGLib.Models.Bit;
-using MDP;
 using NLog;
 
 namespace Melrevio.CZGLib.CZG2.Logic

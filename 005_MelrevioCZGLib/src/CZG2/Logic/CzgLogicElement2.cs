@@ -4,10 +4,7 @@ using System.Linq;
 
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2.Protects;
-using Melrevio.CZGLib.LZG.LogicStructs;
-using Melrevio.CZGLib.LZG.LogicStructs.StructsOvr;
 using Melrevio.CZGLib.LZG2;
-using Melrevio.CZGLib.LZG2.ExtraSettings;
 using Melrevio.CZGLib.LZG2.FuncBlocks;
 using LogicalElementType = Melrevio.CZGLib.LZG2.FuncBlocks.LogicalElementType;
 

@@ -4,8 +4,6 @@ using System.Linq;
 using Syrotec.AltFXtension;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZGFileIO;
-using Melrevio.CZGLib.CZGFileIO.CZG2_ComponentLoaders;
-using Melrevio.CZGLib.CZGFileIO.CZG4_ComponentSavers;
 using Melrevio.CZGLib.ETAL;
 
 namespace Melrevio.CZGLib.CZG2.Logic

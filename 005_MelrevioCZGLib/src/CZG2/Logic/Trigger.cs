@@ -2,9 +2,7 @@ using System;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2.Protects;
 using Melrevio.CZGLib.ETAL;
-using Melrevio.CZGLib.Editor;
 using Melrevio.CZGLib.Properties;
-using IEC61850.TreeModel;
 
 namespace Melrevio.CZGLib.CZG2.Logic
 {

@@ -6,7 +6,6 @@ using Melrevio.CZGLib.CZG2.Measurings;
 using Melrevio.CZGLib.CZG2.Protects;
 using Melrevio.CZGLib.CZG2.Registrator;
 using Melrevio.CZGLib.LZG2.Blocks;
-using Melrevio.CZGLib.Registrator;
 using Syrotec.AltFXtension;
 using Melrevio.CZGLib.Properties;
 using System.Globalization;
@@ -17,27 +16,12 @@ using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG2.LogicOutputs;
 using Melrevio.CZGLib.CZG2.SettlementCycle;
 using Melrevio.CZGLib.CZG2.SlowLogic;
-using Melrevio.CZGLib.CZG2.Types;
-using Melrevio.CZGLib.CZG2.Validator;
 using Melrevio.CZGLib.LZG.Units;
 using Melrevio.CZGLib.CZG2.Iec61850;
-using Melrevio.CZGLib.CZG2.Protects.IEDName;
-using Melrevio.CZGLib.CZG2.Protects.Iec61850;
-using Melrevio.CZGLib.CZG2.Protects.Iec61850.Mms;
 using Melrevio.CZGLib.CZG2.Protocols.Iec104Server;
-using Melrevio.CZGLib.CZG2.Types.Protection;
-using Melrevio.CZGLib.XZG;
-using Melrevio.CZGLib.CZG2.Protects.Iec61850.Mms.CidModel;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using IEC61850TreeModel;
 using Melrevio.Common;
-using Melrevio.CZGLib.CZG2.Protects.Iec61850.Mms.CidModel.Ctls;
-using Melrevio.CZGLib.CZG2.Protects.Iec61850.Mms.CidModel.Dzos;
-using Melrevio.CZGLib.CZG2.Protects.Iec61850.Mms.CidModel.Inputs;
-using Melrevio.CZGLib.CZG2.Protects.Iec61850.Mms.CidModel.Lgos;
-using Melrevio.CZGLib.CZG2.Protects.Iec61850.Mms.CidModel.Prots;
-using Melrevio.CZGLib.Ged;
-using Melrevio.CZGLib.CZG2.Protects.Iec61850.Mms.CidModel.CIGOU2Dzos;
 
 
 namespace Melrevio.CZGLib.CZG2.Matrix

@@ -23,7 +23,6 @@ using Melrevio.CZGLib.Properties;
 using CzgIec103PrimaryBoolDiscreteSignal = Melrevio.CZGLib.CZG2.Matrix.CzgIec103PrimaryBoolDiscreteSignal;
 using CzgIec103PrimaryFloatDiscreteSignal = Melrevio.CZGLib.CZG2.Matrix.CzgIec103PrimaryFloatDiscreteSignal;
 using CzgIec103PrimaryDiscreteSignal = Melrevio.CZGLib.CZG2.Matrix.CzgIec103PrimaryDiscreteSignal;
-using CzgIec104ClientSignal = Melrevio.CZGLib.CZG2.Matrix.CzgIec104ClientSignal;
 using Melrevio.CZGLib.LZG2.Registrator;
 
 namespace Melrevio.CZGLib.CZG2.Matrix

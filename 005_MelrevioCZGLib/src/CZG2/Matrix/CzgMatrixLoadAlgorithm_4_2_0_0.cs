@@ -1,5 +1,4 @@
 using Syrotec.AltFXtension;
-using Melrevio.CZGLib.CZG2.Imos;
 using Melrevio.CZGLib.ETAL;
 
 #pragma warning disable 0618

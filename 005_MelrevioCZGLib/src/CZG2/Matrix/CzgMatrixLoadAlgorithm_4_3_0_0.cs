@@ -1,4 +1,3 @@
-using Melrevio.CZGLib.CZG2.Operators;
 using Syrotec.AltFXtension;
 
 namespace Melrevio.CZGLib.CZG2.Matrix

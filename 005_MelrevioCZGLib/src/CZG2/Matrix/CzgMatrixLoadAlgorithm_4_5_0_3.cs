@@ -1,7 +1,3 @@
-using Melrevio.CZGLib.CZG2.Matrix.Props;
-using Melrevio.CZGLib.CZG2.Operators;
-using Melrevio.CZGLib.CZG2.Protocols.Modbus;
-using Melrevio.CZGLib.CZG2.Protocols.Nks;
 using Melrevio.CZGLib.ETAL;
 using Syrotec.AltFXtension;
 namespace Melrevio.CZGLib.CZG2.Matrix

@@ -1,9 +1,5 @@
 using Syrotec.AltFXtension;
-using Melrevio.CZGLib.CZG2.Matrix.Props;
-using Melrevio.CZGLib.CZG2.Operators;
-using Melrevio.CZGLib.CZG2.Protocols.Iec104;
 using Melrevio.CZGLib.CZG2.Protocols.Iec103Master;
-using Melrevio.CZGLib.CZG2.Protocols.Nks;
 namespace Melrevio.CZGLib.CZG2.Matrix
 {
 	class CzgMatrixLoadAlgorithm_4_5_0_4 : CzgMatrixLoadAlgorithm_4_5_0_3

@@ -4,7 +4,7 @@ using Melrevio.CZGLib.CZG2.Chains;
 using Melrevio.CZGLib.CZG2.Protocols.Iec103Master;
 using Melrevio.CZGLib.CZG2.Protocols.MMSClient;
 using Melrevio.CZGLib.ETAL;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using System.Linq;
 
 namespace Melrevio.CZGLib.CZG2.Matrix

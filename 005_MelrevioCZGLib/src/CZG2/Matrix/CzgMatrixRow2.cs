@@ -2,8 +2,6 @@ using System.Linq;
 using Syrotec.AltFXtension;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2.Blocks;
-using Melrevio.CZGLib.CZG2.Matrix.MatrixIEC61850;
-using Melrevio.CZGLib.CZG2.Tags;
 
 namespace Melrevio.CZGLib.CZG2.Matrix
 {

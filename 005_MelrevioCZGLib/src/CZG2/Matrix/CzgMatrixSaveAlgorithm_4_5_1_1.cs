@@ -1,8 +1,5 @@
 using System;
 using System.Linq;
-using Melrevio.CZGLib.CZG2.Mms;
-using Melrevio.CZGLib.CZG2.Protocols.Modbus;
-using Melrevio.CZGLib.CZG2.Protocols.Iec104;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.CZG2.LogicOutputs;
 using Melrevio.CZGLib.CZG2.SlowLogic;

@@ -3,27 +3,22 @@ using System.Linq;
 using System.Collections.Generic;
 using Irony.Parsing;
 using Melrevio.CZGLib.CZG2;
-using Melrevio.CZGLib.Extensions;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.Chains;
-using Melrevio.CZGLib.CZG2.Intf;
 using Melrevio.CZGLib.CZG2.Protects;
 using Melrevio.CZGLib.CZG.Matrix;
 using IEC61850TreeModel.Classes.IEC61850Project;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZG2.Logic;
-using Melrevio.CZGLib.CZG2.LogicInputs;
 using Melrevio.CZGLib.CZG2.LogicOutputs;
 using Melrevio.CZGLib.CZG2.Protocols.Iec103Master;
 using Melrevio.CZGLib.CZG2.Protocols.Iec104Client;
 using Melrevio.CZGLib.CZG2.Protocols.Iec104Server;
 using Melrevio.CZGLib.CZG2.Iec61850;
 using Melrevio.CZGLib.CZG2.Measurings;
-using Melrevio.CZGLib.Enums;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.CZGLib.LZG2.CalcMeasuring;
 using Melrevio.CZGLib.CZG.Switch;
-using Melrevio.Common.Extension;
 using Melrevio.Common;
 
 namespace Melrevio.CZGLib.CZG2.Measurings

@@ -1,16 +1,15 @@
-using Melrevio.Common.Exchange.EXG.ExportedLogicItemPool;
 using Melrevio.CZGLib.CZG.Switch;
 using Melrevio.CZGLib.CZG2.Logic;
 using Melrevio.CZGLib.CZG2.Protocols.Iec103Master;
 using Melrevio.CZGLib.IEC61850Model;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using IEC61850TreeModel.Classes.IEC61850Project;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace Melrevio.CZGLib.CZG2.Measurings {
-   public static class CalcMeasServices {
+   public static partial class CalcMeasServices {
       public static IEnumerable<string> GetABNumbers(CzgConfig2 config, string value) {
          CZGSwitch sw = config.SwitchList.FirstOrDefault(x => x.Phases.Any(p => String.Format(CZGLib.CZG.Settings.CzgConfig.InsertTemplate, $"{x.Name} {p.Name}") == value));
          if (sw != null) {

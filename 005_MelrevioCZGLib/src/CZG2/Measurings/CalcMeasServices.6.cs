@@ -2,13 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Melrevio.CZGLib.CZG2.Chains;
-using Melrevio.CZGLib.CZG2.DiscreteForms;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.CZGLib.LZG2.CalcMeasuring;
-using Melrevio.CZGLib.LZG2.ChainsLogic;
-using Melrevio.CZGLib.LZG2.Measurings;
-using Melrevio.CZGLib.Lzg2Wrappers;
 
 
 namespace Melrevio.CZGLib.CZG2.Measurings

@@ -2,18 +2,10 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Melrevio.CZGLib.CZG2.MMS;
-using Melrevio.CZGLib.CZG2.PLCs;
-using Melrevio.CZGLib.CZG2.Protecting;
 using Melrevio.CZGLib.LZG2.CalcMeasuring;
 using Syrotec.AltFXtension;
-using Melrevio.CZGLib.LZG2.Outpur;
-using Irony.Compiler;
-using Melrevio.CZGLib.CZG2.LogicInputs;
 using Melrevio.CZGLib.CZG2.LogicOutputs;
 using System.Xml.XPath;
-using Melrevio.CZGLib.CZG2.Modbus;
-using Melrevio.CZGLib.CZG2.Iec104;
 
 namespace Melrevio.CZGLib.CZG2.Measurings {
     public static partial class CalcMeasServices {

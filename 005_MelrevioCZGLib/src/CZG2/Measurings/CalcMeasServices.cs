@@ -1,17 +1,12 @@
-using Melrevio.Archiver.Messages;
 using Melrevio.Common;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.Chains;
-using Melrevio.CZGLib.CZG2.Measurings.Grammars;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZG2.Protects;
 using Melrevio.CZGLib.CZGConceptModel.Blocks;
 using Melrevio.CZGLib.LZG;
-using Melrevio.CZGLib.LZG.Interfaces;
 using Melrevio.CZGLib.LZG2.Blocks;
 using Melrevio.CZGLib.LZG2.CalcMeasuring;
-using Melrevio.CZGLib.RulePattern;
-using IEC61850.Model;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

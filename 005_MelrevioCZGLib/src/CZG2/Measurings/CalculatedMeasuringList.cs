@@ -10,20 +10,16 @@ using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG2.MnemoScheme.Elements;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZG2.Chains;
-using Melrevio.CZGLib.CZG2.Subrelease;
 using Melrevio.CZGLib.CZGFileIO;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.LZG.Units;
 using Melrevio.CZGLib.LZG2.CalcMeasuring;
 using Melrevio.Common;
 using Melrevio.CZGLib.Properties;
-using Melrevio.Cryptography;
 using IEC61850TreeModel;
 using IEC61850TreeModel.Classes.IEC61850Project;
 using Irony;
 using Irony.Parsing;
-using IEC61850TreeModel.Classes.ClientTypes;
-using IEC61850TreeModel.Classes.IEDServerTypes;
 
 namespace Melrevio.CZGLib.CZG2.Measurings
 {

@@ -1,6 +1,5 @@
 using System.Linq;
 using Syrotec.AltFXtension;
-using Melrevio.CZGLib.CZG2.Subrelease;
 using Melrevio.CZGLib.CZGFileIO;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.LZG.Units;

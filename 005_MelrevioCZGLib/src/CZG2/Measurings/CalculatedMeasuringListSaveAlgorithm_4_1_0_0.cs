@@ -1,6 +1,6 @@
-using Melrevio.CZGLib.CZG.Measurings;
 using Melrevio.CZGLib.ETAL;
 using System;
+using Melrevio.CZGLib.CZG;
 
 namespace Melrevio.CZGLib.CZG2.Measurings
 {

@@ -5,12 +5,10 @@ using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.Chains;
 using Melrevio.CZGLib.CZG2.Logic;
 using Melrevio.CZGLib.LZG;
-using Melrevio.CZGLib.LZG2.Chains;
 using Melrevio.CZGLib.CZGFileIO;
 using Melrevio.CZGLib.Helpers;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.LZG2;
-using Melrevio.CZGLib.CZG2.Components;
 
 namespace Melrevio.CZGLib.CZG2.Measurings
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.Validation;
 using Melrevio.CZGLib.CZG2.Chains;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZG2.Protects;

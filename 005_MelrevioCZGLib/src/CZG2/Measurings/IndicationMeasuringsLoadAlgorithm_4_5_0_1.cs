@@ -1,4 +1,3 @@
-using Melrevio.CZGLib.CZG2.Commands;
 using Melrevio.CZGLib.ETAL;
 using Syrotec.AltFXtension;
 

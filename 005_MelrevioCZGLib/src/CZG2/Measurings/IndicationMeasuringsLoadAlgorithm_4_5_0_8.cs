@@ -1,5 +1,3 @@
-using Melrevio.CZGLib.CZG2.Commands;
-using Melrevio.CZGLib.CZG2.ECKMenu;
 using Melrevio.CZGLib.ETAL;
 
 namespace Melrevio.CZGLib.CZG2.Measurings

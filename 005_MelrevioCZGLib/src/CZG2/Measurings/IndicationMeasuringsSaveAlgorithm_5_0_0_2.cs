@@ -1,8 +1,5 @@
-using Melrevio.CZGLib.CZG2.Commands;
-using Melrevio.CZGLib.CZG2.ECKMenu;
 using Melrevio.CZGLib.CZGFileIO;
 using Melrevio.CZGLib.ETAL;
-using Melrevio.CZGLib.LZG.CommandsGroups;
 
 namespace Melrevio.CZGLib.CZG2.Measurings
 {

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Text;
 using Irony.Parsing;
-using Irony.Interpreter;
 
 namespace Melrevio.CZGLib.CZG2.Measurings
 {

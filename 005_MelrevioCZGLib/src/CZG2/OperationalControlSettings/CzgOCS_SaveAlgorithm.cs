@@ -2,8 +2,6 @@ using System;
 using System.Linq;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.ETAL;
-using Melrevio.CZGLib.Extensions;
-using Melrevio.CZGLib.Interfaces;
 
 namespace Melrevio.CZGLib.CZG2.OperationalControlSettings
 {

@@ -1,10 +1,6 @@
 using System;
 using System.Linq;
-using Common;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZGLoader;
-using Melrevio.CZGLib.MPLSoft;
-using Melrevio.CZGLib.MPLSoft.MPLDataBases;
 using Melrevio.CZGLib.Properties;
 
 namespace Melrevio.CZGLib.CZG2.OperationalControlSettings

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Melrevio.CZGLib.Common;
 using Melrevio.CZGLib.CZG;
 
 namespace Melrevio.CZGLib.CZG2.OperationalControlSettings

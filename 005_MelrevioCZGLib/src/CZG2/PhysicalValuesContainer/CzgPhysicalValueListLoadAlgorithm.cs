@@ -2,7 +2,6 @@ using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.Protects;
 using Melrevio.CZGLib.ETAL;
-using Melrevio.CZGLib.PhysicalValuesContainer;
 
 namespace Melrevio.CZGLib.CZG2.PhysicalValuesContainer
 {

@@ -1,6 +1,5 @@
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.ETAL;
-using Melrevio.CZGLib.PhysicalValuesContainer;
 
 namespace Melrevio.CZGLib.CZG2.PhysicalValuesContainer
 {

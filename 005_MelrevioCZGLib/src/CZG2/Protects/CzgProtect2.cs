@@ -9,7 +9,6 @@ using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.LZG2.Protects;
-using Melrevio.CZGLib.Utility;
 
 namespace Melrevio.CZGLib.CZG2.Protects
 {

@@ -1,5 +1,4 @@
 using System;
-using Melrevio.CZGLib.CZG.Cloning;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG.Protects;
 using Melrevio.CZGLib.LZG2.Protects;

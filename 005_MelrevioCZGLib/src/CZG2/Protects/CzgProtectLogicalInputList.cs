@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Syrotec.AltFXtension;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.Cloning;
 using Melrevio.CZGLib.CZG.Protects;
 using Melrevio.CZGLib.LZG.Protects;
 using Melrevio.CZGLib.LZG2.Protects;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Melrevio.CZGLib.LZG2.Protects;
-using Melrevio.CZGLib.CZG.IEC61850;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Protects;
 using Melrevio.CZGLib.CZG.Version;

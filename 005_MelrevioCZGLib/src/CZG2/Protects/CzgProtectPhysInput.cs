@@ -1,6 +1,5 @@
 using System;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.Cloning;
 using Melrevio.CZGLib.CZG.Protects;
 using Melrevio.CZGLib.LZG.Units;
 using Melrevio.CZGLib.LZG2.Protects;

@@ -1,10 +1,6 @@
 using System;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.Cloning;
 using Melrevio.CZGLib.CZG.Protects;
-using Melrevio.CZGLib.CZG2.Interface;
-using Melrevio.CZGLib.CZG2.Protocols.ManagementCommands;
-using Melrevio.CZGLib.LZG.Measurings;
 using Melrevio.CZGLib.LZG.Protects;
 using Melrevio.CZGLib.LZG.Units;
 using Melrevio.CZGLib.LZG2.Protects;

@@ -1,13 +1,8 @@
 using System;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.Cloning;
 using Melrevio.CZGLib.CZG.Protects;
-using Melrevio.CZGLib.CZG2.Interface;
-using Melrevio.CZGLib.CZG2.LzgSettings;
 using Melrevio.CZGLib.LZG.Protects;
-using Melrevio.CZGLib.LZG.SensorTypes;
 using Melrevio.CZGLib.LZG.Units;
-using Melrevio.CZGLib.LZG2.LzgSettings;
 using Melrevio.CZGLib.LZG2.Protects;
 
 namespace Melrevio.CZGLib.CZG2.Protects

@@ -1,6 +1,5 @@
 using System;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.Cloning;
 using Melrevio.CZGLib.LZG2.Protects;
 
 namespace Melrevio.CZGLib.CZG2.Protects

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.Cloning;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG.Protects;
 using Melrevio.CZGLib.LZG2.Protects;

@@ -3,13 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using Melrevio.CZGLib.CZG.Protects;
 using Melrevio.CZGLib.LZG2.Protects;
-using Melrevio.CZGLib.CZG.IEC61850;
 using Melrevio.CZGLib.LZG.Units;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.LZG.Protects.Scheme;
 using NLog;
 using Melrevio.Common;
-using Melrevio.Common.Scheme;
 using Syrotec.AltFXtension;
 
 namespace Melrevio.CZGLib.CZG2.Protects

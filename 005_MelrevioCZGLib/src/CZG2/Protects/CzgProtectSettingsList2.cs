@@ -1,6 +1,5 @@
 using System;
 using Melrevio.CZGLib.LZG2.Protects;
-using Melrevio.CZGLib.Utility;
 
 namespace Melrevio.CZGLib.CZG2.Protects
 {

@@ -1,15 +1,13 @@
 using System;
 using System.Linq;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.Cloning;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG2.Protocols.Iec104Server;
 using Melrevio.CZGLib.LZG.Protects;
 using Melrevio.CZGLib.CZG.Protects;
-using Melrevio.CZGLib.LZG.SensorTypes;
-using Melrevio.CZGLib.LZG.UnitGroups;
 using Melrevio.CZGLib.LZG.Units;
 using Melrevio.CZGLib.LZG2.Protects;
+using Melrevio.CZGLib.CZG2.Chains;
 
 namespace Melrevio.CZGLib.CZG2.Protects
 {

@@ -1,9 +1,7 @@
 using System;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.Cloning;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG.Protects;
-using Melrevio.CZGLib.CZG2.Protocols.ManagementCommands;
 using Melrevio.CZGLib.LZG2.Protects;
 
 namespace Melrevio.CZGLib.CZG2.Protects

@@ -5,9 +5,7 @@ using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.Chains;
 using Melrevio.CZGLib.CZG2.PhysicalValuesContainer;
-using Melrevio.CZGLib.CZG2.Samples;
 using Melrevio.CZGLib.CZG.Protects;
-using Melrevio.CZGLib.Interfaces;
 using Melrevio.CZGLib.LZG2.Protects;
 
 namespace Melrevio.CZGLib.CZG2.Protects

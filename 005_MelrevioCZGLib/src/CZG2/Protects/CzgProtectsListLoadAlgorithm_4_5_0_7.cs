@@ -1,7 +1,6 @@
 using System.Linq;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.ETAL;
-using Melrevio.CZGLib.CZG2.Params;
 
 namespace Melrevio.CZGLib.CZG2.Protects
 {

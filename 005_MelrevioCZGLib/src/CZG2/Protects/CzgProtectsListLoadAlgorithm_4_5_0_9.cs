@@ -1,4 +1,3 @@
-using Melrevio.CZGLib.CZG2.Params;
 using Melrevio.CZGLib.ETAL;
 
 namespace Melrevio.CZGLib.CZG2.Protects

@@ -1,3 +1,4 @@
+using Melrevio.CZGLib.CZG2.Iec61850.Goose.Configuration;
 namespace Melrevio.CZGLib.CZG2.Registrator {
     using Syrotec.AltFXtension;
 

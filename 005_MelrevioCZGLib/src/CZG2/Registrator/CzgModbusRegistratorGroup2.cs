@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Melrevio.CZGLib.CZG2.Common;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.LZG.Registrator;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Registrator;
-using Melrevio.CZGLib.CZG2.Recloser;
 using Melrevio.CZGLib.ETAL;
 
 namespace Melrevio.CZGLib.CZG2.Registrator

@@ -1,4 +1,3 @@
-using Melrevio.CZGLib.CZG2.Common;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.LZG.Registrator;
 using System;

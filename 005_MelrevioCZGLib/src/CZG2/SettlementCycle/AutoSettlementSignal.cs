@@ -4,7 +4,7 @@ using Melrevio.CZGLib.CZG2.LogicOutputs;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.LZG.Units;
 using Melrevio.CZGLib.Properties;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 
 namespace Melrevio.CZGLib.CZG2.SettlementCycle
 {

@@ -1,10 +1,8 @@
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZGFileIO;
-using Melrevio.CZGLib.CZGIO;
 using Melrevio.CZGLib.LZG2;
-using IEC61850.CidEnums;
-using Melrevio.CZGLib.CZGCommon;
+using static IEC61850.CidEnums;
 using MementoMaster;
 using Melrevio.CZGLib.Helpers;
 

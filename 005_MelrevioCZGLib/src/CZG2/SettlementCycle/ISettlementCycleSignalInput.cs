@@ -1,4 +1,4 @@
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 
 namespace Melrevio.CZGLib.CZG2.SettlementCycle
 {

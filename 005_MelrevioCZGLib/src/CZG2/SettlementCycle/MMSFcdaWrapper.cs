@@ -1,5 +1,5 @@
 using Melrevio.CZGLib.CZG;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using IEC61850TreeModel.Classes;
 using IEC61850TreeModel.Classes.IEC61850Project;
 

@@ -1,7 +1,5 @@
 using MementoMaster;
 using Melrevio.CZGLib.CZGFileIO;
-using Melrevio.CZGLib.CZGIO;
-using Melrevio.CZGLib.LZG2.SettlementCycle;
 
 namespace Melrevio.CZGLib.CZG2.SettlementCycle
 {

@@ -1,6 +1,5 @@
 using System;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.Elements;
 using Melrevio.CZGLib.CZG2.Iec61850;
 using Syrotec.AltFXtension;
 

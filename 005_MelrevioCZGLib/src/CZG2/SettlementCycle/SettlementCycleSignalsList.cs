@@ -6,15 +6,13 @@ using Melrevio.CZGLib.Helpers;
 using Melrevio.CZGLib.Properties;
 using System.Diagnostics.CodeAnalysis;
 using Melrevio.CZGLib.CZG2.Chains;
-using Melrevio.CZGLib.CZG2.EvPuskos;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZG2.Registrator;
 using Melrevio.CZGLib.CZG2.Protocols.Iec104Client;
 using IEC61850TreeModel.Classes.IEC61850Project;
-using Melrevio.CZGLib.CZG.Iec61850MMSClient;
 using Melrevio.CZGLib.CZG2.Iec61850;
 using Melrevio.CZGLib.CZG2.Protects;
-using Melrevio.CZGLib.CZG2.Protocols.ModBusClient;
+using Melrevio.CZGLib.CZG;
 
 namespace Melrevio.CZGLib.CZG2.SettlementCycle
 {

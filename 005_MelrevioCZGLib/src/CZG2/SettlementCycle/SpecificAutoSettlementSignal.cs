@@ -1,10 +1,6 @@
 using System;
-using Melrevio.CZGLib.CZG.Reference;
 using Melrevio.CZGLib.CZG2.LogicOutputs;
-using Melrevio.CZGLib.CZG2.Polyline;
 using IEC61850;
-using IEC61850.DataPoints;
-using IEC61850TreeModel.Classes.IEC61850Project.CZG;
 using Syrotec.AltFXtension;
 
 namespace Melrevio.CZGLib.CZG2.SettlementCycle

@@ -1,9 +1,6 @@
 using Melrevio.CZGLib.CZGFileIO;
-using Melrevio.CZGLib.CZGIO;
 using Melrevio.CZGLib.LZG2;
-using Melrevio.CZGLib.CZGCommon;
 using MementoMaster;
-using Melrevio.CZGLib.LZG.MeasurementLogger.Settings;
 
 namespace Melrevio.CZGLib.CZG2.SettlementCycle
 {

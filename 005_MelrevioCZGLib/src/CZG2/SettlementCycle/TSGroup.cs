@@ -1,9 +1,5 @@
-using Melrevio.CZGLib.LZG2.SettlementCycle;
 using Melrevio.CZGLib.CZGFileIO;
-using Melrevio.CZGLib.CZGIO;
 using Melrevio.CZGLib.LZG2;
-using Melrevio.CZGLib.CZGCommon;
-using Melrevio.CZGLib.LZG.Measurements;
 
 namespace Melrevio.CZGLib.CZG2.SettlementCycle
 {

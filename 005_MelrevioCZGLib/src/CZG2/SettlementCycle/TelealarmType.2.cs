@@ -1,5 +1,4 @@
 using Melrevio.CZGLib.CZGFileIO;
-using Melrevio.CZGLib.CZGIO;
 
 namespace Melrevio.CZGLib.CZG2.SettlementCycle
 {

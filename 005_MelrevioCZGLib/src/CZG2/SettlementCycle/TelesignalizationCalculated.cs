@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Melrevio.CZGLib.CZG2.EvPuskos;
 using Melrevio.CZGLib.CZG2.Measurings;
 using Melrevio.CZGLib.Helpers;
 using Melrevio.CZGLib.Properties;

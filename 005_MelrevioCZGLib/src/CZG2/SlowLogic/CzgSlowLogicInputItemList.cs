@@ -4,8 +4,6 @@ using Syrotec.AltFXtension;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2.LogicOutputs;
 using Melrevio.CZGLib.CZG2.Matrix;
-using Melrevio.CZGLib.CZG2.Protection;
-using Melrevio.CZGLib.CZG2.StateDevice;
 using Melrevio.Common;
 using System.Collections.Generic;
 using Melrevio.CZGLib.ETAL;

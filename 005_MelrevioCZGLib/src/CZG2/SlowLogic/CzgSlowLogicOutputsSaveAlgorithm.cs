@@ -1,19 +1,13 @@
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG2.Bvz;
 using Melrevio.CZGLib.CZG2.Iec61850;
 using Melrevio.CZGLib.CZG2.LogicOutputs;
 using Melrevio.CZGLib.CZG2.Matrix;
-using Melrevio.CZGLib.CZG2.Protection;
-using Melrevio.CZGLib.CZG2.Regulation;
 using Melrevio.CZGLib.CZG2.SlowLogic;
-using Melrevio.CZGLib.CZG2.StateDevice;
-using Melrevio.CZGLib.CZG2.Templates;
 using System;
 using System.Linq;
 using Melrevio.Archiver;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.LZG;
-using Melrevio.Cryptography;
 
 namespace Melrevio.CZGLib.CZG2.SlowLogic
 {

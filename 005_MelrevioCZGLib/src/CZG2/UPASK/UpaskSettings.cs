@@ -1,10 +1,6 @@
 using System;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.Exceptions;
-using Melrevio.CZGLib.CZG2.AllElementsSettings;
 using Melrevio.CZGLib.CZG2.Blocks;
-using Melrevio.CZGLib.CZG2.Controls;
-using Melrevio.CZGLib.CZG2.LZG;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.CZGLib.Properties;

@@ -1,3 +1,4 @@
+using Melrevio.CZGLib.CZG2.Chains;
 namespace Melrevio.CZGLib.CZG2.VectorGroupCorrection
 {
     using System;

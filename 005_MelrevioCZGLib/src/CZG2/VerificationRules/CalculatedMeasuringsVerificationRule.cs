@@ -5,19 +5,15 @@ using System.IO;
 using System.CodeDom.Compiler;
 using Microsoft.CSharp;
 
-using Melrevio.Common.EnumServices;
 using Melrevio.CZGLib.IEC61850Model;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.CZGLib.LZG2.CalcMeasuring;
 using Melrevio.CZGLib.CZG.Version;
-using Melrevio.CZGLib.LevDoc;
-using Melrevio.CZGLib.LZG.Bind;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZG2.Measurings;
-using Melrevio.CZGLib.CZG2.Block;
 using Melrevio.CZGLib.CzgVerification;
 
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using IEC61850TreeModel.Classes.IEC61850Project;
 using DataLib = Syrotec.AltFXtension.DataLib;
 

@@ -1,12 +1,9 @@
 using Syrotec.AltFXtension;
-using Melrevio.CZGLib.Archive;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Blocks;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG2.Blocks;
-using Melrevio.CZGLib.CZG2.Blocks.Limits;
 using Melrevio.CZGLib.CZG2.Blocks.SV;
-using Melrevio.CZGLib.CZG2.CheckingProject;
 using Melrevio.CZGLib.CZG2.ElectronicKeys;
 using Melrevio.CZGLib.CzgVerification;
 using Melrevio.CZGLib.LZG;

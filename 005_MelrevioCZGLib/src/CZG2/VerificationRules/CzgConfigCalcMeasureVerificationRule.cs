@@ -1,6 +1,5 @@
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2.Blocks;
-using Melrevio.CZGLib.CZG2.CheckingProject;
 using Melrevio.CZGLib.CZG2.Measurings;
 using Melrevio.CZGLib.CzgVerification;
 using Melrevio.CZGLib.Properties;

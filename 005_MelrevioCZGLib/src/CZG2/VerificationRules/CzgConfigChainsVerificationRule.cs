@@ -4,7 +4,6 @@ using System.Linq;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG2.Blocks.SV;
-using Melrevio.CZGLib.CZG2.Calculated;
 using Melrevio.CZGLib.CZG2.Chains;
 using Melrevio.CZGLib.CzgVerification;
 using Melrevio.CZGLib.LZG2.Blocks;

@@ -5,8 +5,6 @@ namespace Melrevio.CZGLib.CZG2.VerificationRules {
 
     using Melrevio.CZGLib.CZG;
     using Melrevio.CZGLib.CZG2.Matrix;
-    using Melrevio.CZGLib.Supervision;
-    using Melrevio.CZGLib.Supervision.SimpleConditions;
     using Melrevio.CZGLib.CZG.Matrix;
     using Melrevio.CZGLib.CzgVerification;
     using Melrevio.CZGLib.CZG2.Blocks;

@@ -5,7 +5,6 @@ using System.Text.RegularExpressions;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CzgVerification;
-using Melrevio.CZGLib.CzgVerification.Interfaces;
 using Melrevio.CZGLib.Properties;
 
 namespace Melrevio.CZGLib.CZG2.VerificationRules

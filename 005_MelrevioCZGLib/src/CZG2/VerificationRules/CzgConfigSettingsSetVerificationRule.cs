@@ -1,6 +1,5 @@
 using System.Linq;
 
-using Melrevio.CZGLib.CZG.DataStructs;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CzgVerification;
 using Melrevio.CZGLib.Properties;

@@ -3,7 +3,6 @@ using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG2.Blocks.SV.Services;
 using Melrevio.CZGLib.CZG2.Blocks.SV.Services.Interfaces;
 using Melrevio.CZGLib.CzgVerification;
-using Melrevio.CZGLib.CzgVerification.Interfaces;
 using Melrevio.CZGLib.Properties;
 
 namespace Melrevio.CZGLib.CZG2.VerificationRules

@@ -1,12 +1,9 @@
-using Melrevio.AltFxtension;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Registrator;
 using Melrevio.CZGLib.CZG2.Iec61850;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZG2.Protocols;
-using Melrevio.CZGLib.CZG2.Protocols.Iec61850ToLzg;
 using Melrevio.CZGLib.CzgVerification;
-using Melrevio.CZGLib.IEC61850;
 using Melrevio.CZGLib.LZG2;
 using Properties = Melrevio.CZGLib.Properties;
 using System;

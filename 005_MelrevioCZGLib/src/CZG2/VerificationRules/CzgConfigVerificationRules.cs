@@ -5,7 +5,6 @@ using System.Net;
 using System.Windows.Forms;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2.Blocks;
-using Melrevio.CZGLib.CZG2.CalculationsSheets.Settings;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZG2.MnemoScheme.Elements;
 using Melrevio.CZGLib.CZGConceptModel.Matrix;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Melrevio.CZGLib.CZG2.Protocols.Iec104Server;
 using Melrevio.CZGLib.CzgVerification;
-using Melrevio.CZGLib.CzgVerification.Interfaces;
 using Melrevio.CZGLib.Properties;
 
 namespace Melrevio.CZGLib.CZG2.VerificationRules

@@ -1,7 +1,6 @@
 using System.Linq;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CzgVerification;
-using Melrevio.CZGLib.CzgVerification.Interfaces;
 using Melrevio.CZGLib.Properties;
 
 namespace Melrevio.CZGLib.CZG2.VerificationRules

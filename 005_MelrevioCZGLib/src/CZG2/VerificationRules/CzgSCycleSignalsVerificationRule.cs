@@ -5,7 +5,6 @@ using System.Linq;
 using Syrotec.AltFXtension;
 using Melrevio.CZGLib.CZG2.SettlementCycle;
 using Melrevio.CZGLib.CzgVerification;
-using Melrevio.CZGLib.CzgVerification.Interfaces;
 using Melrevio.CZGLib.Properties;
 
 namespace Melrevio.CZGLib.CZG2.VerificationRules

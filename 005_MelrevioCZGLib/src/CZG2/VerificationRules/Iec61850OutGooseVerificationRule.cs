@@ -5,7 +5,6 @@ using Melrevio.CZGLib.CZG2.Iec61850;
 using Melrevio.CZGLib.CZG2.Measurings;
 using Melrevio.CZGLib.CzgVerification;
 using Melrevio.CZGLib.LZG.Units;
-using Melrevio.CZGLib.LZG2.LimitationValues;
 using Melrevio.CZGLib.Properties;
 
 namespace Melrevio.CZGLib.CZG2.VerificationRules

@@ -3,9 +3,7 @@ using System.Linq;
 using Syrotec.AltFXtension;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CzgVerification;
-using Melrevio.CZGLib.LZG.Enums;
 using Melrevio.CZGLib.LZG2;
-using Melrevio.CZGLib.LZG2.LimitationValues;
 using Melrevio.CZGLib.Properties;
 
 namespace Melrevio.CZGLib.CZG2.VerificationRules

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Melrevio.CZGLib.CFG;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CzgVerification;
 using Melrevio.CZGLib.LZG2;

@@ -1,5 +1,4 @@
 using System.Linq;
-using Melrevio.CZGLib.CZG.ICzg;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CzgVerification;
 using Melrevio.CZGLib.LZG2;

@@ -1,4 +1,3 @@
-using Melrevio.CZGLib.CZG.ICzg;
 using Melrevio.CZGLib.CzgVerification;
 using Melrevio.CZGLib.Properties;
 

@@ -1,6 +1,4 @@
 using System;
-using Melrevio.CZGLib.CFG;
-using Melrevio.CZGLib.CZG.ICzg;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZGFileIO;
 using Melrevio.CZGLib.CzgVerification;

@@ -1,6 +1,5 @@
 using System.Globalization;
 using System.Linq;
-using Melrevio.CZGLib.CZG.ICzg;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG2.Protects;
 using Melrevio.CZGLib.CzgVerification;

@@ -5,7 +5,6 @@ using Syrotec.AltFXtension;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.LZG2;
-using Melrevio.CZGLib.TC57;
 
 namespace Melrevio.CZGLib.LZG.Registrator
 {

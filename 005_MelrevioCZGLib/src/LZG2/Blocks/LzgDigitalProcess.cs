@@ -3,7 +3,6 @@ using System.Globalization;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG2.DigitalProcessUnit;
-using Melrevio.CZGLib.Localization;
 using Melrevio.CZGLib.Properties;
 
 namespace Melrevio.CZGLib.LZG2.Blocks

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG2.DigitalInterfaceUnit;
-using Melrevio.CZGLib.Localization;
 using Melrevio.CZGLib.Properties;
 using System.Globalization;
 using System;

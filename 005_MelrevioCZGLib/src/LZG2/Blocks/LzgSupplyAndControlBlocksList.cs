@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using Melrevio.CZGLib.ProgrammingDiscreteInputs;
-using Melrevio.CZGLib.LZG0.BlockView;
 
 
 namespace Melrevio.CZGLib.LZG2.Blocks

@@ -1,4 +1,3 @@
-using Melrevio.CZGLib.LZG.LzgBlocks;
 using System.Globalization;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.LZG;

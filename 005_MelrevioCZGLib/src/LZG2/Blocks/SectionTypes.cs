@@ -3,12 +3,8 @@ using Melrevio.CZGLib.LZG2.Blocks;
 using Melrevio.CZGLib.LZG2.Memory;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG2.CalcMeasuring;
-using Melrevio.CZGLib.LZG.Logic;
-using Melrevio.CZGLib.PipecranScreens;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.LZG.Signals;
-using IEC61850.IEC61850ed1;
 using IEC61850TreeModel;
 
 

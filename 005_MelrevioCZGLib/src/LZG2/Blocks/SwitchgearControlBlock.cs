@@ -1,9 +1,7 @@
-using Melrevio.CZGLib.LZG.Blocks;
 using System;
 using Melrevio.CZGLib.LZG.Units;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.LZG;
-using Melrevio.CZGLib.LZG.LzgBlocks;
 
 namespace Melrevio.CZGLib.LZG2.Blocks
 {

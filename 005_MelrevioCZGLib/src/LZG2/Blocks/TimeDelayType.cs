@@ -1,14 +1,11 @@
 using Melrevio.CZGLib.LZG.Protects;
-using Melrevio.CZGLib.LZG.Logic;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG.Memory;
-using Melrevio.CZGLib.LZG.Signals;
 using System.Windows;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.LZG2.Memory;
 using Melrevio.CZGLib.LZG2.Protects;
-using Melrevio.CZGLib.LZG2.Protects.OscillogramProcessing;
 
 namespace Melrevio.CZGLib.LZG2.Blocks
 {

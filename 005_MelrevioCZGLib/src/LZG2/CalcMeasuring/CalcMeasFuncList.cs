@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.LZG;
-using Melrevio.CZGLib.Localization;
 
 namespace Melrevio.CZGLib.LZG2.CalcMeasuring
 {

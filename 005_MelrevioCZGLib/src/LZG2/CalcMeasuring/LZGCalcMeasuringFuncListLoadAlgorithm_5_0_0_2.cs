@@ -1,5 +1,4 @@
 using Melrevio.CZGLib.ETAL;
-using Melrevio.CZGLib.LZG.CalcMeasuring;
 
 namespace Melrevio.CZGLib.LZG2.CalcMeasuring
 {

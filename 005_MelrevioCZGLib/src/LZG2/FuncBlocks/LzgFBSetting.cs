@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Melrevio.CZGLib.ETAL;
-using Melrevio.CZGLib.LZG.LzgTypes;
 
 namespace Melrevio.CZGLib.LZG2.FuncBlocks
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Melrevio.CZGLib.ETAL;
-using Melrevio.CZGLib.LZG.LzgTypes;
 using Melrevio.CZGLib.LZG.Units;
 
 namespace Melrevio.CZGLib.LZG2.FuncBlocks

@@ -1,6 +1,5 @@
 using System;
 using Melrevio.CZGLib.ETAL;
-using Melrevio.CZGLib.LZG.LzgTypes;
 
 namespace Melrevio.CZGLib.LZG2.FuncBlocks
 {

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.LZG.Units;
-using Melrevio.CZGLib.LZG.LzgTypes;
 
 namespace Melrevio.CZGLib.LZG2.FuncBlocks
 {

@@ -1,17 +1,8 @@
 using System;
 using System.Linq;
-using Melrevio.CZGLib.CZG.ProjectFileProvider;
-using Melrevio.CZGLib.CZG.ProjectStatistics;
 using Melrevio.CZGLib.ETAL;
-using Melrevio.CZGLib.EVZ;
 using Melrevio.CZGLib.LZG;
-using Melrevio.CZGLib.LZG.Channels;
-using Melrevio.CZGLib.LZG.Signals;
 using Melrevio.CZGLib.LZG.Units;
-using Melrevio.CZGLib.LZG.UstavkaGroupDefinition;
-using Melrevio.CZGLib.LZG.Version;
-using Melrevio.CZGLib.UI.ProtectBaseTypes;
-using Melrevio.CZGLib.UstavkaGroup;
 
 namespace Melrevio.CZGLib.LZG2.Protects
 {

@@ -1,5 +1,4 @@
 using Melrevio.CZGLib.ETAL;
-using Melrevio.CZGLib.LZG.LzgTypes;
 using Melrevio.CZGLib.LZG.Units;
 
 namespace Melrevio.CZGLib.LZG2.Protects

@@ -1,8 +1,6 @@
 using System;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.ETAL;
-using Melrevio.CZGLib.LZG.LzgTypes;
-using Melrevio.CZGLib.LZG.Parsers;
 using Melrevio.CZGLib.LZG.Units;
 
 namespace Melrevio.CZGLib.LZG2.Protects

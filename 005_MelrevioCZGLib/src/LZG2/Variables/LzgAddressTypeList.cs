@@ -1,6 +1,5 @@
 using System;
 using Melrevio.CZGLib.ETAL;
-using Melrevio.CZGLib.LZG.LzgTypes;
 using Melrevio.CZGLib.LZG.Units;
 
 namespace Melrevio.CZGLib.LZG2.Variables

@@ -3,11 +3,9 @@ using Melrevio.CZGLib.CZG2.Chains;
 using Melrevio.CZGLib.CZG2.Iec61850;
 using Melrevio.CZGLib.CZG2.Logic;
 using Melrevio.CZGLib.CZG2.Matrix;
-using Melrevio.CZGLib.CZG2.MnemoScheme.Controls;
 using Melrevio.CZGLib.CZGFileIO;
 using Melrevio.CZGLib.Helpers;
 using Melrevio.CZGLib.LZG2;
-using Melrevio.CZGLib.LZG2.Protocols.Iec61850;
 using MementoMaster;
 using Melrevio.CZGLib.CZG2.Protocols.Iec103Master;
 

@@ -1,8 +1,6 @@
-using Melrevio.CZGLib.CZG2.MnemoScheme.ConnectionPoints;
 using Melrevio.CZGLib.CZG2.MnemoScheme.ElementImages;
 using Melrevio.CZGLib.CZG2.MnemoScheme.ElementImages.Figures;
 using Melrevio.CZGLib.CZG2.MnemoScheme.ElementImages.Shapes;
-using Melrevio.CZGLib.MnemoScheme.Elements;
 
 namespace Melrevio.CZGLib.CZG2.MnemoScheme.Elements
 {

@@ -4,7 +4,6 @@ using Syrotec.AltFXtension;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2.Protocols.VariableBusinessRules;
 using Melrevio.CZGLib.ETAL;
-using Melrevio.CZGLib.EtKObjects;
 using Melrevio.CZGLib.Helpers;
 using Melrevio.CZGLib.LZG2;
 using NLog;

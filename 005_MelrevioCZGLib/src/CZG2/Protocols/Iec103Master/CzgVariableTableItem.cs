@@ -7,7 +7,7 @@ using Melrevio.CZGLib.CZG2.Protocols.Iec104Server;
 using Melrevio.CZGLib.Helpers;
 using Melrevio.CZGLib.LZG.Units;
 using Melrevio.CZGLib.LZG2.Variables;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 
 namespace Melrevio.CZGLib.CZG2.Protocols.Iec103Master
 {

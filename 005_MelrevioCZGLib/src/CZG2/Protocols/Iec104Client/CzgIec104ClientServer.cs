@@ -4,13 +4,10 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Net.Sockets;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.History.EventArguments;
 using Melrevio.CZGLib.CZG2.Iec61850;
 using Melrevio.CZGLib.Helpers;
-using Melrevio.CZGLib.Int;
 using Melrevio.CZGLib.LZG.Units;
 using Melrevio.CZGLib.Properties;
-using Melrevio.CZGLib.Utils;
 
 // ReSharper disable ArrangeThisQualifier
 // ReSharper disable UnusedMember.Global

@@ -1,9 +1,8 @@
 using System;
 using System.Globalization;
 using System.Linq;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using Melrevio.CZGLib.CZG2.Iec61850;
-using Melrevio.CZGLib.CZG2.LZGUnits;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZG2.Protocols.Iec104Server;
 using Melrevio.CZGLib.CZG2.SettlementCycle;

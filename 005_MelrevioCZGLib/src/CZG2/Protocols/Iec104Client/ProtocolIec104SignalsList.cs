@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.Data.SignalAttributes.SignalTypes;
 using Melrevio.CZGLib.Properties;
 
 namespace Melrevio.CZGLib.CZG2.Protocols.Iec104Client

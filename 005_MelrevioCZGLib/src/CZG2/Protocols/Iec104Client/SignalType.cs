@@ -2,11 +2,8 @@ using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.Logic;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZGFileIO;
-using Melrevio.CZGLib.CZGIO;
 using Melrevio.CZGLib.Helpers;
 using Melrevio.CZGLib.LZG2;
-using Melrevio.CZGLib.LZG2.Protocols.ASU_TP;
-using Melrevio.CZGLib.LZG2.Protocols.Iec104Client;
 using MementoMaster;
 
 namespace Melrevio.CZGLib.CZG2.Protocols.Iec104Client

@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.Linq;
-using Melrevio.CZGLib.C_Sharp;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.ETAL;

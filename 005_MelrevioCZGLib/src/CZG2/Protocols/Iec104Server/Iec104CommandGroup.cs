@@ -1,12 +1,9 @@
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.Logic;
 using Melrevio.CZGLib.CZGFileIO;
-using Melrevio.CZGLib.CZGIO;
-using Melrevio.CZGLib.Global;
 using Melrevio.CZGLib.Helpers;
 using Melrevio.CZGLib.LZG2;
-using Melrevio.CZGLib.LZG2.Protocols.Iec104Server;
 using MementoMaster;
 
 namespace Melrevio.CZGLib.CZG2.Protocols.Iec104Server

@@ -1,16 +1,12 @@
 using Melrevio.CZGLib.CZG2.Blocks;
-using Melrevio.CZGLib.CZG2.CalcMeas;
 using Melrevio.CZGLib.CZG2.Chains;
 using Melrevio.CZGLib.CZG2.Logic;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZGFileIO;
-using Melrevio.CZGLib.CZGIO;
 using Melrevio.CZGLib.Helpers;
 using Melrevio.CZGLib.LZG2;
-using Melrevio.CZGLib.LZG2.Protocols.Iec104Server;
 using MementoMaster;
-using IEC61850.CidEnums;
-using Melrevio.CZGLib.CZG2.Twfl;
+using static IEC61850.CidEnums;
 
 namespace Melrevio.CZGLib.CZG2.Protocols.Iec104Server
 {

@@ -1,14 +1,11 @@
 using MementoMaster;
 using Melrevio.CZGLib.CZG2.Blocks;
-using Melrevio.CZGLib.CZG2.CalcMeas;
 using Melrevio.CZGLib.CZG2.Chains;
 using Melrevio.CZGLib.CZG2.Logic;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZGFileIO;
-using Melrevio.CZGLib.CZGIO;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.LZG2;
-using Melrevio.CZGLib.LZG2.Protocols.Iec104Server;
 
 namespace Melrevio.CZGLib.CZG2.Protocols.Iec104Server
 {

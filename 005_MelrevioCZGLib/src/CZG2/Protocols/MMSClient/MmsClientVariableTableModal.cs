@@ -1,5 +1,5 @@
 using System.ComponentModel;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using Melrevio.CZGLib.CZG;
 
 namespace Melrevio.CZGLib.CZG2.Protocols.MMSClient

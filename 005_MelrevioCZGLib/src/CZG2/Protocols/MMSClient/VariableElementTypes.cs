@@ -1,13 +1,10 @@
 using MementoMaster;
 using Melrevio.CZGLib.ETAL;
-using Melrevio.CZGLib.CZGCommon;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.Logic;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZGFileIO;
-using Melrevio.CZGLib.CZGIO;
 using Melrevio.CZGLib.LZG2;
-using Melrevio.CZGLib.LZG2.MmsClient.Models;
 
 namespace Melrevio.CZGLib.CZG2.Protocols.MMSClient
 {

@@ -4,8 +4,6 @@ using System.Linq;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.Protocols.Iec103Master;
 using Melrevio.CZGLib.LZG2.Blocks;
-using Melrevio.CZGLib.LZG2.Protocols.Iec103.Slave.AddressTypes;
-using Melrevio.CZGLib.LZG2.Protocols.Iec103.Slave.AddressTypes.Parameters.Values;
 using Syrotec.AltFXtension;
 
 namespace Melrevio.CZGLib.CZG2.Protocols.VariableBusinessRules

@@ -1,5 +1,4 @@
 using Melrevio.CZGLib.CZG2.Blocks;
-using Melrevio.CZGLib.CZG2.Components;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZGFileIO;
 using Melrevio.CZGLib.Helpers;

@@ -5,7 +5,6 @@ using Melrevio.CZGLib.CZG.Registrator;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.Registrator.Events;
 using Melrevio.CZGLib.LZG.Registrator;
-using Melrevio.CZGLib.LZG.Registrator.Groups;
 using Melrevio.CZGLib.Properties;
 
 namespace Melrevio.CZGLib.CZG2.Registrator.Groups

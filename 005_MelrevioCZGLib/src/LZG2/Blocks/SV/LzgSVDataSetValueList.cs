@@ -6,15 +6,12 @@ using Syrotec.AltFXtension;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.LIB61850;
 using Melrevio.CZGLib.LZG;
-using Melrevio.CZGLib.LZG.LZG.Sensors;
-using Melrevio.CZGLib.LZG2.IEC61850;
 using Melrevio.CZGLib.Properties;
 
 namespace Melrevio.CZGLib.LZG2.Blocks.SV
 {
     using System;
 
-    using Melrevio.CZGLib.LZG.BaseCZGVersion;
 
     /// <summary>
     /// Наборы значений SV

@@ -4,8 +4,6 @@ using System.Linq;
 using Syrotec.AltFXtension;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.LZG;
-using Melrevio.CZGLib.LZG.BaseCZGVersion;
-using Melrevio.CZGLib.LZG.LZG.Sensors;
 
 namespace Melrevio.CZGLib.LZG2.Blocks.SV
 {

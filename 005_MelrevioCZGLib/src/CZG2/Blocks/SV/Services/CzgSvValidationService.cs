@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Syrotec.AltFXtension;
 using Melrevio.CZGLib.CZG2.Blocks.SV.Services.Interfaces;
-using Melrevio.CZGLib.LZG.Blocks;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.CZGLib.LZG2.Blocks.SV;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.Extensions;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.ETAL;

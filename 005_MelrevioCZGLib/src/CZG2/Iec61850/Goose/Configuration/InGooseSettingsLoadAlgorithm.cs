@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.Extensions;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.LZG2.Blocks;

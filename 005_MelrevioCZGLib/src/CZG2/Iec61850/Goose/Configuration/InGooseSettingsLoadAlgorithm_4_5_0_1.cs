@@ -3,7 +3,6 @@ using System.Linq;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.ETAL;
-using Melrevio.CZGLib.CZG2.DataObject.Value;
 
 namespace Melrevio.CZGLib.CZG2.Iec61850.Goose.Configuration
 {

@@ -12,7 +12,7 @@ namespace Melrevio.CZGLib.CZG2.MnemoScheme.ElementImages.Figures
         /// <summary>
         /// Полигон для контроля захвата/сбоса границ
         /// </summary>
-        public virtual Rectangle Bounds => Rectangle.Empty;
+        public virtual System.Drawing.Rectangle Bounds => System.Drawing.Rectangle.Empty;
 
         /// <summary>
         /// Рисование вектора

@@ -19,7 +19,7 @@ namespace Melrevio.CZGLib.CZG2.MnemoScheme.ElementImages.Figures
         /// <summary>
         /// Полигон для контроля захвата/сбоса границ
         /// </summary>
-        public override Rectangle Bounds
+        public override System.Drawing.Rectangle Bounds
         {
             get
             {
@@ -31,7 +31,7 @@ namespace Melrevio.CZGLib.CZG2.MnemoScheme.ElementImages.Figures
                 // width 8.
                 Int32 xMax = Points.Select(item => item.X).Max() - xMin;
                 Int32 yMax = Points.Select(item => item.Y).Max() - yMin;
-                return new Rectangle(xMin, yMin, xMax, yMax);
+                return new System.Drawing.Rectangle(xMin, yMin, xMax, yMax);
             }
         }
 

@@ -76,11 +76,11 @@ namespace Melrevio.CZGLib.CZG2.MnemoScheme.ElementImages.Figures
         /// <summary>
         /// Прямоугольник графики
         /// </summary>
-        public override Rectangle Bounds
+        public override System.Drawing.Rectangle Bounds
         {
             get
             {
-                return new Rectangle(0, 0, UserImage.Width, UserImage.Height);
+                return new System.Drawing.Rectangle(0, 0, UserImage.Width, UserImage.Height);
             }
         }
 
@@ -110,7 +110,7 @@ namespace Melrevio.CZGLib.CZG2.MnemoScheme.ElementImages.Figures
                 graphics.SmoothingMode = SmoothingMode.HighQuality;
                 graphics.InterpolationMode = InterpolationMode.HighQualityBicubic;
                 graphics.PixelOffsetMode = PixelOffsetMode.HighQuality;
-                graphics.DrawImage(UserImage, new Rectangle(0, 0, newWidth, newHeight));
+                graphics.DrawImage(UserImage, new System.Drawing.Rectangle(0, 0, newWidth, newHeight));
             }
 
             // Disposing the previous copy invalidates any figure returned by an earlier call.

@@ -1,5 +1,4 @@
 using System;
-using Melrevio.CZGLib.CZG.Extensions;
 using Melrevio.CZGLib.CZG2.Blocks;
 
 namespace Melrevio.CZGLib.CZG2.Iec61850.Goose.Configuration.Input
