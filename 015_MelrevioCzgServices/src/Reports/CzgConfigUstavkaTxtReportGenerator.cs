@@ -17,8 +17,6 @@ namespace Melrevio.CzgServices.Reports
     /// </summary>
     public partial class CzgConfigUstavkaTxtReportGenerator
     {
-        public string ApplicationName { get; set; }
-        public string ApplicationVersion { get; set; }
 
         /// <summary>
         /// Создать и заполнить файл по конфигурации
