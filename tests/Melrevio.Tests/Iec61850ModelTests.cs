@@ -107,6 +107,28 @@ namespace Melrevio.Tests
         }
 
         [Fact]
+        public void NewProjectGetsIedAccessPointServerAndLogicalDevice()
+        {
+            var lib = Path.Combine(dir, "lib61850.xml");
+            File.WriteAllText(lib, "<lib><enums /><daTypes /><doTypes /><lnTypes /></lib>");
+            Lib61850.Library = new Lib61850(lib);
+
+            var container = new DevContainer(null, true);
+            var server = container.GetAllSubElements<Server>().Single();
+            Assert.Equal("AP1", server.GetParent<AP>().Name);
+            // A second device with the default inst gets the first free suffix.
+            Assert.Equal("PROT1", server.AddLD().Inst);
+            Assert.Equal("PROT2", server.AddLD("PROT").Inst);
+
+            var icd = Path.Combine(dir, "new.icd");
+            ICDFileGenerator.GenerateICD(container).Save(icd);
+            var ied = new Cid(icd).IedList.Single();
+            Assert.Equal("IED", ied.name);
+            var lds = ied.AccessPointList.Single().Server.LDeviceList.Select(x => x.inst);
+            Assert.Equal(new[] { "PROT", "PROT1", "PROT2" }, lds);
+        }
+
+        [Fact]
         public void IcdGeneratedFromTheTreeLoadsBack()
         {
             var lib = Path.Combine(dir, "lib61850.xml");
