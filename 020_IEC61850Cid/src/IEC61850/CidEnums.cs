@@ -998,7 +998,7 @@ namespace IEC61850
             SlowLogicAnalog,
             FastLogic,
             // members used by the IEC 61850 tree model (IEC61850TreeModel)
-            CONTROL_SPCSO, CONTROL_DPCSO, STATUS_INTSTATE, PhysConn, Mmxu, Mmxn, Mv, ControlBlk_DO_ctlModel, ControlBlk_DO_ctlNum, ControlBlk_DO_ctlVal, ControlBlk_DO_measuredVal, Data_Object_In_Instance_Name_Space, FunctCat_EE, FunctCat_EFunctCat_H_H_RLN, Input_Signal_BOOLEAN, Input_Signal_FLOAT, Logical_Device, Logical_Node, Output_Signal_BOOLEAN, Output_Signal_FLOAT, Output_Signal_INT32, Report_Control, Signal_BOOLEAN, Signal_FLOAT, Signal_INT32, Signal_Visible_String
+            CONTROL_SPCSO, CONTROL_DPCSO, STATUS_INTSTATE, PhysConn, Mmxu, Mmxn, Mv, KeyElem, Lib, SwitchOnOff, ControlBlk_DO_ctlModel, ControlBlk_DO_ctlNum, ControlBlk_DO_ctlVal, ControlBlk_DO_measuredVal, Data_Object_In_Instance_Name_Space, FunctCat_EE, FunctCat_EFunctCat_H_H_RLN, Input_Signal_BOOLEAN, Input_Signal_FLOAT, Logical_Device, Logical_Node, Output_Signal_BOOLEAN, Output_Signal_FLOAT, Output_Signal_INT32, Report_Control, Signal_BOOLEAN, Signal_FLOAT, Signal_INT32, Signal_Visible_String
         }
         
         public enum FCEnum//Блок 7.4 функциональные ограничения (FC)
@@ -1151,7 +1151,7 @@ namespace IEC61850
             orIdent = 16,
             ctlNum = 17,
             // members used by the IEC 61850 tree model (IEC61850TreeModel)
-            Value, BOOLEAN, Coded_enum, Enumerated, FLOAT32, FLOAT64, Int16, Int16U, Int32, Int32U, Int64, Int8, Int8U, Octet16, Octet64, Octet8, Quality, TimeStamp, Unknown
+            Value, stVal, BOOLEAN, Coded_enum, Enumerated, FLOAT32, FLOAT64, Int16, Int16U, Int32, Int32U, Int64, Int8, Int8U, Octet16, Octet64, Octet8, Quality, TimeStamp, Unknown
         }
         #endregion
 

@@ -67,7 +67,7 @@ namespace IEC61850TreeModel.Classes
         /// when it already is one, and null when the root is passed without finding one or the
         /// input is null.
         /// </summary>
-        public static BaseElement61850 GetParentDataObject(BaseElement61850 node)
+        public static BaseElement61850 GetParentDataObject(this BaseElement61850 node)
         {
             if (node == null)
             {
