@@ -725,16 +725,13 @@ namespace Melrevio.Common
             UpaskDigitalSettings = 0x004E,
 
             // формы ARM, открываемые по имени класса, и записи прав доступа
-            ExplorerForm = 0x004F, frmSetting = 0x0050, TassMessageForm = 0x0051, TerminalWrite = 0x0052, RightsIndex = 0x0053,
+            ExplorerForm = 0x004F, frmSetting, TassMessageForm, TerminalWrite, RightsIndex,
 
-            // имена, под которыми формы известны в ARMLib и ARMForms
-            UserAdministratorForm = UserAdminForm, fUserRights = UserAdminForm, MenuEditor = MenuEditorForm,
-            CommonState = TerminalCommonStateForm, BlockState = TerminalBlockStateForm,
-            UserEditor = UserEditForm, fUserEdit = UserEditForm, fmFileManager = FileManager,
-            MeasureDetail = RecCircuitMeasures, Vectors = VectorMeasures, ProtectsMeasure = ProtectMeasures,
-            E1Measurands = E1_Measurands, E1MailFunction = E1Mailfunction, RegisteredEvents = RegEvents,
-            EditingHardwareView = BlocksHardwareConfigurationView, CalculatedMeasures = CalcMeasuresForm,
-            TrendForm = TrendsForm, CalcMeasSettings = CalcMeaSettings, SmvBlockStates = SmvBlockStatesForm,
+            // имена, под которыми ARMLib и ARMForms знают формы (права хранятся по имени формы,
+            // поэтому у каждого имени своё значение)
+            UserAdministratorForm, fUserRights, MenuEditor, CommonState, BlockState, UserEditor, fUserEdit,
+            fmFileManager, MeasureDetail, Vectors, ProtectsMeasure, E1Measurands, E1MailFunction,
+            RegisteredEvents, EditingHardwareView, CalculatedMeasures, TrendForm, CalcMeasSettings, SmvBlockStates,
 
             // формы терминалов E3 (меню терминала)
             eOsc = 0x0100, eExplorerTree, eSoe, eIndexDat, eMtz3, eMtz4, eTz, eZdz, ePo, eMirror, eOutput,
