@@ -193,6 +193,16 @@ namespace Melrevio.Tests
         }
 
         [Fact]
+        public void EveryTerminalFormNameHasItsOwnValue()
+        {
+            // ARMLib fills a dictionary keyed by TerminalForm from Enum.GetNames, and rights are kept
+            // by form name, so two names on one value would break both
+            var names = Enum.GetNames(typeof(Types.TerminalForm));
+            Assert.Equal(names.Length, names.Select(n => Enum.Parse(typeof(Types.TerminalForm), n)).Distinct().Count());
+            Assert.All(names, n => Assert.Equal(n, Enum.Parse(typeof(Types.TerminalForm), n).ToString()));
+        }
+
+        [Fact]
         public void DeclensionFollowsRussianNumberRules()
         {
             string F(int n) => ResourceHelper.GetDeclension(n, "день", "дня", "дней");
