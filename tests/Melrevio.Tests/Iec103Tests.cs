@@ -167,6 +167,109 @@ namespace Melrevio.Tests
             Assert.Equal(c.TriggerTime, back.TriggerTime);
         }
 
+        /// <summary>
+        /// Test double of a terminal on a serial line (Melrevio.UUtils.IBasePort): answers each master
+        /// frame as the station does, serving one file by the Sybenor file transfer (ASDU 120..125).
+        /// </summary>
+        internal class StationPort : Melrevio.UUtils.IBasePort
+        {
+            private readonly Queue<byte> _out = new Queue<byte>();
+            private readonly Queue<byte[]> _class1 = new Queue<byte[]>();
+            private readonly byte[] _file;
+            private readonly FileNumber _fileId;
+            public readonly List<byte[]> Received = new List<byte[]>();
+
+            public StationPort(FileNumber fileId, byte[] file) { _fileId = fileId; _file = file; }
+
+            public List<byte> ReadData { get; set; } = new List<byte>();
+            public List<byte> WriteData { get; set; } = new List<byte>();
+            public int TimeOut { get; set; }
+            public int Repeat { get; set; }
+            public bool MayLogMessage { get; set; }
+            public bool IsOpen { get { return true; } }
+
+            public int Read() { return Read(1); }
+
+            public int Read(int count)
+            {
+                lock (_out)
+                {
+                    if (_out.Count < count) throw new TimeoutException();
+                    ReadData = Enumerable.Range(0, count).Select(i => _out.Dequeue()).ToList();
+                    return count;
+                }
+            }
+
+            public void Write(List<byte> frame)
+            {
+                lock (_out)
+                {
+                    var control = frame[0] == 0x10 ? frame[1] : frame[4];
+                    byte[] reply;
+                    if ((control & 0x0F) == 3)
+                    {
+                        var asdu = frame.Skip(6).Take(frame.Count - 8).ToArray();
+                        Received.Add(asdu);
+                        Serve(asdu);
+                        reply = Fixed(0x00, 1);
+                    }
+                    else if ((control & 0x0F) == 10 || (control & 0x0F) == 11)
+                        reply = _class1.Count > 0 ? Variable((byte)(_class1.Count > 1 ? 0x28 : 0x08), 1, _class1.Dequeue()) : Fixed(0x09, 1);
+                    else
+                        reply = Fixed(0x00, 1);
+                    foreach (var b in reply) _out.Enqueue(b);
+                }
+            }
+
+            private void Serve(byte[] asdu)
+            {
+                if (asdu[0] != 122) return;
+                byte lo = (byte)_fileId, hi = (byte)((ushort)_fileId >> 8);
+                Action<byte, byte[]> send = (type, body) =>
+                    _class1.Enqueue(new byte[] { type, 0x01, 0x71, 0x01, 0x00, 0x00, lo, hi }.Concat(body).ToArray());
+                var len = _file.Length;
+                switch (asdu[9])
+                {
+                    case 1: send(120, new byte[] { (byte)len, (byte)(len >> 8), (byte)(len >> 16), 0 }); break;
+                    case 2: send(121, new byte[] { 1, (byte)len, (byte)(len >> 8), (byte)(len >> 16), 0 }); break;
+                    case 6:
+                        for (var i = 0; i < len; i += 200)
+                        {
+                            var part = _file.Skip(i).Take(200).ToArray();
+                            send(125, new byte[] { 1, (byte)part.Length }.Concat(part).ToArray());
+                        }
+                        send(123, new byte[] { 1, 1 });
+                        break;
+                }
+            }
+        }
+
+        /// <summary>As the gate does: a network on a port, a slave per address, a file loader on the slave.</summary>
+        internal static byte[] LoadFileAsTheGate(StationPort port, FileNumber file)
+        {
+            var net = new IEC103Network(port);
+            net.newSlave(1);
+            var param = new IEC103FileLoaderParam(file);
+            var loader = new IEC103FileLoader(net.slaveByAdr(1));
+            loader.MakeWork(param);
+            var until = DateTime.Now.AddSeconds(20);
+            while (param.Result == null && DateTime.Now < until && (loader.IsRunning || port.Received.Count == 0))
+                System.Threading.Thread.Sleep(20);
+            net.removeSlave(1);
+            return param.Result;
+        }
+
+        [Fact]
+        public void GateLoadsAFileThroughNetworkSlaveAndFileLoader()
+        {
+            var content = Enumerable.Range(0, 450).Select(i => (byte)(i * 3)).ToArray();
+            var port = new StationPort(FileNumber.ConfigDcf, content);
+            Assert.Equal(content, LoadFileAsTheGate(port, FileNumber.ConfigDcf));
+            // Select, call file, call section, then the acknowledgement of a received file.
+            Assert.Equal(new byte[] { 1, 2, 6, 1 }, port.Received.Select(a => a[9]));
+            Assert.Equal(124, port.Received.Last()[0]);
+        }
+
         [Fact]
         public void ResetIsConfirmedByPositiveAckOrE5()
         {
