@@ -21,8 +21,20 @@ namespace Telerik.WinControls
             set { enabled = value; if (owner != null) owner.Enabled = value; }
         }
 
-        /// <summary>Bounds the designer recorded for the control; the control's own bounds rule.</summary>
-        public Rectangle ControlBounds { get; set; }
+        /// <summary>
+        /// Bounds the designer recorded for the control (location in its parent and size); setting
+        /// them places the control there.
+        /// </summary>
+        public Rectangle ControlBounds
+        {
+            get { return controlBounds; }
+            set
+            {
+                controlBounds = value;
+                if (owner != null && !value.IsEmpty) owner.Bounds = value;
+            }
+        }
+        private Rectangle controlBounds;
         public bool StretchHorizontally { get; set; }
         public bool EnableBorderHighlight { get; set; }
         public bool EnableElementShadow { get; set; }
