@@ -14,15 +14,23 @@ namespace Telerik.WinControls.UI
     public class GridViewRowCollection : IEnumerable<GridViewRowInfo>
     {
         private readonly DataGridViewRowCollection rows;
+        private readonly RadGridView grid;
 
-        internal GridViewRowCollection(DataGridViewRowCollection rows)
+        internal GridViewRowCollection(RadGridView grid, DataGridViewRowCollection rows)
         {
+            this.grid = grid;
             this.rows = rows;
         }
 
         public int Count => rows.Count;
         public GridViewRowInfo this[int index] => (GridViewRowInfo)rows[index];
-        public int Add(params object[] values) { return rows.Add(values); }
+        /// <summary>Adds a row with these cell values; filling a new row raises no CellValueChanged.</summary>
+        public int Add(params object[] values)
+        {
+            grid.AddingRow = true;
+            try { return rows.Add(values); }
+            finally { grid.AddingRow = false; }
+        }
         public void Clear() { rows.Clear(); }
         public IEnumerator<GridViewRowInfo> GetEnumerator() { return Enumerable.Range(0, rows.Count).Select(i => (GridViewRowInfo)rows[i]).GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
