@@ -72,13 +72,14 @@ namespace Melrevio.Tests
             listener.Start();
             var port = ((IPEndPoint)listener.LocalEndpoint).Port;
             byte[] request = null;
+            var service = -1;
             // the transceiver: no encryption; each packet is role, 16-bit length, frame
             var device = new Thread(() =>
             {
                 using (var client = listener.AcceptTcpClient())
                 {
                     var stream = client.GetStream();
-                    Assert.Equal(0x01, stream.ReadByte()); // asks for the crypt algorithm
+                    service = stream.ReadByte(); // asks for the crypt algorithm
                     stream.WriteByte((byte)CryptAlgorithm.None);
                     var head = new byte[3];
                     stream.Read(head, 0, 3);
@@ -102,6 +103,7 @@ namespace Melrevio.Tests
             terminal.Disconnect();
             listener.Stop();
 
+            Assert.Equal(0x01, service);
             Assert.Equal(new byte[] { 0x55, 0xAA, 0x01, 0x00, 0x01 }, request);
             Assert.True(ok);
             Assert.Equal(2345, terminal.States.VoltageInLine);
