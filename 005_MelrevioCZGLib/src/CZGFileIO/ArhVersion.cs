@@ -14,10 +14,22 @@ namespace Melrevio.CZGLib.CZGFileIO
         /// only at the end.
         /// </summary>
         None,
+        /// <summary>
+        /// Версия 0.999 (до конфигураций 4.3.0.0)
+        /// </summary>
+        V0999,
 		/// <summary>
 		/// Первая версия
 		/// </summary>
         V1000,
+        /// <summary>
+        /// Версия 1.001 (конфигурации 4.3.0.0 и новее)
+        /// </summary>
+        V1001,
+        /// <summary>
+        /// Версия 1.022 (конфигурации 4.4.0.1 и новее)
+        /// </summary>
+        V1022,
 		/// <summary>
 		/// Вторая версия
 		/// </summary>
@@ -29,6 +41,10 @@ namespace Melrevio.CZGLib.CZGFileIO
         /// <summary>
         /// Четвёртая версия
         /// </summary>
-        V1102
+        V1102,
+        /// <summary>
+        /// Заголовок архива версии 4: the version written for configurations 4.5.0.9 and newer.
+        /// </summary>
+        HeaderVerion4 = V1102
     }
 }

@@ -1,0 +1,225 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Text;
+
+namespace Melrevio.CZGLib.CZGFileIO
+{
+    /// <summary>
+    /// ARH-файл: the project archive that holds the configuration (.czg), its resources (.rsx.xml)
+    /// and the models beside it. Opening one unpacks it into TempDir, where its files are read and
+    /// written by name; Dispose packs TempDir back into the archive when a file was opened for
+    /// writing or ArhVersion was set, and removes TempDir. Files are kept as ZIP entries; the
+    /// version is kept by name in an entry of its own that GetFiles does not list.
+    /// </summary>
+    public sealed class ArhFile : IDisposable
+    {
+        private const string VersionEntryName = ".arhversion";
+
+        private ArhVersion _arhVersion;
+        private bool _changed;
+
+        public string FileName { get; }
+
+        /// <summary>Folder holding the unpacked files while the archive is open.</summary>
+        public string TempDir { get; }
+
+        /// <summary>Version written when the archive is packed; setting it repacks on Dispose.</summary>
+        public ArhVersion ArhVersion
+        {
+            get { return _arhVersion; }
+            set
+            {
+                _arhVersion = value;
+                _changed = true;
+            }
+        }
+
+        public ArhFile(string fileName) : this(fileName, ArhVersion.None)
+        {
+        }
+
+        /// <summary>
+        /// Opens <paramref name="fileName"/>, or prepares a new archive when it does not exist.
+        /// A version other than None is written on Dispose; None keeps the archive's own.
+        /// </summary>
+        public ArhFile(string fileName, ArhVersion arhVersion)
+        {
+            FileName = Path.GetFullPath(fileName);
+            TempDir = Path.Combine(Path.GetTempPath(), "arh_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(TempDir);
+            _arhVersion = File.Exists(FileName) ? Unpack(FileName, TempDir) : ArhVersion.None;
+            if (arhVersion != ArhVersion.None)
+                ArhVersion = arhVersion;
+        }
+
+        /// <summary>Names (relative to the archive root) of the files that match the pattern, e.g. "*.czg".</summary>
+        public IEnumerable<string> GetFiles(string searchPattern)
+        {
+            var option = searchPattern.Contains(Path.DirectorySeparatorChar) || searchPattern.Contains('/')
+                ? SearchOption.TopDirectoryOnly
+                : SearchOption.AllDirectories;
+            return Directory.GetFiles(TempDir, searchPattern, option)
+                .Select(path => path.Substring(TempDir.Length + 1))
+                .OrderBy(name => name, StringComparer.OrdinalIgnoreCase)
+                .ToList();
+        }
+
+        public long GetFileSize(string name)
+        {
+            return new FileInfo(GetFullFileName(name)).Length;
+        }
+
+        /// <summary>Path of the unpacked file <paramref name="name"/>.</summary>
+        public string GetFileName(string name)
+        {
+            return GetFullFileName(name);
+        }
+
+        public string GetFullFileName(string name)
+        {
+            return Path.Combine(TempDir, name);
+        }
+
+        /// <summary>Opens a file of the archive; opening for writing makes Dispose repack the archive.</summary>
+        public Stream OpenFile(string name, FileMode mode, FileAccess access)
+        {
+            var path = GetFullFileName(name);
+            if ((access & FileAccess.Write) != 0)
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(path));
+                _changed = true;
+            }
+            return new FileStream(path, mode, access);
+        }
+
+        public void Dispose()
+        {
+            try
+            {
+                if (_changed)
+                    Pack(TempDir, FileName, _arhVersion);
+            }
+            finally
+            {
+                if (Directory.Exists(TempDir))
+                    Directory.Delete(TempDir, true);
+            }
+        }
+
+        /// <summary>Version the archive was packed with; None when the file is missing or no archive.</summary>
+        public static ArhVersion GetArhVersion(string fileName)
+        {
+            if (string.IsNullOrEmpty(fileName) || !File.Exists(fileName))
+                return ArhVersion.None;
+            try
+            {
+                using (var zip = ZipFile(fileName, ZipArchiveMode.Read))
+                    return ReadVersion(zip);
+            }
+            catch (InvalidDataException)
+            {
+                return ArhVersion.None;
+            }
+        }
+
+        /// <summary>True when the archive holds every named file (names compared without case).</summary>
+        public static bool ArhContainsFiles(string fileName, params string[] names)
+        {
+            if (!File.Exists(fileName))
+                return false;
+            using (var zip = ZipFile(fileName, ZipArchiveMode.Read))
+            {
+                var entries = zip.Entries.Select(e => e.FullName.Replace('/', Path.DirectorySeparatorChar)).ToList();
+                return names.All(name => entries.Any(e => string.Equals(e, name, StringComparison.OrdinalIgnoreCase)
+                                                          || string.Equals(Path.GetFileName(e), name, StringComparison.OrdinalIgnoreCase)));
+            }
+        }
+
+        /// <summary>Unpacks all files of the archive into <paramref name="directory"/>.</summary>
+        public static void ExtractArhTo(string fileName, string directory)
+        {
+            Directory.CreateDirectory(directory);
+            Unpack(fileName, directory);
+        }
+
+        /// <summary>Adds the files of <paramref name="folder"/> to the archive under <paramref name="folderNameInArh"/>.</summary>
+        public static void AddFolderToArh(string folder, string folderNameInArh, string arhFileName)
+        {
+            using (var arh = new ArhFile(arhFileName))
+            {
+                foreach (var path in Directory.GetFiles(folder, "*", SearchOption.AllDirectories))
+                {
+                    var name = Path.Combine(folderNameInArh, path.Substring(Path.GetFullPath(folder).TrimEnd(Path.DirectorySeparatorChar).Length + 1));
+                    using (var source = File.OpenRead(path))
+                    using (var target = arh.OpenFile(name, FileMode.Create, FileAccess.Write))
+                        source.CopyTo(target);
+                }
+            }
+        }
+
+        private static ZipArchive ZipFile(string fileName, ZipArchiveMode mode)
+        {
+            var stream = mode == ZipArchiveMode.Read
+                ? new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read)
+                : new FileStream(fileName, FileMode.Create, FileAccess.ReadWrite);
+            return new ZipArchive(stream, mode, false, Encoding.UTF8);
+        }
+
+        private static ArhVersion ReadVersion(ZipArchive zip)
+        {
+            var entry = zip.GetEntry(VersionEntryName);
+            if (entry == null)
+                return ArhVersion.None;
+            using (var reader = new StreamReader(entry.Open()))
+            {
+                ArhVersion version;
+                return Enum.TryParse(reader.ReadToEnd().Trim(), out version) ? version : ArhVersion.None;
+            }
+        }
+
+        private static ArhVersion Unpack(string fileName, string directory)
+        {
+            using (var zip = ZipFile(fileName, ZipArchiveMode.Read))
+            {
+                foreach (var entry in zip.Entries.Where(e => e.FullName != VersionEntryName && !e.FullName.EndsWith("/")))
+                {
+                    var path = Path.GetFullPath(Path.Combine(directory, entry.FullName.Replace('/', Path.DirectorySeparatorChar)));
+                    // Entries that would land outside the folder are skipped.
+                    if (!path.StartsWith(Path.GetFullPath(directory), StringComparison.Ordinal))
+                        continue;
+                    Directory.CreateDirectory(Path.GetDirectoryName(path));
+                    using (var source = entry.Open())
+                    using (var target = File.Create(path))
+                        source.CopyTo(target);
+                }
+                return ReadVersion(zip);
+            }
+        }
+
+        private static void Pack(string directory, string fileName, ArhVersion version)
+        {
+            var folder = Path.GetDirectoryName(fileName);
+            if (!string.IsNullOrEmpty(folder))
+                Directory.CreateDirectory(folder);
+            var tempFile = fileName + ".tmp";
+            using (var zip = ZipFile(tempFile, ZipArchiveMode.Create))
+            {
+                using (var writer = new StreamWriter(zip.CreateEntry(VersionEntryName).Open()))
+                    writer.Write(version.ToString());
+                foreach (var path in Directory.GetFiles(directory, "*", SearchOption.AllDirectories).OrderBy(p => p, StringComparer.Ordinal))
+                {
+                    var name = path.Substring(directory.Length + 1).Replace(Path.DirectorySeparatorChar, '/');
+                    using (var source = File.OpenRead(path))
+                    using (var target = zip.CreateEntry(name).Open())
+                        source.CopyTo(target);
+                }
+            }
+            if (File.Exists(fileName))
+                File.Delete(fileName);
+            File.Move(tempFile, fileName);
+        }
+    }
+}
