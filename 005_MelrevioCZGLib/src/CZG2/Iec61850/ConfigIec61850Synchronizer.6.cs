@@ -5,8 +5,6 @@ using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.ElectronicKeys;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.IEC61850Model;
-using Melrevio.CZGLib.IEC61850Model.IEDContainer;
-using Melrevio.CZGLib.IEC61850Model.IEDContainer.LNodes;
 using Melrevio.CZGLib.Properties;
 using static IEC61850.CidEnums;
 using IEC61850TreeModel.Classes;
