@@ -29,7 +29,6 @@ namespace LogicEditor
 {
     public partial class LogicSchemeEditor : BaseForm, ILogicSchemeEditor
     {
-        private LogicalElement _schemeParentElement;
         private void OnSchemeParentElementChanged()
         {
             // The subscheme has to be assigned first, because Elements below is read from the new
