@@ -1,0 +1,111 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Xml;
+using ClosedXML.Excel;
+using Melrevio.CzgServices.DocxGenerator;
+using Melrevio.CzgServices.Reports;
+using Xunit;
+using Excel = Microsoft.Office.Interop.Excel;
+
+namespace Melrevio.Tests
+{
+    /// <summary>015 reports: an Excel sheet written through ExcelHelper and read back; a .docx packed by DocxCreator.</summary>
+    public class ReportsTests : IDisposable
+    {
+        private readonly string dir = Path.Combine(Path.GetTempPath(), "ReportsTests_" + Guid.NewGuid().ToString("N"));
+
+        public ReportsTests()
+        {
+            Directory.CreateDirectory(dir);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(dir, true);
+        }
+
+        [Fact]
+        public void ExcelReportCellsWrittenThroughExcelHelperAreReadBack()
+        {
+            var path = Path.Combine(dir, "report.xlsx");
+            var app = new Excel.ApplicationClass();
+            var wb = app.Workbooks.Add();
+            var sheet = (Excel.Worksheet)wb.Worksheets[1];
+            // GetCell takes column first, then row; GetRange left, top, width, height.
+            sheet.GetCell(2, 3).Value2 = "Защита";
+            sheet.GetCell(3, 3).Value2 = 42;
+            var title = sheet.GetRange(1, 1, 3, 1);
+            title.Merge();
+            title.Value2 = "Уставки";
+            title.Font.Bold = true;
+            sheet.GetRange(2, 3, 2, 1).Borders[Excel.XlBordersIndex.xlEdgeBottom].Weight = Excel.XlBorderWeight.xlMedium;
+            sheet.SetSheetColsWidths(2, 20, 30);
+            wb.SaveAs(path);
+            app.Quit();
+
+            using (var xl = new XLWorkbook(path))
+            {
+                var ws = xl.Worksheet(1);
+                Assert.Equal("Защита", ws.Cell("B3").GetString());
+                Assert.Equal(42, ws.Cell("C3").GetDouble());
+                Assert.Equal("Уставки", ws.Cell("A1").GetString());
+                Assert.True(ws.Cell("A1").Style.Font.Bold);
+                Assert.Equal("A1:C1", ws.Cell("A1").MergedRange().RangeAddress.ToString());
+                Assert.Equal(XLBorderStyleValues.Medium, ws.Cell("C3").Style.Border.BottomBorder);
+                Assert.Equal(20, ws.Column(2).Width, 1);
+                Assert.Equal(30, ws.Column(3).Width, 1);
+            }
+
+            // Read back through the same helpers, as the imports do.
+            var reader = new Excel.ApplicationClass();
+            var opened = reader.Workbooks.Open(path, true);
+            var sheet2 = opened.GetSheet(((Excel.Worksheet)opened.Worksheets[1]).Name);
+            Assert.Equal("Защита", sheet2.GetCell(2, 3).GetTrimmedText());
+            Assert.Equal("Уставки", sheet2.GetCell(3, 1).MergeArea.GetCell(1, 1).GetTrimmedText());
+            reader.Quit();
+        }
+
+        private class OneParagraphDocx : DocxCreator
+        {
+            public override IEnumerable<IEnumerable<string>> GenerateReport()
+            {
+                yield return new[] { "Группа", "1" };
+            }
+
+            protected override void WriteDocumentXml(string path, int groupIndex)
+            {
+                const string w = "http://schemas.openxmlformats.org/wordprocessingml/2006/main";
+                using (var writer = XmlWriter.Create(path))
+                {
+                    writer.WriteStartElement("w", "document", w);
+                    writer.WriteStartElement("w", "body", w);
+                    foreach (var row in GenerateReport())
+                    {
+                        writer.WriteStartElement("w", "p", w);
+                        writer.WriteStartElement("w", "r", w);
+                        writer.WriteElementString("w", "t", w, string.Join(" ", row) + " " + (groupIndex + 1));
+                        writer.WriteEndElement();
+                        writer.WriteEndElement();
+                    }
+                    writer.WriteEndElement();
+                    writer.WriteEndElement();
+                }
+            }
+        }
+
+        [Fact]
+        public void DocxCreatorPacksTheDocumentIntoAWordPackage()
+        {
+            var path = Path.Combine(dir, "settings.docx");
+            new OneParagraphDocx().Create(path, 1);
+
+            using (var doc = DocumentFormat.OpenXml.Packaging.WordprocessingDocument.Open(path, false))
+                Assert.Equal("Группа 1 2", doc.MainDocumentPart.Document.Body.InnerText);
+            using (var zip = ZipFile.OpenRead(path))
+                Assert.Equal(new[] { "[Content_Types].xml", "_rels/.rels", "word/document.xml" }, zip.Entries.Select(e => e.FullName).ToArray());
+        }
+    }
+}
