@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using LogicEditor.Graph.LogicElements;
-using LogicEditor.Graph.LogicElements.TemplateElements;
-using LogicEditor.Projects;
 using LogicEditor.Properties;
 
 namespace LogicEditor

@@ -153,20 +153,20 @@ namespace LogicEditor
 
             switch (conn.SignalType)
             {
-              case SchemeSignalType.DiscreteSignal:
+              case SchemeSignalType.@bool:
                 // A discrete signal toggles between 0 and 1, and any non-zero value becomes 0. For
                 // the double-position and analog types, a cancelled dialog leaves the old value,
                 // which is still propagated and simulated.
                 signal = signal == 0 ? 1 : 0;
                 break;
-              case SchemeSignalType.DoublePositive:
+              case SchemeSignalType.dp:
                 using (var signalForm = new DPSignalValueDialog((int) conn.Signal))
                   if (signalForm.ShowDialog() == DialogResult.OK)
                     signal = (float) signalForm.Value;
 
                 break;
 
-              case SchemeSignalType.AnalogSignal:
+              case SchemeSignalType.@float:
                 using (var signalForm = new AnalogSignalValueDialog(conn.Signal))
                   if (signalForm.ShowDialog() == DialogResult.OK)
                     signal = (float) signalForm.Value;

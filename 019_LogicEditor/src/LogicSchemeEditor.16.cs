@@ -16,7 +16,6 @@ using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Protects;
 using Melrevio.CZGLib.CZG2.Logic;
 using LogicEditor.Classes;
-using LogicEditor.Common;
 using LogicEditor.Graph;
 using LogicEditor.Graph.LogicElements;
 using LogicEditor.Properties;

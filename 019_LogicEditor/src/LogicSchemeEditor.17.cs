@@ -22,7 +22,6 @@ using Melrevio.Common.UserActions;
 using LogicEditor.Graph.LogicElements;
 using Melrevio.Windows.Forms.Gui;
 using LogicEditor;
-using LogicEditor.Actions;
 using LogicEditor.Graph;
 using NLog;
 

@@ -3,7 +3,6 @@ using Melrevio.Common;
 using Melrevio.UUtils;
 using Syrotec.AltFXtension;
 using Melrevio.Licensing;
-using LogicEditor.AI2;
 using LogicEditor.Classes;
 using LogicEditor.Graph;
 using LogicEditor.Graph.LogicElements;

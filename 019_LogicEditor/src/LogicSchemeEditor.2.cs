@@ -14,10 +14,6 @@ using Melrevio.Common;
 using Melrevio.Licensing;
 using Melrevio.UUtils;
 using LogicEditor.Classes;
-using LogicEditor.CommandHandlers;
-using LogicEditor.Common;
-using LogicEditor.Dialogs;
-using LogicEditor.Dialogs.SubSchemeInputOutput;
 using LogicEditor.Graph;
 using LogicEditor.Graph.LogicElements;
 using LogicEditor.Properties;
@@ -431,6 +427,9 @@ namespace LogicEditor
 
         private bool HasSlOutputsConnectedWithSameAdress(SlowLogicOutputsElement slLogicElement, string label) =>
             slLogicElement.Inputs.Any(input => input.Label == label);
+
+        //возвращает ноду из дерева элементов, соответствующую переданной (поиск по всему дереву)
+        private TreeNode GetNode(TreeNode treeNode) => GetNode(treeNode, null);
 
         //возвращает ноду из дерева элементов, соответствующую переданной
         private TreeNode GetNode(TreeNode treeNode, TreeNode rootNode)

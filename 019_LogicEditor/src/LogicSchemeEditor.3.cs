@@ -11,22 +11,12 @@ using Melrevio.CZGLib.CZG2.Logic;
 using LogicEditor.Classes;
 using LogicEditor.Graph;
 using LogicEditor.Graph.LogicElements;
-using LogicEditor.Graph.LogicElements.Action;
-using LogicEditor.Graph.LogicElements.ArmJustification;
-using LogicEditor.Graph.LogicElements.CounterOperations;
-using LogicEditor.Graph.LogicElements.ExternalSignals;
-using LogicEditor.Graph.LogicElements.Logic;
-using LogicEditor.Graph.LogicElements.MeasuringTransformerLogic;
 using LogicEditor.Graph.LogicElements.OperationalControl;
-using LogicEditor.Graph.LogicElements.Setpoint;
-using LogicEditor.Graph.LogicElements.SubScheme;
-using LogicEditor.Graph.LogicElements.SubSystemLogic;
 using LogicEditor.Properties;
 
 using ErrorsAndWarning = LogicEditor.Graph.ProtectionLogicErrorsAndWarnings;
 using UserMenuTreeNode = Melrevio.CZGLib.UserMenuTreeNode;
 using TlsNode = Melrevio.CZGLib.CZG2.Logic.TlsNode;
-using LogicEditor.Dialogs;
 
 namespace LogicEditor
 {

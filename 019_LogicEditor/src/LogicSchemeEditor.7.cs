@@ -23,13 +23,10 @@ using Melrevio.CZGLib.CZG.TestBlocks;
 using Melrevio.CZGLib.CZG.TestBlockMessages.CZG4;
 using Melrevio.CZGLib.CZG.TestBlocks.CZG4;
 using Melrevio.CZGLib.CZG2.Outputs;
-using LogicEditor.EditLogicElementForms;
 using LogicEditor.Graph;
 using LogicEditor.Graph.LogicElements;
 using LogicEditor.SlowLogic;
 using WeifenLuo.WinFormsUI.Docking;
-using LogicEditor.Classes.LogicBlocks.LinearBlock;
-using LogicEditor.Classes.LogicBlocks;
 using Melrevio.UUtils;
 
 namespace LogicEditor

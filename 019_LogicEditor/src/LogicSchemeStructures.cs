@@ -5,7 +5,6 @@ using System.Text;
 using LogicEditor.Graph.LogicElements;
 using System.Runtime.Serialization;
 using LogicEditor.Properties;
-using LogicEditor.Graph.LogicScheme;
 using Syrotec.AltFXtension;
 using System.ComponentModel;
 

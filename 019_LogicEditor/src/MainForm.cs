@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using System.IO;
 using System.Xml;
 using Melrevio.Licensing;
-using LogicEditor.Forms;
 using Melrevio.Common.DB;
 using Melrevio.CZGLib;
 using LogicEditor.Graph;

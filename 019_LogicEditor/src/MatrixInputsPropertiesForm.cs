@@ -16,7 +16,6 @@ using Melrevio.CZGLib.CZGConceptModel.Matrix;
 using Melrevio.CZGLib.Properties;
 
 using Melrevio.Common;
-using LogicEditor.Forms;
 using LogicEditor.Graph;
 using LogicEditor.Graph.LogicElements;
 

@@ -7,7 +7,6 @@ using LogicEditor.Graph.LogicElements;
 
 using Melrevio.UUtils.CommonOperations;
 
-using LogicEditor.Operations.LogicElements;
 using LogicEditor.Views.LogicElementPropertiesViews;
 using Melrevio.CZGLib;
 

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Threading;
 using System.Xml;
 using Melrevio.CZGLib.CZG.Version;
-using LogicEditor.Graph.LogicIO;
 
 namespace LogicEditor.Graph.LogicElements
 {

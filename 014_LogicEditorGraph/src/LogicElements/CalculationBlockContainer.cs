@@ -4,7 +4,6 @@ using System.Xml;
 using System.Xml.Linq;
 using Melrevio.CZGLib.CZG2.LogicOutputs;
 using Melrevio.CZGLib.LZG2;
-using LogicEditor.Graph.LogicSchemeCommands;
 using LogicEditor.Properties;
 
 namespace LogicEditor.Graph.LogicElements

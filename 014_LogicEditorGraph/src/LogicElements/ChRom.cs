@@ -13,7 +13,6 @@ namespace LogicEditor.Graph.LogicElements
 	using Melrevio.CZGLib.CZG.Version;
 	using Melrevio.CZGLib.Serialization;
 	using Melrevio.Common;
-	using LogicEditor.Graph.LogicElements.Serialization;
 	
 	[Serializable]	
 	public class ChRom : LogicalFunction

@@ -7,17 +7,6 @@ using System.Xml;
 using System.Xml.Linq;
 using Melrevio.Common;
 using Syrotec.AltFXtension;
-using LogicEditor.Graph.LogicAdditional;
-using LogicEditor.Graph.PersistingStrategy;
-using LogicEditor.Graph.PersistingStrategy.Ver14;
-using LogicEditor.Graph.PersistingStrategy.Ver16;
-using LogicEditor.Graph.PersistingStrategy.Ver20;
-using LogicEditor.Graph.PersistingStrategy.Ver22;
-using LogicEditor.Graph.PersistingStrategy.Ver24;
-using LogicEditor.Graph.PersistingStrategy.Ver25;
-using LogicEditor.Graph.PersistingStrategy.Ver26;
-using LogicEditor.Graph.PersistingStrategy.Ver30;
-using LogicEditor.Graph.PersistingStrategy.Ver33;
 using Microsoft.Win32;
 
 namespace LogicEditor.Graph.LogicElements

@@ -11,7 +11,6 @@ using System.Xml.Linq;
 using Melrevio.CZGLib.CZG2.DigitalProcessUnit;
 using Melrevio.CZGLib.CZG2.SlowLogic;
 using Melrevio.Common;
-using LogicEditor.Graph.Extensions;
 
 namespace LogicEditor.Graph.LogicElements
 {

@@ -16,7 +16,6 @@ using Melrevio.CZGLib.Features;
 using Melrevio.CZGLib.LZG2.Blocks;
 using Syrotec.AltFXtension;
 using LogicEditor.Properties;
-using LogicEditor.Tools;
 
 namespace LogicEditor.Graph.LogicElements
 {

@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using Melrevio.Common;
 using Melrevio.CZGLib.CZGConceptModel.Matrix;
 using Melrevio.CZGLib.LZG2;
-using LogicEditor.Controllers;
-using LogicEditor.Extensions;
 using LogicEditor.Graph.LogicElements;
 using LogicEditor.Properties;
 

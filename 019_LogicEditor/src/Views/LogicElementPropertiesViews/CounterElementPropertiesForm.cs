@@ -5,7 +5,6 @@ using Melrevio.CZGLib.LZG2;
 using Syrotec.AltFXtension;
 using Melrevio.UUtils;
 using LogicEditor.Graph.LogicElements;
-using LogicEditor.Graph.LogicElements.Base;
 using LogicEditor.Views.LogicElementPropertiesViews;
 using System.Linq;
 using LogicEditor.Properties;
