@@ -102,6 +102,12 @@ namespace Syrotec.AltFXtension
                 if (seen.Add(keySelector(item))) yield return item;
         }
 
+        /// <summary>The items except those at the given positions.</summary>
+        public static IEnumerable<T> ExceptByIndexes<T>(this IEnumerable<T> source, params int[] indexes)
+        {
+            return source.Where((item, index) => !indexes.Contains(index));
+        }
+
         /// <summary>A one-item list holding the object.</summary>
         public static List<T> ToCollection<T>(this T item)
         {

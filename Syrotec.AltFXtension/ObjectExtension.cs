@@ -69,6 +69,40 @@ namespace Syrotec.AltFXtension
             return obj;
         }
 
+        /// <summary>Calls <paramref name="action"/> on the object and returns the object.</summary>
+        public static T Doing<T>(this T obj, Action<T> action)
+        {
+            action(obj);
+            return obj;
+        }
+
+        /// <summary>Calls <paramref name="action"/> when the object is not null; returns the object.</summary>
+        public static T IfIs<T>(this T obj, Action<T> action)
+        {
+            if (obj != null) action(obj);
+            return obj;
+        }
+
+        /// <summary>Calls <paramref name="action"/> when the object is a <typeparamref name="T"/>: obj.IfIs&lt;T&gt;(x =&gt; ...).</summary>
+        public static object IfIs<T>(this object obj, Action<T> action)
+        {
+            if (obj is T value) action(value);
+            return obj;
+        }
+
+        /// <summary>Calls <paramref name="action"/> when the object is a <typeparamref name="T"/>; returns the object, so calls chain.</summary>
+        public static TSource IfIs<TSource, T>(this TSource obj, Action<T> action)
+        {
+            if (obj is T value) action(value);
+            return obj;
+        }
+
+        /// <summary>True when the object is an instance of one of <paramref name="types"/> (derived types included).</summary>
+        public static bool IsAnyOfType(this object obj, IEnumerable<Type> types)
+        {
+            return obj != null && types.Any(type => type.IsInstanceOfType(obj));
+        }
+
         /// <summary>Throws ArgumentNullException naming <paramref name="paramName"/> when the object is null.</summary>
         public static T RequireNotNull<T>(this T obj, string paramName)
         {

@@ -1,5 +1,8 @@
 // Part of Syrotec.AltFXtension, the maker's own library, written from its callers.
+using System;
+using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 
 namespace Syrotec.AltFXtension
 {
@@ -14,6 +17,12 @@ namespace Syrotec.AltFXtension
         public static bool IsNotEmpty(this string value)
         {
             return !string.IsNullOrEmpty(value);
+        }
+
+        /// <summary>True when the string starts with one of <paramref name="prefixes"/>.</summary>
+        public static bool StartsWithAny(this string value, IEnumerable<string> prefixes, StringComparison comparison)
+        {
+            return value != null && prefixes.Any(prefix => value.StartsWith(prefix, comparison));
         }
 
         /// <summary>string.Format with the current culture.</summary>
