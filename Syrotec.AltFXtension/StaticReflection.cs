@@ -24,7 +24,7 @@ namespace Syrotec.AltFXtension
             return GetMemberName(expression.Body);
         }
 
-        public static string GetMemberName(Expression expression)
+        internal static string GetMemberName(Expression expression)
         {
             switch (expression)
             {
