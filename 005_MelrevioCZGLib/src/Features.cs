@@ -34,20 +34,20 @@ namespace Melrevio.CZGLib {
 
         // Пароль на открытие настроек.
         public static string ConfPass {
-            get { return Common.Common.ConfPass; }
-            set { Common.Common.ConfPass = value; }
+            get { return Melrevio.Common.Common.ConfPass; }
+            set { Melrevio.Common.Common.ConfPass = value; }
         }
 
         // !Пароль, зашитый для ускоренного открытия.
         public static string CorePass {
-            get { return Common.Common.CorePass; }
-            set { Common.Common.CorePass = value; }
+            get { return Melrevio.Common.Common.CorePass; }
+            set { Melrevio.Common.Common.CorePass = value; }
         }
 
         // Пароль на БД.
         public static string DBPass {
-            get { return Common.Common.DBPass; }
-            set { Common.Common.DBPass = value; }
+            get { return Melrevio.Common.Common.DBPass; }
+            set { Melrevio.Common.Common.DBPass = value; }
         }
 
         /// <summary>

@@ -39,12 +39,19 @@ namespace Melrevio.Tests
         public void ConfigurationSavedIntoArchiveOpensAgainWithItsResourcesAndVersion()
         {
             var arhName = Path.Combine(_dir, "project.arh");
-            // as CZGWriter.SaveAsArh and SaveResourcesToArh do: one archive, the .czg and its .rsx.xml
+            // as CZGWriter.SaveAsArh and then SaveResourcesToArh do: the .czg first, then its
+            // .rsx.xml added to the same archive, which must keep the .czg
             using (var arh = new ArhFile(arhName, ArhVersion.None))
             {
                 arh.ArhVersion = ArhVersion.V1102;
                 Write(arh, "device.czg", "[Client]\nName=0; Bay 1\n");
+                arh.Save(arhName);
+            }
+            using (var arh = new ArhFile(arhName, ArhVersion.None))
+            {
+                arh.ArhVersion = ArhVersion.V1102;
                 Write(arh, "device.rsx.xml", "<config_resourses/>");
+                arh.Save(arhName);
             }
 
             Assert.Equal(ArhVersion.HeaderVerion4, ArhFile.GetArhVersion(arhName));

@@ -16,7 +16,7 @@ namespace Melrevio.CZGLib.CZG
         /// <param name="en">   Value of "<paramref name="en"/>". </param>
         /// <param name="es">   Value of "<paramref name="es"/>". </param>
         /// <param name="actionDelegate">   The action delegate. </param>
-        public LangStringParameter(string ru, string en, string es, Action actionDelegate)
+        public LangStringParameter(string ru, string en, string es, Action actionDelegate = null)
         {
             // All three languages share the same change callback.
             Ru_Param = this.CreateCzgParameter(ru, actionDelegate); 

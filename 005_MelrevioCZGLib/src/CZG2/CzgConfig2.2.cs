@@ -335,7 +335,7 @@ namespace Melrevio.CZGLib.CZG2
         {
             // Service slow-logic inputs are removed only when running in the generator and the
             // calc block is supported.
-            if (this.SlowLogicCalcBlockSupported() && Common.Common.IsInGenerator)
+            if (this.SlowLogicCalcBlockSupported() && Melrevio.Common.Common.IsInGenerator)
                 SlowLogicInputs.Remove(SlowLogicInputs.Where(x => x.IsService), false);
         }
         protected override void OnBeforeSave()

@@ -77,7 +77,7 @@ namespace Melrevio.CZGLib.CZG2
                 // Each link is removed from its nearest parent logical node, not from the signals
                 // container it was found in.
                 illegalLinkPrivates.Each(x => x.GetParent<AnyLN>().RemoveElement(x));
-                Common.Common.ShowError(Resources.InCorrectLinkPrivateElementsRemoved);
+                Melrevio.Common.Common.ShowError(Resources.InCorrectLinkPrivateElementsRemoved);
             }
         }
     }

@@ -10,31 +10,26 @@ namespace Melrevio.CZGLib.CZGFileIO
     /// <summary>
     /// ARH-файл: the project archive that holds the configuration (.czg), its resources (.rsx.xml)
     /// and the models beside it. Opening one unpacks it into TempDir, where its files are read and
-    /// written by name; Dispose packs TempDir back into the archive when a file was opened for
-    /// writing or ArhVersion was set, and removes TempDir. Files are kept as ZIP entries; the
-    /// version is kept by name in an entry of its own that GetFiles does not list.
+    /// written by name; Save packs TempDir into an archive file, and Dispose removes TempDir.
+    /// Files are kept as ZIP entries; the version is kept by name in an entry of its own that
+    /// GetFiles does not list.
     /// </summary>
     public sealed class ArhFile : IDisposable
     {
         private const string VersionEntryName = ".arhversion";
 
         private ArhVersion _arhVersion;
-        private bool _changed;
 
         public string FileName { get; }
 
         /// <summary>Folder holding the unpacked files while the archive is open.</summary>
         public string TempDir { get; }
 
-        /// <summary>Version written when the archive is packed; setting it repacks on Dispose.</summary>
+        /// <summary>Version written when the archive is saved.</summary>
         public ArhVersion ArhVersion
         {
             get { return _arhVersion; }
-            set
-            {
-                _arhVersion = value;
-                _changed = true;
-            }
+            set { _arhVersion = value; }
         }
 
         public ArhFile(string fileName) : this(fileName, ArhVersion.None)
@@ -43,7 +38,7 @@ namespace Melrevio.CZGLib.CZGFileIO
 
         /// <summary>
         /// Opens <paramref name="fileName"/>, or prepares a new archive when it does not exist.
-        /// A version other than None is written on Dispose; None keeps the archive's own.
+        /// A version other than None is the one Save writes; None keeps the archive's own.
         /// </summary>
         public ArhFile(string fileName, ArhVersion arhVersion)
         {
@@ -83,30 +78,25 @@ namespace Melrevio.CZGLib.CZGFileIO
             return Path.Combine(TempDir, name);
         }
 
-        /// <summary>Opens a file of the archive; opening for writing makes Dispose repack the archive.</summary>
+        /// <summary>Opens a file of the archive; what is written goes into the archive on Save.</summary>
         public Stream OpenFile(string name, FileMode mode, FileAccess access)
         {
             var path = GetFullFileName(name);
             if ((access & FileAccess.Write) != 0)
-            {
                 Directory.CreateDirectory(Path.GetDirectoryName(path));
-                _changed = true;
-            }
             return new FileStream(path, mode, access);
+        }
+
+        /// <summary>Packs the archive's files, with ArhVersion, into <paramref name="arhFileName"/>.</summary>
+        public void Save(string arhFileName)
+        {
+            Pack(TempDir, Path.GetFullPath(arhFileName), _arhVersion);
         }
 
         public void Dispose()
         {
-            try
-            {
-                if (_changed)
-                    Pack(TempDir, FileName, _arhVersion);
-            }
-            finally
-            {
-                if (Directory.Exists(TempDir))
-                    Directory.Delete(TempDir, true);
-            }
+            if (Directory.Exists(TempDir))
+                Directory.Delete(TempDir, true);
         }
 
         /// <summary>Version the archive was packed with; None when the file is missing or no archive.</summary>
@@ -157,6 +147,7 @@ namespace Melrevio.CZGLib.CZGFileIO
                     using (var target = arh.OpenFile(name, FileMode.Create, FileAccess.Write))
                         source.CopyTo(target);
                 }
+                arh.Save(arhFileName);
             }
         }
 

@@ -56,7 +56,7 @@ namespace Melrevio.CZGLib.ETAL
         /// <param name="parameterIndex">Индекс параметра элемента</param>
         /// <param name="defaultValue">Значение, возвращаемое в случае, когда параметра с заданным индексом не существует</param>
         /// <returns>Строковое выражение параметра</returns>
-        string ReadElementParameterAsString(string sectionName, string elementKey, int parameterIndex, string defaultValue);
+        string ReadElementParameterAsString(string sectionName, string elementKey, int parameterIndex = 0, string defaultValue = "");
 
         /// <summary>
         /// Метод, возвращающий целое значение заданного параметра заданного элемента в заданной секции
@@ -66,7 +66,7 @@ namespace Melrevio.CZGLib.ETAL
         /// <param name="parameterIndex">Индекс параметра элемента</param>
         /// <param name="defaultValue">Значение, возвращаемое в случае, когда параметра с заданным индексом не существует</param>
         /// <returns>Целое выражение параметра</returns>
-        int ReadElementParameterAsInt(string sectionName, string elementKey, int parameterIndex, int defaultValue);
+        int ReadElementParameterAsInt(string sectionName, string elementKey, int parameterIndex = 0, int defaultValue = 0);
         /// <summary>
         /// Unsigned and 64-bit variants of the integer read; as with the other typed reads,
         /// defaultValue is returned when the parameter is absent.
@@ -83,7 +83,7 @@ namespace Melrevio.CZGLib.ETAL
         /// <param name="parameterIndex">Индекс параметра элемента</param>
         /// <param name="defaultValue">Значение, возвращаемое в случае, когда параметра с заданным индексом не существует</param>
         /// <returns>Логическое выражение параметра</returns>
-        bool ReadElementParameterAsBool(string sectionName, string elementKey, int parameterIndex, bool defaultValue);
+        bool ReadElementParameterAsBool(string sectionName, string elementKey, int parameterIndex = 0, bool defaultValue = false);
 
         /// <summary>
         /// Метод, возвращающий вещественное значение заданного параметра заданного элемента в заданной секции
@@ -109,7 +109,7 @@ namespace Melrevio.CZGLib.ETAL
         /// <param name="parameterIndex">Индекс параметра элемента</param>
         /// <param name="defaultValue">Значение, возвращаемое в случае, когда параметра с заданным индексом не существует</param>
         /// <returns>Строковое выражение параметра</returns>
-        string ReadElementParameterAsString(string sectionName, int elementKey, int parameterIndex, string defaultValue);
+        string ReadElementParameterAsString(string sectionName, int elementKey, int parameterIndex = 0, string defaultValue = "");
 
         /// <summary>
         /// Метод, возвращающий целое значение заданного параметра заданного элемента в заданной секции
@@ -119,7 +119,7 @@ namespace Melrevio.CZGLib.ETAL
         /// <param name="parameterIndex">Индекс параметра элемента</param>
         /// <param name="defaultValue">Значение, возвращаемое в случае, когда параметра с заданным индексом не существует</param>
         /// <returns>Целое выражение параметра</returns>
-        int ReadElementParameterAsInt(string sectionName, int elementKey, int parameterIndex, int defaultValue);
+        int ReadElementParameterAsInt(string sectionName, int elementKey, int parameterIndex = 0, int defaultValue = 0);
 
         /// <summary>
         /// Метод, возвращающий логическое значение заданного параметра заданного элемента в заданной секции
@@ -129,7 +129,7 @@ namespace Melrevio.CZGLib.ETAL
         /// <param name="parameterIndex">Индекс параметра элемента</param>
         /// <param name="defaultValue">Значение, возвращаемое в случае, когда параметра с заданным индексом не существует</param>
         /// <returns>Логическое выражение параметра</returns>
-        bool ReadElementParameterAsBool(string sectionName, int elementKey, int parameterIndex, bool defaultValue);
+        bool ReadElementParameterAsBool(string sectionName, int elementKey, int parameterIndex = 0, bool defaultValue = false);
 
         /// <summary>
         /// Метод, возвращающий вещественное значение заданного параметра заданного элемента в заданной секции

@@ -226,7 +226,7 @@ namespace Melrevio.CZGLib.Export
       // Asks once before touching datasets whose names already exist; on Yes their signals are
       // added to the existing datasets rather than replacing them.
       if (dsList.Any(x => config.Iec61850Settings.DataSets.Any(ds => ds.Name == x.Name)) &&
-        !(Common.Common.ShowInfoYesNoWarning(string.Format(Resources.IEC61850DataImporter_HasImportDS)) == System.Windows.Forms.DialogResult.Yes))
+        !(Melrevio.Common.Common.ShowInfoYesNoWarning(string.Format(Resources.IEC61850DataImporter_HasImportDS)) == System.Windows.Forms.DialogResult.Yes))
         return false;
 
       var alignmentSignals = config.GetIec61850Signals(IecDataSetType.Mixed);
@@ -283,7 +283,7 @@ namespace Melrevio.CZGLib.Export
       // user declines either one.
       if (absentSignals.Count > 0)
       {
-        var isAllBlocksWarninging = Common.Common.ShowInfoYesNoWarning(Resources.IEC61850DataImporter_ImportDS_MissingSignalsError);
+        var isAllBlocksWarninging = Melrevio.Common.Common.ShowInfoYesNoWarning(Resources.IEC61850DataImporter_ImportDS_MissingSignalsError);
 
         if (isAllBlocksWarninging == System.Windows.Forms.DialogResult.Yes)
         {
@@ -297,7 +297,7 @@ namespace Melrevio.CZGLib.Export
 
       if (absentAligmentSignals.Count > 0)
       {
-        var isAllBlocksWarninging = Common.Common.ShowInfoYesNoWarning(Resources.IEC61850DataImporter_ImportDS_MissingSignalsConfigError);
+        var isAllBlocksWarninging = Melrevio.Common.Common.ShowInfoYesNoWarning(Resources.IEC61850DataImporter_ImportDS_MissingSignalsConfigError);
 
         if (isAllBlocksWarninging == System.Windows.Forms.DialogResult.Yes)
         {

@@ -131,13 +131,13 @@ namespace Melrevio.CZGLib.CZG.Protects
       {
         // Returns the first setting for this vector whatever its measuring type, or null if there
         // is none. Use GetCallIzm when a vector has several settings.
-        return OfType<CZGAnalogCallIzm>().FirstOrDefault(callIzm => callIzm.Vector == vector);
+        return this.OfType<CZGAnalogCallIzm>().FirstOrDefault(callIzm => callIzm.Vector == vector);
       }
     }
 
     public CZGAnalogCallIzm GetCallIzm(CZGVector vector, CzgCallIzmVectorMeasuringType vectorMeasType)
     {
-      return OfType<CZGAnalogCallIzm>().FirstOrDefault(callIzm => callIzm.Vector == vector &&
+      return this.OfType<CZGAnalogCallIzm>().FirstOrDefault(callIzm => callIzm.Vector == vector &&
                                                                   callIzm.VectorMeasuringType == vectorMeasType);
     }
 
@@ -151,7 +151,7 @@ namespace Melrevio.CZGLib.CZG.Protects
       get 
       {
         if (output == null) throw new ArgumentNullException("output");
-        return OfType<CZGProtectCallIzm>().FirstOrDefault(
+        return this.OfType<CZGProtectCallIzm>().FirstOrDefault(
           protectCallIzm => (protectCallIzm.ProtectCallIzmType == CZGProtectCallIzmType.ProtectOutput) &&
                             (protectCallIzm.Protect == output.Owner.Owner) && (protectCallIzm.IzmIndex == output.Index));        
       }
@@ -160,7 +160,7 @@ namespace Melrevio.CZGLib.CZG.Protects
     public CZGProtectCallIzm GetProtectOutputPlusesCallIzm(CZGProtect protect)
     {
       if (protect == null) throw new ArgumentNullException("protect");
-      return OfType<CZGProtectCallIzm>().FirstOrDefault(
+      return this.OfType<CZGProtectCallIzm>().FirstOrDefault(
          protectCallIzm => (protectCallIzm.ProtectCallIzmType == CZGProtectCallIzmType.ProtectOutput) &&
                            (protectCallIzm.Protect == protect) && (protectCallIzm.IzmIndex == -1));        
     }
@@ -175,7 +175,7 @@ namespace Melrevio.CZGLib.CZG.Protects
       get 
       {
         if(meas == null) throw new ArgumentNullException("meas");
-        return OfType<CZGProtectCallIzm>().FirstOrDefault(
+        return this.OfType<CZGProtectCallIzm>().FirstOrDefault(
           protectCallIzm => (protectCallIzm.ProtectCallIzmType == CZGProtectCallIzmType.ProtectMeasuring) &&
                             (protectCallIzm.Protect == meas.Owner.Owner) && (protectCallIzm.IzmIndex == meas.Index));        
       }
@@ -186,7 +186,7 @@ namespace Melrevio.CZGLib.CZG.Protects
     {
       if (protectInput == null) throw new ArgumentNullException("protectInput");
 
-      return OfType<CzgProtectInputCallIzm>().FirstOrDefault(
+      return this.OfType<CzgProtectInputCallIzm>().FirstOrDefault(
           protectCallIzm => (protectCallIzm.ProtectInput == protectInput) &&
                             (protectCallIzm.ProtectInputPhaseIndex == phaseIndex) &&
                             (protectCallIzm.MeasuringType == measuringType));        
@@ -198,14 +198,14 @@ namespace Melrevio.CZGLib.CZG.Protects
     /// </summary>
     public CzgSwitchResourceCallIzm GetSwitchCallIzm(CZGSwitchPhase switchPhase)
     {
-      return OfType<CzgSwitchResourceCallIzm>().
+      return this.OfType<CzgSwitchResourceCallIzm>().
         FirstOrDefault(switchCallIzm => (switchCallIzm.SwitchPhase == switchPhase) &&
                                         (switchCallIzm.SwitchCallIzmType == SwitchCallIzmType.Resource));
     }
 
     public CzgSwitchResourceCallIzm GetSwitchCallIzm(CZGSwitchPhase switchPhase, SwitchCallIzmType switchCallIzmType, int pointIndex)
     {
-      return OfType<CzgSwitchResourceCallIzm>().
+      return this.OfType<CzgSwitchResourceCallIzm>().
         FirstOrDefault(switchCallIzm => (switchCallIzm.SwitchPhase == switchPhase) &&
                                         (switchCallIzm.SwitchCallIzmType == switchCallIzmType) &&
                                         switchCallIzm.PointIndex == pointIndex);

@@ -224,6 +224,15 @@ namespace Melrevio.CZGLib.CZG.Registrator
             OnRegistrationStateChanged();
         }
 
+        /// <summary>
+        /// Sets the registration in every journal.
+        /// </summary>
+        public void SetJournalRegistration(bool registration)
+        {
+            for (var index = 0; index < m_Journaly.Count; index++)
+                SetJournalRegistration(registration, index);
+        }
+
         public void SetJournalRegistration(bool registration, int index)
         {
             if (Config != null)

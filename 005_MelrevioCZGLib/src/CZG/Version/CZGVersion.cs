@@ -12,6 +12,16 @@ namespace Melrevio.CZGLib.CZG.Version
         /// </summary>
         public static readonly string Null = "0.0.0.0";
 
+        /// <summary>
+        /// Parses "major.minor.release.build"; a malformed string gives 0.0.0.0, as the implicit
+        /// conversion does.
+        /// </summary>
+        public CZGVersion(string version)
+            : this()
+        {
+            this = version;
+        }
+
         public CZGVersion(int major, int minor, int release, int build)
             : this()
         {

@@ -28,6 +28,25 @@ namespace Melrevio.CZGLib.CZG2.Blocks
         public const int IndBlockID = 99;
 
         /// <summary>
+        /// Индексы параметров строки блока ключей в файле конфигурации (the loader reads the same
+        /// positions: names 0 and 1, command 7, section type 8, radio position 10, return time 13).
+        /// </summary>
+        public enum Id
+        {
+            KeySectionName = 0,
+            KeySectionName_en = 1,
+            ObtainStateCommandN = 7,
+            EnableInOutState = 8,
+            CountButtonEnable = 9,
+            PossitionRadioButton = 10,
+            CountKeyInSection = 11,
+            FirstKey = 12,
+            ReturnDt = 13,
+            SignalFixing = 14,
+            SignalSettingChangeEnabled = 15
+        }
+
+        /// <summary>
         /// Имя компонента
         /// </summary>
         public override string ComponentName

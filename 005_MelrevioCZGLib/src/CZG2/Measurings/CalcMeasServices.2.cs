@@ -9,6 +9,7 @@ using Melrevio.CZGLib.CZG2.Logic;
 using Melrevio.CZGLib.LZG2.CalcMeasuring;
 using Melrevio.CZGLib.Properties;
 using Irony;
+using Resources = Melrevio.CZGLib.Properties.Resources;
 using Irony.Parsing;
 using static IEC61850.CidEnums;
 using Melrevio.CZGLib.CZG2.LogicOutputs;

@@ -19,6 +19,7 @@ using Melrevio.CZGLib.Properties;
 using IEC61850TreeModel;
 using IEC61850TreeModel.Classes.IEC61850Project;
 using Irony;
+using Resources = Melrevio.CZGLib.Properties.Resources;
 using Irony.Parsing;
 
 namespace Melrevio.CZGLib.CZG2.Measurings
@@ -51,9 +52,9 @@ namespace Melrevio.CZGLib.CZG2.Measurings
         public CalculatedMeasuringList(CzgConfig2 owner)
             : base(owner)
         {
-            if (Common.Common.HostApplicationType == HostApplicationType.Configuration ||
-                Common.Common.HostApplicationType == HostApplicationType.Diagnostic ||
-                Common.Common.HostApplicationType == HostApplicationType.OpcServer)
+            if (Melrevio.Common.Common.HostApplicationType == HostApplicationType.Configuration ||
+                Melrevio.Common.Common.HostApplicationType == HostApplicationType.Diagnostic ||
+                Melrevio.Common.Common.HostApplicationType == HostApplicationType.OpcServer)
                 return;
 
             // The grammar is prepared on a background thread so that the first read of Grammar

@@ -114,7 +114,7 @@ namespace Melrevio.CZGLib.CZG2.OperationalControlSettings
         {
             var curItemNameList = Outputs.Select(x => x.Name);
             // Picks a numbered name not yet used by this key's outputs.
-            var name = Common.Common.FindVacantNumeredName(Properties.Resources.VirtualKeyOcsItem_OutputName, curItemNameList);
+            var name = Melrevio.Common.Common.FindVacantNumeredName(Properties.Resources.VirtualKeyOcsItem_OutputName, curItemNameList);
             var newItem = new CzgStringItem() { Name = name };
             Outputs.Add(newItem);
             Owner?.Owner?.OperationalControlSettings.OnParametersChanged();

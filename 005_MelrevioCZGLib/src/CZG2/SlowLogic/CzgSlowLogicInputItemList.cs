@@ -66,7 +66,7 @@ namespace Melrevio.CZGLib.CZG2.SlowLogic
 
         private void OnConfigSaved(object sender, EventArgs e)
         {
-            if (Common.Common.IsInGenerator)
+            if (Melrevio.Common.Common.IsInGenerator)
             {
                 // ToList takes a snapshot first, because Remove changes the collection being
                 // enumerated.

@@ -881,15 +881,15 @@ namespace Melrevio.CZGLib.CZG2.TWFL
                     RegisterChildEntities(
                         parameters.HFOscillography = new WaveFaultLocationModel(
                             this,
-                            Common.Common.ParseStringToDouble(hfOscGeneral?.SelectSingleNode("PrereadTime")
+                            Melrevio.Common.Common.ParseStringToDouble(hfOscGeneral?.SelectSingleNode("PrereadTime")
                                 ?.InnerText),
-                            Common.Common.ParseStringToDouble(hfOscGeneral?.SelectSingleNode("AccidentTime")?.InnerText),
-                            Common.Common.ParseStringToDouble(hfOscGeneral?.SelectSingleNode("ReadTime")?.InnerText),
+                            Melrevio.Common.Common.ParseStringToDouble(hfOscGeneral?.SelectSingleNode("AccidentTime")?.InnerText),
+                            Melrevio.Common.Common.ParseStringToDouble(hfOscGeneral?.SelectSingleNode("ReadTime")?.InnerText),
                             int.Parse(
                                 hfOscGeneral?.SelectSingleNode("QuantityOsc")?.InnerText ?? string.Empty,
                                 CultureInfo.InvariantCulture),
-                            Common.Common.ParseStringToDouble(pilot?.SelectSingleNode("TimePRF")?.InnerText),
-                            Common.Common.ParseStringToDouble(pilot?.SelectSingleNode("TimeF")?.InnerText)),
+                            Melrevio.Common.Common.ParseStringToDouble(pilot?.SelectSingleNode("TimePRF")?.InnerText),
+                            Melrevio.Common.Common.ParseStringToDouble(pilot?.SelectSingleNode("TimeF")?.InnerText)),
                         parameters.NetWorkInterfaces = new CzgChildObjectList<NetWorkInterface>(this));
                 }
 

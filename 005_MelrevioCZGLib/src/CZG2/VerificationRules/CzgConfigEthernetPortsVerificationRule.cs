@@ -248,7 +248,7 @@ namespace Melrevio.CZGLib.CZG2.VerificationRules
 
         private CzgConfigVerificationErrorResolver EnabledInterfacesProblemResolver()
         {
-            return new DelegateCzgConfigVerificationErrorResolver(conf =>
+            return new DelegateCzgConfigVerificationErrorResolver((CzgConfig2 conf) =>
             {
                 // Prefers the first interface that already has service and only turns it on. If
                 // none has service, it gives service to the first enabled interface.
@@ -264,7 +264,7 @@ namespace Melrevio.CZGLib.CZG2.VerificationRules
 
         private CzgConfigVerificationErrorResolver ServiceFunctionInterfaceProblemResolver()
         {
-            return new DelegateCzgConfigVerificationErrorResolver(conf =>
+            return new DelegateCzgConfigVerificationErrorResolver((CzgConfig2 conf) =>
             {
                 var interfaces = conf.InterfaceList.EnabledInterfaces;
 
@@ -282,7 +282,7 @@ namespace Melrevio.CZGLib.CZG2.VerificationRules
 
         private CzgConfigVerificationErrorResolver ServiceEnabledInterfacesProblemResolver()
         {
-            return new DelegateCzgConfigVerificationErrorResolver(conf =>
+            return new DelegateCzgConfigVerificationErrorResolver((CzgConfig2 conf) =>
             {
                 var interfaces = conf.InterfaceList.EnabledInterfaces.Where(x => x.ServiceEnable);
                 interfaces.Each(inter => inter.TurnEnable = true);

@@ -214,7 +214,7 @@ namespace Melrevio.CZGLib.CZG2.VerificationRules
             // The resolver holds the element itself, so applying it changes that element directly.
             // The conf argument is not used.
             return new DelegateCzgConfigVerificationErrorResolver(
-                conf =>
+                (CzgConfig2 conf) =>
                 {
                     if (AdjustmentMax)
                         logicElement.MaxSettingValue = logicElement.MaxSettingValueDefault;

@@ -20,7 +20,7 @@ namespace Melrevio.CZGLib.CZG2.VerificationRules
         /// </summary>
         private static CzgConfigVerificationErrorResolver ExecutionPeriodProblemResolver(CzgProtect2 protect)
         {
-            return new DelegateCzgConfigVerificationErrorResolver(conf => protect.Samples.InitializeDefaultSamples(), Resources.CzgProtect_CorrectionParametersProtectionSamples);
+            return new DelegateCzgConfigVerificationErrorResolver((CzgConfig2 conf) => protect.Samples.InitializeDefaultSamples(), Resources.CzgProtect_CorrectionParametersProtectionSamples);
         }
     }
 }

@@ -67,7 +67,7 @@ namespace Melrevio.CZGLib.CZG2.MnemoScheme.Elements
 
         public LinkElement()
         {
-            DestinationPage_Param = CreateCzgParameter(DefaultValue: 1);
+            DestinationPage_Param = CreateCzgParameter(defaultValue: 1);
 
             // Goes through the Text override, so the element is measured and sized at
             // construction.

@@ -47,8 +47,8 @@ namespace Melrevio.CZGLib.CZG2.MnemoScheme.Elements
         /// </summary>
         protected ResizeableSchemeElement()
         {
-            Width_Param = CreateCzgParameter(DefaultValue: 10);
-            Height_Param = CreateCzgParameter(DefaultValue: 10);
+            Width_Param = CreateCzgParameter(defaultValue: 10);
+            Height_Param = CreateCzgParameter(defaultValue: 10);
         }
 
         /// <summary>

@@ -94,8 +94,8 @@ namespace Melrevio.CZGLib.CZG2.MnemoScheme.Elements
 
             _originalImage = image;
             // The parameters default to the image size, as floats.
-            PreciseWidthParam = CreateCzgParameter(DefaultValue: (float) image.Width);
-            PreciseHeightParam = CreateCzgParameter(DefaultValue: (float) image.Height);
+            PreciseWidthParam = CreateCzgParameter(defaultValue: (float) image.Width);
+            PreciseHeightParam = CreateCzgParameter(defaultValue: (float) image.Height);
             // Also set explicitly, so the current value equals the image size.
             PreciseWidth = image.Width;
             PreciseHeight = image.Height;

@@ -38,7 +38,7 @@ namespace Melrevio.CZGLib.CZG2.MnemoScheme.ElementImages.Figures
         /// <summary>
         /// Конструктор элемента графики, набор связанных точек - многоугольник
         /// </summary>
-        public PolyLine(Point[] points)
+        public PolyLine(params Point[] points)
         {
             Points = points ?? new Point[0];
         }
