@@ -7,6 +7,7 @@ using System.Xml;
 using ClosedXML.Excel;
 using Melrevio.CzgServices.DocxGenerator;
 using Melrevio.CzgServices.Reports;
+using Melrevio.CzgServices.Reports_v6;
 using Xunit;
 using Excel = Microsoft.Office.Interop.Excel;
 
@@ -106,6 +107,36 @@ namespace Melrevio.Tests
                 Assert.Equal("Группа 1 2", doc.MainDocumentPart.Document.Body.InnerText);
             using (var zip = ZipFile.OpenRead(path))
                 Assert.Equal(new[] { "[Content_Types].xml", "_rels/.rels", "word/document.xml" }, zip.Entries.Select(e => e.FullName).ToArray());
+        }
+            [Fact]
+        public void DocxTableSplitsWideDataIntoTablesThatAWordReaderReads()
+        {
+            var path = Path.Combine(dir, "blank.docx");
+            var doc = Novacode.DocX.Create(path);
+            // Five data columns, one frozen, at most three columns a table: two tables, each
+            // repeating the frozen column.
+            var data = new List<IList<string>>
+            {
+                new List<string> { "Уставка", "A", "B", "C", "D" },
+                new List<string> { "Ток", "1", "2", "3", "4" },
+            };
+            var tables = DocxTable.WriteDataToTable(doc, data, 1, 3);
+            Assert.Equal(2, tables.Count);
+            foreach (var table in tables)
+            {
+                table.SetLineBorder();
+                doc.InsertTable(table);
+            }
+            doc.Save();
+
+            using (var word = DocumentFormat.OpenXml.Packaging.WordprocessingDocument.Open(path, false))
+            {
+                var read = word.MainDocumentPart.Document.Body.Elements<DocumentFormat.OpenXml.Wordprocessing.Table>()
+                    .Select(t => t.Elements<DocumentFormat.OpenXml.Wordprocessing.TableRow>().Select(r => string.Join("|", r.Elements<DocumentFormat.OpenXml.Wordprocessing.TableCell>().Select(c => c.InnerText))).ToArray())
+                    .ToArray();
+                Assert.Equal(new[] { "Уставка|A|B", "Ток|1|2" }, read[0]);
+                Assert.Equal(new[] { "Уставка|C|D", "Ток|3|4" }, read[1]);
+            }
         }
     }
 }

@@ -4,7 +4,6 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
-using Sybenor.Mementos.Utilities;
 using Syrotec.AltFXtension;
 using Melrevio.CzgServices.Utils;
 using Melrevio.CZGLib.CZG;

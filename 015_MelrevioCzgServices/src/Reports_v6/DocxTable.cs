@@ -200,7 +200,7 @@ namespace Melrevio.CzgServices.Reports_v6
             XElement n2 = n.Element(XName.Get("textDirection", w.NamespaceName));
 
             // если нет нужного XML-узла, то добавляем его
-            if (n2 == null && direction != TableTextDirection.None)
+            if (n2 == null && direction != TableTextDirection.none)
             {
                 // The node is only created for a real direction, so None never adds an element
                 // just to remove it.
@@ -210,11 +210,11 @@ namespace Melrevio.CzgServices.Reports_v6
 
             switch (direction)
             {
-                case TableTextDirection.None:
+                case TableTextDirection.none:
                     if (n2 != null) n2.Remove();
                     break;
-                case TableTextDirection.BtLr:
-                case TableTextDirection.LrTb:
+                case TableTextDirection.btLr:
+                case TableTextDirection.tbRl:
                     if(n2 != null) n2.SetAttributeValue(XName.Get("val", w.NamespaceName), direction.ToString());
                     break;
             }
