@@ -1,3 +1,4 @@
+using Melrevio.CzgServices.CZGImport;
 namespace Melrevio.CzgServices
 {
     /// <summary>

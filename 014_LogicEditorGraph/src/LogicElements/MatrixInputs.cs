@@ -1,10 +1,9 @@
 using System;
-using System.Collections.Generic.Extensions;
 using System.Drawing;
 using System.Linq;
 using System.Xml;
 using System.Xml.Linq;
-using System.Xml.Linq.Extensions;
+using static System.Xml.Linq.Extensions;
 using Melrevio.CZGLib;
 
 namespace LogicEditor.Graph.LogicElements
