@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using DockSample;
 using Melrevio.Common;
 using Melrevio.UUtils;
 using LogicEditor.Graph.LogicElements;

@@ -1,13 +1,9 @@
-using ARMSparkTranslatorDialog;
 using Crad.Windows.Forms;
 using Crad.Windows.Forms.Actions;
 using Melrevio.Common;
 using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG.Version;
 using LogicEditor.Graph;
-using LibDeviceSetting;
-using LibTT;
-using LibVariable;
 using LogicEditor.Graph.LogicElements;
 using Syrotec.AltFXtension;
 using System;
