@@ -1,0 +1,270 @@
+// Stand-in for Telerik UI for WPF (not served here): the Rad* controls as subclasses of the WPF controls.
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Media;
+
+namespace Telerik.Windows.Controls
+{
+    public class RadButton : Button { }
+
+    public class RadToggleButton : ToggleButton { }
+
+    public class RadDropDownButton : Button
+    {
+        public static readonly DependencyProperty DropDownContentProperty =
+            DependencyProperty.Register(nameof(DropDownContent), typeof(object), typeof(RadDropDownButton));
+        public static readonly DependencyProperty IsOpenProperty =
+            DependencyProperty.Register(nameof(IsOpen), typeof(bool), typeof(RadDropDownButton));
+
+        public object DropDownContent { get => GetValue(DropDownContentProperty); set => SetValue(DropDownContentProperty, value); }
+        public bool IsOpen { get => (bool)GetValue(IsOpenProperty); set => SetValue(IsOpenProperty, value); }
+    }
+
+    public class RadMenu : Menu { }
+
+    public class RadMenuItem : MenuItem { }
+
+    public class RadContextMenu : ContextMenu
+    {
+        public static readonly DependencyProperty ContextMenuProperty =
+            DependencyProperty.RegisterAttached("ContextMenu", typeof(RadContextMenu), typeof(RadContextMenu));
+
+        public static RadContextMenu GetContextMenu(DependencyObject element) => (RadContextMenu)element.GetValue(ContextMenuProperty);
+
+        public static void SetContextMenu(DependencyObject element, RadContextMenu value) => element.SetValue(ContextMenuProperty, value);
+
+        public event RadRoutedEventHandler ItemClick;
+
+        public new event RadRoutedEventHandler Opened;
+
+        public UIElement GetClickedElement<T>() where T : UIElement => PlacementTarget as T;
+    }
+
+    public class RadComboBox : ComboBox { }
+
+    public class RadListBox : ListBox { }
+
+    public class RadListBoxItem : ListBoxItem { }
+
+    public class RadTabControl : TabControl { }
+
+    public class RadTabItem : TabItem { }
+
+    public class RadTreeView : TreeView
+    {
+        public static new readonly DependencyProperty SelectedItemProperty =
+            DependencyProperty.Register(nameof(SelectedItem), typeof(object), typeof(RadTreeView),
+                new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+        public static readonly DependencyProperty IsEditableProperty =
+            DependencyProperty.Register(nameof(IsEditable), typeof(bool), typeof(RadTreeView));
+
+        public new object SelectedItem { get => GetValue(SelectedItemProperty); set => SetValue(SelectedItemProperty, value); }
+        public bool IsEditable { get => (bool)GetValue(IsEditableProperty); set => SetValue(IsEditableProperty, value); }
+
+        public event RadRoutedEventHandler ItemClick;
+
+        protected override void OnSelectedItemChanged(RoutedPropertyChangedEventArgs<object> e)
+        {
+            base.OnSelectedItemChanged(e);
+            SelectedItem = e.NewValue;
+        }
+    }
+
+    public class RadTreeViewItem : TreeViewItem { }
+
+    public class RadProgressBar : ProgressBar { }
+
+    public class RadNumericUpDown : RangeBase { }
+
+    public class RadWatermarkTextBox : TextBox
+    {
+        public object WatermarkContent { get; set; }
+    }
+
+    public class RadPasswordBox : Control
+    {
+        public static readonly DependencyProperty PasswordProperty =
+            DependencyProperty.Register(nameof(Password), typeof(string), typeof(RadPasswordBox));
+
+        public string Password { get => (string)GetValue(PasswordProperty); set => SetValue(PasswordProperty, value); }
+    }
+
+    public class RadDateTimePicker : Control
+    {
+        public static readonly DependencyProperty SelectedValueProperty =
+            DependencyProperty.Register(nameof(SelectedValue), typeof(DateTime?), typeof(RadDateTimePicker),
+                new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+
+        public DateTime? SelectedValue { get => (DateTime?)GetValue(SelectedValueProperty); set => SetValue(SelectedValueProperty, value); }
+    }
+
+    public class RadColorPicker : Control
+    {
+        public static readonly DependencyProperty SelectedColorProperty =
+            DependencyProperty.Register(nameof(SelectedColor), typeof(Color), typeof(RadColorPicker));
+
+        public Color SelectedColor { get => (Color)GetValue(SelectedColorProperty); set => SetValue(SelectedColorProperty, value); }
+
+        public event EventHandler Click;
+
+        public event EventHandler SelectedColorChanged;
+    }
+
+    public class Label : System.Windows.Controls.Label { }
+
+    public class GroupBox : System.Windows.Controls.GroupBox { }
+
+    public class RadWindow : Window
+    {
+        public static void Alert(DialogParameters p) => Show(p, MessageBoxButton.OK);
+
+        public static void Confirm(DialogParameters p) => Show(p, MessageBoxButton.OKCancel);
+
+        private static void Show(DialogParameters p, MessageBoxButton buttons)
+        {
+            string text = p.Content is TextBlock tb ? tb.Text : p.Content is ContentControl cc ? cc.Content?.ToString() : p.Content?.ToString();
+            var r = p.Owner != null ? MessageBox.Show(p.Owner, text, p.Header?.ToString(), buttons) : MessageBox.Show(text, p.Header?.ToString(), buttons);
+            p.Closed?.Invoke(null, new WindowClosedEventArgs { DialogResult = r == MessageBoxResult.OK });
+        }
+    }
+
+    public class RadSlider : Slider { }
+
+    public class RadExpander : Expander { }
+
+    public class RadBusyIndicator : ContentControl
+    {
+        public static readonly DependencyProperty IsBusyProperty =
+            DependencyProperty.Register(nameof(IsBusy), typeof(bool), typeof(RadBusyIndicator));
+
+        public bool IsBusy { get => (bool)GetValue(IsBusyProperty); set => SetValue(IsBusyProperty, value); }
+    }
+
+    // ribbon
+    public class RadRibbonView : ItemsControl
+    {
+        public static readonly DependencyProperty BackstageProperty =
+            DependencyProperty.Register(nameof(Backstage), typeof(RadRibbonBackstage), typeof(RadRibbonView));
+
+        public RadRibbonBackstage Backstage { get => (RadRibbonBackstage)GetValue(BackstageProperty); set => SetValue(BackstageProperty, value); }
+
+        public System.Collections.ObjectModel.Collection<RadRibbonContextualGroup> ContextualGroups { get; } =
+            new System.Collections.ObjectModel.Collection<RadRibbonContextualGroup>();
+
+        public bool IsApplicationMenuOpen { get; set; }
+
+        public bool IsBackstageOpen { get; set; }
+
+        public event RadRoutedEventHandler ApplicationMenuOpenStateChanged;
+    }
+
+    public class RadRibbonTab : HeaderedItemsControl
+    {
+        public string ContextualGroupName { get; set; }
+    }
+
+    public class RadRibbonGroup : HeaderedItemsControl { }
+
+    public class RadRibbonButton : Button
+    {
+        public string Text { get => Content as string; set => Content = value; }
+    }
+
+    public class RadRibbonToggleButton : ToggleButton
+    {
+        public string Text { get => Content as string; set => Content = value; }
+    }
+
+    public class RadRibbonDropDownButton : RadDropDownButton
+    {
+        public string Text { get => Content as string; set => Content = value; }
+    }
+
+    public class RadRibbonBackstage : ItemsControl { }
+
+    public class RadRibbonBackstageItem : HeaderedContentControl
+    {
+        public bool IsSelectable { get; set; }
+
+        public event RadRoutedEventHandler Click;
+    }
+
+    public class RadRibbonContextualGroup : ContentControl
+    {
+        public string GroupName { get; set; }
+        public object Header { get; set; }
+        public bool IsActive { get; set; }
+    }
+
+    // docking
+    public class RadDocking : ItemsControl
+    {
+        public static readonly DependencyProperty DocumentHostProperty =
+            DependencyProperty.Register(nameof(DocumentHost), typeof(object), typeof(RadDocking));
+
+        public object DocumentHost { get => GetValue(DocumentHostProperty); set => SetValue(DocumentHostProperty, value); }
+    }
+
+    public class RadSplitContainer : ItemsControl
+    {
+        public Docking.DockState InitialPosition { get; set; }
+        public Orientation Orientation { get; set; }
+    }
+
+    public class RadPaneGroup : TabControl { }
+
+    public class RadPane : TabItem { }
+
+    // property grid
+    public class RadPropertyGrid : Control
+    {
+        public static readonly DependencyProperty ItemProperty =
+            DependencyProperty.Register(nameof(Item), typeof(object), typeof(RadPropertyGrid));
+
+        public object Item { get => GetValue(ItemProperty); set => SetValue(ItemProperty, value); }
+        public bool AutoGeneratePropertyDefinitions { get; set; }
+        public Data.PropertyGrid.PropertyDefinitionCollection PropertyDefinitions { get; } = new Data.PropertyGrid.PropertyDefinitionCollection();
+    }
+
+    public class RadDataPager : Control
+    {
+        public static readonly DependencyProperty SourceProperty =
+            DependencyProperty.Register(nameof(Source), typeof(System.Collections.IEnumerable), typeof(RadDataPager));
+
+        public System.Collections.IEnumerable Source { get => (System.Collections.IEnumerable)GetValue(SourceProperty); set => SetValue(SourceProperty, value); }
+        public int PageSize { get; set; }
+        public PagerDisplayModes DisplayMode { get; set; }
+    }
+}
+
+namespace Telerik.Windows.Controls.Docking
+{
+    public enum DockState { DockedLeft, DockedBottom, DockedRight, DockedTop, FloatingDockable, FloatingOnly }
+}
+
+namespace Telerik.Windows.Controls
+{
+    [Flags]
+    public enum PagerDisplayModes { None = 0, First = 1, Last = 2, Previous = 4, Next = 8, Numeric = 16, Text = 32, All = 63,
+        FirstLastPreviousNext = 15, FirstLastPreviousNextNumeric = 31, FirstPreviousNext = 13, FirstPreviousNextNumeric = 29,
+        PreviousNext = 12, PreviousNextNumeric = 28 }
+}
+
+namespace Telerik.Windows.Controls.Data.PropertyGrid
+{
+    public class PropertyDefinition : DependencyObject
+    {
+        public object DisplayName { get; set; }
+        public string Description { get; set; }
+        public string GroupName { get; set; }
+        public bool IsReadOnly { get; set; }
+        public int? OrderIndex { get; set; }
+        public System.Windows.Data.Binding Binding { get; set; }
+        public DataTemplate EditorTemplate { get; set; }
+        public Visibility Visibility { get; set; }
+    }
+
+    public class PropertyDefinitionCollection : System.Collections.ObjectModel.ObservableCollection<PropertyDefinition> { }
+}

@@ -1,0 +1,351 @@
+// Stand-in for Telerik UI for WPF (not served here): RadGridView and its columns, cells and events.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
+using System.Windows.Input;
+using Telerik.Windows.Controls.GridView;
+
+namespace Telerik.Windows.Controls
+{
+    public class RadGridView : GridViewDataControl { }
+
+    public abstract class GridViewColumn : FrameworkContentElement
+    {
+        public object Header { get; set; }
+        public string UniqueName { get; set; }
+        public string ColumnGroupName { get; set; }
+        public GridViewLength Width { get; set; }
+        public double MinWidth { get; set; }
+        public double ActualWidth { get; set; }
+        public bool IsReadOnly { get; set; }
+        public Binding IsReadOnlyBinding { get; set; }
+        public bool IsResizable { get; set; } = true;
+        public bool IsSortable { get; set; } = true;
+        public bool IsFilterable { get; set; } = true;
+        public bool IsGroupable { get; set; } = true;
+        public bool IsVisible { get; set; } = true;
+        public int DisplayIndex { get; set; }
+        public TextTrimming TextTrimming { get; set; }
+        public DataTemplate CellTemplate { get; set; }
+        public DataTemplate CellEditTemplate { get; set; }
+        public DataTemplateSelector CellTemplateSelector { get; set; }
+        public Style CellStyle { get; set; }
+        public Style HeaderCellStyle { get; set; }
+        public GridViewDataControl DataControl { get; internal set; }
+        public Telerik.Windows.Data.SortingState SortingState { get; set; }
+
+        public event EventHandler<ColumnSortingStateChangedEventArgs> SortingStateChanged;
+    }
+
+    public class ColumnSortingStateChangedEventArgs : EventArgs
+    {
+        public Telerik.Windows.Data.SortingState NewSortingState { get; set; }
+    }
+
+    public abstract class GridViewBoundColumnBase : GridViewColumn
+    {
+        public Binding DataMemberBinding { get; set; }
+        public string DataFormatString { get; set; }
+    }
+
+    public class GridViewDataColumn : GridViewBoundColumnBase
+    {
+        public Type DataType { get; set; }
+    }
+
+    public class GridViewCheckBoxColumn : GridViewBoundColumnBase { }
+
+    public class GridViewComboBoxColumn : GridViewBoundColumnBase
+    {
+        public Binding ItemsSourceBinding { get; set; }
+        public IEnumerable ItemsSource { get; set; }
+        public string DisplayMemberPath { get; set; }
+        public string SelectedValueMemberPath { get; set; }
+    }
+
+    public class GridViewColumnGroup : FrameworkContentElement
+    {
+        public object Header { get; set; }
+    }
+
+    [System.ComponentModel.TypeConverter(typeof(GridViewLengthConverter))]
+    public struct GridViewLength
+    {
+        public GridViewLength(double value) { Value = value; }
+        public double Value { get; }
+        public static implicit operator GridViewLength(double value) => new GridViewLength(value);
+    }
+
+    public class GridViewLengthConverter : System.ComponentModel.TypeConverter
+    {
+        public override bool CanConvertFrom(System.ComponentModel.ITypeDescriptorContext c, Type t) => t == typeof(string) || base.CanConvertFrom(c, t);
+
+        public override object ConvertFrom(System.ComponentModel.ITypeDescriptorContext c, System.Globalization.CultureInfo culture, object value)
+            => value is string s && double.TryParse(s, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var d)
+                ? new GridViewLength(d) : new GridViewLength(double.NaN);
+    }
+
+    public class GridViewColumnCollection : ObservableCollection<GridViewColumn> { }
+
+    public class GridViewCellInfo
+    {
+        public GridViewCellInfo(object item, GridViewColumn column) { Item = item; Column = column; }
+        public object Item { get; }
+        public GridViewColumn Column { get; }
+    }
+
+    public static class RadGridViewCommands
+    {
+        public static RoutedUICommand Copy { get; } = new RoutedUICommand("Copy", "Copy", typeof(RadGridViewCommands));
+        public static RoutedUICommand Paste { get; } = new RoutedUICommand("Paste", "Paste", typeof(RadGridViewCommands));
+        public static RoutedUICommand Delete { get; } = new RoutedUICommand("Delete", "Delete", typeof(RadGridViewCommands));
+        public static RoutedUICommand BeginEdit { get; } = new RoutedUICommand("BeginEdit", "BeginEdit", typeof(RadGridViewCommands));
+        public static RoutedUICommand CommitEdit { get; } = new RoutedUICommand("CommitEdit", "CommitEdit", typeof(RadGridViewCommands));
+    }
+
+    public class GridViewSelectedCellsChangedEventArgs : EventArgs
+    {
+        public IList<GridViewCellInfo> AddedCells { get; set; } = new List<GridViewCellInfo>();
+        public IList<GridViewCellInfo> RemovedCells { get; set; } = new List<GridViewCellInfo>();
+    }
+
+    public class GridViewSortedEventArgs : EventArgs
+    {
+        public GridViewColumn Column { get; set; }
+    }
+
+    public class GridViewCellValidatingEventArgs : EventArgs
+    {
+        public GridViewCell Cell { get; set; }
+        public object NewValue { get; set; }
+        public object OldValue { get; set; }
+        public bool IsValid { get; set; } = true;
+        public object ErrorMessage { get; set; }
+        public object Row { get; set; }
+    }
+
+    public class GridViewCellEditEndedEventArgs : EventArgs
+    {
+        public GridViewCell Cell { get; set; }
+        public object NewData { get; set; }
+        public object OldData { get; set; }
+        public GridViewEditAction EditAction { get; set; }
+        public FrameworkElement EditingElement { get; set; }
+    }
+
+    public enum GridViewEditAction { Cancel, Commit }
+
+    public class GridViewBeginningEditRoutedEventArgs : RadRoutedEventArgs
+    {
+        public GridViewCell Cell { get; set; }
+        public GridViewRow Row { get; set; }
+        public bool? Cancel { get; set; }
+    }
+
+    public class GridViewPreparingCellForEditEventArgs : EventArgs
+    {
+        public GridViewColumn Column { get; set; }
+        public FrameworkElement EditingElement { get; set; }
+        public object Row { get; set; }
+        public RoutedEventArgs EditingEventArgs { get; set; }
+    }
+
+    public class GridViewCellClipboardEventArgs : EventArgs
+    {
+        public GridViewCellInfo Cell { get; set; }
+        public object Value { get; set; }
+        public bool Cancel { get; set; }
+    }
+
+    public class GridViewElementExportingToDocumentEventArgs : EventArgs
+    {
+        public ExportElement Element { get; set; }
+        public object DataContext { get; set; }
+        public object Value { get; set; }
+        public bool Cancel { get; set; }
+    }
+
+    public enum ExportElement { Table, HeaderRow, HeaderCell, Row, Cell, FooterRow, FooterCell, GroupHeaderRow, GroupHeaderCell, GroupFooterRow, GroupFooterCell, CommonColumnHeaderCell, CommonColumnHeaderRow }
+
+    public class GridViewExportOptions
+    {
+        public ExportFormat Format { get; set; }
+        public bool ShowColumnHeaders { get; set; } = true;
+        public bool ShowColumnFooters { get; set; }
+        public bool ShowGroupFooters { get; set; }
+        public System.Text.Encoding Encoding { get; set; } = System.Text.Encoding.UTF8;
+        public IEnumerable Items { get; set; }
+    }
+
+    public class GridViewDocumentExportOptions
+    {
+        public bool ShowColumnHeaders { get; set; } = true;
+        public bool ShowColumnFooters { get; set; }
+        public bool ShowGroupFooters { get; set; }
+        public bool ShowColumnGroups { get; set; }
+        public bool ExportDefaultStyles { get; set; }
+        public bool AutoFitColumnsWidth { get; set; }
+        public IEnumerable Items { get; set; }
+    }
+
+    public enum ExportFormat { Csv, ExcelML, Html, Text }
+
+    public class SelectionChangeEventArgs : RadRoutedEventArgs
+    {
+        public IList<object> AddedItems { get; set; } = new List<object>();
+        public IList<object> RemovedItems { get; set; } = new List<object>();
+    }
+
+    public class RadSelectionChangedEventArgs : SelectionChangedEventArgs
+    {
+        public RadSelectionChangedEventArgs(RoutedEvent id, IList removedItems, IList addedItems) : base(id, removedItems, addedItems) { }
+    }
+
+    public class RadRoutedPropertyChangedEventArgs<T> : RoutedPropertyChangedEventArgs<T>
+    {
+        public RadRoutedPropertyChangedEventArgs(T oldValue, T newValue) : base(oldValue, newValue) { }
+    }
+}
+
+namespace Telerik.Windows.Controls.GridView
+{
+    public enum GridViewSelectionUnit { FullRow, Cell, Mixed }
+
+    [Flags]
+    public enum GridViewEditTriggers { None = 0, CellClick = 1, CurrentCellClick = 2, F2 = 4, TextInput = 8, Default = 14, CheckBoxSingleClick = 16, Custom = 32 }
+
+    [Flags]
+    public enum GridViewClipboardPasteMode { None = 0, Cells = 1, InsertNewRows = 2, SkipHiddenColumns = 4, OverwriteWithEmptyValues = 8, AllowPasteToReadOnlyCell = 16, ValueForClipboardOnly = 32, Default = 21 }
+
+    [Flags]
+    public enum GridViewClipboardCopyMode { None = 0, Cells = 1, Header = 2, Footer = 4, SkipHiddenColumns = 8, Default = 11 }
+
+    public class GridViewDataControl : Control
+    {
+        public static readonly DependencyProperty ItemsSourceProperty =
+            DependencyProperty.Register(nameof(ItemsSource), typeof(IEnumerable), typeof(GridViewDataControl));
+        public static readonly DependencyProperty SelectedItemProperty =
+            DependencyProperty.Register(nameof(SelectedItem), typeof(object), typeof(GridViewDataControl),
+                new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+        public static readonly DependencyProperty IsReadOnlyProperty =
+            DependencyProperty.Register(nameof(IsReadOnly), typeof(bool), typeof(GridViewDataControl));
+        public static readonly DependencyProperty RowStyleProperty =
+            DependencyProperty.Register(nameof(RowStyle), typeof(Style), typeof(GridViewDataControl));
+
+        public IEnumerable ItemsSource { get => (IEnumerable)GetValue(ItemsSourceProperty); set => SetValue(ItemsSourceProperty, value); }
+        public object SelectedItem { get => GetValue(SelectedItemProperty); set => SetValue(SelectedItemProperty, value); }
+        public bool IsReadOnly { get => (bool)GetValue(IsReadOnlyProperty); set => SetValue(IsReadOnlyProperty, value); }
+        public Style RowStyle { get => (Style)GetValue(RowStyleProperty); set => SetValue(RowStyleProperty, value); }
+
+        public ObservableCollection<object> SelectedItems { get; } = new ObservableCollection<object>();
+        public ObservableCollection<GridViewCellInfo> SelectedCells { get; } = new ObservableCollection<GridViewCellInfo>();
+        public GridViewCellInfo CurrentCellInfo { get; set; }
+        public GridViewCell CurrentCell { get; set; }
+        public object CurrentItem { get; set; }
+        public IList Items => ItemsSource as IList ?? new ArrayList();
+        public GridViewColumnCollection Columns { get; } = new GridViewColumnCollection();
+        public ObservableCollection<GridViewColumnGroup> ColumnGroups { get; } = new ObservableCollection<GridViewColumnGroup>();
+        public bool AutoGenerateColumns { get; set; } = true;
+        public bool AutoExpandGroups { get; set; }
+        public bool CanUserDeleteRows { get; set; }
+        public bool CanUserFreezeColumns { get; set; }
+        public bool CanUserInsertRows { get; set; }
+        public bool CanUserSortColumns { get; set; } = true;
+        public GridViewLength ColumnWidth { get; set; }
+        public Telerik.Windows.Data.FilteringMode FilteringMode { get; set; }
+        public Visibility RowIndicatorVisibility { get; set; }
+        public SelectionMode SelectionMode { get; set; }
+        public GridViewSelectionUnit SelectionUnit { get; set; }
+        public GridViewEditTriggers EditTriggers { get; set; }
+        public GridViewClipboardPasteMode ClipboardPasteMode { get; set; }
+        public GridViewClipboardCopyMode ClipboardCopyMode { get; set; }
+        public bool ShowColumnFooters { get; set; }
+        public bool ShowColumnHeaders { get; set; } = true;
+        public bool ShowColumnWhenGrouped { get; set; }
+        public bool ShowGroupFooters { get; set; }
+        public bool ShowGroupPanel { get; set; }
+        public int FrozenColumnCount { get; set; }
+
+        public event EventHandler<SelectionChangeEventArgs> SelectionChanged;
+        public event EventHandler<GridViewBeginningEditRoutedEventArgs> BeginningEdit;
+        public event EventHandler<GridViewCellValidatingEventArgs> CellValidating;
+        public event EventHandler<GridViewCellEditEndedEventArgs> CellEditEnded;
+        public event EventHandler<GridViewCellClipboardEventArgs> CopyingCellClipboardContent;
+        public event EventHandler<GridViewCellClipboardEventArgs> PastingCellClipboardContent;
+        public event EventHandler<GridViewElementExportingToDocumentEventArgs> ElementExportingToDocument;
+        public event EventHandler<GridViewPreparingCellForEditEventArgs> PreparedCellForEdit;
+        public event EventHandler<GridViewPreparingCellForEditEventArgs> PreparingCellForEdit;
+        public event EventHandler<GridViewSelectedCellsChangedEventArgs> SelectedCellsChanged;
+        public event EventHandler<GridViewSortedEventArgs> Sorted;
+
+        public bool BeginEdit() => !IsReadOnly;
+        public bool CommitEdit() => true;
+        public bool CancelEdit() => true;
+        public void Rebind() => GetBindingExpression(ItemsSourceProperty)?.UpdateTarget();
+        public void ScrollIntoView(object item) { }
+        public void SelectAll() { SelectedItems.Clear(); foreach (var i in Items) SelectedItems.Add(i); }
+        public void UnselectAll() => SelectedItems.Clear();
+        public void Export(System.IO.Stream stream, GridViewExportOptions options) => ExportText(stream, options.Format == ExportFormat.Csv ? "," : "\t", options.ShowColumnHeaders);
+
+        public void ExportToXlsx(System.IO.Stream stream, GridViewDocumentExportOptions options) => ExportText(stream, "\t", options.ShowColumnHeaders);
+
+        private void ExportText(System.IO.Stream stream, string sep, bool headers)
+        {
+            var w = new System.IO.StreamWriter(stream, System.Text.Encoding.UTF8);
+            var cols = new List<GridViewBoundColumnBase>();
+            foreach (var c in Columns) if (c is GridViewBoundColumnBase b && c.IsVisible) cols.Add(b);
+            if (headers) w.WriteLine(string.Join(sep, cols.ConvertAll(c => Convert.ToString(c.Header))));
+            foreach (var item in Items)
+                w.WriteLine(string.Join(sep, cols.ConvertAll(c =>
+                    Convert.ToString(c.DataMemberBinding?.Path?.Path is string p && p.Length > 0 ? item?.GetType().GetProperty(p)?.GetValue(item) : item))));
+            w.Flush();
+        }
+    }
+
+    public class GridViewCellBase : ContentControl
+    {
+        public GridViewColumn Column { get; set; }
+        public GridViewDataControl ParentOfGrid => this.ParentOfType<GridViewDataControl>();
+    }
+
+    public class GridViewCell : GridViewCellBase
+    {
+        public object Value { get; set; }
+        public bool IsInEditMode { get; set; }
+        public bool IsCurrent { get; set; }
+        public bool IsSelected { get; set; }
+        public GridViewRow ParentRow => this.ParentOfType<GridViewRow>();
+        public GridViewDataControl DataControl => ParentOfGrid;
+        public object DataColumn => Column;
+        public void BeginEdit() => IsInEditMode = true;
+        public void CommitEdit() => IsInEditMode = false;
+        public void CancelEdit() => IsInEditMode = false;
+    }
+
+    public class GridViewHeaderCell : GridViewCellBase { }
+
+    public class GridViewRowItem : Control
+    {
+        public object Item => DataContext;
+    }
+
+    public class GridViewRow : GridViewRowItem
+    {
+        public bool IsSelected { get; set; }
+        public IEnumerable<GridViewCellBase> Cells => this.ChildrenOfType<GridViewCellBase>();
+        public GridViewDataControl GridViewDataControl => this.ParentOfType<GridViewDataControl>();
+    }
+
+    public class GridViewScrollViewer : ScrollViewer { }
+}
+
+namespace Telerik.Windows.Data
+{
+    public enum FilteringMode { Popup, FilterRow }
+
+    public enum SortingState { None, Ascending, Descending }
+}
