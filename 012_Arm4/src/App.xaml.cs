@@ -17,10 +17,7 @@ using HFTProtocols.Post;
 using HFTUIClasses;
 using NLog;
 using NLog.Config;
-using Telerik.Windows.Automation.Peers;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.Animation;
-using Telerik.Windows.Input.Touch;
 using Logging = Arm4.Model.Logging;
 
 namespace Arm4
@@ -116,7 +113,7 @@ namespace Arm4
         return;
       }
 
-      StartupUri = new Uri("View/Main/MainWindow.xaml", UriKind.Relative);
+      StartupUri = new Uri("View/MainWindow.xaml", UriKind.Relative);
       ThemeSybenor.ActivateFonts();
     }
   }

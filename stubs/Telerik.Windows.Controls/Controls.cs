@@ -22,7 +22,10 @@ namespace Telerik.Windows.Controls
         public bool IsOpen { get => (bool)GetValue(IsOpenProperty); set => SetValue(IsOpenProperty, value); }
     }
 
-    public class RadMenu : Menu { }
+    public class RadMenu : Menu
+    {
+        public Orientation Orientation { get; set; } = Orientation.Horizontal;
+    }
 
     public class RadMenuItem : MenuItem { }
 
@@ -34,6 +37,8 @@ namespace Telerik.Windows.Controls
         public static RadContextMenu GetContextMenu(DependencyObject element) => (RadContextMenu)element.GetValue(ContextMenuProperty);
 
         public static void SetContextMenu(DependencyObject element, RadContextMenu value) => element.SetValue(ContextMenuProperty, value);
+
+        public string EventName { get; set; }
 
         public event RadRoutedEventHandler ItemClick;
 

@@ -31,6 +31,7 @@ namespace Telerik.Windows.Controls
         public int DisplayIndex { get; set; }
         public TextTrimming TextTrimming { get; set; }
         public DataTemplate CellTemplate { get; set; }
+        public Telerik.Windows.Data.AggregateFunctionCollection AggregateFunctions { get; } = new Telerik.Windows.Data.AggregateFunctionCollection();
         public DataTemplate CellEditTemplate { get; set; }
         public DataTemplateSelector CellTemplateSelector { get; set; }
         public Style CellStyle { get; set; }
@@ -341,11 +342,4 @@ namespace Telerik.Windows.Controls.GridView
     }
 
     public class GridViewScrollViewer : ScrollViewer { }
-}
-
-namespace Telerik.Windows.Data
-{
-    public enum FilteringMode { Popup, FilterRow }
-
-    public enum SortingState { None, Ascending, Descending }
 }

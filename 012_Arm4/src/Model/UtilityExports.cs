@@ -5,8 +5,6 @@ using Telerik.Windows.Controls.GridView;
 using Melrevio.CZGLib;
 using Cfg.Properties;
 using System.Collections.Generic;
-using Telerik.Windows.Documents.Spreadsheet.FormatProviders.OpenXml.Xlsx;
-using Telerik.Windows.Documents.Spreadsheet.Model;
 using Arm4.View;
 
 namespace Arm4.Model

@@ -1,5 +1,4 @@
 using System;
-using Telerik.Windows.Controls.TabControl;
 using Arm4.Model;
 using System.Windows.Media;
 using Cfg;

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Telerik.Windows.Controls.DragDrop;
 using Melrevio.Base;
 using Arm4.Model;
 using Arm4.View.Protocol;

@@ -14,7 +14,6 @@ using Syrotec.AltFXtension;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
-using Telerik.Windows.Controls.Primitives;
 using Telerik.Windows.Data;
 using TextBox = System.Windows.Controls.TextBox;
 

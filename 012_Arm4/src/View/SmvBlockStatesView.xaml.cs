@@ -3,10 +3,8 @@ using System.Windows.Automation.Peers;
 using System.Windows.Controls;
 using Arm4.ViewModel;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.RibbonView;
 using Melrevio.CZGLib.CZG.Other;
 using Melrevio.CZGLib.CZG2.Matrix;
-using Telerik.Windows.Controls.Input;
 using Melrevio.CZGLib.CZG;
 using Arm4.Model;
 namespace Arm4.View

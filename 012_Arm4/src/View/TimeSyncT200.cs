@@ -20,7 +20,6 @@ using Melrevio.CZGLib.CZG2.Blocks.SV;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.CZGLib.LZG2.Blocks;
 using Melrevio.Switch;
-using Telerik.Windows.Controls.Navigation;
 
 // ReSharper disable PossibleNullReferenceException
 

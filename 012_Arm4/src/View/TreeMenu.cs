@@ -8,7 +8,6 @@ using Cfg.Model.ManualSettings;
 using SmartMonitorLibrary;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.TreeView;
 
 #nullable disable
 namespace Arm4.View

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using Arm4.Model;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.Input;
 using Telerik.Windows.Data;
 
 #pragma warning disable 1591

@@ -11,7 +11,6 @@ using Cfg.Properties;
 using Microsoft.Win32;
 using StatusWindow.Classes;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.Navigation;
 
 namespace HealthMonitor.View
 {

@@ -1,0 +1,16 @@
+namespace Arm4.View
+{
+    /// <summary>
+    /// A setting row shown with a check box in the value column (ValueColumn picks the cell template by it).
+    /// </summary>
+    public interface ICheckboxSetting
+    {
+    }
+
+    /// <summary>
+    /// A setting row shown with radio buttons in the value column.
+    /// </summary>
+    public interface IRadioButtonSetting
+    {
+    }
+}

@@ -1,0 +1,31 @@
+// Stand-in for Telerik.Windows.Data (not served here): filtering/sorting enums and aggregate functions.
+using System.Collections;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Windows.Markup;
+
+[assembly: XmlnsDefinition("http://schemas.telerik.com/2008/xaml/presentation", "Telerik.Windows.Data")]
+
+namespace Telerik.Windows.Data
+{
+    public enum FilteringMode { Popup, FilterRow }
+
+    public enum SortingState { None, Ascending, Descending }
+
+    public abstract class AggregateFunction
+    {
+        public string Caption { get; set; }
+        public string ResultFormatString { get; set; }
+
+        public abstract object Compute(IEnumerable values);
+
+        public string Format(IEnumerable values) => string.Format(ResultFormatString ?? "{0}", Compute(values));
+    }
+
+    public class MaxFunction : AggregateFunction
+    {
+        public override object Compute(IEnumerable values) => values.Cast<object>().Where(v => v != null).Max();
+    }
+
+    public class AggregateFunctionCollection : Collection<AggregateFunction> { }
+}
