@@ -1,0 +1,45 @@
+using System;
+using System.Reflection;
+using Arm4.Model;
+using Xunit;
+
+namespace Melrevio.Tests
+{
+    /// <summary>
+    /// 012 SmartMonitor: the model code that builds without WPF (ACL command parameters, terminal passwords).
+    /// </summary>
+    public class SmartMonitorTests
+    {
+        private static readonly Type TermPassword = typeof(IntCmdParam).Assembly.GetType("Arm4.Model.TermPassword");
+
+        private static string Call(string method, params object[] args)
+            => (string)TermPassword.GetMethod(method, BindingFlags.Public | BindingFlags.Static).Invoke(null, args);
+
+        [Fact]
+        public void AclCommandParametersAreSizePrefixedLittleEndian()
+        {
+            // user administration: each ACL argument goes out as its size in words, then its value
+            Assert.Equal(new byte[] { 2, 0, 0x04, 0x03, 0x02, 0x01 }, new IntCmdParam(0x01020304).GetBytes().ToArray());
+            Assert.Equal(new byte[] { 1, 0, 0x34, 0x12 }, new UshortCmdParam(0x1234).GetBytes().ToArray());
+        }
+
+        [Fact]
+        public void TerminalPasswordRoundTrip()
+        {
+            // login to a terminal: the password is padded to 16 chars, scrambled and sent as hex
+            string sent = Call("GeneratePassword", "Adm1n");
+            Assert.Equal(32, sent.Length);
+            Assert.Matches("^[0-9A-F]+$", sent);
+            Assert.NotEqual(Call("GeneratePassword", "Adm1m"), sent);
+            Assert.Equal("Adm1n", Call("GetPassword", sent));
+        }
+
+        [Fact]
+        public void GammaCryptRoundTripRepeatsTheKey()
+        {
+            string crypted = Call("GammaCrypt", "password-longer-than-key", "key");
+            Assert.NotEqual("password-longer-than-key", crypted);
+            Assert.Equal("password-longer-than-key", Call("GammaDecrypt", crypted, "key"));
+        }
+    }
+}
