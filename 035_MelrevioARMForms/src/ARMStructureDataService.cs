@@ -1,23 +1,17 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Melrevio.ARMLib.Terminals.MR901;
 using Melrevio.ARMLib.Terminals.TerminalE3;
-using Melrevio.ARMLib.Terminals.TerminalE3.LogicBlocksData;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.CANBus;
 using LogicEditor.Graph.LogicElements;
 using LogicEditor.LogicElements;
 using Melrevio.CZGForms;
 using LogicEditor;
-using Melrevio.ARMLib.Terminals.TerminalE3.WorkModes;
-using Melrevio.ARMLib.Terminals.TerminalE3.ExchangeModes;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.Chains;
-using Melrevio.ARMLib.Terminals.TerminalE3.SubModels;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.ARMLib.Terminals;
 
 namespace Melrevio.ARMForms

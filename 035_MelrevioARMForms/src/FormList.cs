@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Melrevio.ARMLib;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 
 namespace Melrevio.ARMForms
 {

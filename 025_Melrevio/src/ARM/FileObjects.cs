@@ -3,7 +3,7 @@ using System.IO;
 using System.Linq;
 using Melrevio.ARMLib.FileManager;
 using Melrevio.ARMLib.Terminals.TerminalE3;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using NLog;
 
 namespace Melrevio.ARM

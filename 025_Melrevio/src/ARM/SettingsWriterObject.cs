@@ -1,15 +1,14 @@
+using static Melrevio.Common.Common;
 using System;
 using System.Collections.Generic;
 using Melrevio.ARMLib.Debug;
-using Melrevio.ARMLib.Droider;
 using Melrevio.ARMLib.FileManager;
 using Melrevio.ARMLib.MemoryMap;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.ARMLib.Properties;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.LZG.Memory;
-using Melrevio.Common.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.UUtils;
 using System.Threading;
 using Melrevio.CZGLib.LZG2;

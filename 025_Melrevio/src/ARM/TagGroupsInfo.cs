@@ -1,7 +1,5 @@
 using System;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG2.Diod;
-using Melrevio.CZGLib.CZG2.Tags;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 
 // ReSharper disable once CheckNamespace

@@ -1,3 +1,4 @@
+using static Melrevio.Common.Common;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,8 +11,7 @@ using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.ARMLib.Properties;
 using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG.Version;
-using Melrevio.Common.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.UUtils;
 
 namespace Melrevio.ARM

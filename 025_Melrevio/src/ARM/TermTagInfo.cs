@@ -1,5 +1,5 @@
 using System;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 
 namespace Melrevio.ARM
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Melrevio.CZGLib.CZGConceptModel.Oscill;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.ARMLib.MemoryMap;
@@ -20,7 +19,6 @@ using Melrevio.ARM.Classes;
 using Melrevio.Common.Properties;
 using Melrevio.ARMLib.Properties;
 using Melrevio.ARMLib.Terminals.TerminalE3;
-using Melrevio.ARMLib.Terminals.TerminalADSPv2;
 
 namespace Melrevio.ARM
 {

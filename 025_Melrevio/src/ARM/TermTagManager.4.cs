@@ -1,10 +1,8 @@
+using static Melrevio.ARM.Classes.CommFunc;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Melrevio.Common.Classes.CzgInformationLinker;
-using Melrevio.Common.Classes.ElementModelToBinConverter;
-using Melrevio.Common.Classes.ElementModels;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Protects;
@@ -14,23 +12,10 @@ using Melrevio.CZGLib.CZG2.Logic;
 using Melrevio.CZGLib.CZG2.Measurings;
 using Melrevio.CZGLib.LZG.Units;
 using Melrevio.ARMLib.Classes;
-using Melrevio.ARM.Classes.CommFunc;
-using Melrevio.ARM.Classes.Logic;
-using Melrevio.ARM.Classes.RecIndex;
-using Melrevio.ARM.Classes.Settings;
-using Melrevio.ARMLib.Classes.Tags;
-using Melrevio.ARMLib.Classes.Working;
 using Melrevio.ARMLib.MemoryMap;
 using Melrevio.ARMLib.Terminals.TerminalE3;
-using Melrevio.ARMLib.Tags;
 using Melrevio.ARMLib.Debug;
-using Melrevio.ARM.Classes.Settings.Protect;
-using Melrevio.ARM.Classes.RecIndex.Protect;
-using Melrevio.ARM.Classes.CommFunc.Device;
-using Melrevio.ARM.Classes.WorkControl;
-using Melrevio.Registrator.SynchroMeasure.BaseInterfaces;
 
-using Melrevio.Common.Security;
 
 namespace Melrevio.ARM
 {

@@ -5,7 +5,6 @@ using System.Linq.Expressions;
 using Melrevio.ARMLib.MemoryMap;
 using Melrevio.ARMLib.Terminals;
 using Melrevio.ARMLib.Terminals.TerminalE3;
-using Melrevio.ARMLib.UPDClient;
 using Melrevio.CZGLib.CZG2.Measurings;
 using Melrevio.CZGLib.LZG.Memory;
 using Melrevio.CZGLib.CZG2.Blocks;

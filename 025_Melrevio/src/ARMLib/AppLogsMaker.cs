@@ -10,7 +10,7 @@ using Melrevio.ARMLib.Terminals;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 
 using Ionic.Zip;
 using Ionic.Zlib;

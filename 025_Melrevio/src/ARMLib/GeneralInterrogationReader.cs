@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 using Melrevio.ARMLib.Terminals;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 
 namespace Melrevio.ARMLib
 {

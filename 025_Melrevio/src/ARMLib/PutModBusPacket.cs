@@ -3,7 +3,7 @@ namespace Melrevio.ARMLib
     using System;
     using System.Collections.Generic;
     using Melrevio.Common;
-    using Melrevio.Common.Types;
+    using static Melrevio.Common.Types;
     using Melrevio.UUtils;
     using Melrevio.ARMLib.Properties;
     

@@ -4,7 +4,7 @@ using System.Linq;
 using Syrotec.AltFXtension;
 
 using Melrevio.ARMLib.FileManager;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 
 namespace Melrevio.ARMLib
 {

@@ -1,10 +1,10 @@
+using static Melrevio.ARMLib.GinDataManager.VariableInfo;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Melrevio.Common;
 using Melrevio.IEC103.IO.Iec60870Part5.Protocol103;
-using Melrevio.ARMLib.GinDataManager.VariableInfo;
 using Melrevio.ARMLib.FileManager;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.ARMLib.OscillFS;

@@ -1,7 +1,7 @@
+using static Melrevio.ARMLib.GinDataManager.VariableInfo;
 using System;
 
 
-using Melrevio.ARMLib.GinDataManager.VariableInfo;
 using Melrevio.DcfParser;
 
 namespace Melrevio.ARMLib

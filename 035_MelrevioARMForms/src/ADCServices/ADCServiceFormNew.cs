@@ -17,11 +17,9 @@ using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.Chains;
 using Melrevio.CZGLib.CZG.Version;
-using Melrevio.CZGLib.Lang;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG.Memory;
 using Melrevio.CZGLib.LZG2.Blocks;
-using Melrevio.CZGLib.LZG2.Chains;
 using NLog;
 
 namespace Melrevio.ARMForms.ADCServices

@@ -6,13 +6,10 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using Melrevio.CZGLib.CZG.Blocks;
 using Melrevio.ARMLib.Debug;
-using Melrevio.LogicEditor.Graph.Blocks;
 using Melrevio.Common.Properties;
-using Melrevio.CZGLib.CZG.Circuits;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.LZG;
 using System.Linq;
-using Melrevio.CZGLib.CZG.Scripts;
 
 namespace Melrevio.ARMForms.Controls
 {

@@ -1,7 +1,6 @@
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.LZG;
 
-using Melrevio.CZGForms.Logic;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.LZG2.Blocks;

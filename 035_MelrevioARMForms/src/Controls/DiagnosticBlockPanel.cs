@@ -9,7 +9,6 @@ using Melrevio.CZGLib.LZG;
 using Melrevio.ARMLib.Debug;
 
 using Melrevio.Common.Properties;
-using Melrevio.CZGForms.Logic;
 
 namespace Melrevio.ARMForms.Controls
 {

@@ -4,7 +4,6 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Melrevio.ARMLib.Debug;
 using Melrevio.Common;
-using Melrevio.Common.Classes;
 
 namespace Melrevio.ARMForms.Controls
 {

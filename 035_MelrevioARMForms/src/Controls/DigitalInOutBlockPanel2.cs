@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Melrevio.ARMLib.Protocol2;
 using Melrevio.CZGLib.CZG2.Blocks;
 using System.Drawing;
 using Melrevio.Common.Properties;

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Melrevio.ARMLib.Debug;
 using Melrevio.CZGLib.CZG.Matrix;
 using Melrevio.Common;
-using Melrevio.Common.Classes;
 using Melrevio.Common.Properties;
 
 namespace Melrevio.ARMForms.Controls

@@ -11,7 +11,6 @@ using Melrevio.CZGLib.CZG.Blocks;
 using Melrevio.CZGLib.CZG.Matrix;
 using Melrevio.CZGLib.LZG;
 
-using Melrevio.CZGForms.Logic;
 
 using Melrevio.Common.Properties;
 

@@ -9,7 +9,6 @@ using Melrevio.CZGLib.LZG;
 using Melrevio.ARMLib.Debug;
 
 using Melrevio.Common.Properties;
-using Melrevio.CZGForms.Logic;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.LZG2.Blocks;

@@ -19,7 +19,6 @@ using Melrevio.CZGLib.LZG2.Blocks;
 using Melrevio.ARMLib.Terminals;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG.Memory;
-using Melrevio.CZGLib.LZG2.LogicEditorGraph;
 
 namespace Melrevio.ARMForms.Diagnostic
 {

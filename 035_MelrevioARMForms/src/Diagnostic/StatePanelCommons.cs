@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Windows.Forms;
 using System.Xml;
-using Melrevio.ARMLib.Diagnostic;
 using Melrevio.Common;
 using Melrevio.Common.Properties;
 

@@ -5,7 +5,7 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using Melrevio.ARMLib.Data;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.Common;
 
 namespace Melrevio.ARMForms.MenuEditor

@@ -8,7 +8,7 @@ using System.Text;
 using System.Windows.Forms;
 using System.Xml;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.ARM.Registrator;
 using Melrevio.ARMLib.Debug;
 using Melrevio.ARMLib.Terminals;

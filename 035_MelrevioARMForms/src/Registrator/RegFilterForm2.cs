@@ -11,7 +11,7 @@ using Melrevio.ARMLib;
 using Melrevio.ARMLib.Terminals;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.CZGLib.CZG.Version;
 using WeifenLuo.WinFormsUI.Docking;
 using Resources = Melrevio.ARMForms.Properties.Resources;

@@ -6,9 +6,6 @@ using System.Text;
 using System.Windows.Forms;
 using Sybenor.LogicEditor.Helper;
 using Syrotec.AltFXtension;
-using Melrevio.ARMForms.CZG2Controls;
-using Melrevio.ARMForms.Schemes;
-using Melrevio.ARMLib.Enums;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG;
@@ -18,7 +15,7 @@ using Melrevio.CZGLib.CZG2.MnemoScheme.Elements;
 using System.Windows.Media.Imaging;
 using Melrevio.Common;
 using Melrevio.Common.Properties;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.MnemoArt.MnemoSchemeDrawing;
 

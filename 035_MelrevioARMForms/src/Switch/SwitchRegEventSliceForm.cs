@@ -10,7 +10,7 @@ using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.CZGLib.CZG.Switch;
 using Melrevio.Common;
 using Melrevio.Common.Properties;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.Switch;
 
 namespace Melrevio.ARMForms.Switch

@@ -9,7 +9,7 @@ using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Switch;
 using Melrevio.Common;
 using Melrevio.Common.Properties;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.Switch;
 using Melrevio.Registrator;
 using System.Drawing;

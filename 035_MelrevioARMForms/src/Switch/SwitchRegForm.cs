@@ -18,13 +18,12 @@ namespace Melrevio.ARMForms.Switch
     using Melrevio.ARMForms.Switch;
     using Melrevio.ARMLib;
     using Melrevio.ARMLib.Debug;
-    using Melrevio.ARMLib.Indicator;
     using Melrevio.ARMLib.MemoryMap;
     using Melrevio.ARMLib.Switch;
     using Melrevio.ARMLib.Terminals.TerminalE3;
     using Melrevio.CZGLib.CZG.Switch;
     using Melrevio.Common;
-    using Melrevio.Common.Types;
+    using static Melrevio.Common.Types;
     using Melrevio.CZGLib.LZG;
     using Melrevio.CZGLib.LZG.Memory;
     using Melrevio.CZGLib.CZG;

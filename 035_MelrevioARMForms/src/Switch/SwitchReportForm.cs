@@ -11,7 +11,7 @@ using Melrevio.ARMLib.Switch;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.Common;
 using Melrevio.Common.Properties;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 
 namespace Melrevio.ARMForms.Switch
 {

@@ -14,9 +14,8 @@ namespace Melrevio.ARMForms.Terminals
 
     using Melrevio.ARMLib;
     using Melrevio.ARMLib.Terminals.TerminalE3;
-    using Melrevio.ARMLib.Terminals.TerminalE3.Realization;
     using Melrevio.Common;
-    using Melrevio.Common.Types;
+    using static Melrevio.Common.Types;
     using Melrevio.CZGLib;
     using Melrevio.CZGLib.CZG;
     using Melrevio.CZGLib.LZG.Memory;

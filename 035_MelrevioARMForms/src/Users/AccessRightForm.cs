@@ -1,6 +1,5 @@
 using System.Data.OleDb;
 using System.Windows.Forms;
-using Melrevio.ARMLib.Manager;
 using Melrevio.Common;
 using Melrevio.ARMForms.User;
 using System.Collections.Generic;

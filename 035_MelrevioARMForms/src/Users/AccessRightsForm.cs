@@ -5,11 +5,9 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Melrevio.ARMForms.User;
-using Melrevio.ARMForms.MDI;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.ARMLib.Data;
-using Melrevio.ARMForms.Localization;
 using WeifenLuo.WinFormsUI.Docking;
 
 namespace Melrevio.ARMForms.Users

@@ -9,7 +9,7 @@ using Melrevio.ARMLib.Terminals;
 using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.Registrator.TermainalRegistratorReader;
 
 namespace Melrevio.ARM.Registrator

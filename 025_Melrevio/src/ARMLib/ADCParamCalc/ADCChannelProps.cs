@@ -4,7 +4,6 @@ namespace Melrevio.ARMLib.ADCParamCalc
     using System.Collections.Generic;
     using System.Threading;
     using Melrevio.ARM.Classes;
-    using Melrevio.ARMLib.Adjust;
     using Melrevio.ARMLib.Debug;
     using Melrevio.ARMLib.MemoryMap;
     using Melrevio.ARMLib.Terminals.TerminalE3;

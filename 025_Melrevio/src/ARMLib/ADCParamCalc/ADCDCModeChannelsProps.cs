@@ -10,7 +10,6 @@ using Melrevio.ARM;
 using Melrevio.ConvertToComtrade;
 using System;
 using Melrevio.CZGLib.CZG;
-using Melrevio.ConvertToComtrade.Helpers;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG2.Blocks;
 

@@ -5,17 +5,13 @@ using System.IO;
 using System.Text;
 using System.Windows.Forms;
 using Melrevio.ARMLib.Properties;
-using Melrevio.CZGLib.BlocksLib;
-using Melrevio.CZGLib.CZG.Interfaces;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.Chains;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG2.Blocks;
-using Melrevio.CZGLib.LZG2.ChainLib;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.Common;
-using Melrevio.Cryptography;
 
 using System.Threading;
 

@@ -15,7 +15,7 @@ using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.LZG.Memory;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.UUtils;
 using TerminalE3 = Melrevio.ARMLib.Terminals.TerminalE3;
 

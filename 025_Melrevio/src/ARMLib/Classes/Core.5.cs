@@ -15,7 +15,7 @@ using Melrevio.CZGLib.CZG.Version;
 using Melrevio.Common;
 using Melrevio.Common.Dialogs;
 using Melrevio.Common.Properties;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.IEC103.IO.Iec60870Part5.Protocol103;
 using Melrevio.Licensing;
 using Melrevio.UUtils;

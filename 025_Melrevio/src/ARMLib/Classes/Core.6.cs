@@ -15,7 +15,7 @@ using Melrevio.ARMLib.Properties;
 using Melrevio.ARMLib.Terminals;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG;
 using Sybenor.Iec103;

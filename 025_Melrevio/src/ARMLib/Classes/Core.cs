@@ -12,21 +12,17 @@ using NLog;
 using System.Globalization;
 
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.UUtils;
 using Melrevio.CZGLib;
 using Melrevio.ARMLib.GinDataManager;
-using Melrevio.ARMLib.MemoryManager;
 using Melrevio.ARMLib.Terminals;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.ARMLib.Debug;
 using Melrevio.ARMLib.Filter;
 using Melrevio.Common.Properties;
 using Melrevio.ARMLib.FileManager;
-using Melrevio.ARMLib.StateLink;
-using Melrevio.ARMLib.TuneManager;
 
-using Melrevio.ARMLib.DbfManager;
 
 namespace Melrevio.ARMLib.Classes
 {

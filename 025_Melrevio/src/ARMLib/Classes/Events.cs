@@ -8,7 +8,6 @@ using Melrevio.ARMLib.Terminals.TerminalE3;
 
 using Melrevio.ARMLib.Data;
 using Melrevio.CZGLib;
-using Melrevio.ARMLib.Files;
 using Melrevio.ARMLib.MemoryMap;
 using Melrevio.CZGLib.LZG;
 

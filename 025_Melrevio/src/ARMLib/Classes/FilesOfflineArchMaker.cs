@@ -6,10 +6,9 @@ using System.Windows.Forms;
 using Melrevio.ARMLib.Terminals;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.Common.ZIP;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.ShConfig;
 using Melrevio.CZGLib.CZG.Version;
 
 namespace Melrevio.ARMLib.Classes

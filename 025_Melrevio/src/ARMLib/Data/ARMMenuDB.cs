@@ -2,7 +2,6 @@ namespace Melrevio.ARMLib.Data
 {
     using Melrevio.Common;
     using Melrevio.Common.Properties;
-    using Melrevio.Registrator.BModule;
     using System;
     using System.Collections.Generic;
     using System.Data;

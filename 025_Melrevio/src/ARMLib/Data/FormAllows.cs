@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.CZGLib.CZG2;
 using System.Runtime.Serialization;
 

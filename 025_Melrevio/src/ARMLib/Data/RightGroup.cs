@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using NLog;
 using Melrevio.Common.Properties;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 
 namespace Melrevio.ARMLib.Data
 {

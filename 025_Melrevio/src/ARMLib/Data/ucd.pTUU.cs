@@ -4,7 +4,7 @@ using System.Linq;
 using Melrevio.Common;
 using Melrevio.UUtils;
 using Melrevio.ARM.Classes;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.ARMLib.Properties;
 
 

@@ -21,7 +21,7 @@ namespace Melrevio.ARMLib.Debug
 			Desc = new Dictionary<DebugLevel, string>();
 			foreach (DebugLevel level in Enum.GetValues(typeof(DebugLevel)))
 			{
-				string levelDescription = level.GetAttributeDescription();
+				string levelDescription = EnumHelper.GetAttributeDescription(level);
 				Desc.Add(level, levelDescription);
 			}
 		}

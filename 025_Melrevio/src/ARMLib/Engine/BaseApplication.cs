@@ -13,7 +13,7 @@ using Melrevio.ARMLib.Terminals;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.Licensing;
 using Melrevio.UUtils;
 using NLog;

@@ -9,7 +9,7 @@ using Melrevio.ARMLib.Terminals;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.ARMLib.Properties;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.UUtils;
 using Melrevio.CZGLib;
 using System.Windows.Forms;

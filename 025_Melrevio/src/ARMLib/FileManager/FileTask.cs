@@ -1,4 +1,4 @@
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 
 namespace Melrevio.ARMLib.FileManager
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Melrevio.ARMLib.Terminals.TerminalE3;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using System.IO;
 
 namespace Melrevio.ARMLib.FileManager

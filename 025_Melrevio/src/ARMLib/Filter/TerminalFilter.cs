@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using Melrevio.ARMLib.Terminals;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using System;
 using System.Collections.Generic;
 using System.Threading;

@@ -8,7 +8,7 @@ using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Chains;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.LZG.Memory;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.ARMLib.Properties;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using NLog;

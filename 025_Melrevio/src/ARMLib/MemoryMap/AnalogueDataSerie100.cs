@@ -2,9 +2,8 @@ using System;
 using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG.Chains;
 using Melrevio.CZGLib.CZG2.Chains;
-using Melrevio.CZGLib.CZG2.Defines;
 using Melrevio.CZGLib.LZG;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.ARM.Classes;
 using Melrevio.Common;
 

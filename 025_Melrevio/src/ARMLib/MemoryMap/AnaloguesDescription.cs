@@ -1,11 +1,10 @@
+using static Melrevio.ARM.Classes.CommFunc;
 using System;
 using System.Collections.Generic;
 using Melrevio.ARMLib.Terminals.TerminalE3;
-using Melrevio.Common.Geom;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.LZG.Memory;
 using System.Text;
-using Melrevio.ARM.Classes.CommFunc;
 using Melrevio.UUtils;
 
 namespace Melrevio.ARMLib.MemoryMap

@@ -5,7 +5,6 @@ namespace Melrevio.ARMLib.MemoryMap
   using System.Linq;
   using System.Xml;
 
-  using Melrevio.ARM.Controls;
   using Melrevio.Common;
   using Melrevio.Common.Properties;
 

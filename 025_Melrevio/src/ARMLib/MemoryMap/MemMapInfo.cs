@@ -1,6 +1,5 @@
 namespace Melrevio.ARMLib.MemoryMap
 {
-  using Melrevio.ARM.Controls;
   using Melrevio.Common.Properties;
 
   /// <summary>

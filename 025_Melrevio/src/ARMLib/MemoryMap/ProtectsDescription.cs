@@ -1,7 +1,7 @@
+using static Melrevio.ARM.Classes.CommFunc;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Melrevio.ARM.Classes.CommFunc;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.LZG.Memory;

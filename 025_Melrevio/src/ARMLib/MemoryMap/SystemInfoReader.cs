@@ -16,7 +16,6 @@ namespace Melrevio.ARMLib.MemoryMap
   using Melrevio.CZGLib.CZG2;
   using Melrevio.CZGLib.CZG2.Blocks;
   using Melrevio.CZGLib.LZG.Memory;
-  using Melrevio.CZGLib.WK.Block;
   using Melrevio.CzgServices.Reports;
   using Melrevio.UUtils;
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using System.Windows.Forms;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 
 namespace Melrevio.ARMLib.MemoryMap
 {

@@ -1,10 +1,9 @@
+using static Melrevio.ARM.TermOscillography;
 using System.Collections.Generic;
-using Melrevio.ARM.TermOscillography;
 using Melrevio.ARMLib.OscillFS;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.ARMLib.Properties;
 using Melrevio.Common;
-using Melrevio.ARMLib.Terminals.TerminalE1;
 using Melrevio.IEC103.IO.Iec60870Part5.Protocol103;
 using System;
 using System.IO;

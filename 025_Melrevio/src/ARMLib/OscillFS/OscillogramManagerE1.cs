@@ -1,4 +1,3 @@
-using Melrevio.ARMLib.Terminals.TerminalE1;
 using System.Globalization;
 using Melrevio.CZGLib;
 using Melrevio.IEC103.IO.Iec60870Part5.Protocol103;

@@ -9,7 +9,7 @@ using Melrevio.ARMLib.FileManager;
 using Melrevio.ARMLib.StatusFormManager;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Version;
 

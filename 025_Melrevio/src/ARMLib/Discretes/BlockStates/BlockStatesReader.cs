@@ -1,24 +1,15 @@
 using System.Collections.Generic;
 using System.Linq;
 using System;
-using Melrevio.ARMLib.Cache;
-using Melrevio.ARMLib.Comparators;
-using Melrevio.ARMLib.Files;
 using Melrevio.ARMLib.MemoryMap;
-using Melrevio.ARMLib.Notification;
-using Melrevio.ARMLib.Operatives;
 using Melrevio.ARMLib.Terminals;
-using Melrevio.ARMLib.Triggers;
 using Melrevio.ARMLib.Debug;
-using Melrevio.ARMLib.Params;
-using Melrevio.ARMLib.ShConfig;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Blocks;
 using Melrevio.CZGLib.CZG.Protects;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG2.Blocks;
-using Melrevio.CZGLib.LZG.Blocks;
 
 namespace Melrevio.ARMLib.Discretes.BlockStates
 {

@@ -1,8 +1,6 @@
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.ARMLib.FileManager;
-using Melrevio.ARMLib.FileManager.ArchiveFtp;
-using Melrevio.ConvertToComtrade.Initializers;
 using Melrevio.CZGLib.CZG.Version;
 
 namespace Melrevio.ARMLib.Terminals.TerminalE3

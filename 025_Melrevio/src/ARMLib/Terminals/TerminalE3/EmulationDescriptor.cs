@@ -1,4 +1,3 @@
-using Melrevio.ARM.Plugins;
 using Melrevio.CZGLib.LZG.Memory;
 
 namespace Melrevio.ARMLib.Terminals.TerminalE3

@@ -5,7 +5,6 @@ using System.Text;
 using Melrevio.CZGLib;
 using Melrevio.ARMLib.MemoryMap;
 using Melrevio.CZGLib.LZG.Memory;
-using Melrevio.ARMLib.Config;
 
 namespace Melrevio.ARMLib.Terminals.TerminalE3
 {

@@ -1,6 +1,6 @@
 using System;
 using Melrevio.ARMLib.FileManager;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 
 namespace Melrevio.ARMLib.Terminals.TerminalE3
 {

@@ -6,8 +6,7 @@ using Melrevio.ARMLib.FileManager;
 using Melrevio.ARMLib.ShIni;
 using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG.Version;
-using Melrevio.CZGLib.Error;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.UUtils;
 
 namespace Melrevio.ARMLib.Terminals.TerminalE3

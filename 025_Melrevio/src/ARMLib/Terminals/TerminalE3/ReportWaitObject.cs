@@ -13,7 +13,7 @@ using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG.Memory;
 using Melrevio.CZGLib.LZG2.Memory;
 using Melrevio.CzgServices.Reports;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.UUtils;
 
 namespace Melrevio.ARMLib.Terminals.TerminalE3

@@ -1,6 +1,5 @@
 using System;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.Error;
 using Melrevio.CZGLib.CzgVerification;
 
 namespace Melrevio.ARMLib.Terminals.TerminalE3

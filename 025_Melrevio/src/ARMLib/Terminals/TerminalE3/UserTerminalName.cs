@@ -5,7 +5,6 @@ using Melrevio.Switch;
 using Melrevio.Common;
 using Syrotec.AltFXtension.Melrevio;
 using Melrevio.ARMLib.Properties;
-using Melrevio.Sybenor4;
 using Melrevio.CZGLib.LZG.Memory;
 using Melrevio.CZGLib.CZG2;
 

@@ -8,7 +8,7 @@ using System.Xml;
 using Melrevio.ARMForms.Controls;
 using Melrevio.Common;
 using Melrevio.Common.Properties;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.ARMLib;
 using Melrevio.ARMLib.MemoryMap;
 using Melrevio.ARMLib.Terminals.TerminalE3;

@@ -1,0 +1,79 @@
+namespace Melrevio.ARMLib.FileManager
+{
+    /// <summary>
+    /// What a FileTask does; FileManager queues and runs the tasks of each kind one at a time.
+    /// </summary>
+    public enum FileOperationType
+    {
+        None,
+        Send,
+        Recieve,
+        Delete,
+        Rename,
+        Copy,
+        FileInfoOnly,
+        RecieveFromServ,
+        RecieveArchDirFromServ,
+        DirEntry,
+        ChangeDir,
+        GetFileInfo,
+        FileDelete,
+        DeleteFile,
+        DownloadFile,
+        UploadFile,
+        RenameAndUploadFile,
+        RenameFile
+    }
+
+    /// <summary>
+    /// Step of a FileTask in FileManager.
+    /// </summary>
+    public enum FileState
+    {
+        None,
+        Ready,
+        GetFileInfo,
+        Operation,
+        GetFileCRC,
+        Done,
+        Error
+    }
+
+    /// <summary>
+    /// Why a FileTask failed.
+    /// </summary>
+    public enum FileErrorCode
+    {
+        Unknown,
+        FileInfoError,
+        DirInfoError,
+        FileOpError,
+        FileExists
+    }
+
+    /// <summary>
+    /// How a FileTask ended.
+    /// </summary>
+    public enum FileCompleteCode
+    {
+        None,
+        FileOperationDone,
+        FileOperationError,
+        FileInfoEqual,
+        FileSizeDifferent
+    }
+
+    /// <summary>
+    /// Server folder a ServerFileTask names; sent to the server as a ushort before the file name.
+    /// </summary>
+    public enum DIR : ushort
+    {
+        DIR_ABSOLUTE,
+        DIR_ARC,
+        DIR_CONFIG,
+        DIR_DALBEZA,
+        DIR_ETC,
+        DIR_LOG,
+        FILE_MANAGER
+    }
+}
