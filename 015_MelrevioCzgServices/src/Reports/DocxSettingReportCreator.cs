@@ -405,40 +405,6 @@ namespace Melrevio.CzgServices.Reports
          }
       }
 
-      private IEnumerable<IEnumerable<string>> GetSensorBlockTable(CzgSensorBlock2 czgBlock2)
-      {
-         yield return new[]
-                      {
-                         string.Empty,
-                         Resources.Coefficient,
-                         Resources.CompensatingGradient
-                      };
-
-        IList<ushort> sensorValue = czgBlock2.CalculateSensorValue();
-        for (int i = 0; i < czgBlock2.Count; i++)
-        {
-          var czgSensor = czgBlock2[i];
-
-          // Scales the stored sensor value into a compensating value. The result is wrapped back
-          // into the ushort range by ushort.MaxValue - 1 when it lands above the top or below
-          // zero.
-          double mult = (double)(ushort.MaxValue - 950) / (400 * (ushort.MaxValue - 1)) / czgSensor.Coef;
-          double add = ((400.0 * 6 / 2) + 100) / 400;
-          double newValue = Math.Round(1 / mult * ((sensorValue[i] / 10000.0 - 1) + add)) * 3;
-          if (newValue > ushort.MaxValue)
-            newValue -= ushort.MaxValue - 1;
-          else if (newValue < 0)
-            newValue += ushort.MaxValue - 1;
-
-          yield return new[]
-                       {
-                          czgSensor.Name,
-                          (1.0 * sensorValue[i] / ushort.MaxValue).ToString("F5"),
-                          (newValue / ushort.MaxValue).ToString("F5")
-                       };
-         }
-      }
-
       private IEnumerable<IEnumerable<string>> GetVectorsNominals()
       {
          var czg = _config;
