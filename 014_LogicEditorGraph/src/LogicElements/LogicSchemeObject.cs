@@ -9,7 +9,6 @@ namespace LogicEditor.Graph.LogicElements
     using System.Xml.Linq;
 
     using Syrotec.AltFXtension;
-    using Common;
     using Melrevio.CZGLib;
     using Melrevio.CZGLib.CZG.Version;
 

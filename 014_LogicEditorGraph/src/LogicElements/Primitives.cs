@@ -1,8 +1,6 @@
 using System;
 using System.Drawing;
-using System.Drawing.Extensions;
 using System.Linq;
-using System.Linq.Extensions;
 using System.Xml;
 using System.Xml.Linq;
 using Melrevio.CZGLib;
