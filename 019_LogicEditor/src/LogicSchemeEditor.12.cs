@@ -15,8 +15,6 @@ using LogicEditor.Graph;
 using LogicEditor.Graph.LogicElements;
 using Melrevio.Common.Forms.Misc;
 using WeifenLuo.WinFormsUI.Docking;
-using Melrevio.Common.LogicEditor;
-using Melrevio.Common.LogicEditor.Misc;
 using Melrevio.Licensing;
 using Syrotec.AltFXtension;
 using Melrevio.Utils.Other;

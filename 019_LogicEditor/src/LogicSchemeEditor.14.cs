@@ -27,7 +27,7 @@ using Melrevio.CZGLib.FlexLogic.Messages;
 using Melrevio.CZGLib.LogicData;
 using Melrevio.CZGLib.Soft;
 using Melrevio.Common;
-using Melrevio.Common.Common;
+using static Melrevio.Common.Common;
 using Melrevio.Common.Settings;
 using Features = Melrevio.CZGLib.Config.Constant.Features;
 

@@ -19,7 +19,6 @@ using LogicEditor.Classes;
 using LogicEditor.Graph;
 using LogicEditor.Graph.LogicElements;
 using LogicEditor.Properties;
-using Logic = LogicEditor.Graph.LogicElements.Logic;
 
 #endregion
 

@@ -22,9 +22,6 @@ using LogicEditor.Graph;
 using LogicEditor.Graph.LogicElements;
 using LogicEditor.Properties;
 using LogicEditor.Classes;
-using LogicMultilineTextEditorShablonsAction = LogicEditor.Actions.LogicMultilineTextEditorShablonsAction;
-using LogicMultilineTextEditorShablonsForm = LogicEditor.UI.Dialogs.LogicElements.LogicMultilineTextEditorShablonsForm;
-using TransformersActionFactory = LogicEditor.Actions.Transformer.TransformersActionFactory;
 
 namespace LogicEditor
 {

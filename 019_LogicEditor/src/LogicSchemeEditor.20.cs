@@ -17,7 +17,7 @@ using Melrevio.CZGLib.CZG2.Logic;
 using Melrevio.CZGLib.CZG2.Settings;
 using Melrevio.CZGLib.Settings;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.UUtils;
 using LogicEditor.Classes;
 using LogicEditor.Graph;

@@ -14,7 +14,6 @@ using LogicEditor.Graph.LogicElements;
 using LogicEditor.Graph.LogicElements.OperationalControl;
 using LogicEditor.Properties;
 
-using ErrorsAndWarning = LogicEditor.Graph.ProtectionLogicErrorsAndWarnings;
 using UserMenuTreeNode = Melrevio.CZGLib.UserMenuTreeNode;
 using TlsNode = Melrevio.CZGLib.CZG2.Logic.TlsNode;
 
