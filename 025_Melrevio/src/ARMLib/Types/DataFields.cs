@@ -100,3 +100,19 @@ namespace Melrevio.ARMLib.Data
         None = 0
     }
 }
+
+namespace Melrevio.ARMLib.Data
+{
+    /// <summary>
+    /// Which users and rights a user-admin form lists: the ARM's own, a terminal's, or all of them.
+    /// </summary>
+    public enum ListLayer
+    {
+        All,
+        ARM,
+        Terminal,
+        UserCoords,
+        LowLayer,
+        RootUserControl
+    }
+}

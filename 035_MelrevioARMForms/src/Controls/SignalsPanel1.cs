@@ -1,0 +1,130 @@
+using System;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+
+namespace Melrevio.ARMForms.Controls
+{
+    /// <summary>
+    /// Panel of signal lamps: Count rows (one per signal, with its label), each with CountLED lamps.
+    /// m_State is indexed lamp first, row second. The block panels derive from it and draw their own
+    /// layout in Draw; ScrollPanel stays at the bottom edge.
+    /// </summary>
+    public class SignalsPanel1 : UserControl
+    {
+        protected int m_Count;
+        protected int m_CountLED = 1;
+        protected string[] m_Labels = new string[0];
+        protected Color[] m_onColors = {Color.Lime};
+        protected Color[] m_offColors = {Color.Green};
+        protected bool[] m_Visible = new bool[0];
+        protected bool[,] m_State = new bool[1, 0];
+        protected int m_firstLedYPos;
+        protected int m_ledHeight;
+
+        public Panel ScrollPanel = new Panel {Height = 0, Dock = DockStyle.None};
+
+        public SignalsPanel1()
+        {
+            DoubleBuffered = true;
+            BackColor = Color.White;
+            Controls.Add(ScrollPanel);
+        }
+
+        public SignalsPanel1(int count, int countled, Color[] oncolors, Color[] offcolors, string[] labels)
+            : this()
+        {
+            m_CountLED = countled;
+            m_onColors = oncolors;
+            m_offColors = offcolors;
+            m_Labels = labels ?? new string[count];
+            Count = count;
+        }
+
+        /// <summary>
+        /// Number of signal rows; setting it clears the states and shows every row.
+        /// </summary>
+        public int Count
+        {
+            get { return m_Count; }
+            set
+            {
+                m_Count = value;
+                m_State = new bool[m_CountLED, value];
+                m_Visible = new bool[value];
+                for (var i = 0; i < value; i++) m_Visible[i] = true;
+                if (m_Labels == null || m_Labels.Length < value)
+                {
+                    var labels = new string[value];
+                    if (m_Labels != null) Array.Copy(m_Labels, labels, m_Labels.Length);
+                    m_Labels = labels;
+                }
+                Invalidate();
+            }
+        }
+
+        /// <summary>
+        /// Bit i of value lights lamp led of row i.
+        /// </summary>
+        public virtual void SetValues(uint value, int led)
+        {
+            SetValues(value, led, uint.MaxValue);
+        }
+
+        /// <summary>
+        /// As SetValues(value, led), but only the rows whose bit is set in mask change.
+        /// </summary>
+        public virtual void SetValues(uint value, int led, uint mask)
+        {
+            if (led < 0 || led >= m_CountLED) return;
+            for (var i = 0; i < m_Count && i < 32; i++)
+                if ((mask & (1u << i)) != 0)
+                    m_State[led, i] = (value & (1u << i)) != 0;
+            Invalidate();
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            Draw(e.Graphics);
+        }
+
+        /// <summary>
+        /// Draws each visible row: its lamps, then its label; the panel grows to fit.
+        /// </summary>
+        public virtual void Draw(Graphics g)
+        {
+            g.SmoothingMode = SmoothingMode.AntiAlias;
+            var len = (int) g.MeasureString("0", Font).Height;
+            m_ledHeight = len + 1;
+            var top = 2;
+            m_firstLedYPos = top;
+            var right = 0;
+            for (var i = 0; i < m_Count; i++)
+            {
+                if (!m_Visible[i]) continue;
+                var left = 2;
+                for (var j = 0; j < m_CountLED; j++)
+                {
+                    using (Brush brush = new SolidBrush(m_State[j, i]
+                        ? m_onColors[Math.Min(j, m_onColors.Length - 1)]
+                        : m_offColors[Math.Min(j, m_offColors.Length - 1)]))
+                        g.FillEllipse(brush, left, top + 2, len - 4, len - 4);
+                    g.DrawEllipse(Pens.Black, left, top + 2, len - 4, len - 4);
+                    left += len + 1;
+                }
+                var label = m_Labels[i] ?? string.Empty;
+                g.DrawString(label, Font, Brushes.Black, left, top);
+                right = Math.Max(right, left + (int) g.MeasureString(label, Font).Width);
+                top += m_ledHeight;
+            }
+            if (right + SystemInformation.VerticalScrollBarWidth > Width)
+                Width = right + SystemInformation.VerticalScrollBarWidth;
+            if (top != Height)
+            {
+                Height = top;
+                ScrollPanel.Location = new Point(0, Height - ScrollPanel.Height);
+            }
+        }
+    }
+}
