@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text;
+using Melrevio.Registrator.MeasurementLoggerReader;
 using Melrevio.Registrator.TermainalRegistratorReader;
 using Xunit;
 
@@ -99,6 +100,45 @@ namespace Melrevio.Tests
             header.LoadSign(br);
 
             Assert.Throws<ArgumentException>(() => header.Load(br));
+        }
+            [Fact]
+        public void MeasurementJournalEntriesAreReadWithTheirTimesAndValues()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "RegistratorTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                using (var bw = new BinaryWriter(File.Create(Path.Combine(dir, "log1.bin"))))
+                {
+                    bw.Write(Encoding.ASCII.GetBytes("MeasurementLog".PadRight(16)));
+                    bw.Write(Encoding.ASCII.GetBytes("1.0.0.0\0"));
+                    bw.Write(1);            // one trigger table
+                    bw.Write(2);            // two measurements per entry
+                    bw.Write(new byte[10]); // trigger table
+                    bw.Write(new byte[8]);  // measurement tables
+                    bw.Write((short) 1);    // last entry index
+                    foreach (var seconds in new uint[] {1577836800, 1577836801})
+                    {
+                        bw.Write(Record(seconds, 0, 0, 0, 0, 0), 0, 8);
+                        bw.Write((short) 0);
+                        bw.Write(1.5f);
+                        bw.Write(seconds == 1577836800 ? -2f : 3f);
+                    }
+                }
+                var reader = new MeasurementLoggerReader(new[] {"log1.bin"}, Path.Combine(dir, "x"));
+
+                reader.LoadJournals();
+
+                var journal = reader.Journals[0];
+                Assert.Equal(2, journal.Header.MeasurementCount);
+                Assert.Equal(2, journal.LogEntries.Count);
+                Assert.Equal(new DateTime(2020, 1, 1, 0, 0, 1, DateTimeKind.Utc), journal.LogEntries[1].Date);
+                Assert.Equal(new[] {1.5f, 3f}, journal.LogEntries[1].Data.Select(d => d.EntryData));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
         }
     }
 }
