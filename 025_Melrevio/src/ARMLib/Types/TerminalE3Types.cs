@@ -8,6 +8,16 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
     public delegate void WaitComplete(object sender);
 
     /// <summary>
+    /// Raised by GarbageCollectorObject when it collects the terminal's old files.
+    /// </summary>
+    public delegate void GarbageCollectorEventHandler(object sender, GarbageCollectorParamsEventArgs e);
+
+    /// <summary>
+    /// Raised by a terminal when the day of its DSP clock changes.
+    /// </summary>
+    public delegate void DayDspTimeChangeEventHandler(object sender);
+
+    /// <summary>
     /// The program a terminal object runs in; some terminal functions depend on it.
     /// </summary>
     public enum TerminalHostApp
