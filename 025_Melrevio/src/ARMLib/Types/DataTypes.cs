@@ -1,6 +1,4 @@
-using System;
-using Melrevio.ARM.Classes;
-using Melrevio.CZGLib.CZG;
+using System.Threading;
 
 namespace Melrevio.ARMLib.Data
 {
@@ -34,17 +32,18 @@ namespace Melrevio.ARMLib.Data
         }
 
         /// <summary>
-        /// The menu XML of the current language, by the same rule as Row.NameCurrentLanguage.
+        /// The menu XML of the current UI language: "en" English, "es" Spanish, any other Russian
+        /// (the rule of CommFunc.GetCurrentLanguage).
         /// </summary>
         public string CurrentLanguageMenu
         {
             get
             {
-                switch (CommFunc.GetCurrentLanguage())
+                switch (Thread.CurrentThread.CurrentUICulture.Name)
                 {
-                    case CzgConfigLanguage.CzgConfigLanguageEng:
+                    case "en":
                         return XmlMenuEnglish;
-                    case CzgConfigLanguage.CzgConfigLanguageSpa:
+                    case "es":
                         return XmlMenuSpanish;
                     default:
                         return XmlMenu;
@@ -52,12 +51,12 @@ namespace Melrevio.ARMLib.Data
             }
             set
             {
-                switch (CommFunc.GetCurrentLanguage())
+                switch (Thread.CurrentThread.CurrentUICulture.Name)
                 {
-                    case CzgConfigLanguage.CzgConfigLanguageEng:
+                    case "en":
                         XmlMenuEnglish = value;
                         break;
-                    case CzgConfigLanguage.CzgConfigLanguageSpa:
+                    case "es":
                         XmlMenuSpanish = value;
                         break;
                     default:
