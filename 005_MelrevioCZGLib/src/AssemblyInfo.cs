@@ -29,4 +29,5 @@ using System.Runtime.InteropServices;
 [assembly: AssemblyProduct("МП «ЭРА»")]
 
 [assembly: ComVisible(false)]
+[assembly: InternalsVisibleTo("Melrevio.Tests")]
 [assembly: Guid("e6018b4c-d21f-4bd4-9ff2-30feb7176722")]

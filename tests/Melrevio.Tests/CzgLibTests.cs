@@ -2,8 +2,11 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text;
+using Irony.Interpreter;
+using Irony.Parsing;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZGFileIO;
+using Melrevio.CZGLib.LZG2;
 using Xunit;
 
 namespace Melrevio.Tests
@@ -98,6 +101,56 @@ namespace Melrevio.Tests
             // a malformed version reads as 0.0.0.0, below every real one
             Assert.True((CZGVersion)"4.5" == CZGVersion.Null);
             Assert.False(CZGVersion.TryParse("4.5.0", out _));
+        }
+
+        private static string Evaluate(string script)
+        {
+            // as ProtectParameterExpressionEvaluator runs a protect parameter expression: the
+            // parameter values as "name = value" lines, then the expression
+            var parser = new Parser(new ParameterExpressionGrammar());
+            var app = new ScriptApp(parser.Language);
+            app.Evaluate(script);
+            return app.GetOutput().Trim();
+        }
+
+        [Fact]
+        public void ProtectParameterExpressionEvaluatesWithItsParameterValues()
+        {
+            Assert.Equal("10", Evaluate("ktC1 = 4\nsiC1 = 2.5\nsiC1*ktC1"));
+            Assert.Equal("7", Evaluate("1+2*3"));
+            Assert.Equal("-10", Evaluate("-(2+3)*2"));
+            Assert.Equal("5", Evaluate("sqrt(16)+Less(1, 2)"));
+            Assert.Equal("0", Evaluate("GreatEqual(1, 2)"));
+            // an expression that does not parse is reported, not evaluated
+            Assert.True(new Parser(new ParameterExpressionGrammar()).Parse("2*").HasErrors());
+            Assert.Throws<ScriptException>(() => Evaluate("siC1*2"));
+        }
+
+        [Fact]
+        public void FileLayoutFollowsTheTemplateForTheFileVersion()
+        {
+            const string template = @"<CzgFileTemplate>
+  <Retain pattern=""^USER_"" />
+  <Section type=""Client""><Description>Client</Description><Part name=""Caption"">Name</Part><Part name=""Num"" /></Section>
+  <Section type=""Blocks"" />
+  <Section type=""Block"" owner=""Blocks"" loaded=""false"" />
+  <Section type=""Hdr"" from=""4.5.0.9"" />
+</CzgFileTemplate>";
+            var old = new CzgFileTemplate("4.5.0.8", template);
+            Assert.Equal(new[] { "Client", "Blocks", "Block" }, old.CzgFileStucture.Select(s => s.SectionType));
+            var current = new CzgFileTemplate("5.0.0.2", template);
+            Assert.Equal("Hdr", current.CzgFileStucture.Last().SectionType);
+
+            Assert.Equal(CzgFileSectionLevelType.Subsection, current.GetSectionLevel("Block"));
+            Assert.Equal("Blocks", current.GetOwnerSectionType("Block"));
+            Assert.False(current.CzgFileStucture.Single(s => s.SectionType == "Block").Loaded);
+            Assert.Equal(new[] { "Caption", "Num" }, current.GetSectionStructure("Client").Select(p => p.SectionPartName));
+            Assert.Equal("Name", current.GetSectionPartDescription("Client", "Caption"));
+            // no parts listed: the writer writes all the section's parts
+            Assert.Null(current.GetSectionStructure("Blocks"));
+            Assert.Contains(current.RetainingUnkownSectionNamePatterns, p => p.IsMatch("USER_NOTES"));
+            // the template text in the resources is read without failing
+            Assert.NotNull(new CzgFileTemplate("5.0.0.2").CzgFileStucture);
         }
     }
 }
