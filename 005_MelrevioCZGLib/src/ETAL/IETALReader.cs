@@ -199,9 +199,9 @@ namespace Melrevio.CZGLib.ETAL
         /// <summary>
         /// Resource reads add a subkey, so one element can hold several named values in resources.
         /// </summary>
-        string ReadElementNamedParameterFromResource(string componentName, string elementKey, int subkey, string paramName, string defaultValue);
+        string ReadElementNamedParameterFromResource(string componentName, string elementKey, int subkey, string paramName, string defaultValue = "");
 
-        string ReadElementNamedParameterFromResource(string componentName, int elementKey, int subkey, string paramName, string defaultValue);
+        string ReadElementNamedParameterFromResource(string componentName, int elementKey, int subkey, string paramName, string defaultValue = "");
 
         /// <summary>
         /// Fills the given LangStringParameter in place instead of returning a value.

@@ -255,7 +255,7 @@ namespace Melrevio.CZGLib.CZG2.SettlementCycle
                 // The after-fix action applies only to TmSignal signals. For them, the range,
                 // no-change and between-kits checks never enable it, even though they enable
                 // LastFix.
-                return SignalClass == CycleSignalClass.TmSignal
+                return SignalClass == CycleSignalClass.Signalization
                        && (UnreliabilitySignalEnabled && UnreliabilitySignal != null
                            || SourceLinkEnabled && SourceLink
                            || QualityFlagEnabled && QualityFlag);
@@ -646,23 +646,23 @@ namespace Melrevio.CZGLib.CZG2.SettlementCycle
                 case CycleSignalsImosType.PoorQuality:
                     return Resources.CalculationCycleSignalsExtensions_Poor_quality;
                 case CycleSignalsImosType.Status0:
-                    return SignalClass == CycleSignalClass.TmSignal ? Resources.CalculationCycleSignalsExtensions_State : Resources.SettlementCycleSignal_GetSignalTypeName_0_Value;
+                    return SignalClass == CycleSignalClass.Signalization ? Resources.CalculationCycleSignalsExtensions_State : Resources.SettlementCycleSignal_GetSignalTypeName_0_Value;
                 case CycleSignalsImosType.Inauthenticity0:
                     return Resources.CalculationCycleSignalsExtensions_Inauthenticity;
                 case CycleSignalsImosType.Status1:
-                    return SignalClass == CycleSignalClass.TmSignal ? Resources.CalculationCycleSignalsExtensions_1_State : Resources.SettlementCycleSignal_GetSignalTypeName_1_Value;
+                    return SignalClass == CycleSignalClass.Signalization ? Resources.CalculationCycleSignalsExtensions_1_State : Resources.SettlementCycleSignal_GetSignalTypeName_1_Value;
                 case CycleSignalsImosType.Inauthenticity1:
                     return Resources.CalculationCycleSignalsExtensions_1_Inauthenticity;
                 case CycleSignalsImosType.Status2:
-                    return SignalClass == CycleSignalClass.TmSignal ? Resources.CalculationCycleSignalsExtensions_2_Status : Resources.SettlementCycleSignal_GetSignalTypeName_2_Value;
+                    return SignalClass == CycleSignalClass.Signalization ? Resources.CalculationCycleSignalsExtensions_2_Status : Resources.SettlementCycleSignal_GetSignalTypeName_2_Value;
                 case CycleSignalsImosType.Inauthenticity2:
                     return Resources.CalculationCycleSignalsExtensions_2_Inauthenticity;
                 case CycleSignalsImosType.RecordingLastValidState:
-                    return SignalClass == CycleSignalClass.TmSignal ? Resources.CalculationCycleSignalsExtensions_Recording_the_last_valid_state : Resources.SettlementCycleSignal_GetSignalTypeName_2_Fixing_the_last_reliable_value;
+                    return SignalClass == CycleSignalClass.Signalization ? Resources.CalculationCycleSignalsExtensions_Recording_the_last_valid_state : Resources.SettlementCycleSignal_GetSignalTypeName_2_Fixing_the_last_reliable_value;
                 case CycleSignalsImosType.SettingPresetState:
                     return Resources.CalculationCycleSignalsExtensions_Setting_a_Preset_State;
                 case CycleSignalsImosType.ManualStateSetting:
-                    return SignalClass == CycleSignalClass.TmSignal ? Resources.CalculationCycleSignalsExtensions_Manual_state_setting : Resources.SettlementCycleSignal_GetSignalTypeName_2_Manual_value_setting;
+                    return SignalClass == CycleSignalClass.Signalization ? Resources.CalculationCycleSignalsExtensions_Manual_state_setting : Resources.SettlementCycleSignal_GetSignalTypeName_2_Manual_value_setting;
                 case CycleSignalsImosType.OutOfRange:
                     return Resources.SettlementCycleSignal_GetSignalTypeName_0_Out_of_range;
                 case CycleSignalsImosType.NoChangeInValue:
@@ -733,7 +733,7 @@ namespace Melrevio.CZGLib.CZG2.SettlementCycle
             // None; a Measurements signal has TISyncMode None; or last-value fixing is unavailable
             // while the source is not GOOSE. A GOOSE source keeps them even when LastFixEnabled is
             // false.
-            if (!synch || SignalClass == CycleSignalClass.TmSignal && SyncMode == TSSyncMode.None
+            if (!synch || SignalClass == CycleSignalClass.Signalization && SyncMode == TSSyncMode.None
                      || SignalClass == CycleSignalClass.Measurements && TISyncMode == TISyncMode.None
                      || !LastFixEnabled 
                      && sourceSignalType != TelealarmType.GOOSE)
@@ -760,7 +760,7 @@ namespace Melrevio.CZGLib.CZG2.SettlementCycle
                 signalsTypes.Remove(CycleSignalsImosType.DifferenceBetweenSets);
             // Status1/Inauthenticity1 depend only on synchronisation being active for this
             // signal's class. Unlike Status0, neither fixing nor a GOOSE source keeps them.
-            if (!synch || SignalClass == CycleSignalClass.TmSignal && SyncMode == TSSyncMode.None
+            if (!synch || SignalClass == CycleSignalClass.Signalization && SyncMode == TSSyncMode.None
                      || SignalClass == CycleSignalClass.Measurements && TISyncMode == TISyncMode.None)
             {
                 signalsTypes.Remove(CycleSignalsImosType.Status1);
