@@ -6,8 +6,6 @@ using System.Threading;
 using System.Windows;
 using ToolsAndServices;
 using Arm4.Model;
-using Arm4.Model.CtrlLib;
-using Arm4.Model.CtrlLib.T200;
 using Arm4.View;
 using Cfg.Properties;
 using Melrevio.Base;
@@ -17,7 +15,10 @@ using HFTProtocols.Post;
 using HFTUIClasses;
 using NLog;
 using NLog.Config;
+using Telerik.Windows.Automation.Peers;
 using Telerik.Windows.Controls;
+using Telerik.Windows.Controls.Animation;
+using Telerik.Windows.Input.Touch;
 using Logging = Arm4.Model.Logging;
 
 namespace Arm4

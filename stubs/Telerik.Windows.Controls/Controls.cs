@@ -81,7 +81,7 @@ namespace Telerik.Windows.Controls
 
     public class RadProgressBar : ProgressBar { }
 
-    public class RadNumericUpDown : RangeBase { }
+    public class RadNumericUpDown : RadRangeBase { }
 
     public class RadWatermarkTextBox : TextBox
     {

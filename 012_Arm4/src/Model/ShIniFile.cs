@@ -1,9 +1,7 @@
-using Arm4.Model.MeasuringInstruments.Models;
 using Melrevio.CZGLib.ETAL;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using Arm4.Model.Terminal;
 using Cfg;
 using System;
 using Cfg.Properties;

@@ -4,7 +4,6 @@ using System.Windows.Media;
 using System.Collections.Generic;
 using System.Linq;
 using Cfg.IO;
-using Arm4.Properties;
 
 namespace Arm4.Model
 {

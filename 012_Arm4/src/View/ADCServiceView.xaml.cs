@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Forms;
-using Arm4.Model.CtrlLib.T200;
 using Cfg.Properties;
 using Melrevio.CZGLib;
 using Telerik.Windows;

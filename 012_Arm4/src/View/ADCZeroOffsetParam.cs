@@ -8,7 +8,6 @@ using System.Text;
 using System.Threading;
 using System.Windows.Input;
 using Arm4.Model;
-using Arm4.Model.RemoteUpgrades;
 using Cfg.Properties;
 using Syrotec.AltFXtension;
 using Melrevio.CZGLib;

@@ -3,7 +3,6 @@ using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.ElectronicKeys;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Telerik.Windows.Controls;
-using Arm4.Properties;
 
 
 namespace Arm4.View

@@ -1,4 +1,3 @@
-using Arm4.View.Icdviews;
 using Arm4.ViewModel;
 using System.Windows;
 using System.Windows.Controls;

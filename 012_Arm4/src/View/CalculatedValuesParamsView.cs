@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Arm4.View.Icdviews;
 using Arm4.ViewModel;
 
 namespace Arm4.View

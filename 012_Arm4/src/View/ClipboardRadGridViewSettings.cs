@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
-using Arm4.Cfg.Properties;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Data;
-using Arm4.Model.Terminal;
 
 namespace Arm4.View
 {

@@ -15,7 +15,6 @@ using System.Windows.Forms;
 using System.Windows.Input;
 using Arm4.Model;
 using Arm4.View.Classes;
-using Arm4.ViewModel.Classes;
 using Cfg.Modbus;
 using Melrevio.CZGLib;
 using Telerik.Windows.Controls;

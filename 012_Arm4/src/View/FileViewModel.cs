@@ -7,8 +7,6 @@ using System.Linq;
 using System.Threading;
 using System.Windows;
 using Melrevio.CZGLib;
-using Arm4.Cfg.Modbus;
-using Arm4.Cfg.Properties;
 using Arm4.Model;
 using Arm4.View.Mini;
 

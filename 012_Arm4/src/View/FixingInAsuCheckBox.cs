@@ -2,11 +2,9 @@ using System.Windows;
 using System.Windows.Input;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Telerik.Windows.Controls;
-using Arm4.Model.Logic;
 using System.Windows.Controls;
 using System.Windows.Data;
 using Arm4.Model;
-using Arm4.Model.Terminal;
 
 namespace Arm4.View
 {

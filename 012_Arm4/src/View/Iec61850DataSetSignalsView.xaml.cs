@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-using Arm4.Model.Settings.System;
-using Arm4.View.TelerikInternal;
 using Melrevio.Base;
 using Telerik.Windows.Data;
 

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
-using Arm4.MainWindow;
 using Cfg.Properties;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Version;

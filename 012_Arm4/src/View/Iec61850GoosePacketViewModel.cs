@@ -1,5 +1,4 @@
 using Arm4.Model;
-using Arm4.View.Dialogs;
 using Cfg.Properties;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Iec61850;

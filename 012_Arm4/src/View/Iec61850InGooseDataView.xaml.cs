@@ -8,7 +8,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
-using Arm4.Common.Commands;
 using Melrevio.CZGLib.CZG2.Iec61850;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;

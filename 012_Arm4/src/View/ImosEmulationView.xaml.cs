@@ -3,7 +3,6 @@ namespace Arm4.View
     using System.Windows;
     using System.Windows.Controls;
 
-    using Arm4.Properties;
 
     using Telerik.Windows.Controls;
     using Telerik.Windows.Controls.GridView;

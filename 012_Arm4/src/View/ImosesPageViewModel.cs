@@ -10,7 +10,6 @@ using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZG2.Protects;
 using Melrevio.CZGLib.LZG2.Common;
 using Melrevio.Common.Utils;
-using Arm4.View.Model;
 using Melrevio.CZGLib.LZG2.PageView.Matrix.MatrixPageAdapter;
 using Cfg.Properties;
 

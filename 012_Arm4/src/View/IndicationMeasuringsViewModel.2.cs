@@ -25,7 +25,6 @@ using Melrevio.CZGLib.CZG2.ElectronicKeys;
 using Cfg.Properties;
 using Switch_OPZ.Classes;
 using Melrevio.Base.WPF.CommonDialogs;
-using Arm4.Command;
 using Switch_OPZ;
 
 namespace Arm4.View

@@ -2,8 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Melrevio.Base;
 using Arm4.Model;
-using Arm4.View.Protocol;
-using REF = Arm4.Properties.Resources;
 
 namespace Arm4.View
 {

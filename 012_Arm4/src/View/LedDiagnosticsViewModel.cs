@@ -9,7 +9,6 @@ using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.LZG2.Blocks;
 using Syrotec.AltFXtension;
-using Arm4.Log;
 
 namespace Arm4.View
 {

@@ -1,11 +1,8 @@
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-using Arm4.Controls;
 using Telerik.Windows.Controls;
 using Melrevio.CZGLib.CZG2.Blocks;
-using Arm4.View.Services;
-using Arm4.View.Model;
 
 namespace Arm4.View
 {

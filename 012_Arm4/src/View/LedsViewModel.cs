@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Arm4.Messages.MessageProcessing;
 using Arm4.Model;
-using Arm4.Model.MessageBuilder.T200;
-using Arm4.Model.Messages.T200;
-using Arm4.View.Model;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.Common;

@@ -1,3 +1,4 @@
+using Properties = Cfg.Properties;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

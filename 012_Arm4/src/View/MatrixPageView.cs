@@ -6,7 +6,6 @@ using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
-using Arm4.View.Popup;
 using Melrevio.CZGLib.CZGConceptModel.Matrix;
 using Telerik.Windows.Controls.Docking;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Arm4.Messages;
 
 namespace Arm4.View
 {

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using Arm4.Model;
-using Arm4.Model.ToolsAndServices;
 using Cfg.CzgEditors;
 using Cfg.Model;
 using Cfg.Model.Blocks.Logic;

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Media;
 using Arm4.Model;
-using Arm4.View.Arm4.Designer.LogicScheme;
 using Syrotec.AltFXtension;
 using Melrevio.CZGLib.CZG2.LogicOutputs;
 using Melrevio.CZGLib.CZG2.OperationalControlSettings;

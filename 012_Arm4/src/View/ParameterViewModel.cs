@@ -1,5 +1,4 @@
 using Arm4.Model;
-using Arm4.ViewModel.PointMeasureSettings;
 using Cfg.Properties;
 using Melrevio.CZGLib.Helpers;
 using Melrevio.CZGLib.CZG;

@@ -8,8 +8,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Threading;
-using Arm4.View.ArmProtections;
-using Arm4.View.Settings._Cells;
 using Syrotec.AltFXtension;
 using Telerik.Windows;
 using Telerik.Windows.Controls;

@@ -4,8 +4,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using Arm4.Model;
-using Arm4.Model.ALT;
-using Arm4.View.Base;
 using Melrevio.Base.Ext;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2;

@@ -5,7 +5,6 @@ using Telerik.Windows.Controls;
 using Telerik.Windows.Data;
 using Melrevio.CZGLib.CZG2.Protects;
 using Melrevio.CZGLib.CZG2;
-using Arm4.Cfg.Controls.Protect;
 using Arm4.Model;
 using System.Windows.Interactivity;
 using Melrevio.CZGLib.CZG;

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Arm4.Helpers;
-using Arm4.Settings;
 using Syrotec.AltFXtension;
 using Telerik.Windows.Controls;
 using System.Windows.Input;

@@ -1,7 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Arm4.Properties;
-using Arm4.Service;
 using Melrevio.CZGLib.CZG.PropertyClasses;
 
 namespace Arm4.View

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using Arm4.Model;
-using Arm4.Service;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.LZG2;
 

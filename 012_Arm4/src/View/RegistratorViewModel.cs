@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Arm4.Model;
-using Arm4.Properties;
-using Arm4.Service;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.PropertyClasses;
 using Melrevio.CZGLib.CZG.Registrator;

@@ -3,8 +3,6 @@ using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
 using System.Windows.Controls;
-using Arm4.Common;
-using Arm4.View.Icdviews;
 using Arm4.ViewModel;
 using Melrevio.CZGLib.CZG2.Chains;
 using Melrevio.CZGLib.Properties;

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interactivity;
 using System.Windows.Threading;
-using Arm4.View.ServiceForma;
 using Cfg.Properties;
 using Melrevio.Archiver;
 using Telerik.Windows.Extensions;

@@ -1,10 +1,6 @@
 namespace Arm4.View
 {
-    using Arm4.Collections;
-    using Arm4.Crypt;
     using Arm4.Model;
-    using Arm4.ModelLargeSignals;
-    using Arm4.Protocol;
     using Melrevio.Cryptography;
     using Melrevio.CZGLib.CZG;
     using Melrevio.CZGLib.CZG.Matrix;

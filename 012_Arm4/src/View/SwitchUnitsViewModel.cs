@@ -1,3 +1,4 @@
+using Properties = Cfg.Properties;
 namespace Arm4.View
 {
     using Arm4.Model;

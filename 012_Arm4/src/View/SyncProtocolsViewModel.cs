@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Arm4.Helpers;
 using Syrotec.AltFXtension;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG2;

@@ -1,6 +1,4 @@
 using Arm4.Model;
-using Arm4.Struct;
-using Arm4.View.Information;
 using Cfg.Properties;
 using Syrotec.AltFXtension;
 using System;

@@ -1,3 +1,4 @@
+using Properties = Cfg.Properties;
 using Telerik.Windows.Controls;
 using System;
 using System.Collections.Generic;

@@ -6,7 +6,6 @@ using Melrevio.CZGLib.CZG.Registrator;
 
 using Cfg.Properties;
 
-using Arm4.Common.EA;
 
 using Arm4.Model;
 

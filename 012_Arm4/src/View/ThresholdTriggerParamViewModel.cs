@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Linq;
 using System.Windows.Controls;
-using Arm4.Utils.Graphics;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2;
 

@@ -2,8 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
-using Arm4.Utils;
-using Arm4.Utils.Graphics;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.LZG2.Blocks;
 

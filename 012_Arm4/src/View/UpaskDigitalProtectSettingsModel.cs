@@ -1,7 +1,6 @@
 using Cfg.Properties;
 using System.Collections.Generic;
 using Melrevio.CZGLib.CZG2;
-using Arm4.ViewModel.Common;
 
 using Melrevio.CZGLib.CZG2.DigitalProcessUnit;
 

@@ -1,6 +1,5 @@
 using System;
 using Arm4.Model;
-using Arm4.Struct;
 using Telerik.Windows.Controls;
 
 namespace Arm4.View

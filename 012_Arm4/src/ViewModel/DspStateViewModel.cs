@@ -1,5 +1,4 @@
 using Arm4.Model;
-using Arm4.Services.LZG;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.LZG2;
 using Telerik.Windows.Controls;

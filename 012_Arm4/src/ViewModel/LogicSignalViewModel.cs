@@ -1,4 +1,3 @@
-using Arm4.Model.Cfg;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Telerik.Windows.Controls;
 

@@ -8,7 +8,6 @@ using Syrotec.AltFXtension;
 using Melrevio.CZGLib.CZG2.LineInterface;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Telerik.Windows.Controls;
-using Arm4.Service.Model30;
 using Arm4.ViewModel;
 using SmartMonitor.document;
 using Cfg.Properties;

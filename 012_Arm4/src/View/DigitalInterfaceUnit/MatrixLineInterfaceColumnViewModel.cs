@@ -1,5 +1,3 @@
-using Arm4.Core.Upask.Matrix;
-using Arm4.Upask.Matrix;
 using Cfg.Properties;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.Matrix;

@@ -1,4 +1,3 @@
-using Arm4.View.Upask.DigitalInterfaces;
 using Cfg.Properties;
 using Sybenor12.MvvmViewModel;
 using Syrotec.AltFXtension;

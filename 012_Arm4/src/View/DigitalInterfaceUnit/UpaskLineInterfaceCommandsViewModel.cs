@@ -1,4 +1,3 @@
-using Arm4.Core.LineInterface;
 using Cfg.Properties;
 using Syrotec.AltFXtension;
 using System;

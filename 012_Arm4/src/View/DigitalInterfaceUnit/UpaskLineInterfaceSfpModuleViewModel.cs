@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Arm4.ViewModel.PropertyGrid;
 using Syrotec.AltFXtension;
 using Melrevio.CZGLib.CZG2.LineInterface;
 using Melrevio.CZGLib.CZG2;

@@ -1,5 +1,3 @@
-using Arm4.Lib;
-using Arm4.View.Measurings.Eck;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Iec61850;

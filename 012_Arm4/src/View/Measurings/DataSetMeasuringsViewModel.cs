@@ -1,5 +1,4 @@
 using Arm4.Model;
-using Arm4.View.Measurings.Eck;
 using Melrevio.Base.Общие;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2;

@@ -1,5 +1,4 @@
 using Arm4.Model;
-using Arm4.View_model;
 using Cfg.Properties;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2;

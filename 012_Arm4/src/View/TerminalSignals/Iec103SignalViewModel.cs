@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using Arm4.View_model;
 using Melrevio.CZGLib.CZG2.Protocols;
 using Melrevio.CZGLib.CZG2.Protocols.Iec103Master;
 using System.ComponentModel;

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Arm4.View_model;
 using Melrevio.CZGLib.CZG2.Protocols;
 using System.ComponentModel;
 using System.Diagnostics.Contracts;

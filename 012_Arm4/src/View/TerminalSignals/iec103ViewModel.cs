@@ -1,7 +1,6 @@
 using System.Collections.ObjectModel;
 using System.Linq;
 using Arm4.Model;
-using Arm4.View_model;
 using Syrotec.AltFXtension;
 using Melrevio.CZGLib.CZG2;
 

@@ -8,7 +8,6 @@ using Cfg.Utils;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Blocks.SV;
 using Melrevio.CZGLib.LZG2;
-using Arm4.ViewModel.EthernetSettings;
 using Cfg.Properties;
 using Telerik.Windows.Controls;
 

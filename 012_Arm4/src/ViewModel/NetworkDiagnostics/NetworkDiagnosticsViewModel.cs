@@ -1,6 +1,4 @@
 using Arm4.Model;
-using Arm4.ReferenceManual.ViewModel;
-using Arm4.Tools.Classes;
 using Arm4.View;
 using Arm4.ViewModel.NetworkDiagnostics.Protocols;
 using Syrotec.AltFXtension;

@@ -3,13 +3,10 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Arm4.Layers.Windows;
 using Arm4.Model;
-using Arm4.Model.Interface;
 using Arm4.View;
 using Cfg.Properties;
 using Microsoft.Win32;
-using StatusWindow.Classes;
 using Telerik.Windows.Controls;
 
 namespace HealthMonitor.View

@@ -3,7 +3,6 @@ using System.IO;
 using System.Windows;
 using System.Windows.Controls;
 using Arm4.Model;
-using Arm4.Model.Settings.App;
 using Arm4.View;
 using Arm4.View.Classes;
 using AutoUnionOscilCore.Model;

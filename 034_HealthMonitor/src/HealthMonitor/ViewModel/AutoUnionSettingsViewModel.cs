@@ -17,7 +17,6 @@ using AutoUnionOscilCore;
 using AutoUnionOscilCore.Model;
 using Cfg.Properties;
 using Comtrade;
-using HealthMonitor.Properties;
 using Microsoft.Win32;
 using Shared;
 using Telerik.Windows.Controls;

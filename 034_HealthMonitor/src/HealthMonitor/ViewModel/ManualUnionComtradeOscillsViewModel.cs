@@ -19,7 +19,6 @@ using Comtrade;
 using Syrotec.AltFXtension;
 using Melrevio.CZGLib;
 using Melrevio.UUtils;
-using HealthMonitor.JSON;
 using Shared;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
