@@ -11,7 +11,6 @@ using Cfg.Properties;
 using Melrevio.Base;
 using Melrevio.Common;
 using HFTProtocols;
-using HFTProtocols.Post;
 using HFTUIClasses;
 using NLog;
 using NLog.Config;

@@ -2,7 +2,6 @@ using Arm4.View;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Logic;
-using Melrevio.Registrator.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.IO;

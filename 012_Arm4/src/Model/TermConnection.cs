@@ -3,7 +3,6 @@ using Cfg;
 using Cfg.IO;
 using Cfg.Modbus;
 using Cfg.Properties;
-using Ekra.AltFXtension.UI;
 using Melrevio.Base;
 using System;
 using System.IO;

@@ -1,7 +1,6 @@
 using Melrevio.CZGLib;
 using Melrevio.CZGLib.ETAL;
 using HFTProtocols;
-using IEC61850.TreeModel;
 using System;
 using System.Diagnostics;
 using System.Globalization;
@@ -13,8 +12,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using Telerik.Windows.Zip;
 using Telerik.Windows.Zip.Extensions;
-using HFTUI;
-using Alt.FXtensions;
 
 namespace Arm4.Model
 {

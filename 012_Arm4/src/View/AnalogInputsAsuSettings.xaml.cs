@@ -3,7 +3,6 @@ using System.Windows.Controls;
 
 namespace Arm4.View
 {
-    using DataColumnControls;
 
     /// <summary>
     /// AnalogInputsAsuSettingsView.xaml

@@ -6,13 +6,11 @@ using System.Windows.Input;
 using System.Windows.Media;
 using Arm4.Model;
 using Cfg.Properties;
-using Melrevio.CJ;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Chains;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG2.Blocks;
 using Melrevio.Common;
-using Melrevio.HFTProtocol;
 using Telerik.Windows.Controls;
 
 namespace Arm4.View

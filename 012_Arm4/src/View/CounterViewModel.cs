@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Media;
 using Arm4.Model;
-using ClientDataExchange;
 using Melrevio.CZGLib.CZG2.Logic;
 
 namespace Arm4.View

@@ -1,6 +1,5 @@
 using Melrevio.Base;
 using HFTUIClasses.Controls;
-using HFTProtocols.Enums;
 using HFTTerminal = HFTransceiverClasses.HFTTerminal;
 
 namespace Arm4.View

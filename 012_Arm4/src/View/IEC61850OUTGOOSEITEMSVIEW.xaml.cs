@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using Ekra.Switch.EnumerableExtensions;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using Melrevio.CZGLib.CZG;

@@ -7,7 +7,6 @@ using System.Windows.Threading;
 using Arm4.Model;
 using Arm4.View.Classes;
 using Melrevio.CZGLib.Export;
-using Melrevio.Registrator.Classes;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;

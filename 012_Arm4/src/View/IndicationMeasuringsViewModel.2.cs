@@ -13,19 +13,10 @@ using Melrevio.CZGLib.LZG2;
 using HFTProtocols;
 using Telerik.Windows.Controls;
 using Melrevio.CZGLib.CZG2.Matrix;
-using Switch_OPZ.Menu;
-using Switch_OPZ.Menu.Controller;
-using Switch_OPZ.Menu.Commands;
 using Syrotec.AltFXtension;
-using Sybenor.CommonClient;
-using Sybenor.CommonClient.Exceptions;
-using Sybenor.CommonClient.Modbus.ModbusMessages;
-using Sybenor.CommonClient.Modbus;
 using Melrevio.CZGLib.CZG2.ElectronicKeys;
 using Cfg.Properties;
-using Switch_OPZ.Classes;
 using Melrevio.Base.WPF.CommonDialogs;
-using Switch_OPZ;
 
 namespace Arm4.View
 {

@@ -31,8 +31,6 @@ using Melrevio.CZGLib.LZG.Shared.OutSignals.Common;
 using Melrevio.CZGLib.LZG.Signals;
 using Melrevio.CZGLib.OMP;
 using HFTProtocols.Classes;
-using HFTProtocols.Data.Parameters;
-using HFTProtocols.Enums;
 using HFTransceiverClasses;
 using HFTUIClasses;
 using Telerik.Windows.Controls;

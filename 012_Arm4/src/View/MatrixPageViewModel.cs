@@ -9,7 +9,6 @@ using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZG2.Protects;
 using Melrevio.CZGLib.LZG2.Blocks;
 using Syrotec.AltFXtension;
-using Observer.Common;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using Arm4.Model;

@@ -18,7 +18,6 @@ using Melrevio.CZGLib.LZG2.Blocks;
 using Arm4.View.Measurings;
 using Arm4.View.TWFL;
 using Melrevio.CZGLib.CZG;
-using Upask.Digital;
 using Cfg;
 using CZGVersion = Melrevio.CZGLib.CZG.Version.CZGVersion;
 

@@ -5,7 +5,6 @@ using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
 using Arm4.Model;
 using Melrevio.Base.Types;
-using HFTUIClasses.Common;
 
 namespace Arm4.View
 {

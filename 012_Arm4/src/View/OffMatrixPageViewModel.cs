@@ -10,7 +10,6 @@ using Cfg.CzgEditors;
 using Cfg.Model;
 using Cfg.Model.Blocks.Logic;
 using Cfg.Properties;
-using Sybenor.Arm4.Cfg.Resourses;
 using Syrotec.AltFXtension;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Matrix;

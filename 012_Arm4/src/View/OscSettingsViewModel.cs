@@ -7,7 +7,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Arm4.Model;
 using Syrotec.AltFXtension;
-using Melrevio.Archiver.DataClasses;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2;
 using PropertiesOscill = Cfg.Properties.Resources;

@@ -4,7 +4,6 @@ using Arm4.Model;
 using Cfg.Properties;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG2;
-using HFTProtocols.DataAcquisition.Signals2;
 
 namespace Arm4.View
 {

@@ -12,7 +12,6 @@ namespace Arm4.View
 
     using System.Collections.Generic;
 
-    using Calculated;
 
     using Telerik.Windows.Controls;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Collections;
 using System.Windows.Controls;
-using ArmBase;
 using Melrevio.Common;
 using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG;

@@ -10,7 +10,6 @@ using Arm4.Model;
 using Melrevio.Base.Utility;
 using Melrevio.Common;
 using Melrevio.CzgServices;
-using SybenorServieces.Registrator;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;

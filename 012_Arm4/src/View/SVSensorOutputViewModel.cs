@@ -6,7 +6,6 @@ namespace Arm4.View
     using System.Reflection;
     using System.Windows;
 
-    using cbr;
     using Melrevio.CZGLib;
     using Melrevio.CZGLib.CZG2;
     using Melrevio.CZGLib.CZG2.Blocks.SV;

@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using Arm4.ViewModel;
 using Melrevio.CZGLib.CZG2.Chains;
 using Melrevio.CZGLib.Properties;
-using Melrevio.Registrator.Common;
 using Telerik.Windows.Controls;
 
 namespace Arm4.View

@@ -1,7 +1,6 @@
 namespace Arm4.View
 {
     using Arm4.Model;
-    using Melrevio.Cryptography;
     using Melrevio.CZGLib.CZG;
     using Melrevio.CZGLib.CZG.Matrix;
     using Melrevio.CZGLib.CZG.Switch;

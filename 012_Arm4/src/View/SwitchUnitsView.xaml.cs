@@ -4,7 +4,6 @@ namespace Arm4.View
     using System.Windows.Controls;
 
     using Cfg.Properties;
-    using MonitoringApp.Support;
     using Telerik.Windows.Controls;
 
     /// <summary>

@@ -44,9 +44,7 @@ using Melrevio.CzgServices.Reports;
 using Melrevio.CzgServices.Reports_v6;
 using Melrevio.CzgServices.Reports_v6.ModbusDataDescription;
 using Melrevio.CzgServices.Reports_v6.Protocol104DataReport;
-using Melrevio.CzgServices.Reports_v6.Types;
 using Melrevio.Switch;
-using IEC61850Client;
 using IEC61850TreeModel.Classes;
 using Ionic.Zip;
 

@@ -5,7 +5,6 @@ using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 using Cfg.Model.ManualSettings;
-using SmartMonitorLibrary;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
 

@@ -5,13 +5,11 @@ using System.Text;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
-using Melrevio.Extensions;
 using Cfg.Properties;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Arm4.Model;
 using Melrevio.CZGLib.CZG2.UPASK;
-using Melrevio.Transceiver.Transmitter;
 
 namespace Arm4.View
 {

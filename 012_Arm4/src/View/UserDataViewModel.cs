@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
-using Core;
 using Melrevio.CZGLib.CZG2;
 
 namespace Arm4.View

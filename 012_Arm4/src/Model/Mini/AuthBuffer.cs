@@ -5,7 +5,6 @@ using System;
 using System.Linq;
 using System.Text;
 using System.Xml;
-using HFTUI;
 
 namespace Arm4.Model.Mini
 {

@@ -1,4 +1,3 @@
-using Melrevio.CzgLib.Model.System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml;

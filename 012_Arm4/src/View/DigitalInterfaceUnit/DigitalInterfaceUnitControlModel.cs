@@ -9,7 +9,6 @@ using Melrevio.CZGLib.CZG2.LineInterface;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Telerik.Windows.Controls;
 using Arm4.ViewModel;
-using SmartMonitor.document;
 using Cfg.Properties;
 using Melrevio.Base;
 

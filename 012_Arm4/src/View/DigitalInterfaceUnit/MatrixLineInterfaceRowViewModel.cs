@@ -1,5 +1,4 @@
 using Cfg.Properties;
-using Sybenor12.MvvmViewModel;
 using Syrotec.AltFXtension;
 using Melrevio.CZGLib.CZG2.LineInterface;
 using Melrevio.CZGLib.CZG2.Matrix;

@@ -4,8 +4,6 @@ using Melrevio.CZGLib.CZG2.Iec61850;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.LIB61850;
 using Melrevio.CZGLib.LZG;
-using Melrevio.H_61850.Configurator;
-using Melrevio.Registrator.Diagnostics;
 using Melrevio.Switch;
 using System;
 using Telerik.Windows.Controls;

@@ -1,5 +1,4 @@
 using Arm4.Model;
-using Sybenor;
 using System;
 using System.Collections.Generic;
 using System.Data;

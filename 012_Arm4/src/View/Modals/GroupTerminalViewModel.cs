@@ -5,7 +5,6 @@ namespace Arm4.View.Modals
 
     using Cfg.Properties;
 
-    using HelperClasses;
 
     /// <summary>
     /// Версия GroupTerminal для использования во View

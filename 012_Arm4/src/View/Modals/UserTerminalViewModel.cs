@@ -3,7 +3,6 @@ namespace Arm4.View.Modals
     using Arm4.Model;
     using Cfg.Properties;
 
-    using HelperClasses;
 
     /// <summary>
     /// Версия UserTerminal для использования во View

@@ -11,7 +11,6 @@ using Cfg.IO;
 using Cfg.Properties;
 using Hardcodet.Wpf.TaskbarNotification;
 using Modals;
-using Modbus;
 using ViewModel;
 
 public partial class MainWindow

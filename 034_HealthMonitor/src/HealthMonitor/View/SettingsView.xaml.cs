@@ -7,7 +7,6 @@ using Arm4.View;
 using Arm4.View.Classes;
 using AutoUnionOscilCore.Model;
 using Cfg.Properties;
-using Sybenor10.AltFXtension;
 using Melrevio.CZGLib;
 using Microsoft.Win32;
 using Telerik.Windows.Controls;

@@ -1,0 +1,5 @@
+using System.Runtime.CompilerServices;
+
+// HealthMonitor (034) builds on SmartMonitor's terminal model (T200, TerminalMini, TermConnection,
+// Logging, Message, DialogService ...), which is internal here.
+[assembly: InternalsVisibleTo("HealthMonitor")]
