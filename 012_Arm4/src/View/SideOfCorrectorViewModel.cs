@@ -3,12 +3,9 @@ using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
 using System.Windows.Controls;
-using Arm4.Common;
-using Arm4.View.Icdviews;
 using Arm4.ViewModel;
 using Melrevio.CZGLib.CZG2.Chains;
 using Melrevio.CZGLib.Properties;
-using Melrevio.Registrator.Common;
 using Telerik.Windows.Controls;
 
 namespace Arm4.View

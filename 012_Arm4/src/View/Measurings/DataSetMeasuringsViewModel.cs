@@ -1,5 +1,4 @@
 using Arm4.Model;
-using Arm4.View.Measurings.Eck;
 using Melrevio.Base.Общие;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2;
@@ -8,12 +7,7 @@ using Melrevio.CZGLib.CZG2.Iec61850;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.LIB61850;
 using Melrevio.CZGLib.UsbMapping;
-using Melrevio.HardFault;
-using Melrevio.H_61850;
-using Melrevio.Registrator.Diagnostics;
 using Melrevio.Switch;
-using Melrevio.Transceiver;
-using Melrevio.Transceiver.Misc;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
