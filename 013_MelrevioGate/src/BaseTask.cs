@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Melrevio.Common;
-using Melrevio.Gate.Protocols.BayProtocol;
 using Melrevio.Gate.ClientConnection;
 using Melrevio.UUtils;
 

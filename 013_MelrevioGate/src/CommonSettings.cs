@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Xml;
 using Melrevio.CZGLib;
-using Melrevio.CZGLib.CXMLHelperLib;
 using Melrevio.Common;
 using Melrevio.Gate.OscManager;
 using Melrevio.Gate.Properties;

@@ -3,11 +3,6 @@ using Melrevio.Common;
 
 namespace Melrevio.Gate
 {
-    class DeviceConnectionMsgEventArgs : EventArgs
-    {
-        public DeviceConnectionMsg Msg;
-    }
-
     enum DeviceConnectionMsg
     {
         DeviceAdded,

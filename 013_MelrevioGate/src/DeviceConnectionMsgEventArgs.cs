@@ -13,7 +13,7 @@ namespace Melrevio.Gate
         internal DeviceConnectionMsg DeviceMessageType;
         public GateTerminal Term;
         #region .ctor
-        public DeviceConnectionMsgEventArgs(DeviceConnectionMsg msg, DeviceConnectionObj deviceConnection, GateTerminal term)
+        public DeviceConnectionMsgEventArgs(DeviceConnectionMsg msg, DeviceConnectionObj deviceConnection, GateTerminal term = null)
         {
             DeviceMessageType = msg;
             DeviceConnection = deviceConnection;

@@ -4,6 +4,7 @@ using System.IO;
 using System.Text;
 using NLog;
 using Melrevio.Common;
+using Melrevio.Base;
 using Melrevio.DcfParser;
 using Melrevio.Gate.RegManager;
 using Melrevio.Gate.DeviceConnection;

@@ -5,16 +5,12 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using Melrevio.CZGLib;
-using Melrevio.CZGLib.CHelpers;
-using Melrevio.CZGLib.CXMLHelperLib;
-using Melrevio.CZGLib.ErrorType;
 using Melrevio.Common.ZIP;
 using NLog;
 using NLog.Config;
 using NLog.Layouts;
 using NLog.Targets;
 using NLog.Targets.Wrappers;
-using Melrevio.Gate.NLogExtensions.Targets;
 using Melrevio.Gate.Properties;
 
 namespace Melrevio.Gate

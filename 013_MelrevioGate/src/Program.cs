@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Forms;
 using Melrevio.CZGLib;
 using Melrevio.ARM;
-using Melrevio.ARM.Forms;
 using Melrevio.CZGWpfPresentation.Views;
 using Melrevio.Common;
 using Melrevio.Gate.Properties;

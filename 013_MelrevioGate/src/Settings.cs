@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Xml;
 using Melrevio.CZGLib;
-using Melrevio.CZGLib.Config;
 using Melrevio.Common;
 using Melrevio.Gate.DeviceConnection.PhysicalPort;
 using Melrevio.Gate.DeviceConnection.PhysicalPort.COM;

@@ -5,7 +5,7 @@ using System.Net.Sockets;
 using System.Text;
 using Melrevio.ARMLib;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.Gate.ClientProtocols;
 using Melrevio.Gate.DeviceConnection;
 using Melrevio.Gate.Properties;

@@ -6,7 +6,7 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.DcfParser;
 using Melrevio.Gate.ClientConnection;
 using Melrevio.Gate.DeviceConnection.PhysicalPort;
@@ -20,7 +20,6 @@ using Melrevio.Gate.DeviceProtocols.Modbus.RTU;
 using Melrevio.Gate.Exceptions;
 using Melrevio.Gate.Properties;
 using Melrevio.Gate.TaskManager;
-using Melrevio.Gate.TaskManager.Task;
 using NLog;
 using NLog.Fluent;
 

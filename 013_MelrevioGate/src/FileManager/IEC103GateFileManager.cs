@@ -4,8 +4,7 @@ using System.IO;
 using System.Linq;
 
 using Melrevio.ARMLib.FileManager;
-using Melrevio.ARMLib.ProtocolCommon;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 
 using Melrevio.Gate.DeviceProtocols.IEC103;
 using Melrevio.Gate.Exceptions;

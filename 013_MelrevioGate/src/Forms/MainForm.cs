@@ -19,18 +19,16 @@ using Melrevio.Common;
 using Melrevio.Common.Controls;
 using Melrevio.Gate.ClientConnection;
 using Melrevio.Gate.DeviceConnection;
+using PhysicalPort = Melrevio.Gate.DeviceConnection.PhysicalPort;
 using Melrevio.Gate.DeviceConnection.PhysicalPort.COM;
 using Melrevio.Gate.DeviceConnection.PhysicalPort.Ethernet;
 using Melrevio.Gate.DeviceConnection.PhysicalPort.USB;
 using Melrevio.Gate.DeviceProtocols;
-using Melrevio.Gate.INIproperties;
-using Melrevio.Gate.NLogExtensions.Targets;
 using Melrevio.Gate.Properties;
 using Melrevio.Gate.ScanerService;
 using Melrevio.UUtils;
 using NLog;
 using LogManager = NLog.LogManager;
-using Parameter = Melrevio.Gate.INIproperties.Parameter;
 
 namespace Melrevio.Gate.Forms
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.Gate.DeviceProtocols;
 using Melrevio.Gate.DeviceProtocols.Modbus.RTU;
 using Melrevio.Gate.Exceptions;

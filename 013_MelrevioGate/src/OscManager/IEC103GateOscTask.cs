@@ -1,7 +1,8 @@
 using System.Collections.ObjectModel;
 using Melrevio.DcfParser;
 using Melrevio.IEC103.IO.Iec60870Part5.Protocol103;
-using Melrevio.IEC103.IO.Iec60870Part5.Protocol103.Sybenor.Oscillogram;
+using static Melrevio.IEC103.IO.Iec60870Part5.Protocol103.Sybenor.Oscillogram;
+using Melrevio.IEC103.IO.Iec60870Part5.Protocol103.Sybenor;
 
 namespace Melrevio.Gate.OscManager {
     /// <summary>

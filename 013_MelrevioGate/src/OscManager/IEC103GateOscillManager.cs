@@ -11,7 +11,7 @@ using System.Text;
 using Melrevio.CZGLib;
 using Melrevio.CZGWpfPresentation;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.Gate.DeviceProtocols.IEC103;
 using Melrevio.Gate.Exceptions;
 using Melrevio.Gate.Properties;

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Xml;
 using Melrevio.Common;
+using Melrevio.Base;
 using Melrevio.Gate.Properties;
 
 namespace Melrevio.Gate.OscManager

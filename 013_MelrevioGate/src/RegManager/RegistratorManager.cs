@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Melrevio.IEC103.IO.Iec60870Part5.Protocol103;
 using Melrevio.Gate.Properties;
 using Melrevio.ARMLib.Registrator.RegParser;
-using Melrevio.CommandParser;
 
 namespace Melrevio.Gate.RegManager
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics;
 using System.Linq;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.IEC103.IO.Iec60870Part5.Protocol103;
 using Melrevio.Gate.Properties;
 

@@ -1,4 +1,3 @@
-using Sybenor;
 using System;
 using System.Linq;
 using System.Net;

@@ -7,7 +7,6 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using Sybenor;
 using Melrevio.CZGLib;
 using Melrevio.UUtils;
 

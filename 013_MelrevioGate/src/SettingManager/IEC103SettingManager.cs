@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.IEC103.IO.Iec60870Part5.Protocol103;
 using Melrevio.Gate.TaskManager;
 using NLog;

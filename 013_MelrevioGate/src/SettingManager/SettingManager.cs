@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Melrevio.Gate.Protocols.BayProtocol;
 using Melrevio.IEC103.IO.Iec60870Part5.Protocol103;
 using NLog;
 

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.Gate.DeviceConnection;
 using Melrevio.Gate.DeviceConnection.PhysicalPort.Ethernet;
 using Melrevio.Gate.DeviceProtocols;

@@ -6,7 +6,7 @@ using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using System.Windows;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.Gate.DeviceConnection;
 using Melrevio.Gate.DeviceProtocols;
 using Melrevio.Gate.FileManager;

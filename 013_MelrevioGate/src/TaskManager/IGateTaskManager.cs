@@ -1,12 +1,10 @@
 using System;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.Gate.ClientConnection;
 using Melrevio.Gate.DeviceProtocols;
 using System.Threading;
 using Melrevio.Gate.SettingManager;
 using NLog;
-using Melrevio.Drives.CZLib;
-using Melrevio.Gate.Gat4;
 using Melrevio.UUtils;
 
 namespace Melrevio.Gate.TaskManager

@@ -1,8 +1,6 @@
 using System;
 using System.ServiceModel;
-using Melrevio.Common.Constants;
 using Melrevio.ARMLib.Data;
-using Melrevio.Cryptography;
 
 namespace Melrevio.Gate.Wcf
 {

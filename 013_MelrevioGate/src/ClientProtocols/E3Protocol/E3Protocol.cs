@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 using Melrevio.ARMLib;
 using NLog;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.Gate.ClientConnection;
 using Melrevio.Gate.Exceptions;
 using Melrevio.Gate.Properties;
