@@ -414,7 +414,7 @@ namespace Melrevio.Gate.OscManager
 
                         var tagH = new GenericElementIdentifier(task.MskGin, KindOfDescription.GetDataCatalog);
                         asduReq.Items.Add(tagH);
-                        asduReq.Command = TypeOfGenericCommand.GeneralAction;
+                        asduReq.Command = TypeOfGenericCommand.GeneralInterrogation;
 
                         Owner.getSlaveByAdress((byte) task.Task.Address).pushAsdu(asduReq);
                         task.State = IEC103OscillLoadOpState.GetAnalogMasks;                        
@@ -450,7 +450,7 @@ namespace Melrevio.Gate.OscManager
 
                                 var tagH = new GenericElementIdentifier(task.MskGin, KindOfDescription.GetDataCatalog);
                                 asduReq.Items.Add(tagH);
-                                asduReq.Command = TypeOfGenericCommand.GeneralAction;
+                                asduReq.Command = TypeOfGenericCommand.GeneralInterrogation;
 
                                 Owner.getSlaveByAdress((byte)task.Task.Address).pushAsdu(asduReq);
                                 task.State = IEC103OscillLoadOpState.GetDisreteMasks;
@@ -488,7 +488,7 @@ namespace Melrevio.Gate.OscManager
                     {
                         task.Ack=new AsduOfAckForDisturbanceDataTransm();
                         task.Order = new AsduOfOrderForDisturbDataTransm
-                                     { Address = (byte)task.Task.Address, OrderType = TypeOfOrder.ReadInfoAboutDisturb };
+                                     { Address = (byte)task.Task.Address, OrderType = TypeOfOrder.RequestForListOfRecordedDisturbances };
                         Owner.getSlaveByAdress((byte)task.Task.Address).pushAsdu(task.Order);
                         task.State = IEC103OscillLoadOpState.GetOscList;
                         task.Response = null;
@@ -550,7 +550,7 @@ namespace Melrevio.Gate.OscManager
                             // order and acknowledgement.
                             task.Order.FaultNumber = oscInfo.FaultNumber;
                             task.Ack.FaultNumber = oscInfo.FaultNumber;
-                            task.Order.OrderType = TypeOfOrder.ExecuteDelayedBackupOrder;
+                            task.Order.OrderType = TypeOfOrder.SelectionOfFault;
                             
                             Owner.getSlaveByAdress((byte)task.Task.Address).pushAsdu(task.Order);
                             task.State = IEC103OscillLoadOpState.RequestData;
@@ -576,7 +576,7 @@ namespace Melrevio.Gate.OscManager
                                 
                                 // The delayed order selects the recording and the immediate order
                                 // then starts its transfer; this order is kept.
-                                task.Order.OrderType = TypeOfOrder.ExecuteImmediatBackupOrder;                               
+                                task.Order.OrderType = TypeOfOrder.RequestForDisturbanceData;                               
                                 Owner.getSlaveByAdress((byte)task.Task.Address).pushAsdu(task.Order);
 
                                 task.State = IEC103OscillLoadOpState.RequestTags;
@@ -590,7 +590,7 @@ namespace Melrevio.Gate.OscManager
                         ((AsduOfReadyForTransmissionOfTags)task.Response).FaultNumber == task.Oscillogram.Number)
                     {
                         
-                        task.Order.OrderType = TypeOfOrder.ReadDisturbData;
+                        task.Order.OrderType = TypeOfOrder.RequestForTags;
                         Owner.getSlaveByAdress((byte)task.Task.Address).pushAsdu(task.Order);
                         task.State = IEC103OscillLoadOpState.LoadTags;
                         Owner.Owner.AppendToLog(LogLevel.Debug, String.Format("Start load discrete part, num = {0}", task.Oscillogram.Number));
@@ -637,9 +637,9 @@ namespace Melrevio.Gate.OscManager
 
                         // Only an end of the tag transfer gets an acknowledgement here; other end
                         // orders move on to channel loading with no reply.
-                        if (((AsduOfEndOfTransmission)task.Response).OrderType == TypeOfOrder.EndOfTagsTransmission)
+                        if (((AsduOfEndOfTransmission)task.Response).OrderType == TypeOfOrder.EndOfTagsWithoutAbortion)
                         {
-                            task.Ack.OrderType = TypeOfOrder.AckForDisturb;
+                            task.Ack.OrderType = TypeOfOrder.TagsTransmittedSuccessfully;
                             Owner.getSlaveByAdress((byte)task.Task.Address).pushAsdu(task.Ack);
                         }
                         task.Response = null;
@@ -662,7 +662,7 @@ namespace Melrevio.Gate.OscManager
                         task.Oscillogram.AnalogChannels.Add(task.Channel);
 
                         task.Order.ChannelNumber = asdu.ChannelNumber;
-                        task.Order.OrderType = TypeOfOrder.ReadDemandedDisturbValues;
+                        task.Order.OrderType = TypeOfOrder.RequestForChannel;
                         Owner.getSlaveByAdress((byte)task.Task.Address).pushAsdu(task.Order);
 
                         task.State = IEC103OscillLoadOpState.LoadChannel;
@@ -715,7 +715,7 @@ namespace Melrevio.Gate.OscManager
                             {
                                 task.Channel.Points.Clear();
                                 task.Channel.RawPoints.Clear();
-                                task.Ack.OrderType = TypeOfOrder.RestartChannelTransm;
+                                task.Ack.OrderType = TypeOfOrder.ChannelTransmittedSuccessfully;
                                 Owner.getSlaveByAdress((byte)task.Task.Address).pushAsdu(task.Ack);
                                 task.State = IEC103OscillLoadOpState.RestartLoadChannel;
                             }
@@ -746,7 +746,7 @@ namespace Melrevio.Gate.OscManager
                         // moves to EndLoad.
                         if (task.Oscillogram.AnalogChannels.Count < task.ChannelsCount)
                         {
-                            task.Ack.OrderType = TypeOfOrder.RestartChannelTransm;
+                            task.Ack.OrderType = TypeOfOrder.ChannelTransmittedSuccessfully;
                             Owner.getSlaveByAdress((byte) task.Task.Address).pushAsdu(task.Ack);
 
                             task.State = IEC103OscillLoadOpState.StartLoadChannel;
@@ -768,12 +768,12 @@ namespace Melrevio.Gate.OscManager
                         // order is one of the discrete-value types and every announced analog
                         // channel arrived; otherwise the relay is told to end the transfer and the
                         // task stops.
-                        if ((asdu.OrderType == TypeOfOrder.ReadDiscreteValuesSetup ||
-                             asdu.OrderType == TypeOfOrder.ReadDiscreteValues) && 
+                        if ((asdu.OrderType == TypeOfOrder.EndOfDisturbanceWithoutAbortion ||
+                             asdu.OrderType == TypeOfOrder.EndOfChannelWithoutAbortion) && 
                             task.Oscillogram.AnalogChannels.Count == task.ChannelsCount)
                         {
                             Owner.Owner.AppendToLog(LogLevel.Info, String.Format("Oscillogram loaded successfully."));
-                            task.Ack.OrderType = TypeOfOrder.RestartChannelTransm;
+                            task.Ack.OrderType = TypeOfOrder.ChannelTransmittedSuccessfully;
                             Owner.getSlaveByAdress((byte) task.Task.Address).pushAsdu(task.Ack);
                             task.State = IEC103OscillLoadOpState.SaveOscill;
                         }
@@ -781,7 +781,7 @@ namespace Melrevio.Gate.OscManager
                         {
                             Owner.Owner.AppendToLog(LogLevel.Error, String.Format("Oscillogram load error."));
                             task.Task.State = TaskState.Stopped;
-                            task.Ack.OrderType = TypeOfOrder.EndTransmission;
+                            task.Ack.OrderType = TypeOfOrder.DisturbTransmittedNotSuccessfully;
                             Owner.getSlaveByAdress((byte) task.Task.Address).pushAsdu(task.Ack);
                         }
                         task.Response = null;

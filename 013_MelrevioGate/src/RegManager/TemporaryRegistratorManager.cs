@@ -182,7 +182,7 @@ namespace Melrevio.Gate.RegManager
                         // the device.
                         gi.Items.Add(new GenericElementIdentifier(new GIN(3,1),
                             KindOfDescription.InformationAboutProgrammingStatus));
-                        gi.Command = TypeOfGenericCommand.RequestAllRecords;
+                        gi.Command = TypeOfGenericCommand.ReadInfoOfOneGroup;
 
                         this.Owner.getSlaveByAdress(address).pushAsdu(gi);
                         // Dictionary.Add throws if this task already has parameters, so Idle must
@@ -216,9 +216,9 @@ namespace Melrevio.Gate.RegManager
                                     _lastActiveTime = DateTime.Now;
                                     // Every message except the end-of-records answer is dropped,
                                     // so the end marker survives to the next poll.
-                                    this._taskParams[task].RecievedAsdus.RemoveAll(a => a.CauseOfTransmission != CauseOfTransmToMonitor.EscapeAnswerOfRelayRegit);
+                                    this._taskParams[task].RecievedAsdus.RemoveAll(a => a.CauseOfTransmission != CauseOfTransmToMonitor.ValidDataRespToGenReadCmd);
                                 }
-                                else if (this._taskParams[task].RecievedAsdus.Any(a => a.CauseOfTransmission == CauseOfTransmToMonitor.EscapeAnswerOfRelayRegit))
+                                else if (this._taskParams[task].RecievedAsdus.Any(a => a.CauseOfTransmission == CauseOfTransmToMonitor.ValidDataRespToGenReadCmd))
                                 {
                                     Owner.Owner.AppendToLog(NLog.LogLevel.Info, Resources.IEC103RegistratorManager_ExecuteGetRegCmdTask_EndRequest);
                                     task.State = GateIEC103RegOpState.Quit;

@@ -177,7 +177,7 @@ namespace Melrevio.Gate.SettingManager
 
                         writePasswordCmd.DataUnits.Add(new GenericDataUnit
                         {
-                            DataType = GenericDataType.Unsigned,
+                            DataType = GenericDataType.UnsignedInteger,
                             DataSize = 0x02,
                             Data = BitConverter.GetBytes(command.Password).ToList().AsReadOnly(),
                             Number = 0x01,
@@ -264,7 +264,7 @@ namespace Melrevio.Gate.SettingManager
 
                         applySettingsCmd.DataUnits.Add(new GenericDataUnit
                         {
-                            DataType = GenericDataType.Unsigned,
+                            DataType = GenericDataType.UnsignedInteger,
                             DataSize = 0x02,
                             Data = new byte[] { 0x01 }.ToList().AsReadOnly(),
                             Number = 0x01,

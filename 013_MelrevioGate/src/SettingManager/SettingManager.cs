@@ -99,7 +99,7 @@ namespace Melrevio.Gate.SettingManager
 
                 // The GIN bytes sit right after the data.
                 dataUnit.Gin = new GIN(data[indexLast + dataLength], data[indexLast + 1 + dataLength]);
-                dataUnit.Kind = KindOfDescription.Setting;
+                dataUnit.Kind = KindOfDescription.ActualValue;
 
                 var tData = new List<object>();
 
@@ -113,7 +113,7 @@ namespace Melrevio.Gate.SettingManager
                                 .Cast<object>()
                                 .ToArray());
                             break;
-                        case GenericDataType.Float:
+                        case GenericDataType.Single:
                             // Element j starts at offset j * DataSize within this unit's data.
                             tData.Add(BitConverter.ToSingle(dataUnit.Data.ToArray(), j * dataUnit.DataSize));
                             break;

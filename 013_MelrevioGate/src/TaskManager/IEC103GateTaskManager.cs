@@ -121,13 +121,13 @@ namespace Melrevio.Gate.TaskManager
                 // Both end-of-interrogation causes are handled here. A local-operation termination
                 // completes every GI task at this address; the other cause only appends Fun, Inf
                 // and Value as three bytes to the task result.
-                if (e.Asdu.CauseOfTransmission == CauseOfTransmToMonitor.GeneralInterrogationTermination ||
-                    e.Asdu.CauseOfTransmission == CauseOfTransmToMonitor.LocalOperationTermination)
+                if (e.Asdu.CauseOfTransmission == CauseOfTransmToMonitor.TerminationOfGeneralInterrog ||
+                    e.Asdu.CauseOfTransmission == CauseOfTransmToMonitor.LocalOperation)
                 {
                     // сообщение о конце общего опроса
                     foreach( var t in TaskList.Where( x => x.Address == e.Asdu.Address && x.Command == Commands.CmdGeneralInterrogation ) )
                     {
-                        if (e.Asdu.CauseOfTransmission == CauseOfTransmToMonitor.LocalOperationTermination)
+                        if (e.Asdu.CauseOfTransmission == CauseOfTransmToMonitor.LocalOperation)
                         {
                             t.ReturnMessage = Messages.MsgGeneralInterrogationDone;
                             t.State = TaskState.Stopped;
@@ -153,7 +153,7 @@ namespace Melrevio.Gate.TaskManager
                 // task stops when the two are equal. For example, with five Protection values the
                 // fifth reply completes the task.
                 if( e.Asdu is AsduOfTimeTaggedMessage )
-                    if( e.Asdu.CauseOfTransmission == CauseOfTransmToMonitor.MonitoredBackwardCall && e.Asdu.Inf == 0x13 )
+                    if( e.Asdu.CauseOfTransmission == CauseOfTransmToMonitor.PositiveAckOfCommand && e.Asdu.Inf == 0x13 )
                     {
                         foreach( var t in TaskList.Where( x => x.Address == e.Asdu.Address && x.Command == Commands.CmdGeneral ) )
                         {
@@ -311,9 +311,9 @@ namespace Melrevio.Gate.TaskManager
 
                 // Setting writes collect one byte per acknowledged GIN: 0 for
                 // GeneralInterrogationAck and 1 for the other two causes.
-                if( ( e.Asdu.CauseOfTransmission == CauseOfTransmToMonitor.TerminationGeneralInterrogation ||
+                if( ( e.Asdu.CauseOfTransmission == CauseOfTransmToMonitor.TerminationOfGeneralInterrog ||
                     e.Asdu.CauseOfTransmission == CauseOfTransmToMonitor.GeneralInterrogation ||
-                    e.Asdu.CauseOfTransmission == CauseOfTransmToMonitor.GeneralInterrogationAck ) &&
+                    e.Asdu.CauseOfTransmission == CauseOfTransmToMonitor.GeneralInterrogation ) &&
                     e.Asdu is AsduOfGenericData )
                 {
                     var asd = e.Asdu as AsduOfGenericData;
@@ -323,7 +323,7 @@ namespace Melrevio.Gate.TaskManager
                         // here.
                         if( SettingManager.ContainsGinSetting( asd.DataUnits[0].Gin ) || asd.DataUnits[0].Gin.Equals( new GIN( 0x72, 0x03 ) ) || asd.DataUnits[0].Gin.Equals( new GIN( 0x72, 0x07 ) ) )
                         {
-                            t.TaskResult.Add( e.Asdu.CauseOfTransmission == CauseOfTransmToMonitor.GeneralInterrogationAck ? (byte)0 : (byte)1 );
+                            t.TaskResult.Add( e.Asdu.CauseOfTransmission == CauseOfTransmToMonitor.GeneralInterrogation ? (byte)0 : (byte)1 );
                         }
                     }
                 }
@@ -344,7 +344,7 @@ namespace Melrevio.Gate.TaskManager
                     _oscManager.OnAsduForTaskRecieved( e.Asdu, t );
 
                 // Recorder storage tasks take only spontaneous and power-on-reset ASDUs.
-                if( e.Asdu.CauseOfTransmission == CauseOfTransmToMonitor.SpondaneousEvents || e.Asdu.CauseOfTransmission == CauseOfTransmToMonitor.PowerOnReset )
+                if( e.Asdu.CauseOfTransmission == CauseOfTransmToMonitor.Spontaneous || e.Asdu.CauseOfTransmission == CauseOfTransmToMonitor.PowerOn )
                     foreach( var t in TaskList.Where( x => x.Address == e.Asdu.Address && x.Command == Commands.CmdReqStorageData ) )
                         RegManager.OnAsduForTaskRecieved( e.Asdu, t );
             }
@@ -535,8 +535,8 @@ namespace Melrevio.Gate.TaskManager
                     {
                         task.State = TaskState.WaitAsdu;
                         var gen = new AsduOfGenericCommand { Address = (byte)task.Address };
-                        gen.Items.Add( new GenericElementIdentifier( new GIN( task.TaskParams ), KindOfDescription.KOD_ActualSetting ) );
-                        gen.Command = TypeOfGenericCommand.AppointAccess;
+                        gen.Items.Add( new GenericElementIdentifier( new GIN( task.TaskParams ), KindOfDescription.ActualValue ) );
+                        gen.Command = TypeOfGenericCommand.ReadValueOrAttrib;
                         // slaveByAdr is not checked for null here, unlike the time sync and device
                         // type branches.
                         net.slaveByAdr( (byte)task.Address ).pushAsdu( gen );
@@ -645,8 +645,8 @@ namespace Melrevio.Gate.TaskManager
                         net.slaveByAdr( (byte)task.Address ).AsduRecieved += AsduRecieved;
                     }
                     var g0 = new AsduOfGenericCommand { Address = (byte)task.Address };
-                    g0.Items.Add( new GenericElementIdentifier( new GIN( 0x78, 0x01 ), KindOfDescription.KOD_ActualSetting ) );
-                    g0.Command = TypeOfGenericCommand.AppointAccess;
+                    g0.Items.Add( new GenericElementIdentifier( new GIN( 0x78, 0x01 ), KindOfDescription.ActualValue ) );
+                    g0.Command = TypeOfGenericCommand.ReadValueOrAttrib;
                     net.slaveByAdr( (byte)task.Address ).pushAsdu( g0 );
                     break;
                 case Commands.CmdRawGeneral:
@@ -656,8 +656,8 @@ namespace Melrevio.Gate.TaskManager
                         net.slaveByAdr( (byte)task.Address ).AsduRecieved += AsduRecieved;
                     }
                     var g2 = new AsduOfGenericCommand { Address = (byte)task.Address };
-                    g2.Items.Add( new GenericElementIdentifier( new GIN( 0x78, 0x0b ), KindOfDescription.KOD_ActualSetting ) );
-                    g2.Command = TypeOfGenericCommand.AppointAccess;
+                    g2.Items.Add( new GenericElementIdentifier( new GIN( 0x78, 0x0b ), KindOfDescription.ActualValue ) );
+                    g2.Command = TypeOfGenericCommand.ReadValueOrAttrib;
                     net.slaveByAdr( (byte)task.Address ).pushAsdu( g2 );
                     break;
                 #endregion

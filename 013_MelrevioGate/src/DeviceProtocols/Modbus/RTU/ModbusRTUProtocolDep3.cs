@@ -262,14 +262,14 @@ namespace Melrevio.Gate.DeviceProtocols.Modbus.RTU
 
 
             // Посылаем команду
-            SendCommand(slaveAddress, (byte)MODBUS_COMMANDS.GET_MODBUS_FORCE_MULTIPLE_REGISTERS_LONG, buffer);
+            SendCommand(slaveAddress, (byte)MODBUS_COMMANDS.GET_MODBUS_FORCE_MULTIPLE_REGISTERS_LADDR, buffer);
 
             // Если не широковещательный запрос 
             if (slaveAddress != 0)
             {
                 ReceiveResponseWithKnownAnswerLength(out output); //получаем (и проверяем на эррор) ответ
 
-                HandleCommandErrors(slaveAddress, (byte)MODBUS_COMMANDS.GET_MODBUS_FORCE_MULTIPLE_REGISTERS_LONG, output);
+                HandleCommandErrors(slaveAddress, (byte)MODBUS_COMMANDS.GET_MODBUS_FORCE_MULTIPLE_REGISTERS_LADDR, output);
             }
 
             return output;
@@ -318,7 +318,7 @@ namespace Melrevio.Gate.DeviceProtocols.Modbus.RTU
                 throw new BroadcastNotSupportedException();
             }
 
-            return ReadRegistersLong(slaveAddress, (byte)MODBUS_COMMANDS.GET_MODBUS_READ_HOLDING_REGISTERS_LONG, startAddress, count);
+            return ReadRegistersLong(slaveAddress, (byte)MODBUS_COMMANDS.GET_MODBUS_READ_REGISTERS_LADDR, startAddress, count);
         }
         #endregion
     }
