@@ -95,6 +95,15 @@ namespace Melrevio.CZGLib.CZGFileIO
             return new FileStream(path, mode, access);
         }
 
+        /// <summary>Packs the archive into <paramref name="fileName"/> now; saving to its own file leaves nothing for Dispose to repack.</summary>
+        public void Save(string fileName)
+        {
+            var path = Path.GetFullPath(fileName);
+            Pack(TempDir, path, _arhVersion);
+            if (path == FileName)
+                _changed = false;
+        }
+
         public void Dispose()
         {
             try

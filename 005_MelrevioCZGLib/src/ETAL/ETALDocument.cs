@@ -16,17 +16,17 @@ namespace Melrevio.CZGLib.ETAL
 	/// </summary>
 	internal static class EtalConverter
 	{
-		public static int ToInt(string strValue, int defaultValue = 0)
+		public static int ToInt(this string strValue, int defaultValue = 0)
 		{
 			// Parsing goes through double and then truncates, for example "12.9" gives 12. A value
 			// outside the int range does not produce a valid result.
 			return (int)ToDouble(strValue, defaultValue);
 		}
-		public static uint ToUInt(string strValue, uint defaultValue = 0)
+		public static uint ToUInt(this string strValue, uint defaultValue = 0)
 		{
 			return (uint)ToDouble(strValue, defaultValue);
 		}
-		public static long ToLong(string strValue, long defaultValue = 0)
+		public static long ToLong(this string strValue, long defaultValue = 0)
 		{
 			if (strValue != null)
 			{
@@ -38,7 +38,7 @@ namespace Melrevio.CZGLib.ETAL
 			}
 			return defaultValue;
 		}
-		public static ulong ToULong(string strValue, ulong defaultValue = 0)
+		public static ulong ToULong(this string strValue, ulong defaultValue = 0)
 		{
 			if (strValue != null)
 			{
@@ -50,7 +50,7 @@ namespace Melrevio.CZGLib.ETAL
 			}
 			return defaultValue;
 		}
-		public static double ToDouble(string strValue, double defaultValue = 0)
+		public static double ToDouble(this string strValue, double defaultValue = 0)
 		{
 			if (strValue != null)
 			{
@@ -62,7 +62,7 @@ namespace Melrevio.CZGLib.ETAL
 			}
 			return defaultValue;
 		}
-		public static bool ToBool(string strValue, bool defautValue)
+		public static bool ToBool(this string strValue, bool defautValue)
 		{
 			if (strValue != null)
 			{
@@ -76,7 +76,7 @@ namespace Melrevio.CZGLib.ETAL
 			}
 			return defautValue;
 		}
-		public static System.Net.IPAddress ToIpAddress(string strValue, System.Net.IPAddress defautValue)
+		public static System.Net.IPAddress ToIpAddress(this string strValue, System.Net.IPAddress defautValue)
 		{
 			if (strValue != null)
 			{

@@ -56,7 +56,7 @@ namespace Melrevio.CZGLib.ETAL
         /// <param name="parameterIndex">Индекс параметра элемента</param>
         /// <param name="defaultValue">Значение, возвращаемое в случае, когда параметра с заданным индексом не существует</param>
         /// <returns>Строковое выражение параметра</returns>
-        string ReadElementParameterAsString(string sectionName, string elementKey, int parameterIndex, string defaultValue);
+        string ReadElementParameterAsString(string componentString, string elementKey, int paramNumber, string defaultValue = null);
 
         /// <summary>
         /// Метод, возвращающий целое значение заданного параметра заданного элемента в заданной секции
@@ -66,7 +66,7 @@ namespace Melrevio.CZGLib.ETAL
         /// <param name="parameterIndex">Индекс параметра элемента</param>
         /// <param name="defaultValue">Значение, возвращаемое в случае, когда параметра с заданным индексом не существует</param>
         /// <returns>Целое выражение параметра</returns>
-        int ReadElementParameterAsInt(string sectionName, string elementKey, int parameterIndex, int defaultValue);
+        int ReadElementParameterAsInt(string sectionName, string elementKey, int parameterIndex, int defaultValue = 0);
         /// <summary>
         /// Unsigned and 64-bit variants of the integer read; as with the other typed reads,
         /// defaultValue is returned when the parameter is absent.
@@ -83,7 +83,7 @@ namespace Melrevio.CZGLib.ETAL
         /// <param name="parameterIndex">Индекс параметра элемента</param>
         /// <param name="defaultValue">Значение, возвращаемое в случае, когда параметра с заданным индексом не существует</param>
         /// <returns>Логическое выражение параметра</returns>
-        bool ReadElementParameterAsBool(string sectionName, string elementKey, int parameterIndex, bool defaultValue);
+        bool ReadElementParameterAsBool(string sectionName, string elementKey, int parameterIndex, bool defaultValue = false);
 
         /// <summary>
         /// Метод, возвращающий вещественное значение заданного параметра заданного элемента в заданной секции
@@ -93,7 +93,7 @@ namespace Melrevio.CZGLib.ETAL
         /// <param name="parameterIndex">Индекс параметра элемента</param>
         /// <param name="defaultValue">Значение, возвращаемое в случае, когда параметра с заданным индексом не существует</param>
         /// <returns>Вещественное выражение параметра</returns>
-        double ReadElementParameterAsDouble(string sectionName, string elementKey, int parameterIndex, double defaultValue);
+        double ReadElementParameterAsDouble(string sectionName, string elementKey, int parameterIndex, double defaultValue = 0);
 
         /// <summary>
         /// The first argument is named componentName but plays the same role as sectionName in the
@@ -109,7 +109,7 @@ namespace Melrevio.CZGLib.ETAL
         /// <param name="parameterIndex">Индекс параметра элемента</param>
         /// <param name="defaultValue">Значение, возвращаемое в случае, когда параметра с заданным индексом не существует</param>
         /// <returns>Строковое выражение параметра</returns>
-        string ReadElementParameterAsString(string sectionName, int elementKey, int parameterIndex, string defaultValue);
+        string ReadElementParameterAsString(string sectionName, int elementKey, int parameterIndex, string defaultValue = null);
 
         /// <summary>
         /// Метод, возвращающий целое значение заданного параметра заданного элемента в заданной секции
@@ -119,7 +119,7 @@ namespace Melrevio.CZGLib.ETAL
         /// <param name="parameterIndex">Индекс параметра элемента</param>
         /// <param name="defaultValue">Значение, возвращаемое в случае, когда параметра с заданным индексом не существует</param>
         /// <returns>Целое выражение параметра</returns>
-        int ReadElementParameterAsInt(string sectionName, int elementKey, int parameterIndex, int defaultValue);
+        int ReadElementParameterAsInt(string sectionName, int elementKey, int parameterIndex, int defaultValue = 0);
 
         /// <summary>
         /// Метод, возвращающий логическое значение заданного параметра заданного элемента в заданной секции
@@ -129,7 +129,7 @@ namespace Melrevio.CZGLib.ETAL
         /// <param name="parameterIndex">Индекс параметра элемента</param>
         /// <param name="defaultValue">Значение, возвращаемое в случае, когда параметра с заданным индексом не существует</param>
         /// <returns>Логическое выражение параметра</returns>
-        bool ReadElementParameterAsBool(string sectionName, int elementKey, int parameterIndex, bool defaultValue);
+        bool ReadElementParameterAsBool(string sectionName, int elementKey, int parameterIndex, bool defaultValue = false);
 
         /// <summary>
         /// Метод, возвращающий вещественное значение заданного параметра заданного элемента в заданной секции
@@ -139,7 +139,7 @@ namespace Melrevio.CZGLib.ETAL
         /// <param name="parameterIndex">Индекс параметра элемента</param>
         /// <param name="defaultValue">Значение, возвращаемое в случае, когда параметра с заданным индексом не существует</param>
         /// <returns>Вещественное выражение параметра</returns>
-        double ReadElementParameterAsDouble(string sectionName, int elementKey, int parameterIndex, double defaultValue);
+        double ReadElementParameterAsDouble(string sectionName, int elementKey, int parameterIndex, double defaultValue = 0);
 
         /// <summary>
         /// Integer-key overload of the IP address read; componentName names the section here too.
@@ -151,7 +151,7 @@ namespace Melrevio.CZGLib.ETAL
         /// Returns the key of the element at the given position in the section, so elements can be
         /// walked by index.
         /// </summary>
-        string ReadElementKey(string componentName, int index);
+        string ReadElementKey(string componentString, int number);
 
         /// <summary>
         /// Returns the full section description as an array of lines; SetComponentDescription on

@@ -37,7 +37,7 @@ namespace Melrevio.CZGLib.Export
 		/// <param name="value">Конвертируемое значение</param>
 		/// <param name="dstr">Если установлен и строка не содержит ".", то дополняет ".0" в конце</param>
 		/// <returns>Возвращает строку, готовую к вставке в XML-документ</returns>
-		public static string Dstr(double value, bool dstr)
+		public static string Dstr(double value, bool dstr = true)
 		{
 			// The invariant culture keeps the decimal point as "." whatever the machine locale is.
 			// A comma would break the "." check below and the later invariant parse.

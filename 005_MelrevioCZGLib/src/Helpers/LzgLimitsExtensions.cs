@@ -30,7 +30,7 @@ namespace Melrevio.CZGLib.Helpers
             return null;
         }
 
-        public static string RemoveLeadingZerosFromIpAddress(string IP)
+        public static string RemoveLeadingZerosFromIpAddress(this string IP)
         {
             if (string.IsNullOrEmpty(IP))
                 return IP;

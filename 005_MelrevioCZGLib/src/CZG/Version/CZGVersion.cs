@@ -21,6 +21,8 @@ namespace Melrevio.CZGLib.CZG.Version
             Build = build;
         }
 
+        public CZGVersion(string strVersion) : this() { this = strVersion; }
+
         /// <summary>
         /// A null or malformed string silently becomes 0.0.0.0. This conversion is what lets code
         /// compare a version directly against string literals.
