@@ -204,7 +204,7 @@ namespace Melrevio.CZGLib.CZG
 
 				// L-type cabinets, or a buffer too small to give a positive value, use a fixed
 				// 0x70 instead.
-				if (ConfigType == ECZGType.L || memSpace <= 0)
+				if (ConfigType == CzgConfigType.v01_Cf_mb_DOS || memSpace <= 0)
 					memSpace = 0x70;
 
 				memSpace -= VectorList.Sum(vectorItem => VectorList.GetVectorMemory(vectorItem));
@@ -238,7 +238,7 @@ namespace Melrevio.CZGLib.CZG
 			res.Add(Resources.CzgConfig2_GetClientReport_Cabinet_number, Client.Num.ToString());
 			// A single half-set shows as a word. Any other half shows as its two-digit enum value,
 			// e.g. 1 gives "01".
-			res.Add(Resources.CzgConfig2_GetClientReport_Half_set, Client.Half == EHalf.Single ? Resources.CzgConfig2_GetClientReport_single : ((int)Client.Half).ToString("00"));
+			res.Add(Resources.CzgConfig2_GetClientReport_Half_set, Client.Half == EHalf.Unique ? Resources.CzgConfig2_GetClientReport_single : ((int)Client.Half).ToString("00"));
 
 			return res;
 		}

@@ -50,7 +50,7 @@ namespace Melrevio.CZGLib.CZG
         {
             // Removes entries equal to the first wrapper found for the parameter. When nothing
             // matches, sParam is null and nothing is removed.
-            SubscribedParameter sParam = ToList().FirstOrDefault(x => x.Parameter.Equals(param));
+            SubscribedParameter sParam = this.ToList().FirstOrDefault(x => x.Parameter.Equals(param));
             RemoveAll(x => x.Equals(sParam));
         }
 

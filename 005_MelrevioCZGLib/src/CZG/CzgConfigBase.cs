@@ -934,7 +934,8 @@ namespace Melrevio.CZGLib.CZG
         {
             // This runs on every call, including repeated ones and the one from the finalizer,
             // because it comes before the disposed check.
-            Grammar.ClearCurrentGrammar();
+            // ClearCurrentGrammar is internal in the served Irony 1.5.3.
+            typeof(Grammar).GetMethod("ClearCurrentGrammar", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)?.Invoke(null, null);
 
 
             if (_disposed) return;

@@ -197,8 +197,8 @@ namespace Melrevio.CZGLib.CZG
             // HarmonicGenerator may go to any type at or above it.
             return
                 srcConfigType <= dstConfigType &&
-                ((srcConfigType >= CzgConfigType.Telemetry) || (dstConfigType < CzgConfigType.Telemetry)) &&
-                ((srcConfigType >= CzgConfigType.HarmonicGenerator) || (dstConfigType < CzgConfigType.HarmonicGenerator));
+                ((srcConfigType >= CzgConfigType.v06_Cf_Target_FreqIndependent) || (dstConfigType < CzgConfigType.v06_Cf_Target_FreqIndependent)) &&
+                ((srcConfigType >= CzgConfigType.v08_M300_Platform) || (dstConfigType < CzgConfigType.v08_M300_Platform));
         }
 
         /// <summary>

@@ -73,22 +73,23 @@ namespace Melrevio.CZGLib.CZG
         #region Private methods
 
         /// <summary>
-        /// Analog, Discret, Hybrid and HybridAndGOOSE map to CZGConfig; the "2" types map to
-        /// CzgConfig2; any other value throws ArgumentException.
+        /// Types up to v05 (CZG 3.x to 4.0.5.x) map to CZGConfig; v06 and later (4.1 and up) map
+        /// to CzgConfig2; any other value throws ArgumentException.
         /// </summary>
         private static CzgConfigBase CreateCzgConfigInstance(CzgConfigType configType)
 		{
 			// Пытаемся создать заготовку новой конфигурации указанного типа:
 			switch (configType)
 			{
-				case CzgConfigType.Analog:
-				case CzgConfigType.Discret:
-				case CzgConfigType.Hybrid:
-				case CzgConfigType.HybridAndGOOSE:
+				case CzgConfigType.v01_Cf_mb_DOS:
+				case CzgConfigType.v02_Cf_Target_Old_50Hz:
+				case CzgConfigType.v03_Cf_Target_FreqIndependent:
+				case CzgConfigType.v04_Cf_Target_FreqIndependent:
+				case CzgConfigType.v05_Cf_Target_FreqIndependent:
                     return new CZGConfig();
-				case CzgConfigType.HybridAndGOOSE2:
-				case CzgConfigType.Hybrid2:
-				case CzgConfigType.Analog2:
+				case CzgConfigType.v06_Cf_Target_FreqIndependent:
+				case CzgConfigType.v07_Cf_Target_FreqIndependent:
+				case CzgConfigType.v08_M300_Platform:
 					return new CzgConfig2();
 				default:
 					throw new ArgumentException("Unknown config type.", "configType");

@@ -408,7 +408,7 @@ namespace Melrevio.CZGLib.CZG
             foreach (
                 var ro in
                     CzgConfig.ProtectList.Where(
-                        item => (item.ProtectType == CZGProtectType.RO) && item.InputList[0].Binding == vector))
+                        item => (item.ProtectType == CZGProtectType.ReactingBody) && item.InputList[0].Binding == vector))
             {
                 var reactingBody = (CZGReactingBody)ro;
                 reactingBody.UpdateSrabUstavkaRange();

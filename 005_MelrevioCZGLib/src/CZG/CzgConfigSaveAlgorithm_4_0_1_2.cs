@@ -26,7 +26,7 @@ namespace Melrevio.CZGLib.CZG
 
         protected override CZGLib.CZG.Chains.CZGVectorListSaveAlgorithm GetVectorListSaveAlgorithm()
         {
-            return new CZGLib.CZG.Chains.CZGVectorListSaveAlgorithm_4_0_1_3();
+            return new CZGLib.CZG.CZGVectorListSaveAlgorithm_4_0_1_3();
         }
 
         /// <summary>

@@ -18,7 +18,7 @@ namespace Melrevio.CZGLib.CZG
 
         protected override CZGLib.CZG.Chains.CZGVectorListSaveAlgorithm GetVectorListSaveAlgorithm()
         {
-            return new CZGLib.CZG.Chains.CZGVectorListSaveAlgorithm_4_0_2_0();
+            return new CZGLib.CZG.CZGVectorListSaveAlgorithm_4_0_2_0();
         }
 
         protected virtual CZGFrequncyGroupListSaveAlgorithm GetFrequncyGroupListSaveAlgorithm()

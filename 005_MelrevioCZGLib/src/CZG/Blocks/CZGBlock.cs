@@ -201,7 +201,7 @@ namespace Melrevio.CZGLib.CZG.Blocks
                 // The block counts as digital if any of its four 8-circuit groups has a type other
                 // than No.
                 for (var index = 0; index < 4; index++)
-                    if (LZGBlock.GetBlock8Type(index) != Block8Type.No)
+                    if (LZGBlock.GetBlock8Type(index) != Block8Type.None)
                         return true;
 
                 return false;

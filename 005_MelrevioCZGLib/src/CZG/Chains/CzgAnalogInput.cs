@@ -127,16 +127,16 @@ namespace Melrevio.CZGLib.CZG.Chains
         public CzgAnalogInput()
         {
             Name_Param = this.CreateLangStringParameter(
-                                sameAllLangs: "",
-                                russianValue: "",
-                                englishValue: "",
-                                onChanged: () => OnNameChanged());
+                                es: "",
+                                ru: "",
+                                en: "",
+                                actionDelegate: () => OnNameChanged());
 
             PhaseName_Param = this.CreateLangStringParameter(
-                                sameAllLangs: "",
-                                russianValue: "",
-                                englishValue: "",
-                                onChanged: null);
+                                es: "",
+                                ru: "",
+                                en: "",
+                                actionDelegate: null);
 
             SensorSlotName_Param = CreateCzgParameter<string>();
             

@@ -40,7 +40,7 @@ namespace Melrevio.CZGLib.CZG.Protects
                                 // None and VectorOrAvarage each take a module/angle slot. Avarage
                                 // and VectorOrAvarage each take a module/frequency slot. Within a
                                 // phase, the angle slot comes before the frequency slot.
-                                if (input.LZGProtectInput.BindVectorType == ProtectInputBindVectorType.None || input.LZGProtectInput.BindVectorType == ProtectInputBindVectorType.VectorOrAvarage)
+                                if (input.LZGProtectInput.BindVectorType == ProtectInputBindVectorType.Vector || input.LZGProtectInput.BindVectorType == ProtectInputBindVectorType.VectorOrAvarage)
                                 {
                                     if (ProtectInput == input && ProtectInputPhaseIndex == phaseIndex && MeasuringType == CzgCallIzmVectorMeasuringType.ModuleAngle)
                                     {
@@ -138,7 +138,7 @@ namespace Melrevio.CZGLib.CZG.Protects
                         int phasesCount = (input.PhaseUsing == ProtectInputPhaseUsingType.Three) ? 3 : 1;
                         for (int phaseIndex = 0; phaseIndex < phasesCount; phaseIndex++)
                         {
-                            if (input.LZGProtectInput.BindVectorType == ProtectInputBindVectorType.None || input.LZGProtectInput.BindVectorType == ProtectInputBindVectorType.VectorOrAvarage)
+                            if (input.LZGProtectInput.BindVectorType == ProtectInputBindVectorType.Vector || input.LZGProtectInput.BindVectorType == ProtectInputBindVectorType.VectorOrAvarage)
                             {
                                 if (index == measureIndex)
                                 {

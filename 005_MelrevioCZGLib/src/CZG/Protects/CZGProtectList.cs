@@ -330,7 +330,7 @@ namespace Melrevio.CZGLib.CZG.Protects
                                                                                 ProtectInputMeasurandType.Current)
                                                                                ||
                                                                                (bVector.MeasurandType ==
-                                                                                VectorMeasurandType.DIS &&
+                                                                                VectorMeasurandType.Voltage &&
                                                                                 lzgRoRef.InputType ==
                                                                                 ProtectInputMeasurandType.Voltage)))
                                                                               return true;

@@ -74,8 +74,8 @@ namespace Melrevio.CZGLib.CZG.Registrator
             // child so that it is included in change tracking.
             RegisterChildEntities(
                 _registrationState =
-                    new CZGRegistratorEventRegistrationState(this, hasJournal: true, hasDisplay: false,
-                                                             parentObject: Owner));
+                    new CZGRegistratorEventRegistrationState(this, enable: true, registration: false,
+                                                             owner: Owner));
         }
     }
 }

@@ -1,4 +1,5 @@
 using Melrevio.CZGLib.CZG.Protects;
+using Melrevio.CZGLib.LZG.Protects;
 using Melrevio.CZGLib.CzgVerification;
 using Melrevio.CZGLib.Properties;
 
@@ -13,7 +14,7 @@ namespace Melrevio.CZGLib.CZG.VerificationRules
                 // Only inputs marked Obligatory are checked; optional inputs may stay unbound.
                 // Indexes are shown one-based, so input 0 of protect 0 is reported as input 1 of
                 // protect 1.
-                if ((input.SignalBindingNecessity == CZGProtectInputSignalBindingNecessity.Obligatory) && (input.Binding == null))
+                if ((input.SignalBindingNecessity == ProtectInputSignalBindingNecessity.Necessery) && (input.Binding == null))
                     verificationResult.AddErrorMessage(
                         string.Format(
                         Resources.ProtectInputsMustBeBinded_VerifyProtect_Вход_с_номером__0__защиты__1____2___не_привязан_,
