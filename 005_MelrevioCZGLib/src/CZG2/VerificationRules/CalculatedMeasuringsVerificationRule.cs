@@ -15,7 +15,6 @@ using Melrevio.CZGLib.CzgVerification;
 
 using static IEC61850.CidEnums;
 using IEC61850TreeModel.Classes.IEC61850Project;
-using DataLib = Syrotec.AltFXtension.DataLib;
 
 namespace Melrevio.CZGLib.CZG2.VerificationRules
 {
