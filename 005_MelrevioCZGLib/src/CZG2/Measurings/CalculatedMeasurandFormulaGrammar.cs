@@ -7,6 +7,8 @@ namespace Melrevio.CZGLib.CZG2.Measurings
 {
     using Irony;
     using Irony.Parsing;
+    using Irony.Interpreter.Ast;
+    using Resources = Melrevio.CZGLib.Properties.Resources;
     using System.Collections.Generic;
 
     /// <summary>
@@ -169,7 +171,7 @@ namespace Melrevio.CZGLib.CZG2.Measurings
 |P\d+_(v|va|vn)U\d+
 |P\d+_(|si|so|sm|sx|kp|n1|n|kt)(C\d+(_(A|B|C))?|H\d+|G\d+)
 |P\d+_vI\d+
-|(np|fp|sn|sf|p)R\d+".Replace(" ","").Replace("\r\n",""));
+|(np|fp|sn|sf|p)R\d+".Replace(" ","").Replace("\r","").Replace("\n",""));
 
         /// <summary>
         /// Numbers follow C# literal syntax, including suffixes and exponents.
@@ -414,7 +416,8 @@ namespace Melrevio.CZGLib.CZG2.Measurings
             parser = null;
             // Clears Irony's current-grammar setting, so this instance should not be used for
             // parsing after disposal.
-            Grammar.ClearCurrentGrammar();
+            // Irony 1.5.3 keeps ClearCurrentGrammar internal.
+            typeof(Grammar).GetMethod("ClearCurrentGrammar", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)?.Invoke(null, null);
         }
     }
 }
