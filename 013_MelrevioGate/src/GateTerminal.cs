@@ -4,7 +4,6 @@ using System.IO;
 using System.Text;
 using NLog;
 using Melrevio.Common;
-using Melrevio.Base;
 using Melrevio.DcfParser;
 using Melrevio.Gate.RegManager;
 using Melrevio.Gate.DeviceConnection;

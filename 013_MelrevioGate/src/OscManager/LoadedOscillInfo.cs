@@ -45,7 +45,7 @@ namespace Melrevio.Gate.OscManager
         {
             using (IsolatedStorageFile isoStore = Common.Common.GetIsolatedStorageFile())
             {
-                string osciDir = HiddenStorage.GetDirByLevel(isoStore, 1, HiddenStorage.HStorageOpenMode.Create);
+                string osciDir = HiddenStorage.GetDirByLevel(isoStore, 1, HiddenStorage.HStorageOpenMode.CreateDirAndOpen);
                 // A record without a file name gets a new GUID file, so its first save creates a
                 // new record instead of overwriting one.
                 string oscFilePath = osciDir + (string.IsNullOrEmpty(oscillInfo.FileName) ? System.Guid.NewGuid().ToString() : oscillInfo.FileName);

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Xml;
 using Melrevio.Common;
-using Melrevio.Base;
 using Melrevio.Gate.Properties;
 
 namespace Melrevio.Gate.OscManager
