@@ -254,7 +254,7 @@ namespace Melrevio.ARM
             dockPaneStripToolWindowGradient1.InactiveTabGradient = tabGradient7;
             dockPaneStripSkin1.ToolWindowGradient = dockPaneStripToolWindowGradient1;
             dockPanelSkin1.DockPaneStripSkin = dockPaneStripSkin1;
-            this.dockPanelMain.Skin = dockPanelSkin1;
+            this.dockPanelMain.Theme = new WeifenLuo.WinFormsUI.Docking.VS2015LightTheme();
             this.dockPanelMain.ActiveDocumentChanged += new System.EventHandler(this.dockPanelMain_ActiveDocumentChanged);
             // 
             // splitterRightPanel

@@ -334,7 +334,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
             dockPaneStripToolWindowGradient1.InactiveTabGradient = tabGradient7;
             dockPaneStripSkin1.ToolWindowGradient = dockPaneStripToolWindowGradient1;
             dockPanelSkin1.DockPaneStripSkin = dockPaneStripSkin1;
-            dockPanel.Skin = dockPanelSkin1;
+            dockPanel.Theme = new WeifenLuo.WinFormsUI.Docking.VS2015LightTheme();
             // 
             // splitterInputOutput
             // 
