@@ -4,7 +4,7 @@ using System.Windows;
 
 namespace Melrevio.MnemoArt
 {
-    public class App : Application
+    public partial class App : Application
     {
         /// <summary>
         /// The first argument selects the mode; with no arguments the application starts normally,

@@ -4,7 +4,7 @@ using Melrevio.CZGWpfPresentation.Services.Interfaces;
 using Melrevio.CZGWpfPresentation.ViewModels.Iec61850DataSetViewModels;
 using Melrevio.CZGWpfPresentation.ViewModels.SignalTypeDialogWindowViewModels;
 using Melrevio.CZGWpfPresentation.Views.Windows;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 
 namespace Melrevio.CZGWpfPresentation.Services
 {

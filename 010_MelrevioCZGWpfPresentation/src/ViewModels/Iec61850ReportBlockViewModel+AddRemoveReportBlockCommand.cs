@@ -2,7 +2,6 @@ using System.Windows;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2.Iec61850;
 using Melrevio.CZGWpfPresentation.Commands;
-using Melrevio.CZGWpfPresentation.Converters;
 using Melrevio.CZGWpfPresentation.Properties;
 using Syrotec.AltFXtension;
 using NLog;

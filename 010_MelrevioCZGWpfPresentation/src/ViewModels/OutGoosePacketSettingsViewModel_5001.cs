@@ -1,5 +1,4 @@
 using System;
-using Melrevio.Common.WPF;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Iec61850;
 

@@ -1,6 +1,6 @@
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGWpfPresentation.Properties;
-using IEC61850.Types.Veryfyers;
+using static IEC61850.Types.Veryfyers;
 using System;
 using System.Net;
 

@@ -11,7 +11,7 @@ using System.Windows;
 using System.Windows.Forms;
 using System.Windows.Input;
 using System.Windows.Threading;
-using CZGWpfPresentation.Views;
+using Melrevio.CZGWpfPresentation.Views;
 using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2;

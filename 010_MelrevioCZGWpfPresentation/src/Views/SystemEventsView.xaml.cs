@@ -6,7 +6,6 @@ using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Protocols.Iec103;
 using Melrevio.CZGLib.LZG2;
-using Melrevio.CZGWpfPresentation.Converters;
 using Melrevio.CZGWpfPresentation.Properties;
 using Melrevio.CZGWpfPresentation.ViewModels;
 

@@ -1,7 +1,5 @@
 using System.Windows;
 using Melrevio.CZGLib.CZG2.MnemoScheme.Elements;
-using Melrevio.MnemoArt.SchemeElementVisuals.Utils;
-using Melrevio.MnemoArt.SchemeElementVisuals.Handles;
 using Size = System.Windows.Size;
 using System.Windows.Controls;
 

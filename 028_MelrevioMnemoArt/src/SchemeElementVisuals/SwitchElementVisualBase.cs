@@ -2,7 +2,6 @@ using System.Windows;
 using Melrevio.CZGLib.CZG2.Measurings;
 using Melrevio.CZGLib.CZG2.MnemoScheme.Elements;
 using Melrevio.MnemoArt.SchemeElementVisuals;
-using Melrevio.MnemoArt.SchemeElementVisuals.Handles;
 
 namespace Melrevio.MnemoArt.SchemeElementVisuals
 {

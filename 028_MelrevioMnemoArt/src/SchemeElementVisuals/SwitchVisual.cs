@@ -1,8 +1,6 @@
 using System.Windows;
 using Melrevio.CZGLib.CZG2.MnemoScheme.Elements;
 using Melrevio.CZGLib.CZG2.MnemoScheme.ElementImages;
-using Melrevio.MnemoArt.SchemeElementVisuals.Handles;
-using Melrevio.MnemoArt.SchemeElementVisuals.Utils;
 
 namespace Melrevio.MnemoArt.SchemeElementVisuals
 {

@@ -3,7 +3,7 @@
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Iec61850;
 using Melrevio.CZGLib.LZG.Units;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 
 #endregion
 

@@ -6,7 +6,7 @@ using Melrevio.CZGLib.LZG2.Blocks.SV;
 using Melrevio.CZGLib.Properties;
 using Melrevio.CZGWpfPresentation.Commands;
 using Melrevio.CZGWpfPresentation.Models.SV;
-using IEC61850.Types.Veryfyers;
+using static IEC61850.Types.Veryfyers;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;

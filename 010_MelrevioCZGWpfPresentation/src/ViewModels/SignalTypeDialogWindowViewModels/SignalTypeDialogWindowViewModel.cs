@@ -5,7 +5,7 @@ using System.Linq;
 using System.Windows.Input;
 using Melrevio.CZGWpfPresentation.Commands;
 using Melrevio.CZGWpfPresentation.Properties;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using Syrotec.AltFXtension;
 
 namespace Melrevio.CZGWpfPresentation.ViewModels.SignalTypeDialogWindowViewModels

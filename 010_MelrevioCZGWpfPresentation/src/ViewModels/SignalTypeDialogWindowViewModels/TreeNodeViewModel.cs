@@ -1,5 +1,5 @@
 using System.Collections.ObjectModel;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 using Syrotec.AltFXtension;
 
 namespace Melrevio.CZGWpfPresentation.ViewModels.SignalTypeDialogWindowViewModels
