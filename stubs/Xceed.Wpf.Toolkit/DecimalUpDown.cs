@@ -1,0 +1,12 @@
+// Stand-in for the Xceed WPF toolkit (not served here): DecimalUpDown as a text box that holds the number.
+using System.Windows.Controls;
+using System.Windows.Markup;
+
+[assembly: XmlnsDefinition("http://schemas.xceed.com/wpf/xaml/toolkit", "Xceed.Wpf.Toolkit")]
+
+namespace Xceed.Wpf.Toolkit
+{
+    public class DecimalUpDown : TextBox
+    {
+    }
+}
