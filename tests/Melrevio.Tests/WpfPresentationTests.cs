@@ -44,5 +44,34 @@ namespace Melrevio.Tests
             command.Execute(null);
             Assert.Equal(0, added);
         }
+
+        [Fact]
+        public void CheckBoxesTreeViewNode_ChildMixMakesParentPartial_AndParentCheckReachesAll()
+        {
+            // Built as the InGOOSE import tree: IED -> packet -> entries.
+            var ied = new Melrevio.CZGWpfPresentation.ViewModels.CheckBoxesTreeViewNode { Text = "IED" };
+            var packet = new Melrevio.CZGWpfPresentation.ViewModels.CheckBoxesTreeViewNode { Text = "GOOSE 1" };
+            var a = new Melrevio.CZGWpfPresentation.ViewModels.CheckBoxesTreeViewNode { Text = "a" };
+            var b = new Melrevio.CZGWpfPresentation.ViewModels.CheckBoxesTreeViewNode { Text = "b" };
+            foreach (var entry in new[] { a, b })
+            {
+                entry.Parent.Add(packet);
+                packet.Children.Add(entry);
+            }
+            packet.Parent.Add(ied);
+            ied.Children.Add(packet);
+
+            a.IsChecked = true;
+            Assert.Null(packet.IsChecked);
+            Assert.Null(ied.IsChecked);
+
+            b.IsChecked = true;
+            Assert.True(packet.IsChecked);
+            Assert.True(ied.IsChecked);
+
+            ied.IsChecked = false;
+            Assert.False(a.IsChecked);
+            Assert.False(b.IsChecked);
+        }
     }
 }
