@@ -30,6 +30,10 @@ namespace Telerik.Windows.Controls
         public bool IsVisible { get; set; } = true;
         public int DisplayIndex { get; set; }
         public TextTrimming TextTrimming { get; set; }
+        public TextTrimming HeaderTextTrimming { get; set; }
+        public TextWrapping HeaderTextWrapping { get; set; }
+        public TextAlignment HeaderTextAlignment { get; set; }
+        public TextAlignment TextAlignment { get; set; }
         public DataTemplate CellTemplate { get; set; }
         public Telerik.Windows.Data.AggregateFunctionCollection AggregateFunctions { get; } = new Telerik.Windows.Data.AggregateFunctionCollection();
         public DataTemplate CellEditTemplate { get; set; }
@@ -40,6 +44,9 @@ namespace Telerik.Windows.Controls
         public Telerik.Windows.Data.SortingState SortingState { get; set; }
 
         public event EventHandler<ColumnSortingStateChangedEventArgs> SortingStateChanged;
+
+        public virtual FrameworkElement CreateCellElement(GridViewCell cell, object dataItem)
+            => CellTemplate?.LoadContent() as FrameworkElement ?? new TextBlock { DataContext = dataItem };
     }
 
     public class ColumnSortingStateChangedEventArgs : EventArgs
@@ -51,6 +58,21 @@ namespace Telerik.Windows.Controls
     {
         public Binding DataMemberBinding { get; set; }
         public string DataFormatString { get; set; }
+
+        public override FrameworkElement CreateCellElement(GridViewCell cell, object dataItem)
+        {
+            if (CellTemplate != null || DataMemberBinding == null) return base.CreateCellElement(cell, dataItem);
+            var text = new TextBlock { DataContext = dataItem };
+            text.SetBinding(TextBlock.TextProperty, DataMemberBinding);
+            return text;
+        }
+
+        public virtual FrameworkElement CreateCellEditElement(GridViewCell cell, object dataItem)
+        {
+            var box = new TextBox { DataContext = dataItem };
+            if (DataMemberBinding != null) box.SetBinding(TextBox.TextProperty, DataMemberBinding);
+            return box;
+        }
     }
 
     public class GridViewDataColumn : GridViewBoundColumnBase

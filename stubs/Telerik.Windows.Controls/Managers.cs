@@ -19,20 +19,6 @@ namespace Telerik.Windows.Controls
         public static string GetString(string key) => Manager?.GetStringOverride(key);
     }
 
-    public class SelectionChangedEventArgs : RadRoutedEventArgs
-    {
-        public SelectionChangedEventArgs(System.Windows.RoutedEvent routedEvent, System.Collections.IList removedItems, System.Collections.IList addedItems)
-            : base(routedEvent)
-        {
-            RemovedItems = removedItems;
-            AddedItems = addedItems;
-        }
-
-        public System.Collections.IList AddedItems { get; }
-
-        public System.Collections.IList RemovedItems { get; }
-    }
-
     public class RadRangeBase : System.Windows.Controls.Primitives.RangeBase { }
 }
 

@@ -41,5 +41,22 @@ namespace Melrevio.Tests
             Assert.NotEqual("password-longer-than-key", crypted);
             Assert.Equal("password-longer-than-key", Call("GammaDecrypt", crypted, "key"));
         }
+
+        [Fact]
+        public void EncryptedLogLinesDecryptAndForeignLinesAreRejected()
+        {
+            // program log: each line is written encrypted and read back by TerminalBase.DecodeFile
+            var aes = typeof(IntCmdParam).Assembly.GetType("Arm4.Model.AesEncryptor");
+            string Enc(string t) => (string)aes.GetMethod("EncryptData").Invoke(null, new object[] { t });
+            string Dec(string t) => (string)aes.GetMethod("DecryptData").Invoke(null, new object[] { t });
+            string line = Enc("2026-12-13 10:00 Подключение к терминалу 127.0.0.1");
+            Assert.DoesNotContain("127.0.0.1", line);
+            Assert.NotEqual(line, Enc("2026-12-13 10:00 Подключение к терминалу 127.0.0.1"));
+            Assert.Equal("2026-12-13 10:00 Подключение к терминалу 127.0.0.1", Dec(line));
+            Assert.ThrowsAny<Exception>(() =>
+            {
+                try { Dec("plain text line"); } catch (TargetInvocationException e) { throw e.InnerException; }
+            });
+        }
     }
 }

@@ -104,7 +104,7 @@ namespace Arm4.View
         /// Starts at the parent, so depObj itself is never returned. Gives null once the root is
         /// passed.
         /// </summary>
-        public static T FindVisualParent<T>(DependencyObject depObj)
+        public static T FindVisualParent<T>(this DependencyObject depObj)
             where T : DependencyObject
         {
             if (depObj == null) return null;

@@ -64,5 +64,23 @@ namespace HealthMonitor.Properties {
                 return ResourceManager.GetString("QuestuinFileNotFound", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Настройки автообъединения.
+        /// </summary>
+        internal static string AutoUniteOscills_Settings_Name {
+            get {
+                return ResourceManager.GetString("AutoUniteOscills_Settings_Name", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Папка уже используется в другом шаблоне.
+        /// </summary>
+        internal static string FolderIsUsedInPattern_Message {
+            get {
+                return ResourceManager.GetString("FolderIsUsedInPattern_Message", resourceCulture);
+            }
+        }
     }
 }
