@@ -42,28 +42,6 @@ namespace Arm4.View
     /// </summary>
     public delegate bool UserDataValidation(string login, string password, out string error);
 }
-namespace Arm4.View.DigitalInterfaceUnit
-{
-    /// <summary>Интерфейс с тем или иным компонентом SettingBase.</summary>
-    internal interface IComboboxParameterLineSetting
-    {
-        IEnumerable Values1 { get; }
-        IEnumerable Values2 { get; }
-    }
-
-    internal interface IParametersBase1
-    {
-        /// <summary>
-        /// This list is settable, so callers may replace the whole list rather than only change its
-        /// items.
-        /// </summary>
-        List<ParameterLineInterfaceViewModelBase> LineInterfacesList { get; set; }
-        bool SettingGroupsEnabled { get; }
-        bool UnitsVisible { get; }
-        bool DescrVisible { get; }
-        int ColumnNameMinWidth { get; }
-    }
-}
 namespace Arm4.View.Settings
 {
     /// <summary>Статус записи уставок.</summary>
