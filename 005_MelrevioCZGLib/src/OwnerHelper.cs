@@ -1,12 +1,12 @@
 namespace Melrevio.CZGLib {
 
-    public class OwnerHelper {
+    public static class OwnerHelper {
         
         /// <summary>
         /// Walks up from self itself, so self is returned when it is already a TOwner. Returns
         /// default, which is null for reference types, when no owner in the chain matches.
         /// </summary>
-        public static TOwner GetOwner<TOwner>(ICZGOwner self) where TOwner : ICZGOwner {
+        public static TOwner GetOwner<TOwner>(this ICZGOwner self) where TOwner : ICZGOwner {
             for (var owner = self; owner != null; owner = owner.Owner) {
                 if (owner is TOwner) {
                     return (TOwner)owner;

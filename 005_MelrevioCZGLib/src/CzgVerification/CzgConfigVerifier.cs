@@ -157,14 +157,14 @@ namespace Melrevio.CZGLib.CzgVerification
         {
             // Any configuration type ordered below v06 uses the v05 rules; v06 and every later
             // type use the v06 set.
-            return czgConfig.ConfigType < CzgConfigType.v06 ? m_VerificationRules_v05 : m_VerificationRules_v06;
+            return czgConfig.ConfigType < CzgConfigType.v06_Cf_Target_FreqIndependent ? m_VerificationRules_v05 : m_VerificationRules_v06;
         }
 
         private IEnumerable<CzgConfigVerificationRule> GetVerificationRulesForARM(ICzgConfig czgConfig)
         {
             // Same version split as the full check, but with the shorter rule sets used when
             // uploading from the operator workstation.
-            return czgConfig.ConfigType < CzgConfigType.v06 ? m_ARMVerificationRules_v05 : m_ARMVerificationRules_v06;
+            return czgConfig.ConfigType < CzgConfigType.v06_Cf_Target_FreqIndependent ? m_ARMVerificationRules_v05 : m_ARMVerificationRules_v06;
         }
 
         /// <summary>

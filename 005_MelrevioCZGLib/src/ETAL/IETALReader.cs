@@ -56,7 +56,7 @@ namespace Melrevio.CZGLib.ETAL
         /// <param name="parameterIndex">Индекс параметра элемента</param>
         /// <param name="defaultValue">Значение, возвращаемое в случае, когда параметра с заданным индексом не существует</param>
         /// <returns>Строковое выражение параметра</returns>
-        string ReadElementParameterAsString(string componentString, string elementKey, int paramNumber, string defaultValue = null);
+        string ReadElementParameterAsString(string componentString, string elementKey, int paramNumber = 0, string defaultValue = null);
 
         /// <summary>
         /// Метод, возвращающий целое значение заданного параметра заданного элемента в заданной секции
@@ -66,7 +66,7 @@ namespace Melrevio.CZGLib.ETAL
         /// <param name="parameterIndex">Индекс параметра элемента</param>
         /// <param name="defaultValue">Значение, возвращаемое в случае, когда параметра с заданным индексом не существует</param>
         /// <returns>Целое выражение параметра</returns>
-        int ReadElementParameterAsInt(string sectionName, string elementKey, int parameterIndex, int defaultValue = 0);
+        int ReadElementParameterAsInt(string sectionName, string elementKey, int parameterIndex = 0, int defaultValue = 0);
         /// <summary>
         /// Unsigned and 64-bit variants of the integer read; as with the other typed reads,
         /// defaultValue is returned when the parameter is absent.
@@ -109,7 +109,7 @@ namespace Melrevio.CZGLib.ETAL
         /// <param name="parameterIndex">Индекс параметра элемента</param>
         /// <param name="defaultValue">Значение, возвращаемое в случае, когда параметра с заданным индексом не существует</param>
         /// <returns>Строковое выражение параметра</returns>
-        string ReadElementParameterAsString(string sectionName, int elementKey, int parameterIndex, string defaultValue = null);
+        string ReadElementParameterAsString(string sectionName, int elementKey, int parameterIndex = 0, string defaultValue = null);
 
         /// <summary>
         /// Метод, возвращающий целое значение заданного параметра заданного элемента в заданной секции
@@ -119,7 +119,7 @@ namespace Melrevio.CZGLib.ETAL
         /// <param name="parameterIndex">Индекс параметра элемента</param>
         /// <param name="defaultValue">Значение, возвращаемое в случае, когда параметра с заданным индексом не существует</param>
         /// <returns>Целое выражение параметра</returns>
-        int ReadElementParameterAsInt(string sectionName, int elementKey, int parameterIndex, int defaultValue = 0);
+        int ReadElementParameterAsInt(string sectionName, int elementKey, int parameterIndex = 0, int defaultValue = 0);
 
         /// <summary>
         /// Метод, возвращающий логическое значение заданного параметра заданного элемента в заданной секции
@@ -199,9 +199,9 @@ namespace Melrevio.CZGLib.ETAL
         /// <summary>
         /// Resource reads add a subkey, so one element can hold several named values in resources.
         /// </summary>
-        string ReadElementNamedParameterFromResource(string componentName, string elementKey, int subkey, string paramName, string defaultValue);
+        string ReadElementNamedParameterFromResource(string componentName, string elementKey, int subkey, string paramName, string defaultValue = null);
 
-        string ReadElementNamedParameterFromResource(string componentName, int elementKey, int subkey, string paramName, string defaultValue);
+        string ReadElementNamedParameterFromResource(string componentName, int elementKey, int subkey, string paramName, string defaultValue = null);
 
         /// <summary>
         /// Fills the given LangStringParameter in place instead of returning a value.

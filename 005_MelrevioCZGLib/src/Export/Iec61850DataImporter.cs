@@ -9,6 +9,7 @@ using IEC61850TreeModel.Classes.IEC61850Project;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.Iec61850;
+using Melrevio.CZGLib.CZG2.Iec61850.Goose.Configuration;
 using Melrevio.CZGLib.IEC61850Model;
 using NLog;
 
@@ -125,7 +126,7 @@ namespace Melrevio.CZGLib.Export
               {
                 // A structured BOOLEAN is treated as a single-point status, a plain one as a bare
                 // boolean.
-                dataEntry.DataType = packet.IsStructureType ? InGoosePacketDataEntryType.sps : InGoosePacketDataEntryType.Boolean;
+                dataEntry.DataType = packet.IsStructureType ? InGoosePacketDataEntryType.sps : InGoosePacketDataEntryType.@bool;
               }
               else if (packet.Type.Equals(Resources.IcdParser_BitString2))
                 dataEntry.DataType = InGoosePacketDataEntryType.bitstring2;

@@ -102,7 +102,7 @@ namespace Melrevio.CZGLib.Export
             }
             XmlElement logicElementsNode = protectsRootNode1.GetNodeWithId("LogicElements");
             if (logicElementsNode == null) return;
-            foreach (CZG.Logic.CZGDT dt in _conf.DTList)
+            foreach (CZG.Program.CZGDT dt in _conf.DTList)
             {
                 // Time elements are keyed "DT" plus their 1-based index; program linings use "VXN"
                 // plus that index and "1" for on.

@@ -59,11 +59,11 @@ namespace Melrevio.CZGLib.LZG2
                 // Parameters 0 and 4 are the name and its English form; 1 and 5 are the LCD name
                 // and its English form.
                 unitList.Add(new LZGUnit(
-                    name_Param: new LZGLangStringParameter(lzgLoader.ReadElementParameterAsString(unitListComponentName, key, 0, string.Empty), lzgLoader.ReadElementParameterAsString(unitListComponentName, key, 4, string.Empty), ""),
-                    lcdName_Param: new LZGLangStringParameter(lzgLoader.ReadElementParameterAsString(unitListComponentName, key, 1, string.Empty), lzgLoader.ReadElementParameterAsString(unitListComponentName, key, 5, string.Empty), ""),
-                    isCompiled: isCompiled,
-                    expression: expression,
-                    unitGroup: unitGroup));
+                    name: new LZGLangStringParameter(lzgLoader.ReadElementParameterAsString(unitListComponentName, key, 0, string.Empty), lzgLoader.ReadElementParameterAsString(unitListComponentName, key, 4, string.Empty), ""),
+                    lcdName: new LZGLangStringParameter(lzgLoader.ReadElementParameterAsString(unitListComponentName, key, 1, string.Empty), lzgLoader.ReadElementParameterAsString(unitListComponentName, key, 5, string.Empty), ""),
+                    canBeNominal: isCompiled,
+                    nominalName: expression,
+                    _group: unitGroup));
             }
         }
     }

@@ -37,7 +37,7 @@ namespace Melrevio.CZGLib.LZG2.FuncBlocks
                 item.Version = element.Parameter(0).AsString();
                 item.Belonging = Owner.LZGVersion >= "4.1.1.1" ?
                     (LogicBelonging)element.Parameter(1).AsInt(1) :
-                    LogicBelonging.lbGeneral;
+                    LogicBelonging.All;
 
                 // When resources are used, the inline Russian and English names in slots 2 to 5
                 // are not read at all.
