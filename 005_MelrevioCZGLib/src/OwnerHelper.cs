@@ -20,7 +20,7 @@ namespace Melrevio.CZGLib {
         /// If T is a value type, default(T) is not null, so this returns true even when no owner is
         /// found.
         /// </summary>
-        public static bool TryGetOwner<T>(ICZGOwner self, out T owner)
+        public static bool TryGetOwner<T>(this ICZGOwner self, out T owner)
             where T : ICZGOwner {
             owner = GetOwner<T>(self);
             return owner != null;

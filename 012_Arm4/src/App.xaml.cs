@@ -6,14 +6,11 @@ using System.Threading;
 using System.Windows;
 using ToolsAndServices;
 using Arm4.Model;
-using Arm4.Model.CtrlLib;
-using Arm4.Model.CtrlLib.T200;
 using Arm4.View;
 using Cfg.Properties;
 using Melrevio.Base;
 using Melrevio.Common;
 using HFTProtocols;
-using HFTProtocols.Post;
 using HFTUIClasses;
 using NLog;
 using NLog.Config;
@@ -116,7 +113,7 @@ namespace Arm4
         return;
       }
 
-      StartupUri = new Uri("View/Main/MainWindow.xaml", UriKind.Relative);
+      StartupUri = new Uri("View/MainWindow.xaml", UriKind.Relative);
       ThemeSybenor.ActivateFonts();
     }
   }

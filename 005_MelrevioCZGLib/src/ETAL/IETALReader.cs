@@ -56,7 +56,7 @@ namespace Melrevio.CZGLib.ETAL
         /// <param name="parameterIndex">Индекс параметра элемента</param>
         /// <param name="defaultValue">Значение, возвращаемое в случае, когда параметра с заданным индексом не существует</param>
         /// <returns>Строковое выражение параметра</returns>
-        string ReadElementParameterAsString(string componentString, string elementKey, int paramNumber = 0, string defaultValue = null);
+        string ReadElementParameterAsString(string componentString, string elementKey, int paramNumber = 0, string defaultValue = "");
 
         /// <summary>
         /// Метод, возвращающий целое значение заданного параметра заданного элемента в заданной секции
@@ -83,7 +83,7 @@ namespace Melrevio.CZGLib.ETAL
         /// <param name="parameterIndex">Индекс параметра элемента</param>
         /// <param name="defaultValue">Значение, возвращаемое в случае, когда параметра с заданным индексом не существует</param>
         /// <returns>Логическое выражение параметра</returns>
-        bool ReadElementParameterAsBool(string sectionName, string elementKey, int parameterIndex, bool defaultValue = false);
+        bool ReadElementParameterAsBool(string sectionName, string elementKey, int parameterIndex = 0, bool defaultValue = false);
 
         /// <summary>
         /// Метод, возвращающий вещественное значение заданного параметра заданного элемента в заданной секции
@@ -109,7 +109,7 @@ namespace Melrevio.CZGLib.ETAL
         /// <param name="parameterIndex">Индекс параметра элемента</param>
         /// <param name="defaultValue">Значение, возвращаемое в случае, когда параметра с заданным индексом не существует</param>
         /// <returns>Строковое выражение параметра</returns>
-        string ReadElementParameterAsString(string sectionName, int elementKey, int parameterIndex = 0, string defaultValue = null);
+        string ReadElementParameterAsString(string sectionName, int elementKey, int parameterIndex = 0, string defaultValue = "");
 
         /// <summary>
         /// Метод, возвращающий целое значение заданного параметра заданного элемента в заданной секции
@@ -129,7 +129,7 @@ namespace Melrevio.CZGLib.ETAL
         /// <param name="parameterIndex">Индекс параметра элемента</param>
         /// <param name="defaultValue">Значение, возвращаемое в случае, когда параметра с заданным индексом не существует</param>
         /// <returns>Логическое выражение параметра</returns>
-        bool ReadElementParameterAsBool(string sectionName, int elementKey, int parameterIndex, bool defaultValue = false);
+        bool ReadElementParameterAsBool(string sectionName, int elementKey, int parameterIndex = 0, bool defaultValue = false);
 
         /// <summary>
         /// Метод, возвращающий вещественное значение заданного параметра заданного элемента в заданной секции
@@ -199,9 +199,9 @@ namespace Melrevio.CZGLib.ETAL
         /// <summary>
         /// Resource reads add a subkey, so one element can hold several named values in resources.
         /// </summary>
-        string ReadElementNamedParameterFromResource(string componentName, string elementKey, int subkey, string paramName, string defaultValue = null);
+        string ReadElementNamedParameterFromResource(string componentName, string elementKey, int subkey, string paramName, string defaultValue = "");
 
-        string ReadElementNamedParameterFromResource(string componentName, int elementKey, int subkey, string paramName, string defaultValue = null);
+        string ReadElementNamedParameterFromResource(string componentName, int elementKey, int subkey, string paramName, string defaultValue = "");
 
         /// <summary>
         /// Fills the given LangStringParameter in place instead of returning a value.

@@ -1,10 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
-using Telerik.Windows.Controls.DragDrop;
 using Melrevio.Base;
 using Arm4.Model;
-using Arm4.View.Protocol;
-using REF = Arm4.Properties.Resources;
 
 namespace Arm4.View
 {

@@ -8,13 +8,10 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Threading;
-using Arm4.View.ArmProtections;
-using Arm4.View.Settings._Cells;
 using Syrotec.AltFXtension;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
-using Telerik.Windows.Controls.Primitives;
 using Telerik.Windows.Data;
 using TextBox = System.Windows.Controls.TextBox;
 

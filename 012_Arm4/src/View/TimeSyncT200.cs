@@ -7,9 +7,6 @@ using System.Linq.Expressions;
 using System.Windows;
 using System.Windows.Controls;
 using Arm4.View.Controls;
-using Arm4.View.Controls.Settings;
-using Arm4.View.Controls.TimeDifference;
-using Arm4.View.Controls.ToolTip;
 using Cfg.Properties;
 using Syrotec.AltFXtension;
 using Melrevio.Archiver;
@@ -20,7 +17,6 @@ using Melrevio.CZGLib.CZG2.Blocks.SV;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.CZGLib.LZG2.Blocks;
 using Melrevio.Switch;
-using Telerik.Windows.Controls.Navigation;
 
 // ReSharper disable PossibleNullReferenceException
 

@@ -5,10 +5,8 @@ using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 using Cfg.Model.ManualSettings;
-using SmartMonitorLibrary;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.TreeView;
 
 #nullable disable
 namespace Arm4.View

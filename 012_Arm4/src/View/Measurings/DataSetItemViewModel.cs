@@ -1,13 +1,9 @@
-using Arm4.Lib;
-using Arm4.View.Measurings.Eck;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Iec61850;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.LIB61850;
 using Melrevio.CZGLib.LZG;
-using Melrevio.H_61850.Configurator;
-using Melrevio.Registrator.Diagnostics;
 using Melrevio.Switch;
 using System;
 using Telerik.Windows.Controls;

@@ -1,0 +1,69 @@
+using System.Threading;
+
+namespace Melrevio.ARMLib.Data
+{
+    /// <summary>
+    /// One row of the [Menus] table (ARMMenuDB): a menu name and its menu XML in each language.
+    /// </summary>
+    public class MenuRecord
+    {
+        public int ID;
+        public string MenuName = string.Empty;
+        public string XmlMenu = string.Empty;
+        public string MenuNameEnglish = string.Empty;
+        public string XmlMenuEnglish = string.Empty;
+        public string MenuNameSpanish = string.Empty;
+        public string XmlMenuSpanish = string.Empty;
+
+        public MenuRecord()
+        {
+        }
+
+        public MenuRecord(int id, string menuName, string xmlMenu, string menuNameEnglish, string xmlMenuEnglish,
+            string menuNameSpanish, string xmlMenuSpanish)
+        {
+            ID = id;
+            MenuName = menuName;
+            XmlMenu = xmlMenu;
+            MenuNameEnglish = menuNameEnglish;
+            XmlMenuEnglish = xmlMenuEnglish;
+            MenuNameSpanish = menuNameSpanish;
+            XmlMenuSpanish = xmlMenuSpanish;
+        }
+
+        /// <summary>
+        /// The menu XML of the current UI language: "en" English, "es" Spanish, any other Russian
+        /// (the rule of CommFunc.GetCurrentLanguage).
+        /// </summary>
+        public string CurrentLanguageMenu
+        {
+            get
+            {
+                switch (Thread.CurrentThread.CurrentUICulture.Name)
+                {
+                    case "en":
+                        return XmlMenuEnglish;
+                    case "es":
+                        return XmlMenuSpanish;
+                    default:
+                        return XmlMenu;
+                }
+            }
+            set
+            {
+                switch (Thread.CurrentThread.CurrentUICulture.Name)
+                {
+                    case "en":
+                        XmlMenuEnglish = value;
+                        break;
+                    case "es":
+                        XmlMenuSpanish = value;
+                        break;
+                    default:
+                        XmlMenu = value;
+                        break;
+                }
+            }
+        }
+    }
+}
