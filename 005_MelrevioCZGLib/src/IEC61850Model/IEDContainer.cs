@@ -264,9 +264,9 @@ namespace Melrevio.CZGLib.IEC61850Model
                             // The attribute's type list decides the mode. Array pairs with
                             // bitstring2 or dps entries, BStr13 with bool or sps, and struct-like
                             // types with float.
-                            var isArray = iAttrib.GetAttrTypes().Any(x => x == AttrType.Array);
-                            var isBstr13 = iAttrib.GetAttrTypes().Any(x => x == AttrType.BStr13);
-                            var isStruct = iAttrib.GetAttrTypes().Any(x => x.In(AttrType.dataset, AttrType.StructComp, AttrType.Struct, AttrType.dchg, AttrType.Qchg, AttrType.dupd, AttrType.Tuc, AttrType.r_flag));
+                            var isArray = SignalsTypes.GetAttrTypes(iAttrib).Any(x => x == AttrType.Array);
+                            var isBstr13 = SignalsTypes.GetAttrTypes(iAttrib).Any(x => x == AttrType.BStr13);
+                            var isStruct = SignalsTypes.GetAttrTypes(iAttrib).Any(x => x.In(AttrType.dataset, AttrType.StructComp, AttrType.Struct, AttrType.dchg, AttrType.Qchg, AttrType.dupd, AttrType.Tuc, AttrType.r_flag));
 
                             foreach (var inGoosePacketSettingse in CzgConfig.Iec61850Settings.InGooseSettings.PacketSettings)
                             {
