@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Irony;
 using Irony.Parsing;
+using Melrevio.CZGLib.CZG.Version;
+using Melrevio.CZGLib.CZG2.ElectricityMetering;
 using Melrevio.CZGLib.CZG2.Measurings;
 using Melrevio.CZGLib.CZG2.SettlementCycle;
 using Xunit;
@@ -11,7 +13,8 @@ namespace Melrevio.Tests
     /// <summary>
     /// 005 CZG2 measurings: the formula check of calculated measurands (the grammar the editor and
     /// the configuration use, with its vector-number rule), the caret helper of the formula editor
-    /// and the display text of telealarm sources.
+    /// the display text of telealarm sources and the
+    /// electricity-metering tariffs a configuration version offers.
     /// </summary>
     public class CzgMeasuringsTests
     {
@@ -99,6 +102,16 @@ namespace Melrevio.Tests
             Assert.Equal(string.Empty, TelealarmType.none.GetString());
             Assert.False(string.IsNullOrEmpty(TelealarmType.GOOSE.GetString()));
             Assert.Throws<System.ArgumentException>(() => ((TelealarmType)99).GetString());
+        }
+
+        [Fact]
+        public void EightTariffsOnlyFromVersion4512()
+        {
+            var tariffs = ElectricityTariff.GetElectricityTariffList((CZGVersion)"4.5.1.2");
+            Assert.Equal(Enumerable.Range(0, 8), tariffs.Select(x => x.Val));
+            Assert.Equal("8", tariffs.Last().Txt);
+            Assert.Same(tariffs, ElectricityTariff.GetElectricityTariffList((CZGVersion)"5.0.0.2"));
+            Assert.Null(ElectricityTariff.GetElectricityTariffList((CZGVersion)"4.5.0.9"));
         }
     }
 }
