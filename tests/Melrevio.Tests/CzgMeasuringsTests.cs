@@ -12,7 +12,7 @@ namespace Melrevio.Tests
 {
     /// <summary>
     /// 005 CZG2 measurings: the formula check of calculated measurands (the grammar the editor and
-    /// the configuration use, with its vector-number rule), the caret helper of the formula editor
+    /// the configuration use, with its vector-number rule), the caret helper of the formula editor,
     /// the display text of telealarm sources and the
     /// electricity-metering tariffs a configuration version offers.
     /// </summary>
