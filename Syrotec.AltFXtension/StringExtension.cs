@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Text;
 
 namespace Syrotec.AltFXtension
 {
@@ -35,6 +36,12 @@ namespace Syrotec.AltFXtension
         public static string ToInvariantFormat(this string format, params object[] args)
         {
             return string.Format(CultureInfo.InvariantCulture, format, args);
+        }
+
+        /// <summary>The string's bytes in <paramref name="encoding"/>.</summary>
+        public static byte[] GetBytes(this string value, Encoding encoding)
+        {
+            return encoding.GetBytes(value);
         }
     }
 }

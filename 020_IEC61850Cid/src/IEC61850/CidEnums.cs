@@ -961,7 +961,9 @@ namespace IEC61850
         {
             NotSet = 0,
             Discrete,
-            Analog
+            Analog,
+            // kinds of an MMS client variable (FCDA), used by Melrevio.CZGLib
+            Int, Float, BitString
         }
        
         /// <summary>
@@ -1151,7 +1153,9 @@ namespace IEC61850
             orIdent = 16,
             ctlNum = 17,
             // members used by the IEC 61850 tree model (IEC61850TreeModel)
-            Value, stVal, BOOLEAN, Coded_enum, Enumerated, FLOAT32, FLOAT64, Int16, Int16U, Int32, Int32U, Int64, Int8, Int8U, Octet16, Octet64, Octet8, Quality, TimeStamp, Unknown
+            Value, stVal, BOOLEAN, Coded_enum, Enumerated, FLOAT32, FLOAT64, Int16, Int16U, Int32, Int32U, Int64, Int8, Int8U, Octet16, Octet64, Octet8, Quality, TimeStamp, Unknown,
+            // status attribute of a switch control position (Melrevio.CZGLib)
+            Status
         }
         #endregion
 
@@ -1212,7 +1216,9 @@ namespace IEC61850
             Conf, 
             Fix,
             // members used by the IEC 61850 tree model (IEC61850TreeModel)
-            Unknown
+            Unknown,
+            // the value is set by the server (report control settings in Melrevio.CZGLib)
+            Server
         }
 
         public enum GSEControlTypeEnum
