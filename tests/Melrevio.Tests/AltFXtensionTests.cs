@@ -72,5 +72,16 @@ namespace Melrevio.Tests
             Assert.Equal(ConnectionType.Com, ConnectionType.USB);
             Assert.NotEqual(ConnectionType.USB, ConnectionType.COM);
         }
+
+        [Fact]
+        public void IntegerRangeHoldsBothBounds()
+        {
+            // GoosePacketSettings.ApplicationIdRange is 0..0x3fff with its default at the top.
+            var range = new IntegerRange(0, 0x3fff);
+            Assert.True(range.Contains(0));
+            Assert.True(range.Contains(0x3fff));
+            Assert.False(range.Contains(0x4000));
+            Assert.False(range.Contains(-1));
+        }
     }
 }
