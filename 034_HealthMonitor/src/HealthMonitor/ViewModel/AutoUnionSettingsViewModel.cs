@@ -197,8 +197,8 @@ namespace HealthMonitor.ViewModel
                                        OutputEncoding = x.OutputEncodingSelected,
                                        SaveFormatUnionOscill =
                                            x.SaveFormatUnionOscillSelected.ToLower(CultureInfo.InvariantCulture).Contains("cff")
-                                               ? ComtradeFile.CFF
-                                               : ComtradeFile.CFG_DAT
+                                               ? ComtradeFile.Cff
+                                               : ComtradeFile.CfgDat
                                    }).ToList());
         }
 

@@ -173,7 +173,7 @@ namespace HealthMonitor.ViewModel
             // An encoding that Helper cannot resolve falls back to ASCII's code page.
             _outputEncodingSelected = (SupportedEncodings)(Helper.GetEncoding(pattern.OutputEncoding) ?? Encoding.ASCII).CodePage;
             // Any format other than CFG_DAT maps to the second entry.
-            _saveFormatUnionOscillSelected = pattern.SaveFormatUnionOscill == ComtradeFile.CFG_DAT ? SaveFormatUnionOscillCollection[0] : SaveFormatUnionOscillCollection[1];
+            _saveFormatUnionOscillSelected = pattern.SaveFormatUnionOscill == ComtradeFile.CfgDat ? SaveFormatUnionOscillCollection[0] : SaveFormatUnionOscillCollection[1];
             // Needs a non-null DeviceInfosVM; a model whose Devices is null throws here. One label
             // per device keeps LabelCatalog the same length as DeviceInfosVM.
             for (var i = 1; i <= DeviceInfosVM.Count; i++)
