@@ -49,8 +49,8 @@ namespace Melrevio.CZGLib.CZG2
                         // keep that tag.
                         if (string.IsNullOrEmpty(czgChain2.SourceSignal))
                         {
-                            czgChain2.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.SignalTypeChain);
-                            czgChain2.TypeSourceSignal = CidEnums.ObjectTypesEnum.SignalTypeChain;
+                            czgChain2.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.Chain);
+                            czgChain2.TypeSourceSignal = CidEnums.ObjectTypesEnum.Chain;
                         }
 
                         return czgChain2;
@@ -67,8 +67,8 @@ namespace Melrevio.CZGLib.CZG2
                     {
                         if (string.IsNullOrEmpty(calculatedMeasuring.SourceSignal))
                         {
-                            calculatedMeasuring.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.SignalTypeMeasuring);
-                            calculatedMeasuring.TypeSourceSignal = CidEnums.ObjectTypesEnum.SignalTypeMeasuring;
+                            calculatedMeasuring.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.CalcMeas);
+                            calculatedMeasuring.TypeSourceSignal = CidEnums.ObjectTypesEnum.CalcMeas;
                         }
 
                         return calculatedMeasuring;
@@ -78,8 +78,8 @@ namespace Melrevio.CZGLib.CZG2
                     {
                         if (string.IsNullOrEmpty(calculatedMeasuring.SourceSignal))
                         {
-                            calculatedMeasuring.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.SignalTypeDigital);
-                            calculatedMeasuring.TypeSourceSignal = CidEnums.ObjectTypesEnum.SignalTypeDigital;
+                            calculatedMeasuring.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.CalcMeasBool);
+                            calculatedMeasuring.TypeSourceSignal = CidEnums.ObjectTypesEnum.CalcMeasBool;
                         }
 
                         return calculatedMeasuring;
@@ -161,8 +161,8 @@ namespace Melrevio.CZGLib.CZG2
                         {
                             if (string.IsNullOrEmpty(imos.SourceSignal))
                             {
-                                imos.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.ImosDiskret);
-                                imos.TypeSourceSignal = CidEnums.ObjectTypesEnum.ImosDiskret;
+                                imos.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.Imos);
+                                imos.TypeSourceSignal = CidEnums.ObjectTypesEnum.Imos;
                             }
 
                             return imos;
@@ -185,8 +185,8 @@ namespace Melrevio.CZGLib.CZG2
                         {
                             if (string.IsNullOrEmpty(calculatedMeasuring.SourceSignal))
                             {
-                                calculatedMeasuring.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.SignalTypeMeasuring);
-                                calculatedMeasuring.TypeSourceSignal = CidEnums.ObjectTypesEnum.SignalTypeMeasuring;
+                                calculatedMeasuring.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.CalcMeas);
+                                calculatedMeasuring.TypeSourceSignal = CidEnums.ObjectTypesEnum.CalcMeas;
                             }
 
                             return calculatedMeasuring;
@@ -196,8 +196,8 @@ namespace Melrevio.CZGLib.CZG2
                         {
                             if (string.IsNullOrEmpty(calculatedMeasuring.SourceSignal))
                             {
-                                calculatedMeasuring.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.SignalTypeDigital);
-                                calculatedMeasuring.TypeSourceSignal = CidEnums.ObjectTypesEnum.SignalTypeDigital;
+                                calculatedMeasuring.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.CalcMeasBool);
+                                calculatedMeasuring.TypeSourceSignal = CidEnums.ObjectTypesEnum.CalcMeasBool;
                             }
 
                             return calculatedMeasuring;
@@ -209,8 +209,8 @@ namespace Melrevio.CZGLib.CZG2
                         {
                             if (string.IsNullOrEmpty(switchControl.SourceSignal))
                             {
-                                switchControl.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.SignalTypeSwitchState);
-                                switchControl.TypeSourceSignal = CidEnums.ObjectTypesEnum.SignalTypeSwitchState;
+                                switchControl.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.Switch);
+                                switchControl.TypeSourceSignal = CidEnums.ObjectTypesEnum.Switch;
                             }
 
                             return switchControl;
@@ -228,8 +228,8 @@ namespace Melrevio.CZGLib.CZG2
                             {
                                 if (string.IsNullOrEmpty(regStateDsp.SourceSignal))
                                 {
-                                    regStateDsp.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.SignalRegStateDSP);
-                                    regStateDsp.TypeSourceSignal = CidEnums.ObjectTypesEnum.SignalRegStateDSP;
+                                    regStateDsp.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.DSPSSF);
+                                    regStateDsp.TypeSourceSignal = CidEnums.ObjectTypesEnum.DSPSSF;
                                 }
 
                                 return regStateDsp;
@@ -240,8 +240,8 @@ namespace Melrevio.CZGLib.CZG2
                             {
                                 if (string.IsNullOrEmpty(indicationBlockCircuit.SourceSignal))
                                 {
-                                    indicationBlockCircuit.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.SignalRegIndicate);
-                                    indicationBlockCircuit.TypeSourceSignal = CidEnums.ObjectTypesEnum.SignalRegIndicate;
+                                    indicationBlockCircuit.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.Led);
+                                    indicationBlockCircuit.TypeSourceSignal = CidEnums.ObjectTypesEnum.Led;
                                 }
 
                                 return indicationBlockCircuit;
@@ -252,8 +252,8 @@ namespace Melrevio.CZGLib.CZG2
                             {
                                 if (string.IsNullOrEmpty(regSsf.SourceSignal))
                                 {
-                                    regSsf.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.SignalSSF);
-                                    regSsf.TypeSourceSignal = CidEnums.ObjectTypesEnum.SignalSSF;
+                                    regSsf.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.SSF);
+                                    regSsf.TypeSourceSignal = CidEnums.ObjectTypesEnum.SSF;
                                 }
 
                                 return regSsf;
@@ -264,8 +264,8 @@ namespace Melrevio.CZGLib.CZG2
                             {
                                 if (string.IsNullOrEmpty(block.SourceSignal))
                                 {
-                                    block.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.ReleCheckSignalType);
-                                    block.TypeSourceSignal = CidEnums.ObjectTypesEnum.ReleCheckSignalType;
+                                    block.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.Block);
+                                    block.TypeSourceSignal = CidEnums.ObjectTypesEnum.Block;
                                 }
 
                                 return block;
@@ -280,8 +280,8 @@ namespace Melrevio.CZGLib.CZG2
                                 {
                                     if (string.IsNullOrEmpty(inGoosePacketSettings.SourceSignal))
                                     {
-                                        inGoosePacketSettings.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.InGoose);
-                                        inGoosePacketSettings.TypeSourceSignal = CidEnums.ObjectTypesEnum.InGoose;
+                                        inGoosePacketSettings.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.GooseIn);
+                                        inGoosePacketSettings.TypeSourceSignal = CidEnums.ObjectTypesEnum.GooseIn;
                                     }
 
                                     return inGoosePacketSettings;
@@ -306,8 +306,8 @@ namespace Melrevio.CZGLib.CZG2
                                 {
                                     if (string.IsNullOrEmpty(digitalBlockCircuit.SourceSignal))
                                     {
-                                        digitalBlockCircuit.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.ReleDigitalSignalType);
-                                        digitalBlockCircuit.TypeSourceSignal = CidEnums.ObjectTypesEnum.ReleDigitalSignalType;
+                                        digitalBlockCircuit.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.BinInputs);
+                                        digitalBlockCircuit.TypeSourceSignal = CidEnums.ObjectTypesEnum.BinInputs;
                                     }
 
                                     return digitalBlockCircuit;
@@ -316,8 +316,8 @@ namespace Melrevio.CZGLib.CZG2
                                 {
                                     if (string.IsNullOrEmpty(outputBlockCircuit.SourceSignal))
                                     {
-                                        outputBlockCircuit.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.ReleDigitalOutSignalType);
-                                        outputBlockCircuit.TypeSourceSignal = CidEnums.ObjectTypesEnum.ReleDigitalOutSignalType;
+                                        outputBlockCircuit.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.BinOutputs);
+                                        outputBlockCircuit.TypeSourceSignal = CidEnums.ObjectTypesEnum.BinOutputs;
                                     }
 
                                     return outputBlockCircuit;
@@ -326,8 +326,8 @@ namespace Melrevio.CZGLib.CZG2
                                 {
                                     if (string.IsNullOrEmpty(electronicKey.SourceSignal))
                                     {
-                                        electronicKey.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.ElectronicKeySignalType);
-                                        electronicKey.TypeSourceSignal = CidEnums.ObjectTypesEnum.ElectronicKeySignalType;
+                                        electronicKey.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.ElKey);
+                                        electronicKey.TypeSourceSignal = CidEnums.ObjectTypesEnum.ElKey;
                                     }
 
                                     return electronicKey;
@@ -368,8 +368,8 @@ namespace Melrevio.CZGLib.CZG2
                         {
                             if (string.IsNullOrEmpty(czgChain2.SourceSignal))
                             {
-                                czgChain2.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.SignalTypeChain);
-                                czgChain2.TypeSourceSignal = CidEnums.ObjectTypesEnum.SignalTypeChain;
+                                czgChain2.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.Chain);
+                                czgChain2.TypeSourceSignal = CidEnums.ObjectTypesEnum.Chain;
                             }
 
                             return czgChain2;
@@ -381,8 +381,8 @@ namespace Melrevio.CZGLib.CZG2
                         {
                             if (string.IsNullOrEmpty(imos.SourceSignal))
                             {
-                                imos.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.ImosDiskret);
-                                imos.TypeSourceSignal = CidEnums.ObjectTypesEnum.ImosDiskret;
+                                imos.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.Imos);
+                                imos.TypeSourceSignal = CidEnums.ObjectTypesEnum.Imos;
                             }
 
                             return imos;
@@ -393,8 +393,8 @@ namespace Melrevio.CZGLib.CZG2
                         {
                             if (string.IsNullOrEmpty(calculatedMeasuring.SourceSignal))
                             {
-                                calculatedMeasuring.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.SignalTypeMeasuring);
-                                calculatedMeasuring.TypeSourceSignal = CidEnums.ObjectTypesEnum.SignalTypeMeasuring;
+                                calculatedMeasuring.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.CalcMeas);
+                                calculatedMeasuring.TypeSourceSignal = CidEnums.ObjectTypesEnum.CalcMeas;
                             }
 
                             return calculatedMeasuring;
@@ -404,8 +404,8 @@ namespace Melrevio.CZGLib.CZG2
                         {
                             if (string.IsNullOrEmpty(calculatedMeasuring.SourceSignal))
                             {
-                                calculatedMeasuring.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.SignalTypeDigital);
-                                calculatedMeasuring.TypeSourceSignal = CidEnums.ObjectTypesEnum.SignalTypeDigital;
+                                calculatedMeasuring.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.CalcMeasBool);
+                                calculatedMeasuring.TypeSourceSignal = CidEnums.ObjectTypesEnum.CalcMeasBool;
                             }
 
                             return calculatedMeasuring;
@@ -416,8 +416,8 @@ namespace Melrevio.CZGLib.CZG2
                         {
                             if (string.IsNullOrEmpty(switchControl.SourceSignal))
                             {
-                                switchControl.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.SignalTypeSwitchState);
-                                switchControl.TypeSourceSignal = CidEnums.ObjectTypesEnum.SignalTypeSwitchState;
+                                switchControl.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.Switch);
+                                switchControl.TypeSourceSignal = CidEnums.ObjectTypesEnum.Switch;
                             }
 
                             return switchControl;
@@ -428,8 +428,8 @@ namespace Melrevio.CZGLib.CZG2
                         {
                             if (string.IsNullOrEmpty(regStateDsp.SourceSignal))
                             {
-                                regStateDsp.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.SignalRegStateDSP);
-                                regStateDsp.TypeSourceSignal = CidEnums.ObjectTypesEnum.SignalRegStateDSP;
+                                regStateDsp.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.DSPSSF);
+                                regStateDsp.TypeSourceSignal = CidEnums.ObjectTypesEnum.DSPSSF;
                             }
 
                             return regStateDsp;
@@ -440,8 +440,8 @@ namespace Melrevio.CZGLib.CZG2
                         {
                             if (string.IsNullOrEmpty(czgIndicationBlockCircuit.SourceSignal))
                             {
-                                czgIndicationBlockCircuit.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.SignalRegIndicate);
-                                czgIndicationBlockCircuit.TypeSourceSignal = CidEnums.ObjectTypesEnum.SignalRegIndicate;
+                                czgIndicationBlockCircuit.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.Led);
+                                czgIndicationBlockCircuit.TypeSourceSignal = CidEnums.ObjectTypesEnum.Led;
                             }
 
                             return czgIndicationBlockCircuit;
@@ -452,8 +452,8 @@ namespace Melrevio.CZGLib.CZG2
                         {
                             if (string.IsNullOrEmpty(regSsf.SourceSignal))
                             {
-                                regSsf.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.SignalSSF);
-                                regSsf.TypeSourceSignal = CidEnums.ObjectTypesEnum.SignalSSF;
+                                regSsf.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.SSF);
+                                regSsf.TypeSourceSignal = CidEnums.ObjectTypesEnum.SSF;
                             }
 
                             return regSsf;
@@ -464,8 +464,8 @@ namespace Melrevio.CZGLib.CZG2
                         {
                             if (string.IsNullOrEmpty(block.SourceSignal))
                             {
-                                block.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.ReleCheckSignalType);
-                                block.TypeSourceSignal = CidEnums.ObjectTypesEnum.ReleCheckSignalType;
+                                block.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.Block);
+                                block.TypeSourceSignal = CidEnums.ObjectTypesEnum.Block;
                             }
 
                             return block;
@@ -477,8 +477,8 @@ namespace Melrevio.CZGLib.CZG2
                             {
                                 if (string.IsNullOrEmpty(inGoosePacketSettings.SourceSignal))
                                 {
-                                    inGoosePacketSettings.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.InGoose);
-                                    inGoosePacketSettings.TypeSourceSignal = CidEnums.ObjectTypesEnum.InGoose;
+                                    inGoosePacketSettings.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.GooseIn);
+                                    inGoosePacketSettings.TypeSourceSignal = CidEnums.ObjectTypesEnum.GooseIn;
                                 }
 
                                 return inGoosePacketSettings;
@@ -489,8 +489,8 @@ namespace Melrevio.CZGLib.CZG2
                         {
                             if (string.IsNullOrEmpty(mmsAuxSignal.SourceSignal))
                             {
-                                mmsAuxSignal.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.AuxSignal);
-                                mmsAuxSignal.TypeSourceSignal = CidEnums.ObjectTypesEnum.AuxSignal;
+                                mmsAuxSignal.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.SignalAux);
+                                mmsAuxSignal.TypeSourceSignal = CidEnums.ObjectTypesEnum.SignalAux;
                             }
 
                             return mmsAuxSignal;
@@ -505,8 +505,8 @@ namespace Melrevio.CZGLib.CZG2
                             {
                                 if (string.IsNullOrEmpty(digitalBlockCircuit.SourceSignal))
                                 {
-                                    digitalBlockCircuit.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.ReleDigitalSignalType);
-                                    digitalBlockCircuit.TypeSourceSignal = CidEnums.ObjectTypesEnum.ReleDigitalSignalType;
+                                    digitalBlockCircuit.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.BinInputs);
+                                    digitalBlockCircuit.TypeSourceSignal = CidEnums.ObjectTypesEnum.BinInputs;
                                 }
 
                                 return digitalBlockCircuit;
@@ -515,8 +515,8 @@ namespace Melrevio.CZGLib.CZG2
                             {
                                 if (string.IsNullOrEmpty(digitalOutputBlockCircuit.SourceSignal))
                                 {
-                                    digitalOutputBlockCircuit.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.ReleDigitalOutSignalType);
-                                    digitalOutputBlockCircuit.TypeSourceSignal = CidEnums.ObjectTypesEnum.ReleDigitalOutSignalType;
+                                    digitalOutputBlockCircuit.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.BinOutputs);
+                                    digitalOutputBlockCircuit.TypeSourceSignal = CidEnums.ObjectTypesEnum.BinOutputs;
                                 }
 
                                 return digitalOutputBlockCircuit;
@@ -525,8 +525,8 @@ namespace Melrevio.CZGLib.CZG2
                             {
                                 if (string.IsNullOrEmpty(electronicKey.SourceSignal))
                                 {
-                                    electronicKey.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.ElectronicKeySignalType);
-                                    electronicKey.TypeSourceSignal = CidEnums.ObjectTypesEnum.ElectronicKeySignalType;
+                                    electronicKey.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.ElKey);
+                                    electronicKey.TypeSourceSignal = CidEnums.ObjectTypesEnum.ElKey;
                                 }
 
                                 return electronicKey;
@@ -556,8 +556,8 @@ namespace Melrevio.CZGLib.CZG2
                         {
                             if (string.IsNullOrEmpty(inGoosePacketDataEntry.SourceSignal))
                             {
-                                inGoosePacketDataEntry.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.InGoose);
-                                inGoosePacketDataEntry.TypeSourceSignal = CidEnums.ObjectTypesEnum.InGoose;
+                                inGoosePacketDataEntry.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.GooseIn);
+                                inGoosePacketDataEntry.TypeSourceSignal = CidEnums.ObjectTypesEnum.GooseIn;
                             }
 
                             return inGoosePacketDataEntry;
@@ -575,8 +575,8 @@ namespace Melrevio.CZGLib.CZG2
                     {
                         if (string.IsNullOrEmpty(lzgMmsAuxSignal.SourceSignal))
                         {
-                            lzgMmsAuxSignal.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.AuxSignal);
-                            lzgMmsAuxSignal.TypeSourceSignal = CidEnums.ObjectTypesEnum.AuxSignal;
+                            lzgMmsAuxSignal.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.SignalAux);
+                            lzgMmsAuxSignal.TypeSourceSignal = CidEnums.ObjectTypesEnum.SignalAux;
                         }
 
                         return lzgMmsAuxSignal;

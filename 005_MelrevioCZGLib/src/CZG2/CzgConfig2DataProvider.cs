@@ -71,7 +71,7 @@ namespace Melrevio.CZGLib.CZG2
         private void MmsClientSettingsOnFcdaExtRefRemoved(object sender, EventArgs e)
         {
             if (!(sender is MMS_FcdaExtRef fcdaExtRef)) return;
-            DataProviderHandler?.Invoke(this, new DataProviderMessage(MessageType.RemoveElement, (int)Section.ExternalReference, fcdaExtRef, fcdaExtRef.ExtRefPath));
+            DataProviderHandler?.Invoke(this, new DataProviderMessage(MessageType.RemoveElement, (int)Section.ExtRef, fcdaExtRef, fcdaExtRef.ExtRefPath));
         }
 
         private void MmsClientSettingsOnFcdaParameterChanged(object sender, EventArgs e)
@@ -81,7 +81,7 @@ namespace Melrevio.CZGLib.CZG2
                 // The data message is built once and shared by all references under this FCDA.
                 var mmsFcdaExtRefDataMessage = GetDataMessage(fcda);
                 foreach (var fcdaExtRef in fcda.SubElements.OfType<MMS_FcdaExtRef>())
-                    DataProviderHandler(this, new DataProviderMessage(MessageType.UpdateParameter, (int)Section.ExternalReference, fcdaExtRef, null, mmsFcdaExtRefDataMessage));
+                    DataProviderHandler(this, new DataProviderMessage(MessageType.UpdateDataParameters, (int)Section.ExtRef, fcdaExtRef, null, mmsFcdaExtRefDataMessage));
             }
         }
 
@@ -91,7 +91,7 @@ namespace Melrevio.CZGLib.CZG2
             // message carries empty fields.
             if (sender is MMS_FcdaExtRef fcdaExtRef)
                 DataProviderHandler?.Invoke(this,
-                    new DataProviderMessage(MessageType.AddElement, (int) Section.ExternalReference, fcdaExtRef,
+                    new DataProviderMessage(MessageType.AddElement, (int) Section.ExtRef, fcdaExtRef,
                         fcdaExtRef.ExtRefPath, GetDataMessage(fcdaExtRef.Parent as MMS_Fcda)));
         }
 
@@ -158,10 +158,10 @@ namespace Melrevio.CZGLib.CZG2
             foreach (var chain in chainGroup.Chains)
             {
                 DataProviderHandler(this,
-                    new DataProviderMessage(MessageType.UpdateParameter, (int)Section.Nominal, chain,
+                    new DataProviderMessage(MessageType.UpdateDataParameters, (int)Section.Nominal, chain,
                         chainGroup.Nominal, null));
                 DataProviderHandler(this,
-                    new DataProviderMessage(MessageType.UpdateParameter, (int)Section.DeadBand, chain,
+                    new DataProviderMessage(MessageType.UpdateDataParameters, (int)Section.DeadBand, chain,
                         chain.DeadBandInNominal, null));
             }
         }
@@ -218,10 +218,10 @@ namespace Melrevio.CZGLib.CZG2
             if (!(DataProviderHandler != null && sender is CzgChain2 czgChain))
                 return;
             if(czgChain.RangeLimits_Params.Contains(e.Value))
-                DataProviderHandler(this, new DataProviderMessage(MessageType.UpdateParameter, (int) Section.RangeLimits, sender,
+                DataProviderHandler(this, new DataProviderMessage(MessageType.UpdateDataParameters, (int) Section.Thresholds, sender,
                     czgChain.RangeLimits_Params.Select(x=>x.Value).ToArray(), null));
             else if(czgChain.Deadband_Param == e.Value)
-                DataProviderHandler(this, new DataProviderMessage(MessageType.UpdateParameter, (int) Section.DeadBand, sender,
+                DataProviderHandler(this, new DataProviderMessage(MessageType.UpdateDataParameters, (int) Section.DeadBand, sender,
                     czgChain.DeadBandInNominal, null));
             
         }
@@ -269,13 +269,13 @@ namespace Melrevio.CZGLib.CZG2
             // Checks run in order: range limits, then dead band, then maximum value. The maximum
             // value of a calculated measuring is reported under the Nominal section.
             if(measuring.RangeLimits_Params.Contains(e.Value))
-                DataProviderHandler(this, new DataProviderMessage(MessageType.UpdateParameter, (int) Section.RangeLimits,
+                DataProviderHandler(this, new DataProviderMessage(MessageType.UpdateDataParameters, (int) Section.Thresholds,
                     sender, measuring.RangeLimits_Params.Select(x=>x.Value).ToArray(), null));
             else if(e.Value == measuring.DeadBand_Param)
-                DataProviderHandler(this, new DataProviderMessage(MessageType.UpdateParameter, (int) Section.DeadBand,
+                DataProviderHandler(this, new DataProviderMessage(MessageType.UpdateDataParameters, (int) Section.DeadBand,
                     sender, measuring.DeadBand, null));
             else if(e.Value == measuring.MaxValue_Param)
-                DataProviderHandler(this, new DataProviderMessage(MessageType.UpdateParameter, (int) Section.Nominal,
+                DataProviderHandler(this, new DataProviderMessage(MessageType.UpdateDataParameters, (int) Section.Nominal,
                     sender, measuring.MaxValue, null));
         }
 
@@ -286,7 +286,7 @@ namespace Melrevio.CZGLib.CZG2
             // reach individual paths.
             foreach (var reference in e.Element.ExternalReferences.SelectMany(x => x))
                 DataProviderHandler?.Invoke(this,
-                    new DataProviderMessage(MessageType.RemoveElement, (int) Section.ExternalReference, reference,
+                    new DataProviderMessage(MessageType.RemoveElement, (int) Section.ExtRef, reference,
                         reference.Path));
         }
 
@@ -296,7 +296,7 @@ namespace Melrevio.CZGLib.CZG2
             // A reference enumerates its own paths, and each path gets its own removal message.
             foreach (var reference in e.Element)
                 DataProviderHandler(this, new DataProviderMessage(MessageType.RemoveElement,
-                    (int)Section.ExternalReference, reference, reference.Path));
+                    (int)Section.ExtRef, reference, reference.Path));
         }
 
         private void OnRemoveDataEntryHandler(object sender, CzgElementEventArgs<InGoosePacketDataEntry> e)
@@ -304,7 +304,7 @@ namespace Melrevio.CZGLib.CZG2
             if (DataProviderHandler == null) return;
             foreach (var reference in e.Element.ExternalReference)
                 DataProviderHandler(this, new DataProviderMessage(MessageType.RemoveElement,
-                    (int)Section.ExternalReference, reference, reference.Path));
+                    (int)Section.ExtRef, reference, reference.Path));
         }
 
         private void OnExternalReferenceParameterChangedHandler(object sender, CzgParameterEventArgs e)
@@ -314,8 +314,8 @@ namespace Melrevio.CZGLib.CZG2
                // Every path of the changed reference is resent with the same full set of
                // addressing fields, because the model keeps those fields per path.
                foreach (var reference in extRef)
-                   DataProviderHandler?.Invoke(this, new DataProviderMessage(MessageType.UpdateParameter,
-                       (int)Section.ExternalReference, reference, null, GetDataMessage(extRef)));
+                   DataProviderHandler?.Invoke(this, new DataProviderMessage(MessageType.UpdateDataParameters,
+                       (int)Section.ExtRef, reference, null, GetDataMessage(extRef)));
             }
         }
 
@@ -324,7 +324,7 @@ namespace Melrevio.CZGLib.CZG2
             // The removed path string comes from the event arguments; sender is passed as the
             // element whatever its type.
             DataProviderHandler?.Invoke(this, new DataProviderMessage(MessageType.RemoveElement,
-                (int) Section.ExternalReference, sender, e.Value));
+                (int) Section.ExtRef, sender, e.Value));
         }
 
         private void OnReceiverPathAddedHandler(object sender, CustomEventArgs<string> e)
@@ -333,7 +333,7 @@ namespace Melrevio.CZGLib.CZG2
             // message is built from that owner.
             if (sender is CzgExternalReferencePath extRefPath)
                 DataProviderHandler?.Invoke(this,
-                    new DataProviderMessage(MessageType.AddElement, (int) Section.ExternalReference, extRefPath,
+                    new DataProviderMessage(MessageType.AddElement, (int) Section.ExtRef, extRefPath,
                         e.Value, GetDataMessage(extRefPath.Owner)));
         }
 
@@ -372,10 +372,10 @@ namespace Melrevio.CZGLib.CZG2
             // A packet with no data entries sends only the packet removal message.
             foreach (var reference in e.Element.DataEntries.SelectMany(x => x.ExternalReference))
                 DataProviderHandler(this, new DataProviderMessage(MessageType.RemoveElement,
-                    (int)Section.ExternalReference, reference, reference.Path));
+                    (int)Section.ExtRef, reference, reference.Path));
             // The references of every data entry are removed before the packet itself, so the
             // model never holds a reference whose packet is already gone.
-            DataProviderHandler(this, new DataProviderMessage(MessageType.RemoveElement, (int) Section.Goose, null, null){Content = e.Element});
+            DataProviderHandler(this, new DataProviderMessage(MessageType.RemoveElement, (int) Section.GooseIn, null, null){Content = e.Element});
         }
 
         /// <summary>Освобождает ресурсы, занятые объектом.
@@ -450,7 +450,7 @@ namespace Melrevio.CZGLib.CZG2
         /// </summary>
         public void FillIECModel()
         {
-            DataProviderHandler?.Invoke(this, new DataProviderMessage(MessageType.FillData, 0, null, null, null));
+            DataProviderHandler?.Invoke(this, new DataProviderMessage(MessageType.Data, 0, null, null, null));
         }
 
         private void BlockListOnBlockLzgChanged(object sender, CustomCzgOwnerEventArgs<CzgBlock2, CzgDigitalBlock> e)
@@ -459,7 +459,7 @@ namespace Melrevio.CZGLib.CZG2
             // are reported as input circuits.
             foreach (var digitalCircuit in e.Arguments.SelectMany(b => b.Circuits))
                 DataProviderHandler?.Invoke(this,
-                    new DataProviderMessage(MessageType.RemoveElement, (int)Section.DigitalInputCircuit, null, null) { Content = digitalCircuit });
+                    new DataProviderMessage(MessageType.RemoveElement, (int)Section.BinInputs, null, null) { Content = digitalCircuit });
         }
 
         /// <summary>
@@ -476,14 +476,14 @@ namespace Melrevio.CZGLib.CZG2
             {
                 foreach (var indicationCircuit in indicationBlock.Circuits)
                     DataProviderHandler(this,
-                        new DataProviderMessage(MessageType.RemoveElement, (int) Section.LedBlockCircuit, null, null)
+                        new DataProviderMessage(MessageType.RemoveElement, (int) Section.Led, null, null)
                             {Content = indicationCircuit});
                 //Удаление ключевого выключателя при удалении индикации логического защит с ключом
                 if (e.Element.LzgBlock is LzgIndicationBlock indicationLzg && indicationLzg.OperationalKey != 0)
                 {
                     foreach (var electronicKey in config.ElectronicKeysSettings.ElectronicKeyList)
                         DataProviderHandler(this, new DataProviderMessage(MessageType.RemoveElement,
-                            (int)Section.ElectronicKeySettings, null, null) { Content = electronicKey });
+                            (int)Section.ElKey, null, null) { Content = electronicKey });
                 }
             }
 
@@ -495,25 +495,25 @@ namespace Melrevio.CZGLib.CZG2
                     .Concat(digitalBlock.ExtendedBlocks.SelectMany(x => x.Circuits)).ToList();
                 foreach (var digitalInput in allCircuits.OfType<CzgDigitalInputBlockCircuit>())
                     DataProviderHandler(this,
-                        new DataProviderMessage(MessageType.RemoveElement, (int) Section.DigitalInputCircuit, null,
+                        new DataProviderMessage(MessageType.RemoveElement, (int) Section.BinInputs, null,
                             null) {Content = digitalInput});
                 
                 foreach (var digitalOutput in allCircuits.OfType<CzgDigitalOutputBlockCircuit>())
                     DataProviderHandler(this,
-                        new DataProviderMessage(MessageType.RemoveElement, (int) Section.DigitalOutputCircuit, null,
+                        new DataProviderMessage(MessageType.RemoveElement, (int) Section.BinOutputs, null,
                             null) {Content = digitalOutput});
             }
 
             //Удаление физических блоков
             if (e.Element.IsPhysical)
-                DataProviderHandler(this, new DataProviderMessage(MessageType.RemoveElement, (int)Section.PhysicalCzgBlock, null, null){Content = e.Element});
+                DataProviderHandler(this, new DataProviderMessage(MessageType.RemoveElement, (int)Section.Block, null, null){Content = e.Element});
             //Удаление блоков sv
             if (e.Element is CzgSvBlock svBlock)
             {
                 // The block-level removal event also removes the references of every ASDU of an SV
                 // block.
                 foreach (var reference in svBlock.ASDUs.SelectMany(asdu => asdu.ExternalReferences).SelectMany(x => x))
-                    DataProviderHandler(this, new DataProviderMessage(MessageType.RemoveElement, (int)Section.ExternalReference,
+                    DataProviderHandler(this, new DataProviderMessage(MessageType.RemoveElement, (int)Section.ExtRef,
                         reference, reference.Path));
             }
         }
@@ -523,7 +523,7 @@ namespace Melrevio.CZGLib.CZG2
         {
             if (DataProviderHandler != null)
             {
-                DataProviderHandler(this, new DataProviderMessage(MessageType.RemoveElement, (int) Section.Ships, null,
+                DataProviderHandler(this, new DataProviderMessage(MessageType.RemoveElement, (int) Section.SwitchControl, null,
                     null) {Content = e.Element});
                 // Only multi-phase switch controls report their phases; a single control has only
                 // the element itself.
@@ -531,7 +531,7 @@ namespace Melrevio.CZGLib.CZG2
                 {
                     foreach (var phase in e.Element.Phases)
                         DataProviderHandler(this,
-                            new DataProviderMessage(MessageType.RemoveElement, (int) Section.Ships, null, null)
+                            new DataProviderMessage(MessageType.RemoveElement, (int) Section.SwitchControl, null, null)
                                 {Content = phase});
                 }
             }
@@ -545,7 +545,7 @@ namespace Melrevio.CZGLib.CZG2
             {
                 foreach (var phase in e.SwitchControl.Phases)
                     DataProviderHandler(this,
-                        new DataProviderMessage(MessageType.RemoveElement, (int) Section.Ships, null, null)
+                        new DataProviderMessage(MessageType.RemoveElement, (int) Section.SwitchControl, null, null)
                             {Content = phase});
             }
                 
@@ -567,7 +567,7 @@ namespace Melrevio.CZGLib.CZG2
             // Logic measurings and ordinary measurings live in different model sections, so
             // IsLogic selects the section key.
             DataProviderHandler?.Invoke(this, new DataProviderMessage(MessageType.RemoveElement,
-                e.Element.IsLogic ? (int) Section.LogicalMeasuringSpaces : (int) Section.Measuring, null, null)
+                e.Element.IsLogic ? (int) Section.CalcMeasBool : (int) Section.CalcMeasAnalog, null, null)
             {
                 Content = e.Element
             });
@@ -581,7 +581,7 @@ namespace Melrevio.CZGLib.CZG2
         /// <param name="e">Событие</param>
         private void ImosRemoved(object sender, CzgElementEventArgs<CzgMatrixRow2> e)
         {
-            DataProviderHandler?.Invoke(this, new DataProviderMessage(MessageType.RemoveElement, (int) Section.LineItem, null,
+            DataProviderHandler?.Invoke(this, new DataProviderMessage(MessageType.RemoveElement, (int) Section.Imos, null,
                 null) {Content = e.Element.Imos});
         }
 
@@ -593,7 +593,7 @@ namespace Melrevio.CZGLib.CZG2
         private void ConfigOnActiveSettingGroupChanged(object sender, EventArgs e)
         {
             DataProviderHandler?.Invoke(this,
-                new DataProviderMessage(MessageType.UpdateValue, (int) Section.ActiveSettingGroupNumber,
+                new DataProviderMessage(MessageType.Event, (int) Section.ActiveSettingGroup,
                     null, null, null)
                     { Content = config.SettingSuiteList?.ActiveSettingsIndex ?? 0 });
         }
@@ -606,7 +606,7 @@ namespace Melrevio.CZGLib.CZG2
         private void SettingsGroupCountChanged(object sender, EventArgs e)
         {
             DataProviderHandler?.Invoke(this,
-                new DataProviderMessage(MessageType.UpdateValue, (int) Section.NumberOfSettingGroups,
+                new DataProviderMessage(MessageType.Event, (int) Section.Settings,
                     null, null, null) {Content = config.SettingSuiteList.Count});
         }
         
@@ -622,13 +622,13 @@ namespace Melrevio.CZGLib.CZG2
             if (message == null) return;
             switch (message.Type)
             {
-                case MessageType.UpdateValue:
+                case MessageType.Event:
                     HandleEvent(message);
                     break;
                 case MessageType.RemoveElement:
                     HandleElementRemove(message);
                     break;
-                case MessageType.UpdateElement:
+                case MessageType.UpdateRequestParameters:
                     HandleUpdateRequestParameters(message);
                     break;
             }
@@ -639,7 +639,7 @@ namespace Melrevio.CZGLib.CZG2
             // Only IEC 61850 node removal is acted on; other sections are ignored.
             switch ((Section) message.Key)
             {
-                case Section.NodeIEC61850:
+                case Section.Ln:
                     HandleElementRemoveLn(message);
                     break;
             }
@@ -649,14 +649,14 @@ namespace Melrevio.CZGLib.CZG2
         {
             switch ((Section) message.Key)
             {
-                case Section.RangeLimits: HandleElementUpdateRangeC(message);
+                case Section.Thresholds: HandleElementUpdateRangeC(message);
                     break;
                 case Section.DeadBand: HandleElementUpdateDeadBand(message);
                     break;
                 case Section.Nominal: HandleElementUpdateDeadBandNominal(message);
                     break;
            
-                    case Section.ExternalReference: HandleExtRefPathChanged(message);
+                    case Section.ExtRef: HandleExtRefPathChanged(message);
                     break;
             }
         }
@@ -703,11 +703,11 @@ namespace Melrevio.CZGLib.CZG2
         private void HandleElementUpdateRangeC(DataProviderMessage message)
         {
             if (message.Content is CzgChain2 chain)
-                DataProviderHandler(this, new DataProviderMessage(MessageType.UpdateParameter, (int)Section.RangeLimits, chain,
+                DataProviderHandler(this, new DataProviderMessage(MessageType.UpdateDataParameters, (int)Section.Thresholds, chain,
                     chain.RangeLimits_Params.Select(x=>x.Value).ToArray(),
                     message.ItemData));
             else if(message.Content is CalculatedMeasuring measuring)
-                DataProviderHandler(this, new DataProviderMessage(MessageType.UpdateParameter, (int)Section.RangeLimits, measuring,
+                DataProviderHandler(this, new DataProviderMessage(MessageType.UpdateDataParameters, (int)Section.Thresholds, measuring,
                     measuring.RangeLimits_Params.Select(x=>x.Value).ToArray(),
                     message.ItemData));
         }
@@ -721,11 +721,11 @@ namespace Melrevio.CZGLib.CZG2
         {
             if (message.Content is CzgChain2 chain)
                 DataProviderHandler(this,
-                    new DataProviderMessage(MessageType.UpdateParameter, (int) Section.DeadBand, chain,
+                    new DataProviderMessage(MessageType.UpdateDataParameters, (int) Section.DeadBand, chain,
                         chain.DeadBandInNominal, message.ItemData));
             else if (message.Content is CalculatedMeasuring measuring)
                 DataProviderHandler(this,
-                    new DataProviderMessage(MessageType.UpdateParameter, (int) Section.DeadBand, measuring,
+                    new DataProviderMessage(MessageType.UpdateDataParameters, (int) Section.DeadBand, measuring,
                         measuring.DeadBand, message.ItemData));
         }
 
@@ -737,11 +737,11 @@ namespace Melrevio.CZGLib.CZG2
         {
             if (message.Content is CzgChain2 chain)
                 DataProviderHandler(this,
-                    new DataProviderMessage(MessageType.UpdateParameter, (int) Section.Nominal, chain,
+                    new DataProviderMessage(MessageType.UpdateDataParameters, (int) Section.Nominal, chain,
                         chain.Nominal, message.ItemData));
             else if (message.Content is CalculatedMeasuring measuring)
                 DataProviderHandler(this,
-                    new DataProviderMessage(MessageType.UpdateParameter, (int) Section.Nominal, measuring,
+                    new DataProviderMessage(MessageType.UpdateDataParameters, (int) Section.Nominal, measuring,
                         measuring.MaxValue, message.ItemData));
         }
         
@@ -774,9 +774,9 @@ namespace Melrevio.CZGLib.CZG2
         {
             switch ((Section) msg.Key)
             {
-                case Section.NumberOfSettingGroups: HandleEventSettings(msg);
+                case Section.Settings: HandleEventSettings(msg);
                     break;
-                case Section.ActiveSettingGroupNumber: HandleActiveSettingGroup(msg);
+                case Section.ActiveSettingGroup: HandleActiveSettingGroup(msg);
                     break;
             }
         }
@@ -865,12 +865,12 @@ namespace Melrevio.CZGLib.CZG2
             foreach (var measuring in config.CalculatedMeasuringList)
             {
                 DataProviderHandler(this,
-                    new DataProviderMessage(MessageType.UpdateParameter, (int) Section.RangeLimits, measuring,
+                    new DataProviderMessage(MessageType.UpdateDataParameters, (int) Section.Thresholds, measuring,
                         measuring.RangeLimits_Params.Select(x=>x.Value).ToArray(),
                         null));
-                DataProviderHandler(this, new DataProviderMessage(MessageType.UpdateParameter,
+                DataProviderHandler(this, new DataProviderMessage(MessageType.UpdateDataParameters,
                     (int) Section.DeadBand, measuring, measuring.DeadBand, null));
-                DataProviderHandler(this, new DataProviderMessage(MessageType.UpdateParameter,
+                DataProviderHandler(this, new DataProviderMessage(MessageType.UpdateDataParameters,
                     (int) Section.Nominal, measuring, measuring.MaxValue, null));
             }
         }
@@ -881,12 +881,12 @@ namespace Melrevio.CZGLib.CZG2
             // three sections its change handler uses.
             foreach (var chain in config.ChainList)
             {
-                DataProviderHandler(this, new DataProviderMessage(MessageType.UpdateParameter, (int) Section.RangeLimits, chain,
+                DataProviderHandler(this, new DataProviderMessage(MessageType.UpdateDataParameters, (int) Section.Thresholds, chain,
                     chain.RangeLimits_Params.Select(x=>x.Value).ToArray(),
                     null));
-                DataProviderHandler(this, new DataProviderMessage(MessageType.UpdateParameter, (int) Section.DeadBand, chain,
+                DataProviderHandler(this, new DataProviderMessage(MessageType.UpdateDataParameters, (int) Section.DeadBand, chain,
                     chain.DeadBandInNominal, null));
-                DataProviderHandler(this, new DataProviderMessage(MessageType.UpdateParameter, (int) Section.Nominal, chain,
+                DataProviderHandler(this, new DataProviderMessage(MessageType.UpdateDataParameters, (int) Section.Nominal, chain,
                     chain.Nominal, null));
             }
         }
@@ -895,14 +895,14 @@ namespace Melrevio.CZGLib.CZG2
         {
             // Announces that a full external reference fill follows; every reference path is then
             // added one by one from SV, GOOSE and MMS.
-            DataProviderHandler(this, new DataProviderMessage(MessageType.FillData, 1, null, null, null));
+            DataProviderHandler(this, new DataProviderMessage(MessageType.Data, 1, null, null, null));
             config.BlockList.OfType<CzgSvBlock>()
                 .SelectMany(x => x.ASDUs.SelectMany(y => y.ExternalReferences)).Each(extReferences =>
                 {
                     extReferences.Each(path =>
                     {
                         DataProviderHandler(this,
-                            new DataProviderMessage(MessageType.AddElement, (int)Section.ExternalReference, path,
+                            new DataProviderMessage(MessageType.AddElement, (int)Section.ExtRef, path,
                                 path.Path, GetDataMessage(extReferences)));
                     });
                 });
@@ -911,7 +911,7 @@ namespace Melrevio.CZGLib.CZG2
                 dataEntry.ExternalReference.Each(path =>
                 {
                     DataProviderHandler(this,
-                        new DataProviderMessage(MessageType.AddElement, (int)Section.ExternalReference, path,
+                        new DataProviderMessage(MessageType.AddElement, (int)Section.ExtRef, path,
                             path.Path, GetDataMessage(dataEntry.ExternalReference)));
                 });
             });
@@ -922,7 +922,7 @@ namespace Melrevio.CZGLib.CZG2
                 foreach (var fcdaExtRef in extRef.GetAllSubElements<MMS_FcdaExtRef>())
                 {
                     DataProviderHandler(this, new DataProviderMessage(MessageType.AddElement,
-                        (int)Section.ExternalReference, fcdaExtRef, fcdaExtRef.ExtRefPath, dataMessage));
+                        (int)Section.ExtRef, fcdaExtRef, fcdaExtRef.ExtRefPath, dataMessage));
                 }
             });
         }
