@@ -253,7 +253,7 @@ namespace Melrevio.Tests
             var loader = new IEC103FileLoader(net.slaveByAdr(1));
             loader.MakeWork(param);
             var until = DateTime.Now.AddSeconds(20);
-            while (param.Result == null && DateTime.Now < until && (loader.IsRunning || port.Received.Count == 0))
+            while ((param.Result == null || loader.IsRunning) && DateTime.Now < until)
                 System.Threading.Thread.Sleep(20);
             net.removeSlave(1);
             return param.Result;
