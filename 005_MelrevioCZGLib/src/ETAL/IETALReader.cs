@@ -56,7 +56,7 @@ namespace Melrevio.CZGLib.ETAL
         /// <param name="parameterIndex">Индекс параметра элемента</param>
         /// <param name="defaultValue">Значение, возвращаемое в случае, когда параметра с заданным индексом не существует</param>
         /// <returns>Строковое выражение параметра</returns>
-        string ReadElementParameterAsString(string sectionName, string elementKey, int parameterIndex = 0, string defaultValue = "");
+        string ReadElementParameterAsString(string componentString, string elementKey, int paramNumber = 0, string defaultValue = "");
 
         /// <summary>
         /// Метод, возвращающий целое значение заданного параметра заданного элемента в заданной секции
@@ -93,7 +93,7 @@ namespace Melrevio.CZGLib.ETAL
         /// <param name="parameterIndex">Индекс параметра элемента</param>
         /// <param name="defaultValue">Значение, возвращаемое в случае, когда параметра с заданным индексом не существует</param>
         /// <returns>Вещественное выражение параметра</returns>
-        double ReadElementParameterAsDouble(string sectionName, string elementKey, int parameterIndex, double defaultValue);
+        double ReadElementParameterAsDouble(string sectionName, string elementKey, int parameterIndex, double defaultValue = 0);
 
         /// <summary>
         /// The first argument is named componentName but plays the same role as sectionName in the
@@ -139,7 +139,7 @@ namespace Melrevio.CZGLib.ETAL
         /// <param name="parameterIndex">Индекс параметра элемента</param>
         /// <param name="defaultValue">Значение, возвращаемое в случае, когда параметра с заданным индексом не существует</param>
         /// <returns>Вещественное выражение параметра</returns>
-        double ReadElementParameterAsDouble(string sectionName, int elementKey, int parameterIndex, double defaultValue);
+        double ReadElementParameterAsDouble(string sectionName, int elementKey, int parameterIndex, double defaultValue = 0);
 
         /// <summary>
         /// Integer-key overload of the IP address read; componentName names the section here too.
@@ -151,7 +151,7 @@ namespace Melrevio.CZGLib.ETAL
         /// Returns the key of the element at the given position in the section, so elements can be
         /// walked by index.
         /// </summary>
-        string ReadElementKey(string componentName, int index);
+        string ReadElementKey(string componentString, int number);
 
         /// <summary>
         /// Returns the full section description as an array of lines; SetComponentDescription on
