@@ -244,9 +244,9 @@ namespace Melrevio.CZGLib.CZG2
             if (!(e.Element is CzgIndicationBlock)) return;
             foreach (CzgBay czgBay in CzgBays)
             {
-                if (czgBay.LockeyType != ObjectTypesEnum.OT_INDICATOR)
+                if (czgBay.LockeyType != ObjectTypesEnum.Led)
                     continue;
-                czgBay.LockeyType = ObjectTypesEnum.OT_UNDEFINED;
+                czgBay.LockeyType = ObjectTypesEnum.None;
                 czgBay.Lockey = null;
             }
         }

@@ -181,7 +181,7 @@ namespace Melrevio.CZGLib.CZG2
                     // sensor. Every other input type, and a non-telemetry chain whose cast gives
                     // null, counts as a neutral voltage sensor.
                     allowedChains.AddRange(chains.Where(chain => chain.ChainGroup.ChainType == CzgChainType2.Telemetry)
-                                                 .Where(item => allowedSensorInputTypes.Contains((item as CzgTelemetryChain)?.VAnalogInput.InputType == ChainInputType.Current ? SensorInputType.Current : SensorInputType.UeNeutral)));
+                                                 .Where(item => allowedSensorInputTypes.Contains((item as CzgTelemetryChain)?.VAnalogInput.InputType == ChainInputType.Current ? SensorInputType.Current : SensorInputType.Voltage)));
 
                     // A binding that no longer matches the allowed chains is cleared rather than
                     // kept, and an empty binding stays empty.

@@ -25,6 +25,7 @@ namespace Melrevio.CZGLib.CZG2
     using Properties;
     using Protects;
     using Switch;
+    using CZG.Switch;
     using TWFL;
     using UPASK;
     using Version = CZG.Version;
@@ -376,7 +377,7 @@ namespace Melrevio.CZGLib.CZG2
                    // For an operational-key virtual block, the limit is the size of the key list
                    // chosen by the indication block's 1-based OperationalKey. The Count check
                    // above keeps the index inside that list.
-                   maxCount = CzgConfig.LZGConfig.OperationalKeysList[CzgConfig.BlockList.IndicationBlock.LzgBlock.OperationalKey - 1].Count();
+                   maxCount = CzgConfig.LZGConfig.OperationalKeysList[CzgConfig.BlockList.IndicationBlock.LzgBlock.OperationalKey - 1].Count;
                 }
                 else
                 {
@@ -1370,7 +1371,7 @@ namespace Melrevio.CZGLib.CZG2
                       circuit.Id = CzgConfig.UserData.GetNewId(CzgIdType.DiscreteSignal);
 
                    break;
-                case LzgBlockType2.Module_BV_Empty_Matrix:
+                case LzgBlockType2.Module_BinaryInOut:
                    var digInOutBlock = (CzgDigitalInputsOutputsBlock) block;
                    foreach (var circuit in digInOutBlock.Circuits.OfType<CzgReceptBlockCircuit2>().Where(c => c.Id == 0))
                       circuit.Id = CzgConfig.UserData.GetNewId(CzgIdType.DiscreteSignal);
@@ -1385,7 +1386,7 @@ namespace Melrevio.CZGLib.CZG2
                    foreach (var circuit in virtualInputList.Circuits.Where(c => c.Id == 0))
                       circuit.Id = CzgConfig.UserData.GetNewId(CzgIdType.DiscreteSignal);
                    break;
-                case LzgBlockType2.Module_Supply_Control:
+                case LzgBlockType2.Module_Control:
                    // A block of this type that is not a supply and control block is skipped, and
                    // the loop moves on to the next block.
                    if (!(block is CzgSupplyAndControlBlock supBlock)) continue;

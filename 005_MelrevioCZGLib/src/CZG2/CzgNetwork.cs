@@ -691,7 +691,7 @@ namespace Melrevio.CZGLib.CZG2
 
         protected virtual void LoadEthernetSettings(Melrevio.CZGLib.ETAL.IETALReader czgLoader, string sectionName, string elementKey, CzgTerminalNetworkSettings component)
         {
-            var config = Melrevio.CZGLib.CZG2.OwnerHelper.GetOwner<CzgConfig2>(component);
+            var config = Melrevio.CZGLib.OwnerHelper.GetOwner<CzgConfig2>(component);
             // Which interfaces count depends on the library version. Without an owning config the
             // array is empty, so every port ends up with no linked interface.
             var etherInterfaces = config?.InterfaceList.EthernetInterfaces.Where(i =>

@@ -47,7 +47,7 @@ namespace Melrevio.CZGLib.CZG2
 
                 // Receiver blocks are numbered by their position among the virtual-inputs blocks,
                 // 1-based.
-                var receptBlock = czgComponent.Owner.BlockList.OfType<CzgVirtualInputsBlock>().ToList();
+                var receptBlock = czgComponent.Owner.BlockList.OfType<CzgVirtualInputsBlock>().ToList<CzgDigitalBlock>();
 
                 var offRecept = czgComponent[i].OffSignalIndexes[0] as CzgReceptBlockCircuit2;
                 // Slot 0 holds the 1-based block number and slot 1 the 1-based circuit index; only

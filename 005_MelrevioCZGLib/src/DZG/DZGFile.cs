@@ -323,7 +323,7 @@ namespace Melrevio.CZGLib.DZG
             {
                 int bitPos = czgProtect.Index % 8;
                 if (bitPos == 0) b = recordReader.ReadByte();
-                czgProtect.WorkState = ((b & (1 << bitPos)) == 0) ? Melrevio.CZGLib.CZG.Protects.CZGProtectWorkState.Deactivated : Melrevio.CZGLib.CZG.Protects.CZGProtectWorkState.Working;
+                czgProtect.WorkState = ((b & (1 << bitPos)) == 0) ? Melrevio.CZGLib.CZG.Protects.CZGProtectWorkState.Off : Melrevio.CZGLib.CZG.Protects.CZGProtectWorkState.On;
             }
         }
 
@@ -367,7 +367,7 @@ namespace Melrevio.CZGLib.DZG
 
         protected virtual void LoadDTList(BinaryReader recordReader, Melrevio.CZGLib.CZG.CZGConfig czgConfig)
         {
-            foreach (Melrevio.CZGLib.CZG.Logic.CZGDT czgDT in czgConfig.DTList)
+            foreach (Melrevio.CZGLib.CZG.Program.CZGDT czgDT in czgConfig.DTList)
             {
                 czgDT.DTValue = recordReader.ReadDouble();
                 double startDTValue = recordReader.ReadDouble();
@@ -389,9 +389,9 @@ namespace Melrevio.CZGLib.DZG
                     case Melrevio.CZGLib.CZG.Chains.CZGChainType.Real:
                         ((Melrevio.CZGLib.CZG.Chains.CZGRealChain)czgChain).Nominal = recordReader.ReadDouble();
                         break;
-                    case Melrevio.CZGLib.CZG.Chains.CZGChainType.Artificial:
+                    case Melrevio.CZGLib.CZG.Chains.CZGChainType.Calculated:
                         break;
-                    case Melrevio.CZGLib.CZG.Chains.CZGChainType.Unknown:
+                    case Melrevio.CZGLib.CZG.Chains.CZGChainType.NotSet:
                         break;
                 }
             }
@@ -402,7 +402,7 @@ namespace Melrevio.CZGLib.DZG
                     case Melrevio.CZGLib.CZG.Chains.CZGVectorType.Real:
                         if (czgVector.SourceRealChain != null) czgVector.Nominal = czgVector.SourceRealChain.Nominal;
                         break;
-                    case Melrevio.CZGLib.CZG.Chains.CZGVectorType.Pseudo:
+                    case Melrevio.CZGLib.CZG.Chains.CZGVectorType.Calculated:
                         break;
                 }
             }
@@ -410,8 +410,8 @@ namespace Melrevio.CZGLib.DZG
 
         protected virtual void LoadADCCoeffs(BinaryReader recordReader, Melrevio.CZGLib.CZG.CZGConfig czgConfig)
         {
-            for (int i = 0; i < 48; i++) czgConfig.ADCBlockChannelList.GetADCChannel(Melrevio.CZGLib.CZG.Blocks.CZGADCBlockIndex.Block21, i).Coeff = recordReader.ReadDouble();
-            for (int i = 0; i < 48; i++) czgConfig.ADCBlockChannelList.GetADCChannel(Melrevio.CZGLib.CZG.Blocks.CZGADCBlockIndex.Block22, i).Coeff = recordReader.ReadDouble();
+            for (int i = 0; i < 48; i++) czgConfig.ADCBlockChannelList.GetADCChannel(Melrevio.CZGLib.CZG.Blocks.CZGADCBlockIndex.First, i).Coeff = recordReader.ReadDouble();
+            for (int i = 0; i < 48; i++) czgConfig.ADCBlockChannelList.GetADCChannel(Melrevio.CZGLib.CZG.Blocks.CZGADCBlockIndex.Second, i).Coeff = recordReader.ReadDouble();
         }
 
         protected virtual void LoadROList(BinaryReader recordReader, Melrevio.CZGLib.CZG.CZGConfig czgConfig)
@@ -423,7 +423,7 @@ namespace Melrevio.CZGLib.DZG
                     Melrevio.CZGLib.CZG.Protects.CZGReactingBody czgReactingBody = (Melrevio.CZGLib.CZG.Protects.CZGReactingBody)czgProtect;
                     czgReactingBody.USrabUstavka.Value = recordReader.ReadDouble();
                     czgReactingBody.KReturnUstavka.Value = recordReader.ReadDouble();
-                    czgReactingBody.USrabUstavka.UnitType = ((recordReader.ReadInt32() & 0x00000001) == 0) ? Melrevio.CZGLib.LZG.Protects.ProtectUstavkaUnitType.InOmUnits : Melrevio.CZGLib.LZG.Protects.ProtectUstavkaUnitType.InPercents;
+                    czgReactingBody.USrabUstavka.UnitType = ((recordReader.ReadInt32() & 0x00000001) == 0) ? Melrevio.CZGLib.LZG.Protects.ProtectUstavkaUnitType.Nominal : Melrevio.CZGLib.LZG.Protects.ProtectUstavkaUnitType.Absolute;
                 }
             }
         }
@@ -457,7 +457,7 @@ namespace Melrevio.CZGLib.DZG
                     foreach (Melrevio.CZGLib.CZG.Protects.CZGProtectUstavka czgUstavka in czgProtect.UstavkaList)
                     {
                         czgUstavka.Value = recordReader.ReadDouble();
-                        czgUstavka.UnitType = ((recordReader.ReadInt32() & 0x00000001) == 0) ? Melrevio.CZGLib.LZG.Protects.ProtectUstavkaUnitType.InOmUnits : Melrevio.CZGLib.LZG.Protects.ProtectUstavkaUnitType.InPercents;
+                        czgUstavka.UnitType = ((recordReader.ReadInt32() & 0x00000001) == 0) ? Melrevio.CZGLib.LZG.Protects.ProtectUstavkaUnitType.Nominal : Melrevio.CZGLib.LZG.Protects.ProtectUstavkaUnitType.Absolute;
                     }
                 }
             }
@@ -517,7 +517,7 @@ namespace Melrevio.CZGLib.DZG
                     for (int i = 0; i < usCount; i++)
                     {
                         czgProtect.UstavkaList[i].Value = recordReader.ReadDouble();
-                        czgProtect.UstavkaList[i].UnitType = ((recordReader.ReadInt32() & 0x00000001) == 0) ? Melrevio.CZGLib.LZG.Protects.ProtectUstavkaUnitType.InOmUnits : Melrevio.CZGLib.LZG.Protects.ProtectUstavkaUnitType.InPercents;
+                        czgProtect.UstavkaList[i].UnitType = ((recordReader.ReadInt32() & 0x00000001) == 0) ? Melrevio.CZGLib.LZG.Protects.ProtectUstavkaUnitType.Nominal : Melrevio.CZGLib.LZG.Protects.ProtectUstavkaUnitType.Absolute;
                     }
                 }
             }

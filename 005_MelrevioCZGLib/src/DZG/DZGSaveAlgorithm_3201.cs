@@ -67,10 +67,10 @@ namespace Melrevio.CZGLib.DZG
                             // the common +1 below, so IzmIndex 0 is written as 2.
                             izmIndex = protItem.IzmIndex + 1;
                             break;
-                        case CZGProtectCallIzmType.ReactingBodyOutput:
+                        case CZGProtectCallIzmType.ProtectMeasuring:
                             izmIndex = protItem.IzmIndex;
                             break;
-                        case CZGProtectCallIzmType.TransformationCoefficient:
+                        case CZGProtectCallIzmType.ProtectInput:
                             izmIndex = protItem.IzmIndex;
                             break;
                         // Unknown kinds keep -1, which the +1 below writes as 0.

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Syrotec.AltFXtension;
 using Melrevio.CZGLib.CZG2.Iec61850;
+using Melrevio.CZGLib.CZG2.Iec61850.Goose.Configuration.Input;
 using Melrevio.CZGLib.CZGFileIO;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.LZG2;

@@ -78,7 +78,7 @@ namespace Melrevio.CZGLib.CZG2.Blocks
                 CzgDigitalBlock block = blocksList[blockNumber] as CzgDigitalOutputsBlock ??
                                        blocksList[blockNumber] as CzgDigitalInputsOutputsBlock ??
                                        blocksList[blockNumber] as CzgSwitchgearControlBlock ??
-                                       blocksList[blockNumber] as CzgSupplyAndControlBlock;
+                                       (CzgDigitalBlock)(blocksList[blockNumber] as CzgSupplyAndControlBlock);
 
                 if (block == null)
                 {

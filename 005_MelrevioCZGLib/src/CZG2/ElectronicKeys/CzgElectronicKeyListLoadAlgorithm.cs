@@ -1,6 +1,7 @@
 using System.Linq;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.ETAL;
+using Melrevio.CZGLib.CZG;
 using System;
 
 namespace Melrevio.CZGLib.CZG2.ElectronicKeys

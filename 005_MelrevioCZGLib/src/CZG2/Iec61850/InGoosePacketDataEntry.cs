@@ -291,11 +291,11 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
     /// </summary>
     public IEC61850.CidEnums.TypeSignal SettlementCycleTypeSignal => (DataType == InGoosePacketDataEntryType.@bool) ||
                                             (DataType == InGoosePacketDataEntryType.sps)
-        ? IEC61850.CidEnums.TypeSignal.Single
+        ? IEC61850.CidEnums.TypeSignal.Discrete
         : ((DataType == InGoosePacketDataEntryType.bitstring2) || (DataType == InGoosePacketDataEntryType.dps) ||
           (DataType == InGoosePacketDataEntryType.@float)
-            ? IEC61850.CidEnums.TypeSignal.Multiple
-            : IEC61850.CidEnums.TypeSignal.Invalid);
+            ? IEC61850.CidEnums.TypeSignal.Analog
+            : IEC61850.CidEnums.TypeSignal.NotSet);
 
     public InGoosePacketDataEntry(InGoosePacketSettings owner)
     {

@@ -141,8 +141,8 @@ namespace Melrevio.CZGLib.CZG2.LineInterface
                 else
                 {
                     var signalType = firstServLifInd
-                                         ? CzgDiscreteSignalType.LineInterface1Signal
-                                         : CzgDiscreteSignalType.LineInterface2Signal;
+                                         ? CzgDiscreteSignalType.LineIface1UpaskSignal
+                                         : CzgDiscreteSignalType.LineIface2UpaskSignal;
                     // FS address numbering continues after the existing rows: with 3 rows the
                     // first new row gets the suffix 4.
                     int fsCounter = index + 1;

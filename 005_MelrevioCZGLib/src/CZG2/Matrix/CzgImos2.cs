@@ -783,7 +783,7 @@ namespace Melrevio.CZGLib.CZG2.Matrix
             }
         }
 
-        public TypeSignal SettlementCycleTypeSignal => TypeSignal.BoolTypeSignal;
+        public TypeSignal SettlementCycleTypeSignal => TypeSignal.Discrete;
 
         #endregion
     }

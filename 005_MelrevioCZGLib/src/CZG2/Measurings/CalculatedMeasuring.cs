@@ -334,7 +334,7 @@ namespace Melrevio.CZGLib.CZG2.Measurings
         /// <summary>
         /// Logic values go to the status data set and all other values to measurements.
         /// </summary>
-        public IecDataSetType DataSetType => IsLogic ? IecDataSetType.Status : IecDataSetType.Measurements;
+        public IecDataSetType DataSetType => IsLogic ? IecDataSetType.Discrete : IecDataSetType.Analog;
         public string SourceSignal { get; set; }
         public IEC61850.CidEnums.ObjectTypesEnum TypeSourceSignal { get; set; }
         public string TitleWithNumber => GroupIndex + ": " + Title;

@@ -7,7 +7,7 @@ namespace Melrevio.CZGLib.CZG2.Protects
 		protected override void SaveProtectLogicInputs(IETALWriter etalSaver, string componentName, CzgProtect2 protect)
 		{
 			base.SaveProtectLogicInputs(etalSaver, componentName, protect);
-			etalSaver.WriteElementParameter(componentName, "B2", 0, protect.ProtectEnabled_Param.GetKeyFromValue(4));
+			etalSaver.WriteElementParameter(componentName, "B2", 0, SettingGroupsKeyHelper.GetKeyFromValue(protect.ProtectEnabled_Param, 4));
 		}
 
 		protected override void SaveProtectSetting(IETALElementWriter elementWriter, CzgProtectSetting2 setting)
@@ -19,7 +19,7 @@ namespace Melrevio.CZGLib.CZG2.Protects
 			const int cSettingNumberPrecision = 2;
 			// The per-group value key uses the setting's precision plus two extra digits, for
 			// example precision 1 gives 3 digits.
-			documentWriter.WriteElementParameter(sectionName, elementKey, 1, setting.Value_Param.GetKeyFromValue(setting.Precision + cSettingNumberPrecision));
+			documentWriter.WriteElementParameter(sectionName, elementKey, 1, SettingGroupsKeyHelper.GetKeyFromValue(setting.Value_Param, setting.Precision + cSettingNumberPrecision));
 		}
 	}
 }

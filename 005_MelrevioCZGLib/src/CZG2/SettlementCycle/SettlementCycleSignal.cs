@@ -595,7 +595,7 @@ namespace Melrevio.CZGLib.CZG2.SettlementCycle
             LastFixParam = CreateCzgParameter(0);
             // WriteLiveValue is the default, and with it RecordingLastValidState is kept whenever
             // fixing is available.
-            ActionAfterFixParam = CreateCzgParameter(TSActionAfterFix.WriteLiveValue);
+            ActionAfterFixParam = CreateCzgParameter(TSActionAfterFix.ExtendFix);
             AllowSignalParameter = CreateCzgParameter<CzgImos2>();
             ManualEnterSignalParameter = CreateCzgParameter<CzgImos2>();
             UnitParameter = CreateCzgParameter(string.Empty);
@@ -777,7 +777,7 @@ namespace Melrevio.CZGLib.CZG2.SettlementCycle
             // RecordingLastValidState needs fixing to be available. When an after-fix action is
             // also available, it survives only if that action is WriteLiveValue, the constructor's
             // default. When no action is available, it depends on LastFixEnabled alone.
-            if (!LastFixEnabled || ActionAfterFixEnabled && ActionAfterFix != TSActionAfterFix.WriteLiveValue)
+            if (!LastFixEnabled || ActionAfterFixEnabled && ActionAfterFix != TSActionAfterFix.ExtendFix)
                 signalsTypes.Remove(CycleSignalsImosType.RecordingLastValidState);
             if (!ManualEnter)
                 signalsTypes.Remove(CycleSignalsImosType.ManualStateSetting);

@@ -1042,7 +1042,7 @@ namespace Melrevio.CZGLib.CZG2.TWFL
                                     .Contains(comInterface))
                                     ? (CommunicationInterface)
                                         Enum.Parse(typeof(CommunicationInterface), comInterface)
-                                    : CommunicationInterface.Ethernet_1;
+                                    : CommunicationInterface.Ethernet1;
                         }
                         else
                         {

@@ -122,7 +122,7 @@ namespace Melrevio.CZGLib.CZG2.VerificationRules
                     verificationResult.AddErrorMessage(
 
                         Resources.CzgImos_SignalDiagnosticLEDsAssignedOutputRelays,
-                        GetDiagnosticLedProblemResolver(czgMatrixDiagnosticLEDsRow), isLatent: true);
+                        GetDiagnosticLedProblemResolver(czgMatrixDiagnosticLEDsRow), force: true);
                 }
             }
 
