@@ -136,4 +136,35 @@ namespace Melrevio.CZGLib.CZG2.Protocols.VariableBusinessRules
             }
         }
     }
+
+    /// <summary>
+    /// Тип переменной (VarType): 1 - дискретная (БСк), 2 - аналоговая (ИАк), как в CzgVariableTableItem.IsDiscrete/IsAnalog.
+    /// </summary>
+    internal enum VariableType
+    {
+        Input = 1,
+        SpontaneousMeasuring = 2
+    }
+
+    /// <summary>
+    /// Индексы параметров адреса переменной МЭК 103 (см. CzgVariableTableItemIec103Parameters).
+    /// </summary>
+    internal enum Iec103Parameter
+    {
+        AddrType = CzgVariableTableItemIec103Parameters.DestParam,
+        Plugin = CzgVariableTableItemIec103Parameters.DestOffsetParam,
+        BlockPos = CzgVariableTableItemIec103Parameters.DestIndexParam,
+        VInputPos = CzgVariableTableItemIec103Parameters.CountParam
+    }
+
+    /// <summary>
+    /// Значения параметра адресации (AddrType), см. CzgVariableTableItemIec103Parameters.
+    /// </summary>
+    internal enum Iec103AddressType
+    {
+        ConfigSelectMode = CzgVariableTableItemIec103Parameters.MasterValueParam,
+        Vinput = CzgVariableTableItemIec103Parameters.BlockValueParam,
+        Sequential = CzgVariableTableItemIec103Parameters.DiscreteBufferValueParam,
+        CalcMeas = CzgVariableTableItemIec103Parameters.AnalogBufferValueParam
+    }
 }
