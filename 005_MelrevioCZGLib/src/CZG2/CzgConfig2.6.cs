@@ -120,8 +120,8 @@ namespace Melrevio.CZGLib.CZG2
                     
                         if (string.IsNullOrEmpty(lowLogicOutputSignal.SourceSignal))
                         {
-                            lowLogicOutputSignal.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.LowLogicOutputSignal);
-                            lowLogicOutputSignal.TypeSourceSignal = CidEnums.ObjectTypesEnum.LowLogicOutputSignal;
+                            lowLogicOutputSignal.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.SlowLogicHeader);
+                            lowLogicOutputSignal.TypeSourceSignal = CidEnums.ObjectTypesEnum.SlowLogicHeader;
                         }
 
                         return lowLogicOutputSignal;
@@ -174,8 +174,8 @@ namespace Melrevio.CZGLib.CZG2
                         {
                             if (string.IsNullOrEmpty(lowLogicOutputSignal.SourceSignal))
                             {
-                                lowLogicOutputSignal.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.LowLogicOutputSignal);
-                                lowLogicOutputSignal.TypeSourceSignal = CidEnums.ObjectTypesEnum.LowLogicOutputSignal;
+                                lowLogicOutputSignal.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.SlowLogicHeader);
+                                lowLogicOutputSignal.TypeSourceSignal = CidEnums.ObjectTypesEnum.SlowLogicHeader;
                             }
 
                             return lowLogicOutputSignal;

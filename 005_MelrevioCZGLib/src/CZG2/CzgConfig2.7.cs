@@ -103,7 +103,7 @@ namespace Melrevio.CZGLib.CZG2
             TelealarmType telealarmType)
         {
             // Any class other than Telesignal is treated as TIT.
-            var typeSignal = signalClass == CycleSignalClass.Signalization ? TypeSignal.TS : TypeSignal.TIT;
+            var typeSignal = signalClass == CycleSignalClass.Signalization ? TypeSignal.Discrete : TypeSignal.Analog;
 
             switch (telealarmType)
             {

@@ -36,7 +36,7 @@ namespace Melrevio.CZGLib.DZG
                     // Only bit 0 of the flags word is used here; 0 means a relative unit, 1 means
                     // absolute.
                     rt.USrabUstavka.UnitType = ((recordReader.ReadInt32() & 1) == 0)
-                        ? ProtectUstavkaUnitType.Relative
+                        ? ProtectUstavkaUnitType.Nominal
                         : ProtectUstavkaUnitType.Absolute;
 
                     // A negative index means no off circuit is bound; a non-negative index must
@@ -75,7 +75,7 @@ namespace Melrevio.CZGLib.DZG
                     {
                         protect.UstavkaList[i].Value = recordReader.ReadDouble();
                         protect.UstavkaList[i].UnitType = ((recordReader.ReadInt32() & 1) == 0)
-                            ? ProtectUstavkaUnitType.Relative
+                            ? ProtectUstavkaUnitType.Nominal
                             : ProtectUstavkaUnitType.Absolute;
                     }
                 }

@@ -76,7 +76,7 @@ namespace Melrevio.CZGLib.IEC61850Model
 
             if (imosTypes == ImosTypes.None)
                 ret.AddRange(first);
-            if ((imosTypes & ImosTypes.Signals) != 0)
+            if ((imosTypes & ImosTypes.ServiceSignal) != 0)
                 ret.AddRange(first.Where(x => x.DiscreteSignal is CzgServiceSignalDiscreteSignal));
             if ((imosTypes & ImosTypes.InstrumentMovementOutput) != 0)
                 ret.AddRange(first.Where(x => x.DiscreteSignal is CzgInstrumentMovementOutputDiscreteSignal));
@@ -84,23 +84,23 @@ namespace Melrevio.CZGLib.IEC61850Model
                 ret.AddRange(first.Where(x => x.DiscreteSignal is CzgProtectOnOffDiscreteSignal));
             if ((imosTypes & ImosTypes.ProtectOutput) != 0)
                 ret.AddRange(first.Where(x => x.DiscreteSignal is CzgProtectOutputDiscreteSignal));
-            if ((imosTypes & ImosTypes.ProtectCalculated) != 0)
+            if ((imosTypes & ImosTypes.ProtectCalculatedSignal) != 0)
                 ret.AddRange(first.Where(x => x.DiscreteSignal is CzgProtectCalculatedDiscreteSignal));
-            if ((imosTypes & ImosTypes.ReceiptCircuitDirect) != 0)
+            if ((imosTypes & ImosTypes.ReceptCircuit) != 0)
                 ret.AddRange(first.Where(x => x.DiscreteSignal is CzgReceptCircuitDirectDiscreteSignal));
-            if ((imosTypes & ImosTypes.ReceiptCircuitCalculated) != 0)
+            if ((imosTypes & ImosTypes.ReceptCircuitCalculatedSignal) != 0)
                 ret.AddRange(first.Where(x => x.DiscreteSignal is CzgReceptCircuitCalculatedDiscreteSignal));
-            if ((imosTypes & ImosTypes.Logical) != 0)
+            if ((imosTypes & ImosTypes.LogicalSignal) != 0)
                 ret.AddRange(first.Where(x => x.DiscreteSignal is CzgLogicalDiscreteSignal));
-            if ((imosTypes & ImosTypes.LogicalCalcMeas) != 0)
+            if ((imosTypes & ImosTypes.LogicalCalcMeasSignal) != 0)
                 ret.AddRange(first.Where(x => x.DiscreteSignal is CzgLogicalCalcMeasDiscreteSignal));
-            if ((imosTypes & ImosTypes.ReceiverService) != 0)
+            if ((imosTypes & ImosTypes.ServiceReceiverUpaskSignal) != 0)
                 ret.AddRange(first.Where(x => x.DiscreteSignal is CzgReceiverServiceDiscreteSignal));
-            if ((imosTypes & ImosTypes.Receiver) != 0)
+            if ((imosTypes & ImosTypes.ReceiverUpaskSignal) != 0)
                 ret.AddRange(first.Where(x => x.DiscreteSignal is CzgReceiverDiscreteSignal));
-            if ((imosTypes & ImosTypes.TransmitterService) != 0)
+            if ((imosTypes & ImosTypes.ServiceTransmitterUpaskSignal) != 0)
                 ret.AddRange(first.Where(x => x.DiscreteSignal is CzgTransmitterServiceDiscreteSignal));
-            if ((imosTypes & ImosTypes.Transmitter) != 0)
+            if ((imosTypes & ImosTypes.TransmitterUpaskSignal) != 0)
                 ret.AddRange(first.Where(x => x.DiscreteSignal is CzgTransmitterDiscreteSignal));
 
             return ret;
@@ -162,32 +162,32 @@ namespace Melrevio.CZGLib.IEC61850Model
         {
             switch ((ObjectTypesEnum)type)
             {
-                case ObjectTypesEnum.Logic:
+                case ObjectTypesEnum.SlowLogicHeader:
                     return null;
                 case ObjectTypesEnum.Imos:
                     return new ObjectCollection(GetImoses(subType));
-                case ObjectTypesEnum.ImosBool:
+                case ObjectTypesEnum.SlowLogicBool:
                     return new ObjectCollection(
                                 CzgConfig.Matrix.ImosList.Where(
                                     x =>
                                     x.DiscreteSignal is CzgSlowLogicOutputSignal &&
                                     ((CzgSlowLogicOutputSignal)x.DiscreteSignal).SchemeSignalType ==
                                     LogicSignalType.@bool));
-                case ObjectTypesEnum.ImosDp:
+                case ObjectTypesEnum.SlowLogicDBit:
                     return new ObjectCollection(
                                 CzgConfig.Matrix.ImosList.Where(
                                     x =>
                                     x.DiscreteSignal is CzgSlowLogicOutputSignal &&
                                     ((CzgSlowLogicOutputSignal)x.DiscreteSignal).SchemeSignalType ==
                                     LogicSignalType.dp));
-                case ObjectTypesEnum.ImosFloat:
+                case ObjectTypesEnum.SlowLogicAnalog:
                     return new ObjectCollection(
                                 CzgConfig.Matrix.ImosList.Where(
                                     x =>
                                     x.DiscreteSignal is CzgSlowLogicOutputSignal &&
                                     ((CzgSlowLogicOutputSignal)x.DiscreteSignal).SchemeSignalType ==
                                     LogicSignalType.@float));
-                case ObjectTypesEnum.RegSSF:
+                case ObjectTypesEnum.SSF:
                     {
                         var regSsfList = new ObjectCollection();
 
@@ -197,22 +197,22 @@ namespace Melrevio.CZGLib.IEC61850Model
 
                         return regSsfList;
                     }
-                case ObjectTypesEnum.RegStateDsp:
+                case ObjectTypesEnum.DSPSSF:
                     return new ObjectCollection(CzgConfig.LZGConfig.RegStateDSPList.Where(item => item.AllowDisplayInARM));
-                case ObjectTypesEnum.CalculatedMeasuring:
-                    return new ObjectCollection(CzgConfig.CalculatedMeasuringList);
                 case ObjectTypesEnum.CalcMeas:
+                    return new ObjectCollection(CzgConfig.CalculatedMeasuringList);
+                case ObjectTypesEnum.CalcMeasAnalog:
                     return new ObjectCollection(CzgConfig.CalculatedMeasuringList.Where(x => !x.IsLogic));
-                case ObjectTypesEnum.CalcMeasLogic:
+                case ObjectTypesEnum.CalcMeasBool:
                     return new ObjectCollection(CzgConfig.CalculatedMeasuringList.Where(x => x.IsLogic));
                 case ObjectTypesEnum.Chain:
-                case ObjectTypesEnum.Protect:
-                case ObjectTypesEnum.ProtectReceiver:
+                case ObjectTypesEnum.ChainFreq:
+                case ObjectTypesEnum.ChainAng:
                     return new ObjectCollection(CzgConfig.ChainList.Where(item => item != null));
                 // Each control gets its list position i with -1 as sub-index. Three-phase
                 // controls, split or common drive, also add one item per phase as (i, phase
                 // index).
-                case ObjectTypesEnum.SwitchControl:
+                case ObjectTypesEnum.Switch:
                     {
                         var ret = new ObjectCollection();
 
@@ -230,18 +230,18 @@ namespace Melrevio.CZGLib.IEC61850Model
 
                         return ret;
                     }
-                case ObjectTypesEnum.SwitchControlSegnal:
+                case ObjectTypesEnum.SwitchWithoutPhase:
                     return new ObjectCollection(CzgConfig.SwitchControls.Where(item => item != null));
-                case ObjectTypesEnum.ElectronicKey:
+                case ObjectTypesEnum.ElKey:
                     return new ObjectCollection(CzgConfig.ElectronicKeysSettings.ElectronicKeyList.Where(item => item != null));
-                case ObjectTypesEnum.ReleBlockCircuit:
+                case ObjectTypesEnum.Led:
                     // Any missing link in the chain to the indication block circuits gives an
                     // empty collection, not null.
                     return CzgConfig?.BlockList?.IndicationBlock?.Circuits == null ? new ObjectCollection() : new ObjectCollection(CzgConfig.BlockList.IndicationBlock.Circuits.Where(item => item != null));
                 // With an attribute, only packets and entries compatible with the attribute's type
                 // are offered. Without one, every entry of every packet is listed with a running
                 // index.
-                case ObjectTypesEnum.ImosInGoose:
+                case ObjectTypesEnum.GooseIn:
                     {
                         var inGooseList = new ObjectCollection();
                         var index = 0;
@@ -321,7 +321,7 @@ namespace Melrevio.CZGLib.IEC61850Model
 
                         return inGooseList;
                     }
-                case ObjectTypesEnum.DigitalInput:
+                case ObjectTypesEnum.BinInputs:
                     {
                         var digitalInputsList = new ObjectCollection();
                         // Nothing is returned when there are no real input circuits. circuits[0]
@@ -349,19 +349,19 @@ namespace Melrevio.CZGLib.IEC61850Model
 
                         return digitalInputsList;
                     }
-                case ObjectTypesEnum.DigitalOutput:
+                case ObjectTypesEnum.BinOutputs:
                     return new ObjectCollection(CzgConfig.BlockList.GetRealDigitalOutputCircuits.Where(item => item != null));
                 case ObjectTypesEnum.Block:
                     // Only physical blocks are offered.
                     return new ObjectCollection(CzgConfig.BlockList.Where(b => b.IsPhysical));
-                case ObjectTypesEnum.MMS:
+                case ObjectTypesEnum.SignalAux:
                     return new ObjectCollection(CzgConfig.LZGConfig.MmsAuxSignalsList);
-                case ObjectTypesEnum.IED:
+                case ObjectTypesEnum.Lib61850:
                     return new ObjectCollection(new List<object> { Library });
-                case ObjectTypesEnum.CzgInterface:
+                case ObjectTypesEnum.NetworkInterface:
                     // Only enabled Ethernet interfaces are offered.
                     return new ObjectCollection(CzgConfig.InterfaceList.Where(i => i.IsEthernet && i.Enable));
-                case ObjectTypesEnum.Port:
+                case ObjectTypesEnum.EthernetPorts:
                     return new ObjectCollection(CzgConfig.Soft.TerminalNetworkSettings.EthernetPorts);
                 case ObjectTypesEnum.Imos2:
                     return new ObjectCollection(CzgConfig.Matrix.ImosList.Where(x => !x.IsCPSignal));

@@ -424,20 +424,20 @@ namespace Melrevio.CZGLib.IEC61850Model
                 // The structure type is reset before it is classified. An empty FCDA list
                 // satisfies the first All check and is classed as FullLn; a mix of DO/SDI and
                 // attributes stays Indefined.
-                dataSets1.StructTypeParam.Value = DataSetStructType.Indefined;
+                dataSets1.StructTypeParam.Value = DataSetStructType.Custom;
                 var lst = dataSets1.GetAllSubElements<FCDA>();
                 if (lst.All(x => x.Node is DO || x.Node is SDI))
-                    dataSets1.StructTypeParam.Value = DataSetStructType.FullLn;
+                    dataSets1.StructTypeParam.Value = DataSetStructType.DataObject;
                 else if (lst.All(x => x.Node is Attribute61850))
                 {
                     // Timestamp takes priority over quality, so a data set holding both is classed
                     // as AllAttrTimeStamp.
                     if (lst.Any(x => x.Node is AttributeTimeStamp))
-                        dataSets1.StructTypeParam.Value = DataSetStructType.AllAttrTimeStamp;
+                        dataSets1.StructTypeParam.Value = DataSetStructType.ValueQualityTime;
                     else if (lst.Any(x => x.Node is AttributeQuality))
-                        dataSets1.StructTypeParam.Value = DataSetStructType.AllAttrQuality;
+                        dataSets1.StructTypeParam.Value = DataSetStructType.ValueQuality;
                     else
-                        dataSets1.StructTypeParam.Value = DataSetStructType.AllAttr;
+                        dataSets1.StructTypeParam.Value = DataSetStructType.Value;
                 }
             }
             return true;
@@ -666,18 +666,18 @@ namespace Melrevio.CZGLib.IEC61850Model
                             case BType.BOOLEAN:
                                 dataEntry.DataType = InGoosePacketDataEntryType.@bool;
                                 break;
-                            case BType.Float32:
-                            case BType.Float64:
+                            case BType.FLOAT32:
+                            case BType.FLOAT64:
                                 dataEntry.DataType = InGoosePacketDataEntryType.@float;
                                 break;
-                            case BType.Int16:
+                            case BType.INT16:
                             case BType.INT24:
-                            case BType.Int32:
-                            case BType.Int64:
+                            case BType.INT32:
+                            case BType.INT64:
                             case BType.INT128:
-                            case BType.Int16U:
+                            case BType.INT16U:
                             case BType.INT24U:
-                            case BType.Int32U:
+                            case BType.INT32U:
                                 dataEntry.DataType = InGoosePacketDataEntryType.@int;
                                 break;
                             case BType.Quality:

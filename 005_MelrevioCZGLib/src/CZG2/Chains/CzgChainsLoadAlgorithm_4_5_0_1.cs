@@ -164,7 +164,7 @@ namespace Melrevio.CZGLib.CZG2.Chains
 						{
 							// j << 1 is j * 2 because each coefficient occupies two slots.
 							Int32 param = paramIndex + ( j << 1);
-							UCFCoeffNom coeffNom = ucfData.CoeffNoms[j];
+							NomCoeff coeffNom = ucfData.CoeffNoms[j];
 							coeffNom.n = czgLoader.ReadElementParameterAsDouble(componentName, elementKey, param, 0);
 							coeffNom.b = czgLoader.ReadElementParameterAsDouble(componentName, elementKey, param + 1, 0);
 						}
@@ -174,7 +174,7 @@ namespace Melrevio.CZGLib.CZG2.Chains
 						for ( Int32 j = 0; j < ucfData.CoeffsDenoms.Count; ++j )
 						{
 							Int32 param = paramIndex + ( j << 1);
-							UCFCoeffDenom coeffDenom = ucfData.CoeffsDenoms[j];
+							DenomCoeff coeffDenom = ucfData.CoeffsDenoms[j];
 							coeffDenom.m = czgLoader.ReadElementParameterAsDouble(componentName, elementKey, param, 0);
 							coeffDenom.a = czgLoader.ReadElementParameterAsDouble(componentName, elementKey, param + 1, 0);
 						}

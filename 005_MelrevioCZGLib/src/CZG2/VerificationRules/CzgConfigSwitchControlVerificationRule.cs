@@ -229,8 +229,8 @@ namespace Melrevio.CZGLib.CZG2.VerificationRules
         {
             // Mono controls compare only the first slot; otherwise both bounds take the smaller
             // state-list count so neither index runs past the shorter control.
-            var countSignalSw1 = sw1.SubType == SwitchControlSubType.Mono ? 1 : Math.Min(sw1.OffOrDpStateSignals.Count, sw2.OffOrDpStateSignals.Count);
-            var countSignalSw2 = sw2.SubType == SwitchControlSubType.Mono ? 1 : Math.Min(sw1.OffOrDpStateSignals.Count, sw2.OffOrDpStateSignals.Count);
+            var countSignalSw1 = sw1.SubType == SwitchControlSubType.SinglePhase ? 1 : Math.Min(sw1.OffOrDpStateSignals.Count, sw2.OffOrDpStateSignals.Count);
+            var countSignalSw2 = sw2.SubType == SwitchControlSubType.SinglePhase ? 1 : Math.Min(sw1.OffOrDpStateSignals.Count, sw2.OffOrDpStateSignals.Count);
 
             for (var h4 = 0; h4 < countSignalSw1; h4++)
             {
@@ -269,7 +269,7 @@ namespace Melrevio.CZGLib.CZG2.VerificationRules
             foreach (var sw in czgCfg.SwitchControls)
             {
                 // Mono controls use slot 0 only; other types use every phase slot.
-                var countSignalSw = sw.SubType == SwitchControlSubType.Mono ? 1 : sw.OffOrDpStateSignals.Count;
+                var countSignalSw = sw.SubType == SwitchControlSubType.SinglePhase ? 1 : sw.OffOrDpStateSignals.Count;
                 for (var j = 0; j < countSignalSw; j++)
                 {
                     connImos.Add(sw.OffOrDpStateSignals[j] as CzgImos2);
