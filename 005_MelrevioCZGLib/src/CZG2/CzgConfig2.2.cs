@@ -142,9 +142,9 @@ namespace Melrevio.CZGLib.CZG2
             ElectronicKeysSettings = new ElectronicKeysSettings(this);
             RegisterComponents(ElectronicKeysSettings.ElectronicKeyList);
             UseFlexLogic_Param = new CZGParameter<bool>(false);
-            RegisterChildEntity(UseFlexLogic_Param);
+            RegisterChildEntity((CzgEntity)UseFlexLogic_Param);
             SettingsGroupCount_Param = new CZGParameter<int>(1);
-            RegisterChildEntity(SettingsGroupCount_Param);
+            RegisterChildEntity((CzgEntity)SettingsGroupCount_Param);
             ConfigResources = new CzgConfigResources(this);
             RegisterComponents(ConfigResources);
 

@@ -53,7 +53,7 @@ namespace Melrevio.CZGLib.CZG2
         public CzgEthernetProtocolAdditionalParameter(LzgProgramProtocolAdditionalParameter lzgProgramProtocolAdditionalParameter)
         {
             _lzgProgramProtocolAdditionalParameter = lzgProgramProtocolAdditionalParameter;
-            Value_Param = CreateCzgParameter(String.Empty);
+            Value_Param = CreateCzgParameter<object>(String.Empty);
             Name = _lzgProgramProtocolAdditionalParameter.Name;
             AcceptChanges();
         }

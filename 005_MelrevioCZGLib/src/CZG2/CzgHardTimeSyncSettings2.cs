@@ -84,11 +84,11 @@ namespace Melrevio.CZGLib.CZG2 {
         LzgLimitsList limits = cfg != null && cfg.LZGConfig != null ? cfg.LZGConfig.LimitsList : null;
         // Index i holds Soft_PPS_Sinch_i; IsNull is true when the limit is missing or not an
         // integer, and val is then 0.
-        List<ac<bool, int>> defaults = Enumerable.Range(0, 6).Select(x =>
+        List<(bool IsNull, int val)> defaults = Enumerable.Range(0, 6).Select(x =>
         {
           LzgLimitBase limit = limits?["Soft_PPS_Sinch_" + x.ToString(CultureInfo.InvariantCulture)];
           int lzgValue = 0;
-          return new ac<bool,int>(limit == null || !int.TryParse(limit.DefaultValue, out lzgValue), lzgValue);
+          return (limit == null || !int.TryParse(limit.DefaultValue, out lzgValue), lzgValue);
         }).ToList();
 
         // Edge is 1 unless the limit is present and equal to 0.

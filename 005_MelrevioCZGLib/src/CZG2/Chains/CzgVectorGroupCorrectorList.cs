@@ -160,7 +160,7 @@ namespace Melrevio.CZGLib.CZG2.Chains
             elementWriter.WriteParameter(0, element.Name_Param.Ru);
             elementWriter.WriteParameter(1, element.Name_Param.En);
             elementWriter.WriteParameter(2, element.Index + 1);
-            elementWriter.WriteParameter(3, element.Snom, minimumDigitsAfterDigit: 0);
+            elementWriter.WriteParameter(3, element.Snom, precision: 0);
             elementWriter.WriteParameter(4, element.SidesCorrectors.Count);
 
             SaveVectorGroupCorrector(czgWriter, element);

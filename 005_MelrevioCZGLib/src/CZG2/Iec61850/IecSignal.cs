@@ -185,8 +185,8 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
                     case CzgVariableTableItem czgParameter:
                         switch (czgParameter.VarType)
                         {
-                            case Iec103VarType.Bool: return IecSignalType.Iec103Primary_Bool;
-                            case Iec103VarType.Float: return IecSignalType.Iec103Primary_Float;
+                            case 1: return IecSignalType.Iec103Primary_Bool;
+                            case 2: return IecSignalType.Iec103Primary_Float;
                         }
 
                         break;

@@ -122,7 +122,7 @@ namespace Melrevio.CZGLib.CZG2.LineInterface
         /// This is the default insertion point for line-interface rows. It is the index of the
         /// first logical-signal row, or the count of non-flex CP signals when there is none.
         /// </summary>
-        public int LogicalSignalIndex => Owner.Matrix.ImosList.OfType<CzgImosLogicalSignal>().FirstOrDefault()?.Index ??
+        public int LogicalSignalIndex => Owner.Matrix.ImosList.FirstOrDefault(x => x.DiscreteSignal is CzgLogicalDiscreteSignal)?.Index ??
                                          Owner.Matrix.ImosList.Count(n => !n.IsFlex && n.IsCPSignal);
         /// <summary>
         /// Проверить сигналы для функции Локализация неисправностей
@@ -239,13 +239,13 @@ namespace Melrevio.CZGLib.CZG2.LineInterface
 
                     
                     var searchDisTypeReceiver = isFirstInterface
-                        ? CzgDiscreteSignalType.LineIface1UpaskReceiverSignal
-                        : CzgDiscreteSignalType.LineIface2UpaskReceiverSignal;
+                        ? CzgDiscreteSignalType.ReceiverLineIface1UpaskSignal
+                        : CzgDiscreteSignalType.ReceiverLineIface2UpaskSignal;
 
 
                     var searchDisTypeSender = isFirstInterface
-                        ? CzgDiscreteSignalType.LineIface1UpaskSenderSignal
-                        : CzgDiscreteSignalType.LineIface2UpaskSenderSignal;
+                        ? CzgDiscreteSignalType.TransmitterLineIface1UpaskSignal
+                        : CzgDiscreteSignalType.TransmitterLineIface2UpaskSignal;
 
                     #region Init or Update
                     // Service rows for this interface start at the first existing row of its main

@@ -85,7 +85,7 @@ namespace Melrevio.CZGLib.CZG2.Logic
             get
             {
                 if (Owner?.CzgConfig!=null && Owner.CzgConfig.CzgVersion >= "4.4.0.1")
-                    return IsFlex ? Belonging.ACS : Belonging.ON;
+                    return IsFlex ? Belonging.ACS : Belonging.RPA;
                 return GetCzgParameterValue(Belonging_Param);
             }
             set
@@ -182,7 +182,7 @@ namespace Melrevio.CZGLib.CZG2.Logic
                 {
                     parameterName = @"LE_DT";
                     if (descriptionUstLe != null)
-                        lzgDescriptionUstElement = descriptionUstLe.FirstOrDefault(d => d.LogicElements.Any(x => x == LogicalElementType.Delay || x == LogicalElementType.DTret));
+                        lzgDescriptionUstElement = descriptionUstLe.FirstOrDefault(d => d.LogicElements.Any(x => x == LogicalElementType.DTtrip || x == LogicalElementType.DTret));
                 }
                 else if (this is Counter)
                 {
@@ -334,13 +334,13 @@ namespace Melrevio.CZGLib.CZG2.Logic
             {
                 case Delay delay:
                     // Delay variants: 0 for a plain delay, 1 for any other delay type.
-                    return delay.DelayType == LZG2.FuncBlocks.DelayType.Delay ? 0 : 1;
+                    return delay.DelayType == DelayType.Work ? 0 : 1;
                 case Counter _:
                     return 2;
                 case MonostableConstant monostableConstant:
                     // Monostable variants take 3 or 5, with code 4 belonging to ProgramLining in
                     // between.
-                    return monostableConstant.MonostableConstantType == LZG2.FuncBlocks.DelayType.Delay ? 3 : 5;
+                    return monostableConstant.MonostableConstantType == MonostableConstantType.Interrupted ? 3 : 5;
                 case ProgramLining _:
                     return 4;
                 case PulseGenerator _:
