@@ -550,7 +550,7 @@ namespace Melrevio.CZGLib.CZG2
 
                     // Записи входящих GOOSE
                     if (CzgVersion >= "4.5.0.9")
-                        signalForConfig.AddItems(Iec61850Settings.InGooseSettings.PacketSettings
+                        signalForConfig.AddRange(Iec61850Settings.InGooseSettings.PacketSettings
                                                      .SelectMany(g => g.DataEntries)
                                                      .Select(inGoosePacketDataEntry =>
                         {

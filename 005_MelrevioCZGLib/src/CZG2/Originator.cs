@@ -70,12 +70,12 @@ namespace Melrevio.CZGLib.CZG2
             Interface_Param.ChangedCZGParameterEvent += GetInterface;
             // The initial display text is set directly because the change handler is not triggered
             // by subscribing.
-            Interface_Param.ValueString = _interfaceList.FirstOrDefault(a => a.Key == Interface_Param.Value).Value;
+            ((CZGParameter<Int32>)Interface_Param).ValueString = _interfaceList.FirstOrDefault(a => a.Key == Interface_Param.Value).Value;
             Protocol_Param = CreateCzgParameter<Int32>(5);
 
             Protocol_Param.ChangedCZGParameterEvent += GetProtocol;
             var lzgProgramProtocol = _protocolList.FirstOrDefault(p => p.Interfaces.Contains(Interface_Param.Value) && p.Index + 1 == Interface_Param.Value);
-            if (lzgProgramProtocol != null) Protocol_Param.ValueString = lzgProgramProtocol.Name;
+            if (lzgProgramProtocol != null) ((CZGParameter<Int32>)Protocol_Param).ValueString = lzgProgramProtocol.Name;
 
             // Subscribed last, so the initial protocol setup above never runs the handler.
             ProtocolChanged += ProtocolChangedHandler;

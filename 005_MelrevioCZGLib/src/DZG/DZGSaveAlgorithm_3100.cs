@@ -319,7 +319,7 @@ namespace Melrevio.CZGLib.DZG
             BinaryWriter bufferWriter = dzgFile.AddRecord(DTRecordLength);
 
             // Each DT entry is 18 bytes: value, a zero double and a 16-bit type.
-            foreach (CZG.Logic.CZGDT dtRecord in czgConfig.DTList)
+            foreach (CZG.Program.CZGDT dtRecord in czgConfig.DTList)
             {
                 bufferWriter.Write(dtRecord.DTValue);
                 bufferWriter.Write((double)0);

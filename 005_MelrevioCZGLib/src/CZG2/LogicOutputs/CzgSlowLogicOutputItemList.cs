@@ -158,7 +158,7 @@ namespace Melrevio.CZGLib.CZG2.LogicOutputs
 
 			// When moving down, the last item goes first so that neighbours in the selection do
 			// not take each other's slots.
-			if (vector > 0) logicOutputs = logicOutputs.Reverse().ToArray();
+			if (vector > 0) logicOutputs = Enumerable.Reverse(logicOutputs).ToArray();
 
 			logicOutputs.ToList().ForEach(x => MoveTo(x.Index + vector, x));
 

@@ -87,7 +87,7 @@ namespace Melrevio.CZGLib.CZG2.SettlementCycle
             {
                 // Float signals go to measured-value data sets; every other type goes to general
                 // data sets.
-                return SchemeSignalType == LogicSignalType.@float ? IecDataSetType.MeasuredValue : IecDataSetType.DataSet;
+                return SchemeSignalType == LogicSignalType.@float ? IecDataSetType.Analog : IecDataSetType.Discrete;
             }
         }
 

@@ -50,7 +50,7 @@ namespace Melrevio.CZGLib.CZG2.SlowLogic
                 var allImoses = Owner.Matrix.Rows.Select(x => x.Imos);
                 // Inputs whose Imos has left the matrix rows are unlinked, not removed, so
                 // positions and addresses survive.
-                this.Where(x => !allImoses.Contains(x)).Each(x => x.Imos = null);
+                this.Where(x => !allImoses.Contains(x.Imos)).Each(x => x.Imos = null);
                 OnInputListChanged();
             }
         }

@@ -321,7 +321,7 @@ namespace Melrevio.CZGLib.CZG2.VerificationRules
         /// </summary>
         public static bool IsMaskValid(IPAddress mask)
         {
-            var bits = new BitArray(mask.GetAddressBytes().Reverse().ToArray());
+            var bits = new BitArray(Enumerable.Reverse(mask.GetAddressBytes()).ToArray());
             bool firstOne = false;
             for (int i = 0; i < bits.Length; i++)
             {
