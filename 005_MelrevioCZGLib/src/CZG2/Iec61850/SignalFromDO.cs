@@ -41,33 +41,33 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
         public string TitleWithNumber { get; set; } = default;
 
         /// <summary>
-        /// Maps the source object type to the IEC signal category; GOut maps to GooseIn, and any
-        /// unlisted type falls back to AddNode, the same as AddNode itself.
+        /// Maps the source object type to the IEC signal category; GooseIn maps to GooseIn, and any
+        /// unlisted type falls back to AddNode, the same as None.
         /// </summary>
         public IecSignalType IecSignalType => TypeSourceSignal switch
         {
-            ObjectTypesEnum.DIn => IecSignalType.IMOS,
-            ObjectTypesEnum.GoInD => IecSignalType.Chain,
-            ObjectTypesEnum.SPS => IecSignalType.Chain,
-            ObjectTypesEnum.VotSPS => IecSignalType.Chain,
+            ObjectTypesEnum.Imos => IecSignalType.IMOS,
+            ObjectTypesEnum.Chain => IecSignalType.Chain,
+            ObjectTypesEnum.ChainFreq => IecSignalType.Chain,
+            ObjectTypesEnum.ChainAng => IecSignalType.Chain,
 
-            ObjectTypesEnum.AddSV_Inst => IecSignalType.CalcMeasure,
-            ObjectTypesEnum.MMXU_Instan => IecSignalType.CalcMeasure,
-            ObjectTypesEnum.AddSV => IecSignalType.CalcMeasure,
+            ObjectTypesEnum.CalcMeas => IecSignalType.CalcMeasure,
+            ObjectTypesEnum.CalcMeasBool => IecSignalType.CalcMeasure,
+            ObjectTypesEnum.CalcMeasAnalog => IecSignalType.CalcMeasure,
 
-            ObjectTypesEnum.DPCB => IecSignalType.SwitchControl,
-            ObjectTypesEnum.SPCB => IecSignalType.SwitchControl,
+            ObjectTypesEnum.Switch => IecSignalType.SwitchControl,
+            ObjectTypesEnum.SwitchWithoutPhase => IecSignalType.SwitchControl,
 
-            ObjectTypesEnum.SwObj => IecSignalType.RegDspState,
-            ObjectTypesEnum.LLed => IecSignalType.LedState,
-            ObjectTypesEnum.Aux => IecSignalType.Aux,
-            ObjectTypesEnum.EVP => IecSignalType.RegSSF,
-            ObjectTypesEnum.GOut => IecSignalType.GooseIn,
-            ObjectTypesEnum.LOut => IecSignalType.Outputs,
-            ObjectTypesEnum.LInp => IecSignalType.Inputs,
-            ObjectTypesEnum.Module => IecSignalType.Modules,
-            ObjectTypesEnum.Eck => IecSignalType.Eck,
-            ObjectTypesEnum.AddNode => IecSignalType.AddNode,
+            ObjectTypesEnum.DSPSSF => IecSignalType.RegDspState,
+            ObjectTypesEnum.Led => IecSignalType.LedState,
+            ObjectTypesEnum.SignalAux => IecSignalType.Aux,
+            ObjectTypesEnum.SSF => IecSignalType.RegSSF,
+            ObjectTypesEnum.GooseIn => IecSignalType.GooseIn,
+            ObjectTypesEnum.BinOutputs => IecSignalType.Outputs,
+            ObjectTypesEnum.BinInputs => IecSignalType.Inputs,
+            ObjectTypesEnum.Block => IecSignalType.Modules,
+            ObjectTypesEnum.ElKey => IecSignalType.Eck,
+            ObjectTypesEnum.None => IecSignalType.AddNode,
 
             _ => IecSignalType.AddNode
         };
