@@ -120,8 +120,8 @@ namespace Melrevio.CZGLib.CZG2
                     
                         if (string.IsNullOrEmpty(lowLogicOutputSignal.SourceSignal))
                         {
-                            lowLogicOutputSignal.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.LowLogicOutputSignal);
-                            lowLogicOutputSignal.TypeSourceSignal = CidEnums.ObjectTypesEnum.LowLogicOutputSignal;
+                            lowLogicOutputSignal.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.SlowLogicHeader);
+                            lowLogicOutputSignal.TypeSourceSignal = CidEnums.ObjectTypesEnum.SlowLogicHeader;
                         }
 
                         return lowLogicOutputSignal;
@@ -174,8 +174,8 @@ namespace Melrevio.CZGLib.CZG2
                         {
                             if (string.IsNullOrEmpty(lowLogicOutputSignal.SourceSignal))
                             {
-                                lowLogicOutputSignal.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.LowLogicOutputSignal);
-                                lowLogicOutputSignal.TypeSourceSignal = CidEnums.ObjectTypesEnum.LowLogicOutputSignal;
+                                lowLogicOutputSignal.SourceSignal = CidEnums.GetSignalTypeDescription(CidEnums.ObjectTypesEnum.SlowLogicHeader);
+                                lowLogicOutputSignal.TypeSourceSignal = CidEnums.ObjectTypesEnum.SlowLogicHeader;
                             }
 
                             return lowLogicOutputSignal;
@@ -550,7 +550,7 @@ namespace Melrevio.CZGLib.CZG2
 
                     // Записи входящих GOOSE
                     if (CzgVersion >= "4.5.0.9")
-                        signalForConfig.AddItems(Iec61850Settings.InGooseSettings.PacketSettings
+                        signalForConfig.AddRange(Iec61850Settings.InGooseSettings.PacketSettings
                                                      .SelectMany(g => g.DataEntries)
                                                      .Select(inGoosePacketDataEntry =>
                         {
