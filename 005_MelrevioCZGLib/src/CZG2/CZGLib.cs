@@ -14,13 +14,13 @@ namespace Melrevio.CZGLib.CZG2 {
     /// Builds a text key from all values of a multi-valued setting-group parameter, one piece per
     /// value index, and parses such a key back into the values.
     /// </summary>
-    public class SettingGroupsKeyHelper {
+    public static class SettingGroupsKeyHelper {
 
         public const char ValueSeparatorOld = '≡';
 
         public const char ValueSeparator = '|';
 
-        public static string GetKeyFromValue<T>(CZGParameter<T> param, int digitsCount = 4) {
+        public static string GetKeyFromValue<T>(this CZGParameter<T> param, int digitsCount = 4) {
             var owner = param.Owner.GetOwner<CzgConfig2>();
             var paramType = typeof(T);
             // Falls back to the '|' separator when the parameter has no owning CzgConfig2, so the
@@ -51,7 +51,7 @@ namespace Melrevio.CZGLib.CZG2 {
             return d ? "1" : "0";
         }
 
-        public static void GetValueFromKey<T>(CZGParameter<T> param, string key) {
+        public static void GetValueFromKey<T>(this CZGParameter<T> param, string key) {
             if (param == null) return;
             var owner = param.Owner.GetOwner<CzgConfig2>();
             // Without an owning CzgConfig2 there is no separator to split on, so the parameter is

@@ -527,7 +527,7 @@ namespace Melrevio.CZGLib.CZG2
                     null) {Content = e.Element});
                 // Only multi-phase switch controls report their phases; a single control has only
                 // the element itself.
-                if (e.Element.SubType != SwitchControlType.Single)
+                if (e.Element.SubType != SwitchControlSubType.SinglePhase)
                 {
                     foreach (var phase in e.Element.Phases)
                         DataProviderHandler(this,
@@ -541,7 +541,7 @@ namespace Melrevio.CZGLib.CZG2
         {
             // Reacts to a subtype switching to Single: the phases the control had are removed from
             // the model.
-            if (e.SwitchControl.SubType== SwitchControlType.Single && DataProviderHandler != null)
+            if (e.SwitchControl.SubType== SwitchControlSubType.SinglePhase && DataProviderHandler != null)
             {
                 foreach (var phase in e.SwitchControl.Phases)
                     DataProviderHandler(this,

@@ -404,6 +404,6 @@ namespace Melrevio.CZGLib.CZG2
 
         public static bool TabPageHFPPSupported(this CzgConfig2 config) =>
             config.CzgVersion >= "4.5.1.3" && config.CzgVersion < "5.0.0.0"
-                                           && config.BlockList.DigitalProcessBlock?.Function >= BlockDiscretusType.HFPP;
+                                           && config.BlockList.DigitalProcessBlock?.Function >= Blocks.UPASKFunction.HFT_K;
     }
 }

@@ -249,7 +249,7 @@ namespace Melrevio.CZGLib.CZG2
 			base.LoadCPImosProperties(elementReader, imos, czgConfig);
 
             // имос может не содержать сигнала
-		    var signalType = elementReader.ParameterAsInt(2, (int)CzgDiscreteSignalType.Undefined);
+		    var signalType = elementReader.ParameterAsInt(2, (int)CzgDiscreteSignalType.None);
             var signalIndex = elementReader.ParameterAsInt(4, 0);
 
             switch ((CzgDiscreteSignalType)signalType)

@@ -87,7 +87,7 @@ namespace Melrevio.CZGLib.DZG
 
                     stream.Write(offReceptCircuitIndex);
 
-                    byte signalEdge = (rbProtect.OffSignalEdge == CZGSignalEdge.SignalOff) ? (byte)0 : (byte)1;
+                    byte signalEdge = (rbProtect.OffSignalEdge == CZGProtectOffSignalEdge.Falling) ? (byte)0 : (byte)1;
                     stream.Write(signalEdge);
 
                     stream.Write((byte)0);
@@ -123,7 +123,7 @@ namespace Melrevio.CZGLib.DZG
 
                     stream.Write(offReceptCircuitIndex);
 
-                    byte signalEdge = (protect.OffSignalEdge == CZGSignalEdge.SignalOff) ? (byte)0 : (byte)1;
+                    byte signalEdge = (protect.OffSignalEdge == CZGProtectOffSignalEdge.Falling) ? (byte)0 : (byte)1;
                     stream.Write(signalEdge);
 
                     stream.Write((byte)0);

@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Linq;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2.Iec61850;
+using Melrevio.CZGLib.CZG2.Iec61850.Goose.Configuration.Input;
 using Melrevio.CZGLib.CZG.Blocks;
 using Melrevio.CZGLib.CZG2.ElectronicKeys;
 using Melrevio.CZGLib.CZG2.Matrix;

@@ -297,7 +297,7 @@ namespace Melrevio.CZGLib.CZG2.Chains
         /// </summary>
         public string SettlementCycleInputName { get { return string.Format("{0}-{1}: {2}",SensorOutput.Sensor.Cassette?.Name,SensorOutput.Sensor.Name,FullName); } }
 
-		public TypeSignal SettlementCycleTypeSignal { get { return TypeSignal.EXT_ACS; } }
+		public TypeSignal SettlementCycleTypeSignal { get { return TypeSignal.Analog; } }
         public string SignalDescription
 		{
 			get { return this.FullName; }

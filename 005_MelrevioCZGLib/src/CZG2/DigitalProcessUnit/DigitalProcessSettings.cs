@@ -75,11 +75,11 @@ namespace Melrevio.CZGLib.CZG2.DigitalProcessUnit
 				// Slots that resolve to no signal are skipped.
 				if (imos != null)
 				{
-					imos.RegistratorEvent.RegistrationState.SetRegistrationEnable();
+					imos.RegistratorEvent.RegistrationState.SetRegistrationEnable(true);
 					if (journalEnabled)
 						imos.RegistratorEvent.RegistrationState.SetJournalRegistration(true);
 					else
-						imos.RegistratorEvent.RegistrationState.SetRegistration();
+						imos.RegistratorEvent.RegistrationState.SetRegistration(true);
 				}
 			});
 		}

@@ -21,7 +21,7 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
         {
             // Created without a default value, unlike the string parameters of the owner, which
             // start empty.
-            Path_Param = CreateCzgParameter();
+            Path_Param = CreateCzgParameter<string>();
         }
     }
 }

@@ -17,6 +17,7 @@ using Melrevio.CZGLib.CZG2.Protocols.Iec104Client;
 using Melrevio.CZGLib.CZG2.Protocols.Iec104Server;
 using Melrevio.CZGLib.LZG2;
 using IEC61850TreeModel.Classes.IEC61850Project;
+using Syrotec.AltFXtension;
 
 namespace Melrevio.CZGLib.CZG2.Measurings
 {
@@ -168,7 +169,7 @@ namespace Melrevio.CZGLib.CZG2.Measurings
         private static IEnumerable<String> GetIEC61850Attributes(CzgConfig2 config)
         {
             FCEnum[] fcl = { FCEnum.ST, FCEnum.MX };
-            BType[] bTypes = { BType.BOOLEAN, BType.INT32, BType.INT64, BType.INT8, BType.VISIBLE_STRING_255 };
+            BType[] bTypes = { BType.BOOLEAN, BType.INT32, BType.INT64, BType.INT8, BType.VisString255 };
             // The ?? applies to the whole query, so it only covers a null IEDs chain and does not
             // handle null attributes.
             return config?.IEDContainer?.DevContainer?.IEDs?.SelectMany(ied => ied.GetAllSubElements<Attribute61850>())
@@ -179,7 +180,7 @@ namespace Melrevio.CZGLib.CZG2.Measurings
         private static IEnumerable<String> GetIndexIEC61850Attributes(CzgConfig2 config, String value)
         {
             FCEnum[] fcl = { FCEnum.ST, FCEnum.MX };
-            BType[] bTypes = { BType.BOOLEAN, BType.INT32, BType.INT64, BType.INT8, BType.VISIBLE_STRING_255 };
+            BType[] bTypes = { BType.BOOLEAN, BType.INT32, BType.INT64, BType.INT8, BType.VisString255 };
             // Unlike the list builder, a null chain here passes null items to GetStringIndex.
             var items = config?.IEDContainer?.DevContainer?.IEDs?.SelectMany(ied => ied.GetAllSubElements<Attribute61850>())
                 .Where(attr => fcl.Contains(attr.Fc) || bTypes.Contains(attr.bType)).Select(attr =>
@@ -224,6 +225,16 @@ namespace Melrevio.CZGLib.CZG2.Measurings
                     protocol.CzgDDTSensorList.Select(sensor =>
                             String.Format(InsertTemplate, String.Format(CultureInfo.InvariantCulture, Resources.CalcMeasServices_GetDDTSensors__0___sensor__1_, protocol.Name, sensor.Index + 1))));
             return GetStringIndex(result, value);
+        }
+
+        /// <summary>
+        /// One-based position of value among the wrapped names, as a single item; an empty string
+        /// when it is not there, which the formula check reads as an unresolved operand.
+        /// </summary>
+        private static IEnumerable<String> GetStringIndex(IEnumerable<String> items, String value)
+        {
+            var index = (items ?? new List<String>()).ToList().IndexOf(value);
+            return (index < 0 ? String.Empty : (index + 1).ToString()).ToCollection();
         }
 
         private static IEnumerable<String> GetBool()
@@ -370,12 +381,12 @@ namespace Melrevio.CZGLib.CZG2.Measurings
         {
             IEnumerable<String> names = new List<String>();
             if (type == CalcMeasFuncTypes.DDTSensor) names = GetDDTSensors(config);
-            if (type == CalcMeasFuncTypes.IEC61850_VAR) names = GetIEC61850Attributes(config);
-            if (type == CalcMeasFuncTypes.IEC103Var) names = GetIec103Var(config);
-            if (type == CalcMeasFuncTypes.IEC61850_MMS) names = GetIec61850MMSSignal(config);
-            if (type == CalcMeasFuncTypes.ModBusClientSignal) names = GetModbusClient(config);
-            if (type == CalcMeasFuncTypes.ProtectSettingParam) names = GetProtectSettings(config);
-            if (type == CalcMeasFuncTypes.CalcMeaVar) names = GetCalcMeaSettins(config);
+            if (type == CalcMeasFuncTypes.IEC61850PathForVarTable) names = GetIEC61850Attributes(config);
+            if (type == CalcMeasFuncTypes.Iec103Var) names = GetIec103Var(config);
+            if (type == CalcMeasFuncTypes.Iec61850MMSSignal) names = GetIec61850MMSSignal(config);
+            if (type == CalcMeasFuncTypes.ModbusClient) names = GetModbusClient(config);
+            if (type == CalcMeasFuncTypes.ProtectSetting) names = GetProtectSettings(config);
+            if (type == CalcMeasFuncTypes.CalcMeaSetting) names = GetCalcMeaSettins(config);
             if (type == CalcMeasFuncTypes.Switch) names = GetSwitch(config);
             if (type == CalcMeasFuncTypes.Counter) names = GetCounter(config);
             if (type == CalcMeasFuncTypes.Chrom) names = GetChrom(config);
@@ -386,8 +397,8 @@ namespace Melrevio.CZGLib.CZG2.Measurings
             if (type == CalcMeasFuncTypes.SwitchPhase) names = GetSwitchPhase(config);
             if (type == CalcMeasFuncTypes.Bool) names = GetBool();
             if (type == CalcMeasFuncTypes.Number) names = GetBool();
-            if (type == CalcMeasFuncTypes.Iec104Vars) names = GetProtocol104Signals(config);
-            if (type == CalcMeasFuncTypes.Iec104ControlCommand) names = GetIec104ControlCommandsNames(config);
+            if (type == CalcMeasFuncTypes.SignalIec104) names = GetProtocol104Signals(config);
+            if (type == CalcMeasFuncTypes.Iec104Command) names = GetIec104ControlCommandsNames(config);
             if (type == CalcMeasFuncTypes.SettingType) names = GetSettingTypeNames(config);
             foreach (var name in names)
                 yield return new KeyValuePair<String, Object>(name, name);
@@ -524,14 +535,14 @@ namespace Melrevio.CZGLib.CZG2.Measurings
         private static IEnumerable<String> GetIndexesByValue(CzgConfig2 config, String value, CalcMeasFuncTypes type)
         {
             if (type == CalcMeasFuncTypes.DDTSensor) return GetIndexDDTSensors(config, value);
-            if (type == CalcMeasFuncTypes.Iec104ControlCommand) return GetIec104CommandIndex(config, value).ToCollection();
-            if (type == CalcMeasFuncTypes.Iec104Vars) return GetProtocol104SignalsIndex(config, value);
-            if (type == CalcMeasFuncTypes.IEC61850_VAR) return GetIndexIEC61850Attributes(config, value);
-            if (type == CalcMeasFuncTypes.IEC103Var) return GetIndexIec103Var(config, value);
-            if (type == CalcMeasFuncTypes.IEC61850_MMS) return GetIndexIec61850MMSSignal(config, value);
-            if (type == CalcMeasFuncTypes.ModBusClientSignal) return GetIndexModbusClient(config, value);
-            if (type == CalcMeasFuncTypes.ProtectSettingParam) return GetIndexProtectSettings(config, value);
-            if (type == CalcMeasFuncTypes.CalcMeaVar) return GetIndexCalcMeaSettins(config, value);
+            if (type == CalcMeasFuncTypes.Iec104Command) return GetIec104CommandIndex(config, value).ToCollection();
+            if (type == CalcMeasFuncTypes.SignalIec104) return GetProtocol104SignalsIndex(config, value);
+            if (type == CalcMeasFuncTypes.IEC61850PathForVarTable) return GetIndexIEC61850Attributes(config, value);
+            if (type == CalcMeasFuncTypes.Iec103Var) return GetIndexIec103Var(config, value);
+            if (type == CalcMeasFuncTypes.Iec61850MMSSignal) return GetIndexIec61850MMSSignal(config, value);
+            if (type == CalcMeasFuncTypes.ModbusClient) return GetIndexModbusClient(config, value);
+            if (type == CalcMeasFuncTypes.ProtectSetting) return GetIndexProtectSettings(config, value);
+            if (type == CalcMeasFuncTypes.CalcMeaSetting) return GetIndexCalcMeaSettins(config, value);
             if (type == CalcMeasFuncTypes.Switch) return GetIndexSwitch(config, value);
             if (type == CalcMeasFuncTypes.Counter) return GetIndexCounter(config, value);
             if (type == CalcMeasFuncTypes.Chrom) return GetIndexChrom(config, value);

@@ -46,7 +46,7 @@ namespace Melrevio.CZGLib.CZG2.Measurings
             element.Formula = elementReader.ParameterAsString(2, string.Empty);
             element.SmoothCoeff = elementReader.ParameterAsDouble(3, 1);
             // Only 1 selects Mode5_0. Any other value selects Mode5_Kkm.
-            element.MeasuringUnitMode = elementReader.ParameterAsInt(4, 0) == 1 ? UnitMode.Mode5_0 : UnitMode.Mode5_Kkm;
+            element.MeasuringUnitMode = elementReader.ParameterAsInt(4, 0) == 1 ? UnitMode.Absolute : UnitMode.Nominal;
             element.OutputFormat = elementReader.ParameterAsString(5, string.Empty);
             // Parameters 6 and 7 are not read here.
             element.MeasuringDescription = elementReader.ParameterAsString(8, string.Empty);

@@ -7,6 +7,7 @@ using Melrevio.CZGLib.CZG2.Chains;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZGFileIO;
 using Melrevio.CZGLib.ETAL;
+using Melrevio.CZGLib.LZG.Units;
 using Melrevio.CZGLib.LZG2.Protects;
 using Melrevio.CZGLib.Properties;
 

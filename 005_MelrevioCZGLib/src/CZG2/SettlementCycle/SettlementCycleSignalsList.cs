@@ -75,7 +75,7 @@ namespace Melrevio.CZGLib.CZG2.SettlementCycle
                 {
                     if (object.Equals(changed, receivingSettlementCycleSignal.SourceReceivingSignal) &&
                         ((receivingSettlementCycleSignal.SignalClass == CycleSignalClass.Signalization && 
-                        changed.TypeSignal != SignalType.Switching) ||
+                        changed.TypeSignal != SignalType.@bool) ||
                         (receivingSettlementCycleSignal.SignalClass == CycleSignalClass.Measurements &&
                             changed.TypeSignal != SignalType.float32
                             ))
@@ -135,7 +135,7 @@ namespace Melrevio.CZGLib.CZG2.SettlementCycle
                 // Measurements needs a Float source type, otherwise the link is dropped.
                 if (receivingSettlementCycleSignal.SourceReceivingSignal == e.DataEntry &&
                     ((receivingSettlementCycleSignal.SignalClass == CycleSignalClass.Signalization &&
-                     e.DataEntry.SettlementCycleTypeSignal != IEC61850.CidEnums.TypeSignal.Binary)
+                     e.DataEntry.SettlementCycleTypeSignal != IEC61850.CidEnums.TypeSignal.Discrete)
                      ||
                      (receivingSettlementCycleSignal.SignalClass == CycleSignalClass.Measurements &&
                       e.DataEntry.SettlementCycleTypeSignal != IEC61850.CidEnums.TypeSignal.Float)))

@@ -13,7 +13,7 @@ namespace Melrevio.CZGLib.CZG2.VerificationRules
         protected override void VerifyProtect(CzgProtect2 protect, CzgConfigVerificationResult verificationResult)
         {
             //Проверяем единицу измерения в уставках перед их изменениями
-            foreach (var neededSetting in protect.Settings.Where(x => x.AvailableUnitModes != Units.UnitMode.NominalOrAbsolute)
+            foreach (var neededSetting in protect.Settings.Where(x => x.AvailableUnitModes != LZG.Units.UnitMode.NominalOrAbsolute)
                                                          .Where(x => x.UnitMode != x.LzgSetting.UnitMode))
             {
                 verificationResult.AddErrorMessage(string.Format(Properties.Resources.ProtectSettingsUnitShouldBeCorrect_VerifyProtect_Неверное_значение_единицы_измерения_уставки__0__защиты__1___Единица_измерения_уставки_будет_исправлена_, neededSetting.Name, protect.Name));

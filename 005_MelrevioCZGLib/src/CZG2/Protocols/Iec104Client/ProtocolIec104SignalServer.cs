@@ -212,7 +212,7 @@ namespace Melrevio.CZGLib.CZG2.Protocols.Iec104Client
         /// <summary>
         /// Тип дискретного сигнала
         /// </summary>
-        public CZG2.Iec61850.IecDataSetType DataSetType => TypeSignal == SignalType.@bool ? IecDataSetType.SPS : IecDataSetType.MV;
+        public CZG2.Iec61850.IecDataSetType DataSetType => TypeSignal == SignalType.@bool ? IecDataSetType.Discrete : IecDataSetType.Analog;
 
         /// <summary>
         /// Источник сигнала (поле в таблице импортированного архива)
