@@ -11,19 +11,19 @@ using System.Linq;
 namespace Melrevio.CZGLib.CZG2.Measurings {
    public static partial class CalcMeasServices {
       public static IEnumerable<string> GetABNumbers(CzgConfig2 config, string value) {
-         CZGSwitch sw = config.SwitchList.FirstOrDefault(x => x.Phases.Any(p => String.Format(CZGLib.CZG.Settings.CzgConfig.InsertTemplate, $"{x.Name} {p.Name}") == value));
+         CZGSwitch sw = config.SwitchList.FirstOrDefault(x => x.Phases.Any(p => String.Format(InsertTemplate, $"{x.Name} {p.Name}") == value));
          if (sw != null) {
             yield return (sw.Index + 1).ToString();
             // The phase number is 1-based. If no phase matches, FirstOrDefault gives 0 and the
             // result is still 1, but a switch is only found when one of its phases matches.
             int phase = Enumerable.Range(0, sw.Phases.Count()).FirstOrDefault(
-             x => String.Format(CZGLib.CZG.Settings.CzgConfig.InsertTemplate, $"{sw.Name} {sw.Phases.ToList()[x].Name}") == value) + 1;
+             x => String.Format(InsertTemplate, $"{sw.Name} {sw.Phases.ToList()[x].Name}") == value) + 1;
             yield return phase.ToString();
          }
       }
 
       public static IEnumerable<string> GetSlaveNumbers(CzgConfig2 config, string value) {
-         CZGSwitch sw = config.SwitchList.FirstOrDefault(x => String.Format(CZGLib.CZG.Settings.CzgConfig.InsertTemplate, x.Name) == value);
+         CZGSwitch sw = config.SwitchList.FirstOrDefault(x => String.Format(InsertTemplate, x.Name) == value);
          if (sw != null) {
             yield return (sw.Index + 1).ToString();
          }
@@ -31,7 +31,7 @@ namespace Melrevio.CZGLib.CZG2.Measurings {
 
       public static IEnumerable<string> GetCounterNumbers(CzgConfig2 config, string value) {
          var list = config.LogicElements.OfType<Counter>().ToList();
-         Counter cnt = list.FirstOrDefault(x => String.Format(CZGLib.CZG.Settings.CzgConfig.InsertTemplate, x.Name) == value);
+         Counter cnt = list.FirstOrDefault(x => String.Format(InsertTemplate, x.Name) == value);
          // Numbering counts counters only, not all logic elements, and is 1-based; no match gives
          // -1 and nothing is returned.
          int index = list.IndexOf(cnt);
@@ -42,7 +42,7 @@ namespace Melrevio.CZGLib.CZG2.Measurings {
 
       public static IEnumerable<string> GetChRomNumbers(CzgConfig2 config, string value) {
          var list = config.LogicElements.OfType<ChRom>().ToList();
-         ChRom cnt = list.FirstOrDefault(x => String.Format(CZGLib.CZG.Settings.CzgConfig.InsertTemplate, x.Name) == value);
+         ChRom cnt = list.FirstOrDefault(x => String.Format(InsertTemplate, x.Name) == value);
          int index = list.IndexOf(cnt);
          if (index >= 0) {
             yield return (index + 1).ToString();
@@ -66,7 +66,7 @@ namespace Melrevio.CZGLib.CZG2.Measurings {
             FolderIEC61850 container = config.MmsClientSettings.MMSClient.Container;
             var list = container.GetAllSubElements<MMS_Fcda>().Where(x => x.UseInCalcMeas).ToList();
 
-            MMS_Fcda fcda1 = list.FirstOrDefault(x => String.Format(CZGLib.CZG.Settings.CzgConfig.InsertTemplate, x.Path) == value);
+            MMS_Fcda fcda1 = list.FirstOrDefault(x => String.Format(InsertTemplate, x.Path) == value);
             if (fcda1 != null) {
                // The first number is the 1-based position of the owning IED among the container's
                // direct children; a parent outside that list gives 0.
@@ -119,7 +119,7 @@ namespace Melrevio.CZGLib.CZG2.Measurings {
          foreach (CzgIec103Slave slave in config.Iec103Slaves) {
             foreach (CzgVariableTableItem v in slave.Variables) {
                if (value.Trim() ==
-                   String.Format(CZGLib.CZG.Settings.CzgConfig.InsertTemplate, (slave.Name + " : " + v.Name.Ru + " " + v.Name.En + " " + v.Name.Es).Trim())) {
+                   String.Format(InsertTemplate, (slave.Name + " : " + v.Name.Ru + " " + v.Name.En + " " + v.Name.Es).Trim())) {
                   // Every matching variable is yielded, so duplicate names give several results.
                   yield return slave.Index + ";" + v.IndexSignal;
                }
@@ -131,7 +131,7 @@ namespace Melrevio.CZGLib.CZG2.Measurings {
          value = value.Trim('"');
          foreach (CzgIec103Slave slave in config.Iec103Slaves) {
             foreach (CzgVariableTableItem v in slave.Variables) {
-               if (value.Trim() == String.Format(CZGLib.CZG.Settings.CzgConfig.InsertTemplate, (slave.Name + " : " + v.Name.Ru + " " + v.Name.En + " " + v.Name.Es).Trim())) {
+               if (value.Trim() == String.Format(InsertTemplate, (slave.Name + " : " + v.Name.Ru + " " + v.Name.En + " " + v.Name.Es).Trim())) {
                   yield return slave.Index + ";" + v.Index;
                }
             }

@@ -113,7 +113,7 @@ namespace Melrevio.CZGLib.CZG2.Measurings
                     var list = new List<KeyValuePair<string, object>>();
 
                     // обойдём все группы функций и функции в этих группах, сохраняя их имена в список
-                    config.LZGConfig.CalcMeasuringFuncList.FuncGroups.ForEach(g => g.Funcs
+                    config.LZGConfig.CalcMeasuringFuncList.FuncGroups.ForEach(g => config.LZGConfig.CalcMeasuringFuncList.Where(f => f.GroupID == g.GroupID).ToList()
                         .ForEach(f => list.Add(new KeyValuePair<string, object>(f.Name,
                             string.Format(InsertTemplate + (f.Type == CalcMeasFuncTypes.Formula ? "1" : ""), f.Name)))));
 

@@ -750,7 +750,7 @@ namespace Melrevio.CZGLib.CZG2.SettlementCycle
 					var in1Signal = AutoSettlementSignalsList.OfType<SpecificAutoSettlementSignal>().FirstOrDefault(x => x.SCycleSignal == cycleSignal && x.SettlementCycleSignalType == CycleSignalsImosType.Inauthenticity1);
 					if (statusSignal == null && status1Signal != null || (statusSignal != null && status1Signal == null)) ClearIec61850SyncsStatus(cycleSignal);
 					if (inSignal == null && in1Signal != null || (inSignal != null && in1Signal == null)) ClearIec61850SyncsInauthenticity(cycleSignal);
-					if (cycleSignal.SyncMode == CzgSyncMode.None && cycleSignal.TISyncMode == CzgSyncMode.None)
+					if (cycleSignal.SyncMode == TSSyncMode.None && cycleSignal.TISyncMode == TISyncMode.None)
 					{
 						ClearIec61850Syncs(cycleSignal);
 						continue;
