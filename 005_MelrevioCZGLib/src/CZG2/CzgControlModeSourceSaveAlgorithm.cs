@@ -2,6 +2,7 @@ using System;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.CZG2.ElectronicKeys;
+using Melrevio.CZGLib.CZG2.Matrix;
 using System.Linq;
 using Melrevio.Common.Properties;
 

@@ -6,6 +6,9 @@ namespace Melrevio.CZGLib.CZG2
 {
     internal class CzgSoftSettingsSaveAlgorithm_4_3_0_0 : CzgSoftSettingsSaveAlgorithm_4_2_0_0
     {
+        // Parameter numbers as CzgSoftSettingsLoadAlgorithm_4_3_0_0 reads them.
+        private enum TcpIpIndex { ConnectionCheckPeriod = 3, BetweenPacketSendTime = 4, SendPacketTime = 5 }
+        private enum TabTimeAndSyncIndex { SyncPeriodDeviation = 5 }
         protected override void SaveTerminalTcpIpSettings(IETALWriter etalSaver, string componentName, string elementKey,
             CzgTerminalTcpIpSettings terminalTcpIpSettings)
         {

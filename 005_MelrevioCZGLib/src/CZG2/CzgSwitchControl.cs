@@ -175,19 +175,19 @@ namespace Melrevio.CZGLib.CZG2
 
             new List<CzgList<ISwitchControlSignalSource>>
             {
-                OffOrDpStateSignals = new CzgList<ISwitchControlSignalSource>(this),
-                OnStateSignals = new CzgList<ISwitchControlSignalSource>(this),
-                SubstitutionStateSignals = new CzgList<ISwitchControlSignalSource>(this),
+                (OffOrDpStateSignals = new CzgList<ISwitchControlSignalSource>(this)),
+                (OnStateSignals = new CzgList<ISwitchControlSignalSource>(this)),
+                (SubstitutionStateSignals = new CzgList<ISwitchControlSignalSource>(this)),
 
 
-                EnableOpenIndexes = new CzgList<ISwitchControlSignalSource>(this),
-                EnableCloseIndexes = new CzgList<ISwitchControlSignalSource>(this),
-                SubstitutionSignIndexes = new CzgList<ISwitchControlSignalSource>(this),
-                LocalControlIndexes = new CzgList<ISwitchControlSignalSource>(this),
+                (EnableOpenIndexes = new CzgList<ISwitchControlSignalSource>(this)),
+                (EnableCloseIndexes = new CzgList<ISwitchControlSignalSource>(this)),
+                (SubstitutionSignIndexes = new CzgList<ISwitchControlSignalSource>(this)),
+                (LocalControlIndexes = new CzgList<ISwitchControlSignalSource>(this)),
 
 
-                OffSignalIndexes = new CzgList<ISwitchControlSignalSource>(this),
-                OnSignalIndexes = new CzgList<ISwitchControlSignalSource>(this)
+                (OffSignalIndexes = new CzgList<ISwitchControlSignalSource>(this)),
+                (OnSignalIndexes = new CzgList<ISwitchControlSignalSource>(this))
             }.ForEach(l =>
             {
                 RegisterChildEntities(l);

@@ -140,7 +140,7 @@ namespace Melrevio.CZGLib.Export {
                 foreach (CZGProtectUstavka u in ustList) {
                     protGroup
                         .AddParam(u.Name)
-                        .AddValue(u.Value_Param)
+                        .AddValue((CZGParameter<double>)u.Value_Param)
                         .AddAttr("Min", u.Min.ToString(CultureInfo.InvariantCulture))
                         .AddAttr("Max", u.Max.ToString(CultureInfo.InvariantCulture))
                         .AddAttr("Unit", u.Unit.Name)
@@ -156,7 +156,7 @@ namespace Melrevio.CZGLib.Export {
                 logicGroup
                     .AddParam("DT" + (dt.Index + 1))
                     .AddAttr("Type", dt.DTType == FaultDelayType.IDMT ? "0" : "1")
-                    .AddValue(dt.DTValue_Param)
+                    .AddValue((CZGParameter<double>)dt.DTValue_Param)
                     .AddAttr("Min", "0")
                     .AddAttr("Max", "9999")
                     .AddAttr("Unit", "с");

@@ -51,7 +51,7 @@ namespace Melrevio.CZGLib.CZG2.Chains
             {
                 // Sampled-value outputs take AC or DC from the ASDU mask: bit Index clear means
                 // AC, set means DC. Index 2 with FullMask 0b0100 gives DC.
-                var czgSvSensorOutput = SensorOutput as SV.CzgSvSensorOutput;
+                var czgSvSensorOutput = SensorOutput as Blocks.SV.CzgSvSensorOutput;
                 if (czgSvSensorOutput != null && czgSvSensorOutput.ASDU != null)
                     return (czgSvSensorOutput.ASDU.FullMask & 1 << czgSvSensorOutput.Index) == 0
                                ? InputSensorMode.AC

@@ -79,7 +79,7 @@ namespace Melrevio.CZGLib.CZG2.Logic
                 element.Belonging = (Belonging)el.ParameterAsInt(7);
                 element.SettingChangeable = Math.Abs(el.ParameterAsInt(8)) > 0;
                 var key = el.ParameterAsString(9);
-                element.SettingValue_Params[valInd++].GetValueFromKey(key);
+                SettingGroupsKeyHelper.GetValueFromKey(element.SettingValue_Params[valInd++], key);
                 element.MinSettingValue = el.ParameterAsDouble(10);
                 element.MaxSettingValue = el.ParameterAsDouble(11);
             }

@@ -699,7 +699,7 @@ namespace Melrevio.CZGLib.CZG2.Matrix
                 new Dictionary<LogicSignalType, CzgDiscreteSignalType>
                     {
                         { LogicSignalType.@bool, CzgDiscreteSignalType.SL_Out_Bool },
-                        { LogicSignalType.DP, CzgDiscreteSignalType.SL_Out_DP },
+                        { LogicSignalType.dp, CzgDiscreteSignalType.SL_Out_DP },
                         { LogicSignalType.@float, CzgDiscreteSignalType.SL_Out_Float },
                     }[signal.SignalType]
             )

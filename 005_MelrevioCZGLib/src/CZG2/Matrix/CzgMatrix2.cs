@@ -1625,7 +1625,7 @@ namespace Melrevio.CZGLib.CZG2.Matrix
                     throw new InvalidOperationException(string.Format(Resources.NotFindImos, target.SignalName));
                 // Moving rows to the target index one by one in this order keeps the signal row
                 // and its flag rows together and in their original order.
-                var lst = isMoveUp ? imosItems : imosItems.Reverse();
+                var lst = isMoveUp ? imosItems : imosItems.AsEnumerable().Reverse();
                 foreach (var itemImos in lst)
                 {
                     MoveRow(itemImos.Index, imosTarget.Index);
@@ -2007,7 +2007,7 @@ namespace Melrevio.CZGLib.CZG2.Matrix
                 .Concat(digitalBlock.ExtendedBlocks.SelectMany(b => b.Circuits))
                 .OfType<CzgReceptBlockCircuit2>());
 
-            var existingImoses = new HashSet<CzgReceptBlockCircuit2>(ImosList.Select(x => (x.DiscreteSignal as CzgReceptCircuitDirectDiscreteSignal).NotIsNull(f => f.ReceptCircuit))
+            var existingImoses = new HashSet<CzgReceptBlockCircuit2>(ImosList.Select(x => (x.DiscreteSignal as CzgReceptCircuitDirectDiscreteSignal).NotIsNull(f => f.ReceptCircuit, null))
                                                                       .Where(x => x.NotIsNull(y => blockCircuits.Contains(y))));
             var lastCircuit = digitalBlock.Circuits
                 .OfType<CzgReceptBlockCircuit2>()

@@ -57,7 +57,7 @@ namespace Melrevio.CZGLib.CZG2.Measurings
       element.SmoothCoeff = elementReader.ParameterAsDouble(3, 1);
       // uint measuring_unit_mode
       element.MeasuringUnitMode = elementReader.ParameterAsInt(4, 0) == 1 
-        ? UnitMode.Infix : UnitMode.Prefix;
+        ? UnitMode.Absolute : UnitMode.Nominal;
       // string output_format
       element.OutputFormat = elementReader.ParameterAsString(5, string.Empty);
       // LangString name

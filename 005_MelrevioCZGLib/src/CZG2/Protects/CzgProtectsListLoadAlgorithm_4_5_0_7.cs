@@ -14,7 +14,7 @@ namespace Melrevio.CZGLib.CZG2.Protects
 		{
 			base.LoadLogicalInputs(czgLoader, componentName, protect);
 			string protectSettingGroupsKey = czgLoader.ReadElementParameterAsString(componentName, "B2", 0, "");
-			protect.ProtectEnabled_Param.GetValueFromKey(protectSettingGroupsKey);
+			SettingGroupsKeyHelper.GetValueFromKey(protect.ProtectEnabled_Param, protectSettingGroupsKey);
 
 			// The enable parameter is subscribed to the config only when it holds more than one
 			// value, that is when it varies by setting group.
@@ -31,11 +31,11 @@ namespace Melrevio.CZGLib.CZG2.Protects
 		{
 			base.LoadProtectSetting(czgLoader, componentName, elementKey, setting);
 			string settingGroupsKey = czgLoader.ReadElementParameterAsString(componentName, elementKey, 1, "");
-			setting.Value_Param.GetValueFromKey(settingGroupsKey);
+			SettingGroupsKeyHelper.GetValueFromKey(setting.Value_Param, settingGroupsKey);
 
 			// The nominal parameter is sized from the same key before the copy, so CopyTo has room
 			// for every converted value.
-			setting.NominalValue_Param.GetValueFromKey(settingGroupsKey);
+			SettingGroupsKeyHelper.GetValueFromKey(setting.NominalValue_Param, settingGroupsKey);
 			setting.Value_Param.Values.Select(setting.ValueInNominal).ToArray().CopyTo(setting.NominalValue_Param.Values, 0);
 		}
 

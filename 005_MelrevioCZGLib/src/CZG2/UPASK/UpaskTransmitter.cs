@@ -166,7 +166,7 @@ namespace Melrevio.CZGLib.CZG2.UPASK
         public void OnSignalsCountChanged(object sender, EventArgs e)
         {
             var cfg = CzgConfig as CzgConfig2;
-            if (cfg == null || cfg.CzgVersion < (Version.CZGVersion)"4.5.0.9" || cfg.ConfigState == CzgConfigState.ConfigLoad) // Во время загрузки .cfg может производиться десериализация объекта!
+            if (cfg == null || cfg.CzgVersion < (CZG.Version.CZGVersion)"4.5.0.9" || cfg.ConfigState == CzgConfigState.Loading) // Во время загрузки .cfg может производиться десериализация объекта!
                 return;
             var blockObject = sender as CzgTransceiverBlock;
             if (blockObject == null)

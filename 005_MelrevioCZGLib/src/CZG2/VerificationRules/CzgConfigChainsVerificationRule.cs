@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Version;
+using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.Blocks.SV;
 using Melrevio.CZGLib.CZG2.Chains;
 using Melrevio.CZGLib.CzgVerification;

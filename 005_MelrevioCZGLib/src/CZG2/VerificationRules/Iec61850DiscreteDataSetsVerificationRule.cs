@@ -23,6 +23,8 @@ namespace Melrevio.CZGLib.CZG2.VerificationRules
     /// </summary>
     public class Iec61850DiscreteDataSetsVerificationRule : CzgConfigVerificationRule
     {
+        /// <summary>GetRegistrationForInterfaces result when every enabled interface registers the signal (0 none, 2 mixed).</summary>
+        private static class RegistrationState { public const int AlwaysRegistered = 1; }
         private readonly bool _isArm;
 
         /// <summary>
@@ -65,7 +67,7 @@ namespace Melrevio.CZGLib.CZG2.VerificationRules
             _allowChangeRegisterList = new List<CzgImos2>();
             foreach (int index in config.Iec61850Settings.DataSets.Where(ds => ds.DataSetType.In(IecDataSetType.Discrete, IecDataSetType.Mixed))
                                        .SelectMany(dataSet => dataSet.Signals)
-                                       .Where(signal => signal.SignalType == IecSignalType.Imos2 && (signal.Signal as CzgImos2)?.DiscreteSignal.SchemeSignalType.In(LogicSignalType.@bool, LogicSignalType.dp) != false)
+                                       .Where(signal => signal.SignalType == IecSignalType.IMOS && (signal.Signal as CzgImos2)?.DiscreteSignal.SchemeSignalType.In(LogicSignalType.@bool, LogicSignalType.dp) != false)
                                        .Select(signal => signal.DataIndex).Distinct())
             {
                 var imos = config.Matrix.ImosList[index];
@@ -417,7 +419,7 @@ namespace Melrevio.CZGLib.CZG2.VerificationRules
                 var dataSets = cfg.Iec61850Settings.DataSets.Where(ds => ds.DataSetType.In(IecDataSetType.Discrete, IecDataSetType.Mixed))
                     .SelectMany(dataSet => dataSet.Signals);
                 var interfaces = cfg.InterfaceList;
-                foreach (int index in dataSets.Where(signal => (signal.SignalType == IecSignalType.Imos2) && (signal.Signal as CzgImos2)?.DiscreteSignal.SchemeSignalType.In(LogicSignalType.@bool,LogicSignalType.dp) == true)
+                foreach (int index in dataSets.Where(signal => (signal.SignalType == IecSignalType.IMOS) && (signal.Signal as CzgImos2)?.DiscreteSignal.SchemeSignalType.In(LogicSignalType.@bool,LogicSignalType.dp) == true)
                                                .Select(signal => signal.DataIndex).Distinct())
                 {
                     var rangist = cfg.Matrix.ImosList[index].RegistratorEvent;

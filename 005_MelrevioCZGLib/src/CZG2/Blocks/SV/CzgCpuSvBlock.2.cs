@@ -133,7 +133,7 @@ namespace Melrevio.CZGLib.CZG2.Blocks.SV
                 // mask 0b0100 gives DigitalOutput. Index must stay below 31, since higher shifts
                 // wrap or reach the sign bit.
                 var fl = (mask & (1 << (Index))) > 0;
-                return fl ? InputSensorMode.DigitalOutput : InputSensorMode.Analog;
+                return fl ? InputSensorMode.DC : InputSensorMode.AC;
             }
         }
 

@@ -69,7 +69,7 @@ namespace Melrevio.CZGLib.CZG2.Protocols.Iec103Master
             Owner.SerialProtocols
                 .FirstOrDefault(x => x.AdditionalParameters.Any(i => i.Limit.Name == "SerialProtocols_Iec103Master_0"))
                 .Maybe(x => x.AdditionalParameters.FirstOrDefault(i => i.Limit.Name == "SerialProtocols_Iec103Master_0"))
-                .Do(x => x.Value = (x.Limit as LZG2.LzgLimitFlagsSet)?.GetStringValueByMask(slaveEnabledMask) ??
+                .IfNotNull(x => x.Value = (x.Limit as LZG2.LzgLimitFlagsSet)?.GetStringValueByMask(slaveEnabledMask) ??
                                    string.Empty);
         }
 

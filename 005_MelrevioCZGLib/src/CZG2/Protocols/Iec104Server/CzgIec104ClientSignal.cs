@@ -262,7 +262,7 @@ namespace Melrevio.CZGLib.CZG2.Protocols.Iec104Server
                     return _сonfig.GetIec104ServerParamValue("EthernetProtocols_60870-5-104_2");
                 // Slow logic items are split by SignalType into si, dp and float, each with its
                 // own base. Any other SignalType falls through to Int32.MinValue.
-                case CzgSlowLogicOutputItem slLogicItem when slLogicItem.SignalType == LogicSignalType.si:
+                case CzgSlowLogicOutputItem slLogicItem when slLogicItem.SignalType == LogicSignalType.@bool:
                     return _сonfig.GetIec104ServerParamValue("EthernetProtocols_60870-5-104_3");
                 case CzgIndicationBlockCircuit indicationBlockCircuit:
                     return _сonfig.GetIec104ServerParamValue("EthernetProtocols_60870-5-104_4");
@@ -282,7 +282,7 @@ namespace Melrevio.CZGLib.CZG2.Protocols.Iec104Server
                     return _сonfig.GetIec104ServerParamValue("EthernetProtocols_60870-5-104_10");
                 // The two labels share one body. A single-type IEC 104 server signal and any
                 // FlagBoolSignal get the same base.
-                case ProtocolIec104SignalServer iec104 when iec104.TypeSignal == SignalType.single:
+                case ProtocolIec104SignalServer iec104 when iec104.TypeSignal == SignalType.@bool:
                 case FlagBoolSignal flag:
                     return _сonfig.GetIec104ServerParamValue("EthernetProtocols_60870-5-104_11");
                 case CzgVariableTableItem variableTableItem when variableTableItem.IsDiscrete:
