@@ -282,7 +282,7 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
             // Collects, across all logical devices, the links whose attribute is a linked DA. Each
             // DO is later matched to the first of these that points at one of its sub-elements.
             var noPublishLattrs = lDevices?.SelectMany(y => y.GetAllSubElements<LinkPrivate>() ?? new LinkPrivate[0]
-            .Where(x => x.Attribute?.Node61850Type == Node61850Type.DA)
+            .Where(x => x.Attribute?.Node61850Type == Node61850Type.Attribute_Linked)
             .Where(j => j.Attribute?.IsLinked ?? false))
             .ToArray();
 

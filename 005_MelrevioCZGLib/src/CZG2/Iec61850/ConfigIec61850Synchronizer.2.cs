@@ -74,7 +74,7 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
                 case SwitchSignalSourceType.Imos:
                 case SwitchSignalSourceType.Sl_Bool:
                 case SwitchSignalSourceType.InGoose_Bool:
-                    return AttrType.Bool;
+                    return AttrType.BOOLEAN;
 
                 case SwitchSignalSourceType.InGoose_Dp:
                 case SwitchSignalSourceType.Sl_Dp:

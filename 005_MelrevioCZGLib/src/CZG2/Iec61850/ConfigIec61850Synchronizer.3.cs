@@ -111,7 +111,7 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
 				}
 				if (item4 == null)
 				{
-					item4 = new ConnectedAP(isSettingsApply: true);
+					item4 = new ConnectedAP(isNew: true);
 					subNetwork.AddElement(item4);
 				}
 				item4.ConnectedIed = ied;
@@ -124,7 +124,7 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
 						select x).FirstOrDefault();
 					if (physConn == null)
 					{
-						physConn = new PhysConn(isSettingsApply: true);
+						physConn = new PhysConn(isNew: true);
 						item4.AddElement(physConn);
 					}
 					P_PhysConn p_PhysConn = (from x in physConn.SubElements.OfType<P_PhysConn>()
@@ -147,7 +147,7 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
 						select x).FirstOrDefault();
 					if (address == null)
 					{
-						address = new Address(isSettingsApply: false);
+						address = new Address(isNew: false);
 						item4.AddElement(address);
 					}
 					P p = (from x in address.SubElements.OfType<P>()
@@ -257,7 +257,7 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
 					connectedAP = _config.IEDContainer.DevContainer.Communication.GetAllSubElements<ConnectedAP>().FirstOrDefault((ConnectedAP x) => x.Ap == item2);
 					if (connectedAP == null)
 					{
-						connectedAP = new ConnectedAP(isSettingsApply: true);
+						connectedAP = new ConnectedAP(isNew: true);
 						subNetwork.AddElement(connectedAP);
 					}
 					connectedAP.ConnectedIed = ied;
@@ -266,7 +266,7 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
 						select x).FirstOrDefault();
 					if (physConn2 == null)
 					{
-						physConn2 = new PhysConn(isSettingsApply: true);
+						physConn2 = new PhysConn(isNew: true);
 						connectedAP.AddElement(physConn2);
 					}
 					P_PhysConn p_PhysConn2 = (from x in physConn2.SubElements.OfType<P_PhysConn>()
@@ -289,7 +289,7 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
 						select x).FirstOrDefault();
 					if (address2 == null)
 					{
-						address2 = new Address(isSettingsApply: false);
+						address2 = new Address(isNew: false);
 						connectedAP.AddElement(address2);
 					}
 					P p7 = (from p in address2.SubElements.OfType<P>()

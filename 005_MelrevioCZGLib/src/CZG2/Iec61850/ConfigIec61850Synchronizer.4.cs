@@ -10,6 +10,7 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
     using static IEC61850.CidEnums;
     using static IEC61850TreeModel.Classes.IEC61850Project.IEC61850StructureBuilder;
     using IEC61850TreeModel.Classes.IEC61850Project;
+    using IEC61850TreeModel.Classes;
     using IEC61850TreeModel.Enums;
     using LN = IEC61850TreeModel.Classes.IEC61850Project.LN;
     using LzgBlocks = Melrevio.CZGLib.LZG2.Blocks;
@@ -91,7 +92,7 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
             var locStat = sys?.Ln0Node?.GetAllSubElements<DO>().FirstOrDefault(x => x.Name == "LocSta");
             var ctlModel = locStat?.GetAllSubElements<EDAttribute>().FirstOrDefault(x => x.IsCtlModel);
             if (ctlModel != null)
-                ctlModel.Value = CtlModelStringValues[CtlModelValues.DO];
+                ctlModel.Value = CtlModelStringValues[CtlModelValues.directWithNormalSecurity];
         }
 
         private void SyncLPHD()
@@ -139,7 +140,7 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
             var simulation = lphdLn.GetAllSubElements<DO>().FirstOrDefault(x => x.Name == "Sim");
             var ctlModel = simulation?.GetAllSubElements<EDAttribute>().FirstOrDefault(x => x.IsCtlModel);
             if (ctlModel != null)
-                ctlModel.Value = CtlModelStringValues[CtlModelValues.DO];
+                ctlModel.Value = CtlModelStringValues[CtlModelValues.directWithNormalSecurity];
 
             var countDioModules = _config.BlockList.Count(x => x.LzgBlock.BlockType == LzgBlocks.LzgBlockType2.Module_BinaryInput
                                                     || x.LzgBlock.BlockType == LzgBlocks.LzgBlockType2.Module_BinaryInOut

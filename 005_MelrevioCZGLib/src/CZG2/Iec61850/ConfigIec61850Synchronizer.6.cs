@@ -52,7 +52,7 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
                     {
                         AttrType = AttrType.BYNAME,
                         ObjectValue = imos2,
-                        Type = ObjectTypesEnum.IMOS
+                        Type = ObjectTypesEnum.Imos
                     };
                     link.Attribute = attribLoc;
                     ln14.AddElement(link);
@@ -74,7 +74,7 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
                     {
                         AttrType = AttrType.BYNAME,
                         ObjectValue = imos2,
-                        Type = ObjectTypesEnum.IMOS
+                        Type = ObjectTypesEnum.Imos
                     };
                     link.Attribute = attribLocKey;
 

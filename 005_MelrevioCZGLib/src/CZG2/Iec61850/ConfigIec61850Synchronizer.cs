@@ -103,7 +103,7 @@ namespace Melrevio.CZGLib.CZG2.Iec61850 {
 				// A stored logical device that is no longer in the IED (for example, deleted from
 				// the model by hand) is treated as absent and recreated under the server.
 				if (bay.LogicalDevice == null || !models.Contains(bay.LogicalDevice))
-					bay.LogicalDevice = IEC61850StructureBuilder.AddElementByType(_server, Node61850Type.LogicalDevice, bay.LdName) as LogicalDevice;
+					bay.LogicalDevice = IEC61850StructureBuilder.AddElementByType(_server, Node61850Type.LD, bay.LdName) as LogicalDevice;
 				if (bay.LogicalDevice != null) {
 					// The Tag back-reference lets the cleanup loop below tell bay-owned logical
 					// devices from others. Logical devices with no bay tag are never removed.
@@ -119,7 +119,7 @@ namespace Melrevio.CZGLib.CZG2.Iec61850 {
 					if (stValLoc != null) {
 						var signal = ln0.SignalsContainer?.GetAllSubElements<LinkPrivate>().FirstOrDefault(x => x.Attribute == stValLoc);
 						if (signal == null) {
-							signal = new Signal { AttrType = AttrType.StVal, Attribute = stValLoc };
+							signal = new Signal { AttrType = AttrType.stVal, Attribute = stValLoc };
 							ln0.AddElement(signal);
 						}
 						if (signal.ObjectValue != bay.Lockey) {
@@ -136,7 +136,7 @@ namespace Melrevio.CZGLib.CZG2.Iec61850 {
 					if (stValLocKey != null) {
 						var signal = ln0.SignalsContainer?.GetAllSubElements<LinkPrivate>().FirstOrDefault(x => x.Attribute == stValLocKey);
 						if (signal == null) {
-							signal = new Signal { AttrType = AttrType.StVal, Attribute = stValLocKey };
+							signal = new Signal { AttrType = AttrType.stVal, Attribute = stValLocKey };
 							ln0.AddElement(signal);
 						}
 						if (signal.ObjectValue != bay.Lockey) {
@@ -147,7 +147,7 @@ namespace Melrevio.CZGLib.CZG2.Iec61850 {
 					var doLocSta = ln0.GetAllSubElements<DO>().FirstOrDefault(x => x.Name == "LocSta");
 					var edAttr = doLocSta?.GetAllSubElements<EDAttribute>().FirstOrDefault(x => x.IsCtlModel);
 					if (edAttr != null)
-						edAttr.Value = CtlModelStringValues[CtlModelValues.direct_normal];
+						edAttr.Value = CtlModelStringValues[CtlModelValues.directWithNormalSecurity];
 
 				}
 			}
@@ -282,8 +282,8 @@ namespace Melrevio.CZGLib.CZG2.Iec61850 {
 						var enableType = GetObjectTypesEnum(control.OnOffEnableSourceType);
 						// Blocking signals use only index 0 of the enable arrays, so every phase
 						// shares the device-wide open/close enable.
-						LinkAttributeValue(control.SwitchgearNodes[i], "BlkOpn", "stVal", control.EnableOpenIndexes[0], enableType, AttrType.Boolean);
-						LinkAttributeValue(control.SwitchgearNodes[i], "BlkCls", "stVal", control.EnableCloseIndexes[0], enableType, AttrType.Boolean);
+						LinkAttributeValue(control.SwitchgearNodes[i], "BlkOpn", "stVal", control.EnableOpenIndexes[0], enableType, AttrType.BOOLEAN);
+						LinkAttributeValue(control.SwitchgearNodes[i], "BlkCls", "stVal", control.EnableCloseIndexes[0], enableType, AttrType.BOOLEAN);
 
 						if (control.Type == SwitchControlType.CurrentBreaker && control.Switch?.ResourceType == SwitchResourceType.Switching)
 							CreateDoInLn(control.SwitchgearNodes[i], "SumSwARs");
@@ -333,8 +333,8 @@ namespace Melrevio.CZGLib.CZG2.Iec61850 {
 
 				// The control node's local/remote signals come from the bay key, not the device's
 				// own local-control indexes. With no bay, the value is null and the type is None.
-				LinkAttributeValue(control.ControlNode, "Loc", "stVal", control.CzgBay?.Lockey, control.CzgBay?.LockeyType ?? ObjectTypesEnum.None, AttrType.StVal);
-				LinkAttributeValue(control.ControlNode, "LocKey", "stVal", control.CzgBay?.Lockey, control.CzgBay?.LockeyType ?? ObjectTypesEnum.None, AttrType.StVal);
+				LinkAttributeValue(control.ControlNode, "Loc", "stVal", control.CzgBay?.Lockey, control.CzgBay?.LockeyType ?? ObjectTypesEnum.None, AttrType.stVal);
+				LinkAttributeValue(control.ControlNode, "LocKey", "stVal", control.CzgBay?.Lockey, control.CzgBay?.LockeyType ?? ObjectTypesEnum.None, AttrType.stVal);
 
 				LinkAttributeValue(control.ControlNode, "Pos", "stVal", control, ObjectTypesEnum.Control, AttrType.Status);
 				CreateAttributeWithValue(control.ControlNode, "Pos", "dU", control);
