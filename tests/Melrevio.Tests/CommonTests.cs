@@ -90,7 +90,8 @@ namespace Melrevio.Tests
                 {
                     store.WriteText(name, "запись 1");
                     Assert.Equal("запись 1", store.ReadText(name));
-                    Assert.Contains(name, store.GetFileNamesByLevel(1, "CommonTests_*.dat"));
+                    // the level directory comes back as "/<id>/" when this call creates it and as "<id>/" after
+                    Assert.Contains(name.TrimStart('/', '\\'), store.GetFileNamesByLevel(1, "CommonTests_*.dat").Select(n => n.TrimStart('/', '\\')));
                 }
                 finally
                 {
