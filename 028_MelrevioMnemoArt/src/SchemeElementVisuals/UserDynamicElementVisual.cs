@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows.Controls;
 using Melrevio.CZGLib.CZG2.MnemoScheme;
 using Melrevio.CZGLib.CZG2.MnemoScheme.Elements;
-using Melrevio.MnemoArt.Commands;
+using Melrevio.CZGWpfPresentation.Commands;
 using System.Windows;
 using Melrevio.CZGLib.CZG2.Measurings;
 using System.Windows.Media;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Melrevio.CZGLib.CZG2.MnemoScheme;
 using System.Windows;
 using Melrevio.CZGLib.CZG2.MnemoScheme.Elements;
-using Melrevio.MnemoArt.Commands;
+using Melrevio.CZGWpfPresentation.Commands;
 
 namespace Melrevio.MnemoArt.SchemeElementVisuals
 {

@@ -14,7 +14,7 @@ using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Measurings;
 using Melrevio.CZGLib.CZG2.MnemoScheme.Elements;
 using Melrevio.CZGLib.LZG2;
-using Melrevio.MnemoArt.Commands;
+using Melrevio.CZGWpfPresentation.Commands;
 using Melrevio.MnemoArt.SchemeElementVisuals;
 using Melrevio.MnemoArt.Views;
 using Resources = Melrevio.MnemoArt.Properties.Resources;

@@ -4,7 +4,7 @@ namespace Melrevio.MnemoArt.ViewModels
     using System.Windows.Input;
 
 
-    using Melrevio.MnemoArt.Commands;
+    using Melrevio.CZGWpfPresentation.Commands;
 
     /// <summary>
     /// Представляет ViewModel для класса главного окна.

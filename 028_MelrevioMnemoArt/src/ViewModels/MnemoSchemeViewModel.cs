@@ -14,7 +14,7 @@ namespace Melrevio.MnemoArt.ViewModels
     using CZGLib.CZG2.MnemoScheme.Elements;
     using CzgServices;
     using Syrotec.AltFXtension;
-    using MnemoArt.Commands;
+    using Melrevio.CZGWpfPresentation.Commands;
     using MnemoArt.MnemoSchemeDrawing;
     using MnemoArt.Models;
     using MnemoArt.Properties;

@@ -7,7 +7,7 @@ namespace Melrevio.MnemoArt.ViewModels
 
     using Melrevio.CZGLib.CZG2.Measurings;
     using Melrevio.CZGLib.CZG2.MnemoScheme.Elements;
-    using Melrevio.MnemoArt.Commands;
+    using Melrevio.CZGWpfPresentation.Commands;
 
     /// <summary>
     /// The user dynamic element state signal item model.
