@@ -52,21 +52,6 @@ namespace Melrevio.Common
     /// <summary>
     /// Everything that was produced above
     /// </summary>
-    All = 63,
-
-    // Other names the callers give the same settings
-    LanguageType = Language, cultureName = Language, CurrentCulture = Language, Culture = Language,
-    GuiLanguage = Language, LanguageFrontEnd = Language, Loc = Language, or_culture = Language,
-    ReferenceLanguage = Language, EnvironmentLanguage = Language, ТекущийЯзык = Language,
-    ExcelVersion = Language, ResourceNames = Language, ArchSizeDebugVer = Language, ДиректорияДляВременныхФайлов = Language,
-    LicenseRootType = License, LicenseFilePath = License, LicErroBufferStr = License, MD5 = License,
-    ProfilesRootType = ProfilesDir, LocalAppDataPath = ProfilesDir,
-    ProfileType = Profile, ActiveProfile = Profile,
-    HelpFileType = HelpFile, UserManualFileName = HelpFile,
-    DataBasePath = Database, DatabasePath = Database, DBFileName = Database,
-    PRIMARY_DISPLAY_MODE = PrimaryDisplayMode, PrimarySettingsDisplayMode = PrimaryDisplayMode,
-    UseSettingsMode = PrimaryDisplayMode, ТипOписания = PrimaryDisplayMode,
-    LogEnabled = IsLogging, Логирование = IsLogging, SHOW_LOGIC_EDITOR_DEBUG_INFO = IsLogging,
-    Zlib = SaveCzgCompressed, CzgSavesHistory = SaveCzgCompressed
+    All = 63
   }
 }

@@ -323,7 +323,7 @@ namespace Melrevio.ARM
             // Only the item tagged "1" selects primary values; any other tag selects secondary
             // values.
             bool primaryMode = ((ToolStripMenuItem)sender).Tag.Equals("1");
-            ResourceHelper.SetParameter(CommonParamType.PrimarySettingsDisplayMode, primaryMode, false);
+            ResourceHelper.SetParameter(CommonParamType.PrimaryDisplayMode, primaryMode, false);
             UpdateToolsSettingDisplayMode(primaryMode);
         }
 

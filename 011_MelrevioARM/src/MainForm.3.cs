@@ -532,7 +532,7 @@ namespace Melrevio.ARM {
                 #endregion
             }
 
-            string manName = ResourceHelper.GetParameter(CommonParamType.UserManualFileName).ToString();
+            string manName = ResourceHelper.GetParameter(CommonParamType.HelpFile).ToString();
             if (manName.Trim() != string.Empty)
             {
                 Help.ShowHelp(this, manName);

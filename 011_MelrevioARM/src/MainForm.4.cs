@@ -330,7 +330,7 @@ namespace Melrevio.ARM
                 connectToServersThread = new Thread(firstConnect) 
                 {
                     IsBackground = true,
-                    CurrentUICulture = System.Globalization.CultureInfo.GetCultureInfo(Common.ResourceHelper.GetParameter(Common.CommonParamType.LanguageType).ToString())
+                    CurrentUICulture = System.Globalization.CultureInfo.GetCultureInfo(Common.ResourceHelper.GetParameter(Common.CommonParamType.Language).ToString())
                 };
                 connectToServersThread.Start();
             }
@@ -373,10 +373,10 @@ namespace Melrevio.ARM
                     IsBackground = true,
                     CurrentCulture =
                         System.Globalization.CultureInfo.GetCultureInfo(
-                            Common.ResourceHelper.GetParameter(Common.CommonParamType.LanguageType).ToString()),
+                            Common.ResourceHelper.GetParameter(Common.CommonParamType.Language).ToString()),
                     CurrentUICulture =
                         System.Globalization.CultureInfo.GetCultureInfo(
-                            Common.ResourceHelper.GetParameter(Common.CommonParamType.LanguageType).ToString())
+                            Common.ResourceHelper.GetParameter(Common.CommonParamType.Language).ToString())
                 };
                 connectToServersThread.Start();
             }
@@ -519,7 +519,7 @@ namespace Melrevio.ARM
         #region Options Menu
         private void SaveSettings(OptionsForm optionsForm)
         {
-            bool languageChanged = Common.ResourceHelper.GetParameter(Common.CommonParamType.LanguageType).ToString() != optionsForm.Language;
+            bool languageChanged = Common.ResourceHelper.GetParameter(Common.CommonParamType.Language).ToString() != optionsForm.Language;
             if (languageChanged)
             {
                 // Any language other than "ru" selects the English help file.
@@ -528,9 +528,9 @@ namespace Melrevio.ARM
                 optionsForm.HelpFilePath = chmHelpFile;
             }
             Common.ResourceHelper.SetParameters(
-                Common.CommonParamType.LanguageType | Common.CommonParamType.LicenseRootType |
-                Common.CommonParamType.ProfilesRootType | Common.CommonParamType.ProfileType |
-                Common.CommonParamType.HelpFileType | Common.CommonParamType.DatabasePath,
+                Common.CommonParamType.Language | Common.CommonParamType.License |
+                Common.CommonParamType.ProfilesDir | Common.CommonParamType.Profile |
+                Common.CommonParamType.HelpFile | Common.CommonParamType.Database,
                 optionsForm.Language, optionsForm.LicenseFilePath, optionsForm.ProfilesDir, optionsForm.Profile, optionsForm.HelpFilePath, optionsForm.DBPath);
             // The profile path is a plain string concatenation, so the profiles folder must end
             // with a separator.
@@ -598,12 +598,12 @@ namespace Melrevio.ARM
             OptionsForm optionsForm = new OptionsForm();
             try
             {
-                optionsForm.Language = Common.ResourceHelper.GetParameter(Common.CommonParamType.LanguageType).ToString();
-                optionsForm.LicenseFilePath = Common.ResourceHelper.GetParameter(Common.CommonParamType.LicenseRootType).ToString();
-                optionsForm.ProfilesDir = Common.ResourceHelper.GetParameter(Common.CommonParamType.ProfilesRootType).ToString();
-                optionsForm.Profile = Common.ResourceHelper.GetParameter(Common.CommonParamType.ProfileType).ToString();
-                optionsForm.HelpFilePath = Common.ResourceHelper.GetParameter(Common.CommonParamType.HelpFileType).ToString();
-                optionsForm.DBPath = Common.ResourceHelper.GetParameter(Common.CommonParamType.DatabasePath).ToString();
+                optionsForm.Language = Common.ResourceHelper.GetParameter(Common.CommonParamType.Language).ToString();
+                optionsForm.LicenseFilePath = Common.ResourceHelper.GetParameter(Common.CommonParamType.License).ToString();
+                optionsForm.ProfilesDir = Common.ResourceHelper.GetParameter(Common.CommonParamType.ProfilesDir).ToString();
+                optionsForm.Profile = Common.ResourceHelper.GetParameter(Common.CommonParamType.Profile).ToString();
+                optionsForm.HelpFilePath = Common.ResourceHelper.GetParameter(Common.CommonParamType.HelpFile).ToString();
+                optionsForm.DBPath = Common.ResourceHelper.GetParameter(Common.CommonParamType.Database).ToString();
                 optionsForm.Servers = Properties.Settings.Default.ServerList;
                 optionsForm.MeasurePeriod = Properties.Settings.Default.MeasurePeriod;
                 optionsForm.ConfigUpdatesPeriod = Properties.Settings.Default.ConfigUpdatesPeriod;

@@ -61,11 +61,11 @@ namespace Melrevio.ARM
 				}
 
 				// Проверяем наличие каталога пользователей
-				var userDataPath = ResourceHelper.GetParameter(CommonParamType.LocalAppDataPath).ToString();
+				var userDataPath = ResourceHelper.GetParameter(CommonParamType.ProfilesDir).ToString();
 				if (!Directory.Exists(userDataPath))
 					Directory.CreateDirectory(userDataPath);
 
-				var settingsPath = userDataPath + ResourceHelper.GetParameter(CommonParamType.ActiveProfile);
+				var settingsPath = userDataPath + ResourceHelper.GetParameter(CommonParamType.Profile);
 				// Проверяем наличие каталога настроек пользователя
 				if (!Directory.Exists(settingsPath))
 				{
@@ -86,12 +86,12 @@ namespace Melrevio.ARM
 					// The active profile is set to the default one whenever the settings folder
 					// already existed, even if settingsPath was kept; a freshly created folder
 					// leaves the active profile unchanged.
-					ResourceHelper.SetParameter(CommonParamType.ActiveProfile, GetDefaultProfile(), true);
+					ResourceHelper.SetParameter(CommonParamType.Profile, GetDefaultProfile(), true);
 				}
 
 				CurrentSettingsProfile = settingsPath;
 
-				var licBuffer = ResourceHelper.GetParameter(CommonParamType.LicErroBufferStr).ToString();
+				var licBuffer = ResourceHelper.GetParameter(CommonParamType.License).ToString();
 
 				_licenseInfo = LicenseInfo.Parse(licBuffer);
 
@@ -253,23 +253,23 @@ namespace Melrevio.ARM
 				return;
 			// A missing database path falls back to Data\ARMDB.mdb under the common complex path;
 			// if that is missing too, the user is asked to pick the file.
-			if (!File.Exists(ResourceHelper.GetParameter(CommonParamType.DBFileName).ToString()))
-				ResourceHelper.SetParameter(CommonParamType.DBFileName, Path.Combine(Melrevio.Common.Common.GetCommonComplexPath(), "Data", "ARMDB.mdb"), true);
-			if (!File.Exists(ResourceHelper.GetParameter(CommonParamType.DBFileName).ToString()))
+			if (!File.Exists(ResourceHelper.GetParameter(CommonParamType.Database).ToString()))
+				ResourceHelper.SetParameter(CommonParamType.Database, Path.Combine(Melrevio.Common.Common.GetCommonComplexPath(), "Data", "ARMDB.mdb"), true);
+			if (!File.Exists(ResourceHelper.GetParameter(CommonParamType.Database).ToString()))
 			{
-				Melrevio.Common.Common.ShowInfo(Resources.Melrevio_ARM_DBFileNotFound + ResourceHelper.GetParameter(CommonParamType.DBFileName) + Environment.NewLine + Resources.Melrevio_ARM_SetDBFile);
+				Melrevio.Common.Common.ShowInfo(Resources.Melrevio_ARM_DBFileNotFound + ResourceHelper.GetParameter(CommonParamType.Database) + Environment.NewLine + Resources.Melrevio_ARM_SetDBFile);
 				openFileDialog.InitialDirectory = Path.Combine(Melrevio.Common.Common.GetCommonComplexPath(), "Data");
 				openFileDialog.FileName = "ARMDB.mdb";
 				openFileDialog.FilterIndex = 3;
 				if (openFileDialog.ShowDialog() == DialogResult.OK)
-					ResourceHelper.SetParameter(CommonParamType.DBFileName, openFileDialog.FileName, true);
+					ResourceHelper.SetParameter(CommonParamType.Database, openFileDialog.FileName, true);
 			}
 			// The connection string is built from whatever path is set now, so a cancelled file
 			// dialog leaves a path that Open below will fail on, reported as a database error.
 			ConnectionString = string.Format(System.Threading.Thread.CurrentThread.CurrentCulture,
 					@"Provider=Microsoft.Jet.OLEDB.4.0;Jet OLEDB:Database Password={0};Data Source=""" +
 					Melrevio.Common.ResourceHelper.GetParameter(
-						Melrevio.Common.CommonParamType.DBFileName) + @""";",
+						Melrevio.Common.CommonParamType.Database) + @""";",
 					Melrevio.Common.Common.DBPass);
 			var connection = new System.Data.OleDb.OleDbConnection(ConnectionString);
 			// Это флаг удачного завершения входа пользователя.

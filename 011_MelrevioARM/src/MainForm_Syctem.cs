@@ -564,7 +564,7 @@ namespace Melrevio.ARM {
                 var generator = new ModbusDataDescriptionReportGenerator();
                 toolStripButtonRefreshSettings.Enabled = false;
                 generator.Completed += reportGenerator_Completed;
-                generator.GenerateReportAsync((CzgConfig2)terminal.Config, ResourceHelper.GetParameter(CommonParamType.ExcelVersion).ToString());
+                generator.GenerateReportAsync((CzgConfig2)terminal.Config, ResourceHelper.GetParameter(CommonParamType.Language).ToString());
             }
         }
 
@@ -592,7 +592,7 @@ namespace Melrevio.ARM {
             if (config.ConfigType >= CzgType.Czg) {
                 var generator = new CZGConfigSettingsExcelReportGenerator();
                 generator.Completed += reportGenerator_Completed;
-                generator.GenerateReportAsync((CzgConfig2)config, ResourceHelper.GetParameter(CommonParamType.ExcelVersion).ToString());
+                generator.GenerateReportAsync((CzgConfig2)config, ResourceHelper.GetParameter(CommonParamType.Language).ToString());
                 return;
             }
 
@@ -624,7 +624,7 @@ namespace Melrevio.ARM {
                 Log.Info(Resources.MainForm_BeginGeneratingASUReport, terminal.GetCaption());
                 var generator = new OPCDataReportGenerator();
                 generator.Completed += reportGenerator_Completed;
-                generator.GenerateReportAsync((CzgConfig2)config, ResourceHelper.GetParameter(CommonParamType.ExcelVersion).ToString());
+                generator.GenerateReportAsync((CzgConfig2)config, ResourceHelper.GetParameter(CommonParamType.Language).ToString());
             }
         }
 
@@ -644,7 +644,7 @@ namespace Melrevio.ARM {
                 Log.Info(Resources.MainForm_BeginGenerating103Report, terminal.GetCaption());
                 var generator = new Protocol103DataExcelReportGenerator();
                 generator.Completed += reportGenerator_Completed;
-                generator.GenerateReportAsync((CzgConfig2)config, ResourceHelper.GetParameter(CommonParamType.ExcelVersion).ToString());
+                generator.GenerateReportAsync((CzgConfig2)config, ResourceHelper.GetParameter(CommonParamType.Language).ToString());
             }
         }
 
@@ -671,7 +671,7 @@ namespace Melrevio.ARM {
                 Log.Info(Resources.MainForm_BeginGenerating104Report, terminal.GetCaption());
                 var generator = new Protocol104ReportGenerator(asduAdress);
                 generator.Completed += reportGenerator_Completed;
-                generator.GenerateReportAsync(configType, ResourceHelper.GetParameter(CommonParamType.ExcelVersion).ToString());
+                generator.GenerateReportAsync(configType, ResourceHelper.GetParameter(CommonParamType.Language).ToString());
             }
         }
 
@@ -724,7 +724,7 @@ namespace Melrevio.ARM {
                         }
                     }
                     Log.Info(string.Format(Resources.MainForm_GeneratingSettingFormStart, terminal.GetCaption()));
-                    generator.GenerateReportAsync(config, ResourceHelper.GetParameter(CommonParamType.ExcelVersion).ToString());
+                    generator.GenerateReportAsync(config, ResourceHelper.GetParameter(CommonParamType.Language).ToString());
                 }
             }
         }

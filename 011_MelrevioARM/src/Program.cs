@@ -44,7 +44,7 @@ namespace Melrevio.ARM
             bool createdNew;
             mutex = new Mutex(true, @"Melrevio.ARM.Mutex{94C628C9-A87B-4F3D-BC71-2C5153A1D8CF}", out createdNew);
   
-            Thread.CurrentThread.CurrentUICulture = CultureInfo.GetCultureInfo(ResourceHelper.GetParameter(CommonParamType.cultureName).ToString());
+            Thread.CurrentThread.CurrentUICulture = CultureInfo.GetCultureInfo(ResourceHelper.GetParameter(CommonParamType.Language).ToString());
 
             if (!createdNew)
             {

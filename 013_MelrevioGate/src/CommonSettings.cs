@@ -95,7 +95,7 @@ namespace Melrevio.Gate
                 ResponsePort.Value = Convert.ToInt32(element.GetAttribute("ResponsePort"));
                 // Language is not read from the element but from the stored language parameter, so
                 // the saved Language attribute has no effect on load.
-                Language.Value = CultureInfo.GetCultureInfo(ResourceHelper.GetParameter(CommonParamType.LanguageType).ToString());
+                Language.Value = CultureInfo.GetCultureInfo(ResourceHelper.GetParameter(CommonParamType.Language).ToString());
                 ShowFirstCloseInfo.Value = Convert.ToBoolean(element.GetAttribute("ShowFirstCloseInfo"));
                 Autorun.Value = Convert.ToBoolean(element.GetAttribute("Autorun"));
                 ExitOnClose.Value = Convert.ToBoolean(element.GetAttribute("ExitOnClose"));

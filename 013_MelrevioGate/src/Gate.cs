@@ -216,7 +216,7 @@ namespace Melrevio.Gate
                 string DatabaseDefaultFile = "ARMDB.mdb";
                 string LocalFileDB = Path.Combine(Common.Common.GetLocalPathDB(), DatabaseDefaultFile);
                 // Take path from registry
-                string RegistryPath = string.IsNullOrEmpty(Path.GetDirectoryName(Common.ResourceHelper.GetParameter(CommonParamType.DataBasePath).ToString())) ? string.Empty : Path.Combine(Path.GetDirectoryName(Common.ResourceHelper.GetParameter(CommonParamType.DataBasePath).ToString()), DatabaseDefaultFile);
+                string RegistryPath = string.IsNullOrEmpty(Path.GetDirectoryName(Common.ResourceHelper.GetParameter(CommonParamType.Database).ToString())) ? string.Empty : Path.Combine(Path.GetDirectoryName(Common.ResourceHelper.GetParameter(CommonParamType.Database).ToString()), DatabaseDefaultFile);
                 string CommonFileDB = Path.Combine(Common.Common.GetCommonPathDB(), DatabaseDefaultFile);
 
                 //we need to take either registry path or common path
@@ -246,21 +246,21 @@ namespace Melrevio.Gate
                     if (File.Exists(BackupMdwFile))
                         File.Copy(BackupMdwFile, UsingDBFile, true);
                     //сохраняем путь определенный резервным образом
-                    Common.ResourceHelper.SetParameter(CommonParamType.DataBasePath, FilePathForWork, true);
+                    Common.ResourceHelper.SetParameter(CommonParamType.Database, FilePathForWork, true);
                 }
 
                 //проверяем в любом случае,есть ли файл
-                if (File.Exists(FilePathForWork) && !Common.ResourceHelper.GetParameter(CommonParamType.DataBasePath).ToString().Equals(FilePathForWork))
+                if (File.Exists(FilePathForWork) && !Common.ResourceHelper.GetParameter(CommonParamType.Database).ToString().Equals(FilePathForWork))
                         {
                         // если не совпадает путь в реестре и тот который мы выбрали из резервного располочжения,то мы приводим его к выбранному состоянию
-                        Common.ResourceHelper.SetParameter(CommonParamType.DataBasePath, FilePathForWork, true);
+                        Common.ResourceHelper.SetParameter(CommonParamType.Database, FilePathForWork, true);
                         }
 
                 //в любом случае в подключении к бд используем сохраненный в программе путь
                 ConnectionString =
-                   string.Concat(connstr, Common.ResourceHelper.GetParameter(CommonParamType.DataBasePath), "\";");
+                   string.Concat(connstr, Common.ResourceHelper.GetParameter(CommonParamType.Database), "\";");
 
-                Log.Debug(string.Format(Resources.Gate_InitializeData__0, Common.ResourceHelper.GetParameter(CommonParamType.DataBasePath)));
+                Log.Debug(string.Format(Resources.Gate_InitializeData__0, Common.ResourceHelper.GetParameter(CommonParamType.Database)));
             }
             catch (Exception e)
             {
@@ -270,17 +270,17 @@ namespace Melrevio.Gate
 
             //if there is no such file - create it
 
-            if (!File.Exists(Common.ResourceHelper.GetParameter(CommonParamType.DataBasePath).ToString()))
+            if (!File.Exists(Common.ResourceHelper.GetParameter(CommonParamType.Database).ToString()))
             {
-                Common.ResourceHelper.SetParameter(CommonParamType.DataBasePath, "ARMDB.mdb", true); //default file name
+                Common.ResourceHelper.SetParameter(CommonParamType.Database, "ARMDB.mdb", true); //default file name
             }
 
 
             //if there is no such file - ask about it
-            if (!File.Exists(Common.ResourceHelper.GetParameter(CommonParamType.DataBasePath).ToString()))
+            if (!File.Exists(Common.ResourceHelper.GetParameter(CommonParamType.Database).ToString()))
             {
                 Common.Common.ShowInfo(Common.Properties.Resources.Melrevio_ARM_DBFileNotFound +
-                                       Common.ResourceHelper.GetParameter(CommonParamType.DataBasePath) +
+                                       Common.ResourceHelper.GetParameter(CommonParamType.Database) +
                                        Environment.NewLine + Common.Properties.Resources.Melrevio_ARM_SetDBFile);
 
                 var openFileDialog = new OpenFileDialog
@@ -296,9 +296,9 @@ namespace Melrevio.Gate
                 // check below throws.
                 if (openFileDialog.ShowDialog() == DialogResult.OK)
                 {
-                    Common.ResourceHelper.SetParameter(CommonParamType.DataBasePath, openFileDialog.FileName, true);
+                    Common.ResourceHelper.SetParameter(CommonParamType.Database, openFileDialog.FileName, true);
                     ConnectionString =
-                        string.Concat(connstr, Common.ResourceHelper.GetParameter(CommonParamType.DataBasePath), "\";");
+                        string.Concat(connstr, Common.ResourceHelper.GetParameter(CommonParamType.Database), "\";");
                 }
             }
 

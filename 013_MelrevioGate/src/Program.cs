@@ -43,7 +43,7 @@ namespace Melrevio.Gate
             var mutex = new Mutex(false, "Modbus_server_generator_protection_sybenor_2005", out firstInst);
             // The UI culture comes from the stored language parameter and must be set before any
             // window or resource is loaded.
-            Thread.CurrentThread.CurrentUICulture = CultureInfo.GetCultureInfo(ResourceHelper.GetParameter(CommonParamType.LanguageType).ToString());
+            Thread.CurrentThread.CurrentUICulture = CultureInfo.GetCultureInfo(ResourceHelper.GetParameter(CommonParamType.Language).ToString());
             try
             {
                 if (!firstInst)

@@ -79,7 +79,7 @@ namespace LogicEditor
             textBoxCZG.Text = Properties.Settings.Default.CZGFileName;
             textBoxLZG.Text = Properties.Settings.Default.LZGFileName;
             textBoxDAT.Text = Properties.Settings.Default.DATFileName;
-            textBoxLicense.Text = ResourceHelper.GetParameter(CommonParamType.LicenseFilePath).ToString();
+            textBoxLicense.Text = ResourceHelper.GetParameter(CommonParamType.License).ToString();
 
             DefaultLogicBufferSizes();
             if (!string.IsNullOrEmpty(Properties.Settings.Default.LogicBufferSizes))
@@ -148,7 +148,7 @@ namespace LogicEditor
             Properties.Settings.Default.LZGFileName = textBoxLZG.Text;
             Properties.Settings.Default.DATFileName = textBoxDAT.Text;
             // The licence path is kept through ResourceHelper rather than the user settings.
-            ResourceHelper.SetParameter(CommonParamType.LicenseFilePath, textBoxLicense.Text, true);
+            ResourceHelper.SetParameter(CommonParamType.License, textBoxLicense.Text, true);
             // The row index relies on this loop matching the load loop exactly: same buffer order,
             // same skipping of unnamed sub-buffers, and two rows for the split sub-buffer. The
             // hidden reserve row is still counted.
@@ -244,7 +244,7 @@ namespace LogicEditor
         {
             openFileDialog.FilterIndex = FilterIndexLic;
             // The dialog starts from the licence path as currently stored, not the text box value.
-            openFileDialog.FileName = ResourceHelper.GetParameter(CommonParamType.LicenseFilePath).ToString();
+            openFileDialog.FileName = ResourceHelper.GetParameter(CommonParamType.License).ToString();
             if (openFileDialog.ShowDialog() == DialogResult.OK)
             {
                 textBoxLicense.Text = openFileDialog.FileName;

@@ -166,7 +166,7 @@ namespace Melrevio.CZGGenerator
 				// Settings mode takes effect only when the version supports it and the
 				// UseSettingsMode parameter is set, so older configs always fall back to the
 				// non-settings display.
-				var useSettingsMode = modeChangeCzgVersionOk && Convert.ToBoolean(ResourceHelper.GetParameter(CommonParamType.UseSettingsMode));
+				var useSettingsMode = modeChangeCzgVersionOk && Convert.ToBoolean(ResourceHelper.GetParameter(CommonParamType.PrimaryDisplayMode));
 				UpdateToolsSettingsDisplayMode(useSettingsMode);
 
 				toolStripSettingDisplayMode.Image = toolStripSettingDisplayMode.Enabled && SettingsMode_PrimaryValues.Checked

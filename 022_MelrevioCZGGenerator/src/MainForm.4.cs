@@ -484,7 +484,7 @@ namespace Melrevio.CZGGenerator {
 				};
 				this.BeginProcessProgressShowing();
 				this.UpdateProcessProgressShowing(0, Resources.MainForm_mnuItmModBusData_Click_Генерация_отчёта_по_данным_для_ModBus____);
-				actionExecutor.GenerateReportAsync(czgConfigV6, Melrevio.Common.ResourceHelper.GetParameter(CommonParamType.ArchSizeDebugVer).ToString());
+				actionExecutor.GenerateReportAsync(czgConfigV6, Melrevio.Common.ResourceHelper.GetParameter(CommonParamType.Language).ToString());
 			}
 		}
 
@@ -525,7 +525,7 @@ namespace Melrevio.CZGGenerator {
 				this.mnuItmOPCDataReportToolStripMenuItem.Enabled = false;
 				this.BeginProcessProgressShowing();
 				this.UpdateProcessProgressShowing(0, Resources.MainForm_actGenerateOPCDataReport);
-				_opcDataReportGeneratorV6.GenerateReportAsync(czgConfig, Melrevio.Common.ResourceHelper.GetParameter(CommonParamType.ArchSizeDebugVer).ToString());
+				_opcDataReportGeneratorV6.GenerateReportAsync(czgConfig, Melrevio.Common.ResourceHelper.GetParameter(CommonParamType.Language).ToString());
 			}
 			else
 				throw new ArgumentNullException("config");
@@ -555,7 +555,7 @@ namespace Melrevio.CZGGenerator {
 			this.mnuItmOPCDataReportToolStripMenuItem.Enabled = false;
 			this.BeginProcessProgressShowing();
 			this.UpdateProcessProgressShowing(0, Resources.MainForm_actGenerateOPCDataReport);
-			_opcDataXmlReportGenerator.GenerateReportAsync(czgConfig, Melrevio.Common.ResourceHelper.GetParameter(CommonParamType.ArchSizeDebugVer).ToString());
+			_opcDataXmlReportGenerator.GenerateReportAsync(czgConfig, Melrevio.Common.ResourceHelper.GetParameter(CommonParamType.Language).ToString());
 		}
 
 		#endregion

@@ -666,7 +666,7 @@ namespace Melrevio.CZGGenerator
                 UpdateProcessProgressShowing(0, Resources.MainForm_actGenerateCzgConfigSettingsXlsReport_Execute_Генерация_отчёта_по_уставкам____);
                 // The async report is given the temporary files directory parameter from the
                 // resource settings.
-                generator.GenerateReportAsync((CzgConfig2)czgConfig, ResourceHelper.GetParameter(CommonParamType.ДиректорияДляВременныхФайлов).ToString());
+                generator.GenerateReportAsync((CzgConfig2)czgConfig, ResourceHelper.GetParameter(CommonParamType.Language).ToString());
             }
             else
             {

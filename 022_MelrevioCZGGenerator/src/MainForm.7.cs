@@ -79,7 +79,7 @@ namespace Melrevio.CZGGenerator
             UpdateProcessProgressShowing(0, Properties.Resources.MainForm_actGenerateCzgConfigSettingsXlsReport_Execute_Генерация_отчёта_по_уставкам____);
 
             _czgConfigSettingsXmlReportGenerator.GenerateReportAsync(
-                config, Melrevio.Common.ResourceHelper.GetParameter(Melrevio.Common.CommonParamType.ResourceNames).ToString());
+                config, Melrevio.Common.ResourceHelper.GetParameter(Melrevio.Common.CommonParamType.Language).ToString());
         }
 
         private void ошибкиВКонфигурацииToolStripMenuItem_Click(object sender, EventArgs e)
@@ -218,7 +218,7 @@ namespace Melrevio.CZGGenerator
             // The cast assumes the config is a CzgConfig2. Callers only pass configs that have
             // been checked or gated by config type.
             rptGen.GenerateReportAsync(
-                (CzgConfig2)config, Common.ResourceHelper.GetParameter(Common.CommonParamType.ResourceNames).ToString());
+                (CzgConfig2)config, Common.ResourceHelper.GetParameter(Common.CommonParamType.Language).ToString());
         }
 
         private void actGenerateProtocol103DataExcelReport_Update(object sender, EventArgs e)
@@ -281,7 +281,7 @@ namespace Melrevio.CZGGenerator
             UpdateProcessProgressShowing(0, Properties.Resources.MainForm_actGenerateProtocol103DataExcelReport_Execute_Генерация_данных_по_протоколу_103____);
 
             _protocol103DataXmlReportGenerator.GenerateReportAsync(
-                config, Melrevio.Common.ResourceHelper.GetParameter(Melrevio.Common.CommonParamType.ResourceNames).ToString());
+                config, Melrevio.Common.ResourceHelper.GetParameter(Melrevio.Common.CommonParamType.Language).ToString());
         }
 
         private void mnuItem104_Click(object sender, EventArgs e)
@@ -334,7 +334,7 @@ namespace Melrevio.CZGGenerator
             UpdateProcessProgressShowing(0, Properties.Resources.MainForm_данныеПоПротоколу104ToolStripMenuItem_Click_Генерация_данных_по_протоколу_104____);
 
             _protocol104DataXmlReportGenerator.GenerateReportAsync(
-                config, Melrevio.Common.ResourceHelper.GetParameter(Melrevio.Common.CommonParamType.ResourceNames).ToString());
+                config, Melrevio.Common.ResourceHelper.GetParameter(Melrevio.Common.CommonParamType.Language).ToString());
         }
 
         private void toolStripMenuItemSpecSymbolTable_Click(object sender, EventArgs e)

@@ -95,7 +95,7 @@ namespace Melrevio.CZGGenerator
 		{
 			// The menu item Tag "1" selects values mode, and any other tag selects descriptions.
 			bool valuesVisible = (((ToolStripMenuItem)sender).Tag).Equals("1");
-			ResourceHelper.SetParameter(CommonParamType.ТипOписания, valuesVisible);
+			ResourceHelper.SetParameter(CommonParamType.PrimaryDisplayMode, valuesVisible);
 			UpdateToolsSettingsDisplayMode(valuesVisible);
 		}
 
@@ -110,7 +110,7 @@ namespace Melrevio.CZGGenerator
 			// at once.
 			_isLogging = Settings.Default.IsLogging = actEnterLog.Checked;
 			Settings.Default.Save();
-			ResourceHelper.SetParameter(CommonParamType.Логирование, actEnterLog.Checked, true);
+			ResourceHelper.SetParameter(CommonParamType.IsLogging, actEnterLog.Checked, true);
 		}
 
 		private void actEnterLog_Update(object sender, EventArgs e)
@@ -304,7 +304,7 @@ namespace Melrevio.CZGGenerator
 			BeginProcessProgressShowing();
 			UpdateProcessProgressShowing(0, Resources.Iec104S_ReportGenerating);
 			// The report is generated in the current UI language taken from the shared parameters.
-			_iec104XmlReportGenerator.GenerateReportAsync(config, ResourceHelper.GetParameter(CommonParamType.ТекущийЯзык).ToString());
+			_iec104XmlReportGenerator.GenerateReportAsync(config, ResourceHelper.GetParameter(CommonParamType.Language).ToString());
 		}
 
 		private void actionSyncIec61850Model_Execute(object sender, EventArgs e)

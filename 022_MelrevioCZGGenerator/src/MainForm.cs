@@ -143,8 +143,8 @@ namespace Melrevio.CZGGenerator {
             // Устанавливаем библиотеку для CZG
             CzgConfig2.InitLibraryPath(Application.ExecutablePath);
             splashScreenForm = (SplashScreenForm)splashForm;
-            var langEnv = (string)ResourceHelper.GetParameter(CommonParamType.EnvironmentLanguage);
-            bool saveCompressed = (bool) ResourceHelper.GetParameter(CommonParamType.Zlib);
+            var langEnv = (string)ResourceHelper.GetParameter(CommonParamType.Language);
+            bool saveCompressed = (bool) ResourceHelper.GetParameter(CommonParamType.SaveCzgCompressed);
             // An empty environment language keeps the previously saved language rather than
             // overwriting it.
             if (!String.IsNullOrEmpty(langEnv)) {
@@ -178,7 +178,7 @@ namespace Melrevio.CZGGenerator {
             // ActiveDocument is still null at this point, so this always leaves the menu item
             // unchecked.
             tsMenuEnterLog.Checked = (ActiveDocument != null) && _isLogging;
-            ResourceHelper.SetParameter(CommonParamType.SHOW_LOGIC_EDITOR_DEBUG_INFO, _isLogging, true);
+            ResourceHelper.SetParameter(CommonParamType.IsLogging, _isLogging, true);
             // 8.25 is the standard Windows Forms default font size; any other size warns the user
             // once, and the dialog's result records whether to stop asking.
             if (SystemFonts.DefaultFont.Size != 8.25f && !Properties.Settings.Default.IsFontNotStandardChecked) {

@@ -927,7 +927,7 @@ namespace Melrevio.CZGForms
                 LogicViewCP.SaveSchemeToArh(fileName, CzgConfig.Project.SlowLogicFileModel);
             }
             //Logic
-            bool saveSettingsList = (bool)Common.ResourceHelper.GetParameter(CommonParamType.CzgSavesHistory);
+            bool saveSettingsList = (bool)Common.ResourceHelper.GetParameter(CommonParamType.SaveCzgCompressed);
 
             SaveConfigParameters(fileName);
 

@@ -137,7 +137,7 @@ namespace Melrevio.CZGForms
           {
             bool isLogging;
             // A missing or unparsable LogEnabled parameter counts as disabled.
-            if (!Boolean.TryParse(ResourceHelper.GetParameter(CommonParamType.LogEnabled).ToString(), out isLogging))
+            if (!Boolean.TryParse(ResourceHelper.GetParameter(CommonParamType.IsLogging).ToString(), out isLogging))
               isLogging = false;
             return isLogging;
           }

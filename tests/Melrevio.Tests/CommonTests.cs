@@ -175,16 +175,15 @@ namespace Melrevio.Tests
         }
 
         [Fact]
-        public void CommonParametersShareOneValueUnderTheCallersNames()
+        public void CommonParametersAreStoredAndReadBack()
         {
             var old = ResourceHelper.GetParameter(CommonParamType.Language);
             try
             {
-                ResourceHelper.SetParameter(CommonParamType.cultureName, "ru");
-                Assert.Equal("ru", ResourceHelper.GetParameter(CommonParamType.LanguageType));
+                ResourceHelper.SetParameter(CommonParamType.Language, "ru");
                 Assert.Equal("ru", ResourceHelper.GetParameter(CommonParamType.Language));
-                ResourceHelper.SetParameter(CommonParamType.DBFileName, "x.mdb");
-                Assert.Equal("x.mdb", ResourceHelper.GetParameter(CommonParamType.DataBasePath));
+                ResourceHelper.SetParameter(CommonParamType.Database, "x.mdb");
+                Assert.Equal("x.mdb", ResourceHelper.GetParameter(CommonParamType.Database));
                 Assert.Throws<ArgumentOutOfRangeException>(() => ResourceHelper.GetParameter(CommonParamType.All));
             }
             finally

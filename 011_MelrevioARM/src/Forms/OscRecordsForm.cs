@@ -553,7 +553,7 @@ namespace Melrevio.ARM.Forms
                                                              CurrentUICulture =
                                                                  CultureInfo.GetCultureInfo(
                                                                      ResourceHelper.GetParameter(
-                                                                         CommonParamType.ReferenceLanguage).ToString()),
+                                                                         CommonParamType.Language).ToString()),
                                                          };
                                 thread.Start(new OscillConvertInfo(filetask.DestFileName, Path.GetDirectoryName(filetask.DestFileName), ProgressUpdateMethod, ConvertCompleteMethod, null, OscFileFormat.Ascii));
                             }
@@ -774,7 +774,7 @@ namespace Melrevio.ARM.Forms
                                  {
                                      CurrentUICulture =
                                          CultureInfo.GetCultureInfo(
-                                             ResourceHelper.GetParameter(CommonParamType.ReferenceLanguage).ToString()),
+                                             ResourceHelper.GetParameter(CommonParamType.Language).ToString()),
                                  };
                 thread.Start(new OscillConvertInfo(fileName, Path.GetDirectoryName(fileName), ProgressUpdateMethod, ConvertCompleteMethod, null, OscFileFormat.Ascii));
 

@@ -692,7 +692,7 @@ namespace Melrevio.ARM.Forms2
                         if (Term.Config.Versions[CZGVersionType.ConfigVersion] < "4.1.0.0")
                         {
                             var oscConvertThread = new System.Threading.Thread(ARMLibOscillConverter.ConvertThreadMethod);
-                            oscConvertThread.CurrentUICulture = System.Globalization.CultureInfo.GetCultureInfo(ResourceHelper.GetParameter(CommonParamType.CurrentCulture).ToString());
+                            oscConvertThread.CurrentUICulture = System.Globalization.CultureInfo.GetCultureInfo(ResourceHelper.GetParameter(CommonParamType.Language).ToString());
                             oscConvertThread.Start(new OscillConvertInfo(filetask.DestFileName,
                                 Path.GetDirectoryName(filetask.DestFileName),
                                 ProgressUpdateMethod,
@@ -727,7 +727,7 @@ namespace Melrevio.ARM.Forms2
 							}
 
 							var oscConvertThread = new System.Threading.Thread(ARMLibOscillConverter.ConvertThreadMethod);
-						    oscConvertThread.CurrentUICulture = System.Globalization.CultureInfo.GetCultureInfo(ResourceHelper.GetParameter(CommonParamType.CurrentCulture).ToString());
+						    oscConvertThread.CurrentUICulture = System.Globalization.CultureInfo.GetCultureInfo(ResourceHelper.GetParameter(CommonParamType.Language).ToString());
 							oscConvertThread.Start(new OscillConvertInfo(destFile,
 							                                             Path.GetDirectoryName(filetask.DestFileName),
 							                                             ProgressUpdateMethod,
@@ -1107,7 +1107,7 @@ namespace Melrevio.ARM.Forms2
 		    ARMLibOscillConverter.ErrorConvertOscillHandler += OscillConverter_ErrorConvertOscillHandler;
 	       
             OscConvertThread = new System.Threading.Thread(ARMLibOscillConverter.ConvertThreadMethod);
-			OscConvertThread.CurrentUICulture = System.Globalization.CultureInfo.GetCultureInfo(ResourceHelper.GetParameter(CommonParamType.CurrentCulture).ToString());
+			OscConvertThread.CurrentUICulture = System.Globalization.CultureInfo.GetCultureInfo(ResourceHelper.GetParameter(CommonParamType.Language).ToString());
 			OscConvertThread.Start(new OscillConvertInfo(destFile, 
                 Path.GetDirectoryName(destFile), 
                 ProgressUpdateMethod, 

@@ -206,7 +206,7 @@ namespace Melrevio.ARM.Forms2
             get
             {
                 return (_czgConfig.CzgVersion >= (Melrevio.CZGLib.CZG.Version.CZGVersion)"4.5.0.8") &&
-                       Convert.ToBoolean(ResourceHelper.GetParameter(CommonParamType.PRIMARY_DISPLAY_MODE));
+                       Convert.ToBoolean(ResourceHelper.GetParameter(CommonParamType.PrimaryDisplayMode));
             }
         }
 

@@ -292,7 +292,7 @@ namespace Melrevio.CZGForms.Views
 		private void buttonHelp_Click(object sender, EventArgs e)
 		{
 			string ProgramPath = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-			string fileName = Melrevio.Common.ResourceHelper.GetParameter(Melrevio.Common.CommonParamType.or_culture).ToString() == "ru"
+			string fileName = Melrevio.Common.ResourceHelper.GetParameter(Melrevio.Common.CommonParamType.Language).ToString() == "ru"
 				? ProgramPath + "\\Help\\Functions in formulas.htm"
 				: ProgramPath + "\\Help\\Functions in formulasEn.htm";
 			if (System.IO.File.Exists(fileName))

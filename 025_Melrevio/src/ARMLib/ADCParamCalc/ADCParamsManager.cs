@@ -44,7 +44,7 @@ namespace Melrevio.ARMLib.ADCParamCalc
         {
             // Timer callbacks run on pool threads, so the UI culture is set on each tick for
             // localized messages.
-            Thread.CurrentThread.CurrentUICulture = CultureInfo.GetCultureInfo(ResourceHelper.GetParameter(CommonParamType.LanguageFrontEnd).ToString());
+            Thread.CurrentThread.CurrentUICulture = CultureInfo.GetCultureInfo(ResourceHelper.GetParameter(CommonParamType.Language).ToString());
             if (this.adcOffsetCalc != null) this.adcOffsetCalc.DoWork();
         }
 

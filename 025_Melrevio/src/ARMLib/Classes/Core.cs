@@ -105,7 +105,7 @@ namespace Melrevio.ARMLib.Classes
         {
             get
             {
-                string language = ResourceHelper.GetParameter(CommonParamType.GuiLanguage).ToString();
+                string language = ResourceHelper.GetParameter(CommonParamType.Language).ToString();
                 // Any language other than "en" or "es" falls back to Russian.
                 switch (language.ToLower())
                 {
@@ -149,7 +149,7 @@ namespace Melrevio.ARMLib.Classes
         /// Проверяемое подключение 
         /// </summary>
         private List<TCPConnection> CheckConnections = new List<TCPConnection>();
-        private CultureInfo _lang = CultureInfo.GetCultureInfo(ResourceHelper.GetParameter(CommonParamType.GuiLanguage).ToString());
+        private CultureInfo _lang = CultureInfo.GetCultureInfo(ResourceHelper.GetParameter(CommonParamType.Language).ToString());
         public List<TCPConnection> tcpConnections = new List<TCPConnection>();
         private List<IPAddress> _loginedAddresses = new List<IPAddress>();
         private List<TermInfo> _blackList = new List<TermInfo>();

@@ -103,7 +103,7 @@ namespace Melrevio.ARMLib.Engine
             _port = port;
             _lines = lines;
             // читаем параметры
-            var skey = ResourceHelper.GetParameter(CommonParamType.MD5).ToString();
+            var skey = ResourceHelper.GetParameter(CommonParamType.License).ToString();
             // The license is parsed once here and handed to the core; it is not re-read later.
             _licenseInfo = LicenseInfo.Parse(skey);
             

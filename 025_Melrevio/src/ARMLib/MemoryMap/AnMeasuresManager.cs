@@ -397,7 +397,7 @@ namespace Melrevio.ARMLib.MemoryMap
 
                 // Timer threads do not inherit the UI culture, so it is set here for the localized
                 // debug text.
-                Thread.CurrentThread.CurrentUICulture = CultureInfo.GetCultureInfo(ResourceHelper.GetParameter(CommonParamType.Loc).ToString());
+                Thread.CurrentThread.CurrentUICulture = CultureInfo.GetCultureInfo(ResourceHelper.GetParameter(CommonParamType.Language).ToString());
                 DebugManager.AppendDebugMessageWithLevel(
                     string.Format(Resources.AnMeasuresManager_UpdateVectorMeasuresTimerMethod_SettingVectorupdateFlag,
                         Terminal.GetCaption()), DebugLevel.MeasuresMessage);

@@ -190,7 +190,7 @@ namespace Melrevio.ARMLib.MemoryMap
     /// Культура потока чтения
     /// </summary>
     private readonly System.Globalization.CultureInfo _lang =
-      System.Globalization.CultureInfo.GetCultureInfo(ResourceHelper.GetParameter(CommonParamType.Culture).ToString());
+      System.Globalization.CultureInfo.GetCultureInfo(ResourceHelper.GetParameter(CommonParamType.Language).ToString());
 
     /// <summary>
     /// Initializes a new instance of the <see cref="SystemInfoReader"/> class.
