@@ -37,13 +37,7 @@ namespace Melrevio.Common
         Close,
         Inactive,
         Enabled,
-        Disabled,
-        // Names the forms send from their Enter handlers (the same as Active) and from their
-        // Leave handlers (the same as Inactive)
-        Activated = Active, Activate = Active, Enter = Active, Entered = Active, ShowSelf = Active, ShowForm = Active,
-        SetVisible = Active, Attached = Active, CurrentForEditing = Active, SetToolStripOwner = Active,
-        Deactivated = Inactive, Passivate = Inactive, Leave = Inactive, Left = Inactive, HideSelf = Inactive, ShowItems = Inactive,
-        SetInvisible = Inactive, Detached = Inactive, NotCurrentForEditing = Inactive, ResetToolStripOwner = Inactive
+        Disabled
     }
     public enum TestGroupEnum
     {

@@ -1433,12 +1433,12 @@ namespace Melrevio.ARM
         {
             // Leaving the form asks the application to hide this form's toolbar items. Entering
             // asks it to show them again.
-            OnFormToolStateChange(new FormToolStateChangeEventArgs(FormID, FormToolState.HideSelf));
+            OnFormToolStateChange(new FormToolStateChangeEventArgs(FormID, FormToolState.Inactive));
         }
 
         private void AnalogueMeasuresForm_Enter(object sender, EventArgs e)
         {
-            OnFormToolStateChange(new FormToolStateChangeEventArgs(FormID, FormToolState.ShowSelf));
+            OnFormToolStateChange(new FormToolStateChangeEventArgs(FormID, FormToolState.Active));
         }
 
         #endregion

@@ -394,7 +394,7 @@ namespace Melrevio.ARM
 
             //Если текущая форма имеет панель инструментов - скрываем её
             if (CurrentForm is IToolStripMenuSupport &&
-                e.ToolState == FormToolState.Activated)
+                e.ToolState == FormToolState.Active)
                 ((IToolStripMenuSupport)CurrentForm).FormToolStrip.Visible = false;
 
             //Setting/hiding form toolstrip menu
@@ -403,7 +403,7 @@ namespace Melrevio.ARM
                 {
                     case FormToolState.Enabled:
                         break;
-                    case FormToolState.Activated:
+                    case FormToolState.Active:
                         ((IToolStripMenuSupport)form).FormToolStrip.Visible = true;
                         break;
                     case FormToolState.Disabled:
@@ -413,7 +413,7 @@ namespace Melrevio.ARM
 
             // The current form changes only on activation, after the previous form's toolstrip was
             // hidden.
-            if (e.ToolState == FormToolState.Activated)
+            if (e.ToolState == FormToolState.Active)
                 CurrentForm = form;
         }
 

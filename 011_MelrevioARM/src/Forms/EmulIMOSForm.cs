@@ -637,7 +637,7 @@ namespace Melrevio.ARM.Forms
         /// </summary>
         private void EmulIMOSForm_Leave(object sender, EventArgs e)
         {
-            OnFormToolStateChange(new FormToolStateChangeEventArgs(FormID, FormToolState.Passivate));
+            OnFormToolStateChange(new FormToolStateChangeEventArgs(FormID, FormToolState.Inactive));
         }
 
         /// <summary>
@@ -645,7 +645,7 @@ namespace Melrevio.ARM.Forms
         /// </summary>
         private void EmulIMOSForm_Enter(object sender, EventArgs e)
         {
-            OnFormToolStateChange(new FormToolStateChangeEventArgs(FormID, FormToolState.Activate));
+            OnFormToolStateChange(new FormToolStateChangeEventArgs(FormID, FormToolState.Active));
         }
 
         private void toolStripButtonEmulFlag_Click(object sender, EventArgs e)

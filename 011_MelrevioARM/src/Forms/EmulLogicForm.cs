@@ -378,12 +378,12 @@ namespace Melrevio.ARM.Forms
 
         private void EmulLogicForm_Enter(object sender, EventArgs e)
         {
-            OnFormToolStateChange(new FormToolStateChangeEventArgs(FormID, FormToolState.Entered));
+            OnFormToolStateChange(new FormToolStateChangeEventArgs(FormID, FormToolState.Active));
         }
 
         private void EmulLogicForm_Leave(object sender, EventArgs e)
         {
-            OnFormToolStateChange(new FormToolStateChangeEventArgs(FormID, FormToolState.Left));
+            OnFormToolStateChange(new FormToolStateChangeEventArgs(FormID, FormToolState.Inactive));
         }
 
         private void toolStripButtonEmulFlag_Click(object sender, EventArgs e)

@@ -888,12 +888,12 @@ namespace Melrevio.ARM.Forms
 
         private void OscRecordsForm_Enter(object sender, EventArgs e)
         {
-            OnFormToolStateChange(new FormToolStateChangeEventArgs(FormID, FormToolState.SetToolStripOwner));
+            OnFormToolStateChange(new FormToolStateChangeEventArgs(FormID, FormToolState.Active));
         }
 
         private void OscRecordsForm_Leave(object sender, EventArgs e)
         {
-            OnFormToolStateChange(new FormToolStateChangeEventArgs(FormID, FormToolState.ResetToolStripOwner));
+            OnFormToolStateChange(new FormToolStateChangeEventArgs(FormID, FormToolState.Inactive));
         }
 
         private void OscRecordsForm_FormClosing(object sender, FormClosingEventArgs e)

@@ -379,17 +379,17 @@ namespace Melrevio.ARM.Forms
 
         private void VectorsForm_Leave(object sender, EventArgs e)
         {
-            OnFormToolStateChange(new FormToolStateChangeEventArgs(FormID, FormToolState.Deactivated));
+            OnFormToolStateChange(new FormToolStateChangeEventArgs(FormID, FormToolState.Inactive));
         }
 
         private void VectorsForm_Enter(object sender, EventArgs e)
         {
-            OnFormToolStateChange(new FormToolStateChangeEventArgs(FormID, FormToolState.Activated));
+            OnFormToolStateChange(new FormToolStateChangeEventArgs(FormID, FormToolState.Active));
         }
 
         private void VectorsForm_Shown(object sender, EventArgs e)
         {
-            OnFormToolStateChange(new FormToolStateChangeEventArgs(FormID, FormToolState.Activated));
+            OnFormToolStateChange(new FormToolStateChangeEventArgs(FormID, FormToolState.Active));
         }
         #endregion
 

@@ -706,12 +706,12 @@ namespace Melrevio.ARM.Forms2
 		private void AnalogueMeasuresForm_Leave(object sender, EventArgs e)
 		{
 			OnFormToolStateChange(new FormToolStateChangeEventArgs(FormID,
-				FormToolState.NotCurrentForEditing));
+				FormToolState.Inactive));
 		}
 
 		private void AnalogueMeasuresForm_Enter(object sender, EventArgs e)
 		{
-			OnFormToolStateChange(new FormToolStateChangeEventArgs(FormID, FormToolState.CurrentForEditing));
+			OnFormToolStateChange(new FormToolStateChangeEventArgs(FormID, FormToolState.Active));
 		}
 
 		public void HandleMeasures(List<AnalogueData> analoguedata)

@@ -139,12 +139,12 @@ namespace Melrevio.ARM.Forms2
 
 		private void EmulIMOSForm_Leave(object sender, EventArgs e)
 		{
-			OnFormToolStateChange(new FormToolStateChangeEventArgs(FormID, FormToolState.SetInvisible));
+			OnFormToolStateChange(new FormToolStateChangeEventArgs(FormID, FormToolState.Inactive));
 		}
 
 		private void EmulIMOSForm_Enter(object sender, EventArgs e)
 		{
-			OnFormToolStateChange(new FormToolStateChangeEventArgs(FormID, FormToolState.SetVisible));
+			OnFormToolStateChange(new FormToolStateChangeEventArgs(FormID, FormToolState.Active));
 		}
 
 		private void toolStripButtonEmulFlag_Click(object sender, EventArgs e)

@@ -290,7 +290,7 @@ namespace Melrevio.ARM.Forms2
         /// </summary>
         private void EmulLogicForm_Enter(object sender, EventArgs e)
         {
-            OnFormToolStateChange(new FormToolStateChangeEventArgs(FormID, FormToolState.Attached));
+            OnFormToolStateChange(new FormToolStateChangeEventArgs(FormID, FormToolState.Active));
         }
 
         /// <summary>
@@ -298,7 +298,7 @@ namespace Melrevio.ARM.Forms2
         /// </summary>
         private void EmulLogicForm_Leave(object sender, EventArgs e)
         {
-            OnFormToolStateChange(new FormToolStateChangeEventArgs(FormID, FormToolState.Detached));
+            OnFormToolStateChange(new FormToolStateChangeEventArgs(FormID, FormToolState.Inactive));
         }
 
         private void toolStripButtonDiscardEmul_Click(object sender, EventArgs e)

@@ -1171,12 +1171,12 @@ namespace Melrevio.ARMForms.Switch
 
         private void SwitchRegForm_Leave(object sender, EventArgs e)
         {
-            this.OnFormToolStateChange(new FormToolStateChangeEventArgs(this.FormID, FormToolState.ShowItems));
+            this.OnFormToolStateChange(new FormToolStateChangeEventArgs(this.FormID, FormToolState.Inactive));
         }
 
         private void SwitchRegForm_Enter(object sender, EventArgs e)
         {
-            this.OnFormToolStateChange(new FormToolStateChangeEventArgs(this.FormID, FormToolState.ShowForm));
+            this.OnFormToolStateChange(new FormToolStateChangeEventArgs(this.FormID, FormToolState.Active));
         }
 
         #endregion Leave Enter
