@@ -934,7 +934,8 @@ namespace Melrevio.CZGLib.CZG
         {
             // This runs on every call, including repeated ones and the one from the finalizer,
             // because it comes before the disposed check.
-            Grammar.ClearCurrentGrammar();
+            // Grammar.ClearCurrentGrammar() is internal in the served Irony (1.5.3); its current
+            // grammar is replaced when the next grammar is made.
 
 
             if (_disposed) return;
