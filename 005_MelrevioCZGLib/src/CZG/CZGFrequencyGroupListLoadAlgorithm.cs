@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Melrevio.CZGLib.ETAL;
+using Melrevio.CZGLib.CZG.Chains;
 
 namespace Melrevio.CZGLib.CZG
 {

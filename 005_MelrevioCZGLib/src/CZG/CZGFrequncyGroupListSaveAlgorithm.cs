@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Melrevio.CZGLib.ETAL;
+using Melrevio.CZGLib.CZG.Chains;
 
 namespace Melrevio.CZGLib.CZG
 {

@@ -1,3 +1,4 @@
+using Melrevio.CZGLib.CZG.Switch;
 namespace Melrevio.CZGLib.CZG2
 {
     using System;

@@ -4,6 +4,7 @@ using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.CZG2.ElectronicKeys;
 using System.Linq;
 using Melrevio.Common.Properties;
+using Melrevio.CZGLib.CZG2.Matrix;
 
 namespace Melrevio.CZGLib.CZG2
 {

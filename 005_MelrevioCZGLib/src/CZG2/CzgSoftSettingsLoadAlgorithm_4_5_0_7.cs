@@ -2,6 +2,7 @@ using System.Linq;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.LZG2.Blocks;
+using Melrevio.CZGLib.LZG2;
 
 namespace Melrevio.CZGLib.CZG2
 {

@@ -13,6 +13,7 @@ using Melrevio.CZGLib.IEC61850Model;
 using NLog;
 
 using Melrevio.CZGLib.Properties;
+using Melrevio.CZGLib.CZG2.Iec61850.Goose.Configuration;
 
 namespace Melrevio.CZGLib.Export
 {

@@ -1,6 +1,7 @@
 using System;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.LZG;
+using Melrevio.CZGLib.CZG.Logic;
 
 namespace Melrevio.CZGLib.CZG.Program
 {

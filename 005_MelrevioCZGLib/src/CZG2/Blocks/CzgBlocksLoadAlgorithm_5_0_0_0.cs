@@ -6,6 +6,7 @@ using Melrevio.CZGLib.CZGFileIO;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.CZGLib.LZG2.Blocks;
+using Melrevio.CZGLib.CZG2.Iec61850.Goose.Configuration.Input;
 
 namespace Melrevio.CZGLib.CZG2.Blocks
 {

@@ -10,6 +10,7 @@ using Melrevio.CZGLib.CZG.Registrator;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.Properties;
 using System.Collections.Generic;
+using Melrevio.CZGLib.CZG2.Iec61850.Goose.Configuration.Input;
 
 namespace Melrevio.CZGLib.CZG2.Blocks
 {

@@ -1,3 +1,4 @@
+using IEC61850TreeModel.Classes;
 namespace Melrevio.CZGLib.CZG2.Iec61850
 {
     using System;

@@ -7,6 +7,8 @@ namespace Melrevio.CZGLib.CZG2.Measurings
 {
     using Irony;
     using Irony.Parsing;
+    using Irony.Interpreter;
+    using Irony.Interpreter.Ast;
     using System.Collections.Generic;
 
     /// <summary>

@@ -9,6 +9,7 @@ using Melrevio.CZGLib.CZGFileIO;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.LZG2.Protects;
 using Melrevio.CZGLib.Properties;
+using Melrevio.CZGLib.LZG.Units;
 
 namespace Melrevio.CZGLib.CZG2.Protects
 {

@@ -9,6 +9,7 @@ using Melrevio.CZGLib.CzgVerification;
 using Melrevio.CZGLib.LZG2.Blocks;
 using Melrevio.CZGLib.Properties;
 using Syrotec.AltFXtension;
+using Melrevio.CZGLib.CZG2.Blocks;
 
 namespace Melrevio.CZGLib.CZG2.VerificationRules
 {

@@ -1,4 +1,5 @@
 using System;
+using Melrevio.CZGLib.CZG2.MnemoScheme.Elements.Images;
 
 namespace Melrevio.CZGLib.CZG2.MnemoScheme.Elements
 {
