@@ -423,7 +423,7 @@ namespace Melrevio.CZGLib.DZG
                     Melrevio.CZGLib.CZG.Protects.CZGReactingBody czgReactingBody = (Melrevio.CZGLib.CZG.Protects.CZGReactingBody)czgProtect;
                     czgReactingBody.USrabUstavka.Value = recordReader.ReadDouble();
                     czgReactingBody.KReturnUstavka.Value = recordReader.ReadDouble();
-                    czgReactingBody.USrabUstavka.UnitType = ((recordReader.ReadInt32() & 0x00000001) == 0) ? Melrevio.CZGLib.LZG.Protects.ProtectUstavkaUnitType.InOmUnits : Melrevio.CZGLib.LZG.Protects.ProtectUstavkaUnitType.InPercents;
+                    czgReactingBody.USrabUstavka.UnitType = ((recordReader.ReadInt32() & 0x00000001) == 0) ? Melrevio.CZGLib.LZG.Protects.ProtectUstavkaUnitType.Absolute : Melrevio.CZGLib.LZG.Protects.ProtectUstavkaUnitType.Nominal;
                 }
             }
         }
@@ -457,7 +457,7 @@ namespace Melrevio.CZGLib.DZG
                     foreach (Melrevio.CZGLib.CZG.Protects.CZGProtectUstavka czgUstavka in czgProtect.UstavkaList)
                     {
                         czgUstavka.Value = recordReader.ReadDouble();
-                        czgUstavka.UnitType = ((recordReader.ReadInt32() & 0x00000001) == 0) ? Melrevio.CZGLib.LZG.Protects.ProtectUstavkaUnitType.InOmUnits : Melrevio.CZGLib.LZG.Protects.ProtectUstavkaUnitType.InPercents;
+                        czgUstavka.UnitType = ((recordReader.ReadInt32() & 0x00000001) == 0) ? Melrevio.CZGLib.LZG.Protects.ProtectUstavkaUnitType.Absolute : Melrevio.CZGLib.LZG.Protects.ProtectUstavkaUnitType.Nominal;
                     }
                 }
             }
@@ -517,7 +517,7 @@ namespace Melrevio.CZGLib.DZG
                     for (int i = 0; i < usCount; i++)
                     {
                         czgProtect.UstavkaList[i].Value = recordReader.ReadDouble();
-                        czgProtect.UstavkaList[i].UnitType = ((recordReader.ReadInt32() & 0x00000001) == 0) ? Melrevio.CZGLib.LZG.Protects.ProtectUstavkaUnitType.InOmUnits : Melrevio.CZGLib.LZG.Protects.ProtectUstavkaUnitType.InPercents;
+                        czgProtect.UstavkaList[i].UnitType = ((recordReader.ReadInt32() & 0x00000001) == 0) ? Melrevio.CZGLib.LZG.Protects.ProtectUstavkaUnitType.Absolute : Melrevio.CZGLib.LZG.Protects.ProtectUstavkaUnitType.Nominal;
                     }
                 }
             }

@@ -2360,7 +2360,7 @@ namespace Melrevio.CZGLib.CZG2.Blocks
             UpdateOutputBlockList();
             UpdateOutputCircuitList();
             UpdateReceptCircuitList();
-            (this as ICzgEntity).RaiseTrigger(BlockAddressInTheBusChangedTrigger, new CzgElementEventArgs<CzgBlock2>(block));
+            RaiseTrigger(BlockAddressInTheBusChangedTrigger, new CzgElementEventArgs<CzgBlock2>(block));
             BlockAddressInTheBusChanged?.Invoke(this, new CzgElementEventArgs<CzgBlock2>(block));
         }
         /// <summary>
@@ -2406,7 +2406,7 @@ namespace Melrevio.CZGLib.CZG2.Blocks
             {
                 SortBlocks();
             }
-            (this as ICzgEntity).RaiseTrigger(BlockCassetteChangedTrigger, new CzgElementEventArgs<CzgBlock2>(block));
+            RaiseTrigger(BlockCassetteChangedTrigger, new CzgElementEventArgs<CzgBlock2>(block));
             BlockCassetteChanged?.Invoke(this, new CzgElementEventArgs<CzgBlock2>(block));
         }
 
@@ -2422,7 +2422,7 @@ namespace Melrevio.CZGLib.CZG2.Blocks
         /// <param name="circuit">Цепь.</param>
         internal void OnBlockBitNameChanged(CzgDigitalBlockCircuit circuit)
         {
-            (this as ICzgEntity).RaiseTrigger(BlockBitNameChangedTrigger, new CzgObjectEventArgs<CzgDigitalBlockCircuit>(circuit));
+            RaiseTrigger(BlockBitNameChangedTrigger, new CzgObjectEventArgs<CzgDigitalBlockCircuit>(circuit));
             BlockBitNameChanged?.Invoke(this, new CzgObjectEventArgs<CzgDigitalBlockCircuit>(circuit));
         }
 
