@@ -5,6 +5,7 @@ using Melrevio.CZGLib.CZG2.ElectronicKeys;
 using Melrevio.CZGLib.CZG2.Matrix;
 using System.Linq;
 using Melrevio.Common.Properties;
+using Melrevio.CZGLib.CZG2.Matrix;
 
 namespace Melrevio.CZGLib.CZG2
 {
