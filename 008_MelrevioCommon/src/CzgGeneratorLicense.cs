@@ -36,6 +36,13 @@ namespace Melrevio.Common
     /// <summary>
     /// Boundle License with RPA Int device
     /// </summary>
-    FreeRPAInt = 7
+    FreeRPAInt = 7,
+    Fing = 8, // named by CzgImos2's rename rule; no licence grants it here
+    Host = 9, // named by CzgImos2's rename rule; no licence grants it here
+    CzgTester = 10, // named by CzgImos2's rename rule; no licence grants it here
+    Monitoring = 11, // named by CzgImos2's rename rule; no licence grants it here
+    MonitoringSMSV = 12, // named by CzgImos2's rename rule; no licence grants it here
+    Tsvp = 13, // named by CzgImos2's rename rule; no licence grants it here
+    DesignerLogic = 14 // named by CzgImos2's rename rule; no licence grants it here
   }
 }
