@@ -963,7 +963,9 @@ namespace IEC61850
             Discrete,
             Analog,
             // kinds of an MMS client variable (FCDA), used by Melrevio.CZGLib
-            Int, Float, BitString
+            Int, Float, BitString,
+            // signal directions compared against by CzgMatrixLoadAlgorithm_4_5_1_1 (Melrevio.CZGLib)
+            Inout, Input
         }
        
         /// <summary>
@@ -1000,7 +1002,9 @@ namespace IEC61850
             SlowLogicAnalog,
             FastLogic,
             // members used by the IEC 61850 tree model (IEC61850TreeModel)
-            CONTROL_SPCSO, CONTROL_DPCSO, STATUS_INTSTATE, PhysConn, Mmxu, Mmxn, Mv, KeyElem, Lib, SwitchOnOff, ControlBlk_DO_ctlModel, ControlBlk_DO_ctlNum, ControlBlk_DO_ctlVal, ControlBlk_DO_measuredVal, Data_Object_In_Instance_Name_Space, FunctCat_EE, FunctCat_EFunctCat_H_H_RLN, Input_Signal_BOOLEAN, Input_Signal_FLOAT, Logical_Device, Logical_Node, Output_Signal_BOOLEAN, Output_Signal_FLOAT, Output_Signal_INT32, Report_Control, Signal_BOOLEAN, Signal_FLOAT, Signal_INT32, Signal_Visible_String
+            CONTROL_SPCSO, CONTROL_DPCSO, STATUS_INTSTATE, PhysConn, Mmxu, Mmxn, Mv, KeyElem, Lib, SwitchOnOff, ControlBlk_DO_ctlModel, ControlBlk_DO_ctlNum, ControlBlk_DO_ctlVal, ControlBlk_DO_measuredVal, Data_Object_In_Instance_Name_Space, FunctCat_EE, FunctCat_EFunctCat_H_H_RLN, Input_Signal_BOOLEAN, Input_Signal_FLOAT, Logical_Device, Logical_Node, Output_Signal_BOOLEAN, Output_Signal_FLOAT, Output_Signal_INT32, Report_Control, Signal_BOOLEAN, Signal_FLOAT, Signal_INT32, Signal_Visible_String,
+            // kinds compared against or given to links by Melrevio.CZGLib (ConfigIec61850Synchronizer, IEDContainer); DBPOS and Enum stay last for CzgConfigLateCorrectorAlgorithm_4_5_1_1's Type >= DBPOS
+            Visibility, Status, Sps, Ind, SpsCfg, DpsCfg, Unknown, Signal, ImosMatrix, EckKeySt, Imos2, DBPOS, Enum
         }
         
         public enum FCEnum//Блок 7.4 функциональные ограничения (FC)
@@ -1155,7 +1159,9 @@ namespace IEC61850
             // members used by the IEC 61850 tree model (IEC61850TreeModel)
             Value, stVal, BOOLEAN, Coded_enum, Enumerated, FLOAT32, FLOAT64, Int16, Int16U, Int32, Int32U, Int64, Int8, Int8U, Octet16, Octet64, Octet8, Quality, TimeStamp, Unknown,
             // status attribute of a switch control position (Melrevio.CZGLib)
-            Status
+            Status,
+            // attribute kinds compared against or given to links by Melrevio.CZGLib (IEDContainer, ConfigIec61850Synchronizer)
+            Array, BStr13, dataset, StructComp, Struct, dchg, Qchg, dupd, Tuc, r_flag, BYNAME, INDEXED, WireCreate, Enum
         }
         #endregion
 

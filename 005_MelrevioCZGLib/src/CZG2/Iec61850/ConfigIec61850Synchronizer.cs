@@ -276,7 +276,7 @@ namespace Melrevio.CZGLib.CZG2.Iec61850 {
 						// Slot 0 reports the device's own position; slot i reports phase i-1. For
 						// example, slot 2 uses Phases[1].
 						var position = i == 0 ? (object)control : control.Phases[i - 1];
-						LinkAttributeValue(control.SwitchgearNodes[i], "Pos", "stVal", position, ObjectTypesEnum.Control, AttrType.Status);
+						LinkAttributeValue(control.SwitchgearNodes[i], "Pos", "stVal", position, ObjectTypesEnum.Switch, AttrType.Status);
 						CreateAttributeWithValue(control.SwitchgearNodes[i], "Pos", "dU", position);
 
 						var enableType = GetObjectTypesEnum(control.OnOffEnableSourceType);
@@ -299,7 +299,7 @@ namespace Melrevio.CZGLib.CZG2.Iec61850 {
 						}
 					} else {
 						CreateDoInLn(control.SwitchgearNodes[i], "DPCSO");
-						LinkAttributeValue(control.SwitchgearNodes[i], "DPCSO", "stVal", control, ObjectTypesEnum.Control, AttrType.Status);
+						LinkAttributeValue(control.SwitchgearNodes[i], "DPCSO", "stVal", control, ObjectTypesEnum.Switch, AttrType.Status);
 						CreateAttributeWithValue(control.SwitchgearNodes[i], "DPCSO", "dU", control);
 
 						// Настройка атрибута "CtlModel" объекта "DPCSO".
@@ -310,7 +310,7 @@ namespace Melrevio.CZGLib.CZG2.Iec61850 {
 
 						var ctlValAttr = obj?.GetAllSubElements<Attribute61850>().FirstOrDefault(x => x.Path.EndsWith("Oper$ctlVal"));
 						if (ctlValAttr != null) {
-							LinkAttributeValue(control.SwitchgearNodes[i], "DPCSO", "Oper$ctlVal", control, ObjectTypesEnum.Control, AttrType.Status);
+							LinkAttributeValue(control.SwitchgearNodes[i], "DPCSO", "Oper$ctlVal", control, ObjectTypesEnum.Switch, AttrType.Status);
 						}
 
 						if (control.SubstitutionSignIndexes[0] != null) {
@@ -336,7 +336,7 @@ namespace Melrevio.CZGLib.CZG2.Iec61850 {
 				LinkAttributeValue(control.ControlNode, "Loc", "stVal", control.CzgBay?.Lockey, control.CzgBay?.LockeyType ?? ObjectTypesEnum.None, AttrType.stVal);
 				LinkAttributeValue(control.ControlNode, "LocKey", "stVal", control.CzgBay?.Lockey, control.CzgBay?.LockeyType ?? ObjectTypesEnum.None, AttrType.stVal);
 
-				LinkAttributeValue(control.ControlNode, "Pos", "stVal", control, ObjectTypesEnum.Control, AttrType.Status);
+				LinkAttributeValue(control.ControlNode, "Pos", "stVal", control, ObjectTypesEnum.Switch, AttrType.Status);
 				CreateAttributeWithValue(control.ControlNode, "Pos", "dU", control);
 
 				var posDo = control.ControlNode.GetAllSubElements<DO>().FirstOrDefault(x => x.Name == "Pos");
@@ -346,19 +346,19 @@ namespace Melrevio.CZGLib.CZG2.Iec61850 {
 
 				var posCtlVal = posDo?.GetAllSubElements<Attribute61850>().FirstOrDefault(x => x.Path.EndsWith("Oper$ctlVal"));
 				if (posCtlVal != null)
-					LinkAttributeValue(control.ControlNode, "Pos", "Oper$ctlVal", control, ObjectTypesEnum.Control, AttrType.Status);
+					LinkAttributeValue(control.ControlNode, "Pos", "Oper$ctlVal", control, ObjectTypesEnum.Switch, AttrType.Status);
 
 				// Per-phase positions are published only for non-packaged devices, which is when
 				// Phases holds the three phase objects A, B, C.
 				if (control.SubType != SwitchControlSubType.Package) {
 					CreateDoInLn(control.ControlNode, "PosA");
-					LinkAttributeValue(control.ControlNode, "PosA", "stVal", control.Phases[0], ObjectTypesEnum.Control, AttrType.Status);
+					LinkAttributeValue(control.ControlNode, "PosA", "stVal", control.Phases[0], ObjectTypesEnum.Switch, AttrType.Status);
 					CreateAttributeWithValue(control.ControlNode, "PosA", "dU", control.Phases[0]);
 					CreateDoInLn(control.ControlNode, "PosB");
-					LinkAttributeValue(control.ControlNode, "PosB", "stVal", control.Phases[1], ObjectTypesEnum.Control, AttrType.Status);
+					LinkAttributeValue(control.ControlNode, "PosB", "stVal", control.Phases[1], ObjectTypesEnum.Switch, AttrType.Status);
 					CreateAttributeWithValue(control.ControlNode, "PosB", "dU", control.Phases[1]);
 					CreateDoInLn(control.ControlNode, "PosC");
-					LinkAttributeValue(control.ControlNode, "PosC", "stVal", control.Phases[2], ObjectTypesEnum.Control, AttrType.Status);
+					LinkAttributeValue(control.ControlNode, "PosC", "stVal", control.Phases[2], ObjectTypesEnum.Switch, AttrType.Status);
 					CreateAttributeWithValue(control.ControlNode, "PosC", "dU", control.Phases[2]);
 				}
 			}
