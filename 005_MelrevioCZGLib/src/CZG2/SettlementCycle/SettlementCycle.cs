@@ -657,7 +657,7 @@ namespace Melrevio.CZGLib.CZG2.SettlementCycle
 					var set = new IecDataSet(IecDataSetType.Mixed)
 					{
 						Name = "SyncDataSet",
-						DataSetStructureType = DataSetStructureTypes.Dataset
+						DataSetStructureType = (int)IEC61850.CidEnums.DataSetStructType.DataObject
 					};
 					owner.Iec61850Settings.DataSets.Add(set);
 					ogps.DataSetName = set.Name;
@@ -830,7 +830,7 @@ namespace Melrevio.CZGLib.CZG2.SettlementCycle
 							set = new IecDataSet(IecDataSetType.Mixed)
 							{
 								Name = config.Iec61850Settings.GetNewDefaultDataSetName("SettlementCycle"),
-								DataSetStructureType = DataSetStructureTypes.Dataset
+								DataSetStructureType = (int)IEC61850.CidEnums.DataSetStructType.DataObject
 							};
 							config.Iec61850Settings.DataSets.Add(set);
 							set.Add(lapnuCalcCycleFSignal);
@@ -908,7 +908,7 @@ namespace Melrevio.CZGLib.CZG2.SettlementCycle
 								set = new IecDataSet(IecDataSetType.Mixed)
 								{
 									Name = config.Iec61850Settings.GetNewDefaultDataSetName("SettlementCycle"),
-									DataSetStructureType = DataSetStructureTypes.Dataset
+									DataSetStructureType = (int)IEC61850.CidEnums.DataSetStructType.DataObject
 								};
 								config.Iec61850Settings.DataSets.Add(set);
 								set.Add(lapnuCalcCycleFSignal);
