@@ -389,7 +389,7 @@ namespace Melrevio.CZGLib.CZG2.Measurings
             if (type == CalcMeasFuncTypes.CalcMeaSetting) names = GetCalcMeaSettins(config);
             if (type == CalcMeasFuncTypes.Switch) names = GetSwitch(config);
             if (type == CalcMeasFuncTypes.Counter) names = GetCounter(config);
-            if (type == CalcMeasFuncTypes.Chrom) names = GetChrom(config);
+            if (type == CalcMeasFuncTypes.StepsCounter) names = GetChrom(config);
             if (type == CalcMeasFuncTypes.OutSA) names = GetSlOutputs(config, LogicSignalType.OUTPUT_SAIUS);
             if (type == CalcMeasFuncTypes.OutSP) names = GetSlOutputs(config, LogicSignalType.OUTPUT_SAIUS_PREPARED);
             if (type == CalcMeasFuncTypes.OutSAR) names = GetSlOutputs(config, LogicSignalType.OUTPUT_SAR);
@@ -545,7 +545,7 @@ namespace Melrevio.CZGLib.CZG2.Measurings
             if (type == CalcMeasFuncTypes.CalcMeaSetting) return GetIndexCalcMeaSettins(config, value);
             if (type == CalcMeasFuncTypes.Switch) return GetIndexSwitch(config, value);
             if (type == CalcMeasFuncTypes.Counter) return GetIndexCounter(config, value);
-            if (type == CalcMeasFuncTypes.Chrom) return GetIndexChrom(config, value);
+            if (type == CalcMeasFuncTypes.StepsCounter) return GetIndexChrom(config, value);
             if (type == CalcMeasFuncTypes.OutSA) return GetSlOutputsIndex(config, LogicSignalType.OUTPUT_SAIUS, value).ToCollection();
             if (type == CalcMeasFuncTypes.OutSP) return GetSlOutputsIndex(config, LogicSignalType.OUTPUT_SAIUS_PREPARED, value).ToCollection();
             if (type == CalcMeasFuncTypes.OutSAR) return GetSlOutputsIndex(config, LogicSignalType.OUTPUT_SAR, value).ToCollection();

@@ -259,6 +259,13 @@ namespace Melrevio.CZGLib.LZG2.CalcMeasuring
         ///<summary>
         /// Ссылка на настройку
         ///</summary>      
-        SettingType=49
+        SettingType=49,
+
+        // OutSA, OutSP, OutSAR, OutFlex, Number: compared on in CalcMeasServices.2.cs (GetCalcMeasVariablesByType, GetIndexesByValue)
+        OutSA = 50,
+        OutSP = 51,
+        OutSAR = 52,
+        OutFlex = 53,
+        Number = 54
     }
 }
