@@ -27,6 +27,11 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
         private FCEnum _fc;
 
         /// <summary>
+        /// Whether an entry (FCDA) of a data set of this server points at this attribute.
+        /// </summary>
+        public bool IsDataSetItem => GetParent<Server>()?.GetAllSubElements<FCDA>().Any(x => x.Node == this) ?? false;
+
+        /// <summary>
         /// Decides whether a signal may be bound to this attribute. A control value on an operate
         /// structure is accepted first; excluded status and counter objects are refused next;
         /// anything else needs an ST or MX constraint and must not be the quality or time stamp.

@@ -97,13 +97,11 @@ namespace Melrevio.CZGLib.CZG2
 
                 //добавим отсутствующий аналоговый сигнал ПП ВЧ
                 var imosList = czgConfig.Matrix.ImosList;
-                // The analog HF signal row is added only for the listed UPASK functions and only
+                // The analog HF signal row is added only for the UPASK functions with protection (HFT, HFT_K, as in DigitalProcessBlockParams) and only
                 // when it is missing.
                 if (!imosList.Any(x => x.DiscreteSignal is CzgHFPPAnalogSignal)
-                    && (czgConfig.BlockList.DigitalProcessBlock.Function == CzgDigitalProcessUnitBlockFunction.ProtectServiceUPASK
-                        || czgConfig.BlockList.DigitalProcessBlock.Function == CzgDigitalProcessUnitBlockFunction.ProtectServiceUPASKPLC
-                        || czgConfig.BlockList.DigitalProcessBlock.Function == CzgDigitalProcessUnitBlockFunction.ProtectUPASK
-                        || czgConfig.BlockList.DigitalProcessBlock.Function == CzgDigitalProcessUnitBlockFunction.ProtectUPASKPLC))
+                    && (czgConfig.BlockList.DigitalProcessBlock.Function == UPASKFunction.HFT
+                        || czgConfig.BlockList.DigitalProcessBlock.Function == UPASKFunction.HFT_K))
                     czgConfig.Matrix.AddHfppAnalogSignalImos();
 
                 // Without a transmitter and without a receiver there are no command rows to

@@ -151,11 +151,11 @@ namespace Melrevio.CZGLib.Export {
 
             XmlElement logicGroup = group.AddGroup("LogicElements");
 
-            // IDMT delays are written as Type "0" and every other delay type as "1".
+            // Work delays are written as Type "0" and return delays as "1".
             foreach (var dt in _conf.DTList) {
                 logicGroup
                     .AddParam("DT" + (dt.Index + 1))
-                    .AddAttr("Type", dt.DTType == FaultDelayType.IDMT ? "0" : "1")
+                    .AddAttr("Type", dt.DTType == CZGDTType.Work ? "0" : "1")
                     .AddValue((CZGParameter<double>)dt.DTValue_Param)
                     .AddAttr("Min", "0")
                     .AddAttr("Max", "9999")

@@ -745,7 +745,7 @@ namespace Melrevio.CZGLib.IEC61850Model
         {
             var imos = _matrix.AddRow(startImosIndex).Imos;
             imos.DiscreteSignal = new CzgMmsFcdaSignal(mmsFcda, mmsFcdaModal,
-                mmsFcda.TypeSignal == IEC61850.CidEnums.TypeSignal.Int ? CzgDiscreteSignalType.MMS_Fcda_Int : CzgDiscreteSignalType.MMS_Fcda_Float);
+                mmsFcda.TypeSignal == IEC61850.CidEnums.TypeSignal.Int ? CzgDiscreteSignalType.MMS_Fcda_Bool : CzgDiscreteSignalType.MMS_Fcda_Float);
             imos.Name =
                 string.Format(CultureInfo.CurrentUICulture, "{0} ({1})", mmsFcda.Desc, mmsFcda.Path).Trim();
             imos.UseInCalcEnabled = mmsFcda.UseInCalcMeas;

@@ -477,7 +477,8 @@ namespace IEC61850
                 {CtlModelValues.directWithNormalSecurity, "direct-with-normal-security"}, 
                 {CtlModelValues.sboWithNormalSecurity, "sbo-with-normal-security"},
                 {CtlModelValues.directWithEnhancedSecurity, "direct-with-enhanced-security"},
-                {CtlModelValues.sboWithEnhancedSecurity, "sbo-with-enhanced-security"}
+                {CtlModelValues.sboWithEnhancedSecurity, "sbo-with-enhanced-security"},
+                {CtlModelValues.pulse, "pulse"}
             };
 
         public static string GetString(this CtlModelValues en)
@@ -556,6 +557,7 @@ namespace IEC61850
             sboWithNormalSecurity,
             directWithEnhancedSecurity,
             sboWithEnhancedSecurity,
+            pulse,
         }
 
         public enum RightEnum

@@ -10,6 +10,7 @@ namespace Melrevio.CZGLib.CZG
         {
             Enable = 0,
             Syncronization = 1,
+            ServiceEnable = 2,
             SerialProtocol = 3,
             SWConfService = 4,
             EditParams = 5,

@@ -17,7 +17,8 @@ namespace Melrevio.CZGLib.CZG2.Blocks
         Transmitter = 2,
         Transceiver = 3,
         HFT_K = 4,
-        HFT = 5
+        HFT = 5,
+        HFPU_Kh300_Kc600 = 6
     }
 
     /// <summary>

@@ -185,7 +185,7 @@ namespace Melrevio.CZGLib.CZG2.Iec61850 {
 				// visits the phases first and the common node last.
 				for (int i = 0; i < 4; i++) {
 					int judgment = i == 3 ? 0 : i + 1;
-					bool canCreate = judgment == 0 || (control.SubType != SwitchControlSubType.Package && control.Type != SwitchControlType.Other);
+					bool canCreate = judgment == 0 || (control.SubType != SwitchControlSubType.SinglePhase && control.Type != SwitchControlType.Other);
 					string className = SwitchControlTypeNames.GetClassName(control.Type);
 					if (!canCreate) {
 						if (control.SwitchgearNodes[judgment] != null) {
@@ -253,7 +253,7 @@ namespace Melrevio.CZGLib.CZG2.Iec61850 {
 			// Must agree with canCreate in SyncSwitchingDevices: only slot 0 exists for packaged
 			// devices or type Other, so only it is linked. For example, a packaged breaker gives
 			// max 1, while a three-phase disconnector gives max 4.
-			int max = control.SubType != SwitchControlSubType.Package && control.Type != SwitchControlType.Other ? 4 : 1;
+			int max = control.SubType != SwitchControlSubType.SinglePhase && control.Type != SwitchControlType.Other ? 4 : 1;
 			#region ------------------------  Привязка нодов  ------------------------
 
 			for (int i = 0; i < max; i++) {
@@ -350,7 +350,7 @@ namespace Melrevio.CZGLib.CZG2.Iec61850 {
 
 				// Per-phase positions are published only for non-packaged devices, which is when
 				// Phases holds the three phase objects A, B, C.
-				if (control.SubType != SwitchControlSubType.Package) {
+				if (control.SubType != SwitchControlSubType.SinglePhase) {
 					CreateDoInLn(control.ControlNode, "PosA");
 					LinkAttributeValue(control.ControlNode, "PosA", "stVal", control.Phases[0], ObjectTypesEnum.Switch, AttrType.Status);
 					CreateAttributeWithValue(control.ControlNode, "PosA", "dU", control.Phases[0]);

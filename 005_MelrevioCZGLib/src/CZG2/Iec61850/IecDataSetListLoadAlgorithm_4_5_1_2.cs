@@ -17,8 +17,8 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
 
             switch (signalType)
             {
-                case IecSignalType.Iec103StatusRam:
-                case IecSignalType.Iec103StatusFlash:
+                case IecSignalType.Iec103Primary_Bool:
+                case IecSignalType.Iec103Primary_Float:
 
                     // GroupIndex is one-based and dataIndex zero-based: dataIndex 0 finds the
                     // variable with GroupIndex 1. With no match, the signal wraps null.

@@ -14,7 +14,7 @@ using Melrevio.CZGLib.LZG2.Blocks;
 namespace Melrevio.CZGLib.CZG2.Iec61850
 {
   [Serializable]
-  public class InGoosePacketDataEntry : CZGObject, ISignalSource, ISwitchControlSignalSource, ISettlementCycleSignalInput, IClientSignal
+  public class InGoosePacketDataEntry : CZGObject, ISignalSource, ISwitchControlSignalSource, ISettlementCycleSignalInput, IClientSignal, IDataSetViewModel
   {
     /// <summary>
     /// Not serialized, so after deserialization this field holds the enum's default value, not

@@ -16,6 +16,7 @@ namespace Melrevio.CZGLib.CZG2.LogicOutputs
         OUTPUT_SAIUS = 3,
         OUTPUT_SAIUS_PREPARED = 4,
         OUTPUT_SAR = 5,
-        OUTPUT_FLEX = 6
+        OUTPUT_FLEX = 6,
+        unsignedInt = 7
     }
 }

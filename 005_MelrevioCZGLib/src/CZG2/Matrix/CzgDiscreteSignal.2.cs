@@ -651,7 +651,7 @@ namespace Melrevio.CZGLib.CZG2.Matrix
         public override LogicSignalType SchemeSignalType => Signal.SchemeSignalType;
 
         /// <summary>
-        /// Numbering restarts per data set type: recipients are SCb_n and the rest SCf_n, both
+        /// Numbering restarts per data set type: discrete (bool) signals are SCb_n and the rest SCf_n, both
         /// 1-based among signals of the same data set type.
         /// </summary>
         public override string GroupNumber
@@ -659,7 +659,7 @@ namespace Melrevio.CZGLib.CZG2.Matrix
             get
             {
                 var signals = Signal.Owner.Where(x => x.DataSetType == Signal.DataSetType).ToList();
-                string format = Signal.DataSetType == DataSetType.Recipient ? "SCb_{0}" : "SCf_{0}";
+                string format = Signal.DataSetType == IecDataSetType.Discrete ? "SCb_{0}" : "SCf_{0}";
                 return string.Format(CultureInfo.InvariantCulture, format, signals.IndexOf(Signal) + 1);
             }
         }

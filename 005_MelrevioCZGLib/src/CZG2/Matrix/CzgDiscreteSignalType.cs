@@ -64,7 +64,8 @@ namespace Melrevio.CZGLib.CZG2.Matrix
         /// <summary>
         /// This was added after BlockStatExtSignal, so the numbering stays contiguous.
         /// </summary>
-        InGOOSE_NotReg = 53
+        InGOOSE_NotReg = 53,
+        OscKeySignal = 54
     }
 
     /// <summary>

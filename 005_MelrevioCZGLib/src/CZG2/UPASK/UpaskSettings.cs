@@ -26,8 +26,8 @@ namespace Melrevio.CZGLib.CZG2.UPASK
 
         public TransferMethod TransferMethod
         {
-            // With no transceiver block present, this defaults to Discrete.
-            get { return Owner?.BlockList?.TransceiverBlock?.TransferMethod ?? TransferMethod.Discrete; }
+            // With no transceiver block present, this defaults to None.
+            get { return Owner?.BlockList?.TransceiverBlock?.TransferMethod ?? TransferMethod.None; }
         }
 
         public UPASKBlockType BlockType

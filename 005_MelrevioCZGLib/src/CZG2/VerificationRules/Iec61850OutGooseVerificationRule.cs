@@ -162,7 +162,7 @@ namespace Melrevio.CZGLib.CZG2.VerificationRules
 
             // These checks run only when every packet names an existing data set, so the null data
             // set branch below is reached only through a name mismatch.
-            if (config.ConfigType >= CzgType.Type1_2 && !outGoosePacketSettingsListWithEmptyDataSetName.Any())
+            if (config.ConfigType >= CzgConfigType.v06_Cf_Target_FreqIndependent && !outGoosePacketSettingsListWithEmptyDataSetName.Any())
             {
                 critical = false;
                 foreach (var setting in outGooseSettings.PacketSettingsList)
@@ -204,11 +204,11 @@ namespace Melrevio.CZGLib.CZG2.VerificationRules
             {
                 if (signal.SignalType == IecSignalType.Chain || (signal.SignalType == IecSignalType.CalcMeasure && signal.Signal is CalculatedMeasuring && (signal.Signal as CalculatedMeasuring).MeasuringUnit.Unit != Unit.Logic))
                 {
-                    maxSize += dataSet.DataSetStructureType == DataSetStructureType.Flat ? 6 : 15;
+                    maxSize += dataSet.DataSetStructureType == (int)IEC61850.CidEnums.DataSetStructType.Value ? 6 : 15;
                 }
                 else
                 {
-                    maxSize += dataSet.DataSetStructureType == DataSetStructureType.Flat ? 3 : 12;
+                    maxSize += dataSet.DataSetStructureType == (int)IEC61850.CidEnums.DataSetStructType.Value ? 3 : 12;
                 }
             }
             return maxSize;

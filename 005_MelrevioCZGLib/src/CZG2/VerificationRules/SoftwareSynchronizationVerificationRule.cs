@@ -63,7 +63,7 @@ namespace Melrevio.CZGLib.CZG2.VerificationRules
                     var ptpInterface = czgConfig2.InterfaceList.GetEthernetInterfaces()[selectedIndex];
                     if (syncInterface != czgConfig2.InterfaceList.GetEthernetInterfaces()[selectedIndex])
                         verificationResult.AddErrorMessage(string.Format(Properties.Resources.SoftwareSynchronizationVerificationRule_Verify_PTPInterfaceANdTimeSyncInterfaceMustMatch,
-                                                                        ptpInterface.Name, syncInterface.Name), new SoftwareSynchronizationInterfaceResolver(ptpInterface), breakExecution: true);
+                                                                        ptpInterface.Name, syncInterface.Name), new SoftwareSynchronizationInterfaceResolver(ptpInterface), resolverCancel: true);
 
                 }
             }

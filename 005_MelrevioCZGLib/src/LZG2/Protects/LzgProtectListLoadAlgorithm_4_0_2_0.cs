@@ -39,8 +39,8 @@ namespace Melrevio.CZGLib.LZG2.Protects
                         (settingValue.Unit.NominalName.Equals("In") ||
                          settingValue.Unit.NominalName.Equals("Un") ||
                          Thread.CurrentThread.CurrentUICulture.Name != "ru"
-                         ) && settingValue.AvailableUnitModes == UnitModeAvailableEnum.NominalAndPercent
-                            ? units[(int)UstavkaUnitType.PercentOfNominal].Name
+                         ) && settingValue.AvailableUnitModes == Melrevio.CZGLib.LZG.Units.UnitMode.NominalOrAbsolute
+                            ? units[(int)Melrevio.CZGLib.LZG.Units.Unit.DimensionlessQuantity].Name
                             : settingValue.Unit.NominalName;
                     settingValue.Unit.SetNominalName(unitNominalName);
                 }

@@ -18,5 +18,6 @@ namespace Melrevio.CZGLib.CZG2.Protocols.Iec104Client
         /// </summary>
         @bool,
         float32,
+        unsigned32,
     }
 }
