@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 
 using System.Security.Cryptography;
+using Melrevio.Common;
 
 namespace Cfg.Modbus
 {

@@ -4,6 +4,8 @@ using System.Linq;
 using System.Threading;
 using System.IO;
 using Melrevio.Base;
+using Melrevio.Common;
+using static Melrevio.Common.Types;
 using Cfg.Properties;
 using Melrevio.CZGLib.CZG2.LogicOutputs;
 
@@ -388,8 +390,8 @@ namespace Cfg.Modbus
 					if (_data[0] != 1 || _data[1] != 10)
 						return null;
 					info.Size = BitConv.GetUInt32(_data, 2);
-					// Time is at offset 6 and date at offset 8. The argument order is date first,
-					// then time.
+					// Date is at offset 6 and time at offset 8 (as op 7 writes them). The argument order is time first,
+					// then date (Melrevio.Common.Types.DosDateTime).
 					info.Date = DosDateTime.DosDateTimeToDateTime(BitConv.GetUInt16(_data, 8), BitConv.GetUInt16(_data, 6));
 					info.Attributes = BitConv.GetUInt16(_data, 10);
 					return info;
@@ -1056,7 +1058,7 @@ namespace Cfg.Modbus
 
 					// Sends in chunks of 20000 bytes. For example, 45000 bytes go as 20000, 20000
 					// and 5000, with the offset advancing each time.
-					for (var rawSum = 0, rawCount = 0; rawCount < Math.Ceiling((decimal)bytes.Length / 20000); rawCount++)
+					for (int rawSum = 0, rawCount = 0; rawCount < Math.Ceiling((decimal)bytes.Length / 20000); rawCount++)
 					{
 						var rawLength = Math.Min(bytes.Length - rawSum, 20000);
 						
