@@ -1,11 +1,22 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 using Cfg;
+using Cfg.Modbus;
+using Version = Cfg.Version;
+using TerminalSimulator;
 using Xunit;
 
 namespace Melrevio.Tests
 {
     /// <summary>
     /// Cfg: firmware versions of a terminal (which core goes with a configuration version, and
-    /// version ordering). The Modbus client of Cfg is not in the build yet.
+    /// version ordering), and the Modbus client talking to a terminal on 127.0.0.1.
     /// </summary>
     public class CfgTests
     {
@@ -27,6 +38,120 @@ namespace Melrevio.Tests
             Assert.False(((Version)"4.0.3.2").IsConfigSeries200());
             Assert.False(Version.TryParse("7.1", out var bad));
             Assert.Equal("0.0.0.0", bad.ToString());
+        }
+
+        /// <summary>
+        /// The RTU-by-TCP client against the terminal stand-in (stubs/TerminalSimulator, RTU frames
+        /// with CRC16, served in-process on 127.0.0.1): identification, a register write and the
+        /// read back.
+        /// </summary>
+        [Fact]
+        public void ModbusClientReadsAndWritesRegistersOfTheTerminalStandIn()
+        {
+            var data = Path.GetTempFileName();
+            File.WriteAllText(data, "unit 1\nid TERMINAL-1 SIM\nhr 100 0x1234 0x5678\n");
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            var terminal = Terminal.Load(data);
+            var server = Task.Run(() => Program.Serve(listener.AcceptTcpClient(), terminal, true));
+            try
+            {
+                using (var client = new ModbusRtuByTcpClient("127.0.0.1", port, 1))
+                {
+                    Assert.True(client.Connect(false));
+                    Assert.Equal("TERMINAL-1 SIM", client.GetTermInfo().CZGName);
+                    Assert.Equal(new byte[] { 0x12, 0x34, 0x56, 0x78 }, client.ReadMemory(100, 2));
+                    Assert.True(client.WriteMemory(101, new byte[] { 0x00, 0x07 }));
+                    Assert.Equal(new byte[] { 0x12, 0x34, 0x00, 0x07 }, client.ReadMemory(100, 2));
+                    Assert.Null(client.ReadMemory(102, 1)); // no such register: exception reply
+                }
+                Assert.True(server.Wait(5000));
+            }
+            finally
+            {
+                listener.Stop();
+                File.Delete(data);
+            }
+        }
+
+        /// <summary>
+        /// A file download through the file function (0x43): op 1 gives size, DOS date, DOS time
+        /// and attributes (high byte first), op 5 gives the content in pieces. The terminal is a
+        /// listener in the test answering RTU frames; the local copy gets the terminal's date.
+        /// </summary>
+        [Fact]
+        public void ModbusClientDownloadsAFileWithItsTerminalDate()
+        {
+            var content = Encoding.ASCII.GetBytes(string.Concat(Enumerable.Repeat("0123456789", 60)));
+            // 2020-01-01 12:30:46 is DOS date 0x5021 and DOS time 0x63D7.
+            var reply1 = new byte[] { 1, 10, 0, 0, (byte)(content.Length >> 8), (byte)content.Length, 0x50, 0x21, 0x63, 0xD7, 0, 0x20 };
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            var requests = 0;
+            var server = Task.Run(() =>
+            {
+                using (var tcp = listener.AcceptTcpClient())
+                using (var stream = tcp.GetStream())
+                {
+                    while (true)
+                    {
+                        var head = ReadExactly(stream, 4);
+                        if (head == null) return;
+                        var frame = head.Concat(ReadExactly(stream, head[3] + 2)).ToArray();
+                        Assert.Equal(0, Program.Crc16(frame, frame.Length));
+                        Assert.Equal(new byte[] { 1, 0x43 }, frame.Take(2).ToArray());
+                        Interlocked.Increment(ref requests);
+                        byte[] pdu;
+                        if (frame[2] == 1)
+                            pdu = reply1;
+                        else
+                        {
+                            var offset = (frame[4] << 24) | (frame[5] << 16) | (frame[6] << 8) | frame[7];
+                            var count = Math.Min(frame[8], content.Length - offset);
+                            pdu = new byte[] { 5, (byte)count }.Concat(content.Skip(offset).Take(count)).ToArray();
+                        }
+                        var answer = new byte[] { 1, 0x43 }.Concat(pdu).ToArray();
+                        var crc = Program.Crc16(answer, answer.Length);
+                        answer = answer.Concat(new[] { (byte)crc, (byte)(crc >> 8) }).ToArray();
+                        stream.Write(answer, 0, answer.Length);
+                    }
+                }
+            });
+            var dir = Path.Combine(Path.GetTempPath(), "CfgTests" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                var local = Path.Combine(dir, "osc.cfg");
+                using (var client = new ModbusRtuByTcpClient("127.0.0.1", port, 1))
+                {
+                    Assert.True(client.Connect(false));
+                    Assert.True(client.DownloadFile("/osc/osc.cfg", local, out var code));
+                    Assert.Equal(FileCompleteCode.FileOperationDone, code);
+                    // 1 info request and 600 bytes in pieces of 250.
+                    Assert.Equal(4, requests);
+                    Assert.Equal(content, File.ReadAllBytes(local));
+                    Assert.Equal(new DateTime(2020, 1, 1, 12, 30, 46), File.GetLastWriteTime(local));
+                    // The same file again: the local copy matches date and size and is kept.
+                    Assert.True(client.DownloadFile("/osc/osc.cfg", local, out code));
+                    Assert.Equal(FileCompleteCode.FileInfoEqual, code);
+                }
+                Assert.True(server.Wait(5000));
+            }
+            finally
+            {
+                listener.Stop();
+                Directory.Delete(dir, true);
+            }
+        }
+
+        private static byte[] ReadExactly(Stream stream, int count)
+        {
+            var buffer = new byte[count];
+            for (int done = 0, n; done < count; done += n)
+                if ((n = stream.Read(buffer, done, count - done)) == 0) return null;
+            return buffer;
         }
     }
 }
