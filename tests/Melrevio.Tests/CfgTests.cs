@@ -41,26 +41,29 @@ namespace Melrevio.Tests
         }
 
         /// <summary>
-        /// The RTU-by-TCP client against the terminal stand-in (stubs/TerminalSimulator, RTU frames
-        /// with CRC16, served in-process on 127.0.0.1): identification, a register write and the
-        /// read back.
+        /// The Modbus TCP client (MBAP) and the RTU-by-TCP client (RTU frames with CRC16) against
+        /// the terminal stand-in (stubs/TerminalSimulator, served in-process on 127.0.0.1): address
+        /// scan, identification, a register write and the read back.
         /// </summary>
-        [Fact]
-        public void ModbusClientReadsAndWritesRegistersOfTheTerminalStandIn()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void ModbusClientReadsAndWritesRegistersOfTheTerminalStandIn(bool rtu)
         {
             var data = Path.GetTempFileName();
-            File.WriteAllText(data, "unit 1\nid TERMINAL-1 SIM\nhr 100 0x1234 0x5678\n");
+            File.WriteAllText(data, "unit 3\nid TERMINAL-3 SIM\nhr 100 0x1234 0x5678\n");
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             var port = ((IPEndPoint)listener.LocalEndpoint).Port;
             var terminal = Terminal.Load(data);
-            var server = Task.Run(() => Program.Serve(listener.AcceptTcpClient(), terminal, true));
+            var server = Task.Run(() => Program.Serve(listener.AcceptTcpClient(), terminal, rtu));
             try
             {
-                using (var client = new ModbusRtuByTcpClient("127.0.0.1", port, 1))
+                using (var client = rtu ? (ModbusClient)new ModbusRtuByTcpClient("127.0.0.1", port) : new ModbusTcpClient("127.0.0.1", port))
                 {
-                    Assert.True(client.Connect(false));
-                    Assert.Equal("TERMINAL-1 SIM", client.GetTermInfo().CZGName);
+                    Assert.True(client.Connect(true));
+                    Assert.Equal(3, client.Addr);
+                    Assert.Equal("TERMINAL-3 SIM", client.GetTermInfo().CZGName);
                     Assert.Equal(new byte[] { 0x12, 0x34, 0x56, 0x78 }, client.ReadMemory(100, 2));
                     Assert.True(client.WriteMemory(101, new byte[] { 0x00, 0x07 }));
                     Assert.Equal(new byte[] { 0x12, 0x34, 0x00, 0x07 }, client.ReadMemory(100, 2));

@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using Melrevio.UUtils;
 
 namespace Cfg.Modbus
 {
@@ -104,7 +103,7 @@ namespace Cfg.Modbus
             Buffer.BlockCopy(data, offset, bytes, 0, 8);
             try
             {
-                return Utils.BCDByteArrayToDateTime(bytes);
+                return Melrevio.UUtils.Utils.BCDByteArrayToDateTime(bytes);
             }
             catch (ArgumentOutOfRangeException)
             {
