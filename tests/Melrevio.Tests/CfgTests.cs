@@ -149,6 +149,66 @@ namespace Melrevio.Tests
             }
         }
 
+        /// <summary>
+        /// A protected session at Low level wraps file calls (PDU100) but not register reads. A
+        /// terminal that refuses the session (ServerHello with CantOpenSession and a blocking
+        /// delay) makes the file call fail and tells the feedback the code and the delay.
+        /// </summary>
+        [Fact]
+        public void ProtectedSessionRefusedByTheTerminalIsReportedAndPlainReadsGoOn()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            var server = Task.Run(() =>
+            {
+                using (var tcp = listener.AcceptTcpClient())
+                using (var stream = tcp.GetStream())
+                {
+                    while (true)
+                    {
+                        var head = ReadExactly(stream, 3);
+                        if (head == null) return;
+                        var frame = head.Concat(ReadExactly(stream, head[1] == 100 ? head[2] + 2 : 5)).ToArray();
+                        Assert.Equal(0, Program.Crc16(frame, frame.Length));
+                        byte[] pdu;
+                        if (frame[1] == 100)
+                        {
+                            Assert.Equal(0xA0, frame[3]); // ClientHello
+                            // ServerHello: ErrorCode CantOpenSession, BlockDelay 30.
+                            pdu = new byte[] { 100, 8, 0xA1, 6, 0x84, 1, (byte)ClientMsgResultCodes.CantOpenSession, 0x85, 1, 30 };
+                        }
+                        else
+                            pdu = new byte[] { 3, 2, 0x00, 0x2A };
+                        var answer = new byte[] { 1 }.Concat(pdu).ToArray();
+                        var crc = Program.Crc16(answer, answer.Length);
+                        answer = answer.Concat(new[] { (byte)crc, (byte)(crc >> 8) }).ToArray();
+                        stream.Write(answer, 0, answer.Length);
+                    }
+                }
+            });
+            try
+            {
+                using (var client = new ModbusRtuByTcpClient("127.0.0.1", port, 1))
+                {
+                    Assert.True(client.Connect(false));
+                    client.InitProtectMaster("operator", "secret", Melrevio.Common.ModbusProtectLevel.Low);
+                    ClientMsgResultCodes? code = null;
+                    object delay = null;
+                    client.PushFeedbackFunc((c, o) => { code = c; delay = o; });
+                    Assert.Null(client.GetFileInfo("/cfg/a.cfg"));
+                    Assert.Equal(ClientMsgResultCodes.CantOpenSession, code);
+                    Assert.Equal(30, delay);
+                    Assert.Equal(new byte[] { 0x00, 0x2A }, client.ReadMemory(7, 1));
+                }
+                Assert.True(server.Wait(5000));
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
+
         private static byte[] ReadExactly(Stream stream, int count)
         {
             var buffer = new byte[count];
