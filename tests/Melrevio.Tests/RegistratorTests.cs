@@ -89,6 +89,29 @@ namespace Melrevio.Tests
         }
 
         [Fact]
+        public void ReaderIsChosenByTheVersionInTheFile()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                string Write(string version)
+                {
+                    var path = Path.Combine(dir, version + ".reg");
+                    File.WriteAllBytes(path, Encoding.ASCII.GetBytes(("EventRegistrator" + version + "\0").PadRight(64, '\0')));
+                    return path;
+                }
+                Assert.IsType<Registrator_3_0_4_0>(Registrator_3_0_x_x.CreateRegistrator(Write("3.0.4.0")));
+                Assert.IsType<Registrator_3_0_x_x>(Registrator_3_0_x_x.CreateRegistrator(Write("3.0.2.4")));
+                Assert.IsType<Registrator_3_0_x_x>(Registrator_3_0_x_x.CreateRegistrator(Path.Combine(dir, "missing.reg")));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
         public void HeaderShorterThanItsVersionNeedsIsRejected()
         {
             var ms = new MemoryStream();
