@@ -43,6 +43,19 @@ namespace Melrevio.Common
     Monitoring = 11, // named by CzgImos2's rename rule; no licence grants it here
     MonitoringSMSV = 12, // named by CzgImos2's rename rule; no licence grants it here
     Tsvp = 13, // named by CzgImos2's rename rule; no licence grants it here
-    DesignerLogic = 14 // named by CzgImos2's rename rule; no licence grants it here
+    DesignerLogic = 14, // named by CzgImos2's rename rule; no licence grants it here
+    FullAccess = 15, // named by MnemoArt's element and editing rules; no licence grants it here
+    Modeling = 16, // named by MnemoArt's element and editing rules; no licence grants it here
+    GeneratorAutomatic = 17, // named by MnemoArt's element and editing rules; no licence grants it here
+    GeneratorManual = 18, // named by MnemoArt's element and editing rules; no licence grants it here
+    Simulator = 19, // named by MnemoArt's element and editing rules; no licence grants it here
+    WmfeApplication = 20, // named by MnemoArt's element and editing rules; no licence grants it here
+    WmfeWindows = 21, // named by MnemoArt's element and editing rules; no licence grants it here
+    OpcServer = 22, // named by MnemoArt's element and editing rules; no licence grants it here
+    OpcClient = 23, // named by MnemoArt's element and editing rules; no licence grants it here
+    OpcClientService = 24, // named by MnemoArt's element and editing rules; no licence grants it here
+    Базовый = 25, // named by MnemoArt's editor (properties popup of dynamic elements); no licence grants it here
+    ВетроСофт = 26, // as Базовый
+    ВетроКомплекс = 27 // as Базовый
   }
 }

@@ -27,7 +27,7 @@ namespace Melrevio.MnemoArt
                 case "-tv":
                     // Only this mode opens a window; the generator modes exit once their files are
                     // written.
-                    StartupUri = new Uri("Views/MainView.xaml", UriKind.Relative);
+                    StartupUri = new Uri("/src/Views/MainView.xaml", UriKind.Relative);
                     break;
                 default:
                     Shutdown();

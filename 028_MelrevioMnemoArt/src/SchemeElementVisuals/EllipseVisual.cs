@@ -1,7 +1,6 @@
 using System.Windows.Controls;
 using System.Windows;
 using Melrevio.CZGLib.CZG2.MnemoScheme.Elements;
-using Melrevio.CZGLib.LZG.Tree;
 using UserControl = System.Windows.Controls.UserControl;
 
 namespace Melrevio.MnemoArt.SchemeElementVisuals

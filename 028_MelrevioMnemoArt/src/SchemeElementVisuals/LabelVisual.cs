@@ -1,7 +1,6 @@
 using System.Windows.Controls;
 using System.Windows;
 using Melrevio.CZGLib.CZG2.MnemoScheme.Elements;
-using Melrevio.CZGLib.LZG.Tree;
 using Melrevio.MnemoArt.Properties;
 using UserControl = System.Windows.Controls.UserControl;
 using System.Windows.Media;
@@ -156,7 +155,7 @@ namespace Melrevio.MnemoArt.SchemeElementVisuals
             // changes later.
             IsCorrectWidth = true;
 
-            SchemeElementVisualSelector.ViewModel.ExecuteCommand(Resources.ChangingSizesOfElement).Action(
+            SchemeElementVisualSelector.ViewModel.ExecuteCommand(Properties.Resources.ChangingSizesOfElement).Action(
                 () =>
                 {
                     // The command body stores FontSize, the value OnSchemeElementChanged reads

@@ -1,8 +1,6 @@
 using System.Windows;
 using Melrevio.CZGLib.CZG2.MnemoScheme.Elements;
-using Melrevio.CZGLib.LZG.Devices;
 using Melrevio.MnemoArt.Properties;
-using ExtNode = Melrevio.CZGLib.LZG.Tree.DeviceTreeNode;
 
 namespace Melrevio.MnemoArt.SchemeElementVisuals
 {
@@ -66,7 +64,7 @@ namespace Melrevio.MnemoArt.SchemeElementVisuals
             if (link == null)
                 return;
 
-            SchemeElementVisualSelector.ViewModel.ExecuteCommand(Resources.ChangingSizesOfElement).Action(
+            SchemeElementVisualSelector.ViewModel.ExecuteCommand(Properties.Resources.ChangingSizesOfElement).Action(
                 () =>
                 {
                     (link as LabelElement).FontSize = FSize;

@@ -1,11 +1,7 @@
-using ExtNode = Melrevio.CZGLib.LZG.Tree.DeviceTreeNode;
 using System.Windows.Controls;
 using System.Windows;
-using Melrevio.CZGLib.CZG2.MnemoScheme.Devices;
 using Melrevio.CZGLib.CZG2.MnemoScheme.Elements;
 using Melrevio.CZGLib.CZG2.Measurings;
-using Melrevio.CZGLib.LZG.Devices;
-using Melrevio.CZGLib.LZG.Tree;
 using Melrevio.CZGLib.CZG2.MnemoScheme.ElementImages;
 using UserControl = System.Windows.Controls.UserControl;
 

@@ -1,10 +1,8 @@
 using System.Windows.Controls;
 using System.Windows;
 using Melrevio.CZGLib.CZG2.MnemoScheme.Elements;
-using Melrevio.CZGLib.LZG.Tree;
 using Melrevio.CZGLib.CZG2.Measurings;
 using Melrevio.CZGLib.LZG.Units;
-using ExtNode = Melrevio.CZGLib.LZG.Tree.DeviceTreeNode;
 using LZGUnit = Melrevio.CZGLib.LZG.Units.LZGUnit;
 using UserControl = System.Windows.Controls.UserControl;
 
@@ -201,8 +199,8 @@ namespace Melrevio.MnemoArt.SchemeElementVisuals
                 LZGUnit unit = me.CalculatedMeasuring.MeasuringUnit;
                 if (unit != null)
                 {
-                    // Secondary mode shows the unit's Name; any other mode shows NominalName.
-                    measuringUnit = me.CalculatedMeasuring.MeasuringUnitMode == UnitMode.Secondary ? unit.Name : unit.NominalName;
+                    // Absolute mode shows the unit's Name; any other mode shows NominalName.
+                    measuringUnit = me.CalculatedMeasuring.MeasuringUnitMode == UnitMode.Absolute ? unit.Name : unit.NominalName;
                 }
                 // A missing unit leaves the unit part empty, so the title ends with a space.
                 result = string.Format(format, me.UseCaption ? me.Caption : me.CalculatedMeasuring.Name, measuringUnit);

@@ -11,7 +11,6 @@ using Melrevio.MnemoArt.Properties;
 using FontStyle = System.Drawing.FontStyle;
 using Size = System.Windows.Size;
 using Point = System.Windows.Point;
-using Melrevio.MnemoArt.Services.SchemaElementChange;
 using Border = System.Windows.Controls.Border;
 using Melrevio.Common;
 using Syrotec.AltFXtension;
@@ -312,7 +311,7 @@ namespace Melrevio.MnemoArt.SchemeElementVisuals
                 {
                     // Whole font sizes only; this truncates the stored value as well.
                     FSize = (int)FSize;
-                    var size = (float)(FSize * (100f / 96f) / DpiScale.GetScaledSize(100));
+                    var size = (float)(FSize * (100f / 96f) / Melrevio.Common.DpiScale.GetScaledSize(100));
                     using (var font = new Font("Segoe UI", size, GraphicsUnit.Inch))
                     {
                         ElementWidth = (int)graphics.MeasureString(value, font).Width;

@@ -46,6 +46,16 @@ namespace Melrevio.MnemoArt.SchemeElementVisuals
         }
 
         /// <summary>
+        /// Рисует ломаную: отрезок между каждыми двумя соседними точками.
+        /// </summary>
+        /// <param name="polyLine">Ломаная.</param>
+        public void Paint(Melrevio.CZGLib.CZG2.MnemoScheme.ElementImages.Figures.PolyLine polyLine)
+        {
+            for (int i = 1; i < polyLine.Points.Count; i++)
+                pathGeometry.AddGeometry(new System.Windows.Media.LineGeometry(new System.Windows.Point(polyLine.Points[i - 1].X, polyLine.Points[i - 1].Y), new System.Windows.Point(polyLine.Points[i].X, polyLine.Points[i].Y)));
+        }
+
+        /// <summary>
         /// Рисует прямоугольник.
         /// </summary>
         /// <param name="rectangle">Прямоугольник.</param>

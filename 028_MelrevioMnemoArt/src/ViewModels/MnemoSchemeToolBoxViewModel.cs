@@ -44,7 +44,7 @@ namespace Melrevio.MnemoArt.ViewModels
                 new Winding(),
                 new SwitchElement(), 
                 new BreakerElement(), 
-                new Truck{InitState = SwitchElementState.Source1Connect}, 
+                new Truck{InitState = SwitchElementState.Closed}, 
                 new Lock(), 
                 new LampElement(),
                 new GroundElement(),

@@ -39,7 +39,7 @@ namespace Melrevio.MnemoArt.Views
     /// </summary>
     public partial class MnemoSchemeEditor : UserControl, IMnemoSchemView
     {
-        public CzgGeneratorLicense License { get; set; } = CzgGeneratorLicense.Полный;
+        public CzgGeneratorLicense License { get; set; } = CzgGeneratorLicense.Full;
 
         public MnemoSchemeEditor()
         {
@@ -157,7 +157,7 @@ namespace Melrevio.MnemoArt.Views
             // The state is emptied because its elements now live on the scheme.
             // SaveCurrentStateOfDynamicUserElement is what puts them back.
             state.Clear();
-            dynamicVisual.UpdateCurrentState(regenerateVisual: false);
+            dynamicVisual.UpdateCurrentState(resize: false);
             // Selecting the dynamic element again keeps it current, so the save command applies to
             // it.
             _viewModel.SelectedElement = dynamicElement;
@@ -204,7 +204,7 @@ namespace Melrevio.MnemoArt.Views
                 element.ElementVisualScheme = null;
             }
             userDynamicElementVisual.CurrentState.AddElements(elements);
-            userDynamicElementVisual.UpdateCurrentState(regenerateVisual: false);
+            userDynamicElementVisual.UpdateCurrentState(resize: false);
         }
 
         public void AddButton()
@@ -309,7 +309,7 @@ namespace Melrevio.MnemoArt.Views
         /// Only pastes when the buffer matches the editor's mode, judged by its first element:
         /// dialog elements into a dialog editor, scheme elements into a scheme editor.
         /// </summary>
-        public bool CanElementsPaste => CopiedElements.Any() && _copiedMnemoSchemeElements[0].ElementType == (DialogMode ? MnemoSchemeElementType.Dialog : MnemoSchemeElementType.MnemoScheme);
+        public bool CanElementsPaste => CopiedElements.Any() && _copiedMnemoSchemeElements[0].ElementType == (DialogMode ? ElementType.Dialog : ElementType.Common);
 
         /// <summary>
         /// The buffer must not be empty, because Min throws on an empty sequence. Callers check

@@ -13,10 +13,10 @@ namespace Melrevio.MnemoArt.Views
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // Only SendingAndReceiving (0) and OnlyReceiving (1) have indices; any other value
+            // Only SwitchOnBy0 (0) and SwitchOnBy1 (1) have indices; any other value
             // gives -1.
             if (targetType == typeof(int))
-                return new List<SwitchSignalInfluence>() { SwitchSignalInfluence.SendingAndReceiving, SwitchSignalInfluence.OnlyReceiving }.IndexOf((SwitchSignalInfluence)value);
+                return new List<SwitchSignalInfluence>() { SwitchSignalInfluence.SwitchOnBy0, SwitchSignalInfluence.SwitchOnBy1 }.IndexOf((SwitchSignalInfluence)value);
             throw new NotSupportedException();
         }
 
@@ -25,7 +25,7 @@ namespace Melrevio.MnemoArt.Views
             // The index must be 0 or 1; anything else throws ArgumentOutOfRangeException from the
             // list indexer.
             if (targetType == typeof(SwitchSignalInfluence))
-                return (new List<SwitchSignalInfluence>() { SwitchSignalInfluence.SendingAndReceiving, SwitchSignalInfluence.OnlyReceiving })[(int)value];
+                return (new List<SwitchSignalInfluence>() { SwitchSignalInfluence.SwitchOnBy0, SwitchSignalInfluence.SwitchOnBy1 })[(int)value];
             throw new NotSupportedException();
         }
     }
