@@ -3,7 +3,7 @@
 namespace Melrevio.Switch
 {
 	/// <summary>
-	/// Test states mirror the normal ones, offset by 5.
+	/// Test states mirror the normal ones with bit 0x80 (TestMask) set, as in the terminal's codes.
 	/// </summary>
 	public enum SwitchState
 	{
@@ -13,10 +13,11 @@ namespace Melrevio.Switch
 		CmdOff = 3,
 		CmdOn = 4,
 		ResetPhase = 5,
-		TestOff = 6,
-		TestOn = 7,
-		TestCmdOff = 8,
-		TestCmdOn = 9,
-		TestResetPhase = 10
+		TestOff = 0x81,
+		TestOn = 0x82,
+		TestCmdOff = 0x83,
+		TestCmdOn = 0x84,
+		TestResetPhase = 0x85,
+		TestMask = 0x80
 	}
 }

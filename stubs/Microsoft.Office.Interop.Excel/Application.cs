@@ -19,6 +19,7 @@ namespace Microsoft.Office.Interop.Excel
         public Workbooks Workbooks { get; }
         public bool Visible { get; set; }
         public bool DisplayAlerts { get; set; } = true;
+        public bool AskToUpdateLinks { get; set; } = true;
         public bool ScreenUpdating { get; set; } = true;
         public bool Interactive { get; set; } = true;
         public Workbook ActiveWorkbook { get; internal set; }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Threading;
 using Melrevio.CzgServices.CooperationConfigWithExcel;
-using Melrevio.CzgServices.Helpers;
 using Melrevio.CzgServices.Properties;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2;

@@ -14,7 +14,6 @@ using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZG2.Protects;
 using Melrevio.CZGLib.CZGConceptModel.Blocks;
 using Melrevio.CZGLib.CZGConceptModel.Matrix;
-using Melrevio.CZGLib.LZG.Blocks;
 using Melrevio.CZGLib.LZG.Protects;
 using Melrevio.CzgServices.Properties;
 using Syrotec.AltFXtension;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Melrevio.CZGLib.LZG2.Blocks;
-using Melrevio.CZGLib.LZG2.Cabinet;
 using Melrevio.CzgServices.Reports;
 
 namespace Melrevio.CzgServices.CZGImport

@@ -5,7 +5,6 @@ using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.LZG2.Blocks;
 using Melrevio.CzgServices.CZGImport;
-using Melrevio.CZGLib.CZG2.BlockStructure;
 using System.Collections.ObjectModel;
 
 namespace Melrevio.CzgServices.CooperationConfigWithExcel

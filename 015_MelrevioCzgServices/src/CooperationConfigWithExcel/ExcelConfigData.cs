@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using Melrevio.CZGLib.CZG2.Blocks;
-using Melrevio.CZGLib.CZG2.Blocks.V1;
 using Melrevio.CZGLib.CZG2.Measurings;
-using Melrevio.CZGLib.LZG2.Chains;
 
 namespace Melrevio.CzgServices.CooperationConfigWithExcel
 {   

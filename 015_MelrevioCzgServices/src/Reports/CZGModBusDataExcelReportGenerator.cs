@@ -22,7 +22,7 @@ namespace Melrevio.CzgServices.Reports
         private const int MaxSheetCount = 9;
 
         private AsyncOperation _asyncOp;
-        private _Application _appl;
+        private Application _appl;
 
         // Этот делегат вызывает делегат завершения, ассоциированный с AsyncOperation.
         private readonly WorkerEventHandler workerDelegate;

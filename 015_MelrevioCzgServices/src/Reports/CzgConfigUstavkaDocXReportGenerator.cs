@@ -26,9 +26,7 @@ using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG.Protects;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.CZGLib.LZG2.Blocks;
-using Melrevio.CZGLib.LZG2.Limits;
 using Melrevio.CZGLib.LZG2.Memory;
-using Melrevio.CZGLib.Utils;
 using Novacode;
 using Melrevio.CzgServices.Reports_v6;
 

@@ -53,12 +53,12 @@ namespace Melrevio.CzgServices.Reports
                     // An edge value other than Down or Up writes no reaction line.
                     switch (config.Soft.HardwareSynchronization.FixSyncSignalEdge)
                     {
-                        case HardwareSyncSignalEdge.Down:
+                        case HardwareSyncSignalEdge.Negative:
                             textWriter.WriteLine(string.Format("{0,-40:s}  {1}",
                                 Resources.CzgConfigUstavkaTxtReportGenerator_GenerateReport2_Реакция_,
                                 Resources.CzgConfigUstavkaTxtReportGenerator_GenerateReport2_на_спад));
                             break;
-                        case HardwareSyncSignalEdge.Up:
+                        case HardwareSyncSignalEdge.Positive:
                             textWriter.WriteLine(string.Format("{0,-40:s}  {1}",
                                 Resources.CzgConfigUstavkaTxtReportGenerator_GenerateReport2_Реакция_,
                                 Resources.CzgConfigUstavkaTxtReportGenerator_GenerateReport2_на_фронт));
@@ -134,7 +134,7 @@ namespace Melrevio.CzgServices.Reports
                     // label.
                     textWriter.WriteLine(string.Format("|{0,-5:s}|{1,-10:s}|{2,-16:s}|", "DT" + (index + 1),
                         dt.DTValue_Param.OldValue.ToString("F3"),
-                        dt.DTType_Param.OldValue == CZGDTType.Continuous
+                        dt.DTType_Param.OldValue == CZGDTType.Work
                             ? Resources.Melrevio_ARM_ReportStr13
                             : Resources.Melrevio_ARM_ReportStr14));
                     ++index;
@@ -144,7 +144,7 @@ namespace Melrevio.CzgServices.Reports
 
              // Коэффициенты пересчета
             
-            var adcBlockChannels = config.ADCBlockChannelList.GetAdcChannels(CZGADCBlockIndex.Adc1);
+            var adcBlockChannels = config.ADCBlockChannelList.GetAdcChannels(CZGADCBlockIndex.First);
              
             // Only the first ADC block decides whether this table is written, yet each row also
             // reads the second block. The loop assumes both blocks have 48 channels.
@@ -167,9 +167,9 @@ namespace Melrevio.CzgServices.Reports
                 {
                     textWriter.WriteLine(string.Format("|{0,-13:s}|{1,-10:s}|{2,-13:s}|{3,-10:s}|",
                         "1 - " + (i + 1),
-                        config.ADCBlockChannelList.GetADCChannel(CZGADCBlockIndex.Adc1, i).Coeff_Param.OldValue.ToString("F4"),
+                        config.ADCBlockChannelList.GetADCChannel(CZGADCBlockIndex.First, i).Coeff_Param.OldValue.ToString("F4"),
                         "2 - " + (i + 1),
-                        config.ADCBlockChannelList.GetADCChannel(CZGADCBlockIndex.Adc2, i).Coeff_Param.OldValue.ToString("F4")));
+                        config.ADCBlockChannelList.GetADCChannel(CZGADCBlockIndex.Second, i).Coeff_Param.OldValue.ToString("F4")));
                     ++index;
                 }
                 textWriter.WriteLine(sp);
@@ -429,7 +429,7 @@ namespace Melrevio.CzgServices.Reports
                 {
                     textWriter.WriteLine(string.Format("|{0,-" + wsablLen + ":s}|{1,-" + nameLen + ":s}|{2,-" + ustValLen +
                                                        ":s}|{3,-" + unitLen + ":s}|{4,-" + unitTypeLen + ":s}|",
-                        protect.WorkState_Param.OldValue == CZGProtectWorkState.Enable ? " +" : " -", protect.Name_Param.OldValue,
+                        protect.WorkState_Param.OldValue == CZGProtectWorkState.On ? " +" : " -", protect.Name_Param.OldValue,
                         "", "", ""));
                     foreach (var input in protect.InputList)
                     {
@@ -463,13 +463,13 @@ namespace Melrevio.CzgServices.Reports
                         // Analog settings show a nominal unit instead. Integral protections take
                         // it from the LZG setting. Otherwise it is In or Un, decided by the
                         // measurand of the first input's binding.
-                        if (ustavka.UnitType_Param.OldValue == ProtectUstavkaUnitType.Analog)
+                        if (ustavka.UnitType_Param.OldValue == ProtectUstavkaUnitType.Nominal)
                         {
-                            if (protect.ProtectType == CZGProtectType.Integral)
+                            if (protect.ProtectType == CZGProtectType.Protect)
                                 unitName = ustavka.LZGUstavka.Unit.NominalName;
-                            else if ((protect as CZGReactingBody)?.InputList[0].Binding.MeasurandType == VectorMeasurandType.I)
+                            else if ((protect as CZGReactingBody)?.InputList[0].Binding.MeasurandType == VectorMeasurandType.Current)
                                 unitName = "In";
-                            else if ((protect as CZGReactingBody)?.InputList[0].Binding.MeasurandType == VectorMeasurandType.U)
+                            else if ((protect as CZGReactingBody)?.InputList[0].Binding.MeasurandType == VectorMeasurandType.Voltage)
                                 unitName = "Un";
                         }
 
@@ -552,7 +552,7 @@ namespace Melrevio.CzgServices.Reports
                             case CZGOffMatrixValue.False:
                                 row = row + (prefix + "+").PadRight(cellWidth, '_') + "|";
                                 break;
-                            case CZGOffMatrixValue.Indifferent:
+                            case CZGOffMatrixValue.ThirdState:
                                 row = row + (prefix + "?").PadRight(cellWidth, '_') + "|";
                                 break;
                         }

@@ -75,7 +75,7 @@ namespace Melrevio.CzgServices.Reports
 				
 				// The owner line is written only for configurations whose general version is at
 				// least 4.0.3.0.
-				if (config.Versions[CZGLib.CZG.Version.CZGVersionType.General] >= (CZGLib.CZG.Version.CZGVersion)"4.0.3.0")
+				if (config.Versions[CZGLib.CZG.Version.CZGVersionType.CZG] >= (CZGLib.CZG.Version.CZGVersion)"4.0.3.0")
 					textWriter.WriteLine(string.Format(Resources.Melrevio_ARM_ReportStr57, config.User.OwnerUser.AppName, config.User.OwnerUser.AppVersion, config.User.OwnerUser.UserName));
 
 				// Passing null hardware data selects the overload that writes the settings body

@@ -6,7 +6,6 @@ using System.Linq;
 using Syrotec.AltFXtension;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Matrix;
-using Melrevio.CZGLib.CZG.Units;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Blocks;
@@ -35,7 +34,7 @@ namespace Melrevio.CzgServices.Reports
 
 			// Communication ports
 			textWriter.WriteLine(string.Format("{0,40:s}", Environment.NewLine + Resources.Melrevio_ARM_ReportStr6));
-			int portCount = config.Versions[CZGVersionType.Czg] < (CZGVersion)"4.4.0.0"
+			int portCount = config.Versions[CZGVersionType.CZG] < (CZGVersion)"4.4.0.0"
 				? config.Soft.TerminalNetworkSettings.ComPorts.Count
 				: config.SerialPorts.Count;
 			for (int port = 0; port < portCount; port++)
@@ -45,7 +44,7 @@ namespace Melrevio.CzgServices.Reports
 				textWriter.WriteLine(string.Format("{0,-40:s}  {1}", Resources.Melrevio_ARM_ReportStr7, config.LZGConfig.InterfaceList[port].Name));
 				textWriter.WriteLine(string.Format("{0,-40:s}  {1:D}", Resources.Melrevio_ARM_ReportStr8, config.Soft.TerminalNetworkSettings.NetworkAddress));
 				textWriter.WriteLine(string.Format("{0,-40:s}  {1:D}", Resources.Melrevio_ARM_ReportStr9,
-					config.Versions[CZGVersionType.Czg] < (CZGVersion)"4.4.0.0"
+					config.Versions[CZGVersionType.CZG] < (CZGVersion)"4.4.0.0"
 						? config.Soft.TerminalNetworkSettings.ComPorts[port].Speed
 						: config.SerialPorts[port].PortSpeed));
 				textWriter.WriteLine("");
@@ -64,10 +63,10 @@ namespace Melrevio.CzgServices.Reports
 				textWriter.WriteLine(string.Format("{0,-40:s}  {1}", Resources.CzgConfigUstavkaTxtReportGenerator_GenerateReport2_Номер_приемной_цепи_, hardSync.SyncSignalSourceReceptCircuit.Name));
 				switch (hardSync.SyncSignalFixingEdge)
 				{
-					case HardwareSyncSignalEdge.Falling:
+					case HardwareSyncSignalEdge.Negative:
 						textWriter.WriteLine(string.Format("{0,-40:s}  {1}", Resources.CzgConfigUstavkaTxtReportGenerator_GenerateReport2_Реакция_, Resources.CzgConfigUstavkaTxtReportGenerator_GenerateReport2_на_спад));
 						break;
-					case HardwareSyncSignalEdge.Rising:
+					case HardwareSyncSignalEdge.Positive:
 						textWriter.WriteLine(string.Format("{0,-40:s}  {1}", Resources.CzgConfigUstavkaTxtReportGenerator_GenerateReport2_Реакция_, Resources.CzgConfigUstavkaTxtReportGenerator_GenerateReport2_на_фронт));
 						break;
 				}
@@ -100,7 +99,7 @@ namespace Melrevio.CzgServices.Reports
 			// Delays
 			string tableLine = "+";
 			int nameWidth = 10;
-			if (config.Versions[CZGVersionType.Czg] >= (CZGVersion)"4.3.0.0")
+			if (config.Versions[CZGVersionType.CZG] >= (CZGVersion)"4.3.0.0")
 			{
 				// Flex-logic elements show only when they are actually used in flex logic; all
 				// non-flex elements always show. The same filter applies to pulse shapers,
@@ -136,10 +135,10 @@ namespace Melrevio.CzgServices.Reports
 						string delayTypeName;
 						switch (delay.DelayType_Param.OldValue)
 						{
-							case DelayType.OnDelay:
+							case DelayType.Work:
 								delayTypeName = Resources.Melrevio_ARM_ReportStr13;
 								break;
-							case DelayType.OffDelay:
+							case DelayType.Return:
 								delayTypeName = Resources.Melrevio_ARM_ReportStr14;
 								break;
 							default:
@@ -184,10 +183,10 @@ namespace Melrevio.CzgServices.Reports
 					string delayTypeName;
 					switch (delay.DelayType_Param.OldValue)
 					{
-						case DelayType.OnDelay:
+						case DelayType.Work:
 							delayTypeName = Resources.Melrevio_ARM_ReportStr13;
 							break;
-						case DelayType.OffDelay:
+						case DelayType.Return:
 							delayTypeName = Resources.Melrevio_ARM_ReportStr14;
 							break;
 						default:
@@ -233,7 +232,7 @@ namespace Melrevio.CzgServices.Reports
 						monostable.Name,
 						monostable.SettingValue_Param?.GetValue(groupIndex).ToString(CultureInfo.CurrentCulture),
 						belonging,
-						monostable.MonostableConstantType == MonostableConstantType.WithInterruption
+						monostable.MonostableConstantType == MonostableConstantType.Interrupted
 							? Resources.CzgConfigUstavkaTxtReportGenerator_GenerateReport2_с_прерыванием
 							: Resources.CzgConfigUstavkaTxtReportGenerator_GenerateReport2_без_прерывания));
 				}
@@ -414,7 +413,7 @@ namespace Melrevio.CzgServices.Reports
 				// Only current chains wired to a current-type sensor output are listed, so the
 				// cast in the row below cannot fail.
 				List<CzgChain2> currentChains = config.ChainList
-					.Where(c => c.ChainGroup.ChainType == CzgChainType2.Current
+					.Where(c => c.ChainGroup.ChainType == CzgChainType2.Real
 						&& c.SensorOutput is CzgSensorOutput2
 						&& c.SensorOutput.LzgSensorOutput.Parameters.InputType == SensorInputType.Current)
 					.ToList();
@@ -503,8 +502,8 @@ namespace Melrevio.CzgServices.Reports
 			var outputBlocks = new List<CzgBlock2>();
 			if (config.Matrix.Any())
 			{
-				outputBlocks.AddRange(config.BlockList.GetBlocksOfType(LzgBlockType2.Indication).ToArray());
-				outputBlocks.AddRange(config.BlockList.GetBlocksOfType(LzgBlockType2.DigitalOutputs).ToArray());
+				outputBlocks.AddRange(config.BlockList.GetBlocksOfType(LzgBlockType2.Module_Indication).ToArray());
+				outputBlocks.AddRange(config.BlockList.GetBlocksOfType(LzgBlockType2.Module_BinaryOutput).ToArray());
 				// imosNameWidth is still 0 when the second argument is built, so that argument
 				// only measures the "| N" cell plus the title string, not a padded title.
 				imosNameWidth = Math.Max(config.Matrix.ImosList.Max(i => i.Name.Length) + 1,
@@ -516,14 +515,14 @@ namespace Melrevio.CzgServices.Reports
 				{
 					switch (block.BlockType)
 					{
-						case LzgBlockType2.Indication:
+						case LzgBlockType2.Module_Indication:
 						{
 							var indicationBlock = block as CzgIndicationBlock;
 							if (indicationBlock != null)
 								blocksWidth += indicationBlock.LzgBlock.ColumnsCount * 11;
 							break;
 						}
-						case LzgBlockType2.DigitalOutputs:
+						case LzgBlockType2.Module_BinaryOutput:
 							// A digital outputs block gets one 11-character hex cell per 16
 							// circuits, matching the single GetUInt16 word printed per row below.
 							// A 32-circuit block adds 22 characters; fewer than 16 circuits adds
@@ -547,7 +546,7 @@ namespace Melrevio.CzgServices.Reports
 				foreach (CzgBlock2 block in outputBlocks)
 				{
 					var indicationBlock = block as CzgIndicationBlock;
-					if (block.BlockType == LzgBlockType2.Indication && indicationBlock != null)
+					if (block.BlockType == LzgBlockType2.Module_Indication && indicationBlock != null)
 					{
 						int columnsCount = indicationBlock.LzgBlock.ColumnsCount;
 						for (int column = 0; column < columnsCount; column++)
@@ -581,7 +580,7 @@ namespace Melrevio.CzgServices.Reports
 						case ImosSignalSeriousness.Warning:
 							line += newSeriousnessFormat ? "  |" : Resources.WarningSignalName;
 							break;
-						case ImosSignalSeriousness.Alarm:
+						case ImosSignalSeriousness.Abnormal:
 							line += newSeriousnessFormat ? "+ |" : Resources.AlarmSignalName;
 							break;
 						case ImosSignalSeriousness.None:
@@ -593,7 +592,7 @@ namespace Melrevio.CzgServices.Reports
 					{
 						switch (block.BlockType)
 						{
-							case LzgBlockType2.Indication:
+							case LzgBlockType2.Module_Indication:
 							{
 								var indicationBlock = block as CzgIndicationBlock;
 								if (indicationBlock == null)
@@ -618,7 +617,7 @@ namespace Melrevio.CzgServices.Reports
 								}
 								break;
 							}
-							case LzgBlockType2.DigitalOutputs:
+							case LzgBlockType2.Module_BinaryOutput:
 							{
 								CzgOutputBlockMatrixRowValues outputValues = config.Matrix[rowIndex].GetBlockMatrixValues(block as CzgDigitalBlock);
 								// A missing row for the block prints "0x" with no digits, padded
@@ -654,7 +653,7 @@ namespace Melrevio.CzgServices.Reports
 				{
 					switch (block.BlockType)
 					{
-						case LzgBlockType2.Indication:
+						case LzgBlockType2.Module_Indication:
 						{
 							var indicationBlock = block as CzgIndicationBlock;
 							if (indicationBlock == null)
@@ -715,7 +714,7 @@ namespace Melrevio.CzgServices.Reports
 										case ImosSignalSeriousness.Warning:
 											line += newSeriousnessFormat ? "  |" : Resources.WarningSignalName;
 											break;
-										case ImosSignalSeriousness.Alarm:
+										case ImosSignalSeriousness.Abnormal:
 											line += newSeriousnessFormat ? "+ |" : Resources.AlarmSignalName;
 											break;
 										case ImosSignalSeriousness.None:
@@ -743,7 +742,7 @@ namespace Melrevio.CzgServices.Reports
 							}
 							break;
 						}
-						case LzgBlockType2.DigitalOutputs:
+						case LzgBlockType2.Module_BinaryOutput:
 						{
 							var outputsBlock = block as CzgDigitalOutputsBlock;
 							textWriter.WriteLine(string.Format("{0,50:s}", Environment.NewLine + Resources.Melrevio_ARM_ReportStr41 + string.Format("{0}", block.Name) + Environment.NewLine));
@@ -793,7 +792,7 @@ namespace Melrevio.CzgServices.Reports
 									case ImosSignalSeriousness.Warning:
 										line += newSeriousnessFormat ? "  |" : Resources.WarningSignalName;
 										break;
-									case ImosSignalSeriousness.Alarm:
+									case ImosSignalSeriousness.Abnormal:
 										line += newSeriousnessFormat ? "+ |" : Resources.AlarmSignalName;
 										break;
 									case ImosSignalSeriousness.None:
@@ -938,15 +937,15 @@ namespace Melrevio.CzgServices.Reports
 					{
 						switch (config.OffMatrix.GetValue(imos, output, matrixGroup))
 						{
-							case CZGOffMatrixValue.NotSet:
+							case CZGOffMatrixValue.False:
 								// The mark goes at position outputWidth/2, the same place as the
 								// centered header name; NotSet prints only underscores.
 								line = line + "".PadLeft(outputWidth / 2, '_').PadRight(outputWidth, '_') + "|";
 								break;
-							case CZGOffMatrixValue.Set:
+							case CZGOffMatrixValue.True:
 								line = line + ("".PadLeft(outputWidth / 2, '_') + "+").PadRight(outputWidth, '_') + "|";
 								break;
-							case CZGOffMatrixValue.Undefined:
+							case CZGOffMatrixValue.ThirdState:
 								line = line + ("".PadLeft(outputWidth / 2, '_') + "?").PadRight(outputWidth, '_') + "|";
 								break;
 						}

@@ -20,7 +20,6 @@ using Melrevio.CZGLib.CZGConceptModel.Blocks;
 using Melrevio.CZGLib.CZGConceptModel.Matrix;
 using Melrevio.CZGLib.LZG2.Blocks;
 using Melrevio.CzgServices.Properties;
-using TableAligmentHorizontal = Melrevio.CZGLib.CZG.Switch.CzgTableAligmentHorizontal;
 
 namespace Melrevio.CzgServices.Reports
 {
@@ -105,7 +104,7 @@ namespace Melrevio.CzgServices.Reports
         {
             if (parameter.GetValue(index) is bool)
                 return (bool)parameter.GetValue(index) ? "1" : "0";
-            if (parameter.GetValue(index) is CZGOffMatrixValue && ((CZGOffMatrixValue)parameter.GetValue(index)).Equals(CZGOffMatrixValue.DontUse))
+            if (parameter.GetValue(index) is CZGOffMatrixValue && ((CZGOffMatrixValue)parameter.GetValue(index)).Equals(CZGOffMatrixValue.ThirdState))
                 return string.Empty;
             return parameter.GetValue(index).ToString();
         }

@@ -93,7 +93,7 @@ namespace Melrevio.CzgServices.Reports
                 // numeric values.
                 foreach (var skey in Enumerable.Range(1, 2).Select(t => (SwitchTableInfoType) t))
                 {
-                    textWriter.WriteLine($"{Environment.NewLine + (skey == SwitchTableInfoType.on ? Resources.SwitchOnTable : Resources.SwitchOffTable),50}");
+                    textWriter.WriteLine($"{Environment.NewLine + (skey == SwitchTableInfoType.On ? Resources.SwitchOnTable : Resources.SwitchOffTable),50}");
 
                     hyphen = "+";
                     // The border must match the header row below it: 14 and 19 wide cells, then
@@ -103,11 +103,11 @@ namespace Melrevio.CzgServices.Reports
                             hyphen.PadRight((44 + 1), '-') + hyphen;
                     textWriter.WriteLine(hyphen);
                     textWriter.WriteLine(
-                        $"|{"",-14}|{"",-19}|{(skey == SwitchTableInfoType.on ? Resources.SwitchStartOnCount : Resources.SwitchStartOffCount),-44}|");
+                        $"|{"",-14}|{"",-19}|{(skey == SwitchTableInfoType.On ? Resources.SwitchStartOnCount : Resources.SwitchStartOffCount),-44}|");
                     textWriter.WriteLine(
-                        $"|{Resources.SwitchCurrent_kA,-14}|{(skey == SwitchTableInfoType.on ? Resources.SwitchOnCount : Resources.SwitchOffCount),-19}|{Resources.SwitchPhaseA,-14}|{Resources.SwitchPhaseB,-14}|{Resources.SwitchPhaseC,-14}|");
+                        $"|{Resources.SwitchCurrent_kA,-14}|{(skey == SwitchTableInfoType.On ? Resources.SwitchOnCount : Resources.SwitchOffCount),-19}|{Resources.SwitchPhaseA,-14}|{Resources.SwitchPhaseB,-14}|{Resources.SwitchPhaseC,-14}|");
                     var table =
-                        (skey == SwitchTableInfoType.on
+                        (skey == SwitchTableInfoType.On
                             ? @switch.SwitchTableOn
                             : @switch.SwitchTableOff);                       
                     for (int ia = 0; ia < table.Count; ia++)
@@ -135,7 +135,7 @@ namespace Melrevio.CzgServices.Reports
                     textWriter.WriteLine(hyphen);
                 }
 
-                int signalTypeCount = cfg.Versions[CZGVersionType.Config] >= "4.0.5.1" ? 4 : 2;
+                int signalTypeCount = cfg.Versions[CZGVersionType.CZG] >= "4.0.5.1" ? 4 : 2;
 
                 // Column widths are the larger of the header text and the longest cell value, so
                 // each table fits its widest entry. Every phase is expected to have at least one

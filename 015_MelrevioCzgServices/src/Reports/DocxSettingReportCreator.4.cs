@@ -13,7 +13,6 @@ using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.CZGLib.LZG2.Blocks;
 using Melrevio.CzgServices.DocxGenerator;
-using Melrevio.CzgServices.ExcelGenerator._2_0;
 using Melrevio.CzgServices.Properties;
 
 namespace Melrevio.CzgServices.Reports

@@ -1,7 +1,5 @@
 using Syrotec.AltFXtension;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.Enums;
-using Melrevio.CZGLib.CZG.General;
 using Melrevio.CZGLib.CZG.Switch;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG2;
@@ -10,7 +8,6 @@ using Melrevio.CZGLib.CZGConceptModel.Blocks;
 using Melrevio.CZGLib.CZGConceptModel.Matrix;
 using Melrevio.CZGLib.LZG.Units;
 using Melrevio.CzgServices.DocxGenerator;
-using Melrevio.CzgServices.ExportData;
 using Melrevio.CzgServices.Properties;
 using Melrevio.CzgServices.Reports;
 using Melrevio.CzgServices.Utils;

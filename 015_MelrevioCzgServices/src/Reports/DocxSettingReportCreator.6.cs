@@ -8,9 +8,7 @@ namespace Melrevio.CzgServices.Reports
     using System.Text;
 
     using Melrevio.CzgServices.DocxGenerator;
-    using Melrevio.CzgServices.Model;
     using Melrevio.CzgServices.Utils;
-    using Melrevio.CzgServices.XML2DocXConverter.Model;
     using Melrevio.CZGLib;
     using Melrevio.CZGLib.CZG;
     using Melrevio.CZGLib.CZG.Matrix;

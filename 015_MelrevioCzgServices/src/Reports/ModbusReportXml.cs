@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
 using System.Xml;
-using Melrevio.CZGLib.CZG.CZG2;
-using Melrevio.CZGLib.CZG.CZGModel;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG2;
@@ -12,7 +10,6 @@ using System.Data;
 using Melrevio.CZGLib.CZG.Matrix;
 using System.Windows.Forms;
 using System.IO;
-using Melrevio.CZGLib.CZG2.CzgModel;
 using System.Globalization;
 using Melrevio.CzgServices;
 using Melrevio.CZGLib.CZG2;

@@ -27,12 +27,12 @@ namespace Melrevio.CzgServices.Reports
             // itself, and any other value gives null, so callers get a bool, an enum or null.
             switch (OffMatrixOutput.Owner.GetValue(Imos, OffMatrixOutput, index))
             {
-                case CZGOffMatrixValue.None:
+                case CZGOffMatrixValue.False:
                     return false;
                 case CZGOffMatrixValue.True:
                     return true;
-                case CZGOffMatrixValue.Dependent:
-                    return CZGOffMatrixValue.Dependent;
+                case CZGOffMatrixValue.ThirdState:
+                    return CZGOffMatrixValue.ThirdState;
                 default:
                     return null;
             }

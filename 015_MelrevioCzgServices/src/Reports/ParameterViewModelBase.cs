@@ -4,8 +4,6 @@ using Melrevio.CZGLib.CZG.Blocks;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG.Matrix;
 using Melrevio.CZGLib.CZG.Protects;
-using Melrevio.CZGLib.CZG2.Behaviuor;
-using Melrevio.CZGLib.CZG2.Devices;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZG2.Protects;
 using Melrevio.CZGLib.CZGConceptModel.Matrix;

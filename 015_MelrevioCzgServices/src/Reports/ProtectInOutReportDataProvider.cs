@@ -15,7 +15,7 @@ namespace Melrevio.CzgServices.Reports
 
         #region Properties
 
-        private Protects.CZGProtectList ProtectList
+        private CZGLib.CZG.Protects.CZGProtectList ProtectList
         {
             get { return Config.ProtectList; }
         }

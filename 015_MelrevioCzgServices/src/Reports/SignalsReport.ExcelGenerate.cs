@@ -5,7 +5,6 @@ using Excel = Microsoft.Office.Interop.Excel;
 using System.Drawing;
 
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.MemoryMapItems;
 
 using Words = Microsoft.Office.Interop.Word;
 using System.Windows.Forms;

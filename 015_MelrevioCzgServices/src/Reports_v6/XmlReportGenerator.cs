@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Melrevio.CZGLib.CZG.CalcMeasur.CalcMeasuring;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CzgServices.Properties;
 using System.ComponentModel;

@@ -39,7 +39,7 @@ namespace Melrevio.CzgServices.CooperationConfigWithExcel.ConfigSections
                 // The unit is matched by exact trimmed name. An unknown name gives null, and then
                 // PushToFP, range limits, smoothing, max value and deadband all keep their
                 // defaults.
-                item.MeasuringUnit = CzgConfig.LZGConfig.UnitList.FirstOrDefault(unit => unit.Name == ExcelHelper.GetTrimmedText(ExcelHelper.GetCell(worksheet, column.Range_MeasuringUnit.ColumnIndex, row)));
+                item.MeasuringUnit = czgConfig2.LZGConfig.UnitList.FirstOrDefault(unit => unit.Name == ExcelHelper.GetTrimmedText(ExcelHelper.GetCell(worksheet, column.Range_MeasuringUnit.ColumnIndex, row)));
                 item.SmartFormula = ExcelHelper.GetTrimmedText(ExcelHelper.GetCell(worksheet, column.Range_MeasuringFormula.ColumnIndex, row));
                 // Commas become dots so a format typed with a decimal comma is normalized the same
                 // way as one with a dot.
@@ -48,12 +48,12 @@ namespace Melrevio.CzgServices.CooperationConfigWithExcel.ConfigSections
                 item.IsVisible = ExcelHelper.GetBool(ExcelHelper.GetCell(worksheet, column.Range_IsVisible.ColumnIndex, row));
                 // PushToFP is set only for BEGIN_LOG units; for any other unit the cell is
                 // ignored.
-                if (item.MeasuringUnit != null && item.MeasuringUnit.Unit == Melrevio.CZGLib.LZG.Units.Unit.BEGIN_LOG && ExcelHelper.GetBool(ExcelHelper.GetCell(worksheet, column.Range_FPResult.ColumnIndex, row)))
+                if (item.MeasuringUnit != null && item.MeasuringUnit.Unit == Melrevio.CZGLib.LZG.Units.Unit.Logic && ExcelHelper.GetBool(ExcelHelper.GetCell(worksheet, column.Range_FPResult.ColumnIndex, row)))
                     item.PushToFP = true;
                 item.Oscillography = ExcelHelper.GetBool(ExcelHelper.GetCell(worksheet, column.Range_Oscillography.ColumnIndex, row));
                 item.EnableInFree = ExcelHelper.GetBool(ExcelHelper.GetCell(worksheet, column.Range_EnableInFree.ColumnIndex, row));
                 // Range limits can be enabled only for units other than BEGIN_LOG.
-                if (item.MeasuringUnit != null && item.MeasuringUnit.Unit != Melrevio.CZGLib.LZG.Units.Unit.BEGIN_LOG && ExcelHelper.GetBool(ExcelHelper.GetCell(worksheet, column.Range_RangeLimitsEnable.ColumnIndex, row)))
+                if (item.MeasuringUnit != null && item.MeasuringUnit.Unit != Melrevio.CZGLib.LZG.Units.Unit.Logic && ExcelHelper.GetBool(ExcelHelper.GetCell(worksheet, column.Range_RangeLimitsEnable.ColumnIndex, row)))
                     item.RangeLimitsEnabled = true;
                 string rangeLimitsSeq = ExcelHelper.GetTrimmedText(ExcelHelper.GetCell(worksheet, column.Range_RangeLimits.ColumnIndex, row));
                 if (!string.IsNullOrWhiteSpace(rangeLimitsSeq) && item.RangeLimitsEnabled)
@@ -69,9 +69,9 @@ namespace Melrevio.CzgServices.CooperationConfigWithExcel.ConfigSections
                         item.RangeLimit6 = Math.Round(Convert.ToDouble(rangeLimitsArr[5]), CZGLib.Features.FormatDoubleDigit);
                     }
                 }
-                if (CzgConfig.Client.IsRAS)
+                if (czgConfig2.Client.IsRAS)
                     item.OscillChannelName = ExcelHelper.GetTrimmedText(ExcelHelper.GetCell(worksheet, column.Range_OscillChannelName.ColumnIndex, row));
-                if (item.MeasuringUnit != null && item.MeasuringUnit.Unit != Melrevio.CZGLib.LZG.Units.Unit.BEGIN_LOG)
+                if (item.MeasuringUnit != null && item.MeasuringUnit.Unit != Melrevio.CZGLib.LZG.Units.Unit.Logic)
                 {
                     double tmpSmoothCoef;
                     if (Melrevio.CzgServices.Utils.Parser.TryParseDouble(ExcelHelper.GetTrimmedText(ExcelHelper.GetCell(worksheet, column.Range_SmoothCoeff.ColumnIndex, row)), out tmpSmoothCoef))

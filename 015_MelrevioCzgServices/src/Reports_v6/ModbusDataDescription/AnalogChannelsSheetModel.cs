@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Melrevio.CZGLib.CZG.CalcMeasur.CalcMeasuring;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Chains;
 using Melrevio.CZGLib.CZG2.Measurings;

@@ -1,6 +1,5 @@
 using System.Linq;
 using Melrevio.CzgServices.Reports;
-using Melrevio.CzgServices.Reports.ModbusDataDescription;
 using Melrevio.CZGLib.CZG.Version;
 using Microsoft.Office.Interop.Excel;
 
