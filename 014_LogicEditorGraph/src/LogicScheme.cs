@@ -786,6 +786,11 @@ namespace LogicEditor.Graph
             RestoreLabelsIntegrity();
         }
 
+        /// <summary>
+        /// Rebuilds the label chains: inputs no longer matching the label of the output they hang on are relinked by their own label.
+        /// </summary>
+        public void FindChains() => RestoreLabelsIntegrity();
+
         private void RestoreLabelsIntegrity()
         {
             //Линии которые были разорваны из за отсутствия соответствующих входов - проверяем на целостностть меток
@@ -800,7 +805,7 @@ namespace LogicEditor.Graph
             {
                 broken.ConnectedLine.Cleanup();
                 if (!String.IsNullOrEmpty(broken.Label))
-                    LinkElementConnectorByLabel(broken);
+                    LinkElementConnectorByLabel(broken as LogicElements.BlockConnector);
             }
         }
 

@@ -99,7 +99,7 @@ namespace LogicEditor.Graph
         public override bool ElementNameShouldBeUnique
         {
             // From Version_4_0 on, element names may repeat.
-            get { return this.LogicSchemeVersion < LogicSchemeVersion.Version_4_0; }
+            get { return this.LogicSchemeVersion < LogicSchemeVersion.Version_4; }
         }
 
         #endregion

@@ -837,7 +837,7 @@ namespace LogicEditor.Graph
 		/// <param name="value">complex string with the element types names, separated by a separator</param>
 		/// <param name="separator">separator char in a string</param>
 		/// <returns>the merge of LogicType values</returns>
-		public static LogicType ParseUsageInScheme(string value, char separator = '|')
+		public static LogicType ParseUsageInScheme(this string value, char separator = '|')
 		{
 			LogicType result;
 			if (string.IsNullOrEmpty(value))
@@ -859,7 +859,7 @@ namespace LogicEditor.Graph
 		/// <param name="value">value</param>
 		/// <param name="separator">separator char</param>
 		/// <returns>complex string</returns>
-		public static string ShapeUsageInScheme(LogicType value, char separator = '|')
+		public static string ShapeUsageInScheme(this LogicType value, char separator = '|')
 		{
 			List<LogicType> vals = new List<LogicType>(Enum.GetValues(typeof(LogicType)).OfType<LogicType>()).Except(new LogicType[] { default(LogicType) }).ToList();
 			string res = string.Empty;

@@ -1,7 +1,7 @@
 namespace LogicEditor.Graph.LogicElements
 {
     using Syrotec.AltFXtension;
-    using Melrevio.CZGLib.CZG2.DigitalProcessUnit.DigitalProcessBlockParams;
+    using static Melrevio.CZGLib.CZG2.DigitalProcessUnit.DigitalProcessBlockParams;
     using Melrevio.CZGLib.CZGConceptModel.Matrix;
     using LogicEditor.Properties;
     using System;
@@ -104,13 +104,13 @@ namespace LogicEditor.Graph.LogicElements
             {
                 // Inversion maps any positive signal to 0 and zero or negative to 1, so 0.5
                 // inverted reads 0 and -1 inverted reads 1.
-                return connectLineMode == LogicConnectLineMode.Invert ? ((int)Signal > 0 ? 0 : 1) : (int)Signal;
+                return connectLineMode == ConnectLineMode.Inverse ? ((int)Signal > 0 ? 0 : 1) : (int)Signal;
             }
             set
             {
                 // The same inversion is applied on write, so the stored Signal is what the other
                 // side of an inverted line sees.
-                SetSignalAndPropagate(connectLineMode == LogicConnectLineMode.Invert ? (value > 0 ? 0 : 1) : value);
+                SetSignalAndPropagate(connectLineMode == ConnectLineMode.Inverse ? (value > 0 ? 0 : 1) : value);
             }
         }
         public BlockConnector(Graphics canvas, Rectangle rectangle, int bitnumber = -1, string inoutname = "", int inoutnumber = -1)

@@ -9,9 +9,7 @@ namespace LogicEditor.Graph.LogicElements
 	using System.Xml.Linq;
 
 	using Melrevio.CZGLib.CZG;
-	using Melrevio.CZGLib.CZG.Operations;
 	using Melrevio.CZGLib.CZG.Version;
-	using Melrevio.CZGLib.Serialization;
 	using Melrevio.Common;
 	
 	[Serializable]	

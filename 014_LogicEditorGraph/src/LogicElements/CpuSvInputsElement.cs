@@ -3,7 +3,6 @@ using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Blocks.SV;
 using Melrevio.CZGLib.CZG2.Chains;
 using Melrevio.CZGLib.CZG2.Blocks;
-using Melrevio.CZGLib.CZG2.Inputs;
 using Melrevio.CZGLib.LZG2;
 using LogicEditor.Properties;
 using System;

@@ -5,7 +5,6 @@ using System.Xml;
 using System.Xml.Linq;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.Common;
-using FileFormatException = Melrevio.CZGLib.CZG2.Exceptions.FileFormatException;
 
 namespace LogicEditor.Graph.LogicElements
 {

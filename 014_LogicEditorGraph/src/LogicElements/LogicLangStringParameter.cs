@@ -6,7 +6,7 @@ namespace LogicEditor.Graph.LogicElements
     /// Логический языковый параметр
     /// </summary>
     [System.Serializable]
-    public class LogicLangStringParameter : CZG.ILocalizable
+    public class LogicLangStringParameter : Melrevio.CZGLib.CZG.ILocalizable
     {
         public string _ru;
 

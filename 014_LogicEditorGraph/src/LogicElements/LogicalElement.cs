@@ -478,7 +478,7 @@ namespace LogicEditor.Graph.LogicElements
                 element.Add(subsystem);
                 // The subscheme is saved as a Flex or Simple part according to this element's
                 // IsFlex.
-                subsystem.Add(Subscheme.GetSchemeAsXmlElement(IsFlex ? LogicPart.Flex : LogicPart.Simple));
+                subsystem.Add(Subscheme.GetSchemeAsXmlElement(IsFlex ? LogicPart.FlexLogic : LogicPart.HardLogic));
             }
             return element;
         }

@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Linq;
 using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG.Version;
-using Melrevio.CZGLib.LCZG;
 
 namespace LogicEditor.Graph.LogicElements
 {

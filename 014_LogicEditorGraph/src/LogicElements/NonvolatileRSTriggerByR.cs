@@ -1,5 +1,4 @@
 using System;
-using Melrevio.CZGLib.LCZG;
 using System.Drawing;
 using Melrevio.CZGLib.CZG.Version;
 

@@ -666,7 +666,7 @@ namespace LogicEditor.Graph.LogicElements
                     topY + connRect.Height / 2.0 - ConnectorFont.Height), (int)Math.Ceiling(labelSize.Width), (int)Math.Ceiling(labelSize.Height + ConnectorFont.Height / 2.0)));
             }
             else
-                if (!Connected && SignalType != SchemeSignalType.undefined)
+                if (!Connected && SignalType != SchemeSignalType.Any)
                 {
                     var d = "{" + SignalType + "}";
                     var dsize = Canvas.MeasureString(d, ConnectorFont);
@@ -870,7 +870,7 @@ namespace LogicEditor.Graph.LogicElements
                 }
             }
             else
-                if (!Connected && SignalType != SchemeSignalType.undefined)
+                if (!Connected && SignalType != SchemeSignalType.Any)
                 {
                     var d = "{" + SignalType + "}";
                     var dwidth = Canvas.MeasureString(d, ConnectorFont).Width;

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Linq;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.DataTable;
 using Melrevio.CZGLib.CZG.Protects;
 
 namespace LogicEditor.Graph.LogicElements

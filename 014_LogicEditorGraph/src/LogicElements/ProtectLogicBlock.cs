@@ -7,7 +7,6 @@ using System.Xml;
 using System.Xml.Linq;
 using Syrotec.AltFXtension;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.DataTable;
 using Melrevio.CZGLib.CZG2.Protects;
 
 namespace LogicEditor.Graph.LogicElements

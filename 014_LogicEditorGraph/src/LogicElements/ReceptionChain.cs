@@ -11,8 +11,8 @@ using System.Xml;
 using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Blocks;
-using Melrevio.CZGLib.CZG2.DigitalProcessUnit.DigitalProcessBlockParams;
-using Melrevio.CZGLib.Features;
+using static Melrevio.CZGLib.CZG2.DigitalProcessUnit.DigitalProcessBlockParams;
+using static Melrevio.CZGLib.Features;
 using Melrevio.CZGLib.LZG2.Blocks;
 using Syrotec.AltFXtension;
 using LogicEditor.Properties;
@@ -67,7 +67,7 @@ namespace LogicEditor.Graph.LogicElements
             set;
         }
 
-        private CZG2.CzgConfig2 _config;
+        private CzgConfig2 _config;
 
         /// <summary>
         /// Количество БД.
@@ -105,7 +105,7 @@ namespace LogicEditor.Graph.LogicElements
                 AddOutput(string.Empty, -1, string.Empty, 0);
         }
 
-        public CZG2.CzgConfig2 Config
+        public CzgConfig2 Config
         {
             get
             {
@@ -140,12 +140,12 @@ namespace LogicEditor.Graph.LogicElements
 
                 // Hardware group: every block that is not an LZG processor, except ones whose name
                 // matches the extended-block pattern and have no named owner.
-                List<CzgDigitalBlock> hardInputsBlocks = digitalInputsBlocks.Where(block => (block.BlockType != CZG.ProgramType2.BlockLzgProcessor) &&
+                List<CzgDigitalBlock> hardInputsBlocks = digitalInputsBlocks.Where(block => (block.BlockType != LzgBlockType2.Module_DigitalProcessUnit) &&
                     ((!Regex.IsMatch(block.Name, Features.PatternFindExtendedDigitalBlock)) ||
                     (!string.IsNullOrWhiteSpace(block.OwnerBlock?.Name)))).ToList(); //Входы группы "Аппаратные входы".
                 // Digital group: only LZG processor blocks. With no block in a group, the group is
                 // left out, so the struct holds zero, one or two groups.
-                List<CzgDigitalBlock> digitalInputsBlocksZ6 = digitalInputsBlocks.Where(block => (block.BlockType == CZG.ProgramType2.BlockLzgProcessor)).ToList(); //Входы группы "Цифровые входы".
+                List<CzgDigitalBlock> digitalInputsBlocksZ6 = digitalInputsBlocks.Where(block => (block.BlockType == LzgBlockType2.Module_DigitalProcessUnit)).ToList(); //Входы группы "Цифровые входы".
 
                 //Названия групп.
                 List<string> groupNames = new List<string>();

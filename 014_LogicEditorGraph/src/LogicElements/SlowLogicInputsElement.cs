@@ -67,7 +67,7 @@ namespace LogicEditor.Graph.LogicElements
                 return;
             // A receiver with at least one circuit shows only its frame and visible connectors;
             // the table columns are not drawn.
-            if (ReceptionChainElement == ReceptionChainElementType.Receiver && this.RecChainStruct != null && this.RecChainStruct.CircuitsCount() > 0)
+            if (ReceptionChainElement == ReceptionChainElementType.Reception && this.RecChainStruct != null && this.RecChainStruct.CircuitsCount() > 0)
             {
                 DrawReceptionChainBuffer(rectangle);
                 return;

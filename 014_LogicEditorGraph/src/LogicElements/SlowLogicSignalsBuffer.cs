@@ -48,7 +48,7 @@ namespace LogicEditor.Graph.LogicElements
             
             // The chain buffer drawing is used only when the structure has at least one circuit;
             // otherwise the plain signal column below is drawn.
-            if (ReceptionChainElement == ReceptionChainElementType.Element && 
+            if (ReceptionChainElement == ReceptionChainElementType.Reception && 
                 RecChainStruct != null && RecChainStruct.CircuitsCount() > 0)
             {
                 DrawReceptionChainBuffer(rectangle);

@@ -7,7 +7,6 @@ using System.Xml.Linq;
 using Syrotec.AltFXtension;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2.Protects;
-using Melrevio.CZGLib.CZG2.UserElement;
 using LogicEditor.Properties;
 
 namespace LogicEditor.Graph.LogicElements
@@ -382,7 +381,7 @@ namespace LogicEditor.Graph.LogicElements
                     var relatedContainerAsProtect = outputElement.Tag as CzgProtect2; 
                     //для протектов тег будет не null!
                     //выходные коннекторы формируютс€ из обертки PROT/GOOSE/SMV.
-                    var relatedOutputObject = relatedContainerAsProtect != null ? relatedContainerAsProtect[protectTagIndex] : null; 
+                    var relatedOutputObject = relatedContainerAsProtect != null ? relatedContainerAsProtect.Outputs[protectTagIndex] : null; 
                     var protectIndex = relatedOutputObject?.Parent?.Index + 1 ?? 0; // 1-based                    
 
                     // «десь одинакова€ схема.

@@ -1,5 +1,5 @@
 using System;
-using Melrevio.CZGLib.CZG2.DigitalProcessUnit.DigitalProcessBlockParams;
+using static Melrevio.CZGLib.CZG2.DigitalProcessUnit.DigitalProcessBlockParams;
 
 namespace LogicEditor.Graph.LogicElements
 {

@@ -145,11 +145,11 @@ namespace LogicEditor.Graph.LogicElements.SV
                     var bitNumber = lastOutput != null ? lastOutput.BitNumber + 1 : 0;
                     for (var i1 = 0; i1 < states1Count; i1++)
                     {
-                        InsertOutput(bitNumber++, doUpdate: true, czgTag: new CzgTagSv {Asdu = newChains[chainIndex].ASDU, Block = block});
+                        InsertOutput(bitNumber++, relocateAndResize: true, czgTag: new CzgTagSv {Asdu = newChains[chainIndex].ASDU, Block = block});
                     }
                     for (var i1 = 0; i1 < states2Count; i1++)
                     {
-                        InsertOutput(bitNumber++, doUpdate: true, czgTag: new CzgTagSv { Asdu = newChains[chainIndex].ASDU, Block = block });
+                        InsertOutput(bitNumber++, relocateAndResize: true, czgTag: new CzgTagSv { Asdu = newChains[chainIndex].ASDU, Block = block });
                     }
                     // Bit numbers are renumbered after each chain so the next chain's positions
                     // are read from consecutive numbers.
@@ -168,7 +168,7 @@ namespace LogicEditor.Graph.LogicElements.SV
                         throw new NullReferenceException("lastOutpust");
                     for (var i1 = 0; i1 < states2Count; i1++)
                     {
-                        InsertOutput(lastOutputAsdu.BitNumber + 1, doUpdate: true);
+                        InsertOutput(lastOutputAsdu.BitNumber + 1, relocateAndResize: true);
                     }
                     BitNumberSync();
                 }
@@ -190,11 +190,11 @@ namespace LogicEditor.Graph.LogicElements.SV
                 var bitNumber = Outputs?.LastOrDefault()?.BitNumber + 1 ?? 0;
                 for (var i1 = 0; i1 < states1Count; i1++)
                 {
-                    InsertOutput(bitNumber++, doUpdate: true);
+                    InsertOutput(bitNumber++, relocateAndResize: true);
                 }
                 for (var chainIndex = 0; chainIndex < ch; chainIndex++)
                 {
-                    InsertOutput(bitNumber++, doUpdate: true);
+                    InsertOutput(bitNumber++, relocateAndResize: true);
                 }
             }
         }
@@ -384,7 +384,7 @@ namespace LogicEditor.Graph.LogicElements.SV
                                     // is missing here, so an empty slot is inserted in front. That
                                     // keeps the later tagged outputs for their own ASDU.
                                     if (Outputs[index].CzgTag != null && blockAsdu != (CzgSvBlockASDU)Outputs[index].CzgTag)
-                                        InsertOutput(index, doUpdate: true);
+                                        InsertOutput(index, relocateAndResize: true);
                                 }
                                 else
                                     AddOutput();
@@ -717,7 +717,7 @@ namespace LogicEditor.Graph.LogicElements.SV
                 // A PPS data set takes two passes over the same ASDU: the second pass looks up
                 // chains at index offset 4 and only then moves to the next ASDU. Other types move
                 // on after one pass.
-                if (dataSet.DataSetType == SVDataSetType.PPS && asduInputOffset == 0)
+                if (dataSet.DataSetType == SVDataSetType.IU && asduInputOffset == 0)
                     asduInputOffset = 4;
                 else
                 {
