@@ -271,7 +271,7 @@ namespace LogicEditor
                     " " + input.GetComment());
                 // Each RWord input gets its own invertor function numbered before the owner, so
                 // invertors precede the owner in the output and the owner's number is higher.
-                if (input.connectLineMode == ConnectLineMode.RWord)
+                if (input.connectLineMode == ConnectLineMode.Inverse)
                 {
                     function_count++;
                     invertorFuncs += GetInvertorOfElementInput(input, function_count);
@@ -393,7 +393,7 @@ namespace LogicEditor
                 result += LogicLineGenerator.GetConnectorLines(
                     exCounterR, " R-вход ",
                     " " + exCounterR.GetComment());
-                if (exCounterR.connectLineMode == ConnectLineMode.RWord)
+                if (exCounterR.connectLineMode == ConnectLineMode.Inverse)
                 {
                     function_count++;
                     invertors += GetInvertorOfElementInput(exCounterR, function_count);
@@ -408,7 +408,7 @@ namespace LogicEditor
                 result += LogicLineGenerator.GetConnectorLines(
                     exCounterC, " C-вход ",
                     " " + exCounterC.GetComment());
-                if (exCounterC.connectLineMode == ConnectLineMode.RWord)
+                if (exCounterC.connectLineMode == ConnectLineMode.Inverse)
                 {
                     function_count++;
                     invertors += GetInvertorOfElementInput(exCounterC, function_count);
@@ -467,7 +467,7 @@ namespace LogicEditor
                 case ConnectLineMode.Logic:
                     result += GetFormattedOutputs(funcElement);
                     break;
-                case ConnectLineMode.RWord:
+                case ConnectLineMode.Inverse:
                     // When the output is RWord, the trigger writes to the invert address, and a
                     // trailing output invertor copies the inverted value to the real output.
                     result += LogicLineGenerator.GetConnectorLines(LogicLineGenerator.GetWordAddress(funcElement.Outputs[0].realBufferCode, funcElement.Outputs[0].RealInvertAddress), LogicLineGenerator.GetBitMask(funcElement.Outputs[0].GetMask()), "", "");
@@ -480,7 +480,7 @@ namespace LogicEditor
             result = format_function_code + result;
 
             string invertorOutputFunc = string.Empty;
-            if (funcElement.Outputs[0].connectLineMode == ConnectLineMode.RWord)
+            if (funcElement.Outputs[0].connectLineMode == ConnectLineMode.Inverse)
             {
                 // The output invertor is numbered after the trigger and placed after it, because
                 // it consumes the trigger's result.
@@ -501,7 +501,7 @@ namespace LogicEditor
                 case ConnectLineMode.Logic:
                     result += GetFormattedOutputs(funcElement);
                     break;
-                case ConnectLineMode.RWord:
+                case ConnectLineMode.Inverse:
                     result += LogicLineGenerator.GetConnectorLines(LogicLineGenerator.GetWordAddress(funcElement.Outputs[0].realBufferCode, funcElement.Outputs[0].RealInvertAddress), LogicLineGenerator.GetBitMask(funcElement.Outputs[0].GetMask()), "", "");
                     break;
             }
@@ -512,7 +512,7 @@ namespace LogicEditor
             result = format_function_code + result;
 
             string invertorOutputFunc = string.Empty;
-            if (funcElement.Outputs[0].connectLineMode == ConnectLineMode.RWord)
+            if (funcElement.Outputs[0].connectLineMode == ConnectLineMode.Inverse)
             {
                 function_count++;
                 invertorOutputFunc = GetInvertorOfElementOutput(funcElement.Outputs[0], function_count);
@@ -553,7 +553,7 @@ namespace LogicEditor
             // Marking input 1 as RWord makes GetFormattedInputs emit an NOr invertor that writes
             // the inverted value to the temp connector's address, so this AND computes In0 AND NOT
             // In1.
-            andElement1.Inputs[1].connectLineMode = ConnectLineMode.RWord;
+            andElement1.Inputs[1].connectLineMode = ConnectLineMode.Inverse;
             andElement1.Inputs[1].realBufferCode = element.TempConnectors[0].BufferCode;
             andElement1.Inputs[1].RealInvertAddress = element.TempConnectors[0].GetAddress(0);
             andElement1.Inputs[1].RealInvertMask = element.TempConnectors[0].GetMask();
@@ -562,7 +562,7 @@ namespace LogicEditor
             andElement1.Outputs[0].SetAddressFrom(element.TempConnectors[2]);
 
             CommonElement andElement2 = new CommonElement { CommonElementType = CommonElementType.And };
-            andElement2.Inputs[1].connectLineMode = ConnectLineMode.RWord;
+            andElement2.Inputs[1].connectLineMode = ConnectLineMode.Inverse;
             andElement2.Inputs[1].realBufferCode = element.TempConnectors[1].BufferCode;
             andElement2.Inputs[1].RealInvertAddress = element.TempConnectors[1].GetAddress(0);
             andElement2.Inputs[1].RealInvertMask = element.TempConnectors[1].GetMask();

@@ -6,7 +6,6 @@ using LogicEditor.Graph.LogicElements;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.CZGLib.LZG2.FuncBlocks;
-using Melrevio.CZGLib.DataTypes;
 
 namespace LogicEditor
 {

@@ -149,7 +149,7 @@ namespace LogicEditor
             if (!res_input.NotUsedInCompile)
             {
                 tmp += LogicLineGenerator.GetConnectorLines(res_input, " R-вход ", " " + res_input.GetComment());
-                if (res_input.connectLineMode == ConnectLineMode.Inversion)
+                if (res_input.connectLineMode == ConnectLineMode.Inverse)
                 {
                     function_count++;
                     result += GetInvertorOfElementInput(res_input, function_count);
@@ -159,7 +159,7 @@ namespace LogicEditor
             if (!count_input.NotUsedInCompile)
             {
                 tmp += LogicLineGenerator.GetConnectorLines(count_input, " C-вход ", " " + count_input.GetComment());
-                if (count_input.connectLineMode == ConnectLineMode.Inversion)
+                if (count_input.connectLineMode == ConnectLineMode.Inverse)
                 {
                     function_count++;
                     result += GetInvertorOfElementInput(count_input, function_count);
@@ -228,7 +228,7 @@ namespace LogicEditor
                 case ConnectLineMode.Simple:
                     result += GetFormattedOutputs(funcElement);
                     break;
-                case ConnectLineMode.Inversion:
+                case ConnectLineMode.Inverse:
                     result +=
                         LogicLineGenerator.GetConnectorLines(LogicLineGenerator.GetWordAddress(funcElement.Outputs[0].realBufferCode, funcElement.Outputs[0].RealInvertAddress),
                                              LogicLineGenerator.GetBitMask(funcElement.Outputs[0].GetMask()), output_param_string, " " + funcElement.Outputs[0].GetComment());
@@ -242,7 +242,7 @@ namespace LogicEditor
             function_count++;
             result = GetFormattedFuncCode(funcElement, function_count) + result;
             string invertor_string = string.Empty;
-            if (funcElement.Outputs[0].connectLineMode == ConnectLineMode.Inversion)
+            if (funcElement.Outputs[0].connectLineMode == ConnectLineMode.Inverse)
             {
                 function_count++;
                 invertor_string = GetInvertorOfElementOutput(funcElement.Outputs[0], function_count);
@@ -262,7 +262,7 @@ namespace LogicEditor
                 case ConnectLineMode.Simple:
                     result += GetFormattedOutputs(funcElement);
                     break;
-                case ConnectLineMode.Inversion:
+                case ConnectLineMode.Inverse:
                     result +=
                         LogicLineGenerator.GetConnectorLines(LogicLineGenerator.GetWordAddress(funcElement.Outputs[0].realBufferCode, funcElement.Outputs[0].RealInvertAddress),
                                              LogicLineGenerator.GetBitMask(funcElement.Outputs[0].GetMask()), output_param_string, " " + funcElement.Outputs[0].GetComment());
@@ -274,7 +274,7 @@ namespace LogicEditor
             function_count++;
             result = GetFormattedFuncCode(funcElement, function_count) + result;
             string invertor_string = string.Empty;
-            if (funcElement.Outputs[0].connectLineMode == ConnectLineMode.Inversion)
+            if (funcElement.Outputs[0].connectLineMode == ConnectLineMode.Inverse)
             {
                 function_count++;
                 invertor_string = GetInvertorOfElementOutput(funcElement.Outputs[0], function_count);
@@ -362,7 +362,7 @@ namespace LogicEditor
             switch (logicFunc)
             {
                 case DTElement dtElementFunct:
-                    return dtElementFunct.DTType == DTType.Standart
+                    return dtElementFunct.DTType == DTType.Work
                                ? WorkDtFuncCode
                                : ReturnDtFuncCode;
                 case XorElement _:

@@ -27,7 +27,7 @@ namespace LogicEditor
                 case DTElement dtElementFunct:
                     // Standart DT maps to index 9 and any other type to index 10, the same numbers
                     // as WorkDtFuncCode and ReturnDtFuncCode.
-                    index = dtElementFunct.DTType == DTType.Standart ? 9 : 10;
+                    index = dtElementFunct.DTType == DTType.Work ? 9 : 10;
                     break;
                 case FunctionalBlockElement funcBlock:
                     // Functional blocks carry their own table index, so they only have a code

@@ -50,7 +50,7 @@ namespace LogicEditor
 
             // Auto-linked connectors and outputs use the connector's own buffer. Other inputs use
             // the inverse binding through realBufferCode.
-            if ((conn.connectLineMode == ConnectLineMode.Auto) || (conn.ConnectorType == ConnectorType.Output))
+            if ((conn.connectLineMode == ConnectLineMode.Direct) || (conn.ConnectorType == ConnectorType.Out))
             {
                 if (conn.BufferCode == LogicBufferType.None)
                 {
@@ -63,10 +63,10 @@ namespace LogicEditor
                         pinName = " элемента " + pinName;
                         switch (conn.ConnectorType)
                         {
-                            case ConnectorType.Input:
+                            case ConnectorType.In:
                                 pinName = "Вход #" + conn.Parent.Inputs.IndexOf(conn) + "(c нуля) " + pinName;
                                 break;
-                            case ConnectorType.Output:
+                            case ConnectorType.Out:
                                 pinName = "Выход #" + conn.Parent.Outputs.IndexOf(conn) + "(c нуля) " + pinName;
                                 break;
                             default:
@@ -117,7 +117,7 @@ namespace LogicEditor
 
 		public virtual string GetBitMask(BlockConnector conn)
 		{
-			long bitMask = ((conn.connectLineMode == ConnectLineMode.Auto) || (conn.ConnectorType == ConnectorType.Output)) ? conn.GetMask() : conn.RealInvertMask;
+			long bitMask = ((conn.connectLineMode == ConnectLineMode.Direct) || (conn.ConnectorType == ConnectorType.Out)) ? conn.GetMask() : conn.RealInvertMask;
 			return GetData(bitMask);
 		}
 

@@ -49,7 +49,7 @@ namespace LogicEditor
 
 		public override string GetBitMask(BlockConnector conn)
 		{
-			long bitMask = ((conn.connectLineMode == ConnectLineMode.Auto) || (conn.ConnectorType == ConnectorType.Output)) ? conn.GetMask() : conn.RealInvertMask;
+			long bitMask = ((conn.connectLineMode == ConnectLineMode.Direct) || (conn.ConnectorType == ConnectorType.Out)) ? conn.GetMask() : conn.RealInvertMask;
 			return GetData(bitMask);
         }
 

@@ -33,7 +33,7 @@ namespace LogicEditor
                 // This uses the same direct or inverse rule as
                 // DspLogicLineGenerator.GetWordAddress. When a connector is not bound, the string
                 // is returned without a buffer prefix.
-                if ((conn.connectLineMode == ConnectLineMode.Auto) || (conn.ConnectorType == ConnectorType.Output))
+                if ((conn.connectLineMode == ConnectLineMode.Direct) || (conn.ConnectorType == ConnectorType.Out))
                 {
                     if (conn.BufferCode == LogicBufferType.None)
                     {
@@ -46,10 +46,10 @@ namespace LogicEditor
                             str = " элемента " + str;
                             switch (conn.ConnectorType)
                             {
-                                case ConnectorType.Input:
+                                case ConnectorType.In:
                                     str = "Вход #" + conn.Parent.Inputs.IndexOf(conn as BlockConnector) + "(c нуля) " + str;
                                     break;
-                                case ConnectorType.Output:
+                                case ConnectorType.Out:
                                     str = "Выход #" + conn.Parent.Outputs.IndexOf(conn as BlockConnector) + "(c нуля) " + str;
                                     break;
                                 default:

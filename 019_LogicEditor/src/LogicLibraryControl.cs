@@ -32,7 +32,7 @@ namespace LogicEditor
         public const int ImageIndexGroup = 0;
         public const int ImageIndexElement = 1;
         private const string userLibraryFilterMask = "UserLibrary|*.xml";
-        private CzgGeneratorLicense _license = CzgGeneratorLicense.Default;
+        private CzgGeneratorLicense _license = CzgGeneratorLicense.Free;
         public CzgGeneratorLicense License
         {
             get { return _license; }
@@ -191,7 +191,7 @@ namespace LogicEditor
                 // OnceDetector without HardLogicProVersionEnabled.
                 if (_configVersion < elementConfigVersion || 
                     (((LogicLibraryElementItem)logicElement).ElementPresenter.IsFlexUsableElement && 
-                    (!((License != CzgGeneratorLicense.OnceDetector || HardLogicProVersionEnabled) && License != CzgGeneratorLicense.OneSensor) || License == CzgGeneratorLicense.Default))) return;
+                    (!((License != CzgGeneratorLicense.OnceDetector || HardLogicProVersionEnabled) && License != CzgGeneratorLicense.OneSensor) || License == CzgGeneratorLicense.Free))) return;
 
                 var node = new TreeNode(logicElement.Title, ImageIndexElement, ImageIndexElement);
                 if (treeNode == null)
@@ -251,7 +251,7 @@ namespace LogicEditor
                     }
 
                     if (_configVersion < logicElement.ConfigVersion || (logicElement.IsFlexUsableElement &&
-                        (!((License != CzgGeneratorLicense.OnceDetector || HardLogicProVersionEnabled) && License != CzgGeneratorLicense.OneSensor) || License == CzgGeneratorLicense.Default))) continue;
+                        (!((License != CzgGeneratorLicense.OnceDetector || HardLogicProVersionEnabled) && License != CzgGeneratorLicense.OneSensor) || License == CzgGeneratorLicense.Free))) continue;
                     logicElement.SetCanvas(g);
                     logicElement.BackColor = panelElements.BackColor;
                     logicElement.Color = ElementColor;
@@ -556,7 +556,7 @@ namespace LogicEditor
                 .Where(i => _configVersion >= i.ElementPresenter.ConfigVersion &&
                             (!i.ElementPresenter.IsFlexUsableElement ||
                               (License != CzgGeneratorLicense.OnceDetector || HardLogicProVersionEnabled) &&
-                              License != CzgGeneratorLicense.OneSensor && License != CzgGeneratorLicense.Default) &&(i.Belonging & _logicType) != 0).ToList();
+                              License != CzgGeneratorLicense.OneSensor && License != CzgGeneratorLicense.Free) &&(i.Belonging & _logicType) != 0).ToList();
 
             using (var g = panelElements.CreateGraphics())
             {

@@ -78,7 +78,7 @@ namespace LogicEditor
         {
             // The count is always at least one, so exactly one means an element and more means a
             // group.
-            get { return _logicSchemeElements.Count == 1 ? LogicLibraryElementType.LogicElement : LogicLibraryElementType.LogicGroup; }
+            get { return _logicSchemeElements.Count == 1 ? LogicLibraryElementType.SingleElement : LogicLibraryElementType.ElementsBlock; }
         }
 
         /// <summary>

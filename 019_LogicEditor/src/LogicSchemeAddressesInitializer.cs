@@ -104,7 +104,7 @@ namespace LogicEditor
 					conn.ResetAddresses();
 					// A flex input fed by a non-flex output copies that output's address at once,
 					// because the non-flex side keeps its own buffer.
-					if (logicalCommonElement.IsFlex && conn.ConnectorType == ConnectorType.Input && !logicScheme.EnabledHardLogic
+					if (logicalCommonElement.IsFlex && conn.ConnectorType == ConnectorType.In && !logicScheme.EnabledHardLogic
 						&&
 						conn.ConnectedOutputConnector() != null
 						&&
@@ -129,7 +129,7 @@ namespace LogicEditor
 						foreach (var conn in logicalElement.Inputs.Union(logicalElement.Outputs))
 						{
 							conn.ResetAddresses();
-							if (inveted && conn.ConnectorType == ConnectorType.Input 
+							if (inveted && conn.ConnectorType == ConnectorType.In 
 								&&
 								conn.ConnectedOutputConnector() != null
 								&& !conn.ConnectedOutputConnector().Parent.IsFlex)
@@ -230,7 +230,7 @@ namespace LogicEditor
 			{
 				var outConn = logicConstant.Outputs[0];
 				// Zero uses bit 0 of the constant buffer and any other constant type uses bit 1.
-				var logicalConstTypeOffset = logicConstant.ConstantType == LogicalConstantType.Zero ? 0 : 1;
+				var logicalConstTypeOffset = logicConstant.ConstantType == LogicalConstantType.Logical_0 ? 0 : 1;
 				this.SetBlockConnectorAddress(outConn, LogicBufferType.LogicConstant, this.ConstantBufferBaseAddr + (logicalConstTypeOffset / this.DspBitNumber), logicalConstTypeOffset % this.DspBitNumber);
 			}
 		}
@@ -522,14 +522,14 @@ namespace LogicEditor
 			var blockConnectors = new List<BlockConnector>();
 			switch (conn.ConnectorType)
 			{
-				case ConnectorType.Output:
+				case ConnectorType.Out:
 					// Non-flex outputs propagate to all children. Flex outputs propagate only to
 					// flex children.
 					blockConnectors.AddRange(conn.GetChildConnectors().Where(outconn => outconn.Parent != null && (outconn.Parent.IsFlex == parentElement.IsFlex
 																													|| !parentElement.IsFlex)).Cast<BlockConnector>());
 					break;
 
-				case ConnectorType.Input:
+				case ConnectorType.In:
 					var outputConnector = conn.ConnectedOutputConnector();
 					// An input pulls its address back only from an output in the same flex domain.
 					if (outputConnector != null && outputConnector.Parent != null
@@ -552,7 +552,7 @@ namespace LogicEditor
 			if (parentElement.Subscheme != null)
 			{
 				var protectScheme = parentElement.Subscheme;
-				var inOutType = conn.ConnectorType == ConnectorType.Output ? CommonElementType.Output : CommonElementType.Input;
+				var inOutType = conn.ConnectorType == ConnectorType.Out ? CommonElementType.Output : CommonElementType.Input;
 				// The subscheme must hold a matching InOutElement with the same direction and
 				// InOutNumber, otherwise First() throws. It gets word 0 positions, since addr and
 				// position are not passed on.

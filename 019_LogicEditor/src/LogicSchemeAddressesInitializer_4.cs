@@ -373,7 +373,7 @@ namespace LogicEditor
 				BlockConnector connector = lc.Outputs[0];
 				// Constant 0 is bit 0 and every other constant type is bit 1 of the constants
 				// buffer, so all constants of one kind share one address.
-				int initialBitNumber = lc.ConstantType == LogicalConstantType.ZeroConstant ? 0 : 1;
+				int initialBitNumber = lc.ConstantType == LogicalConstantType.Logical_0 ? 0 : 1;
 				SetBlockConnectorAddress(connector, LogicBufferType.Constants, initialBitNumber / DspBitNumber, initialBitNumber % DspBitNumber, 0, 0);
 			}
 		}
@@ -430,7 +430,7 @@ namespace LogicEditor
 						// Inputs that are excluded, not in positive line mode, or already given a
 						// real invert address are skipped. A nonzero RealInvertAddress or
 						// RealInvertMask marks work already done.
-						if (input.NotUsedInCompile || input.connectLineMode != ConnectLineMode.Positive ||
+						if (input.NotUsedInCompile || input.connectLineMode != ConnectLineMode.Direct ||
 						    input.RealInvertMask > 0 || input.RealInvertAddress > 0)
 							continue;
 						var connectedOutput = input.ConnectedOutputConnector() as BlockConnector;
@@ -463,7 +463,7 @@ namespace LogicEditor
 					if (nvelem != null)
 					{
 						var output = nvelem.Outputs[0];
-						if (output.connectLineMode == ConnectLineMode.Positive)
+						if (output.connectLineMode == ConnectLineMode.Direct)
 						{
 							output.realBufferCode = bufferTypeFlex;
 							output.RealInvertAddress = _tempBufBitNumber / DspBitNumber;
@@ -507,7 +507,7 @@ namespace LogicEditor
 			foreach (var lc in logicConstants)
 			{
 				var connector = lc.Outputs[0];
-				int bitNumber = lc.ConstantType == LogicalConstantType.ZeroConstant ? 0 : 1;
+				int bitNumber = lc.ConstantType == LogicalConstantType.Logical_0 ? 0 : 1;
 				SetBlockConnectorAddress(connector, LogicBufferType.Constants, bitNumber / DspBitNumber, bitNumber % DspBitNumber, 0, 0);
 			}
 		}
@@ -536,7 +536,7 @@ namespace LogicEditor
 				{
 					foreach (BlockConnector input in elem.Inputs)
 					{
-						if (input.NotUsedInCompile || input.connectLineMode != ConnectLineMode.Positive
+						if (input.NotUsedInCompile || input.connectLineMode != ConnectLineMode.Direct
 							|| input.RealInvertMask > 0 || input.RealInvertAddress > 0)
 							continue;
 
@@ -590,7 +590,7 @@ namespace LogicEditor
 					{
 						var output = nvelem.Outputs[0];
 
-						if (output.connectLineMode == ConnectLineMode.Positive)
+						if (output.connectLineMode == ConnectLineMode.Direct)
 						{
 							output.realBufferCode = bufferType;
 							output.RealInvertAddress = _tempBufBitNumber / DspBitNumber;

@@ -351,7 +351,7 @@ namespace LogicEditor
                 BlockConnector pin = logicConst.Outputs[0];
                 // Only two constant bits exist: Low at bit 0, and any other type at bit 1. All
                 // constants of one type share the same cell.
-                int bitIndex = logicConst.ConstantType == LogicalConstantType.Low ? 0 : 1;
+                int bitIndex = logicConst.ConstantType == LogicalConstantType.Logical_0 ? 0 : 1;
                 this.SetBlockConnectorAddress(pin, LogicBufferType.ConstantsBuffer, bitIndex / DspBitNumber, bitIndex % DspBitNumber, 0, 0);
             }
         }
@@ -492,7 +492,7 @@ namespace LogicEditor
             foreach (LogicalConstantElement logicConst in logicConstants)
             {
                 BlockConnector pin = logicConst.Outputs[0];
-                int bitIndex = logicConst.ConstantType == LogicalConstantType.Low ? 0 : 1;
+                int bitIndex = logicConst.ConstantType == LogicalConstantType.Logical_0 ? 0 : 1;
                 this.SetBlockConnectorAddress(pin, LogicBufferType.ConstantsBuffer, bitIndex / DspBitNumber, bitIndex % DspBitNumber, 0, 0);
             }
         }

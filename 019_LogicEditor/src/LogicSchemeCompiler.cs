@@ -340,13 +340,13 @@ namespace LogicEditor
                 BlockConnector bc = initUnresolvedConnectorsStack.Peek();
 
                 if (ConnectorAddressResolved(bc))
-                    if (LogicVersion <= LogicSchemeVersion.e_3_0_21_0 || bc.ConnectorType == ConnectorType.Input || logicFuncList.Contains(bc.Parent))
+                    if (LogicVersion <= LogicSchemeVersion.e_3_0_21_0 || bc.ConnectorType == ConnectorType.In || logicFuncList.Contains(bc.Parent))
                     {
                         initUnresolvedConnectorsStack.Pop();
                         continue;
                     }
 
-                if (bc.ConnectorType == ConnectorType.Output)
+                if (bc.ConnectorType == ConnectorType.Out)
                 {
                     var parentOuputsConnected =
                         GetInputsDefiningTheOutput(bc).
@@ -386,7 +386,7 @@ namespace LogicEditor
                         initUnresolvedConnectorsStack.Pop();
                     }
                 }
-                else if (bc.ConnectorType == ConnectorType.Input)
+                else if (bc.ConnectorType == ConnectorType.In)
                 {
                     var sourceConnector = (BlockConnector)bc.ConnectedOutputConnector();
 
@@ -485,7 +485,7 @@ namespace LogicEditor
             if (!connector.Connected)
                 return true;
             // An output reaching this point is connected, so this always returns false.
-            if (connector.ConnectorType == ConnectorType.Output)
+            if (connector.ConnectorType == ConnectorType.Out)
                 return !connector.Connected;
 
             var connectedOutputConnector = connector.ConnectedOutputConnector();

@@ -90,7 +90,7 @@ namespace LogicEditor
 						// An input that already has a link cannot start a new one; outputs may
 						// feed several inputs.
 						if ((_selectedSourceConnector.ConnectionDisabled)
-							|| (_selectedSourceConnector.ConnectorType == ConnectorType.Input && _selectedSourceConnector.Connected)
+							|| (_selectedSourceConnector.ConnectorType == ConnectorType.In && _selectedSourceConnector.Connected)
 							|| notInEditOrElementIsNotOnFlexContainer)
 						{
 							_selectedSourceConnector = null;
@@ -123,10 +123,10 @@ namespace LogicEditor
 							return;
 						}
 
-						var inputConnector = _selectedSourceConnector.ConnectorType == ConnectorType.Input
+						var inputConnector = _selectedSourceConnector.ConnectorType == ConnectorType.In
 												? _selectedSourceConnector
 												: _selectedDestConnector;
-						var outputConnector = _selectedSourceConnector.ConnectorType == ConnectorType.Output
+						var outputConnector = _selectedSourceConnector.ConnectorType == ConnectorType.Out
 												? _selectedSourceConnector
 												: _selectedDestConnector;
 
@@ -152,7 +152,7 @@ namespace LogicEditor
 
 						// An output already linked under the same label as the input would
 						// duplicate that link.
-						if (outputConnector.ConnectorType == ConnectorType.Output 
+						if (outputConnector.ConnectorType == ConnectorType.Out 
 							&& outputConnector.Connected 
 							&& (String.IsNullOrEmpty(outputConnector.Label) ? false : outputConnector.Label == inputConnector.Label)) 
 							return;
@@ -165,7 +165,7 @@ namespace LogicEditor
 						var prevMousePosElement = LogicScheme.GetElementAt(_prevMouseX, _prevMouseY) as LogicalElement;
 						var connectorAtCursor = prevMousePosElement?.Primitives.OfType<PrimConnector>()
 																						  .FirstOrDefault(item => item.ContainsPoint(_prevMouseX, _prevMouseY));
-						var initialСonnector = ConnectorType.Input.Equals(connectorAtCursor.ConnectorType)
+						var initialСonnector = ConnectorType.In.Equals(connectorAtCursor.ConnectorType)
 													? outputConnector
 													: inputConnector;
 						var slOutputElement = initialСonnector.Parent as SlowLogicOutputsElement ?? connectorAtCursor.Parent as SlowLogicOutputsElement;
@@ -358,7 +358,7 @@ namespace LogicEditor
 							GDIMethods.DrawXOREllipse(_canvas, 1, Color.Black, prevRect, PenStyles.PsSolid, SchemeScaleFactor);
 							break;
 						case PrimitiveType.Connector:
-							GDIMethods.DrawXORConnector(_canvas, 1, Color.Black, prevRect, PenStyles.PsSolid, false, ConnectorType.Input, ConnectLineMode.NoOrthogonal, SchemeScaleFactor);
+							GDIMethods.DrawXORConnector(_canvas, 1, Color.Black, prevRect, PenStyles.PsSolid, false, ConnectorType.In, ConnectLineMode.NoOrthogonal, SchemeScaleFactor);
 							break;
 						case PrimitiveType.Line:
 							GDIMethods.DrawXORLine(_canvas, 1, Color.Black, prevRect.Left, prevRect.Top, prevRect.Right, prevRect.Bottom, PenStyles.PsSolid, SchemeScaleFactor);
@@ -388,7 +388,7 @@ namespace LogicEditor
 							GDIMethods.DrawXOREllipse(_canvas, 1, Color.Black, currRect, PenStyles.PsSolid, SchemeScaleFactor);
 							break;
 						case PrimitiveType.Connector:
-							GDIMethods.DrawXORConnector(_canvas, 1, Color.Black, currRect, PenStyles.PsSolid, false, ConnectorType.Input, ConnectLineMode.NoOrthogonal, SchemeScaleFactor);
+							GDIMethods.DrawXORConnector(_canvas, 1, Color.Black, currRect, PenStyles.PsSolid, false, ConnectorType.In, ConnectLineMode.NoOrthogonal, SchemeScaleFactor);
 							break;
 						case PrimitiveType.Line:
 							GDIMethods.DrawXORLine(_canvas, 1, Color.Black, currRect.Left, currRect.Top, currRect.Right, currRect.Bottom, PenStyles.PsSolid, SchemeScaleFactor);

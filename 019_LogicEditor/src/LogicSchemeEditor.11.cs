@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using Syrotec.AltFXtension;
 using Melrevio.Common;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.EmulatorLogic;
 using Melrevio.CZGLib.CZG.Protects;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.FuncBlocks;
@@ -593,7 +592,7 @@ namespace LogicEditor
 
       // Устанавливаем расположение библиотечного элемента в независимости от его положения на схеме лог. элементов
       addingElement.MoveTo(pnt);
-      addingElement.IsLogicSimCreated = (LogicEditor.Graph.Commons.AppFormMode == FormRightsMode.Runtime);
+      addingElement.IsLogicSimCreated = (LogicEditor.Graph.Commons.AppFormMode == FormRightsMode.User);
 
       AssignLogicalElementsNames(
                 new[] { addingElement }.OfType<LogicEditor.Graph.LogicElements.LogicalElement>(), false);

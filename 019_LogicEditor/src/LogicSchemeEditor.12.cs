@@ -7,17 +7,13 @@ using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 using Melrevio.CZGLib.CZG2.Logic;
-using Melrevio.CZGLib.CZG2.LzmLib;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.Common;
-using Melrevio.Common.Interfaces.GUI;
 using LogicEditor.Graph;
 using LogicEditor.Graph.LogicElements;
-using Melrevio.Common.Forms.Misc;
 using WeifenLuo.WinFormsUI.Docking;
 using Melrevio.Licensing;
 using Syrotec.AltFXtension;
-using Melrevio.Utils.Other;
 using Czg = Melrevio.CZGLib.CZG2.Logic;
 using MonostableConstant = LogicEditor.Graph.LogicElements.MonostableConstant;
 using ProgramLining = LogicEditor.Graph.LogicElements.ProgramLining;
@@ -93,7 +89,7 @@ namespace LogicEditor {
             foreach (var dtElement in delayElements) {
                 // A positive delay maps to a response delay. Every other DTType maps to a recovery
                 // delay.
-                var delayType = dtElement.DTType == DTType.Positive ? DelayType.Response : DelayType.Recovery;
+                var delayType = dtElement.DTType == DTType.Work ? DelayType.Response : DelayType.Recovery;
                 dtElement.Name = prefixName + dtElement.Name;
                 var czgDelay = new Delay(delayType) {
                     Name = dtElement.Name,

@@ -12,24 +12,12 @@ using LogicEditor.Graph.LogicElements;
 using LogicEditor.Properties;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Logic;
-using Melrevio.CZGLib.CZG.Logic.FlexLogic;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG2;
-using Melrevio.CZGLib.CZG2.Constant;
 using Melrevio.CZGLib.CZG2.Logic;
-using Melrevio.CZGLib.CZG2.LogicElements;
 using Melrevio.CZGLib.CZG2.Matrix;
-using Melrevio.CZGLib.Common;
-using Melrevio.CZGLib.ConfigSetting;
-using Melrevio.CZGLib.ConfigSetting.EDS;
-using Melrevio.CZGLib.ConfigSetting.EDSPrimArea;
-using Melrevio.CZGLib.FlexLogic.Messages;
-using Melrevio.CZGLib.LogicData;
-using Melrevio.CZGLib.Soft;
 using Melrevio.Common;
 using static Melrevio.Common.Common;
-using Melrevio.Common.Settings;
-using Features = Melrevio.CZGLib.Config.Constant.Features;
 
 namespace LogicEditor
 {
@@ -96,7 +84,7 @@ namespace LogicEditor
             // Elements created while the form is in logic-simulation mode are marked so that they
             // can be told apart from the real scheme.
             lelements.ForEach(elem =>
-                elem.IsLogicSimCreated = LogicEditor.Graph.Commons.AppFormMode == FormRightsMode.LOGIC_SIM);
+                elem.IsLogicSimCreated = LogicEditor.Graph.Commons.AppFormMode == FormRightsMode.LogicSim);
 
             AddElementsIntoLogicSchemeCommand_Execute(lelements);
         }
@@ -241,7 +229,7 @@ namespace LogicEditor
 
         private void toolStripMenuItemClear_Click(object sender, EventArgs e)
         {
-            if (LogicEditor.Graph.Commons.AppFormMode == FormRightsMode.CLIENT || LogicEditor.Graph.Commons.AppFormMode == FormRightsMode.LOGIC_SIM)
+            if (LogicEditor.Graph.Commons.AppFormMode == FormRightsMode.User || LogicEditor.Graph.Commons.AppFormMode == FormRightsMode.LogicSim)
             {
                 Elements.Clear();
                 CurrentElement = null;
@@ -252,7 +240,7 @@ namespace LogicEditor
         private void toolStripMenuItemLogicSchemeElementProperties_Click(object sender, EventArgs e)
         {
             if (CurrentElement == null) return;
-            var isFreeVersion = object.Equals(ConfiguratorMode.LUACompilerMode, _configuratorMode) && this.License == CzgGeneratorLicense.FREE;
+            var isFreeVersion = object.Equals(ConfiguratorMode.LUACompilerMode, _configuratorMode) && this.License == CzgGeneratorLicense.Free;
             ExecuteCommand(() => {
                 // The culture is captured before the properties form opens. It is restored after
                 // the form closes, since the form may change the thread culture.
@@ -276,7 +264,7 @@ namespace LogicEditor
 
                 if (CurrentElement.ShowPropertiesForm(
                     LogicElements, InitializeLogicEditor,
-                    ((LogicEditor.Graph.Commons.AppFormMode == FormRightsMode.LOGIC_SIM || LogicEditor.Graph.Commons.AppFormMode == FormRightsMode.SETML)),
+                    ((LogicEditor.Graph.Commons.AppFormMode == FormRightsMode.LogicSim || LogicEditor.Graph.Commons.AppFormMode == FormRightsMode.SETML)),
                     isFreeVersion) == DialogResult.OK)
                 {
                     SchemeChanged = true;

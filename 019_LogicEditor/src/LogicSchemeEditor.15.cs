@@ -223,13 +223,13 @@ namespace LogicEditor
 			int height = 50;
 			foreach (var input in protectElement.Inputs)
 			{
-				AddSubSchemeInputOutput(protectElement.Subscheme, new Point(insX, insY + ofstY), new Size(50, 30), ConnectorType.Input, input.InOutNumber, input.Label, input);
+				AddSubSchemeInputOutput(protectElement.Subscheme, new Point(insX, insY + ofstY), new Size(50, 30), ConnectorType.In, input.InOutNumber, input.Label, input);
 				ofstY += height;
 			}
 			ofstY = 0;
 			foreach (var output in protectElement.Outputs)
 			{
-				AddSubSchemeInputOutput(protectElement.Subscheme, new Point(outsX, outsY + ofstY), new Size(50, 30), ConnectorType.Output, output.InOutNumber, output.Label, output);
+				AddSubSchemeInputOutput(protectElement.Subscheme, new Point(outsX, outsY + ofstY), new Size(50, 30), ConnectorType.Out, output.InOutNumber, output.Label, output);
 				ofstY += height;
 			}
 		}

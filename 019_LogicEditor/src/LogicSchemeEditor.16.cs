@@ -583,7 +583,7 @@ namespace LogicEditor
             {
                 // From an input the line is followed back to its output, and from an output to its
                 // input. The link is always made from the output side.
-                var isFromOutput = conn.ConnectorType == ConnectorType.Input;
+                var isFromOutput = conn.ConnectorType == ConnectorType.In;
                 var connectedLine = conn.ConnectedLine;
                 var startConnector = isFromOutput
                     ? GetOutputConnectorByComplexLine(connectedLine)

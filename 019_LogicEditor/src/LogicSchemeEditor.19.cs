@@ -15,7 +15,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Windows.Forms;
 using Melrevio.CZGLib;
-using Melrevio.CZGLib.CZG2.AIL;
 using WeifenLuo.WinFormsUI.Docking;
 
 // ReSharper disable once CheckNamespace
@@ -187,7 +186,7 @@ namespace LogicEditor
                     connectors.FirstOrDefault(
                         conn =>
                             !conn.IsFlex && conn.Label.Equals(line.InConnector.Label) &&
-                            conn.ConnectorType == ConnectorType.Output);
+                            conn.ConnectorType == ConnectorType.Out);
                 if (connector != null)
                     line.LinkToConnector(connector);
             }

@@ -410,14 +410,14 @@ namespace LogicEditor
             {
                 // An input conflicts only with another input of the same parent that carries the
                 // same label and a different signal type.
-                case ConnectorType.Input:
+                case ConnectorType.In:
                     return
                         connector.Parent.Inputs.Any(
                             input =>
                             input.SignalType != connector.SignalType && (input).Label == label && input != connector);
                 // Any other output of the same parent with the same label is a conflict, whatever
                 // its signal type.
-                case ConnectorType.Output:
+                case ConnectorType.Out:
                     return
                         connector.Parent.Outputs.Any(
                             output => (output).Label == label && output != connector);

@@ -8,14 +8,8 @@ using System.Drawing.Printing;
 using System.Linq;
 using System.Windows.Forms;
 using Syrotec.AltFXtension;
-using Melrevio.CZGConfigLib;
-using Melrevio.CZGGenerator.LogicEditorContextMenu;
 using Melrevio.CZGLib;
-using Melrevio.CZGLib.CZG2.ControlSignals;
-using Melrevio.CZGLib.CZG2.EventSubstitutions;
 using Melrevio.CZGLib.CZG2.Logic;
-using Melrevio.CZGLib.CZG2.Settings;
-using Melrevio.CZGLib.Settings;
 using Melrevio.Common;
 using static Melrevio.Common.Types;
 using Melrevio.UUtils;
@@ -25,7 +19,7 @@ using LogicEditor.Graph.LogicElements;
 using LogicEditor.Properties;
 using NLog;
 using WeifenLuo.WinFormsUI.Docking;
-using CZGConfig = Melrevio.CZGConfigLib.CZGConfig;
+using CZGConfig = Melrevio.CZGLib.CZG.CZGConfig;
 
 #endregion
 
@@ -59,7 +53,7 @@ namespace LogicEditor
 				// mode; the cross cursor marks a connector where a line can start.
 				if (elementEditor.CurrentElement != null && !elementEditor.InEmulationMode && !elementEditor._mouseDowned)
 				{
-					MousePos pos = MousePos.mousePosNone;
+					MousePos pos = MousePos.None;
 					cursor = elementEditor.CurrentElement.GetCursorAt(mouseX, mouseY, ref pos);
 					elementEditor._mousePosCursor = pos;
 					elementEditor._primitiveToDraw = ((cursor == Cursors.Cross) ? PrimitiveType.pt_line : PrimitiveType.pt_none);
@@ -81,7 +75,7 @@ namespace LogicEditor
 				if (logicalElement != null && logicalElement != elementEditor.CurrentElement && logicalElement.GetCursorAt(mouseX, mouseY) == Cursors.Cross)
 				{
 					PrimConnector primConnector = logicalElement.ActivePrimitive as PrimConnector;
-					if (primConnector != null && primConnector.ConnectorType == ConnectorType.Input && !primConnector.ConnectionDisabled && !primConnector.Connected)
+					if (primConnector != null && primConnector.ConnectorType == ConnectorType.In && !primConnector.ConnectionDisabled && !primConnector.Connected)
 					{
 						// Flex and non-flex elements cannot be joined; the release is consumed
 						// without a line.
@@ -92,7 +86,7 @@ namespace LogicEditor
 						PrimConnector primConnector2 = null;
 						Point point = Point.Empty;
 						Point connectionPoint = primConnector.GetConnectionPoint();
-						LineDirectionType primaryDirection = LineDirectionType.LDT_HORIZONTAL;
+						LineDirectionType primaryDirection = LineDirectionType.Horizontal;
 						LogicalElement logicalElement2 = elementEditor.CurrentElement as LogicalElement;
 						try
 						{
@@ -101,7 +95,7 @@ namespace LogicEditor
 								primConnector2 = (logicalElement2.ActivePrimitive as PrimConnector);
 								// The source must be an enabled output. An output that is already
 								// connected is refused when the target input has a label.
-								if (primConnector2 == null || primConnector2.ConnectorType != ConnectorType.Output || primConnector2.ConnectionDisabled || (primConnector2.ConnectorType == ConnectorType.Output && primConnector2.Connected && !string.IsNullOrEmpty(primConnector.Label)))
+								if (primConnector2 == null || primConnector2.ConnectorType != ConnectorType.Out || primConnector2.ConnectionDisabled || (primConnector2.ConnectorType == ConnectorType.Out && primConnector2.Connected && !string.IsNullOrEmpty(primConnector.Label)))
 								{
 									return true;
 								}

@@ -14,15 +14,13 @@ using LogicEditor.Graph.LogicElements;
 using LogicEditor.Graph.LogicElements.OperationalControl;
 using LogicEditor.Properties;
 
-using UserMenuTreeNode = Melrevio.CZGLib.UserMenuTreeNode;
-using TlsNode = Melrevio.CZGLib.CZG2.Logic.TlsNode;
 
 namespace LogicEditor
 {
   /// <summary>
   /// Представляет логическую схему
   /// </summary>
-  public partial class LogicSchemeEditor : BaseForm, ILogicSchemeEditor
+  public partial class LogicSchemeEditor : Melrevio.Common.BaseForm, ILogicSchemeEditor
   {
     #region LogicScheme progress bar
     /// <summary>
@@ -81,8 +79,8 @@ namespace LogicEditor
       // already was.
       switch (max)
       {
-        case FormRightsMode.Edit:
-        case FormRightsMode.Admin:
+        case FormRightsMode.Expert:
+        case FormRightsMode.Expert:
           contextMenuStripBasePrimitive.Enabled = true;
           break;
       }

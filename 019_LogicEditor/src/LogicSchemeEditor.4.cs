@@ -28,8 +28,8 @@ namespace LogicEditor
                 ConnectionLineID = LogicScheme.GenerateComplexLineID(),
                 ContextMenu = contextMenuStripBasePrimitive,
                 BackColor = _schemeBackColor,
-                Color = ((Graph.Commons.AppFormMode == FormRightsMode.LogicalSimulator ? Graph.Commons.LogicSimElemColor : _schemeLineColor)),
-                IsLogicSimCreated = Graph.Commons.AppFormMode == FormRightsMode.LogicalSimulator
+                Color = ((Graph.Commons.AppFormMode == FormRightsMode.LogicSim ? Graph.Commons.LogicSimElemColor : _schemeLineColor)),
+                IsLogicSimCreated = Graph.Commons.AppFormMode == FormRightsMode.LogicSim
             };
 
             if (srcConnector != null && srcConnector.Parent != null)
@@ -58,8 +58,8 @@ namespace LogicEditor
                 var branch = curLine.AttachBranch(line, LogicScheme.GenerateComplexLineID());
 
                 branch.BackColor = _schemeBackColor;
-                branch.Color = Graph.Commons.AppFormMode == FormRightsMode.LogicalSimulator ? Graph.Commons.LogicSimElemColor : _schemeLineColor;
-                branch.IsLogicSimCreated = Graph.Commons.AppFormMode == FormRightsMode.LogicalSimulator;
+                branch.Color = Graph.Commons.AppFormMode == FormRightsMode.LogicSim ? Graph.Commons.LogicSimElemColor : _schemeLineColor;
+                branch.IsLogicSimCreated = Graph.Commons.AppFormMode == FormRightsMode.LogicSim;
                 branch.IsFlex = curLine.IsFlex;
 
                 Elements.Add(branch);
@@ -75,7 +75,7 @@ namespace LogicEditor
         {
             if (InEmulationMode) return false;
             bool result = _selectedElements.Count > 0;
-            if (result && Graph.Commons.AppFormMode == FormRightsMode.Restricted)
+            if (result && Graph.Commons.AppFormMode == FormRightsMode.User)
             {
                 // In restricted mode, a subscheme allows cutting only inside a user element. The
                 // main scheme forbids cutting any element that can only be added from the CZG, and
@@ -133,7 +133,7 @@ namespace LogicEditor
             if (InEmulationMode) return false;
 
             var result = logicSchemeClipboard.ContainsElements;
-            if (Graph.Commons.AppFormMode == FormRightsMode.Restricted)
+            if (Graph.Commons.AppFormMode == FormRightsMode.User)
                 result &= _selectedElements.All(item => !ElementCanBeAddedFromCzgOnly(item, true));
             return result;
         }

@@ -5,13 +5,11 @@ using System.Linq;
 using System.Windows.Forms;
 using Crad.Windows.Forms.Actions;
 using Melrevio.CZGLib.CZG2;
-using Melrevio.CZGLib.CZG2.Features;
 using Melrevio.CZGLib.CZG2.Logic;
 using Melrevio.CZGLib.CZG2.Protects;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.Common;
 using Melrevio.Licensing;
-using Melrevio.Common.Schemes;
 using LogicEditor.Classes;
 using LogicEditor.Graph.LogicElements;
 using Logger = NLog.Logger;
@@ -19,10 +17,6 @@ using Logger = NLog.Logger;
 
 namespace LogicEditor
 {
-    using Melrevio.CZGLib.CZG2.Functions;
-    using Melrevio.CZGLib.Common.Schemes.FBD;
-    using Melrevio.CZGLib.Common.Schemes.LDD;
-    using Melrevio.CZGLib.Dialogs;
     using Melrevio.UUtils;
     using LogicEditor.Properties;
     using Graph;
@@ -30,7 +24,6 @@ namespace LogicEditor
     using Melrevio.UUtils;
     using Syrotec.AltFXtension;
     using NLog;
-    using Melrevio.Common.Commands;
 
 	public partial class LogicSchemeEditor : BaseForm, ILogicSchemeEditor
 	{
@@ -147,9 +140,9 @@ namespace LogicEditor
 
                 item.BackColor = _schemeBackColor;
                 item.Color = _schemeElementColor;
-                item.SetFont(_schemeCaptionFont, FontTarget.CaptionFont);
-                item.SetFont(_schemeConnectorFont, FontTarget.ConnectorFont);
-                item.SetFont(_schemeBlockFont, FontTarget.BlockFont);
+                item.SetFont(_schemeCaptionFont, FontTarget.Caption);
+                item.SetFont(_schemeConnectorFont, FontTarget.Connector);
+                item.SetFont(_schemeBlockFont, FontTarget.Element);
 
                 item.SetCanvas(_canvas);
                 item.ContextMenu = contextMenuStripBasePrimitive;

@@ -329,7 +329,7 @@ namespace LogicEditor
                 element.Color = element is ComplexLine ? _schemeLineColor : _schemeElementColor;
                 element.SetFont(_schemeCaptionFont, FontTarget.Caption);
                 element.SetFont(_schemeConnectorFont, FontTarget.Connector);
-                element.SetFont(_schemeBlockFont, FontTarget.Block);
+                element.SetFont(_schemeBlockFont, FontTarget.Element);
                 // Elements are detached from any canvas until the scheme is assigned and reloaded
                 // below.
                 element.SetCanvas(null);

@@ -14,15 +14,6 @@ using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZGFileIO;
-using Melrevio.CZGLib.LogicExceptions;
-using Melrevio.UUtils.UI;
-using Melrevio.CZGLib.CZG.FunctionKeys;
-using Melrevio.CZGLib.CZG.ScanPeriods;
-using Melrevio.CZGLib.CZG.TestBlockMessages;
-using Melrevio.CZGLib.CZG.TestBlocks;
-using Melrevio.CZGLib.CZG.TestBlockMessages.CZG4;
-using Melrevio.CZGLib.CZG.TestBlocks.CZG4;
-using Melrevio.CZGLib.CZG2.Outputs;
 using LogicEditor.Graph;
 using LogicEditor.Graph.LogicElements;
 using LogicEditor.SlowLogic;
@@ -65,16 +56,16 @@ namespace LogicEditor
                     throw new Exception(string.Format(CultureInfo.CurrentCulture, Properties.Resources.LogicSchemeEditor_LoadSchemeFromArh_В_конфигурации_не_найдена_логика___0__, LogicFileModelInArh.HardFileName));
                 var dictFilesToLoad = new Dictionary<LogicPart, string>
                                           {
-                                              {LogicPart.Hard, arhFile.GetFullFileName(LogicFileModelInArh.HardFileName)}
+                                              {LogicPart.HardLogic, arhFile.GetFullFileName(LogicFileModelInArh.HardFileName)}
                                           };
                 var loader2 = this.CZGConfig as CzgConfig2;
                 // Flex logic is required when the device config enables it, or in HardWithFlex
                 // mode when a flex file name is known; in either case a missing flex file stops
                 // the load instead of loading hard logic alone.
-                if ((loader2 != null && loader2.UseFlexLogic) || (Commons.AppFormMode == FormRightsMode.HardWithFlex && !string.IsNullOrEmpty(LogicFileModelInArh.FlexFileName)))
+                if ((loader2 != null && loader2.UseFlexLogic) || (Commons.AppFormMode == FormRightsMode.Expert && !string.IsNullOrEmpty(LogicFileModelInArh.FlexFileName)))
                 {
                     if (File.Exists(arhFile.GetFullFileName(LogicFileModelInArh.FlexFileName)))
-                        dictFilesToLoad.Add(LogicPart.Flex, arhFile.GetFullFileName(LogicFileModelInArh.FlexFileName));
+                        dictFilesToLoad.Add(LogicPart.FlexLogic, arhFile.GetFullFileName(LogicFileModelInArh.FlexFileName));
                     else throw new LogicLoadException(Properties.Resources.FlexLogicFileNotFound);
                 }
 
@@ -83,7 +74,7 @@ namespace LogicEditor
                     if (File.Exists(arhFile.GetFullFileName(LogicFileModelInArh.SchemeFileName)) && arhFile.GetFiles(LogicFileModelInArh.SchemeFileName).Length!=0)
                         dictFilesToLoad.Add(LogicPart.LogicScheme, arhFile.GetFullFileName(LogicFileModelInArh.SchemeFileName));
                     else
-                        if (!schemeLoad.CheckStreamContainsLogicScheme(dictFilesToLoad[LogicPart.Hard]))
+                        if (!schemeLoad.CheckStreamContainsLogicScheme(dictFilesToLoad[LogicPart.HardLogic]))
                             throw new LogicLoadException(Properties.Resources.The_configuration_file_did_not_contain_a_logic_schema_file);
                 }
                 schemeLoad.Load(dictFilesToLoad);
@@ -218,7 +209,7 @@ namespace LogicEditor
                 {
                     // The autosave writes the scheme without compiled logic or an address map, and
                     // leaves FileName and the changed flag unchanged.
-                    logicScheme.Save(stream, Application.ProductVersion, String.Empty, String.Empty, LogicPart.Hard, "", "");
+                    logicScheme.Save(stream, Application.ProductVersion, String.Empty, String.Empty, LogicPart.HardLogic, "", "");
 
                 }
             }
@@ -229,7 +220,7 @@ namespace LogicEditor
                 {
                     using (var stream = arhFile.OpenFile(LogicFileModelInArh.FlexFileName, FileMode.Create, FileAccess.Write))
                     {
-                        logicScheme.Save(stream, Application.ProductVersion, String.Empty, String.Empty, LogicPart.Flex, "", "");
+                        logicScheme.Save(stream, Application.ProductVersion, String.Empty, String.Empty, LogicPart.FlexLogic, "", "");
                     }
 
                 }
@@ -341,7 +332,7 @@ namespace LogicEditor
                     {
                         using (var stream = arhFile.OpenFile(LogicFileModelInArh.HardFileName, FileMode.Create, FileAccess.Write))
                         {
-                            logicScheme.Save(stream, Application.ProductVersion, logicFormat, mangle, LogicPart.Hard, "", "");
+                            logicScheme.Save(stream, Application.ProductVersion, logicFormat, mangle, LogicPart.HardLogic, "", "");
                             
                         }
                     }
@@ -353,7 +344,7 @@ namespace LogicEditor
                     {
                         using (var stream = arhFile.OpenFile(LogicFileModelInArh.FlexFileName, FileMode.Create, FileAccess.Write))
                         {
-                            logicScheme.Save(stream, Application.ProductVersion, logicFlexFormat, flexMangle, LogicPart.Flex, "", "");
+                            logicScheme.Save(stream, Application.ProductVersion, logicFlexFormat, flexMangle, LogicPart.FlexLogic, "", "");
                         }
                     }
                 }
@@ -404,7 +395,7 @@ namespace LogicEditor
         {
             // In HardWithFlex mode the log and "8" formats are left out, so FilterIndex 1 is
             // always the XML filter.
-            this.saveFileDialogSaveElement.Filter = Commons.AppFormMode == FormRightsMode.HardWithFlex
+            this.saveFileDialogSaveElement.Filter = Commons.AppFormMode == FormRightsMode.Expert
                 ? "Файлы схемы (*.xml)|*.xml|Файлы схемы в формате JPEG(*.jpg)|*.jpg|Файлы схемы в формате PNG(*.png)|*.png|Все файлы|*.*"
                 : "Файлы схемы (*.xml)|*.xml|Файлы логики (*.log)|*.log| Файлы 8-ки(*.8)|*.8|Файлы схемы в формате JPEG(*.jpg)|*.jpg|Файлы схемы в формате PNG(*.png)|*.png|Все файлы|*.*";
             this.saveFileDialogSaveElement.FilterIndex = 1;

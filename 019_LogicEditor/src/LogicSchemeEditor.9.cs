@@ -157,7 +157,7 @@ namespace LogicEditor
             // In SlaveReadOnly mode, restricted elements either fail the whole call or, with
             // editElements, are dropped and the call goes on with the rest, keeping the last error
             // message.
-            if (Commons.AppFormMode == FormRightsMode.SlaveReadOnly)
+            if (Commons.AppFormMode == FormRightsMode.User)
             {
                 var isAllGeneratorVersion = License == CzgGeneratorLicense.All;
                 if (Mode == SchemeMode.SubSystem)

@@ -25,10 +25,10 @@ namespace LogicEditor
                 MousePos mPos = elementEditor._mousePosCursor;
                 switch (mPos)
                 {
-                    case MousePos.BottomLeftCorner:
-                    case MousePos.BottomRightCorner:
-                    case MousePos.TopLeftCorner:
-                    case MousePos.TopRightCorner:
+                    case MousePos.LeftBottom:
+                    case MousePos.RightBottom:
+                    case MousePos.LeftTop:
+                    case MousePos.RightTop:
                         // устанавливаем новый размер текущего элемента:
                         Size newSize = new Size((int)Math.Round((double)elementEditor.CurrentElement.Width * elementEditor.CurrentElement.ScaleX),
                             (int)Math.Round((double)elementEditor.CurrentElement.Height * elementEditor.CurrentElement.ScaleY));
@@ -42,13 +42,13 @@ namespace LogicEditor
                         // the size by the opposite sign, so the other corner stays put.
                         switch (mPos)
                         {
-                            case MousePos.BottomLeftCorner:
+                            case MousePos.LeftBottom:
                                 tl.X = dx; tl.Y = dy; sz.Width = -dx; sz.Height = -dy; break;
-                            case MousePos.BottomRightCorner:
+                            case MousePos.RightBottom:
                                 tl.X = 0; tl.Y = dy; sz.Width = dx; sz.Height = -dy; break;
-                            case MousePos.TopLeftCorner:
+                            case MousePos.LeftTop:
                                 tl.X = 0; tl.Y = 0; sz.Width = dx; sz.Height = dy; break;
-                            case MousePos.TopRightCorner:
+                            case MousePos.RightTop:
                                 tl.X = dx; tl.Y = 0; sz.Width = -dx; sz.Height = dy; break;
                         }
                         elementEditor.CurrentElement.Translate(tl.X, tl.Y);

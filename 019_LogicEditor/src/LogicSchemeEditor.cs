@@ -446,7 +446,7 @@ namespace LogicEditor
         /// <summary>
         /// определяет позицию курсора мыши
         /// </summary>
-        private MousePos _mousePosCursor = MousePos.Nothing;
+        private MousePos _mousePosCursor = MousePos.None;
 
         public int GridSizeHoriz = 10;
 

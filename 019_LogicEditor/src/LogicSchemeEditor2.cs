@@ -69,7 +69,7 @@ namespace LogicEditor
                         // Read-only in subsystem mode under Logika rights, or always in the free
                         // version. The non-short-circuit | evaluates both sides, which makes no
                         // difference for plain bools.
-                        roPropertiesForm.ReadOnly = (avc.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.Logika) | isFreeVersion;
+                        roPropertiesForm.ReadOnly = (avc.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.LogicSim) | isFreeVersion;
                         LogicLibrary a = null;
                         // A library from the MDI parent window takes precedence over the editor's
                         // own library. When neither is available, the form gets no library
@@ -91,9 +91,9 @@ namespace LogicEditor
                         new ProtectPropertiesForm()
                         {
                             ReadOnly =
-                                (avc.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.Logika) |
+                                (avc.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.LogicSim) |
                                  isFreeVersion,
-                            AllowUserToChangeOutputLabels = Commons.AppFormMode != FormRightsMode.Logika ||
+                            AllowUserToChangeOutputLabels = Commons.AppFormMode != FormRightsMode.LogicSim ||
                                                             (int) avc.LogicSchemeVersion < 4,
                             Protect = avc.CurrentElement as ProtectElement
                         })
@@ -154,7 +154,7 @@ namespace LogicEditor
                             // Logika mode when the scheme version is 4 or above.
                             receptionChainsPropertiesForm.AllowUserToChangeOutputLabels =
                                 (receptionChain.ReceptionChainElement != ReceptionChainElementType.DiscDataDistribution
-                                 || Commons.AppFormMode != FormRightsMode.Logika || (int) avc.LogicSchemeVersion < 4)
+                                 || Commons.AppFormMode != FormRightsMode.LogicSim || (int) avc.LogicSchemeVersion < 4)
                                 && receptionChain.ReceptionChainElement != ReceptionChainElementType.UpaskPureFrequency
                                 && !receptionChain.IsReceptionChainUpaskBuffer;
                             array1 = ((LogicalElement)receptionChain).Outputs.Select(c => ((PrimConnector)c).Label).ToList();
@@ -227,7 +227,7 @@ namespace LogicEditor
                         // Same read-only rule as above, except that a scheme whose parent is a
                         // UserLogicalElement stays editable in subsystem mode.
                         propertiesForm.ReadOnly =
-                                (avc.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.Logika &&
+                                (avc.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.LogicSim &&
                                  !(avc.SchemeParentElement is UserLogicalElement)) | isFreeVersion;
                         if (propertiesForm.Execute(avc, avc.CurrentElement as RSTriggerElement))
                             flag1 = true;
@@ -244,7 +244,7 @@ namespace LogicEditor
                         {
                             LzgLimit = (LzgLimitRange)lzgLimitBase,
                             ReadOnly =
-                                (avc.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.Logika &&
+                                (avc.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.LogicSim &&
                                  !(avc.SchemeParentElement is UserLogicalElement)) | isFreeVersion,
                             CounterElement = avc.CurrentElement as CounterElement
                         })
@@ -256,7 +256,7 @@ namespace LogicEditor
                         new OneVibrElementPropertiesForm()
                         {
                             ReadOnly =
-                                (avc.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.Logika &&
+                                (avc.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.LogicSim &&
                                  !(avc.SchemeParentElement is UserLogicalElement)) | isFreeVersion,
                             OneVibrElement = avc.CurrentElement as OneVibrElement
                         })
@@ -267,7 +267,7 @@ namespace LogicEditor
                     using (ElementPropertiesForm propertiesForm = new ElementPropertiesForm())
                     {
                         propertiesForm.ReadOnly =
-                                (avc.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.Logika &&
+                                (avc.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.LogicSim &&
                                  !(avc.SchemeParentElement is UserLogicalElement)) | isFreeVersion;
                         if (propertiesForm.Execute(avc, (CommonElement)avc.CurrentElement))
                             flag1 = true;
@@ -279,7 +279,7 @@ namespace LogicEditor
                         new ConstantElementPropertiesForm()
                         {
                             ReadOnly =
-                                (avc.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.Logika &&
+                                (avc.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.LogicSim &&
                                  !(avc.SchemeParentElement is UserLogicalElement)) | isFreeVersion
                         })
                         flag1 = propertiesForm.Execute(avc, avc.CurrentElement as LogicalConstantElement);
@@ -288,7 +288,7 @@ namespace LogicEditor
                     using (ProgramLiningPropertiesForm liningPropertiesForm = new ProgramLiningPropertiesForm()
                     {
                         ReadOnly =
-                                 (avc.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.Logika &&
+                                 (avc.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.LogicSim &&
                                   !(avc.SchemeParentElement is UserLogicalElement)) | isFreeVersion
                     })
                     {
@@ -301,7 +301,7 @@ namespace LogicEditor
                     using (OutImpulseTriggerElementPropertiesForm propertiesForm = new OutImpulseTriggerElementPropertiesForm()
                     {
                         ReadOnly =
-                                 (avc.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.Logika &&
+                                 (avc.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.LogicSim &&
                                   !(avc.SchemeParentElement is UserLogicalElement)) | isFreeVersion,
                         OutImpulseTrigger = avc.CurrentElement as BaseOutImpulseTrigger
                     })
@@ -313,7 +313,7 @@ namespace LogicEditor
                         new CommonElementPropertiesForm()
                         {
                             ReadOnly =
-                                (avc.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.Logika &&
+                                (avc.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.LogicSim &&
                                  !(avc.SchemeParentElement is UserLogicalElement)) | isFreeVersion,
                             CommonElement = commonElement,
                             LogicScheme = avc,
@@ -365,7 +365,7 @@ namespace LogicEditor
                         {
                             LzgLimit = (LzgLimitRange)lzgLimitBase,
                             ReadOnly =
-                                (avc.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.Logika &&
+                                (avc.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.LogicSim &&
                                  !(avc.SchemeParentElement is UserLogicalElement)) | isFreeVersion
                         })
                     {
@@ -393,7 +393,7 @@ namespace LogicEditor
                 {
                     // In/out elements are editable only with full rights or inside a user logical
                     // element. Otherwise no dialog opens and flag1 stays false.
-                    if (Commons.AppFormMode == FormRightsMode.Full || avc.SchemeParentElement is UserLogicalElement)
+                    if (Commons.AppFormMode == FormRightsMode.Expert || avc.SchemeParentElement is UserLogicalElement)
                     {
                         InOutElement currentElement = (InOutElement)avc.CurrentElement;
                         using (LogicEditor.Forms.InOutElementPropertiesForm propertiesForm =

@@ -47,13 +47,13 @@ namespace LogicEditor
             // Only an administrator may add a subsystem, and only to a single protect element with
             // no subscheme that is not a protected user element.
             toolStripMenuItemAddSusbsystem.Enabled = fSelectedElement && _selectedElements.Count <= 1 && CurrentElement is ProtectElement && ((LogicalElement)(ProtectElement)CurrentElement).Subscheme == null &&
-                (CurrentElement as UserLogicalElement)?.Protected != true && Commons.AppFormMode == FormRightsMode.Admin;
+                (CurrentElement as UserLogicalElement)?.Protected != true && Commons.AppFormMode == FormRightsMode.Expert;
             
 			toolStripMenuItemPackToProtect.Enabled = Mode == SchemeMode.SubSystem && !InEmulationMode;
 		    
-            toolStripMenuItemAddToLibrary.Enabled = fSelectedElement && Commons.AppFormMode == FormRightsMode.Admin;
+            toolStripMenuItemAddToLibrary.Enabled = fSelectedElement && Commons.AppFormMode == FormRightsMode.Expert;
 
-            toolStripMenuItemReplaceElement.Enabled = fSelectedElement && _selectedElements.Count <= 1 && Commons.AppFormMode == FormRightsMode.Admin;
+            toolStripMenuItemReplaceElement.Enabled = fSelectedElement && _selectedElements.Count <= 1 && Commons.AppFormMode == FormRightsMode.Expert;
             
             toolStripMenuItemAlignLeft.Enabled = fSelectedElement;
 			toolStripMenuItemAlignRight.Enabled = fSelectedElement;
@@ -216,7 +216,7 @@ namespace LogicEditor
                                         CurrentElement is ProtectLogicBlock || CurrentElement is Frame;
 
 			// Overrides the value set above; developer rights never allow opening a subsystem.
-			if ((blockWithoutSubscheme) || Commons.AppFormMode == FormRightsMode.Develop)
+			if ((blockWithoutSubscheme) || Commons.AppFormMode == FormRightsMode.Expert)
 				toolStripMenuItemOpenSubsystem.Enabled = false;
 
 			toolStripMenuItemOpenSubsystem.Visible = toolStripMenuItemOpenSubsystem.Enabled;
@@ -230,7 +230,7 @@ namespace LogicEditor
 			toolStripMenuItemResetProtection.Visible = !toolStripMenuItemOpenSubsystem.Enabled && CurrentElement is UserLogicalElement && ((UserLogicalElement)(CurrentElement)).Protected &&
                                                     ((HostApplicationType == HostApplicationType.Spark || HostApplicationType == HostApplicationType.Codesys));
 
-			if (Commons.AppFormMode == FormRightsMode.Develop)
+			if (Commons.AppFormMode == FormRightsMode.Expert)
 				toolStripMenuItemCreateLogic8.Visible = toolStripSeparator2.Visible = toolStripMenuItemCreateLogic8.Enabled = false;
 
 			toolStripMenuItemOpenSubsystem.Visible = toolStripMenuItemOpenSubsystem.Enabled;

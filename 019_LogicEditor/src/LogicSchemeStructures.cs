@@ -182,7 +182,7 @@ namespace LogicEditor
 				foreach (var connectedConnector in connector.GetChildConnectors().OfType<BlockConnector>())
 				{
 					var parentConnectedElement = connectedConnector.Parent as CommonElement;
-					var addDirectConnection = connectedConnector.connectLineMode == ConnectLineMode.DIRECT;
+					var addDirectConnection = connectedConnector.connectLineMode == ConnectLineMode.Direct;
 					// Direct connections to a CommonElement (a vertex) produce no sender and are
 					// not marked resolved.
 					if (parentConnectedElement != null && addDirectConnection)

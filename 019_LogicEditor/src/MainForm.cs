@@ -8,15 +8,11 @@ using System.Windows.Forms;
 using System.IO;
 using System.Xml;
 using Melrevio.Licensing;
-using Melrevio.Common.DB;
 using Melrevio.CZGLib;
 using LogicEditor.Graph;
 using System.Drawing.Printing;
-using static Melrevio.CZGLib.LsfHelper;
 using NLog;
-using Melrevio.FrameServer.Manager;
 using LogicEditor.Graph.LogicElements;
-using Melrevio.UUtils.Logging;
 
 namespace LogicEditor
 {
@@ -55,7 +51,7 @@ namespace LogicEditor
         {
             InitializeComponent();            
             
-            LogicEditor.Graph.Commons.AppFormMode = FormRightsMode.Lite;
+            LogicEditor.Graph.Commons.AppFormMode = FormRightsMode.User;
 
             this.Text = "LogicSim";
 
@@ -229,7 +225,7 @@ namespace LogicEditor
             // Saving is enabled only when a library is loaded and has unsaved changes.
             toolStripMenuItemSaveLibrary.Enabled = ((logicLibraryControl.LogicLibrary != null) && logicLibraryControl.LogicLibrary.Changed);
 
-            if (LogicEditor.Graph.Commons.AppFormMode == FormRightsMode.Lite)
+            if (LogicEditor.Graph.Commons.AppFormMode == FormRightsMode.User)
             {
                 // In Lite mode, the library save commands are hidden and disabled no matter what
                 // the earlier lines set. The constructor always sets Lite mode.

@@ -288,7 +288,7 @@ namespace LogicEditor {
 									flexTriggers.Count;
 			var bufFlexElemsTempSize = _lzgLogicBuffers.GetFlexElementsSizeInTempLogicBuffer();
 			if (flexElemsTempSize > bufFlexElemsTempSize) {
-				sb += String.Format(Resources.LogicSchemeEditor_CheckBuffersOverflow_, LzgLogicBufferType.FlexTemp, flexElemsTempSize, bufFlexElemsTempSize);
+				sb += String.Format(Resources.LogicSchemeEditor_CheckBuffersOverflow_, LzgLogicBufferType.FlexLogicTempVars, flexElemsTempSize, bufFlexElemsTempSize);
 			}
 
 			// Nothing is shown unless at least one check failed.

@@ -11,7 +11,6 @@ using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Matrix;
-using Melrevio.CZGLib.CZGConceptModel.CZG2;
 using Melrevio.CZGLib.CZGConceptModel.Matrix;
 using Melrevio.CZGLib.Properties;
 
@@ -19,7 +18,6 @@ using Melrevio.Common;
 using LogicEditor.Graph;
 using LogicEditor.Graph.LogicElements;
 
-using CommonTypeExtension = Syrotec.AltFXtension.CommonTypeExtension;
 
 namespace LogicEditor
 {
@@ -231,7 +229,7 @@ namespace LogicEditor
 		{
 			// View mode disables adding, deleting and count changes. The grid's own ReadOnly below
 			// follows only the ReadOnly property.
-			var readOnly = ReadOnly || Graph.Commons.AppFormMode == FormRightsMode.View;
+			var readOnly = ReadOnly || Graph.Commons.AppFormMode == FormRightsMode.User;
 
 			dataGridViewInputs.AllowUserToAddRows = !readOnly;
 			dataGridViewInputs.AllowUserToDeleteRows = !readOnly;

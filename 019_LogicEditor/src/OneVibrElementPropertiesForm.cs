@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using LogicEditor.Graph.LogicElements;
 
-using Melrevio.UUtils.CommonOperations;
 
 using LogicEditor.Views.LogicElementPropertiesViews;
 using Melrevio.CZGLib;

@@ -52,7 +52,7 @@ namespace LogicEditor
 
            bufferSize = new LogicBuffer()
                               {
-                                  BufferType = LzgLogicBufferType.LogicTemp,
+                                  BufferType = LzgLogicBufferType.TempLogic,
                               };
             bufferSize.SubBuffers.Add(new LogicSubBuffer() { Name = Resources.OptionsForm_DefaultLogicBufferSizes_Размер_временной_логики, Size = 20, Visible = true });
             bufferSize.SubBuffers.Add(new LogicSubBuffer() { Name = Resources.OptionsForm_DefaultLogicBufferSizes_Временные_переменные_ресурса_выкл__и_программных_накладок, Size = 10, Visible = true });

@@ -260,7 +260,7 @@ namespace LogicEditor
         /// </summary>
         private void UpdateOperationsEnabled()
         {
-            var isReadonly = ReadOnly || Commons.AppFormMode == FormRightsMode.YD_User_Viewer; 
+            var isReadonly = ReadOnly || Commons.AppFormMode == FormRightsMode.User; 
             comboBoxElements.Enabled = !isReadonly;
             textBoxInParamsString.ReadOnly = isReadonly;
             textBoxNick.ReadOnly = isReadonly;
@@ -279,7 +279,7 @@ namespace LogicEditor
 
             switch (Commons.AppFormMode)
             {
-                case FormRightsMode.YD_User_Viewer:
+                case FormRightsMode.User:
                     // UpdateOperationsEnabled runs from the constructor and from the ReadOnly
                     // setter. This flag makes the layout shift happen only once.
                     if (!elementsHidden)
@@ -298,9 +298,9 @@ namespace LogicEditor
                     // Column 1 holds the bit numbers, which viewers do not see.
                     dataGridViewOutputs.Columns[1].Visible = false;
                     break;
-                case FormRightsMode.YD_User_Editor:
+                case FormRightsMode.User:
                     break;
-                case FormRightsMode.YD_Admin:
+                case FormRightsMode.Expert:
                     break;
             }
         }

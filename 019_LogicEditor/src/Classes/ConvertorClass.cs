@@ -74,12 +74,12 @@ namespace LogicEditor.Classes
                     InOutElement ioel = el as InOutElement;
                     switch (connType)
                     {
-                        case ConnectorType.InputConnector:
+                        case ConnectorType.In:
                             // An In/Out element has a single connector, so the port number is
                             // ignored for it.
                             if (ioel != null && ioel.CommonElementType == CommonElementType.IOInputConnElement) return ioel.Connector;
                             return el.Inputs[inoutnumber];
-                        case ConnectorType.OutputConnector:
+                        case ConnectorType.Out:
                             if (ioel != null && ioel.CommonElementType == CommonElementType.IOOutputConnElement) return ioel.Connector;
                             return el.Outputs[inoutnumber];
                     }
@@ -100,7 +100,7 @@ namespace LogicEditor.Classes
                 {
                     for (int i = 0; i < block.Input; i++)
                         if (block.InConnectorConnecteds[i] && block.InConnectorLabels[i].Equals(label))
-                            list.Add(block.GetConnector(i, ConnectorType.InputConnector));
+                            list.Add(block.GetConnector(i, ConnectorType.In));
                 }
             return list;
         }
@@ -141,13 +141,13 @@ namespace LogicEditor.Classes
             c_line.MoveLineAndBranches(20, 0);
             if (lsfline.SrcBlock > -1)
             {
-                BlockConnector bControl = GetConnector("Block" + lsfline.SrcBlock, lsfline.SrcPort, ConnectorType.OutputConnector, scheme);
+                BlockConnector bControl = GetConnector("Block" + lsfline.SrcBlock, lsfline.SrcPort, ConnectorType.Out, scheme);
                 if (bControl != null)
                     c_line.LinkToConnector(bControl);
             }
             if (lsfline.DestBlock > -1)
             {
-                BlockConnector bControl = GetConnector("Block" + lsfline.DestBlock, lsfline.DestPort, ConnectorType.InputConnector, scheme);
+                BlockConnector bControl = GetConnector("Block" + lsfline.DestBlock, lsfline.DestPort, ConnectorType.In, scheme);
                 if (bControl != null)
                     c_line.LinkToConnector(bControl);
             }
@@ -346,7 +346,7 @@ namespace LogicEditor.Classes
                     // A file input connector becomes an element with an output connector, and the
                     // reverse.
                     InOutElement el = new InOutElement(new Point(block.Left, block.Top), new Size(block.Width, block.Height),
-                        block.Type == InConnTypeNumber ? ConnectorType.OutputConnector : ConnectorType.InputConnector, 0, "");
+                        block.Type == InConnTypeNumber ? ConnectorType.Out : ConnectorType.In, 0, "");
                     string name;
                     int inoutnumber = 0;
                     if (!String.IsNullOrEmpty(block.TextName))
@@ -363,9 +363,9 @@ namespace LogicEditor.Classes
                     }
                     el.RemoveConnectors();
                     for (int i = 0; i < block.Input; i++)
-                        el.AddConnector(ConnectorType.InputConnector, 0, "", inoutnumber, block.InConnectorLabels[i], ConnectLineMode.SquareMode, SchemeSignalType.NonInverted);
+                        el.AddConnector(ConnectorType.In, 0, "", inoutnumber, block.InConnectorLabels[i], ConnectLineMode.SquareMode, SchemeSignalType.NonInverted);
                     for (int i = 0; i < block.Output; i++)
-                        el.AddConnector(ConnectorType.OutputConnector, 0, "", inoutnumber, block.OutConnectorLabels[i], ConnectLineMode.SquareMode, SchemeSignalType.NonInverted);
+                        el.AddConnector(ConnectorType.Out, 0, "", inoutnumber, block.OutConnectorLabels[i], ConnectLineMode.SquareMode, SchemeSignalType.NonInverted);
                     block.container = el;
                 }
                 else if (block.Type == DTTypeNumber)
@@ -459,7 +459,7 @@ namespace LogicEditor.Classes
                     for (int i = 0; i < block.OutConnectorVisibleLineConnect.Length; i++)
                         if (block.OutConnectorConnecteds[i] && !block.OutConnectorVisibleLineConnect[i])//No visible lines to connection to
                         {
-                            BlockConnector x = block.GetConnector(i, ConnectorType.OutputConnector);
+                            BlockConnector x = block.GetConnector(i, ConnectorType.Out);
                             List<BlockConnector> children = GetChildConnectors(scheme, block.OutConnectorLabels[i]);
                             foreach (BlockConnector b in children)
                             {

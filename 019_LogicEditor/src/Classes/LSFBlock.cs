@@ -76,9 +76,9 @@ namespace LogicEditor.Classes
             if (container != null)
                 switch (connType)
                 {
-                    case ConnectorType.Input:
+                    case ConnectorType.In:
                         return container.Inputs[inoutnumber];
-                    case ConnectorType.Output:
+                    case ConnectorType.Out:
                         return container.Outputs[inoutnumber];
                 }
             return null;

@@ -228,10 +228,10 @@ namespace LogicEditor.SlowLogic
 
 			if (ss > 0)
 			{
-				result.Add(LogicRecordGenerator.GetBufferLine(SubBufferType.SettingValues, SchemeSignalType.Integer));
+				result.Add(LogicRecordGenerator.GetBufferLine(SubBufferType.SettingValues, SchemeSignalType.@float));
 				result.Add(LogicRecordGenerator.GetSignalCountLine(ss));
 
-				result.Add(LogicRecordGenerator.GetBufferLine(SubBufferType.WorkingSettings, SchemeSignalType.Integer));
+				result.Add(LogicRecordGenerator.GetBufferLine(SubBufferType.WorkingSettings, SchemeSignalType.@float));
 
 				result.Add(LogicRecordGenerator.GetSignalCountLine(ss));
 			}
@@ -337,21 +337,21 @@ namespace LogicEditor.SlowLogic
 					{
 						int index = settingsAdresses[lo.LogicalElement.CzgLogicalElement.Index];
 						
-						result.Add(LogicRecordGenerator.GetSettingAddressLine(SubBufferType.SettingValues, SchemeSignalType.Integer, index));
-						result.Add(LogicRecordGenerator.GetSettingAddressLine(SubBufferType.WorkingSettings, SchemeSignalType.Integer, index));
+						result.Add(LogicRecordGenerator.GetSettingAddressLine(SubBufferType.SettingValues, SchemeSignalType.@float, index));
+						result.Add(LogicRecordGenerator.GetSettingAddressLine(SubBufferType.WorkingSettings, SchemeSignalType.@float, index));
 					}
 					if (lo.LogicalElement is FunctionalBlockElement fblock &&
 							fblock.FunctionalBlock.LogicElements.Sum(e => e.LogicElement.SettingCount) > 0)
 					{
 						int index = fbSettingsAdresses[fblock.FunctionalBlock.Index];
 						
-						result.Add(LogicRecordGenerator.GetSettingAddressLine(SubBufferType.SettingValues, SchemeSignalType.Integer, index));
-						result.Add(LogicRecordGenerator.GetSettingAddressLine(SubBufferType.WorkingSettings, SchemeSignalType.Integer, index));
+						result.Add(LogicRecordGenerator.GetSettingAddressLine(SubBufferType.SettingValues, SchemeSignalType.@float, index));
+						result.Add(LogicRecordGenerator.GetSettingAddressLine(SubBufferType.WorkingSettings, SchemeSignalType.@float, index));
 					}
 					else if (lo.LogicalElement is FTrigger || lo.LogicalElement is RTrigger)
 					{
-						result.Add(LogicRecordGenerator.GetSettingAddressLine(SubBufferType.SettingValues, SchemeSignalType.Integer, curAddressForVariable));
-						result.Add(LogicRecordGenerator.GetSettingAddressLine(SubBufferType.WorkingSettings, SchemeSignalType.Integer, curAddressForVariable++));
+						result.Add(LogicRecordGenerator.GetSettingAddressLine(SubBufferType.SettingValues, SchemeSignalType.@float, curAddressForVariable));
+						result.Add(LogicRecordGenerator.GetSettingAddressLine(SubBufferType.WorkingSettings, SchemeSignalType.@float, curAddressForVariable++));
 					}
 				});
 				result.AddRange(copySection);

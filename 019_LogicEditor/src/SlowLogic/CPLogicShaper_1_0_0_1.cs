@@ -79,7 +79,7 @@ namespace LogicEditor.SlowLogic
 			{
 				// Main logic fails if any nested block has an unbound signal; a block scheme fails
 				// only when a signal is both unbound and has no loaded index (-1).
-				return (schemeType == SlowLogicSchemeType.MainLogic
+				return (schemeType == SlowLogicSchemeType.MainScheme
 					   && logicScheme.Elements.OfType<CalculationBlockContainer>().SelectMany(x => ((LogicScheme)x.Subscheme).Elements.OfType<SignalElement>()).Any(x => x.Signal == null))
 					   || (schemeType == SlowLogicSchemeType.CalculationBlock && logicScheme.Elements.OfType<SignalElement>().Any(x => x.Signal == null && x.LoadedSignalIndex == -1));
 			}

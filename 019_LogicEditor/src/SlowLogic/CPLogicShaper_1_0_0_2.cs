@@ -63,13 +63,13 @@ namespace LogicEditor.SlowLogic
 			ocsBuffer = new LogicObject(null, schemeObject, false) { Name = "Буфер оперативных уставок" };
 			Enumerable.Range(0, boolCnt).Select(x =>
 			{
-				var ol = new OutLink(new BlockConnector(null, Rectangle.Empty, -1, "", -1) { SignalType = SchemeSignalType.Bool, ConnectorType = ConnectorType.Out, SubBufferType = SubBufferType.OpCtrlSettings }) { SignalType = SchemeSignalType.Bool };
+				var ol = new OutLink(new BlockConnector(null, Rectangle.Empty, -1, "", -1) { SignalType = SchemeSignalType.@bool, ConnectorType = ConnectorType.Out, SubBufferType = SubBufferType.OpCtrlSettings }) { SignalType = SchemeSignalType.@bool };
 				return ol;
 			}).ToList().ForEach(x => ocsBuffer.AddOut(x));
 
 			Enumerable.Range(0, analogCnt).Select(x =>
 			{
-				var ol = new OutLink(new BlockConnector(null, Rectangle.Empty, -1, "", -1) { SignalType = SchemeSignalType.I16, ConnectorType = ConnectorType.Out, SubBufferType = SubBufferType.OpCtrlSettings }) { SignalType = SchemeSignalType.I16 };
+				var ol = new OutLink(new BlockConnector(null, Rectangle.Empty, -1, "", -1) { SignalType = SchemeSignalType.@float, ConnectorType = ConnectorType.Out, SubBufferType = SubBufferType.OpCtrlSettings }) { SignalType = SchemeSignalType.@float };
 				return ol;
 			}).ToList().ForEach(x => ocsBuffer.AddOut(x));
 
@@ -100,7 +100,7 @@ namespace LogicEditor.SlowLogic
 				var mapElm = x.LogicalElement as OpMatrixElement; 
 				if (mapElm.Matrix == null || mapElm.Row == null) return;
 
-				var outs2 = ocsBuffer.OutLinks.Where(l => l.SignalType == SchemeSignalType.Bool).ToList();
+				var outs2 = ocsBuffer.OutLinks.Where(l => l.SignalType == SchemeSignalType.@bool).ToList();
 				if (x.OutLinks.Count < 3 || outs2.Count == 0) return;
 
 				// Row-major address: for a matrix starting at 10 with 8 columns, row 2 begins at
@@ -125,7 +125,7 @@ namespace LogicEditor.SlowLogic
 				var vkElm = x.LogicalElement as OpVKeyElement;
 				if (vkElm.VKey == null) return;
 
-				var outs1 = ocsBuffer.OutLinks.Where(l => l.SignalType == SchemeSignalType.Bool).ToList();
+				var outs1 = ocsBuffer.OutLinks.Where(l => l.SignalType == SchemeSignalType.@bool).ToList();
 				if (x.OutLinks.Count < 2 || outs1.Count == 0) return;
 
 				int index = vkElm.VKey.StartAddressInBuffer;
@@ -148,7 +148,7 @@ namespace LogicEditor.SlowLogic
 				var vv = x.LogicalElement as OpVariableElement;
 				if (vv == null) return;
 
-				var outs3 = ocsBuffer.OutLinks.Where(l => l.SignalType == SchemeSignalType.I16).ToList();
+				var outs3 = ocsBuffer.OutLinks.Where(l => l.SignalType == SchemeSignalType.@float).ToList();
 				if (x.OutLinks.Count == 0 || outs3.Count == 0) return;
 				
 				// An analogue variable occupies a single I16 slot at its buffer address.

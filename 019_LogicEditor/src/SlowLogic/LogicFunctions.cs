@@ -46,7 +46,7 @@ namespace LogicEditor.SlowLogic
                     // InvalidCastException here.
                     case CommonElementType.DTElement:
                         var dt = (DTElement)le;
-                        return dt.DTType == DTType.Ret ? FunctionTypes.DtRet : FunctionTypes.DtSr;
+                        return dt.DTType == DTType.Back ? FunctionTypes.DtRet : FunctionTypes.DtSr;
                     case CommonElementType.Split: return FunctionTypes.Split;
                     case CommonElementType.Union: return FunctionTypes.Unite;
 
@@ -76,7 +76,7 @@ namespace LogicEditor.SlowLogic
                     // Any constant type other than Zero is emitted as TrueConst.
                     case CommonElementType.LogicalConstant:
                         var fconst = (LogicalConstantElement)lf;
-                        return fconst.ConstantType == LogicalConstantType.Zero ? FunctionTypes.FalseConst : FunctionTypes.TrueConst;
+                        return fconst.ConstantType == LogicalConstantType.Logical_0 ? FunctionTypes.FalseConst : FunctionTypes.TrueConst;
                     case CommonElementType.SwitchInLogic: return FunctionTypes.InputSwitch;
                     case CommonElementType.ANFunction: return FunctionTypes.AnalogConverter;
                     case CommonElementType.BoolFunction: return FunctionTypes.BoolConverter;
@@ -106,8 +106,8 @@ namespace LogicEditor.SlowLogic
         protected InOutLink(BlockConnector bc)
         {
             Connector = bc;
-            LinkType = Connector?.ConnectorType ?? ConnectorType.Input;
-            SignalType = Connector?.SignalType ?? SchemeSignalType.Bit;
+            LinkType = Connector?.ConnectorType ?? ConnectorType.In;
+            SignalType = Connector?.SignalType ?? SchemeSignalType.@bool;
             // A missing connector means the link is internal, so it defaults to the program code
             // sub-buffer with a Bit signal.
             SubBufferType = bc == null ? SubBufferType.ProgramCode : (SubBufferType)bc.SubBufferType;
@@ -134,13 +134,13 @@ namespace LogicEditor.SlowLogic
 
             switch (SignalType)
             {
-                case SchemeSignalType.Bit:
+                case SchemeSignalType.@bool:
                     Connector.BufferCode = LogicBufferType.DiscreteLine;
                     break;
-                case SchemeSignalType.DBit:
+                case SchemeSignalType.dp:
                     Connector.BufferCode = LogicBufferType.DiscreteDLine;
                     break;
-                case SchemeSignalType.Analog:
+                case SchemeSignalType.@float:
                     Connector.BufferCode = LogicBufferType.AnalogLine;
                     break;
             }
@@ -236,13 +236,13 @@ namespace LogicEditor.SlowLogic
         public void Connect(OutLink outLink) => LinkFrom = outLink;
         public void Disconnect() => LinkFrom = null;
 
-        public InLink(BlockConnector bc) : base(bc) => LinkType = ConnectorType.Input;
+        public InLink(BlockConnector bc) : base(bc) => LinkType = ConnectorType.In;
     }
     public class OutLink : InOutLink
     {
         public readonly List<InLink> LinksTo = [];
 
-        public OutLink(BlockConnector bc) : base(bc) => LinkType = ConnectorType.Output;
+        public OutLink(BlockConnector bc) : base(bc) => LinkType = ConnectorType.Out;
     }
     public class LogicObject
     {
@@ -292,7 +292,7 @@ namespace LogicEditor.SlowLogic
                 // acts as a single-input NOT. Its only input takes the original connector, and its
                 // output feeds a new internal link on this object. The OrNot element is added to
                 // the scheme as a separate object.
-                if (inp.SignalType == SchemeSignalType.Bit && inp.connectLineMode == ConnectLineMode.Normal)
+                if (inp.SignalType == SchemeSignalType.@bool && inp.connectLineMode == ConnectLineMode.Direct)
                 {
                     var newEl = new LogicObject(new CommonElement(new System.Drawing.Point(0, 0), new System.Drawing.Size(10, 10)) { CommonElementType = CommonElementType.OrNot, Name = "NotElement" }, Parent);
                     // Drop the links the OrNot element built from its default shape; it must have

@@ -9,7 +9,7 @@ namespace LogicEditor.SlowLogic
         /// A signal type with no entry here makes the formatting methods throw
         /// KeyNotFoundException; the same holds for bufferTypes.
         /// </summary>
-        private static readonly Dictionary<SchemeSignalType, string> signalTypes = new() { { SchemeSignalType.Bit, "бинарных" }, { SchemeSignalType.DBit, "двухбитовых" }, { SchemeSignalType.Analog, "аналоговых" } };
+        private static readonly Dictionary<SchemeSignalType, string> signalTypes = new() { { SchemeSignalType.@bool, "бинарных" }, { SchemeSignalType.dp, "двухбитовых" }, { SchemeSignalType.@float, "аналоговых" } };
         private static readonly Dictionary<SubBufferType, string> bufferTypes = new() { { SubBufferType.Inputs, "входов" }, { SubBufferType.Outputs, "выходов" }, { SubBufferType.TempValues, "промежуточных значений" }, { SubBufferType.SettingValues, "значений уставок" }, { SubBufferType.WorkingSettings, "текущих значений уставок" }, { SubBufferType.OpCtrlSettings, "уставок оперативного управления" } };
 
         /// <summary>

@@ -1,6 +1,5 @@
 using Melrevio.Common;
 using Melrevio.CZGLib.CZGConceptModel.Matrix;
-using Melrevio.CZGLib.CZGConceptModel.Matrix.Enums;
 using LogicEditor.Graph.LogicElements;
 using LogicEditor.Properties;
 using NLog;
@@ -53,12 +52,12 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
                         new
                         {
                             Name = Resources.ConnnectLineModeInvers,
-                            Value = ConnectLineMode.INVERSIVE
+                            Value = ConnectLineMode.Inverse
                         },
                         new
                         {
                             Name = Resources.ConnnectLineModeDirect,
-                            Value = ConnectLineMode.DIRECT
+                            Value = ConnectLineMode.Direct
                         }
                     };
                 }
@@ -82,12 +81,12 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
                         new
                         {
                             Name = Resources.ConnnectLineModeInvers,
-                            Value = ConnectLineMode.INVERSIVE
+                            Value = ConnectLineMode.Inverse
                         },
                         new
                         {
                             Name = Resources.ConnnectLineModeDirect,
-                            Value = ConnectLineMode.DIRECT
+                            Value = ConnectLineMode.Direct
                         }
                     };
                 }
@@ -329,7 +328,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
             if (_dtGrdVwInputs != null && _dtGrdVwInputs.ColumnCount > _labelColumnIndex && oldValueInGrid!=newValue)
             {
                 // A row with no connector is treated as a LOGIC signal for the type-clash check.
-                SchemeSignalType currentConnectorType = changeableСonnector?.SignalType ?? SchemeSignalType.LOGIC;
+                SchemeSignalType currentConnectorType = changeableСonnector?.SignalType ?? SchemeSignalType.@bool;
                 // Check correct label for InputElement
                 if (_logicalElement != null && _logicalElement.LgcSchemeEditor != null &&
                     (!_logicalElement.LgcSchemeEditor.InputLabelCanUseInScheme(_logicalElement.IsFlex, newValue, oldValueInGrid)))

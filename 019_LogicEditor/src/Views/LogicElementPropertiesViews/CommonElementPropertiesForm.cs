@@ -185,7 +185,7 @@ CommonElementType.ContactorDroppingDelay  };
       // The new-row placeholder sits at e.RowIndex, so the row the user just committed is at
       // e.RowIndex - 1. It is numbered with its row index and given the default mode.
       dataGridViewInputs.Rows[e.RowIndex - 1].Cells[0].Value = e.RowIndex - 1;
-      ((DataGridViewComboBoxCell)dataGridViewInputs.Rows[e.RowIndex - 1].Cells[1]).Value = ConnectLineMode.Default;
+      ((DataGridViewComboBoxCell)dataGridViewInputs.Rows[e.RowIndex - 1].Cells[1]).Value = ConnectLineMode.Direct;
     }
 
     protected override void dataGridViewInputs_KeyDown(object sender, KeyEventArgs e)
@@ -256,7 +256,7 @@ CommonElementType.ContactorDroppingDelay  };
                 e.Cancel = true;
                 break;
               }
-              ConnectLineMode connectLineMode = dgvr.Cells[1].Value != null ? (ConnectLineMode)dgvr.Cells[1].Value : ConnectLineMode.Undefined;
+              ConnectLineMode connectLineMode = dgvr.Cells[1].Value != null ? (ConnectLineMode)dgvr.Cells[1].Value : ConnectLineMode.None;
               var output = (BlockConnector)dgvr.Tag;
               if (output == null)
               {
@@ -276,7 +276,7 @@ CommonElementType.ContactorDroppingDelay  };
             {
               int inOutNumber = dgvr.Cells[0].Value != null ? Convert.ToInt32(dgvr.Cells[0].Value) : 1;
               string inOutLabel = (dgvr.Cells[2].Value ?? string.Empty).ToString().Trim();
-              ConnectLineMode connectLineMode = dgvr.Cells[1].Value != null ? (ConnectLineMode)dgvr.Cells[1].Value : ConnectLineMode.Undefined;
+              ConnectLineMode connectLineMode = dgvr.Cells[1].Value != null ? (ConnectLineMode)dgvr.Cells[1].Value : ConnectLineMode.None;
               var input = (BlockConnector)dgvr.Tag;
               if (input == null)
               {

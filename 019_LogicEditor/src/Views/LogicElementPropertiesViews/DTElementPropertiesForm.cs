@@ -50,8 +50,8 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
         /// </summary>
         private readonly List<KeyValuePair<DTType, string>> _dtTypeItems = new List<KeyValuePair<DTType, string>>
         {
-            new KeyValuePair<DTType, string>(DTType.Operating, Resources.cmbBxDTType_Operating),
-            new KeyValuePair<DTType, string>(DTType.Return, Resources.cmbBxDTType_Return),
+            new KeyValuePair<DTType, string>(DTType.Work, Resources.cmbBxDTType_Operating),
+            new KeyValuePair<DTType, string>(DTType.Back, Resources.cmbBxDTType_Return),
         };
 
         private bool _readOnly;

@@ -224,7 +224,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
             RegisterElementProperties(new[] { "Name", "Decorator"});
             
             // In Use mode both grids are read-only and rows cannot be added or deleted.
-            inputsDataGridView.ReadOnly = outputsDataGridView.ReadOnly = Commons.AppFormMode.Equals(FormRightsMode.Use);
+            inputsDataGridView.ReadOnly = outputsDataGridView.ReadOnly = Commons.AppFormMode.Equals(FormRightsMode.User);
             if (inputsDataGridView.ReadOnly)
                 inputsDataGridView.AllowUserToDeleteRows = outputsDataGridView.AllowUserToDeleteRows = inputsDataGridView.AllowUserToAddRows = outputsDataGridView.AllowUserToAddRows = false;            
         }

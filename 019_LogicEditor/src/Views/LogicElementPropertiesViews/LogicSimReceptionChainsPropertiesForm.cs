@@ -32,7 +32,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
         {
             // The name box is read-only when either this form's flag or the application-wide mode
             // says so.
-            var readOnly = this.ReadOnly || Commons.AppFormMode == FormRightsMode.ReadOnly;
+            var readOnly = this.ReadOnly || Commons.AppFormMode == FormRightsMode.User;
             textBoxName.ReadOnly = readOnly;
         }
 

@@ -119,7 +119,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
                 // placeholder, giving it a zero-based number. Skipped while InitData is set so
                 // loaded connectors keep their own numbers.
                 dataGridViewInputs.Rows[e.RowIndex - 1].Cells[InputNumberIndex].Value = e.RowIndex - 1;
-                dataGridViewInputs.Rows[e.RowIndex - 1].Cells[InputModeIndex].Value = ConnectLineMode.Signal;
+                dataGridViewInputs.Rows[e.RowIndex - 1].Cells[InputModeIndex].Value = ConnectLineMode.Direct;
             }
         }
 

@@ -126,7 +126,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
             // Structural edits (names, bits, adding or deleting rows) are blocked both in
             // read-only mode and in OnlyPOU mode; in OnlyPOU mode the grids stay editable, so
             // labels can still be changed.
-            bool bAddDelRows = ReadOnly || LogicEditor.Graph.Commons.AppFormMode == FormRightsMode.OnlyPOU;
+            bool bAddDelRows = ReadOnly || LogicEditor.Graph.Commons.AppFormMode == FormRightsMode.User;
             textBoxName.ReadOnly = bAddDelRows;
             textBoxInParamsString.ReadOnly = bAddDelRows;
             textBoxNick.ReadOnly = bAddDelRows;
@@ -154,7 +154,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
 
             switch (LogicEditor.Graph.Commons.AppFormMode)
             {
-                case FormRightsMode.OnlyPOU:
+                case FormRightsMode.User:
                     // Shifting the group boxes is not idempotent, so it must happen only once per
                     // form.
                     if (!elementsHidden)

@@ -129,7 +129,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
         /// </summary>
         private void UpdateOperationsEnabled()
         {
-            bool readOnly = ReadOnly || Commons.AppFormMode == FormRightsMode.Access;
+            bool readOnly = ReadOnly || Commons.AppFormMode == FormRightsMode.Expert;
             textBoxName.ReadOnly = readOnly;
 
             numericUpDownOutputCount.Enabled = !readOnly;
@@ -137,7 +137,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
             dataGridViewOutputs.ReadOnly = ReadOnly;
             switch (Commons.AppFormMode)
             {
-                case FormRightsMode.Access:
+                case FormRightsMode.Expert:
                     dataGridViewOutputs.AllowUserToAddRows = false;
                     dataGridViewOutputs.AllowUserToDeleteRows = false;
                     // The word row is removed by shrinking the form and moving the outputs group
@@ -823,7 +823,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
                     SetOutputCount(count);
                     switch (Commons.AppFormMode)
                     {
-                        case FormRightsMode.Access:
+                        case FormRightsMode.Expert:
                             if (labelWord.Visible)
                             {
                                 labelWord.Visible = false;
@@ -848,7 +848,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
                     SetOutputCount(dataGridViewOutputs.Rows.Count - 1);
                     switch (Commons.AppFormMode)
                     {
-                        case FormRightsMode.Access:
+                        case FormRightsMode.Expert:
                             if (labelWord.Visible)
                             {
                                 labelWord.Visible = false;
