@@ -1,0 +1,105 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using LogicEditor.Graph;
+using LogicEditor.Graph.LogicElements;
+using Xunit;
+
+namespace Melrevio.Tests
+{
+    /// <summary>
+    /// 014 LogicEditor.Graph: the logic scheme model that the editor (019) and the configurator's
+    /// logic views (031) build, save to a .lsf file, load back and emulate.
+    /// </summary>
+    public class LogicEditorTests
+    {
+        /// <summary>
+        /// The scheme model's shared cursors are WinForms cursors, which Mono makes only with an X
+        /// display: with none set, a private Xvfb (local socket only) is started for this run.
+        /// </summary>
+        static LogicEditorTests()
+        {
+            if (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY"))) return;
+            for (var n = 91; n < 120; n++)
+            {
+                if (File.Exists("/tmp/.X" + n + "-lock")) continue;
+                Process xvfb;
+                try { xvfb = Process.Start(new ProcessStartInfo("Xvfb", ":" + n + " -nolisten tcp") { UseShellExecute = false }); }
+                catch (System.ComponentModel.Win32Exception) { return; }
+                for (var i = 0; i < 50 && !File.Exists("/tmp/.X11-unix/X" + n) && !xvfb.HasExited; i++) System.Threading.Thread.Sleep(100);
+                if (xvfb.HasExited) continue;
+                var display = n;
+                AppDomain.CurrentDomain.ProcessExit += (s, e) =>
+                {
+                    try { xvfb.Kill(); xvfb.WaitForExit(2000); } catch (InvalidOperationException) { }
+                    File.Delete("/tmp/.X" + display + "-lock");
+                    File.Delete("/tmp/.X11-unix/X" + display);
+                };
+                Environment.SetEnvironmentVariable("DISPLAY", ":" + n);
+                return;
+            }
+        }
+
+        /// <summary>The editor's scheme (MainLogicScheme in 019) derives from this core; its constructor is protected.</summary>
+        private sealed class Scheme : MainLogicSchemeCore { }
+
+        private static CommonElement Element(CommonElementType type, int x)
+        {
+            return new CommonElement(new Point(x, 20), new Size(40, 40)) { CommonElementType = type };
+        }
+
+        [Fact]
+        public void SchemeSavedToFileLoadsBackWithItsElementsLineAndCompiledLogic()
+        {
+            var scheme = new Scheme();
+            var and = Element(CommonElementType.And, 20);
+            var or = Element(CommonElementType.Or, 200);
+            scheme.Elements.Add(and);
+            scheme.Elements.Add(or);
+            scheme.Elements.Add(ComplexLine.CreateVisibleConnection(and.Outputs[0], or.Inputs[0], scheme.GenerateComplexLineID()));
+
+            var file = Path.Combine(Path.GetTempPath(), "logic-" + Guid.NewGuid().ToString("N") + ".lsf");
+            try
+            {
+                scheme.Save(file, "1.0", "AX0 = DM(0x100);", "0x100 And");
+                var loaded = new Scheme();
+                loaded.Load(file);
+
+                var elements = loaded.Elements.OfType<CommonElement>().OrderBy(e => e.Location.X).ToList();
+                Assert.Equal(new[] { CommonElementType.And, CommonElementType.Or }, elements.Select(e => e.CommonElementType).ToArray());
+                Assert.Single(loaded.Elements.OfType<ComplexLine>());
+                Assert.Same(elements[1].Inputs[0].ConnectedLine, elements[0].Outputs[0].ConnectedLine);
+                Assert.Null(elements[1].Inputs[1].ConnectedLine);
+                Assert.Equal("AX0 = DM(0x100);", loaded.compiledDSPLogic.Trim());
+                Assert.Equal("0x100 And", loaded.compiledTempAdressMap.Trim());
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void EmulatedAndGateFollowsItsInputsAndAnInvertedInput()
+        {
+            var and = Element(CommonElementType.And, 20);
+            and.Inputs[0].SetSignalAndPropagate(1);
+            and.Inputs[1].SetSignalAndPropagate(0);
+            and.Emulate();
+            Assert.Equal(0f, and.Outputs[0].Signal);
+
+            and.Inputs[1].connectLineMode = ConnectLineMode.Inverse;
+            and.Emulate();
+            Assert.Equal(1f, and.Outputs[0].Signal);
+        }
+
+        [Fact]
+        public void UsageInSchemeFlagsRoundTripThroughTheirText()
+        {
+            var text = (LogicType.FP | LogicType.CB).ShapeUsageInScheme('|');
+            Assert.Equal(LogicType.FP | LogicType.CB, text.ParseUsageInScheme('|'));
+        }
+    }
+}
