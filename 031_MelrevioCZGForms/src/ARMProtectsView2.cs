@@ -19,7 +19,6 @@ using Melrevio.CZGLib.LZG.Protects;
 using Melrevio.CZGLib.LZG.Units;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.CZGLib.LZG2.Protects;
-using Melrevio.CZGLib.Resources;
 using Melrevio.Common;
 using Syrotec.AltFXtension;
 

@@ -10,9 +10,7 @@ using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Chains;
 using Melrevio.CZGLib.CZG.Version;
-using Melrevio.CZGLib.Common;
 using Melrevio.CZGLib.LZG;
-using Melrevio.LogicEditor;
 
 namespace Melrevio.CZGForms
 {

@@ -6,17 +6,11 @@ using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Chains;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.CZG.Version;
-using Melrevio.CZGForms.CalibrationParameters;
 using Melrevio.CZGForms.Controls;
-using Melrevio.CZGForms.SensorForms;
 using Melrevio.CZGForms.Utils;
-using Melrevio.GenericTree;
 using System.Globalization;
 using Melrevio.UUtils;
-using Melrevio.CZGForms.SensorsTable;
 using Melrevio.CZGForms.Properties;
-using Melrevio.CZGForms.Dialogs;
-using Melrevio.CZGLib.CZG.Vectors;
 using Melrevio.CZGLib.CZG.Protects;
 
 namespace Melrevio.CZGForms

@@ -6,15 +6,11 @@ using System.Linq;
 using System.Windows.Forms;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Chains;
-using Melrevio.CZGLib.CZG.Devices;
-using Melrevio.CZGLib.CZG.Measures;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CzgServices.TransactionService;
-using Melrevio.CZGForms.Extensions;
 using Melrevio.CZGForms.Properties;
 
-using Melrevio.CzgServices.ViewModels;
 
 namespace Melrevio.CZGForms
 {

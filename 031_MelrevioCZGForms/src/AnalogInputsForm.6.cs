@@ -5,14 +5,12 @@ using System.Linq;
 using System.Windows.Forms;
 using Melrevio.CZGForms.Utils;
 using Melrevio.CZGLib.CZG.Chains;
-using Melrevio.CZGLib.CZG.Numeration;
 using Melrevio.CZGLib.LZG;
 using Melrevio.Common;
 using Melrevio.CzgServices.TransactionService;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib;
-using Melrevio.CZGLib.CZG.PortsCompatibility;
 using Melrevio.UUtils;
 using Melrevio.CZGForms.Properties;
 

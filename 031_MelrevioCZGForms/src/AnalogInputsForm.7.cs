@@ -8,7 +8,6 @@ using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Chains;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.LZG;
-using Melrevio.UUtils.Extensions;
 
 namespace Melrevio.CZGForms
 {

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Chains;
 using Melrevio.CZGLib.LZG;
-using Melrevio.CZGLib.Meas;
 using System.ComponentModel;
 
 namespace Melrevio.CZGForms

@@ -12,24 +12,14 @@ using Melrevio.CZGForms.Properties;
 using Melrevio.CZGForms.ViewModels.BlockView2;
 using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.Aux;
 using Melrevio.CZGLib.CZG2.Blocks;
-using Melrevio.CZGLib.CZG2.SaveLoad;
-using Melrevio.CZGLib.CZG2.Aux;
-using Melrevio.CZGLib.Features;
+using static Melrevio.CZGLib.Features;
 using Melrevio.CZGLib.LZG2.Blocks;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Blocks.SV;
 using Melrevio.CZGLib.CZG2.PhysicalValuesContainer;
-using Melrevio.CZGLib.LZG.ADC;
 using Melrevio.CZGLib.LZG2;
-using Melrevio.CZGLib.LZG2.ADC;
-using Melrevio.CZGLib.Relays;
-using Melrevio.GUI.Common;
 using Melrevio.UUtils;
-using Melrevio.CZGLib.CZG.Exceptions;
-using Melrevio.CZGLib.Resources;
-using MementoPattern;
 using WeifenLuo.WinFormsUI.Docking;
 
 namespace Melrevio.CZGForms

@@ -4,22 +4,16 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using Crad.Windows.Forms.Actions;
-using Melrevio.CZGForms.Controls.SettingsTemplate;
 using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.LZG2.Blocks;
-using Melrevio.Common.UI;
 using Syrotec.AltFXtension;
-using Melrevio.CZGServices;
 using Melrevio.CZGForms.Controls;
 using Melrevio.CZGForms.Properties;
 using Melrevio.UUtils;
-using Melrevio.Cryptography;
 using Melrevio.MnemoArt;
-using Melrevio.CZGForms.Matrix;
-using Melrevio_CzgServices;
 
 namespace Melrevio.CZGForms
 {

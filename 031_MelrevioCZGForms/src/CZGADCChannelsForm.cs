@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Blocks;
 using Melrevio.CZGLib.CZG.Chains;
-using Melrevio.CZGLib.CZGView;
 using Melrevio.CZGForms.Utils;
 using Melrevio.CzgServices.TransactionService;
 using Melrevio.Common;

@@ -13,6 +13,7 @@ using System.Windows.Forms;
 using Melrevio.Windows.Forms;
 using System.Collections.Generic;
 using System.Globalization;
+using Melrevio.CZGLib.CZG.Program;
 
 namespace Melrevio.CZGForms
 {

@@ -1,8 +1,5 @@
 using System.Windows.Forms;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZGEvents;
-using Melrevio.CZGLib.CZGEvents.ConfigEvents;
-using Melrevio.CZGLib.WpfProperties;
 using Melrevio.CZGForms.Commands;
 
 namespace Melrevio.CZGForms

@@ -14,7 +14,6 @@ using Melrevio.CZGLib.CZG.Protects;
 using Melrevio.CZGLib.LZG;
 using System.Linq;
 using Melrevio.CzgServices.CZGImport;
-using Melrevio.CzgServices.Helpers;
 using Melrevio.CzgServices.TransactionService;
 
 namespace Melrevio.CZGForms

@@ -9,7 +9,6 @@ using Crad.Windows.Forms.Actions;
 using Melrevio.Common;
 using IEC61850TreeModel.Classes;
 using IEC61850TreeModel.Classes.IEC61850Project;
-using IEC61850TreeModel.Controls;
 using IEC61850TreeModel.Enums;
 using IEC61850TreeModel.Intefaces;
 using Action = Crad.Windows.Forms.Actions.Action;

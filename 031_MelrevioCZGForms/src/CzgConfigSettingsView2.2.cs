@@ -5,21 +5,14 @@ using System.Globalization;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
-using Melrevio.CZGForms.Dialogs;
 using Melrevio.CZGForms.Properties;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.Reports;
-using Melrevio.CZGLib.CZG.Templates;
 using Melrevio.CZGLib.CZG.Version;
-using Melrevio.CZGLib.CZG.WeifenFunctions;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CzgServices.TransactionService;
-using Melrevio.CZGForms.Shell;
 using Melrevio.Common;
 using Melrevio.CZGLib;
 using WeifenLuo.WinFormsUI.Docking;
-using Melrevio.Cryptography;
-using LogicEditor.GraphSharp;
 using NLog;
 
 namespace Melrevio.CZGForms

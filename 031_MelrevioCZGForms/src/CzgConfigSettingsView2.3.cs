@@ -11,13 +11,9 @@ using System.Threading;
 using System.Windows.Forms;
 using Melrevio.Common;
 using Crad.Windows.Forms.Actions;
-using Melrevio.CZGForms.MnemoschemaEditor.Container;
 using Melrevio.CZGForms.Properties;
 using Melrevio.CZGLib;
-using Melrevio.CZGLib.Base;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.Eport;
-using Melrevio.CZGLib.CZG.ForceLogicGroupSwitch;
 using Melrevio.CzgServices.TransactionService;
 using Melrevio.UUtils;
 

@@ -3,10 +3,6 @@ namespace Melrevio.CZGForms
     using Crad.Windows.Forms.Actions;
     using Melrevio.CZGLib;
     using Melrevio.CZGLib.CZG;
-    using Melrevio.CZGLib.Comparers;
-    using Melrevio.CZGLib.Meta;
-    using Melrevio.CZGLib.Util;
-    using Melrevio.CZGLib.Extensions.CzgObject;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
@@ -14,7 +10,6 @@ namespace Melrevio.CZGForms
     using System.Linq;
     using System.Windows.Forms;
     using System.Text.RegularExpressions;
-    using Melrevio.CZGLib.Extensions;
     using Melrevio.CZGForms.Properties;
     using Melrevio.CZGLib.CZG.Version;
 

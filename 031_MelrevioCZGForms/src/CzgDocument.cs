@@ -4,8 +4,6 @@ namespace Melrevio.CZGForms
 	using Melrevio.CZGLib.CZG;
 	using Melrevio.MnemoArt;
 	using Melrevio.Comtrade;
-	using Melrevio.LogicEditor;
-	using Melrevio.Common.Cifra;
 
 	public class CzgDocument : CzgDocumentBase
 	{

@@ -11,16 +11,13 @@ using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.MnemoScheme;
 using Melrevio.CZGLib.CZG2.MnemoScheme.Elements;
 using Melrevio.CZGLib.CZGFileIO;
-using Melrevio.CZGLib.GooseMatrix;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.CZGLib.LZG2.Blocks;
 using Melrevio.CZGWpfPresentation.Views;
-using Melrevio.ExceptionHandling;
 using Melrevio.CZGForms.Properties;
 using Melrevio.CZGForms.Views;
 using Melrevio.MnemoArt;
 using LogicEditor;
-using LogicEditor.Models;
 
 namespace Melrevio.CZGForms
 {

@@ -1,8 +1,4 @@
-using Crad.Collections.Generic;
-using Crad.Windows.Forms.Controls.PropertyGridEx;
-using Crad.Windows.Forms.Controls.PropertyGridEx.Core;
 using Syrotec.AltFXtension;
-using Melrevio.CZGForms.Core.Document.SaveSettingsLists;
 using Melrevio.CZGForms.Properties;
 using Melrevio.CZGForms.Views;
 using Melrevio.CZGForms.Views.SettelemsCycle;
@@ -26,9 +22,9 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Forms;
 using System.Xml.Linq;
-using Melrevio.Cryptography;
 using System.Data;
 using WeifenLuo.WinFormsUI.Docking;
+using Melrevio.CZGLib.CZG2.Matrix;
 
 namespace Melrevio.CZGForms
 {

@@ -1,17 +1,10 @@
 using Melrevio.CZGForms.Commands;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZGEvents;
-using Melrevio.CZGLib.CZGEvents.ConfigEvents;
 using Melrevio.CZGLib.CZGFileIO;
-using Melrevio.CZGLib.WpfModels;
-using Melrevio.CZGLib.WpfProperties;
 using Melrevio.CZGWpfPresentation.Views;
-using LogicEditor.Actions;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.MnemoScheme;
 using Melrevio.CZGLib.CZG2.MnemoScheme.Elements;
-using Melrevio.CZGLib.GooseMatrix;
-using Melrevio.CZGLib.CZGPatching;
 
 namespace Melrevio.CZGForms
 {	

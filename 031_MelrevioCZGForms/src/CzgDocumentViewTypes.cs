@@ -2,7 +2,6 @@ using Melrevio.CZGForms.Views;
 using Melrevio.CZGForms.Properties;
 using System;
 using Melrevio.CZGWpfPresentation.Views;
-using Melrevio.CZGWpfPresentation.Views.Protocols.Iec;
 
 namespace Melrevio.CZGForms
 {

@@ -3,11 +3,6 @@ using Melrevio.CZGForms.Views;
 using Melrevio.CZGForms.Views.SettelemsCycle;
 using Melrevio.CZGForms.Properties;
 using Melrevio.CZGWpfPresentation.Views;
-using Melrevio.CZGWpfPresentation.Views.Block;
-using Melrevio.CZGWpfPresentation.Views.CidModel;
-using Melrevio.CZGWpfPresentation.Views.DataAcquisition;
-using Melrevio.CZGWpfPresentation.Views.LogicElements;
-using Melrevio.CZGWpfPresentation.Views.Protocols.Iec;
 
 namespace Melrevio.CZGForms
 {

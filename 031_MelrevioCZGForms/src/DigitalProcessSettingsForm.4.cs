@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
-using Melrevio.CZGForms.Controller;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGForms.ViewModels;
@@ -10,7 +9,7 @@ using Melrevio.CZGForms.Views;
 using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.DigitalProcessUnit;
-using Melrevio.CZGLib.CZG2.DigitalProcessUnit.DigitalProcessingData;
+using static Melrevio.CZGLib.CZG2.DigitalProcessUnit.DigitalProcessingData;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZG2.UPASK;
 

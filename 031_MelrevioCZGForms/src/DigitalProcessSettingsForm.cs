@@ -3,14 +3,12 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
-using Melrevio.CzgServices.Services;
 using Melrevio.CZGForms.Controls;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.DigitalProcessUnit;
 using Melrevio.CZGLib.CZG2.UPASK;
 using Melrevio.Common;
-using Melrevio.CZGLib.CZG2.Fuctions.ParameterFunction.Builder;
 
 namespace Melrevio.CZGForms
 {

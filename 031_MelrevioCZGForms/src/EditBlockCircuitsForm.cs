@@ -16,7 +16,6 @@ namespace Melrevio.CZGForms
   using System.Text;
   using System.Globalization;
   using System.Drawing;
-  using Melrevio.CZGLib.CZG3;
 
   /// <summary>
   /// Форма редактирования списка блоков

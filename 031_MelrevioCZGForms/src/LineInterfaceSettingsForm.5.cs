@@ -5,11 +5,7 @@ using Melrevio.ARMLib;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2.LineInterface;
 using Melrevio.CZGLib.CZG2.Matrix;
-using Melrevio.CZGLib.CZG3._21_91.Level34_Mips;
-using Melrevio.CZGLib.VersionningCheck;
 using System.Linq;
-using Melrevio.CZGServices;
-using Melrevio.CZGServices.FieldsValidation;
 using Melrevio.CZGLib;
 
 namespace Melrevio.CZGForms

@@ -2,15 +2,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Windows.Forms;
-using Melrevio.CZGForms.Actions;
 using Melrevio.CZGForms.ViewModels;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Blocks;
-using Melrevio.CZGLib.CZG2.Enumerations;
-using Melrevio.CZGLib.CZG2.Events.ConfigAndProtocols;
 using Melrevio.CZGLib.CZG2.LineInterface;
-using Melrevio.CZGLib.CZG2.Protocol.LineInterface;
-using Melrevio.CZGLib.CZG2.SFP;
 using Melrevio.CZGForms.Controls;
 using Melrevio.UUtils;
 

@@ -2,19 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using Crad.Utils;
 using Crad.Windows.Forms.Actions;
-using Crad.Windows.Forms.TypedControls;
 using Melrevio.CZGForms.Controls;
 using Melrevio.CZGForms.Properties;
 using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Logic;
-using Melrevio.CZGLib.LZG.Doubles;
 using Melrevio.CZGLib.LZG2;
-using Melrevio.CZGLib.Suites;
-using Melrevio.CZGLib.Suites.CZGSuite;
 using Syrotec.AltFXtension;
 
 namespace Melrevio.CZGForms

@@ -12,15 +12,8 @@ using Melrevio.CZGForms.Properties;
 using Melrevio.CZGForms.Utils;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Logic;
-using Melrevio.CzgregEditor;
-using Melrevio.LogicEditor;
-using Melrevio.LogicEditor.Locale;
-using Melrevio.LogicEditor.Logic.Items;
-using Melrevio.LogicEditor.Logic.Logic;
-using Melrevio.MnemoArt.Icons;
 using Melrevio.UUtils;
 using Melrevio.CZGLib.CZG.Logic;
-using Melrevio.CZGForms.DataSource;
 using Melrevio.CZGLib.CZG;
 
 namespace Melrevio.CZGForms

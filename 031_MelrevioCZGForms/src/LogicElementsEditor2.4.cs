@@ -4,13 +4,11 @@ using System.Linq;
 using System.Windows.Forms;
 using Syrotec.AltFXtension;
 using Melrevio.CZGForms;
-using Melrevio.CZGForms.Actions;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Logic;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.CZGForms.Controls;
 using Melrevio.CZGForms.Properties;
-using Melrevio.CZGForms.Protections;
 using Melrevio.CZGForms.Utils;
 using Melrevio.Common;
 

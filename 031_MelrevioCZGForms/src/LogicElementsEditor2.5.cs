@@ -5,11 +5,9 @@ using System.Windows.Forms;
 using Melrevio.CZGForms.Controls;
 using Melrevio.CZGForms.Properties;
 using Melrevio.CZGLib;
-using Melrevio.CZGLib.CZG.Services;
 using Melrevio.CZGLib.CZG2.Logic;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.UUtils;
-using Melrevio.CZGForms.Extensions;
 using Syrotec.AltFXtension;
 
 namespace Melrevio.CZGForms

@@ -7,20 +7,14 @@ using System.Windows.Forms;
 using Crad.Windows.Forms.Actions;
 using Melrevio.CZGForms.Controls;
 using Melrevio.CZGLib.CZG2.Logic;
-using Melrevio.CZGLib.CZG2.VariableHolders;
-using Melrevio.CZGForms.Dialogs.LogicEditor;
 using Melrevio.CZGForms.Properties;
 using Melrevio.CZGForms.Utils;
 using Melrevio.CZGLib;
 using Melrevio.Common;
 using Melrevio.Common.Dialogs;
-using Melrevio.Common.PresentationUtils;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2;
-using Melrevio.CZGLib.CZG2.Alarms;
-using Melrevio.CZGLib.CZG2.Services;
 using Melrevio.UUtils;
-using Melrevio.CZGForms.Controls.Commands;
 using Syrotec.AltFXtension;
 
 namespace Melrevio.CZGForms

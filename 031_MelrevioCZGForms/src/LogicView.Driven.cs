@@ -6,23 +6,13 @@ using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG2;
-using Melrevio.CZGLib.CZGConceptModel.Conceptions;
 using Melrevio.CZGLib.CZGConceptModel.Matrix;
 using Melrevio.CZGLib.CZG2.Blocks;
-using Melrevio.CZGLib.CZG2.Converters;
 using Melrevio.CZGLib.CZG2.UPASK;
-using Melrevio.CZGForms.Extensions;
-using Melrevio.CZGVariableNaming;
-using Melrevio.CZGVariableNaming.CzgInOut;
-using Melrevio.CZGVariableNaming.CzgInOut190;
-using Melrevio.CZGVariableNaming.CzgInOut190.UpaskImosSettings;
-using Melrevio.CZGVariableNaming.CzgInOut190.Enums;
-using Melrevio.CZGVariableNaming.CzgInOut190.Elements;
 using Syrotec.AltFXtension;
 using LogicEditor.Graph.LogicElements;
 using LogicEditor.Graph;
 using System.Globalization;
-using Melrevio.CZGServices.CZGCommon.Aj;
 
 namespace Melrevio.CZGForms
 {

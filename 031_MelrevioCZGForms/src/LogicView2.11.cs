@@ -4,8 +4,6 @@ using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Measurings;
 using Melrevio.CZGLib.LZG;
-using Melrevio.CZGLib.Services;
-using Melrevio.CZGLib.Tools;
 using Melrevio.CZGForms.Properties;
 using Melrevio.CZGLib.CZG2.Matrix;
 using LogicEditor.Graph.LogicElements;

@@ -5,18 +5,11 @@ using System.Linq;
 using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2.Blocks;
-using Melrevio.CZGLib.CZG2.CzgDiscretDevices;
-using Melrevio.CZGLib.CZG2.CzgExternalDevices;
-using Melrevio.CZGLib.CZG2.Subrack;
 using Melrevio.CZGLib.LZG2.Blocks;
-using Melrevio.CZGLib.LZG2.Device;
-using Melrevio.CZGLib.UI;
 using Melrevio.CZGForms.Properties;
 using Melrevio.CZGLib.CZG2.UPASK;
-using LogicEditor.Graph.Common;
 using System;
 using System.Globalization;
-using LogicEditor.Graph.LogicBlocks;
 using LogicEditor.Graph.LogicElements;
 
 namespace Melrevio.CZGForms

@@ -7,22 +7,13 @@ using System.Linq;
 using System.Windows.Forms;
 using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.Protect;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Blocks;
-using Melrevio.CZGLib.CZG2.LogicFunctions;
 using Melrevio.CZGLib.CZG2.LogicOutputs;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZG2.UPASK;
 using Melrevio.CZGLib.CZGConceptModel.Matrix;
-using Melrevio.CZGLib.CzgFiles;
-using Melrevio.CZGLib.Params;
-using Melrevio.CZGLib.Signals;
-using Melrevio.LogicEditor.Forms;
 using Melrevio.Common;
-using Melrevio.Common.Framework.Common.Converter;
-using Melrevio.Common.Framework.Controls;
-using Melrevio.CZGForms.Forms.Gen2;
 using LogicEditor.Graph.LogicElements;
 
 

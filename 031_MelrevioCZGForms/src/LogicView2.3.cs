@@ -12,11 +12,10 @@ namespace Melrevio.CZGForms
     using Melrevio.CZGLib.CZG2.Chains;
     using Melrevio.CZGLib.CZG2.Protects;
     using Melrevio.CZGLib.CZGConceptModel.Matrix;
-    using Melrevio.CZGLib.Features;
+    using static Melrevio.CZGLib.Features;
     using Melrevio.CZGLib.LZG.Protects;
     using Melrevio.CZGForms.Properties;
     using LogicEditor.Graph;
-    using LogicEditor.Graph.EditorParts;
     using LogicEditor.Graph.LogicElements;
     using System.Text.RegularExpressions;
 

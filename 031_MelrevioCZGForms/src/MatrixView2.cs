@@ -12,7 +12,6 @@ using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.Matrix;
-using Melrevio.CZGLib.LZG.Functions;
 using Melrevio.CZGLib.LZG2.Blocks;
 using Melrevio.CZGForms.Controls;
 using Melrevio.CZGForms.Properties;

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using IEC61850TreeModel.Classes.IEC61850Project;
 using IEC61850TreeModel.Enums;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 
 namespace Melrevio.CZGForms
 {

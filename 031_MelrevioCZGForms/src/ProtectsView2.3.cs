@@ -12,10 +12,7 @@ using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Protects;
 using Melrevio.CZGLib.LZG.Units;
 using Melrevio.CZGLib.LZG2;
-using Melrevio.CZGLib.Utils;
-using Melrevio.Common.Logging;
 using Melrevio.UUtils;
-using Melrevio.CZGForms.Logging;
 using Melrevio.CZGForms.Properties;
 using WeifenLuo.WinFormsUI.Docking;
 

@@ -17,7 +17,6 @@ namespace Melrevio.CZGForms
     using Melrevio.CZGLib.LZG;
     using Melrevio.CZGLib.LZG.Units;
     using Melrevio.CZGForms.Properties;
-    using Melrevio.CZGForms.Services;
     using Melrevio.CZGForms.Controls;
     using Melrevio.CZGLib.LZG2.Protects;
 

@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using Crad.Windows.Forms.Actions;
 using Syrotec.AltFXtension;
 using Melrevio.CZGForms.Controls;
-using Melrevio.CZGForms.Execute.Base;
 using Melrevio.CZGForms.Properties;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2.Protects;

@@ -2,35 +2,17 @@
 
 using System.Drawing.Design;
 using System.Windows.Forms;
-using Crad.Threading;
 using Crad.Windows.Forms.Actions;
-using Crad.Windows.Forms.Ui.EditorsPresentation;
 using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Protects;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Chains;
-using Melrevio.CZGLib.CZG2.Grid;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZG2.Protects;
-using Melrevio.CZGLib.CZG2.Relays;
 using Melrevio.CZGLib.LZG;
-using Melrevio.CZGLib.PublicData;
-using Melrevio.CZGLib.PublicData.Resources;
-using Melrevio.CZGLib.PublicData.Resources.PackageResources;
-using Melrevio.CZGLib.PublicData.Setpoints;
-using Melrevio.CZGLib.Ui;
-using Melrevio.CZGLib.UserControls.CatagoryBar;
-using Melrevio.CZGLib.Utils;
 using Melrevio.CZGWpfPresentation;
-using Melrevio.CZGWpfPresentation.EffectPresentation;
-using Melrevio.CZGWpfPresentation.LookupEditor;
-using Melrevio.CZGWpfPresentation.OptimalDifferProtectPresentation;
-using Melrevio.CZGWpfPresentation.RelaysConfigPresentation;
-using Melrevio.CZGWpfPresentation.SsoePresentation;
 using Melrevio.UUtils;
-using Melrevio.UUtils.Collections;
-using Melrevio.UUtils.WinApi;
 
 using WeifenLuo.WinFormsUI.Docking;
 

@@ -8,23 +8,17 @@ using System.Linq.Expressions;
 using System.Windows.Forms;
 using Crad.Windows.Forms.Actions;
 using Syrotec.AltFXtension;
-using Syrotec.AltFXtension.Windows.Forms;
 using Melrevio.Common;
 using Melrevio.CZGForms.Controls;
-using Melrevio.CZGForms.Dialogs;
 using Melrevio.CZGForms.Properties;
 using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.Agreements;
 using Melrevio.CZGLib.CZG.Matrix;
 using Melrevio.CZGLib.CZG.Protects;
-using Melrevio.CZGLib.CZG.Soft;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZG2.Protects;
-using Melrevio.CZGLib.CZG2.Soft;
-using Melrevio.CZGLib.CZG2.Version;
 
 namespace Melrevio.CZGForms
 {

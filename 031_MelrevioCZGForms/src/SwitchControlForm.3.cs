@@ -2,24 +2,18 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Linq;
-using Crad.Reflection;
 using System.Drawing;
 using DataGridViewTextBoxColumn = Melrevio.CZGForms.Controls.DataGridViewTextBoxColumnEx;
 using DataGridViewComboBoxColumn = Melrevio.CZGForms.Controls.DataGridViewComboBoxColumnEx;
 using DataGridViewTextBoxCell = Melrevio.CZGForms.Controls.DataGridViewTextBoxCellEx;
 using DataGridViewComboBoxCell = Melrevio.CZGForms.Controls.DataGridViewComboBoxCellEx;
 using Melrevio.CZGForms.Controls;
-using Melrevio.CZGForms.Ember;
 using Melrevio.CZGForms.ViewModels;
 using Melrevio.CZGForms.Properties;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Matrix;
-using Melrevio.CZGLib.CZG2.Program;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG2.Protect;
 using Melrevio.UUtils;
-using Melrevio.UUtils.Extensions;
-using MementoMaster.MVVM;
 using Version = Melrevio.CZGLib.CZG.Version;
 
 namespace Melrevio.CZGForms

@@ -6,25 +6,20 @@ using System.Linq;
 using System.Windows.Forms;
 using Crad.Windows.Forms.Actions;
 using Syrotec.AltFXtension;
-using Melrevio.CZGForms.Controls.MatrixEditor;
 using LogicEditor;
 using Melrevio.CZGForms.Controls;
 using Melrevio.CZGForms.Properties;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Logic;
-using Melrevio.CZGLib.CZG.LogMatrix;
 using Melrevio.CZGLib.CZG.Switch;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Chains;
-using Melrevio.CZGLib.CZG2.LogMatrix;
 using Melrevio.CZGLib.CZG2.Matrix;
-using Melrevio.CZGLib.Impl;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.CzgServices;
 using Melrevio.CzgServices.TransactionService;
 using Melrevio.Common;
-using Melrevio.CZGLib.MementoSupport;
 using CZGVersion = Melrevio.CZGLib.CZG.Version.CZGVersion;
 
 namespace Melrevio.CZGForms

@@ -5,7 +5,6 @@ using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using Melrevio.License;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGForms.Properties;
 using Melrevio.CZGLib.CZG;

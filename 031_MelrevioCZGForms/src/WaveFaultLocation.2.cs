@@ -7,20 +7,15 @@ using System.Linq;
 using System.Windows.Forms;
 using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.Misc;
 using Melrevio.CZGLib.CZG.Registrator;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.Chains;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZG2.TWFL;
-using Melrevio.CZGLib.CZGDiagram;
-using Melrevio.CZGLib.Extensions;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.CZGLib.LZG2.Blocks;
-using Melrevio.CZGLib.LZG2.Matrix;
-using Melrevio.UUtils.WinForms.Utils;
 using WeifenLuo.WinFormsUI.Docking;
 
 namespace Melrevio.CZGForms

@@ -1,5 +1,4 @@
 using Melrevio.Common;
-using Melrevio.CZGForms.PresentationModel;
 using Melrevio.CZGForms.Utils;
 using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG;

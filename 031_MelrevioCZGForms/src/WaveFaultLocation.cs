@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using Crad.Utilities;
-using Melrevio.CzgServices.Matrix;
 using System.Windows.Forms;
 using Crad.Windows.Forms;
 using Melrevio.CZGForms.ViewModels;
@@ -11,7 +9,6 @@ using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Chains;
-using Melrevio.CZGLib.CZG2.Converter;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZG2.TWFL;
 using Melrevio.CZGLib.CZG2.Blocks;
@@ -21,7 +18,6 @@ using Melrevio.Common;
 using Melrevio.CZGForms.Properties;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.LZG2;
-using Melrevio.CZGLib.CZG2.SerialPort;
 
 namespace Melrevio.CZGForms
 {

@@ -5,7 +5,6 @@ using System.Windows.Input;
 using Melrevio.CZGWpfPresentation.Commands;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Blocks;
-using Melrevio.CZGLib.LZG.Abstract;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZG2.ElectronicKeys;

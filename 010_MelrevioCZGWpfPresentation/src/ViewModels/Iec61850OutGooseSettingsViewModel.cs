@@ -9,7 +9,6 @@ using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Iec61850;
 using Melrevio.CZGWpfPresentation.Commands;
-using Melrevio.CZGWpfPresentation.Framework;
 using Melrevio.CZGWpfPresentation.Properties;
 using Melrevio.CZGWpfPresentation.Views;
 

@@ -10,11 +10,7 @@ using Melrevio.CZGLib.CZG2.Iec61850;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGWpfPresentation.Commands;
 using Melrevio.CZGWpfPresentation.Properties;
-using Melrevio.Interfaces;
 using Syrotec.AltFXtension;
-using Melrevio.CzgServices.ControlAlgoritms;
-using Melrevio.MnemoArt.CtrlAlgorithms;
-using Melrevio.MnemoArt.Interfaces;
 using NLog;
 
 namespace Melrevio.CZGWpfPresentation.ViewModels

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Melrevio.CZGLib.CZG.Iec61850.IedTree;
 using Melrevio.CZGLib.CZG2.Iec61850;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.CZGWpfPresentation.Properties;

@@ -1,4 +1,3 @@
-using Melrevio.CZGLib.CZG.Iec61850.IedTree;
 using Melrevio.CZGLib.CZG2.Iec61850;
 using Melrevio.CZGWpfPresentation.Properties;
 using Melrevio.Common;

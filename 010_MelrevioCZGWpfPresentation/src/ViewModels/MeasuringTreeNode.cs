@@ -14,7 +14,6 @@ using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.LZG2.Blocks;
 using Melrevio.CZGLib.LZG2;
-using Melrevio.CZGLib.LZG.Abstract;
 using Syrotec.AltFXtension;
 
 namespace Melrevio.CZGWpfPresentation.ViewModels

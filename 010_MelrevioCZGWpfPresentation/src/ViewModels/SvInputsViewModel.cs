@@ -24,7 +24,6 @@ using Melrevio.CZGLib.LZG2.Blocks.SV;
 using Melrevio.CZGWpfPresentation.Commands;
 using Melrevio.CZGWpfPresentation.Models.SV;
 using Melrevio.CZGWpfPresentation.ViewModels.SV;
-using Melrevio.CZGWpfPresentation.Views.Blocks;
 using Melrevio.Common;
 using Syrotec.AltFXtension;
 using LibraryResources = Melrevio.CZGLib.Properties.Resources;

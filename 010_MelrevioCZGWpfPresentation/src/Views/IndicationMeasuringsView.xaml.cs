@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Melrevio.CZGLib.CZG.Version;
-using Melrevio.CZGWpfPresentation.Controls.Behaviors;
 using Melrevio.CZGWpfPresentation.ViewModels;
 
 namespace Melrevio.CZGWpfPresentation.Views

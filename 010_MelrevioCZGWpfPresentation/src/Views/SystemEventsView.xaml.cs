@@ -4,7 +4,6 @@ using System.Windows.Media;
 using Melrevio.Common;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2;
-using Melrevio.CZGLib.CZG2.Protocols.Iec103;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.CZGWpfPresentation.Properties;
 using Melrevio.CZGWpfPresentation.ViewModels;

@@ -5,7 +5,6 @@ using Melrevio.CzgServices.TransactionService;
 using Melrevio.CZGWpfPresentation.Properties;
 using Melrevio.CZGWpfPresentation.ViewModels;
 using Melrevio.CZGWpfPresentation.ViewModels.Protocols.Iec103;
-using Melrevio.CZGWpfPresentation.ViewModels.Protocols.Iec61850Ed2;
 
 namespace Melrevio.CZGWpfPresentation.Views
 {

@@ -3,7 +3,7 @@ using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGForms.Properties;
 using Melrevio.CZGForms.Views;
 using Melrevio.CzgServices.TransactionService;
-using IEC61850.CidEnums;
+using static IEC61850.CidEnums;
 
 namespace Melrevio.CZGForms.Commands
 {

@@ -1,11 +1,8 @@
-using Melrevio.CZGForms.Consts;
 using Melrevio.CZGForms.Properties;
 using Melrevio.CzgServices.TransactionService;
-using Melrevio.CZGLib.CZG.Commands;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.Blocks.SV;
 using Melrevio.CZGLib.CZG2.Chains;
-using Melrevio.CZGLib.LZG.Blocks;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.CZGLib.LZG2.Blocks;
 using Syrotec.AltFXtension;

@@ -7,7 +7,6 @@ using Melrevio.CzgServices.TransactionService;
 using Syrotec.AltFXtension;
 using System.Net;
 using Melrevio.CZGLib.CZG2.Protocols.Iec104Server;
-using Melrevio.CZGLib.CZG.Log;
 using Melrevio.CZGForms.ViewModels.Iec104Server;
 using Melrevio.CZGLib.LZG2;
 

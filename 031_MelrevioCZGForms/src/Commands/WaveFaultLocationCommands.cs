@@ -3,15 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using Melrevio.CzgServices.TransactionService;
 using Melrevio.CZGLib.CZG2.TWFL;
-using Melrevio.CzgServices.Values;
 using Melrevio.CZGLib.CZG2.Chains;
 using Melrevio.CZGLib.CZG2.Matrix;
 using System.Globalization;
 using Melrevio.CZGForms.Properties;
 using Melrevio.CZGLib.CZG2;
-using Melrevio.CZGLib.CZG2.CzgConfigs;
 using Melrevio.CZGLib.CZG2.Blocks;
-using Melrevio.CZGLib.CZG2.IpSettings;
 
 namespace Melrevio.CZGForms.Commands
 {

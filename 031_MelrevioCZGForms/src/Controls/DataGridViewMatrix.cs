@@ -972,4 +972,42 @@ namespace Melrevio.CZGForms.Controls
             RowIndex = rowIndex;
         }
     }
+
+    public class MatrixCellClickEventArgs : MatrixCellEventArgs
+    {
+        public MatrixCellClickEventArgs(int columnIndex, int rowIndex) : base(columnIndex, rowIndex) { }
+    }
+
+    public class MatrixMouseDownEventArgs : MatrixCellEventArgs
+    {
+        public MouseButtons Button { get; private set; }
+
+        public MatrixMouseDownEventArgs(MouseButtons button, int columnIndex, int rowIndex) : base(columnIndex, rowIndex)
+        {
+            Button = button;
+        }
+    }
+
+    public class MatrixCellFormattingEventArgs : MatrixCellEventArgs
+    {
+        public DataGridViewCellStyle CellStyle { get; private set; }
+
+        public MatrixCellFormattingEventArgs(int columnIndex, int rowIndex, DataGridViewCellStyle cellStyle) : base(columnIndex, rowIndex)
+        {
+            CellStyle = cellStyle;
+        }
+    }
+
+    public class MatrixCellContentPaintingEventArgs : MatrixCellFormattingEventArgs
+    {
+        public Graphics Graphics { get; private set; }
+        public Rectangle CellBounds { get; private set; }
+
+        public MatrixCellContentPaintingEventArgs(int columnIndex, int rowIndex, Graphics graphics, Rectangle cellBounds, DataGridViewCellStyle cellStyle)
+            : base(columnIndex, rowIndex, cellStyle)
+        {
+            Graphics = graphics;
+            CellBounds = cellBounds;
+        }
+    }
 }

@@ -2,9 +2,7 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using Melrevio.CZGForms.Utils;
-using Melrevio.CZGLib.CZG.Components;
 using Melrevio.CZGLib.CZG2.Blocks;
-using Melrevio.CZGLib.CZG2.CzgReceptBlockCircuits;
 
 using Melrevio.CZGForms.Properties;
 

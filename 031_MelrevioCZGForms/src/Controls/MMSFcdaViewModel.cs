@@ -7,7 +7,7 @@ using Melrevio.CZGLib.CZG2.LogicOutputs;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CzgServices.TransactionService;
 using Melrevio.CZGForms.Properties;
-using IEC61850.Types.Veryfyers;
+using static IEC61850.Types.Veryfyers;
 using IEC61850TreeModel.Classes.IEC61850Project;
 
 namespace Melrevio.CZGForms.Controls

@@ -4,7 +4,6 @@ using System.Linq;
 using IEC61850TreeModel.Intefaces;
 using IEC61850TreeModel.Classes.IEC61850Project;
 using IEC61850TreeModel.Classes;
-using IEC61850TreeModel.Controls;
 
 namespace Melrevio.CZGForms.Controls
 {

@@ -6,7 +6,6 @@ using System.Drawing.Drawing2D;
 using System.Linq;
 using System.Windows.Forms;
 using Melrevio.Common;
-using Melrevio.Common.Interfaces;
 using Melrevio.CZGForms.Utils;
 using Melrevio.CZGLib.CZG2.OperationalControlSettings;
 using Melrevio.CzgServices.TransactionService;

@@ -8,11 +8,9 @@ using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib;
 using Melrevio.CZGForms.Views;
-using Melrevio.CZGLib.CZG.Versioning;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.CZGLib.LZG2.Blocks.SV;
 using Melrevio.CZGForms.Utils;
-using Melrevio.Helpers;
 using Melrevio.CZGLib.CZG2.Blocks;
 
 namespace Melrevio.CZGForms.Controls {

@@ -10,7 +10,6 @@ using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGForms.Utils;
 using Melrevio.CzgServices.TransactionService;
-using Melrevio.CZGForms.Services;
 
 namespace Melrevio.CZGForms.Controls
 {

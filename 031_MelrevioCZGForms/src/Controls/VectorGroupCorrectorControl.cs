@@ -12,6 +12,7 @@ using Melrevio.Common;
 using Syrotec.AltFXtension;
 using Melrevio.CZGLib;
 using Melrevio.CZGLib.LZG;
+using Melrevio.CZGLib.CZG2.VectorGroupCorrection;
 
 namespace Melrevio.CZGForms.Controls
 {

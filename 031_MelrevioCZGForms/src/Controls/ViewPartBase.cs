@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Windows.Forms;
 using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG2;
-using Melrevio.CZGLib.CZG2.Assignments;
 using Melrevio.CzgServices;
 using Melrevio.CzgServices.TransactionService;
 

@@ -5,9 +5,7 @@ using Melrevio.CzgServices;
 using LogicEditor;
 using Melrevio.CZGForms;
 using LogicEditor.Graph.LogicElements;
-using LogicEditor.Graph.LogicVisualProperties;
 using System.Runtime.InteropServices;
-using Microsoft.Office.Interop.Visio;
 
 namespace Melrevio.CZGForms.Utils
 {

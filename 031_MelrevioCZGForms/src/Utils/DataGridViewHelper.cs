@@ -8,7 +8,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Melrevio.Common;
-using Melrevio.CZGForms.Icp;
 using Melrevio.CZGForms.Properties;
 using Melrevio.CZGLib;
 using Control = System.Windows.Forms.Control;

@@ -5,7 +5,6 @@ using Melrevio.CZGForms.Commands;
 using Melrevio.CZGForms.Properties;
 using Melrevio.CZGForms.Views;
 using Melrevio.CZGLib.CZG2;
-using Melrevio.CzgServices.CidManager;
 using Melrevio.CzgServices.TransactionService;
 
 namespace Melrevio.CZGForms.ViewModels

@@ -1,7 +1,6 @@
 using Melrevio.CZGLib.CZG2.Chains;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.LZG;
-using Melrevio.CZGLib.LZG2.Chains;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;

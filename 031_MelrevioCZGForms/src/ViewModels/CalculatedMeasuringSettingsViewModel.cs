@@ -7,7 +7,6 @@ using Melrevio.CZGForms.Commands;
 using Melrevio.CZGForms.Utils;
 using Melrevio.CZGForms.Views;
 using Melrevio.CZGLib;
-using Melrevio.CZGLib.CZG2.Limitations;
 using Melrevio.CZGLib.CZG2.Measurings;
 using Melrevio.CZGLib.LZG.Units;
 using Melrevio.CZGLib.LZG2;

@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
 using Melrevio.Common;
-using Melrevio.Common.Commands;
 using Melrevio.Common.Dialogs;
 using Melrevio.CZGForms.Commands;
 using Melrevio.CZGForms.Properties;

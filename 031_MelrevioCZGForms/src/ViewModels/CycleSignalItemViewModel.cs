@@ -17,9 +17,7 @@ using System.ComponentModel;
 using System.Globalization;
 using System.Windows.Forms;
 using CzgCommand = Melrevio.CzgServices.TransactionService.CzgCommand;
-using Melrevio.CZGLib.OutputIO;
 using Syrotec.AltFXtension;
-using Melrevio6.SchemeEditor.ViewModels;
 
 namespace Melrevio.CZGForms.ViewModels
 {

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using Melrevio.CzgServices.TransactionService;
 using Melrevio.CZGLib.CZG2;
-using Melrevio.CZGLib.CZG2.CZGDocuments;
 using Melrevio.CZGLib.CZG2.LogicOutputs;
 using Melrevio.CZGLib.CZG2.SettlementCycle;
 using Melrevio.CZGForms.Properties;

@@ -4,21 +4,16 @@ using System.Globalization;
 using System.Linq;
 using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.Config;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.Comtrade;
-using Melrevio.CZGLib.CZG2.Devices;
 using Melrevio.CZGLib.CZG2.DigitalProcessUnit;
 using Melrevio.CZGLib.CZG2.Matrix;
-using Melrevio.CZGLib.CZG2.Protect;
 using Melrevio.CZGLib.CZG2.UPASK;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.CZGForms.Commands;
 using Melrevio.CZGForms.Properties;
 using Melrevio.Common;
-using Melrevio.CZGForms.MessagingStuff;
-using Melrevio.CzgServices.CztpLib.Data;
 
 namespace Melrevio.CZGForms.ViewModels
 {

@@ -1,6 +1,4 @@
 using Melrevio.CZGForms.Commands;
-using Melrevio.CZGForms.Model;
-using Melrevio.CzgServices.Core;
 using Melrevio.Common;
 using Melrevio.CZGLib.CzgVerification;
 using Syrotec.AltFXtension;

@@ -5,7 +5,6 @@ using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.Blocks.SV;
 using Melrevio.CZGLib.CZG2.Chains;
 using Melrevio.CZGLib.LZG;
-using Melrevio.CZGLib.LZG.Blocks;
 using Melrevio.CZGLib.LZG2.Blocks;
 using System.Collections.Generic;
 using System.Globalization;

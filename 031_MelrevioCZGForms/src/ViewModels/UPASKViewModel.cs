@@ -12,7 +12,6 @@ using System.Linq;
 using Melrevio.Common;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib;
-using Melrevio.CZGLib.Services;
 
 namespace Melrevio.CZGForms.ViewModels
 {

@@ -8,6 +8,7 @@ using Syrotec.AltFXtension;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGForms.Commands;
 using Melrevio.CzgServices.TransactionService;
+using Melrevio.CZGWpfPresentation.ViewModels;
 
 namespace Melrevio.CZGForms.ViewModels
 {
@@ -76,6 +77,11 @@ namespace Melrevio.CZGForms.ViewModels
                 OnCommandManagerChanged();
             }
         }
+
+        /// <summary>
+        /// идёт обновление (выставляется представлением)
+        /// </summary>
+        public bool IsUpdating { get; set; }
 
         /// <summary>
         /// метод обновления модели представления

@@ -14,7 +14,6 @@ using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG2.Measurings;
-using Crad.Windows.Forms.Services;
 
 
 namespace Melrevio.CZGForms.Views

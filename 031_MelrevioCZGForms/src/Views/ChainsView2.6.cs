@@ -6,7 +6,6 @@ using MementoMaster;
 
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Chains;
-using Melrevio.Common.Streams;
 using Melrevio.Common;
 using WeifenLuo.WinFormsUI.Docking;
 

@@ -14,7 +14,6 @@ using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.ElectronicKeys;
 using Melrevio.CZGLib.CZG2.Matrix;
-using Melrevio.CZGLib.CZG2.Services;
 using Melrevio.CZGLib.LZG2.Blocks;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using System.Globalization;

@@ -1,4 +1,3 @@
-using Melrevio.CZGLib.CZG.Compare;
 using IEC61850TreeModel.Classes;
 using IEC61850TreeModel.Classes.IEC61850Project;
 using IEC61850TreeModel.Enums;
@@ -17,11 +16,8 @@ using Melrevio.Common;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG2;
-using Melrevio.CZGLib.LZG.Persistent;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.CZGWpfPresentation.Services.Interfaces;
-using Melrevio.CZGWpfPresentation.Views.Iec61850DataSetViews.Iec61850DataSetSignals;
-using Melrevio.CZGWpfPresentation.Views.Iec61850DataSetViews.Iec61850DataSetSignals.ElementFilterSignalWindow;
 using Syrotec.AltFXtension;
 using NLog;
 

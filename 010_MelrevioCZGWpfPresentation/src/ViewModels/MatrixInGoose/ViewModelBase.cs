@@ -7,7 +7,6 @@ using System.Runtime.CompilerServices;
 using Syrotec.AltFXtension;
 using Melrevio.Common;
 using Melrevio.CZGLib;
-using Melrevio.CZGWpfPresentation.Util;
 using Melrevio.CZGWpfPresentation.Commands;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2;

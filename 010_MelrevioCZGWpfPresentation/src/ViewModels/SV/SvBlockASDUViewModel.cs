@@ -16,7 +16,6 @@ using Melrevio.CZGLib.LZG2.Blocks.SV;
 using Melrevio.CZGWpfPresentation.Models.SV;
 using Melrevio.CZGWpfPresentation.Properties;
 using Melrevio.Common;
-using Melrevio.MnemoArt.View.Configuration;
 using NLog;
 using CzgLibResources = Melrevio.CZGLib.Properties.Resources;
 

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using Melrevio.Common;
-using Melrevio.CZGLib.CZG2.Protocols.Iec103;
 using Melrevio.CZGWpfPresentation.ViewModels;
 
 namespace Melrevio.CZGWpfPresentation.Views.Controls

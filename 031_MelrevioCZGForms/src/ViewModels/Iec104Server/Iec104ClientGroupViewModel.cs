@@ -6,7 +6,6 @@ using Syrotec.AltFXtension;
 using Melrevio.CZGForms.Commands;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Protocols.Iec104Server;
-using Melrevio.CZGLib.LZG2.Config;
 
 namespace Melrevio.CZGForms.ViewModels.Iec104Server
 {

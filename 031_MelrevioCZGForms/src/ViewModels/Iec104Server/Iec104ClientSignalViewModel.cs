@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Reflection;
 using Melrevio.CZGForms.Commands;
-using Melrevio.CZGForms.DocumentView;
 using Melrevio.CZGLib.CZG2.Protocols.Iec104Server;
 using Melrevio.CzgServices.TransactionService;
 

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Linq;
 using Melrevio.CZGForms.Commands;
-using Melrevio.CZGForms.DocumentView;
 using Melrevio.CZGLib.CZG2.Protocols.Iec104Server;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.CzgServices.TransactionService;

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Syrotec.AltFXtension;
 using Melrevio.CZGForms.Commands;
-using Melrevio.CZGForms.DocumentView;
 using Melrevio.CZGForms.Properties;
 using Melrevio.CZGLib.CZG2.Protocols.Iec104Server;
 using Melrevio.CZGLib.LZG2;

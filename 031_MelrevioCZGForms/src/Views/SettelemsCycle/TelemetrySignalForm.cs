@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Melrevio.Common;
 using Melrevio.CZGForms.Controls;
-using Melrevio.CZGForms.Helpers;
 using Melrevio.CZGForms.ViewModels;
 using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG2.LogicOutputs;

@@ -2,7 +2,7 @@ using System.ComponentModel;
 using Melrevio.CzgServices.TransactionService;
 using Melrevio.CZGLib.CZG2;
 
-namespace Melrevio.CZGForms.ViewModels
+namespace Melrevio.CZGWpfPresentation.ViewModels
 {
 	/// <summary>
 	/// Интерфейс ViewModel для ViewToolbar.
@@ -20,6 +20,11 @@ namespace Melrevio.CZGForms.ViewModels
 		/// Менеджер команд.
 		/// </summary>
 		CzgCommandManager CommandManager { get; set; }
+
+		/// <summary>
+		/// Идёт обновление (родитель передаёт его детям).
+		/// </summary>
+		bool IsUpdating { get; set; }
 
 		#endregion
 

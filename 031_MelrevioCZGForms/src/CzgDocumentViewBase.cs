@@ -1,0 +1,256 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Windows.Forms;
+using Melrevio.ARMLib.Data;
+using Melrevio.Common;
+using Melrevio.CZGLib.CZG;
+using Melrevio.CzgServices.TransactionService;
+using WeifenLuo.WinFormsUI.Docking;
+
+namespace Melrevio.CZGForms
+{
+    /// <summary>
+    /// Базовая форма представления CZG-документа. Initialize привязывает форму к документу
+    /// (конфигурация и менеджер команд), подключает события и обновляет вид; закрытие формы
+    /// отключает события. Изменения конфигурации идут командами через менеджер команд.
+    /// </summary>
+    public class CzgDocumentViewBase : DockContent, ICzgDocumentView
+    {
+        public CzgDocumentViewBase()
+        {
+        }
+
+        #region ICzgDocumentView
+
+        public ICzgConfig CZGConfig { get; protected set; }
+
+        public ICzgDocument CzgDocument { get; private set; }
+
+        public CzgCommandManager CzgCommandManager { get; private set; }
+
+        public virtual bool IsCzgCommandsTemplateRealized => false;
+
+        public string ViewName { get; protected set; }
+
+        public HostApplicationType HostApplicationType =>
+            (CzgDocument as CzgDocumentBase)?.HostApplicationType ?? CzgDocument?.HostApplication?.HostApplicationType ?? HostApplicationType.Undefined;
+
+        public CzgGeneratorLicense License => (CzgDocument as CzgDocumentBase)?.License ?? CzgGeneratorLicense.NoAuthorize;
+
+        public FormAllows Allows { get; set; }
+
+        public virtual ViewType ViewType => new ViewType(GetType(), ViewName ?? Text);
+
+        /// <summary>
+        /// Идёт обновление вида (изменения элементов управления не должны порождать команды).
+        /// </summary>
+        protected virtual bool IsUpdating { get; set; }
+
+        public void Initialize(ICzgDocument czgDoc)
+        {
+            CzgDocument = czgDoc;
+            Initialize(czgDoc.CzgConfig, czgDoc.CzgCommandManager);
+        }
+
+        public void Initialize(ICzgConfig czgConfig)
+        {
+            Initialize(czgConfig, null);
+        }
+
+        public void Initialize(ICzgConfig czgConfig, CzgCommandManager commandManager)
+        {
+            // A re-initialized view first lets go of the previous configuration.
+            if (CZGConfig != null)
+            {
+                UnwireCzgEvents();
+                OnUninitalizing();
+            }
+            CZGConfig = czgConfig;
+            CzgCommandManager = commandManager;
+            OnInitalizing();
+            WireCzgEvents();
+            ApplyLicensePermissions();
+            ApplyUserPermissions();
+            UpdateView();
+        }
+
+        public virtual void UpdateView()
+        {
+            if (CZGConfig == null)
+                return;
+            IsUpdating = true;
+            try
+            {
+                OnUpdatingView();
+            }
+            finally
+            {
+                IsUpdating = false;
+            }
+        }
+
+        public void WireCzgEvents()
+        {
+            OnWiringCzgEvents();
+        }
+
+        public void UnwireCzgEvents()
+        {
+            OnUnwiringCzgEvents();
+        }
+
+        #endregion
+
+        #region Точки расширения
+
+        protected virtual void OnInitalizing() { }
+
+        protected virtual void OnUninitalizing() { }
+
+        protected virtual void OnUpdatingView() { }
+
+        protected virtual void OnWiringCzgEvents() { }
+
+        protected virtual void OnUnwiringCzgEvents() { }
+
+        protected virtual void ApplyLicensePermissions() { }
+
+        protected virtual void ApplyUserPermissions() { }
+
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            // A view hidden on close keeps its bindings; a closed one drops them.
+            if (!HideOnClose && CZGConfig != null)
+            {
+                UnwireCzgEvents();
+                OnUninitalizing();
+            }
+            base.OnFormClosed(e);
+        }
+
+        #endregion
+
+        #region Отложенное обновление
+
+        /// <summary>
+        /// Действие частичного обновления вида; запрошенное несколько раз до выполнения, выполняется один раз.
+        /// </summary>
+        public interface IViewUpdateAction
+        {
+            void Execute();
+        }
+
+        private sealed class ViewUpdateAction : IViewUpdateAction
+        {
+            private readonly Action _action;
+
+            public ViewUpdateAction(Action action)
+            {
+                _action = action ?? throw new ArgumentNullException(nameof(action));
+            }
+
+            public void Execute() => _action();
+        }
+
+        private readonly List<IViewUpdateAction> _requestedUpdateActions = new List<IViewUpdateAction>();
+        private bool _updateViewRequested;
+        private bool _updatePosted;
+
+        protected IViewUpdateAction CreateViewUpdateAction(Action action)
+        {
+            return new ViewUpdateAction(action);
+        }
+
+        /// <summary>
+        /// Запрашивает частичное обновление; оно выполняется после текущего сообщения окна.
+        /// </summary>
+        protected void RequestViewUpdateAction(IViewUpdateAction action)
+        {
+            if (!_requestedUpdateActions.Contains(action))
+                _requestedUpdateActions.Add(action);
+            PostRequestedUpdates();
+        }
+
+        /// <summary>
+        /// Запрашивает полное обновление вида (поглощает запрошенные частичные).
+        /// </summary>
+        public void RequestUpdateView()
+        {
+            _updateViewRequested = true;
+            PostRequestedUpdates();
+        }
+
+        private void PostRequestedUpdates()
+        {
+            if (_updatePosted)
+                return;
+            // Without a window handle there is no message loop to defer to.
+            if (!IsHandleCreated)
+            {
+                RunRequestedUpdates();
+                return;
+            }
+            _updatePosted = true;
+            BeginInvoke((Action)RunRequestedUpdates);
+        }
+
+        private void RunRequestedUpdates()
+        {
+            _updatePosted = false;
+            var actions = _requestedUpdateActions.ToArray();
+            _requestedUpdateActions.Clear();
+            if (_updateViewRequested)
+            {
+                _updateViewRequested = false;
+                UpdateView();
+                return;
+            }
+            IsUpdating = true;
+            try
+            {
+                foreach (var action in actions)
+                    action.Execute();
+            }
+            finally
+            {
+                IsUpdating = false;
+            }
+        }
+
+        #endregion
+
+        #region Команды
+
+        protected void ExecuteCommand(ICzgCommand czgCommand)
+        {
+            // With no manager the command runs directly on this call.
+            if (CzgCommandManager != null)
+                CzgCommandManager.Execute(czgCommand);
+            else
+                czgCommand.Execute();
+        }
+
+        protected void ExecuteCommand(string commandName, Action executeAction)
+        {
+            ExecuteCommand(CreateCommand(commandName, executeAction));
+        }
+
+        protected static CzgCommand CreateCommand(string commandName, Action executeAction)
+        {
+            return new CzgCommand(commandName, executeAction);
+        }
+
+        protected CzgCommandBuilder ExecuteCommand(string name)
+        {
+            return new CzgCommandBuilder(ExecuteCommand).Name(name);
+        }
+
+        protected CzgCommandBuilder ExecuteCommand(string commandNameFormat, params object[] args)
+        {
+            return ExecuteCommand(string.Format(CultureInfo.CurrentCulture, commandNameFormat, args));
+        }
+
+        #endregion
+    }
+}
