@@ -8,7 +8,7 @@ using System.IO;
 using System.Xml;
 using System.Drawing;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Chains;
 using Melrevio.CZGLib.CZG.Version;

@@ -15,7 +15,7 @@ namespace Melrevio.ARM
     using Melrevio.ARMLib.Terminals.TerminalE3;
     using Melrevio.Common;
     using Melrevio.Common.Properties;
-    using Melrevio.Common.Types;
+    using static Melrevio.Common.Types;
     using Melrevio.CZGLib.CZG;
     using Melrevio.CZGLib.CZG.Blocks;
     using Melrevio.CZGLib.CZG.Protects;

@@ -16,7 +16,7 @@ using Melrevio.Archiver;
 using Melrevio.Common;
 using Melrevio.Common.Dialogs;
 using Melrevio.Common.Properties;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.CZGLib.CZG;
 using NLog;
 using Melrevio.UUtils;

@@ -15,7 +15,7 @@ using Melrevio.CZGLib.LZG.Memory;
 using Melrevio.CZGLib.LZG.Protects;
 using Melrevio.Common;
 using Melrevio.Common.Properties;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.ARMLib;
 using Melrevio.ARMLib.MemoryMap;
 using Melrevio.ARMLib.Terminals.TerminalE3;

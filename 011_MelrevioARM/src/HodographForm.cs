@@ -10,7 +10,7 @@ using Melrevio.CZGLib.CZG.Protects;
 using Melrevio.CZGLib.LZG;
 using Melrevio.ARMLib;
 using Melrevio.ARMLib.MemoryMap;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using System.IO;
 using Melrevio.UUtils;
 using System.Xml;

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.Common.Ranges;
 
 using Melrevio.UUtils;

@@ -25,7 +25,7 @@ using Melrevio.ARMLib.Terminals;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.Common;
 using Melrevio.Common.Dialogs;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.Common.Types.Presentation;
 using Melrevio.Common.ZIP;
 using Melrevio.CZGLib;

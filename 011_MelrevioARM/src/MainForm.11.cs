@@ -12,7 +12,7 @@ using Melrevio.ARM.Forms2;
 using Melrevio.ARMForms;
 using Melrevio.CZGForms;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.Common.ViewPanel;
 using Melrevio.Common.Logging;
 using Melrevio.Common.AntiFlickerControls;

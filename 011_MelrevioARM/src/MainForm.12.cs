@@ -5,7 +5,7 @@ using Melrevio.ARMLib.Data;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.Common;
 using Melrevio.Common.AntiFlickerControls;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.UUtils;
 using System;
 using System.Collections;

@@ -20,7 +20,7 @@ using Melrevio.ARMLib.ShIni;
 using Melrevio.ARMLib.Terminals;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.CZGForms;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Version;

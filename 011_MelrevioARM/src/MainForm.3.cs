@@ -15,7 +15,7 @@ using Melrevio.ARMLib.Data;
 using Melrevio.ARMLib.FileManager;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.Licensing;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.ARMLib.Terminals;

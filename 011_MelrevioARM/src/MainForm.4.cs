@@ -7,7 +7,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Syrotec.AltFXtension;
 using Melrevio.ARMLib;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.CZGForms;
 using Melrevio.CZGLib;
 

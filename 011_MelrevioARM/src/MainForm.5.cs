@@ -19,7 +19,7 @@ using Melrevio.ARMLib.Settings;
 using Melrevio.ARMLib.Terminals;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.CZGForms;
 using Melrevio.CZGForms.Views;
 using Melrevio.CZGLib;

@@ -17,7 +17,7 @@ using Melrevio.ARMLib.Terminals.Network;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.Archiver;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.CZGForms;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Types;

@@ -49,7 +49,7 @@ using Melrevio.CzgServices.User.DataTypes;
 using Melrevio.CzgServices.Versions;
 using Melrevio.Common;
 using Melrevio.Common.Managers;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.Common.Validators;
 using Melrevio.ConvertToComtrade;
 using Melrevio.CzgServices;

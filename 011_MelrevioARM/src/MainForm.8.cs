@@ -9,7 +9,7 @@ using Melrevio.Common;
 using Melrevio.Common.Exceptions;
 using Melrevio.Common.Helpers;
 using Melrevio.CzgServices.CzgLogicServer;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.Common.AntiFlickerControls;
 using Melrevio.CommUtils;
 using Melrevio.CommUtils.Port;

@@ -24,7 +24,7 @@ using Melrevio.CZGWpfPresentation.Views;
 using Melrevio.Common;
 using Melrevio.Common.AntiFlickerControls;
 using Melrevio.Common.Dialogs;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.Licensing;
 using Melrevio.UUtils;
 using NLog;

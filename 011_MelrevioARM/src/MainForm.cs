@@ -23,7 +23,7 @@ using Melrevio.Common.AntiFlickerControls;
 using Melrevio.Common.AppActionHandlers;
 using Melrevio.Common.Dialogs;
 using Melrevio.Common.Properties;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.CZGLib;
 using Melrevio.Licensing;
 using Melrevio.UUtils;

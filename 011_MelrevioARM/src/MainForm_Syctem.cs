@@ -16,7 +16,7 @@ using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.Archiver;
 using Melrevio.Archiver.Reports;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.Common.UControls;
 using Melrevio.Common.UControls.Colors;
 using Melrevio.Common.UControls.DataGridViewRows;

@@ -15,7 +15,7 @@ using System.Xml;
 using Melrevio.Common.Properties;
 using System.IO;
 using Melrevio.UUtils;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.ARM.Classes;
 
 namespace Melrevio.ARM

@@ -5,7 +5,7 @@ using System.ComponentModel;
 using System.Collections.Generic;
 using Melrevio.ARM.ARMGraph;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using System.IO;
 using System.Xml;
 using Melrevio.Common.Properties;

@@ -7,7 +7,7 @@ using Melrevio.ARMLib.MemoryMap;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.ARMLib.Debug;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.CZGForms;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.LZG.Memory;

@@ -4,7 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.ARM.Properties;
 using Melrevio.ARMLib.FileManager;
 using Melrevio.ARMLib.Debug;

@@ -6,7 +6,7 @@ using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.CZG.Chains;
 using Melrevio.CZGLib.CZG.Protects;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using System.Drawing;
 using Melrevio.UUtils;
 using Melrevio.ARM.Classes;

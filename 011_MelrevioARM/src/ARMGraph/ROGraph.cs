@@ -1,7 +1,7 @@
 using Melrevio.ARMLib.Debug;
 using Melrevio.CZGLib.CZG.Protects;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 
 using System;
 using System.Drawing;

@@ -1,5 +1,5 @@
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.CZGLib.CZG.Chains;
 using Melrevio.CZGLib.CZG.Protects;
 using Melrevio.CZGLib.LZG;

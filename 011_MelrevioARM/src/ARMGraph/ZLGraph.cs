@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using Melrevio.ARM.Classes;
 using Melrevio.ARMLib.Debug;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Chains;
 using Melrevio.CZGLib.CZG.Protects;

@@ -15,7 +15,7 @@ using Melrevio.UUtils;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.CZG2.Protects;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 
 namespace Melrevio.ARM.ARMGraph2
 {

@@ -13,7 +13,7 @@ using Melrevio.CZGLib.CZG.Protects;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG.Protects;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.UUtils;
 using LineType=Melrevio.ARM.ARMGraph.LineType;
 

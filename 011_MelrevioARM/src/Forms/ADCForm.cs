@@ -9,7 +9,7 @@ using NLog;
 using WeifenLuo.WinFormsUI.Docking;
 using Melrevio.UUtils;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.ARMLib;
 using Melrevio.ARMLib.Debug;
 using Melrevio.ARMLib.MemoryMap;

@@ -20,7 +20,7 @@ using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG.Memory;
 using Melrevio.CZGLib.LZG.Protects;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.UUtils;
 
 namespace Melrevio.ARM.Forms

@@ -1,7 +1,7 @@
 using Melrevio.ARMLib.Terminals.BaseFunctions;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

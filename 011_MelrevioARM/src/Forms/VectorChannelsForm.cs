@@ -11,7 +11,7 @@ using Melrevio.ARM.ARMGraph;
 using Melrevio.CZGLib.CZG;
 using Melrevio.Common;
 using Melrevio.Common.Properties;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using WeifenLuo.WinFormsUI.Docking;
 
 #endregion

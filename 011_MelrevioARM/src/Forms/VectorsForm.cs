@@ -21,7 +21,7 @@ using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG.Memory;
 using Melrevio.CZGLib.LZG.IO;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using WeifenLuo.WinFormsUI.Docking;
 using Melrevio.UUtils;
 using System.Resources;

@@ -14,7 +14,7 @@ using Melrevio.ARMLib.Debug;
 using Melrevio.ARMLib.MemoryMap;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.CZGLib.LZG2.Blocks;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Blocks;

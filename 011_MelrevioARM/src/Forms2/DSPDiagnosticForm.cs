@@ -8,7 +8,7 @@ using Melrevio.ARM.Properties;
 using Melrevio.ARMLib;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.CZGLib.CZG2;
 using NLog;
 

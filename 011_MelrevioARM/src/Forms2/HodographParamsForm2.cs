@@ -15,7 +15,7 @@ using Melrevio.ARMLib.Debug;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.Common;
 using Melrevio.Common.AntiFlickerControls;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.CZG;
 using Melrevio.CZGForms.Components;
 using Melrevio.CZGLib.CZG;

@@ -11,7 +11,7 @@ using Melrevio.ARMForms;
 using Melrevio.ARMLib.Debug;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using LogicEditor.Graph.LogicElements;
 
 namespace Melrevio.ARM.Forms2

@@ -19,7 +19,7 @@ using Melrevio.Archiver;
 using Melrevio.ARMLib.Debug;
 using Melrevio.ARMLib.FileManager;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.Common.ZIP;
 using Melrevio.ConvertToComtrade;
 using Melrevio.UUtils;

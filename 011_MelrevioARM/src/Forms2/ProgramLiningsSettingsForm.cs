@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using System.Xml;
 using TerminalE3 = Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.CZGLib.CZG2.Logic;
 using Melrevio.ARMLib;
 

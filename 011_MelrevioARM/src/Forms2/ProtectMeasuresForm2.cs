@@ -20,7 +20,7 @@ namespace Melrevio.ARM.Forms2
     using Melrevio.ARMLib.Terminals.TerminalE3;
     using Melrevio.Common;
     using Melrevio.Common.AntiFlickerControls;
-    using Melrevio.Common.Types;
+    using static Melrevio.Common.Types;
     using Melrevio.CZGForms.Controls;
     using Melrevio.CZGLib.CZG2;
     using Melrevio.CZGLib.CZG2.Chains;

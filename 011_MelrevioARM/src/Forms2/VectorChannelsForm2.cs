@@ -8,7 +8,7 @@ using Melrevio.ARM.ARMGraph2;
 using Melrevio.ARMLib.MemoryMap;
 using Melrevio.Common;
 using Melrevio.Common.Properties;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.CZGLib.CZG2;
 using WeifenLuo.WinFormsUI.Docking;
 

@@ -9,7 +9,7 @@ using System.Xml;
 using WeifenLuo.WinFormsUI.Docking;
 using Melrevio.Common.Properties;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.ARM.ARMGraph2;
 
 namespace Melrevio.ARM.Forms2

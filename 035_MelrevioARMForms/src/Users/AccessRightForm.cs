@@ -9,7 +9,7 @@ using Melrevio.Common.Properties;
 namespace Melrevio.ARMForms.Users
 {
     using System;
-    using Common.Types;
+    using static Common.Types;
     using ARMLib.Data;
 
     public class AccessRightForm : Form
