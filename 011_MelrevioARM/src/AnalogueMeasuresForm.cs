@@ -15,15 +15,12 @@ using Melrevio.CZGLib.CZG.Version;
 using Melrevio.ARMLib.MemoryMap;
 using Melrevio.UUtils;
 using Melrevio.ARMLib;
-using Melrevio.CZGLib.CZG.LCD;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.CZGLib.LZG.Memory;
 using Melrevio.ARM.Classes;
 using Melrevio.CZGLib.LZG;
 using Melrevio.ARM.Forms;
 using Melrevio.ARMLib.Debug;
-using Melrevio.CZGLib.CZG.ADC;
-using Melrevio.CZGLib.Runtime;
 using Melrevio.ARM.FormsBaseClasses;
 
 namespace Melrevio.ARM

@@ -23,7 +23,6 @@ using Melrevio.CZGLib.CZG2.Protects;
 
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG.Registrator;
-using Melrevio.CZGLib.LZG.Blocks;
 using Melrevio.CZGLib.LZG2.Blocks;
 
 namespace Melrevio.ARM

@@ -19,9 +19,7 @@ using Melrevio.ARM.Properties;
 using Melrevio.ARM.Forms;
 using Melrevio.ARM.ARMGraph;
 using WeifenLuo.WinFormsUI.Docking;
-using Melrevio.ARM.Controls;
 using Melrevio.ARM.Classes;
-using Melrevio.ARM.Objects;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 
 namespace Melrevio.ARM

@@ -9,7 +9,6 @@ using System.Windows.Forms;
 
 using Melrevio.Common;
 using static Melrevio.Common.Types;
-using Melrevio.Common.Ranges;
 
 using Melrevio.UUtils;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.CZGLib.CZG;
 using LogicEditor.Graph.LogicElements;
-using LogicEditor.LogicElements;
 using Melrevio.CZGForms;
 using LogicEditor;
 using Melrevio.CZGLib.CZG2;

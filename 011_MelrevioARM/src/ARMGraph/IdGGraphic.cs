@@ -9,7 +9,6 @@ using ZedGraph;
 
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Chains;
-using Melrevio.CZGLib.CZG.Devices;
 using Melrevio.CZGLib.CZG.Protects;
 using Melrevio.CZGLib.LZG.Protects;
 using Melrevio.ARM.Classes;

@@ -8,7 +8,6 @@ using Melrevio.CZGLib.CZG.Chains;
 using Melrevio.CZGLib.CZG.Protects;
 using Melrevio.ARMLib.Debug;
 using Melrevio.ARM.Classes;
-using Melrevio.ARM.Forms.ChildForms.Ustavki;
 using Melrevio.ARM.Properties;
 using Melrevio.CZGLib.LZG.Protects;
 

@@ -2,17 +2,12 @@ using System;
 using System.Drawing;
 using System.Linq;
 using Melrevio.ARM.ARMGraph;
-using Melrevio.ARMLib.AnalogueData;
 using Melrevio.ARMLib.Data;
-using Melrevio.ARMLib.DataParsers;
 using Melrevio.ARMLib.Debug;
 using Melrevio.ARMLib.Terminals;
 using Melrevio.ARMLib.Terminals.TerminalE3;
-using Melrevio.CZGLib.CZG.CzgVectors;
 using Melrevio.CZGLib.CZG2.Protects;
-using CZG2.DataParsers;
 using Melrevio.CZGLib.LZG.Protects;
-using Melrevio.CZGLib.CZG.CzgInputs;
 
 namespace Melrevio.ARM.ARMGraph2
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Text;
 using System.Windows.Forms;
-using Syrotec.Melrevio.Common;
 using NLog;
 using Melrevio.ARM.ARMGraph;
 using Syrotec.WpfLibrary.Properties;

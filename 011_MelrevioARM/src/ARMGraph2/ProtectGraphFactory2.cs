@@ -6,7 +6,6 @@ namespace Melrevio.ARM.ARMGraph2
     using Melrevio.CZGLib.CZG2;
     using Melrevio.CZGLib.CZG2.Protects;
     using Melrevio.CZGLib.DZG;
-    using Melrevio.CZGLib.MZG;
     using System;
     using System.Windows.Forms;
 

@@ -3,9 +3,7 @@ using System.Windows.Forms;
 using Melrevio.ARM.ARMGraph;
 using Melrevio.ARMLib.MemoryMap;
 using Melrevio.ARMLib.Terminals.TerminalE3;
-using Melrevio.CZGLib.CZG.SD;
 using Melrevio.CZGLib.CZG2.Protects;
-using Melrevio.CZGLib.LZGProject2;
 using Terminal = Melrevio.ARMLib.Terminals.TerminalE3.Terminal;
 
 namespace Melrevio.ARM.ARMGraph2

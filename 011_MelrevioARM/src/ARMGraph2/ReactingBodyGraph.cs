@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Melrevio.ARM.ARMGraph;
 using Melrevio.ARMLib.Debug;
-using Melrevio.ARMLib.Protects;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.CZGLib.CZG2.Protects;
 using Melrevio.CZGLib.LZG.Units;

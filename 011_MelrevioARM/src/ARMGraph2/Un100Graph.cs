@@ -6,7 +6,6 @@ using Melrevio.CZGLib.CZG.Protects;
 using Melrevio.CZGLib.CZG2.Protects;
 using System.Windows.Forms;
 using System.Linq;
-using Melrevio.ARMLib.CWSD.CWSDElements;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using System.Drawing.Drawing2D;

@@ -3,7 +3,6 @@ namespace Melrevio.ARM.ARMGraph2
     using Melrevio.ARM.ARMGraph;
     using Melrevio.ARMLib.MemoryMap;
     using Melrevio.ARMLib.Terminals.TerminalE3;
-    using Melrevio.Common.Localization;
     using Melrevio.CZGLib.CZG2.Protects;
     using Melrevio.CZGLib.LZG;
     using Melrevio.UUtils;

@@ -21,10 +21,6 @@ using Melrevio.ARM.Properties;
 using Melrevio.CzgServices;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG.Memory;
-using Melrevio.CZGLib.LZG.MemoryEntities.Attributes;
-using Melrevio.CZGLib.LZG.MemoryEntities.Entities.Records;
-using Melrevio.CZGLib.LZG.MemoryEntities.Entities.Records.Containers;
-using Melrevio.CZGLib.LZG.MemoryEntities.Entities.Records.Items;
 
 namespace Melrevio.ARM.Forms
 {

@@ -7,7 +7,6 @@ using System.IO;
 using System.Xml;
 using System.Drawing;
 
-using Melrevio.ARM.Controls;
 using Melrevio.ARMLib;
 using Melrevio.ARMLib.Debug;
 using Melrevio.ARMLib.MemoryMap;

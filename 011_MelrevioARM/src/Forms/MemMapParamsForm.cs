@@ -1,9 +1,7 @@
 using System;
 using System.Windows.Forms;
-using Melrevio.ARM.Controls;
 using Melrevio.ARMLib.Debug;
 using Melrevio.ARMLib.MemoryMap;
-using Melrevio.ARMLib.ObjectModel;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.Common;
 using Melrevio.Common.Dialogs;

@@ -1,4 +1,3 @@
-using Melrevio.ARMLib.Terminals.BaseFunctions;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.Common;
 using static Melrevio.Common.Types;

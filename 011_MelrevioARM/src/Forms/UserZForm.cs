@@ -5,7 +5,6 @@ using Melrevio.ARMForms.User;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Chains;
 using Melrevio.Common;
-using Melrevio.CZGLib.Channels;
 
 namespace Melrevio.ARM.Forms
 {

@@ -19,7 +19,6 @@ using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.ARMLib;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG.Memory;
-using Melrevio.CZGLib.LZG.IO;
 using Melrevio.Common;
 using static Melrevio.Common.Types;
 using WeifenLuo.WinFormsUI.Docking;

@@ -26,11 +26,9 @@ using Melrevio.UUtils;
 using WeifenLuo.WinFormsUI.Docking;
 
 using NLog;
-using Melrevio.ARMForms.E3.Dialogs;
 using Melrevio.ARMLib.OscillFS;
 using Melrevio.ARMLib.OscConv;
 
-using Melrevio.ARM.TermOscillography;
 using Melrevio.ARM.Properties;
 
 using DebugLevel = Melrevio.ARMLib.Debug.DebugLevel;

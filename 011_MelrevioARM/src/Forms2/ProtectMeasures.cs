@@ -1,6 +1,4 @@
 using Melrevio.ARMLib;
-using Melrevio.ARMLib.Measures;
-using Melrevio.ARMLib.Protect;
 using Melrevio.ARM.ARMGraph;
 
 namespace Melrevio.ARM.Forms2

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Drawing;
 using Melrevio.ARMLib;
 using Melrevio.ARMLib.MemoryMap;
-using Melrevio.ARMLib.ReportTasks;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.Common;

@@ -14,7 +14,6 @@ using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.UPASK;
 using Melrevio.CZGLib.LZG.Memory;
-using Melrevio.CZGLib.LZG.Memory.Request;
 using Melrevio.Common;
 
 

@@ -12,7 +12,6 @@ using System.Xml;
 using Melrevio.ARM.ARMGraph2;
 using Melrevio.ARM.FormsBaseClasses;
 using Melrevio.ARM.Properties;
-using Melrevio.ARM.User_Controls;
 using Melrevio.ARMLib;
 using Melrevio.ARMLib.MemoryMap;
 using Melrevio.ARMLib.Terminals;

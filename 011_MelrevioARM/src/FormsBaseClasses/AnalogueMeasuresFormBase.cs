@@ -7,14 +7,9 @@ using System.Windows.Forms;
 using System.Xml;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Version;
-using Melrevio.Common.Data;
 using ColumnHeader = System.Windows.Forms.ColumnHeader;
 using Melrevio.CZGLib.CZG2.Chains;
-using Melrevio.ARMLib.DataExchanger;
 using System.Collections.Generic;
-using Melrevio.Common.Img;
-using Melrevio.Common.Logging;
-using Melrevio.CZGLib.Parser.CZG2Parser;
 
 
 namespace Melrevio.ARM.FormsBaseClasses

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using Sybenor.LogicEditor.Helper;
 using Syrotec.AltFXtension;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.CZGLib;
