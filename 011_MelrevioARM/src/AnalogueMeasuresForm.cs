@@ -8,22 +8,19 @@ using System.IO;
 using System.Xml;
 using System.Drawing;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Chains;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.ARMLib.MemoryMap;
 using Melrevio.UUtils;
 using Melrevio.ARMLib;
-using Melrevio.CZGLib.CZG.LCD;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.CZGLib.LZG.Memory;
 using Melrevio.ARM.Classes;
 using Melrevio.CZGLib.LZG;
 using Melrevio.ARM.Forms;
 using Melrevio.ARMLib.Debug;
-using Melrevio.CZGLib.CZG.ADC;
-using Melrevio.CZGLib.Runtime;
 using Melrevio.ARM.FormsBaseClasses;
 
 namespace Melrevio.ARM

@@ -10,7 +10,7 @@ using Melrevio.CZGLib.CZG.Protects;
 using Melrevio.CZGLib.LZG;
 using Melrevio.ARMLib;
 using Melrevio.ARMLib.MemoryMap;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using System.IO;
 using Melrevio.UUtils;
 using System.Xml;
@@ -19,9 +19,7 @@ using Melrevio.ARM.Properties;
 using Melrevio.ARM.Forms;
 using Melrevio.ARM.ARMGraph;
 using WeifenLuo.WinFormsUI.Docking;
-using Melrevio.ARM.Controls;
 using Melrevio.ARM.Classes;
-using Melrevio.ARM.Objects;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 
 namespace Melrevio.ARM

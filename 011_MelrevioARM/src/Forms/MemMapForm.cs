@@ -7,13 +7,12 @@ using System.IO;
 using System.Xml;
 using System.Drawing;
 
-using Melrevio.ARM.Controls;
 using Melrevio.ARMLib;
 using Melrevio.ARMLib.Debug;
 using Melrevio.ARMLib.MemoryMap;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Version;
 using ISettingsSupport = Melrevio.Common.Types.ISettingsSupport;

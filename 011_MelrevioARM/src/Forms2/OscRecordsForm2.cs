@@ -19,18 +19,16 @@ using Melrevio.Archiver;
 using Melrevio.ARMLib.Debug;
 using Melrevio.ARMLib.FileManager;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.Common.ZIP;
 using Melrevio.ConvertToComtrade;
 using Melrevio.UUtils;
 using WeifenLuo.WinFormsUI.Docking;
 
 using NLog;
-using Melrevio.ARMForms.E3.Dialogs;
 using Melrevio.ARMLib.OscillFS;
 using Melrevio.ARMLib.OscConv;
 
-using Melrevio.ARM.TermOscillography;
 using Melrevio.ARM.Properties;
 
 using DebugLevel = Melrevio.ARMLib.Debug.DebugLevel;
