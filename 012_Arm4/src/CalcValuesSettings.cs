@@ -1,3 +1,4 @@
+using Arm4.View;
 namespace Arm4
 {
     using System.Collections.Generic;
@@ -5,7 +6,6 @@ namespace Arm4
     using Arm4.Model;
 
     using Melrevio.CZGLib.CZG;
-    using Melrevio.CZGLib.CZG.Dynamic;
     using Melrevio.CZGLib.CZG2;
     using Melrevio.CZGLib.CZG2.Measurings;
 

@@ -9,6 +9,8 @@ namespace Telerik.Windows.Controls
 {
     public class RadButton : Button { }
 
+    public enum DropPosition { Before, Inside, After }
+
     public class RadToggleButton : ToggleButton { }
 
     public class RadDropDownButton : Button

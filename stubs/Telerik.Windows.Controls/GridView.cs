@@ -73,6 +73,8 @@ namespace Telerik.Windows.Controls
             if (DataMemberBinding != null) box.SetBinding(TextBox.TextProperty, DataMemberBinding);
             return box;
         }
+
+        public virtual object GetNewValueFromEditor(object editor) => (editor as TextBox)?.Text;
     }
 
     public class GridViewDataColumn : GridViewBoundColumnBase
@@ -90,8 +92,9 @@ namespace Telerik.Windows.Controls
         public string SelectedValueMemberPath { get; set; }
     }
 
-    public class GridViewColumnGroup : FrameworkContentElement
+    public class GridViewColumnGroup : DependencyObject
     {
+        public string Name { get; set; }
         public object Header { get; set; }
     }
 

@@ -1,3 +1,4 @@
+using Melrevio.Common;
 using Cfg.Modbus;
 using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG.Version;
@@ -38,7 +39,7 @@ namespace Arm4.Model
             HasSessionLimit = HasPasswordExpiration = currentVersion >= (CZGVersion)"7.1.0.9"
                 && currentVersion != (CZGVersion)"8.0.0.0" && currentVersion != (CZGVersion)"8.0.0.1";
             TermConnection = t200.Connection;
-            HasProtected = t200.Connection.Description.ProtectLevel != ModbusProtectLevel.NoneProtected;
+            HasProtected = t200.Connection.Description.ProtectLevel != ModbusProtectLevel.None;
         }
 
         private void AmcEnter(AmcEnterCommandMode mode)
@@ -193,7 +194,7 @@ namespace Arm4.Model
                     return false;
                 }
                 int userIndex = BitConverter.ToInt32(permParams.Params[1].ToArray(), 0);
-                if (protectLevel == ModbusProtectLevel.NoneProtected && (!LoadPasswordByUserIdOrIndex(userIndex, out string passDevice) || !passDevice.Equals(pass)))
+                if (protectLevel == ModbusProtectLevel.None && (!LoadPasswordByUserIdOrIndex(userIndex, out string passDevice) || !passDevice.Equals(pass)))
                 {
                     Logging.Error(Cfg.Properties.Resources.ErrorAuthentication);
                     return false;

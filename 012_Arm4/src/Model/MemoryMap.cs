@@ -134,7 +134,7 @@ namespace Arm4.Model
         /// </summary>
         public MemoryBlock this[int index] => index < _memoryMap.Count ? _memoryMap[index] : null;
 
-        public bool Init(Cfg.Modbus.ModbusClient client, Cfg.Modbus.ModbusProtectLevel protectLevel = Cfg.Modbus.ModbusProtectLevel.Base)
+        public bool Init(Cfg.Modbus.ModbusClient client, Melrevio.Common.ModbusProtectLevel protectLevel = Melrevio.Common.ModbusProtectLevel.None)
         {
             // читаем шапку
             var data = client.ReadMemory(0, 4);
@@ -179,11 +179,11 @@ namespace Arm4.Model
         /// <param name="client">модбас клиент</param>
         /// <param name="protectLevel">уровень защиты (нужен для коипирования субфреров из-за разницы в адрессации между базовым режимом и иерархическим и наоборот)</param>
         /// <returns>успех выполнения операции</returns>
-        private bool InitSlowLogicBuffers(Cfg.Modbus.ModbusClient client, Cfg.Modbus.ModbusProtectLevel protectLevel)
+        private bool InitSlowLogicBuffers(Cfg.Modbus.ModbusClient client, Melrevio.Common.ModbusProtectLevel protectLevel)
         {
             // Above Base level the reads go through ProtectMaster, so without one nothing is read
             // and the sub-buffers stay unset.
-            if (protectLevel > Cfg.Modbus.ModbusProtectLevel.Base && client.ProtectMaster == null)
+            if (protectLevel > Melrevio.Common.ModbusProtectLevel.None && client.ProtectMaster == null)
                 return false;
             //получение адресов буферов до добавления микрооффста
             var binBufAddress = BinarySlowLogicBuffer.Address;

@@ -1,3 +1,4 @@
+using TermainalRegistratorReader = Melrevio.Registrator.TermainalRegistratorReader;
 using Melrevio.Registrator;
 using System;
 

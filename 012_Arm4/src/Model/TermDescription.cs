@@ -1,3 +1,4 @@
+using Melrevio.Common;
 using Cfg;
 using Cfg.Modbus;
 using Melrevio.Base;

@@ -10,7 +10,7 @@ using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using Arm4.Model;
 using Arm4.View.Classes;
-using Message = Arm4.Model.Message;
+using Message = Arm4.View.Message;
 
 namespace Arm4.View
 {
@@ -146,7 +146,7 @@ namespace Arm4.View
       // The view model asks from the worker thread, so the question is shown on the progress
       // window's dispatcher and that thread waits for the answer.
       ProgressView.TopExecuteInstance.Dispatcher.Invoke(new Action(
-                                                                   () => { res = Arm4.Model.Message.Question(msg, ProgressView.TopExecuteInstance); }));
+                                                                   () => { res = Message.Question(msg, ProgressView.TopExecuteInstance); }));
       return res;
     }
   }

@@ -7,7 +7,7 @@ using Arm4.Model;
 using Cfg.Properties;
 using Melrevio.CZGLib.CZG2.Protects;
 using Melrevio.CZGLib.LZG;
-using T200 = Arm4.ViewModel.Terminal.T200;
+using T200 = Arm4.View.T200;
 
 namespace Arm4.View
 {

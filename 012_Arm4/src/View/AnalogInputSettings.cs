@@ -1,6 +1,5 @@
 using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.Translations;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.Blocks.SV;
 using Melrevio.CZGLib.CZG2.Chains;

@@ -3,12 +3,11 @@ using System.Globalization;
 using System.Windows;
 using Arm4.View.Classes;
 using Cfg.Properties;
-using Melrevio.Common.EntityFwkDbConnectorFramework.Class;
 using Melrevio.CZGLib;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using Binding = System.Windows.Data.Binding;
-using Message = Melrevio.CZGLib.Message;
+using Message = Arm4.View.Message;
 using UserControl = System.Windows.Controls.UserControl;
 using MessageBox = System.Windows.MessageBox;
 

@@ -2,7 +2,6 @@ namespace Arm4.View
 {
     using Cfg.Properties;
     using Melrevio.CZGLib.CZG;
-    using Melrevio.CZGLib.CZG.CZGEnums;
     using Melrevio.CZGLib.CZGConceptModel.Blocks;
     using Melrevio.CZGLib.CZG2;
     using Melrevio.CZGLib.CZG2.Blocks;

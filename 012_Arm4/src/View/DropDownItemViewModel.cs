@@ -4,7 +4,6 @@ using System.Windows.Media;
 using Cfg;
 using Telerik.Windows.Controls.Docking;
 using Telerik.Windows.Controls;
-using SelectionChangedEventArgs = Telerik.Windows.Controls.SelectionChangedEventArgs;
 using Cfg.Properties;
 using System.Windows;
 using System.Windows.Threading;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using Melrevio.CZGLib.CZG2.Protects;
-using Melrevio.CZGLib.Common;
 using Arm4.Model;
 using System.Windows.Forms;
 using Melrevio.CZGLib.LZG.Protects;

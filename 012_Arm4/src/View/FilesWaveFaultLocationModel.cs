@@ -11,7 +11,6 @@ using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Matrix;
 using System;
 using Melrevio.CZGLib.CZGConceptModel.Matrix;
-using Melrevio.CZGLib.Common;
 using Telerik.Windows.Zip.Extensions;
 using Telerik.Windows.Controls;
 using System.Windows.Forms;

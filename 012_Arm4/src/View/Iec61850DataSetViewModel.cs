@@ -16,7 +16,6 @@ using Melrevio.CZGLib.CZG2.Iec61850;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZG2.Measurings;
 using Melrevio.CZGLib.LIB61850;
-using Melrevio.CZGLib.LZG.Base;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.CZGLib.LZG2.Blocks;
 using Syrotec.AltFXtension;

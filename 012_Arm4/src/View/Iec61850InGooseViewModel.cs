@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.MmsMessages;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Iec61850;

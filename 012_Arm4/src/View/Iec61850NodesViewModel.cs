@@ -9,7 +9,6 @@ namespace Arm4.View
   using Melrevio.CZGLib.CZG2;
   using Melrevio.CZGLib.LIB61850;
   using Model;
-  using Type = Melrevio.CZGLib.LIB61850.Type;
 
   internal class Iec61850NodesViewModel : PageViewModel
   {

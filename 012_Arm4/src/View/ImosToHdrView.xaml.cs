@@ -5,7 +5,6 @@ namespace Arm4.View
     using Melrevio.Comtrade.ViewModels.Hdr;
 
     using Melrevio.Common;
-    using Melrevio.CZGLib.CZG2.HDRComtrade;
 
     using Telerik.Windows;
     using Telerik.Windows.Controls;

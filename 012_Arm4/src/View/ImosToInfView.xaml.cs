@@ -4,7 +4,6 @@ namespace Arm4.View
 
     using Melrevio.Common;
     using Melrevio.Comtrade.ViewModels.Inf;
-    using Melrevio.CZGLib.CZG2.INFComtrade;
 
     using Telerik.Windows;
 

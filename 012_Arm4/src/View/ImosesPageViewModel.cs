@@ -5,12 +5,8 @@ using Arm4.Model;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Blocks;
-using Melrevio.CZGLib.CZG2.Common;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZG2.Protects;
-using Melrevio.CZGLib.LZG2.Common;
-using Melrevio.Common.Utils;
-using Melrevio.CZGLib.LZG2.PageView.Matrix.MatrixPageAdapter;
 using Cfg.Properties;
 
 namespace Arm4.View

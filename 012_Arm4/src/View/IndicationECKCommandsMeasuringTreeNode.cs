@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using Melrevio.CZGLib.CZG2.Indications;
 using Melrevio.CZGLib.CZG2.Measurings;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG2;

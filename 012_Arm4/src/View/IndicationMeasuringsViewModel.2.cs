@@ -16,7 +16,6 @@ using Melrevio.CZGLib.CZG2.Matrix;
 using Syrotec.AltFXtension;
 using Melrevio.CZGLib.CZG2.ElectronicKeys;
 using Cfg.Properties;
-using Melrevio.Base.WPF.CommonDialogs;
 
 namespace Arm4.View
 {

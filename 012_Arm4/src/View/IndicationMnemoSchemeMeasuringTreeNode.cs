@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Cfg.Properties;
-using Melrevio.CZGLib.CZG2.Indications;
 using Melrevio.CZGLib.CZG2.Measurings;
 
 namespace Arm4.View

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Cfg.Properties;
-using Melrevio.CZGLib.CZG.Misc;
-using Melrevio.CZGLib.CZG2.Indications;
 using Melrevio.CZGLib.CZG2.Measurings;
 using Melrevio.CZGLib.LZG.Protects;
 

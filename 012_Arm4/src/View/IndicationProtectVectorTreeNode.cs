@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using Cfg.Properties;
-using Melrevio.CZGLib.CZG2.Indications;
 using Melrevio.CZGLib.CZG2.Measurings;
-using Melrevio.CZGLib.CZG.Misc;
 
 namespace Arm4.View
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using Arm4.Model;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Blocks;
-using Melrevio.CZGLib.CZG2.Common;
 using Melrevio.CZGLib.LZG2.Blocks;
 using Telerik.Windows.Controls;
 using MessageBox = System.Windows.MessageBox;

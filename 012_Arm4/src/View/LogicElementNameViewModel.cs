@@ -1,18 +1,14 @@
 using Telerik.Windows.Controls;
 using System;
-using Melrevio.CZGLib.CZG.Params;
 using Melrevio.CZGLib.CZG2.Logic;
-using Melrevio.CZGLib.CZG2.Params;
 using Melrevio.CZGLib.CZG2.Protects;
 using Melrevio.Common;
 using System.Windows.Controls;
-using Melrevio.CZGLib.CZG.Utils;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG.Units;
 using Melrevio.CZGLib.LZG2.Blocks;
 using Cfg.Modbus;
-using Result = Melrevio.CZGLib.Features.Result;
 using Arm4.Model;
 
 namespace Arm4.View

@@ -3,7 +3,6 @@ using System.Windows.Automation.Peers;
 using System.Windows.Controls;
 using Arm4.ViewModel;
 using Telerik.Windows.Controls;
-using Melrevio.CZGLib.CZG.Other;
 using Melrevio.CZGLib.CZG;
 using Arm4.Model;
 using Melrevio.CZGLib.CZG2.Matrix;

@@ -1,3 +1,4 @@
+using Telerik.Windows;
 using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;

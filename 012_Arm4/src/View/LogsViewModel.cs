@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using Arm4.Model;
 using Cfg.Properties;
-using Melrevio.CZGLib.Telerik;
 
 namespace Arm4.View
 {

@@ -1,3 +1,4 @@
+using Melrevio.Common;
 using Properties = Cfg.Properties;
 using System;
 using System.Collections.Generic;
@@ -28,11 +29,8 @@ using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Blocks.SV;
 using Melrevio.CZGLib.CZG2.Iec61850;
 using Melrevio.CZGLib.CZG2.TWFL;
-using Melrevio.CZGLib.CzgBlockSizeSettings;
 using Melrevio.CZGLib.Export;
-using Melrevio.CZGLib.LZG.Lib;
 using Melrevio.CZGLib.LZG2;
-using Melrevio.CZGLib.LZG2.SettingsClasses;
 using Melrevio.CzgServices.СhangeLog;
 using HFTProtocols.Classes;
 using HFTransceiverClasses;
@@ -261,7 +259,7 @@ namespace Arm4.View
 				ViewModel.StatesBar.IndexOfWarn = 1;
 				// Authorization is asked for only when the terminal is protected and the client
 				// does not already use a protected session.
-				if (connection.Description.ProtectLevel != ModbusProtectLevel.NoneProtected
+				if (connection.Description.ProtectLevel != ModbusProtectLevel.None
 				    && !connection.Client.UseProtectedSession)
 				{
 					AuthorizationResult authRes = RequestAuthorization(terminal);

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
 using Arm4.Model;
-using Melrevio.Base.Types;
 
 namespace Arm4.View
 {

@@ -8,11 +8,9 @@ using Arm4.Model;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Matrix;
 using Melrevio.CZGLib.CZG2.Blocks;
-using Melrevio.CZGLib.CZG2.Indication;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CZGConceptModel.Blocks;
 using Melrevio.CZGLib.CZGConceptModel.Matrix;
-using Melrevio.CZGLib.ExStatLogicElements;
 using Melrevio.Common;
 using Telerik.Windows.Controls;
 

@@ -1,3 +1,4 @@
+using Telerik.Windows.Data;
 using System;
 using System.Collections.Generic;
 using System.Windows;

@@ -12,7 +12,7 @@ using Melrevio.CZGLib.CZG2;
 using PropertiesOscill = Cfg.Properties.Resources;
 using Cfg.Modbus;
 using FileInfo = Cfg.Modbus.FileInfo;
-using Message = Arm4.Model.Message;
+using Message = Arm4.View.Message;
 
 
 namespace Arm4.View

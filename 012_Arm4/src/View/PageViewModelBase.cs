@@ -39,6 +39,9 @@ namespace Arm4.View
 
         [Browsable(false)] public string PagePath => GetPath();
 
+        /// <summary>Whether the page's signal list shows the signalization column (alarm/warning).</summary>
+        [Browsable(false)] public virtual bool HasSignalizatioColumn => false;
+
         [Browsable(false)]
         public string PagePathWithoutTitle
         {

@@ -1,5 +1,4 @@
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.Params;
 using Melrevio.CZGLib.CZG2.Protects;
 using static Melrevio.CZGLib.Features;
 using Melrevio.CZGLib.LZG.Units;

@@ -1,6 +1,5 @@
 using System;
 using Melrevio.CZGLib.CZG2.Protects;
-using Melrevio.CZGLib.Common;
 using System.Windows.Forms;
 using Arm4.Model;
 

@@ -11,7 +11,6 @@ using Melrevio.CZGLib.CZG2.Logic;
 using Melrevio.CZGLib.CZG2.Protects;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG2;
-using RibbonViewModel = Melrevio.CzgServices.UI.RibbonViewModel;
 
 namespace Arm4.View
 {

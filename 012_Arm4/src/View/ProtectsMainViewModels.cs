@@ -4,8 +4,6 @@ namespace Arm4.View
 
     using Cfg.Properties;
 
-    using Melrevio.CZGLib.CZGConceptModel.Protects;
-    using Melrevio.CZGLib.CZG.CZGEnums;
     using Melrevio.CZGLib.CZG2;
     using Melrevio.CZGLib.CZG2.Protects;
     using Melrevio.CzgServices.Reports;

@@ -9,11 +9,8 @@ using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Blocks;
-using Melrevio.CZGLib.LZG.Blocks;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.CZGLib.LZG2.Blocks;
-using Melrevio.CZGLib.T200Config;
-using Melrevio.Common.Functions;
 
 namespace Arm4.View
 {

@@ -1,3 +1,4 @@
+using TermainalRegistratorReader = Melrevio.Registrator.TermainalRegistratorReader;
 using System;
 using Arm4.Model;
 using Melrevio.Common;

@@ -1,3 +1,4 @@
+using TermainalRegistratorReader = Melrevio.Registrator.TermainalRegistratorReader;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;

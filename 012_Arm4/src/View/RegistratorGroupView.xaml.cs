@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Melrevio.CZGLib.CZG.PropertyClasses;
 
 namespace Arm4.View
 {

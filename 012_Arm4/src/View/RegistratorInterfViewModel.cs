@@ -1,5 +1,4 @@
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.PropertyClasses;
 using Melrevio.CZGLib.CZG.Registrator;
 using Melrevio.CZGLib.CZG2;
 

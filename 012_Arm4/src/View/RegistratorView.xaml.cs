@@ -7,7 +7,6 @@ using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Threading;
 using Arm4.Model;
-using Melrevio.Base.Utility;
 using Melrevio.Common;
 using Melrevio.CzgServices;
 using Telerik.Windows;

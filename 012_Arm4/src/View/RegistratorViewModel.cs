@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Arm4.Model;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.PropertyClasses;
 using Melrevio.CZGLib.CZG.Registrator;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Registrator;

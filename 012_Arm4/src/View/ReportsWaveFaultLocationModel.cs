@@ -19,7 +19,6 @@ using System.Security;
 using Cfg.IO;
 using Cfg.Modbus;
 
-using Melrevio.CZGLib.CZG.IO;
 using Telerik.Windows.Zip.Extensions;
 using Telerik.Windows.Controls;
 using System.Windows.Forms;

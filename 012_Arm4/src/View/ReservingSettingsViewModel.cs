@@ -4,7 +4,6 @@ using System.Linq;
 using Cfg.Properties;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2;
-using Melrevio.CZGLib.LZG.SecurityEnums;
 using Melrevio.CZGLib.LZG2.Blocks;
 using Melrevio.ConvertToComtrade;
 

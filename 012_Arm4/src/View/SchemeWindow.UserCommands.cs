@@ -1,3 +1,4 @@
+using Arm4.ViewModel;
 using Arm4.Model;
 using Cfg.Properties;
 using Melrevio.CZGLib.CZG2.Protects;

@@ -7,7 +7,6 @@ using System.Windows.Interactivity;
 using System.Windows.Threading;
 using Cfg.Properties;
 using Melrevio.Archiver;
-using Telerik.Windows.Extensions;
 using Encoding = System.Text.Encoding;
 
 namespace Arm4.View

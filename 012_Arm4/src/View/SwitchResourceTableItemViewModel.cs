@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel.DataAnnotations;
 using Melrevio.CZGLib.CZG.Switch;
-using Melrevio.CZGLib.Telerik;
 
 namespace Arm4.View
 {

@@ -1,3 +1,4 @@
+using System.Windows.Controls;
 namespace Arm4.View
 {
     using System.Windows;

@@ -1,3 +1,4 @@
+using Melrevio.Switch;
 using Properties = Cfg.Properties;
 namespace Arm4.View
 {

@@ -4,7 +4,6 @@ using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using System.Windows;
 using Arm4.Model;
-using Cfg.DB;
 using Melrevio.Base;
 using Melrevio.CZGLib.CZG.Switch;
 using Melrevio.CZGLib.CZG2;

@@ -4,10 +4,8 @@ using Syrotec.AltFXtension;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Blocks;
-using Melrevio.CZGLib.LZG.Blocks;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.CZGLib.LZG2.Blocks;
-using Melrevio.CZGLib.T200Config;
 
 namespace Arm4.View
 {

@@ -1,3 +1,4 @@
+using Melrevio.Common;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -23,7 +24,6 @@ using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG2;
-using Melrevio.CZGLib.CZG2.DigitalInterfaceUnit;
 using Melrevio.CZGLib.CZG2.Hdr;
 using Melrevio.CZGLib.CZG2.Inf;
 using Melrevio.CZGLib.CZG2.Iec61850;

@@ -115,7 +115,7 @@ namespace Arm4.View
 			SetVisibility(TerminalMode, MainViewModel.Instance.HasConnection && MainViewModel.T200Static.Cfg11And8003);
 		}
 
-		private void SetVisibility(PropertyDefinition propertyDefinition, bool flag)
+		private void SetVisibility(Telerik.Windows.Controls.Data.PropertyGrid.PropertyDefinition propertyDefinition, bool flag)
 		{
 			propertyDefinition.Visibility = flag ? Visibility.Visible : Visibility.Collapsed;
 		}

@@ -4,8 +4,6 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Controls;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.Telerik;
-using Melrevio.CZGLib.USB;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
 

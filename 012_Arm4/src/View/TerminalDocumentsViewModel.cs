@@ -10,7 +10,6 @@ using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2;
 using Telerik.Windows.Zip;
 using Telerik.Windows.Zip.Extensions;
-using FileViewModel = Arm4.Model.FileViewModel;
 using System.Diagnostics;
 
 namespace Arm4.View

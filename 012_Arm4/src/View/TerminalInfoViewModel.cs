@@ -5,12 +5,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Globalization;
 using Arm4.Model;
-using Melrevio.CZGLib.LZG.Analog;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.LZG;
 using Cfg.Modbus;
 using Cfg;
-using OperationMode = Melrevio.CZGLib.CZG2.OperationMode;
 
 namespace Arm4.View
 {

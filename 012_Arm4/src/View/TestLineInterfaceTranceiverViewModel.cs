@@ -3,7 +3,6 @@ namespace Arm4.View
     using System.Linq;
     using Arm4.Model;
     using Melrevio.CZGLib.CZG2;
-    using Melrevio.CZGLib.Extensions;
     using Telerik.Windows.Controls;
 
     /// <summary>

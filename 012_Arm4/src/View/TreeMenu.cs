@@ -4,7 +4,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
-using Cfg.Model.ManualSettings;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
 

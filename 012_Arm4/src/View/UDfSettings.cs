@@ -1,3 +1,4 @@
+using Arm4.View.Mini;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

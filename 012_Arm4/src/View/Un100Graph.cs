@@ -5,7 +5,7 @@ using System.Drawing.Drawing2D;
 using System.Linq;
 using System.Windows.Forms;
 using Melrevio.CZGLib.CZG2.Protects;
-using T200 = Arm4.ViewModel.Terminal.T200;
+using T200 = Arm4.View.T200;
 
 namespace Arm4.View
 {

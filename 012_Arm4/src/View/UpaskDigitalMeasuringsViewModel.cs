@@ -9,9 +9,8 @@ using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.DigitalProcessUnit;
 
-using CL = Arm4.Model.CL;
 using Arm4.Model;
-using Melrevio.CZGLib.CZG2.DigitalProcessUnit.DigitalProcessingData;
+using static Melrevio.CZGLib.CZG2.DigitalProcessUnit.DigitalProcessingData;
 
 using Telerik.Windows.Controls;
 

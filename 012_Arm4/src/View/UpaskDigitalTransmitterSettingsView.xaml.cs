@@ -6,7 +6,6 @@ using Arm4.Model;
 using Arm4.ViewModel;
 using Cfg.Properties;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.Other;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.UPASK;
 using Melrevio.CZGLib.LZG;
@@ -75,7 +74,7 @@ namespace Arm4.View
 
     #region Ячейка DataGrid с кнопкой перехода на окно выбора связи с ИО/ИМОС
 
-    public class InputDigitalLinkButtonColumn : GridViewColumn
+    public class InputDigitalLinkButtonColumn : Telerik.Windows.Controls.GridViewColumn
     {
         public override FrameworkElement CreateCellElement(GridViewCell cell, object dataItem) =>
             new RadButton {Content = "..."}.With(x => x.Click += Btn_Click);

@@ -4,7 +4,6 @@ namespace Arm4.View
     using System.Windows.Controls;
     using View.DigitalInterfaceUnit;
     using Cfg.Properties;
-    using Melrevio.CZGLib.Extensions;
     using Telerik.Windows.Controls;
 
     public partial class UpaskLineInterfaceCommandsView

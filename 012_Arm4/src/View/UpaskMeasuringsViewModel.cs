@@ -8,7 +8,6 @@ using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Blocks;
 
-using CL = Arm4.Model.CL;
 using Arm4.Model;
 using Telerik.Windows.Controls;
 

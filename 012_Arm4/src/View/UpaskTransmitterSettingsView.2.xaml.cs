@@ -9,7 +9,7 @@ namespace Arm4.View
     /// <summary>
     /// Grid column whose cells open the input link dialog for a transmitter signal.
     /// </summary>
-    public class InputLinkButtonColumn : GridViewColumn
+    public class InputLinkButtonColumn : Telerik.Windows.Controls.GridViewColumn
     {
         public override FrameworkElement CreateCellElement(GridViewCell cell, object dataItem)
         {

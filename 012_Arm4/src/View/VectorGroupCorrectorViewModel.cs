@@ -1,3 +1,4 @@
+using Melrevio.CZGLib.CZG2.VectorGroupCorrection;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;

@@ -5,11 +5,6 @@ using System.Windows.Forms;
 using Arm4.Model;
 using Melrevio.CZGLib.CZG2.Protects;
 using Melrevio.CZGLib.LZG.Protects;
-using Melrevio.CZGLib.ProtectionSystem;
-using Melrevio.CZGLib.ProtectionSystem.Echelon;
-using Melrevio.CZGLib.ProtectionSystem.Local.Echelon;
-using Melrevio.CZGLib.ProtectionSystem.Local.Echelon.Impedance;
-using Melrevio.CZGLib.ProtectionSystem.Local.Interface;
 
 namespace Arm4.View
 {

@@ -1,3 +1,4 @@
+using Arm4.View;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -6,7 +7,6 @@ using Cfg;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG2;
-using Melrevio.CZGLib.CZG.Protocol;
 using Telerik.Windows.Controls;
 
 namespace Arm4.ViewModel

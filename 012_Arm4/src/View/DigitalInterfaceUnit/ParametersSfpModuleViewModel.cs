@@ -3,7 +3,6 @@ using Arm4.ViewModel;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Blocks;
-using Melrevio.CZGLib.Localization;
 using Telerik.Windows.Controls;
 
 namespace Arm4.View.DigitalInterfaceUnit

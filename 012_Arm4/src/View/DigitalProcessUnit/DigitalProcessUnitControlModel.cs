@@ -4,13 +4,12 @@ using Cfg.Properties;
 using Melrevio.Base;
 using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG2.Blocks;
-using Melrevio.CZGLib.CZG2.DigitalProcessUnit.DigitalProcessingData;
+using static Melrevio.CZGLib.CZG2.DigitalProcessUnit.DigitalProcessingData;
 using System;
 using System.Linq;
 using System.Threading;
 using System.Windows;
 using System.Windows.Input;
-using static Melrevio.CZGLib.CZG2.DigitalProcessUnit.DigitalProcessingData.CompatibleDigital;
 
 namespace Arm4.View.DigitalProcessUnit
 {

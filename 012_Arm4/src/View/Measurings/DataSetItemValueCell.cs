@@ -1,4 +1,3 @@
-using Melrevio.Base.Общие;
 using Melrevio.CZGLib.LIB61850;
 using Melrevio.CZGLib.LZG;
 using System.Windows;

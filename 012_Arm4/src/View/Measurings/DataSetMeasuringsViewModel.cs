@@ -1,12 +1,11 @@
+using Arm4.ViewModel;
 using Arm4.Model;
-using Melrevio.Base.Общие;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.Iec61850;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.LIB61850;
-using Melrevio.CZGLib.UsbMapping;
 using Melrevio.Switch;
 using System;
 using System.Collections.Generic;

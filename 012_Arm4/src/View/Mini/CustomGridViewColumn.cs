@@ -12,7 +12,7 @@ using Telerik.Windows.Controls.GridView;
 
 namespace Arm4.View.Mini
 {
-    public class CustomGridViewColumn : GridViewColumn
+    public class CustomGridViewColumn : Telerik.Windows.Controls.GridViewColumn
     {
         private readonly int _indexItem;
 

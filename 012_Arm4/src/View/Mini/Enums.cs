@@ -36,11 +36,6 @@ namespace Arm4.View
 
     /// <summary>Типы обновлений.</summary>
     internal enum UpdateType { Cfg, Core }
-    /// <summary>
-    /// Returns whether the login and password pass the check. When it returns false, error is
-    /// expected to hold the text to show the user.
-    /// </summary>
-    public delegate bool UserDataValidation(string login, string password, out string error);
 }
 namespace Arm4.View.Settings
 {

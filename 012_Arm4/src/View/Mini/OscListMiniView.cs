@@ -1,3 +1,4 @@
+using Telerik.Windows;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;

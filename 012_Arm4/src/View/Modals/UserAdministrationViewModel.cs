@@ -14,7 +14,7 @@ namespace Arm4.View.Modals
     using Melrevio.CZGLib.CZG2;
     using Telerik.Windows.Controls;
 
-    using Message = HelperClasses.Message;
+    using Message = Arm4.View.Message;
 
     /// <summary>
     /// Класс определяет модальное окно управление учетными записями пользователей

@@ -5,7 +5,7 @@ namespace Arm4.View.Modals
     using Cfg.Properties;
     using Telerik.Windows.Controls;
 
-    using Message = HelperClasses.Message;
+    using Message = Arm4.View.Message;
 
     /// <summary>
     /// Связь от имени пользователя к группе

@@ -20,7 +20,7 @@ using Cfg.IO;
 using DialogResult = System.Windows.Forms.DialogResult;
 using OpenFileDialog = System.Windows.Forms.OpenFileDialog;
 using Telerik.Windows.Controls;
-using Message = Melrevio.Common.Message;
+using Message = Arm4.View.Message;
 using Resources = Cfg.Properties.Resources;
 using Melrevio.CZGLib.LZG2;
 

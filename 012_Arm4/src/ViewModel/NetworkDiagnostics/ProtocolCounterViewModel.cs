@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Linq;
 using Melrevio.CZGLib.LZG2;
 using Telerik.Windows.Controls;
-using Cfg.ArmSybenor;
 using Arm4.View;
 using Cfg.Modbus;
 

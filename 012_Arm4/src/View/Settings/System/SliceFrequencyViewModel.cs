@@ -1,11 +1,8 @@
 using System.Windows.Interactivity;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.Trigger.RegTrigger;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.Protocols;
-using Melrevio.CZGLib.CZG2.Protocols.Iec61850;
-using Melrevio.CZGLib.CZG2.Protocols.SingleCommand;
 using Melrevio.CZGLib.CZG2.SlowLogic;
 using Melrevio.CZGLib.LZG2.Blocks.SV;
 using Telerik.Windows.Controls;
