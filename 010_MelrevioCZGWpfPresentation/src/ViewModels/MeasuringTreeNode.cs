@@ -8,7 +8,6 @@ using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Chains;
 using Melrevio.CZGLib.CZG2.Measurings;
 using Melrevio.CZGLib.CZG2.Protects;
-using static Melrevio.CZGLib.CzgMeasuring;
 using Melrevio.CZGWpfPresentation.Properties;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2.Blocks;

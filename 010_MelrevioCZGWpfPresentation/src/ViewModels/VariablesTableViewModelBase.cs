@@ -5,6 +5,7 @@ using System.Linq;
 
 using System.Windows.Input;
 using Melrevio.CZGLib.CZG;
+using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Protocols.Iec103Master;
 using Melrevio.CZGWpfPresentation.Commands;
 
