@@ -29,7 +29,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.Protocols.Iec103
                 // name, keyed by block index.
                 if (Owner.Owner.IsDiscrete && variableType == 1 && Index == 3)
                 {
-                    return Owner.Owner.Owner.Owner.Owner.BlockList.GetBlocksOfType(LzgBlockType2.D_VInput_Iec103_16_Ctx)
+                    return Owner.Owner.Owner.Owner.Owner.BlockList.GetBlocksOfType(LzgBlockType2.Module_VInput)
                         .Where(vinput => vinput.LzgName.Equals("VInput_Iec103", StringComparison.OrdinalIgnoreCase))
                         .Select(v => new KeyValuePair<string, object>(v.Name, v.Index)).ToList();
                 }
@@ -39,7 +39,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.Protocols.Iec103
                     // Parameter 4 depends on parameter 3: it lists the circuits of the block whose
                     // index parameter 3 holds.
                     List<CzgDigitalBlock> digitalVoids = Owner.Owner.Owner.Owner.Owner
-                       .BlockList.GetBlocksOfType(LzgBlockType2.D_VInput_Iec103_16_Ctx)
+                       .BlockList.GetBlocksOfType(LzgBlockType2.Module_VInput)
                        .Where(vinput => vinput.LzgName.Equals("VInput_Iec103", StringComparison.OrdinalIgnoreCase)).Cast<CzgDigitalBlock>().ToList();
 
                     int.TryParse(Owner.ParamValues[3].Value.ToString(), out int destOffset);
