@@ -30,33 +30,33 @@ namespace LogicEditor
 
         private static readonly Dictionary<CommonElementType, string> m_FunctionNames = new Dictionary<CommonElementType, string>
         {
-            { CommonElementType.Connect, " функция соединение " },
+            { CommonElementType.Connection, " функция соединение " },
             { CommonElementType.Or, " функция ИЛИ " },
             { CommonElementType.And, " функция И " },
-            { CommonElementType.NOr, " функция ИЛИ-НЕ " },
-            { CommonElementType.NAnd, " функция И-НЕ " },
+            { CommonElementType.OrNot, " функция ИЛИ-НЕ " },
+            { CommonElementType.AndNot, " функция И-НЕ " },
             { CommonElementType.RSTrigger, " функция RS-триггер  " },
             { CommonElementType.Delay, " функция выдержка времени " },
             { CommonElementType.Counter, " функция счетчик " },
-            { CommonElementType.RsTriggerByR, " функция RS-триггер с приоритетом по R" },
+            { CommonElementType.RSTriggerByR, " функция RS-триггер с приоритетом по R" },
             { CommonElementType.InputSwitch, " функция переключатель входов" },
-            { CommonElementType.Oneshot, " одновибратор" },
-            { CommonElementType.RsTriggerNvByR, " функция энергонезависимый RS-триггер с приоритетом по R" },
+            { CommonElementType.OneVibr, " одновибратор" },
+            { CommonElementType.NonvolatileRSTriggerByR, " функция энергонезависимый RS-триггер с приоритетом по R" },
             { CommonElementType.BooleanFrontNegative, " функция задний фронт булевской переменной" },
             { CommonElementType.BooleanFrontPositive, " функция передний фронт булевской переменной" },
         };
         private static readonly Dictionary<CommonElementType, int> m_CommonElementsFuncsCodes = new Dictionary<CommonElementType, int>
         {
-            { CommonElementType.Connect, 0 },
+            { CommonElementType.Connection, 0 },
             { CommonElementType.Or, 1 },
             { CommonElementType.And, 2 },
-            { CommonElementType.NOr, 3 },
-            { CommonElementType.NAnd, 4 },
+            { CommonElementType.OrNot, 3 },
+            { CommonElementType.AndNot, 4 },
             { CommonElementType.RSTrigger, 5 },
-            { CommonElementType.RsTriggerByR, 8 },
+            { CommonElementType.RSTriggerByR, 8 },
             { CommonElementType.Counter, 7 },
             { CommonElementType.InputSwitch, 10 },
-            { CommonElementType.Oneshot, 14 },
+            { CommonElementType.OneVibr, 14 },
             { CommonElementType.BooleanFrontNegative, 21 },
             { CommonElementType.BooleanFrontPositive, 22 },
         };
@@ -229,7 +229,7 @@ namespace LogicEditor
         protected virtual string GetInvertorOfElementInput(BlockConnector elementInput, int functionNumber)
         {
             string invertor = string.Empty;
-            invertor += LogicLineGenerator.GetData(GetCommonElementFuncCode(CommonElementType.NOr)) + " { Invertor from " + elementInput.Parent.Name + " In" + elementInput.InOutNumber + " -" + GetFunctionName(CommonElementType.NOr) + "  #" + functionNumber + " }" + Environment.NewLine;
+            invertor += LogicLineGenerator.GetData(GetCommonElementFuncCode(CommonElementType.OrNot)) + " { Invertor from " + elementInput.Parent.Name + " In" + elementInput.InOutNumber + " -" + GetFunctionName(CommonElementType.OrNot) + "  #" + functionNumber + " }" + Environment.NewLine;
             invertor += LogicLineGenerator.GetData(1) + " 1-входовой" + Environment.NewLine;
             invertor += LogicLineGenerator.GetWordAddress(elementInput.BufferCode, elementInput.GetAddress(0)) + input_param_string + 0 + Environment.NewLine;
             invertor += LogicLineGenerator.GetBitMask(elementInput.GetMask()) + Environment.NewLine;
@@ -245,7 +245,7 @@ namespace LogicEditor
         protected virtual string GetInvertorOfElementOutput(BlockConnector elementOutput, int functionNumber)
         {
             string invertor = string.Empty;
-            invertor += LogicLineGenerator.GetData(GetCommonElementFuncCode(CommonElementType.NOr)) + " { Invertor from " + elementOutput.Parent.Name + " Out" + elementOutput.InOutNumber + " -" + GetFunctionName(CommonElementType.NOr) + "  #" + functionNumber + " }" + Environment.NewLine;
+            invertor += LogicLineGenerator.GetData(GetCommonElementFuncCode(CommonElementType.OrNot)) + " { Invertor from " + elementOutput.Parent.Name + " Out" + elementOutput.InOutNumber + " -" + GetFunctionName(CommonElementType.OrNot) + "  #" + functionNumber + " }" + Environment.NewLine;
             invertor += LogicLineGenerator.GetData(1) + " 1-входовой" + Environment.NewLine;
             invertor += LogicLineGenerator.GetWordAddress(elementOutput.realBufferCode, elementOutput.RealInvertAddress) + input_param_string + 0 + Environment.NewLine;
             invertor += LogicLineGenerator.GetBitMask(elementOutput.RealInvertMask) + Environment.NewLine;
@@ -374,7 +374,7 @@ namespace LogicEditor
             // Incremented once per list, not per pair.
             function_count++;
             string result = String.Empty;
-            result += LogicLineGenerator.GetData(GetCommonElementFuncCode(CommonElementType.Connect)) + " -" + GetFunctionName(CommonElementType.Connect) + "#" + function_count + Environment.NewLine;
+            result += LogicLineGenerator.GetData(GetCommonElementFuncCode(CommonElementType.Connection)) + " -" + GetFunctionName(CommonElementType.Connection) + "#" + function_count + Environment.NewLine;
             result += LogicLineGenerator.GetData(i) + " { " + i + " штук }" + Environment.NewLine;
             senders = new StringBuilder(result + senders);
             return senders.ToString();

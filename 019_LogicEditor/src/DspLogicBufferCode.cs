@@ -14,9 +14,9 @@ namespace LogicEditor
             {LogicBufferType.None, -1},
 
             //базовые бефера
-            {LogicBufferType.Constans, 0},              //G0
-            {LogicBufferType.InputBuffer, 1},           //G1
-            {LogicBufferType.OutputBuffer, 2},          //G2
+            {LogicBufferType.Constant, 0},              //G0
+            {LogicBufferType.Input, 1},           //G1
+            {LogicBufferType.Output, 2},          //G2
             {LogicBufferType.InputBufferEx, 3},         //G3
             {LogicBufferType.OutputBufferEx, 4},        //G4
             {LogicBufferType.SwitchBuffer, 5},          //G5

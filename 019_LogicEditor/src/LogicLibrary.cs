@@ -709,17 +709,17 @@ namespace LogicEditor
 
     public ReceptionChain GetServiceSignalsElement()
     {
-      return _allLibraryElements.OfType<ReceptionChain>().FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.ServiceSignal);
+      return _allLibraryElements.OfType<ReceptionChain>().FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.ServiceSignals);
     }
 
     public ReceptionChain GetVirtualBufferReadyElement()
     {
-      return _allLibraryElements.OfType<ReceptionChain>().FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.VirtualBufferReadySignal);
+      return _allLibraryElements.OfType<ReceptionChain>().FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.VirtualBufferReady);
     }
 
     public ReceptionChain GetMeasuringOrgansOutputsElement()
     {
-      return _allLibraryElements.OfType<ReceptionChain>().FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.MeasuringOrgansOutput);
+      return _allLibraryElements.OfType<ReceptionChain>().FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.MeasuringOrgansOutputs);
     }
 
 

@@ -253,10 +253,10 @@ namespace LogicEditor
 							// moves into the following words after the chain's Word offset.
 							this.SetBlockConnectorAddress(outConn, LogicBufferType.RCChain, this.RecChainBufferBaseAddr + receptionChain.Word + (outConn.BitNumber / this.DspBitNumber), outConn.BitNumber % this.DspBitNumber);
 							break;
-						case ReceptionChainElementType.Matrix:
+						case ReceptionChainElementType.MatrixOutput:
 							this.SetBlockConnectorAddress(outConn, LogicBufferType.Matrix, this.MatrixBufferBaseAddr + receptionChain.Word + (outConn.BitNumber / this.DspBitNumber), outConn.BitNumber % this.DspBitNumber);
 							break;
-						case ReceptionChainElementType.PIO:
+						case ReceptionChainElementType.ProtectInOut:
 							this.SetBlockConnectorAddress(outConn, LogicBufferType.PIO, this.PIOBufferBaseAddr + receptionChain.Word + (outConn.BitNumber / this.DspBitNumber), outConn.BitNumber % this.DspBitNumber);
 							break;
 						case ReceptionChainElementType.UPO:
@@ -272,7 +272,7 @@ namespace LogicEditor
 						case ReceptionChainElementType.ServiceSignals:
 							this.SetBlockConnectorAddress(outConn, LogicBufferType.ServiceSignals, this.ServiceSignalsBufferBaseAddr + receptionChain.Word + (outConn.BitNumber / this.DspBitNumber), outConn.BitNumber % this.DspBitNumber);
 							break;
-						case ReceptionChainElementType.VirtualReady:
+						case ReceptionChainElementType.VirtualBufferReady:
 							this.SetBlockConnectorAddress(outConn, LogicBufferType.VirtualReady, this.VirtualReadyBufferBaseAddr + receptionChain.Word + (outConn.BitNumber / this.DspBitNumber), outConn.BitNumber % this.DspBitNumber);
 							break;
 						case ReceptionChainElementType.MSCIndication:
@@ -552,7 +552,7 @@ namespace LogicEditor
 			if (parentElement.Subscheme != null)
 			{
 				var protectScheme = parentElement.Subscheme;
-				var inOutType = conn.ConnectorType == ConnectorType.Out ? CommonElementType.Output : CommonElementType.Input;
+				var inOutType = conn.ConnectorType == ConnectorType.Out ? CommonElementType.OutConn : CommonElementType.InConn;
 				// The subscheme must hold a matching InOutElement with the same direction and
 				// InOutNumber, otherwise First() throws. It gets word 0 positions, since addr and
 				// position are not passed on.

@@ -85,7 +85,7 @@ namespace LogicEditor
 					// Each DT uses 2 settings words and 2 temp words; counters use 1 and 2,
 					// monostables 2 and 3, and generators 2 and 1. The flex loops below keep the
 					// same sizes and order.
-					dt.UstavkaAddress = new WordAddress(LogicBufferType.Settings, initialSettingsBufferIndexForElements);
+					dt.UstavkaAddress = new WordAddress(LogicBufferType.UstLogicBuffer, initialSettingsBufferIndexForElements);
 					initialSettingsBufferIndexForElements += 2;
 					dt.TempVariableAddress = new WordAddress(LogicBufferType.Temp, initialTempBufferIndexForElements);
 					initialTempBufferIndexForElements += 2;
@@ -93,7 +93,7 @@ namespace LogicEditor
 
 				foreach (var counter in GetOrderdCounters(countersList).Where(elem => !elem.IsFlex))
 				{
-					counter.SettingValueAddress = new WordAddress(LogicBufferType.Settings, initialSettingsBufferIndexForElements);
+					counter.SettingValueAddress = new WordAddress(LogicBufferType.UstLogicBuffer, initialSettingsBufferIndexForElements);
 					initialSettingsBufferIndexForElements++;
 					counter.TempVariableAddress = new WordAddress(LogicBufferType.Temp, initialTempBufferIndexForElements);
 					initialTempBufferIndexForElements += 2;
@@ -101,7 +101,7 @@ namespace LogicEditor
 
 				foreach (var m in GetOrderdMOCs(tmocsList, imocsList).Where(elem => !elem.IsFlex))
 				{
-					m.SettingValueAddress = new WordAddress(LogicBufferType.Settings, initialSettingsBufferIndexForElements);
+					m.SettingValueAddress = new WordAddress(LogicBufferType.UstLogicBuffer, initialSettingsBufferIndexForElements);
 					initialSettingsBufferIndexForElements += 2;
 					m.TempVariableAddress = new WordAddress(LogicBufferType.Temp, initialTempBufferIndexForElements);
 					initialTempBufferIndexForElements += 3;
@@ -109,8 +109,8 @@ namespace LogicEditor
 
 				foreach (var gen in GetOrderdPulseGenerators(generatorsList).Where(elem => !elem.IsFlex))
 				{
-					gen.PeriodAddress = new WordAddress(LogicBufferType.Settings, initialSettingsBufferIndexForElements++);
-					gen.PulseWidthAddress = new WordAddress(LogicBufferType.Settings, initialSettingsBufferIndexForElements++);
+					gen.PeriodAddress = new WordAddress(LogicBufferType.UstLogicBuffer, initialSettingsBufferIndexForElements++);
+					gen.PulseWidthAddress = new WordAddress(LogicBufferType.UstLogicBuffer, initialSettingsBufferIndexForElements++);
 					gen.TempVariableAddress = new WordAddress(LogicBufferType.Temp, initialTempBufferIndexForElements++);
 				}
 				
@@ -142,7 +142,7 @@ namespace LogicEditor
 					{
 						if (fbe.FunctionalBlock.LzgFB.Settings.Count > 0)
 						{
-							fbe.FBSettingOffset = new WordAddress(LogicBufferType.Settings, initialSettingsBufferIndexForElements);
+							fbe.FBSettingOffset = new WordAddress(LogicBufferType.UstLogicBuffer, initialSettingsBufferIndexForElements);
 							initialSettingsBufferIndexForElements += fbe.FunctionalBlock.LzgFB.Settings.LogicBufferSize;
 						}
 
@@ -157,7 +157,7 @@ namespace LogicEditor
 							// ROM areas of functional blocks take nonvolatile words after the
 							// fixed ChRoms and move the counter that the flex nonvolatile pass
 							// starts from.
-							fbe.FBRomOffset = new WordAddress(LogicBufferType.Nonvolatile, nonvolatileStateBufferBitIndexForChRom);
+							fbe.FBRomOffset = new WordAddress(LogicBufferType.NonvolatileElementsState, nonvolatileStateBufferBitIndexForChRom);
 							nonvolatileStateBufferBitIndexForChRom += fbe.FunctionalBlock.LzgFB.RomBufferSize;
 						}
 					}
@@ -171,40 +171,40 @@ namespace LogicEditor
 					.Where(elem => !elem.IsFlex)
 					.SelectMany(elem => elem.Outputs).ToList();
 
-			var rams = hardLogicElementsOutputs.Where(connector => connector.BufferCode == LogicBufferType.Nonvolatile);
+			var rams = hardLogicElementsOutputs.Where(connector => connector.BufferCode == LogicBufferType.NonvolatileElementsState);
 
 			int settingsFlexBufferWordIndex = GetElementsOffsetInFlexLogicSettingsBuffer(programLinings.Count(p => p.IsFlex));
 			int tempFlexBufferWordIndex = GetElementsOffsetInTempFlexLogicBuffer(programLinings.Count(p => p.IsFlex));
 
 			foreach (var dt in GetOrderedDTs(dtsList).Where(elem => elem.IsFlex))
 			{
-				dt.UstavkaAddress = new WordAddress(LogicBufferType.FlexSettings, settingsFlexBufferWordIndex);
+				dt.UstavkaAddress = new WordAddress(LogicBufferType.SettingsFlexLogicBuffer, settingsFlexBufferWordIndex);
 				settingsFlexBufferWordIndex += 2;
-				dt.TempVariableAddress = new WordAddress(LogicBufferType.TempFlex, tempFlexBufferWordIndex);
+				dt.TempVariableAddress = new WordAddress(LogicBufferType.TempFlexLogicBuffer, tempFlexBufferWordIndex);
 				tempFlexBufferWordIndex += 2;
 			}
 
 			foreach (var counter in GetOrderdCounters(countersList).Where(elem => elem.IsFlex))
 			{
-				counter.SettingValueAddress = new WordAddress(LogicBufferType.FlexSettings, settingsFlexBufferWordIndex);
+				counter.SettingValueAddress = new WordAddress(LogicBufferType.SettingsFlexLogicBuffer, settingsFlexBufferWordIndex);
 				settingsFlexBufferWordIndex++;
-				counter.TempVariableAddress = new WordAddress(LogicBufferType.TempFlex, tempFlexBufferWordIndex);
+				counter.TempVariableAddress = new WordAddress(LogicBufferType.TempFlexLogicBuffer, tempFlexBufferWordIndex);
 				tempFlexBufferWordIndex += 2;
 			}
 
 			foreach (var m in GetOrderdMOCs(tmocsList, imocsList).Where(elem => elem.IsFlex))
 			{
-				m.SettingValueAddress = new WordAddress(LogicBufferType.FlexSettings, settingsFlexBufferWordIndex);
+				m.SettingValueAddress = new WordAddress(LogicBufferType.SettingsFlexLogicBuffer, settingsFlexBufferWordIndex);
 				settingsFlexBufferWordIndex += 2;
-				m.TempVariableAddress = new WordAddress(LogicBufferType.TempFlex, tempFlexBufferWordIndex);
+				m.TempVariableAddress = new WordAddress(LogicBufferType.TempFlexLogicBuffer, tempFlexBufferWordIndex);
 				tempFlexBufferWordIndex += 3;
 			}
 
 			foreach (var gen in GetOrderdPulseGenerators(generatorsList).Where(elem => elem.IsFlex))
 			{
-				gen.PeriodAddress = new WordAddress(LogicBufferType.FlexSettings, settingsFlexBufferWordIndex++);
-				gen.PulseWidthAddress = new WordAddress(LogicBufferType.FlexSettings, settingsFlexBufferWordIndex++);
-				gen.TempVariableAddress = new WordAddress(LogicBufferType.TempFlex, tempFlexBufferWordIndex++);
+				gen.PeriodAddress = new WordAddress(LogicBufferType.SettingsFlexLogicBuffer, settingsFlexBufferWordIndex++);
+				gen.PulseWidthAddress = new WordAddress(LogicBufferType.SettingsFlexLogicBuffer, settingsFlexBufferWordIndex++);
+				gen.TempVariableAddress = new WordAddress(LogicBufferType.TempFlexLogicBuffer, tempFlexBufferWordIndex++);
 			}
 
 			// The return value replaces the flex temp index so that flex nonvolatile triggers
@@ -215,7 +215,7 @@ namespace LogicEditor
 
 			foreach (var nonvolatileTrigger in nonvolatileTriggers.Where(elem => elem.IsFlex))
 			{
-				nonvolatileTrigger.CLKPrevAddress = new WordAddress(LogicBufferType.TempFlex, tempFlexBufferWordIndex++);
+				nonvolatileTrigger.CLKPrevAddress = new WordAddress(LogicBufferType.TempFlexLogicBuffer, tempFlexBufferWordIndex++);
 			}
 
 			// Fixed temp addresses must be set before the flex first bit is computed from them,
@@ -239,7 +239,7 @@ namespace LogicEditor
 		{
 			foreach (NonvolatileRSTriggerByR trigger in nonvolatileRsTriggersByR.Where(elem => !elem.IsFlex))
 			{
-				SetBlockConnectorAddress(trigger.Outputs[0], LogicBufferType.Nonvolatile, nonvolatileStateBufferBitIndex / DspBitNumber, nonvolatileStateBufferBitIndex % DspBitNumber, 0, 0);
+				SetBlockConnectorAddress(trigger.Outputs[0], LogicBufferType.NonvolatileElementsState, nonvolatileStateBufferBitIndex / DspBitNumber, nonvolatileStateBufferBitIndex % DspBitNumber, 0, 0);
 				nonvolatileStateBufferBitIndex++;
 			}
 
@@ -249,10 +249,10 @@ namespace LogicEditor
 			int nonvolatileStateBufferBitIndexForChRom = nonvolatileStateBufferBitIndex > 0 ? ((nonvolatileStateBufferBitIndex - 1) / DspBitNumber) + 1 : 0;
 			foreach (ChRom chRom in GetOrderdChRoms(chRoms).Where(elem => !elem.IsFlex))
 			{
-				chRom.UstAddress = new WordAddress(LogicBufferType.Settings, settingsBufferWordIndex);
+				chRom.UstAddress = new WordAddress(LogicBufferType.UstLogicBuffer, settingsBufferWordIndex);
 				// Each ChRom takes 7 settings words, one nonvolatile word and one temp word.
 				settingsBufferWordIndex += 7;
-				chRom.TempVariableAddress = new WordAddress(LogicBufferType.Nonvolatile, nonvolatileStateBufferBitIndexForChRom++);
+				chRom.TempVariableAddress = new WordAddress(LogicBufferType.NonvolatileElementsState, nonvolatileStateBufferBitIndexForChRom++);
 				chRom.TempVariable1Address = new WordAddress(LogicBufferType.Temp, tempBufferWordIndex++);
 			}
 
@@ -284,7 +284,7 @@ namespace LogicEditor
 			{
 				foreach (NonvolatileRSTriggerByR trigger in nonvolatileRsTriggersByR.Where(elem => elem.IsFlex))
 				{
-					SetBlockConnectorAddress(trigger.Outputs[0], LogicBufferType.Nonvolatile, nonvolatileStateBufferBitIndex / DspBitNumber, nonvolatileStateBufferBitIndex % DspBitNumber, 0, 0);
+					SetBlockConnectorAddress(trigger.Outputs[0], LogicBufferType.NonvolatileElementsState, nonvolatileStateBufferBitIndex / DspBitNumber, nonvolatileStateBufferBitIndex % DspBitNumber, 0, 0);
 					nonvolatileStateBufferBitIndex++;
 				}
 
@@ -295,10 +295,10 @@ namespace LogicEditor
 					                                             : 0;
 				foreach (ChRom chRom in GetOrderdChRoms(chRoms).Where(elem => elem.IsFlex))
 				{
-					chRom.UstAddress = new WordAddress(LogicBufferType.FlexSettings, settingsFlexBufferWordIndex);
+					chRom.UstAddress = new WordAddress(LogicBufferType.SettingsFlexLogicBuffer, settingsFlexBufferWordIndex);
 					settingsFlexBufferWordIndex += 7;
-					chRom.TempVariableAddress = new WordAddress(LogicBufferType.Nonvolatile, nonvolatileStateBufferBitIndexForChRom++);
-					chRom.TempVariable1Address = new WordAddress(LogicBufferType.TempFlex, tempFlexBufferWordIndex++);
+					chRom.TempVariableAddress = new WordAddress(LogicBufferType.NonvolatileElementsState, nonvolatileStateBufferBitIndexForChRom++);
+					chRom.TempVariable1Address = new WordAddress(LogicBufferType.TempFlexLogicBuffer, tempFlexBufferWordIndex++);
 				}
 
 				return tempFlexBufferWordIndex;
@@ -340,7 +340,7 @@ namespace LogicEditor
 				tsOutputElement.Word = settingsOutputElement != null ? settingsOutputElement.Word : 0;
 				foreach (BlockConnector connector in tsOutputElement.Outputs)
 				{
-					SetBlockConnectorAddress(connector, LogicBufferType.OutputBuffer,
+					SetBlockConnectorAddress(connector, LogicBufferType.Output,
 					                         tsOutputElement.Word + connector.BitNumber/DspBitNumber,
 					                         connector.BitNumber%DspBitNumber, 0, 0);
 				}
@@ -374,7 +374,7 @@ namespace LogicEditor
 				// Constant 0 is bit 0 and every other constant type is bit 1 of the constants
 				// buffer, so all constants of one kind share one address.
 				int initialBitNumber = lc.ConstantType == LogicalConstantType.Logical_0 ? 0 : 1;
-				SetBlockConnectorAddress(connector, LogicBufferType.Constants, initialBitNumber / DspBitNumber, initialBitNumber % DspBitNumber, 0, 0);
+				SetBlockConnectorAddress(connector, LogicBufferType.Constant, initialBitNumber / DspBitNumber, initialBitNumber % DspBitNumber, 0, 0);
 			}
 		}
 
@@ -508,7 +508,7 @@ namespace LogicEditor
 			{
 				var connector = lc.Outputs[0];
 				int bitNumber = lc.ConstantType == LogicalConstantType.Logical_0 ? 0 : 1;
-				SetBlockConnectorAddress(connector, LogicBufferType.Constants, bitNumber / DspBitNumber, bitNumber % DspBitNumber, 0, 0);
+				SetBlockConnectorAddress(connector, LogicBufferType.Constant, bitNumber / DspBitNumber, bitNumber % DspBitNumber, 0, 0);
 			}
 		}
 
@@ -701,8 +701,8 @@ namespace LogicEditor
 		protected Dictionary<ReceptionChainElementType, LogicBufferType> ElementBufferLink = new Dictionary
 			<ReceptionChainElementType, LogicBufferType>
 			{
-				{ReceptionChainElementType.TimeSynchronizationInput, LogicBufferType.InputBuffer},
-				{ReceptionChainElementType.SettingsOutput, LogicBufferType.OutputBuffer},
+				{ReceptionChainElementType.TimeSynchronizationInput, LogicBufferType.Input},
+				{ReceptionChainElementType.SettingsOutput, LogicBufferType.Output},
 				{ReceptionChainElementType.OscillographStartInput, LogicBufferType.OscillographicControlInBuffer},
 				{ReceptionChainElementType.SettingsGroupChangingFlagOutput, LogicBufferType.CommonOutputBuffer},
 				{ReceptionChainElementType.ErrorOfGeneralFunctioningFlag, LogicBufferType.COMTRADEBuffer},
@@ -716,7 +716,7 @@ namespace LogicEditor
 				{ReceptionChainElementType.KeyOnPanelOscillograph, LogicBufferType.SwitchKeybordOscillographReby},
 				{ReceptionChainElementType.KeyOnPanelReset, LogicBufferType.SwitchKeybordResetReby},
 				{ReceptionChainElementType.MatrixInputs, LogicBufferType.MatrixInputBuffer},
-				{ReceptionChainElementType.MatrixOutputs, LogicBufferType.MatrixOutputBuffer},
+				{ReceptionChainElementType.MatrixOutput, LogicBufferType.MatrixOutputBuffer},
 				{ReceptionChainElementType.TriggerSchemeFlagInput, LogicBufferType.TriggerSchemeReceptionBuffer},
 				{ReceptionChainElementType.TriggerSchemeFlagOutput, LogicBufferType.TriggerSchemeOutputBuffer},
 				{ReceptionChainElementType.TriggerSchemeFlag, LogicBufferType.TriggerSchemeCOMTRADEBuffer},

@@ -128,27 +128,27 @@ namespace LogicEditor
             {
                 foreach (DTElement d in this.GetOrderedDTs(dts).Where(elem => !elem.IsFlex))
                 {
-                    d.UstavkaAddress = new WordAddress(LogicBufferType.ParametricData, settingBufOffset);
+                    d.UstavkaAddress = new WordAddress(LogicBufferType.UstLogicBuffer, settingBufOffset);
                     settingBufOffset++;
                     // A DT takes one settings word and one temp word.
-                    d.TempVariableAddress = new WordAddress(LogicBufferType.TempVariable, tempBufOffset);
+                    d.TempVariableAddress = new WordAddress(LogicBufferType.Temp, tempBufOffset);
                     tempBufOffset++;
                 }
 
                 foreach (CounterElement counter in this.GetOrderdCounters(counters).Where(elem => !elem.IsFlex))
                 {
-                    counter.SettingValueAddress = new WordAddress(LogicBufferType.ParametricData, settingBufOffset);
+                    counter.SettingValueAddress = new WordAddress(LogicBufferType.UstLogicBuffer, settingBufOffset);
                     settingBufOffset++;
-                    counter.TempVariableAddress = new WordAddress(LogicBufferType.TempVariable, tempBufOffset);
+                    counter.TempVariableAddress = new WordAddress(LogicBufferType.Temp, tempBufOffset);
                     // Counters and monostables take one settings word but two temp words.
                     tempBufOffset += 2;
                 }
 
                 foreach (MonostableConstantBase moc in this.GetOrderdMOCs(mocs, imocs).Where(elem => !elem.IsFlex))
                 {
-                    moc.SettingValueAddress = new WordAddress(LogicBufferType.ParametricData, settingBufOffset);
+                    moc.SettingValueAddress = new WordAddress(LogicBufferType.UstLogicBuffer, settingBufOffset);
                     settingBufOffset++;
-                    moc.TempVariableAddress = new WordAddress(LogicBufferType.TempVariable, tempBufOffset);
+                    moc.TempVariableAddress = new WordAddress(LogicBufferType.Temp, tempBufOffset);
                     tempBufOffset += 2;
                 }
 
@@ -156,9 +156,9 @@ namespace LogicEditor
                 {
                     // A pulse generator takes two settings words, period then width, and one temp
                     // word.
-                    pulseGenerator.PeriodAddress = new WordAddress(LogicBufferType.ParametricData, settingBufOffset++);
-                    pulseGenerator.PulseWidthAddress = new WordAddress(LogicBufferType.ParametricData, settingBufOffset++);
-                    pulseGenerator.TempVariableAddress = new WordAddress(LogicBufferType.TempVariable, tempBufOffset++);
+                    pulseGenerator.PeriodAddress = new WordAddress(LogicBufferType.UstLogicBuffer, settingBufOffset++);
+                    pulseGenerator.PulseWidthAddress = new WordAddress(LogicBufferType.UstLogicBuffer, settingBufOffset++);
+                    pulseGenerator.TempVariableAddress = new WordAddress(LogicBufferType.Temp, tempBufOffset++);
                 }
 
                 // Назначить адреса энергонезависимым запоминающим элементам на Rst-триггеры
@@ -166,7 +166,7 @@ namespace LogicEditor
 
                 foreach (BaseOutImpulseTrigger baseOutImpulseTrigger in baseOutImpulseTriggers.Where(elem => !elem.IsFlex))
                 {
-                    baseOutImpulseTrigger.CLKPrevAddress = new WordAddress(LogicBufferType.TempVariable, tempBufOffset++);
+                    baseOutImpulseTrigger.CLKPrevAddress = new WordAddress(LogicBufferType.Temp, tempBufOffset++);
                 }
                 // Назначить адреса ячеек функциональных блоков
                 if (funcBlocks.Any())
@@ -189,19 +189,19 @@ namespace LogicEditor
                         // block with no settings takes no settings words.
                         if (fb.FunctionalBlock.LzgFB.Settings.Count > 0)
                         {
-                            fb.FBSettingOffset = new WordAddress(LogicBufferType.ParametricData, settingBufOffset);
+                            fb.FBSettingOffset = new WordAddress(LogicBufferType.UstLogicBuffer, settingBufOffset);
                             settingBufOffset += fb.FunctionalBlock.LzgFB.Settings.LogicBufferSize;
                         }
                         
                         if (fb.FunctionalBlock.LzgFB.TempBufferSize > 0)
                         {
-                            fb.FBTempOffset = new WordAddress(LogicBufferType.TempVariable, tempBufOffset);
+                            fb.FBTempOffset = new WordAddress(LogicBufferType.Temp, tempBufOffset);
                             tempBufOffset += fb.FunctionalBlock.LzgFB.TempBufferSize;
                         }
 
                         if (fb.FunctionalBlock.LzgFB.RomBufferSize > 0)
                         {
-                            fb.FBRomOffset = new WordAddress(LogicBufferType.ChRom, romOffset);
+                            fb.FBRomOffset = new WordAddress(LogicBufferType.NonvolatileElementsState, romOffset);
                             romOffset += fb.FunctionalBlock.LzgFB.RomBufferSize;
                         }
                     }
@@ -210,7 +210,7 @@ namespace LogicEditor
             // ChRom outputs are collected after the hard allocation has run. The flex non-volatile
             // step receives them with romOffset.
             var hardLogicElementsOutputs = elements.OfType<LogicalElement>().Where(le => !le.IsFlex).SelectMany(elem => elem.Outputs).ToList();
-            var ramConnectors = hardLogicElementsOutputs.Where(connector => connector.BufferCode == LogicBufferType.ChRom);
+            var ramConnectors = hardLogicElementsOutputs.Where(connector => connector.BufferCode == LogicBufferType.NonvolatileElementsState);
 
             // смещение начала программных присоединений в буфере параметрических данных для гибкой логики
             programLiningFlexSettings = this.GetElementsOffsetInFlexLogicSettingsBuffer(programLinings.Count(p => p.IsFlex));
@@ -221,35 +221,35 @@ namespace LogicEditor
             // Назначить адреса ячеек защит
             foreach (DTElement d in this.GetOrderedDTs(dts).Where((elem) => elem.IsFlex))
             {
-                d.UstavkaAddress = new WordAddress(LogicBufferType.FlexParametricData, programLiningFlexSettings);
+                d.UstavkaAddress = new WordAddress(LogicBufferType.SettingsFlexLogicBuffer, programLiningFlexSettings);
                 programLiningFlexSettings++;
-                d.TempVariableAddress = new WordAddress(LogicBufferType.FlexTempVariable, tempFlexBufOffset);
+                d.TempVariableAddress = new WordAddress(LogicBufferType.TempFlexLogicBuffer, tempFlexBufOffset);
                 tempFlexBufOffset++;
             }
 
             // Назначить адреса ячеек счётчиков
             foreach (CounterElement counter in this.GetOrderdCounters(counters).Where(elem => elem.IsFlex))
             {
-                counter.SettingValueAddress = new WordAddress(LogicBufferType.FlexParametricData, programLiningFlexSettings);
+                counter.SettingValueAddress = new WordAddress(LogicBufferType.SettingsFlexLogicBuffer, programLiningFlexSettings);
                 programLiningFlexSettings++;
-                counter.TempVariableAddress = new WordAddress(LogicBufferType.FlexTempVariable, tempFlexBufOffset);
+                counter.TempVariableAddress = new WordAddress(LogicBufferType.TempFlexLogicBuffer, tempFlexBufOffset);
                 tempFlexBufOffset += 2;
             }
 
             // Назначить адреса ячеек МКЗ
             foreach (MonostableConstantBase moc in this.GetOrderdMOCs(mocs, imocs).Where(elem => elem.IsFlex))
             {
-                moc.SettingValueAddress = new WordAddress(LogicBufferType.FlexParametricData, programLiningFlexSettings);
+                moc.SettingValueAddress = new WordAddress(LogicBufferType.SettingsFlexLogicBuffer, programLiningFlexSettings);
                 programLiningFlexSettings++;
-                moc.TempVariableAddress = new WordAddress(LogicBufferType.FlexTempVariable, tempFlexBufOffset);
+                moc.TempVariableAddress = new WordAddress(LogicBufferType.TempFlexLogicBuffer, tempFlexBufOffset);
                 tempFlexBufOffset += 2;
             }
 
             foreach (PulseGenerator pulseGenerator in this.GetOrderdPulseGenerators(pulseGenerators).Where(elem => elem.IsFlex))
             {
-                pulseGenerator.PeriodAddress = new WordAddress(LogicBufferType.FlexParametricData, programLiningFlexSettings++);
-                pulseGenerator.PulseWidthAddress = new WordAddress(LogicBufferType.FlexParametricData, programLiningFlexSettings++);
-                pulseGenerator.TempVariableAddress = new WordAddress(LogicBufferType.FlexTempVariable, tempFlexBufOffset++);
+                pulseGenerator.PeriodAddress = new WordAddress(LogicBufferType.SettingsFlexLogicBuffer, programLiningFlexSettings++);
+                pulseGenerator.PulseWidthAddress = new WordAddress(LogicBufferType.SettingsFlexLogicBuffer, programLiningFlexSettings++);
+                pulseGenerator.TempVariableAddress = new WordAddress(LogicBufferType.TempFlexLogicBuffer, tempFlexBufOffset++);
             }
 
 
@@ -264,7 +264,7 @@ namespace LogicEditor
                 tempFlexBufOffset);
             foreach (BaseOutImpulseTrigger baseOutImpulseTrigger in baseOutImpulseTriggers.Where(elem => elem.IsFlex))
             {
-                baseOutImpulseTrigger.CLKPrevAddress = new WordAddress(LogicBufferType.FlexTempVariable, tempFlexBufOffset++);
+                baseOutImpulseTrigger.CLKPrevAddress = new WordAddress(LogicBufferType.TempFlexLogicBuffer, tempFlexBufOffset++);
             }
 
             // Fixed temp connectors are assigned before the flex pass. This lets the flex pass
@@ -304,7 +304,7 @@ namespace LogicEditor
                 {
                     // The bit number may exceed one word. It is split into a word offset from the
                     // chain's word and a bit within that word.
-                    this.SetBlockConnectorAddress(connector, LogicBufferType.OuputMatrix, flexOutChain.Word + connector.BitNumber / DspBitNumber, connector.BitNumber % DspBitNumber, 0, 0);
+                    this.SetBlockConnectorAddress(connector, LogicBufferType.Matrix, flexOutChain.Word + connector.BitNumber / DspBitNumber, connector.BitNumber % DspBitNumber, 0, 0);
                 }
             }
         }
@@ -352,7 +352,7 @@ namespace LogicEditor
                 // Only two constant bits exist: Low at bit 0, and any other type at bit 1. All
                 // constants of one type share the same cell.
                 int bitIndex = logicConst.ConstantType == LogicalConstantType.Logical_0 ? 0 : 1;
-                this.SetBlockConnectorAddress(pin, LogicBufferType.ConstantsBuffer, bitIndex / DspBitNumber, bitIndex % DspBitNumber, 0, 0);
+                this.SetBlockConnectorAddress(pin, LogicBufferType.Constant, bitIndex / DspBitNumber, bitIndex % DspBitNumber, 0, 0);
             }
         }
 
@@ -493,7 +493,7 @@ namespace LogicEditor
             {
                 BlockConnector pin = logicConst.Outputs[0];
                 int bitIndex = logicConst.ConstantType == LogicalConstantType.Logical_0 ? 0 : 1;
-                this.SetBlockConnectorAddress(pin, LogicBufferType.ConstantsBuffer, bitIndex / DspBitNumber, bitIndex % DspBitNumber, 0, 0);
+                this.SetBlockConnectorAddress(pin, LogicBufferType.Constant, bitIndex / DspBitNumber, bitIndex % DspBitNumber, 0, 0);
             }
         }
 
@@ -584,7 +584,7 @@ namespace LogicEditor
                 // in the temp buffer.
                 this.SetBlockConnectorAddress(
                     pl.Outputs[0],
-                    LogicBufferType.TempVariable,
+                    LogicBufferType.Temp,
                     this.ProgramLiningsOffsetInTheTempBuffer + (i / DspBitNumber),
                     i % DspBitNumber, 0, 0);
                 ++i;
@@ -663,7 +663,7 @@ namespace LogicEditor
         /// </summary>
         protected override void InitSwitchResourceConnectorAddress(BlockConnector connector, ReceptionChain receptionChain)
         {
-            this.SetBlockConnectorAddress(connector, LogicBufferType.SwitchResurcesBuffer, receptionChain.Word + connector.BitNumber / DspBitNumber, connector.BitNumber % DspBitNumber, 0, 0);
+            this.SetBlockConnectorAddress(connector, LogicBufferType.BitSwitchResourceBuffer, receptionChain.Word + connector.BitNumber / DspBitNumber, connector.BitNumber % DspBitNumber, 0, 0);
         }
 
         /// <summary>
@@ -684,7 +684,7 @@ namespace LogicEditor
             {
                 this.SetBlockConnectorAddress(
                     pl.Outputs[0],
-                    LogicBufferType.FlexTempVariable,
+                    LogicBufferType.TempFlexLogicBuffer,
                     i / DspBitNumber,
                     i % DspBitNumber, 0, 0);
                 ++i;
@@ -693,7 +693,7 @@ namespace LogicEditor
 
         protected override LogicBufferType GetTempBuf()
         {
-            return LogicBufferType.OpimiseOutPinBuffer;
+            return LogicBufferType.TempBitLogicBuffer;
         }
 
         /// <summary>
@@ -702,7 +702,7 @@ namespace LogicEditor
         /// <returns>Буфер для выходов гибкой логики</returns>
         protected override LogicBufferType GetTempBufFlex()
         {
-            return LogicBufferType.OpimiseFlexOutPinBuffer;
+            return LogicBufferType.TempBitFlexLogicBuffer;
         }
 
         /// <summary>
@@ -745,13 +745,13 @@ namespace LogicEditor
             // Выделить адреса под запись уставок в ячейках хранения уставок
             foreach (ChRom chRom in this.GetOrderdChRoms(chRoms).Where(elem => elem.IsFlex))
             {
-                chRom.UstAddress = new WordAddress(LogicBufferType.FlexParametricData, settingsFlexBufferWordIndex);
+                chRom.UstAddress = new WordAddress(LogicBufferType.SettingsFlexLogicBuffer, settingsFlexBufferWordIndex);
                 settingsFlexBufferWordIndex += 5;
                 // Here ChRom cells go to the ChRam buffer starting at index zero. The romOffset
                 // passed in as nonvolatileStateBufferWordIndexForChRom is not used for these
                 // addresses.
-                chRom.TempVariableAddress = new WordAddress(LogicBufferType.ChRam, nextBitIndex++);
-                chRom.TempVariable1Address = new WordAddress(LogicBufferType.FlexTempVariable, tempFlexBufferWordIndex++);
+                chRom.TempVariableAddress = new WordAddress(LogicBufferType.NonvolatileFlexElementsState, nextBitIndex++);
+                chRom.TempVariable1Address = new WordAddress(LogicBufferType.TempFlexLogicBuffer, tempFlexBufferWordIndex++);
             }
 
             // Выделить адреса под сохранение состояния Rst-триггеров
@@ -761,7 +761,7 @@ namespace LogicEditor
             {
                 this.SetBlockConnectorAddress(
                     elem.Outputs[0],
-                    LogicBufferType.ChRam,
+                    LogicBufferType.NonvolatileFlexElementsState,
                     (bit / DspBitNumber) + nextBitIndex,
                     bit % DspBitNumber, 0, 0);
                 bit++;
@@ -807,14 +807,14 @@ namespace LogicEditor
             // Выделить адреса под запись уставок в ячейках хранения уставок
             foreach (ChRom chRom in this.GetOrderdChRoms(chRoms).Where(elem => !elem.IsFlex))
             {
-                chRom.UstAddress = new WordAddress(LogicBufferType.ParametricData, settingsBufferWordIndex);
+                chRom.UstAddress = new WordAddress(LogicBufferType.UstLogicBuffer, settingsBufferWordIndex);
                 // Each storage cell reserves five consecutive words of settings. The next cell
                 // starts five words later.
                 settingsBufferWordIndex = settingsBufferWordIndex + 5;
                 // Each ChRom cell takes the next whole word index in the ChRom buffer, starting at
                 // zero.
-                chRom.TempVariableAddress = new WordAddress(LogicBufferType.ChRom, nextBitIndex++);
-                chRom.TempVariable1Address = new WordAddress(LogicBufferType.TempVariable, tempBufferWordIndex++);
+                chRom.TempVariableAddress = new WordAddress(LogicBufferType.NonvolatileElementsState, nextBitIndex++);
+                chRom.TempVariable1Address = new WordAddress(LogicBufferType.Temp, tempBufferWordIndex++);
             }
 
             // Выделить адреса под сохранение состояния Rst-триггеров
@@ -825,7 +825,7 @@ namespace LogicEditor
             {
                 this.SetBlockConnectorAddress(
                     elem.Outputs[0],
-                    LogicBufferType.ChRom,
+                    LogicBufferType.NonvolatileElementsState,
                     (bit / DspBitNumber) + nextBitIndex,
                     bit % DspBitNumber, 0, 0);
                 bit++;

@@ -212,7 +212,7 @@ namespace LogicEditor
 			{
 				if (e.Button == MouseButtons.Left)
 				{
-                    if (_primitiveToDraw != PrimitiveType.NoSelect)
+                    if (_primitiveToDraw != PrimitiveType.None)
                     {
                         // In draw mode the press only starts a rubber band, and only where editing
                         // is allowed.
@@ -327,17 +327,17 @@ namespace LogicEditor
 				// An XOR rectangle is removed by drawing it again, so the previous frame is drawn
 				// first to erase it and then the current one is drawn.
 				var prevRect = GetRectangleOnTwoPoints(_mouseDownX, _mouseDownY, prevX, prevY);
-				GDIMethods.DrawXORRectangle(_canvas, 1, _selectRegionColor, prevRect, PenStyles.PsDash, SchemeScaleFactor);
+				GDIMethods.DrawXORRectangle(_canvas, 1, _selectRegionColor, prevRect, PenStyles.PS_DASH, SchemeScaleFactor);
 
 				var currRect = GetRectangleOnTwoPoints(_mouseDownX, _mouseDownY, curX, curY);
-				GDIMethods.DrawXORRectangle(_canvas, 1, _selectRegionColor, currRect, PenStyles.PsDash, SchemeScaleFactor);
+				GDIMethods.DrawXORRectangle(_canvas, 1, _selectRegionColor, currRect, PenStyles.PS_DASH, SchemeScaleFactor);
 			}
 			else
 			{
-				if (_primitiveToDraw != PrimitiveType.NoSelect && _mouseDowned)
+				if (_primitiveToDraw != PrimitiveType.None && _mouseDowned)
 				{
 					var prevRect = GetRectangleOnTwoPoints(_mouseDownX, _mouseDownY, prevX, prevY);
-					if (_primitiveToDraw != PrimitiveType.Line)
+					if (_primitiveToDraw != PrimitiveType.SimpleLine)
 					{
 						// Shapes other than lines snap to the grid through rounding; for example,
 						// with a grid step of 10, a left edge of 14 becomes 10 and 15 becomes 20.
@@ -351,17 +351,17 @@ namespace LogicEditor
 
 					switch (_primitiveToDraw)
 					{
-						case PrimitiveType.Label:
-							GDIMethods.DrawXORRectangle(_canvas, 1, Color.Black, prevRect, PenStyles.PsSolid, SchemeScaleFactor);
+						case PrimitiveType.Text:
+							GDIMethods.DrawXORRectangle(_canvas, 1, Color.Black, prevRect, PenStyles.PS_SOLID, SchemeScaleFactor);
 							break;
-						case PrimitiveType.Oval:
-							GDIMethods.DrawXOREllipse(_canvas, 1, Color.Black, prevRect, PenStyles.PsSolid, SchemeScaleFactor);
+						case PrimitiveType.Circle:
+							GDIMethods.DrawXOREllipse(_canvas, 1, Color.Black, prevRect, PenStyles.PS_SOLID, SchemeScaleFactor);
 							break;
 						case PrimitiveType.Connector:
-							GDIMethods.DrawXORConnector(_canvas, 1, Color.Black, prevRect, PenStyles.PsSolid, false, ConnectorType.In, ConnectLineMode.NoOrthogonal, SchemeScaleFactor);
+							GDIMethods.DrawXORConnector(_canvas, 1, Color.Black, prevRect, PenStyles.PS_SOLID, false, ConnectorType.In, ConnectLineMode.NoOrthogonal, SchemeScaleFactor);
 							break;
-						case PrimitiveType.Line:
-							GDIMethods.DrawXORLine(_canvas, 1, Color.Black, prevRect.Left, prevRect.Top, prevRect.Right, prevRect.Bottom, PenStyles.PsSolid, SchemeScaleFactor);
+						case PrimitiveType.SimpleLine:
+							GDIMethods.DrawXORLine(_canvas, 1, Color.Black, prevRect.Left, prevRect.Top, prevRect.Right, prevRect.Bottom, PenStyles.PS_SOLID, SchemeScaleFactor);
 							break;
 						case PrimitiveType.ComplexLine:
 							ComplexLine.DrawXorComplexLine(_canvas, new Point(_mouseDownX, _mouseDownY), new Point(prevX, prevY), LineDirectionType.ComplexLine, SchemeScaleFactor);
@@ -371,7 +371,7 @@ namespace LogicEditor
 					}
 
 					var currRect = GetRectangleOnTwoPoints(_mouseDownX, _mouseDownY, curX, curY);
-					if (_primitiveToDraw != PrimitiveType.Line)
+					if (_primitiveToDraw != PrimitiveType.SimpleLine)
 					{
 						currRect.X = (int)(Math.Round((double)currRect.Left / GridSizeHoriz) * GridSizeHoriz);
 						currRect.Y = (int)(Math.Round((double)currRect.Top / GridSizeVert) * GridSizeVert);
@@ -381,17 +381,17 @@ namespace LogicEditor
 
 					switch (_primitiveToDraw)
 					{
-						case PrimitiveType.Label:
-							GDIMethods.DrawXORRectangle(_canvas, 1, Color.Black, currRect, PenStyles.PsSolid, SchemeScaleFactor);
+						case PrimitiveType.Text:
+							GDIMethods.DrawXORRectangle(_canvas, 1, Color.Black, currRect, PenStyles.PS_SOLID, SchemeScaleFactor);
 							break;
-						case PrimitiveType.Oval:
-							GDIMethods.DrawXOREllipse(_canvas, 1, Color.Black, currRect, PenStyles.PsSolid, SchemeScaleFactor);
+						case PrimitiveType.Circle:
+							GDIMethods.DrawXOREllipse(_canvas, 1, Color.Black, currRect, PenStyles.PS_SOLID, SchemeScaleFactor);
 							break;
 						case PrimitiveType.Connector:
-							GDIMethods.DrawXORConnector(_canvas, 1, Color.Black, currRect, PenStyles.PsSolid, false, ConnectorType.In, ConnectLineMode.NoOrthogonal, SchemeScaleFactor);
+							GDIMethods.DrawXORConnector(_canvas, 1, Color.Black, currRect, PenStyles.PS_SOLID, false, ConnectorType.In, ConnectLineMode.NoOrthogonal, SchemeScaleFactor);
 							break;
-						case PrimitiveType.Line:
-							GDIMethods.DrawXORLine(_canvas, 1, Color.Black, currRect.Left, currRect.Top, currRect.Right, currRect.Bottom, PenStyles.PsSolid, SchemeScaleFactor);
+						case PrimitiveType.SimpleLine:
+							GDIMethods.DrawXORLine(_canvas, 1, Color.Black, currRect.Left, currRect.Top, currRect.Right, currRect.Bottom, PenStyles.PS_SOLID, SchemeScaleFactor);
 							break;
 						case PrimitiveType.ComplexLine:
 							ComplexLine.DrawXorComplexLine(_canvas, new Point(_mouseDownX, _mouseDownY), new Point(curX, curY), LineDirectionType.ComplexLine, SchemeScaleFactor);
@@ -447,7 +447,7 @@ namespace LogicEditor
                                 if (CurrentElement != null)
                                 {
                                     cursor = CurrentElement.GetCursorAt(curX, curY, out _mousePosCursor);
-                                    _primitiveToDraw = cursor == Cursors.Cross ? PrimitiveType.ComplexLine : PrimitiveType.NoSelect;
+                                    _primitiveToDraw = cursor == Cursors.Cross ? PrimitiveType.ComplexLine : PrimitiveType.None;
                                 }
                                 // In emulation mode only the default and hand cursors are shown,
                                 // so no resize or move cursor appears.

@@ -84,7 +84,7 @@ namespace LogicEditor
 
         // Drawing the same XOR rectangle again erases the dashed band left by the mouse moves.
         // This has to happen before the selection changes the picture.
-        GDIMethods.DrawXORRectangle(_canvas, 1, _selectRegionColor, selectBounds, PenStyles.Dashed,
+        GDIMethods.DrawXORRectangle(_canvas, 1, _selectRegionColor, selectBounds, PenStyles.PS_DASH,
                                     SchemeScaleFactor);
 
         // An element is selected only when both its top-left and bottom-right corners lie inside
@@ -227,7 +227,7 @@ namespace LogicEditor
           // Если рисовалась линия связи, то стираем её с холста
           if (_primitiveToDraw == PrimitiveType.ComplexLine)
           {
-                            _primitiveToDraw = PrimitiveType.Unknown;
+                            _primitiveToDraw = PrimitiveType.None;
                             // XOR-drawing the same line a second time removes the rubber line from
                             // the canvas before any link is made. The primitive is reset first so
                             // that painting does not draw it again.
@@ -365,7 +365,7 @@ namespace LogicEditor
       {
         Rectangle selectBounds = GetRectangleOnTwoPoints(_mouseDownX, _mouseDownY, _prevMouseX, _prevMouseY);
 
-        GDIMethods.DrawXORRectangle(e.Graphics, 1, _selectRegionColor, selectBounds, PenStyles.Dashed,
+        GDIMethods.DrawXORRectangle(e.Graphics, 1, _selectRegionColor, selectBounds, PenStyles.PS_DASH,
                                     SchemeScaleFactor);
       }
     }

@@ -425,10 +425,10 @@ namespace LogicEditor
 			foreach (InOutElement inOutElement in Elements.OfType<InOutElement>())
 				switch (inOutElement.CommonElementType)
 				{
-					case CommonElementType.In:
+					case CommonElementType.InConn:
 						element.AddInput(inOutElement.Connector.Label, inOutElement.Connector.BitNumber, inOutElement.Connector.InOutName, inOutElement.Connector.InOutNumber);
 						break;
-					case CommonElementType.Out:
+					case CommonElementType.OutConn:
 						element.AddOutput(inOutElement.Connector.Label, inOutElement.Connector.BitNumber, inOutElement.Connector.InOutName, inOutElement.Connector.InOutNumber);
 						break;
 				}

@@ -174,7 +174,7 @@ namespace LogicEditor
                             // 8. The number is zero-based and is compared with InCount - 1 or
                             // OutCount - 1.
                             var newNumber = (int) keyData - 49;
-                            if (inOutElement.CommonElementType == CommonElementType.In)
+                            if (inOutElement.CommonElementType == CommonElementType.InConn)
                             {
                                 // A number past the last input leaves the element unchanged. The
                                 // key is still consumed by this switch branch and falls through to
@@ -182,7 +182,7 @@ namespace LogicEditor
                                 if(newNumber > (InCount - 1))
                                     break;
                             }
-                            else if (inOutElement.CommonElementType == CommonElementType.Out)
+                            else if (inOutElement.CommonElementType == CommonElementType.OutConn)
                             {
                                 if (newNumber > (OutCount - 1))
                                     break;

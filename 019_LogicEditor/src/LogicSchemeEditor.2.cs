@@ -40,7 +40,7 @@ namespace LogicEditor
                 BlockConnector conn = connector;
 
                 var item = elements.FirstOrDefault(
-                    x => x.CommonElementType == CommonElementType.InElement && x.Contain(conn.InOutNumber));
+                    x => x.CommonElementType == CommonElementType.InConn && x.Contain(conn.InOutNumber));
                 if (item != null)
                     item.AssignParentTwinConnector(conn);
             }
@@ -51,7 +51,7 @@ namespace LogicEditor
                 BlockConnector connector = conn;
 
                 var item = elements.FirstOrDefault(
-                    x => x.CommonElementType == CommonElementType.OutElement && x.Contain(connector.InOutNumber));
+                    x => x.CommonElementType == CommonElementType.OutConn && x.Contain(connector.InOutNumber));
                 if (item != null)
                     item.AssignParentTwinConnector(connector);
             }
@@ -179,7 +179,7 @@ namespace LogicEditor
                                     inOutElement != CurrentElement && inOutElement.Connector != null &&
                                     inOutElement.Connector.InOutNumber >= no && inOutElement.Connector.InOutNumber < no - dx &&
                                     inOutElement.CommonElementType == ((InOutElement)CurrentElement).CommonElementType))
-                    if (((InOutElement)CurrentElement).CommonElementType == CommonElementType.OutElement)
+                    if (((InOutElement)CurrentElement).CommonElementType == CommonElementType.OutConn)
                         inOutElement.Connector.UpdateProperties(inOutElement.Connector.Label, inOutElement.Connector.BitNumber, inOutElement.Connector.InOutName, ++inOutElement.Connector.InOutNumber);
                     else
                         ++inOutElement.Connector.InOutNumber;
@@ -191,7 +191,7 @@ namespace LogicEditor
                                     inOutElement != CurrentElement && inOutElement.Connector != null &&
                                     inOutElement.Connector.InOutNumber <= no && inOutElement.Connector.InOutNumber > no - dx &&
                                     inOutElement.CommonElementType == ((InOutElement)CurrentElement).CommonElementType))
-                    if (((InOutElement)CurrentElement).CommonElementType == CommonElementType.OutElement)
+                    if (((InOutElement)CurrentElement).CommonElementType == CommonElementType.OutConn)
                         inOutElement.Connector.UpdateProperties(inOutElement.Connector.Label, inOutElement.Connector.BitNumber, inOutElement.Connector.InOutName, --inOutElement.Connector.InOutNumber);
                     else
                         --inOutElement.Connector.InOutNumber;

@@ -56,7 +56,7 @@ namespace LogicEditor
 					MousePos pos = MousePos.None;
 					cursor = elementEditor.CurrentElement.GetCursorAt(mouseX, mouseY, ref pos);
 					elementEditor._mousePosCursor = pos;
-					elementEditor._primitiveToDraw = ((cursor == Cursors.Cross) ? PrimitiveType.pt_line : PrimitiveType.pt_none);
+					elementEditor._primitiveToDraw = ((cursor == Cursors.Cross) ? PrimitiveType.SimpleLine : PrimitiveType.None);
 					return true;
 				}
 				return false;

@@ -172,20 +172,20 @@ namespace LogicEditor
             if (elementsArray.OfType<InOutElement>().Any())
             {
                 int count = 0;
-                foreach (var elementInput in elementsArray.OfType<InOutElement>().Where(x => x.CommonElementType == CommonElementType.InputElement))
+                foreach (var elementInput in elementsArray.OfType<InOutElement>().Where(x => x.CommonElementType == CommonElementType.InConn))
                 {
                     // Inputs are numbered as the last InCount slots, in paste order. With InCount
                     // 5 and two pasted inputs, they get 3 and 4. This arithmetic only holds
                     // because the items were already added to Elements above.
-                    elementInput.Connector.InOutNumber = InCount - elementsArray.OfType<InOutElement>().Where(x => x.CommonElementType == CommonElementType.InputElement).ToList().Count + count;
+                    elementInput.Connector.InOutNumber = InCount - elementsArray.OfType<InOutElement>().Where(x => x.CommonElementType == CommonElementType.InConn).ToList().Count + count;
                     count++;
                 }
                 count = 0;
-                foreach (var elementInput in elementsArray.OfType<InOutElement>().Where(x => x.CommonElementType == CommonElementType.OutputElement))
+                foreach (var elementInput in elementsArray.OfType<InOutElement>().Where(x => x.CommonElementType == CommonElementType.OutConn))
                 {
                     // Outputs follow the same rule against OutCount. With OutCount 4 and one
                     // pasted output, it gets 3.
-                    elementInput.Connector.InOutNumber = OutCount - elementsArray.OfType<InOutElement>().Where(x => x.CommonElementType == CommonElementType.OutputElement).ToList().Count + count;
+                    elementInput.Connector.InOutNumber = OutCount - elementsArray.OfType<InOutElement>().Where(x => x.CommonElementType == CommonElementType.OutConn).ToList().Count + count;
                     count++;
                 }
                 // The parent element's connectors depend on this scheme's inputs and outputs, so

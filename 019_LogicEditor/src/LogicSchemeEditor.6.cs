@@ -40,7 +40,7 @@ namespace LogicEditor
         /// <returns>Цепи приема</returns>
         public ReceptionChain GetReceptCircuitsElement()
         {
-            return Elements.OfType<ReceptionChain>().FirstOrDefault(recepChain => recepChain.ReceptionChainElement == ReceptionChainElementType.ReceptCircuits);
+            return Elements.OfType<ReceptionChain>().FirstOrDefault(recepChain => recepChain.ReceptionChainElement == ReceptionChainElementType.Reception);
         }
 
         /// <summary>
@@ -49,7 +49,7 @@ namespace LogicEditor
         /// <returns>Групповые выходы</returns>
         public IList<ReceptionChain> GetMatrixOutputsElements()
         {
-            return Elements.OfType<ReceptionChain>().Where(receptChain => receptChain.ReceptionChainElement == ReceptionChainElementType.MatrixOutputs).ToList();
+            return Elements.OfType<ReceptionChain>().Where(receptChain => receptChain.ReceptionChainElement == ReceptionChainElementType.MatrixOutput).ToList();
         }
 
         /// <summary>
@@ -58,7 +58,7 @@ namespace LogicEditor
         /// <returns>Групповые выходы</returns>
         public ReceptionChain GetMatrixOutputsElement()
         {
-            return Elements.OfType<ReceptionChain>().FirstOrDefault(recepChain => recepChain.ReceptionChainElement == ReceptionChainElementType.MatrixOutputs);
+            return Elements.OfType<ReceptionChain>().FirstOrDefault(recepChain => recepChain.ReceptionChainElement == ReceptionChainElementType.MatrixOutput);
         }
 
         /// <summary>
@@ -76,7 +76,7 @@ namespace LogicEditor
         /// <returns>Групповой выход гибкого матричного входа</returns>
         public ReceptionChain GetFlexMatrixOutputsElement()
         {
-            return Elements.OfType<ReceptionChain>().FirstOrDefault(recepChain => recepChain.ReceptionChainElement == ReceptionChainElementType.FlexMatrixOutputs);
+            return Elements.OfType<ReceptionChain>().FirstOrDefault(recepChain => recepChain.ReceptionChainElement == ReceptionChainElementType.FlexMatrixOutput);
         }
 
         /// <summary>
@@ -85,7 +85,7 @@ namespace LogicEditor
         /// <returns>Входы/выходы защит</returns>
         public ReceptionChain GetProtectsInOutElement()
         {
-            return Elements.OfType<ReceptionChain>().FirstOrDefault(recepChain => recepChain.ReceptionChainElement == ReceptionChainElementType.ProtectsInOut);
+            return Elements.OfType<ReceptionChain>().FirstOrDefault(recepChain => recepChain.ReceptionChainElement == ReceptionChainElementType.ProtectInOut);
         }
 
         /// <summary>
@@ -94,7 +94,7 @@ namespace LogicEditor
         /// <returns>Примеры UserBuffer_Output</returns>
         public ReceptionChain GetUserBufferElement()
         {
-            return Elements.OfType<ReceptionChain>().FirstOrDefault(recepChain => recepChain.ReceptionChainElement == ReceptionChainElementType.UserBufferOutputs);
+            return Elements.OfType<ReceptionChain>().FirstOrDefault(recepChain => recepChain.ReceptionChainElement == ReceptionChainElementType.UserBuffer);
         }
 
         /// <summary>

@@ -12,7 +12,7 @@ namespace LogicEditor {
         private static class ConnectionPointMover {
             public static bool NotifyLogicSchemeMouseMove(LogicSchemeEditor elementEditor, int dx, int dy) {
                 MousePos mPos = elementEditor._mousePosCursor;
-                if (mPos != MousePos.BranchPoint) return false;
+                if (mPos != MousePos.LineEndPoint) return false;
                 // если сдвигаем точку ветвления:
                 if (elementEditor.CurrentElement is ComplexLine) {
                     ComplexLine cLine = (ComplexLine)elementEditor.CurrentElement;

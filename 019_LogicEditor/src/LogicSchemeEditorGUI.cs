@@ -91,7 +91,7 @@ namespace LogicEditor
             bool fEnabledInputs = currentCommonElement != null && !GroupSelected;
             if (fEnabledInputs)
             {
-                bool commonTypeIsVleOrLAblock = currentCommonElement.CommonElementType.In(CommonElementType.UserLogicalFunction,
+                bool commonTypeIsVleOrLAblock = currentCommonElement.CommonElementType.InConn(CommonElementType.UserLogicalFunction,
                                                                                           CommonElementType.VamsetTimeLogicBlock,
                                                                                           CommonElementType.VleLogicBlock,
                                                                                           CommonElementType.VlsLogicBlock);

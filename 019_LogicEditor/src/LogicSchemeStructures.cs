@@ -133,7 +133,7 @@ namespace LogicEditor
 	{
 		public LogicSchemeCompiler_3_0_0_2()
 		{
-			LogicVersion = LogicSchemeVersion.Ver3_0_0_2;			
+			LogicVersion = LogicSchemeVersion.Version_3;			
 		}
 
 		protected override LogicSchemeAddressesInitializer GetLogicSchemeAddressesInitializer()
@@ -146,7 +146,7 @@ namespace LogicEditor
 	{
 		public LogicSchemeCompiler_4()
 		{
-			LogicVersion = LogicSchemeVersion.Ver4;
+			LogicVersion = LogicSchemeVersion.Version_4;
 		}
 
 		protected override LogicSchemeAddressesInitializer GetLogicSchemeAddressesInitializer()

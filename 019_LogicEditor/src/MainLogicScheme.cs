@@ -120,10 +120,10 @@ namespace LogicEditor {
 			int functionCountFl = 0;
 			// Any flex-logic sender or temp address still in the Unknown group stops compilation
 			// before any formatting runs.
-			if (schemeCommpiled.FlexLogicSenders.Any(logicSender => logicSender.From.Group == LogicBufferType.Unknown ||
-																logicSender.To.Group == LogicBufferType.Unknown)
+			if (schemeCommpiled.FlexLogicSenders.Any(logicSender => logicSender.From.Group == LogicBufferType.None ||
+																logicSender.To.Group == LogicBufferType.None)
 				|| schemeCommpiled.TempAddressesFlexLogic.FirstOrDefault(
-					tempAddr => tempAddr.BufferCode == LogicBufferType.Unknown) != null)
+					tempAddr => tempAddr.BufferCode == LogicBufferType.None) != null)
 				throw new LogicSchemeCompilerException(Resources.MainLogicScheme_CompileLogicScheme_В_логике_имеются_неинициализированные_коннекторы__Возможно_не_скомпилирована_жесткая_логика_);
 
 			var hardLogicSectionSizeSoftLimit = czgConfig2?.LZGConfig.LimitsList["Soft_LogicSectionSize"];
@@ -238,7 +238,7 @@ namespace LogicEditor {
 			var requiredBufSizeForSwitches = 0;
 			// Only the first reception chain of the output-relay kind is counted, one bit per
 			// output.
-			var relSwitch = regRecChains.FirstOrDefault(x => x.ReceptionChainElement == ReceptionChainElementType.OutputRelays);
+			var relSwitch = regRecChains.FirstOrDefault(x => x.ReceptionChainElement == ReceptionChainElementType.MatrixOutput);
 			if (relSwitch != null) {
 				requiredBufSizeForSwitches = relSwitch.Outputs.Count;
 			}

@@ -24,13 +24,13 @@ namespace LogicEditor.Classes
         /// GetCommonElementType throws KeyNotFoundException.
         /// </summary>
         private static readonly Dictionary<int, CommonElementType> _commonElementTypes = new Dictionary<int, CommonElementType> {
-            {OrTypeNumber,      CommonElementType.OrElement},
-            {AndTypeNumber,     CommonElementType.AndElement},
-            {OrNotTypeNumber,   CommonElementType.OrNotElement},
-            {AndNotTypeNumber,  CommonElementType.AndNotElement},
-            {RSTriggerTypeNumber, CommonElementType.RSTriggerElement},
-            {DTTypeNumber,      CommonElementType.DTElement },
-            {CounterTypeNumber, CommonElementType.CounterElement }
+            {OrTypeNumber,      CommonElementType.Or},
+            {AndTypeNumber,     CommonElementType.And},
+            {OrNotTypeNumber,   CommonElementType.OrNot},
+            {AndNotTypeNumber,  CommonElementType.AndNot},
+            {RSTriggerTypeNumber, CommonElementType.RSTrigger},
+            {DTTypeNumber,      CommonElementType.DT },
+            {CounterTypeNumber, CommonElementType.Counter }
         };
 
         private const int OrTypeNumber = 1;
@@ -77,10 +77,10 @@ namespace LogicEditor.Classes
                         case ConnectorType.In:
                             // An In/Out element has a single connector, so the port number is
                             // ignored for it.
-                            if (ioel != null && ioel.CommonElementType == CommonElementType.IOInputConnElement) return ioel.Connector;
+                            if (ioel != null && ioel.CommonElementType == CommonElementType.InConn) return ioel.Connector;
                             return el.Inputs[inoutnumber];
                         case ConnectorType.Out:
-                            if (ioel != null && ioel.CommonElementType == CommonElementType.IOOutputConnElement) return ioel.Connector;
+                            if (ioel != null && ioel.CommonElementType == CommonElementType.OutConn) return ioel.Connector;
                             return el.Outputs[inoutnumber];
                     }
                 }
@@ -326,7 +326,7 @@ namespace LogicEditor.Classes
                     if (!String.IsNullOrEmpty(block.TextName)) el.Name = scheme.LSFTexts["Text" + block.TextName].Line0;
                     // Name must be non-null here; the name "M" marks the chain as a matrix.
                     if (el.Name.Trim().Equals("M"))
-                        el.ReceptionChainElement = ReceptionChainElementType.Matrix;
+                        el.ReceptionChainElement = ReceptionChainElementType.MatrixOutput;
                     block.container = el;
                 }
                 else if (block.Type == MatrixInputsTypeNumber)

@@ -44,26 +44,26 @@ namespace LogicEditor.SlowLogic
                     case CommonElementType.AndNot: return FunctionTypes.AndNot;
                     // Assumes every element tagged DTElement is a DTElement; any other type throws
                     // InvalidCastException here.
-                    case CommonElementType.DTElement:
+                    case CommonElementType.DT:
                         var dt = (DTElement)le;
                         return dt.DTType == DTType.Back ? FunctionTypes.DtRet : FunctionTypes.DtSr;
                     case CommonElementType.Split: return FunctionTypes.Split;
                     case CommonElementType.Union: return FunctionTypes.Unite;
 
-                    case CommonElementType.MathAdd: return FunctionTypes.Add;
-                    case CommonElementType.MathMutiply: return FunctionTypes.Mutiply;
-                    case CommonElementType.MathSub: return FunctionTypes.Sub;
-                    case CommonElementType.MathDiv: return FunctionTypes.Div;
-                    case CommonElementType.MathAbs: return FunctionTypes.Abs;
-                    case CommonElementType.MathEqual: return FunctionTypes.Equal;
-                    case CommonElementType.MathGreat: return FunctionTypes.Great;
-                    case CommonElementType.MathLittle: return FunctionTypes.Less;
-                    case CommonElementType.MathLittleOrEqual: return FunctionTypes.LoE;
-                    case CommonElementType.MathMax: return FunctionTypes.Max;
-                    case CommonElementType.MathMin: return FunctionTypes.Min;
-                    case CommonElementType.MathAverage: return FunctionTypes.Avr;
-                    case CommonElementType.MathGreatOrEqual: return FunctionTypes.GoE;
-                    case CommonElementType.ActivePower: return FunctionTypes.ActPow;
+                    case CommonElementType.Add: return FunctionTypes.Add;
+                    case CommonElementType.Multiply: return FunctionTypes.Mutiply;
+                    case CommonElementType.Sub: return FunctionTypes.Sub;
+                    case CommonElementType.Div: return FunctionTypes.Div;
+                    case CommonElementType.Abs: return FunctionTypes.Abs;
+                    case CommonElementType.Equal: return FunctionTypes.Equal;
+                    case CommonElementType.Great: return FunctionTypes.Great;
+                    case CommonElementType.Less: return FunctionTypes.Less;
+                    case CommonElementType.LoE: return FunctionTypes.LoE;
+                    case CommonElementType.Max: return FunctionTypes.Max;
+                    case CommonElementType.Min: return FunctionTypes.Min;
+                    case CommonElementType.Avr: return FunctionTypes.Avr;
+                    case CommonElementType.GoE: return FunctionTypes.GoE;
+                    case CommonElementType.ActPower: return FunctionTypes.ActPow;
                     // These types are recognised but have no function code, so callers receive
                     // None just as for unknown types.
                     case CommonElementType.FDiscr:
@@ -72,17 +72,17 @@ namespace LogicEditor.SlowLogic
                         return FunctionTypes.None;
                     case CommonElementType.Encound: return FunctionTypes.Counter;
                     case CommonElementType.STrig: return FunctionTypes.STrig;
-                    case CommonElementType.RTrig: return FunctionTypes.RTrig;
+                    case CommonElementType.R_Trig: return FunctionTypes.RTrig;
                     // Any constant type other than Zero is emitted as TrueConst.
                     case CommonElementType.LogicalConstant:
                         var fconst = (LogicalConstantElement)lf;
                         return fconst.ConstantType == LogicalConstantType.Logical_0 ? FunctionTypes.FalseConst : FunctionTypes.TrueConst;
-                    case CommonElementType.SwitchInLogic: return FunctionTypes.InputSwitch;
+                    case CommonElementType.InputSwitch: return FunctionTypes.InputSwitch;
                     case CommonElementType.ANFunction: return FunctionTypes.AnalogConverter;
                     case CommonElementType.BoolFunction: return FunctionTypes.BoolConverter;
                     case CommonElementType.Round: return FunctionTypes.Round;
                     case CommonElementType.AConst: return FunctionTypes.AConst;
-                    case CommonElementType.SwitchInLogicAnalog: return FunctionTypes.InputSwitchAnalog;
+                    case CommonElementType.InputSwitchAnalog: return FunctionTypes.InputSwitchAnalog;
                     case CommonElementType.NonvolatileRSTriggerByR: return FunctionTypes.NonvolatileRSTriggerByR;
                     default: return FunctionTypes.None;
                 }

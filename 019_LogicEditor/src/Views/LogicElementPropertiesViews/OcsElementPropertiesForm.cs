@@ -68,7 +68,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
       {
         switch (this._element.ReceptionChainElement)
         {
-          case ReceptionChainElementType.OperationalControl_Matrix:
+          case ReceptionChainElementType.OpCtrlMatrix:
             this.lblRow.Visible = this.cbRow.Visible = true;
             this.lblParamName.Text = Properties.Resources.OcsMatrix;
             var atr = new
@@ -89,7 +89,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
             for (int index = 2; index < this._element.Outputs.Count; ++index)
               this.dgvOutputs[this.clmnAddress.Index, index - 2].Value = (object)((PrimConnector)this._element.Outputs[index]).Label;
             break;
-          case ReceptionChainElementType.OperationalControl_VKey:
+          case ReceptionChainElementType.OpCtrlVirtualKey:
             this.lblRow.Visible = this.cbRow.Visible = false;
             this.lblParamName.Text = Properties.Resources.OcsKey;
             var btr = new
@@ -107,7 +107,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
             for (int index = 1; index < this._element.Outputs.Count; ++index)
               this.dgvOutputs[this.clmnAddress.Index, index - 1].Value = (object)((PrimConnector)this._element.Outputs[index]).Label;
             break;
-          case ReceptionChainElementType.OperationalControl_Variable:
+          case ReceptionChainElementType.OpCtrlVariable:
             this.lblRow.Visible = this.cbRow.Visible = false;
             this.lblParamName.Text = Properties.Resources.OcsVariable;
             var ctr = new
@@ -212,13 +212,13 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
     {
       switch (this._element.ReceptionChainElement)
       {
-        case ReceptionChainElementType.OperationalControl_Matrix:
+        case ReceptionChainElementType.OpCtrlMatrix:
           this.UpdateMatrixRows((OpMatrixElement)this._element);
           break;
-        case ReceptionChainElementType.OperationalControl_VKey:
+        case ReceptionChainElementType.OpCtrlVirtualKey:
           this.UpdateVKeyOutputs();
           break;
-        case ReceptionChainElementType.OperationalControl_Variable:
+        case ReceptionChainElementType.OpCtrlVariable:
           this.UpdateVariableOutputs();
           break;
       }
@@ -249,7 +249,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
       }
       switch (this._element.ReceptionChainElement)
       {
-        case ReceptionChainElementType.OperationalControl_Matrix:
+        case ReceptionChainElementType.OpCtrlMatrix:
           if (this.cbRow.SelectedItem == null)
             return;
           OpMatrixElement element1 = (OpMatrixElement) this._element;
@@ -261,14 +261,14 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
           for (int index = 0; index < element1.Matrix.ColumnCnt; ++index)
             ((PrimConnector) element1.Outputs[index + 2]).Label = this.dgvOutputs[this.clmnAddress.Index, index].Value as string;
           break;
-        case ReceptionChainElementType.OperationalControl_VKey:
+        case ReceptionChainElementType.OpCtrlVirtualKey:
           OpVKeyElement element2 = (OpVKeyElement) this._element;
           element2.VKey = ((Pair<VirtualKeyOcsItem, string>) this.cbOcsItem.SelectedItem).Value1;
           element2.UpdateElement();
           for (int index = 0; index < element2.VKey.OutputsCnt; ++index)
             ((PrimConnector) element2.Outputs[index + 1]).Label = this.dgvOutputs[this.clmnAddress.Index, index].Value as string;
           break;
-        case ReceptionChainElementType.OperationalControl_Variable:
+        case ReceptionChainElementType.OpCtrlVariable:
           OpVariableElement element3 = (OpVariableElement) this._element;
           element3.Variable = ((Pair<VariableOcsItem, string>) this.cbOcsItem.SelectedItem).Value1;
           element3.UpdateElement();

@@ -31,32 +31,32 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
         private bool InitData;
         private static readonly Dictionary<ReceptionChainElementType, string> Titles = new Dictionary<ReceptionChainElementType, string>
             {
-                {ReceptionChainElementType.DiscreteInputs,Resources.ReceptionChainsPropertiesForm_Titles_DiscreteInputs},
-                {ReceptionChainElementType.OutputsMatrix,Resources.ReceptionChainsPropertiesForm_Titles_Выходы_матрицы},
-                {ReceptionChainElementType.InOut,Resources.ReceptionChainsPropertiesForm_Titles_Ввод_вывод_ио},
+                {ReceptionChainElementType.Reception,Resources.ReceptionChainsPropertiesForm_Titles_DiscreteInputs},
+                {ReceptionChainElementType.MatrixOutput,Resources.ReceptionChainsPropertiesForm_Titles_Выходы_матрицы},
+                {ReceptionChainElementType.ProtectInOut,Resources.ReceptionChainsPropertiesForm_Titles_Ввод_вывод_ио},
                 {ReceptionChainElementType.UserBuffer,Resources.ReceptionChainsPropertiesForm_Titles_Пользовательский_буфер},
                 {ReceptionChainElementType.MeasSOutputsMatrix,Resources.ReceptionChainsPropertiesForm_Titles_Выходы_измерительных_органов},
                 {ReceptionChainElementType.ServiceSignals,Resources.ReceptionChainsPropertiesForm_Titles_Служебные_сигналы},
                 {ReceptionChainElementType.KeyboardEvents,Resources.ReceptionChainsPropertiesForm_Titles_События_клавиатуры},
                 {ReceptionChainElementType.LogicView2Switches,Resources.ReceptionChainsPropertiesForm_Titles_Выключатели_мнемосхемы},
                 {ReceptionChainElementType.Выключатели,Resources.ReceptionChainsPropertiesForm_Titles_Ресурс_выключателей},
-                {ReceptionChainElementType.ВычисляемыеБлоки,Resources.ReceptionChainsPropertiesForm_Titles_Буфер_готовности_виртуальных_блоков},
+                {ReceptionChainElementType.CalculationResultBuffer,Resources.ReceptionChainsPropertiesForm_Titles_Буфер_готовности_виртуальных_блоков},
                 {ReceptionChainElementType.ГибкаяЛогика,Resources.ReceptionChainsPropertiesForm_Titles_Выходы_матрицы_гибкой_логики},
-                {ReceptionChainElementType.ВыходыМатрицыДоступа,Resources.ReceptionChainsPropertiesForm_Titles_Выходы_матрицы_доступа},
+                {ReceptionChainElementType.AccessMatrixOutput,Resources.ReceptionChainsPropertiesForm_Titles_Выходы_матрицы_доступа},
                 {ReceptionChainElementType.ВычисляемыеВеличины,Resources.ReceptionChainsPropertiesForm_Titles_Буфер_вычисляемых_величин},
-                {ReceptionChainElementType.SmvProperties,Resources.ReceptionChainsPropertiesForm_Titles_Свойства_потоков_блоков_Smv},
+                {ReceptionChainElementType.SmvInputProperties,Resources.ReceptionChainsPropertiesForm_Titles_Свойства_потоков_блоков_Smv},
                 {ReceptionChainElementType.ReceptionChainFP,Resources.ReceptionChainsPropertiesForm_Titles_EventsFP},
-                {ReceptionChainElementType.ReceptionChainCP,Resources.ReceptionChainsPropertiesForm_Titles_EventsCP},
+                {ReceptionChainElementType.SignalsFromCP,Resources.ReceptionChainsPropertiesForm_Titles_EventsCP},
                 {ReceptionChainElementType.ReceptionChainActiveSetting,Resources.ReceptionChainsPropertiesForm_Titles_ActiveSettingGroup},
                 {ReceptionChainElementType.ReceptionState,Resources.ReceptionChainsPropertiesForm_Titles_ReceiverState},
                 {ReceptionChainElementType.TransmitterReceptionState,Resources.ReceptionChainsPropertiesForm_Titles_TrnsmitterState},
                 {ReceptionChainElementType.ReceptionSignals,Resources.ReceptionChainsPropertiesForm_Titles_ReceiverSignals},
                 {ReceptionChainElementType.TransmitterReceptionSignals,Resources.ReceptionChainsPropertiesForm_Titles_TransmitterSignals},
-                {ReceptionChainElementType.SvBufferProperties,Resources.ReceptionChainsPropertiesForm_Titles_PropertiesSVBuffer},
+                {ReceptionChainElementType.CpuSvInputProperties,Resources.ReceptionChainsPropertiesForm_Titles_PropertiesSVBuffer},
                 {ReceptionChainElementType.SwitchControls,Resources.ReceptionChainsPropertiesForm_Titles_SwitchControls},
                 {ReceptionChainElementType.D2ReceptionSignals,Resources.ReceptionChainsPropertiesForm_Titles_DigitalReceptionSignals},
                 {ReceptionChainElementType.D2TransmissionSignals, Resources.ReceptionChainsPropertiesForm_Titles_DigitalTransmissionSignals },
-                {ReceptionChainElementType.FaultLocation, Melrevio.Common.Properties.Resources.LogicView2_FaultLocation },
+                {ReceptionChainElementType.FaultLocationBlock, Melrevio.Common.Properties.Resources.LogicView2_FaultLocation },
                 {ReceptionChainElementType.MatrixFlSignals, Resources.ReceptionChainsPropertiesForm_Titles_SlowLogicSignals},
                 {ReceptionChainElementType.SignalLcdEckAddress, Resources.ReceptionChainsPropertiesForm_Titles_SignalConsoleAddress },
                 {ReceptionChainElementType.SignalLcdEckConsole, Melrevio.Common.Properties.Resources.SignalLcdEckConsole },
@@ -68,8 +68,8 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
                 {ReceptionChainElementType.ErrorTransmissionSignals,Resources.ReceptionChainsPropertiesForm_Titles_TransmitterSignals},
                 {ReceptionChainElementType.ErrorD2TransmissionSignals,Resources.ReceptionChainsPropertiesForm_Titles_DigitalTransmissionSignals},
                 {ReceptionChainElementType.ErrorD2ReceptionSignals,Resources.ReceptionChainsPropertiesForm_Titles_DigitalReceptionSignals},
-                {ReceptionChainElementType.BlockStateDiag, Resources.SignalPropertiesForm_BlockStateDiag},
-                {ReceptionChainElementType.BlockExtState, Resources.SignalPropertiesForm_BlockExtState},
+                {ReceptionChainElementType.BlockStateDiagBuffer, Resources.SignalPropertiesForm_BlockStateDiag},
+                {ReceptionChainElementType.BlockExtStateBuffer, Resources.SignalPropertiesForm_BlockExtState},
                 {ReceptionChainElementType.FaultStateLamp, InputBlockDetectorElement.DefaultName}
             };
         /// <summary>
@@ -180,10 +180,10 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
 
                     int outputNumber = 1;
 
-                    if (_receptionChain.ReceptionChainElement == ReceptionChainElementType.SvBufferProperties)
+                    if (_receptionChain.ReceptionChainElement == ReceptionChainElementType.CpuSvInputProperties)
                         ColumnOutputName.Visible = false;
 
-                    if (_receptionChain.ReceptionChainElement.Equals(ReceptionChainElementType.SmvProperties))
+                    if (_receptionChain.ReceptionChainElement.Equals(ReceptionChainElementType.SmvInputProperties))
                     {
                         ColumnOutputName.Visible = false;
 
@@ -222,7 +222,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
                                                                             ? (output.Tag as string[])[1]
                                                                             : string.Empty,
                                                                         _receptionChain.ReceptionChainElement ==
-                                                                        ReceptionChainElementType.InOut
+                                                                        ReceptionChainElementType.ProtectInOut
                                                                             ? (output.BitNumber + 1)
                                                                             : output.BitNumber, output.InOutName,
                                                                         output.Label);
@@ -246,7 +246,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
                         foreach (BlockConnector output in _receptionChain.Outputs)
                         {
                             var rowIndex = dataGridViewOutputs.Rows.Add(outputNumber++, 
-                                _receptionChain.ReceptionChainElement == ReceptionChainElementType.InOut ? (output.BitNumber + 1) : output.BitNumber, output.InOutName, output.Label);
+                                _receptionChain.ReceptionChainElement == ReceptionChainElementType.ProtectInOut ? (output.BitNumber + 1) : output.BitNumber, output.InOutName, output.Label);
                             dataGridViewOutputs.Rows[rowIndex].Tag = output;
                         }
                     }
@@ -274,7 +274,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
                             ColumnOutputName.Width = (int)Math.Min(Math.Max(
                                 _receptionChain.Outputs.Select(item => g.MeasureString(item.InOutName, dataGridViewOutputs.Font).Width).Max() + 2, 100), 400);
 
-                            if (_receptionChain.ReceptionChainElement.Equals(ReceptionChainElementType.SmvProperties))
+                            if (_receptionChain.ReceptionChainElement.Equals(ReceptionChainElementType.SmvInputProperties))
                             {
                                 if (dataGridViewOutputs.Columns["Name"] != null && dataGridViewOutputs.Columns["ChainName"] != null)
                                 {
@@ -316,12 +316,12 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
                     // For matrix outputs the stored Word counts in steps of 2 and the field shows
                     // a 1-based block address. For example, Word 6 is shown as 6/2 + 1 = 4, and
                     // buttonOK_Click saves 4 back as (4 - 1) * 2 = 6.
-                    if (_receptionChain.ReceptionChainElement == ReceptionChainElementType.OutputsMatrix ||
+                    if (_receptionChain.ReceptionChainElement == ReceptionChainElementType.MatrixOutput ||
                         _receptionChain.ReceptionChainElement == ReceptionChainElementType.ГибкаяЛогика)
                         numericUpDownWord.Value = _receptionChain.Word/2 + 1;
                     // For discrete inputs the counter shows the number of blocks, not the number
                     // of signals.
-                    if (_receptionChain.ReceptionChainElement == ReceptionChainElementType.DiscreteInputs)
+                    if (_receptionChain.ReceptionChainElement == ReceptionChainElementType.Reception)
                         numericUpDownOutputCount.Value = _receptionChain.DigitalInputBlocksCount;
 
                     var titlekeys = Titles.Select(x => x.Key).ToList();
@@ -331,16 +331,16 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
                     if (comboBoxReceptionElementType.SelectedIndex >= 0)
                         Text = Titles[_receptionChain.ReceptionChainElement];
 
-                    if (_receptionChain.ReceptionChainElement == ReceptionChainElementType.DiscreteInputs)
+                    if (_receptionChain.ReceptionChainElement == ReceptionChainElementType.Reception)
                     {
                         labelCount.Text = Resources.LogicSchemeEditor_BlocksCount;
                     }
-                    if (_receptionChain.ReceptionChainElement == ReceptionChainElementType.OutputsMatrix ||
+                    if (_receptionChain.ReceptionChainElement == ReceptionChainElementType.MatrixOutput ||
                         _receptionChain.ReceptionChainElement == ReceptionChainElementType.ГибкаяЛогика)
                         labelWord.Text = Resources.LogicSchemeEditor_BlockAddress;
                     else
                         labelWord.Text = Resources.LogicSchemeEditor_Word;
-                    if (_receptionChain.ReceptionChainElement == ReceptionChainElementType.ВыходыМатрицыДоступа
+                    if (_receptionChain.ReceptionChainElement == ReceptionChainElementType.AccessMatrixOutput
                         || _receptionChain.ReceptionChainElement == ReceptionChainElementType.ГибкаяЛогика)
                     {
                         ColumnOutputName.ReadOnly = false;
@@ -423,7 +423,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
                 }
                 // For discrete inputs, bit numbers are recalculated over the whole list so that
                 // the reserved-bit pattern stays intact after an insertion.
-                if (_receptionChain.ReceptionChainElement == ReceptionChainElementType.DiscreteInputs)
+                if (_receptionChain.ReceptionChainElement == ReceptionChainElementType.Reception)
                     AutoFormPrcBitFromIndex(0);
             }
         }
@@ -438,7 +438,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
             {
                 // For this type, function names must be continuous: every row before the last
                 // non-empty name must also have a name.
-                if (_receptionChain.ReceptionChainElement == ReceptionChainElementType.ВыходыМатрицыДоступа)
+                if (_receptionChain.ReceptionChainElement == ReceptionChainElementType.AccessMatrixOutput)
                 {
                     // Найдем последнюю непустую строку
                     var lastRow = dataGridViewOutputs.Rows.Cast<DataGridViewRow>().LastOrDefault(
@@ -465,7 +465,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
                 }
 
                 _receptionChain.Name = textBoxName.Text.Trim();
-                if (_receptionChain.ReceptionChainElement == ReceptionChainElementType.OutputsMatrix ||
+                if (_receptionChain.ReceptionChainElement == ReceptionChainElementType.MatrixOutput ||
                     _receptionChain.ReceptionChainElement == ReceptionChainElementType.ГибкаяЛогика)
                 {
                     // The block address is 1-based, so values below 1 are raised to 1 before
@@ -511,7 +511,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
                                         : -1;
 
                         // Reverses the +1 applied when InOut bits were shown.
-                        if (_receptionChain.ReceptionChainElement == ReceptionChainElementType.InOut)
+                        if (_receptionChain.ReceptionChainElement == ReceptionChainElementType.ProtectInOut)
                             bitNumber--;
 
                         if (row.Tag == null)
@@ -523,7 +523,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
                             {
                                 // Only these two types let the user edit the output name in the
                                 // grid. Every other type keeps the connector's own name.
-                                name = (_receptionChain.ReceptionChainElement == ReceptionChainElementType.ВыходыМатрицыДоступа || _receptionChain.ReceptionChainElement == ReceptionChainElementType.ГибкаяЛогика) ?
+                                name = (_receptionChain.ReceptionChainElement == ReceptionChainElementType.AccessMatrixOutput || _receptionChain.ReceptionChainElement == ReceptionChainElementType.ГибкаяЛогика) ?
                                             (row.Cells[OutputNameIndex].Value != null ? row.Cells[OutputNameIndex].Value.ToString() : string.Empty)
                                         : 
                                             blockConnector.InOutName;
@@ -764,10 +764,10 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
                                                     ReceptionChain.ReceptionChainElement != ReceptionChainElementType.ServiceSignals
                                                     && ReceptionChain.ReceptionChainElement != ReceptionChainElementType.MeasSOutputsMatrix
                                                     && ReceptionChain.ReceptionChainElement != ReceptionChainElementType.KeyboardEvents
-                                                    && ReceptionChain.ReceptionChainElement != ReceptionChainElementType.ВычисляемыеБлоки)
+                                                    && ReceptionChain.ReceptionChainElement != ReceptionChainElementType.CalculationResultBuffer)
                                                     || ReceptionChain.IsReceptionChainUpaskBuffer)) // Создание дополнительных буферов обмена УПаск
                         e.Cancel = true;
-            toolStripMenuItemAutoForm.Enabled = (ReceptionChain != null && ReceptionChain.ReceptionChainElement == ReceptionChainElementType.DiscreteInputs);
+            toolStripMenuItemAutoForm.Enabled = (ReceptionChain != null && ReceptionChain.ReceptionChainElement == ReceptionChainElementType.Reception);
         }
 
         /// <summary>
