@@ -230,7 +230,7 @@ namespace LogicEditor
           xmlAttributes.Value = fb.Name_Param.Es;
           functionalBlockXmlElement.Attributes.Append(xmlAttributes);
           xmlAttributes = xDoc.CreateAttribute(XmlAttributeElementType);
-          xmlAttributes.Value = ElementType.FBElement.ToString();
+          xmlAttributes.Value = ElementType.FunctionalBlock.ToString();
           functionalBlockXmlElement.Attributes.Append(xmlAttributes);
           xmlAttributes = xDoc.CreateAttribute(XmlAttributeFBType);
           // FBType holds the English block name, which LoadElements later matches against the
@@ -345,7 +345,7 @@ namespace LogicEditor
       }
       catch(Exception exception)
       {
-        LogHelper.LogDebug(exception.Message);
+        Melrevio.Common.LogHelper.LogDebug(exception.Message);
         Common.ShowError(Resources.LogicLibrary_ImportUserLibraryError);
       }
     }

@@ -20,8 +20,8 @@ namespace LogicEditor
         {
             // Reads and writes go through the multilingual parameter, so the title value comes
             // from Title_param rather than a plain string field.
-            get { return Title_param.GetLzgLangStringParameterValue(); }
-            set { Title_param.SetLzgLangStringParameterValue(value); }
+            get { return LzgObject.GetLzgLangStringParameterValue(Title_param); }
+            set { LzgObject.SetLzgLangStringParameterValue(Title_param, value); }
         }
 
         /// <summary>

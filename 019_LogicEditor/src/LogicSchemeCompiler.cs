@@ -38,7 +38,7 @@ namespace LogicEditor
         {
             get
             {
-                return LogicVersion == LogicSchemeVersion.e_3_0_32_0 ? DSPBit.e32 : DSPBit.e16;
+                return LogicVersion == LogicSchemeVersion.Version_5_0 ? DSPBit.Bit32 : DSPBit.Bit16;
             }
         }
 
@@ -115,7 +115,7 @@ namespace LogicEditor
             // The copy is parented to the real element but drawn horizontal, so it is treated as a
             // plain input.
             var virtualConnector = dst.Copy() as BlockConnector;
-            virtualConnector.connectLineMode = ConnectLineMode.horizontal;
+            virtualConnector.connectLineMode = ConnectLineMode.Direct;
             virtualConnector.Parent = dst.Parent;
             
             return new LogicSender(src, virtualConnector);
@@ -161,7 +161,7 @@ namespace LogicEditor
                         inOutElement => inOutElement.IsOut && inOutElement.Connector.ParentTwinConnector == output).
                         Select(inOutElement => inOutElement.Connector).FirstOrDefault();
 
-                if (LogicVersion <= LogicSchemeVersion.e_3_0_21_0)
+                if (LogicVersion <= LogicSchemeVersion.Version_3)
                     return inTwinConnector == null ? new BlockConnector[] { } : new BlockConnector[] { inTwinConnector };
 
                 BlockConnector[] outTwinConnector = (inTwinConnector?.ConnectedOutputConnector() as BlockConnector)?.Parent.Inputs.ToArray();
@@ -221,7 +221,7 @@ namespace LogicEditor
                 {
                     // Vertically drawn inputs of common elements are skipped here. The walk later
                     // handles them as inverted-destination transfers.
-                    if ((childOut.Parent is CommonElement) && (childOut.connectLineMode == ConnectLineMode.vertical))
+                    if ((childOut.Parent is CommonElement) && (childOut.connectLineMode == ConnectLineMode.Inverse))
                         continue;
                     if (!AddressesOfConnectorsEqual(output, childOut))
                     {
@@ -340,7 +340,7 @@ namespace LogicEditor
                 BlockConnector bc = initUnresolvedConnectorsStack.Peek();
 
                 if (ConnectorAddressResolved(bc))
-                    if (LogicVersion <= LogicSchemeVersion.e_3_0_21_0 || bc.ConnectorType == ConnectorType.In || logicFuncList.Contains(bc.Parent))
+                    if (LogicVersion <= LogicSchemeVersion.Version_3 || bc.ConnectorType == ConnectorType.In || logicFuncList.Contains(bc.Parent))
                     {
                         initUnresolvedConnectorsStack.Pop();
                         continue;
@@ -359,7 +359,7 @@ namespace LogicEditor
                         // The inputs are pushed in reverse so that the first input is on top and
                         // is resolved first. This keeps the emitted order the same as the input
                         // order.
-                        foreach (var i in parentOuputsConnected.Reverse())
+                        foreach (var i in Enumerable.Reverse(parentOuputsConnected))
                             initUnresolvedConnectorsStack.Push(i);
                     }
                     else
@@ -434,7 +434,7 @@ namespace LogicEditor
                             // Transfers are appended to the trailing sender list when the last
                             // item is one. Otherwise a new list is started, so consecutive
                             // transfers between functions stay grouped in one block.
-                            if (bc.connectLineMode != ConnectLineMode.vertical)
+                            if (bc.connectLineMode != ConnectLineMode.Inverse)
                             {
                                 List<LogicSender> lsList = logicFuncList.LastOrDefault() as List<LogicSender>;
                                 if (lsList == null)

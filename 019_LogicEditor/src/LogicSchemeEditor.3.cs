@@ -79,7 +79,7 @@ namespace LogicEditor
       // already was.
       switch (max)
       {
-        case FormRightsMode.Expert:
+        case FormRightsMode.LogicSim:
         case FormRightsMode.Expert:
           contextMenuStripBasePrimitive.Enabled = true;
           break;

@@ -288,7 +288,7 @@ namespace LogicEditor
                 }
             }
             else
-                Common.Common.ShowInfo(string.Join(" ", errorList));
+                Common.ShowInfo(string.Join(" ", errorList));
         }
         //------------------------------------------------------------------------------------------
         public void SaveScheme(LogicCompileResult compileResult)
@@ -448,7 +448,7 @@ namespace LogicEditor
             catch
             {
                 // Any failure while drawing or writing the image only shows an error message.
-                Common.Common.ShowError(Melrevio.Common.Properties.Resources.Melrevio_ARM_SwitchRepControlImageError);
+                Common.ShowError(Melrevio.Common.Properties.Resources.Melrevio_ARM_SwitchRepControlImageError);
             }
         }
         #region Печать

@@ -241,7 +241,7 @@ namespace LogicEditor
 
 		internal LogicSchemeCompiler32Bit()
 		{
-			LogicVersion = LogicSchemeVersion.Ver5_1;
+			LogicVersion = LogicSchemeVersion.Version_5_0;
 		}
 
 		public override CompiledLogicScheme Compile(MainLogicScheme logicScheme, bool useRelatedAddresses)
@@ -291,7 +291,7 @@ namespace LogicEditor
 			funcsFlexLogic.RemoveItems(alwaysActiveFlexFuncs);
 
 			// The version passed here is the same Ver5_1 set in the constructor.
-			var compiledLogicScheme = new CompiledLogicScheme(funcs, funcsFlexLogic, result.TempAddresses, result.TempAddressesFlexLogic, LogicSchemeVersion.Ver5_1);
+			var compiledLogicScheme = new CompiledLogicScheme(funcs, funcsFlexLogic, result.TempAddresses, result.TempAddressesFlexLogic, LogicSchemeVersion.Version_5_0);
 			return compiledLogicScheme;
 		}
 	}

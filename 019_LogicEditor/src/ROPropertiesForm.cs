@@ -298,7 +298,7 @@ namespace LogicEditor
                     // Column 1 holds the bit numbers, which viewers do not see.
                     dataGridViewOutputs.Columns[1].Visible = false;
                     break;
-                case FormRightsMode.User:
+                case FormRightsMode.LogicSim:
                     break;
                 case FormRightsMode.Expert:
                     break;

@@ -74,12 +74,12 @@ namespace LogicEditor
 					// own InOutNumber.
 					InitData = true;
 					int RowIndex;
-					foreach ( LogicEditor.Graph.LogicElements.PrimConnector prim in _commonElement.Inputs )
+					foreach ( LogicEditor.Graph.LogicElements.BlockConnector prim in _commonElement.Inputs )
 					{
 						RowIndex	= dataGridViewInputs.Rows.Add( new Object[] { prim.InOutNumber, prim.connectLineMode, prim.Label } );
 						dataGridViewInputs.Rows[RowIndex].Tag = prim;
 					}
-					foreach ( LogicEditor.Graph.LogicElements.PrimConnector prim in _commonElement.Outputs )
+					foreach ( LogicEditor.Graph.LogicElements.BlockConnector prim in _commonElement.Outputs )
 					{
 						RowIndex = dataGridViewOutputs.Rows.Add( new Object[] { prim.InOutNumber, prim.connectLineMode, prim.Label } );
 						dataGridViewOutputs.Rows[RowIndex].Tag = prim;
@@ -233,7 +233,7 @@ namespace LogicEditor
 					int InOutNumber;
 					string InOutName;
 					LogicEditor.Graph.LogicElements.ConnectLineMode	ConnectMode;
-					LogicEditor.Graph.LogicElements.PrimConnector	prim;
+					LogicEditor.Graph.LogicElements.BlockConnector	prim;
 					foreach ( DataGridViewRow row in dataGridViewInputs.Rows )
 					{
 						if ( row.Index < dataGridViewInputs.Rows.Count )
@@ -246,7 +246,7 @@ namespace LogicEditor
 							// A null Tag marks a row added in this dialog, so a new connector is
 							// created; a tagged row updates its existing connector in place,
 							// keeping its BitNumber and InOutName.
-							prim			= ( LogicEditor.Graph.LogicElements.PrimConnector ) row.Tag;
+							prim			= ( LogicEditor.Graph.LogicElements.BlockConnector ) row.Tag;
 							if ( prim == null )
 							{
 								_commonElement.AddInput( InOutName, ConnectMode );
@@ -265,7 +265,7 @@ namespace LogicEditor
 							InOutNumber		= ( row.Cells[OutputNumberIndex].Value != null ) ? Convert.ToInt32( row.Cells[OutputNumberIndex].Value )				: 1;
 							InOutName		= ( row.Cells[OutputLabelIndex ].Value != null ) ? row.Cells[OutputLabelIndex].Value.ToString( )						: "";
 							ConnectMode		= ( LogicEditor.Graph.LogicElements.ConnectLineMode ) ( ( row.Cells[OutputModeIndex].Value != null ) ? ( int ) ( LogicEditor.Graph.LogicElements.ConnectLineMode ) row.Cells[OutputModeIndex].Value : -1 );
-							prim			= ( LogicEditor.Graph.LogicElements.PrimConnector ) row.Tag;
+							prim			= ( LogicEditor.Graph.LogicElements.BlockConnector ) row.Tag;
 							if ( prim == null )
 							{
 								_commonElement.AddOutput( InOutName, ConnectMode );

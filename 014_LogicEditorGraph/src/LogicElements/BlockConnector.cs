@@ -196,7 +196,7 @@ namespace LogicEditor.Graph.LogicElements
         }
 
 
-        public int GetAddress(int baseAddress)
+        public int GetAddress(int baseAddress = -1)
         {
             // A negative address is replaced by the base once and then kept, so later calls return
             // that first base whatever they pass.

@@ -63,13 +63,13 @@ namespace LogicEditor.SlowLogic
 			ocsBuffer = new LogicObject(null, schemeObject, false) { Name = "Буфер оперативных уставок" };
 			Enumerable.Range(0, boolCnt).Select(x =>
 			{
-				var ol = new OutLink(new BlockConnector(null, Rectangle.Empty, -1, "", -1) { SignalType = SchemeSignalType.@bool, ConnectorType = ConnectorType.Out, SubBufferType = SubBufferType.OpCtrlSettings }) { SignalType = SchemeSignalType.@bool };
+				var ol = new OutLink(new BlockConnector(null, Rectangle.Empty, -1, "", -1) { SignalType = SchemeSignalType.@bool, ConnectorType = ConnectorType.Out, SubBufferType = (int)SubBufferType.OpCtrlSettings }) { SignalType = SchemeSignalType.@bool };
 				return ol;
 			}).ToList().ForEach(x => ocsBuffer.AddOut(x));
 
 			Enumerable.Range(0, analogCnt).Select(x =>
 			{
-				var ol = new OutLink(new BlockConnector(null, Rectangle.Empty, -1, "", -1) { SignalType = SchemeSignalType.@float, ConnectorType = ConnectorType.Out, SubBufferType = SubBufferType.OpCtrlSettings }) { SignalType = SchemeSignalType.@float };
+				var ol = new OutLink(new BlockConnector(null, Rectangle.Empty, -1, "", -1) { SignalType = SchemeSignalType.@float, ConnectorType = ConnectorType.Out, SubBufferType = (int)SubBufferType.OpCtrlSettings }) { SignalType = SchemeSignalType.@float };
 				return ol;
 			}).ToList().ForEach(x => ocsBuffer.AddOut(x));
 

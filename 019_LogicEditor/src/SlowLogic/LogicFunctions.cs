@@ -32,7 +32,7 @@ namespace LogicEditor.SlowLogic
             // there never reach the CommonElementType switch below.
             if (le is not LogicalFunction lf)
                 return FunctionTypes.None;
-            if (lf.ElementType == ElementType.LogicSchemeFunction)
+            if (lf.ElementType == ElementType.Common)
                 switch (lf.CommonElementType)
                 {
                     case CommonElementType.ProgBlock: return FunctionTypes.ProgrammLining;
@@ -110,7 +110,7 @@ namespace LogicEditor.SlowLogic
             SignalType = Connector?.SignalType ?? SchemeSignalType.@bool;
             // A missing connector means the link is internal, so it defaults to the program code
             // sub-buffer with a Bit signal.
-            SubBufferType = bc == null ? SubBufferType.ProgramCode : (SubBufferType)bc.SubBufferType;
+            SubBufferType = bc == null ? SubBufferType.None : (SubBufferType)bc.SubBufferType;
         }
         public bool FromSubScheme { get; set; } = false;
         public SubBufferType SubBufferType { get; private set; }
@@ -255,8 +255,8 @@ namespace LogicEditor.SlowLogic
         {
             SlowLogicInputsElement => ElementType.SlowLogicInputs,
             SlowLogicOutputsElement => ElementType.SlowLogicOutputs,
-            SlowLogicSignalsBuffer => ElementType.SlowLogicSignalsBuffer,
-            _ => LogicalFunction?.ElementType ?? ElementType.LogicSchemeFunction,
+            SlowLogicSignalsBuffer => ElementType.SlowLogicSignals,
+            _ => LogicalFunction?.ElementType ?? ElementType.Common,
         };
         public bool IsFunction { get; }
         public CommonElementType CommonElementType => LogicalFunction?.CommonElementType ?? CommonElementType.None;

@@ -16,7 +16,7 @@ namespace LogicEditor.SlowLogic
             var schemeOwner = new LogicalElementSubscheme();
             schemeOwner.Elements.AddRange(elements);
             CPLogicShaper_1_0_0_0 slchecker = sType == SlowLogicSchemeType.CalculationBlock ? new CPLogicShaper_1_0_0_2(schemeOwner, config, sType) : new CPLogicShaper_1_0_0_0(schemeOwner, sType);
-            return slchecker.PrepareAndCheckScheme(out msg);
+            return slchecker.PrepareAndCheckScheme(out msg, false);
         }
     }
 }

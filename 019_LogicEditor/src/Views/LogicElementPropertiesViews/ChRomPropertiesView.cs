@@ -231,7 +231,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
         // shows a message. The entered value is not rejected.
         decimal max = Math.Min((int) LzgLimitMin.Max, numericNStart.Value);
         if(numericNMin.Value < min || numericNMin.Value > max)
-          Common.Common.ShowError(string.Format(Resources.Validating_ValueIsOutOfRangeOfDiapasoneInteger, min, max));
+          Common.ShowError(string.Format(Resources.Validating_ValueIsOutOfRangeOfDiapasoneInteger, min, max));
       }
     }
 
@@ -242,7 +242,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
         decimal min = Math.Min(numericNMin.Value, (int) LzgLimitMin.Max);
         decimal max = Math.Min((int) LzgLimitMax.Max, numericNMax.Value);
         if(numericNStart.Value < min || numericNStart.Value > max)
-          Common.Common.ShowError(string.Format(Resources.Validating_ValueIsOutOfRangeOfDiapasoneInteger, min, max));
+          Common.ShowError(string.Format(Resources.Validating_ValueIsOutOfRangeOfDiapasoneInteger, min, max));
       }
     }
 
@@ -254,7 +254,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
         decimal min = Math.Min(numericNStart.Value, (int)LzgLimitStart.Max);
         int max = (int) LzgLimitMax.Max;
         if(numericNMax.Value < min || numericNMax.Value > max)
-          Common.Common.ShowError(string.Format(Resources.Validating_ValueIsOutOfRangeOfDiapasoneInteger, min, max));
+          Common.ShowError(string.Format(Resources.Validating_ValueIsOutOfRangeOfDiapasoneInteger, min, max));
       }
     }
   }

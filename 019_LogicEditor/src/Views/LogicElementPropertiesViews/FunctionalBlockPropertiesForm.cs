@@ -64,7 +64,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
             #region Показ входов
             // Rows are numbered from 1 for display, while saving uses the zero-based row.Index.
             var index = 1;
-            foreach (var input in logic.Inputs.Select(blockInput => blockInput as PrimConnector))
+            foreach (var input in logic.Inputs.Select(blockInput => blockInput as BlockConnector))
             {
                 dataGridViewInputs.Rows.Add(index++, input.InOutName, input.Label);
             }
@@ -72,7 +72,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
 
             #region Показ выходов
             index = 1;
-            foreach (var output in logic.Outputs.Select(blockOutput => blockOutput as PrimConnector))
+            foreach (var output in logic.Outputs.Select(blockOutput => blockOutput as BlockConnector))
             {
                 dataGridViewOutputs.Rows.Add(index++, output.InOutName, output.Label);
             }

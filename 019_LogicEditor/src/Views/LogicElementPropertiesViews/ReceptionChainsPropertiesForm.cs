@@ -38,10 +38,10 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
                 {ReceptionChainElementType.MeasSOutputsMatrix,Resources.ReceptionChainsPropertiesForm_Titles_Выходы_измерительных_органов},
                 {ReceptionChainElementType.ServiceSignals,Resources.ReceptionChainsPropertiesForm_Titles_Служебные_сигналы},
                 {ReceptionChainElementType.KeyboardEvents,Resources.ReceptionChainsPropertiesForm_Titles_События_клавиатуры},
-                {ReceptionChainElementType.LogicView2Switches,Resources.ReceptionChainsPropertiesForm_Titles_Выключатели_мнемосхемы},
-                {ReceptionChainElementType.Выключатели,Resources.ReceptionChainsPropertiesForm_Titles_Ресурс_выключателей},
+                {ReceptionChainElementType.MnemoSwitchesControl,Resources.ReceptionChainsPropertiesForm_Titles_Выключатели_мнемосхемы},
+                {ReceptionChainElementType.ResourceOfSwitches,Resources.ReceptionChainsPropertiesForm_Titles_Ресурс_выключателей},
                 {ReceptionChainElementType.CalculationResultBuffer,Resources.ReceptionChainsPropertiesForm_Titles_Буфер_готовности_виртуальных_блоков},
-                {ReceptionChainElementType.ГибкаяЛогика,Resources.ReceptionChainsPropertiesForm_Titles_Выходы_матрицы_гибкой_логики},
+                {ReceptionChainElementType.FlexMatrixOutput,Resources.ReceptionChainsPropertiesForm_Titles_Выходы_матрицы_гибкой_логики},
                 {ReceptionChainElementType.AccessMatrixOutput,Resources.ReceptionChainsPropertiesForm_Titles_Выходы_матрицы_доступа},
                 {ReceptionChainElementType.ВычисляемыеВеличины,Resources.ReceptionChainsPropertiesForm_Titles_Буфер_вычисляемых_величин},
                 {ReceptionChainElementType.SmvInputProperties,Resources.ReceptionChainsPropertiesForm_Titles_Свойства_потоков_блоков_Smv},
@@ -317,7 +317,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
                     // a 1-based block address. For example, Word 6 is shown as 6/2 + 1 = 4, and
                     // buttonOK_Click saves 4 back as (4 - 1) * 2 = 6.
                     if (_receptionChain.ReceptionChainElement == ReceptionChainElementType.MatrixOutput ||
-                        _receptionChain.ReceptionChainElement == ReceptionChainElementType.ГибкаяЛогика)
+                        _receptionChain.ReceptionChainElement == ReceptionChainElementType.FlexMatrixOutput)
                         numericUpDownWord.Value = _receptionChain.Word/2 + 1;
                     // For discrete inputs the counter shows the number of blocks, not the number
                     // of signals.
@@ -336,12 +336,12 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
                         labelCount.Text = Resources.LogicSchemeEditor_BlocksCount;
                     }
                     if (_receptionChain.ReceptionChainElement == ReceptionChainElementType.MatrixOutput ||
-                        _receptionChain.ReceptionChainElement == ReceptionChainElementType.ГибкаяЛогика)
+                        _receptionChain.ReceptionChainElement == ReceptionChainElementType.FlexMatrixOutput)
                         labelWord.Text = Resources.LogicSchemeEditor_BlockAddress;
                     else
                         labelWord.Text = Resources.LogicSchemeEditor_Word;
                     if (_receptionChain.ReceptionChainElement == ReceptionChainElementType.AccessMatrixOutput
-                        || _receptionChain.ReceptionChainElement == ReceptionChainElementType.ГибкаяЛогика)
+                        || _receptionChain.ReceptionChainElement == ReceptionChainElementType.FlexMatrixOutput)
                     {
                         ColumnOutputName.ReadOnly = false;
                     }
@@ -466,7 +466,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
 
                 _receptionChain.Name = textBoxName.Text.Trim();
                 if (_receptionChain.ReceptionChainElement == ReceptionChainElementType.MatrixOutput ||
-                    _receptionChain.ReceptionChainElement == ReceptionChainElementType.ГибкаяЛогика)
+                    _receptionChain.ReceptionChainElement == ReceptionChainElementType.FlexMatrixOutput)
                 {
                     // The block address is 1-based, so values below 1 are raised to 1 before
                     // conversion, keeping the stored Word at 0 or above.
@@ -523,7 +523,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
                             {
                                 // Only these two types let the user edit the output name in the
                                 // grid. Every other type keeps the connector's own name.
-                                name = (_receptionChain.ReceptionChainElement == ReceptionChainElementType.AccessMatrixOutput || _receptionChain.ReceptionChainElement == ReceptionChainElementType.ГибкаяЛогика) ?
+                                name = (_receptionChain.ReceptionChainElement == ReceptionChainElementType.AccessMatrixOutput || _receptionChain.ReceptionChainElement == ReceptionChainElementType.FlexMatrixOutput) ?
                                             (row.Cells[OutputNameIndex].Value != null ? row.Cells[OutputNameIndex].Value.ToString() : string.Empty)
                                         : 
                                             blockConnector.InOutName;
