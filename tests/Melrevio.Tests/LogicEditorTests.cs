@@ -3,15 +3,18 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using LogicEditor.Classes;
 using LogicEditor.Graph;
 using LogicEditor.Graph.LogicElements;
+using LogicEditor.SlowLogic;
 using Xunit;
 
 namespace Melrevio.Tests
 {
     /// <summary>
     /// 014 LogicEditor.Graph: the logic scheme model that the editor (019) and the configurator's
-    /// logic views (031) build, save to a .lsf file, load back and emulate.
+    /// logic views (031) build, save to a .lsf file, load back and emulate; 019 LogicEditor: the
+    /// editor's selection (align) and the slow logic record lines.
     /// </summary>
     public class LogicEditorTests
     {
@@ -100,6 +103,35 @@ namespace Melrevio.Tests
         {
             var text = (LogicType.FP | LogicType.CB).ShapeUsageInScheme('|');
             Assert.Equal(LogicType.FP | LogicType.CB, text.ParseUsageInScheme('|'));
+        }
+
+        [Fact]
+        public void AlignLeftPutsTheSelectedElementsOnOneColumnAndAFlexElementIsNotMixedIn()
+        {
+            var selection = new SelectedPrimitiveCollection();
+            var upper = Element(CommonElementType.And, 53);
+            var lower = Element(CommonElementType.Or, 200);
+            lower.MoveTo(new Point(200, 120));
+            var flex = Element(CommonElementType.Or, 10);
+            flex.IsFlex = true;
+            selection.Add(upper);
+            selection.Add(lower);
+            selection.Add(flex);
+            Assert.Equal(2, selection.Count);
+
+            selection.Align(AlignKind.Left);
+            Assert.Equal(upper.Location.X, lower.Location.X);
+            Assert.InRange(upper.Location.X, 50, 55); // the leftmost element, snapped to the grid
+            Assert.Equal(120, lower.Location.Y);
+        }
+
+        [Fact]
+        public void SlowLogicBufferLineCodesTheBufferAndSignalTypeAndAnyTypeHasNoLine()
+        {
+            Assert.StartsWith("H000 ", LogicRecordGenerator.GetBufferLine(SubBufferType.Inputs, SchemeSignalType.@bool));
+            Assert.StartsWith("H101 ", LogicRecordGenerator.GetBufferLine(SubBufferType.Outputs, SchemeSignalType.dp));
+            Assert.StartsWith("H402 ", LogicRecordGenerator.GetBufferLine(SubBufferType.WorkingSettings, SchemeSignalType.@float));
+            Assert.Throws<System.Collections.Generic.KeyNotFoundException>(() => LogicRecordGenerator.GetBufferLine(SubBufferType.Inputs, SchemeSignalType.Any));
         }
     }
 }
