@@ -32,7 +32,7 @@ namespace Melrevio.ConvertToComtrade
 
 		public string Description;
 
-		public ulong OscillStartTime;
+		public long OscillStartTime;
 
 		public string Version;
 
@@ -133,7 +133,7 @@ namespace Melrevio.ConvertToComtrade
 			// Encoding.Default is the machine's ANSI code page, so the text read here can differ
 			// between machines.
 			Description = Encoding.Default.GetString(data, 0, 16);
-			OscillStartTime = BitConverter.ToUInt64(data, 16);
+			OscillStartTime = BitConverter.ToInt64(data, 16);
 			// Only 7 bytes are read, so a version string longer than 7 characters is cut short.
 			Version = Encoding.Default.GetString(data, 24, 7);
 			CountAnalog = BitConverter.ToUInt16(data, 32);

@@ -17,6 +17,7 @@ using Melrevio.ConvertToComtrade.Properties;
 using Melrevio.Comtrade.DataModels.Hdr;
 using Melrevio.Comtrade.DataModels.Inf;
 using Melrevio.CzgServices.Reports;
+using Melrevio.CzgServices.Utils;
 using Melrevio.UUtils;
 using Comtrade;
 using System;
@@ -258,8 +259,8 @@ namespace Melrevio.ConvertToComtrade
             c = Math.Sqrt(1 + c);
             ProgressBarSetVisible(true);
 
-            List<CZGChain> allAnalogChains = config.ChainList.Where(chain => chain.ChainType == CZGChainType.CzgReal && ((CZGRealChain)chain).CalculatedValueOscillography).ToList();
-            List<CZGChain> analogChains = config.ChainList.Where(chain => chain.Oscillography && chain.ChainType == CZGChainType.CzgReal).Concat(config.ChainList.Where(chain => chain.Oscillography && chain.ChainType != CZGChainType.CzgReal)).ToList();
+            List<CZGChain> allAnalogChains = config.ChainList.Where(chain => chain.ChainType == CZGChainType.Real && ((CZGRealChain)chain).CalculatedValueOscillography).ToList();
+            List<CZGChain> analogChains = config.ChainList.Where(chain => chain.Oscillography && chain.ChainType == CZGChainType.Real).Concat(config.ChainList.Where(chain => chain.Oscillography && chain.ChainType != CZGChainType.Real)).ToList();
             //получить число аналоговых каналов
             int countAnalog = analogChains.Count;
             //получить число рассчитанных каналов
@@ -298,7 +299,7 @@ namespace Melrevio.ConvertToComtrade
                     buf.Append(++countAnalog + ",");
                     buf.Append(((CZGObject)czgChain).Name.ConvertTerminalEncodingToUnicode(config.Versions.CzgEncoding).Replace(',', '_'));
                     double div = (czgChain.GetSensorOutputValue() == 0) ? 0 : czgChain.GetSensorInputValue() / czgChain.GetSensorOutputValue();
-                    if (czgChain.GetSensorType() == SensorInputType.CurrentDc)
+                    if (czgChain.GetSensorType() == SensorInputType.Voltage)
                     {
                         buf.Append(",,,B,");
                     }
@@ -376,7 +377,7 @@ namespace Melrevio.ConvertToComtrade
                     // Запись аналоговых значений
                     foreach (CZGChain czgChain in config.ChainList)
                     {
-                        if (czgChain.ChainType == CZGChainType.CzgReal && czgChain.Oscillography && j < header.CountAnalog)
+                        if (czgChain.ChainType == CZGChainType.Real && czgChain.Oscillography && j < header.CountAnalog)
                         {
                             sa = Utils.ByteArrayToShort(readBuffer, j * 2).ToString();
                             buf.Append("," + sa.PadLeft(10, ' '));
@@ -387,7 +388,7 @@ namespace Melrevio.ConvertToComtrade
                     j += countCalcAnalog;
                     foreach (CZGChain czgChain in config.ChainList)
                     {
-                        if (czgChain.ChainType != CZGChainType.CzgReal && czgChain.Oscillography && j < header.CountAnalog)
+                        if (czgChain.ChainType != CZGChainType.Real && czgChain.Oscillography && j < header.CountAnalog)
                         {
                             sa = Utils.ByteArrayToShort(readBuffer, j * 2).ToString();
                             buf.Append("," + sa.PadLeft(10, ' '));
@@ -440,7 +441,7 @@ namespace Melrevio.ConvertToComtrade
             cfgWriter.WriteLine("1");               // Количество частот дискретизации
             cfgWriter.WriteLine("{0:D},{1:D}", config.WorkingFrequency.Frequency, k1);
 
-            float dtms = config.Versions.GetVersion(CZGVersionType.CzgHeader) >= "3.0.0.0" ? 0 : 5;
+            float dtms = config.Versions.GetVersion(CZGVersionType.CZG) >= "3.0.0.0" ? 0 : 5;
             DateTime dt;
 
             dt = DspHelper.SamplesDsp2Time(header.OscillStartTime - header.CountPredRecord, dtms, config.WorkingFrequency.Frequency);
@@ -477,8 +478,8 @@ namespace Melrevio.ConvertToComtrade
             c = Math.Sqrt(1 + c);
             ProgressBarSetVisible(true);
 
-            List<CZGChain> allAnalogChains = config.ChainList.Where(chain => chain.ChainType == CZGChainType.CzgReal && ((CZGRealChain)chain).CalculatedValueOscillography).ToList();
-            List<CZGChain> analogChains = config.ChainList.Where(chain => chain.Oscillography && chain.ChainType == CZGChainType.CzgReal).Concat(config.ChainList.Where(chain => chain.Oscillography && chain.ChainType != CZGChainType.CzgReal)).ToList();
+            List<CZGChain> allAnalogChains = config.ChainList.Where(chain => chain.ChainType == CZGChainType.Real && ((CZGRealChain)chain).CalculatedValueOscillography).ToList();
+            List<CZGChain> analogChains = config.ChainList.Where(chain => chain.Oscillography && chain.ChainType == CZGChainType.Real).Concat(config.ChainList.Where(chain => chain.Oscillography && chain.ChainType != CZGChainType.Real)).ToList();
             //получить число аналоговых каналов
             int countAnalog = analogChains.Count;
             //получить число рассчитанных каналов
@@ -526,7 +527,7 @@ namespace Melrevio.ConvertToComtrade
                                    .Replace(',', '_'),
                     Ph = String.Empty,
                     Ccbm = String.Empty,
-                    Uu = czgChain.GetSensorType() == SensorInputType.CurrentDc ? "B" : "A",
+                    Uu = czgChain.GetSensorType() == SensorInputType.Voltage ? "B" : "A",
                     A = (double)decimal.Round((decimal)(k * div * c), 17),
                     B = 0,
                     Skew = 0,
@@ -573,7 +574,7 @@ namespace Melrevio.ConvertToComtrade
             int numSamples = (int)(((long)Header.DZGOffset - HeaderSize) / size_buf);
             decimal sampleInterval = 1.0m / config.WorkingFrequency.Frequency; //Межвыборочный период в секундах
             decimal currentTime = 0;
-            bool isMicrosec = cfgLayout.StartPoint.BasicTimeUnit == BasicTimeUnit.Microsec;
+            bool isMicrosec = cfgLayout.StartPoint.BasicTimeUnit == BasicTimeUnit.Nanoseconds;
             //Записываем данные из файла-осциллограммы в формат HDR
             //n, timestamp, a1, a2, , am, d1, d2, , dm
             cfgLayout.Timestamps = new List<decimal?>();
@@ -591,7 +592,7 @@ namespace Melrevio.ConvertToComtrade
                     // Запись аналоговых значений
                     foreach (CZGChain czgChain in config.ChainList)
                     {
-                        if (czgChain.ChainType != CZGChainType.CzgReal || !czgChain.Oscillography) continue;
+                        if (czgChain.ChainType != CZGChainType.Real || !czgChain.Oscillography) continue;
                         if (j >= Header.CountAnalog) break;
                         double value = Utils.ByteArrayToShort(readBuffer, j * 2);
                         value += cfgLayout.AnalogChannels[j].B;
@@ -602,7 +603,7 @@ namespace Melrevio.ConvertToComtrade
                     j += countCalcAnalog;
                     foreach (CZGChain czgChain in config.ChainList)
                     {
-                        if (czgChain.ChainType == CZGChainType.CzgReal || !czgChain.Oscillography) continue;
+                        if (czgChain.ChainType == CZGChainType.Real || !czgChain.Oscillography) continue;
                         if (j >= Header.CountAnalog) break;
                         double value = Utils.ByteArrayToShort(readBuffer, j * 2);
                         value += cfgLayout.AnalogChannels[j].B;
@@ -644,21 +645,21 @@ namespace Melrevio.ConvertToComtrade
             }
             cfgLayout.LineFrequency.Lf = 50;              // Базовая частота
             cfgLayout.SamplingFrequency.NRates = 1;
-            cfgLayout.SamplingFrequency.Samplings = new List<SampleRate>(cfgLayout.SamplingFrequency.NRates);
-            cfgLayout.SamplingFrequency.Samplings.Add(new SampleRate());
+            cfgLayout.SamplingFrequency.Samplings = new List<comtrade.SampleRate>(cfgLayout.SamplingFrequency.NRates);
+            cfgLayout.SamplingFrequency.Samplings.Add(new comtrade.SampleRate());
             cfgLayout.SamplingFrequency.Samplings[0].Samp = config.WorkingFrequency.Frequency;
             cfgLayout.SamplingFrequency.Samplings[0].EndSamp = k1;
 
-            float dtms = config.Versions.GetVersion(CZGVersionType.CzgHeader) >= "3.0.0.0" ? 0 : 5;
+            float dtms = config.Versions.GetVersion(CZGVersionType.CZG) >= "3.0.0.0" ? 0 : 5;
             DateTime dt;
 
             dt = DspHelper.SamplesDsp2Time(Header.OscillStartTime - Header.CountPredRecord, dtms, config.WorkingFrequency.Frequency);
-            cfgLayout.StartPoint = new comtrade.Timestamp(dt, 0, BasicTimeUnit.Milisec);
+            cfgLayout.StartPoint = new comtrade.Timestamp(dt, 0, BasicTimeUnit.Microseconds);
 
             //дата время пуска
             dt = DspHelper.SamplesDsp2Time(Header.OscillStartTime, dtms, config.WorkingFrequency.Frequency);
-            cfgLayout.TriggerPoint = new comtrade.Timestamp(dt, 0, BasicTimeUnit.Milisec);
-            cfgLayout.DataFileType.Ft = FileType.Ascii;
+            cfgLayout.TriggerPoint = new comtrade.Timestamp(dt, 0, BasicTimeUnit.Microseconds);
+            cfgLayout.DataFileType.Ft = comtrade.FileType.Ascii;
             cfgLayout.TimestampMultiplicationFactor.Timemult = 1;
 
             ProgressBarSetVisible(false);
@@ -1000,7 +1001,7 @@ namespace Melrevio.ConvertToComtrade
                         comtrade.InfLayout infLayout = null;
                         try
                         {
-                            infDs = new InfDataSource((CzgConfig2)config, cfgLayout, hdrDs);
+                            infDs = new InfDataSource((CzgConfig2)config, cfgLayout);
                             infLayout = new comtrade.InfLayout { Encoding = encoding, Content = infDs.ToString() };
                         }
                         catch (Exception exc)
@@ -1088,7 +1089,7 @@ namespace Melrevio.ConvertToComtrade
             }
             int bitsInAnalog = analogSize << 3;
 
-            List<CzgChain2> allAnalogChains = config.ChainList.Where(chain => chain.ChainGroup.ChainType == CzgChainType2.CzgReal && ((CzgRealChain2)chain).CalculatedValueOscillography).ToList();
+            List<CzgChain2> allAnalogChains = config.ChainList.Where(chain => chain.ChainGroup.ChainType == CzgChainType2.Real && ((CzgRealChain2)chain).CalculatedValueOscillography).ToList();
             List<CzgChain2> analogChains = config.ChainList.Where(chain => chain.Oscillography).ToList();
             //получить число аналоговых каналов
             int countAnalog = analogChains.Count;
@@ -1219,7 +1220,7 @@ namespace Melrevio.ConvertToComtrade
                 }
                 else
                 {
-                    koeffA = czgChain.SensorInputType == SensorInputType.CurrentDc ? 0.01 : 0.001;
+                    koeffA = czgChain.SensorInputType == SensorInputType.Voltage ? 0.01 : 0.001;
                 }
                 analogChannels.Add(new AnalogChannel(cfgLayout.GeneralInfo.RevYear)
                 {
@@ -1230,7 +1231,7 @@ namespace Melrevio.ConvertToComtrade
                     Ph = ((CZGObject)czgChain).Name.Replace(',', '_'),
                     Ccbm = czgChain.ChainGroup.Name.ConvertTerminalEncodingToUnicode(config.Versions.CzgEncoding)
                         .Replace(',', '_'),
-                    Uu = czgChain.SensorInputType == SensorInputType.CurrentDc ? "V" : "A",
+                    Uu = czgChain.SensorInputType == SensorInputType.Voltage ? "V" : "A",
                     A = (double)decimal.Round((decimal)koeffA, 16),
                     B = 0,
                     Skew = 0,
@@ -1302,7 +1303,7 @@ namespace Melrevio.ConvertToComtrade
                             double ka = protect.Inputs[ii].SensorOutputValue != 0 ? protect.Inputs[ii].SensorInputValue / protect.Inputs[ii].SensorOutputValue : 0;
                             if (oscDataHasBeenNormalized)
                             {
-                                koeffA = ic.Protect?.Inputs[ii].SensorInputType == SensorInputType.CurrentDc ? 0.01 : 0.001;
+                                koeffA = ic.Protect?.Inputs[ii].SensorInputType == SensorInputType.Voltage ? 0.01 : 0.001;
                             }
                             else
                             {
@@ -1314,10 +1315,10 @@ namespace Melrevio.ConvertToComtrade
                             }
                             switch (ic.Protect?.Inputs[ii].SensorInputType)
                             {
-                                case SensorInputType.CurrentDc:
+                                case SensorInputType.Voltage:
                                     analogSign = "V";
                                     break;
-                                case SensorInputType.CurrentAc:
+                                case SensorInputType.Current:
                                     analogSign = "A";
                                     break;
                             }
@@ -1485,7 +1486,7 @@ namespace Melrevio.ConvertToComtrade
             int calcAnalogOffset = analogCalcChainCount << 1;
 
             cfgLayout.Timestamps = new List<decimal?>();
-            bool isMicrosec = cfgLayout.StartPoint.BasicTimeUnit == BasicTimeUnit.Microsec;
+            bool isMicrosec = cfgLayout.StartPoint.BasicTimeUnit == BasicTimeUnit.Nanoseconds;
             int analogMultiplicity = header.UseHFrtx ? (int)config.UpaskDigitalSettings.Frequency / config.Soft.WorkingFrequency.Frequency : 1;
 
             //Записываем данные из файла-осциллограммы в формат HDR
@@ -1509,7 +1510,7 @@ namespace Melrevio.ConvertToComtrade
                     // Запись аналоговых значений
                     foreach (CzgChain2 czgChain in config.ChainList)
                     {
-                        if (czgChain.ChainGroup.ChainType != CzgChainType2.CzgReal || !czgChain.Oscillography)
+                        if (czgChain.ChainGroup.ChainType != CzgChainType2.Real || !czgChain.Oscillography)
                             continue;
                         if (j >= header.CountAnalog)
                         {
@@ -1529,7 +1530,7 @@ namespace Melrevio.ConvertToComtrade
                     startIndex = !sampleState && header.DoubleFrequencyFlag <= 0 ? calcAnalogOffset : 0;
                     foreach (CzgChain2 czgChain in config.ChainList)
                     {
-                        if (czgChain.ChainGroup.ChainType == CzgChainType2.CzgReal || !czgChain.Oscillography)
+                        if (czgChain.ChainGroup.ChainType == CzgChainType2.Real || !czgChain.Oscillography)
                             continue;
 
                         if (j >= header.CountAnalog)
@@ -1713,8 +1714,8 @@ namespace Melrevio.ConvertToComtrade
                     ? Int32.Parse(config.Soft.BaseFrequency)
                     : 50;              // Базовая частота
             cfgLayout.SamplingFrequency.NRates = 1;
-            cfgLayout.SamplingFrequency.Samplings = new List<SampleRate>(cfgLayout.SamplingFrequency.NRates);
-            cfgLayout.SamplingFrequency.Samplings.Add(new SampleRate());
+            cfgLayout.SamplingFrequency.Samplings = new List<comtrade.SampleRate>(cfgLayout.SamplingFrequency.NRates);
+            cfgLayout.SamplingFrequency.Samplings.Add(new comtrade.SampleRate());
             cfgLayout.SamplingFrequency.Samplings[0].Samp = header.UseHFrtx
                 ? config.UpaskDigitalSettings.Frequency
                 : samplingFrequency;
@@ -1722,12 +1723,12 @@ namespace Melrevio.ConvertToComtrade
 
             DateTime dt;
             dt = GetOscillTime(header.OscillStartTime, header.Version).Subtract(new TimeSpan((long)(header.CountPredRecord * 1d / config.Soft.WorkingFrequency.Frequency * 10000000)));
-            cfgLayout.StartPoint = new comtrade.Timestamp(dt, 0, BasicTimeUnit.Milisec);
+            cfgLayout.StartPoint = new comtrade.Timestamp(dt, 0, BasicTimeUnit.Microseconds);
 
             //дата время пуска
             dt = GetOscillTime(header.OscillStartTime, header.Version);
-            cfgLayout.TriggerPoint = new comtrade.Timestamp(dt, 0, BasicTimeUnit.Milisec);
-            cfgLayout.DataFileType.Ft = FileType.Ascii;
+            cfgLayout.TriggerPoint = new comtrade.Timestamp(dt, 0, BasicTimeUnit.Microseconds);
+            cfgLayout.DataFileType.Ft = comtrade.FileType.Ascii;
             cfgLayout.TimestampMultiplicationFactor.Timemult = 1M;
             if (header.CfgVersion >= "2.0.0.4")
             {
@@ -1735,7 +1736,7 @@ namespace Melrevio.ConvertToComtrade
                 cfgLayout.TimeOffset.TimeMinutes = cfgLayout.TimeOffset.LocalMinutes = config.Soft.SoftTimeSyncSettings.TimeCorrection.Minutes;
 
                 cfgLayout.TimeQualityMark.TmqCode = (TimeQualityRecordingDevice)Enum.Parse(typeof(TimeQualityRecordingDevice), ((byte)header.QualityTime).ToString());
-                cfgLayout.TimeQualityMark.LeapSec = LeapSecondIndicator.NoCapabilityToIndicate;
+                cfgLayout.TimeQualityMark.LeapSec = LeapSecondIndicator.NoLeapSecondProcessing;
             }
             ProgressBarSetVisible(false);
             StatusLabelSetStatusText(string.Empty);
@@ -1770,7 +1771,7 @@ namespace Melrevio.ConvertToComtrade
             }
             int bitsInAnalog = analogSize << 3;
 
-            List<CzgChain2> allAnalogChains = config.ChainList.Where(chain => chain.ChainGroup.ChainType == CzgChainType2.CzgReal && ((CzgRealChain2)chain).CalculatedValueOscillography).ToList();
+            List<CzgChain2> allAnalogChains = config.ChainList.Where(chain => chain.ChainGroup.ChainType == CzgChainType2.Real && ((CzgRealChain2)chain).CalculatedValueOscillography).ToList();
             List<CzgChain2> analogChains = config.ChainList.Where(chain => chain.Oscillography).ToList();
             //получить число аналоговых каналов
             int countAnalog = analogChains.Count;
@@ -1881,7 +1882,7 @@ namespace Melrevio.ConvertToComtrade
                         : controlSignalName.ConvertTerminalEncodingToUnicode(config.Versions.CzgEncoding) + ",");
                     buf.Append("," +
                                czgChain.ChainGroup.Name.Replace(',', '_') +
-                               ((czgChain.SensorInputType == SensorInputType.CurrentDc) ? ",V" : ",A"));
+                               ((czgChain.SensorInputType == SensorInputType.Voltage) ? ",V" : ",A"));
                     double ka;
                     if (!oscDataHasBeenNormalized)
                     {
@@ -1912,7 +1913,7 @@ namespace Melrevio.ConvertToComtrade
                     }
                     else
                     {
-                        ka = czgChain.SensorInputType == SensorInputType.CurrentDc ? 0.01 : 0.001;
+                        ka = czgChain.SensorInputType == SensorInputType.Voltage ? 0.01 : 0.001;
                     }
 
                     buf.Append("," + ka.ToString("F16").Replace(',', '.'));
@@ -2003,7 +2004,7 @@ namespace Melrevio.ConvertToComtrade
                         double ka = protect.Inputs[ii].SensorOutputValue != 0 ? protect.Inputs[ii].SensorInputValue / protect.Inputs[ii].SensorOutputValue : 0;
                         if (oscDataHasBeenNormalized)
                         {
-                            ck = ic.Protect?.Inputs[ii].SensorInputType == SensorInputType.CurrentDc ? 0.01 : 0.001;
+                            ck = ic.Protect?.Inputs[ii].SensorInputType == SensorInputType.Voltage ? 0.01 : 0.001;
                         }
                         else
                         {
@@ -2015,10 +2016,10 @@ namespace Melrevio.ConvertToComtrade
                         }
                         switch (ic.Protect?.Inputs[ii].SensorInputType)
                         {
-                            case SensorInputType.CurrentDc:
+                            case SensorInputType.Voltage:
                                 analogSign = "V";
                                 break;
-                            case SensorInputType.CurrentAc:
+                            case SensorInputType.Current:
                                 analogSign = "A";
                                 break;
                         }
@@ -2137,7 +2138,7 @@ namespace Melrevio.ConvertToComtrade
                     // Запись аналоговых значений
                     foreach (CzgChain2 czgChain in config.ChainList)
                     {
-                        if (czgChain.ChainGroup.ChainType != CzgChainType2.CzgReal || !czgChain.Oscillography)
+                        if (czgChain.ChainGroup.ChainType != CzgChainType2.Real || !czgChain.Oscillography)
                             continue;
                         if (j >= header.CountAnalog)
                         {
@@ -2156,7 +2157,7 @@ namespace Melrevio.ConvertToComtrade
                     startIndex = !sampleState && header.DoubleFrequencyFlag <= 0 ? calcAnalogOffset : 0;
                     foreach (CzgChain2 czgChain in config.ChainList)
                     {
-                        if (czgChain.ChainGroup.ChainType == CzgChainType2.CzgReal || !czgChain.Oscillography)
+                        if (czgChain.ChainGroup.ChainType == CzgChainType2.Real || !czgChain.Oscillography)
                             continue;
                         if (j >= header.CountAnalog)
                         {
@@ -2540,7 +2541,7 @@ namespace Melrevio.ConvertToComtrade
                         channelIsFreq.Clear();
                         //Определяем количество аналоговых каналов
                         int j = 0;
-                        foreach (var czgChain2 in config.ChainList.Where(c => c.Oscillography && c.ChainGroup.ChainType == CzgChainType2.CzgReal))
+                        foreach (var czgChain2 in config.ChainList.Where(c => c.Oscillography && c.ChainGroup.ChainType == CzgChainType2.Real))
                         {
                             CzgRealChain2 czgRealChain2 = czgChain2 as CzgRealChain2;
                             if (czgRealChain2 != null)
@@ -2589,7 +2590,7 @@ namespace Melrevio.ConvertToComtrade
                                 int shift = haveToSkip ? realChannelsSize : 0;
                                 foreach (var czgChain in config.ChainList)
                                 {
-                                    if (czgChain.ChainGroup.ChainType != CzgChainType2.CzgReal || !czgChain.Oscillography)
+                                    if (czgChain.ChainGroup.ChainType != CzgChainType2.Real || !czgChain.Oscillography)
                                         continue;
                                     if (k >= oscHeader.CountAnalog)
                                     {
@@ -2604,7 +2605,7 @@ namespace Melrevio.ConvertToComtrade
                                 }
                                 foreach (var czgChain in config.ChainList)
                                 {
-                                    if (czgChain.ChainGroup.ChainType != CzgChainType2.CzgReal || !((CzgRealChain2)czgChain).CalculatedValueOscillography)
+                                    if (czgChain.ChainGroup.ChainType != CzgChainType2.Real || !((CzgRealChain2)czgChain).CalculatedValueOscillography)
                                         continue;
                                     if (k >= oscHeader.CountAnalog)
                                     {
@@ -2620,7 +2621,7 @@ namespace Melrevio.ConvertToComtrade
                                 shift = haveToSkip || oscHeader.DoubleFrequencyFlag > 0 ? realChannelsSize : 0;
                                 foreach (var czgChain in config.ChainList)
                                 {
-                                    if (czgChain.ChainGroup.ChainType == CzgChainType2.CzgReal || !czgChain.Oscillography)
+                                    if (czgChain.ChainGroup.ChainType == CzgChainType2.Real || !czgChain.Oscillography)
                                         continue;
                                     if (k >= oscHeader.CountAnalog)
                                     {
@@ -2677,7 +2678,7 @@ namespace Melrevio.ConvertToComtrade
             var regex = new Regex(
                 @"(?<prefix>.*)?(?<subSection>[UCHBSDGOIV])(?<number>\d+).*");
             double result = -1;
-            if (Utils.TryParseDouble(expression, ref result))
+            if (Utils.TryParseDouble(expression, out result))
                 return result;
             Match match = regex.Match(expression);
             if (match.Success)

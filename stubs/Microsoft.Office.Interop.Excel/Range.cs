@@ -163,6 +163,12 @@ namespace Microsoft.Office.Interop.Excel
             set { for (int r = Row; r <= LastRow; r++) Worksheet.Xl.Row(r).Height = Convert.ToDouble(value); }
         }
 
+        /// <summary>Distance in points from the sheet's top edge to this range (sum of the row heights above).</summary>
+        public dynamic Top => Enumerable.Range(1, Row - 1).Sum(r => Worksheet.Xl.Row(r).Height);
+
+        /// <summary>Distance in points from the sheet's left edge (column widths in characters, 7 px each plus 5 px padding, at 0.75 pt/px).</summary>
+        public dynamic Left => Enumerable.Range(1, Column - 1).Sum(c => (Worksheet.Xl.Column(c).Width * 7 + 5) * 0.75);
+
         public dynamic Hidden
         {
             get { return Kind == RangeKind.Columns ? Worksheet.Xl.Column(Column).IsHidden : Worksheet.Xl.Row(Row).IsHidden; }

@@ -138,9 +138,9 @@ namespace Melrevio.CzgServices.Reports
 
             var codeLibMap = czgConfig.LZGConfig.CodeLibMap;
             // Absent code map blocks leave address 0 for rows 6..8.
-            _currentValueAddresses[6] = codeLibMap[CodeLibMapBlockIndex.RegWorkFormatMeasurements].Maybe(x => x.Address);
-            _currentValueAddresses[7] = codeLibMap[CodeLibMapBlockIndex.AnalogInputsDouble].Maybe(x => x.Address);
-            _currentValueAddresses[8] = codeLibMap[CodeLibMapBlockIndex.AnalogInputsFloat].Maybe(x => x.Address);
+            _currentValueAddresses[6] = codeLibMap[CodeLibMapBlockIndex.MeasurementComputingFormat].Maybe(x => x.Address);
+            _currentValueAddresses[7] = codeLibMap[CodeLibMapBlockIndex.VectorMeasurementInDouble].Maybe(x => x.Address);
+            _currentValueAddresses[8] = codeLibMap[CodeLibMapBlockIndex.VectorMeasurementsInFloat].Maybe(x => x.Address);
         }
 
         #endregion

@@ -145,7 +145,7 @@ namespace Melrevio.CzgServices.Reports
             var col = 1;
             // Only point-curve protects with a description get a curve table. Each table is 3
             // cells wide and is followed by a one-cell gap, hence the step of 4.
-            foreach (var protect in protectList.Where(item => (item.ProtectType == CZGProtectType.PointSettings)))
+            foreach (var protect in protectList.Where(item => (item.ProtectType == CZGProtectType.Protect)))
             {
                 var pointSettingsDesc = protect.LZGProtect.PointSettingsDescription;
                 if (pointSettingsDesc != null)
@@ -160,7 +160,7 @@ namespace Melrevio.CzgServices.Reports
         private static string GetSettingValueFormat(CZGProtect protect, CZGProtectUstavka setting)
         {
             var visibleDecimalPlacesCount = 4;
-            if (protect.ProtectType == CZGProtectType.PointSettings)
+            if (protect.ProtectType == CZGProtectType.Protect)
             {
                 // For point-curve settings, the number of decimals follows the step: 0.01 gives
                 // log10 = -2, so "F2". A step of 5 or 100 gives a floor of 0 or more, so "F0". All
@@ -176,9 +176,9 @@ namespace Melrevio.CzgServices.Reports
         /// </summary>
         private static string GetFormattedSettingMeasureUnit(CZGProtect protect, CZGProtectUstavka setting)
         {
-            if (protect.ProtectType == CZGProtectType.PointSettings)
+            if (protect.ProtectType == CZGProtectType.Protect)
             {
-                return setting.UnitType == ProtectUstavkaUnitType.Named ? setting.Unit.Name : setting.Unit.NominalName;
+                return setting.UnitType == ProtectUstavkaUnitType.Absolute ? setting.Unit.Name : setting.Unit.NominalName;
             }
             if (protect.ProtectType == CZGProtectType.ReactingBody)
             {
@@ -188,7 +188,7 @@ namespace Melrevio.CzgServices.Reports
                 var rb = (CZGReactingBody)protect;
                 if (setting.Index == 0 && rb.InputList[0].Binding != null)
                 {
-                    return rb.USrabUstavka.UnitType == ProtectUstavkaUnitType.Named
+                    return rb.USrabUstavka.UnitType == ProtectUstavkaUnitType.Absolute
                                ? rb.InputList[0].Binding.MeasurandUnit.Name
                                : rb.InputList[0].Binding.MeasurandUnit.NominalName;
                 }
@@ -200,7 +200,7 @@ namespace Melrevio.CzgServices.Reports
         {
             // Returns null when the protect has no per-set entry; callers then merge the A and B
             // cells for every setting.
-            return (protect.ProtectType == CZGProtectType.PointSettings && _individualSettingsDict.ContainsKey(protect.LZGProtect.Name))
+            return (protect.ProtectType == CZGProtectType.Protect && _individualSettingsDict.ContainsKey(protect.LZGProtect.Name))
                     ? _individualSettingsDict[protect.LZGProtect.Name].Select(i => i - 1).ToList()
                     : null;
         }
@@ -295,7 +295,7 @@ namespace Melrevio.CzgServices.Reports
 
         private static IList<CZGProtectUstavka> GetReportingSettings(CZGProtect protect)
         {
-            if (protect.ProtectType == CZGProtectType.PointSettings)
+            if (protect.ProtectType == CZGProtectType.Protect)
             {
                 var pointSettingsDesc = protect.LZGProtect.PointSettingsDescription;
                 if (pointSettingsDesc != null)
@@ -499,7 +499,7 @@ namespace Melrevio.CzgServices.Reports
                     var offMatrixOutput = config.OffMatrix[i];
                     // Only DontReset cells are marked with "+"; every other value leaves the cell
                     // blank.
-                    if (config.OffMatrix.GetValue(imos, offMatrixOutput) == CZGOffMatrixValue.DontReset) ExcelHelper.GetCell(rngTable, 5 + i, curRow).Formula = "+";
+                    if (config.OffMatrix.GetValue(imos, offMatrixOutput) == CZGOffMatrixValue.True) ExcelHelper.GetCell(rngTable, 5 + i, curRow).Formula = "+";
                 }
                 curRow++;
             }

@@ -84,7 +84,7 @@ namespace Melrevio.CzgServices.Reports
         {
             int currentIndex = 0;
             string prevChainName = "";
-            for (int i = 0; i < ChainList.Count && ChainList[i].ChainType == CZGChainType.Analog; i++)
+            for (int i = 0; i < ChainList.Count && ChainList[i].ChainType == CZGChainType.Real; i++)
             {
                 CZGChain chain = ChainList[i];
                 string cur = ExtractChainName(chain.Name);
@@ -111,7 +111,7 @@ namespace Melrevio.CzgServices.Reports
                 CZGChainList tmpChainList = Config.ChainList;
                 int retVal = 0;
                 string prevChainName = "";
-                for (int i = 0; i < tmpChainList.Count && tmpChainList[i].ChainType == CZGChainType.Analog; i++)
+                for (int i = 0; i < tmpChainList.Count && tmpChainList[i].ChainType == CZGChainType.Real; i++)
                 {
                     CZGChain chain = tmpChainList[i];
                     string cur = ExtractChainName(chain.Name);
@@ -144,7 +144,7 @@ namespace Melrevio.CzgServices.Reports
             var firstChainName = ExtractChainName(chain.Name);
             // Uses chain.Index as the position in ChainList, so Index must match list order.
             for (var i = chain.Index + 1;
-                        i < ChainList.Count && ChainList[i].ChainType == CZGChainType.Analog;
+                        i < ChainList.Count && ChainList[i].ChainType == CZGChainType.Real;
                         i++)
             {
                 // Пока имена совпадают, считаем фазы
@@ -205,9 +205,9 @@ namespace Melrevio.CzgServices.Reports
                 switch (_analogInputDataType)
                 {
                     case ModBusReportAnalogueInputDataType.Double:
-                        return Config.LZGConfig.CodeLibMap[CodeLibMapBlockIndex.AnalogInputsDouble].Maybe(x => x.Address);
+                        return Config.LZGConfig.CodeLibMap[CodeLibMapBlockIndex.VectorMeasurementInDouble].Maybe(x => x.Address);
                     case ModBusReportAnalogueInputDataType.Float:
-                        return Config.LZGConfig.CodeLibMap[CodeLibMapBlockIndex.AnalogInputsFloat].Maybe(x => x.Address);
+                        return Config.LZGConfig.CodeLibMap[CodeLibMapBlockIndex.VectorMeasurementsInFloat].Maybe(x => x.Address);
                     default:
                         return default(int);
                 }

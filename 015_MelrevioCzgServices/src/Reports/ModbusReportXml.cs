@@ -68,7 +68,7 @@ namespace Melrevio.CzgServices.Reports
             root.SetAttribute("OscFolder", @"c:\oscill");
             xmlDocument.AppendChild(root);
 			
-			var addr = ModbusDataDescription.ModBusAddresses.From (czgConfig);
+			var addr = Reports_v6.ModbusDataDescription.ModBusAddresses.From (czgConfig);
             var signalsGroup = xmlDocument.CreateElement("Group");
             signalsGroup.SetAttribute("Name", "Сигналы защит и приемные цепи");
             signalsGroup.SetAttribute("Path", "Измерения\\Дискретные сигналы\\Дискретные величины\\Выходы логики");
@@ -272,7 +272,7 @@ namespace Melrevio.CzgServices.Reports
 
             address = addr.AnalogInputsAddress;
 
-            var analogMeasurands = new ModbusDataDescription.AnalogInputsSheetModel();
+            var analogMeasurands = new Reports_v6.ModbusDataDescription.AnalogInputsSheetModel();
             analogMeasurands.Initialize(czgConfig);
 
             foreach (int measureIndex in Enumerable.Range(0, analogMeasurands.AnalogInputVisibleCount))

@@ -80,7 +80,7 @@ namespace Melrevio.CzgServices.Reports_v6
                         rowTemplateRange.Copy(newRowRange);
                         newRowRange.GetCell(protectSettingNameColumnRangeDx, 1).FormulaR1C1 = setting.Name;
                         newRowRange.GetCell(protectSettingValueColumnRangeDx,1).FormulaR1C1 = string.Format(CultureInfo.CurrentCulture, "{0} {1}", setting.Value,
-                                                                                             setting.UnitMode == UnitMode.Primary ? setting.Unit.Name : setting.Unit.NominalName);
+                                                                                             setting.UnitMode == UnitMode.Absolute ? setting.Unit.Name : setting.Unit.NominalName);
                         rowIndex++;
                     }
 
@@ -265,7 +265,7 @@ namespace Melrevio.CzgServices.Reports_v6
             Range row1ofIMOsTemplate = worksheet.GetRange("ImosRow");
             int row = row1ofIMOsTemplate.Row + 1;
             // Only IMOS signals used by the tripping matrix get a row.
-            foreach(CzgImos2 imos in czgConfig.Matrix.ImosList.Where(item => item.UsedByOffMatrix))
+            foreach(CZGLib.CZG2.Matrix.CzgImos2 imos in czgConfig.Matrix.ImosList.Where(item => item.UsedByOffMatrix))
             {
                 Range newRowRange = worksheet.GetRows(row, 1);
                 row1ofIMOsTemplate.Copy(newRowRange);
@@ -284,11 +284,11 @@ namespace Melrevio.CzgServices.Reports_v6
                     CZGOffMatrixValue value = czgConfig.OffMatrix.GetValue(imos, item);
                     // Off is shown as "+", Walk as "?"; any other value leaves the cell as copied
                     // from the template.
-                    if(value == CZGOffMatrixValue.Off)
+                    if(value == CZGOffMatrixValue.True)
                     {
                         newRowRange.GetCell(c, 1).FormulaR1C1 = "+";
                     }
-                    else if(value == CZGOffMatrixValue.Walk)
+                    else if(value == CZGOffMatrixValue.ThirdState)
                     {
                         newRowRange.GetCell(c, 1).FormulaR1C1 = "?";
                     }

@@ -6,7 +6,7 @@ namespace Melrevio.CzgServices.Utils
     /// <summary>
     /// Помошник в кодировке файлов терминалов Овод
     /// </summary>
-    public class EncodingHelper
+    public static class EncodingHelper
     {
         /// <summary>
         /// Преобразует строку из кодировки терминала Овод в Unicode
@@ -14,7 +14,7 @@ namespace Melrevio.CzgServices.Utils
         /// <param name="s"></param>
         /// <param name="encoding"></param>
         /// <returns></returns>
-        public static string ConvertTerminalEncodingToUnicode(string s, Encoding encoding)
+        public static string ConvertTerminalEncodingToUnicode(this string s, Encoding encoding)
         {
             // UTF-8 text is returned unchanged; only other code pages get symbol substitution.
             if (encoding.CodePage == Encoding.UTF8.CodePage)

@@ -23,7 +23,7 @@ namespace Melrevio.CzgServices.Reports_v6.ModbusDataDescription
             int modBusOpcAddressColumn = worksheet.GetCell("CabinetDiagnostics_SignalModBusAddressOpc").Column;
             int plcOpcColumn = worksheet.GetCell("CabinetDiagnostics_SignalPLCOpc").Column;
 
-            if (sheetModel.CzgConfig.CzgVersion < (Version.CZGVersion)"4.5.0.8")
+            if (sheetModel.CzgConfig.CzgVersion < (CZGLib.CZG.Version.CZGVersion)"4.5.0.8")
             {
                 worksheet.GetRange("CabinetDiagnostics_SignalModBusAddressOpc").EntireColumn.Delete();
                 worksheet.GetRange("CabinetDiagnostics_SignalPLCOpc").EntireColumn.Delete();
@@ -59,7 +59,7 @@ namespace Melrevio.CzgServices.Reports_v6.ModbusDataDescription
                     worksheet.GetCell(plcColumn, n + k).Value2 = GetPLCAddress(w);
 
                     // OPC addresses are written only while j is below OpcServerPswSize times 16.
-                    if (sheetModel.CzgConfig.CzgVersion >= (Version.CZGVersion)"4.5.0.8" && j < (sheetModel.OpcServerPswSize << 4))
+                    if (sheetModel.CzgConfig.CzgVersion >= (CZGLib.CZG.Version.CZGVersion)"4.5.0.8" && j < (sheetModel.OpcServerPswSize << 4))
                     {
                         int p = sheetModel.ModBusAddressOpc + j;
                         worksheet.GetCell(modBusOpcAddressColumn, n + k).Value2 = GetModBusAddress(p);

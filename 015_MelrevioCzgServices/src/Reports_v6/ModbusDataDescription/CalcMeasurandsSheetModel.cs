@@ -36,13 +36,13 @@ namespace Melrevio.CzgServices.Reports_v6.ModbusDataDescription
                 return string.Empty;
 
             // Absolute mode shows the unit name; any other mode shows the nominal name.
-            return cm.MeasuringUnitMode == Units.UnitMode.Absolute ? cm.MeasuringUnit.Name : cm.MeasuringUnit.NominalName;
+            return cm.MeasuringUnitMode == CZGLib.LZG.Units.UnitMode.Absolute ? cm.MeasuringUnit.Name : cm.MeasuringUnit.NominalName;
         }
 
         public string GetCalcMeasurandUnitMode(int calcMeasurandIndex)
         {
             CalculatedMeasuring cm = _calculatedMeasurings[calcMeasurandIndex];
-            return cm.MeasuringUnitMode == Units.UnitMode.Absolute ? Resources.Modbus_CalculatedMeasuringsField_InAbsolutes : Resources.Modbus_CalculatedMeasuringsField_InDenominations;
+            return cm.MeasuringUnitMode == CZGLib.LZG.Units.UnitMode.Absolute ? Resources.Modbus_CalculatedMeasuringsField_InAbsolutes : Resources.Modbus_CalculatedMeasuringsField_InDenominations;
         }
     }
 }

@@ -151,7 +151,7 @@ namespace Melrevio.CzgServices.Reports_v6.ModbusDataDescription
                 OpcServerDspStateFlagsSize = 4
             };
 
-            if (czgConfig.Versions[CZGVersionType.Core] >= "4.4.0.0")
+            if (czgConfig.Versions[CZGVersionType.CZG] >= "4.4.0.0")
             {
                 var lzgConfig = czgConfig.LZGConfig;
                 if (lzgConfig.OpcBufferSizeList.Count > 6)

@@ -4,7 +4,6 @@ using Comtrade;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2.Hdr;
 using Melrevio.CZGLib.CZG2.Matrix;
-using Melrevio.Comtrade.ExtensionsAndUtils;
 using Melrevio.Comtrade.Properties;
 
 namespace Melrevio.Comtrade.DataModels.Hdr
@@ -59,42 +58,42 @@ namespace Melrevio.Comtrade.DataModels.Hdr
 
 			switch (imosSetting.SignalType)
 			{
-					case SignalType.START_RETURN:
+					case SignalType.StartReturn:
 						return Resources.EnumSignalTypeName_StartReturn;
 
-					case SignalType.TRIGGER_RETURN:
+					case SignalType.TrigerReturn:
 						return Resources.EnumSignalTypeName_TriggerReturn;
 
-					case SignalType.OBJ_EDIT:
+					case SignalType.AddedRemoved:
 						return Resources.EnumSignalTypeName_AddedRemoved;
 
-					case SignalType.P_OFF:
+					case SignalType.OnOff:
 						return Resources.EnumSignalTypeName_OnOff;
 
-					case SignalType.M_START:
+					case SignalType.ManualStart:
 						return Resources.EnumSignalTypeName_ManualStart;
 
-					case SignalType.NOT_SEL:
+					case SignalType.NotSelected:
 						return Resources.EnumSignalTypeName_NotSelected;
 
-					case SignalType.HDR_TEST:
+					case SignalType.Test:
 						return Resources.EnumSignalTypeName_Hdr_Test;
 
-					case SignalType.BLOCKING:
+					case SignalType.Blocking:
 						return Resources.EnumSignalTypeName_Blocking;
 
-					case SignalType.SELF_DIAGN:
+					case SignalType.SelfDiagnosis:
 						return Resources.EnumSignalTypeName_SelfDiagnosis;
-					case SignalType.FAULT:
+					case SignalType.Fault:
 						return Resources.EnumSignalTypeName_Fault;
 
-					case SignalType.FAILURE:
+					case SignalType.Failure:
 						return Resources.EnumSignalTypeName_Failure;
 
-					case SignalType.WARNING:
+					case SignalType.Warning:
 						return Resources.EnumSignalTypeName_Warning;
 
-					case SignalType.ALLOWED_BLOCKED:
+					case SignalType.AllowedBlocked:
 						return Resources.EnumSignalTypeName_AllowedBlocked;
 			}
 

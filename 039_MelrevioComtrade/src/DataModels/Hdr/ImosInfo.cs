@@ -6,7 +6,6 @@ using System.Text;
 using Comtrade;
 using Melrevio.Comtrade.Properties;
 using Melrevio.Comtrade.ViewModels.Hdr;
-using Melrevio.CzgServices.ConfigSettings;
 using Melrevio.UUtils;
 
 namespace Melrevio.Comtrade.DataModels.Hdr

@@ -62,13 +62,13 @@ namespace Melrevio.Comtrade.DataModels.Inf
             new Dictionary<EquipmentType, string>()
             {
                 { EquipmentType.None, string.Empty },
-                { EquipmentType.Line, "Line" },
+                { EquipmentType.PowerLineAndSwitches, "Line" },
                 { EquipmentType.ShuntReactor, "Shunt_Reactor" },
-                { EquipmentType.VoltageTransformer, "Power_Transformer" },
+                { EquipmentType.Transformer, "Power_Transformer" },
                 { EquipmentType.Generator, "Generator" },
-                { EquipmentType.Breaker, "Breaker" },
-                { EquipmentType.BusbarSection, "Busbar_Section" },
-                { EquipmentType.CapacitorBank, "Capacitor_Bank" },
+                { EquipmentType.Switch, "Breaker" },
+                { EquipmentType.BusSection, "Busbar_Section" },
+                { EquipmentType.Battery, "Capacitor_Bank" },
             };
         /// <summary>
         /// Защиты

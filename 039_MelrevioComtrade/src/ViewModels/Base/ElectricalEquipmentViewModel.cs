@@ -22,6 +22,6 @@ namespace Melrevio.Comtrade.ViewModels.Base
         /// <summary>
         /// Chain modes that may be offered for equipment.
         /// </summary>
-        protected static CzgChainMode[] _allowedChains = { CzgChainMode.NotSet, CzgChainMode.OwnOnly, CzgChainMode.Common, CzgChainMode.OwnOrCommon };
+        protected static CzgChainMode[] _allowedChains = { CzgChainMode.Undefined, CzgChainMode.Phase, CzgChainMode.Linear, CzgChainMode.Null };
     }
 }

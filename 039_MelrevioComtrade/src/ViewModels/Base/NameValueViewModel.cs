@@ -7,7 +7,7 @@ namespace Melrevio.Comtrade.ViewModels.Base
     public class NameValueViewModel
     {
         public string Name { get; set; }
-        public byte Value { get; set; }
+        public byte? Value { get; set; }
 
         public override string ToString()
         {

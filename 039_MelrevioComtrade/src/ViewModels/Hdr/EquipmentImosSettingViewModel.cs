@@ -1674,7 +1674,7 @@ namespace Melrevio.Comtrade.ViewModels.Hdr
                     new NameValueViewModel
                         {
                             Name = Resources.EnumSignalTypeName_TriggerReturn,
-                            Value = (int)CZGLib.CZG2.Hdr.SignalType.TriggerReturn
+                            Value = (int)CZGLib.CZG2.Hdr.SignalType.TrigerReturn
                         },
                     new NameValueViewModel
                         {
@@ -1694,7 +1694,7 @@ namespace Melrevio.Comtrade.ViewModels.Hdr
                     new NameValueViewModel
                         {
                             Name = Resources.EnumSignalTypeName_Hdr_Test,
-                            Value = (int)CZGLib.CZG2.Hdr.SignalType.Hdr_Test
+                            Value = (int)CZGLib.CZG2.Hdr.SignalType.Test
                         },
                     new NameValueViewModel
                         {

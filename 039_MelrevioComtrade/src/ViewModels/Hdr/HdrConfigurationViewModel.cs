@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
-using Melrevio.Comtrade.Extensions;
 using Melrevio.Comtrade.ViewModels.Base;
 using Melrevio.Comtrade.ViewModels.Hdr;
 using Melrevio.CzgServices.TransactionService;

@@ -323,7 +323,7 @@ namespace Melrevio.Comtrade.ViewModels.Inf
                         case AnalogType.DirectVoltageOperational:
                             chainSetting.DataSourceChains = chains.Where(
                                 item => item.SensorInputType == SensorInputType.Voltage
-                                        && item.SensorInputMode == InputSensorMode.Direct
+                                        && item.SensorInputMode == InputSensorMode.DC
                                         && _allowedChains.Contains(item.ChainGroup.ChainMode)).ToList();
                             chainSetting.CheckSelectedChain();
                             break;
@@ -501,7 +501,7 @@ namespace Melrevio.Comtrade.ViewModels.Inf
                 // A type without a display name shows the Falshiver entry instead of throwing.
                 return Melrevio.CZGLib.CZG2.Comtrade.Equipment.EquipmentTypeNames.ContainsKey(Equipment.EquipmentType)
                     ? Melrevio.CZGLib.CZG2.Comtrade.Equipment.EquipmentTypeNames[Equipment.EquipmentType]
-                    : Melrevio.CZGLib.CZG2.Comtrade.Equipment.EquipmentTypeNames[EquipmentType.Falshiver];
+                    : Melrevio.CZGLib.CZG2.Comtrade.Equipment.EquipmentTypeNames[Melrevio.CZGLib.CZG2.Comtrade.EquipmentType.None];
             }
             set
             {
