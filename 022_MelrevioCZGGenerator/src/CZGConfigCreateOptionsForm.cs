@@ -23,7 +23,7 @@ namespace Melrevio.CZGGenerator
 		#endregion
 
 		#region Properties
-		private CzgConfigType _configType = CzgConfigType.SDO06;
+		private CzgConfigType _configType = CzgConfigType.v06_Cf_Target_FreqIndependent;
 		public CzgConfigType ConfigType
 		{
 			get
@@ -39,7 +39,7 @@ namespace Melrevio.CZGGenerator
 				// The language comes from the UI culture prefix, for example "ru-RU" gives Russian
 				// and "en-GB" gives English. Any other culture gives Mixed.
 				return Thread.CurrentThread.CurrentUICulture.Name.StartsWith("ru") ? CzgConfigLanguage.Russian :
-					Thread.CurrentThread.CurrentUICulture.Name.StartsWith("en") ? CzgConfigLanguage.English : CzgConfigLanguage.Mixed;
+					Thread.CurrentThread.CurrentUICulture.Name.StartsWith("en") ? CzgConfigLanguage.English : CzgConfigLanguage.None;
 			}
 		}
 
@@ -52,7 +52,7 @@ namespace Melrevio.CZGGenerator
 				// For types from SDO06 upward the combo lists core versions, which are mapped to
 				// the matching adv version; for older types the combo already holds the adv
 				// version. With nothing selected the result is CZGVersion.Null.
-				return _configType >= CzgConfigType.SDO06 ? CZGVersionsRegistry.GetAdvVersionByCore(_configType, (CZGVersion)comboBoxCoreVersion.SelectedItem) :
+				return _configType >= CzgConfigType.v06_Cf_Target_FreqIndependent ? CZGVersionsRegistry.GetAdvVersionByCore(_configType, (CZGVersion)comboBoxCoreVersion.SelectedItem) :
 					(CZGVersion)comboBoxCoreVersion.SelectedItem;
 			}
 		}
@@ -119,7 +119,7 @@ namespace Melrevio.CZGGenerator
 			cmbBxCZGConfigLanguage.DisplayMember = "Title";
 			cmbBxCZGConfigLanguage.DataSource = Enum.GetValues(typeof(CzgConfigLanguage))
 				.Cast<CzgConfigLanguage>()
-				.Where(lang => lang != CzgConfigLanguage.Unknown)
+				.Where(lang => lang != CzgConfigLanguage.None)
 				.Select(lang => new CzgConfigLanguagePresenter(lang))
 				.ToList();
 			// The combo only displays the language taken from the UI culture. It is disabled so
@@ -162,7 +162,7 @@ namespace Melrevio.CZGGenerator
 			// The list is de-duplicated and sorted newest first, so index 0 below is always the
 			// latest version. It uses the same core/adv split as AdvVersion, and both must change
 			// together.
-			comboBoxCoreVersion.Items.AddRange(_configType >= CzgConfigType.SDO06 ? CZGVersionsRegistry.GetCoreVersonsFor(_configType).Distinct().OrderByDescending(item => item).Select(item => (object)item).ToArray() :
+			comboBoxCoreVersion.Items.AddRange(_configType >= CzgConfigType.v06_Cf_Target_FreqIndependent ? CZGVersionsRegistry.GetCoreVersonsFor(_configType).Distinct().OrderByDescending(item => item).Select(item => (object)item).ToArray() :
 				CZGVersionsRegistry.GetAdvVersionsFor(_configType).Distinct().OrderByDescending(item => item).Select(item => (object)item).ToArray());
 			// Selecting index 0 raises SelectedIndexChanged, which refreshes the logic file path
 			// and the library list. An empty list leaves the selection at -1, so AdvVersion

@@ -42,7 +42,7 @@ namespace Melrevio.CZGGenerator
                 cmbBxCZGConfigLanguage.SelectedValue = _configLanguage;
             }
         }
-        private CzgConfigLanguage _configLanguage = CzgConfigLanguage.ALFAVIT;
+        private CzgConfigLanguage _configLanguage = CzgConfigLanguage.Russian;
 
         public CzgConfigType CurrentConfigType
         {
@@ -76,7 +76,7 @@ namespace Melrevio.CZGGenerator
                 // CurrentConfigType. Below FullCZGFormatWithoutCompress the adv version is shown
                 // as the current version. From that type up, the registry maps it to a core
                 // version. Execute therefore sets CurrentConfigType before this property.
-                CurrentVersion = TargetConfigType < CzgConfigType.FullCZGFormatWithoutCompress
+                CurrentVersion = TargetConfigType < CzgConfigType.v06_Cf_Target_FreqIndependent
                     ? _currentAdvVersion : CZGVersionsRegistry.GetCoreVersionByAdv(_currentConfigType, _currentAdvVersion);
             }
         }
@@ -98,7 +98,7 @@ namespace Melrevio.CZGGenerator
                 // for older targets, so an adv item is mapped to its core version. With conversion
                 // off or no item selected, this falls back to CurrentVersion.
                 return chkBxConvertCzgConfig.Checked && comboBoxTargetCore.SelectedItem != null
-                    ? TargetConfigType >= CzgConfigType.FullCZGFormatWithoutCompress
+                    ? TargetConfigType >= CzgConfigType.v06_Cf_Target_FreqIndependent
                     ? (CZGVersion)comboBoxTargetCore.SelectedItem
                     : CZGVersionsRegistry.GetCoreVersionByAdv(_currentConfigType, (CZGVersion)comboBoxTargetCore.SelectedItem)
                     : CurrentVersion;
@@ -113,7 +113,7 @@ namespace Melrevio.CZGGenerator
                 // mapped back to its adv version. With conversion off or no item selected, this
                 // falls back to CurrentAdvVersion.
                 return chkBxConvertCzgConfig.Checked && comboBoxTargetCore.SelectedItem != null
-                    ? TargetConfigType < CzgConfigType.FullCZGFormatWithoutCompress
+                    ? TargetConfigType < CzgConfigType.v06_Cf_Target_FreqIndependent
                     ? (CZGVersion)comboBoxTargetCore.SelectedItem
                     : CZGVersionsRegistry.GetAdvVersionByCore(TargetConfigType, (CZGVersion)comboBoxTargetCore.SelectedItem)
                     : CurrentAdvVersion;
@@ -140,7 +140,7 @@ namespace Melrevio.CZGGenerator
             // "Title" members named above.
             cmbBxCZGConfigLanguage.DataSource = Enum.GetValues(typeof(CzgConfigLanguage))
                                                     .Cast<CzgConfigLanguage>()
-                                                    .Where(lang => lang != CzgConfigLanguage.InterfaceLanguage)
+                                                    .Where(lang => lang != CzgConfigLanguage.None)
                                                     .Select(lang => new CzgConfigLanguageListBoxItem(lang))
                                                     .ToList();
 
@@ -172,7 +172,7 @@ namespace Melrevio.CZGGenerator
             _fileName = fileName;
 
             // InterfaceLanguage is not in the combo list, so it is replaced by ALFAVIT.
-            if (ConfigLanguage == CzgConfigLanguage.InterfaceLanguage) ConfigLanguage = CzgConfigLanguage.ALFAVIT;
+            if (ConfigLanguage == CzgConfigLanguage.None) ConfigLanguage = CzgConfigLanguage.Russian;
 
             cmbBxTargetCZGConfigType.Items.Clear();
             foreach (CzgConfigType item in CZGVersionsRegistry.SupportedConfigTypes.Where(ct => CZGConfigConverter.CrossConfigTypeConversionAllowed(CurrentConfigType, ct)))
@@ -212,9 +212,9 @@ namespace Melrevio.CZGGenerator
                 // UPPER, 2 to LEVINA, and anything else to ALFAVIT.
                 switch (cmbBxCZGConfigLanguage.SelectedIndex)
                 {
-                    case 1: ConfigLanguage = CzgConfigLanguage.UPPER; break;
-                    case 2: ConfigLanguage = CzgConfigLanguage.LEVINA;break;
-                    default: ConfigLanguage = CzgConfigLanguage.ALFAVIT; break;
+                    case 1: ConfigLanguage = CzgConfigLanguage.English; break;
+                    case 2: ConfigLanguage = CzgConfigLanguage.Spanish;break;
+                    default: ConfigLanguage = CzgConfigLanguage.Russian; break;
                 }
                 return true;
             }
@@ -229,11 +229,11 @@ namespace Melrevio.CZGGenerator
             var config = GetConvertTargetCzgConfigType();
             // Unspecified comes back when the target combo is empty or its title is unknown. The
             // version list is then left empty.
-            if (config != CzgConfigType.Unspecified)
+            if (config != (CzgConfigType)(-1))
             {
             // The list holds the versions strictly newer than CurrentVersion, newest first. It
             // takes adv versions below the full-format type and core versions from it up.
-            advs.AddRange(config < CzgConfigType.FullCZGFormatWithoutCompress
+            advs.AddRange(config < CzgConfigType.v06_Cf_Target_FreqIndependent
                 ? CZGVersionsRegistry.GetAdvVersionsFor(config)
                       .OrderByDescending(item => item)
                       .TakeWhile(item => item > CurrentVersion)

@@ -1,4 +1,3 @@
-using Melrevio.CZGLib.CZG.ArmBlocks;
 using _blocks = Melrevio.CZGLib.CZG2.Blocks;
 
 namespace Melrevio.CZGGenerator
@@ -8,18 +7,12 @@ namespace Melrevio.CZGGenerator
     using System.Windows.Forms;
     using Melrevio.CZGForms;
     using Melrevio.CZGForms.Views;
-    using Melrevio.CzgConfigureWpf;
     using Melrevio.CZGLib.CZG;
     using Melrevio.CZGLib.CZG2;
     using Melrevio.CZGLib.CZG2.Blocks;
-    using Melrevio.CZGLib.CZG2.Blocks.ARM;
-    using Melrevio.CZGLib.CZG2.Blocks.BVB;
-    using Melrevio.CZGLib.CZG2.Blocks.LAPNU;
-    using Melrevio.CZGLib.CZG2.Blocks.SPBC;
     using Melrevio.CZGLib.CZG2.Blocks.SV;
     using Melrevio.CZGLib.CZG2.ElectronicKeys;
     using Syrotec.AltFXtension;
-    using ImgInd;
     using Properties;
     using _csServices = Melrevio.CzgServices;
     using Melrevio.Common;

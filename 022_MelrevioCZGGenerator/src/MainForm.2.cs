@@ -16,49 +16,26 @@ namespace Melrevio.CZGGenerator
 
 	using Crad.Windows.Forms.Actions;
 	
-	using Melrevio.BusinessLogic;
 	using Melrevio.CZGForms;
-	using Melrevio.CZGForms.Components;
 	using Melrevio.CZGForms.Views;
 	using Melrevio.CZGLib.CZG;
 	using Melrevio.CZGLib.CZG.Version;
 	using Melrevio.CZGLib.CZG2;
 	using Melrevio.CZGLib.CZG2.Blocks;
-	using Melrevio.CZGLib.CZG2.Functions;
-	using Melrevio.CZGLib.CZG2.MNS;
 	using Melrevio.CZGLib.CZG2.Protects;
-	using Melrevio.CZGLib.CZG2.InputSignals;
-	using Melrevio.CZGLib.CZG2.Signals;
-	using Melrevio.CZGLib.CZGExternalFormats;
 	using Melrevio.CZGLib.CZGFileIO;
     using Melrevio.CZGLib.LZG;
-	using Melrevio.CZGLib.HardLogic;
-    using Melrevio.CZGLib.PID;
-    using Melrevio.CZGLib.IEC61850;
-    using Melrevio.CZGLib.PatchDescription;
     using Melrevio.CZGWpfPresentation.Views;
-	using Melrevio.CZGWpfPresentation.ViewModels.HardLogic;
-	using Melrevio.CZGWpfPresentation.ViewModels.PID;
-	using Melrevio.CZGWpfPresentation.ViewModels.IEC61850;
 
 	using Melrevio.Common;
 
-	using Syrotec.UUtils.Collections;
 	using Melrevio.ARMLib;
-	using Melrevio.ARMLib.HardLogicDatasets;
-	using Melrevio.PanelsLibExternalFormats.Ports;
 
 	using LogicEditor;
 	using LogicEditor.Graph.LogicElements;
-	using LogicEditor.Parametrization;
-	using LogicEditor.States.LogicEquations;
-	using Melrevio.LogicEditor.Sync;
 
 	using WeifenLuo.WinFormsUI.Docking;
 
-	using Melrevio.CZGLib.IEC103;
-	using Melrevio.CZGLib.MAIN;
-	using Melrevio.CZGLib.Modbus;
 	using System.Collections.Concurrent;
 	using Melrevio.CzgServices;
 	using Application = System.Windows.Forms.Application;
@@ -97,7 +74,7 @@ namespace Melrevio.CZGGenerator
 				// Relies on the CzgConfigType ordering: types up to KVL get the IMOS,
 				// diagnostic-bit and call editors, while types from PTK upward get the report
 				// items below.
-				bool czgConfigIsOK = (czgConfigOpened && (ActiveDocument.CzgConfig.ConfigType <= CzgConfigType.KVL));
+				bool czgConfigIsOK = (czgConfigOpened && (ActiveDocument.CzgConfig.ConfigType <= CzgConfigType.v05_Cf_Target_FreqIndependent));
                 this.actExecuteCzgConfigImosListEditor.Visible = this.actExecuteCzgConfigDiagnosticBitsEditor.Visible = this.actExecuteCzgConfigCallIzmEditor.Visible = czgConfigIsOK;
 				this.actGenerateTestProtocols.Visible = czgConfigIsOK
 					&& ActiveDocument.CzgConfig.CzgVersion >= (CZGVersion)"4.0.3.0";
@@ -110,8 +87,8 @@ namespace Melrevio.CZGGenerator
 				this.toolStripSeparator1.Visible = czgConfigIsOK;
 				this.actImportDataFromShkafInputTable.Visible = (ActiveDocument != null) && isARM;
 				this.mnuItmModBusData.Visible = (ActiveDocument != null);
-				this.settingSheetToolStripMenuItem.Visible = this.actGenerateProtocol103DataExcelReport.Visible = czgConfigOpened && ActiveDocument.CzgConfig.ConfigType >= CzgConfigType.PTK;
-                this.mnuItmOPCDataReportToolStripMenuItem.Visible = czgConfigOpened && ActiveDocument.CzgConfig.ConfigType >= CzgConfigType.PTK;
+				this.settingSheetToolStripMenuItem.Visible = this.actGenerateProtocol103DataExcelReport.Visible = czgConfigOpened && ActiveDocument.CzgConfig.ConfigType >= CzgConfigType.v06_Cf_Target_FreqIndependent;
+                this.mnuItmOPCDataReportToolStripMenuItem.Visible = czgConfigOpened && ActiveDocument.CzgConfig.ConfigType >= CzgConfigType.v06_Cf_Target_FreqIndependent;
                 this.mnuItem104.Visible = this.mnuItem6185081.Visible = czgConfigOpened && ActiveDocument.CzgConfig.CzgVersion >= (CZGVersion)"4.1.0.0";
                 this.mnuItem6185081.Enabled = false;
                 this.mnuItemReports.Visible = ActiveDocument != null;
@@ -229,13 +206,13 @@ namespace Melrevio.CZGGenerator
 			var dockContentDict = new Dictionary<DockContent, bool>
 	        {
 		        {LogicLibraryForm, (ActiveDocumentView is LogicViewForm) || (docIsActive && ActiveDocumentView is SubSystemLogicViewForm && 
-										ActiveDocument.CzgConfig?.Maybe(x => (int)x.ConfigType >= (int)CzgConfigType.PTK) == true)},
+										ActiveDocument.CzgConfig?.Maybe(x => (int)x.ConfigType >= (int)CzgConfigType.v06_Cf_Target_FreqIndependent) == true)},
 				{LibraryForm, docIsActive && (!(ActiveDocumentView is LogicViewForm))},
 				{FlexLogicLibraryForm, docIsActive && (ActiveDocument.CzgConfig != null && 
 					((ActiveDocumentView is LogicViewFP) || ((ActiveDocumentView is LogicViewForm) && !(ActiveDocumentView is LogicViewCP))
 						|| ((ActiveDocumentView is SubSystemLogicViewForm) && 
 		                    ((LogicSchemeObject)(ActiveDocumentView as SubSystemLogicViewForm).SchemeParentElement).IsFlex) 
-						) && (int)ActiveDocument.CzgConfig.ConfigType >= (int)CzgConfigType.PTK && ((CzgConfig2)ActiveDocument.CzgConfig).UseFlexLogic)}
+						) && (int)ActiveDocument.CzgConfig.ConfigType >= (int)CzgConfigType.v06_Cf_Target_FreqIndependent && ((CzgConfig2)ActiveDocument.CzgConfig).UseFlexLogic)}
 	        };
 
 			if (docIsActive && ActiveDocumentView is LogicSchemeEditor && ActiveDocument.CzgConfig is CzgConfig2)

@@ -600,7 +600,7 @@ namespace Melrevio.CZGGenerator
 
                     // Config types numbered at or above Library get the archive extension, so this
                     // relies on the order of the enum values.
-                    var ext = (int)doc.CzgConfig.ConfigType >= (int)CzgConfigType.Library ? Features.ArhFileExtension : Features.CzgFileExtension;
+                    var ext = (int)doc.CzgConfig.ConfigType >= (int)CzgConfigType.v06_Cf_Target_FreqIndependent ? Features.ArhFileExtension : Features.CzgFileExtension;
                     doc.FileName = Resources.MainForm_NewDocument_Новый_проект + ext;
                     _openedDocuments.Add(doc);
                     _projectTreeFrom.AddDocument(doc, CzgDocumentTreeBuilder.DocumentInfo.NewDocument);

@@ -18,12 +18,10 @@ using Melrevio.CzgServices.Reports_v6;
 using Melrevio.CzgServices.TransactionService;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Matrix;
-using Melrevio.CZGLib.CZG.SWITCHES;
 using Melrevio.CZGLib.CZG2;
 using LogicEditor;
 using LogicEditor.Graph;
 using LogicEditor.Graph.LogicElements;
-using Melrevio.Wpf.Presentation;
 using NLog;
 using WeifenLuo.WinFormsUI.Docking;
 
@@ -454,7 +452,7 @@ namespace Melrevio.CZGGenerator
                 // on, and only in these views: the FP logic view, a logic view form other than CP,
                 // or a subsystem view whose parent element is flex.
                 var visible = czgConfig2.UseFlexLogic &&
-                              czgConfig2.ConfigType >= CzgConfigType.Cabinet &&
+                              czgConfig2.ConfigType >= CzgConfigType.v06_Cf_Target_FreqIndependent &&
                               (ActiveDocumentView is LogicViewFP ||
                               ActiveDocumentView is LogicViewForm && !(ActiveDocumentView is LogicViewCP) ||
                               ActiveDocumentView is SubSystemLogicViewForm subSystemForm && ((SubSystemLogicViewForm)subSystemForm).SchemeParentElement.IsFlex);
@@ -648,7 +646,7 @@ namespace Melrevio.CZGGenerator
             var czgConfig = ActiveDocument?.CzgConfig ?? throw new ArgumentNullException("czgConfig");
             // Cabinet-level configs and above take the asynchronous Excel generator. The menu and
             // the progress display are restored in its Completed handler, not here.
-            if (czgConfig.ConfigType >= CzgConfigType.Cabinet)
+            if (czgConfig.ConfigType >= CzgConfigType.v06_Cf_Target_FreqIndependent)
             {                
                 var generator = new CZGConfigSettingsExcelReportGenerator();
                 generator.ProgressChanged += (_, le) => UpdateProcessProgressShowing(le.ProgressPercentage, (string)le.UserState);

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Syrotec.AltFXtension;
 using Melrevio.CZGForms;
-using Melrevio.CZGForms.CzgEditingControls;
 using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2;
@@ -227,7 +226,7 @@ namespace Melrevio.CZGGenerator
             var cr = ActiveDocument;
             // This relies on the order of the CzgConfigType values. Every type at or above CZG6_CO
             // supports the protocol 103 report.
-            action.Enabled = cr != null && cr.CzgConfig?.ConfigType >= CzgConfigType.CZG6_CO;
+            action.Enabled = cr != null && cr.CzgConfig?.ConfigType >= CzgConfigType.v06_Cf_Target_FreqIndependent;
         }
 
         private void actGenerateProtocol103DataExcelReport_Execute(object sender, EventArgs e)
@@ -288,7 +287,7 @@ namespace Melrevio.CZGGenerator
         {
             // The same ordering rule applies here: configs below CZG6_CO do not get the protocol
             // 104 report.
-            if (ActiveDocument == null || ActiveDocument.CzgConfig.ConfigType < CzgConfigType.CZG6_CO) return;
+            if (ActiveDocument == null || ActiveDocument.CzgConfig.ConfigType < CzgConfigType.v06_Cf_Target_FreqIndependent) return;
             GenerateReportFunc(new CzgServices.Reports_v6.Protocol104DataReport.Protocol104ReportGenerator(), ActiveDocument.CzgConfig);
             UpdateProcessProgressShowing(0, Properties.Resources.MainForm_данныеПоПротоколу104ToolStripMenuItem_Click_Генерация_данных_по_протоколу_104____);
         }

@@ -14,7 +14,6 @@ using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Protects;
-using Melrevio.CZGLib.CzgCallIzm;
 using Melrevio.CZGLib.CzgVerification;
 using Melrevio.CZGLib.Export;
 using Melrevio.CzgServices;
@@ -25,16 +24,7 @@ using Melrevio.CzgServices.TransactionService;
 using Melrevio.Common;
 using Melrevio.Common.Dialogs;
 using Melrevio.ARMLib.Data;
-using Melrevio.ARMLib.Data.Forms;
-using Melrevio.ARMLib.Data.VersionControl;
-using Melrevio.UUtils.mfc;
-using Melrevio.UUtils.Converters;
-using Melrevio.UUtils.SplashScreen;
 using WeifenLuo.WinFormsUI.Docking;
-using Melrevio.LogicEditor.Graph;
-using Melrevio.LogicEditor.Graph.EditorUserCommands;
-using Melrevio.CzgServices.FileConvert;
-using Melrevio.CzgServices.TransactionService.CommandToDocument;
 
 namespace Melrevio.CZGGenerator {
 	public partial class MainForm : Form, ICzgDocumentHostApplication {

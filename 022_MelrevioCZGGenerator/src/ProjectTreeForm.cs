@@ -9,7 +9,6 @@ namespace Melrevio.CZGGenerator
     using Melrevio.CZGLib.CZG2;
     using Melrevio.CZGLib.CZG2.Blocks;
     using Melrevio.CZGLib.CZG2.Blocks.SV;
-    using Melrevio.CZGLib.CZG2.CzgSchemLogic;
     using Melrevio.CZGLib.CZG2.ElectronicKeys;
     using Melrevio.CZGLib.CZG2.Protects;
     using Melrevio.CZGLib.LZG;

@@ -77,7 +77,7 @@ namespace Melrevio.CZGForms
         private bool _isVInputOpKeys = false;
         private bool Ver4510 {
             get {
-                return (CZGConfig.ConfigType == CzgConfigType.TerminalKEB &&
+                return (CZGConfig.ConfigType == CzgConfigType.v07_Cf_Target_FreqIndependent &&
                        CZGConfig.CzgVersion >= (Melrevio.CZGLib.CZG.Version.CZGVersion)"4.5.1.0");
             }
         }

@@ -28,7 +28,7 @@ namespace Melrevio.CZGForms
 
 		#endregion
 
-		public CzgDocumentBase OpenWithUpgrading(string czgFileName, CzgConfigLanguage configLanguage, CzgConfigType dstConfigType, Version.CZGVersion dstAdvVersion, bool loadDzg, string lzgPath = "", string mnemoDirectory = "")
+		public CzgDocumentBase OpenWithUpgrading(string czgFileName, CzgConfigLanguage configLanguage, CzgConfigType dstConfigType, CZGLib.CZG.Version.CZGVersion dstAdvVersion, bool loadDzg, string lzgPath = "", string mnemoDirectory = "")
 		{
 			if (czgFileName == null)
 				throw new ArgumentNullException("czgFileName");
@@ -88,7 +88,7 @@ namespace Melrevio.CZGForms
 			return instance;
 		}
 
-		public CzgDocumentBase Create(CzgConfigType configType, Version.CZGVersion advVersion, CzgConfigLanguage configLang, string lzgFilePath)
+		public CzgDocumentBase Create(CzgConfigType configType, CZGLib.CZG.Version.CZGVersion advVersion, CzgConfigLanguage configLang, string lzgFilePath)
 		{
 			CzgDocumentBase instance = CreateCzgDocumentInstance(configType);
 
@@ -118,14 +118,15 @@ namespace Melrevio.CZGForms
 		{
 			switch (configType)
 			{
-				case CzgConfigType.CzgDefence1_5:
-				case CzgConfigType.CzgDefence1_6:
-				case CzgConfigType.CzgDefence1_7:
-				case CzgConfigType.CzgDefence1_8:					
+				case CzgConfigType.v01_Cf_mb_DOS:
+				case CzgConfigType.v02_Cf_Target_Old_50Hz:
+				case CzgConfigType.v03_Cf_Target_FreqIndependent:
+				case CzgConfigType.v04_Cf_Target_FreqIndependent:
+				case CzgConfigType.v05_Cf_Target_FreqIndependent:
 					return new CzgDocument(_czgApplication);
-				case CzgConfigType.CzgDefence2_0:
-				case CzgConfigType.CzgDefence2_1:
-				case CzgConfigType.CzgDefence2_2:
+				case CzgConfigType.v06_Cf_Target_FreqIndependent:
+				case CzgConfigType.v07_Cf_Target_FreqIndependent:
+				case CzgConfigType.v08_M300_Platform:
 					return new CzgDocument2(_czgApplication);
 				default:
 					throw new ArgumentException("Unknown config type.");

@@ -45,7 +45,7 @@ namespace Melrevio.CZGForms
         /// <summary>
         /// Идёт обновление вида (изменения элементов управления не должны порождать команды).
         /// </summary>
-        protected virtual bool IsUpdating { get; set; }
+        public virtual bool IsUpdating { get; set; }
 
         public void Initialize(ICzgDocument czgDoc)
         {

@@ -700,14 +700,14 @@ namespace Melrevio.CZGForms {
     /// configurations use the Dos loader.
     /// </summary>
     CzgConfigLoader CreateCzgConfigLoader(CZGConfig czgConfig) {
-      if (czgConfig.ConfigType >= CzgConfigType.Target_v0_5) return new CzgConfigLoader_v05_Target();
-      else if (czgConfig.ConfigType >= CzgConfigType.Target_v0_1) return new CzgConfigLoader_v02_Target();
+      if (czgConfig.ConfigType >= CzgConfigType.v05_Cf_Target_FreqIndependent) return new CzgConfigLoader_v05_Target();
+      else if (czgConfig.ConfigType >= CzgConfigType.v02_Cf_Target_Old_50Hz) return new CzgConfigLoader_v02_Target();
       else return new CzgConfigLoader_v01_Dos();
     }
 
     CzgConfigSaver CreateCzgConfigSaver(CZGConfig czgConfig) {
-      if (czgConfig.ConfigType >= CzgConfigType.Target_v0_5) return new CzgConfigSaver_v05_Target();
-      else if (czgConfig.ConfigType >= CzgConfigType.Target_v0_1) return new CzgConfigSaver_v02_Target();
+      if (czgConfig.ConfigType >= CzgConfigType.v05_Cf_Target_FreqIndependent) return new CzgConfigSaver_v05_Target();
+      else if (czgConfig.ConfigType >= CzgConfigType.v02_Cf_Target_Old_50Hz) return new CzgConfigSaver_v02_Target();
       else return new CzgConfigSaver_v01_Dos();
     }
 
@@ -716,7 +716,7 @@ namespace Melrevio.CZGForms {
     /// layout the loader used.
     /// </summary>
     CzgCallIzmLayoutManager CreateCallIzmLayoutManageg(CZGConfig czgConfig) {
-      if (czgConfig.ConfigType >= CzgConfigType.Target_v0_1) return new CzgCallIzmLayoutManager();
+      if (czgConfig.ConfigType >= CzgConfigType.v02_Cf_Target_Old_50Hz) return new CzgCallIzmLayoutManager();
       else return new CzgCallIzmLayoutManager_v01_Dos();
     }
 
@@ -833,7 +833,7 @@ namespace Melrevio.CZGForms {
     /// the grid is hidden.
     /// </summary>
     void CallIzmPropertiesEditor_UpdateView() {
-      if (m_CZGConfig != null && m_CZGConfig.ConfigType >= CzgConfigType.Target_v0_5 && m_CallIzmPropertiesEditor_CurrentCallIzm != null) {
+      if (m_CZGConfig != null && m_CZGConfig.ConfigType >= CzgConfigType.v05_Cf_Target_FreqIndependent && m_CallIzmPropertiesEditor_CurrentCallIzm != null) {
         dtGrdCallIzmProperties[1, CallIzmName_RowIndex].Value = m_CallIzmPropertiesEditor_CurrentCallIzm.Name;
         dtGrdCallIzmProperties[1, CallIzmLcdTitle_RowIndex].Value = m_CallIzmPropertiesEditor_CurrentCallIzm.LcdTitle;
         dtGrdCallIzmProperties[1, CallIzmSmoothCoeff_RowIndex].Value = m_CallIzmPropertiesEditor_CurrentCallIzm.SmoothCoeff;
@@ -916,7 +916,7 @@ namespace Melrevio.CZGForms {
 
         // Dos configurations use the flat protect and measuring layout; all others use the grouped
         // call item layout.
-        if (m_CZGConfig.ConfigType == CzgConfigType.Dos) TransferIzmNode_ShKeyIzmZa(trN, trVwDst);
+        if (m_CZGConfig.ConfigType == CzgConfigType.v01_Cf_mb_DOS) TransferIzmNode_ShKeyIzmZa(trN, trVwDst);
         else TransferIzmNode_CallIzm(trN, trVwDst);
 
         trVwDst.EndUpdate();

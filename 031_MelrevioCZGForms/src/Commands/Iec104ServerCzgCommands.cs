@@ -12,7 +12,6 @@ using Melrevio.CZGLib.LZG2;
 
 namespace Melrevio.CZGForms.Commands
 {
-  using static Logger;
 
   public class Iec104ServerCzgCommands : CzgCommandSuiteBase
   {

@@ -259,13 +259,13 @@ namespace Melrevio.CZGForms.Commands
 			return CreateCommand(Resources.UpaskSettingsCommand_ChangeUpaskRecieverSecureSignalFreq, () => Receiver.SecureSignalFreq = newValue);
 		}
 
-		public ICzgCommand SetUpaskReceiverDefaultValues_CreateCommand(UpaskReceiverSignalList signals, UPASKTypeBlock type = UPASKTypeBlock.Transceiver)
+		public ICzgCommand SetUpaskReceiverDefaultValues_CreateCommand(UpaskReceiverSignalList signals, UPASKTypeBlock type = UPASKTypeBlock.Upask)
 		{
 			if (signals == null)
 				throw new ArgumentNullException(string.Empty);
 			// Only Transceiver and DigTransceiver have their own labels. Every other block type is
 			// named with the digital line interface label.
-			var typeName = type == UPASKTypeBlock.Transceiver
+			var typeName = type == UPASKTypeBlock.Upask
 				? Resources.Transceiver
 				: type == UPASKTypeBlock.DigTransceiver ? Resources.DigitalTransceiver : Resources.DigitalLineInterface;
 
@@ -403,13 +403,13 @@ namespace Melrevio.CZGForms.Commands
 
 
         public ICzgCommand SetUpaskTransmitterDefaultValues_CreateCommand(UpaskTransmitterSignalList signals, 
-			UPASKTypeBlock type = UPASKTypeBlock.Transceiver)
+			UPASKTypeBlock type = UPASKTypeBlock.Upask)
         {
             if (signals == null)
                 throw new ArgumentNullException(string.Empty);
 			// Same label selection as for the receiver defaults. Any type other than Transceiver
 			// or DigTransceiver uses the digital line interface label.
-			var typeName = type == UPASKTypeBlock.Transceiver
+			var typeName = type == UPASKTypeBlock.Upask
 				? Resources.Transceiver
 				: type == UPASKTypeBlock.DigTransceiver ? Resources.DigitalTransceiver : Resources.DigitalLineInterface;
 
@@ -645,7 +645,7 @@ namespace Melrevio.CZGForms.Commands
             {
                 // On a Transceiver, signals with a tracking command keep their own duration. Other
                 // block types overwrite every signal.
-                if (signals.BlockType == UPASKTypeBlock.Transceiver)
+                if (signals.BlockType == UPASKTypeBlock.Upask)
                     signals.Where(x => !x.TrackingCmd).Each(x => x.TransferDuration = newValue);
                 else
                     signals.Each(x => x.TransferDuration = newValue);
@@ -671,7 +671,7 @@ namespace Melrevio.CZGForms.Commands
                 // current culture. Turning it off returns the signal to the transmitter's common
                 // duration for all commands. The Owner.Owner.UpaskSettings.Transmitter chain must
                 // be populated.
-                if (signal.Owner.BlockType == UPASKTypeBlock.Transceiver)
+                if (signal.Owner.BlockType == UPASKTypeBlock.Upask)
                     signal.TransferDuration = signal.TrackingCmd
                         ? int.Parse(UpaskStaticData.TransferDurationWithTrackingCmdLimit.DefaultValue,
                             System.Globalization.CultureInfo.CurrentCulture)

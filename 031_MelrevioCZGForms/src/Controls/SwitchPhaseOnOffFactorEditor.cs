@@ -1,4 +1,4 @@
-using AssistantEditor = Melrevio.Common.Components.AssistantEditor.AssistantEditor;
+using AssistantEditor = Melrevio.CZGForms.Controls.AssistantEditor;
 namespace Melrevio.CZGForms.Controls
 {
     using System;
@@ -367,7 +367,7 @@ namespace Melrevio.CZGForms.Controls
                 UpdateImosCell(signalType, phase);
         }
 
-        private void findImos_BeforePopupWindowShow(object sender, Melrevio.Common.Components.AssistantEditor.AssistantEventArgs e)
+        private void findImos_BeforePopupWindowShow(object sender, Melrevio.CZGForms.Controls.AssistantEditor.AssistantEventArgs e)
         {
             // Entries use the same "index: name" title as the grid cells, so a choice in the popup
             // reads the same as in the list.
@@ -376,7 +376,7 @@ namespace Melrevio.CZGForms.Controls
             findImos.PopupItems.AddRange(items);
         }
 
-        private void findImos_AfterPopupWindowShow(object sender, Melrevio.Common.Components.AssistantEditor.AssistantEventArgs e)
+        private void findImos_AfterPopupWindowShow(object sender, Melrevio.CZGForms.Controls.AssistantEditor.AssistantEventArgs e)
         {
             // The choice is matched by name, and the first input with that name wins.
             int index = this.imosList.FindIndex(imos => imos.Name == e.Tag.ToString());
@@ -521,8 +521,8 @@ namespace Melrevio.CZGForms.Controls
             this.findImos.AllowDrop = true;
             resources.ApplyResources(this.findImos, "findImos");
             this.findImos.Name = "findImos";
-            this.findImos.BeforePopupWindowShow += new System.EventHandler<Melrevio.Common.Components.AssistantEditor.AssistantEventArgs>(this.findImos_BeforePopupWindowShow);
-            this.findImos.AfterPopupWindowShow += new System.EventHandler<Melrevio.Common.Components.AssistantEditor.AssistantEventArgs>(this.findImos_AfterPopupWindowShow);
+            this.findImos.BeforePopupWindowShow += new System.EventHandler<Melrevio.CZGForms.Controls.AssistantEditor.AssistantEventArgs>(this.findImos_BeforePopupWindowShow);
+            this.findImos.AfterPopupWindowShow += new System.EventHandler<Melrevio.CZGForms.Controls.AssistantEditor.AssistantEventArgs>(this.findImos_AfterPopupWindowShow);
             // 
             // SwitchPhaseOnOffFactorEditor
             // 
