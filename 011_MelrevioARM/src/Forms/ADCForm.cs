@@ -9,7 +9,7 @@ using NLog;
 using WeifenLuo.WinFormsUI.Docking;
 using Melrevio.UUtils;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.ARMLib;
 using Melrevio.ARMLib.Debug;
 using Melrevio.ARMLib.MemoryMap;
@@ -21,10 +21,6 @@ using Melrevio.ARM.Properties;
 using Melrevio.CzgServices;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG.Memory;
-using Melrevio.CZGLib.LZG.MemoryEntities.Attributes;
-using Melrevio.CZGLib.LZG.MemoryEntities.Entities.Records;
-using Melrevio.CZGLib.LZG.MemoryEntities.Entities.Records.Containers;
-using Melrevio.CZGLib.LZG.MemoryEntities.Entities.Records.Items;
 
 namespace Melrevio.ARM.Forms
 {
