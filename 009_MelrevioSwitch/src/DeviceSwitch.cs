@@ -52,16 +52,16 @@ namespace Melrevio.Switch
                 if (_config == value) return;
                 _config = value;
                 if (_config == null) return;
-                if (_config.Versions[CZGVersionType.CZg3UkrProgram] < "1.0.0.2")
+                if (_config.Versions[CZGVersionType.SwReg] < "1.0.0.2")
                     Version = SwitchVersion.Sw_1_0_0_0;
-                else if (_config.Versions[CZGVersionType.CZg3UkrProgram] < "1.1.0.0")
+                else if (_config.Versions[CZGVersionType.SwReg] < "1.1.0.0")
                     Version = SwitchVersion.Sw_1_0_0_2;
                 else
                     Version = SwitchVersion.Sw_1_1_0_0;
 
                 // This check has to stay after the program-version chain, because it overrides
                 // that result.
-                if (_config.Versions[CZGVersionType.Main] >= "4.1.0.0")
+                if (_config.Versions[CZGVersionType.CZG] >= "4.1.0.0")
                     Version = SwitchVersion.Sw_1_1_0_0;
             }
         }
@@ -854,7 +854,7 @@ namespace Melrevio.Switch
 
                 // Test events only change TestResource. RestResource and the running counts are
                 // stored only on real events.
-                if ((switchEvent.State & SwitchState.TestMask) > 0)
+                if (switchEvent.State >= SwitchState.TestOff)
                 {
                     switchEvent.LostResource = isnointersectiondata * 100;
                     CZGSwitchPhases[switchEvent.SwitchPhaseNo].TestResource -= isnointersectiondata * 100;
@@ -1034,7 +1034,7 @@ namespace Melrevio.Switch
             int result = 0;
             switch (type)
             {
-                case SwitchTableInfoType.Switch:
+                case SwitchTableInfoType.Off:
                     // Adds up one table point across all phases. A point index outside a phase's
                     // list is ignored, and another type gives 0.
                     for (int i = 0; i < _czgSwitchPhases.Count; i++)
@@ -1043,7 +1043,7 @@ namespace Melrevio.Switch
                             result += _czgSwitchPhases[i].SwitchOffCounts[pointIndex];
                     }
                     break;
-                case SwitchTableInfoType.SwitchOn:
+                case SwitchTableInfoType.On:
                     for (int i = 0; i < _czgSwitchPhases.Count; i++)
                     {
                         if (pointIndex >= 0 && pointIndex < _czgSwitchPhases[i].SwitchOnCounts.Count)
