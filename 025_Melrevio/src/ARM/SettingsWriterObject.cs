@@ -132,7 +132,7 @@ namespace Melrevio.ARM
             if (m_Terminal != null)
             {
                 if (m_Terminal.Config != null)
-                    WaitObjects = m_Terminal.Config.Versions.GetVersion(Melrevio.CZGLib.CZG.Version.CZGVersionType.FileVersion) <= "4.0.2.0" ? WaitFiles.CzgFile : WaitFiles.DzgFile;
+                    WaitObjects = m_Terminal.Config.Versions.GetVersion(Melrevio.CZGLib.CZG.Version.CZGVersionType.CZG) <= "4.0.2.0" ? WaitFiles.CzgFile : WaitFiles.DzgFile;
             }
         }
 
@@ -214,7 +214,7 @@ namespace Melrevio.ARM
             switch (clientid)
             {
                 case DSPRestartID:
-                    if (m_Terminal.Config.Versions[CZGVersionType.FileVersion] < "4.1.0.0")
+                    if (m_Terminal.Config.Versions[CZGVersionType.CZG] < "4.1.0.0")
                     {
                         DebugManager.AppendDebugMessageWithLevel(Common.Properties.Resources.Melrevio_ARM_SetDSPRestarted,
                             DebugLevel.ConfigMessage);
@@ -239,7 +239,7 @@ namespace Melrevio.ARM
             switch (clientid)
             {
                 case DSPRestartID:
-                    if (m_Terminal.Config.Versions[CZGVersionType.FileVersion] < "4.1.0.0")
+                    if (m_Terminal.Config.Versions[CZGVersionType.CZG] < "4.1.0.0")
                     {
                         DebugManager.AppendDebugMessageWithLevel(Common.Properties.Resources.Melrevio_ARM_SetDSPRestartErr,
                             DebugLevel.ConfigMessage);

@@ -12,7 +12,6 @@ using Melrevio.CZGLib.LZG2.Blocks;
 using Melrevio.CZGLib.LZG2.Registrator;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.ARMLib.MemoryMap;
-using Emulator2.ARIS.LogicElements;
 using Melrevio.ARMLib;
 
 namespace Melrevio.ARM
@@ -20,7 +19,7 @@ namespace Melrevio.ARM
     /// <summary>
     /// Менеджер сигналов терминала
     /// </summary>
-    public partial class TermTagManager : ISubscriber, IDisposable, MemoryMap.ISubscriberWrite, IAnMeasuresSubscriber
+    public partial class TermTagManager : ISubscriber, IDisposable, ISubscriberWrite, IAnMeasuresSubscriber
     {
         /// <summary>
         /// Resets the completion mask, then registers every memory block this manager reads

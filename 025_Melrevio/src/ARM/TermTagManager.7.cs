@@ -331,10 +331,10 @@ namespace Melrevio.ARM
                         break;
                     case SWFLAG.ResetIntegralMemoryCard:
                         LZGMemoryBlock resetBlock = null;
-                        if (m_Terminal.Config.Versions[CZGVersionType.MemoryMap] >= (CZGVersion) "4.1.0.0")
+                        if (m_Terminal.Config.Versions[CZGVersionType.CZG] >= (CZGVersion) "4.1.0.0")
                             resetBlock = m_Terminal.MemMapManager[84];
                         else
-                            if (m_Terminal.Config.Versions[CZGVersionType.MemoryMap] >= (CZGVersion) "4.0.5.0")
+                            if (m_Terminal.Config.Versions[CZGVersionType.CZG] >= (CZGVersion) "4.0.5.0")
                                 resetBlock = m_Terminal.MemMapManager[65];
                         // The IGRESET value is written as a 2-byte word. A value of 0 or less
                         // sends nothing and reports Ok.
@@ -373,7 +373,7 @@ namespace Melrevio.ARM
                         }
                         break;
                     case SWFLAG.MatrixSettings:
-                        if (m_Terminal.Config.Versions[CZGVersionType.MemoryMap] >= (CZGVersion)"4.1.0.0")
+                        if (m_Terminal.Config.Versions[CZGVersionType.CZG] >= (CZGVersion)"4.1.0.0")
                         {
                             LZGMemoryBlock block = null;
                             // Which block is used depends on how many blocks the map holds: 83 if
@@ -407,7 +407,7 @@ namespace Melrevio.ARM
                                 DebugManager.AppendDebugMessageWithLevel(Resources.TermTagManager_WriteSettings_Error1, DebugLevel.AutoMessage);
                         }
                         else
-                            if (m_Terminal.Config.Versions[CZGVersionType.MemoryMap] >= (CZGVersion)"4.0.5.0")
+                            if (m_Terminal.Config.Versions[CZGVersionType.CZG] >= (CZGVersion)"4.0.5.0")
                         {
                             // On pre-4.1 maps no completion is reported in this branch if the
                             // block is missing or the map version is below 4.0.5.0. The same holds

@@ -266,6 +266,14 @@ namespace Melrevio.ARM
 		  OnWriteSettingsComplete(new WriteTagsEventArgs(state));
 		}
 
+    /// <summary>
+    /// The manager subscribes for analogue inputs, protect measures and power only, so the per-channel
+    /// analogue list is not used here.
+    /// </summary>
+    public void HandleMeasures(List<AnalogueData> analoguedata)
+    {
+    }
+
     public void HandleCalcMeasures(List<double> calcMeasures)
 		{
       // AnalogueTags holds three tags per vector, analogue inputs first and then protect vectors.

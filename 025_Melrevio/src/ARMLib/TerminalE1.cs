@@ -316,7 +316,7 @@ namespace Melrevio.ARMLib
             return TransformationCoefficients[((Byte)channelNumber - 1) * 2 + 1];
         }
 
-        public void RefreshEvents(Common.ICommandSubscriber subscriber)
+        public void RefreshEvents(ICommandSubscriber subscriber)
         {
             OnRefreshEvents(new RefreshEventsEventArgs(new List<byte>(),subscriber));
         }

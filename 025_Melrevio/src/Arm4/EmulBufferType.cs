@@ -1,4 +1,3 @@
-using Arm4.Model;
 
 namespace Arm4.View
 {

@@ -25,9 +25,6 @@ namespace Arm4.View
     [System.Flags]
     public enum TransmitterStates { Work = 1, Out = 2, Test = 4, Defect = 128 }
 
-    /// <summary>Статус светодиода.</summary>
-    public enum ServiceLEDState { Unknown, Good, Bad, Warn }
-
     /// <summary>Состояние терминалов (дискретных выходов).</summary>
     public enum TerminalState { Off, On }
 

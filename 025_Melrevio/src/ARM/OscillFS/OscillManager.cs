@@ -85,7 +85,7 @@ namespace Melrevio.ARM.OscillFS
                     m_Dates.Clear();
                     if (m_Terminal != null && m_Terminal.Config != null)
                     {
-                        CZGVersion OSVERSION = m_Terminal.Config.Versions.GetVersion(CZGVersionType.OSVERSION); 
+                        CZGVersion OSVERSION = m_Terminal.Config.Versions.GetVersion(CZGVersionType.CZG); 
                         // Terminals with an older OS leave Available false, so Enabled can never
                         // start polling.
                         if (OSVERSION >= "4.0.1.3") // версия ОС с которой появилась фича

@@ -1,3 +1,4 @@
+using Arm4.View;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -362,7 +363,7 @@ namespace Melrevio.ARM.TerminalStatus
                     if (m_Terminal.Config != null)
                     {
                         Int32 outMatrSize;
-                        if (m_Terminal.Config.Versions[CZGVersionType.Software] < (CZGVersion)"4.1.0.0")
+                        if (m_Terminal.Config.Versions[CZGVersionType.CZG] < (CZGVersion)"4.1.0.0")
                         {
                             if (((CZGConfig)m_Terminal.Config).Soft != null)
                             {

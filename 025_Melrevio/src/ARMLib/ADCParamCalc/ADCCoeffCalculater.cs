@@ -1,3 +1,4 @@
+using Melrevio.ARM;
 using System.Collections.Generic;
 using System.Threading;
 using System.Linq;

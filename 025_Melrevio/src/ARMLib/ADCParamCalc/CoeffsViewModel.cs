@@ -1,3 +1,4 @@
+using Arm4.View;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -238,7 +239,7 @@ namespace Melrevio.ARMLib.ADCParamCalc
             lock (UpdateLock)
             {
                 var request = new List<byte>();
-                request.AddRange(BitConverter.GetBytes((short)AdcCommands.ResetTimer));
+                request.AddRange(BitConverter.GetBytes((short)AdcCommands.ResetTimeout));
                 Term.WriteMemoryLaddr(ADCBufIdx, request.ToArray());
                 _timerResetCounter = 0;
             }
@@ -258,7 +259,7 @@ namespace Melrevio.ARMLib.ADCParamCalc
                 Thread.Sleep(100);
                 lock (UpdateLock)
                 {
-                    Term.WriteWord(ADCBufIdx, (short)AdcCommands.Exit);
+                    Term.WriteWord(ADCBufIdx, (short)AdcCommands.CompleteWork);
                     // Term is null afterwards, so any later command on this instance fails.
                     Term.Dispose();
                     Term = null;
@@ -272,7 +273,7 @@ namespace Melrevio.ARMLib.ADCParamCalc
             {
                 lock (UpdateLock)
                 {
-                    Term.WriteWord(ADCBufIdx, (short) AdcCommands.Exit);
+                    Term.WriteWord(ADCBufIdx, (short) AdcCommands.CompleteWork);
                 }
             });
         }

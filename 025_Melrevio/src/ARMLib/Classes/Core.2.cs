@@ -137,7 +137,7 @@ namespace Melrevio.ARMLib.Classes
                 if (terminal.WorkMode == TerminalWorkMode.Offline)
                     allowed = true;
 
-                if (!allowed && terminal.Config != null && terminal.Config.Versions[CZGVersionType.Prog] >= "4.3.0.0")
+                if (!allowed && terminal.Config != null && terminal.Config.Versions[CZGVersionType.CZG] >= "4.3.0.0")
                 {
                     var client = terminal.Config.Client;
                     // A null, empty or "0" code skips the decrypt. A decrypted value that is not
@@ -273,7 +273,7 @@ namespace Melrevio.ARMLib.Classes
                 // ADCAdress, ReadMemAdv above it, and ReadMemWithTranslation from version 4.1.0.0.
                 ulong adr = (ulong)(e.ReaderInfo.Adress < MemMapConst.ADCAdress
                    ? Commands.ReadMem : Commands.ReadMemAdv);
-                if (e.Terminal.Config.Versions[CZGVersionType.Prog] >= "4.1.0.0" && e.ReaderInfo.Adress >= MemMapConst.ADCAdress)
+                if (e.Terminal.Config.Versions[CZGVersionType.CZG] >= "4.1.0.0" && e.ReaderInfo.Adress >= MemMapConst.ADCAdress)
                     adr = (ulong)Commands.ReadMemWithTranslation;
                 param.AddRange(Utils.ToByteArray((Int32)adr));
 
@@ -338,7 +338,7 @@ namespace Melrevio.ARMLib.Classes
             {
                 if (terminalConfig != null)
                 {
-                    if (terminalConfig.Versions[CZGVersionType.Prog] >= "4.1.0.0" && (e.Terminal.Mode == TerminalE3.TerminalMode.Init || e.Terminal.Mode == TerminalE3.TerminalMode.Ready))
+                    if (terminalConfig.Versions[CZGVersionType.CZG] >= "4.1.0.0" && (e.Terminal.Mode == TerminalE3.TerminalMode.Init || e.Terminal.Mode == TerminalE3.TerminalMode.Ready))
                     {
                         //Обращение к виртуальному адресному пространству
                         ulong adr = (ulong)e.ReaderInfo.Adress;
@@ -349,7 +349,7 @@ namespace Melrevio.ARMLib.Classes
                             Commands.ReadMemWithTranslation, param, e.ReaderInfo.Period,
                             string.Format(Resources.Core_MemoryReader_NewReaderHandler_Msg, e.ReaderInfo.Adress));
                     }
-                    else if (terminalConfig.Versions.GetVersion(CZGVersionType.Prog) >= "4.0.2.0" &&
+                    else if (terminalConfig.Versions.GetVersion(CZGVersionType.CZG) >= "4.0.2.0" &&
                         e.Terminal.MemMapManager.CountBlocks > 41)
                     {
                         //Обращение к физическому адресному пространству
@@ -606,7 +606,7 @@ namespace Melrevio.ARMLib.Classes
             }
             var terminalConfig = e.Terminal.Config;
             if ((e.Terminal.Mode == TerminalE3.TerminalMode.Init || e.Terminal.Mode == TerminalE3.TerminalMode.Ready) && terminalConfig != null &&
-                terminalConfig.Versions[CZGVersionType.Prog] >= "4.1.0.0" &&
+                terminalConfig.Versions[CZGVersionType.CZG] >= "4.1.0.0" &&
                 e.WriterInfo.Adress > 0xFFFF)
             {
                 List<Byte> param = new List<Byte>();

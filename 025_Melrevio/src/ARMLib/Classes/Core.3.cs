@@ -553,7 +553,7 @@ namespace Melrevio.ARMLib.Classes
                                                     t.Name == terminal.Config.Client.Name &&
                                                     t.Num == terminal.Config.Client.Num.ToString() &&
                                                     t.Half == ((int)terminal.Config.Client.Half).ToString()) ||
-                (this.CoreVariable.License.LicenseVersion >= 2 && terminal.Config.Versions[CZGVersionType.cvtHardStruct] >= "4.3.0.0" &&
+                (this.CoreVariable.License.LicenseVersion >= 2 && terminal.Config.Versions[CZGVersionType.CZG] >= "4.3.0.0" &&
                     !String.IsNullOrEmpty(terminal.Config.Client.StationCode) &&
                     terminal.Config.Client.StationCode != "0" &&
                     CoreVariable.License.StationCodes.Contains(Melrevio.Common.Cryptography.Decrypt(terminal.Config.Client.StationCode, "")));

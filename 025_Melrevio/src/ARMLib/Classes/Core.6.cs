@@ -18,7 +18,7 @@ using Melrevio.Common;
 using static Melrevio.Common.Types;
 using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG;
-using Sybenor.Iec103;
+using TerminalE3 = Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.UUtils;
 using Ionic.Zip;
 using NLog;

@@ -1,6 +1,7 @@
 namespace Melrevio.ARMLib.Data
 {
     using Melrevio.Common;
+    using Common = Melrevio.Common;
     using Melrevio.Common.Properties;
     using System;
     using System.Collections.Generic;

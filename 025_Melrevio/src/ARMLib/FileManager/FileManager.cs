@@ -184,7 +184,7 @@ namespace Melrevio.ARMLib.FileManager
             AddTaskWithCheck(task, true);
         }
 
-        public void AddTask(int systaskid, int formid, FileOperationType operation, string sourcefile, string destfile, IFileWaitObject filewaitobject, ARMTask parentTask, bool needToCheckForCRC = true)
+        public void AddTask(int systaskid, int formid, FileOperationType operation, string sourcefile, string destfile, IFileWaitObject filewaitobject, ARMTask parentTask = null, bool needToCheckForCRC = true)
         {
             FileTask task = new FileTask(systaskid, formid, operation, sourcefile, destfile, filewaitobject, parentTask);
             switch (operation)

@@ -107,7 +107,7 @@ namespace Melrevio.ARMLib.MemoryMap
                         // The version comparison is on strings, so it depends on the comparison
                         // defined for the version type. Only newer configurations rebuild the
                         // per-channel lists.
-                        if (m_Terminal.Config.Versions[CZGVersionType.String] >= "4.1.0.0")
+                        if (m_Terminal.Config.Versions[CZGVersionType.CZG] >= "4.1.0.0")
                         {
                             var config = m_Terminal.Config as CzgConfig2;
                             Analogues.Clear();
@@ -129,7 +129,7 @@ namespace Melrevio.ARMLib.MemoryMap
                                 foreach (var _ in config.FrequecyGroupList)
                                     FreqGroupMeasures.Add(50f);
                         }
-                        lzgMemoryBlockCalcMeasures = m_Terminal.MemMapManager[m_Terminal.Config.Versions[CZGVersionType.String] >= "4.5.0.5"
+                        lzgMemoryBlockCalcMeasures = m_Terminal.MemMapManager[m_Terminal.Config.Versions[CZGVersionType.CZG] >= "4.5.0.5"
                                 ? LZGMemoryBlock.CalculatedMeasures
                                 : LZGMemoryBlock.CalculatedMeasures_v3];
                     }

@@ -81,7 +81,7 @@ namespace Melrevio.ARMLib.MemoryMap
                 lzgMemoryBlockMeasures = m_Terminal.MemMapManager[ARMMemAdress.Measures];
 
                 if (m_Terminal.Config == null ||
-                    m_Terminal.Config.Versions[CZGVersionType.Num] >= "4.1.0.0") return;
+                    m_Terminal.Config.Versions[CZGVersionType.CZG] >= "4.1.0.0") return;
 
                 var config = m_Terminal.Config as CZGConfig;
 
@@ -556,7 +556,7 @@ namespace Melrevio.ARMLib.MemoryMap
         public void SendIdentificationCommand(CommandType cmdType)
         {
             var writeInfo = GetMemWriterInfo(cmdType);
-            if (writeInfo != null && Terminal.Config is CZGLib.CZG2.CzgConfig2 && ((CZGLib.CZG2.CzgConfig2)Terminal.Config).Versions[CZGVersionType.Num] >= "4.5.0.0")
+            if (writeInfo != null && Terminal.Config is CZGLib.CZG2.CzgConfig2 && ((CZGLib.CZG2.CzgConfig2)Terminal.Config).Versions[CZGVersionType.CZG] >= "4.5.0.0")
                 Terminal.MemoryWriter.Add(writeInfo, this);
             else
                 OnComplete(new ARMIdentificatorEventArgs { Terminal = Terminal, CanWrite = true, HasError = false });

@@ -1,3 +1,4 @@
+using TermEncoding = Melrevio.UUtils.TermEncoding;
 using static Melrevio.ARM.Classes.CommFunc;
 using System;
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+using Melrevio.CZGLib.LZG.Memory;
 using System;
 using System.Collections.Concurrent;
 using Melrevio.CZGLib.CZG2;
@@ -67,7 +68,7 @@ namespace Melrevio.ARMLib.MemoryMap
         /// <summary>
         ///  Конструктор класса
         /// </summary>
-        public MemReaderInfo(int adress, int count, int period, ARMTask task)
+        public MemReaderInfo(int adress, int count, int period = 0, ARMTask task = null)
         {
             Adress = adress;
             Count = count;
@@ -75,7 +76,7 @@ namespace Melrevio.ARMLib.MemoryMap
             Task = task;
         }
 
-        public MemReaderInfo(LZGMemoryBlock memoryBlock, int period, ARMTask task)
+        public MemReaderInfo(LZGMemoryBlock memoryBlock, int period = 0, ARMTask task = null)
         {
             Adress = memoryBlock.Address;
             Count = memoryBlock.Size;

@@ -79,7 +79,7 @@ namespace Melrevio.ARMLib.MemoryMap
         /// <summary>
         /// Count is stored as given and is not checked against the length of data.
         /// </summary>
-        public MemWriterInfo(int adress, int count, List<byte> data, int period, ARMTask task)
+        public MemWriterInfo(int adress, int count, List<byte> data, int period = 0, ARMTask task = null)
         {
             Adress = adress;
             Count = count;

@@ -524,7 +524,7 @@ namespace Melrevio.ARMLib.MemoryMap
                 sett.ViewMode = BitConverter.ToInt16(data.ToArray(), settsOffset + (11 + sett.NameLen)*2);
                 sett.CanEdit = BitConverter.ToInt16(data.ToArray(), settsOffset + (12 + sett.NameLen) * 2) == 1;
                 sett.Visible = true;
-                if(Terminal.Config.Versions[CZGVersionType.CzgVersion] >= (CZGVersion)("4.1.1.0"))
+                if(Terminal.Config.Versions[CZGVersionType.CZG] >= (CZGVersion)("4.1.1.0"))
                 {
                    sett.Visible = BitConverter.ToInt16(data.ToArray(), settsOffset + (13 + sett.NameLen) * 2) == 1;
                 }
@@ -533,7 +533,7 @@ namespace Melrevio.ARMLib.MemoryMap
                     sett.Step = BitConverter.ToSingle(data.ToArray(), settsOffset + (14 + sett.NameLen) * 2);
                 }
                 prot.Settings.Add(sett);
-                if (Terminal.Config.Versions[CZGVersionType.CzgVersion] >= (CZGVersion)("4.1.1.0"))
+                if (Terminal.Config.Versions[CZGVersionType.CZG] >= (CZGVersion)("4.1.1.0"))
                 {
                    settSize = 14 + sett.NameLen;
                 }

@@ -86,7 +86,7 @@ namespace Melrevio.ARMLib.Switch
                         }
                     }
 
-                    if (this.m_Terminal != null && this.m_Terminal.Config != null && this.m_Terminal.Config.Versions.GetVersion(CZGVersionType.Config) >= (CZGVersion)"4.0.3.0" &&
+                    if (this.m_Terminal != null && this.m_Terminal.Config != null && this.m_Terminal.Config.Versions.GetVersion(CZGVersionType.CZG) >= (CZGVersion)"4.0.3.0" &&
                         this.m_Terminal.Config.SwitchList != null)
                     {
                         for (int i = 0; i < m_Terminal.Config.SwitchList.Count; i++)

@@ -1,3 +1,4 @@
+using Melrevio.CzgServices.CZGImport;
 namespace Melrevio.ARMLib.Discretes.BlockStates
 {
 	//Состояние светодиода

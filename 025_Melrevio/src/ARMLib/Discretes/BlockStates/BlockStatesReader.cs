@@ -39,7 +39,7 @@ namespace Melrevio.ARMLib.Discretes.BlockStates
                 // from the previous terminal never survive.
                 Leds.Clear();
 
-                if (m_Terminal.Config.Versions[Melrevio.CZGLib.CZG.Version.CZGVersionType.Format] < "4.1.0.0")
+                if (m_Terminal.Config.Versions[Melrevio.CZGLib.CZG.Version.CZGVersionType.CZG] < "4.1.0.0")
                 {
 
                     foreach (var block in m_Terminal.Config81.BlockList)
@@ -155,7 +155,7 @@ namespace Melrevio.ARMLib.Discretes.BlockStates
 
         public void Handle(List<byte> data, MemReaderInfo memreaderinfo, int clientid)
         {
-            if (m_Terminal.Config.Versions[Melrevio.CZGLib.CZG.Version.CZGVersionType.Format] < "4.1.0.0")
+            if (m_Terminal.Config.Versions[Melrevio.CZGLib.CZG.Version.CZGVersionType.CZG] < "4.1.0.0")
             {
                 // The index skips 4 header bytes plus the date/time and IMOS sections; section
                 // sizes are in 16-bit words, hence the doubling to bytes.

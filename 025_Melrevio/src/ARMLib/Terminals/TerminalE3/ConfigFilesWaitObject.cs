@@ -33,7 +33,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
 
 		public event WaitComplete            WaitCompleteHandler          = null;
 		public event ConfigWaitComplete      WaitCompleteCallAlwaysHandler = null;
-		public event ConfigWaiterReInit      ConfigWaiterReInitHandler    = null;
+		public event MailMakerWaitObject.ConfigWaiterReInit ConfigWaiterReInitHandler    = null;
 
 		public ConfigFilesWaitObject(Terminal terminal)
 		{

@@ -1,3 +1,4 @@
+using Arm4.View;
 using Melrevio.CZGLib.LZG.Memory;
 
 namespace Melrevio.ARMLib.Terminals.TerminalE3

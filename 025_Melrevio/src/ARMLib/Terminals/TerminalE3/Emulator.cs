@@ -1,3 +1,4 @@
+using Arm4.View;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -367,7 +368,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
             m_lzgMemoryBlockServiceWrite = m_lzgMemoryBlockService;
             m_lzgMemoryBlockKeybdWrite = m_lzgMemoryBlockKeybd;
             m_lzgMemoryBlockSwitchesWrite = m_lzgMemoryBlockSwitches;
-            if (_term.Config.Versions[CZG.Version.CZGVersionType.TerminalPart] >= (CZG.Version.CZGVersion)"4.1.1.0")
+            if (_term.Config.Versions[CZG.Version.CZGVersionType.CZG] >= (CZG.Version.CZGVersion)"4.1.1.0")
             {
                 /*запись в терминал*/
                 m_lzgMemoryBlockEmulBuffer = _term.MemMapManager[11];
@@ -381,7 +382,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
                 if (m_lzgMemoryBlockVirtualInputReadyBufferWrite != null)
                     m_VirtualInputReadyBuffer = new ushort[m_lzgMemoryBlockVirtualInputReadyBufferWrite.Size];
             }
-            if (_term.Config.Versions[CZG.Version.CZGVersionType.TerminalPart] >= (CZG.Version.CZGVersion)"4.3.0.0")
+            if (_term.Config.Versions[CZG.Version.CZGVersionType.CZG] >= (CZG.Version.CZGVersion)"4.3.0.0")
             {
                 /*чтение из терминала*/
                 m_lzgMemoryBlockRecCircMaskBufferWrite = _term.MemMapManager[96];
@@ -399,7 +400,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
                     m_permMatrixSaveBuffer = new ushort[m_lzgMemoryBlockPermissionMatrix.Size];
                 }
             }
-            if (_term.Config.Versions[Melrevio.CZGLib.CZG.Version.CZGVersionType.TerminalPart] >= (CZG.Version.CZGVersion)"4.5.0.0")
+            if (_term.Config.Versions[Melrevio.CZGLib.CZG.Version.CZGVersionType.CZG] >= (CZG.Version.CZGVersion)"4.5.0.0")
             {
                 /*чтение из терминала*/
                 m_lzgMemoryBlockSmvProperties = _term.MemMapManager[119];
@@ -409,7 +410,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
                     m_SmvSaveBuffer = new ushort[m_lzgMemoryBlockSmvProperties.Size];
                 }
             }
-            if (_term.Config.Versions[Melrevio.CZGLib.CZG.Version.CZGVersionType.TerminalPart] >= (CZG.Version.CZGVersion)"4.5.0.2")
+            if (_term.Config.Versions[Melrevio.CZGLib.CZG.Version.CZGVersionType.CZG] >= (CZG.Version.CZGVersion)"4.5.0.2")
             {
                 /*чтение из терминала*/
                 m_lzgMemoryBlockDspStates = _term.MemMapManager[123];
@@ -426,10 +427,10 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
                     m_SsfStatesSaveBuffer = new ushort[m_lzgMemoryBlockSsfStates.Size];
                 }
             }
-            if (_term.Config.Versions[Melrevio.CZGLib.CZG.Version.CZGVersionType.TerminalPart] >= (CZG.Version.CZGVersion)"4.5.0.4")
+            if (_term.Config.Versions[Melrevio.CZGLib.CZG.Version.CZGVersionType.CZG] >= (CZG.Version.CZGVersion)"4.5.0.4")
             {
                 /*чтение из терминала*/
-                m_lzgMemoryBlockSettingsGroup = _term.MemMapManager[_term.Config.Versions[CZG.Version.CZGVersionType.TerminalPart] >= (CZG.Version.CZGVersion)"4.5.0.5" ? 142 : 139];
+                m_lzgMemoryBlockSettingsGroup = _term.MemMapManager[_term.Config.Versions[CZG.Version.CZGVersionType.CZG] >= (CZG.Version.CZGVersion)"4.5.0.5" ? 142 : 139];
                 if (m_lzgMemoryBlockSettingsGroup != null)
                 {
                     m_SettingsGroupBuffer = new ushort[m_lzgMemoryBlockSettingsGroup.Size];
@@ -457,7 +458,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
             }
             /*запись в терминал*/
             m_lzgMemoryBlockIMOSBufferWrite = m_lzgMemoryBlockIMOSBuffer;
-            if (_term.Config.Versions[CZG.Version.CZGVersionType.TerminalPart] >= (CZG.Version.CZGVersion)"4.1.1.0")
+            if (_term.Config.Versions[CZG.Version.CZGVersionType.CZG] >= (CZG.Version.CZGVersion)"4.1.1.0")
                 m_lzgMemoryBlockIMOSBufferWrite = _term.MemMapManager[76];
             // "Буфер состояния функций защит от имитатора"
                               
@@ -690,7 +691,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
                     foreach (ushort data in m_IMOSBuffer)
                         ImosList.AddRange(BitConverter.GetBytes(data));
                     _term.MemoryWriter.Add(new MemWriterInfo(m_lzgMemoryBlockIMOSBufferWrite.Address, m_lzgMemoryBlockIMOSBufferWrite.Size, ImosList, 0), this,
-                        _term.Config.Versions[CZG.Version.CZGVersionType.TerminalPart] >= (CZG.Version.CZGVersion)"4.1.1.0" ? WriteEndMaskaFixClientID : WriteEndImosBufferID);
+                        _term.Config.Versions[CZG.Version.CZGVersionType.CZG] >= (CZG.Version.CZGVersion)"4.1.1.0" ? WriteEndMaskaFixClientID : WriteEndImosBufferID);
                     break;
                 case EmulatorResult.EmulationLogic:
                     List<byte> EmulBuffList = new List<byte>();

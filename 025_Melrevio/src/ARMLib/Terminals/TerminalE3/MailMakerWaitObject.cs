@@ -128,7 +128,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
                 if (_terminal == null) return;
                 if (_terminal.Config != null)
                 {
-                    var v = _terminal.Config.Versions[CZGVersionType.Main];
+                    var v = _terminal.Config.Versions[CZGVersionType.CZG];
                     switch (Path.GetExtension(_terminal.Config.Project.LogicFileName))
                     {
                         case ".log":
@@ -176,7 +176,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
         {
             get
             {
-                return (Terminal.Config != null && Terminal.Config.Versions[CZGVersionType.Main] >= (CZGVersion) "4.1.0.0")
+                return (Terminal.Config != null && Terminal.Config.Versions[CZGVersionType.CZG] >= (CZGVersion) "4.1.0.0")
 
                        || ((CZGVersion)Terminal.TerminalInfo.CVER_ >= new CZGVersion(7, 1, 0, 0));
             }
@@ -214,7 +214,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
             }
             if (Terminal.Config != null)
             {
-                var v = Terminal.Config.Versions[CZGVersionType.Main];
+                var v = Terminal.Config.Versions[CZGVersionType.CZG];
                 if (v >= "4.5.0.9" && v != "5.0.0.0" && v != "5.0.0.1")
                 {
                     _waitObjects |= WaitFiles.RsxXmlFile | WaitFiles.LzgXmlFile;

@@ -83,19 +83,19 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
 				WaitObjects = Path.GetExtension(m_Terminal.FullXmlName) == Features.XmlFileExtension
 				                  ? ReportWaitType.ReportAllObjectsE24
 				                  : ReportWaitType.ReportAllObjectsE22;
-				if (m_Terminal.Config.Versions.GetVersion(CZGVersionType.CzgVersion) >= (CZGVersion)"4.0.3.0")
+				if (m_Terminal.Config.Versions.GetVersion(CZGVersionType.CZG) >= (CZGVersion)"4.0.3.0")
 				{
 					WaitObjects &= ~ReportWaitType.ShChipLoader;
 					WaitObjects &= ~ReportWaitType.ShExe;
 				}
-				if (m_Terminal.Config.Versions.GetVersion(CZGVersionType.CzgVersion) < (CZGVersion)"4.1.0.0")
+				if (m_Terminal.Config.Versions.GetVersion(CZGVersionType.CZG) < (CZGVersion)"4.1.0.0")
 					WaitObjects &= ~ReportWaitType.StartLcdExe;
 
 
 				lzgMemoryBlockDspIdleMinTime = m_Terminal.MemMapManager[42];
 				lzgMemoryBlockDspIdleTimes = m_Terminal.MemMapManager[43];
 
-				if (m_Terminal.Config.Versions[CZGVersionType.CzgVersion] < (CZGVersion)"4.1.0.0")
+				if (m_Terminal.Config.Versions[CZGVersionType.CZG] < (CZGVersion)"4.1.0.0")
 				{
 					if (lzgMemoryBlockDspIdleMinTime != null)
 					{

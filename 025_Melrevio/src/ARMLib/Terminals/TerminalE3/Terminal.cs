@@ -1,7 +1,6 @@
 namespace Melrevio.ARMLib.Terminals.TerminalE3
 {
     using static Melrevio.ARM.OpcDriverSettingManager;
-    using Sybenor.Iec103;
     using Melrevio.ARM;
     using Melrevio.ARM.Classes;
     using Melrevio.ARM.Diagnostic;
@@ -20,6 +19,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
     using Melrevio.ARMLib.Switch;
     using Melrevio.Archiver;
     using Melrevio.Common;
+    using Common = Melrevio.Common;
     using Melrevio.Common.Controls;
     using static Melrevio.Common.Types;
     using Melrevio.CZGLib.CZG;
@@ -1055,9 +1055,9 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
 
                 if (terminalStatus.Terminal.Config != null)
                 {
-                    if (terminalStatus.Terminal.Config.Versions[CZGVersionType.Config] < new CZGVersion("4.1.0.0"))
+                    if (terminalStatus.Terminal.Config.Versions[CZGVersionType.CZG] < new CZGVersion("4.1.0.0"))
                         MemoryReader.Add(new MemReaderInfo(MemMapManager.OPCServerOutMatrBlockAddress, MemMapManager.OPCServerOutMatrSize + MemMapManager.OPCServerPSWSize, TerminalStatusPeriod, null), TerminalStatusPanel, 0);
-                    else if (terminalStatus.Terminal.Config.Versions[CZGVersionType.Config] < new CZGVersion("4.5.0.8"))
+                    else if (terminalStatus.Terminal.Config.Versions[CZGVersionType.CZG] < new CZGVersion("4.5.0.8"))
                         MemoryReader.Add(new MemReaderInfo(MemMapManager.OPCServerPSWBlockAddress, MemMapManager.OPCServerPSWSize,
                             TerminalStatusPeriod), TerminalStatusPanel, 1);
                     else
@@ -1101,7 +1101,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
                     string fileMailPath = FullTerminalTempMailDir;
                     IFileWaitObject waitObject = sender as IFileWaitObject;
                     CZGVersion cfgVersion = Config != null ?
-                        Config.Versions[CZGVersionType.Config] : string.Empty;
+                        Config.Versions[CZGVersionType.CZG] : string.Empty;
 
                     fileManager.AddTask((int)ProtocolAddressIn.GateTerminalFile, 0, FileOperationType.Recieve, FullCzgName, fileMailPath + System.IO.Path.GetFileName(FullCzgName), waitObject);
                     fileManager.AddTask((int)ProtocolAddressIn.GateTerminalFile, 0, FileOperationType.Recieve, FullLzgNameNoSpec, fileMailPath + System.IO.Path.GetFileName(FullLzgNameNoSpec), waitObject);
@@ -1346,7 +1346,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
 
                         FullModelName = HDD[0] + Config.Project.Iec61850ModelFileName;
 
-                        if (Config.Versions.GetVersion(CZGVersionType.Config) < new CZGVersion("4.0.3.0"))
+                        if (Config.Versions.GetVersion(CZGVersionType.CZG) < new CZGVersion("4.0.3.0"))
                         {
                             //		если есть своя уставка
                             if (System.IO.File.Exists(FullLocalDzgName))
@@ -1361,7 +1361,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
                         OnLanguageChange();
 
                         this.Registrator = null;
-                        var programVersion = Config.Versions.GetVersion(CZGVersionType.ProgramVersionThatSaveConfig);
+                        var programVersion = Config.Versions.GetVersion(CZGVersionType.Reg);
 
                         if (programVersion >= "3.0.2.2")
                             this.Registrator = new Melrevio.ARM.Registrator.Registrator_3_0_2_2();
@@ -1513,7 +1513,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
         {
             if (TermTagManager != null)
                 TermTagManager.UpdateSettings();
-            else if (Config.Versions[CZGVersionType.Config] >= new CZGVersion("4.0.2.0") && HostApp == TerminalHostApp.TestSuiteDriver)
+            else if (Config.Versions[CZGVersionType.CZG] >= new CZGVersion("4.0.2.0") && HostApp == TerminalHostApp.TestSuiteDriver)
                 TermTagManager = new TermTagManager(this);
 
             // CanLoad marks the first read after a config load, which raises after-load once.
@@ -1594,7 +1594,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
 
                 FullModelName = HDD[0] + Config.Project.Iec61850ModelFileName;
 
-                if (Config.Versions.GetVersion(CZGVersionType.Config) < new CZGVersion("4.0.3.0"))
+                if (Config.Versions.GetVersion(CZGVersionType.CZG) < new CZGVersion("4.0.3.0"))
                 {
                     //		если есть своя уставка
                     if (System.IO.File.Exists(FullLocalDzgName))
@@ -1604,7 +1604,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
                 Config.AcceptChanges();
                 OnLanguageChange();
 
-                var programVersion = Config.Versions.GetVersion(CZGVersionType.ProgramVersionThatSaveConfig);
+                var programVersion = Config.Versions.GetVersion(CZGVersionType.Reg);
                 if (programVersion >= "3.0.2.2")
                     this.Registrator = new Melrevio.ARM.Registrator.Registrator_3_0_2_2();
                 else if (programVersion >= new CZGVersion("3.0.0.1"))
@@ -1747,7 +1747,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
                 TerminalState.Terminal = this;
                 this.TerminalState.Run();
 
-                if (Config.Versions[CZGVersionType.Config] >= new CZGVersion("4.1.0.0"))
+                if (Config.Versions[CZGVersionType.CZG] >= new CZGVersion("4.1.0.0"))
                 {
                     if (MapMeasurements != null)
                     {
@@ -1763,7 +1763,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
                 }
                 else
                 {
-                    if (Config.Versions[CZGVersionType.Config] >= new CZGVersion("4.0.2.0")
+                    if (Config.Versions[CZGVersionType.CZG] >= new CZGVersion("4.0.2.0")
                         && (TermTagManager == null && HostApp == TerminalHostApp.TestSuiteDriver))
                         TermTagManager = new TermTagManager(this);
                 }
@@ -1779,7 +1779,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
                     TerminalStatusPanel.Terminal = this;
 
                 //Добавление для ускорения формирования меню
-                if (Config.Versions[CZGVersionType.Config] < new CZGVersion("4.1.0.0") || MapMeasurements.IsReaded)
+                if (Config.Versions[CZGVersionType.CZG] < new CZGVersion("4.1.0.0") || MapMeasurements.IsReaded)
                     OnAfterLoadConfigEventHandler(new AfterLoadConfigHandlerEventArgs());
                 else
                     CanLoad = true;
@@ -2377,7 +2377,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
 
         public string CreateSettingFile(UserRecord user, string app, bool acceptChange = true)
         {
-            string resFile = Config.Versions.GetVersion(CZGVersionType.Config) <= new CZGVersion("4.0.2.0") ?
+            string resFile = Config.Versions.GetVersion(CZGVersionType.CZG) <= new CZGVersion("4.0.2.0") ?
                 FullTerminalExchangeDir + System.IO.Path.GetFileName(FullDzgName) : FullTerminalExchangeDir + System.IO.Path.GetFileName(FullCzgName);
 
             try
@@ -2387,8 +2387,8 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
                     System.IO.File.Copy(FullLocalCzgName, string.Format("{0}.bak", FullLocalCzgName), true);
                 }
 
-                if (Config.Versions.GetVersion(CZGVersionType.Config) <= new CZGVersion("4.0.2.0"))
-                    ((Melrevio.CZGLib.CZG.CZGConfig)Config).SaveDZG(resFile, Config.Versions.GetVersion(CZGVersionType.Config), user.Name);
+                if (Config.Versions.GetVersion(CZGVersionType.CZG) <= new CZGVersion("4.0.2.0"))
+                    ((Melrevio.CZGLib.CZG.CZGConfig)Config).SaveDZG(resFile, Config.Versions.GetVersion(CZGVersionType.CZG), user.Name);
                 else
                 {
                     if (Config.CzgVersion >= "4.4.0.2")
@@ -2562,19 +2562,19 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
 
         public string GetSettingsFilePath()
         {
-            return Config.Versions.GetVersion(CZGVersionType.Config) <= new CZGVersion("4.0.2.0") ?
+            return Config.Versions.GetVersion(CZGVersionType.CZG) <= new CZGVersion("4.0.2.0") ?
                 FullDzgName : FullCzgName;
         }
 
         public string GetSettingsFilePathForSettingsWrite()
         {
-            return Config.Versions.GetVersion(CZGVersionType.Config) <= new CZGVersion("4.0.2.0") ?
+            return Config.Versions.GetVersion(CZGVersionType.CZG) <= new CZGVersion("4.0.2.0") ?
                 FullDzgNameForSettingsWrite : FullCzgNameForSettingsWrite;
         }
 
         public string GetSettingsWritingSourceFilePath()
         {
-            string fileNameInExchange = Config.Versions.GetVersion(CZGVersionType.Config) <= new CZGVersion("4.0.2.0") ?
+            string fileNameInExchange = Config.Versions.GetVersion(CZGVersionType.CZG) <= new CZGVersion("4.0.2.0") ?
                 Path.ChangeExtension(TerminalInfo.CZG_NAME_, CZGLib.Features.DzgFileExtension) : TerminalInfo.CZG_NAME_;
             return System.IO.Path.Combine(FullTerminalExchangeDir, fileNameInExchange);
         }

@@ -3,7 +3,6 @@ using Melrevio.ARMLib.Debug;
 using Melrevio.CZGLib.CZG;
 using Melrevio.Switch;
 using Melrevio.Common;
-using Syrotec.AltFXtension.Melrevio;
 using Melrevio.ARMLib.Properties;
 using Melrevio.CZGLib.LZG.Memory;
 using Melrevio.CZGLib.CZG2;

@@ -1,0 +1,5 @@
+namespace Arm4.View
+{
+    /// <summary>Статус светодиода.</summary>
+    public enum ServiceLEDState { Unknown, Good, Bad, Warn }
+}
