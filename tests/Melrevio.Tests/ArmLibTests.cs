@@ -1,5 +1,14 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Text;
+using System.Xml;
 using Melrevio.ARMLib;
+using Melrevio.ARMLib.Data;
+using Melrevio.ARMLib.MemoryMap;
+using Melrevio.ARMLib.Registrator.RegParser;
 using Melrevio.Common;
 using Xunit;
 using static Melrevio.Common.Types;
@@ -36,6 +45,119 @@ namespace Melrevio.Tests
             Assert.Equal(17, packet.TaskId);
             Assert.Empty(packet.Data);
             Assert.Throws<ARMException>(() => PutModBusPacket.FromByteArray(new byte[4]));
+        }
+
+        [Fact]
+        public void ServerAnswerPacketIsParsed()
+        {
+            // size (4) | task id (2) | message (2) | data: as the Gate answers the ARM.
+            var bytes = new List<byte>();
+            bytes.AddRange(BitConverter.GetBytes(4 + 3));
+            bytes.AddRange(BitConverter.GetBytes((ushort)9));
+            bytes.AddRange(BitConverter.GetBytes((ushort)Messages.TERM_GET_DATA));
+            bytes.AddRange(new byte[] {7, 8, 9});
+
+            var packet = new GetModBusPacket(bytes);
+
+            Assert.Equal(7, packet.Size);
+            Assert.Equal(9, packet.TaskId);
+            Assert.Equal(Messages.TERM_GET_DATA, packet.Message);
+            Assert.Equal(new byte[] {7, 8, 9}, packet.Data);
+            bytes.RemoveAt(bytes.Count - 1);
+            Assert.Throws<ARMException>(() => new GetModBusPacket(bytes));
+        }
+
+        [Fact]
+        public void RegistratorEventIsParsedFromItsBuffer()
+        {
+            // BCD: 45 s 30 min, 12 h day 25, month 12 year 26; 250 ms, group 3, offset 5, value 1.
+            var buffer = new List<byte>();
+            foreach (var word in new ushort[] {0x3045, 0x2512, 0x2612, 250, 3, 5, 1})
+                buffer.AddRange(BitConverter.GetBytes(word));
+            var events = new RegEventList();
+
+            events.Add(buffer.ToArray(), buffer.Count);
+
+            var regEvent = events[0];
+            Assert.Equal(new DateTime(2026, 12, 25, 12, 30, 45, 250), regEvent.Date);
+            Assert.Equal(3, regEvent.GroupNo);
+            Assert.Equal(5, regEvent.Offset);
+            Assert.Equal(1, regEvent.Value);
+            Assert.Equal(buffer, regEvent.getEventVctor());
+        }
+
+        [Fact]
+        public void MemoryReadAnswerIsShownAsWordRows()
+        {
+            // Four words read from address 0x13: one row from 0x10, the cells outside the read blank.
+            var data = new List<byte> {0x34, 0x12, 0xCD, 0xAB, 0x01, 0x00, 0xFF, 0xFF};
+            var parser = MemMapDataConverter.GetParser(MemDataMode.Word);
+
+            var lines = parser(data, 0x13).Split(new[] {Environment.NewLine}, StringSplitOptions.None);
+
+            Assert.Equal(2, lines.Length);
+            Assert.StartsWith("000010|_____|_____|_____|_1234|_ABCD|_0001|_FFFF|_____|", lines[1]);
+        }
+
+        [Fact]
+        public void GateTerminalRecordTravelsAndKeepsItsIdentity()
+        {
+            // Report-slave-ID reply of a Modbus terminal as the Gate reads it on a presence poll.
+            var reply = new byte[14 + 80];
+            Encoding.Default.GetBytes("12.czg").CopyTo(reply, 1);
+            reply[14 + 1] = (byte)FunctionalityCode.UPASK;
+            Encoding.UTF8.GetBytes("Cell 5").CopyTo(reply, 14 + 5);
+            Encoding.UTF8.GetBytes("PS Nord").CopyTo(reply, 14 + 37);
+            BitConverter.GetBytes((ushort)701).CopyTo(reply, 14 + 57);
+            reply[14 + 59] = 2;
+            Encoding.ASCII.GetBytes("7.1.0.9").CopyTo(reply, 14 + 60);
+            var info = new TermInfo();
+            TermInfo.ParseTerminalInfo(reply, ref info);
+            info.TERM_ID_ = 4;
+            info.PORT_NAME = "COM3";
+
+            TermInfo received;
+            using (var stream = new MemoryStream())
+            {
+                new BinaryFormatter().Serialize(stream, info);
+                stream.Position = 0;
+                received = (TermInfo)new BinaryFormatter().Deserialize(stream);
+            }
+
+            Assert.Equal("12.czg", received.CZG_NAME_);
+            Assert.Equal("Cell 5", received.CAPTION_);
+            Assert.Equal("PS Nord", received.NAME_);
+            Assert.Equal(701, received.NUM_);
+            Assert.Equal(2, received.HALF_);
+            Assert.Equal("7.1.0.9", received.CVER_);
+            Assert.Equal(FunctionalityCode.UPASK, received.GetFuncCode());
+            Assert.Equal(info.CheckSum, received.CheckSum);
+            received.PORT_NAME = "COM4";
+            Assert.NotEqual(info.CheckSum, received.CheckSum);
+        }
+
+        [Fact]
+        public void TerminalMenuSurvivesTheMenusTable()
+        {
+            var menu = new XmlGroup("Terminal", 20);
+            var measures = new XmlGroup("Measures", 9);
+            menu.Paste(measures);
+            measures.Paste(new XmlForm("Vectors", TerminalForm.frmSetting.ToString(), 3));
+            menu.Paste(new XmlForm("Oscillograms", (int)XmlForms.Oscillography));
+            var document = new XmlDocument();
+            menu.Save(document);
+
+            var loaded = new XmlGroup();
+            loaded.LoadFromDocument(document);
+
+            Assert.Equal("Terminal", loaded.Name);
+            Assert.Equal("Vectors", loaded.XmlGroups.Single().XmlForms.Single().Name);
+            Assert.Equal(TerminalForm.frmSetting.ToString(), loaded.XmlGroups[0].XmlForms[0].ClassName);
+            Assert.Equal((int)XmlForms.Oscillography, loaded.XmlForms.Single().ImageIndex);
+            Assert.False(loaded.XmlGroups[0].CanPaste(loaded));
+            loaded.XmlGroups[0].XmlForms[0].Remove();
+            Assert.Empty(loaded.XmlGroups[0].XmlForms);
+            Assert.Equal(2, loaded.Export().Nodes.Count);
         }
     }
 }

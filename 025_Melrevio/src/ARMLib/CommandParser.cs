@@ -31,8 +31,8 @@ namespace Melrevio.ARMLib
                         var serializer = new BinaryFormatter();
                         var info = (TermInfo)serializer.Deserialize(ms);
 
-                        bool skip = hostApp == Terminals.TerminalE3.TerminalHostApp.ARMLAPNU && info.GetFuncCode() != FunctionalityCode.ARMUPKRO ||
-                                    hostApp == Terminals.TerminalE3.TerminalHostApp.ARMUPASK && info.GetFuncCode() != FunctionalityCode.ARMZPSPRO;
+                        bool skip = hostApp == Terminals.TerminalE3.TerminalHostApp.ARMLAPNU && info.GetFuncCode() != FunctionalityCode.ECS_LAPNU ||
+                                    hostApp == Terminals.TerminalE3.TerminalHostApp.ARMUPASK && info.GetFuncCode() != FunctionalityCode.UPASK;
                         if (!skip)
                             list.Add(info);
                     }

@@ -20,7 +20,7 @@ namespace Melrevio.ARMLib
             Size = 0;
             TaskId = 0; 
             TerminalId = 0;
-            Message = Messages.NoData;
+            Message = Messages.None;
             Data = new List<byte>();
             if (data.Count > 4)
             {
@@ -30,9 +30,9 @@ namespace Melrevio.ARMLib
                 if (data.Count == Size + 4)
                 {
                     data.CopyTo(4, obj, 0, 2);
-                    TaskId = obj.ByteArrayToUShort();
+                    TaskId = Utils.ByteArrayToUShort(obj);
                     data.CopyTo(6, obj, 0, 2);
-                    Message = (Messages)obj.ByteArrayToUShort();
+                    Message = (Messages)Utils.ByteArrayToUShort(obj);
                     Data.AddRange(data.Skip(8));
                 }
                 else

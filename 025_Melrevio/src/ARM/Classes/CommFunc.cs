@@ -53,11 +53,11 @@ namespace Melrevio.ARM.Classes
             switch (Thread.CurrentThread.CurrentUICulture.Name)
             {
                 case "en":
-                    return CzgConfigLanguage.Eng;
+                    return CzgConfigLanguage.English;
                 case "es":
-                    return CzgConfigLanguage.Span;
+                    return CzgConfigLanguage.Spanish;
                 default:
-                    return CzgConfigLanguage.Rus;
+                    return CzgConfigLanguage.Russian;
             }
         }
 
@@ -92,9 +92,9 @@ namespace Melrevio.ARM.Classes
             if (czgVector == null) return null;
             switch (czgVector.VectorType)
             {
-                case CZGVectorType.InputVector:
+                case CZGVectorType.Real:
                     return czgVector;
-                case CZGVectorType.CalculatedVector:
+                case CZGVectorType.Calculated:
                     {
                         var calcVector = czgVector as CZGCalculatedVector;
                         if (calcVector != null)
@@ -103,12 +103,12 @@ namespace Melrevio.ARM.Classes
                                     return GetRealVector(operand.Value as CZGVector);
                     }
                     break;
-                case CZGVectorType.VirtualVector:
+                case CZGVectorType.Virtual:
                     var czgVirtualVector = (CZGVirtualVector)czgVector;
                     return GetRealVector(czgVirtualVector.SourceVector);
-                case CZGVectorType.ProtectVector:
+                case CZGVectorType.Protect:
                     return GetRealVector(czgVector.GetSourceVector());
-                case CZGVectorType.AverageVector:
+                case CZGVectorType.Average:
                     var czgAverageVector = (CZGAverageVector)czgVector;
                     return GetRealVector(czgAverageVector.SourceVector);
             }
@@ -135,9 +135,9 @@ namespace Melrevio.ARM.Classes
             while (index < vectors.Count && size <= maxsize)
             {
                 curSize = 0;
-                if (vectors[index].VectorType == CZGVectorType.AverageVector) curSize = sizeof(Single) * 3;
+                if (vectors[index].VectorType == CZGVectorType.Average) curSize = sizeof(Single) * 3;
                 else
-                    if (vectors[index].VectorType != CZGVectorType.VirtualVector) curSize = sizeof(Single);
+                    if (vectors[index].VectorType != CZGVectorType.Virtual) curSize = sizeof(Single);
                 size += curSize;
                 index++;
             }
@@ -183,9 +183,9 @@ namespace Melrevio.ARM.Classes
             var sizes = new List<int>();
             var summVectorsLen = 0;
             foreach (CZGVector t in config.VectorList)
-                if (t.VectorType == CZGVectorType.AverageVector) summVectorsLen += sizeof(Single) * 3;
+                if (t.VectorType == CZGVectorType.Average) summVectorsLen += sizeof(Single) * 3;
                 else
-                    if (t.VectorType != CZGVectorType.VirtualVector) summVectorsLen += sizeof(Single);
+                    if (t.VectorType != CZGVectorType.Virtual) summVectorsLen += sizeof(Single);
 
             int xyLen = 0;
             if (config.Versions.GetVersion(CZGVersionType.CZG) >= (CZGVersion)"4.0.2.0") xyLen = (config.FrequecyGroupList.Count + 1) << 2;
@@ -338,12 +338,12 @@ namespace Melrevio.ARM.Classes
         public static bool IsPhaseVector(CZGVector vector)
         {
             if (vector == null) return false;
-            if (vector.VectorType == CZGVectorType.CalculatedVector)
+            if (vector.VectorType == CZGVectorType.Calculated)
             {
                 var calcVector = vector as CZGCalculatedVector;
                 if (calcVector != null) return calcVector.Function.LZGFunction.Index != 0;
             }
-            if (vector.VectorType == CZGVectorType.InputVector)
+            if (vector.VectorType == CZGVectorType.Real)
             {
                 var realVector = vector as CZGRealVector;
                 if (realVector != null)
@@ -354,7 +354,7 @@ namespace Melrevio.ARM.Classes
                             CZGChain chain = realVector.SourceChain;
                             switch (chain.ChainType)
                             {
-                                case CZGChainType.FromInput:
+                                case CZGChainType.Real:
                                     return true;
                                 case CZGChainType.Calculated:
                                     return ((CZGCalculatedChain) chain).Function.LZGFunction.Index == 0;
@@ -364,7 +364,7 @@ namespace Melrevio.ARM.Classes
                             CZGChain chain1 = realVector.SourceChain;
                             switch (chain1.ChainType)
                             {
-                                case CZGChainType.FromInput:
+                                case CZGChainType.Real:
                                     string sensorName = ((CZGRealChain)chain1).SensorInput.Name.Trim();
                                     // Line-to-line voltage sensors, named with Latin or Cyrillic
                                     // letters, are not phase vectors.
@@ -400,7 +400,7 @@ namespace Melrevio.ARM.Classes
         public static ApproxCoeff[] CalcApproxCoeffs(CZGProtect czgProtect)
         {
             ApproxCoeff[] approximationCoeffs = null;
-            if (czgProtect.ProtectType == CZGProtectType.Simple)
+            if (czgProtect.ProtectType == CZGProtectType.ReactingBody)
                 return null;
 
             bool hasCharacteristic = false;

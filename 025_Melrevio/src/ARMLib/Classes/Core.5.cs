@@ -309,7 +309,7 @@ namespace Melrevio.ARMLib.Classes
                                     if (!TermFilter.ContainTerminal(terminalData))
                                         continue;
                                     var exists = Terminals.E3TerminalsArray().Any(term => term.TerminalInfo.CheckSum == terminalData.CheckSum);
-                                    var notForHost = (HostApp == TerminalHostApp.ARMLAPNU && terminalData.GetFuncCode() != FunctionalityCode.LAPNU) ||
+                                    var notForHost = (HostApp == TerminalHostApp.ARMLAPNU && terminalData.GetFuncCode() != FunctionalityCode.ECS_LAPNU) ||
                                                      (HostApp == TerminalHostApp.ARMUPASK && terminalData.GetFuncCode() != FunctionalityCode.UPASK);
                                     if (notForHost || exists ||
                                         _blackList.FirstOrDefault(info => info.TERM_ID_ == terminalData.TERM_ID_ && info.CZG_NAME_ == terminalData.CZG_NAME_) != null)

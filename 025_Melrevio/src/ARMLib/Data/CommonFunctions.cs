@@ -136,7 +136,7 @@ namespace Melrevio.ARMLib.Data
             RightsRecord[] rights = Right.GetRights(connection, RightFields.All, form);
             // The form mode is the OR of the FormMode flags of every right for the form that the
             // group is granted; with no granted rights it stays Nothing.
-            var res = rights.Aggregate(FormMode.Nothing, (current1, t) => accessrights.Where(t1 => t1.RightID == t.Id && t1.Access).Aggregate(current1, (current, t1) => current | (FormMode)t.FormMode));
+            var res = rights.Aggregate(FormMode.None, (current1, t) => accessrights.Where(t1 => t1.RightID == t.Id && t1.Access).Aggregate(current1, (current, t1) => current | (FormMode)t.FormMode));
             return res;
         }
 

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Windows.Forms;
 using System.Xml;
-using Melrevio.ARMLib.Terminals;
-using static Melrevio.Common.Types;
 
 namespace Melrevio.ARMLib.Data
 {
@@ -194,23 +192,6 @@ namespace Melrevio.ARMLib.Data
             foreach (var form in XmlForms)
                 node.Nodes.Add(form.Export());
             return node;
-        }
-    }
-
-    /// <summary>
-    /// Tag of a node of the terminals' menu tree: the menu line, the rights the user has on its form, and the terminal.
-    /// </summary>
-    public class ARMMenuInfo
-    {
-        public XmlCommon XmlData;
-        public FormMode TermFormMode;
-        public BaseTerminal Terminal;
-
-        public ARMMenuInfo(XmlCommon xmlData, FormMode termFormMode, BaseTerminal terminal)
-        {
-            XmlData = xmlData;
-            TermFormMode = termFormMode;
-            Terminal = terminal;
         }
     }
 }

@@ -57,9 +57,9 @@ namespace Melrevio.ARMLib.Data
             {
                 switch (CommFunc.GetCurrentLanguage())
                 {
-                    case CzgConfigLanguage.CzgConfigLanguageEng:
+                    case CzgConfigLanguage.English:
                         return NameEnglish;
-                    case CzgConfigLanguage.CzgConfigLanguageSpa:
+                    case CzgConfigLanguage.Spanish:
                         return NameSpanish;
                     default:
                         return Name;
@@ -69,10 +69,10 @@ namespace Melrevio.ARMLib.Data
             {
                 switch (CommFunc.GetCurrentLanguage())
                 {
-                    case CzgConfigLanguage.CzgConfigLanguageEng:
+                    case CzgConfigLanguage.English:
                         NameEnglish = value;
                         break;
-                    case CzgConfigLanguage.CzgConfigLanguageSpa:
+                    case CzgConfigLanguage.Spanish:
                         NameSpanish = value;
                         break;
                     default:
@@ -147,13 +147,13 @@ namespace Melrevio.ARMLib.Data
                 switch (GroupId)
                 {
                     case BDIDs.AdminGroupId:
-                        return Common.UserGroupRole.Administrator;
+                        return Common.UserGroupRole.Admin;
                     case BDIDs.AdjusterGroupId:
                         return Common.UserGroupRole.Adjuster;
                     case BDIDs.UserGroupId:
                         return Common.UserGroupRole.User;
                     default:
-                        return Common.UserGroupRole.Undefined;
+                        return Common.UserGroupRole.None;
                 }                
             }
         }
@@ -183,10 +183,10 @@ namespace Melrevio.ARMLib.Data
             Id = id;
             switch (CommFunc.GetCurrentLanguage())
             {
-                case CzgConfigLanguage.CzgConfigLanguageEng:
+                case CzgConfigLanguage.English:
                     NameEnglish = name;
                     break;
-                case CzgConfigLanguage.CzgConfigLanguageSpa:
+                case CzgConfigLanguage.Spanish:
                     NameSpanish = name;
                     break;
                 default:
@@ -238,11 +238,11 @@ namespace Melrevio.ARMLib.Data
             FormMode = formmode;
             switch (CommFunc.GetCurrentLanguage())
             {
-                case CzgConfigLanguage.CzgConfigLanguageEng:
+                case CzgConfigLanguage.English:
                     NameEnglish = name;
                     LongNameEnglish = longname;
                     break;
-                case CzgConfigLanguage.CzgConfigLanguageSpa:
+                case CzgConfigLanguage.Spanish:
                     NameSpanish = name;
                     LongNameSpanish = longname;
                     break;
@@ -268,9 +268,9 @@ namespace Melrevio.ARMLib.Data
             {
                 switch (CommFunc.GetCurrentLanguage())
                 {
-                    case CzgConfigLanguage.CzgConfigLanguageEng:
+                    case CzgConfigLanguage.English:
                         return LongNameEnglish;
-                    case CzgConfigLanguage.CzgConfigLanguageSpa:
+                    case CzgConfigLanguage.Spanish:
                         return LongNameSpanish;
                     default:
                         return LongName;
@@ -281,10 +281,10 @@ namespace Melrevio.ARMLib.Data
                 switch (CommFunc.GetCurrentLanguage())
                 {
 
-                    case CzgConfigLanguage.CzgConfigLanguageEng:
+                    case CzgConfigLanguage.English:
                         LongNameEnglish = value;
                         break;
-                    case CzgConfigLanguage.CzgConfigLanguageSpa:
+                    case CzgConfigLanguage.Spanish:
                         LongNameSpanish = value;
                         break;
                     default:
@@ -310,10 +310,10 @@ namespace Melrevio.ARMLib.Data
             Id = id;
             switch (CommFunc.GetCurrentLanguage())
             {
-                case CzgConfigLanguage.CzgConfigLanguageEng:
+                case CzgConfigLanguage.English:
                     NameEnglish = name;
                     break;
-                case CzgConfigLanguage.CzgConfigLanguageSpa:
+                case CzgConfigLanguage.Spanish:
                     NameSpanish = name;
                     break;
                 default:

@@ -50,7 +50,7 @@ namespace Melrevio.ARMLib.MemoryMap
       {
         if (((beginAddr + j) >= address) && ((beginAddr + j) < (address + wordCount)))
         {
-          words.Add(data.ByteArrayToUShort(i));
+          words.Add(Utils.ByteArrayToUShort(data, i));
           i += 2;
         }
         else
@@ -95,7 +95,7 @@ namespace Melrevio.ARMLib.MemoryMap
       string str;
       for (int i = 0; i < dblCount; i++)
       {
-        double dbl = data.ByteArrayToDouble(i * 8);
+        double dbl = Utils.ByteArrayToDouble(data, i * 8);
         str = dbl.ToString(formatSpecifier);
         str = str.PadLeft(15, ' ');
         tmp += str;
@@ -133,7 +133,7 @@ namespace Melrevio.ARMLib.MemoryMap
           bytes[j - start + 1] = data[j];
         }
 
-        double dbl = bytes.ByteArrayToDouble();
+        double dbl = Utils.ByteArrayToDouble(bytes);
         str = dbl.ToString(formatSpecifier);
         str = str.PadLeft(15, ' ');
         tmp += str;

@@ -26,13 +26,13 @@ namespace Melrevio.ARMLib.StatusShowForm
             }
             set
             {
-                this.label1.InvokeControlAction(l => l.Text = value);
+                ControlUtils.InvokeControlAction(this.label1, l => l.Text = value);
             }
         }
 
         public void Run()
         {
-            this.InvokeControlAction(f =>
+            ControlUtils.InvokeControlAction(this, f =>
             {
                 f.progressBar1.Style = ProgressBarStyle.Marquee;
                 f.progressBar1.Value = 30;
@@ -44,7 +44,7 @@ namespace Melrevio.ARMLib.StatusShowForm
 
         public void RunWithTimeout()
         {
-            this.InvokeControlAction(f =>
+            ControlUtils.InvokeControlAction(this, f =>
             {
                 f.progressBar1.Style = ProgressBarStyle.Continuous;
                 f.progressBar1.Maximum = _timeDuration;
@@ -65,7 +65,7 @@ namespace Melrevio.ARMLib.StatusShowForm
             // timer.
             if (_timeDuration > 0)
             {
-                this.InvokeControlAction(f =>
+                ControlUtils.InvokeControlAction(this, f =>
                     {
                         // The form closes one tick before the bar would reach Maximum, so a
                         // duration of 5 closes after about 4 ticks of 1 second.

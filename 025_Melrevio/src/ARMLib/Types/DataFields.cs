@@ -116,3 +116,15 @@ namespace Melrevio.ARMLib.Data
         RootUserControl
     }
 }
+
+namespace Melrevio.ARMLib.Data
+{
+    /// <summary>
+    /// Whose terminals a user's group may work with (FormAllows.UserBelonging, from the group's rights 105 and 106).
+    /// </summary>
+    public enum Belonging
+    {
+        Own,
+        OwnAndOther
+    }
+}

@@ -142,9 +142,6 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
         IncorrectConfiguration
     }
 
-    /// <summary>Asks the main form to rebuild a terminal's menu once its configuration files are in.</summary>
-    public delegate void RefreshMenuElements(Terminal terminal);
-
     /// <summary>Raised by CalibrationAdcManager when its reads or writes end.</summary>
     public delegate void AdcManagerStatusChanged(AdcManagerStatusCode state);
 }
