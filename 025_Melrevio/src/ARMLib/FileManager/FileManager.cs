@@ -217,7 +217,7 @@ namespace Melrevio.ARMLib.FileManager
         /// assign another. The temp path is built by string concatenation, so
         /// FullTerminalTempConfigFilesDir must end with a separator.
         /// </summary>
-        public void AddTask(int systaskid, int formid, FileOperationType operation, string sourcefile, string destfile, IFileWaitObject filewaitobject, DIR dirtype, ARMTask parentTask)
+        public void AddTask(int systaskid, int formid, FileOperationType operation, string sourcefile, string destfile, IFileWaitObject filewaitobject, DIR dirtype, ARMTask parentTask = null)
         {
             ServerFileTask task = new ServerFileTask(systaskid, formid, operation, sourcefile, destfile, filewaitobject, dirtype, parentTask);
             task.TmpFileName = Terminal_.FullTerminalTempConfigFilesDir + IOPath.GetFileName(destfile);

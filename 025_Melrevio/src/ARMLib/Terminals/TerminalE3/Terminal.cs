@@ -800,11 +800,11 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
 
             this.ConfigFilesWaitObject = new ConfigFilesWaitObject(this);
             this.ConfigFilesWaitObject.WaitCompleteHandler += new WaitComplete(ConfigFilesWaitObject_WaitCompleteHandler);
-            this.ConfigFilesWaitObject.ConfigWaiterReInitHandler += new ConfigWaiterReInit(ConfigFilesWaitObject_ConfigWaiterReInitHandler);
+            this.ConfigFilesWaitObject.ConfigWaiterReInitHandler += new MailMakerWaitObject.ConfigWaiterReInit(ConfigFilesWaitObject_ConfigWaiterReInitHandler);
 
             this.MailMakerWaitObject = new MailMakerWaitObject(this);
-            this.MailMakerWaitObject.ConfigWaiterReInitHandler += new ConfigWaiterReInit(MailMakerWaitObject_ConfigWaiterReInitHandler);
-            this.MailMakerWaitObject.WaitCompleteHandler += new WaitComplete(MailMakerWaitObject_WaitCompleteHandler);
+            this.MailMakerWaitObject.ConfigWaiterReInitHandler += new MailMakerWaitObject.ConfigWaiterReInit(MailMakerWaitObject_ConfigWaiterReInitHandler);
+            this.MailMakerWaitObject.WaitCompleteHandler += new MailMakerWaitObject.WaitComplete(MailMakerWaitObject_WaitCompleteHandler);
 
             this.FileWriterObject = new FileWriterObject(this);
             this.FileWriterObject.NewFileWriterTaskHandler += new NewFileReadWriterTaskEventHandler(FileWriterObject_NewFileWriterTaskHandler);
@@ -1113,7 +1113,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
                     fileManager.AddTask((int)ProtocolAddressIn.GateTerminalFile, 0, FileOperationType.Recieve, FullRegName, fileMailPath + System.IO.Path.GetFileName(FullRegName), waitObject);
 
                     if ((Config != null && cfgVersion >= new CZGVersion("4.1.0.0")) ||
-                        (TerminalInfo.CVER_ != null && CZGVersion.Parse(TerminalInfo.CVER_) >= new CZGVersion(7, 1, 0, 0)))
+                        (TerminalInfo.CVER_ != null && (CZGVersion)TerminalInfo.CVER_ >= new CZGVersion(7, 1, 0, 0)))
                     {
                         fileManager.AddTask((int)ProtocolAddressIn.GateTerminalFile, 0, FileOperationType.Recieve, FullBlockProgrammConfigName,
                             fileMailPath + System.IO.Path.GetFileName(FullBlockProgrammConfigName), waitObject);
@@ -1133,7 +1133,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
 
                     if ((Config != null && cfgVersion >= new CZGVersion("4.5.0.4"))
                         || (TerminalInfo.CVER_ != null
-                        && CZGVersion.Parse(TerminalInfo.CVER_) >= new CZGVersion(7, 1, 0, 4)))
+                        && (CZGVersion)TerminalInfo.CVER_ >= new CZGVersion(7, 1, 0, 4)))
                     {
                         fileManager.AddTask((int)ProtocolAddressIn.GateTerminalFile, 0, FileOperationType.Recieve, TConfPrmName, fileMailPath + System.IO.Path.GetFileName(TConfPrmName), waitObject);
                     }
@@ -1476,7 +1476,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
         }
 
         private bool _loadingConfigComplete = false;
-        private CzgConfigLanguage _language = CzgConfigLanguage.Ru;
+        private CzgConfigLanguage _language = CzgConfigLanguage.Russian;
         private bool _isUpdateConfigState = false;
 
         private void InitializeConfig()
@@ -2775,8 +2775,8 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
             
             if (this.MailMakerWaitObject != null)
             {
-                this.MailMakerWaitObject.ConfigWaiterReInitHandler -= new ConfigWaiterReInit(MailMakerWaitObject_ConfigWaiterReInitHandler);
-                this.MailMakerWaitObject.WaitCompleteHandler -= new WaitComplete(MailMakerWaitObject_WaitCompleteHandler);
+                this.MailMakerWaitObject.ConfigWaiterReInitHandler -= new MailMakerWaitObject.ConfigWaiterReInit(MailMakerWaitObject_ConfigWaiterReInitHandler);
+                this.MailMakerWaitObject.WaitCompleteHandler -= new MailMakerWaitObject.WaitComplete(MailMakerWaitObject_WaitCompleteHandler);
             }
 
             if (this.FileWriterObject != null)
@@ -2794,7 +2794,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
             if (this.ConfigFilesWaitObject != null)
             {
                 this.ConfigFilesWaitObject.WaitCompleteHandler -= new WaitComplete(ConfigFilesWaitObject_WaitCompleteHandler);
-                this.ConfigFilesWaitObject.ConfigWaiterReInitHandler -= new ConfigWaiterReInit(ConfigFilesWaitObject_ConfigWaiterReInitHandler);
+                this.ConfigFilesWaitObject.ConfigWaiterReInitHandler -= new MailMakerWaitObject.ConfigWaiterReInit(ConfigFilesWaitObject_ConfigWaiterReInitHandler);
             }
 
             if (this.TerminalStatusPanel != null)
