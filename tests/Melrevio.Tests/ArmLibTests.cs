@@ -137,6 +137,28 @@ namespace Melrevio.Tests
         }
 
         [Fact]
+        public void LongReplyHeaderAndOldVersionPickTheirBranch()
+        {
+            // A reply starting with 133 has its identity block at 34; a version below 7.1.0.9 is cp1251 text.
+            var reply = new byte[34 + 80];
+            reply[0] = 133;
+            var cp1251 = Encoding.GetEncoding(1251);
+            cp1251.GetBytes("\u042f\u0447\u0435\u0439\u043a\u0430").CopyTo(reply, 34 + 5);
+            Encoding.ASCII.GetBytes("6.0.0.0").CopyTo(reply, 34 + 60);
+            var info = new TermInfo();
+
+            TermInfo.ParseTerminalInfo(reply, ref info);
+            TermInfo.ParseTerminalInfo(new byte[3], ref info);
+
+            Assert.Equal("\u042f\u0447\u0435\u0439\u043a\u0430", info.CAPTION_);
+            Assert.Equal("6.0.0.0", info.CVER_);
+            info.SetPortTypeFromString("usb");
+            Assert.Equal("USB", info.PortTypeAsString());
+            info.SetPortTypeFromString("none");
+            Assert.Equal(2, info.PORT_TYPE);
+        }
+
+        [Fact]
         public void TerminalMenuSurvivesTheMenusTable()
         {
             var menu = new XmlGroup("Terminal", 20);
