@@ -419,7 +419,7 @@ namespace Melrevio.ARM
                                 // A circuit is shown only if it has a name and the 8-circuit group
                                 // holding it (j / 8) is of the PRC type.
                                 if (czgBlock.Circuits[j].Name != string.Empty
-                                    && czgBlock.LZGBlock.GetBlock8Type(j / 8) == Block8Type.PRC)
+                                    && czgBlock.LZGBlock.GetBlock8Type(j / 8) == Block8Type.Recept)
                                 {
                                     result[x + j] = czgBlock.Circuits[j].Name;
                                     visibils[x + j] = true;

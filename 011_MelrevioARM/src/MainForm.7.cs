@@ -160,11 +160,11 @@ namespace Melrevio.ARM
                             }
                             catch (SerializationException ex)
                             {
-                                DebugManager.AppendDebugMessageWithLevel(ARMLib.Properties.Resources.BaseApplication_HandleResponse_Ошибка_десериализации_объектов_БД_, ex, DebugLevel.ERROR);
+                                DebugManager.AppendDebugMessageWithLevel(ARMLib.Properties.Resources.BaseApplication_HandleResponse_Ошибка_десериализации_объектов_БД_, ex, DebugLevel.Error);
                             }
                             catch (InvalidCastException ex)
                             {
-                                DebugManager.AppendDebugMessageWithLevel(ARMLib.Properties.Resources.BaseApplication_HandleResponse_Ошибка_преобразования_объектов_БД_, ex, DebugLevel.ERROR);
+                                DebugManager.AppendDebugMessageWithLevel(ARMLib.Properties.Resources.BaseApplication_HandleResponse_Ошибка_преобразования_объектов_БД_, ex, DebugLevel.Error);
                             }
                         }
                     }

@@ -502,7 +502,7 @@ namespace Melrevio.ARM
                 }
                 catch (InvalidOperationException ex)
                 {
-                    DebugManager.AppendDebugMessageWithLevel(ex.Message, DebugLevel.ERROR);
+                    DebugManager.AppendDebugMessageWithLevel(ex.Message, DebugLevel.Error);
                 }
                 // This counts raw scanner answers, including ones that collapsed into an existing
                 // entry above, so it can reach the limit before the list does.

@@ -188,7 +188,7 @@ namespace Melrevio.ARM.ARMGraph2
 			catch (Exception ex)
 			{
 				DebugManager.
-					AppendDebugMessageWithLevel(Properties.Resources.ReactingBodyGraph_ErrorDrawingReactingBody, ex, DebugLevel.ERROR);
+					AppendDebugMessageWithLevel(Properties.Resources.ReactingBodyGraph_ErrorDrawingReactingBody, ex, DebugLevel.Error);
 			}
 		}
 

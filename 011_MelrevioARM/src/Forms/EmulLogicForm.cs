@@ -1236,7 +1236,7 @@ namespace Melrevio.ARM.Forms
                     CZGBlock block = config.BlockList.GetReceptBlock(rec);
                     for (var j = 0; j < block.Circuits.Count; j++)
                     {
-                        if (block.Circuits[j].LZGCircuit.EightType == Block8Type.Regect)
+                        if (block.Circuits[j].LZGCircuit.EightType == Block8Type.Recept)
                         {
                             // Unnamed circuits are listed only among the first five of a block.
                             if (block.Circuits[j].Name.Trim() != String.Empty || j < 5)

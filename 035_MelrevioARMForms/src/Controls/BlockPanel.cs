@@ -32,7 +32,7 @@ namespace Melrevio.ARMForms.Controls
             // so a mixed list sorts without throwing but in no defined order.
             if (!(a is CZGBlock) || !(b is CZGBlock))
             {
-                DebugManager.AppendDebugMessageWithLevel(Resources.Melrevio_ARM_SPTypeError + "CZGBlocks.", Melrevio.ARMLib.Debug.DebugLevel.IsError);
+                DebugManager.AppendDebugMessageWithLevel(Resources.Melrevio_ARM_SPTypeError + "CZGBlocks.", Melrevio.ARMLib.Debug.DebugLevel.Error);
                 return 0;
             }
 
@@ -65,7 +65,7 @@ namespace Melrevio.ARMForms.Controls
 
             if (!(a is CZGBlock) || !(b is CZGBlock))
             {
-                DebugManager.AppendDebugMessageWithLevel(Resources.Melrevio_ARM_SPTypeError + "CZGBlocks.", Melrevio.ARMLib.Debug.DebugLevel.IsError);
+                DebugManager.AppendDebugMessageWithLevel(Resources.Melrevio_ARM_SPTypeError + "CZGBlocks.", Melrevio.ARMLib.Debug.DebugLevel.Error);
                 return 0;
             }
 
@@ -100,7 +100,7 @@ namespace Melrevio.ARMForms.Controls
 
             if (!(a is CZGBlock) || !(b is CZGBlock))
             {
-                DebugManager.AppendDebugMessageWithLevel(Resources.Melrevio_ARM_SPPaintBlockError + "CZGBlocks.", Melrevio.ARMLib.Debug.DebugLevel.IsError);
+                DebugManager.AppendDebugMessageWithLevel(Resources.Melrevio_ARM_SPPaintBlockError + "CZGBlocks.", Melrevio.ARMLib.Debug.DebugLevel.Error);
                 return 0;
             }
 
@@ -156,7 +156,7 @@ namespace Melrevio.ARMForms.Controls
                             // the receiving number is positive; the name test and the
                             // protection-indication test stand on their own. Circuit i belongs to
                             // byte group i / 8, for example circuit 10 is in group 1.
-                            if (m_czgBlock.ReceptBlockNumber > 0 && m_czgBlock.LZGBlock.GetBlock8Type(i / 8) == Block8Type.IsTRef ||
+                            if (m_czgBlock.ReceptBlockNumber > 0 && m_czgBlock.LZGBlock.GetBlock8Type(i / 8) == Block8Type.Recept ||
                                 m_czgBlock.LZGBlock.Name.Trim().ToUpper().Equals("ЭS2112") ||
                                 m_czgBlock.Owner.Owner.ProtectList.FirstOrDefault(prot => prot.OnOffIndicationVD != null && prot.OnOffIndicationVD == m_czgBlock.Circuits[i])!=null)
                             {

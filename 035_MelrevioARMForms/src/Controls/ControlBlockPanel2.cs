@@ -138,7 +138,7 @@ namespace Melrevio.ARMForms.Controls
 			{
 				// Exceptions are logged so that painting continues; the brushes are still disposed
 				// in the finally block.
-				DebugManager.AppendDebugMessageWithLevel( Resources.Melrevio_ARM_SPPaintBlockError, ex, DebugLevel.BaseError );
+				DebugManager.AppendDebugMessageWithLevel( Resources.Melrevio_ARM_SPPaintBlockError, ex, DebugLevel.Error );
 			}
 			finally
 			{

@@ -49,7 +49,7 @@ namespace Melrevio.ARMForms.Controls
                             // sub-blocks, and for every circuit of the named block type.
                             if (this.m_czgBlock.ReceptBlockNumber > 0 
                                 && this.m_czgBlock.LZGBlock.GetBlock8Type(index/8) ==
-                                CZGLib.LZG.Block8Type.Receiving
+                                CZGLib.LZG.Block8Type.Recept
                                 ||
                                 this.m_czgBlock.LZGBlock.Name.Trim().ToUpper().Equals("ЭS2112")
                                 )
@@ -126,7 +126,7 @@ namespace Melrevio.ARMForms.Controls
 
                     if (this.m_czgBlock.ReceptBlockNumber > 0 && 
                         this.m_czgBlock.LZGBlock.GetBlock8Type(Index / 8) ==
-                        CZGLib.LZG.Block8Type.Receiving)
+                        CZGLib.LZG.Block8Type.Recept)
                     {
                         joystickecept = true;
 

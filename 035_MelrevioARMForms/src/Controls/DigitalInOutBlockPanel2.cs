@@ -181,7 +181,7 @@ namespace Melrevio.ARMForms.Controls
 			{
 				// Paint errors are logged rather than rethrown, so a bad block leaves a partial
 				// panel instead of crashing the form.
-				DebugManager.AppendDebugMessageWithLevel( Resources.Melrevio_ARM_SPPaintBlockError, ex, DebugLevel.BaseError );
+				DebugManager.AppendDebugMessageWithLevel( Resources.Melrevio_ARM_SPPaintBlockError, ex, DebugLevel.Error );
 			}
 			finally
 			{

@@ -164,7 +164,7 @@ namespace Melrevio.ARMForms.Controls
             }
             catch (Exception ex)
             {
-                DebugManager.AppendDebugMessageWithLevel(Resources.Melrevio_ARM_SPPaintBlockError, ex, DebugLevel.IsError);                
+                DebugManager.AppendDebugMessageWithLevel(Resources.Melrevio_ARM_SPPaintBlockError, ex, DebugLevel.Error);                
             }
             finally
             {

@@ -153,7 +153,7 @@ namespace Melrevio.ARMForms.Controls
 			}
 			catch ( Exception ex )
 			{
-				DebugManager.AppendDebugMessageWithLevel( Resources.Melrevio_ARM_SPPaintBlockError, ex, DebugLevel.BaseError );
+				DebugManager.AppendDebugMessageWithLevel( Resources.Melrevio_ARM_SPPaintBlockError, ex, DebugLevel.Error );
 			}
 			finally
 			{

@@ -247,7 +247,7 @@ namespace Melrevio.ARMForms.Controls
 
                     if (CZGBlock.ReceptBlockNumber > 0 &&
                         CZGBlock.LZGBlock.GetBlock8Type(Index/8) ==
-                        Block8Type.Receiving)
+                        Block8Type.Recept)
                     {
                         joystickecept = true;
 

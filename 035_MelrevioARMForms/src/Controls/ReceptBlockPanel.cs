@@ -50,7 +50,7 @@ namespace Melrevio.ARMForms.Controls
                         {
                             // Each group of 8 circuits is one sub-block, so index / 8 selects its
                             // type; for example, circuit 13 belongs to sub-block 1.
-                            if (this.m_czgBlock.LZGBlock.GetBlock8Type(index / 8) == Melrevio.CZGLib.LZG.Block8Type.Receiving)
+                            if (this.m_czgBlock.LZGBlock.GetBlock8Type(index / 8) == Melrevio.CZGLib.LZG.Block8Type.Recept)
                             {
                                 m_onColors[index] = Color.LightGreen;
                                 m_offColors[index] = Color.Green;

@@ -83,6 +83,18 @@ namespace Melrevio.ARMForms.Controls
             Invalidate();
         }
 
+        /// <summary>
+        /// For more than 32 rows: bit i % 32 of word i / 32 lights lamp led of row i; rows past the
+        /// given words keep their state.
+        /// </summary>
+        public virtual void SetValues(uint[] values, int led)
+        {
+            if (values == null || led < 0 || led >= m_CountLED) return;
+            for (var i = 0; i < m_Count && i / 32 < values.Length; i++)
+                m_State[led, i] = (values[i / 32] & (1u << (i % 32))) != 0;
+            Invalidate();
+        }
+
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
