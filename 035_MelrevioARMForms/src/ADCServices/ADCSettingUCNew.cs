@@ -117,7 +117,7 @@ namespace Melrevio.ARMForms.ADCServices
             if (_mode == Mode.Coeffs)
             {
                 fval = 0.0f;
-                return val != null && Utils.TryParseFloat(val.ToString(), ref fval) && Math.Abs(fval) <= 1.0f;
+                return val != null && Utils.TryParseFloat(val.ToString(), out fval) && Math.Abs(fval) <= 1.0f;
             }
             else
             {
@@ -178,7 +178,7 @@ namespace Melrevio.ARMForms.ADCServices
             double val = 0;
             if (_mode == Mode.Coeffs)
             {
-                e.ParsingApplied = Utils.TryParseDouble(e.Value.ToString(), ref val);
+                e.ParsingApplied = Utils.TryParseDouble(e.Value.ToString(), out val);
                 e.Value = (float)val;
             } else
             {

@@ -17,20 +17,19 @@ namespace Melrevio.ARMForms.Controls
         {
             switch (czgBlock.BlockType)
             {
-                case LzgBlockType2.NonDiagnostic:
-                case LzgBlockType2.Diagnostic:
+                case LzgBlockType2.Module_BinaryInput:
                     // Both input types use the same panel, and an "as" cast gives null if the
                     // block is not of the expected class.
                     return new DigitalInputBlockPanel2(czgBlock as CzgDigitalBlock);
-                case LzgBlockType2.Power:
+                case LzgBlockType2.Module_BinaryOutput:
                     return new DigitalOutputBlockPanel2(czgBlock as CzgDigitalOutputsBlock);
-                case LzgBlockType2.Indication:
+                case LzgBlockType2.Module_Indication:
                     return new IndicationBlockPanel2All(czgBlock as CzgIndicationBlock);
-                case LzgBlockType2.Virtual:
+                case LzgBlockType2.Module_VOutput:
                     return new VirtualBlockPanel2(czgBlock as CzgOutputVirtualBlock);
-                case LzgBlockType2.Control:
+                case LzgBlockType2.Module_Control:
                     return new ControlBlockPanel2(czgBlock as CzgSupplyAndControlBlock);
-                case LzgBlockType2.Combined:
+                case LzgBlockType2.Module_BinaryInOut:
                     // Combined blocks always open with both inputs and outputs shown.
                     return new DigitalInOutBlockPanel2(czgBlock as CzgDigitalInputsOutputsBlock, DigInOutBlockViewMode.All);
                 default:

@@ -47,11 +47,11 @@ namespace Melrevio.ARMForms.Controls
                             // in both arrays.
                             switch (m_czgBlock.Circuits[Index + i].LedColor)
                             {
-                                case IndicationBlockLedColor.GreenWhite:
+                                case IndicationBlockLedColor.Green:
                                     m_onColors[i] = Color.LightGreen;
                                     m_offColors[i] = Color.Green;
                                     break;
-                                case IndicationBlockLedColor.RedYellow:
+                                case IndicationBlockLedColor.Red:
                                     // Red/yellow circuits with output disabled are drawn grey
                                     // whether on or off.
                                     m_onColors[i] = m_czgBlock.Circuits[Index + i].OutputEnabled ? Color.Red : Color.LightGray;

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
+using Melrevio.CZGLib.CZG.Blocks;
 
 namespace Melrevio.ARMForms.Controls
 {
@@ -93,6 +94,55 @@ namespace Melrevio.ARMForms.Controls
             for (var i = 0; i < m_Count && i / 32 < values.Length; i++)
                 m_State[led, i] = (values[i / 32] & (1u << (i % 32))) != 0;
             Invalidate();
+        }
+
+        /// <summary>
+        /// Draws a block panel: a frame in pen, the block name and title, then one row per visible
+        /// circuit with its number, its lamps (brushes[row, 0] off, brushes[row, 1] on) and its
+        /// label. The panel grows to fit; the brushes are disposed here.
+        /// </summary>
+        protected void DrawBlock(CZGBlock block, Graphics g, Pen pen, Brush[,] brushes)
+        {
+            try
+            {
+                if (block == null) return;
+                g.DrawRectangle(pen, 1, 1, Width - 3, Height - 3);
+                var y = 2;
+                foreach (var text in new[] {block.Name + "(" + block.LZGBlock.Name + ")", block.LZGBlock.Title})
+                {
+                    var size = g.MeasureString((text ?? string.Empty).ToUpper(), Font);
+                    g.DrawString((text ?? string.Empty).ToUpper(), Font, Brushes.Black, (Width - size.Width) / 2, y);
+                    y += (int) size.Height + 1;
+                }
+                var len = (int) g.MeasureString("0", Font).Height;
+                m_ledHeight = len + 1;
+                m_firstLedYPos = y;
+                var numberWidth = (int) g.MeasureString("000", Font).Width;
+                for (var i = 0; i < m_Count; i++)
+                {
+                    if (!m_Visible[i]) continue;
+                    g.DrawString((i + 1).ToString().PadLeft(3, ' '), Font, Brushes.Black, 0, y);
+                    var x = numberWidth;
+                    for (var j = 0; j < m_CountLED; j++)
+                    {
+                        g.FillEllipse(m_State[j, i] ? brushes[i, 1] : brushes[i, 0], x, y + 2, len - 4, len - 4);
+                        g.DrawEllipse(Pens.Black, x, y + 2, len - 4, len - 4);
+                        x += len + 1;
+                    }
+                    g.DrawString(m_Labels[i] ?? string.Empty, Font, Brushes.Black, x, y);
+                    y += len + 1;
+                }
+                if (y > Height)
+                {
+                    Height = y;
+                    ScrollPanel.Location = new Point(0, Height - ScrollPanel.Height);
+                }
+            }
+            finally
+            {
+                foreach (Brush brush in brushes)
+                    brush?.Dispose();
+            }
         }
 
         protected override void OnPaint(PaintEventArgs e)

@@ -57,7 +57,7 @@ namespace Melrevio.ARMForms.Registrator
                                                                           t =>
                                                                           t.BlockType == LzgBlockType2.BooleanOutput
                                                                           || t.BlockType
-                                                                             == LzgBlockType2.Indication
+                                                                             == LzgBlockType2.Module_Indication
                                                                           || t.BlockType == LzgBlockType2.Output
                                                                           || t.BlockType
                                                                              ==
@@ -212,7 +212,7 @@ namespace Melrevio.ARMForms.Registrator
                         var outputBlocks = Term.Config91.BlockList.GetBlocksOfType(LzgBlockType2.ControlPanel);
                         foreach (var item in outputBlocks)
                             dblocks.Add(item);
-                        outputBlocks = Term.Config91.BlockList.GetBlocksOfType(LzgBlockType2.Indication);
+                        outputBlocks = Term.Config91.BlockList.GetBlocksOfType(LzgBlockType2.Module_Indication);
                         foreach (var item in outputBlocks)
                             dblocks.Add(item);
                         // outputBlocks now holds only the control panel blocks. Only those blocks
@@ -270,7 +270,7 @@ namespace Melrevio.ARMForms.Registrator
                 case LzgBlockType2.BooleanOutput://СВС
                     rgName = "MatrixOut";
                     break;
-                case LzgBlockType2.Indication:
+                case LzgBlockType2.Module_Indication:
                     rgName = "MatrixOut";
                     break;
             }
