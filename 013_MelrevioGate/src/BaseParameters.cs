@@ -34,7 +34,7 @@ namespace Melrevio.Gate
             _items.Add(item);
         }
 
-        public void AddRange(IEnumerable<BaseParameter> collection)
+        public void AddRange(params BaseParameter[] collection)
         {
             _items.AddRange(collection);
         }

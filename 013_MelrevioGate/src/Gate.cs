@@ -107,7 +107,7 @@ namespace Melrevio.Gate
             // Clipboard exceptions are ignored and the application keeps running. Every other
             // unhandled exception is logged, reported through the bug window, and ends the
             // application.
-            if (exception.IsClipboardException()) return;
+            if (Common.Common.IsClipboardException(exception)) return;
             Log.FatalException("Необработанное исключение.", exception);
             var exceptionWindow = new SendBugWindow(String.Empty);
             exceptionWindow.ShowDialog();
@@ -119,7 +119,7 @@ namespace Melrevio.Gate
         {
             // Выводим сообщение об ошибке.
             var exception = e.Exception;
-            if (exception.IsClipboardException()) return;
+            if (Common.Common.IsClipboardException(exception)) return;
             Log.FatalException("Необработанное исключение.", exception);
             var exceptionWindow = new SendBugWindow(String.Empty);
             exceptionWindow.ShowDialog();
@@ -318,7 +318,7 @@ namespace Melrevio.Gate
                 var clientConnection = new ClientConnectionObj(client, this, deviceConnection);
                 ClientConnections.Add(clientConnection);
                 Log.Info(Resources.Gate_AddNewClient_2, client.Client.RemoteEndPoint.ToString());
-                MainWindow.InvokeControlAction(form => form.AddClientConnectionNode(clientConnection));
+                ControlUtils.InvokeControlAction(MainWindow, form => form.AddClientConnectionNode(clientConnection));
             }
             catch (Exception e)
             {
@@ -338,7 +338,7 @@ namespace Melrevio.Gate
                     device.LeaveClient(clientConnection);
 
                 ClientConnections.Remove(clientConnection);
-                MainWindow.InvokeControlAction(form => form.RemoveClientConnectionNode(clientConnection));
+                ControlUtils.InvokeControlAction(MainWindow, form => form.RemoveClientConnectionNode(clientConnection));
                 Log.Info(Resources.Gate_LeaveClient_2, clientConnection.Protocol.Client.Client.RemoteEndPoint.ToString());
             }
             catch (Exception e)
@@ -580,7 +580,7 @@ namespace Melrevio.Gate
                 {
                     // A failed open raises no message. The line stays closed and is retried by
                     // TryConnect.
-                    case PortHandleState.OpenFailed:
+                    case PortHandleState.OpenError:
                         break;
                     case PortHandleState.OpenSuccess:
                         OnDeviceConnectionMsg(new DeviceConnectionMsgEventArgs(DeviceConnectionMsg.DeviceConnected,

@@ -5,7 +5,8 @@ namespace Melrevio.Gate
     enum TaskType
     {
         System,
-        User
+        User,
+        SingleTerminal
     }
 
     enum TaskState

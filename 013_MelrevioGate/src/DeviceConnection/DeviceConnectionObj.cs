@@ -474,7 +474,7 @@ namespace Melrevio.Gate.DeviceConnection
                     break;
                 default:
                     // Commands not listed above reach clients only during a connection test.
-                    if (e.Task.ReturnMessage == ProtocolMsg.ConnectionTestFlag)
+                    if (_deviceProtocol.ConnectionTestFlag)
                         OnGateTaskComplete(new GateTaskCompleteEventArgs(e.Task));
                     break;
             }
@@ -626,7 +626,7 @@ namespace Melrevio.Gate.DeviceConnection
         /// Called once per test reply or timeout. Each call counts the result, then either sends
         /// the next packet after the pause or ends the test.
         /// </summary>
-        private void _deviceProtocol_ConnectionTestTerminalHandler(object sender, ConnectionTestTerminalsEventArgs e)
+        private void _deviceProtocol_ConnectionTestTerminalHandler(object sender, DeviceProtocols.ConnectionTestTerminalsEventArgs e)
         {
             if (e.TerminalID != testTerminalId) return;
             if (TestBreakFlag)

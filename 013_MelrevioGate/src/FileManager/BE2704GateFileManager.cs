@@ -48,7 +48,7 @@ namespace Melrevio.Gate.FileManager
             task.State = TaskState.Work;
             _tasks.Add(new GateFileTask(task, command));
             Owner.Owner.AppendToLog(LogLevel.Trace,
-                                    string.Format(Gate.Properties.Resources.IEC103GateFileManager_AddTask, task.GetClientTaskIDs(), command));
+                                    string.Format(Melrevio.Gate.Properties.Resources.IEC103GateFileManager_AddTask, task.GetClientTaskIDs(), command));
 
         }
 
@@ -78,7 +78,7 @@ namespace Melrevio.Gate.FileManager
 
                     _executedTasks.Add(task);
                     Owner.Owner.AppendToLog(LogLevel.Trace,
-                                            string.Format(Gate.Properties.Resources.IEC103GateFileManager_DoWork, task.Task.GetClientTaskIDs(),
+                                            string.Format(Melrevio.Gate.Properties.Resources.IEC103GateFileManager_DoWork, task.Task.GetClientTaskIDs(),
                                           task.Command,
                                           task.State));
                     break;
@@ -138,7 +138,7 @@ namespace Melrevio.Gate.FileManager
                     _taskParams[task].GateFIO = FileInfoObject.FromFile(_taskParams[task].GateFileName);
                     _taskParams[task].CurLen = 0;
                     Owner.Owner.AppendToLog(LogLevel.Debug,
-                                            string.Format(Gate.Properties.Resources.IEC103GateFileManager_ExecuteRecvConfigFromServ___0, task.Command,
+                                            string.Format(Melrevio.Gate.Properties.Resources.IEC103GateFileManager_ExecuteRecvConfigFromServ___0, task.Command,
                                           _taskParams[task].GateFileName));
                     if (isPathAllowed && File.Exists(fileappath))
                     {
@@ -148,7 +148,7 @@ namespace Melrevio.Gate.FileManager
                     {
                         task.Task.ReturnMessage = Messages.ItCannotToOpenFile;
                         task.Task.TaskResult.AddRange
-                            (_taskParams[task].GateFileName.GetZeroBazedByteArrayFromString());
+                            (EncodingHelper.GetZeroBazedByteArrayFromString(_taskParams[task].GateFileName));
                         task.Task.State = TaskState.ErrorStop;
                         task.State = GateFileOpState.Quit;
                         // The task ends as ErrorStop in this same DoWork call, so the busy slot is
@@ -170,11 +170,11 @@ namespace Melrevio.Gate.FileManager
                     {
                         Owner.Owner.AppendToLog
                             (LogLevel.Error,
-                             string.Format(Gate.Properties.Resources.IEC103GateFileManager_ExecuteRecvConfigFromServ___2, task.Command,
+                             string.Format(Melrevio.Gate.Properties.Resources.IEC103GateFileManager_ExecuteRecvConfigFromServ___2, task.Command,
                                           _taskParams[task].GateFileName));
                         task.Task.ReturnMessage = Messages.ItCannotToOpenFile;
                         task.Task.TaskResult.AddRange
-                            (_taskParams[task].GateFileName.GetZeroBazedByteArrayFromString());
+                            (EncodingHelper.GetZeroBazedByteArrayFromString(_taskParams[task].GateFileName));
                         task.Task.State = TaskState.ErrorStop;
                         task.State = GateFileOpState.Quit;
                     }
@@ -200,8 +200,8 @@ namespace Melrevio.Gate.FileManager
                                 // carrying 8192, 8192 and 3616 bytes.
                                 task.Task.MiddleTaskResult.AddRange(BitConverter.GetBytes(_taskParams[task].Count));
                                 task.Task.MiddleTaskResult.AddRange(BitConverter.GetBytes(_taskParams[task].CurLen));
-                                task.Task.MiddleTaskResult.AddRange(BitConverter.GetBytes(_taskParams[task].GateFileName.GetLengthByteArrayOfString() + 1));
-                                task.Task.MiddleTaskResult.AddRange(_taskParams[task].GateFileName.GetZeroBazedByteArrayFromString());
+                                task.Task.MiddleTaskResult.AddRange(BitConverter.GetBytes(EncodingHelper.GetLengthByteArrayOfString(_taskParams[task].GateFileName) + 1));
+                                task.Task.MiddleTaskResult.AddRange(EncodingHelper.GetZeroBazedByteArrayFromString(_taskParams[task].GateFileName));
                                 task.Task.MiddleTaskResult.AddRange(buff.Take(readCnt));
                                 _taskParams[task].CurLen += readCnt;
                             }
@@ -209,7 +209,7 @@ namespace Melrevio.Gate.FileManager
                             {
                                 task.Task.ReturnMessage = Messages.ExceptionDuringReading;
                                 task.Task.TaskResult.AddRange
-                                    (_taskParams[task].GateFileName.GetZeroBazedByteArrayFromString());
+                                    (EncodingHelper.GetZeroBazedByteArrayFromString(_taskParams[task].GateFileName));
                                 task.Task.State = TaskState.ErrorStop;
                                 task.State = GateFileOpState.Quit;
                             }
@@ -225,11 +225,11 @@ namespace Melrevio.Gate.FileManager
                     {
                         Owner.Owner.AppendToLog
                             (LogLevel.Error,
-                             string.Format(Gate.Properties.Resources.IEC103GateFileManager_ExecuteRecvConfigFromServ___2, task.Command,
+                             string.Format(Melrevio.Gate.Properties.Resources.IEC103GateFileManager_ExecuteRecvConfigFromServ___2, task.Command,
                                           _taskParams[task].GateFileName));
                         task.Task.ReturnMessage = Messages.ItCannotToOpenFile;
                         task.Task.TaskResult.AddRange
-                            (_taskParams[task].GateFileName.GetZeroBazedByteArrayFromString());
+                            (EncodingHelper.GetZeroBazedByteArrayFromString(_taskParams[task].GateFileName));
                         task.Task.State = TaskState.ErrorStop;
                         task.State = GateFileOpState.Quit;
                     }
@@ -237,7 +237,7 @@ namespace Melrevio.Gate.FileManager
                 case GateFileOpState.EndSocketSend:
                     task.Task.MiddleReturnMessage = Messages.DataOfFileEnd;
                     task.Task.MiddleTaskResult.Clear();
-                    task.Task.MiddleTaskResult.AddRange(_taskParams[task].GateFileName.GetZeroBazedByteArrayFromString());
+                    task.Task.MiddleTaskResult.AddRange(EncodingHelper.GetZeroBazedByteArrayFromString(_taskParams[task].GateFileName));
                     // Attributes and date come from the snapshot taken in Idle, not from the file
                     // as it is now.
                     task.Task.MiddleTaskResult.AddRange(BitConverter.GetBytes(_taskParams[task].GateFIO.Attributes));
@@ -247,17 +247,17 @@ namespace Melrevio.Gate.FileManager
                     task.State = GateFileOpState.Quit;
                     Owner.Owner.AppendToLog
                             (LogLevel.Debug,
-                             string.Format(Gate.Properties.Resources.IEC103GateFileManager_ExecuteRecvConfigFromServ___3, task.Command,
+                             string.Format(Melrevio.Gate.Properties.Resources.IEC103GateFileManager_ExecuteRecvConfigFromServ___3, task.Command,
                                           _taskParams[task].GateFileName));
                     break;
                 case GateFileOpState.Quit:
                     task.Task.State = TaskState.Stopped;
                     task.Task.ReturnMessage = Messages.Success;
                     task.Task.TaskResult.Clear();
-                    task.Task.TaskResult.AddRange(_taskParams[task].GateFileName.GetZeroBazedByteArrayFromString());
+                    task.Task.TaskResult.AddRange(EncodingHelper.GetZeroBazedByteArrayFromString(_taskParams[task].GateFileName));
                     Owner.Owner.AppendToLog
                             (LogLevel.Debug,
-                             string.Format(Gate.Properties.Resources.IEC103GateFileManager_ExecuteRecvConfigFromServ___4, task.Command,
+                             string.Format(Melrevio.Gate.Properties.Resources.IEC103GateFileManager_ExecuteRecvConfigFromServ___4, task.Command,
                                           _taskParams[task].GateFileName));
                     RecvConfigFromServBusy = null;
                     break;

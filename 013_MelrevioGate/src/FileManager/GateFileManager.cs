@@ -128,7 +128,7 @@ namespace Melrevio.Gate.FileManager
 
     public void AddTask(BaseTask task, GateFileCommand command)
     {
-      if (task.State != TaskState.Waiting)
+      if (task.State != TaskState.Idle)
         return;
       task.State = TaskState.Work;
       Tasks.Add(new GateFileTask(task, command));
@@ -407,7 +407,7 @@ namespace Melrevio.Gate.FileManager
         case GateFileOpState.GetData:
           byte[] request = new byte[EncodingHelper.GetLengthDosByteArrayOfString(dirName + "\0", gateTerminal.Encoding) + 2];
           EncodingHelper.GetDosByteArrayFromWinString(dirName + "\0", gateTerminal.Encoding).CopyTo(request, 2);
-          BitConverter.GetBytes((ushort) TaskParams[task].CurLen).Reverse().ToList().CopyTo(request, 0);
+          BitConverter.GetBytes((ushort) TaskParams[task].CurLen).AsEnumerable().Reverse().ToList().CopyTo(request, 0);
           try
           {
             byte[] _DAT = Protocol.ExecuteUserFunction((byte) task.Task.Address, 67, 2, request);
@@ -2005,7 +2005,7 @@ namespace Melrevio.Gate.FileManager
                 byte[] fileNameBytes = EncodingHelper.GetDosByteArrayFromWinString(TaskParams[task].TerminalFileName + "\0", terminalByAddress.Encoding);
                 if (extended)
                 {
-                  byteList = BitConverter.GetBytes(TaskParams[task].CurLen - length).Reverse().ToList();
+                  byteList = BitConverter.GetBytes(TaskParams[task].CurLen - length).AsEnumerable().Reverse().ToList();
                   byteList.AddRange(new byte[2]
                   {
                     (byte) (length >> 8),

@@ -64,7 +64,7 @@ namespace Melrevio.Gate.Forms
                 // dialog never shows results from a failed scan.
                 scaner.IsWork = false;
                 lvTerminals.Items.Clear();
-                Log.Info(Resources.AutoAddingTerminals_Error);
+                Gate.Log.Info(Resources.AutoAddingTerminals_Error);
                 return;
             }
 

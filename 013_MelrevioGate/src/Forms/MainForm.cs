@@ -26,6 +26,7 @@ using Melrevio.Gate.DeviceConnection.PhysicalPort.USB;
 using Melrevio.Gate.DeviceProtocols;
 using Melrevio.Gate.Properties;
 using Melrevio.Gate.ScanerService;
+using Melrevio.Gate.NLogExtensions.Targets;
 using Melrevio.UUtils;
 using NLog;
 using LogManager = NLog.LogManager;

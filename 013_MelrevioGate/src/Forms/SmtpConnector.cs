@@ -1,5 +1,6 @@
 using System;
 using System.Net;
+using System.Net.Security;
 using System.Net.Sockets;
 using System.Linq;
 using NLog;
@@ -112,6 +113,60 @@ namespace Melrevio.Gate.Forms
         {
             byte[] dataToSend = System.Text.Encoding.UTF8.GetBytes(data);
             _socket.Send(dataToSend, 0, dataToSend.Length, SocketFlags.None);
+        }
+    }
+
+    /// <summary>
+    /// TLS connector (implicit TLS, as on port 465): the TCP stream is wrapped in an SslStream
+    /// authenticated against the server name from the start.
+    /// </summary>
+    internal class SmtpConnectorWithSsl : SmtpConnectorBase
+    {
+        private TcpClient _client;
+        private SslStream _sslStream;
+        private readonly Logger _log = LogManager.GetLogger("Melrevio.Gate");
+
+        public SmtpConnectorWithSsl(string smtpServerAddress, int port) : base(smtpServerAddress, port)
+        {
+        }
+
+        public override void Connect()
+        {
+            _client = new TcpClient(this.SmtpServerAddress, this.Port);
+            _sslStream = new SslStream(_client.GetStream());
+            _sslStream.AuthenticateAsClient(this.SmtpServerAddress);
+        }
+
+        public override void Dispose()
+        {
+            try
+            {
+                _sslStream?.Dispose();
+                _sslStream = null;
+                _client?.Close();
+                _client = null;
+            }
+            catch (Exception exc)
+            {
+                _log.Info(exc.Message);
+            }
+        }
+
+        public override bool CheckResponse(int expectedCode)
+        {
+            if (_sslStream == null) return false;
+            byte[] responseInBytes = new byte[1024];
+            int count = _sslStream.Read(responseInBytes, 0, responseInBytes.Length);
+            string response = Encoding.UTF8.GetString(responseInBytes, 0, count);
+            int code;
+            return response.Length >= 3 && int.TryParse(response.Substring(0, 3), out code) && code == expectedCode;
+        }
+
+        public override void SendData(string data)
+        {
+            byte[] dataToSend = Encoding.UTF8.GetBytes(data);
+            _sslStream.Write(dataToSend, 0, dataToSend.Length);
+            _sslStream.Flush();
         }
     }
 }

@@ -208,7 +208,7 @@ namespace Melrevio.Gate.OscManager {
           Owner.Owner.AppendToLog(LogLevel.Debug, string.Format(Resources.GateOscillManager_Execute__OscillAutoLoad__2, Features.OscillPath));
           // The current listing offset is sent big-endian ahead of the zero-terminated directory
           // path.
-          data.AddRange(BitConverter.GetBytes((ushort) TaskParams[task].CurLen).Reverse());
+          data.AddRange(BitConverter.GetBytes((ushort) TaskParams[task].CurLen).AsEnumerable().Reverse());
           data.AddRange(EncodingHelper.GetDosByteArrayFromWinString(Features.OscillPath + "\0", terminal.Encoding));
 
           try {
@@ -667,7 +667,7 @@ namespace Melrevio.Gate.OscManager {
 
             // First throws if no command 1201 task is in the list; the outer catch then logs it as
             // a save error.
-            Owner.OscMailManager.AddTask(Owner.TaskList.First(x => x.Command == 1201), filenames, terminal,
+            Owner.OscMailManager.AddTask(Owner.TaskList.First(x => x.Command == Commands.SEND_OSC_TO_MAIL), filenames, terminal,
                                                      TaskParams[task].TerminalFIO.Date);
           }
         }

@@ -252,7 +252,7 @@ namespace Melrevio.Gate.RegManager
                 // The error result echoes bytes 0, 1, 4 and 5 of the request parameters, with
                 // zeros in between, so it is always 8 bytes long. This assumes TaskParams holds at
                 // least 6 bytes.
-                task.Task.TaskResult.AddRange(new[]
+                task.Task.TaskResult.AddRange(new byte[]
                                                   {
                                                       task.Task.TaskParams[0], task.Task.TaskParams[1], 0, 0,
                                                       task.Task.TaskParams[4], task.Task.TaskParams[5], 0, 0
@@ -436,7 +436,7 @@ namespace Melrevio.Gate.RegManager
                     {
                         task.Task.ReturnMessage = Messages.PROTOCOL_ERROR;
                         task.Task.TaskResult.Clear();
-                        task.Task.TaskResult.AddRange(new[]
+                        task.Task.TaskResult.AddRange(new byte[]
                                                           {
                                                               task.Task.TaskParams[0], task.Task.TaskParams[1], 0, 0,
                                                               task.Task.TaskParams[4], task.Task.TaskParams[5], 0, 0
@@ -575,7 +575,7 @@ namespace Melrevio.Gate.RegManager
                     {
                         task.Task.ReturnMessage = Messages.PROTOCOL_ERROR;
                         task.Task.TaskResult.Clear();
-                        task.Task.TaskResult.AddRange(new[]
+                        task.Task.TaskResult.AddRange(new byte[]
                                                           {
                                                               task.Task.TaskParams[0], task.Task.TaskParams[1], 0, 0,
                                                               task.Task.TaskParams[4], task.Task.TaskParams[5], 0, 0
@@ -628,7 +628,7 @@ namespace Melrevio.Gate.RegManager
                     {
                         task.Task.ReturnMessage = Messages.PROTOCOL_ERROR;
                         task.Task.TaskResult.Clear();
-                        task.Task.TaskResult.AddRange(new[]
+                        task.Task.TaskResult.AddRange(new byte[]
                                                           {
                                                               task.Task.TaskParams[0], task.Task.TaskParams[1], 0, 0,
                                                               task.Task.TaskParams[4], task.Task.TaskParams[5], 0, 0
@@ -946,7 +946,7 @@ namespace Melrevio.Gate.RegManager
                     {
                         task.Task.ReturnMessage = Messages.PROTOCOL_ERROR;
                         task.Task.TaskResult.Clear();
-                        task.Task.TaskResult.AddRange(new[]
+                        task.Task.TaskResult.AddRange(new byte[]
                                                           {
                                                               task.Task.TaskParams[0], task.Task.TaskParams[1], 0, 0,
                                                               task.Task.TaskParams[4], task.Task.TaskParams[5], 0, 0
@@ -1150,7 +1150,7 @@ namespace Melrevio.Gate.RegManager
                     {
                         task.Task.ReturnMessage = Messages.PROTOCOL_ERROR;
                         task.Task.TaskResult.Clear();
-                        task.Task.TaskResult.AddRange(new[]
+                        task.Task.TaskResult.AddRange(new byte[]
                                                           {
                                                               task.Task.TaskParams[0], task.Task.TaskParams[1], 0, 0,
                                                               task.Task.TaskParams[4], task.Task.TaskParams[5], 0, 0
@@ -1208,7 +1208,7 @@ namespace Melrevio.Gate.RegManager
                     {
                         task.Task.ReturnMessage = Messages.PROTOCOL_ERROR;
                         task.Task.TaskResult.Clear();
-                        task.Task.TaskResult.AddRange(new[]
+                        task.Task.TaskResult.AddRange(new byte[]
                                                           {
                                                               task.Task.TaskParams[0], task.Task.TaskParams[1], 0, 0,
                                                               task.Task.TaskParams[4], task.Task.TaskParams[5], 0, 0

@@ -68,7 +68,7 @@ namespace Melrevio.Gate.RegManager
         public void AddTask(BaseTask task)
         {
             // Only tasks not yet started are accepted, so adding the same task again is ignored.
-            if (task.State != TaskState.NonStart) return;
+            if (task.State != TaskState.Idle) return;
 
             task.State = TaskState.Work;
             this._tasks.Add(new GateIEC103RegTask(task));

@@ -41,7 +41,7 @@ namespace Melrevio.Gate.SettingManager
         {
             // Only tasks still in Wait are taken. Moving them to Work makes a second AddTask for
             // the same task a no-op.
-            if (task.State != TaskState.Wait)
+            if (task.State != TaskState.Idle)
                 return;
 
             task.State = TaskState.Work;

@@ -434,7 +434,7 @@ namespace Melrevio.Gate.TaskManager
         {
             TaskList.AsParallel().ForAll(x =>
             {
-                if (x.Type == TaskTypes.SingleTerminal && x.Command == command)
+                if (x.Type == TaskType.SingleTerminal && x.Command == command)
                     RemoveTask(x);
                 else
                     x.UnSubscribe(address, command);

@@ -506,10 +506,10 @@ namespace Melrevio.Gate.TaskManager
                     foreach( var terminal in Owner.TerminalList )
                     {
                         task.TaskResult.AddRange( BitConverter.GetBytes( terminal.TerminalInfo.TERM_ID_ ) );
-                        task.TaskResult.AddRange( terminal.TerminalInfo.CZG_NAME_.GetZeroBazedByteArrayFromString() );
+                        task.TaskResult.AddRange( EncodingHelper.GetZeroBazedByteArrayFromString(terminal.TerminalInfo.CZG_NAME_) );
                         task.TaskResult.AddRange( BitConverter.GetBytes( terminal.TerminalInfo.PORT_TYPE ) );
                         task.TaskResult.AddRange( BitConverter.GetBytes( terminal.TerminalInfo.BUF_ ) );
-                        task.TaskResult.AddRange( terminal.TerminalInfo.CAPTION_.GetZeroBazedByteArrayFromString() );
+                        task.TaskResult.AddRange( EncodingHelper.GetZeroBazedByteArrayFromString(terminal.TerminalInfo.CAPTION_) );
                     }
 
                     task.State = TaskState.Stopped;
@@ -606,7 +606,7 @@ namespace Melrevio.Gate.TaskManager
                         try
                         {
                             File.Copy( reqTerminal.RegistratorE1.FileName, tmpFile, true );
-                            task.TaskResult.AddRange( tmpFile.GetZeroBazedByteArrayFromString() );
+                            task.TaskResult.AddRange( EncodingHelper.GetZeroBazedByteArrayFromString(tmpFile) );
                         }
                         catch( Exception ex )
                         {
@@ -699,11 +699,11 @@ namespace Melrevio.Gate.TaskManager
                     foreach( var terminal in Owner.TerminalList )
                     {
                         task.TaskResult.AddRange( BitConverter.GetBytes( terminal.TerminalInfo.TERM_ID_ ) );
-                        task.TaskResult.AddRange( terminal.TerminalInfo.CZG_NAME_.GetZeroBazedByteArrayFromString() );
+                        task.TaskResult.AddRange( EncodingHelper.GetZeroBazedByteArrayFromString(terminal.TerminalInfo.CZG_NAME_) );
                         task.TaskResult.AddRange( BitConverter.GetBytes( terminal.TerminalInfo.PORT_TYPE ) );
-                        task.TaskResult.AddRange( terminal.TerminalInfo.PORT_NAME.GetZeroBazedByteArrayFromString() );
+                        task.TaskResult.AddRange( EncodingHelper.GetZeroBazedByteArrayFromString(terminal.TerminalInfo.PORT_NAME) );
                         task.TaskResult.AddRange( BitConverter.GetBytes( terminal.TerminalInfo.BUF_ ) );
-                        task.TaskResult.AddRange( terminal.TerminalInfo.CAPTION_.GetZeroBazedByteArrayFromString() );
+                        task.TaskResult.AddRange( EncodingHelper.GetZeroBazedByteArrayFromString(terminal.TerminalInfo.CAPTION_) );
                     }
 
                     task.State = TaskState.Stopped;

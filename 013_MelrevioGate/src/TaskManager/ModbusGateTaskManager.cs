@@ -166,22 +166,22 @@ namespace Melrevio.Gate.TaskManager
             base.HandleCommand(task, out output);
             switch (task.Command)
             {
-                case Commands.ClientTaskId.ClientSendFile:
+                case Commands.CLIENT_SEND_FILE_PART:
                     _gateFileMngr.AddTask(task, GateFileCommand.ClientSendFilePart);
                     break;
-                case Commands.ClientTaskId.ClientSetDirWithTime:
+                case Commands.SERVER_SET_FILE_INFO_UNIX:
                     _gateFileMngr.AddTask(task, GateFileCommand.ServerSetFileInfoUnix);
                     break;
-                case Commands.ClientTaskId.ClientSetLocalDirWithTime:
+                case Commands.SERVER_SET_FILE_INFO:
                     _gateFileMngr.AddTask(task, GateFileCommand.ServerSetFileInfo);
                     break;
-                case Commands.ClientTaskId.StopTask:
+                case Commands.STOP_COMMANDS:
                     ExecuteStopCommands(task);
                     break;
-                case Commands.ClientTaskId.StopOneTask:
+                case Commands.STOP_ONE_COMMAND:
                     ExecuteStopOneCommand(task);
                     break;
-                case Commands.ClientTaskId.GetTermList:
+                case Commands.GET_TERM_LIST:
                     task.ReturnMessage = Messages.TermListParams;
                     task.TaskResult.Clear();
                     // Each terminal record is its id, a zero-terminated name, the port type and
@@ -190,52 +190,52 @@ namespace Melrevio.Gate.TaskManager
                     foreach (var terminal in Owner.TerminalList)
                     {
                         task.TaskResult.AddRange(BitConverter.GetBytes(terminal.TerminalInfo.TERM_ID_));
-                        task.TaskResult.AddRange(terminal.TerminalInfo.CZG_NAME_.GetZeroBazedByteArrayFromString());
+                        task.TaskResult.AddRange(EncodingHelper.GetZeroBazedByteArrayFromString(terminal.TerminalInfo.CZG_NAME_));
                         task.TaskResult.AddRange(BitConverter.GetBytes(terminal.TerminalInfo.PORT_TYPE));
                         task.TaskResult.AddRange(BitConverter.GetBytes(terminal.TerminalInfo.BUF_));
                     }
                     task.State = TaskState.Stopped;
                     break;
-                case Commands.ClientTaskId.GetDrivers:
+                case Commands.GET_LOGICAL_DISKS:
                     _gateFileMngr.AddTask(task, GateFileCommand.GetLogicDisks);
                     break;
-                case Commands.ClientTaskId.GetTerminalDirectory:
+                case Commands.GET_DIR_INFO:
                     _gateFileMngr.AddTask(task, GateFileCommand.GetDirInfo);
                     break;
-                case Commands.ClientTaskId.GetFilesInDirectory:
+                case Commands.GET_FILE_INFO:
                     _gateFileMngr.AddTask(task, GateFileCommand.GetFileInfo);
                     break;
-                case Commands.ClientTaskId.CreateFile:
+                case Commands.OPEN_FILE:
                     task.ReturnMessage = Messages.Error;
                     break;
-                case Commands.ClientTaskId.RenameFile:
+                case Commands.RENAME_FILE:
                     _gateFileMngr.AddTask(task, GateFileCommand.RenameFile);
                     break;
-                case Commands.ClientTaskId.CopyFile:
+                case Commands.COPY_FILE:
                     _gateFileMngr.AddTask(task, GateFileCommand.CopyFile);
                     break;
-                case Commands.ClientTaskId.RemoveFile:
+                case Commands.DELETE_FILE:
                     _gateFileMngr.AddTask(task, GateFileCommand.DeleteFile);
                     break;
-                case Commands.ClientTaskId.RemoveDir:
+                case Commands.DELETE_DIR:
                     _gateFileMngr.AddTask(task, GateFileCommand.DeleteDir);
                     break;
-                case Commands.ClientTaskId.CreateDir:
+                case Commands.CREATE_DIR:
                     _gateFileMngr.AddTask(task, GateFileCommand.CreateDir);
                     break;
-                case Commands.ClientTaskId.SetMemory:
+                case Commands.SET_DATA:
                     _gateMemMngr.AddTask(task, GateMemCommand.SetData);
                     break;
-                case Commands.ClientTaskId.GetMemory:
+                case Commands.GET_DATA:
                     _gateMemMngr.AddTask(task, GateMemCommand.GetData);
                     break;
-                case Commands.ClientTaskId.DownloadFile:
+                case Commands.SEND_FILE:
                     _gateFileMngr.AddTask(task, GateFileCommand.SendFile);
                     break;
-                case Commands.ClientTaskId.UploadFile:
+                case Commands.RECV_FILE:
                     _gateFileMngr.AddTask(task, GateFileCommand.RecvFile);
                     break;
-                case Commands.ClientTaskId.SendSignal:
+                case Commands.LED_RESET:
                     try
                     {
                         var buf = new byte[7];
@@ -259,7 +259,7 @@ namespace Melrevio.Gate.TaskManager
                     _lastCmdMsg = _protocol.Message;
                     task.State = TaskState.Stopped;
                     break;
-                case Commands.ClientTaskId.GetPrefixTime:
+                case Commands.SYNCHRONIZING:
                     try
                     {
                         var dt = DateTime.Now;
@@ -334,7 +334,7 @@ namespace Melrevio.Gate.TaskManager
                     _lastCmdMsg = _protocol.Message;
                     task.State = TaskState.Stopped;
                     break;
-                case Commands.ClientTaskId.SendFormatted:
+                case Commands.GET_UNIQUE_ID:
                     try
                     {
                         var bytes = _protocol.ExecuteUserFunction((byte)task.Address, 0x11, 0, null);
@@ -351,54 +351,54 @@ namespace Melrevio.Gate.TaskManager
                         Owner.AppendToLog(LogLevel.Error, string.Format(Resources.ModbusGateTaskManager_HandleCommand_TerminalAskingError, task.Address), ex);
                     }
                     break;
-                case Commands.ClientTaskId.GetOscData:
+                case Commands.DOWNLOAD_OSCILL:
                     _gateOscillMngr.AddTask(task);
                     break;
-                case Commands.ClientTaskId.GetSRec:
+                case Commands.GetSRec:
                     task.ReturnMessage = Messages.Error;
                     break;
-                case Commands.ClientTaskId.SetSRec:
+                case Commands.SetSRec:
                     task.ReturnMessage = Messages.Error;
                     break;
-                case Commands.ClientTaskId.GetSettings:
+                case Commands.GetSettings:
                     task.ReturnMessage = Messages.Error;
                     break;
-                case Commands.ClientTaskId.GetRealTime:
+                case Commands.GetRealTime:
                     task.ReturnMessage = Messages.Error;
                     break;
-                case Commands.ClientTaskId.SetRealTime:
+                case Commands.SetRealTime:
                     task.ReturnMessage = Messages.Error;
                     break;
-                case Commands.ClientTaskId.GetReg:
+                case Commands.CMD_GET_REG:
                     _gateRegMngr.AddTask(task, GateRegCommand.CmdGetReg);
                     break;
-                case Commands.ClientTaskId.GetReg3001:
+                case Commands.CMD_GET_REG_3_0_0_1:
                     _gateRegMngr.AddTask(task, GateRegCommand.CmdGetReg3001);
                     break;
-                case Commands.ClientTaskId.GetRegScaled:
+                case Commands.CMD_GET_REG_QUICK:
                     _gateRegMngr.AddTask(task, GateRegCommand.CmdGetReg);
                     break;
-                case Commands.ClientTaskId.GetReg3001Scaled:
+                case Commands.CMD_GET_REG_3_0_0_1_QUICK:
                     _gateRegMngr.AddTask(task, GateRegCommand.CmdGetReg3001);
                     break;
-                case Commands.ClientTaskId.GetReg3001File:
+                case Commands.CMD_GET_REG_FILE:
                     _gateRegMngr.AddTask(task, GateRegCommand.CmdGetReg3001File);
                     break;
-                case Commands.ClientTaskId.RecvFileTcpIP:
+                case Commands.RECV_FILE_TCP_IP:
                     _gateFileMngr.AddTask(task, GateFileCommand.RecvFileTcpIP);
                     break;
-                case Commands.ClientTaskId.SendFileTcpIP:
+                case Commands.CLIENT_COPY_FILE_TCP_IP:
                     break;
-                case Commands.ClientTaskId.SendFile:
+                case Commands.SEND_FILE_TCP_IP:
                     _gateFileMngr.AddTask(task, GateFileCommand.SendFileTcpIP);
                     break;
-                case Commands.ClientTaskId.SetFileTime:
+                case Commands.CHANGE_FILE_TIME:
                     _gateFileMngr.AddTask(task, GateFileCommand.ChangeFileTime);
                     break;
-                case Commands.ClientTaskId.UnsubscribeTask:
+                case Commands.UnsubscribeTask:
                     task.ReturnMessage = Messages.Error;
                     break;
-                case Commands.ClientTaskId.UnSubscribeFromCommandResult:
+                case Commands.STOP_ONE_COMMAND_BY_CLIENT:
                     task.State = TaskState.Work;
                     // A 4-byte parameter block is read as a client task id alone, and that id is
                     // removed from every task. A block of 8 or more bytes is read as a 16-bit
@@ -430,13 +430,13 @@ namespace Melrevio.Gate.TaskManager
                     task.ReturnMessage = Messages.UnSubscribedSuccessfully;
                     task.State = TaskState.Stopped;
                     break;
-                case Commands.ClientTaskId.ServerRecvFileTcpIP:
+                case Commands.RECV_FILE_TCP_IP_FROM_SERVER:
                     _gateFileMngr.AddTask(task, GateFileCommand.RecvFileTcpIPFromServer);
                     break;
-                case Commands.ClientTaskId.ServerRecvArchFileTcpIP:
+                case Commands.RECV_ARCH_DIR_TCP_IP_FROM_SERVER:
                     _gateFileMngr.AddTask(task, GateFileCommand.RecvArchDirTcpIPFromServer);
                     break;
-                case Commands.ClientTaskId.EthernetLinkList:
+                case Commands.GET_TERM_LIST_NEW:
                     task.ReturnMessage = Messages.NetworkQueries;
                     task.TaskResult.Clear();
                     // The reply starts with one zero byte and a 32-bit terminal count. Each
@@ -457,13 +457,13 @@ namespace Melrevio.Gate.TaskManager
                     }
                     task.State = TaskState.Stopped;
                     break;
-                case Commands.ClientTaskId.SetSRecEx:
+                case Commands.SET_DATA_LADDR:
                     _gateMemMngr.AddTask(task, GateMemCommand.SetDataLong);
                     break;
-                case Commands.ClientTaskId.GetSRecEx:
+                case Commands.GET_DATA_LADDR:
                     _gateMemMngr.AddTask(task, GateMemCommand.GetDataLong);
                     break;
-                case Commands.ClientTaskId.GetEthernetLinkParams:
+                case Commands.GET_TERMINAL_INFO:
                     task.ReturnMessage = Messages.ParamEthernetArr;
                     task.TaskResult.Clear();
                     // This reply has the same layout as EthernetLinkList but without the leading
@@ -482,17 +482,17 @@ namespace Melrevio.Gate.TaskManager
                     }
                     task.State = TaskState.Stopped;
                     break;
-                case Commands.ClientTaskId.GetTasks:
+                case Commands.GET_TASKS:
                     ExecuteGetTasks(task);
                     break;
-                case Commands.ClientTaskId.GetCommandTasks:
+                case Commands.GET_COMMAND_TASKS:
                     ExecuteGetCommandTasks(task);
                     break;
-                case Commands.ClientTaskId.NetCheckResult:
-                case Commands.ClientTaskId.NetCheckError:
-                case Commands.ClientTaskId.NetCheckEnd:
+                case Commands.NetCheckResult:
+                case Commands.NetCheckError:
+                case Commands.NetCheckEnd:
                     break;
-                case Commands.ClientTaskId.ExceptionThrower:
+                case Commands.THROW_EXCEPTION:
                     throw new InvalidOperationException("THROW_EXCEPTION");
             }
 

@@ -189,7 +189,7 @@ namespace Melrevio.Gate.ClientProtocols.E3Protocol
                         }
                         else
                         {
-                            OnDisconnect(new DisconnectEventArgs());
+                            OnDisconnect(new DisconnectEventArgs(null));
                         }
                         receiveInProgress.Set();
                     }
@@ -218,7 +218,7 @@ namespace Melrevio.Gate.ClientProtocols.E3Protocol
             {
                 while (true)
                 {
-                    if (Client?.Client?.Connected != true) OnDisconnect(new DisconnectEventArgs());
+                    if (Client?.Client?.Connected != true) OnDisconnect(new DisconnectEventArgs(null));
 
                     lock (Disconnecting)
                     {
@@ -286,7 +286,7 @@ namespace Melrevio.Gate.ClientProtocols.E3Protocol
 
         public void Close()
         {
-            OnDisconnect(new DisconnectEventArgs());
+            OnDisconnect(new DisconnectEventArgs(null));
         }
 
         [SuppressMessage("Microsoft.Design", "CA1031:DoNotCatchGeneralExceptionTypes", Justification = "<Ожидание>")]

@@ -35,7 +35,7 @@ namespace Melrevio.Gate.Forms.PortViews
             set
             {
                 if (!(value is COMPortSettings))
-                    throw new ArgumentException(Gate.Properties.Resources.COMPortSettingsView_Settings);
+                    throw new ArgumentException(Melrevio.Gate.Properties.Resources.COMPortSettingsView_Settings);
 
                 m_Settings = value as COMPortSettings;
                 // Ports are bound with ValueMember "Value", so this selects by bare port name or
