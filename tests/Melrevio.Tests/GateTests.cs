@@ -1,8 +1,11 @@
+using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
+using Melrevio.Common;
+using Melrevio.Gate;
 using Melrevio.Gate.Forms;
 using Xunit;
 
@@ -45,6 +48,56 @@ namespace Melrevio.Tests
             }
             Assert.Equal("EHLO gate", server.Result);
             listener.Stop();
+        }
+
+        /// <summary>
+        /// Modbus RTU lines: CrcHelper gives the CRC16 of a frame in the order the Gate writes it
+        /// (high byte of the returned value first), which puts it on the line low byte first:
+        /// 01 03 00 00 00 0A is followed by C5 CD. A frame whose CRC was damaged is refused.
+        /// </summary>
+        [Fact]
+        public void ModbusCrcIsPutOnTheLineLowByteFirstAndDamageIsSeen()
+        {
+            var frame = new byte[] { 0x01, 0x03, 0x00, 0x00, 0x00, 0x0A };
+            var crc = CrcHelper.crc16(frame);
+            Assert.Equal(new byte[] { 0xC5, 0xCD }, new[] { (byte)(crc >> 8), (byte)(crc & 0xFF) });
+            Assert.True(frame.IsEqual(new byte[] { 0xC5, 0xCD }));
+            Assert.False(frame.IsEqual(new byte[] { 0xCD, 0xC5 }));
+            Assert.False(frame.IsEqual(null));
+        }
+
+        /// <summary>
+        /// A Modbus terminal's presence reply (report slave ID) is decoded into the terminal record
+        /// the Gate lists to ARM clients: configuration name at 1, the identity block at 14 (or at
+        /// 34 when the first byte is 133 or 155): caption, name, number, half, version, object.
+        /// </summary>
+        [Fact]
+        public void PresenceReplyOfATerminalIsDecodedIntoItsRecord()
+        {
+            foreach (var first in new byte[] { 100, 133 })
+            {
+                var at = first == 133 ? 34 : 14;
+                var data = new byte[at + 90];
+                data[0] = first;
+                Encoding.ASCII.GetBytes("0042.dcf").CopyTo(data, 1);
+                data[at + 1] = 7;
+                Encoding.ASCII.GetBytes("Feeder 1").CopyTo(data, at + 5);
+                Encoding.ASCII.GetBytes("REL").CopyTo(data, at + 37);
+                BitConverter.GetBytes((ushort)42).CopyTo(data, at + 57);
+                data[at + 59] = 2;
+                Encoding.ASCII.GetBytes("7.1.0.9").CopyTo(data, at + 60);
+                Encoding.ASCII.GetBytes("Line").CopyTo(data, at + 68);
+                var info = new TermInfo();
+                TermInfo.ParseTerminalInfo(data, ref info);
+                Assert.Equal("0042.dcf", info.CZG_NAME_);
+                Assert.Equal("Feeder 1", info.CAPTION_);
+                Assert.Equal("REL", info.NAME_);
+                Assert.Equal((ushort)42, info.NUM_);
+                Assert.Equal((byte)2, info.HALF_);
+                Assert.Equal("7.1.0.9", info.CVER_);
+                Assert.Equal("Line", info.PROTECT_OBJ_);
+                Assert.Equal(FunctionalityCode.UPASK, info.GetFuncCode());
+            }
         }
     }
 }
