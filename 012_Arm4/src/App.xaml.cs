@@ -1,3 +1,4 @@
+using Arm4.Utilites;
 using System;
 using System.Globalization;
 using System.Linq;
@@ -96,7 +97,7 @@ namespace Arm4
         // Runs after the culture and Telerik managers are set, so XAML resources pick them up.
         InitializeComponent();
 
-        ThemeSybenor.Activate();
+        ThemeEkra.Activate();
 
         ToolsAndServices.Logging.Init(Logging.Log);
       }
@@ -114,7 +115,7 @@ namespace Arm4
       }
 
       StartupUri = new Uri("View/MainWindow.xaml", UriKind.Relative);
-      ThemeSybenor.ActivateFonts();
+      ThemeEkra.ActivateFonts();
     }
   }
 }

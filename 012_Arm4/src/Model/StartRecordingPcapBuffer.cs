@@ -3,6 +3,12 @@ using Cfg.Properties;
 
 namespace Arm4.Model
 {
+    /// <summary>Value written to the StartRecordingPcap word: 2 starts recording (the state then reads Alarm, "recording").</summary>
+    internal enum StartRecordingPcapStates
+    {
+        Launch = 2,
+    }
+
     static class StartRecordingPcapBuffer
     {
         public static NetLogPcapStates ReadState(byte[] data)

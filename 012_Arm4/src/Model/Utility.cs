@@ -389,11 +389,11 @@ namespace Arm4.Model
         /// </summary>
         public static string GetPathEkraLocatorViewer()
         {
-            var fname = Features.DefaultPathx86EkraLocatorViewer;
+            var fname = Features.DefaultPathx86SybenorLocatorViewer;
             var res = System.Windows.Forms.DialogResult.OK;
             while (!File.Exists(fname) && res == System.Windows.Forms.DialogResult.OK)
             {
-                View.Message.Info(Cfg.Properties.Resources.PathEkraViewerLocator);
+                View.Message.Info(Cfg.Properties.Resources.PathSybenorViewerLocator);
                 using (var dlg = new System.Windows.Forms.OpenFileDialog())
                 {
                     dlg.Filter = @"Ekra.Locator.Viewer|Ekra.Locator.Viewer.exe";

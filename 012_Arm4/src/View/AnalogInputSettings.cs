@@ -1,3 +1,4 @@
+using Melrevio.Base.Extensions;
 using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2.Blocks;
@@ -676,7 +677,7 @@ namespace Arm4.View
                                     Enumerable.Range(0, calculatedChain2.Index).Select(index => MainViewModel.T200Static.Config.ChainList[index])
                                         .Where(chain => chain.SensorInputType == calculatedChain2.SensorInputType) : // Для вычисления с номиналом фильтруем доступные цепи входная величина в которых соответствует искомой
                                     Enumerable.Range(0, calculatedChain2.Index).Select(item => MainViewModel.T200Static.Config.ChainList[item]); // другие вычисления на искомый входной величине не фильруем
-                                List<ab<string, CzgChain2>> availableOperands = availableChains.Select(chain => new ab<string, CzgChain2>(chain.FullNameWithIndex, chain))
+                                List<NameValuePair<string, CzgChain2>> availableOperands = availableChains.Select(chain => new NameValuePair<string, CzgChain2>(chain.FullNameWithIndex, chain))
                                     .ToList();
 
                                 Settings.Add(new ParameterComboBoxViewModel<object>(
@@ -727,8 +728,8 @@ namespace Arm4.View
                             }
                             break;
                         case ChainFunctionOperandType.Imos:
-                            List<ab<string, CzgImos2>> availableConstant =
-                                MainViewModel.T200Static.Config.Matrix.ImosList.Select(imos => new ab<string, CzgImos2>($"{imos.Index + 1,-5}: {imos.Name}", imos)).ToList();
+                            List<NameValuePair<string, CzgImos2>> availableConstant =
+                                MainViewModel.T200Static.Config.Matrix.ImosList.Select(imos => new NameValuePair<string, CzgImos2>($"{imos.Index + 1,-5}: {imos.Name}", imos)).ToList();
                             Settings.Add(new ParameterComboBoxViewModel<object>(
                                 (ICzgParameter<object>)operand.Value_Param, availableConstant,
                                 calculateGroup, paramName, null));

@@ -1,3 +1,4 @@
+using Melrevio.CZGLib.CZGFileIO;
 using System;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;

@@ -1,3 +1,4 @@
+using TermainalRegistratorReader = Melrevio.Registrator.TermainalRegistratorReader;
 using System;
 using System.Globalization;
 using System.Windows.Data;

@@ -1,3 +1,4 @@
+using Cfg.Properties;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -1,3 +1,4 @@
+using Arm4.Utilites;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,3 +1,4 @@
+using Melrevio.Base.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Collections;
@@ -43,8 +44,8 @@ namespace Arm4.View
             {
                 // The first entry maps "none" to an empty string, so the combo can clear the data
                 // set.
-                var values = new List<ab<string, string>> { new ab<string, string>("none", string.Empty) };
-                values.AddRange(MainViewModel.T200Static.Config.Iec61850Settings.DataSets.Select(ds => new ab<string, string>(ds.Name, ds.Name)));
+                var values = new List<NameValuePair<string, string>> { new NameValuePair<string, string>("none", string.Empty) };
+                values.AddRange(MainViewModel.T200Static.Config.Iec61850Settings.DataSets.Select(ds => new NameValuePair<string, string>(ds.Name, ds.Name)));
                 return values;
             }
         }
@@ -287,7 +288,7 @@ namespace Arm4.View
                 var ethernetInterfacesAll = MainViewModel.T200Static.Config.InterfaceList.GetEthernetInterfaces();
 
                 _networkInterfaceIndex = new ParameterComboBoxViewModel<int>(packet.NetworkInterfaceIndex_Param,
-                ethernetInterfacesAll.Where(e => e.Enable).Select(e => new ab<string, int>(e.Name, ethernetInterfacesAll.IndexOf(e))).ToList(),
+                ethernetInterfacesAll.Where(e => e.Enable).Select(e => new NameValuePair<string, int>(e.Name, ethernetInterfacesAll.IndexOf(e))).ToList(),
                   null, Resources.NetworkInterface);
             }
             _dataSetName.BeforeChange = val =>

@@ -1,3 +1,4 @@
+using Arm4.Utilites;
 using Arm4.Model;
 using Cfg.Properties;
 using System;

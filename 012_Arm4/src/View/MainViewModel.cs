@@ -14,7 +14,7 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using Arm4.Model;
 using Arm4.View.Mini;
-//TMP using Cfg.Files;
+using Cfg.Files;
 using Cfg.Properties;
 using Syrotec.AltFXtension;
 using Melrevio.Base;
@@ -27,6 +27,7 @@ using HFTransceiverClasses;
 using HFTUIClasses;
 using Telerik.Windows.Controls;
 using ToolsAndServices;
+using Logging = Arm4.Model.Logging;
 
 namespace Arm4.View
 {
@@ -189,10 +190,10 @@ namespace Arm4.View
                                 .Where(x =>
                                 {
                                     var src = x.Title.ToLower();
-                                    var a = src.CalculateSimilarity(query);
+                                    var a = FuncHelper.CalculateSimilarity(src, query);
                                     return a >= OverlapCofficient;
                                 })
-                                .OrderByDescending(y => y.Title.ToLower().CalculateSimilarity(query));
+                                .OrderByDescending(y => FuncHelper.CalculateSimilarity(y.Title.ToLower(), query));
                             // TreeItem is assigned on a worker thread. The UI sees only the
                             // PropertyChanged notification for the new collection; the collection
                             // itself is never changed in place.

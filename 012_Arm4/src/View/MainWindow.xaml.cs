@@ -1,3 +1,4 @@
+using Arm4.Utilites;
 using Melrevio.Common;
 using Properties = Cfg.Properties;
 using System;

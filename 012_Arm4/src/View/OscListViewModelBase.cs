@@ -1,3 +1,4 @@
+using Melrevio.CZGLib.CZGFileIO;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -1,3 +1,4 @@
+using Arm4.Utilites;
 using Melrevio.CZGLib.CZG2;
 using Arm4.Model;
 

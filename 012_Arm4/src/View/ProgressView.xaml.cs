@@ -1,3 +1,5 @@
+using System.Runtime.ExceptionServices;
+using Arm4.Utilites;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,3 +1,4 @@
+using Melrevio.Base.Extensions;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
@@ -514,7 +515,7 @@ namespace Arm4.View
             if (setting.AvailableUnitModes == Units.UnitMode.Nominal || setting.AvailableUnitModes == Units.UnitMode.Both)
                 unitDict.Add(new KeyValuePair<Units.UnitMode, string>(Units.UnitMode.Nominal, setting.Unit.NominalName));
             
-            Values = unitDict.Select(s => new ab<string, Units.UnitMode>(s.Value, s.Key)).ToList();
+            Values = unitDict.Select(s => new NameValuePair<string, Units.UnitMode>(s.Value, s.Key)).ToList();
         }
     }
 }

@@ -1,3 +1,5 @@
+using TermainalRegistratorReader = Melrevio.Registrator.TermainalRegistratorReader;
+using Arm4.Utilites;
 using System;
 using System.Collections.Generic;
 using System.Windows;

@@ -1,3 +1,4 @@
+using Melrevio.CZGLib.CZGFileIO;
 using Arm4.Model;
 using Arm4.View.Classes;
 using Cfg.Properties;

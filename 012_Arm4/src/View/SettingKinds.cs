@@ -13,4 +13,12 @@ namespace Arm4.View
     public interface IRadioButtonSetting
     {
     }
+
+    /// <summary>
+    /// A setting row that tells which of its value columns differ from the stored values.
+    /// </summary>
+    interface IChangedSetting
+    {
+        bool GetChanged(int index);
+    }
 }

@@ -1,3 +1,4 @@
+using Arm4.Utilites;
 #region
 
 using System.Windows;

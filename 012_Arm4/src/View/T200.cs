@@ -1,3 +1,5 @@
+using static Melrevio.Common.Types;
+using Melrevio.CZGLib.CZGFileIO;
 using Melrevio.Common;
 using System;
 using System.Collections;
@@ -321,7 +323,7 @@ namespace Arm4.View
             Connection.DownloadFile(configShIni, destFileName, out fileCompleteCode);
             // The parsed file is rebuilt only when it is missing or was freshly downloaded; any
             // fresh download also forces the configuration to be reloaded.
-            if (ShIniFile == null || fileCompleteCode == FileCompleteCode.DownloadAndNew)
+            if (ShIniFile == null || fileCompleteCode == FileCompleteCode.FileOperationDone)
             {
                 loadConfig = true;
                 ShIniFile = new ShIniFile(destFileName);
@@ -329,7 +331,7 @@ namespace Arm4.View
 
             var versionFileName = GetDataPath(@"C:\version.ini");
             Connection.DownloadFile(@"C:\version.ini", versionFileName, out fileCompleteCode);
-            if (VersionFile == null || fileCompleteCode == FileCompleteCode.DownloadAndNew)
+            if (VersionFile == null || fileCompleteCode == FileCompleteCode.FileOperationDone)
             {
                 loadConfig = true;
                 VersionFile = new VersionFile(versionFileName);
@@ -340,13 +342,13 @@ namespace Arm4.View
             if (!Connection.DownloadFile(destConfigFileName, srcConfigFileName, out fileCompleteCode))
                 throw new FileUploadException(destConfigFileName);
 
-            if (fileCompleteCode == FileCompleteCode.DownloadAndNew)
+            if (fileCompleteCode == FileCompleteCode.FileOperationDone)
                 loadConfig = true;
 
             if (!LoadLzgFile(currentCoreVersion, out fileCompleteCode))
                 throw new FileUploadException(FullLzgName);
 
-            if (fileCompleteCode == FileCompleteCode.DownloadAndNew)
+            if (fileCompleteCode == FileCompleteCode.FileOperationDone)
                 loadConfig = true;
 
             // The same version exceptions as Cfg7109And8002 are applied here to the core version,
@@ -359,7 +361,7 @@ namespace Arm4.View
                 if (!Connection.DownloadFile(FullLzgXmlName, lzgXmlFileName, out fileCompleteCode))
                     throw new FileUploadException(FullLzgXmlName);
 
-                if (fileCompleteCode == FileCompleteCode.DownloadAndNew)
+                if (fileCompleteCode == FileCompleteCode.FileOperationDone)
                     loadConfig = true;
             }
 
@@ -453,7 +455,7 @@ namespace Arm4.View
             {
                 if (Connection.Client.IsFileExist(destLzgFileName, FullSpecLzgName))
                 {
-                    fileCompleteCode = FileCompleteCode.IsActual;
+                    fileCompleteCode = FileCompleteCode.FileInfoEqual;
                     return true;
                 }
 
@@ -462,7 +464,7 @@ namespace Arm4.View
 
             if (Connection.Client.IsFileExist(destLzgFileName, FullLzgName))
             {
-                fileCompleteCode = FileCompleteCode.IsActual;
+                fileCompleteCode = FileCompleteCode.FileInfoEqual;
                 return true;
             }
 
@@ -2047,7 +2049,7 @@ namespace Arm4.View
         {
             msg = string.Empty;
 
-            _code = ClientMsgResultCodes.NoError;
+            _code = ClientMsgResultCodes.Ok;
             // This collects session result codes while authorising. The handler is removed after
             // the attempt, even when it fails.
             Connection.Client.PushFeedbackFunc(ProtectedSessionFeedback);

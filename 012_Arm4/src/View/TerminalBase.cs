@@ -1,3 +1,4 @@
+using Melrevio.Common;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -55,7 +56,7 @@ namespace Arm4.View
                 {
                     if (_user == null)
                         Connection.Client.RemoveProtectMaster();
-                    else if (Connection.Description != null && Connection.Description.ProtectLevel != ProtectMask.Off)
+                    else if (Connection.Description != null && Connection.Description.ProtectLevel != ModbusProtectLevel.None)
                         Connection.Client.InitProtectMaster(_user.Name, _user.Password, Connection.Description.ProtectLevel);
                 }
                 // Raised for all three because HasUser and UserName are computed from User.
@@ -273,7 +274,7 @@ namespace Arm4.View
         /// </summary>
         public static bool IsPreloadCalcMeasuring { get; set; } = true;
 
-        public bool HasConnectionProtect => Connection?.Description != null && Connection.Description.ProtectLevel != ProtectMask.Off;
+        public bool HasConnectionProtect => Connection?.Description != null && Connection.Description.ProtectLevel != ModbusProtectLevel.None;
         public abstract void InitDesignMode();
         public abstract void SaveConfigFile();
 

@@ -1,3 +1,4 @@
+using static Melrevio.Common.Types;
 using Properties = Cfg.Properties;
 using Telerik.Windows.Controls;
 using System;

@@ -1,3 +1,4 @@
+using Melrevio.Base.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -46,7 +47,7 @@ class TerminalParamsViewModel : ParametersViewModelBase
         //Флэш-память
         Settings.Add(new ParameterViewModel(Resources.Memory, Resources.CompactFlashSize, config.Soft.Flash?.Name ?? string.Empty, Resources.UnitMb){ Enabled = false });
         // UnknownLanguage is left out so the user cannot pick it.
-        var languages = Enum.GetValues(typeof(CzgConfigLanguage)).Cast<CzgConfigLanguage>().Where(x => x != CzgConfigLanguage.UnknownLanguage).Select(l => new ab<string, CzgConfigLanguage>(l.ToString(), l)).ToList();
+        var languages = Enum.GetValues(typeof(CzgConfigLanguage)).Cast<CzgConfigLanguage>().Where(x => x != CzgConfigLanguage.UnknownLanguage).Select(l => new NameValuePair<string, CzgConfigLanguage>(l.ToString(), l)).ToList();
         Settings.Add(new ParameterComboBoxViewModel<CzgConfigLanguage>(config.Soft.LangSettings.Lang_Param, languages, Resources.Display, Resources.Language) {Enabled = MainViewModel.AllowUserPermission(Terminal200Permissions.S_Lang) });
             //Время возврата по бездействию
             if (config.CzgVersion >= "4.4.0.2")
@@ -75,7 +76,7 @@ class TerminalParamsViewModel : ParametersViewModelBase
                 }
                 else
                 {
-                    var funcCodes = config.LZGConfig.ECKMenuItems.Select(funcCode => new ab<string, int>(funcCode.Name, funcCode.Index)).ToList();
+                    var funcCodes = config.LZGConfig.ECKMenuItems.Select(funcCode => new NameValuePair<string, int>(funcCode.Name, funcCode.Index)).ToList();
                     Settings.Add(new ParameterComboBoxViewModel<int>(config.Soft.DefaultMenuItemNum_Param, funcCodes, Resources.Display, Resources.DefaultMenuItemNumName));
                 }
             }

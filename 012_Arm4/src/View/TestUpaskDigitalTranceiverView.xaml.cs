@@ -1,3 +1,4 @@
+using Cfg.Properties;
 #region Using Directives
 
 using System;

@@ -1,3 +1,4 @@
+using Melrevio.Base.Extensions;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -83,8 +84,8 @@ namespace Arm4.View
 				// period in seconds stays below 2^16 / (2 * frequency); at 50 Hz that is 65536 /
 				// 100 = 655.36 s, so longer candidate periods are dropped.
 				var sinchsSignalPeriodValues = config.LZGConfig.LimitsList.Soft_PPS_Sinch_0 != null
-					? config.LZGConfig.LimitsList.Soft_PPS_Sinch_0.Values.Select(value => new ab<String, TimeSpan>(value, TimeSpan.FromSeconds(double.Parse(value)))).ToList()
-					: CzgHardTimeSyncSettings2.SyncSignalPeriodAvailableValues.Where(x => x.TotalSeconds < Math.Pow(2, 16) / (2 * config.WorkingFrequency.Frequency)).Select(value => new ab<String, TimeSpan>(value.TotalSeconds.ToString(), value)).ToList();
+					? config.LZGConfig.LimitsList.Soft_PPS_Sinch_0.Values.Select(value => new NameValuePair<String, TimeSpan>(value, TimeSpan.FromSeconds(double.Parse(value)))).ToList()
+					: CzgHardTimeSyncSettings2.SyncSignalPeriodAvailableValues.Where(x => x.TotalSeconds < Math.Pow(2, 16) / (2 * config.WorkingFrequency.Frequency)).Select(value => new NameValuePair<String, TimeSpan>(value.TotalSeconds.ToString(), value)).ToList();
 
 				Settings.Add(new ParameterComboBoxViewModel<TimeSpan>(config.Soft.HardTimeSyncSettings.SyncSignalPeriod_Param, sinchsSignalPeriodValues, hardGroup,
 					Resources.SyncSignalPeriodName, Resources.UnitSec, "")
@@ -93,8 +94,8 @@ namespace Arm4.View
 			else
 			{
 				// источник сигнала синхронизации
-				var receptCircuits = new[] { new ab<String, CzgReceptBlockCircuit2>(Resources.NoSet, null) }
-				  .Union(config.BlockList.ReceptCircuits.Select(receptCircuit => new ab<String, CzgReceptBlockCircuit2>(
+				var receptCircuits = new[] { new NameValuePair<String, CzgReceptBlockCircuit2>(Resources.NoSet, null) }
+				  .Union(config.BlockList.ReceptCircuits.Select(receptCircuit => new NameValuePair<String, CzgReceptBlockCircuit2>(
 					$"{config.BlockList.ReceptCircuits.IndexOf(receptCircuit) + 1}: {receptCircuit.Name}",
 					receptCircuit)))
 				  .ToList();
@@ -146,7 +147,7 @@ namespace Arm4.View
 					BeforeChange = val => { if (val > 0 && config.Soft.HardTimeSyncSettings.SyncEnabled) config.Soft.HardTimeSyncSettings.SyncEnabled = false; }
 				});
 
-				var standartValues = config.LZGConfig.ClockSyncStandards.Select(s => new ab<String, LzgClockSyncStandard>(s.Name, s)).ToList();
+				var standartValues = config.LZGConfig.ClockSyncStandards.Select(s => new NameValuePair<String, LzgClockSyncStandard>(s.Name, s)).ToList();
 				Settings.Add(new ParameterComboBoxViewModel<LzgClockSyncStandard>(syncBlock.Standard_Param, standartValues, groupIrig, Resources.Standart)
 				{
 					UpdatePage = true,
@@ -155,7 +156,7 @@ namespace Arm4.View
 
 				// Modifications come from the currently selected standard; the standard row sets
 				// UpdatePage so this list is rebuilt after a change.
-				var standartModificationsValues = syncBlock.Standard.Modifications.Select(m => new ab<String, LzgClockSyncStandardModification>(m.Name, m)).ToList();
+				var standartModificationsValues = syncBlock.Standard.Modifications.Select(m => new NameValuePair<String, LzgClockSyncStandardModification>(m.Name, m)).ToList();
 				Settings.Add(new ParameterComboBoxViewModel<LzgClockSyncStandardModification>(syncBlock.StandardModification_Param, standartModificationsValues, groupIrig,
 				  Resources.Modification)
 				{ Enabled = hardSyncAvailable && !config.Soft.HardTimeSyncSettings.SyncEnabled });
@@ -191,8 +192,8 @@ namespace Arm4.View
 				if (config.BlockList.WaveFaultBlock != null)
 					values.Add(config.InterfaceList.FirstOrDefault(x => x.IsOnlyWaveFaultBlock && x.LzgInterface.SyncTimeMode == 2));
 
-				return new[] { new ab<String, CZGInterface>(Resources.NoSet, null) }
-					.Union(values.Select(i => new ab<String, CZGInterface>(i.Name.Replace("COM", "RS-485-"), i))
+				return new[] { new NameValuePair<String, CZGInterface>(Resources.NoSet, null) }
+					.Union(values.Select(i => new NameValuePair<String, CZGInterface>(i.Name.Replace("COM", "RS-485-"), i))
 							.ToList())
 					.ToList();
 			}
@@ -250,8 +251,8 @@ namespace Arm4.View
 				return syncInterface.IsOnlyWaveFaultBlock
 					? config.EthernetProtocols
 						.Where(x => x.LzgProgramProtocol.Interfaces.Contains(syncInterface.Index + config.WaveFaultLocationParameters.InterfaceList.Count))
-						.Select(i => new ab<String, CzgEthernetProtocol>(i.Name, i)).ToList()
-					: config.EthernetProtocols.TimeSyncProtocols.Select(i => new ab<String, CzgEthernetProtocol>(i.Name, i)).ToList();
+						.Select(i => new NameValuePair<String, CzgEthernetProtocol>(i.Name, i)).ToList()
+					: config.EthernetProtocols.TimeSyncProtocols.Select(i => new NameValuePair<String, CzgEthernetProtocol>(i.Name, i)).ToList();
 			}
 		}
 

@@ -79,7 +79,7 @@ namespace Arm4.Model.Mini
             if (result == null || result.Length < 2)
                 return AuthBufferResult.errorAnswer;
 
-            return BitConv.GetUInt16(result, 0) == 1 ? AuthBufferResult.Sucessfully : AuthBufferResult.wrongPass;
+            return BitConv.GetUInt16(result, 0) == 1 ? AuthBufferResult.success : AuthBufferResult.wrongPass;
         }
 
         private static byte[] ConvertStringToArrayBytes(string data)
@@ -110,7 +110,7 @@ namespace Arm4.Model.Mini
             if (result == null || result.Length < 2)
                 return AuthBufferResult.errorAnswer;
 
-            return BitConv.GetUInt16(result, 0) == 1 ? AuthBufferResult.Sucessfully : AuthBufferResult.noAccess;            
+            return BitConv.GetUInt16(result, 0) == 1 ? AuthBufferResult.success : AuthBufferResult.noAccess;            
         }
 
         /// <summary>

@@ -1,3 +1,4 @@
+using Arm4.View;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG2;

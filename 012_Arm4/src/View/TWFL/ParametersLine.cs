@@ -1,3 +1,4 @@
+using Melrevio.CZGLib.CZGFileIO;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -380,13 +381,13 @@ namespace Arm4.View.TWFL
 
         private void OpenConfigFile(object obj)
         {
-            var pathLocator = Features.DefaultPathx86EkraLocator;
+            var pathLocator = Features.DefaultPathx86SybenorLocator;
             // When the default locator is missing the user may pick another executable; if the
             // dialog is cancelled, the missing default path is still used and Process.Start fails
             // inside the try.
             if (!File.Exists(pathLocator))
             {
-                Message.Error(Resources.EkraLocator_NotFound_SpecifyPath);
+                Message.Error(Resources.SybenorLocator_NotFound_SpecifyPath);
                 using (var fdlg = new OpenFileDialog { Filter = Features.StringExeFilter })
                 {
                     if (fdlg.ShowDialog() == DialogResult.OK)

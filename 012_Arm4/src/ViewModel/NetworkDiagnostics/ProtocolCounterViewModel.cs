@@ -1,8 +1,10 @@
+using static Melrevio.Common.Types;
 using System;
 using System.Globalization;
 using System.Linq;
 using Melrevio.CZGLib.LZG2;
 using Telerik.Windows.Controls;
+using Cfg.ArmSybenor;
 using Arm4.View;
 using Cfg.Modbus;
 
