@@ -1,3 +1,4 @@
+using Arm4.View;
 using Arm4.Model;
 using Melrevio.CZGLib;
 using System;
