@@ -26,5 +26,23 @@ namespace Melrevio.Tests
             Assert.False(OscMailSettings.IsValidEmail("no-at-sign"));
             Assert.True(OscMailSettings.ValidatePort("587", out _));
         }
+    
+        [Fact]
+        public void DownloadedOscillogramIsMatchedWithTheTerminalFileByPathSizeAndDate()
+        {
+            // oscillogram download: the statistics count a download as still on the terminal when
+            // path (any case), size and date agree; a re-recorded file of the same name does not
+            var when = new System.DateTime(2026, 12, 13, 10, 15, 0);
+            var downloaded = new Cfg.Modbus.FileInfo { Path = @"C:\OSC\OSC_0001.DAT", Size = 4096, Date = when };
+            var onTerminal = new[]
+            {
+                new Cfg.Modbus.FileInfo { Path = @"c:\osc\osc_0001.dat", Size = 4096, Date = when },
+                new Cfg.Modbus.FileInfo { Path = @"C:\OSC\OSC_0001.DAT", Size = 4096, Date = when.AddMinutes(1) },
+            };
+            var comparer = new FileInfoComparer();
+            Assert.Single(System.Linq.Enumerable.Intersect(new[] { downloaded }, onTerminal, comparer));
+            Assert.False(comparer.Equals(downloaded, null));
+            Assert.Equal(comparer.GetHashCode(downloaded), comparer.GetHashCode(onTerminal[0]));
+        }
     }
 }

@@ -1,6 +1,12 @@
 using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Threading.Tasks;
 using Arm4.Model;
+using Melrevio.Base;
+using TerminalSimulator;
 using Xunit;
 
 namespace Melrevio.Tests
@@ -57,6 +63,40 @@ namespace Melrevio.Tests
             {
                 try { Dec("plain text line"); } catch (TargetInvocationException e) { throw e.InnerException; }
             });
+        }
+    
+        [Fact]
+        public void TermConnectionReadsAndWritesTerminalMemoryWithWordsInHostOrder()
+        {
+            // connect to a terminal (Modbus TCP, the stand-in on 127.0.0.1): memory blocks are read
+            // with the long-address function and each word's bytes are swapped to host order
+            var data = Path.GetTempFileName();
+            File.WriteAllText(data, "unit 1\nid TERMINAL-1 SIM\nhr 100 0x1234 0x5678\n");
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            var server = Task.Run(() => Program.Serve(listener.AcceptTcpClient(), Terminal.Load(data), false));
+            try
+            {
+                using (var connection = new TermConnection(ConnectionType.Tcp, "127.0.0.1", 1, 0, port))
+                {
+                    Assert.True(connection.Client.Connect(false));
+                    var block = new MemoryBlock(100, 2);
+                    Assert.True(connection.ReadMemoryIntoBlock(block));
+                    Assert.Equal(new byte[] { 0x34, 0x12, 0x78, 0x56 }, block.Data);
+                    Assert.True(connection.WriteMemoryLaddr(101, new byte[] { 0x07, 0x00 }));
+                    Assert.True(connection.ReadMemoryWithOffset(block, 1));
+                    Assert.Equal(new byte[] { 0x07, 0x00 }, block.Data);
+                    Assert.False(connection.ReadMemoryIntoBlock(new MemoryBlock(102, 1))); // no such register
+                    Assert.Null(new MemoryBlock(102, 1).Data);
+                }
+                Assert.True(server.Wait(5000));
+            }
+            finally
+            {
+                listener.Stop();
+                File.Delete(data);
+            }
         }
     }
 }

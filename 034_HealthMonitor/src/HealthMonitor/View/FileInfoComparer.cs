@@ -7,7 +7,7 @@ namespace HealthMonitor.View
     /// Matches a downloaded oscillogram with a file still on the terminal: the same terminal path
     /// (case does not matter on the terminal's file system), size and date.
     /// </summary>
-    internal class FileInfoComparer : IEqualityComparer<Cfg.Modbus.FileInfo>
+    public class FileInfoComparer : IEqualityComparer<Cfg.Modbus.FileInfo>
     {
         public bool Equals(Cfg.Modbus.FileInfo x, Cfg.Modbus.FileInfo y)
         {
