@@ -12,7 +12,7 @@ namespace Melrevio.CZGLib.DZG
     {
         //    Private Constants
 
-        private const string DZGFileSignature = @"DZG     SYBENOR_03 0.0.0.0" + "\0";
+        private const string DZGFileSignature = @"DZG  SYBENOR_03 0.0.0.0" + "\0"; // 24 characters, the version at 16
         private const ushort DZGFileSignatureLength = 24;
         private const long DZGVesionPosition = 16;
 

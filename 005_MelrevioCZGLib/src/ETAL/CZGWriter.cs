@@ -158,7 +158,10 @@ namespace Melrevio.CZGLib.ETAL
                 .Where(pholder => this._czgFileTemplate.GetSectionLevel(pholder.SectionType) == CzgFileSectionLevelType.Subsection)
                 .Select(pholder => this._czgFileTemplate.GetOwnerSectionType(pholder.SectionType)).ToList();
 
-            foreach (var fileNode in this._czgFileTemplate.CzgFileStucture)
+            // Sections the template does not place follow, in the order they were written.
+            var placedTypes = this._czgFileTemplate.CzgFileStucture.Select(pholder => pholder.SectionType).ToList();
+            foreach (var fileNode in this._czgFileTemplate.CzgFileStucture.Concat(this._sectionList
+                .Where(section => !placedTypes.Contains(section.SectionType)).Select(section => new CzgFilePlaceholder { SectionType = section.Name, Loaded = true })))
             {
                 var stringBuilder = new StringBuilder();
 

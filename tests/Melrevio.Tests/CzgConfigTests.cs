@@ -1,0 +1,221 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Melrevio.CZGLib.CZG;
+using Melrevio.CZGLib.CZG.Version;
+using Melrevio.CZGLib.CZG2;
+using Melrevio.CZGLib.CzgVerification;
+using Melrevio.CZGLib.DZG;
+using Melrevio.CZGLib.ETAL;
+using Melrevio.CZGLib.Export;
+using Melrevio.CZGLib.LZG2.Blocks;
+using Melrevio.CZGLib.Properties;
+using NLog;
+using Xunit;
+
+namespace Melrevio.Tests
+{
+    /// <summary>
+    /// 005 Melrevio.CZGLib: the jobs the library offers its callers, through CzgConfigFactory and
+    /// the configuration itself: create from a device library, save, open, verify, export to XML
+    /// and import back, upgrade to a newer version.
+    /// </summary>
+    public class CzgConfigTests : IDisposable
+    {
+        /// <summary>
+        /// Every configuration decrypts its client's default functionality code when it is made
+        /// (CZGClient). That code does not decrypt under the keys in 027 Cryptography, and
+        /// Cryptography.Transform, which catches the failure, throws it again from
+        /// cryptoStream.Close() in its finally; the jobs below run once that Close is kept inside
+        /// the catch (a one-line mend in 027, asked for in the h35 report).
+        /// </summary>
+        private const string NeedsCommonMend = "needs the 027 Cryptography.Transform mend (h35 report)";
+
+        private const CzgConfigType Type = CzgConfigType.v07_Cf_Target_FreqIndependent;
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "czgconfig-tests-" + Guid.NewGuid().ToString("N"));
+        private readonly CzgConfigFactory _factory;
+
+        /// <summary>
+        /// The newest loader (ADV) version the registry knows for the type, and the one before it.
+        /// </summary>
+        private static readonly CZGVersion Adv = CZGVersionsRegistry.GetAdvVersionsFor(Type).Last();
+        private static readonly CZGVersion OlderAdv = CZGVersionsRegistry.GetAdvVersionsFor(Type).Reverse().ElementAt(1);
+
+        public CzgConfigTests()
+        {
+            Directory.CreateDirectory(_dir);
+            WriteLzg(Adv);
+            WriteLzg(OlderAdv);
+            // as the configurator does: the factory hands its log on to the configurations
+            _factory = new CzgConfigFactory(_dir) { Logger = LogManager.GetLogger(nameof(CzgConfigTests)) };
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(_dir, true);
+        }
+
+        /// <summary>
+        /// The smallest device library the loaders take, laid out as the library collection is
+        /// (type title\library version\Shlib.lzg, its text resources shlib.xml beside it): the
+        /// [LIB] header with the library, loader and core versions the registry pairs, and the
+        /// few sections a device always has; every other section may be missing.
+        /// </summary>
+        private void WriteLzg(CZGVersion adv, CzgConfigType type = Type)
+        {
+            var lzg = CZGVersionsRegistry.GetLzgVersionForCzg(CZGVersionsRegistry.GetCzgVersionForAdv(adv));
+            var dir = Path.Combine(_dir, CzgConfigTypeManager.GetCZGConfigTypeTitle(type), lzg.ToString());
+            Directory.CreateDirectory(dir);
+            var text = new StringBuilder();
+            text.Append("[LIB]\nver=" + lzg.ToString().Replace('.', ';') + "\nadv=" + adv + "\ncore=" + CZGVersionsRegistry.GetCoreVersionByAdv(type, adv) + "\n");
+            // one Ethernet interface at least, the two serial ports and the service port
+            text.Append("[EthernetInterface]\n0=Eth1;Eth1\n[Interface]\n1=COM1\n2=COM2\n3=USB\n");
+            // one working frequency (1200 Hz, 24 samples a period)
+            text.Append("[WorkingFrequency]\n1=1200;24\n");
+            // the recorder groups the configuration keeps its event masks for, one recorder journal
+            text.Append("[RegDefaultMask]\n");
+            var groups = new[] { "IMOS", "InOutProt", "MatrixOut", "Prc", "StateDSP", "SSF", "GooseIn" }
+                .Take(type < CzgConfigType.v06_Cf_Target_FreqIndependent ? 6 : 7).ToArray();
+            for (var i = 0; i < groups.Length; i++) text.Append(i + 1 + "=" + groups[i] + "\n");
+            text.Append("[RegDefaultNames]\nDefaultParams=Journal;Journal;1\n");
+            // one identifier counter for each kind of item the configuration numbers
+            text.Append("[UserDataTypes]\n1=Id;1\n[UserDataGroups]\n");
+            foreach (var idType in typeof(CzgIdType).GetFields())
+                text.Append(idType.GetValue(null) + "=" + idType.Name + ";" + idType.Name + ";1\n");
+            // the block types numbered from 1, each naming the section its blocks are listed in
+            text.Append("[LibModules]\n");
+            foreach (LzgBlockType2 blockType in Enum.GetValues(typeof(LzgBlockType2)))
+                if (blockType != LzgBlockType2.None) text.Append((int)blockType + "=" + blockType + "\n");
+            File.WriteAllText(Path.Combine(dir, "Shlib.lzg"), text.ToString());
+            File.WriteAllText(Path.Combine(dir, "shlib.xml"), "<shlib/>");
+        }
+
+        private CzgConfig2 Create(CZGVersion adv)
+        {
+            // no library path: the factory takes the newest library for the loader version
+            return (CzgConfig2)_factory.Create(Type, adv, CzgConfigLanguage.Russian, null);
+        }
+
+        [Fact(Skip = NeedsCommonMend)]
+        public void CreatedConfigurationSavedToArchiveOpensWithItsValues()
+        {
+            var created = Create(Adv);
+            Assert.Equal(CZGVersionsRegistry.GetCzgVersionForAdv(Adv), created.CzgVersion);
+            created.Client.Name = "Bay 7";
+            created.Client.DeliveryName = "Substation North";
+            var arh = Path.Combine(_dir, "bay7.arh");
+            created.Save(arh);
+
+            var opened = (CzgConfig2)_factory.Open(arh, CzgConfigLanguage.Russian);
+            Assert.Equal("Bay 7", opened.Client.Name);
+            Assert.Equal("Substation North", opened.Client.DeliveryName);
+            Assert.Equal(created.CzgVersion, opened.CzgVersion);
+            Assert.Equal(Adv, opened.AdvVersion);
+            Assert.Equal(Type, opened.ConfigType);
+            Assert.Equal(created.Soft.OscillographySettings.TimeBeforeCrash, opened.Soft.OscillographySettings.TimeBeforeCrash);
+        }
+
+        [Fact(Skip = NeedsCommonMend)]
+        public void VerifierReportsATooLongDeliveryName()
+        {
+            var config = Create(Adv);
+            var tooLong = Resources.CzgConfigPropertiesVerificationRule_Verify_Длина_поля__Наименование_поставки__превышает_31_символ;
+            config.Client.DeliveryName = "Substation North";
+            Assert.DoesNotContain(new CzgConfigVerifier().Verify(config).Messages, m => m.Text == tooLong);
+
+            config.Client.DeliveryName = new string('N', 32);
+            var result = new CzgConfigVerifier().Verify(config);
+            var message = Assert.Single(result.Messages, m => m.Text == tooLong);
+            Assert.Equal(CzgConfigVerificationMessageLevel.Error, message.Level);
+        }
+
+        [Fact(Skip = NeedsCommonMend)]
+        public void ExportedXmlImportsBackTheOscillographyTimes()
+        {
+            var config = Create(Adv);
+            // one matrix input recorded in the oscillograms gives the record its size
+            config.Matrix.AddRow().Imos.Oscillography = true;
+            var oscill = config.Soft.OscillographySettings;
+            var before = oscill.TimeBeforeCrash;
+            var xml = Path.Combine(_dir, "bay7.xml");
+            ExportXml.Save(config, xml);
+
+            oscill.TimeBeforeCrash = before + TimeSpan.FromSeconds(0.5);
+            Assert.Empty(ImportXml.Import(config, xml));
+            Assert.Equal(before, oscill.TimeBeforeCrash);
+        }
+
+        [Fact(Skip = NeedsCommonMend)]
+        public void OlderConfigurationOpensUpgradedToTheNewerVersion()
+        {
+            var old = Create(OlderAdv);
+            old.Client.Name = "Bay 3";
+            var arh = Path.Combine(_dir, "bay3.arh");
+            old.Save(arh);
+
+            ICzgConfig upgraded, opened;
+            _factory.OpenWithUpgrading(arh, CzgConfigLanguage.Russian, Type, Adv, false, null, "", out upgraded, out opened);
+            Assert.Equal(CZGVersionsRegistry.GetCzgVersionForAdv(OlderAdv), opened.CzgVersion);
+            Assert.Equal(CZGVersionsRegistry.GetCzgVersionForAdv(Adv), upgraded.CzgVersion);
+            Assert.Equal(Adv, upgraded.AdvVersion);
+            Assert.Equal("Bay 3", ((CzgConfig2)upgraded).Client.Name);
+        }
+    
+        [Fact(Skip = NeedsCommonMend)]
+        public void OldConfigurationSettingsGoToADzgFileAndBack()
+        {
+            const CzgConfigType oldType = CzgConfigType.v03_Cf_Target_FreqIndependent;
+            var adv = CZGVersionsRegistry.GetAdvVersionsFor(oldType).Last();
+            WriteLzg(adv, oldType);
+            var config = (CZGConfig)_factory.Create(oldType, adv, CzgConfigLanguage.Russian, null);
+            Assert.Equal(CZGVersionsRegistry.GetVersionsSet(oldType, config.CzgVersion).Single()[CZGVersionType.DZG], config.DzgVersion);
+            // the times are kept in periods of the working frequency
+            config.Soft.OscillographParameters.OscillographyTime = 1.5;
+            config.Soft.OscillographParameters.PreModeOscillographyTime = 0.2;
+            var dzg = Path.Combine(_dir, "bay1.dzg");
+            config.SaveDZG(dzg, adv, "tester");
+
+            var loaded = (CZGConfig)_factory.Create(oldType, adv, CzgConfigLanguage.Russian, null);
+            loaded.LoadDZG(dzg);
+            Assert.Equal(1.5, loaded.Soft.OscillographParameters.OscillographyTime, 3);
+            Assert.Equal(0.2, loaded.Soft.OscillographParameters.PreModeOscillographyTime, 3);
+        }
+    
+        [Fact]
+        public void WriterWritesTheSectionsTheFileTemplateDoesNotPlace()
+        {
+            // as the save algorithms write a configuration: section by section, part by part
+            var writer = new CZGWriter(CZGVersionsRegistry.GetCzgVersionForAdv(Adv));
+            writer.WriteElementParameter("Version", "Ver", 0, "4.5.1.2");
+            writer.NewComponentPart("Client", "Name");
+            writer.WriteElementParameter("Client", "Name", 0, "Bay 7");
+            writer.WriteElementParameter("Client", "Name", 1, "Bay 7 en");
+            var text = new StringWriter();
+            writer.Save(text, false);
+
+            var reader = ETALReader.LoadString(text.ToString());
+            Assert.Equal("4.5.1.2", reader.ReadElementParameterAsString("Version", "Ver", 0, ""));
+            Assert.Equal("Bay 7 en", reader.ReadElementParameterAsString("Client", "Name", 1, ""));
+            Assert.True(text.ToString().IndexOf("[Version]") < text.ToString().IndexOf("[Client]"));
+        }
+
+        [Fact]
+        public void DzgFileKeepsItsVersionInItsHeader()
+        {
+            var dzg = Path.Combine(_dir, "header.dzg");
+            using (var file = new DZGFile(dzg, FileMode.Create))
+            {
+                file.DzgVesion = "3.3.1.0";
+                file.AddRecord(2).Write((ushort)75);
+            }
+            using (var file = new DZGFile(dzg, FileMode.Open))
+            {
+                Assert.Equal((CZGVersion)"3.3.1.0", file.DzgVesion);
+                Assert.Equal(2, file.NextRecordLength);
+                Assert.Equal(75, file.ReadRecord().ReadUInt16());
+                Assert.True(file.EOF);
+            }
+        }
+    }
+}
