@@ -2,6 +2,7 @@ using Melrevio.Common;
 using Cfg;
 using Cfg.Modbus;
 using Melrevio.Base;
+using TermInfo = Melrevio.Base.TermInfo;
 using System;
 using System.Xml.Serialization;
 

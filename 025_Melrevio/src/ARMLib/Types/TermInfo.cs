@@ -63,26 +63,18 @@ namespace Melrevio.Common
             }
         }
 
-        private static readonly string[] PortTypeNames = { "COM", "TCP", "USB", "TCP/IP" };
+        /// <summary>
+        /// Port types by number, as the Gate sets them: 0 - COM, 1 - second COM, 2 - USB, 3 - TCP.
+        /// </summary>
+        private static readonly string[] PortTypeNames = { "COM", "COM", "USB", "TCP" };
 
         /// <summary>
-        /// Identifies the terminal among all lines of all servers: the same terminal on the same
-        /// port gives the same value each time the list is read.
+        /// Identifies the terminal among all lines of all servers: address, configuration, number,
+        /// half and port; the Gate keys a terminal's oscillogram record by it.
         /// </summary>
-        public int CheckSum
+        public string CheckSum
         {
-            get
-            {
-                unchecked
-                {
-                    var hash = 17;
-                    hash = hash * 31 + TERM_ID_;
-                    hash = hash * 31 + PORT_TYPE;
-                    hash = hash * 31 + (PORT_NAME ?? string.Empty).GetHashCode();
-                    hash = hash * 31 + (CZG_NAME_ ?? string.Empty).GetHashCode();
-                    return hash;
-                }
-            }
+            get { return string.Join("|", TERM_ID_, CZG_NAME_, NUM_, HALF_, PORT_TYPE, PORT_NAME); }
         }
 
         public FunctionalityCode GetFuncCode()
