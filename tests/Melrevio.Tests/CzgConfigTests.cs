@@ -19,7 +19,8 @@ namespace Melrevio.Tests
     /// <summary>
     /// 005 Melrevio.CZGLib: the jobs the library offers its callers, through CzgConfigFactory and
     /// the configuration itself: create from a device library, save, open, verify, export to XML
-    /// and import back, upgrade to a newer version.
+    /// and import back, upgrade to a newer version, settings of an old configuration in a DZG file;
+    /// and the file writers these jobs stand on (CZG sections, the DZG header).
     /// </summary>
     public class CzgConfigTests : IDisposable
     {
@@ -71,7 +72,7 @@ namespace Melrevio.Tests
             text.Append("[LIB]\nver=" + lzg.ToString().Replace('.', ';') + "\nadv=" + adv + "\ncore=" + CZGVersionsRegistry.GetCoreVersionByAdv(type, adv) + "\n");
             // one Ethernet interface at least, the two serial ports and the service port
             text.Append("[EthernetInterface]\n0=Eth1;Eth1\n[Interface]\n1=COM1\n2=COM2\n3=USB\n");
-            // one working frequency (1200 Hz, 24 samples a period)
+            // one working frequency (1200, 24 samples a period)
             text.Append("[WorkingFrequency]\n1=1200;24\n");
             // the recorder groups the configuration keeps its event masks for, one recorder journal
             text.Append("[RegDefaultMask]\n");
