@@ -400,7 +400,9 @@ namespace Melrevio.Common
                     finally
                     {
                         memoryStream.Close();
-                        cryptoStream.Close();
+                        // Closing flushes the final block again, which throws once more after a
+                        // failed transform; the failure is already logged above.
+                        try { cryptoStream.Close(); } catch (CryptographicException) { }
                     }
                     
                     return trasformedText;

@@ -24,15 +24,6 @@ namespace Melrevio.Tests
     /// </summary>
     public class CzgConfigTests : IDisposable
     {
-        /// <summary>
-        /// Every configuration decrypts its client's default functionality code when it is made
-        /// (CZGClient). That code does not decrypt under the keys in 027 Cryptography, and
-        /// Cryptography.Transform, which catches the failure, throws it again from
-        /// cryptoStream.Close() in its finally; the jobs below run once that Close is kept inside
-        /// the catch (a one-line mend in 027, asked for in the h35 report).
-        /// </summary>
-        private const string NeedsCommonMend = "needs the 027 Cryptography.Transform mend (h35 report)";
-
         private const CzgConfigType Type = CzgConfigType.v07_Cf_Target_FreqIndependent;
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "czgconfig-tests-" + Guid.NewGuid().ToString("N"));
         private readonly CzgConfigFactory _factory;
@@ -98,7 +89,7 @@ namespace Melrevio.Tests
             return (CzgConfig2)_factory.Create(Type, adv, CzgConfigLanguage.Russian, null);
         }
 
-        [Fact(Skip = NeedsCommonMend)]
+        [Fact]
         public void CreatedConfigurationSavedToArchiveOpensWithItsValues()
         {
             var created = Create(Adv);
@@ -117,7 +108,7 @@ namespace Melrevio.Tests
             Assert.Equal(created.Soft.OscillographySettings.TimeBeforeCrash, opened.Soft.OscillographySettings.TimeBeforeCrash);
         }
 
-        [Fact(Skip = NeedsCommonMend)]
+        [Fact]
         public void VerifierReportsATooLongDeliveryName()
         {
             var config = Create(Adv);
@@ -131,7 +122,7 @@ namespace Melrevio.Tests
             Assert.Equal(CzgConfigVerificationMessageLevel.Error, message.Level);
         }
 
-        [Fact(Skip = NeedsCommonMend)]
+        [Fact]
         public void ExportedXmlImportsBackTheOscillographyTimes()
         {
             var config = Create(Adv);
@@ -147,7 +138,7 @@ namespace Melrevio.Tests
             Assert.Equal(before, oscill.TimeBeforeCrash);
         }
 
-        [Fact(Skip = NeedsCommonMend)]
+        [Fact]
         public void OlderConfigurationOpensUpgradedToTheNewerVersion()
         {
             var old = Create(OlderAdv);
@@ -163,7 +154,7 @@ namespace Melrevio.Tests
             Assert.Equal("Bay 3", ((CzgConfig2)upgraded).Client.Name);
         }
     
-        [Fact(Skip = NeedsCommonMend)]
+        [Fact]
         public void OldConfigurationSettingsGoToADzgFileAndBack()
         {
             const CzgConfigType oldType = CzgConfigType.v03_Cf_Target_FreqIndependent;
