@@ -119,7 +119,7 @@ namespace Melrevio.Tests
             var run = service.StartAsync(settings);
             try
             {
-                Thread.Sleep(500); // the producer sets up its folder watchers when it starts
+                Thread.Sleep(2000); // the producer sets up its folder watchers when it starts
                 var t = new DateTime(2024, 2, 1, 10, 0, 0, 2);
                 WriteRecord(Path.Combine(dev1, "r1.cfg"), "PS-1", t, new[] { 1.0, 2.0, 3.0, 4.0 });
                 WriteRecord(Path.Combine(dev2, "r2.cfg"), "PS-2", t.AddMilliseconds(100), new[] { 5.0, 6.0, 7.0, 8.0 });
