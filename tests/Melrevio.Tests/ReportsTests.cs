@@ -8,6 +8,11 @@ using ClosedXML.Excel;
 using Melrevio.CzgServices.DocxGenerator;
 using Melrevio.CzgServices.Reports;
 using Melrevio.CzgServices.Reports_v6;
+using Melrevio.CzgServices.TransactionService;
+using Melrevio.CZGLib.CZG;
+using Melrevio.CZGLib.CZG.Version;
+using Melrevio.CZGLib.CZG2;
+using Melrevio.CZGLib.LZG2.Blocks;
 using Xunit;
 using Excel = Microsoft.Office.Interop.Excel;
 
@@ -67,6 +72,77 @@ namespace Melrevio.Tests
             Assert.Equal("Защита", sheet2.GetCell(2, 3).GetTrimmedText());
             Assert.Equal("Уставки", sheet2.GetCell(3, 1).MergeArea.GetCell(1, 1).GetTrimmedText());
             reader.Quit();
+        }
+
+        [Fact]
+        public void UndoRestoresTheStateBeforeTheCommandsAndRedoTheStateAfter()
+        {
+            // as the configurator does: the target's state is kept as mementos around each command
+            var values = new List<int> { 1 };
+            var manager = new CzgCommandManager
+            {
+                TargetResource = new CommandsTargetResourceWrapper<List<int>, int[]>(values, v => v.ToArray(), (v, m) => { v.Clear(); v.AddRange(m); })
+            };
+            manager.Execute(new CzgCommand("add 2", () => values.Add(2)));
+            manager.Execute(new CzgCommand("add 3", () => values.Add(3)));
+            Assert.Equal(new[] { "add 3", "add 2" }, manager.GetUndoCommands().Select(c => c.Name).ToArray());
+
+            manager.Undo(2);
+            Assert.Equal(new[] { 1 }, values);
+            Assert.Equal(2, manager.RedoCount);
+            manager.Redo();
+            Assert.Equal(new[] { 1, 2 }, values);
+
+            // a failing command leaves the state as it was and is not recorded
+            Assert.Throws<InvalidOperationException>(() => manager.Execute(new CzgCommand("bad", () => { values.Add(9); throw new InvalidOperationException(); })));
+            Assert.Equal(new[] { 1, 2 }, values);
+            Assert.Equal(1, manager.UndoCount);
+
+            // a new command drops the redo branch; at most 20 steps are kept
+            for (int i = 0; i < 25; i++) manager.Execute(new CzgCommand("add", () => values.Add(0)));
+            Assert.Equal(0, manager.RedoCount);
+            Assert.Equal(20, manager.UndoCount);
+        }
+
+        /// <summary>
+        /// The smallest device library CzgConfigFactory creates a configuration from (as in
+        /// CzgConfigTests of h35): library collection folder type title\library version\Shlib.lzg.
+        /// </summary>
+        private CzgConfig2 CreateConfig()
+        {
+            const CzgConfigType type = CzgConfigType.v07_Cf_Target_FreqIndependent;
+            var adv = CZGVersionsRegistry.GetAdvVersionsFor(type).Last();
+            var lzg = CZGVersionsRegistry.GetLzgVersionForCzg(CZGVersionsRegistry.GetCzgVersionForAdv(adv));
+            var lib = Path.Combine(dir, "lib", CzgConfigTypeManager.GetCZGConfigTypeTitle(type), lzg.ToString());
+            Directory.CreateDirectory(lib);
+            var text = new System.Text.StringBuilder();
+            text.Append("[LIB]\nver=" + lzg.ToString().Replace('.', ';') + "\nadv=" + adv + "\ncore=" + CZGVersionsRegistry.GetCoreVersionByAdv(type, adv) + "\n");
+            text.Append("[EthernetInterface]\n0=Eth1;Eth1\n[Interface]\n1=COM1\n2=COM2\n3=USB\n[WorkingFrequency]\n1=1200;24\n[RegDefaultMask]\n");
+            var groups = new[] { "IMOS", "InOutProt", "MatrixOut", "Prc", "StateDSP", "SSF", "GooseIn" };
+            for (var i = 0; i < groups.Length; i++) text.Append(i + 1 + "=" + groups[i] + "\n");
+            text.Append("[RegDefaultNames]\nDefaultParams=Journal;Journal;1\n[UserDataTypes]\n1=Id;1\n[UserDataGroups]\n");
+            foreach (var idType in typeof(CzgIdType).GetFields())
+                text.Append(idType.GetValue(null) + "=" + idType.Name + ";" + idType.Name + ";1\n");
+            text.Append("[LibModules]\n");
+            foreach (LzgBlockType2 blockType in Enum.GetValues(typeof(LzgBlockType2)))
+                if (blockType != LzgBlockType2.None) text.Append((int)blockType + "=" + blockType + "\n");
+            File.WriteAllText(Path.Combine(lib, "Shlib.lzg"), text.ToString());
+            File.WriteAllText(Path.Combine(lib, "shlib.xml"), "<shlib/>");
+            return (CzgConfig2)new CzgConfigFactory(Path.Combine(dir, "lib")).Create(type, adv, CzgConfigLanguage.Russian, null);
+        }
+
+        [Fact(Skip = "needs the 027 Cryptography.Transform mend (h35 report): no configuration can be created before it; passes with it")]
+        public void SettingsTxtReportOfACreatedConfigurationListsItsValues()
+        {
+            var config = CreateConfig();
+            config.Client.Name = "Bay 7";
+            config.Client.DeliveryName = "Substation North";
+            var path = Path.Combine(dir, "settings.txt");
+            new CzgConfigUstavkaTxtReportGenerator().GenerateReport2(config, path);
+
+            var lines = File.ReadAllLines(path, System.Text.Encoding.Default);
+            Assert.Contains(lines, l => l.EndsWith(": Bay 7"));
+            Assert.Contains(lines, l => l.EndsWith(": Substation North"));
         }
 
         private class OneParagraphDocx : DocxCreator
