@@ -58,6 +58,8 @@ namespace Microsoft.Office.Interop.Excel
                 int row = Row + Convert.ToInt32(RowIndex) - 1, column = Column + Convert.ToInt32(ColumnIndex) - 1;
                 return new Range(Worksheet, row, column, row, column);
             }
+            // cells[row, column] = value writes the value of that cell, as Excel does
+            set { ((Range)this[RowIndex, ColumnIndex]).Value2 = value; }
         }
 
         public Range Cells => new Range(Worksheet, Row, Column, LastRow, LastColumn);

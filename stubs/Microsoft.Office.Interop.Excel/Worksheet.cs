@@ -27,6 +27,8 @@ namespace Microsoft.Office.Interop.Excel
 
         public string Name { get { return Xl.Name; } set { Xl.Name = value; } }
         public int Index => Xl.Position;
+        /// <summary>The sheet before this one in its workbook, or null for the first.</summary>
+        public dynamic Previous => Index > 1 ? Parent.Worksheets[Index - 1] : null;
 
         /// <summary>All cells; Cells[row, column] is one cell.</summary>
         public Range Cells => new Range((Worksheet)this, 1, 1, XLHelper.MaxRowNumber, XLHelper.MaxColumnNumber);

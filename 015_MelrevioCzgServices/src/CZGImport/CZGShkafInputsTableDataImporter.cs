@@ -333,7 +333,7 @@ namespace Melrevio.CzgServices.CZGImport
 		/// </summary>
 		public void ImportDTList(IFunctionalSchemeData tableData, CZGConfig czgConfig)
 		{
-			CZGDTList currentList = czgConfig.DTList;
+			CZGLib.CZG.Program.CZGDTList currentList = czgConfig.DTList;
 			IList<DTData> source = tableData.DTList;
 
 			// Setting Count resizes the list to match the source, so indices line up one-to-one in

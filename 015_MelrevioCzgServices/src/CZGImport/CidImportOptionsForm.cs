@@ -18,7 +18,7 @@ namespace Melrevio.CzgServices.CZGImport
         /// Builds a flag set by OR-ing bits: both boxes checked give Goose | DataSetToReceive, and
         /// neither checked gives 0.
         /// </summary>
-        public ImportItems AllowImportInputGoose => (ImportItems)((cbInputGoose.Checked ? (int)ImportItems.Goose : 0) | (cbDataSet.Checked ? (int)ImportItems.DataSetToReceive : 0));
+        public ImportItems AllowImportInputGoose => (ImportItems)((cbInputGoose.Checked ? (int)ImportItems.GooseIn : 0) | (cbDataSet.Checked ? (int)ImportItems.DataSet : 0));
         #endregion
         
         /// <summary>

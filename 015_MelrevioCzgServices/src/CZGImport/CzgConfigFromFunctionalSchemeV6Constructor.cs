@@ -232,9 +232,30 @@ namespace Melrevio.CzgServices.CZGImport
 		{
 			// Rows are collected into an array first, since removing rows changes the matrix being
 			// enumerated.
-			var logicalImoses = czgConfig.Matrix.Where(item => item.Imos.DiscreteSignal != null && item.Imos.DiscreteSignal.SignalType == CzgDiscreteSignalType.LogicalInputSignal).ToArray();
+			var logicalImoses = czgConfig.Matrix.Where(item => item.Imos.DiscreteSignal != null && item.Imos.DiscreteSignal.SignalType == CzgDiscreteSignalType.LogicalSignal).ToArray();
 			foreach (var logicalImos in logicalImoses)
 				czgConfig.Matrix.RemoveRow(logicalImos);
+		}
+
+		/// <summary>
+		/// The recept blocks give one direct row per circuit; recept-circuit signals of the scheme
+		/// beyond those rows get calculated rows of the last recept circuit, right after its rows.
+		/// </summary>
+		private static void ImportReceptCircuitSignals(FunctionalSchemeV6Data functionalSchemeData, CzgConfig2 czgConfig)
+		{
+			var receptImoses = czgConfig.Matrix.ImosList.Where(i => i.DiscreteSignal is CzgReceptCircuitDiscreteSignal).ToList();
+			if (receptImoses.Count == 0)
+				return;
+			var lastCircuit = ((CzgReceptCircuitDiscreteSignal)receptImoses.Last().DiscreteSignal).ReceptCircuit;
+			int rowIndex = receptImoses.Last().Index + 1;
+			var extraSignals = functionalSchemeData.ShkafInputSignals.Where(item => item.SignalType == ShkafInputSignalType.ReceptCircuit).Skip(receptImoses.Count);
+			foreach (var signal in extraSignals)
+			{
+				var imos = czgConfig.Matrix.InsertRow(rowIndex++, false).Imos;
+				imos.Name = signal.Name;
+				imos.DiscreteSignal = new CzgReceptCircuitCalculatedDiscreteSignal(lastCircuit);
+				imos.FSAddress = signal.FSAddress;
+			}
 		}
 
 		private static void ImportLogicalSignals(FunctionalSchemeV6Data functionalSchemeData, CzgConfig2 czgConfig)
@@ -411,10 +432,10 @@ namespace Melrevio.CzgServices.CZGImport
 					// Both Latin and Cyrillic letters are accepted for phase names; any other
 					// string yields a three-channel group.
 					var chainMode = phaseString == "A" || phaseString == "А" || phaseString == "B" || phaseString == "C"
-						? CzgChainMode.OneChannel
+						? CzgChainMode.Phase
 						: (phaseString == "AB" || phaseString == "АВ" || phaseString == "BC" || phaseString == "CA")
-						? CzgChainMode.TwoChannel
-						: CzgChainMode.ThreeChannel;
+						? CzgChainMode.Linear
+						: CzgChainMode.Null;
 					czgRealChainGroupForCurrentName = (CzgRealChainGroup)czgChainsList.AddChainGroup(CzgChainType2.Real, chainMode);
 					czgRealChainGroupForCurrentName.Name = groupName;
 				}

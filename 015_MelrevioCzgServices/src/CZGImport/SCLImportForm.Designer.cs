@@ -2,6 +2,8 @@ namespace Melrevio.CzgServices.CZGImport
 {
     partial class SCLImportForm
     {
+        private System.ComponentModel.IContainer components = null;
+
         /// <summary> 
         /// Clean up any resources being used.
         /// </summary>

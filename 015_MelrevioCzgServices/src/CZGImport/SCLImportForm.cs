@@ -44,13 +44,13 @@ namespace Melrevio.CzgServices.CZGImport
                 SclImportFlags flags = 0;
 
                 if (cbDS.Checked)
-                    flags |= SclImportFlags.Datasets;
+                    flags |= SclImportFlags.DataSets;
                 if (cbAP.Checked)
-                    flags |= SclImportFlags.AP;
+                    flags |= SclImportFlags.ConnectedAP;
                 if (cbGI.Checked)
-                    flags |= SclImportFlags.GI;
+                    flags |= SclImportFlags.GooseIn;
                 if (cbGO.Checked)
-                    flags |= SclImportFlags.GO;
+                    flags |= SclImportFlags.GooseOut;
                 if (cbReports.Checked)
                     flags |= SclImportFlags.Reports;
 

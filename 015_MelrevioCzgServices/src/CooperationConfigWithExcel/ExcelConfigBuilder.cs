@@ -45,10 +45,10 @@ namespace Melrevio.CzgServices.CooperationConfigWithExcel
                 {
                     // The output circuits of these four block types are renamed in enumeration
                     // order, one name per circuit, until the names run out.
-                    var digitalBlocks = czgConfig.BlockList.GetBlocksOfType(LzgBlockType2.Mtz)
-                        .Union(czgConfig.BlockList.GetBlocksOfType(LzgBlockType2.UrovModal))
-                        .Union(czgConfig.BlockList.GetBlocksOfType(LzgBlockType2.ExternalLogic))
-                        .Union(czgConfig.BlockList.GetBlocksOfType(LzgBlockType2.InputLogic)).Cast<CzgDigitalBlock>();
+                    var digitalBlocks = czgConfig.BlockList.GetBlocksOfType(LzgBlockType2.Module_BinaryOutput)
+                        .Union(czgConfig.BlockList.GetBlocksOfType(LzgBlockType2.Module_BinaryInOut))
+                        .Union(czgConfig.BlockList.GetBlocksOfType(LzgBlockType2.Module_VOutput))
+                        .Union(czgConfig.BlockList.GetBlocksOfType(LzgBlockType2.Module_Indication)).Cast<CzgDigitalBlock>();
                     int index = 0;
                     foreach (var cf in digitalBlocks.SelectMany(block => block.Circuits).OfType<CzgDigitalOutputBlockCircuit>())
                     {

@@ -45,7 +45,7 @@ namespace Melrevio.CzgServices.Protocols
             //// обновляемProgressBar
             OnProgressChanged(0);
 
-            _Application excelApp = null;
+            Application excelApp = null;
             Microsoft.Office.Interop.Word._Application wordApp = null;
             try
             {

@@ -49,7 +49,7 @@ namespace Melrevio.CzgServices.Reports
         /// <param name="top">Верхней строчка</param>
         /// <param name="width">Количество столбцов в регионе.</param>
         /// <param name="heigth">Количество строк в регионе.</param>
-        public static Excel.Range GetRange(this Excel._Worksheet sheet, int left, int top, int width, int heigth)
+        public static Excel.Range GetRange(this Excel._Worksheet sheet, int left, int top, int width, int heigth = 1)
         {
             // Cells takes row first, while this method takes column first. Width and height count
             // cells inclusively: left 2, top 3, width 4, height 2 covers B3:E4.

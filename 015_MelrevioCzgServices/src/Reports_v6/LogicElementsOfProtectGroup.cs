@@ -45,7 +45,7 @@ namespace Melrevio.CzgServices.Reports_v6
         /// </summary>
         public List<CzgLogicElement2> WorkDtList
         {
-            get { return LogicElements.Where(logicElement => logicElement is Delay && ((Delay)logicElement).DelayType == DelayType.ON).ToList(); }
+            get { return LogicElements.Where(logicElement => logicElement is Delay && ((Delay)logicElement).DelayType == DelayType.Work).ToList(); }
         }
 
         /// <summary>
@@ -53,7 +53,7 @@ namespace Melrevio.CzgServices.Reports_v6
         /// </summary>
         public List<CzgLogicElement2> ReturnDtList
         {
-            get { return LogicElements.Where(logicElement => logicElement is Delay && ((Delay)logicElement).DelayType == DelayType.OFF).ToList(); }
+            get { return LogicElements.Where(logicElement => logicElement is Delay && ((Delay)logicElement).DelayType == DelayType.Return).ToList(); }
         }
 
         public List<CzgLogicElement2> ProgramLiningList

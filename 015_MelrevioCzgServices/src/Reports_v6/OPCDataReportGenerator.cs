@@ -34,7 +34,7 @@ namespace Melrevio.CzgServices.Reports_v6
         private readonly Dictionary<ImosSignalSeriousness, string> _signalTypeTitles =
             new Dictionary<ImosSignalSeriousness, string>
                 {
-                    {ImosSignalSeriousness.Alarm, Properties.Resources.Modbus_ListOfPCSSignalsField_AlarmSignals},
+                    {ImosSignalSeriousness.Abnormal, Properties.Resources.Modbus_ListOfPCSSignalsField_AlarmSignals},
                     {
                         ImosSignalSeriousness.Warning,
                         Properties.Resources.Modbus_ListOfPCSSignalsField_WarningSignals
@@ -139,7 +139,7 @@ namespace Melrevio.CzgServices.Reports_v6
             var imosAll = (from item in imos_by_protect
                            where protect_of_protect_object.Contains(item.Key)
                            select item).SelectMany(item => item.Value);
-            var types = new[] {ImosSignalSeriousness.Alarm, ImosSignalSeriousness.Warning};
+            var types = new[] {ImosSignalSeriousness.Abnormal, ImosSignalSeriousness.Warning};
             foreach (ImosSignalSeriousness signalType in types)
             {
                 List<CzgImos2> imos_of_signal_type = (from item in imosAll
@@ -229,7 +229,7 @@ namespace Melrevio.CzgServices.Reports_v6
 
             int name_column = ExcelHelper.GetCell(sheet, "ReceptCircuitName").Column;
             int signal_type_column = ExcelHelper.GetCell(sheet, "ReceptCircuitSignalType").Column;
-            var types = new[] { ImosSignalSeriousness.Alarm, ImosSignalSeriousness.Warning };
+            var types = new[] { ImosSignalSeriousness.Abnormal, ImosSignalSeriousness.Warning };
             // Alarm signals come before warning signals, using the same order as the protection
             // table.
             foreach (ImosSignalSeriousness signalType in types)

@@ -213,7 +213,7 @@ namespace Melrevio.CzgServices.Reports_v6
 
                     WriteSignalRow(currentRow, circuit.Name);
                     
-                    if (block.BlockType == Melrevio.CZGLib.LZG2.Blocks.LzgBlockType2.IndCommand)
+                    if (block.BlockType == Melrevio.CZGLib.LZG2.Blocks.LzgBlockType2.Module_Indication)
                     {
                         ExcelHelper.GetCell(worksheet,
                             discreteSignalDescriptionColumn,
@@ -230,7 +230,7 @@ namespace Melrevio.CzgServices.Reports_v6
                     generalSignalEventLastIndex++;
                 }
                 // Объединение ячеек выходного б.д.
-                if (block.BlockType != Melrevio.CZGLib.LZG2.Blocks.LzgBlockType2.IndCommand)
+                if (block.BlockType != Melrevio.CZGLib.LZG2.Blocks.LzgBlockType2.Module_Indication)
                 {
                     // This value adds the last row to the merged description cell. With
                     // isVersionLess710, the row is left out when some output circuits were

@@ -1058,7 +1058,7 @@ namespace Melrevio.CzgServices.Reports_v6
                     }
                     
                     string desription = string.Empty;
-                    if (outBlock.BlockType == LzgBlockType2.RIO)
+                    if (outBlock.BlockType == LzgBlockType2.Module_Indication)
                         desription = Resources.ProtocolData103_104Field_ind;
                     else if(count == inputSignalNumber)
                         desription = $"{outBlock.Name}({outBlock.LzgName})";
@@ -1067,7 +1067,7 @@ namespace Melrevio.CzgServices.Reports_v6
                     // Rows after the first in a merged block get only three cells, because the
                     // fourth column is covered by the first row's MergeDown cell; a fourth cell
                     // here would push the sheet out of line.
-                    if (outBlock.BlockType != LzgBlockType2.RIO && (CzgVersion4503 || needForeach > 0) && count != inputSignalNumber)
+                    if (outBlock.BlockType != LzgBlockType2.Module_Indication && (CzgVersion4503 || needForeach > 0) && count != inputSignalNumber)
                     {
                         cells = new[]{
 						                              //1
@@ -1100,7 +1100,7 @@ namespace Melrevio.CzgServices.Reports_v6
                     addressForCount++;
                 }
 
-				if (outBlock.BlockType != LzgBlockType2.RIO && (CzgVersion4503 || needForeach > 0))
+				if (outBlock.BlockType != LzgBlockType2.Module_Indication && (CzgVersion4503 || needForeach > 0))
 				{
 					// After each output block, inputSignalNumber - count equals the rows the block
 					// added, so counting back that far from the last child lands on the block's

@@ -54,7 +54,7 @@ namespace Melrevio.CzgServices.CooperationConfigWithExcel.ConfigSections
 
                 // Smoothing, max value and deadband are left blank for BEGIN_LOG units, and the
                 // parser skips them for those units too.
-                if(calcMeasuring.MeasuringUnit.Unit!=Unit.BEGIN_LOG)
+                if(calcMeasuring.MeasuringUnit.Unit!=Unit.Logic)
                 {
                     ExcelHelper.GetCell(worksheet, columns.Range_SmoothCoeff.ColumnIndex, rowIndex).Value2 = calcMeasuring.SmoothCoeff;
                     ExcelHelper.GetCell(worksheet, columns.Range_MaxValue.ColumnIndex, rowIndex).Value2 = calcMeasuring.MaxValue;

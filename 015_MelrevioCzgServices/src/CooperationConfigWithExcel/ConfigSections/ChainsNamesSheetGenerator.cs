@@ -27,7 +27,7 @@ namespace Melrevio.CzgServices.CooperationConfigWithExcel.ConfigSections
             // Union drops blocks that appear in more than one list. Only output circuits of these
             // four block types are listed, and every block must be a CzgDigitalBlock or Cast
             // throws.
-            var digitalBlocks = czgConfig.BlockList.GetBlocksOfType(LzgBlockType2.AOD).Union(czgConfig.BlockList.GetBlocksOfType(LzgBlockType2.VLS)).Union(czgConfig.BlockList.GetBlocksOfType(LzgBlockType2.DROP)).Union(czgConfig.BlockList.GetBlocksOfType(LzgBlockType2.SIGNAL)).Cast<CzgDigitalBlock>();
+            var digitalBlocks = czgConfig.BlockList.GetBlocksOfType(LzgBlockType2.Module_BinaryOutput).Union(czgConfig.BlockList.GetBlocksOfType(LzgBlockType2.Module_BinaryInOut)).Union(czgConfig.BlockList.GetBlocksOfType(LzgBlockType2.Module_VOutput)).Union(czgConfig.BlockList.GetBlocksOfType(LzgBlockType2.Module_Indication)).Cast<CzgDigitalBlock>();
             foreach(var chain in digitalBlocks.SelectMany(block => block.Circuits).OfType<CzgDigitalOutputBlockCircuit>())
             {
                 ExcelHelper.GetCell(worksheet, columns.ChainsOutputNames.ColumnIndex, rowIndex).Value2 = chain.Name;

@@ -88,7 +88,7 @@ namespace Melrevio.CzgServices.Reports_v6.Protocol104DataReport
 						continue;
 					}
 					string desc = string.Empty;
-					if (block.BlockType == LzgBlockType2.Sgx) desc = Properties.Resources.ProtocolData103_104Field_ind;
+					if (block.BlockType == LzgBlockType2.Module_Indication) desc = Properties.Resources.ProtocolData103_104Field_ind;
 					else if (idx == index) desc = string.Format("{0}({1})", block.Name, block.LzgName);
 					FillLine(worksheet, templateRow, index, indexEvent, circuit.Name, inf, desc);
 
@@ -96,7 +96,7 @@ namespace Melrevio.CzgServices.Reports_v6.Protocol104DataReport
 					indexEvent++;
 					inf++;
 				}
-				if (block.BlockType != LzgBlockType2.Sgx)
+				if (block.BlockType != LzgBlockType2.Module_Indication)
 				{
 					if ((!sheetModel.CzgVersion4503 || regCount > 0)) worksheet.GetRange(4, templateRow.Row + idx, 1, index - idx).Merge();
 				}
