@@ -292,6 +292,13 @@ namespace Novacode
             foreach (var tr in Xml.Elements(W.N("tr"))) tr.Add(NewCell(2310));
         }
 
+        /// <summary>Removes the last column (its grid entry and the last cell of every row).</summary>
+        public void RemoveColumn()
+        {
+            Xml.Element(W.N("tblGrid"))?.Elements(W.N("gridCol")).LastOrDefault()?.Remove();
+            foreach (var tr in Xml.Elements(W.N("tr"))) tr.Elements(W.N("tc")).LastOrDefault()?.Remove();
+        }
+
         public void Remove()
         {
             Xml.Remove();

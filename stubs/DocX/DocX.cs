@@ -29,7 +29,7 @@ namespace Novacode
         }
     }
 
-    public class DocX : Container
+    public class DocX : Container, IDisposable
     {
         private const string DocumentPart = "word/document.xml";
         private readonly Dictionary<string, byte[]> parts;
@@ -43,6 +43,11 @@ namespace Novacode
             this.parts = parts;
             Document = this;
             PageLayout = new PageLayout(this);
+        }
+
+        /// <summary>Nothing is held open between calls: the package is written by Save.</summary>
+        public void Dispose()
+        {
         }
 
         public PageLayout PageLayout { get; }

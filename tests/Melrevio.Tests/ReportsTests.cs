@@ -145,6 +145,23 @@ namespace Melrevio.Tests
             Assert.Contains(lines, l => l.EndsWith(": Substation North"));
         }
 
+        [Fact(Skip = "needs the 027 Cryptography.Transform mend (h35 report): no configuration can be created before it; passes with it")]
+        public void SettingsDocxReportOfACreatedConfigurationIsAWordDocumentWithItsValues()
+        {
+            var config = CreateConfig();
+            config.Client.Name = "Bay 7";
+            config.Client.DeliveryName = "Substation North";
+            var path = Path.Combine(dir, "settings.docx");
+            new CzgConfigUstavkaDocXReportGenerator().GenerateReport2(config, path);
+
+            using (var doc = DocumentFormat.OpenXml.Packaging.WordprocessingDocument.Open(path, false))
+            {
+                var text = doc.MainDocumentPart.Document.Body.InnerText;
+                Assert.Contains("Bay 7", text);
+                Assert.Contains("Substation North", text);
+            }
+        }
+
         private class OneParagraphDocx : DocxCreator
         {
             public override IEnumerable<IEnumerable<string>> GenerateReport()

@@ -94,7 +94,7 @@ namespace Melrevio.CzgServices.Reports
 				{
 					AddText(document, "", 14, true, "Courier New", 1);
 					AddText(document,
-						type == SwitchTableInfoType.SwitchOnTable
+						type == SwitchTableInfoType.On
 						? Properties.Resources.SwitchOnTable
 						: Properties.Resources.SwitchOffTable
 						, 11, true, "Courier New", 1);
@@ -103,7 +103,7 @@ namespace Melrevio.CzgServices.Reports
 
 					tableData.Add(new string[] {
 						Properties.Resources.SwitchCurrent_kA,
-						type == SwitchTableInfoType.SwitchOnTable
+						type == SwitchTableInfoType.On
 						? Properties.Resources.SwitchOnCount
 						: Properties.Resources.SwitchOffCount,
 						Properties.Resources.SwitchPhaseA,
@@ -111,7 +111,7 @@ namespace Melrevio.CzgServices.Reports
 						Properties.Resources.SwitchPhaseC
 					});
 
-					var phaseSwitchTable = type == SwitchTableInfoType.SwitchOnTable
+					var phaseSwitchTable = type == SwitchTableInfoType.On
 						? item.SwitchTableOn
 						: item.SwitchTableOff;
 
@@ -146,7 +146,7 @@ namespace Melrevio.CzgServices.Reports
 					Properties.Resources.SwitchIMOSOnCommand
 				});
 
-				int switchConditionTypeCount = (cfg.Versions[CZGVersionType.CZGVersionType_FileVersion] >= (CZGVersion)"4.0.5.1") ? 4 : 2;
+				int switchConditionTypeCount = (cfg.Versions[CZGVersionType.CZG] >= (CZGVersion)"4.0.5.1") ? 4 : 2;
 
 				for (int i = 0; i < item.PhaseCount; i++)
 				{
@@ -189,7 +189,7 @@ namespace Melrevio.CzgServices.Reports
 
 				// One row per operation degree, numbered from 1. Values use invariant culture so
 				// the decimal separator does not depend on the machine.
-				for (int i = 0; i < (int)OperationDegree.OperationDegreeCount; i++)
+				for (int i = 0; i < CZGSwitchPhase.OperationDegreesCount; i++)
 				{
 					tableData.Add(new string[]{
 						Properties.Resources.SwitchDegree + (i + 1),
@@ -267,7 +267,7 @@ namespace Melrevio.CzgServices.Reports
 
 			// Owner application, version and user are part of the file only from version 4.0.3.0.
 			// Older files skip these rows.
-			if (config.Versions[CZGVersionType.CZGVersionType_FileVersion] >= (CZGVersion)"4.0.3.0")
+			if (config.Versions[CZGVersionType.CZG] >= (CZGVersion)"4.0.3.0")
 			{
 				tableData.Add(new string[] { Properties.Resources.TerminalSettingsDocXReportGenerator_GenerateReport_ConfigCreatedIn, config.User.OwnerUser.AppName });
 				tableData.Add(new string[] { Properties.Resources.TerminalSettingsDocXReportGenerator_GenerateReport_GeneratorVer, config.User.OwnerUser.AppVersion });
@@ -399,11 +399,11 @@ namespace Melrevio.CzgServices.Reports
 					config.Soft.HardwareSynchronization.SyncSignalSourceReceptCircuit.Name});
 				switch (config.Soft.HardwareSynchronization.FixSyncSignalEdge)
 				{
-					case HardwareSyncSignalEdge.HardwareSyncSignalEdge_Down:
+					case HardwareSyncSignalEdge.Negative:
 						tableData.Add(new List<string>() {Properties.Resources.TerminalSettingsDocXReportGenerator_GenerateReport_Reaction,
 							Properties.Resources.TerminalSettingsDocXReportGenerator_GenerateReport_OnFall});
 						break;
-					case HardwareSyncSignalEdge.HardwareSyncSignalEdge_Up:
+					case HardwareSyncSignalEdge.Positive:
 						tableData.Add(new List<string>() {Properties.Resources.TerminalSettingsDocXReportGenerator_GenerateReport_Reaction,
 							Properties.Resources.TerminalSettingsDocXReportGenerator_GenerateReport_OnFront});
 						break;
@@ -486,14 +486,14 @@ namespace Melrevio.CzgServices.Reports
 			tableData.Clear();
 			if (config.DTList.Count > 0)
 			{
-				foreach (CZGDT item in config.DTList)
+				foreach (CZGLib.CZG.Program.CZGDT item in config.DTList)
 				{
 					// Each timer is inserted at position 0, so the table lists timers in reverse
 					// order: the last DT comes first. The numbering still follows the original
 					// order.
 					tableData.Insert(0, new List<string> { "DT" + (dtNumber + 1),
 						item.DTValue_Param.OldValue.ToString(),
-						item.DTType_Param.OldValue == CZGDTType.CZGDTType_Up ? Properties.Resources.Melrevio_ARM_ReportStr13 : Properties.Resources.Melrevio_ARM_ReportStr14 });
+						item.DTType_Param.OldValue == CZGDTType.Work ? Properties.Resources.Melrevio_ARM_ReportStr13 : Properties.Resources.Melrevio_ARM_ReportStr14 });
 					dtNumber++;
 				}
 			}
@@ -514,7 +514,7 @@ namespace Melrevio.CzgServices.Reports
 			tableData.Clear();
 			// The section runs only when the first ADC block has channels. Both blocks are then
 			// read for a fixed 48 channels each, so both must have at least 48.
-			if (config.ADCBlockChannelList.GetAdcChannels(CZGADCBlockIndex.CZGADCBlockIndex_First).Count > 0)
+			if (config.ADCBlockChannelList.GetAdcChannels(CZGADCBlockIndex.First).Count > 0)
 			{
 				AddText(document, "", 14, true, "Courier New", 1);
 				AddText(document, Melrevio.CzgServices.Properties.Resources.TerminalSettingsDocXReportGenerator_GenerateReport_ADC_Coefficients, 14, true, "Courier New", 1);
@@ -530,9 +530,9 @@ namespace Melrevio.CzgServices.Reports
 				{
 					tableData.Add(new List<string>() {
 						"1 - " + (i + 1),
-						config.ADCBlockChannelList.GetADCChannel(CZGADCBlockIndex.CZGADCBlockIndex_First , i).Coeff_Param.OldValue.ToString("F4"),
+						config.ADCBlockChannelList.GetADCChannel(CZGADCBlockIndex.First , i).Coeff_Param.OldValue.ToString("F4"),
 						"2 - " + (i + 1),
-						config.ADCBlockChannelList.GetADCChannel(CZGADCBlockIndex.CZGADCBlockIndex_Second , i).Coeff_Param.OldValue.ToString("F4")
+						config.ADCBlockChannelList.GetADCChannel(CZGADCBlockIndex.Second , i).Coeff_Param.OldValue.ToString("F4")
 					});
 				}
 				DocumentInsertTables(document, Melrevio.CzgServices.Reports_v6.DocxTable.WriteDataToTable(document, tableData));
@@ -824,9 +824,9 @@ namespace Melrevio.CzgServices.Reports
 						// For relative units, custom protections take the nominal name from their
 						// LZG setting. Other protections take In or Un from the measurand of their
 						// first input binding. Any other measurand keeps the unit's own name.
-						if (ustavka.UnitType_Param.OldValue == ProtectUstavkaUnitType.ProtectUstavkaUnitType_Relative)
+						if (ustavka.UnitType_Param.OldValue == ProtectUstavkaUnitType.Nominal)
 						{
-							if (item.ProtectType == CZGProtectType.CZGProtectType_Custom)
+							if (item.ProtectType == CZGProtectType.Protect)
 								ustavkaUnit = ustavka.LZGUstavka.Unit.NominalName;
 							else
 							{
@@ -834,10 +834,10 @@ namespace Melrevio.CzgServices.Reports
 								// CZGReactingBody that has at least one bound input.
 								switch ((item as CZGReactingBody).InputList[0].Binding.MeasurandType)
 								{
-									case VectorMeasurandType.VectorMeasurandType_I:
+									case VectorMeasurandType.Current:
 										ustavkaUnit = "In";
 										break;
-									case VectorMeasurandType.VectorMeasurandType_U:
+									case VectorMeasurandType.Voltage:
 										ustavkaUnit = "Un";
 										break;
 								}
@@ -849,7 +849,7 @@ namespace Melrevio.CzgServices.Reports
 						values[3] += $"{ustavkaUnit}\n";
 					}
 
-					tableData.Add(new[] { item.WorkState_Param.OldValue == CZGProtectWorkState.CZGProtectWorkState_Enabled ? "+" : "-", values[0], values[1], values[2], values[3] });
+					tableData.Add(new[] { item.WorkState_Param.OldValue == CZGProtectWorkState.On ? "+" : "-", values[0], values[1], values[2], values[3] });
 				}
 			}
 
@@ -906,13 +906,13 @@ namespace Melrevio.CzgServices.Reports
 						// of the row.
 						switch (config.OffMatrix.GetValue(imOs, offCircuit))
 						{
-							case CZGOffMatrixValue.CZGOffMatrixValue_Negative:
+							case CZGOffMatrixValue.False:
 								row.Add("");
 								break;
-							case CZGOffMatrixValue.CZGOffMatrixValue_Positive:
+							case CZGOffMatrixValue.True:
 								row.Add("+");
 								break;
-							case CZGOffMatrixValue.CZGOffMatrixValue_HasNoValue:
+							case CZGOffMatrixValue.ThirdState:
 								row.Add("?");
 								break;
 						}
@@ -981,7 +981,7 @@ namespace Melrevio.CzgServices.Reports
 
 			tableData.Add(new string[] { Properties.Resources.TerminalSettingsDocXReportGenerator_GenerateReport_GenaratorVersion, System.Windows.Forms.Application.ProductVersion });
 
-			if (config.Versions[CZGVersionType.CZGVersionType_FileVersion] >= (CZGVersion)"4.0.3.0")
+			if (config.Versions[CZGVersionType.CZG] >= (CZGVersion)"4.0.3.0")
 			{
 				tableData.Add(new string[] { Properties.Resources.TerminalSettingsDocXReportGenerator_GenerateReport_ConfigCreatedIn, config.User.OwnerUser.AppName });
 				tableData.Add(new string[] { Properties.Resources.TerminalSettingsDocXReportGenerator_GenerateReport_GeneratorVer, config.User.OwnerUser.AppVersion });
@@ -1046,9 +1046,9 @@ namespace Melrevio.CzgServices.Reports
 
 						if (hasVersion)
 							tableData.Insert(0, new List<string>() {Properties.Resources.TerminalSettingsDocXReportGenerator_GenerateReport_FileName,
-							Properties.Resources.TerminalSettingsDocXReportGenerator2_Version,
+							Properties.Resources.TerminalSettingsDocXReportGenerator_GenerateReport2_Version,
 						Properties.Resources.TerminalSettingsDocXReportGenerator_GenerateReport_FileSize,
-						Properties.Resources.TerminalSettingsDocXReportGenerator2_ModificationTime});
+						Properties.Resources.TerminalSettingsDocXReportGenerator_GenerateReport2_ModificationTime});
 						else
 							tableData.Insert(0, new List<string>() {Properties.Resources.TerminalSettingsDocXReportGenerator_GenerateReport_FileName,
 						Properties.Resources.TerminalSettingsDocXReportGenerator_GenerateReport_FileSize,
@@ -1096,7 +1096,7 @@ namespace Melrevio.CzgServices.Reports
 
 			// Параметры портов
 
-			int portCount = config.Versions[CZGVersionType.CZGVersionType_FileVersion] < (CZGVersion)"4.4.0.0"
+			int portCount = config.Versions[CZGVersionType.CZG] < (CZGVersion)"4.4.0.0"
 				? config.Soft.TerminalNetworkSettings.ComPorts.Count
 				: config.SerialPorts.Count;
 
@@ -1108,7 +1108,7 @@ namespace Melrevio.CzgServices.Reports
 				{
 					config.LZGConfig.InterfaceList[i].Name,
 					config.Soft.TerminalNetworkSettings.NetworkAddress.ToString(),
-					config.Versions[CZGVersionType.CZGVersionType_FileVersion] < (CZGVersion)"4.4.0.0"
+					config.Versions[CZGVersionType.CZG] < (CZGVersion)"4.4.0.0"
 						? config.Soft.TerminalNetworkSettings.ComPorts[i].Speed.ToString()
 						: config.SerialPorts[i].PortSpeed.ToString()
 				});
@@ -1143,11 +1143,11 @@ namespace Melrevio.CzgServices.Reports
 
 				switch (config.Soft.HardTimeSyncSettings.SyncSignalFixingEdge)
 				{
-					case HardwareSyncSignalEdge.HardwareSyncSignalEdge_Down:
+					case HardwareSyncSignalEdge.Negative:
 						tableData.Add(new List<string>() {Properties.Resources.TerminalSettingsDocXReportGenerator_GenerateReport_Reaction,
 							Properties.Resources.TerminalSettingsDocXReportGenerator_GenerateReport_OnFall});
 						break;
-					case HardwareSyncSignalEdge.HardwareSyncSignalEdge_Up:
+					case HardwareSyncSignalEdge.Positive:
 						tableData.Add(new List<string>() {Properties.Resources.TerminalSettingsDocXReportGenerator_GenerateReport_Reaction,
 							Properties.Resources.TerminalSettingsDocXReportGenerator_GenerateReport_OnFront});
 						break;
@@ -1240,7 +1240,7 @@ namespace Melrevio.CzgServices.Reports
 
 					switch (delayItem.DelayType_Param.OldValue)
 					{
-						case DelayType.Down:
+						case DelayType.Return:
 							// Delays are inserted at position 0, so they appear in reverse order
 							// of LogicElements. A delay type other than Up or Down is left out.
 							tableData.Insert(0, new List<string>()
@@ -1250,7 +1250,7 @@ namespace Melrevio.CzgServices.Reports
 								Properties.Resources.Melrevio_ARM_ReportStr13
 							});
 							break;
-						case DelayType.Up:
+						case DelayType.Work:
 							tableData.Insert(0, new List<string>()
 							{
 								delay.Name,
@@ -1292,7 +1292,7 @@ namespace Melrevio.CzgServices.Reports
 						monostableConstant.Name,
 						monostableConstantItem.SettingValue_Param.GetValue(groupIndex).ToString(),
 						belonging,
-						monostableConstantItem.MonostableConstantType == MonostableConstantType.AbbrevTime
+						monostableConstantItem.MonostableConstantType == MonostableConstantType.Interrupted
 							? Melrevio.CzgServices.Properties.Resources.CzgConfigUstavkaTxtReportGenerator_GenerateReport2_с_прерыванием
 							: Melrevio.CzgServices.Properties.Resources.CzgConfigUstavkaTxtReportGenerator_GenerateReport2_без_прерывания
 					});
@@ -1454,9 +1454,9 @@ namespace Melrevio.CzgServices.Reports
 			{
 				tableData.Clear();
 				var reverseCurrentChainGroups = config.ChainList
-					.Where(c => c.ChainGroup.ChainType == CzgChainType2.Current &&
+					.Where(c => c.ChainGroup.ChainType == CzgChainType2.Real &&
 								c.SensorOutput is CzgSensorOutput2 output &&
-								output.LzgSensorOutput.Parameters.InputType == SensorInputType.Rogovsky).ToList();
+								output.LzgSensorOutput.Parameters.InputType == SensorInputType.Current).ToList();
 				if (reverseCurrentChainGroups.Any())
 				{
 					for (int i = 0; i < config.ChainList.Count; i++)
@@ -1557,9 +1557,9 @@ namespace Melrevio.CzgServices.Reports
 			{
 				// Indication blocks come first, then combined blocks. The headers, the rows and
 				// the per-block tables all rely on this same order.
-				matrixBlocks.AddRange(config.BlockList.GetBlocksOfType(LzgBlockType2.Indication).ToArray());
+				matrixBlocks.AddRange(config.BlockList.GetBlocksOfType(LzgBlockType2.Module_Indication).ToArray());
 
-				matrixBlocks.AddRange(config.BlockList.GetBlocksOfType(LzgBlockType2.CombineGuy).ToArray());
+				matrixBlocks.AddRange(config.BlockList.GetBlocksOfType(LzgBlockType2.Module_BinaryOutput).ToArray());
 
 				AddText(document, "", 14, true, "Courier New", 1);
 				AddText(document, Properties.Resources.TerminalSettingsDocXReportGenerator_GenerateReport_Matrix, 14, true, "Courier New", 1);
@@ -1577,7 +1577,7 @@ namespace Melrevio.CzgServices.Reports
 
 				foreach (var matrixBlock in matrixBlocks)
 				{
-					if (matrixBlock.BlockType == LzgBlockType2.Indication)
+					if (matrixBlock.BlockType == LzgBlockType2.Module_Indication)
 					{
 						((LzgIndicationBlock)matrixBlock.LzgBlock).ColumnsCount.Times(() => head1.Add(""));
 					}
@@ -1606,7 +1606,7 @@ namespace Melrevio.CzgServices.Reports
 
 				foreach (var matrixBlock in matrixBlocks)
 				{
-					if (matrixBlock.BlockType == LzgBlockType2.Indication)
+					if (matrixBlock.BlockType == LzgBlockType2.Module_Indication)
 					{
 						CzgIndicationBlock block = matrixBlock as CzgIndicationBlock;
 						int columnsCount = block.LzgBlock.ColumnsCount;
@@ -1625,7 +1625,7 @@ namespace Melrevio.CzgServices.Reports
 				// Коммутационная матрица
 				for (int imosIndex = 0; imosIndex < config.Matrix.Count; imosIndex++)
 				{
-					ICzgImos imos = config.Matrix[imosIndex].Imos;
+					var imos = config.Matrix[imosIndex].Imos;
 					var row = new List<string>()
 						{
 							"I" + (imosIndex + 1),
@@ -1641,7 +1641,7 @@ namespace Melrevio.CzgServices.Reports
 					foreach (var matrixBlock in matrixBlocks)
 					{
 						// Для блоков индикации у нас не одно слово, а одно или несколько.
-						if (matrixBlock.BlockType == LzgBlockType2.Indication)
+						if (matrixBlock.BlockType == LzgBlockType2.Module_Indication)
 						{
 							CzgIndicationBlock block = matrixBlock as CzgIndicationBlock;
 
@@ -1674,7 +1674,7 @@ namespace Melrevio.CzgServices.Reports
 								row.Add("0x" + matrixValue.ToString("X8"));
 							}
 						}
-						else if (matrixBlock.BlockType == LzgBlockType2.CombineGuy)
+						else if (matrixBlock.BlockType == LzgBlockType2.Module_BinaryOutput)
 						{
 							var blockValues = config.Matrix[imosIndex].GetBlockMatrixValues(matrixBlock as CzgDigitalBlock);
 							// A combined block is shown as a single 16-bit word of the selected
@@ -1711,7 +1711,7 @@ namespace Melrevio.CzgServices.Reports
 				{
 					switch(matrixBlock.BlockType)
 					{
-						case LzgBlockType2.Indication:
+						case LzgBlockType2.Module_Indication:
 							var indicationBlock = matrixBlock as CzgIndicationBlock;
 							var columnCount = indicationBlock.LzgBlock.ColumnsCount;
 							for (int columnIndex = 0; columnIndex < columnCount; columnIndex++)
@@ -1825,7 +1825,7 @@ namespace Melrevio.CzgServices.Reports
 							}
 							break;
 
-						case LzgBlockType2.CombineGuy:
+						case LzgBlockType2.Module_BinaryOutput:
 							{
 								tableData.Clear();
 								AddText(document, "", 14, true, "Courier New", 1);
@@ -1956,7 +1956,7 @@ namespace Melrevio.CzgServices.Reports
 						foreach (CzgProtectSetting2 protectSettings in protectionItem.Settings)
 						{
 							string protectSettingUnit = protectSettings.Unit.Name;
-							if (protectSettings.UnitMode == Melrevio.CZGLib.LZG.Units.UnitMode.Relative)
+							if (protectSettings.UnitMode == Melrevio.CZGLib.LZG.Units.UnitMode.Nominal)
 							{
 								protectSettingUnit = protectSettings.Unit.NominalName;
 							}
@@ -2025,13 +2025,13 @@ namespace Melrevio.CzgServices.Reports
 						{
 							switch (config.OffMatrix.GetValue(imOs, offCircuit, groupIndex))
 							{
-								case CZGOffMatrixValue.CZGOffMatrixValue_Negative:
+								case CZGOffMatrixValue.False:
 									row.Add("");
 									break;
-								case CZGOffMatrixValue.CZGOffMatrixValue_Positive:
+								case CZGOffMatrixValue.True:
 									row.Add("+");
 									break;
-								case CZGOffMatrixValue.CZGOffMatrixValue_HasNoValue:
+								case CZGOffMatrixValue.ThirdState:
 									row.Add("?");
 									break;
 							}
