@@ -353,10 +353,6 @@ namespace Melrevio.CZGGenerator {
 
         private Melrevio.CzgServices.Reports_v6.OPCDataReportGenerator _opcDataReportGeneratorV6;
         private Melrevio.CzgServices.Reports_v6.OPCDataXmlReportGenerator _opcDataXmlReportGenerator;
-        private Melrevio.CzgServices.Reports_v6.CZGConfigSettingsXmlReportGenerator _czgConfigSettingsXmlReportGenerator;
-        private Melrevio.CzgServices.Reports_v6.Protocol103DataXmlReportGenerator _protocol103DataXmlReportGenerator;
-        private Melrevio.CzgServices.Reports_v6.Protocol104DataXmlReportGenerator _protocol104DataXmlReportGenerator;
-        private Iec61850SignalReportGenerator iec61850ReportGenerator;
         private Iec104XmlReportGenerator _iec104XmlReportGenerator;
         private CzgCabinetInputsTableImportService _cabinetInputsTableImportService;
         /// <summary>

@@ -356,7 +356,7 @@ namespace Melrevio.CZGForms
                 {
                     DataGridViewPainter.DrawCell(gr, br, Bk_cignal_pana, Bk_cignal_line,
                         DataGridViewPainter.BorderFlags.BottomBorder);
-                    DataGridViewPainter.DrawStringInCell(((cell?.Value ?? string.Empty).ToString()).CutTextByWidth(gr, e.CellStyle.Font, br.Width), gr, br, e.CellStyle.Font, FG_cignal_pana, 3);
+                    DataGridViewPainter.DrawStringInCell(Common.Common.CutTextByWidth((cell?.Value ?? string.Empty).ToString(), gr, e.CellStyle.Font, br.Width), gr, br, e.CellStyle.Font, FG_cignal_pana, 3);
                 }
                 else
                     DataGridViewPainter.DrawCell(gr, br, Bk_cignal_pana, Bk_cignal_line, 
@@ -374,7 +374,7 @@ namespace Melrevio.CZGForms
                     {
                         DataGridViewPainter.DrawCell(gr, br, Bk_cignal_pana, Bk_cignal_line,
                                     DataGridViewPainter.BorderFlags.All);
-                        DataGridViewPainter.DrawStringInCell((Properties.Resources.SlowLogicInputsForm_Oscillography).CutTextByWidth(gr, e.CellStyle.Font, br.Width), gr, br, e.CellStyle.Font, FG_cignal_pana, 3);
+                        DataGridViewPainter.DrawStringInCell(Common.Common.CutTextByWidth(Properties.Resources.SlowLogicInputsForm_Oscillography, gr, e.CellStyle.Font, br.Width), gr, br, e.CellStyle.Font, FG_cignal_pana, 3);
                     }
                     else if (e.ColumnIndex >= collumnOffset)
                     {
@@ -393,7 +393,7 @@ namespace Melrevio.CZGForms
                 {
                     DataGridViewPainter.DrawCell(gr, br, Bk_cignal_pana, Bk_cignal_line, 
                         DataGridViewPainter.BorderFlags.All);
-                    DataGridViewPainter.DrawStringInCell((((cell?.Value??string.Empty).ToString()).CutTextByWidth(gr, e.CellStyle.Font, br.Width)), gr, br, e.CellStyle.Font,  FG_cignal_pana, 3);
+                    DataGridViewPainter.DrawStringInCell(Common.Common.CutTextByWidth((cell?.Value??string.Empty).ToString(), gr, e.CellStyle.Font, br.Width), gr, br, e.CellStyle.Font,  FG_cignal_pana, 3);
                 }
 
                 else if (e.ColumnIndex >= collumnOffset && e.RowIndex < rowOscillography)
@@ -403,7 +403,7 @@ namespace Melrevio.CZGForms
                     // saved transform is restored once painting is done.
                     gr.TranslateTransform(br.Left, br.Bottom);
                     gr.RotateTransform(-90);
-                    DataGridViewPainter.DrawStringInCell(((cell?.Value ?? string.Empty).ToString()).CutTextByWidth(gr, e.CellStyle.Font, br.Height), gr, new Rectangle(0, 0, br.Height, br.Width), e.CellStyle.Font, FG_cignal_pana, 3);
+                    DataGridViewPainter.DrawStringInCell(Common.Common.CutTextByWidth((cell?.Value ?? string.Empty).ToString(), gr, e.CellStyle.Font, br.Height), gr, new Rectangle(0, 0, br.Height, br.Width), e.CellStyle.Font, FG_cignal_pana, 3);
 
                 }
                 else if (e.ColumnIndex >= collumnOffset && !(e.RowIndex < rowOffset))

@@ -52,7 +52,7 @@ namespace Melrevio.CZGForms.Commands
                     // Index 0 means "append at the end"; any positive index inserts the new items
                     // one after another starting there, so they keep their numbering order.
                     var addWithPosition = index > 0;
-                    var unit = CzgConfig.LZGConfig.UnitList.FirstOrDefault(x => x.Unit == Unit.__ed);
+                    var unit = CzgConfig.LZGConfig.UnitList.FirstOrDefault(x => x.Unit == Unit.DimensionlessQuantity);
                     // Configurations flagged 4509_5002 get a wider default output format ("5.2"
                     // instead of "3.2").
                     var measuringFormat = Formatter.OutputFormat(isConfig4509_5002 ? "5.2" : "3.2", true);
@@ -185,7 +185,7 @@ namespace Melrevio.CZGForms.Commands
                                                   // band, a format with no decimals and oscillography
                                                   // off. These defaults are applied before the unit
                                                   // itself is assigned at the end.
-                                                  if (newMeasuringUnit.Unit == Unit.signals)
+                                                  if (newMeasuringUnit.Unit == Unit.Logic8)
                                                   {
                                                       calculatedMeasuring.MaxValue = 255;
                                                       calculatedMeasuring.DeadBand = 0;
@@ -196,21 +196,21 @@ namespace Melrevio.CZGForms.Commands
                                                       calculatedMeasuring.OutputFormat = Formatter.OutputFormat(isConfig4509_5002 ? "5.0" : "3.0", true);
                                                       calculatedMeasuring.Oscillography = false;
                                                   }
-                                                  else if (newMeasuringUnit.Unit == Unit.signals15)
+                                                  else if (newMeasuringUnit.Unit == Unit.Logic4)
                                                   {
                                                       calculatedMeasuring.MaxValue = 15;
                                                       calculatedMeasuring.DeadBand = 0;
                                                       calculatedMeasuring.OutputFormat = Formatter.OutputFormat(isConfig4509_5002 ? "5.0" : "2.0", true);
                                                       calculatedMeasuring.Oscillography = false;
                                                   }
-                                                  else if (newMeasuringUnit.Unit == Unit.signals3)
+                                                  else if (newMeasuringUnit.Unit == Unit.Logic2)
                                                   {
                                                       calculatedMeasuring.MaxValue = 3;
                                                       calculatedMeasuring.DeadBand = 0;
                                                       calculatedMeasuring.OutputFormat = Formatter.OutputFormat(isConfig4509_5002 ? "5.0" : "2.0", true);
                                                       calculatedMeasuring.Oscillography = false;
                                                   }
-                                                  else if (newMeasuringUnit.Unit == Unit.Ob_Sec)
+                                                  else if (newMeasuringUnit.Unit == Unit.Logic)
                                                   {
                                                       calculatedMeasuring.MaxValue = 1;
                                                       calculatedMeasuring.DeadBand = 0;
@@ -276,13 +276,13 @@ namespace Melrevio.CZGForms.Commands
                                                   // unchanged.
                                                   switch (calculatedMeasuring.MeasuringUnit.Unit)
                                                   {
-                                                      case (Unit.signals3):
+                                                      case (Unit.Logic2):
                                                           newMaxValue = Math.Min(newMaxValue, 3);
                                                           break;
-                                                      case (Unit.signals15):
+                                                      case (Unit.Logic4):
                                                           newMaxValue = Math.Min(newMaxValue, 15);
                                                           break;
-                                                      case (Unit.signals):
+                                                      case (Unit.Logic8):
                                                           newMaxValue = Math.Min(newMaxValue, 255);
                                                           break;
                                                   }

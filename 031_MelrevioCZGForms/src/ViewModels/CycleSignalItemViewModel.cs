@@ -39,7 +39,7 @@ namespace Melrevio.CZGForms.ViewModels
 
         /// <summary>
         /// Both the pending ("Temp") selection and the committed telesignal type start from the
-        /// model. For a non-receiving signal they fall back to TelealarmType.Нет.
+        /// model. For a non-receiving signal they fall back to TelealarmType.none.
         /// </summary>
         public CycleSignalItemViewModel(SettlementCycleSignal item)
         {
@@ -55,8 +55,8 @@ namespace Melrevio.CZGForms.ViewModels
             }
             else
             {
-                TelealarmTypeTemp = TelealarmType.Нет;
-                TelealarmType = TelealarmType.Нет;
+                TelealarmTypeTemp = TelealarmType.none;
+                TelealarmType = TelealarmType.none;
             }
 
             // Unsubscribing first means the handler is attached at most once, even if the same
@@ -472,7 +472,7 @@ namespace Melrevio.CZGForms.ViewModels
                 // no telesignal type. Otherwise reads "type: input name", and the input name is
                 // empty when no source is set.
                 if (!(SettlementCycleSignal is ReceivingSettlementCycleSignal receivingSignal)) return string.Empty;
-                if (receivingSignal.SourceSignalType == TelealarmType.Нет) return string.Empty;
+                if (receivingSignal.SourceSignalType == TelealarmType.none) return string.Empty;
 
                 return string.Format("{0}: {1}", receivingSignal.SourceSignalType.GetString(), receivingSignal.SourceReceivingSignal != null ? receivingSignal.SourceReceivingSignal.SettlementCycleInputName : string.Empty);
             }
@@ -503,7 +503,7 @@ namespace Melrevio.CZGForms.ViewModels
         /// </summary>
         public TelealarmType TelealarmType
         {
-            get => (SettlementCycleSignal as ReceivingSettlementCycleSignal)?.SourceSignalType ?? TelealarmType.Нет;
+            get => (SettlementCycleSignal as ReceivingSettlementCycleSignal)?.SourceSignalType ?? TelealarmType.none;
             set
             {
                 // Ignored for non-receiving signals. Unlike the other setters, this one writes

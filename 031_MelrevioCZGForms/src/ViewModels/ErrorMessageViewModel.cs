@@ -1,4 +1,5 @@
 using Melrevio.CZGForms.Commands;
+using Melrevio.CZGForms.Model;
 using Melrevio.Common;
 using Melrevio.CZGLib.CzgVerification;
 using Syrotec.AltFXtension;
@@ -16,7 +17,7 @@ namespace Melrevio.CZGForms.ViewModels
             // Both error levels are shown as an error; every other level is shown as a warning.
             get =>
                 _model.Source.Level == CzgConfigVerificationMessageLevel.Error ||
-                _model.Source.Level == CzgConfigVerificationMessageLevel.Error_Onlyinstance
+                _model.Source.Level == CzgConfigVerificationMessageLevel.ConfigError
                     ? Common.Properties.Resources.Melrevio_Common_ErrorText
                     : Common.Properties.Resources.Melrevio_ARM_Warning;
         }
