@@ -130,7 +130,7 @@ namespace Melrevio.CZGForms.Commands
                 calculatedMeasuringSettings.Add(
                     new CalculatedMeasuringSetting()
                     {
-                        MeasuringUnit = CzgConfig.LZGConfig.UnitList.FirstOrDefault(x => x.Unit == Unit.NONE)
+                        MeasuringUnit = CzgConfig.LZGConfig.UnitList.FirstOrDefault(x => x.Unit == Unit.DimensionlessQuantity)
                     });
             }
 

@@ -17,6 +17,15 @@ namespace Melrevio.CZGForms.Commands
     public class CzgChainsCommands2 : CzgCommandSuiteBase
     {
         #region Группы цепей
+        /// <summary>
+        /// Команды над цепью строятся только при заданной конфигурации и для заданной цепи.
+        /// </summary>
+        private static void RequireState(bool configIsSet, object chain)
+        {
+            if (!configIsSet) throw new InvalidOperationException("CzgConfig is not set.");
+            if (chain == null) throw new ArgumentNullException(nameof(chain));
+        }
+
         #region Basics
 
         /// <summary>Переименовать цепь</summary>
@@ -244,7 +253,7 @@ namespace Melrevio.CZGForms.Commands
                     var chain = chainGroup.AddChain();
                     chain.Name = names[i];
                     var operands = Enumerable.Range(i, 2)
-                                       .Select(j => new CzgChainFunctionOperand2(ChainFunctionOperandType.Chain,
+                                       .Select(j => new CzgChainFunctionOperand2(ChainFunctionOperandType.Sample,
                                                                                 sourceChain.Chains[j % 3]));
 
                     chain.Function = new CzgChainFunction2(operation, operands);
@@ -279,7 +288,7 @@ namespace Melrevio.CZGForms.Commands
                     // i=0 that is phases 0,2 (AC), for i=1 phases 1,0 (BA), for i=2 phases 2,1
                     // (CB), matching the names array.
                     var operands = Enumerable.Range(i + 2, 2).Reverse()
-                                       .Select(j => new CzgChainFunctionOperand2(ChainFunctionOperandType.Chain,
+                                       .Select(j => new CzgChainFunctionOperand2(ChainFunctionOperandType.Sample,
                                                                                 sourceChain.Chains[j % 3]));
 
                     chain.Function = new CzgChainFunction2(operation, operands);
@@ -323,7 +332,7 @@ namespace Melrevio.CZGForms.Commands
                         chain.Name = chainsList.ChainGroups[chain1Index].Chains[i].Name;
                         var operands =
                             new[] { chainsList.ChainGroups[chain1Index].Chains[i], chainsList.ChainGroups[chain2Index].Chains[i] }
-                            .Select(item => new CzgChainFunctionOperand2(ChainFunctionOperandType.Chain, item));
+                            .Select(item => new CzgChainFunctionOperand2(ChainFunctionOperandType.Sample, item));
 
                         chain.Function = new CzgChainFunction2(operation, operands);
                     }
@@ -351,7 +360,7 @@ namespace Melrevio.CZGForms.Commands
                     chain.Name = chain1.Name;
                     var operands =
                         new[] { chain1, chain2 }
-                            .Select(item => new CzgChainFunctionOperand2(ChainFunctionOperandType.Chain, item));
+                            .Select(item => new CzgChainFunctionOperand2(ChainFunctionOperandType.Sample, item));
 
                     chain.Function = new CzgChainFunction2(operation, operands);
                 });
@@ -383,7 +392,7 @@ namespace Melrevio.CZGForms.Commands
                         chain.Name = chainsList.ChainGroups[chain1Index].Chains[i].Name;
                         var operands =
                             new[] { chainsList.ChainGroups[chain1Index].Chains[i], chainsList.ChainGroups[chain2Index].Chains[i] }
-                                .Select(item => new CzgChainFunctionOperand2(ChainFunctionOperandType.Chain, item));
+                                .Select(item => new CzgChainFunctionOperand2(ChainFunctionOperandType.Sample, item));
                         chain.Function = new CzgChainFunction2(operation, operands);
                     }
                 });
@@ -410,7 +419,7 @@ namespace Melrevio.CZGForms.Commands
                     chain.Name = chain1.Name;
                     var operands =
                         new[] { chain1, chain2 }
-                                .Select(item => new CzgChainFunctionOperand2(ChainFunctionOperandType.Chain, item));
+                                .Select(item => new CzgChainFunctionOperand2(ChainFunctionOperandType.Sample, item));
                     chain.Function = new CzgChainFunction2(operation, operands);
                 });
         }
@@ -711,8 +720,8 @@ namespace Melrevio.CZGForms.Commands
                     // The two flag operands have no value yet; they stand for the enabling inputs
                     // and are bound later.
                     var operands = new[]{
-                        new CzgChainFunctionOperand2(ChainFunctionOperandType.Chain, chain1),
-                        new CzgChainFunctionOperand2(ChainFunctionOperandType.Chain, chainsList.ChainGroups[chain2Index].Chains[i]),
+                        new CzgChainFunctionOperand2(ChainFunctionOperandType.Sample, chain1),
+                        new CzgChainFunctionOperand2(ChainFunctionOperandType.Sample, chainsList.ChainGroups[chain2Index].Chains[i]),
                         new CzgChainFunctionOperand2(ChainFunctionOperandType.Flag, null),
                         new CzgChainFunctionOperand2(ChainFunctionOperandType.Flag, null)
                     };

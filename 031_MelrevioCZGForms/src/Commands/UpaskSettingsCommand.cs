@@ -267,7 +267,7 @@ namespace Melrevio.CZGForms.Commands
 			// named with the digital line interface label.
 			var typeName = type == UPASKTypeBlock.Upask
 				? Resources.Transceiver
-				: type == UPASKTypeBlock.DigTransceiver ? Resources.DigitalTransceiver : Resources.DigitalLineInterface;
+				: type == UPASKTypeBlock.DigitalProcessUnit ? Resources.DigitalTransceiver : Resources.DigitalLineInterface;
 
 
 			// The command name includes the block type label, so the same reset text serves all
@@ -411,7 +411,7 @@ namespace Melrevio.CZGForms.Commands
 			// or DigTransceiver uses the digital line interface label.
 			var typeName = type == UPASKTypeBlock.Upask
 				? Resources.Transceiver
-				: type == UPASKTypeBlock.DigTransceiver ? Resources.DigitalTransceiver : Resources.DigitalLineInterface;
+				: type == UPASKTypeBlock.DigitalProcessUnit ? Resources.DigitalTransceiver : Resources.DigitalLineInterface;
 
             return CreateCommand(
 				string.Format(CultureInfo.CurrentCulture, Resources.UpaskSettingsCommand_SetUpaskTransmitterDefaultValues, typeName), 

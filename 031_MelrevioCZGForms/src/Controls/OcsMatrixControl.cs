@@ -219,7 +219,7 @@ namespace Melrevio.CZGForms.Controls
                     g.TranslateTransform(cellRegion.Left, cellRegion.Bottom); //переносим точку отсчета на нижний левый угол
                     g.RotateTransform(-90);
                     DataGridViewPainter.DrawStringInCell(
-                        (cell?.Value ?? String.Empty).ToString().CutTextByWidth(g, e.CellStyle.Font, cellRegion.Height),
+                        Common.Common.CutTextByWidth((cell?.Value ?? String.Empty).ToString(), g, e.CellStyle.Font, cellRegion.Height),
                         g, new Rectangle(0, 0, cellRegion.Height, cellRegion.Width), e.CellStyle.Font, cellFontColor, 3);
                     e.Handled = true;
                 }

@@ -163,7 +163,7 @@ namespace Melrevio.CZGForms.ViewModels
                 {
                     // Editable operands are: constants of any function except IMOS, the chain
                     // parameter at index 1 of FIO, and free ASDU operands.
-                    return (this.OperandType == ChainFunctionOperandType.Constant
+                    return (this.OperandType == ChainFunctionOperandType.Number
                         && this._chainPhase.Function.LzgFunction.Index != (int)ChainFunctionType.IMOS)
                         || (this.OperandType == ChainFunctionOperandType.ChainParameter && this._chainPhase.Function.LzgFunction.Index == (int)ChainFunctionType.FIO && this._operandIndex == 1)
                         || (this.OperandType == ChainFunctionOperandType.FreeAsdu);

@@ -78,7 +78,7 @@ namespace Melrevio.CZGForms.ViewModels {
         private static readonly System.Collections.Generic.Dictionary<CzgChainType2, String> m_ChainTypesTitles = new System.Collections.Generic.Dictionary<CzgChainType2, String>() {
             {CzgChainType2.Real, Resources.ChainGeneralParametersViewModel2_m_ChainTypesTitles_Реальная},
             {CzgChainType2.Calculated, Resources.ChainGeneralParametersViewModel2_m_ChainTypesTitles_Вычисляемая},
-            {CzgChainType2.DecimateCalculated, Resources.ChainGeneralParametersViewModel2_m_ChainTypesTitles_Прореживаемая},
+            {CzgChainType2.Decimated, Resources.ChainGeneralParametersViewModel2_m_ChainTypesTitles_Прореживаемая},
             {CzgChainType2.Virtual, Resources.ChainGeneralParametersViewModel2_m_ChainTypesTitles_Виртуальная},
             {CzgChainType2.Telemetry, Resources.ChainGeneralParametersViewModel2_m_ChainTypesTitles_Телеметрия},
         };

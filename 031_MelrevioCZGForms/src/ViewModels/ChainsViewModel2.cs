@@ -887,7 +887,7 @@ namespace Melrevio.CZGForms.ViewModels
         var calcChain = (CzgCalculatedChain2)nextChain;
 
         foreach (var operand in calcChain.Function.Operands)
-          if (operand.OperandType == ChainFunctionOperandType.Chain && operand.Value == chainPhase)
+          if (operand.OperandType == ChainFunctionOperandType.Sample && operand.Value == chainPhase)
           {
             dependedChainPhases.Add(nextChain);
             break;

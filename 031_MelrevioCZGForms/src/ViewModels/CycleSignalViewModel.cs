@@ -121,7 +121,7 @@ namespace Melrevio.CZGForms.ViewModels
                 {
                     // At most 160 telesignalling signals per type: calculated and received are
                     // counted apart, and other classes are ignored.
-                    if (SelectedType == CycleSignalType.Calculation)
+                    if (SelectedType == CycleSignalType.Calculated)
                         return CzgConfig.SettlementCycle.SettlementCycleSignals.OfType<TelesignalizationCalculated>()
                                    .Count() < 160;
                     return CzgConfig.SettlementCycle.SettlementCycleSignals.OfType<TelesignalizationReceiving>()
@@ -138,7 +138,7 @@ namespace Melrevio.CZGForms.ViewModels
                 {
                     // At most 480 telemetry signals per type, counted the same way as
                     // telesignalling.
-                    if (SelectedType == CycleSignalType.Calculation)
+                    if (SelectedType == CycleSignalType.Calculated)
                         return CzgConfig.SettlementCycle.SettlementCycleSignals.OfType<TelemeasurementCalculated>()
                                    .Count() < 480;
                     return CzgConfig.SettlementCycle.SettlementCycleSignals.OfType<TelemeasurementReceiving>()

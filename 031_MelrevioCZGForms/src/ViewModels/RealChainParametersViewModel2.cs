@@ -42,7 +42,7 @@ namespace Melrevio.CZGForms.ViewModels
                 // collection when the cast succeeds, otherwise by the base Outputs.
                 return CzgConfig.BlockList                                                  // Все блоки
                     .OfType<CzgSensorBlock2>()                                              // Извлечь тех, у кого тип - датчик
-                    .Concat(CzgConfig.BlockList.WaveFaultIzmerBlocks.Where(b => b.BlockType == LzgBlockType2.WaveFaultIzmer)) // + все блоки ММВ ФИ
+                    .Concat(CzgConfig.BlockList.WaveFaultIzmerBlocks.Where(b => b.BlockType == LzgBlockType2.Module_AnalogInput_Twfl)) // + все блоки ММВ ФИ
                     .Where(sensor => ((sensor as CzgSvBlock)?.Outputs.Count ?? sensor.Outputs.Count) > 0)   // Оставить только блоки, имеющие выходы
                     .Select(sensor => new SensorChoiceListItem(sensor))                     // Создать элемент списка из каждого датчика
                     .ToList();                                                              // Возвращать список элементов

@@ -46,7 +46,7 @@ namespace Melrevio.CZGForms.ViewModels
                 // Oscillogram generation is hidden for audible signals, and start, current and
                 // voltage control are hidden for discrete signals; every other combination is
                 // shown, including the case where no signal is set.
-                return (CycleSignal?.SignalClass != CycleSignalClass.Audible ||
+                return (CycleSignal?.SignalClass != CycleSignalClass.Signalization ||
                         SignalType != CycleSignalsImosType.GenerationOsc) &&
                        (CycleSignal?.SignalClass != CycleSignalClass.Discrete ||
                         !SignalType.In(CycleSignalsImosType.StartCtl, CycleSignalsImosType.CurrentCtl,

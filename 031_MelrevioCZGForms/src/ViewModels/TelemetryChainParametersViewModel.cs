@@ -101,7 +101,7 @@ namespace Melrevio.CZGForms.ViewModels
                 // Only virtual analog blocks with at least one input are offered, so an empty
                 // block can't be chosen and leave the input list empty. With no configuration the
                 // list is empty.
-                return CzgConfig.BlockList.GetBlocksOfType(Melrevio.CZGLib.LZG2.Blocks.LzgBlockType2.VirtualAnalogs).Cast<CzgVirtualAnalogInputBlock>().Where(virtBlock => virtBlock.Inputs.Count > 0).Select(item => new VAnalogChoiceItem(item.Name, item)).ToList();
+                return CzgConfig.BlockList.GetBlocksOfType(Melrevio.CZGLib.LZG2.Blocks.LzgBlockType2.Module_VAnalogInput).Cast<CzgVirtualAnalogInputBlock>().Where(virtBlock => virtBlock.Inputs.Count > 0).Select(item => new VAnalogChoiceItem(item.Name, item)).ToList();
             }
         }
 

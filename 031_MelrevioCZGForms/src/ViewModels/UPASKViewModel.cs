@@ -230,13 +230,13 @@ namespace Melrevio.CZGForms.ViewModels
 
         /// <summary>
         /// Defaults are applied on every call, with no equality check, always for
-        /// UPASKTypeBlock.MINI. Each call therefore adds a command, and the view is refreshed
+        /// UPASKTypeBlock.Upask. Each call therefore adds a command, and the view is refreshed
         /// afterwards.
         /// </summary>
         public void ChangeReceiverSignalsDefault(UpaskReceiverSignalList signals)
         {
             if (signals == null) throw new ArgumentNullException("signals");
-            ExecuteCommand(_settingsCommand.SetUpaskReceiverDefaultValues_CreateCommand(signals, UPASKTypeBlock.MINI));
+            ExecuteCommand(_settingsCommand.SetUpaskReceiverDefaultValues_CreateCommand(signals, UPASKTypeBlock.Upask));
 
             _view.RequestUpdateView();
         }
@@ -339,13 +339,13 @@ namespace Melrevio.CZGForms.ViewModels
         }
 
         /// <summary>
-        /// Same as the receiver defaults: applied unconditionally for UPASKTypeBlock.MINI, then the
+        /// Same as the receiver defaults: applied unconditionally for UPASKTypeBlock.Upask, then the
         /// view is refreshed.
         /// </summary>
         public void ChangeTransmitterSignalsDefault(UpaskTransmitterSignalList signals)
         {
             if (signals == null) throw new ArgumentNullException("signals");
-            ExecuteCommand(_settingsCommand.SetUpaskTransmitterDefaultValues_CreateCommand(signals, UPASKTypeBlock.MINI));
+            ExecuteCommand(_settingsCommand.SetUpaskTransmitterDefaultValues_CreateCommand(signals, UPASKTypeBlock.Upask));
             _view.RequestUpdateView();
         }
         #endregion

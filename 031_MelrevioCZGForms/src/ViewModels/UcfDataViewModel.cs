@@ -33,7 +33,7 @@ namespace Melrevio.CZGForms.ViewModels
                 // shows min and max.
                 if (!DataParser.TryParseDouble(value, out res) || res < min || res > max)
                 {
-                    Common.ShowError(string.Format(Resources.TerminalSettingsView2_dataGridViewHirshmanParams_CellValidating_Range_Error, min, max));
+                    Common.Common.ShowError(string.Format(Resources.TerminalSettingsView2_dataGridViewHirshmanParams_CellValidating_Range_Error, min, max));
                 }
                 else
                 {
@@ -51,7 +51,7 @@ namespace Melrevio.CZGForms.ViewModels
                 int min = -10000, max = 10000,precision=4;
                 if (!DataParser.TryParseDouble(value, out res) || res < min || res > max)
                 {
-                    Common.ShowError(string.Format(Resources.TerminalSettingsView2_dataGridViewHirshmanParams_CellValidating_Range_Error, min, max));
+                    Common.Common.ShowError(string.Format(Resources.TerminalSettingsView2_dataGridViewHirshmanParams_CellValidating_Range_Error, min, max));
                 }
                 else
                 {
@@ -125,7 +125,7 @@ namespace Melrevio.CZGForms.ViewModels
                 // A null value is turned away before it is parsed, unlike in G and A0.
                 if (value == null || !DataParser.TryParseDouble(value, out res) || res < min || res > max)
                 {
-                    Common.ShowError(string.Format(Resources.TerminalSettingsView2_dataGridViewHirshmanParams_CellValidating_Range_Error, min, max));
+                    Common.Common.ShowError(string.Format(Resources.TerminalSettingsView2_dataGridViewHirshmanParams_CellValidating_Range_Error, min, max));
                 }
                 else
                 {
@@ -145,7 +145,7 @@ namespace Melrevio.CZGForms.ViewModels
                 int min = -1, max = 1, precision = 4;
                 if (value == null || !DataParser.TryParseDouble(value, out res) || res < min || res > max)
                 {
-                    Common.ShowError(string.Format(Resources.TerminalSettingsView2_dataGridViewHirshmanParams_CellValidating_Range_Error, min, max));
+                    Common.Common.ShowError(string.Format(Resources.TerminalSettingsView2_dataGridViewHirshmanParams_CellValidating_Range_Error, min, max));
                 }
                 else
                 {
@@ -183,7 +183,7 @@ namespace Melrevio.CZGForms.ViewModels
                 int min = -1, max = 1, precision = 4;
                 if (value == null || !DataParser.TryParseDouble(value, out res) || res < min || res > max)
                 {
-                    Common.ShowError(string.Format(Resources.TerminalSettingsView2_dataGridViewHirshmanParams_CellValidating_Range_Error, min, max));
+                    Common.Common.ShowError(string.Format(Resources.TerminalSettingsView2_dataGridViewHirshmanParams_CellValidating_Range_Error, min, max));
                 }
                 else
                 {
@@ -202,7 +202,7 @@ namespace Melrevio.CZGForms.ViewModels
                 int min = 1, max = CountSamples*2;
                 if (value == null || !DataParser.TryParseDouble(value, out res) || res < min || res > max)
                 {
-                    Common.ShowError(string.Format(Resources.TerminalSettingsView2_dataGridViewHirshmanParams_CellValidating_Range_Error, min, max));
+                    Common.Common.ShowError(string.Format(Resources.TerminalSettingsView2_dataGridViewHirshmanParams_CellValidating_Range_Error, min, max));
                 }
                 else
                 {
