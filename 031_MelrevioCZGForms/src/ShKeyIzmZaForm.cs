@@ -821,8 +821,8 @@ namespace Melrevio.CZGForms {
         Properties.Resources.ShKeyIzmZaForm_CallIzmPropertiesEditor_Init_Первичные_значения });
       cell2.Tag = new List<SwitchCallIzmCurrentMeasuringUnit>() { 
           SwitchCallIzmCurrentMeasuringUnit.Nominal, 
-          SwitchCallIzmCurrentMeasuringUnit.Secondary, 
-          SwitchCallIzmCurrentMeasuringUnit.Primary 
+          SwitchCallIzmCurrentMeasuringUnit.SecondaryMeaning, 
+          SwitchCallIzmCurrentMeasuringUnit.PrimaryMeaning 
       };
 
       CallIzmPropertiesEditor_UpdateView();

@@ -30,7 +30,7 @@
           /// Defaults to the shutdown table. Setting either the switch or the table type redraws
           /// the whole grid.
           /// </summary>
-          private SwitchTableInfoType m_SwitchTableType = SwitchTableInfoType.Shutdown;
+          private SwitchTableInfoType m_SwitchTableType = SwitchTableInfoType.Off;
           private bool _allowUserToAddRemovePoints;
           #endregion members
 
@@ -120,12 +120,12 @@
           public void UpdateView()
           {
               dataGridView1[SwitchCount_ColIndex, 0].Value =
-                  SwitchTableType == SwitchTableInfoType.Shutdown ?
+                  SwitchTableType == SwitchTableInfoType.Off ?
                   Resources.SwitchResourceControl_UpdateView_Кол_во_отключений :
                   Resources.SwitchResourceControl_UpdateView_Кол_во_включений;
 
               dataGridView1[FirstSwitchPhaseSwitchCount_ColIndex, 0].Value =
-                  SwitchTableType == SwitchTableInfoType.Shutdown ?
+                  SwitchTableType == SwitchTableInfoType.Off ?
                   Resources.SwitchResourceControl_UpdateView_Начальное_кол_во_отключений :
                   Resources.SwitchResourceControl_UpdateView_Начальное_кол_во_включений;
 
@@ -214,7 +214,7 @@
           private void AddPoint()
           {
               CZGSwitch czgSwitch = CzgSwitch;
-              string switchTableName = SwitchTableType == SwitchTableInfoType.Shutdown ? Resources.SwitchResourceControl_AddPoint_Отключения : Resources.SwitchResourceControl_AddPoint_Включения;
+              string switchTableName = SwitchTableType == SwitchTableInfoType.Off ? Resources.SwitchResourceControl_AddPoint_Отключения : Resources.SwitchResourceControl_AddPoint_Включения;
               string commandName =
                   string.Format(CultureInfo.CurrentCulture,
                                 Resources.SwitchResourceControl_AddPoint_Добавление_точки_в_таблицу__0__переключателя__1_, switchTableName, czgSwitch.Name);
@@ -248,7 +248,7 @@
           private void RemovePoint(int pointIndex)
           {
               CZGSwitch czgSwitch = CzgSwitch;
-              string switchTableName = SwitchTableType == SwitchTableInfoType.Shutdown ? Resources.SwitchResourceControl_AddPoint_Отключения : Resources.SwitchResourceControl_AddPoint_Включения;
+              string switchTableName = SwitchTableType == SwitchTableInfoType.Off ? Resources.SwitchResourceControl_AddPoint_Отключения : Resources.SwitchResourceControl_AddPoint_Включения;
               string commandName =
                   string.Format(CultureInfo.CurrentCulture,
                                 Resources.SwitchResourceControl_RemovePoint_Удаление_точки_из_таблицы__0__переключателя__1_, switchTableName, czgSwitch.Name);
@@ -299,7 +299,7 @@
               if (Math.Abs(switchTable[pointIndex].SwitchValue - newValue) < Double.Epsilon)
                   return;
 
-              string switchTableName = SwitchTableType == SwitchTableInfoType.Shutdown ? Resources.SwitchResourceControl_AddPoint_Отключения : Resources.SwitchResourceControl_AddPoint_Включения;
+              string switchTableName = SwitchTableType == SwitchTableInfoType.Off ? Resources.SwitchResourceControl_AddPoint_Отключения : Resources.SwitchResourceControl_AddPoint_Включения;
               string commandName =
                   string.Format(CultureInfo.CurrentCulture,
                                 Resources.SwitchResourceControl_ChangeCzgSwitchTablePointCurrentValue_Изменение_тока_точки_в_таблице__0__переключателя__1_, switchTableName,
@@ -325,7 +325,7 @@
               if (switchTable[pointIndex].SwitchesCount == newValue)
                   return;
 
-              string switchTableName = SwitchTableType == SwitchTableInfoType.Shutdown ? Resources.SwitchResourceControl_AddPoint_Отключения : Resources.SwitchResourceControl_AddPoint_Включения;
+              string switchTableName = SwitchTableType == SwitchTableInfoType.Off ? Resources.SwitchResourceControl_AddPoint_Отключения : Resources.SwitchResourceControl_AddPoint_Включения;
               string commandName =
                   string.Format(CultureInfo.CurrentCulture,
                                 Resources.SwitchResourceControl_ChangeCzgSwitchTablePointSwitchesCount_Изменение_количества_переключений_точки_в_таблице__0__переключателя__1_, switchTableName,
@@ -373,7 +373,7 @@
               if (!corrected)
                   return;
 
-              string switchTableName = SwitchTableType == SwitchTableInfoType.Shutdown ?
+              string switchTableName = SwitchTableType == SwitchTableInfoType.Off ?
                   Resources.SwitchResourceControl_AddPoint_Отключения : Resources.SwitchResourceControl_AddPoint_Включения;
               string commandName = string.Format(CultureInfo.CurrentCulture,
                       Resources.SwitchResourceControlNewValueForAllPhases, switchTableName, CzgSwitch.Name);
@@ -410,7 +410,7 @@
               if (phaseTable[pointIndex] == newValue)
                   return;
 
-              string switchTableName = SwitchTableType == SwitchTableInfoType.Shutdown ? Resources.SwitchResourceControl_AddPoint_Отключения : Resources.SwitchResourceControl_AddPoint_Включения;
+              string switchTableName = SwitchTableType == SwitchTableInfoType.Off ? Resources.SwitchResourceControl_AddPoint_Отключения : Resources.SwitchResourceControl_AddPoint_Включения;
               string commandName =
                   string.Format(CultureInfo.CurrentCulture,
                                 Resources.SwitchResourceControl_ChangeCzgSwitchPhaseStartSwitchesCount_Изменение_начального_количества_переключений_в_таблице__0__переключателя__1__фазы__2_, switchTableName,

@@ -133,7 +133,7 @@ namespace Melrevio.CZGForms
                         }
 
                         // Остальные ПА
-                        if (vector.VectorType == CZGVectorType.ProtectFunc && firstVector.VectorType == CZGVectorType.ProtectFunc)
+                        if (vector.VectorType == CZGVectorType.Protect && firstVector.VectorType == CZGVectorType.Protect)
                         {
                             CZGProtectVector protectVector = (CZGProtectVector)vector;
                             CZGProtectVector firstProtectVector = (CZGProtectVector)firstVector;

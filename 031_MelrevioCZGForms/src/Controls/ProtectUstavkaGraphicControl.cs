@@ -29,7 +29,7 @@ namespace Melrevio.CZGForms.Controls
                 if (m_Protect != null)
                 {
                     CzgConfigBase czgConfig = m_Protect.Owner != null ? m_Protect.Owner.Owner : null;
-                    if (czgConfig == null || czgConfig.Versions[CZGVersionType.CZGConfig] < MinCzgConfigVersion)
+                    if (czgConfig == null || czgConfig.Versions[CZGVersionType.CZG] < MinCzgConfigVersion)
                     {
                         m_Protect = null;
                     }
@@ -285,7 +285,7 @@ namespace Melrevio.CZGForms.Controls
                      czgLzgProtect.IsI1 ||
                      czgLzgProtect.IsIDMT ||
                      czgLzgProtect.IsUf) &&
-                    czgConfig.Versions[CZGVersionType.CZGConfig] >= (CZGVersion)"4.0.3.0")
+                    czgConfig.Versions[CZGVersionType.CZG] >= (CZGVersion)"4.0.3.0")
                 {
                     int impulseNpoints = 0;
                     int impulseOriginNpoints = 0;

@@ -57,8 +57,8 @@ namespace Melrevio.CZGForms.Controls
         // Only voltage and current are offered. Combo values are the enum values themselves, so
         // the cell binds straight to InputType.
         var inputTypes = new Dictionary<ChainInputType, string>();
-        inputTypes.Add(ChainInputType.VoltageInput, Resources.VirtualAnalogBlockView_UpdateView_Напряжение);
-        inputTypes.Add(ChainInputType.CurrentInput, Resources.VirtualAnalogBlockView_UpdateView_Ток);
+        inputTypes.Add(ChainInputType.Voltage, Resources.VirtualAnalogBlockView_UpdateView_Напряжение);
+        inputTypes.Add(ChainInputType.Current, Resources.VirtualAnalogBlockView_UpdateView_Ток);
 
         dataGridViewInputs.AutoGenerateColumns = false;
 
@@ -92,7 +92,7 @@ namespace Melrevio.CZGForms.Controls
         new CzgVirtualAnalogInput(_virtualAnalogBlock)
           {
             Name = string.Format("VAI{0}", _virtualAnalogBlock.Inputs.Count + 1),
-            InputType = ChainInputType.VoltageInput,
+            InputType = ChainInputType.Voltage,
             Max = 100,
             CoeffSi = 1
           }

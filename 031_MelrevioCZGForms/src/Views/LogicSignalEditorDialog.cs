@@ -27,11 +27,11 @@ namespace Melrevio.CZGForms.Views
             cbType.DisplayMember = "Name";
             cbType.ValueMember = "Value";
             cbType.DataSource = new[]{
-				new { Name =  Resources.SlowLogicInputBool,  Value = LogicSignalType.Bool },
-				new { Name =  Resources.SlowLogicInputDP,    Value = LogicSignalType.DP },
-				new { Name =  Resources.SlowLogicInputFloat, Value = LogicSignalType.Real32 }
+				new { Name =  Resources.SlowLogicInputBool,  Value = LogicSignalType.@bool },
+				new { Name =  Resources.SlowLogicInputDP,    Value = LogicSignalType.dp },
+				new { Name =  Resources.SlowLogicInputFloat, Value = LogicSignalType.@float }
 			};
-            cbType.SelectedValue = LogicSignalType.Bool;
+            cbType.SelectedValue = LogicSignalType.@bool;
             cbType.Focus();
 
         }
