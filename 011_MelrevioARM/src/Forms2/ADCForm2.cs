@@ -306,8 +306,8 @@ namespace Melrevio.ARM.Forms2
 			RunTask(terminal);
 			// The grid count equals the number of analog sensor blocks. A config without such
 			// blocks leaves the form empty.
-			int num = config.BlockList.Count((CzgBlock2 czgBlock) => czgBlock.BlockType == LzgBlockType2.AnalogSensor);
-			List<CzgBlock2> list = config.BlockList.Where((CzgBlock2 czgBlock) => czgBlock.BlockType == LzgBlockType2.AnalogSensor).ToList();
+			int num = config.BlockList.Count((CzgBlock2 czgBlock) => czgBlock.BlockType == LzgBlockType2.Module_AnalogInput);
+			List<CzgBlock2> list = config.BlockList.Where((CzgBlock2 czgBlock) => czgBlock.BlockType == LzgBlockType2.Module_AnalogInput).ToList();
 			// Dispose removes each control from Controls, so the loop ends once all old grids and
 			// splitters are gone.
 			while (base.Controls.Count > 0)
@@ -345,7 +345,7 @@ namespace Melrevio.ARM.Forms2
 				return;
 			}
 			List<string> second = (from czgBlock in config.BlockList
-			where czgBlock.BlockType == LzgBlockType2.AnalogSensor
+			where czgBlock.BlockType == LzgBlockType2.Module_AnalogInput
 			select czgBlock).Select((CzgBlock2 a) => string.Format(CultureInfo.CurrentCulture, "{0} ({1})", a.Name, a.LzgName)).ToList();
 			List<string> source = (from a in m_Grids
 			select a.Tag.ToString()).ToList();

@@ -108,7 +108,7 @@ namespace Melrevio.ARM.Forms2
 			}
 			m_ADCBlocks.Clear();
 			int num = 0;
-			int num2 = config.BlockList.GetBlocksOfType(LzgBlockType2.AnalogSensor).Count;
+			int num2 = config.BlockList.GetBlocksOfType(LzgBlockType2.Module_AnalogInput).Count;
 			// The list is walked backwards so that Left docking and Insert(0) leave the panels in
 			// block order.
 			for (int num3 = config.BlockList.Count - 1; num3 >= 0; num3--)

@@ -88,7 +88,7 @@ namespace Melrevio.ARM.Forms2
 				// отбор только защит  для расчета уставок (максимальной чувствительности)
 				var relayBlocks =
 					newconfig.BlockList.Where(
-							x => x.BlockType == LzgBlockType2.Relay || x.IsCombi || x.IsSwitchgearControl)
+							x => x.BlockType == LzgBlockType2.Module_BinaryOutput || x.IsCombi || x.IsSwitchgearControl)
 						.Cast<CzgDigitalBlock>()
 						.ToList();
 

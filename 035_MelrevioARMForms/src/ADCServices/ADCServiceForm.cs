@@ -107,7 +107,7 @@ namespace Melrevio.ARMForms.ADCServices
                 // The terminal caption is appended each time a different terminal is set.
                 Text += "   [" + _terminal.GetCaption() + "]";
 
-                _sensorBlocks = _terminal.Config91.BlockList.GetBlocksOfType(LzgBlockType2.Sensor).Cast<CzgSensorBlock2>().ToList();
+                _sensorBlocks = _terminal.Config91.BlockList.GetBlocksOfType(LzgBlockType2.Module_AnalogInput).Cast<CzgSensorBlock2>().ToList();
                 InitializeForm(_terminal.Config as CzgConfig2);
                 InitializeConfig(_terminal.Config as CzgConfig2);
 
@@ -204,7 +204,7 @@ namespace Melrevio.ARMForms.ADCServices
 
                 int value = this._adcParamsManager.adcOffsetCalc.zeroOffsets[nZeroOffset];
                 int row = output.Index;
-                int sensorIndex = _terminal.Config91.BlockList.GetBlocksOfType(LzgBlockType2.Sensor).IndexOf(output.Sensor);
+                int sensorIndex = _terminal.Config91.BlockList.GetBlocksOfType(LzgBlockType2.Module_AnalogInput).IndexOf(output.Sensor);
                 // Each sensor block takes two grid columns: rough at 2*index and precise at
                 // 2*index+1. Example: the third block uses columns 4 and 5.
                 int column = sensorIndex << 1;
@@ -245,7 +245,7 @@ namespace Melrevio.ARMForms.ADCServices
 
                     int value = this._adcParamsManager.adcOffsetCalc.zeroOffsetsRought[nZeroOffset];
                     int row = output.Index;
-                    int sensorIndex = _terminal.Config91.BlockList.GetBlocksOfType(LzgBlockType2.Sensor).IndexOf(phase.SensorOutput.Sensor);
+                    int sensorIndex = _terminal.Config91.BlockList.GetBlocksOfType(LzgBlockType2.Module_AnalogInput).IndexOf(phase.SensorOutput.Sensor);
                     int column = sensorIndex << 1;
                     dataGridViewZeroOffset.Rows[row].Cells[column].Value = value;
                     dataGridViewZeroOffset.Rows[row].Cells[column].Style.BackColor = Math.Abs(value) > maxOffset ? Color.Red : Color.Yellow;
@@ -335,7 +335,7 @@ namespace Melrevio.ARMForms.ADCServices
                         int i = 0;
                         foreach (double precise in phases.PreciseValues)
                         {
-                            var indexOfBlock = _terminal.Config91.BlockList.GetBlocksOfType(LzgBlockType2.Sensor).IndexOf(phases.Phases[i].SensorOutput.Sensor);
+                            var indexOfBlock = _terminal.Config91.BlockList.GetBlocksOfType(LzgBlockType2.Module_AnalogInput).IndexOf(phases.Phases[i].SensorOutput.Sensor);
                             _adcBlockCoeffsControls[indexOfBlock].SetChannellValue(phases.Phases[i].SensorOutput.Index, 1, precise, ref errText);
                             // Only the first error text is kept so one message box is shown for
                             // the whole batch.
@@ -417,7 +417,7 @@ namespace Melrevio.ARMForms.ADCServices
             int i = 0;
             // Assigns blocks to controls by position, so the config's sensor block order must
             // match the order the controls were created in.
-            foreach (CzgSensorBlock2 block in ((IEnumerable<CzgBlock2>)config.BlockList).OfType<CzgSensorBlock2>().Where(x => x.BlockType == LzgBlockType2.Sensor))
+            foreach (CzgSensorBlock2 block in ((IEnumerable<CzgBlock2>)config.BlockList).OfType<CzgSensorBlock2>().Where(x => x.BlockType == LzgBlockType2.Module_AnalogInput))
             {
                 if (_adcBlockCoeffsControls.Count > i)
                 {
@@ -553,7 +553,7 @@ namespace Melrevio.ARMForms.ADCServices
                 return;
             }
 
-            IList<CzgBlock2> sensorList = _terminal.Config91.BlockList.GetBlocksOfType(LzgBlockType2.Sensor);
+            IList<CzgBlock2> sensorList = _terminal.Config91.BlockList.GetBlocksOfType(LzgBlockType2.Module_AnalogInput);
 
             foreach (ADCSettingUC adcSetting in this._adcBlockCoeffsControls)
                 adcSetting.SaveSettings();

@@ -147,7 +147,7 @@ namespace Melrevio.ARMForms.ADCServices
 
       var blocks = _terminal.Config91.ChainList.GetChainsOfType(CzgChainType2.Sensor).OfType<CzgRealChain2>().ToList();
 
-      _sensorBlocks = _terminal.Config91.BlockList.GetBlocksOfType(LzgBlockType2.SensorBlock).Cast<CzgSensorBlock2>().ToList();
+      _sensorBlocks = _terminal.Config91.BlockList.GetBlocksOfType(LzgBlockType2.Module_AnalogInput).Cast<CzgSensorBlock2>().ToList();
 
       _adcBlockCoeffsControls.Clear();
       tabPageCoeff.Controls.Clear();
