@@ -30,33 +30,33 @@ namespace LogicEditor
 
         private static readonly Dictionary<CommonElementType, string> m_FunctionNames = new Dictionary<CommonElementType, string>
         {
-            { CommonElementType.Connect, " функция соединение " },
+            { CommonElementType.Connection, " функция соединение " },
             { CommonElementType.Or, " функция ИЛИ " },
             { CommonElementType.And, " функция И " },
-            { CommonElementType.NOr, " функция ИЛИ-НЕ " },
-            { CommonElementType.NAnd, " функция И-НЕ " },
+            { CommonElementType.OrNot, " функция ИЛИ-НЕ " },
+            { CommonElementType.AndNot, " функция И-НЕ " },
             { CommonElementType.RSTrigger, " функция RS-триггер  " },
             { CommonElementType.Delay, " функция выдержка времени " },
             { CommonElementType.Counter, " функция счетчик " },
-            { CommonElementType.RsTriggerByR, " функция RS-триггер с приоритетом по R" },
+            { CommonElementType.RSTriggerByR, " функция RS-триггер с приоритетом по R" },
             { CommonElementType.InputSwitch, " функция переключатель входов" },
-            { CommonElementType.Oneshot, " одновибратор" },
-            { CommonElementType.RsTriggerNvByR, " функция энергонезависимый RS-триггер с приоритетом по R" },
+            { CommonElementType.OneVibr, " одновибратор" },
+            { CommonElementType.NonvolatileRSTriggerByR, " функция энергонезависимый RS-триггер с приоритетом по R" },
             { CommonElementType.BooleanFrontNegative, " функция задний фронт булевской переменной" },
             { CommonElementType.BooleanFrontPositive, " функция передний фронт булевской переменной" },
         };
         private static readonly Dictionary<CommonElementType, int> m_CommonElementsFuncsCodes = new Dictionary<CommonElementType, int>
         {
-            { CommonElementType.Connect, 0 },
+            { CommonElementType.Connection, 0 },
             { CommonElementType.Or, 1 },
             { CommonElementType.And, 2 },
-            { CommonElementType.NOr, 3 },
-            { CommonElementType.NAnd, 4 },
+            { CommonElementType.OrNot, 3 },
+            { CommonElementType.AndNot, 4 },
             { CommonElementType.RSTrigger, 5 },
-            { CommonElementType.RsTriggerByR, 8 },
+            { CommonElementType.RSTriggerByR, 8 },
             { CommonElementType.Counter, 7 },
             { CommonElementType.InputSwitch, 10 },
-            { CommonElementType.Oneshot, 14 },
+            { CommonElementType.OneVibr, 14 },
             { CommonElementType.BooleanFrontNegative, 21 },
             { CommonElementType.BooleanFrontPositive, 22 },
         };
@@ -229,7 +229,7 @@ namespace LogicEditor
         protected virtual string GetInvertorOfElementInput(BlockConnector elementInput, int functionNumber)
         {
             string invertor = string.Empty;
-            invertor += LogicLineGenerator.GetData(GetCommonElementFuncCode(CommonElementType.NOr)) + " { Invertor from " + elementInput.Parent.Name + " In" + elementInput.InOutNumber + " -" + GetFunctionName(CommonElementType.NOr) + "  #" + functionNumber + " }" + Environment.NewLine;
+            invertor += LogicLineGenerator.GetData(GetCommonElementFuncCode(CommonElementType.OrNot)) + " { Invertor from " + elementInput.Parent.Name + " In" + elementInput.InOutNumber + " -" + GetFunctionName(CommonElementType.OrNot) + "  #" + functionNumber + " }" + Environment.NewLine;
             invertor += LogicLineGenerator.GetData(1) + " 1-входовой" + Environment.NewLine;
             invertor += LogicLineGenerator.GetWordAddress(elementInput.BufferCode, elementInput.GetAddress(0)) + input_param_string + 0 + Environment.NewLine;
             invertor += LogicLineGenerator.GetBitMask(elementInput.GetMask()) + Environment.NewLine;
@@ -245,7 +245,7 @@ namespace LogicEditor
         protected virtual string GetInvertorOfElementOutput(BlockConnector elementOutput, int functionNumber)
         {
             string invertor = string.Empty;
-            invertor += LogicLineGenerator.GetData(GetCommonElementFuncCode(CommonElementType.NOr)) + " { Invertor from " + elementOutput.Parent.Name + " Out" + elementOutput.InOutNumber + " -" + GetFunctionName(CommonElementType.NOr) + "  #" + functionNumber + " }" + Environment.NewLine;
+            invertor += LogicLineGenerator.GetData(GetCommonElementFuncCode(CommonElementType.OrNot)) + " { Invertor from " + elementOutput.Parent.Name + " Out" + elementOutput.InOutNumber + " -" + GetFunctionName(CommonElementType.OrNot) + "  #" + functionNumber + " }" + Environment.NewLine;
             invertor += LogicLineGenerator.GetData(1) + " 1-входовой" + Environment.NewLine;
             invertor += LogicLineGenerator.GetWordAddress(elementOutput.realBufferCode, elementOutput.RealInvertAddress) + input_param_string + 0 + Environment.NewLine;
             invertor += LogicLineGenerator.GetBitMask(elementOutput.RealInvertMask) + Environment.NewLine;
@@ -271,7 +271,7 @@ namespace LogicEditor
                     " " + input.GetComment());
                 // Each RWord input gets its own invertor function numbered before the owner, so
                 // invertors precede the owner in the output and the owner's number is higher.
-                if (input.connectLineMode == ConnectLineMode.RWord)
+                if (input.connectLineMode == ConnectLineMode.Inverse)
                 {
                     function_count++;
                     invertorFuncs += GetInvertorOfElementInput(input, function_count);
@@ -374,7 +374,7 @@ namespace LogicEditor
             // Incremented once per list, not per pair.
             function_count++;
             string result = String.Empty;
-            result += LogicLineGenerator.GetData(GetCommonElementFuncCode(CommonElementType.Connect)) + " -" + GetFunctionName(CommonElementType.Connect) + "#" + function_count + Environment.NewLine;
+            result += LogicLineGenerator.GetData(GetCommonElementFuncCode(CommonElementType.Connection)) + " -" + GetFunctionName(CommonElementType.Connection) + "#" + function_count + Environment.NewLine;
             result += LogicLineGenerator.GetData(i) + " { " + i + " штук }" + Environment.NewLine;
             senders = new StringBuilder(result + senders);
             return senders.ToString();
@@ -393,7 +393,7 @@ namespace LogicEditor
                 result += LogicLineGenerator.GetConnectorLines(
                     exCounterR, " R-вход ",
                     " " + exCounterR.GetComment());
-                if (exCounterR.connectLineMode == ConnectLineMode.RWord)
+                if (exCounterR.connectLineMode == ConnectLineMode.Inverse)
                 {
                     function_count++;
                     invertors += GetInvertorOfElementInput(exCounterR, function_count);
@@ -408,7 +408,7 @@ namespace LogicEditor
                 result += LogicLineGenerator.GetConnectorLines(
                     exCounterC, " C-вход ",
                     " " + exCounterC.GetComment());
-                if (exCounterC.connectLineMode == ConnectLineMode.RWord)
+                if (exCounterC.connectLineMode == ConnectLineMode.Inverse)
                 {
                     function_count++;
                     invertors += GetInvertorOfElementInput(exCounterC, function_count);
@@ -467,7 +467,7 @@ namespace LogicEditor
                 case ConnectLineMode.Logic:
                     result += GetFormattedOutputs(funcElement);
                     break;
-                case ConnectLineMode.RWord:
+                case ConnectLineMode.Inverse:
                     // When the output is RWord, the trigger writes to the invert address, and a
                     // trailing output invertor copies the inverted value to the real output.
                     result += LogicLineGenerator.GetConnectorLines(LogicLineGenerator.GetWordAddress(funcElement.Outputs[0].realBufferCode, funcElement.Outputs[0].RealInvertAddress), LogicLineGenerator.GetBitMask(funcElement.Outputs[0].GetMask()), "", "");
@@ -480,7 +480,7 @@ namespace LogicEditor
             result = format_function_code + result;
 
             string invertorOutputFunc = string.Empty;
-            if (funcElement.Outputs[0].connectLineMode == ConnectLineMode.RWord)
+            if (funcElement.Outputs[0].connectLineMode == ConnectLineMode.Inverse)
             {
                 // The output invertor is numbered after the trigger and placed after it, because
                 // it consumes the trigger's result.
@@ -501,7 +501,7 @@ namespace LogicEditor
                 case ConnectLineMode.Logic:
                     result += GetFormattedOutputs(funcElement);
                     break;
-                case ConnectLineMode.RWord:
+                case ConnectLineMode.Inverse:
                     result += LogicLineGenerator.GetConnectorLines(LogicLineGenerator.GetWordAddress(funcElement.Outputs[0].realBufferCode, funcElement.Outputs[0].RealInvertAddress), LogicLineGenerator.GetBitMask(funcElement.Outputs[0].GetMask()), "", "");
                     break;
             }
@@ -512,7 +512,7 @@ namespace LogicEditor
             result = format_function_code + result;
 
             string invertorOutputFunc = string.Empty;
-            if (funcElement.Outputs[0].connectLineMode == ConnectLineMode.RWord)
+            if (funcElement.Outputs[0].connectLineMode == ConnectLineMode.Inverse)
             {
                 function_count++;
                 invertorOutputFunc = GetInvertorOfElementOutput(funcElement.Outputs[0], function_count);
@@ -553,7 +553,7 @@ namespace LogicEditor
             // Marking input 1 as RWord makes GetFormattedInputs emit an NOr invertor that writes
             // the inverted value to the temp connector's address, so this AND computes In0 AND NOT
             // In1.
-            andElement1.Inputs[1].connectLineMode = ConnectLineMode.RWord;
+            andElement1.Inputs[1].connectLineMode = ConnectLineMode.Inverse;
             andElement1.Inputs[1].realBufferCode = element.TempConnectors[0].BufferCode;
             andElement1.Inputs[1].RealInvertAddress = element.TempConnectors[0].GetAddress(0);
             andElement1.Inputs[1].RealInvertMask = element.TempConnectors[0].GetMask();
@@ -562,7 +562,7 @@ namespace LogicEditor
             andElement1.Outputs[0].SetAddressFrom(element.TempConnectors[2]);
 
             CommonElement andElement2 = new CommonElement { CommonElementType = CommonElementType.And };
-            andElement2.Inputs[1].connectLineMode = ConnectLineMode.RWord;
+            andElement2.Inputs[1].connectLineMode = ConnectLineMode.Inverse;
             andElement2.Inputs[1].realBufferCode = element.TempConnectors[1].BufferCode;
             andElement2.Inputs[1].RealInvertAddress = element.TempConnectors[1].GetAddress(0);
             andElement2.Inputs[1].RealInvertMask = element.TempConnectors[1].GetMask();

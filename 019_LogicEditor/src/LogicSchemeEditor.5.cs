@@ -5,13 +5,11 @@ using System.Linq;
 using System.Windows.Forms;
 using Crad.Windows.Forms.Actions;
 using Melrevio.CZGLib.CZG2;
-using Melrevio.CZGLib.CZG2.Features;
 using Melrevio.CZGLib.CZG2.Logic;
 using Melrevio.CZGLib.CZG2.Protects;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.Common;
 using Melrevio.Licensing;
-using Melrevio.Common.Schemes;
 using LogicEditor.Classes;
 using LogicEditor.Graph.LogicElements;
 using Logger = NLog.Logger;
@@ -19,10 +17,6 @@ using Logger = NLog.Logger;
 
 namespace LogicEditor
 {
-    using Melrevio.CZGLib.CZG2.Functions;
-    using Melrevio.CZGLib.Common.Schemes.FBD;
-    using Melrevio.CZGLib.Common.Schemes.LDD;
-    using Melrevio.CZGLib.Dialogs;
     using Melrevio.UUtils;
     using LogicEditor.Properties;
     using Graph;
@@ -30,7 +24,6 @@ namespace LogicEditor
     using Melrevio.UUtils;
     using Syrotec.AltFXtension;
     using NLog;
-    using Melrevio.Common.Commands;
 
 	public partial class LogicSchemeEditor : BaseForm, ILogicSchemeEditor
 	{
@@ -147,9 +140,9 @@ namespace LogicEditor
 
                 item.BackColor = _schemeBackColor;
                 item.Color = _schemeElementColor;
-                item.SetFont(_schemeCaptionFont, FontTarget.CaptionFont);
-                item.SetFont(_schemeConnectorFont, FontTarget.ConnectorFont);
-                item.SetFont(_schemeBlockFont, FontTarget.BlockFont);
+                item.SetFont(_schemeCaptionFont, FontTarget.Caption);
+                item.SetFont(_schemeConnectorFont, FontTarget.Connector);
+                item.SetFont(_schemeBlockFont, FontTarget.Element);
 
                 item.SetCanvas(_canvas);
                 item.ContextMenu = contextMenuStripBasePrimitive;
@@ -179,20 +172,20 @@ namespace LogicEditor
             if (elementsArray.OfType<InOutElement>().Any())
             {
                 int count = 0;
-                foreach (var elementInput in elementsArray.OfType<InOutElement>().Where(x => x.CommonElementType == CommonElementType.InputElement))
+                foreach (var elementInput in elementsArray.OfType<InOutElement>().Where(x => x.CommonElementType == CommonElementType.InConn))
                 {
                     // Inputs are numbered as the last InCount slots, in paste order. With InCount
                     // 5 and two pasted inputs, they get 3 and 4. This arithmetic only holds
                     // because the items were already added to Elements above.
-                    elementInput.Connector.InOutNumber = InCount - elementsArray.OfType<InOutElement>().Where(x => x.CommonElementType == CommonElementType.InputElement).ToList().Count + count;
+                    elementInput.Connector.InOutNumber = InCount - elementsArray.OfType<InOutElement>().Where(x => x.CommonElementType == CommonElementType.InConn).ToList().Count + count;
                     count++;
                 }
                 count = 0;
-                foreach (var elementInput in elementsArray.OfType<InOutElement>().Where(x => x.CommonElementType == CommonElementType.OutputElement))
+                foreach (var elementInput in elementsArray.OfType<InOutElement>().Where(x => x.CommonElementType == CommonElementType.OutConn))
                 {
                     // Outputs follow the same rule against OutCount. With OutCount 4 and one
                     // pasted output, it gets 3.
-                    elementInput.Connector.InOutNumber = OutCount - elementsArray.OfType<InOutElement>().Where(x => x.CommonElementType == CommonElementType.OutputElement).ToList().Count + count;
+                    elementInput.Connector.InOutNumber = OutCount - elementsArray.OfType<InOutElement>().Where(x => x.CommonElementType == CommonElementType.OutConn).ToList().Count + count;
                     count++;
                 }
                 // The parent element's connectors depend on this scheme's inputs and outputs, so

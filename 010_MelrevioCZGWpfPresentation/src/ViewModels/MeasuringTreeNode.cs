@@ -8,13 +8,11 @@ using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Chains;
 using Melrevio.CZGLib.CZG2.Measurings;
 using Melrevio.CZGLib.CZG2.Protects;
-using static Melrevio.CZGLib.CzgMeasuring;
 using Melrevio.CZGWpfPresentation.Properties;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.LZG2.Blocks;
 using Melrevio.CZGLib.LZG2;
-using Melrevio.CZGLib.LZG.Abstract;
 using Syrotec.AltFXtension;
 
 namespace Melrevio.CZGWpfPresentation.ViewModels

@@ -18,23 +18,16 @@ using Cfg.Files;
 using Cfg.Properties;
 using Syrotec.AltFXtension;
 using Melrevio.Base;
-using Melrevio.Base.Classes;
 using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.Converters;
-using Melrevio.CZGLib.CZG.MathServices;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.LZG;
-using Melrevio.CZGLib.LZG.Actions.Enums;
-using Melrevio.CZGLib.LZG.Parameters;
-using Melrevio.CZGLib.LZG.Shared.OutSignals.Common;
-using Melrevio.CZGLib.LZG.Signals;
-using Melrevio.CZGLib.OMP;
 using HFTProtocols.Classes;
 using HFTransceiverClasses;
 using HFTUIClasses;
 using Telerik.Windows.Controls;
 using ToolsAndServices;
+using Logging = Arm4.Model.Logging;
 
 namespace Arm4.View
 {
@@ -197,10 +190,10 @@ namespace Arm4.View
                                 .Where(x =>
                                 {
                                     var src = x.Title.ToLower();
-                                    var a = src.CalculateSimilarity(query);
+                                    var a = FuncHelper.CalculateSimilarity(src, query);
                                     return a >= OverlapCofficient;
                                 })
-                                .OrderByDescending(y => y.Title.ToLower().CalculateSimilarity(query));
+                                .OrderByDescending(y => FuncHelper.CalculateSimilarity(y.Title.ToLower(), query));
                             // TreeItem is assigned on a worker thread. The UI sees only the
                             // PropertyChanged notification for the new collection; the collection
                             // itself is never changed in place.

@@ -1,3 +1,4 @@
+using Melrevio.CZGLib.CZGFileIO;
 using Arm4.Model;
 using Arm4.View.Classes;
 using Cfg.Properties;
@@ -19,7 +20,6 @@ using System.Security;
 using Cfg.IO;
 using Cfg.Modbus;
 
-using Melrevio.CZGLib.CZG.IO;
 using Telerik.Windows.Zip.Extensions;
 using Telerik.Windows.Controls;
 using System.Windows.Forms;

@@ -1,3 +1,4 @@
+using static Melrevio.Common.Types;
 using Properties = Cfg.Properties;
 using Telerik.Windows.Controls;
 using System;
@@ -5,12 +6,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Globalization;
 using Arm4.Model;
-using Melrevio.CZGLib.LZG.Analog;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.LZG;
 using Cfg.Modbus;
 using Cfg;
-using OperationMode = Melrevio.CZGLib.CZG2.OperationMode;
 
 namespace Arm4.View
 {

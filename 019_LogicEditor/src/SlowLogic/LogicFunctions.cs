@@ -32,7 +32,7 @@ namespace LogicEditor.SlowLogic
             // there never reach the CommonElementType switch below.
             if (le is not LogicalFunction lf)
                 return FunctionTypes.None;
-            if (lf.ElementType == ElementType.LogicSchemeFunction)
+            if (lf.ElementType == ElementType.Common)
                 switch (lf.CommonElementType)
                 {
                     case CommonElementType.ProgBlock: return FunctionTypes.ProgrammLining;
@@ -44,26 +44,26 @@ namespace LogicEditor.SlowLogic
                     case CommonElementType.AndNot: return FunctionTypes.AndNot;
                     // Assumes every element tagged DTElement is a DTElement; any other type throws
                     // InvalidCastException here.
-                    case CommonElementType.DTElement:
+                    case CommonElementType.DT:
                         var dt = (DTElement)le;
-                        return dt.DTType == DTType.Ret ? FunctionTypes.DtRet : FunctionTypes.DtSr;
+                        return dt.DTType == DTType.Back ? FunctionTypes.DtRet : FunctionTypes.DtSr;
                     case CommonElementType.Split: return FunctionTypes.Split;
                     case CommonElementType.Union: return FunctionTypes.Unite;
 
-                    case CommonElementType.MathAdd: return FunctionTypes.Add;
-                    case CommonElementType.MathMutiply: return FunctionTypes.Mutiply;
-                    case CommonElementType.MathSub: return FunctionTypes.Sub;
-                    case CommonElementType.MathDiv: return FunctionTypes.Div;
-                    case CommonElementType.MathAbs: return FunctionTypes.Abs;
-                    case CommonElementType.MathEqual: return FunctionTypes.Equal;
-                    case CommonElementType.MathGreat: return FunctionTypes.Great;
-                    case CommonElementType.MathLittle: return FunctionTypes.Less;
-                    case CommonElementType.MathLittleOrEqual: return FunctionTypes.LoE;
-                    case CommonElementType.MathMax: return FunctionTypes.Max;
-                    case CommonElementType.MathMin: return FunctionTypes.Min;
-                    case CommonElementType.MathAverage: return FunctionTypes.Avr;
-                    case CommonElementType.MathGreatOrEqual: return FunctionTypes.GoE;
-                    case CommonElementType.ActivePower: return FunctionTypes.ActPow;
+                    case CommonElementType.Add: return FunctionTypes.Add;
+                    case CommonElementType.Multiply: return FunctionTypes.Mutiply;
+                    case CommonElementType.Sub: return FunctionTypes.Sub;
+                    case CommonElementType.Div: return FunctionTypes.Div;
+                    case CommonElementType.Abs: return FunctionTypes.Abs;
+                    case CommonElementType.Equal: return FunctionTypes.Equal;
+                    case CommonElementType.Great: return FunctionTypes.Great;
+                    case CommonElementType.Less: return FunctionTypes.Less;
+                    case CommonElementType.LoE: return FunctionTypes.LoE;
+                    case CommonElementType.Max: return FunctionTypes.Max;
+                    case CommonElementType.Min: return FunctionTypes.Min;
+                    case CommonElementType.Avr: return FunctionTypes.Avr;
+                    case CommonElementType.GoE: return FunctionTypes.GoE;
+                    case CommonElementType.ActPower: return FunctionTypes.ActPow;
                     // These types are recognised but have no function code, so callers receive
                     // None just as for unknown types.
                     case CommonElementType.FDiscr:
@@ -72,17 +72,17 @@ namespace LogicEditor.SlowLogic
                         return FunctionTypes.None;
                     case CommonElementType.Encound: return FunctionTypes.Counter;
                     case CommonElementType.STrig: return FunctionTypes.STrig;
-                    case CommonElementType.RTrig: return FunctionTypes.RTrig;
+                    case CommonElementType.R_Trig: return FunctionTypes.RTrig;
                     // Any constant type other than Zero is emitted as TrueConst.
                     case CommonElementType.LogicalConstant:
                         var fconst = (LogicalConstantElement)lf;
-                        return fconst.ConstantType == LogicalConstantType.Zero ? FunctionTypes.FalseConst : FunctionTypes.TrueConst;
-                    case CommonElementType.SwitchInLogic: return FunctionTypes.InputSwitch;
+                        return fconst.ConstantType == LogicalConstantType.Logical_0 ? FunctionTypes.FalseConst : FunctionTypes.TrueConst;
+                    case CommonElementType.InputSwitch: return FunctionTypes.InputSwitch;
                     case CommonElementType.ANFunction: return FunctionTypes.AnalogConverter;
                     case CommonElementType.BoolFunction: return FunctionTypes.BoolConverter;
                     case CommonElementType.Round: return FunctionTypes.Round;
                     case CommonElementType.AConst: return FunctionTypes.AConst;
-                    case CommonElementType.SwitchInLogicAnalog: return FunctionTypes.InputSwitchAnalog;
+                    case CommonElementType.InputSwitchAnalog: return FunctionTypes.InputSwitchAnalog;
                     case CommonElementType.NonvolatileRSTriggerByR: return FunctionTypes.NonvolatileRSTriggerByR;
                     default: return FunctionTypes.None;
                 }
@@ -106,11 +106,11 @@ namespace LogicEditor.SlowLogic
         protected InOutLink(BlockConnector bc)
         {
             Connector = bc;
-            LinkType = Connector?.ConnectorType ?? ConnectorType.Input;
-            SignalType = Connector?.SignalType ?? SchemeSignalType.Bit;
+            LinkType = Connector?.ConnectorType ?? ConnectorType.In;
+            SignalType = Connector?.SignalType ?? SchemeSignalType.@bool;
             // A missing connector means the link is internal, so it defaults to the program code
             // sub-buffer with a Bit signal.
-            SubBufferType = bc == null ? SubBufferType.ProgramCode : (SubBufferType)bc.SubBufferType;
+            SubBufferType = bc == null ? SubBufferType.None : (SubBufferType)bc.SubBufferType;
         }
         public bool FromSubScheme { get; set; } = false;
         public SubBufferType SubBufferType { get; private set; }
@@ -134,13 +134,13 @@ namespace LogicEditor.SlowLogic
 
             switch (SignalType)
             {
-                case SchemeSignalType.Bit:
+                case SchemeSignalType.@bool:
                     Connector.BufferCode = LogicBufferType.DiscreteLine;
                     break;
-                case SchemeSignalType.DBit:
+                case SchemeSignalType.dp:
                     Connector.BufferCode = LogicBufferType.DiscreteDLine;
                     break;
-                case SchemeSignalType.Analog:
+                case SchemeSignalType.@float:
                     Connector.BufferCode = LogicBufferType.AnalogLine;
                     break;
             }
@@ -236,13 +236,13 @@ namespace LogicEditor.SlowLogic
         public void Connect(OutLink outLink) => LinkFrom = outLink;
         public void Disconnect() => LinkFrom = null;
 
-        public InLink(BlockConnector bc) : base(bc) => LinkType = ConnectorType.Input;
+        public InLink(BlockConnector bc) : base(bc) => LinkType = ConnectorType.In;
     }
     public class OutLink : InOutLink
     {
         public readonly List<InLink> LinksTo = [];
 
-        public OutLink(BlockConnector bc) : base(bc) => LinkType = ConnectorType.Output;
+        public OutLink(BlockConnector bc) : base(bc) => LinkType = ConnectorType.Out;
     }
     public class LogicObject
     {
@@ -255,8 +255,8 @@ namespace LogicEditor.SlowLogic
         {
             SlowLogicInputsElement => ElementType.SlowLogicInputs,
             SlowLogicOutputsElement => ElementType.SlowLogicOutputs,
-            SlowLogicSignalsBuffer => ElementType.SlowLogicSignalsBuffer,
-            _ => LogicalFunction?.ElementType ?? ElementType.LogicSchemeFunction,
+            SlowLogicSignalsBuffer => ElementType.SlowLogicSignals,
+            _ => LogicalFunction?.ElementType ?? ElementType.Common,
         };
         public bool IsFunction { get; }
         public CommonElementType CommonElementType => LogicalFunction?.CommonElementType ?? CommonElementType.None;
@@ -292,7 +292,7 @@ namespace LogicEditor.SlowLogic
                 // acts as a single-input NOT. Its only input takes the original connector, and its
                 // output feeds a new internal link on this object. The OrNot element is added to
                 // the scheme as a separate object.
-                if (inp.SignalType == SchemeSignalType.Bit && inp.connectLineMode == ConnectLineMode.Normal)
+                if (inp.SignalType == SchemeSignalType.@bool && inp.connectLineMode == ConnectLineMode.Direct)
                 {
                     var newEl = new LogicObject(new CommonElement(new System.Drawing.Point(0, 0), new System.Drawing.Size(10, 10)) { CommonElementType = CommonElementType.OrNot, Name = "NotElement" }, Parent);
                     // Drop the links the OrNot element built from its default shape; it must have

@@ -25,9 +25,6 @@ namespace Arm4.View
     [System.Flags]
     public enum TransmitterStates { Work = 1, Out = 2, Test = 4, Defect = 128 }
 
-    /// <summary>Статус светодиода.</summary>
-    public enum ServiceLEDState { Unknown, Good, Bad, Warn }
-
     /// <summary>Состояние терминалов (дискретных выходов).</summary>
     public enum TerminalState { Off, On }
 
@@ -36,11 +33,6 @@ namespace Arm4.View
 
     /// <summary>Типы обновлений.</summary>
     internal enum UpdateType { Cfg, Core }
-    /// <summary>
-    /// Returns whether the login and password pass the check. When it returns false, error is
-    /// expected to hold the text to show the user.
-    /// </summary>
-    public delegate bool UserDataValidation(string login, string password, out string error);
 }
 namespace Arm4.View.Settings
 {

@@ -184,7 +184,7 @@ namespace Melrevio.ARMLib.FileManager
             AddTaskWithCheck(task, true);
         }
 
-        public void AddTask(int systaskid, int formid, FileOperationType operation, string sourcefile, string destfile, IFileWaitObject filewaitobject, ARMTask parentTask, bool needToCheckForCRC = true)
+        public void AddTask(int systaskid, int formid, FileOperationType operation, string sourcefile, string destfile, IFileWaitObject filewaitobject, ARMTask parentTask = null, bool needToCheckForCRC = true)
         {
             FileTask task = new FileTask(systaskid, formid, operation, sourcefile, destfile, filewaitobject, parentTask);
             switch (operation)
@@ -217,7 +217,7 @@ namespace Melrevio.ARMLib.FileManager
         /// assign another. The temp path is built by string concatenation, so
         /// FullTerminalTempConfigFilesDir must end with a separator.
         /// </summary>
-        public void AddTask(int systaskid, int formid, FileOperationType operation, string sourcefile, string destfile, IFileWaitObject filewaitobject, DIR dirtype, ARMTask parentTask)
+        public void AddTask(int systaskid, int formid, FileOperationType operation, string sourcefile, string destfile, IFileWaitObject filewaitobject, DIR dirtype, ARMTask parentTask = null)
         {
             ServerFileTask task = new ServerFileTask(systaskid, formid, operation, sourcefile, destfile, filewaitobject, dirtype, parentTask);
             task.TmpFileName = Terminal_.FullTerminalTempConfigFilesDir + IOPath.GetFileName(destfile);
