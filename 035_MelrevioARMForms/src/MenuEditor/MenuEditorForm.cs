@@ -61,7 +61,7 @@ namespace Melrevio.ARMForms.MenuEditor
                         temp.Tag = mi;
                         treeViewMenu.Nodes.Add(temp);
                     }
-                    Records = Right.GetForms(connection);
+                    Records = Melrevio.ARMLib.Data.Right.GetForms(connection);
                 }
                 catch (Exception ex)
                 {

@@ -216,7 +216,7 @@ namespace Melrevio.ARMForms.Users
                 }
                 // The full right list is read from the database on every OK press, so the check
                 // sees rights added by others since the dialog opened.
-                RightsRecord[] rights = Right.GetRights(_connection, RightFields.ID | RightFields.Name | RightFields.NameEng | RightFields.FormName | RightFields.RightGroupID | RightFields.LongNameUkr | RightFields.LongNameEng | RightFields.FormMode | RightFields.LongName);
+                RightsRecord[] rights = Melrevio.ARMLib.Data.Right.GetRights(_connection, RightFields.ID | RightFields.Name | RightFields.NameEnglish | RightFields.FormName | RightFields.RightGroupID | RightFields.LongNameSpanish | RightFields.LongNameEnglish | RightFields.FormMode | RightFields.LongName);
                 // Duplicate check ignores case and compares against both the localized and English
                 // names of every right, not just rights in this group. In Mod mode it is skipped,
                 // so an edited right is not rejected for clashing with its own stored name.
