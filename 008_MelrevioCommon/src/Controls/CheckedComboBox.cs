@@ -25,7 +25,8 @@ namespace Melrevio.Common.Controls
                 OnDropDownClosed(EventArgs.Empty);
                 checkListClosing = false;
             };
-            checkList.ItemCheck += (s, e) => BeginInvoke(new Action(UpdateText));
+            // Before the handle exists (items checked while the form is built) SetItemChecked updates the text itself.
+            checkList.ItemCheck += (s, e) => { if (IsHandleCreated) BeginInvoke(new Action(UpdateText)); };
         }
 
         /// <summary>
