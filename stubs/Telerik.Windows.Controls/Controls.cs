@@ -29,7 +29,20 @@ namespace Telerik.Windows.Controls
         public Orientation Orientation { get; set; } = Orientation.Horizontal;
     }
 
-    public class RadMenuItem : MenuItem { }
+    public class RadMenuItem : MenuItem
+    {
+        /// <summary>The menu (RadMenu or RadContextMenu) that holds this item, through any parent items.</summary>
+        public MenuBase Menu
+        {
+            get
+            {
+                var parent = ItemsControl.ItemsControlFromItemContainer(this);
+                while (parent is MenuItem item)
+                    parent = ItemsControl.ItemsControlFromItemContainer(item);
+                return parent as MenuBase;
+            }
+        }
+    }
 
     public class RadContextMenu : ContextMenu
     {

@@ -275,6 +275,7 @@ namespace Telerik.Windows.Controls.GridView
         public IList Items => ItemsSource as IList ?? new ArrayList();
         public GridViewColumnCollection Columns { get; } = new GridViewColumnCollection();
         public ObservableCollection<GridViewColumnGroup> ColumnGroups { get; } = new ObservableCollection<GridViewColumnGroup>();
+        public Telerik.Windows.Data.GroupDescriptorCollection GroupDescriptors { get; } = new Telerik.Windows.Data.GroupDescriptorCollection();
         public bool AutoGenerateColumns { get; set; } = true;
         public bool AutoExpandGroups { get; set; }
         public bool CanUserDeleteRows { get; set; }
@@ -346,7 +347,7 @@ namespace Telerik.Windows.Controls.GridView
         public bool IsSelected { get; set; }
         public GridViewRow ParentRow => this.ParentOfType<GridViewRow>();
         public GridViewDataControl DataControl => ParentOfGrid;
-        public object DataColumn => Column;
+        public GridViewBoundColumnBase DataColumn => Column as GridViewBoundColumnBase;
         public void BeginEdit() => IsInEditMode = true;
         public void CommitEdit() => IsInEditMode = false;
         public void CancelEdit() => IsInEditMode = false;

@@ -28,4 +28,19 @@ namespace Telerik.Windows.Data
     }
 
     public class AggregateFunctionCollection : Collection<AggregateFunction> { }
+
+    public interface IGroupDescriptor { }
+
+    public abstract class GroupDescriptorBase : IGroupDescriptor
+    {
+        public System.ComponentModel.ListSortDirection? SortDirection { get; set; }
+    }
+
+    /// <summary>Groups the grid's rows by the value of the property named by Member.</summary>
+    public class GroupDescriptor : GroupDescriptorBase
+    {
+        public string Member { get; set; }
+    }
+
+    public class GroupDescriptorCollection : ObservableCollection<IGroupDescriptor> { }
 }
