@@ -59,7 +59,9 @@ namespace Telerik.Windows.Controls
 
         public new event RadRoutedEventHandler Opened;
 
-        public UIElement GetClickedElement<T>() where T : UIElement => PlacementTarget as T;
+        /// <summary>The element of type T the menu was opened on: the one under the mouse, else the placement target.</summary>
+        public T GetClickedElement<T>() where T : UIElement
+            => (System.Windows.Input.Mouse.DirectlyOver as T) ?? (System.Windows.Input.Mouse.DirectlyOver as DependencyObject)?.ParentOfType<T>() ?? PlacementTarget as T;
     }
 
     public class RadComboBox : ComboBox { }

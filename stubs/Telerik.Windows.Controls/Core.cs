@@ -90,11 +90,31 @@ namespace Telerik.Windows.Controls
         public static IDictionary<string, FontFamily> GetRegisteredFonts() => fonts;
     }
 
+    /// <summary>Colours and font of the Office2013 theme; the theme's resources read them from Palette.</summary>
+    public class Office2013Palette
+    {
+        public static Office2013Palette Palette { get; } = new Office2013Palette();
+
+        public Color AccentColor { get; set; } = Color.FromRgb(0x00, 0x72, 0xC6);
+        public Color AccentMainColor { get; set; } = Color.FromRgb(0x00, 0x72, 0xC6);
+        public Color EffectAccentHighColor { get; set; }
+        public Color EffectAccentLowColor { get; set; }
+        public Color InvertedColor { get; set; } = Colors.Black;
+        public FontFamily FontFamily { get; set; } = new FontFamily("Segoe UI");
+    }
+
     public static class ParentOfTypeExtensions
     {
         public static T ParentOfType<T>(this DependencyObject element) where T : DependencyObject
         {
             for (var p = element == null ? null : GetParent(element); p != null; p = GetParent(p))
+                if (p is T t) return t;
+            return null;
+        }
+
+        public static T GetVisualParent<T>(this DependencyObject element) where T : DependencyObject
+        {
+            for (var p = element == null ? null : VisualTreeHelper.GetParent(element); p != null; p = VisualTreeHelper.GetParent(p))
                 if (p is T t) return t;
             return null;
         }

@@ -250,8 +250,55 @@ namespace Telerik.Windows.Controls.GridView
     [Flags]
     public enum GridViewClipboardCopyMode { None = 0, Cells = 1, Header = 2, Footer = 4, SkipHiddenColumns = 8, Default = 11 }
 
-    public class GridViewDataControl : Control
+    public enum GroupRenderMode { Nested, Flat }
+
+    public class BaseItemsControl : Control
     {
+        public static readonly DependencyProperty GroupRenderModeProperty =
+            DependencyProperty.Register(nameof(GroupRenderMode), typeof(GroupRenderMode), typeof(BaseItemsControl));
+        public GroupRenderMode GroupRenderMode { get => (GroupRenderMode)GetValue(GroupRenderModeProperty); set => SetValue(GroupRenderModeProperty, value); }
+    }
+
+    public class GridViewDataControl : BaseItemsControl
+    {
+        public static readonly DependencyProperty AutoExpandGroupsProperty =
+            DependencyProperty.Register(nameof(AutoExpandGroups), typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(false));
+        public static readonly DependencyProperty AutoGenerateColumnsProperty =
+            DependencyProperty.Register(nameof(AutoGenerateColumns), typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(true));
+        public static readonly DependencyProperty CanUserDeleteRowsProperty =
+            DependencyProperty.Register(nameof(CanUserDeleteRows), typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(false));
+        public static readonly DependencyProperty CanUserFreezeColumnsProperty =
+            DependencyProperty.Register(nameof(CanUserFreezeColumns), typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(false));
+        public static readonly DependencyProperty CanUserInsertRowsProperty =
+            DependencyProperty.Register(nameof(CanUserInsertRows), typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(false));
+        public static readonly DependencyProperty CanUserSortColumnsProperty =
+            DependencyProperty.Register(nameof(CanUserSortColumns), typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(true));
+        public static readonly DependencyProperty ClipboardPasteModeProperty =
+            DependencyProperty.Register(nameof(ClipboardPasteMode), typeof(GridViewClipboardPasteMode), typeof(GridViewDataControl));
+        public static readonly DependencyProperty EditTriggersProperty =
+            DependencyProperty.Register(nameof(EditTriggers), typeof(GridViewEditTriggers), typeof(GridViewDataControl));
+        public static readonly DependencyProperty RowIndicatorVisibilityProperty =
+            DependencyProperty.Register(nameof(RowIndicatorVisibility), typeof(Visibility), typeof(GridViewDataControl), new PropertyMetadata(Visibility.Visible));
+        public static readonly DependencyProperty SelectionModeProperty =
+            DependencyProperty.Register(nameof(SelectionMode), typeof(SelectionMode), typeof(GridViewDataControl), new PropertyMetadata(SelectionMode.Single));
+        public static readonly DependencyProperty SelectionUnitProperty =
+            DependencyProperty.Register(nameof(SelectionUnit), typeof(GridViewSelectionUnit), typeof(GridViewDataControl));
+        public static readonly DependencyProperty ShowGroupPanelProperty =
+            DependencyProperty.Register(nameof(ShowGroupPanel), typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(false));
+        public static readonly DependencyProperty CanUserReorderColumnsProperty =
+            DependencyProperty.Register(nameof(CanUserReorderColumns), typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(true));
+        public static readonly DependencyProperty CanUserSortGroupsProperty =
+            DependencyProperty.Register(nameof(CanUserSortGroups), typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(true));
+        public static readonly DependencyProperty EnableColumnGroupsVirtualizationProperty =
+            DependencyProperty.Register(nameof(EnableColumnGroupsVirtualization), typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(true));
+        public static readonly DependencyProperty EnableColumnVirtualizationProperty =
+            DependencyProperty.Register(nameof(EnableColumnVirtualization), typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(true));
+        public static readonly DependencyProperty EnableRowVirtualizationProperty =
+            DependencyProperty.Register(nameof(EnableRowVirtualization), typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(true));
+        public static readonly DependencyProperty IsFilteringAllowedProperty =
+            DependencyProperty.Register(nameof(IsFilteringAllowed), typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(true));
+        public static readonly DependencyProperty RowHeightProperty =
+            DependencyProperty.Register(nameof(RowHeight), typeof(double), typeof(GridViewDataControl), new PropertyMetadata(double.NaN));
         public static readonly DependencyProperty ItemsSourceProperty =
             DependencyProperty.Register(nameof(ItemsSource), typeof(IEnumerable), typeof(GridViewDataControl));
         public static readonly DependencyProperty SelectedItemProperty =
@@ -266,6 +313,25 @@ namespace Telerik.Windows.Controls.GridView
         public object SelectedItem { get => GetValue(SelectedItemProperty); set => SetValue(SelectedItemProperty, value); }
         public bool IsReadOnly { get => (bool)GetValue(IsReadOnlyProperty); set => SetValue(IsReadOnlyProperty, value); }
         public Style RowStyle { get => (Style)GetValue(RowStyleProperty); set => SetValue(RowStyleProperty, value); }
+        public bool AutoExpandGroups { get => (bool)GetValue(AutoExpandGroupsProperty); set => SetValue(AutoExpandGroupsProperty, value); }
+        public bool AutoGenerateColumns { get => (bool)GetValue(AutoGenerateColumnsProperty); set => SetValue(AutoGenerateColumnsProperty, value); }
+        public bool CanUserDeleteRows { get => (bool)GetValue(CanUserDeleteRowsProperty); set => SetValue(CanUserDeleteRowsProperty, value); }
+        public bool CanUserFreezeColumns { get => (bool)GetValue(CanUserFreezeColumnsProperty); set => SetValue(CanUserFreezeColumnsProperty, value); }
+        public bool CanUserInsertRows { get => (bool)GetValue(CanUserInsertRowsProperty); set => SetValue(CanUserInsertRowsProperty, value); }
+        public bool CanUserSortColumns { get => (bool)GetValue(CanUserSortColumnsProperty); set => SetValue(CanUserSortColumnsProperty, value); }
+        public GridViewClipboardPasteMode ClipboardPasteMode { get => (GridViewClipboardPasteMode)GetValue(ClipboardPasteModeProperty); set => SetValue(ClipboardPasteModeProperty, value); }
+        public GridViewEditTriggers EditTriggers { get => (GridViewEditTriggers)GetValue(EditTriggersProperty); set => SetValue(EditTriggersProperty, value); }
+        public Visibility RowIndicatorVisibility { get => (Visibility)GetValue(RowIndicatorVisibilityProperty); set => SetValue(RowIndicatorVisibilityProperty, value); }
+        public SelectionMode SelectionMode { get => (SelectionMode)GetValue(SelectionModeProperty); set => SetValue(SelectionModeProperty, value); }
+        public GridViewSelectionUnit SelectionUnit { get => (GridViewSelectionUnit)GetValue(SelectionUnitProperty); set => SetValue(SelectionUnitProperty, value); }
+        public bool ShowGroupPanel { get => (bool)GetValue(ShowGroupPanelProperty); set => SetValue(ShowGroupPanelProperty, value); }
+        public bool CanUserReorderColumns { get => (bool)GetValue(CanUserReorderColumnsProperty); set => SetValue(CanUserReorderColumnsProperty, value); }
+        public bool CanUserSortGroups { get => (bool)GetValue(CanUserSortGroupsProperty); set => SetValue(CanUserSortGroupsProperty, value); }
+        public bool EnableColumnGroupsVirtualization { get => (bool)GetValue(EnableColumnGroupsVirtualizationProperty); set => SetValue(EnableColumnGroupsVirtualizationProperty, value); }
+        public bool EnableColumnVirtualization { get => (bool)GetValue(EnableColumnVirtualizationProperty); set => SetValue(EnableColumnVirtualizationProperty, value); }
+        public bool EnableRowVirtualization { get => (bool)GetValue(EnableRowVirtualizationProperty); set => SetValue(EnableRowVirtualizationProperty, value); }
+        public bool IsFilteringAllowed { get => (bool)GetValue(IsFilteringAllowedProperty); set => SetValue(IsFilteringAllowedProperty, value); }
+        public double RowHeight { get => (double)GetValue(RowHeightProperty); set => SetValue(RowHeightProperty, value); }
 
         public ObservableCollection<object> SelectedItems { get; } = new ObservableCollection<object>();
         public ObservableCollection<GridViewCellInfo> SelectedCells { get; } = new ObservableCollection<GridViewCellInfo>();
@@ -276,25 +342,13 @@ namespace Telerik.Windows.Controls.GridView
         public GridViewColumnCollection Columns { get; } = new GridViewColumnCollection();
         public ObservableCollection<GridViewColumnGroup> ColumnGroups { get; } = new ObservableCollection<GridViewColumnGroup>();
         public Telerik.Windows.Data.GroupDescriptorCollection GroupDescriptors { get; } = new Telerik.Windows.Data.GroupDescriptorCollection();
-        public bool AutoGenerateColumns { get; set; } = true;
-        public bool AutoExpandGroups { get; set; }
-        public bool CanUserDeleteRows { get; set; }
-        public bool CanUserFreezeColumns { get; set; }
-        public bool CanUserInsertRows { get; set; }
-        public bool CanUserSortColumns { get; set; } = true;
         public GridViewLength ColumnWidth { get; set; }
         public Telerik.Windows.Data.FilteringMode FilteringMode { get; set; }
-        public Visibility RowIndicatorVisibility { get; set; }
-        public SelectionMode SelectionMode { get; set; }
-        public GridViewSelectionUnit SelectionUnit { get; set; }
-        public GridViewEditTriggers EditTriggers { get; set; }
-        public GridViewClipboardPasteMode ClipboardPasteMode { get; set; }
         public GridViewClipboardCopyMode ClipboardCopyMode { get; set; }
         public bool ShowColumnFooters { get; set; }
         public bool ShowColumnHeaders { get; set; } = true;
         public bool ShowColumnWhenGrouped { get; set; }
         public bool ShowGroupFooters { get; set; }
-        public bool ShowGroupPanel { get; set; }
         public int FrozenColumnCount { get; set; }
 
         public event EventHandler<SelectionChangeEventArgs> SelectionChanged;

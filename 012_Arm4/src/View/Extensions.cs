@@ -80,7 +80,7 @@ namespace Arm4.View
         /// Returns the first match in depth-first order, checking each child before its
         /// descendants. The start object itself is never tested.
         /// </summary>
-        public static T FindVisualChild<T>(DependencyObject depObj)
+        public static T FindVisualChild<T>(this DependencyObject depObj)
             where T : DependencyObject
         {
             if (depObj == null) return null;

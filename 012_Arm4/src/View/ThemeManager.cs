@@ -46,7 +46,7 @@ namespace Arm4.View
             Application.Current.Resources.MergedDictionaries.Add(new ResourceDictionary
             {
                 Source = new Uri(
-                    "/SmartMonitor;component/View/Main/StyleDictionary.xaml",
+                    "/SmartMonitor;component/View/StyleDictionary.xaml",
                     UriKind.RelativeOrAbsolute)
             });
 
