@@ -64,7 +64,19 @@ namespace Telerik.Windows.Controls
             => (System.Windows.Input.Mouse.DirectlyOver as T) ?? (System.Windows.Input.Mouse.DirectlyOver as DependencyObject)?.ParentOfType<T>() ?? PlacementTarget as T;
     }
 
-    public class RadComboBox : ComboBox { }
+    public class RadComboBox : ComboBox
+    {
+        public bool IsFilteringEnabled { get; set; }
+
+        /// <summary>Opens the drop-down when the box gets keyboard focus.</summary>
+        public bool OpenDropDownOnFocus { get; set; }
+
+        protected override void OnGotKeyboardFocus(System.Windows.Input.KeyboardFocusChangedEventArgs e)
+        {
+            base.OnGotKeyboardFocus(e);
+            if (OpenDropDownOnFocus) IsDropDownOpen = true;
+        }
+    }
 
     public class RadListBox : ListBox { }
 
@@ -94,7 +106,13 @@ namespace Telerik.Windows.Controls
         }
     }
 
-    public class RadTreeViewItem : TreeViewItem { }
+    public class RadTreeViewItem : TreeViewItem
+    {
+        public bool IsInEditMode { get; set; }
+
+        /// <summary>The item one level up, or null at the root.</summary>
+        public RadTreeViewItem ParentItem => ItemsControl.ItemsControlFromItemContainer(this) as RadTreeViewItem;
+    }
 
     public class RadProgressBar : ProgressBar { }
 
@@ -103,6 +121,9 @@ namespace Telerik.Windows.Controls
     public class RadWatermarkTextBox : TextBox
     {
         public object WatermarkContent { get; set; }
+
+        /// <summary>The text as typed so far (Text itself follows its binding's update rule).</summary>
+        public string CurrentText { get => Text; set => Text = value; }
     }
 
     public class RadPasswordBox : Control
@@ -128,6 +149,8 @@ namespace Telerik.Windows.Controls
             DependencyProperty.Register(nameof(SelectedColor), typeof(Color), typeof(RadColorPicker));
 
         public Color SelectedColor { get => (Color)GetValue(SelectedColorProperty); set => SetValue(SelectedColorProperty, value); }
+
+        public bool IsDropDownOpen { get; set; }
 
         public event EventHandler Click;
 
@@ -201,6 +224,7 @@ namespace Telerik.Windows.Controls
 
     public class RadRibbonDropDownButton : RadDropDownButton
     {
+        public PlacementMode DropDownPlacement { get; set; } = PlacementMode.Bottom;
         public string Text { get => Content as string; set => Content = value; }
     }
 

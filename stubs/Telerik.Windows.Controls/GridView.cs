@@ -13,7 +13,7 @@ namespace Telerik.Windows.Controls
 {
     public class RadGridView : GridViewDataControl { }
 
-    public abstract class GridViewColumn : FrameworkContentElement
+    public class GridViewColumn : FrameworkContentElement
     {
         public object Header { get; set; }
         public string UniqueName { get; set; }
@@ -82,7 +82,12 @@ namespace Telerik.Windows.Controls
         public Type DataType { get; set; }
     }
 
-    public class GridViewCheckBoxColumn : GridViewBoundColumnBase { }
+    public class GridViewCheckBoxColumn : GridViewBoundColumnBase
+    {
+        public bool AutoSelectOnEdit { get; set; }
+        public GridViewEditTriggers EditTriggers { get; set; }
+        public double MaxWidth { get; set; } = double.PositiveInfinity;
+    }
 
     public class GridViewComboBoxColumn : GridViewBoundColumnBase
     {
@@ -209,6 +214,7 @@ namespace Telerik.Windows.Controls
 
     public class GridViewDocumentExportOptions
     {
+        public System.Collections.Generic.List<GridViewColumn> ExcludedColumns { get; } = new System.Collections.Generic.List<GridViewColumn>();
         public bool ShowColumnHeaders { get; set; } = true;
         public bool ShowColumnFooters { get; set; }
         public bool ShowGroupFooters { get; set; }
@@ -239,6 +245,13 @@ namespace Telerik.Windows.Controls
 
 namespace Telerik.Windows.Controls.GridView
 {
+    /// <summary>Sorts the grid by one column.</summary>
+    public class ColumnSortDescriptor : Telerik.Windows.Data.ISortDescriptor
+    {
+        public GridViewColumn Column { get; set; }
+        public System.ComponentModel.ListSortDirection SortDirection { get; set; }
+    }
+
     public enum GridViewSelectionUnit { FullRow, Cell, Mixed }
 
     [Flags]
@@ -342,6 +355,7 @@ namespace Telerik.Windows.Controls.GridView
         public GridViewColumnCollection Columns { get; } = new GridViewColumnCollection();
         public ObservableCollection<GridViewColumnGroup> ColumnGroups { get; } = new ObservableCollection<GridViewColumnGroup>();
         public Telerik.Windows.Data.GroupDescriptorCollection GroupDescriptors { get; } = new Telerik.Windows.Data.GroupDescriptorCollection();
+        public Telerik.Windows.Data.SortDescriptorCollection SortDescriptors { get; } = new Telerik.Windows.Data.SortDescriptorCollection();
         public GridViewLength ColumnWidth { get; set; }
         public Telerik.Windows.Data.FilteringMode FilteringMode { get; set; }
         public GridViewClipboardCopyMode ClipboardCopyMode { get; set; }
@@ -368,6 +382,9 @@ namespace Telerik.Windows.Controls.GridView
         public bool CancelEdit() => true;
         public void Rebind() => GetBindingExpression(ItemsSourceProperty)?.UpdateTarget();
         public void ScrollIntoView(object item) { }
+        public void ScrollIndexIntoView(int index) { if (index >= 0 && index < Items.Count) ScrollIntoView(Items[index]); }
+        public void ExpandAllGroups() => AutoExpandGroups = true;
+        public void CollapseAllGroups() => AutoExpandGroups = false;
         public void SelectAll() { SelectedItems.Clear(); foreach (var i in Items) SelectedItems.Add(i); }
         public void UnselectAll() => SelectedItems.Clear();
         public void Export(System.IO.Stream stream, GridViewExportOptions options) => ExportText(stream, options.Format == ExportFormat.Csv ? "," : "\t", options.ShowColumnHeaders);

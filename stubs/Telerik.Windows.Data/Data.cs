@@ -43,4 +43,8 @@ namespace Telerik.Windows.Data
     }
 
     public class GroupDescriptorCollection : ObservableCollection<IGroupDescriptor> { }
+
+    public interface ISortDescriptor { }
+
+    public class SortDescriptorCollection : ObservableCollection<ISortDescriptor> { }
 }
