@@ -24,11 +24,11 @@ namespace Melrevio.CZGWpfPresentation.DataTemplates
             {
                 switch (pvm.Limit.LimitType)
                 {
-                    case LzgLimitType.Itemized:
+                    case LzgLimitType.EnumWithValue:
                         return EnumWithValueTemplate;
                     case LzgLimitType.Enum:
                         return EnumTemplate;
-                    case LzgLimitType.Set:
+                    case LzgLimitType.FlagsSet:
                         return FlagTemplate;
                     default:
                         // Unlimited parameters at index 3 or 4 still get the value-list editor

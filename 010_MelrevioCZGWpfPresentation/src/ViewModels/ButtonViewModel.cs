@@ -110,7 +110,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
                 // A configured operational key name at the same position wins over the generated
                 // name.
                 if (operationKeys1Names != null && operationKeys1Names.Any() && index >=0 && index < operationKeys1Names.Count)
-                    return operationKeys1Names[index].Value;
+                    return operationKeys1Names[index].GetValue();
                 else
                 {
                     // Only the first LCD switch-key block decides shift mode; with no such block

@@ -617,9 +617,9 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
 			// cell shows no value.
 			switch (OffMatrixOutput.Owner.GetValue(Imos, OffMatrixOutput, index))
 			{
-				case CZGOffMatrixValue.Enabled:
+				case CZGOffMatrixValue.True:
 					return false;
-				case CZGOffMatrixValue.Disabled:
+				case CZGOffMatrixValue.False:
 					return true;
 			}
 

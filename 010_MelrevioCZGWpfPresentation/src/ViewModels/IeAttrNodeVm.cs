@@ -123,10 +123,10 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
 
             if (refAttrType != null)
                 this.LibAttr = refAttrType.Data.Find(d => d != null && d.Name == this.Title);
-            if (attr.Class == Lib61850Class.CONSTRUCTED)
+            if (attr.Class == Lib61850Class.SDO)
                 this.LibAttrType =
                     owner.Lib.DoTypes.Find(t => t != null && t.Id == attr.Type);
-            else if (attr.Class == Lib61850Class.PRIMITIVE)
+            else if (attr.Class == Lib61850Class.SDA)
                 this.LibAttrType =
                     owner.Lib.DaTypes.Find(t => t != null && t.Id == attr.Type);
 

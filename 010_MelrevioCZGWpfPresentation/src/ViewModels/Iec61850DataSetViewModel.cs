@@ -219,10 +219,10 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
 				.Action(args =>
 				{
 					var dataSets = args.dataSets;
-					var dataSet = new IecDataSet(IecDataSetType.Digital);
+					var dataSet = new IecDataSet(IecDataSetType.Discrete);
 					// The default name is derived from the type name, so each type gets its own
 					// name series.
-					dataSet.Name = CzgConfig.Iec61850Settings.GetNewDefaultDataSetName(IecDataSetType.Digital.ToString());
+					dataSet.Name = CzgConfig.Iec61850Settings.GetNewDefaultDataSetName(IecDataSetType.Discrete.ToString());
 					dataSets.Add(dataSet);
 				});
 			Update();
@@ -249,8 +249,8 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
 				.Action(args =>
 				{
 					var dataSets = args.dataSets;
-					var dataSet = new IecDataSet( IecDataSetType.Auxiliary);
-					dataSet.Name = CzgConfig.Iec61850Settings.GetNewDefaultDataSetName(IecDataSetType.Auxiliary.ToString());
+					var dataSet = new IecDataSet( IecDataSetType.Aux);
+					dataSet.Name = CzgConfig.Iec61850Settings.GetNewDefaultDataSetName(IecDataSetType.Aux.ToString());
 					dataSets.Add(dataSet);
 				});
 			Update();

@@ -31,14 +31,14 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
 			/// </summary>
 			readonly Dictionary<ReportType, string> _reportTypeTitles = new Dictionary<ReportType, string>
 			{
-				{ ReportType.Unbuffered_Discrete, Resources.ReportBlockSettingsViewModel_ReportTypeTitles_небуферизированный_дискретный },
-				{ ReportType.Buffered_Discrete, Resources.ReportBlockSettingsViewModel_ReportTypeTitles_буферизированный_дискретный },
-				{ ReportType.Unbuffered_Analog, Resources.ReportBlockSettingsViewModel_ReportTypeTitles_небуферизированный_аналоговый },
-				{ ReportType.Buffered_Analog, Resources.ReportBlockSettingsViewModel_ReportTypeTitles_буферизированный_аналоговый },
-				{ ReportType.Unbuffered_System, Resources.ReportBlockSettingsViewModel_ReportTypeTitles_небуферизированный_служебный },
-				{ ReportType.Buffered_System, Resources.ReportBlockSettingsViewModel_ReportTypeTitles_буферизированный_служебный },
-				{ ReportType.Unbuffered_CommonAndDiscrete, Resources.ReportBlockSettingsViewModel_ReportTypeTitles_Небуферизированный_смешаный },
-				{ ReportType.Buffered_CommonAndDiscrete, Resources.ReportBlockSettingsViewModel_ReportTypeTitles_Буферизированный_смешаный }
+				{ ReportType.UrcbSt, Resources.ReportBlockSettingsViewModel_ReportTypeTitles_небуферизированный_дискретный },
+				{ ReportType.BrcbSt, Resources.ReportBlockSettingsViewModel_ReportTypeTitles_буферизированный_дискретный },
+				{ ReportType.UrcbMx, Resources.ReportBlockSettingsViewModel_ReportTypeTitles_небуферизированный_аналоговый },
+				{ ReportType.BrcbMx, Resources.ReportBlockSettingsViewModel_ReportTypeTitles_буферизированный_аналоговый },
+				{ ReportType.UrcbAux, Resources.ReportBlockSettingsViewModel_ReportTypeTitles_небуферизированный_служебный },
+				{ ReportType.BrcbAux, Resources.ReportBlockSettingsViewModel_ReportTypeTitles_буферизированный_служебный },
+				{ ReportType.UrcbMixed, Resources.ReportBlockSettingsViewModel_ReportTypeTitles_Небуферизированный_смешаный },
+				{ ReportType.BrcbMixed, Resources.ReportBlockSettingsViewModel_ReportTypeTitles_Буферизированный_смешаный }
 			};
 
 			/// <summary>
@@ -47,26 +47,26 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
 			/// </summary>
 			readonly Dictionary<ReportFields, string> _reportFieldTitles = new Dictionary<ReportFields, string>
 			{
-				{ ReportFields.EntryId, Resources.ReportFieldViewModel_ReportFieldTitles_ENTRYID__Идентификатор_события_},
-				{ ReportFields.BufferOrverflow, Resources.ReportFieldViewModel_ReportFieldTitles_BFOVFL__Признак_переполнения_буфера_},
-				{ ReportFields.DataReferences, Resources.ReportFieldViewModel_ReportFieldTitles_DATREF__Ссылки_на_данные_},
-				{ ReportFields.DataSetName, Resources.ReportFieldViewModel_ReportFieldTitles_DSNAME__Имя_набора_данных_},
-				{ ReportFields.ReasonForInclusion, Resources.ReportFieldViewModel_ReportFieldTitles_RSNINC__Причина_добавления_в_отчет_},
-				{ ReportFields.ReportTimeStamp, Resources.ReportFieldViewModel_ReportFieldTitles_REPTTM__Время_отправки_отчета_},
-				{ ReportFields.SequenceNumber, Resources.ReportFieldViewModel_ReportFieldTitles_SEQNUM__Порядковый_номер_отчета_},
-				{ ReportFields.ConfigurationVersion, Resources.ReportFieldViewModel_ReportFieldTitles_CNFREV__Версия_конфигурации_данных_},
+				{ ReportFields.ENTR_ID, Resources.ReportFieldViewModel_ReportFieldTitles_ENTRYID__Идентификатор_события_},
+				{ ReportFields.BF_OVFL, Resources.ReportFieldViewModel_ReportFieldTitles_BFOVFL__Признак_переполнения_буфера_},
+				{ ReportFields.DAT_REF, Resources.ReportFieldViewModel_ReportFieldTitles_DATREF__Ссылки_на_данные_},
+				{ ReportFields.DS_NAME, Resources.ReportFieldViewModel_ReportFieldTitles_DSNAME__Имя_набора_данных_},
+				{ ReportFields.RSN_INC, Resources.ReportFieldViewModel_ReportFieldTitles_RSNINC__Причина_добавления_в_отчет_},
+				{ ReportFields.REPT_TM, Resources.ReportFieldViewModel_ReportFieldTitles_REPTTM__Время_отправки_отчета_},
+				{ ReportFields.SEQ_NUM, Resources.ReportFieldViewModel_ReportFieldTitles_SEQNUM__Порядковый_номер_отчета_},
+				{ ReportFields.CNF_REV, Resources.ReportFieldViewModel_ReportFieldTitles_CNFREV__Версия_конфигурации_данных_},
 			};
 
 			readonly Dictionary<ReportFields, string> _reportFieldTitlesUserModel = new Dictionary<ReportFields, string>
 			{
-				{ ReportFields.SequenceNumber, Resources.ReportBlockSettingsViewModel_sequence_number_field_name },
-				{ ReportFields.ReportTimeStamp, Resources.ReportBlockSettingsViewModel_report_time_stamp_fieldname },
-				{ ReportFields.ReasonForInclusion, Resources.ReportBlockSettingsViewModel_reason_for_inclusion_field_name },
-				{ ReportFields.DataSetName, Resources.ReportBlockSettingsViewModel_data_set_name_field_name },
-				{ ReportFields.DataReferences, Resources.ReportBlockSettingsViewModel_data_reference_field_name },
-				{ ReportFields.BufferOrverflow, Resources.ReportBlockSettingsViewModel_buffer_overflow_field_name },
-				{ ReportFields.EntryId, Resources.ReportBlockSettingsViewModel_entryID_field_name },
-				{ ReportFields.ConfigurationVersion, Resources.ReportBlockSettingsViewModel_conf_revision_field_name },
+				{ ReportFields.SEQ_NUM, Resources.ReportBlockSettingsViewModel_sequence_number_field_name },
+				{ ReportFields.REPT_TM, Resources.ReportBlockSettingsViewModel_report_time_stamp_fieldname },
+				{ ReportFields.RSN_INC, Resources.ReportBlockSettingsViewModel_reason_for_inclusion_field_name },
+				{ ReportFields.DS_NAME, Resources.ReportBlockSettingsViewModel_data_set_name_field_name },
+				{ ReportFields.DAT_REF, Resources.ReportBlockSettingsViewModel_data_reference_field_name },
+				{ ReportFields.BF_OVFL, Resources.ReportBlockSettingsViewModel_buffer_overflow_field_name },
+				{ ReportFields.ENTR_ID, Resources.ReportBlockSettingsViewModel_entryID_field_name },
+				{ ReportFields.CNF_REV, Resources.ReportBlockSettingsViewModel_conf_revision_field_name },
 			};
 
 			/// <summary>
@@ -75,20 +75,20 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
 			/// </summary>
 			readonly Dictionary<ReportTransferOptions, string> _reportTransferOptionTitles = new Dictionary<ReportTransferOptions, string>
 			{
-				{ ReportTransferOptions.GeneralInterrogation, Resources.ReportTransferOptionViewModel_ReportTransferOptionTitles_GI__Отправка_по_запросу_},
-				{ ReportTransferOptions.IntegrityPeriod, Resources.ReportTransferOptionViewModel_ReportTransferOptionTitles_INTEGRT__Периодическая_отправка_},
-				{ ReportTransferOptions.DataUpdate, Resources.ReportTransferOptionViewModel_ReportTransferOptionTitles_DATUPD__Отправка_по_обновлениям_данных__},
-				{ ReportTransferOptions.QualityChange, Resources.ReportTransferOptionViewModel_ReportTransferOptionTitles_QLTCNG__Отправка_по_изменениям_качества_данных_},
-				{ ReportTransferOptions.DataChange, Resources.ReportTransferOptionViewModel_ReportTransferOptionTitles_DATCNG__Отправка_по_изменениям_данных_}
+				{ ReportTransferOptions.GI, Resources.ReportTransferOptionViewModel_ReportTransferOptionTitles_GI__Отправка_по_запросу_},
+				{ ReportTransferOptions.INTEGRT, Resources.ReportTransferOptionViewModel_ReportTransferOptionTitles_INTEGRT__Периодическая_отправка_},
+				{ ReportTransferOptions.DAT_UPD, Resources.ReportTransferOptionViewModel_ReportTransferOptionTitles_DATUPD__Отправка_по_обновлениям_данных__},
+				{ ReportTransferOptions.QLT_CNG, Resources.ReportTransferOptionViewModel_ReportTransferOptionTitles_QLTCNG__Отправка_по_изменениям_качества_данных_},
+				{ ReportTransferOptions.DAT_CNG, Resources.ReportTransferOptionViewModel_ReportTransferOptionTitles_DATCNG__Отправка_по_изменениям_данных_}
 			};
 
 			readonly Dictionary<ReportTransferOptions, string> _reportTransferOptionTitlesUserModel = new Dictionary<ReportTransferOptions, string>
 			{
-				{ ReportTransferOptions.DataChange, Resources.ReportBlockSettingsViewModel_data_change_option_name },
-				{ ReportTransferOptions.QualityChange, Resources.ReportBlockSettingsViewModel_quality_change_option_name },
-				{ ReportTransferOptions.DataUpdate, Resources.ReportBlockSettingsViewModel_data_update_option_name },
-				{ ReportTransferOptions.IntegrityPeriod, Resources.ReportBlockSettingsViewModel_integrity_option_name },
-				{ ReportTransferOptions.GeneralInterrogation, Resources.ReportBlockSettingsViewModel_general_interrogation_option_name }
+				{ ReportTransferOptions.DAT_CNG, Resources.ReportBlockSettingsViewModel_data_change_option_name },
+				{ ReportTransferOptions.QLT_CNG, Resources.ReportBlockSettingsViewModel_quality_change_option_name },
+				{ ReportTransferOptions.DAT_UPD, Resources.ReportBlockSettingsViewModel_data_update_option_name },
+				{ ReportTransferOptions.INTEGRT, Resources.ReportBlockSettingsViewModel_integrity_option_name },
+				{ ReportTransferOptions.GI, Resources.ReportBlockSettingsViewModel_general_interrogation_option_name }
 			};
 
 			readonly Dictionary<BufferType, string> BufferTypeTitles = new Dictionary<BufferType, string>
@@ -189,7 +189,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
 			/// <returns></returns>
 			public static bool IsDiscrete(ReportType _type)
 			{
-				if (_type == ReportType.Unbuffered_Discrete || _type == ReportType.Buffered_Discrete)
+				if (_type == ReportType.UrcbSt || _type == ReportType.BrcbSt)
 					return true;
 
 				return false;
@@ -202,7 +202,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
 			{
 				get
 				{
-					return _reportBlock?.ReportType ?? ReportType.Unbuffered_Discrete;
+					return _reportBlock?.ReportType ?? ReportType.UrcbSt;
 				}
 				set
 				{
@@ -320,10 +320,10 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
 				// Any data set type not listed here throws.
 				switch (ReportBlock.GetDataSetType(reportType))
 				{
-					case IecDataSetType.Discrete: return value == BufferType.Buffered ? ReportType.Buffered_Discrete : ReportType.Unbuffered_Discrete;
-					case IecDataSetType.Analog: return value == BufferType.Buffered ? ReportType.Buffered_Analog : ReportType.Unbuffered_Analog;
-					case IecDataSetType.System: return value == BufferType.Buffered ? ReportType.Buffered_System : ReportType.Unbuffered_System;
-					case IecDataSetType.Both: return value == BufferType.Buffered ? ReportType.Buffered_CommonAndDiscrete : ReportType.Unbuffered_CommonAndDiscrete;
+					case IecDataSetType.Discrete: return value == BufferType.Buffered ? ReportType.BrcbSt : ReportType.UrcbSt;
+					case IecDataSetType.Analog: return value == BufferType.Buffered ? ReportType.BrcbMx : ReportType.UrcbMx;
+					case IecDataSetType.Aux: return value == BufferType.Buffered ? ReportType.BrcbAux : ReportType.UrcbAux;
+					case IecDataSetType.Mixed: return value == BufferType.Buffered ? ReportType.BrcbMixed : ReportType.UrcbMixed;
 					default:
 						throw new ArgumentOutOfRangeException();
 				}
@@ -665,7 +665,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
 				// least the version shown here.
 				return Enum.GetValues(typeof(ReportType))
 					.Cast<ReportType>()
-					.Where(item => CzgConfig.CzgVersion >= "4.5.0.2" || ((item != ReportType.Unbuffered_CommonAndDiscrete) && (item != ReportType.Buffered_CommonAndDiscrete)))
+					.Where(item => CzgConfig.CzgVersion >= "4.5.0.2" || ((item != ReportType.UrcbMixed) && (item != ReportType.BrcbMixed)))
 					.Select(item => new ComboboxItemModel<ReportType>() { Title = _reportTypeTitles[item], Value = item })
 					.ToList();
 			}

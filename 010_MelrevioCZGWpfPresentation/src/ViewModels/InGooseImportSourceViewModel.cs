@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Melrevio.CZGLib.CZG2.Iec61850;
+using Melrevio.CZGLib.CZG2;
 
 namespace Melrevio.CZGWpfPresentation.ViewModels
 {

@@ -34,7 +34,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
 						var error = "";
 						if (!GoosePacketSettings.ValidatingMulticastMacAddress(newMac, out error))
 						{
-							Common.ShowError(error);
+							Common.Common.ShowError(error);
 							// Raising the change after a rejected value makes the bound control
 							// read the old MAC back instead of keeping the bad text.
 							NotifyPropertyChanged("MulticastMacAddress");
@@ -85,7 +85,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
                 // the parsed value.
                 if (!GoosePacketSettings.ValidatingApplicationId(value, true, out error, out newAppId))
                 {
-                    Common.ShowError(error);
+                    Common.Common.ShowError(error);
                     NotifyPropertyChanged("ApplicationId");
                 }
                 else
@@ -126,7 +126,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
                 var error = string.Empty;
                 if (!GoosePacketSettings.ValidatingApplicationId(value, false, out error, out newAppId))
                 {
-                    Common.ShowError(error);
+                    Common.Common.ShowError(error);
                     NotifyPropertyChanged("ApplicationIdDec");
                 }
                 else
@@ -168,7 +168,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
                     var error = string.Empty;
                     if (!GoosePacketSettings.ValidatingControlBlockName(value, out error))
                     {
-                        Common.ShowError(error);
+                        Common.Common.ShowError(error);
                         NotifyPropertyChanged("ControlBlockName");
                         // The name is rejected before the size check, so an invalid name never
                         // reaches GetSizeInGooseWithParams.
@@ -180,10 +180,10 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
                     // with the new name length. The edit is refused if the size would exceed
                     // MaxGooseApduSizeOutMsg.
                     if (gooseSize.ExistsGooseSizeSection &&
-                        GoosePacketSettings.GetSizeInGooseWithParams(controlBlockNameLen: value.Length) >
+                        GoosePacketSettings.GetSizeInGooseWithParams(newControlBlockNameLen: value.Length) >
                         gooseSize.MaxGooseApduSizeOutMsg)
                     {
-                        Common.ShowError(Resources.OperationInGooseMessageCancelled);
+                        Common.Common.ShowError(Resources.OperationInGooseMessageCancelled);
                         // Unlike a validation error, no change is raised here, so the control
                         // keeps the rejected text.
                         return;
@@ -219,9 +219,9 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
                 // on value.Length.
                 var gooseSize = CzgConfig.LZGConfig.SizeGooseInOutMsg;
                 if (gooseSize.ExistsGooseSizeSection &&
-                    GoosePacketSettings.GetSizeInGooseWithParams(dataSetNameLen: value.Length) > gooseSize.MaxGooseApduSizeOutMsg)
+                    GoosePacketSettings.GetSizeInGooseWithParams(newDataSetNameLen: value.Length) > gooseSize.MaxGooseApduSizeOutMsg)
                 {
-                    Common.ShowError(Resources.OperationInGooseMessageCancelled);
+                    Common.Common.ShowError(Resources.OperationInGooseMessageCancelled);
                     return;
                 }
 
@@ -260,16 +260,16 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
                     var error = string.Empty;
                     if (!GoosePacketSettings.ValidatingGooseId(value, out error))
                     {
-                        Common.ShowError(error);
+                        Common.Common.ShowError(error);
                         NotifyPropertyChanged("GooseId");
                         return;
                     }
 
                     var gooseSize = CzgConfig.LZGConfig.SizeGooseInOutMsg;
                     if (gooseSize.ExistsGooseSizeSection &&
-                        GoosePacketSettings.GetSizeInGooseWithParams(gooseIdLen: value.Length) > gooseSize.MaxGooseApduSizeOutMsg)
+                        GoosePacketSettings.GetSizeInGooseWithParams(newGooseIdLen: value.Length) > gooseSize.MaxGooseApduSizeOutMsg)
                     {
-                        Common.ShowError(Resources.OperationInGooseMessageCancelled);
+                        Common.Common.ShowError(Resources.OperationInGooseMessageCancelled);
                         return;
                     }
 
@@ -305,7 +305,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
                 // stored by the command.
                 if (!GoosePacketSettings.ValidatingGooseConfigurationVersion(value, out error, out gooseConfigVersion))
                 {
-                    Common.ShowError(error);
+                    Common.Common.ShowError(error);
                     NotifyPropertyChanged("GooseConfigurationVersion");
                 }
                 else

@@ -59,7 +59,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
                 // null, shows the range error and restores the stored id.
                 if (!int.TryParse(value, out id) || id < 2 || id > 4094)
                 {
-                    Common.ShowError(string.Format(Resources.OutGoosePacketSettingsViewModel_GooseConfigurationVersion_Invalid, 2, 4094));
+                    Common.Common.ShowError(string.Format(Resources.OutGoosePacketSettingsViewModel_GooseConfigurationVersion_Invalid, 2, 4094));
                     NotifyPropertyChanged("VLanID");
                 }
                 else

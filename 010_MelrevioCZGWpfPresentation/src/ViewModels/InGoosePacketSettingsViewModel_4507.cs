@@ -26,7 +26,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
 					// it off is always allowed.
 					if (value && GoosePacketSettings.DataEntries.Any(d => d.DataType == InGoosePacketDataEntryType.Note))
                     {
-						Common.ShowError(Resources.MatrixInGooseViewModel_NotNoteType);
+						Common.Common.ShowError(Resources.MatrixInGooseViewModel_NotNoteType);
                         return;
                     }
 
@@ -34,9 +34,9 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
                     // Turning the flag on or off changes the encoded size, so the size limit is
                     // checked with the new flag.
                     if (gooseSize.ExistsGooseSizeSection &&
-						GoosePacketSettings.GetSizeInGooseWithParams(fixedEncodingFlag: value) > gooseSize.MaxGooseApduSizeOutMsg)
+						GoosePacketSettings.GetSizeInGooseWithParams(newFixedEncoding: value) > gooseSize.MaxGooseApduSizeOutMsg)
                     {
-                        Common.ShowError(Resources.OperationInGooseMessageCancelled);
+                        Common.Common.ShowError(Resources.OperationInGooseMessageCancelled);
                         return;
                     }
 

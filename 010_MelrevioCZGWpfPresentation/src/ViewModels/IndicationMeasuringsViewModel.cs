@@ -42,7 +42,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
             set
             {
                 _measurings = value;
-                NotifyPropertyChanged(e => e.Measurings);
+                NotifyPropertyChanged(this, e => e.Measurings);
             }
         }
 
@@ -64,7 +64,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
             set
             {
                 _indicationMeasurings = value;
-                NotifyPropertyChanged(e => e.IndicationMeasurings);
+                NotifyPropertyChanged(this, e => e.IndicationMeasurings);
             }
         }
 
@@ -75,7 +75,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
             set
             {
                 _indicationMeasuringsSource = value; 
-                NotifyPropertyChanged(e => e.IndicationMeasuringsSource);
+                NotifyPropertyChanged(this, e => e.IndicationMeasuringsSource);
             }
         }
 
@@ -102,7 +102,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
                                    ExecuteCommand(Resources.IndicationMeasuringsViewModel_ChangeIndicatedMeasurement)
                                        .WithArguments(CzgConfig)
                                        .Action(
-                                       (czgConfig, _) =>
+                                       czgConfig =>
                                        {
                                            foreach (var button in AllButtonList)
                                            {
@@ -146,10 +146,10 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
                 }            
 
                 UpdateIndicationMeasuringTree();     
-                NotifyPropertyChanged(e => e.ButtonSelectedItem);
-                NotifyPropertyChanged(e => e.IsRemovableButtonSelect);
-                NotifyPropertyChanged(e => e.ReplaceButtonEnable);
-                NotifyPropertyChanged(e => e.DeleteButtonEnable);
+                NotifyPropertyChanged(this, e => e.ButtonSelectedItem);
+                NotifyPropertyChanged(this, e => e.IsRemovableButtonSelect);
+                NotifyPropertyChanged(this, e => e.ReplaceButtonEnable);
+                NotifyPropertyChanged(this, e => e.DeleteButtonEnable);
             }
         }
 
@@ -164,16 +164,16 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
             {
                 _selectedItems = value;
                 UpdateIndicationMeasuringTree(); 
-                NotifyPropertyChanged(e => e.SelectedItems);
-                NotifyPropertyChanged(e => e.ReplaceButtonEnable);
-                NotifyPropertyChanged(e => e.DeleteButtonEnable);
+                NotifyPropertyChanged(this, e => e.SelectedItems);
+                NotifyPropertyChanged(this, e => e.ReplaceButtonEnable);
+                NotifyPropertyChanged(this, e => e.DeleteButtonEnable);
             }
         }
         private bool AccessibleECK(ElectronicKey eKey)
         {
             return (CzgConfig.SettingSuiteList.SwitchGroupSource != CzgSwitchGroupSourceMode.ECK 
                                 || !CzgConfig.SettingSuiteList.Any(setting => setting.SourceSignalIndex == eKey.Index))
-                   && (CzgConfig.ControlModeSource.ControlMode != CzgControlSourceMode.OnePosition || eKey.Index != 0);
+                   && (CzgConfig.ControlModeSource.ControlMode != CzgControlSourceMode.ECK1 || eKey.Index != 0);
         }
 
         public void AddButtonToList(ButtonViewModel bvm)
@@ -183,7 +183,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
                     () =>
                     {
                         bvm.Enabled = true;
-                        NotifyPropertyChanged(e => e.AllButtonList);
+                        NotifyPropertyChanged(this, e => e.AllButtonList);
                         ButtonSelectedItem = bvm;
                     });
         }
@@ -270,10 +270,10 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
                 ButtonSelectedItem = CurrentButton != null ?
                     b.FirstOrDefault(x => x.Source == CurrentButton.Source)
                         : CallButtonDefault;
-                NotifyPropertyChanged(e => e.AllButtonList);
-                NotifyPropertyChanged(e => e.ButtonSelectedItem);
-                NotifyPropertyChanged(e => e.IsRemovableButtonSelect);
-                NotifyPropertyChanged(e => e.ReplaceButtonEnable);
+                NotifyPropertyChanged(this, e => e.AllButtonList);
+                NotifyPropertyChanged(this, e => e.ButtonSelectedItem);
+                NotifyPropertyChanged(this, e => e.IsRemovableButtonSelect);
+                NotifyPropertyChanged(this, e => e.ReplaceButtonEnable);
             }
         }
 
@@ -387,10 +387,10 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
             {
                 switch (measuringType)
                 {
-                    case MeasuringType.VoltageA:
-                    case MeasuringType.VoltageP:
-                    case MeasuringType.CurrentA:
-                    case MeasuringType.CurrentP:
+                    case MeasuringType.ProtectAnalogInput:
+                    case MeasuringType.ProtectOutput:
+                    case MeasuringType.ProtectVector:
+                    case MeasuringType.ProtectCalculatedMeasurand:
                         if(haveProtectMeasure)
                             continue;
                         var protects = indicationMeasurings.OfType<IndicationProtectMeasuring>().ToList();
@@ -411,7 +411,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
                         calculatedMeasurinItem.ChildItems = new ObservableCollection<MeasuringTreeNode>(calculatedMeasuringItems.Select(item => new IndicationCalculatedMeasuringTreeNode(item)));
                         treeNodes.Add(calculatedMeasurinItem);
                         break;
-                    case MeasuringType.MnenoScheme:
+                    case MeasuringType.MnemoScheme:
                        var mnemos = indicationMeasurings.OfType<IndicationMnemoScheme>().ToList();
                         if (CzgConfig.CzgVersion >= (CZGVersion)"4.5.0.1")
                         {
@@ -421,13 +421,13 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
                         }
                         else treeNodes.Add(new IndicationMnemoSchemeMeasuringTreeNode(mnemos.First()));
                         break;
-                    case MeasuringType.ECKMenuItems:
+                    case MeasuringType.ECKMenuItem:
                         var hmis = indicationMeasurings.OfType<IndicationECKMenuItemMeasuring>().ToList();
                         var hmisListItem = m_IndicationECKMenuItemsMeasuringListTreeNode ?? (m_IndicationECKMenuItemsMeasuringListTreeNode = new ECKMenuItemsMeasuringListTreeNode());
                         hmisListItem.ChildItems = new ObservableCollection<MeasuringTreeNode>(hmis.Select(item => new IndicationECKMenuItemsMeasuringTreeNode(item)));
                         treeNodes.Add(hmisListItem);
                         break;
-                    case MeasuringType.ECKCommands:
+                    case MeasuringType.ECKCommand:
                         var hmals = indicationMeasurings.OfType<IndicationECKCommandMeasuring>().ToList();
                         var hmalsListItem = m_IndicationECKCommandsMeasuringListTreeNode ?? (m_IndicationECKCommandsMeasuringListTreeNode = new ECKCommandsMeasuringListTreeNode());
                         hmalsListItem.ChildItems = new ObservableCollection<MeasuringTreeNode>(hmals.Select(item => new IndicationECKCommandsMeasuringTreeNode(item)));
@@ -436,7 +436,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
                 }
             }
 
-            NotifyPropertyChanged(e => e.IndicationMeasurings);
+            NotifyPropertyChanged(this, e => e.IndicationMeasurings);
         }
 
         private static IEnumerable<MeasuringTreeNode> GetProtectMeasuringTreeNodes(CzgProtect2 protect)
@@ -634,7 +634,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
             ExecuteCommand(Resources.IndicationMeasuringsViewModel_AddMnenoSchemeToIndication_Назначение_мнемосхемы_на_индикацию_)
                 .WithArguments(CzgConfig)
                 .Action(
-                    (czgConfig, _) =>
+                    czgConfig =>
                     {
                        var meas = czgConfig.IndicationMeasurings.AddMnemoSchemeMeasuring(mnemoNode.IndicationMnemoScheme.Page, ButtonSelectedItem.Source);
                         var item =
@@ -654,7 +654,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
             ExecuteCommand(Resources.IndicationMeasuringsViewModel_AddECKMenuItem)
                 .WithArguments(CzgConfig)
                 .Action(
-                    (czgConfig, _) =>
+                    czgConfig =>
                     {
                         var meas = czgConfig.IndicationMeasurings.AddECKMenuItemMeasuring(mnemoNode.EckMenuItemMeasuring, ButtonSelectedItem.Source);
                          var item =
@@ -673,7 +673,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
             ExecuteCommand(Resources.IndicationMeasuringsViewModel_AddECKCommand)
                 .WithArguments(CzgConfig)
                 .Action(
-                    (czgConfig, _) =>
+                    czgConfig =>
                     {
                         var meas = czgConfig.IndicationMeasurings.AddECKCommandMeasuring(mnemoNode.EckCommandMeasuring.CommandMeasuring, ButtonSelectedItem.Source);
                         var item =
@@ -755,7 +755,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
                             collection.Move(index, index - 1);
                             TreeToConfig(czgConfig);
                         });
-            NotifyPropertyChanged(e => e.IndicationMeasurings);
+            NotifyPropertyChanged(this, e => e.IndicationMeasurings);
         }
 
         public void MoveDownSelectedIndicationMeasuring()
@@ -776,7 +776,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
                             collection.Move(index, index + 1);
                             TreeToConfig(czgConfig);
                         });
-            NotifyPropertyChanged(e => e.IndicationMeasurings);
+            NotifyPropertyChanged(this, e => e.IndicationMeasurings);
         }
 
         private DelegateCommand _removeSelectedIndicationMeasuringCommand;
@@ -938,7 +938,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
                             ExecuteCommand(Resources.IndicationMeasuringsViewModel_deletingIndicatedMeasurement)
                                 .WithArguments(CzgConfig)
                                 .Action(
-                                (czgConfig, _) =>
+                                czgConfig =>
                                 {
                                     var hasIndBlock = czgConfig.BlockList.Any(x => (x.LzgBlock as LzgESwitchKeyBlock)?.IsINDBlock ?? false);
                                     var removing = CzgConfig.IndicationMeasurings

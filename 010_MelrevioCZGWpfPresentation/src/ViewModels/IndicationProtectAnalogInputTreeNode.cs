@@ -58,7 +58,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
 	        // Current and voltage transformer use gives three phase items, 0, 1 and 2; any other
 	        // use gives a single item, 0.
 	        var phaseItemsCount = (protectInput.PhaseUsing ==
-		             Melrevio.CZGLib.LZG.Protects.ProtectInputPhaseUsingType.CurrentTransformerAndVoltageTransformer)
+		             Melrevio.CZGLib.LZG.Protects.ProtectInputPhaseUsingType.Three)
 		            ? 3
 		            : 1;
 			PhaseItems = Enumerable.Range(0, phaseItemsCount)

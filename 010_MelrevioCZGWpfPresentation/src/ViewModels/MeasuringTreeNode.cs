@@ -386,7 +386,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
         /// <summary>
         /// Every node starts with RMS selected.
         /// </summary>
-        protected AnalogMeasuringComponent _measuringComponent = AnalogMeasuringComponent.RMS;
+        protected AnalogMeasuringComponent _measuringComponent = AnalogMeasuringComponent.MagnitudeInAbsolute;
         public AnalogMeasuringComponent MeasuringComponent
         {
             get

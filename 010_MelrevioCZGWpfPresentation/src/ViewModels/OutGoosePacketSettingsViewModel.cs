@@ -86,7 +86,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
 				if (!Int32.TryParse(value, NumberStyles.HexNumber, CultureInfo.CurrentCulture, out result))
 					throw new ValidationException(LibResources.OutGoosePacketSettingsViewModel_ApplicationId_Unparsed_hex);
 
-                var error = GoosePacketSettings.ValidatingRangeApplicationId(result);
+                var error = GoosePacketSettings.ValidatingRangeApplicationId(result, true);
 			    if (error != null)
                     throw new ValidationException(String.Format(LibResources.TheValidRange, error));
 					
@@ -241,7 +241,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
                 // The GOOSE ID gets two checks: GooseIdIsValid against the whole configuration,
                 // then the name rules from Iec61850GooseOutParams4.
                 if (!Iec61850Helper.GooseIdIsValid(value, CzgConfig))
-                    throw new ValidationException(Resources.DataSetSettingsViewModel_Name_Недопустимые_символы_в_строке);
+                    throw new ValidationException(LibResources.DataSetSettingsViewModel_Name_Недопустимые_символы_в_строке);
 
                 var validateResult = String.Empty;
                 if (!Iec61850Helper.IsValidName(value, CzgConfig.LZGConfig.LimitsList.Iec61850GooseOutParams4.AllowUseRusChars, CzgConfig.LZGConfig.LimitsList.Iec61850GooseOutParams4.AllowUseDigits, Resources.Iec61850OutGooseSettingsViewModel_Iec61850OutGooseSettingsViewModel_Идентификатор_GOOSE, out validateResult))
@@ -370,7 +370,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
             // Configurations older than MP801 get a plain text property for the data set instead
             // of the combo box, so ItemsSource set in UpdateProperties does not reach what is
             // displayed.
-            if (CzgConfig.ConfigType < EnumCzgConfigTypes.CzgConfigType_MP801)
+            if (CzgConfig.ConfigType < CZGLib.CZG.CzgConfigType.v08_M300_Platform)
             {
                 PropertyItems[4] = PropertyViewModel.From(this, x => x.DataSetName, Resources.Iec61850OutGooseSettingsViewModel_Iec61850OutGooseSettingsViewModel_Набор_данных);
             }

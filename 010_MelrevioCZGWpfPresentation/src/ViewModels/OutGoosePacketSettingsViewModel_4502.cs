@@ -106,7 +106,7 @@ public class OutGoosePacketSettingsViewModel_4502: OutGoosePacketSettingsViewMod
             {
                 ExecuteCommand(Properties.Resources.VLanIDEditing)
                     .WithArguments(new {outGoosePacketSettings = GoosePacketSettings, vlanID = val})
-                    .Action(args => { args.outGoosePacketSettings.VLanID = (uint) args.vlanID; });
+                    .Action(args => { args.outGoosePacketSettings.VLanID = args.vlanID; });
             }
 
             NotifyPropertyChanged(nameof(VLanID));

@@ -257,19 +257,19 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
 			// description.
 			switch (GoosePacketSettings.GooseClass)
 			{
-				case GooseClassType.One:
+				case GooseClassType.I_Type1A:
 					_multicastMacAddressPropertyModel.Hint = string.Format(
 						CZGLib.Properties.Resources.MacAddressGooseClassOne,
 						errorMessage,
 						string.Empty);
 					break;
-				case GooseClassType.Two:
+				case GooseClassType.II_Type1B:
 					_multicastMacAddressPropertyModel.Hint = string.Format(
 						CZGLib.Properties.Resources.MacAddressGooseClassTwo,
 						errorMessage,
 						string.Empty);
 					break;
-				case GooseClassType.Three:
+				case GooseClassType.III_Type1B:
 					_multicastMacAddressPropertyModel.Hint = string.Format(
 						System.Globalization.CultureInfo.CurrentCulture,
 						CZGLib.Properties.Resources.TheValidRange,

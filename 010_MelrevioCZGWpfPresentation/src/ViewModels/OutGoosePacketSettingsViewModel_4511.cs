@@ -36,6 +36,7 @@ public class OutGoosePacketSettingsViewModel_4511 : OutGoosePacketSettingsViewMo
 
     public int GooseClass
     {
+        get => (int)(GoosePacketSettings?.GooseClass ?? GooseClassType.None);
         set
         {
             if (CzgConfig?.Iec61850Settings is null)
@@ -53,11 +54,11 @@ public class OutGoosePacketSettingsViewModel_4511 : OutGoosePacketSettingsViewMo
 
                         //Если класс не равен ClassType3 - "дребезг", отключаем двойной интервал передачи
                         //Если класс равен ClassType0 - "только дребезг", включаем двойной интервал передачи
-                        if (GooseClass != (int)GooseClassType.ClassType3)
+                        if (GooseClass != (int)GooseClassType.III_Type1B)
                             DoubleIncreasePeriodEnabled = false;
                         // The checks run in order. A class other than ClassType3 first turns the
                         // double interval off, then ClassType0 turns it back on.
-                        if (GooseClass == (int)GooseClassType.ClassType0)
+                        if (GooseClass == (int)GooseClassType.None)
                             DoubleIncreasePeriodEnabled = true;
                     });
 

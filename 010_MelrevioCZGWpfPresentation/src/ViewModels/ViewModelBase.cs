@@ -248,7 +248,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
         /// Метод для уведомления подписчиков об изменении свойств
         /// </summary>
         /// <param name="propName">Имя свойства</param>
-        public void NotifyPropertyChanged(string propName)
+        public void NotifyPropertyChanged([System.Runtime.CompilerServices.CallerMemberName] string propName = null)
         {
             PropertyChanged(this, new PropertyChangedEventArgs(propName));
         }

@@ -69,10 +69,10 @@ namespace Melrevio.CZGWpfPresentation.Views
         {
             // Starts with no parts, and each checked box ORs in its flag.
             BugReport.BugReportFlags bugReportFlags = 0;
-            if (checkBoxLog.IsChecked.Value) bugReportFlags |= BugReport.BugReportFlags.LogFile;
-            if (checkBoxSysInfo.IsChecked.Value) bugReportFlags |= BugReport.BugReportFlags.SysInfo;
-            if (checkBoxScreenshot.IsChecked.Value) bugReportFlags |= BugReport.BugReportFlags.PictureSshot;
-            if (checkBoxProject.IsChecked.Value) bugReportFlags |= BugReport.BugReportFlags.ProjFile;
+            if (checkBoxLog.IsChecked.Value) bugReportFlags |= BugReport.BugReportFlags.AttachLog;
+            if (checkBoxSysInfo.IsChecked.Value) bugReportFlags |= BugReport.BugReportFlags.AttachSystemInfo;
+            if (checkBoxScreenshot.IsChecked.Value) bugReportFlags |= BugReport.BugReportFlags.AttachScreenShot;
+            if (checkBoxProject.IsChecked.Value) bugReportFlags |= BugReport.BugReportFlags.AttachProjectFile;
             _bugReport.Send(bugReportFlags);
             Close();
         }

@@ -36,7 +36,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.Iec61850DataSetVM
         public LZGUnit MeasuringUnit { get; set; }
 
         public Originator Originator { get; set; }
-        public IecDataSetType DataSetType => IecDataSetType.Common;
+        public IecDataSetType DataSetType => IecDataSetType.Mixed;
         public string SourceSignal { get; set; }
         public ObjectTypesEnum TypeSourceSignal { get; set; }
 

@@ -580,15 +580,15 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.Iec61850DataSetViewModels
                     DataSetType = CZGWpfPresentation.Properties.Resources.DataSetSettingsViewModel_UpdateProperties_Аналоговый;
                     SignalGroupName = userDataModalValue ? CZGWpfPresentation.Properties.Resources.ListSignals : CZGWpfPresentation.Properties.Resources.DataSetSettingsViewModel_UpdateProperties_Аналоговые_величины;
                     break;
-                case IecDataSetType.Service:
+                case IecDataSetType.Aux:
                     DataSetType = CZGWpfPresentation.Properties.Resources.DataSetSettingsViewModel_UpdateProperties_Служебный;
                     SignalGroupName = userDataModalValue ? CZGWpfPresentation.Properties.Resources.ListSignals : CZGWpfPresentation.Properties.Resources.DataSetSettingsViewModel_UpdateProperties_Служебные_сигналы;
                     break;
-                case IecDataSetType.Binary:
+                case IecDataSetType.Discrete:
                     DataSetType = CZGWpfPresentation.Properties.Resources.DataSetSettingsViewModel_UpdateProperties_Дискретный;
                     SignalGroupName = userDataModalValue ? CZGWpfPresentation.Properties.Resources.ListSignals : CZGWpfPresentation.Properties.Resources.DataSetSettingsViewModel_UpdateProperties_Дискретные_сигналы;
                     break;
-                case IecDataSetType.Complex:
+                case IecDataSetType.Mixed:
                     DataSetType = CZGWpfPresentation.Properties.Resources.DataSetSettingsViewModel_UpdateProperties_Смешанный;
                     SignalGroupName = userDataModalValue ? CZGWpfPresentation.Properties.Resources.ListSignals : CZGWpfPresentation.Properties.Resources.DataSetSettingsViewModel_UpdateProperties_Смешанные_сигналы;
                     break;
@@ -748,7 +748,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.Iec61850DataSetViewModels
         private IList<IDataSetViewModel> SetUnSelectedSignals() =>
             UnSelectedSignals = Signals.Where(item => !item.Selected && (item.Allowed || 
                 (item.TypeSourceSignal.In(IEC61850.CidEnums.ObjectTypesEnum.TYPE_OMP_DOUT_WITH_LED, IEC61850.CidEnums.ObjectTypesEnum.TYPE_OMP_DOUT) && 
-                DataSet.DataSetType == IecDataSetType.Complex))).ToList();
+                DataSet.DataSetType == IecDataSetType.Mixed))).ToList();
 
         /// <summary>
         /// Linked rows are exactly the selected rows in data set order. This also refreshes

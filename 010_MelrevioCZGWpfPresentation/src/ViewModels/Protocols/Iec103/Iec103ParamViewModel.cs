@@ -74,7 +74,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.Protocols.Iec103
         {
             // Free-form parameters must hold an integer, except parameters 3 and 4 while they
             // offer a list of choices.
-            if (Limit.LimitType.NotIn(LzgLimitType.PrimitiveEnumWithValue, LzgLimitType.Enum, LzgLimitType.Linear) &&
+            if (Limit.LimitType.NotIn(LzgLimitType.EnumWithValue, LzgLimitType.Enum, LzgLimitType.Range) &&
                 (!Values.Any() || !Index.In(3, 4))
                 && !int.TryParse(Value?.ToString(), out int val))
                 return Resources.mustBeInt;
