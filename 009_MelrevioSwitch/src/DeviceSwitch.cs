@@ -854,7 +854,7 @@ namespace Melrevio.Switch
 
                 // Test events only change TestResource. RestResource and the running counts are
                 // stored only on real events.
-                if ((switchEvent.State & SwitchState.TestMask) > 0)
+                if (switchEvent.State >= SwitchState.TestOff)
                 {
                     switchEvent.LostResource = isnointersectiondata * 100;
                     CZGSwitchPhases[switchEvent.SwitchPhaseNo].TestResource -= isnointersectiondata * 100;
