@@ -359,7 +359,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
                 // Empty output labels are not checked. The duplicate and usability checks run
                 // separately, so both errors can be shown.
                 if (_pulseGenerator.LgcSchemeEditor != null && txtBox.Text != currLabel && !string.IsNullOrEmpty(txtBox.Text.Trim())
-                    && _pulseGenerator.LgcSchemeEditor.LabelAlreadyExistInScheme(txtBox.Text))
+                    && _pulseGenerator.LgcSchemeEditor.LabelAlreadyExistInScheme(txtBox.Text, _pulseGenerator))
                 {
                     Common.ShowError(string.Format(Resources.LabelAlreadyExistInScheme, txtBox.Text));
                     txtBox.Focus();
