@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
 using Comtrade;
+using System.IO;
+using Melrevio.Comtrade.DataModels.Hdr;
 using Melrevio.Comtrade.DataModels.Inf;
 using Xunit;
 
@@ -28,6 +30,31 @@ namespace Melrevio.Tests
                 Assert.Equal("[Public Record_Information]", info[0]);
                 Assert.Contains("Source=BRADENEX-SP", info);
                 Assert.Contains(info, l => l.StartsWith("max_current=") && l.EndsWith(" A") && l != "max_current= A");
+            }
+        }
+        [Fact(Skip = "needs the 027 Cryptography.Transform mend (h35 report): no configuration can be created before it; passes with it")]
+        public void HdrTriggerInfoIsTheMatrixInputWhoseChannelRises()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "hdr-tests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                var config = ReportsTests.CreateConfig(dir);
+                // the record's discrete channel "Trip" rises at sample 1 (1 ms at 1000 samples a second)
+                config.Matrix.AddRow().Imos.Name = "Trip";
+                using (var record = ComtradeTests.MakeRecord(FileType.Ascii))
+                {
+                    var hdr = new HdrDataSource(config, record.CfgLayout);
+                    var info = Assert.Single(hdr.ImosInfos);
+                    Assert.Equal("Trip", info.TriggerCondition);
+                    Assert.Equal(0.001m, info.TimeFromStart);
+                    Assert.Equal(record.CfgLayout.StartPoint.AddSeconds(0.001m), info.ImosTriggerDt);
+                    Assert.Null(info.ElectricalEquipment);
+                }
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
             }
         }
     }

@@ -108,7 +108,7 @@ namespace Melrevio.Tests
         /// The smallest device library CzgConfigFactory creates a configuration from (as in
         /// CzgConfigTests of h35): library collection folder type title\library version\Shlib.lzg.
         /// </summary>
-        private CzgConfig2 CreateConfig()
+        internal static CzgConfig2 CreateConfig(string dir)
         {
             const CzgConfigType type = CzgConfigType.v07_Cf_Target_FreqIndependent;
             var adv = CZGVersionsRegistry.GetAdvVersionsFor(type).Last();
@@ -134,7 +134,7 @@ namespace Melrevio.Tests
         [Fact(Skip = "needs the 027 Cryptography.Transform mend (h35 report): no configuration can be created before it; passes with it")]
         public void SettingsTxtReportOfACreatedConfigurationListsItsValues()
         {
-            var config = CreateConfig();
+            var config = CreateConfig(dir);
             config.Client.Name = "Bay 7";
             config.Client.DeliveryName = "Substation North";
             var path = Path.Combine(dir, "settings.txt");
@@ -148,7 +148,7 @@ namespace Melrevio.Tests
         [Fact(Skip = "needs the 027 Cryptography.Transform mend (h35 report): no configuration can be created before it; passes with it")]
         public void SettingsDocxReportOfACreatedConfigurationIsAWordDocumentWithItsValues()
         {
-            var config = CreateConfig();
+            var config = CreateConfig(dir);
             config.Client.Name = "Bay 7";
             config.Client.DeliveryName = "Substation North";
             var path = Path.Combine(dir, "settings.docx");
