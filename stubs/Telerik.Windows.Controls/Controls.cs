@@ -31,6 +31,22 @@ namespace Telerik.Windows.Controls
 
     public class RadMenuItem : MenuItem
     {
+        /// <summary>Raised after MenuItem.Click, with Telerik's RadRoutedEventArgs.</summary>
+        public static new readonly RoutedEvent ClickEvent =
+            EventManager.RegisterRoutedEvent("Click", RoutingStrategy.Bubble, typeof(RadRoutedEventHandler), typeof(RadMenuItem));
+
+        public new event RadRoutedEventHandler Click
+        {
+            add => AddHandler(ClickEvent, value);
+            remove => RemoveHandler(ClickEvent, value);
+        }
+
+        protected override void OnClick()
+        {
+            base.OnClick();
+            RaiseEvent(new RadRoutedEventArgs(ClickEvent, this));
+        }
+
         /// <summary>The menu (RadMenu or RadContextMenu) that holds this item, through any parent items.</summary>
         public MenuBase Menu
         {
@@ -56,6 +72,20 @@ namespace Telerik.Windows.Controls
         public string EventName { get; set; }
 
         public event RadRoutedEventHandler ItemClick;
+
+        public void ExpandAll() => SetExpanded(this, true);
+
+        public void CollapseAll() => SetExpanded(this, false);
+
+        private static void SetExpanded(ItemsControl parent, bool expanded)
+        {
+            foreach (var item in parent.Items)
+                if (parent.ItemContainerGenerator.ContainerFromItem(item) is TreeViewItem container)
+                {
+                    container.IsExpanded = expanded;
+                    SetExpanded(container, expanded);
+                }
+        }
 
         public new event RadRoutedEventHandler Opened;
 
