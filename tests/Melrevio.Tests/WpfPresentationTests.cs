@@ -73,5 +73,48 @@ namespace Melrevio.Tests
             Assert.False(a.IsChecked);
             Assert.False(b.IsChecked);
         }
+
+        [Fact]
+        public void TimelineEvent_TakesItsDeviceOffset_AndSystemCategoryShowsNoValue()
+        {
+            // 016 event timeline: an event of a device whose clock is set 1.5 s off in the device
+            // filter, in the system category (22) that has no value column.
+            var device = new Syrotec.WpfLibrary.ViewModels.RegDeviceViewModel(null,
+                new Syrotec.WpfLibrary.EventService.Device { Id = 3, Name = "T3", Location = "Bay 3" }) { OffsetValue = 1500 };
+            var e = new Syrotec.WpfLibrary.EventService.Event { DeviceId = 3, SignalId = 7, CatId = 22, Name = "Trip", Value = true, Time = new DateTime(2024, 5, 1, 10, 0, 0) };
+
+            var row = new Syrotec.WpfLibrary.ViewModels.RegEventViewModel(1, e, device,
+                new Syrotec.WpfLibrary.EventService.Category { Id = 22, Name = "System" });
+
+            Assert.Equal(new DateTime(2024, 5, 1, 10, 0, 1, 500), row.Time);
+            Assert.Equal("T3", row.DeviceName);
+            Assert.Equal("Bay 3", row.DeviceLocation);
+            Assert.Equal("-", row.ValueStr);
+            Assert.True(row.BValue);
+        }
+
+        [Fact]
+        public void SelectButtonsTree_RootCheckReachesEveryButton_MixedShowsNull_StoredStateWaits()
+        {
+            // 010 display output: the "select buttons" dialog's tree as UpdateSourceTree builds it
+            // (ECK root -> one node per button); the dialog edits EnabledTemp and Enabled is only
+            // written by the command after OK.
+            var b1 = new Melrevio.CZGWpfPresentation.ViewModels.ButtonViewModel { Name = "F1" };
+            var b2 = new Melrevio.CZGWpfPresentation.ViewModels.ButtonViewModel { Name = "F2" };
+            var root = new Melrevio.CZGWpfPresentation.ViewModels.ButtonRootTreeNode { Header = "ECK" };
+            var n1 = new Melrevio.CZGWpfPresentation.ViewModels.ButtonTreeNode(b1, root);
+            var n2 = new Melrevio.CZGWpfPresentation.ViewModels.ButtonTreeNode(b2, root);
+            root.ChildItems = new System.Collections.ObjectModel.ObservableCollection<Melrevio.CZGWpfPresentation.ViewModels.MeasuringTreeNode> { n1, n2 };
+
+            Assert.Equal("F1", n1.Header);
+            root.Enabled = true;
+            Assert.True(b1.EnabledTemp && b2.EnabledTemp);
+            Assert.False(b1.Enabled);
+
+            n2.Enabled = false;
+            Assert.Null(root.Enabled);
+            root.Enabled = false;
+            Assert.False(b1.EnabledTemp);
+        }
     }
 }
