@@ -1,3 +1,4 @@
+using Melrevio.CZGLib.CZG.Program;
 using static Melrevio.ARM.Classes.CommFunc;
 using System;
 using System.Collections.Generic;

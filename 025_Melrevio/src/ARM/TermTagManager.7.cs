@@ -1,3 +1,5 @@
+using Melrevio.CZGLib.CZG.Program;
+using Melrevio.CZGLib.LZG2;
 using System;
 using System.Collections.Generic;
 using System.Data;

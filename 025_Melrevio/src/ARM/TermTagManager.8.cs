@@ -1,3 +1,4 @@
+using Arm4.View;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -68,7 +68,7 @@ namespace Melrevio.ARM
             switch (clientid)
             {
                 case TestRelayClientWriteID:
-                    OnComplete(new CompleteEventArgs(CompleteState.Failed));
+                    OnComplete(new CompleteEventArgs(CompleteState.Error));
                     DebugManager.AppendDebugMessageWithLevel(Resources.TestRelayManager_HandleError, DebugLevel.AutoMessage);
                     break;
             }

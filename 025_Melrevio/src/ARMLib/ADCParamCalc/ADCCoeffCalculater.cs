@@ -201,7 +201,7 @@ namespace Melrevio.ARMLib.ADCParamCalc
                     else
                     {
                         // на этом все
-                        OnCompleteProcess(new CompleteEventArgs(CompleteState.Failure));
+                        OnCompleteProcess(new CompleteEventArgs(CompleteState.Error));
                     }
                     
                 }
@@ -234,7 +234,7 @@ namespace Melrevio.ARMLib.ADCParamCalc
                     IsChainsOscillographyRestored = true;
                     Terminal.RestoreADCSettings();
                     OnProgress(new ProgressEventArgs(1, Resources.ADCCoeffCalculater_SettingsWriterObject_WaitCompleteHandler_ProceccingComplete));
-                    OnCompleteProcess(new CompleteEventArgs(CompleteState.Success));
+                    OnCompleteProcess(new CompleteEventArgs(CompleteState.Ok));
                 }
                 else
                 {
@@ -246,7 +246,7 @@ namespace Melrevio.ARMLib.ADCParamCalc
                 }
             }
             else
-                OnCompleteProcess(new CompleteEventArgs(CompleteState.Failure));
+                OnCompleteProcess(new CompleteEventArgs(CompleteState.Error));
         }
 
         void curChannel_CompleteHandler(object sender, CompleteEventArgs e)
@@ -254,12 +254,12 @@ namespace Melrevio.ARMLib.ADCParamCalc
             LastChannel = curChannel;
             //отписаться от завершения регулирования фильтра
             (sender as BaseADCChannelProps).CompleteHandler -= curChannel_CompleteHandler;
-            if (e.State == CompleteState.Failure)
+            if (e.State == CompleteState.Error)
             {
                 // An error is shown and the process stops here; the temporary terminal settings
                 // are not written back on this path.
                 Common.Common.ShowError(Resources.CalculatingCoeffError);
-                OnCompleteProcess(new CompleteEventArgs(CompleteState.Failure));
+                OnCompleteProcess(new CompleteEventArgs(CompleteState.Error));
             }
             else
             {
@@ -278,7 +278,7 @@ namespace Melrevio.ARMLib.ADCParamCalc
                     else
                     {
                         OnProgress(new ProgressEventArgs(1, Resources.ADCCoeffCalculater_SettingsWriterObject_WaitCompleteHandler_ProceccingComplete));
-                        OnCompleteProcess(new CompleteEventArgs(CompleteState.Success));
+                        OnCompleteProcess(new CompleteEventArgs(CompleteState.Ok));
                     }
                 }
                 else

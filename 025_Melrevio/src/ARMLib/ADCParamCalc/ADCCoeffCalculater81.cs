@@ -121,10 +121,10 @@ namespace Melrevio.ARMLib.ADCParamCalc
             (sender as ADCChannelProps81).CompleteHandler -= curChannel_CompleteHandler;
             // A failure still reports full progress before the failure is signalled, and the
             // remaining channels are skipped.
-            if (e.State == CompleteState.Failure)
+            if (e.State == CompleteState.Error)
             {
                 OnProgress(new ProgressEventArgs(1, Resources.ADCCoeffCalculater_SettingsWriterObject_WaitCompleteHandler_ProceccingComplete));
-                OnCompleteProcess(new CompleteEventArgs(CompleteState.Failure));
+                OnCompleteProcess(new CompleteEventArgs(CompleteState.Error));
             }
             else
             {
@@ -136,7 +136,7 @@ namespace Melrevio.ARMLib.ADCParamCalc
                 {
 
                     OnProgress(new ProgressEventArgs(1, Resources.ADCCoeffCalculater_SettingsWriterObject_WaitCompleteHandler_ProceccingComplete));
-                    OnCompleteProcess(new CompleteEventArgs(CompleteState.Success));
+                    OnCompleteProcess(new CompleteEventArgs(CompleteState.Ok));
                 }
                 else
                 {

@@ -111,7 +111,7 @@ namespace Melrevio.ARMLib.ADCParamCalc
                 case 1:
                     Debug.DebugManager.AppendDebugMessageWithLevel(Resources.ADCChannelProps_HandleError, ARMLib.Debug.DebugLevel.OscillMessage);
                     // A failed write ends this channel as a failure and no recording is started.
-                    OnComplete(new CompleteEventArgs(CompleteState.Failure));
+                    OnComplete(new CompleteEventArgs(CompleteState.Error));
                     break;
                 default:
                     break;
@@ -143,7 +143,7 @@ namespace Melrevio.ARMLib.ADCParamCalc
                 }
             }
             else
-                OnComplete(new CompleteEventArgs(CompleteState.Failure));
+                OnComplete(new CompleteEventArgs(CompleteState.Error));
         }
 
         /// <summary>
@@ -185,11 +185,11 @@ namespace Melrevio.ARMLib.ADCParamCalc
                                 PreciseValues.Add(_phases[i22++].SensorOutputValue / filterRuntimeCoeff);
                             }
 
-                            OnComplete(new CompleteEventArgs(CompleteState.Success));
+                            OnComplete(new CompleteEventArgs(CompleteState.Ok));
                         }
                         catch (Exception)
                         {
-                            OnComplete(new CompleteEventArgs(CompleteState.Failure));
+                            OnComplete(new CompleteEventArgs(CompleteState.Error));
                         }
                     }
                     break;

@@ -548,7 +548,7 @@ namespace Melrevio.ARMLib.Classes
 
         public bool TermInLicense(Melrevio.ARMLib.Terminals.TerminalE3.Terminal terminal)
         {
-            return this.CanWorkWithoutLicence(terminal.TerminalInfo.GetFuncCode()) || 
+            return CanWorkWithoutLicence(terminal.TerminalInfo.GetFuncCode()) || 
                 this.CoreVariable.License.LicenseTerms.Any(t =>
                                                     t.Name == terminal.Config.Client.Name &&
                                                     t.Num == terminal.Config.Client.Num.ToString() &&

@@ -238,7 +238,7 @@ namespace Melrevio.ARMLib.Engine
                     {
                         // The service packet carries the gateway version as a zero-terminated
                         // string; the later version comparisons all depend on it.
-                        conn.ServVersion = EncodingHelper.GetStringFromZeroBasedByteArray(packet.Data);
+                        conn.ServVersion = EncodingHelper.GetStringFromZeroBasedByteArray(packet.Data, 0);
                         Log.Info(Properties.Resources.BaseApplication_HandleResponse_Соединились_с_сервером_версии__0_,
                             conn.ServVersion);
                         if (!string.IsNullOrEmpty(conn.ServVersion))

@@ -1,3 +1,4 @@
+using Melrevio.UUtils;
 using System;
 using Melrevio.ARM.Classes;
 using System.Collections.Generic;

@@ -276,12 +276,12 @@ namespace Melrevio.ARMLib.MemoryMap
             // ### Прибор.Время выключения
             bytes = buffer.Take(8).ToList();
             buffer = buffer.Skip(8).ToList();
-            TurnOffTime = CommFunc.ParseBCDDateTime(bytes.ToArray());
+            TurnOffTime = CommFunc.ParseBCDDateTime(bytes.ToArray(), 0);
 
             // ### Прибор.Время включения
             bytes = buffer.Take(8).ToList();
             buffer = buffer.Skip(8).ToList();
-            TurnOnTime = CommFunc.ParseBCDDateTime(bytes.ToArray());
+            TurnOnTime = CommFunc.ParseBCDDateTime(bytes.ToArray(), 0);
 
             // ### Устройство.Память.Размер
             bytes = buffer.Take(4).ToList();
@@ -394,7 +394,7 @@ namespace Melrevio.ARMLib.MemoryMap
               tfvi.Version = Encoding.GetEncoding(866).GetString(bytes.Where(x => x != separator).ToArray()).Trim();
               bytes = buffer.Take(8).ToList();
               buffer = buffer.Skip(8).ToList();
-              tfvi.ModifyTime = CommFunc.ParseBCDDateTime(bytes.ToArray());
+              tfvi.ModifyTime = CommFunc.ParseBCDDateTime(bytes.ToArray(), 0);
               bytes = buffer.Take(4).ToList();
               buffer = buffer.Skip(4).ToList();
               tfvi.Size = BitConverter.ToUInt32(bytes.ToArray(), 0);

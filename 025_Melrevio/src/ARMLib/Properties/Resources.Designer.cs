@@ -989,6 +989,12 @@ namespace Melrevio.ARMLib.Properties {
             }
         }
         
+        public static string Melrevio_ARM_ParmaIsNull {
+            get {
+                return ResourceManager.GetString("Melrevio_ARM_ParmaIsNull", resourceCulture);
+            }
+        }
+        
         public static string Melrevio_ARM_RegGroup3GooseIn {
             get {
                 return ResourceManager.GetString("Melrevio_ARM_RegGroup3GooseIn", resourceCulture);

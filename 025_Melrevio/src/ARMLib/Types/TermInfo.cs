@@ -49,6 +49,9 @@ namespace Melrevio.Common
         /// <summary>Set when the terminal's offline folder name is not "TERM_ID_PORTTYPE_PORTNAME"; FolderName is then the folder.</summary>
         public bool TermFolderNotFormated;
         public string FolderName = string.Empty;
+        // Server address and port the terminal list came from (set by TerminalFilter from the reply).
+        public string SERVER = string.Empty;
+        public int TCP_PORT;
         /// <summary>Network folder with the terminal's specification files (checked LZG, RSX), if any.</summary>
         public string FullNetDirectoryName = string.Empty;
 

@@ -1,3 +1,4 @@
+using Melrevio.CzgServices.CZGImport;
 using System.Collections.Generic;
 using System.Linq;
 using System;

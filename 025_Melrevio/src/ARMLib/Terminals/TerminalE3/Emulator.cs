@@ -1,3 +1,4 @@
+using CZG = Melrevio.CZGLib.CZG;
 using Arm4.View;
 using System;
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+using Syrotec.AltFXtension;
 namespace Melrevio.ARMLib.Terminals.TerminalE3
 {
     using static Melrevio.ARM.OpcDriverSettingManager;
