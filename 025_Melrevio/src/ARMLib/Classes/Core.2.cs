@@ -53,7 +53,7 @@ namespace Melrevio.ARMLib.Classes
             adr = (ulong)task.ID;
             param.AddRange(BitConverter.GetBytes((Int32) adr));
 
-            var t = CreateTask(e.Terminal, SysTasks.GenInterrogationTask, 0, Commands.TaskStop, param, 0,
+            var t = CreateTask(e.Terminal, SysTasks.GenInterrogationTask, 0, Commands.STOP_ONE_COMMAND, param, 0,
                 String.Format(Resources.Core_GINDataReader_RemoveReaderHandler_TaskStop, adr));
             // зависимая задача - сама активная задача
             t.DependedRemoveTasks = TaskList.GetTasksBySysTaskID(e.Terminal, (UInt16)SysTasks.GenInterrogationTask);
@@ -272,14 +272,14 @@ namespace Melrevio.ARMLib.Classes
                 // with. The choice here mirrors MemoryReader_NewReaderHandler: ReadMem below
                 // ADCAdress, ReadMemAdv above it, and ReadMemWithTranslation from version 4.1.0.0.
                 ulong adr = (ulong)(e.ReaderInfo.Adress < MemMapConst.ADCAdress
-                   ? Commands.ReadMem : Commands.ReadMemAdv);
+                   ? Commands.GET_DATA : Commands.GET_DATA_ADC);
                 if (e.Terminal.Config.Versions[CZGVersionType.CZG] >= "4.1.0.0" && e.ReaderInfo.Adress >= MemMapConst.ADCAdress)
-                    adr = (ulong)Commands.ReadMemWithTranslation;
+                    adr = (ulong)Commands.GET_DATA_LADDR;
                 param.AddRange(Utils.ToByteArray((Int32)adr));
 
                 // The reader's task is found by its system task id, which is MeasReader plus the
                 // reader ID. This is the same id it was created under.
-                var task = TaskList.GetTaskBySysTaskID(e.Terminal, (Int32)SysTasks.MeasReader + e.ReaderInfo.ID);
+                var task = TaskList.GetTaskBySysTaskID(e.Terminal, (Int32)SysTasks.GET_MAP_DATA + e.ReaderInfo.ID);
                 // With no running task, only a debug message is written, and only when E3
                 // terminals and TCP connections exist. Nothing is stopped.
                 if (task == null)
@@ -294,10 +294,10 @@ namespace Melrevio.ARMLib.Classes
                 adr = (ulong)task.ID;
                 param.AddRange(Utils.ToByteArray((Int32)adr));
 
-                ARMTask t = CreateTask(e.Terminal, SysTasks.MeasReaderStop, 0, Commands.TaskStop, param, 0,
+                ARMTask t = CreateTask(e.Terminal, SysTasks.MeasReaderStop, 0, Commands.STOP_ONE_COMMAND, param, 0,
                     String.Format(Resources.Core_GINDataReader_RemoveReaderHandler_TaskStop, adr));
                 // зависимая задача - сама активная задача
-                t.DependedRemoveTasks = TaskList.GetTasksBySysTaskID(e.Terminal, (Int32)SysTasks.MeasReader + e.ReaderInfo.ID);
+                t.DependedRemoveTasks = TaskList.GetTasksBySysTaskID(e.Terminal, (Int32)SysTasks.GET_MAP_DATA + e.ReaderInfo.ID);
             }
         }
 
@@ -330,8 +330,8 @@ namespace Melrevio.ARMLib.Classes
                 param.AddRange(Utils.ToByteArray((Int32)adr));
                 // The task id is MeasReader plus the reader ID, truncated to UInt16. The remove
                 // handler looks the task up by the same sum.
-                CreateTask(e.Terminal, (SysTasks)(UInt16)((UInt16)SysTasks.MeasReader + e.ReaderInfo.ID), 0,
-                    Commands.ReadMem, param, e.ReaderInfo.Period,
+                CreateTask(e.Terminal, (SysTasks)(UInt16)((UInt16)SysTasks.GET_MAP_DATA + e.ReaderInfo.ID), 0,
+                    Commands.GET_DATA, param, e.ReaderInfo.Period,
                     string.Format(Resources.Core_MemoryReader_NewReaderHandler_Msg2, e.ReaderInfo.Adress));
             }
             else
@@ -345,8 +345,8 @@ namespace Melrevio.ARMLib.Classes
                         param.AddRange(Utils.ToByteArray((Int32)adr));
                         adr = (ulong)e.ReaderInfo.Count;
                         param.AddRange(Utils.ToByteArray((Int32)adr));
-                        CreateTask(e.Terminal, (SysTasks)(UInt16)((UInt16)SysTasks.MeasReader + e.ReaderInfo.ID), 0,
-                            Commands.ReadMemWithTranslation, param, e.ReaderInfo.Period,
+                        CreateTask(e.Terminal, (SysTasks)(UInt16)((UInt16)SysTasks.GET_MAP_DATA + e.ReaderInfo.ID), 0,
+                            Commands.GET_DATA_LADDR, param, e.ReaderInfo.Period,
                             string.Format(Resources.Core_MemoryReader_NewReaderHandler_Msg, e.ReaderInfo.Adress));
                     }
                     else if (terminalConfig.Versions.GetVersion(CZGVersionType.CZG) >= "4.0.2.0" &&
@@ -381,8 +381,8 @@ namespace Melrevio.ARMLib.Classes
                         param.AddRange(Utils.ToByteArray(value));
                         value = pg[1];
                         param.AddRange(Utils.ToByteArray(value));
-                        ARMTask t = CreateTask(e.Terminal, (SysTasks)(UInt16)((UInt16)SysTasks.MeasReader + e.ReaderInfo.ID), 0,
-                            Commands.ReadMemAdv, param, e.ReaderInfo.Period,
+                        ARMTask t = CreateTask(e.Terminal, (SysTasks)(UInt16)((UInt16)SysTasks.GET_MAP_DATA + e.ReaderInfo.ID), 0,
+                            Commands.GET_DATA_ADC, param, e.ReaderInfo.Period,
                             string.Format(Resources.Core_MemoryReader_NewReaderHandler_Msg1, e.ReaderInfo.Adress));
                         e.ReaderInfo.Task = t;
                     }
@@ -546,8 +546,8 @@ namespace Melrevio.ARMLib.Classes
         {
             var terminalE1 = sender as TerminalE1;
             if (terminalE1 != null)
-                CreateTask(terminalE1, SysTasks.SetSettings, 0,
-                    Commands.SetSettings, e.Params,
+                CreateTask(terminalE1, SysTasks.SET_SETTINGS, 0,
+                    Commands.WRITE_SETTING, e.Params,
                     0, Resources.Core_terminalE1_WriteSettingHandler);
         }
 
@@ -567,10 +567,10 @@ namespace Melrevio.ARMLib.Classes
                 // The start command is chosen as in MemoryWriter_NewWriterHandler: WriteMem up to
                 // 0xFFFF, WriteMemWithTranslation above that. The version and mode checks are not
                 // repeated here.
-                ulong adr = (ulong)(e.WriterInfo.Adress <= 0xFFFF ? Commands.WriteMem : Commands.WriteMemWithTranslation);
+                ulong adr = (ulong)(e.WriterInfo.Adress <= 0xFFFF ? Commands.SET_DATA : Commands.SET_DATA_LADDR);
                 param.AddRange(Utils.ToByteArray((Int32)adr));
 
-                var task = TaskList.GetTaskBySysTaskID(e.Terminal, (Int32)SysTasks.MeasWriter + e.WriterInfo.ID);
+                var task = TaskList.GetTaskBySysTaskID(e.Terminal, (Int32)SysTasks.SET_MAP_DATA + e.WriterInfo.ID);
                 if (task == null)
                 {
                     // Unlike the reader handler, a missing writer task throws while E3 terminals
@@ -583,10 +583,10 @@ namespace Melrevio.ARMLib.Classes
                 adr = (ulong)task.ID;
                 param.AddRange(Utils.ToByteArray((Int32)adr));
 
-                var t = CreateTask(e.Terminal, SysTasks.MeasWriterStop, 0, Commands.TaskStop,
+                var t = CreateTask(e.Terminal, SysTasks.MeasWriterStop, 0, Commands.STOP_ONE_COMMAND,
                     param, 0, string.Format(Resources.Core_GINDataReader_RemoveReaderHandler_TaskStop, adr));
                 // зависимая задача - сама активная задача
-                t.DependedRemoveTasks = TaskList.GetTasksBySysTaskID(e.Terminal, (Int32)SysTasks.MeasWriter + e.WriterInfo.ID);
+                t.DependedRemoveTasks = TaskList.GetTasksBySysTaskID(e.Terminal, (Int32)SysTasks.SET_MAP_DATA + e.WriterInfo.ID);
 
             }
         }
@@ -617,8 +617,8 @@ namespace Melrevio.ARMLib.Classes
                 // The parameters are the address and count as four bytes each, then the raw data
                 // bytes.
                 param.AddRange(e.WriterInfo.Data.ToArray());
-                CreateTask(e.Terminal, (SysTasks)(UInt16)((UInt16)SysTasks.MeasWriter + e.WriterInfo.ID), 0,
-                    Commands.WriteMemWithTranslation, param, e.WriterInfo.Period,
+                CreateTask(e.Terminal, (SysTasks)(UInt16)((UInt16)SysTasks.SET_MAP_DATA + e.WriterInfo.ID), 0,
+                    Commands.SET_DATA_LADDR, param, e.WriterInfo.Period,
                     string.Format(Resources.Core_MemoryWriter_NewWriterHandler_Msg, e.WriterInfo.Adress));
             }
             else
@@ -629,8 +629,8 @@ namespace Melrevio.ARMLib.Classes
                 adr = (ulong)e.WriterInfo.Count;
                 param.AddRange(Utils.ToByteArray((Int32)adr));
                 param.AddRange(e.WriterInfo.Data.ToArray());
-                CreateTask(e.Terminal, (SysTasks)(UInt16)((UInt16)SysTasks.MeasWriter + e.WriterInfo.ID), 0,
-                    Commands.WriteMem, param, e.WriterInfo.Period,
+                CreateTask(e.Terminal, (SysTasks)(UInt16)((UInt16)SysTasks.SET_MAP_DATA + e.WriterInfo.ID), 0,
+                    Commands.SET_DATA, param, e.WriterInfo.Period,
                     string.Format(Resources.Core_MemoryWriter_NewWriterHandler_Msg1, e.WriterInfo.Adress));
             }
         }

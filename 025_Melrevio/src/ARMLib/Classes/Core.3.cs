@@ -323,7 +323,7 @@ namespace Melrevio.ARMLib.Classes
 								task.Term,
 								(SysTasks)(ushort)task.SysTaskID,
 								0,
-								Melrevio.Common.Types.Commands.cwTASKSTOP,
+								Melrevio.Common.Types.Commands.STOP_ONE_COMMAND,
 								buffer, 
 								0,
 								String.Format(Resources.Core_GINDataReader_RemoveReaderHandler_TaskStop, taskID)
@@ -333,7 +333,7 @@ namespace Melrevio.ARMLib.Classes
 								task.TermE1,
 								(SysTasks)(ushort)task.SysTaskID,
 								0,
-								Melrevio.Common.Types.Commands.cwTASKSTOP,
+								Melrevio.Common.Types.Commands.STOP_ONE_COMMAND,
 								buffer, 
 								0,
 								String.Format(Resources.Core_GINDataReader_RemoveReaderHandler_TaskStop, taskID)
@@ -501,7 +501,7 @@ namespace Melrevio.ARMLib.Classes
             TCPConnection connection = sender as TCPConnection;
             if(connection != null)
             {
-                connection.Send(PutModBusPacket.ToArray(0, Melrevio.Common.Types.Commands.cwGETTERMLIST, 0, 0, null));
+                connection.Send(PutModBusPacket.ToArray(0, Melrevio.Common.Types.Commands.GET_TERM_LIST, 0, 0, null));
             }
             if (ConnectHandler != null)
                 ConnectHandler(sender, e);

@@ -132,7 +132,7 @@ namespace Melrevio.ARMLib.Classes
 
                     #region SERV_GET_VERSION
 
-                    case Messages.SERV_GET_VERSION:
+                    case Messages.SERV_VERSION:
                         if (SysSubscriber != null)
                             SysSubscriber.HandleResponse((TCPConnection)sndr, null, packetModBus);
                         break;

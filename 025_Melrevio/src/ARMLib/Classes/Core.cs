@@ -561,7 +561,7 @@ namespace Melrevio.ARMLib.Classes
             // The GIN group and entry bytes form the whole request; a nonzero Period makes
             // CreateTask mark the task as periodic.
             var tmpParams = new List<byte>() { e.ReaderInfo.Gin.Group, e.ReaderInfo.Gin.Entry };
-            CreateTask(e.Terminal, (SysTasks)((ushort)SysTasks.GIN_DATA + e.ReaderInfo.ID), 0, Commands.pmGetGinData, tmpParams, e.ReaderInfo.Period,
+            CreateTask(e.Terminal, (SysTasks)((ushort)SysTasks.GIN_DATA + e.ReaderInfo.ID), 0, Commands.GET_GI_DATA, tmpParams, e.ReaderInfo.Period,
                         string.Format(Properties.Resources.Core_GINDataReader_NewReaderHandler_ReadingGinData, e.ReaderInfo.Gin.Group, e.ReaderInfo.Gin.Entry));
         }
 
@@ -602,7 +602,7 @@ namespace Melrevio.ARMLib.Classes
             // The request is the Fun and Inf bytes; the reader's Period decides whether the task
             // repeats.
             var tmpParams = new List<byte>() { e.ReaderInfo.Fun, e.ReaderInfo.Inf };
-            CreateTask(e.Terminal, (SysTasks)((ushort)SysTasks.FUNCTION_INFORMATION + e.ReaderInfo.ID), 0, Commands.pmGetFunctionInformation, tmpParams, e.ReaderInfo.Period,
+            CreateTask(e.Terminal, (SysTasks)((ushort)SysTasks.FUNCTION_INFORMATION + e.ReaderInfo.ID), 0, Commands.GET_FUNINF_DATA, tmpParams, e.ReaderInfo.Period,
                         string.Format(Properties.Resources.Core_FunInfDataReader_NewReaderHandler_, e.ReaderInfo.Fun, e.ReaderInfo.Inf));
         }
         #endregion

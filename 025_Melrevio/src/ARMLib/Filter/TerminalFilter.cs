@@ -115,7 +115,7 @@ namespace Melrevio.ARMLib.Filter
             {
                 _count = 0;
                 foreach (TCPConnection connection in tcpConnections.ToArray())
-                    connection.Send(PutModBusPacket.ToArray(0, Commands.comGetTerminalInfo, 0, 0, null), 0);
+                    connection.Send(PutModBusPacket.ToArray(0, Commands.GET_TERMINAL_INFO, 0, 0, null), 0);
                 // One shot after 40000 ms; Timeout.Infinite turns off repeats.
                 _returnResponseTimer = new System.Threading.Timer(TimeOutMethod, null, 40000, Timeout.Infinite);
             }
