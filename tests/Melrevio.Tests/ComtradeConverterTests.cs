@@ -32,7 +32,7 @@ namespace Melrevio.Tests
                 Assert.Contains(info, l => l.StartsWith("max_current=") && l.EndsWith(" A") && l != "max_current= A");
             }
         }
-        [Fact(Skip = "needs the 027 Cryptography.Transform mend (h35 report): no configuration can be created before it; passes with it")]
+        [Fact]
         public void HdrTriggerInfoIsTheMatrixInputWhoseChannelRises()
         {
             var dir = Path.Combine(Path.GetTempPath(), "hdr-tests-" + Guid.NewGuid().ToString("N"));

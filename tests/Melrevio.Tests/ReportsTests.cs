@@ -131,7 +131,7 @@ namespace Melrevio.Tests
             return (CzgConfig2)new CzgConfigFactory(Path.Combine(dir, "lib")).Create(type, adv, CzgConfigLanguage.Russian, null);
         }
 
-        [Fact(Skip = "needs the 027 Cryptography.Transform mend (h35 report): no configuration can be created before it; passes with it")]
+        [Fact]
         public void SettingsTxtReportOfACreatedConfigurationListsItsValues()
         {
             var config = CreateConfig(dir);
@@ -145,7 +145,7 @@ namespace Melrevio.Tests
             Assert.Contains(lines, l => l.EndsWith(": Substation North"));
         }
 
-        [Fact(Skip = "needs the 027 Cryptography.Transform mend (h35 report): no configuration can be created before it; passes with it")]
+        [Fact]
         public void SettingsDocxReportOfACreatedConfigurationIsAWordDocumentWithItsValues()
         {
             var config = CreateConfig(dir);
