@@ -826,7 +826,7 @@ namespace Melrevio.ARM
                             // takes the vectors at Index + j, so three consecutive entries in
                             // VectorList are expected to be the phases.
                             if (protect.InputList.Count > 0)
-                                if (protect.InputList[0].PhaseUsing == CZGLib.LZG.Protects.ProtectInputPhaseUsingType.Cyclic)
+                                if (protect.InputList[0].PhaseUsing == CZGLib.LZG.Protects.ProtectInputPhaseUsingType.Three)
                                     circCount = 3;
 
                             for (int j = 0; j < circCount; j++)

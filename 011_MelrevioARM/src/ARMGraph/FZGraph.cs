@@ -82,7 +82,7 @@ namespace Melrevio.ARM.ARMGraph
 
                                 // For a triple-phase input, the bound vector and the next two in
                                 // VectorList are taken in order, one per phase.
-                                if (m_czgProtect.InputList[i].PhaseUsing == Melrevio.CZGLib.LZG.Protects.ProtectInputPhaseUsingType.Triple) count = 3;
+                                if (m_czgProtect.InputList[i].PhaseUsing == Melrevio.CZGLib.LZG.Protects.ProtectInputPhaseUsingType.Three) count = 3;
                                 for (int j = 0; j < count; j++)
                                 {
                                     ProtectVectorData vectorData = new ProtectVectorData();

@@ -119,7 +119,7 @@ namespace Melrevio.ARM.ARMGraph
                                 // config list, starting at its binding. So m_Vectors holds all
                                 // phases of one input in a row: with two inputs the order is
                                 // input0 A,B,C, then input1 A,B,C.
-                                if (m_czgProtect.InputList[i].PhaseUsing == ProtectInputPhaseUsingType.ThreePhase)
+                                if (m_czgProtect.InputList[i].PhaseUsing == ProtectInputPhaseUsingType.Three)
                                 {
                                     n = 3;
                                 }
@@ -400,7 +400,7 @@ namespace Melrevio.ARM.ARMGraph
 
                     // The phase layout of the first input decides the grouping for all inputs.
                     // With three-phase inputs, vectorsPack is the number of arms and n = 3.
-                    if (m_czgProtect.InputList.Count > 0 && m_czgProtect.InputList[0].PhaseUsing == ProtectInputPhaseUsingType.ThreePhase)
+                    if (m_czgProtect.InputList.Count > 0 && m_czgProtect.InputList[0].PhaseUsing == ProtectInputPhaseUsingType.Three)
                     {
                         vectorsPack = m_Vectors.Count / 3;
                         n = 3;
@@ -532,23 +532,23 @@ namespace Melrevio.ARM.ARMGraph
 
                 var ib = czgprotect.InputList.Count > 0 ? czgprotect.InputList[0].Binding.Nominal : 1;
                 if (czgprotect.UstavkaList.Count > Isr0Index)
-                    U_Isr0 = czgprotect.UstavkaList[Isr0Index].UnitType == ProtectUstavkaUnitType.kA
+                    U_Isr0 = czgprotect.UstavkaList[Isr0Index].UnitType == ProtectUstavkaUnitType.Absolute
                                ? czgprotect.UstavkaList[Isr0Index].Value
                                : czgprotect.UstavkaList[Isr0Index].Value / ib;
                 if (czgprotect.UstavkaList.Count > KtminIndex)
-                    U_Ktmin = czgprotect.UstavkaList[KtminIndex].UnitType == ProtectUstavkaUnitType.kA
+                    U_Ktmin = czgprotect.UstavkaList[KtminIndex].UnitType == ProtectUstavkaUnitType.Absolute
                                ? czgprotect.UstavkaList[KtminIndex].Value
                                : czgprotect.UstavkaList[KtminIndex].Value / ib;
                 if (czgprotect.UstavkaList.Count > BIndex)
-                    U_B = czgprotect.UstavkaList[BIndex].UnitType == ProtectUstavkaUnitType.kA
+                    U_B = czgprotect.UstavkaList[BIndex].UnitType == ProtectUstavkaUnitType.Absolute
                               ? czgprotect.UstavkaList[BIndex].Value
                               : czgprotect.UstavkaList[BIndex].Value / ib;
                 if (czgprotect.UstavkaList.Count > IntIndex)
-                    U_int = czgprotect.UstavkaList[IntIndex].UnitType == ProtectUstavkaUnitType.kA
+                    U_int = czgprotect.UstavkaList[IntIndex].UnitType == ProtectUstavkaUnitType.Absolute
                               ? czgprotect.UstavkaList[IntIndex].Value
                               : czgprotect.UstavkaList[IntIndex].Value / ib;
                 if (czgprotect.UstavkaList.Count > IotsIndex)
-                    U_IOts = czgprotect.UstavkaList[IotsIndex].UnitType == ProtectUstavkaUnitType.kA
+                    U_IOts = czgprotect.UstavkaList[IotsIndex].UnitType == ProtectUstavkaUnitType.Absolute
                               ? czgprotect.UstavkaList[IotsIndex].Value
                               : czgprotect.UstavkaList[IotsIndex].Value / ib;
 

@@ -56,7 +56,7 @@ namespace Melrevio.ARM.ARMGraph
                         // * 10 = 12.
                         double uSrabPU = m_czgProtect.UstavkaList[SrabIndex].Value;
                         double kVoz = m_czgProtect.UstavkaList[KReturnIndex].Value;
-                        if (m_czgProtect.UstavkaList[SrabIndex].UnitType == ProtectUstavkaUnitType.Средние_кВ)
+                        if (m_czgProtect.UstavkaList[SrabIndex].UnitType == ProtectUstavkaUnitType.Absolute)
                             m_U_Srab = uSrabPU;
                         else
                         {
@@ -79,7 +79,7 @@ namespace Melrevio.ARM.ARMGraph
                                 // A phase input gives three consecutive vectors from the config
                                 // list, starting at the bound one; any other input gives one.
                                 int phs = 1;
-                                if (m_czgProtect.InputList[i].PhaseUsing == ProtectInputPhaseUsingType.Фазные)
+                                if (m_czgProtect.InputList[i].PhaseUsing == ProtectInputPhaseUsingType.Three)
                                     phs = 3;
 
                                 int vectorIndex = czgVector.Index;
@@ -115,7 +115,7 @@ namespace Melrevio.ARM.ARMGraph
                             MaxY = m_czgProtect.UstavkaList[SrabIndex].Max + 1;
                             // Primary kV settings scale the maximum by the nominal of the first
                             // input's binding, so the axis is in the same units as the pickup.
-                            if (czgReactingBody.UstavkaList[SrabIndex].UnitType == ProtectUstavkaUnitType.Первичные_кВ)
+                            if (czgReactingBody.UstavkaList[SrabIndex].UnitType == ProtectUstavkaUnitType.Absolute)
                             {
                                 m_U_Max = (czgReactingBody.UstavkaList[SrabIndex].Max) * (czgReactingBody.InputList[0].Binding.Nominal);
                                 MaxY = m_U_Max;

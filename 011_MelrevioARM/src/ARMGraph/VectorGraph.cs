@@ -29,7 +29,7 @@ namespace Melrevio.ARM.ARMGraph
         public ADC_XY adc_xy;
         
         public VectorGraph Graph;
-        public SensorInputType SensorInputType = SensorInputType.UNDEFINED;
+        public SensorInputType SensorInputType = SensorInputType.None;
 
         public override string ToString()
         {
@@ -484,9 +484,9 @@ namespace Melrevio.ARM.ARMGraph
             for (int i = 0; i < Vectors.Count; i++)
             {
                 double amp = Math.Abs(Vectors[i].Amplitude);
-                if ((Vectors[i].SensorInputType == SensorInputType.VOLTAGE) && (amp >= minScaleU))
+                if ((Vectors[i].SensorInputType == SensorInputType.Voltage) && (amp >= minScaleU))
                     minScaleU = amp;
-                else if ((Vectors[i].SensorInputType == SensorInputType.CURRENT) && (amp >= minScaleI))
+                else if ((Vectors[i].SensorInputType == SensorInputType.Current) && (amp >= minScaleI))
                     minScaleI = amp;
             }
 
@@ -598,8 +598,8 @@ namespace Melrevio.ARM.ARMGraph
                 // Angle in radians, relative to the reference and rotated by AxisAngle degrees.
                 ang2 = Vectors[i].Angle - BaseAngle + AxisAngle * Math.PI / 180;
 
-                double Scale = (Vectors[i].SensorInputType == SensorInputType.CURRENT) ? ScaleIX : ScaleX;
-                double ScaleV = (Vectors[i].SensorInputType == SensorInputType.CURRENT) ? ScaleIY : ScaleY;
+                double Scale = (Vectors[i].SensorInputType == SensorInputType.Current) ? ScaleIX : ScaleX;
+                double ScaleV = (Vectors[i].SensorInputType == SensorInputType.Current) ? ScaleIY : ScaleY;
                 double x1 = cx + Scale * ampl * Math.Cos(ang2),
                    y1 = cy - ScaleV * ampl * Math.Sin(ang2);
 

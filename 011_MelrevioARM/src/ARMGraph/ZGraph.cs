@@ -88,7 +88,7 @@ namespace Melrevio.ARM.ARMGraph
                                 int loopCount = 1;
                                 // An input that uses all three phases takes this vector and the
                                 // two after it in VectorList.
-                                if (m_czgProtect.InputList[i].PhaseUsing == ProtectInputPhaseUsingType.AllThees) loopCount = 3;
+                                if (m_czgProtect.InputList[i].PhaseUsing == ProtectInputPhaseUsingType.Three) loopCount = 3;
                                 int inx = zv.Index;
                                 for (int j = 0; j < loopCount; ++j)
                                 {
@@ -112,7 +112,7 @@ namespace Melrevio.ARM.ARMGraph
                             }
                             else 
                             {
-                                DebugManager.AppendDebugMessageWithLevel(Resources.ZGraph_ZeroVectorWhenDrawingZProtection, DebugLevel.Detailed);
+                                DebugManager.AppendDebugMessageWithLevel(Resources.ZGraph_ZeroVectorWhenDrawingZProtection, DebugLevel.Debug);
                             }
 						}
 
@@ -292,7 +292,7 @@ namespace Melrevio.ARM.ARMGraph
 			}
 			catch (Exception ex)
 			{
-				DebugManager.AppendDebugMessageWithLevel(Resources.ZGraph_ErrorDrawingZProtection, ex, DebugLevel.Detailed); 
+				DebugManager.AppendDebugMessageWithLevel(Resources.ZGraph_ErrorDrawingZProtection, ex, DebugLevel.Debug); 
 			}
 		}
 

@@ -29,7 +29,7 @@ namespace Melrevio.ARM.ARMGraph
     /// </summary>
     public static Graph GetZGraph(CZGConfig czgConfig, CZGProtect czgProtect, Control control)
     {
-      if (czgProtect.ProtectType == CZGProtectType.LZG)
+      if (czgProtect.ProtectType == CZGProtectType.Protect)
       {
         int index = czgProtect.LZGProtect.Index + 1;
         switch ((int)index)
@@ -80,7 +80,7 @@ namespace Melrevio.ARM.ARMGraph
     /// </summary>
     public static List<ProtCharacteristicData> GetZCharacteristic(CZGProtect czgProtect)
     {
-      if (czgProtect.ProtectType == CZGProtectType.LZG)
+      if (czgProtect.ProtectType == CZGProtectType.Protect)
       {
         int index = czgProtect.LZGProtect.Index + 1;
         switch ((int)index)

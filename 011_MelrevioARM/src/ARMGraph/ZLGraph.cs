@@ -73,7 +73,7 @@ namespace Melrevio.ARM.ARMGraph
                 int ModuleIndex = 1;
                 // A correcting input takes three consecutive vectors from VectorList, starting at
                 // the bound one; any other input takes one.
-                if (m_czgProtect.InputList[i].PhaseUsing == ProtectInputPhaseUsingType.Correcting)
+                if (m_czgProtect.InputList[i].PhaseUsing == ProtectInputPhaseUsingType.Three)
                 {
                   ModuleIndex = 3;
                 }

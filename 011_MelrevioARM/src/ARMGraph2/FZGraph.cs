@@ -69,7 +69,7 @@ namespace Melrevio.ARM.ARMGraph2
 
 			// When the first input requires phases, three phase vectors are plotted; otherwise
 			// only one is.
-			if (m_czgProtect.InputCount > 0 && m_czgProtect.Inputs[0].LzgInput.PhaseUsing == CZGLib.LZG.Protects.ProtectInputPhaseUsingType.Required)
+			if (m_czgProtect.InputCount > 0 && m_czgProtect.Inputs[0].LzgInput.PhaseUsing == CZGLib.LZG.Protects.ProtectInputPhaseUsingType.Three)
 				m_PhaseCount = 3;
 
 			for (int i = m_FirstIndex; i < m_FirstIndex + m_PhaseCount; i++)

@@ -122,7 +122,7 @@ namespace Melrevio.ARM.ARMGraph2
 
                 // Three-phase input gives three vectors and three labels. Any other phase use
                 // keeps one.
-                if (m_czgProtect.InputCount > 0 && m_czgProtect.Inputs[0].LzgInput.PhaseUsing == ProtectInputPhaseUsingType.ABC)
+                if (m_czgProtect.InputCount > 0 && m_czgProtect.Inputs[0].LzgInput.PhaseUsing == ProtectInputPhaseUsingType.Three)
                 {
                     m_PhaseCount = 3;
                 }

@@ -101,7 +101,7 @@ namespace Melrevio.ARM.ARMGraph2
                             // the configuration list, so three slots are added starting from the
                             // bound vector.
                             int num = 1;
-                            if (cZGProtectInput.PhaseUsing == ProtectInputPhaseUsingType.Linear)
+                            if (cZGProtectInput.PhaseUsing == ProtectInputPhaseUsingType.Three)
                             {
                                 num = 3;
                             }

@@ -544,7 +544,7 @@ namespace Melrevio.ARM.Forms2
                         // A protection whose first input uses separate phases yields three loci,
                         // A, B and C; otherwise one. Phase i takes the i-th vector after each base
                         // index.
-                        if ((protect.InputCount > 0) && (protect.Inputs[0].LzgInput.PhaseUsing == ProtectInputPhaseUsingType.SeparatePhases))
+                        if ((protect.InputCount > 0) && (protect.Inputs[0].LzgInput.PhaseUsing == ProtectInputPhaseUsingType.Three))
                             phaseCount = 3;
 
                         var zIndex = ZGraphFactory.GetZVectorIndex(protect) - terminal.MapMeasurements.ProtectsDescription.Protects[protect.Index].ProtectInputCount;

@@ -1602,7 +1602,7 @@ namespace Melrevio.ARM.Forms2
 
                 // Only three-phase inputs show every chain. Any other phase use shows just the
                 // first chain of the group, so one row per input.
-                bool ifConnected = (input.LzgInput.PhaseUsing == Melrevio.CZGLib.LZG.Protects.ProtectInputPhaseUsingType.PHASE1PHASE2PHASE3);
+                bool ifConnected = (input.LzgInput.PhaseUsing == Melrevio.CZGLib.LZG.Protects.ProtectInputPhaseUsingType.Three);
                 var phChainGr = input.Binding.ChainGroup;
                 foreach (CzgChain2 phaseChain in phChainGr.Chains)
                 {
