@@ -73,20 +73,6 @@ namespace Telerik.Windows.Controls
 
         public event RadRoutedEventHandler ItemClick;
 
-        public void ExpandAll() => SetExpanded(this, true);
-
-        public void CollapseAll() => SetExpanded(this, false);
-
-        private static void SetExpanded(ItemsControl parent, bool expanded)
-        {
-            foreach (var item in parent.Items)
-                if (parent.ItemContainerGenerator.ContainerFromItem(item) is TreeViewItem container)
-                {
-                    container.IsExpanded = expanded;
-                    SetExpanded(container, expanded);
-                }
-        }
-
         public new event RadRoutedEventHandler Opened;
 
         /// <summary>The element of type T the menu was opened on: the one under the mouse, else the placement target.</summary>
@@ -94,9 +80,12 @@ namespace Telerik.Windows.Controls
             => (System.Windows.Input.Mouse.DirectlyOver as T) ?? (System.Windows.Input.Mouse.DirectlyOver as DependencyObject)?.ParentOfType<T>() ?? PlacementTarget as T;
     }
 
+    public enum TextSearchMode { StartsWith, StartsWithCaseSensitive, Contains, ContainsCaseSensitive }
+
     public class RadComboBox : ComboBox
     {
         public bool IsFilteringEnabled { get; set; }
+        public TextSearchMode TextSearchMode { get; set; }
 
         /// <summary>Opens the drop-down when the box gets keyboard focus.</summary>
         public bool OpenDropDownOnFocus { get; set; }
@@ -129,6 +118,22 @@ namespace Telerik.Windows.Controls
 
         public event RadRoutedEventHandler ItemClick;
 
+        public System.Collections.ObjectModel.ObservableCollection<object> SelectedItems { get; } = new System.Collections.ObjectModel.ObservableCollection<object>();
+
+        public void ExpandAll() => SetExpanded(this, true);
+
+        public void CollapseAll() => SetExpanded(this, false);
+
+        private static void SetExpanded(ItemsControl parent, bool expanded)
+        {
+            foreach (var item in parent.Items)
+                if (parent.ItemContainerGenerator.ContainerFromItem(item) is TreeViewItem container)
+                {
+                    container.IsExpanded = expanded;
+                    SetExpanded(container, expanded);
+                }
+        }
+
         protected override void OnSelectedItemChanged(RoutedPropertyChangedEventArgs<object> e)
         {
             base.OnSelectedItemChanged(e);
@@ -142,6 +147,8 @@ namespace Telerik.Windows.Controls
 
         /// <summary>The item one level up, or null at the root.</summary>
         public RadTreeViewItem ParentItem => ItemsControl.ItemsControlFromItemContainer(this) as RadTreeViewItem;
+
+        public RadTreeView ParentTreeView => this.ParentOfType<RadTreeView>();
     }
 
     public class RadProgressBar : ProgressBar { }

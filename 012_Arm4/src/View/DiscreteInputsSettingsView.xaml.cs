@@ -53,7 +53,7 @@ namespace Arm4.View
             //добавление в контекстное меню масштабирования
             TemplateFactory.AttachScaleControl(contextMenu);
 
-            RadMenuItem applyAll = new RadMenuItem { Header = Resources.DiscreteInputsSettingsView_ApplyToAll };
+            RadMenuItem applyAll = new RadMenuItem { Header = Cfg.Properties.Resources.DiscreteInputsSettingsView_ApplyToAll };
             applyAll.Click += (object o, RadRoutedEventArgs args) =>
                                   {
                                       // Applies the current cell's value to every row, but only

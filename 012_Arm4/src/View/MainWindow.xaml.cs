@@ -624,7 +624,7 @@ namespace Arm4.View
 			if (selTheme == null)
 			{
 				selTheme = BaseUserSettings.Instance.Theme;
-				Message.Error(Properties.Resources.ChangeThemeError, null);
+				Message.Error(Properties.Resources.ChangeThemeError, (Window)null);
 			}
 
 			Logging.TraceUserMethod(selTheme);

@@ -345,7 +345,7 @@ namespace Arm4.View
                 // message shown; the exception is rethrown in every case so the value is not
                 // stored.
                 if(BeforeChange?.GetInvocationList().Any(d => d.Method.DeclaringType?.ReflectedType?.Name == typeof(PortsSettingsViewModel).Name) == true)
-                    Message.Error(Melrevio.CZGLib.Properties.Resources.CannotDisableAllInterface, null);
+                    Message.Error(Melrevio.CZGLib.Properties.Resources.CannotDisableAllInterface, (System.Windows.Window)null);
                 throw new ValidationException(ex.Message);
             }
 

@@ -23,8 +23,8 @@ namespace Arm4.View
     public RegColumn()
     {
       this.DataMemberBinding = new Binding("Reg");
-      this.Header = (object) Resources.RegPoint;
-      this.ToolTip = (object) Resources.Registration;
+      this.Header = (object) Cfg.Properties.Resources.RegPoint;
+      this.ToolTip = (object) Cfg.Properties.Resources.Registration;
       this.ChangedPropertyName = "RegChanged";
       this.EnabledPropertyName = "RegEnabled";
     }
@@ -46,7 +46,7 @@ namespace Arm4.View
         Name = "RegInterface",
         Header = (object) new System.Windows.Controls.TextBlock()
         {
-          Text = Resources.Registration,
+          Text = Cfg.Properties.Resources.Registration,
           HorizontalAlignment = System.Windows.HorizontalAlignment.Center
         }
       };
@@ -75,7 +75,7 @@ namespace Arm4.View
       // The original Reg column returns as the group's "All" toggle, after the interface columns.
       radGridView.Columns.Insert(columnIndex, (GridViewColumn) new RegColumn()
       {
-        Header = (object) Resources.All,
+        Header = (object) Cfg.Properties.Resources.All,
         ColumnGroupName = viewColumnGroup.Name
       });
     }
@@ -99,7 +99,7 @@ namespace Arm4.View
         Name = "Registration",
         Header = (object) new System.Windows.Controls.TextBlock()
         {
-          Text = Resources.Registration,
+          Text = Cfg.Properties.Resources.Registration,
           HorizontalAlignment = System.Windows.HorizontalAlignment.Center
         }
       };

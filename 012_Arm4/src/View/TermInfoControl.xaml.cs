@@ -71,7 +71,7 @@ namespace Arm4.View
 				int idx = PropertyGrid.PropertyDefinitions.Count;
 				if (isNew)
 					config.AdditionalInformationList.Each(additionalInfo =>
-						GridAdditionalInfo.PropertyDefinitions.Add(new PropertyDefinition
+						GridAdditionalInfo.PropertyDefinitions.Add(new Telerik.Windows.Controls.Data.PropertyGrid.PropertyDefinition
 						{
 							DisplayName = additionalInfo.Parameter,
 							OrderIndex = idx++,

@@ -30,7 +30,7 @@ namespace Arm4.View.Mini
                         Logging.ErrorVisible(Cfg.Properties.Resources.ErrorOpenOscillNode, ex);
                         uiDispatcher.Invoke(new Action(() =>
                         {
-                            Message.Error(ex.Message, null);
+                            Message.Error(ex.Message, (System.Windows.Window)null);
                         }));
                     }
                     finally

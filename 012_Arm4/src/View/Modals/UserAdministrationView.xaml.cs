@@ -113,7 +113,7 @@ namespace Arm4.View.Modals
                     Dispatcher?.Invoke(new Action(() =>
                     {
                         Close();
-                        Message.Error(Resources.ErrorLoadingUserAdministrationData, ex);
+                        Message.Error(Cfg.Properties.Resources.ErrorLoadingUserAdministrationData, ex);
                     }));
                 }
                 finally
