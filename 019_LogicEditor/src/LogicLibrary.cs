@@ -624,7 +624,7 @@ namespace LogicEditor
       if (protect == null)
         throw new ArgumentNullException("protect");
 
-      if (protect.ProtectType == CZGProtectType.IP)
+      if (protect.ProtectType == CZGProtectType.Protect)
       {
         var protects = GetProtects(protect.LZGProtect);
 
@@ -639,7 +639,7 @@ namespace LogicEditor
         else
           return protects;
       }
-      else if (protect.ProtectType == CZGProtectType.RO)
+      else if (protect.ProtectType == CZGProtectType.ReactingBody)
       {
         // Assumes an RO-typed protect is a CZGReactingBody; any other type here would give a null
         // reference on the next line.

@@ -80,8 +80,8 @@ namespace LogicEditor
 			// the destination.
 			if (_isCtrlShiftPressed)
 			{
-				MousePos cursorPos = MousePos.MOUSE_POS_INSIDE;
-				if (LogicScheme.GetElementAt(_mouseDownX, _mouseDownY) is LogicalElement logicalElement && logicalElement.GetCursorAt(_mouseDownX, _mouseDownY, out cursorPos) == Cursors.Cross && logicalElement.ActivePrimitive is PrimConnector connector)
+				MousePos cursorPos = MousePos.None;
+				if (LogicScheme.GetElementAt(_mouseDownX, _mouseDownY) is LogicalElement logicalElement && logicalElement.GetCursorAt(_mouseDownX, _mouseDownY, ref cursorPos) == Cursors.Cross && logicalElement.ActivePrimitive is PrimConnector connector)
 				{
 					if (_selectedSourceConnector is null)
 					{
@@ -226,8 +226,8 @@ namespace LogicEditor
 							if (SchemeEditorState != LogicSchemeEditorState.ReadOnly)
 							{
 								SelectElement(element, true, false);
-								var cursorPos = MousePos.MOUSE_POS_INSIDE;
-								Cursor = CurrentElement.GetCursorAt(_mouseDownX, _mouseDownY, out cursorPos);
+								var cursorPos = MousePos.None;
+								Cursor = CurrentElement.GetCursorAt(_mouseDownX, _mouseDownY, ref cursorPos);
 							}
 						}
 						else
@@ -274,8 +274,8 @@ namespace LogicEditor
 						{
 							if (!notInEditOrElementIsNotOnFlexContainer)
 								_mouseDowned = true;
-							var cursorPos = MousePos.MOUSE_POS_INSIDE;
-							Cursor = CurrentElement.GetCursorAt(_mouseDownX, _mouseDownY, out cursorPos);
+							var cursorPos = MousePos.None;
+							Cursor = CurrentElement.GetCursorAt(_mouseDownX, _mouseDownY, ref cursorPos);
 						}
 						else
 						{
@@ -437,16 +437,16 @@ namespace LogicEditor
 
                         if (GroupSelected)
                         {
-                            cursor = this._selectedElements.GetCursorAt(curX, curY, out _mousePosCursor);
+                            cursor = this._selectedElements.GetCursorAt(curX, curY, ref _mousePosCursor);
                         }
-						else if (!ConnectionLineCreator.NotifyLogicSchemeMouseMove(this, curX, curY, out cursor))
+						else if (!ConnectionLineCreator.NotifyLogicSchemeMouseMove(this, curX, curY, ref cursor))
                         {
                             if (this.InEmulationMode)
                             {
                                 CurrentElement = LogicScheme.GetElementAt(curX, curY);
                                 if (CurrentElement != null)
                                 {
-                                    cursor = CurrentElement.GetCursorAt(curX, curY, out _mousePosCursor);
+                                    cursor = CurrentElement.GetCursorAt(curX, curY, ref _mousePosCursor);
                                     _primitiveToDraw = cursor == Cursors.Cross ? PrimitiveType.ComplexLine : PrimitiveType.None;
                                 }
                                 // In emulation mode only the default and hand cursors are shown,

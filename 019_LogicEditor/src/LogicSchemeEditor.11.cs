@@ -527,11 +527,11 @@ namespace LogicEditor
           {
             // Only reaction and reaction-body protects can be cloned. Any other type throws an
             // exception.
-            if (protect.ProtectType == CZGProtectType.Reaction)
+            if (protect.ProtectType == CZGProtectType.Protect)
             {
               czgProtectClon = new CZGProtect(null, protect.LZGProtect, protect.Name); 
             }
-            else if (protect.ProtectType == CZGProtectType.ReactionBody)
+            else if (protect.ProtectType == CZGProtectType.ReactingBody)
             {
               var reactionBody = (CZGReactingBody)protect;
               czgProtectClon = new CZGReactingBody(null, protect.Name, reactionBody.ROType, reactionBody.SRAB_ZA_Bit);

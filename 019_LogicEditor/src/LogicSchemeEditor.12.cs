@@ -89,7 +89,7 @@ namespace LogicEditor {
             foreach (var dtElement in delayElements) {
                 // A positive delay maps to a response delay. Every other DTType maps to a recovery
                 // delay.
-                var delayType = dtElement.DTType == DTType.Work ? DelayType.Response : DelayType.Recovery;
+                var delayType = dtElement.DTType == DTType.Work ? DelayType.Work : DelayType.Return;
                 dtElement.Name = prefixName + dtElement.Name;
                 var czgDelay = new Delay(delayType) {
                     Name = dtElement.Name,

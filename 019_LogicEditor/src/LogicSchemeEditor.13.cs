@@ -25,7 +25,7 @@ namespace LogicEditor
             var index = 0;
             foreach (var dtElement in schemeElements.OfType<DTElement>())
             {
-                var delayType = dtElement.DTType == DTType.Work ? DelayType.OnDelay : DelayType.OffDelay;
+                var delayType = dtElement.DTType == DTType.Work ? DelayType.Work : DelayType.Return;
                 // The prefix is applied before binding so the slot receives the prefixed name.
                 // Each call prepends it again to the stored element name.
                 dtElement.Name = prefixName + dtElement.Name;

@@ -533,7 +533,7 @@ namespace LogicEditor
 		{
 			ExecuteCommand(() =>
 			  {
-				  _selectedElements.Align(AlignKind.HorizontalCenter);
+				  _selectedElements.Align(AlignKind.Center);
 				  SchemeChanged = true;
 			  }, null);
 			UpdateSchemeView();
@@ -547,7 +547,7 @@ namespace LogicEditor
 		{
 			ExecuteCommand(() =>
 			  {
-				  _selectedElements.Align(AlignKind.VerticalMiddle);
+				  _selectedElements.Align(AlignKind.Middle);
 				  SchemeChanged = true;
 			  }, null);
 			UpdateSchemeView();

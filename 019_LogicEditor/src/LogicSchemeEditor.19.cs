@@ -366,7 +366,7 @@ namespace LogicEditor
         private void toolStripMenuItemPasteSpecialElement_Click(object sender, EventArgs e)
         {
             // Despite the menu name, this pastes with pasteSpecial set to false.
-            PasteElementsFromBufferCommand_Execute(pasteSpecial: false);
+            PasteElementsFromBufferCommand_Execute(clearLabels: false);
         }
 
         /// <summary>

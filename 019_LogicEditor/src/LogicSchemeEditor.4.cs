@@ -18,7 +18,7 @@ namespace LogicEditor
         /// <summary>
         /// Создает новую линию связи между коннекторами
         /// </summary>
-        private ComplexLine CreateConnectionLine(PrimConnector srcConnector, LogicalElement dstElement, PrimConnector dstConnector, Point lineStartPoint, Point lineEndPoint, LineDirectionType lineDirection)
+        private ComplexLine CreateConnectionLine(PrimConnector srcConnector, LogicalElement dstElement, PrimConnector dstConnector, Point lineStartPoint, Point lineEndPoint, LineDirectionType lineDirection = LineDirectionType.Vertical)
         {
             if (dstElement == null) throw new ArgumentNullException("dstElement");
             if (dstConnector == null) throw new ArgumentNullException("dstConnector");

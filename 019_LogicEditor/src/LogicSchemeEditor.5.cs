@@ -67,44 +67,44 @@ namespace LogicEditor
 				// Each check adds pasted elements of one kind to the scheme's LogicElements of the
 				// matching kind flagged IsUseInFlexLogic. The first kind that goes over its limit
 				// decides the result.
-				int maxDelayes = configCzg2.LZGConfig.DescriptionUstLE[LogicElementTypes.Delay];
+				int maxDelayes = configCzg2.LZGConfig.DescriptionUstLE[LogicElementTypes.DT];
 				if (dtElements.Count() + LogicElements.Count(le => le is Delay && le.IsUseInFlexLogic) > maxDelayes)
 					result = true;
 				else
 				{
-					int maxCounters = configCzg2.LZGConfig.DescriptionUstLE[LogicElementTypes.Counter];
+					int maxCounters = configCzg2.LZGConfig.DescriptionUstLE[LogicElementTypes.CH];
 					if (counters.Count() + LogicElements.Count(le => le is Counter && le.IsUseInFlexLogic) > maxCounters)
 						result = true;
 					else
 					{
-						int maxPulseGenerators = configCzg2.LZGConfig.DescriptionUstLE[LogicElementTypes.PulseGenerator];
+						int maxPulseGenerators = configCzg2.LZGConfig.DescriptionUstLE[LogicElementTypes.GEN];
 						if (pulseGenerators.Count() + LogicElements.Count(le => le is Melrevio.CZGLib.CZG2.Logic.PulseGenerator && le.IsUseInFlexLogic) > maxPulseGenerators)
 							result = true;
 						else
 						{
-							int maxMonostableConstans = configCzg2.LZGConfig.DescriptionUstLE[LogicElementTypes.MonostableConstant];
+							int maxMonostableConstans = configCzg2.LZGConfig.DescriptionUstLE[LogicElementTypes.TMO];
 							if (monostableConstants.Count() + LogicElements.Count(le => le is Melrevio.CZGLib.CZG2.Logic.MonostableConstant && le.IsUseInFlexLogic) > maxMonostableConstans)
 								result = true;
 							else
 							{
-								int maxProgramLininigs = configCzg2.LZGConfig.DescriptionUstLE[LogicElementTypes.ProgramLining];
+								int maxProgramLininigs = configCzg2.LZGConfig.DescriptionUstLE[LogicElementTypes.VXN];
 								if (programLinings.Count() + LogicElements.Count(le => le is Melrevio.CZGLib.CZG2.Logic.ProgramLining && le.IsUseInFlexLogic) > maxProgramLininigs)
 									result = true;
 								else
 								{
-									int maxChroms = configCzg2.LZGConfig.DescriptionUstLE[LogicElementTypes.Chrom];
+									int maxChroms = configCzg2.LZGConfig.DescriptionUstLE[LogicElementTypes.CHRom];
 									if (chroms.Count() + LogicElements.Count(le => le is Melrevio.CZGLib.CZG2.Logic.ChRom && le.IsUseInFlexLogic) > maxChroms)
 										result = true;
 									else
 									{
-										int maxTriggers = configCzg2.LZGConfig.DescriptionUstLE[LogicElementTypes.FTrigger];
+										int maxTriggers = configCzg2.LZGConfig.DescriptionUstLE[LogicElementTypes.F_Trig];
 										// Triggers are counted through separate helpers rather
 										// than the LogicElements filter used above.
 										if (fTriggers.Count() + GetFlexFTriggersCount() > maxTriggers)
 											result = true;
 										else
 										{
-											int maxTriggersR = configCzg2.LZGConfig.DescriptionUstLE[LogicElementTypes.RTrigger];
+											int maxTriggersR = configCzg2.LZGConfig.DescriptionUstLE[LogicElementTypes.R_Trig];
 											if (rTriggers.Count() + this.GetFlexRTriggersCount() > maxTriggersR)
 												result = true;
 											else

@@ -105,9 +105,9 @@ namespace LogicEditor
             // Walks elements recursively from LogicScheme.Elements, not from Elements, so nested
             // subscheme elements are included.
             return GetAllElementsOfType<LogicalElement>(LogicScheme.Elements).Where(element =>
-                   element is DTElement || element is ProgramLining || element is CounterElement ||
-                   element is MonostableConstant || element is MonostableConstantInterrupted || element is ChRom ||
-                   element is PulseGenerator);
+                   element is DTElement || element is Graph.LogicElements.ProgramLining || element is CounterElement ||
+                   element is Graph.LogicElements.MonostableConstant || element is MonostableConstantInterrupted || element is Graph.LogicElements.ChRom ||
+                   element is Graph.LogicElements.PulseGenerator);
         }
 
         /// <summary>

@@ -270,7 +270,7 @@ namespace LogicEditor
                 _logicFunctionsForSimulation = logicCompileResult.CompiledLogic.Functions.ToList();
                 _logicFunctionsForSimulation.AddRange(logicCompileResult.CompiledLogic.FunctionsFlexLogic.ToList());
                 _logicFunctionsForSimulation.InsertRange(0, GetAllElementsOfType<LogicalConstantElement>());
-                _logicFunctionsForSimulation.InsertRange(0, GetAllElementsOfType<ProgramLining>());
+                _logicFunctionsForSimulation.InsertRange(0, GetAllElementsOfType<Graph.LogicElements.ProgramLining>());
                 if ((CZGConfig == null || CZGConfig.CzgVersion < (CZGVersion) "4.1.0.0") || mainLogicScheme.LogicSchemeVersion <= LogicSchemeVersion.Version_2_3_0_0) 
                     _logicFunctionsForSimulation.InsertRange(0, GetAllElementsOfType<DTElement>());
 
@@ -681,7 +681,7 @@ namespace LogicEditor
         {
             if (chromSteps == null) throw new ArgumentNullException("chromSteps");
 
-            var cams = GetAllElementsOfType<ChRom>().Where(x => x.IsFlex == isFlex).ToList();
+            var cams = GetAllElementsOfType<Graph.LogicElements.ChRom>().Where(x => x.IsFlex == isFlex).ToList();
 
             var count = Math.Min(chromSteps.Count, cams.Count);
 

@@ -229,7 +229,7 @@ namespace LogicEditor
         static bool ElementCanBeAddedIntoUserElementSubscheme(LogicSchemeElement element, bool isCanProtectAdded = true)
         {
             return (element is InOutElement || (element is LogicalFunction && !(element is FunctionalBlockElement))
-                || element is ComplexLine || element is PulseGenerator || element is UserLogicalElement)
+                || element is ComplexLine || element is Graph.LogicElements.PulseGenerator || element is UserLogicalElement)
                 || (element is ProtectElement && isCanProtectAdded);
         }
 
