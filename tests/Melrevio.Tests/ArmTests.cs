@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Melrevio.ARMForms;
+using Melrevio.ARMForms.Controls;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Chains;
 using Xunit;
@@ -23,6 +24,27 @@ namespace Melrevio.Tests
             list.Sort(new ChainsComparerByADCChannel());
 
             Assert.Equal(new[] {"Ic", "Ib", "Ia"}, list.Select(c => c.Name).ToArray());
+        }
+
+        private class LampProbe : SignalsPanel1
+        {
+            public LampProbe(int rows) : base(rows, 1, new[] {System.Drawing.Color.Red}, new[] {System.Drawing.Color.Maroon}, null) { }
+            public bool Lit(int row) => m_State[0, row];
+        }
+
+        /// <summary> Matrix screen: an output word array lights rows past 32 (word i / 32, bit i % 32). </summary>
+        [Fact]
+        public void MatrixLampsTakeOutputWords()
+        {
+            using (var panel = new LampProbe(40))
+            {
+                panel.SetValues(new uint[] {0x1, 0x80}, 0);
+
+                Assert.True(panel.Lit(0));
+                Assert.True(panel.Lit(39));
+                Assert.False(panel.Lit(38));
+                Assert.False(panel.Lit(1));
+            }
         }
     }
 }
