@@ -71,13 +71,15 @@ namespace Melrevio.Common
         }
 
         /// <summary>
-        /// Decodes the terminal-info block of a Modbus report-slave-ID reply (byte count first):
-        /// configuration name at 1, the identity block at 34 (first byte 133 or 155) or 14.
+        /// Decodes the terminal-info block of a Modbus report-slave-ID reply as the Gate's Modbus
+        /// protocol returns it (address, function, byte count, data). From the byte count on: the
+        /// configuration name at 1, the identity block at 34 (byte count 133 or 155) or at 14.
         /// </summary>
         public static void ParseTerminalInfo(byte[] data, ref TermInfo info)
         {
-            var addr = (data[0] == 133 || data[0] == 155) ? 34 : 14;
-            info.CZG_NAME_ = GetString(data, 1);
+            const int count = 2;
+            var addr = count + ((data[count] == 133 || data[count] == 155) ? 34 : 14);
+            info.CZG_NAME_ = GetString(data, count + 1);
             info.FUNC_CODE_ = data[addr + 1];
             info.CAPTION_ = GetString(data, addr + 5);
             info.NAME_ = GetString(data, addr + 37);

@@ -149,6 +149,7 @@ namespace TerminalSimulator
                 {
                     case "unit": terminal.Units.Add((byte)Number(parts[1])); break;
                     case "id": terminal.SlaveId = Encoding.ASCII.GetBytes(line.Substring(2).Trim()); break;
+                    case "terminfo": terminal.SlaveId = TermInfoBlock(line.Substring(8).Trim()); break;
                     case "hr":
                     case "ir":
                         var table = parts[0].ToLowerInvariant() == "hr" ? terminal._holding : terminal._input;
@@ -160,6 +161,38 @@ namespace TerminalSimulator
             }
             if (terminal.Units.Count == 0) terminal.Units.Add(1);
             return terminal;
+        }
+
+        /// <summary>
+        /// Report-slave-ID data laid out as a terminal's identity block (what the Gate decodes as
+        /// a terminal record; offsets count from the byte count that precedes the data):
+        /// configuration name at 1, then from 14: functional code at +1,
+        /// caption at +5, name at +37, number (2 bytes, low first) at +57, half at +59, version
+        /// at +60, protected object at +68. Fields are key=value separated by '|'.
+        /// </summary>
+        public static byte[] TermInfoBlock(string fields)
+        {
+            var map = fields.Split('|').Select(f => f.Split(new[] { '=' }, 2))
+                .ToDictionary(f => f[0].Trim(), f => f.Length > 1 ? f[1].Trim() : string.Empty);
+            Func<string, string> get = key => map.ContainsKey(key) ? map[key] : string.Empty;
+            const int at = 13; // the byte count sent before the data is offset 0
+            var block = new byte[at + 80];
+            Action<string, int, int> put = (text, offset, max) =>
+            {
+                var bytes = Encoding.ASCII.GetBytes(text);
+                Array.Copy(bytes, 0, block, offset, Math.Min(bytes.Length, max - 1));
+            };
+            put(get("czg"), 0, at);
+            block[at + 1] = (byte)Number(get("func") == string.Empty ? "0" : get("func"));
+            put(get("caption"), at + 5, 32);
+            put(get("name"), at + 37, 20);
+            var num = Number(get("num") == string.Empty ? "0" : get("num"));
+            block[at + 57] = (byte)(num & 0xFF);
+            block[at + 58] = (byte)(num >> 8);
+            block[at + 59] = (byte)Number(get("half") == string.Empty ? "0" : get("half"));
+            put(get("version"), at + 60, 8);
+            put(get("object"), at + 68, 12);
+            return block;
         }
 
         private static uint Number(string text)

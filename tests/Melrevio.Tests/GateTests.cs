@@ -67,19 +67,22 @@ namespace Melrevio.Tests
         }
 
         /// <summary>
-        /// A Modbus terminal's presence reply (report slave ID) is decoded into the terminal record
-        /// the Gate lists to ARM clients: configuration name at 1, the identity block at 14 (or at
-        /// 34 when the first byte is 133 or 155): caption, name, number, half, version, object.
+        /// A Modbus terminal's presence reply (report slave ID: address, function, byte count,
+        /// data) is decoded into the terminal record the Gate lists to ARM clients: from the byte
+        /// count on, configuration name at 1, identity block at 14 (at 34 when the byte count is
+        /// 133 or 155): caption, name, number, half, version, protected object.
         /// </summary>
         [Fact]
         public void PresenceReplyOfATerminalIsDecodedIntoItsRecord()
         {
-            foreach (var first in new byte[] { 100, 133 })
+            foreach (var count in new byte[] { 100, 133 })
             {
-                var at = first == 133 ? 34 : 14;
+                var at = 2 + (count == 133 ? 34 : 14);
                 var data = new byte[at + 90];
-                data[0] = first;
-                Encoding.ASCII.GetBytes("0042.dcf").CopyTo(data, 1);
+                data[0] = 1;
+                data[1] = 0x11;
+                data[2] = count;
+                Encoding.ASCII.GetBytes("0042.dcf").CopyTo(data, 3);
                 data[at + 1] = 7;
                 Encoding.ASCII.GetBytes("Feeder 1").CopyTo(data, at + 5);
                 Encoding.ASCII.GetBytes("REL").CopyTo(data, at + 37);

@@ -334,7 +334,7 @@ namespace Melrevio.Gate.TaskManager
                     _lastCmdMsg = _protocol.Message;
                     task.State = TaskState.Stopped;
                     break;
-                case Commands.GET_UNIQUE_ID:
+                case Commands.IsPresent:
                     try
                     {
                         var bytes = _protocol.ExecuteUserFunction((byte)task.Address, 0x11, 0, null);
