@@ -102,15 +102,16 @@ namespace Melrevio.Tests
         [Fact]
         public void GateTerminalRecordTravelsAndKeepsItsIdentity()
         {
-            // Report-slave-ID reply of a Modbus terminal as the Gate reads it on a presence poll.
-            var reply = new byte[14 + 80];
-            Encoding.Default.GetBytes("12.czg").CopyTo(reply, 1);
-            reply[14 + 1] = (byte)FunctionalityCode.UPASK;
-            Encoding.UTF8.GetBytes("Cell 5").CopyTo(reply, 14 + 5);
-            Encoding.UTF8.GetBytes("PS Nord").CopyTo(reply, 14 + 37);
-            BitConverter.GetBytes((ushort)701).CopyTo(reply, 14 + 57);
-            reply[14 + 59] = 2;
-            Encoding.ASCII.GetBytes("7.1.0.9").CopyTo(reply, 14 + 60);
+            // Report-slave-ID reply of a Modbus terminal as the Gate reads it on a presence poll
+            // (address and function, then the byte count).
+            var reply = new byte[2 + 2 + 14 + 80];
+            Encoding.Default.GetBytes("12.czg").CopyTo(reply, 2 + 1);
+            reply[2 + 14 + 1] = (byte)FunctionalityCode.UPASK;
+            Encoding.UTF8.GetBytes("Cell 5").CopyTo(reply, 2 + 14 + 5);
+            Encoding.UTF8.GetBytes("PS Nord").CopyTo(reply, 2 + 14 + 37);
+            BitConverter.GetBytes((ushort)701).CopyTo(reply, 2 + 14 + 57);
+            reply[2 + 14 + 59] = 2;
+            Encoding.ASCII.GetBytes("7.1.0.9").CopyTo(reply, 2 + 14 + 60);
             var info = new TermInfo();
             TermInfo.ParseTerminalInfo(reply, ref info);
             info.TERM_ID_ = 4;
@@ -139,12 +140,12 @@ namespace Melrevio.Tests
         [Fact]
         public void LongReplyHeaderAndOldVersionPickTheirBranch()
         {
-            // A reply starting with 133 has its identity block at 34; a version below 7.1.0.9 is cp1251 text.
-            var reply = new byte[34 + 80];
-            reply[0] = 133;
+            // A reply whose byte count is 133 has its identity block at 34; a version below 7.1.0.9 is cp1251 text.
+            var reply = new byte[2 + 34 + 80];
+            reply[2] = 133;
             var cp1251 = Encoding.GetEncoding(1251);
-            cp1251.GetBytes("\u042f\u0447\u0435\u0439\u043a\u0430").CopyTo(reply, 34 + 5);
-            Encoding.ASCII.GetBytes("6.0.0.0").CopyTo(reply, 34 + 60);
+            cp1251.GetBytes("\u042f\u0447\u0435\u0439\u043a\u0430").CopyTo(reply, 2 + 34 + 5);
+            Encoding.ASCII.GetBytes("6.0.0.0").CopyTo(reply, 2 + 34 + 60);
             var info = new TermInfo();
 
             TermInfo.ParseTerminalInfo(reply, ref info);

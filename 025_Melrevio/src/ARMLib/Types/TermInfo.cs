@@ -115,8 +115,10 @@ namespace Melrevio.Common
         }
 
         /// <summary>
-        /// Fills the record from a Modbus report-slave-ID reply: the configuration name is a zero-ended
-        /// string from byte 1; the identity block starts at 34 when the first byte is 133 or 155, else at 14
+        /// Fills the record from a Modbus report-slave-ID reply as the Gate's Modbus protocol returns it
+        /// (address, function, then the byte count); from the byte count on, the configuration name is a
+        /// zero-ended string from byte 1; the identity block starts at 34 when the byte count is 133 or
+        /// 155, else at 14
         /// (interface, functional code, protection level, caption[32] at +5, facility name[20] at +37,
         /// serial number at +57, half at +59, version at +60, protected object at +68).
         /// </summary>
@@ -124,10 +126,11 @@ namespace Melrevio.Common
         {
             if (info == null)
                 info = new TermInfo();
-            if (data == null || data.Length < 15)
+            const int count = 2;
+            if (data == null || data.Length < count + 15)
                 return;
-            var addr = (data[0] == 133 || data[0] == 155) ? 34 : 14;
-            info.CZG_NAME_ = GetString(data, 1, Encoding.Default);
+            var addr = count + ((data[count] == 133 || data[count] == 155) ? 34 : 14);
+            info.CZG_NAME_ = GetString(data, count + 1, Encoding.Default);
             if (data.Length <= addr + 2)
                 return;
             info.FUNC_CODE_ = data[addr + 1];
@@ -138,7 +141,7 @@ namespace Melrevio.Common
                            version >= new CZGVersion(7, 1, 0, 9) && version != new CZGVersion(8, 0, 0, 0) && version != new CZGVersion(8, 0, 0, 1)
                 ? Encoding.UTF8
                 : Encoding.GetEncoding(1251);
-            info.CZG_NAME_ = GetString(data, 1, encoding);
+            info.CZG_NAME_ = GetString(data, count + 1, encoding);
             info.CAPTION_ = GetString(data, addr + 5, encoding);
             info.NAME_ = GetString(data, addr + 37, encoding);
             if (data.Length > addr + 59)
