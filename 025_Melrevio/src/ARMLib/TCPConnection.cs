@@ -166,7 +166,7 @@ namespace Melrevio.ARMLib
                     tcpClient.Client.Close();
                     tcpClient.Close();
                 }
-                if (m_ThreadRecieve != null && !(m_ThreadRecieve.ThreadState == ThreadState.Unstarted))
+                if (m_ThreadRecieve != null && !(m_ThreadRecieve.ThreadState == System.Threading.ThreadState.Unstarted))
                 {
                     receiveInProgress.Set();
                     Task.Factory.StartNew(() =>

@@ -268,7 +268,7 @@ namespace Melrevio.ARMLib.Classes
                 List<byte> data = new List<byte>() { (byte)userName.Length, (byte)password.Length };
                 data.AddRange(System.Text.Encoding.ASCII.GetBytes(userName));
                 data.AddRange(password);
-                connection.Send(PutModBusPacket.ToArray(0, Melrevio.Common.Types.Commands.cwCONNECT, 0, 0, data));
+                connection.Send(PutModBusPacket.ToArray(0, Melrevio.Common.Types.Commands.cwCONNECT, 0, 0, data), 0);
             }
         }
 
@@ -501,7 +501,7 @@ namespace Melrevio.ARMLib.Classes
             TCPConnection connection = sender as TCPConnection;
             if(connection != null)
             {
-                connection.Send(PutModBusPacket.ToArray(0, Melrevio.Common.Types.Commands.GET_TERM_LIST, 0, 0, null));
+                connection.Send(PutModBusPacket.ToArray(0, Melrevio.Common.Types.Commands.GET_TERM_LIST, 0, 0, null), 0);
             }
             if (ConnectHandler != null)
                 ConnectHandler(sender, e);

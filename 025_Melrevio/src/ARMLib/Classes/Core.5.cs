@@ -199,7 +199,7 @@ namespace Melrevio.ARMLib.Classes
                                     if (HostApp == TerminalHostApp.JSClient)
                                     {
                                         if (CoreVariable.UsableTerminalInfos != null &&
-                                            CoreVariable.UsableTerminalInfos.Any(u => u.TerminalId == terminalId))
+                                            CoreVariable.UsableTerminalInfos.Any(u => u.Address == terminalId))
                                             terminalDatas.Add(termInfo);
                                     }
                                     else if (usableTerminals == null || usableTerminals.Length == 0 || usableTerminals.Contains(terminalId))
@@ -247,7 +247,7 @@ namespace Melrevio.ARMLib.Classes
                                         if (HostApp == TerminalHostApp.JSClient)
                                         {
                                             if (CoreVariable.UsableTerminalInfos != null &&
-                                                CoreVariable.UsableTerminalInfos.Any(u => u.TerminalId == terminalInfo.TERM_ID_))
+                                                CoreVariable.UsableTerminalInfos.Any(u => u.Address == terminalInfo.TERM_ID_))
                                                 terminalDatas.Add(terminalInfo);
                                         }
                                         else if (usableTerminals == null || usableTerminals.Length == 0 || usableTerminals.Contains(terminalInfo.TERM_ID_))
@@ -294,7 +294,7 @@ namespace Melrevio.ARMLib.Classes
                                             if (HostApp == TerminalHostApp.JSClient)
                                             {
                                                 if (CoreVariable.UsableTerminalInfos != null &&
-                                                    CoreVariable.UsableTerminalInfos.Any(u => u.TerminalId == terminalId))
+                                                    CoreVariable.UsableTerminalInfos.Any(u => u.Address == terminalId))
                                                     terminalDatas.Add(termInfo);
                                             }
                                             else if (usableTerminals == null || usableTerminals.Length == 0 || usableTerminals.Contains(terminalId))
