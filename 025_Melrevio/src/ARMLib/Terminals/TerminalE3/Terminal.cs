@@ -1994,7 +1994,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
         {
             if (TermTagManager != null)
             {
-                TermTagManager.WriteSettingsComplete(e.Status == SettingsWriteStatusCode.Success ? SettingsWriteStatusCode.Success : SettingsWriteStatusCode.Fault);
+                TermTagManager.WriteSettingsComplete(e.Status == SettingsWriteStatusCode.Ok ? SettingsWriteStatusCode.Ok : SettingsWriteStatusCode.Error);
             }
         }
 
@@ -2231,7 +2231,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
             if (!string.IsNullOrEmpty(ncsFilename)) ret = string.Concat(ret, "_Settings", ncsFilename);
             switch(half)
             {
-                case EHalf.First: ret += String.Format(Common.Properties.Resources.Melrevio_ARM_TerminalSystem__0_, String.Format("{0:00}", (int)half));
+                case EHalf.Top: ret += String.Format(Common.Properties.Resources.Melrevio_ARM_TerminalSystem__0_, String.Format("{0:00}", (int)half));
                     break;
             }
             return ret;
