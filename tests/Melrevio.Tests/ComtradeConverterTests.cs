@@ -1,14 +1,18 @@
 using System;
 using System.Linq;
+using System.Text;
 using Comtrade;
 using System.IO;
 using Melrevio.Comtrade.DataModels.Hdr;
 using Melrevio.Comtrade.DataModels.Inf;
+using Melrevio.ConvertToComtrade;
+using Melrevio.CZGLib.CZG;
 using Xunit;
 
 namespace Melrevio.Tests
 {
-    /// <summary>039 Melrevio.Comtrade: the INF sections 023 writes beside a converted oscillogram.</summary>
+    /// <summary>039 Melrevio.Comtrade: the INF sections 023 writes beside a converted oscillogram;
+    /// 023 Melrevio.ConvertToComtrade: a terminal oscillogram converted to COMTRADE.</summary>
     public class ComtradeConverterTests
     {
         [Fact]
@@ -50,6 +54,86 @@ namespace Melrevio.Tests
                     Assert.Equal(0.001m, info.TimeFromStart);
                     Assert.Equal(record.CfgLayout.StartPoint.AddSeconds(0.001m), info.ImosTriggerDt);
                     Assert.Null(info.ElectricalEquipment);
+                }
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        /// <summary>
+        /// The terminal's oscillogram as OscillConverter reads it: the 128-byte header (OHeader), the
+        /// samples (16-bit words: the analog words, then the discrete words), then the settings (DZG),
+        /// the configuration (CZG) and the device library (LZG), each behind a 32-star separator.
+        /// </summary>
+        private static void WriteOscillogram(string path, DateTime start, short[][] samples, byte[] czg, byte[] lzg)
+        {
+            var separator = Encoding.ASCII.GetBytes(new string('*', 32));
+            var header = new byte[128];
+            Encoding.ASCII.GetBytes("Oscillogram").CopyTo(header, 0);
+            BitConverter.GetBytes(start.Ticks).CopyTo(header, 16);
+            Encoding.ASCII.GetBytes("2.0.0.2").CopyTo(header, 24);
+            BitConverter.GetBytes((ushort)1).CopyTo(header, 32); // analog words
+            BitConverter.GetBytes((ushort)1).CopyTo(header, 34); // discrete words
+            BitConverter.GetBytes((uint)samples.Length).CopyTo(header, 42);
+            uint dzgOffset = (uint)(128 + samples.Length * 4), czgOffset = dzgOffset + 32, lzgOffset = czgOffset + 32 + (uint)czg.Length;
+            BitConverter.GetBytes(dzgOffset).CopyTo(header, 46);
+            BitConverter.GetBytes(czgOffset).CopyTo(header, 50);
+            BitConverter.GetBytes(lzgOffset).CopyTo(header, 54);
+            BitConverter.GetBytes((ushort)128).CopyTo(header, 68);
+            using (var file = new BinaryWriter(File.Create(path)))
+            {
+                file.Write(header);
+                foreach (var sample in samples)
+                    foreach (var word in sample) file.Write(word);
+                file.Write(separator); // no settings file
+                file.Write(separator);
+                file.Write(czg);
+                file.Write(separator);
+                file.Write(lzg);
+            }
+        }
+
+        [Fact]
+        public void TerminalOscillogramConvertsToComtradeWithTheRecordedMatrixInputs()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "osc-tests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                var config = ReportsTests.CreateConfig(dir);
+                config.Client.Name = "Bay 7";
+                config.Client.DeliveryName = "North";
+                foreach (var name in new[] { "Trip", "Start" })
+                {
+                    var imos = config.Matrix.AddRow().Imos;
+                    imos.Name = name;
+                    imos.Oscillography = true;
+                }
+                var czg = Path.Combine(dir, "bay7.czg");
+                config.SaveCzgTo(czg, true);
+                var osc = Path.Combine(dir, "rec.osc");
+                // discrete word: bit 0 Trip, bit 1 Start
+                WriteOscillogram(osc, new DateTime(2024, 3, 1, 12, 0, 0), new[] { new short[] { 0, 0 }, new short[] { 0, 1 }, new short[] { 0, 3 } },
+                    File.ReadAllBytes(czg), File.ReadAllBytes(config.LZGConfig.FileName));
+
+                string cfgFile = null;
+                CzgConfigBase converted;
+                OscillConverter.Convert(osc, Path.Combine(dir, "out"), null, e => cfgFile = e.CfgFileName, true, out converted);
+                converted.Dispose();
+
+                Assert.Equal(Path.Combine(dir, "out", "Comtrade", "rec_osc.cfg"), cfgFile);
+                using (var back = new global::Comtrade.Comtrade(cfgFile))
+                {
+                    var cfg = back.CfgLayout;
+                    Assert.Equal("North", cfg.GeneralInfo.StationName);
+                    Assert.Equal("Bay 7", cfg.GeneralInfo.RecDevId);
+                    Assert.Empty(cfg.AnalogChannels);
+                    Assert.Equal(new[] { "Trip", "Start" }, cfg.DigitalChannels.Select(d => d.ChId.Trim()).ToArray());
+                    Assert.Equal(new bool?[] { false, true, true }, cfg.DigitalChannels[0].DValues.ToArray());
+                    Assert.Equal(new bool?[] { false, false, true }, cfg.DigitalChannels[1].DValues.ToArray());
+                    Assert.Equal(new DateTime(2024, 3, 1, 12, 0, 0), cfg.TriggerPoint.ToDateTime());
                 }
             }
             finally
