@@ -104,7 +104,7 @@ namespace Melrevio.Tests
         {
             // Report-slave-ID reply of a Modbus terminal as the Gate reads it on a presence poll
             // (address and function, then the byte count).
-            var reply = new byte[2 + 2 + 14 + 80];
+            var reply = new byte[2 + 14 + 80];
             Encoding.Default.GetBytes("12.czg").CopyTo(reply, 2 + 1);
             reply[2 + 14 + 1] = (byte)FunctionalityCode.UPASK;
             Encoding.UTF8.GetBytes("Cell 5").CopyTo(reply, 2 + 14 + 5);
