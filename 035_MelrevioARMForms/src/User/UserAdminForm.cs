@@ -414,7 +414,7 @@ namespace Melrevio.ARMForms.User
             }
         }
 
-        private FormMode _workMode = FormMode.View;
+        private FormMode _workMode = FormMode.Read;
 
         public FormMode WorkMode
         {
@@ -424,7 +424,7 @@ namespace Melrevio.ARMForms.User
                 _workMode = value;
                 // The toolbar is enabled only when the Modification flag is set. In a read-only
                 // mode the context menu is also detached, and this setter never restores it.
-                toolStrip.Enabled = (_workMode & FormMode.Modification) == FormMode.Modification;
+                toolStrip.Enabled = (_workMode & FormMode.Write) == FormMode.Write;
                 if (!toolStrip.Enabled)
                     treeViewUsers.ContextMenuStrip = null;
             }

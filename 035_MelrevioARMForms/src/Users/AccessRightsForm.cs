@@ -97,7 +97,7 @@ namespace Melrevio.ARMForms.Users
             }
         }
 
-        private FormMode _workMode = FormMode.View;
+        private FormMode _workMode = FormMode.Read;
         /// <summary> Режим работы формы </summary>
         public FormMode WorkMode
         {
@@ -107,7 +107,7 @@ namespace Melrevio.ARMForms.Users
                 _workMode = value;
                 // FormMode is tested as a flag set. The grid accepts edits only while the Edit bit
                 // is present.
-                dataGridViewAccesses.Enabled = ((_workMode & FormMode.Edit) == FormMode.Edit);
+                dataGridViewAccesses.Enabled = ((_workMode & FormMode.Write) == FormMode.Write);
             }
         }
         #endregion
