@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Melrevio.ARMForms;
 using Melrevio.ARMForms.Controls;
+using Melrevio.ARMForms.User;
+using Melrevio.ARMLib.Data;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Chains;
 using Xunit;
@@ -45,6 +47,29 @@ namespace Melrevio.Tests
                 Assert.False(panel.Lit(38));
                 Assert.False(panel.Lit(1));
             }
+        }
+
+        /// <summary> User administration: a group's accesses are shown per right category. </summary>
+        [Fact]
+        public void UserAdminShowsGroupAccessesOfOneCategory()
+        {
+            var rights = new RightList(new[]
+            {
+                new RightsRecord(1, "Measures", 10, "", "", 0),
+                new RightsRecord(2, "Settings", 20, "", "", 0)
+            });
+            var accesses = new AccessRightsList(new[]
+            {
+                new AccessRightsRecord(7, 1, 5, true),
+                new AccessRightsRecord(8, 2, 5, false),
+                new AccessRightsRecord(9, 1, 6, true),
+                new AccessRightsRecord(10, 3, 5, true)
+            });
+
+            var shown = accesses.GetAccessRightsByUserGroupIDForRightGroup(5, 10, rights);
+
+            Assert.Equal(new[] {7}, shown.Select(a => a.ID).ToArray());
+            Assert.Equal(new[] {7, 8, 10}, accesses.GetAccessRightsByGroupID(5).Select(a => a.ID).ToArray());
         }
     }
 }
