@@ -32,6 +32,13 @@ namespace Melrevio.ARM
 	/// <summary> Главная форма</summary>
 	public sealed partial class MainForm : Form, ISettingsSupport, ICommandSubscriber
 	{
+		/// <summary> Главная форма: controls, then the settings, licence and application core. </summary>
+		public MainForm()
+		{
+			InitializeComponent();
+			InitializeSystem();
+		}
+
 		#region Выполнение
 		/// <summary> Инициализация системы. </summary>
 		private void InitializeSystem()
