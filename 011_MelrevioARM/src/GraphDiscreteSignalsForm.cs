@@ -15,7 +15,7 @@ using Melrevio.CZGLib.LZG.Memory;
 using Melrevio.CZGLib.LZG.Protects;
 using Melrevio.Common;
 using Melrevio.Common.Properties;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.ARMLib;
 using Melrevio.ARMLib.MemoryMap;
 using Melrevio.ARMLib.Terminals.TerminalE3;
@@ -419,7 +419,7 @@ namespace Melrevio.ARM
                                 // A circuit is shown only if it has a name and the 8-circuit group
                                 // holding it (j / 8) is of the PRC type.
                                 if (czgBlock.Circuits[j].Name != string.Empty
-                                    && czgBlock.LZGBlock.GetBlock8Type(j / 8) == Block8Type.PRC)
+                                    && czgBlock.LZGBlock.GetBlock8Type(j / 8) == Block8Type.Recept)
                                 {
                                     result[x + j] = czgBlock.Circuits[j].Name;
                                     visibils[x + j] = true;

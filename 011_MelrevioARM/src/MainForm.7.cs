@@ -11,51 +11,22 @@ using System.Windows;
 using System.Windows.Forms;
 using Melrevio.ARM.Properties;
 using Melrevio.ARMForms;
-using Melrevio.ARMForms.DbForms;
-using Melrevio.ARMForms.Dialogs;
-using Melrevio.ARMForms.Statistic;
-using Melrevio.ARMForms.Views;
 using Melrevio.ARMLib;
-using Melrevio.ARMLib.Authentication;
-using Melrevio.ARMLib.BaseApp;
 using Melrevio.ARMLib.Classes;
-using Melrevio.ARMLib.Classes.MessageBuilder.Factories;
 using Melrevio.ARMLib.Data;
-using Melrevio.ARMLib.DataBase.Queries;
 using Melrevio.ARMLib.Debug;
-using Melrevio.ARMLib.Events;
-using Melrevio.ARMLib.Exceptions;
-using Melrevio.ARMLib.ModBus;
-using Melrevio.ARMLib.ReclosingLogic;
 using Melrevio.ARMLib.Terminals;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.Archiver;
-using Melrevio.CZGForms.Dialogs;
 using Melrevio.CZGForms.Views;
-using Melrevio.CZGLib.Authentication;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.Configuration;
 using Melrevio.CZGLib.CZG.Version;
-using Melrevio.CZGLib.CZGDatabaseSQLQuery;
 using Melrevio.CZGLib.CzgVerification;
-using Melrevio.CzgServices.DiffRestore;
-using Melrevio.CzgServices.DiffRestore.DataTypes;
-using Melrevio.CzgServices.DiffRestore.UiConfig;
-using Melrevio.CzgServices.Platform;
-using Melrevio.CzgServices.Services;
-using Melrevio.CzgServices.Ui;
-using Melrevio.CzgServices.User;
-using Melrevio.CzgServices.User.DataTypes;
-using Melrevio.CzgServices.Versions;
 using Melrevio.Common;
-using Melrevio.Common.Managers;
-using Melrevio.Common.Types;
-using Melrevio.Common.Validators;
+using static Melrevio.Common.Types;
 using Melrevio.ConvertToComtrade;
 using Melrevio.CzgServices;
-using Melrevio.ExprCalc;
 using Melrevio.Licensing;
-using Melrevio.LogicEditor;
 using Melrevio.UUtils;
 using NLog;
 using Terminal = Melrevio.CZGWpfPresentation.Views.Terminal;
@@ -189,11 +160,11 @@ namespace Melrevio.ARM
                             }
                             catch (SerializationException ex)
                             {
-                                DebugManager.AppendDebugMessageWithLevel(ARMLib.Properties.Resources.BaseApplication_HandleResponse_Ошибка_десериализации_объектов_БД_, ex, DebugLevel.ERROR);
+                                DebugManager.AppendDebugMessageWithLevel(ARMLib.Properties.Resources.BaseApplication_HandleResponse_Ошибка_десериализации_объектов_БД_, ex, DebugLevel.Error);
                             }
                             catch (InvalidCastException ex)
                             {
-                                DebugManager.AppendDebugMessageWithLevel(ARMLib.Properties.Resources.BaseApplication_HandleResponse_Ошибка_преобразования_объектов_БД_, ex, DebugLevel.ERROR);
+                                DebugManager.AppendDebugMessageWithLevel(ARMLib.Properties.Resources.BaseApplication_HandleResponse_Ошибка_преобразования_объектов_БД_, ex, DebugLevel.Error);
                             }
                         }
                     }

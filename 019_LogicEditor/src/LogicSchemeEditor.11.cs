@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using Syrotec.AltFXtension;
 using Melrevio.Common;
 using Melrevio.CZGLib.CZG;
-using Melrevio.CZGLib.CZG.EmulatorLogic;
 using Melrevio.CZGLib.CZG.Protects;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.FuncBlocks;
@@ -85,7 +84,7 @@ namespace LogicEditor
 
         // Drawing the same XOR rectangle again erases the dashed band left by the mouse moves.
         // This has to happen before the selection changes the picture.
-        GDIMethods.DrawXORRectangle(_canvas, 1, _selectRegionColor, selectBounds, PenStyles.Dashed,
+        GDIMethods.DrawXORRectangle(_canvas, 1, _selectRegionColor, selectBounds, PenStyles.PS_DASH,
                                     SchemeScaleFactor);
 
         // An element is selected only when both its top-left and bottom-right corners lie inside
@@ -228,7 +227,7 @@ namespace LogicEditor
           // Если рисовалась линия связи, то стираем её с холста
           if (_primitiveToDraw == PrimitiveType.ComplexLine)
           {
-                            _primitiveToDraw = PrimitiveType.Unknown;
+                            _primitiveToDraw = PrimitiveType.None;
                             // XOR-drawing the same line a second time removes the rubber line from
                             // the canvas before any link is made. The primitive is reset first so
                             // that painting does not draw it again.
@@ -366,7 +365,7 @@ namespace LogicEditor
       {
         Rectangle selectBounds = GetRectangleOnTwoPoints(_mouseDownX, _mouseDownY, _prevMouseX, _prevMouseY);
 
-        GDIMethods.DrawXORRectangle(e.Graphics, 1, _selectRegionColor, selectBounds, PenStyles.Dashed,
+        GDIMethods.DrawXORRectangle(e.Graphics, 1, _selectRegionColor, selectBounds, PenStyles.PS_DASH,
                                     SchemeScaleFactor);
       }
     }
@@ -528,11 +527,11 @@ namespace LogicEditor
           {
             // Only reaction and reaction-body protects can be cloned. Any other type throws an
             // exception.
-            if (protect.ProtectType == CZGProtectType.Reaction)
+            if (protect.ProtectType == CZGProtectType.Protect)
             {
               czgProtectClon = new CZGProtect(null, protect.LZGProtect, protect.Name); 
             }
-            else if (protect.ProtectType == CZGProtectType.ReactionBody)
+            else if (protect.ProtectType == CZGProtectType.ReactingBody)
             {
               var reactionBody = (CZGReactingBody)protect;
               czgProtectClon = new CZGReactingBody(null, protect.Name, reactionBody.ROType, reactionBody.SRAB_ZA_Bit);
@@ -593,7 +592,7 @@ namespace LogicEditor
 
       // Устанавливаем расположение библиотечного элемента в независимости от его положения на схеме лог. элементов
       addingElement.MoveTo(pnt);
-      addingElement.IsLogicSimCreated = (LogicEditor.Graph.Commons.AppFormMode == FormRightsMode.Runtime);
+      addingElement.IsLogicSimCreated = (LogicEditor.Graph.Commons.AppFormMode == FormRightsMode.User);
 
       AssignLogicalElementsNames(
                 new[] { addingElement }.OfType<LogicEditor.Graph.LogicElements.LogicalElement>(), false);

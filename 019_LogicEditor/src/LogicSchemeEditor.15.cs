@@ -223,13 +223,13 @@ namespace LogicEditor
 			int height = 50;
 			foreach (var input in protectElement.Inputs)
 			{
-				AddSubSchemeInputOutput(protectElement.Subscheme, new Point(insX, insY + ofstY), new Size(50, 30), ConnectorType.Input, input.InOutNumber, input.Label, input);
+				AddSubSchemeInputOutput(protectElement.Subscheme, new Point(insX, insY + ofstY), new Size(50, 30), ConnectorType.In, input.InOutNumber, input.Label, input);
 				ofstY += height;
 			}
 			ofstY = 0;
 			foreach (var output in protectElement.Outputs)
 			{
-				AddSubSchemeInputOutput(protectElement.Subscheme, new Point(outsX, outsY + ofstY), new Size(50, 30), ConnectorType.Output, output.InOutNumber, output.Label, output);
+				AddSubSchemeInputOutput(protectElement.Subscheme, new Point(outsX, outsY + ofstY), new Size(50, 30), ConnectorType.Out, output.InOutNumber, output.Label, output);
 				ofstY += height;
 			}
 		}
@@ -425,10 +425,10 @@ namespace LogicEditor
 			foreach (InOutElement inOutElement in Elements.OfType<InOutElement>())
 				switch (inOutElement.CommonElementType)
 				{
-					case CommonElementType.In:
+					case CommonElementType.InConn:
 						element.AddInput(inOutElement.Connector.Label, inOutElement.Connector.BitNumber, inOutElement.Connector.InOutName, inOutElement.Connector.InOutNumber);
 						break;
-					case CommonElementType.Out:
+					case CommonElementType.OutConn:
 						element.AddOutput(inOutElement.Connector.Label, inOutElement.Connector.BitNumber, inOutElement.Connector.InOutName, inOutElement.Connector.InOutNumber);
 						break;
 				}
@@ -533,7 +533,7 @@ namespace LogicEditor
 		{
 			ExecuteCommand(() =>
 			  {
-				  _selectedElements.Align(AlignKind.HorizontalCenter);
+				  _selectedElements.Align(AlignKind.Center);
 				  SchemeChanged = true;
 			  }, null);
 			UpdateSchemeView();
@@ -547,7 +547,7 @@ namespace LogicEditor
 		{
 			ExecuteCommand(() =>
 			  {
-				  _selectedElements.Align(AlignKind.VerticalMiddle);
+				  _selectedElements.Align(AlignKind.Middle);
 				  SchemeChanged = true;
 			  }, null);
 			UpdateSchemeView();

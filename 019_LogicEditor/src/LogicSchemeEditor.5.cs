@@ -5,13 +5,11 @@ using System.Linq;
 using System.Windows.Forms;
 using Crad.Windows.Forms.Actions;
 using Melrevio.CZGLib.CZG2;
-using Melrevio.CZGLib.CZG2.Features;
 using Melrevio.CZGLib.CZG2.Logic;
 using Melrevio.CZGLib.CZG2.Protects;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.Common;
 using Melrevio.Licensing;
-using Melrevio.Common.Schemes;
 using LogicEditor.Classes;
 using LogicEditor.Graph.LogicElements;
 using Logger = NLog.Logger;
@@ -19,10 +17,6 @@ using Logger = NLog.Logger;
 
 namespace LogicEditor
 {
-    using Melrevio.CZGLib.CZG2.Functions;
-    using Melrevio.CZGLib.Common.Schemes.FBD;
-    using Melrevio.CZGLib.Common.Schemes.LDD;
-    using Melrevio.CZGLib.Dialogs;
     using Melrevio.UUtils;
     using LogicEditor.Properties;
     using Graph;
@@ -30,7 +24,6 @@ namespace LogicEditor
     using Melrevio.UUtils;
     using Syrotec.AltFXtension;
     using NLog;
-    using Melrevio.Common.Commands;
 
 	public partial class LogicSchemeEditor : BaseForm, ILogicSchemeEditor
 	{
@@ -74,44 +67,44 @@ namespace LogicEditor
 				// Each check adds pasted elements of one kind to the scheme's LogicElements of the
 				// matching kind flagged IsUseInFlexLogic. The first kind that goes over its limit
 				// decides the result.
-				int maxDelayes = configCzg2.LZGConfig.DescriptionUstLE[LogicElementTypes.Delay];
+				int maxDelayes = configCzg2.LZGConfig.DescriptionUstLE[LogicElementTypes.DT];
 				if (dtElements.Count() + LogicElements.Count(le => le is Delay && le.IsUseInFlexLogic) > maxDelayes)
 					result = true;
 				else
 				{
-					int maxCounters = configCzg2.LZGConfig.DescriptionUstLE[LogicElementTypes.Counter];
+					int maxCounters = configCzg2.LZGConfig.DescriptionUstLE[LogicElementTypes.CH];
 					if (counters.Count() + LogicElements.Count(le => le is Counter && le.IsUseInFlexLogic) > maxCounters)
 						result = true;
 					else
 					{
-						int maxPulseGenerators = configCzg2.LZGConfig.DescriptionUstLE[LogicElementTypes.PulseGenerator];
+						int maxPulseGenerators = configCzg2.LZGConfig.DescriptionUstLE[LogicElementTypes.GEN];
 						if (pulseGenerators.Count() + LogicElements.Count(le => le is Melrevio.CZGLib.CZG2.Logic.PulseGenerator && le.IsUseInFlexLogic) > maxPulseGenerators)
 							result = true;
 						else
 						{
-							int maxMonostableConstans = configCzg2.LZGConfig.DescriptionUstLE[LogicElementTypes.MonostableConstant];
+							int maxMonostableConstans = configCzg2.LZGConfig.DescriptionUstLE[LogicElementTypes.TMO];
 							if (monostableConstants.Count() + LogicElements.Count(le => le is Melrevio.CZGLib.CZG2.Logic.MonostableConstant && le.IsUseInFlexLogic) > maxMonostableConstans)
 								result = true;
 							else
 							{
-								int maxProgramLininigs = configCzg2.LZGConfig.DescriptionUstLE[LogicElementTypes.ProgramLining];
+								int maxProgramLininigs = configCzg2.LZGConfig.DescriptionUstLE[LogicElementTypes.VXN];
 								if (programLinings.Count() + LogicElements.Count(le => le is Melrevio.CZGLib.CZG2.Logic.ProgramLining && le.IsUseInFlexLogic) > maxProgramLininigs)
 									result = true;
 								else
 								{
-									int maxChroms = configCzg2.LZGConfig.DescriptionUstLE[LogicElementTypes.Chrom];
+									int maxChroms = configCzg2.LZGConfig.DescriptionUstLE[LogicElementTypes.CHRom];
 									if (chroms.Count() + LogicElements.Count(le => le is Melrevio.CZGLib.CZG2.Logic.ChRom && le.IsUseInFlexLogic) > maxChroms)
 										result = true;
 									else
 									{
-										int maxTriggers = configCzg2.LZGConfig.DescriptionUstLE[LogicElementTypes.FTrigger];
+										int maxTriggers = configCzg2.LZGConfig.DescriptionUstLE[LogicElementTypes.F_Trig];
 										// Triggers are counted through separate helpers rather
 										// than the LogicElements filter used above.
 										if (fTriggers.Count() + GetFlexFTriggersCount() > maxTriggers)
 											result = true;
 										else
 										{
-											int maxTriggersR = configCzg2.LZGConfig.DescriptionUstLE[LogicElementTypes.RTrigger];
+											int maxTriggersR = configCzg2.LZGConfig.DescriptionUstLE[LogicElementTypes.R_Trig];
 											if (rTriggers.Count() + this.GetFlexRTriggersCount() > maxTriggersR)
 												result = true;
 											else
@@ -147,9 +140,9 @@ namespace LogicEditor
 
                 item.BackColor = _schemeBackColor;
                 item.Color = _schemeElementColor;
-                item.SetFont(_schemeCaptionFont, FontTarget.CaptionFont);
-                item.SetFont(_schemeConnectorFont, FontTarget.ConnectorFont);
-                item.SetFont(_schemeBlockFont, FontTarget.BlockFont);
+                item.SetFont(_schemeCaptionFont, FontTarget.Caption);
+                item.SetFont(_schemeConnectorFont, FontTarget.Connector);
+                item.SetFont(_schemeBlockFont, FontTarget.Element);
 
                 item.SetCanvas(_canvas);
                 item.ContextMenu = contextMenuStripBasePrimitive;
@@ -179,20 +172,20 @@ namespace LogicEditor
             if (elementsArray.OfType<InOutElement>().Any())
             {
                 int count = 0;
-                foreach (var elementInput in elementsArray.OfType<InOutElement>().Where(x => x.CommonElementType == CommonElementType.InputElement))
+                foreach (var elementInput in elementsArray.OfType<InOutElement>().Where(x => x.CommonElementType == CommonElementType.InConn))
                 {
                     // Inputs are numbered as the last InCount slots, in paste order. With InCount
                     // 5 and two pasted inputs, they get 3 and 4. This arithmetic only holds
                     // because the items were already added to Elements above.
-                    elementInput.Connector.InOutNumber = InCount - elementsArray.OfType<InOutElement>().Where(x => x.CommonElementType == CommonElementType.InputElement).ToList().Count + count;
+                    elementInput.Connector.InOutNumber = InCount - elementsArray.OfType<InOutElement>().Where(x => x.CommonElementType == CommonElementType.InConn).ToList().Count + count;
                     count++;
                 }
                 count = 0;
-                foreach (var elementInput in elementsArray.OfType<InOutElement>().Where(x => x.CommonElementType == CommonElementType.OutputElement))
+                foreach (var elementInput in elementsArray.OfType<InOutElement>().Where(x => x.CommonElementType == CommonElementType.OutConn))
                 {
                     // Outputs follow the same rule against OutCount. With OutCount 4 and one
                     // pasted output, it gets 3.
-                    elementInput.Connector.InOutNumber = OutCount - elementsArray.OfType<InOutElement>().Where(x => x.CommonElementType == CommonElementType.OutputElement).ToList().Count + count;
+                    elementInput.Connector.InOutNumber = OutCount - elementsArray.OfType<InOutElement>().Where(x => x.CommonElementType == CommonElementType.OutConn).ToList().Count + count;
                     count++;
                 }
                 // The parent element's connectors depend on this scheme's inputs and outputs, so

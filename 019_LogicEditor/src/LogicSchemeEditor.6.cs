@@ -40,7 +40,7 @@ namespace LogicEditor
         /// <returns>Цепи приема</returns>
         public ReceptionChain GetReceptCircuitsElement()
         {
-            return Elements.OfType<ReceptionChain>().FirstOrDefault(recepChain => recepChain.ReceptionChainElement == ReceptionChainElementType.ReceptCircuits);
+            return Elements.OfType<ReceptionChain>().FirstOrDefault(recepChain => recepChain.ReceptionChainElement == ReceptionChainElementType.Reception);
         }
 
         /// <summary>
@@ -49,7 +49,7 @@ namespace LogicEditor
         /// <returns>Групповые выходы</returns>
         public IList<ReceptionChain> GetMatrixOutputsElements()
         {
-            return Elements.OfType<ReceptionChain>().Where(receptChain => receptChain.ReceptionChainElement == ReceptionChainElementType.MatrixOutputs).ToList();
+            return Elements.OfType<ReceptionChain>().Where(receptChain => receptChain.ReceptionChainElement == ReceptionChainElementType.MatrixOutput).ToList();
         }
 
         /// <summary>
@@ -58,7 +58,7 @@ namespace LogicEditor
         /// <returns>Групповые выходы</returns>
         public ReceptionChain GetMatrixOutputsElement()
         {
-            return Elements.OfType<ReceptionChain>().FirstOrDefault(recepChain => recepChain.ReceptionChainElement == ReceptionChainElementType.MatrixOutputs);
+            return Elements.OfType<ReceptionChain>().FirstOrDefault(recepChain => recepChain.ReceptionChainElement == ReceptionChainElementType.MatrixOutput);
         }
 
         /// <summary>
@@ -76,7 +76,7 @@ namespace LogicEditor
         /// <returns>Групповой выход гибкого матричного входа</returns>
         public ReceptionChain GetFlexMatrixOutputsElement()
         {
-            return Elements.OfType<ReceptionChain>().FirstOrDefault(recepChain => recepChain.ReceptionChainElement == ReceptionChainElementType.FlexMatrixOutputs);
+            return Elements.OfType<ReceptionChain>().FirstOrDefault(recepChain => recepChain.ReceptionChainElement == ReceptionChainElementType.FlexMatrixOutput);
         }
 
         /// <summary>
@@ -85,7 +85,7 @@ namespace LogicEditor
         /// <returns>Входы/выходы защит</returns>
         public ReceptionChain GetProtectsInOutElement()
         {
-            return Elements.OfType<ReceptionChain>().FirstOrDefault(recepChain => recepChain.ReceptionChainElement == ReceptionChainElementType.ProtectsInOut);
+            return Elements.OfType<ReceptionChain>().FirstOrDefault(recepChain => recepChain.ReceptionChainElement == ReceptionChainElementType.ProtectInOut);
         }
 
         /// <summary>
@@ -94,7 +94,7 @@ namespace LogicEditor
         /// <returns>Примеры UserBuffer_Output</returns>
         public ReceptionChain GetUserBufferElement()
         {
-            return Elements.OfType<ReceptionChain>().FirstOrDefault(recepChain => recepChain.ReceptionChainElement == ReceptionChainElementType.UserBufferOutputs);
+            return Elements.OfType<ReceptionChain>().FirstOrDefault(recepChain => recepChain.ReceptionChainElement == ReceptionChainElementType.UserBuffer);
         }
 
         /// <summary>
@@ -105,9 +105,9 @@ namespace LogicEditor
             // Walks elements recursively from LogicScheme.Elements, not from Elements, so nested
             // subscheme elements are included.
             return GetAllElementsOfType<LogicalElement>(LogicScheme.Elements).Where(element =>
-                   element is DTElement || element is ProgramLining || element is CounterElement ||
-                   element is MonostableConstant || element is MonostableConstantInterrupted || element is ChRom ||
-                   element is PulseGenerator);
+                   element is DTElement || element is Graph.LogicElements.ProgramLining || element is CounterElement ||
+                   element is Graph.LogicElements.MonostableConstant || element is MonostableConstantInterrupted || element is Graph.LogicElements.ChRom ||
+                   element is Graph.LogicElements.PulseGenerator);
         }
 
         /// <summary>
@@ -329,7 +329,7 @@ namespace LogicEditor
                 element.Color = element is ComplexLine ? _schemeLineColor : _schemeElementColor;
                 element.SetFont(_schemeCaptionFont, FontTarget.Caption);
                 element.SetFont(_schemeConnectorFont, FontTarget.Connector);
-                element.SetFont(_schemeBlockFont, FontTarget.Block);
+                element.SetFont(_schemeBlockFont, FontTarget.Element);
                 // Elements are detached from any canvas until the scheme is assigned and reloaded
                 // below.
                 element.SetCanvas(null);

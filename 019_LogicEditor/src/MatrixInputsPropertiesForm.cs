@@ -11,7 +11,6 @@ using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Matrix;
-using Melrevio.CZGLib.CZGConceptModel.CZG2;
 using Melrevio.CZGLib.CZGConceptModel.Matrix;
 using Melrevio.CZGLib.Properties;
 
@@ -19,7 +18,6 @@ using Melrevio.Common;
 using LogicEditor.Graph;
 using LogicEditor.Graph.LogicElements;
 
-using CommonTypeExtension = Syrotec.AltFXtension.CommonTypeExtension;
 
 namespace LogicEditor
 {
@@ -145,7 +143,7 @@ namespace LogicEditor
 
 				// если несколько сценариев - кэп!
 				if ((int)_matrixInputs.CzgMatrix.As<CzgMatrix2>()
-								 .Maybe(x => x.Owner, null)
+								 .Maybe(x => x.Owner)
 								 .Maybe(x => x.ConfigType, 0) >= 5)
 				{
 					// In this mode rows map one to one onto configuration signals, so the insert
@@ -231,7 +229,7 @@ namespace LogicEditor
 		{
 			// View mode disables adding, deleting and count changes. The grid's own ReadOnly below
 			// follows only the ReadOnly property.
-			var readOnly = ReadOnly || Graph.Commons.AppFormMode == FormRightsMode.View;
+			var readOnly = ReadOnly || Graph.Commons.AppFormMode == FormRightsMode.User;
 
 			dataGridViewInputs.AllowUserToAddRows = !readOnly;
 			dataGridViewInputs.AllowUserToDeleteRows = !readOnly;

@@ -58,6 +58,8 @@ namespace Microsoft.Office.Interop.Excel
                 int row = Row + Convert.ToInt32(RowIndex) - 1, column = Column + Convert.ToInt32(ColumnIndex) - 1;
                 return new Range(Worksheet, row, column, row, column);
             }
+            // cells[row, column] = value writes the value of that cell, as Excel does
+            set { ((Range)this[RowIndex, ColumnIndex]).Value2 = value; }
         }
 
         public Range Cells => new Range(Worksheet, Row, Column, LastRow, LastColumn);
@@ -162,6 +164,12 @@ namespace Microsoft.Office.Interop.Excel
             get { return Worksheet.Xl.Row(Row).Height; }
             set { for (int r = Row; r <= LastRow; r++) Worksheet.Xl.Row(r).Height = Convert.ToDouble(value); }
         }
+
+        /// <summary>Distance in points from the sheet's top edge to this range (sum of the row heights above).</summary>
+        public dynamic Top => Enumerable.Range(1, Row - 1).Sum(r => Worksheet.Xl.Row(r).Height);
+
+        /// <summary>Distance in points from the sheet's left edge (column widths in characters, 7 px each plus 5 px padding, at 0.75 pt/px).</summary>
+        public dynamic Left => Enumerable.Range(1, Column - 1).Sum(c => (Worksheet.Xl.Column(c).Width * 7 + 5) * 0.75);
 
         public dynamic Hidden
         {

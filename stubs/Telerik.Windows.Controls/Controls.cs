@@ -9,6 +9,8 @@ namespace Telerik.Windows.Controls
 {
     public class RadButton : Button { }
 
+    public enum DropPosition { Before, Inside, After }
+
     public class RadToggleButton : ToggleButton { }
 
     public class RadDropDownButton : Button
@@ -27,7 +29,36 @@ namespace Telerik.Windows.Controls
         public Orientation Orientation { get; set; } = Orientation.Horizontal;
     }
 
-    public class RadMenuItem : MenuItem { }
+    public class RadMenuItem : MenuItem
+    {
+        /// <summary>Raised after MenuItem.Click, with Telerik's RadRoutedEventArgs.</summary>
+        public static new readonly RoutedEvent ClickEvent =
+            EventManager.RegisterRoutedEvent("Click", RoutingStrategy.Bubble, typeof(RadRoutedEventHandler), typeof(RadMenuItem));
+
+        public new event RadRoutedEventHandler Click
+        {
+            add => AddHandler(ClickEvent, value);
+            remove => RemoveHandler(ClickEvent, value);
+        }
+
+        protected override void OnClick()
+        {
+            base.OnClick();
+            RaiseEvent(new RadRoutedEventArgs(ClickEvent, this));
+        }
+
+        /// <summary>The menu (RadMenu or RadContextMenu) that holds this item, through any parent items.</summary>
+        public MenuBase Menu
+        {
+            get
+            {
+                var parent = ItemsControl.ItemsControlFromItemContainer(this);
+                while (parent is MenuItem item)
+                    parent = ItemsControl.ItemsControlFromItemContainer(item);
+                return parent as MenuBase;
+            }
+        }
+    }
 
     public class RadContextMenu : ContextMenu
     {
@@ -44,10 +75,27 @@ namespace Telerik.Windows.Controls
 
         public new event RadRoutedEventHandler Opened;
 
-        public UIElement GetClickedElement<T>() where T : UIElement => PlacementTarget as T;
+        /// <summary>The element of type T the menu was opened on: the one under the mouse, else the placement target.</summary>
+        public T GetClickedElement<T>() where T : UIElement
+            => (System.Windows.Input.Mouse.DirectlyOver as T) ?? (System.Windows.Input.Mouse.DirectlyOver as DependencyObject)?.ParentOfType<T>() ?? PlacementTarget as T;
     }
 
-    public class RadComboBox : ComboBox { }
+    public enum TextSearchMode { StartsWith, StartsWithCaseSensitive, Contains, ContainsCaseSensitive }
+
+    public class RadComboBox : ComboBox
+    {
+        public bool IsFilteringEnabled { get; set; }
+        public TextSearchMode TextSearchMode { get; set; }
+
+        /// <summary>Opens the drop-down when the box gets keyboard focus.</summary>
+        public bool OpenDropDownOnFocus { get; set; }
+
+        protected override void OnGotKeyboardFocus(System.Windows.Input.KeyboardFocusChangedEventArgs e)
+        {
+            base.OnGotKeyboardFocus(e);
+            if (OpenDropDownOnFocus) IsDropDownOpen = true;
+        }
+    }
 
     public class RadListBox : ListBox { }
 
@@ -70,6 +118,22 @@ namespace Telerik.Windows.Controls
 
         public event RadRoutedEventHandler ItemClick;
 
+        public System.Collections.ObjectModel.ObservableCollection<object> SelectedItems { get; } = new System.Collections.ObjectModel.ObservableCollection<object>();
+
+        public void ExpandAll() => SetExpanded(this, true);
+
+        public void CollapseAll() => SetExpanded(this, false);
+
+        private static void SetExpanded(ItemsControl parent, bool expanded)
+        {
+            foreach (var item in parent.Items)
+                if (parent.ItemContainerGenerator.ContainerFromItem(item) is TreeViewItem container)
+                {
+                    container.IsExpanded = expanded;
+                    SetExpanded(container, expanded);
+                }
+        }
+
         protected override void OnSelectedItemChanged(RoutedPropertyChangedEventArgs<object> e)
         {
             base.OnSelectedItemChanged(e);
@@ -77,7 +141,15 @@ namespace Telerik.Windows.Controls
         }
     }
 
-    public class RadTreeViewItem : TreeViewItem { }
+    public class RadTreeViewItem : TreeViewItem
+    {
+        public bool IsInEditMode { get; set; }
+
+        /// <summary>The item one level up, or null at the root.</summary>
+        public RadTreeViewItem ParentItem => ItemsControl.ItemsControlFromItemContainer(this) as RadTreeViewItem;
+
+        public RadTreeView ParentTreeView => this.ParentOfType<RadTreeView>();
+    }
 
     public class RadProgressBar : ProgressBar { }
 
@@ -86,6 +158,9 @@ namespace Telerik.Windows.Controls
     public class RadWatermarkTextBox : TextBox
     {
         public object WatermarkContent { get; set; }
+
+        /// <summary>The text as typed so far (Text itself follows its binding's update rule).</summary>
+        public string CurrentText { get => Text; set => Text = value; }
     }
 
     public class RadPasswordBox : Control
@@ -111,6 +186,8 @@ namespace Telerik.Windows.Controls
             DependencyProperty.Register(nameof(SelectedColor), typeof(Color), typeof(RadColorPicker));
 
         public Color SelectedColor { get => (Color)GetValue(SelectedColorProperty); set => SetValue(SelectedColorProperty, value); }
+
+        public bool IsDropDownOpen { get; set; }
 
         public event EventHandler Click;
 
@@ -184,6 +261,7 @@ namespace Telerik.Windows.Controls
 
     public class RadRibbonDropDownButton : RadDropDownButton
     {
+        public PlacementMode DropDownPlacement { get; set; } = PlacementMode.Bottom;
         public string Text { get => Content as string; set => Content = value; }
     }
 

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using Melrevio.ARM.Classes;
 using Melrevio.ARMLib.Debug;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Chains;
 using Melrevio.CZGLib.CZG.Protects;
@@ -73,7 +73,7 @@ namespace Melrevio.ARM.ARMGraph
                 int ModuleIndex = 1;
                 // A correcting input takes three consecutive vectors from VectorList, starting at
                 // the bound one; any other input takes one.
-                if (m_czgProtect.InputList[i].PhaseUsing == ProtectInputPhaseUsingType.Correcting)
+                if (m_czgProtect.InputList[i].PhaseUsing == ProtectInputPhaseUsingType.Three)
                 {
                   ModuleIndex = 3;
                 }

@@ -1,17 +1,12 @@
 using System;
 using System.Drawing;
 using Melrevio.ARM.ARMGraph;
-using Melrevio.ARMLib.AnalogueData;
 using Melrevio.ARMLib.Data;
-using Melrevio.ARMLib.DataParsers;
 using Melrevio.ARMLib.Debug;
 using Melrevio.ARMLib.Terminals;
 using Melrevio.ARMLib.Terminals.TerminalE3;
-using Melrevio.CZGLib.CZG.CzgVectors;
 using Melrevio.CZGLib.CZG2.Protects;
 using Melrevio.CZGLib.LZG.Protects;
-using CZG2.DataParsers;
-using Melrevio.CZGLib.CZG.CzgInputs;
 
 namespace Melrevio.ARM.ARMGraph2
 {
@@ -127,7 +122,7 @@ namespace Melrevio.ARM.ARMGraph2
 
                 // Three-phase input gives three vectors and three labels. Any other phase use
                 // keeps one.
-                if (m_czgProtect.InputCount > 0 && m_czgProtect.Inputs[0].LzgInput.PhaseUsing == ProtectInputPhaseUsingType.ABC)
+                if (m_czgProtect.InputCount > 0 && m_czgProtect.Inputs[0].LzgInput.PhaseUsing == ProtectInputPhaseUsingType.Three)
                 {
                     m_PhaseCount = 3;
                 }

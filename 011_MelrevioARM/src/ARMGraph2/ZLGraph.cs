@@ -13,7 +13,7 @@ using Melrevio.CZGLib.CZG.Protects;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG.Protects;
 using Melrevio.Common;
-using Melrevio.Common.Types;
+using static Melrevio.Common.Types;
 using Melrevio.UUtils;
 using LineType=Melrevio.ARM.ARMGraph.LineType;
 
@@ -101,7 +101,7 @@ namespace Melrevio.ARM.ARMGraph2
                             // the configuration list, so three slots are added starting from the
                             // bound vector.
                             int num = 1;
-                            if (cZGProtectInput.PhaseUsing == ProtectInputPhaseUsingType.Linear)
+                            if (cZGProtectInput.PhaseUsing == ProtectInputPhaseUsingType.Three)
                             {
                                 num = 3;
                             }

@@ -15,9 +15,6 @@ using System.Linq.Expressions;
 using System.Threading;
 using System.Windows;
 using Melrevio.Common;
-using Melrevio.CZGLib.CZG.AltFunctions;
-using Melrevio.CZGLib.CZG.MeasureSetting;
-using Melrevio.CZGLib.CZG2.Logic.Bo;
 using Melrevio.CZGLib.CZG2.Protocols.Iec103Master;
 using Data = Telerik.Windows.Data;
 using System.ComponentModel.DataAnnotations;
@@ -348,7 +345,7 @@ namespace Arm4.View
                 // message shown; the exception is rethrown in every case so the value is not
                 // stored.
                 if(BeforeChange?.GetInvocationList().Any(d => d.Method.DeclaringType?.ReflectedType?.Name == typeof(PortsSettingsViewModel).Name) == true)
-                    Message.Error(Melrevio.CZGLib.Properties.Resources.CannotDisableAllInterface, null);
+                    Message.Error(Melrevio.CZGLib.Properties.Resources.CannotDisableAllInterface, (System.Windows.Window)null);
                 throw new ValidationException(ex.Message);
             }
 

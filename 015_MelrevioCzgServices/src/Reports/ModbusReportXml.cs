@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
 using System.Xml;
-using Melrevio.CZGLib.CZG.CZG2;
-using Melrevio.CZGLib.CZG.CZGModel;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG2;
@@ -12,7 +10,6 @@ using System.Data;
 using Melrevio.CZGLib.CZG.Matrix;
 using System.Windows.Forms;
 using System.IO;
-using Melrevio.CZGLib.CZG2.CzgModel;
 using System.Globalization;
 using Melrevio.CzgServices;
 using Melrevio.CZGLib.CZG2;
@@ -71,7 +68,7 @@ namespace Melrevio.CzgServices.Reports
             root.SetAttribute("OscFolder", @"c:\oscill");
             xmlDocument.AppendChild(root);
 			
-			var addr = ModbusDataDescription.ModBusAddresses.From (czgConfig);
+			var addr = Reports_v6.ModbusDataDescription.ModBusAddresses.From (czgConfig);
             var signalsGroup = xmlDocument.CreateElement("Group");
             signalsGroup.SetAttribute("Name", "Сигналы защит и приемные цепи");
             signalsGroup.SetAttribute("Path", "Измерения\\Дискретные сигналы\\Дискретные величины\\Выходы логики");
@@ -275,7 +272,7 @@ namespace Melrevio.CzgServices.Reports
 
             address = addr.AnalogInputsAddress;
 
-            var analogMeasurands = new ModbusDataDescription.AnalogInputsSheetModel();
+            var analogMeasurands = new Reports_v6.ModbusDataDescription.AnalogInputsSheetModel();
             analogMeasurands.Initialize(czgConfig);
 
             foreach (int measureIndex in Enumerable.Range(0, analogMeasurands.AnalogInputVisibleCount))

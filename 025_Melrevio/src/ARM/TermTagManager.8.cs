@@ -1,3 +1,4 @@
+using Arm4.View;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -265,6 +266,14 @@ namespace Melrevio.ARM
 		{
 		  OnWriteSettingsComplete(new WriteTagsEventArgs(state));
 		}
+
+    /// <summary>
+    /// The manager subscribes for analogue inputs, protect measures and power only, so the per-channel
+    /// analogue list is not used here.
+    /// </summary>
+    public void HandleMeasures(List<AnalogueData> analoguedata)
+    {
+    }
 
     public void HandleCalcMeasures(List<double> calcMeasures)
 		{

@@ -1,11 +1,8 @@
-using Melrevio.CZGForms.Consts;
 using Melrevio.CZGForms.Properties;
 using Melrevio.CzgServices.TransactionService;
-using Melrevio.CZGLib.CZG.Commands;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.CZG2.Blocks.SV;
 using Melrevio.CZGLib.CZG2.Chains;
-using Melrevio.CZGLib.LZG.Blocks;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.CZGLib.LZG2.Blocks;
 using Syrotec.AltFXtension;
@@ -20,6 +17,15 @@ namespace Melrevio.CZGForms.Commands
     public class CzgChainsCommands2 : CzgCommandSuiteBase
     {
         #region Группы цепей
+        /// <summary>
+        /// Команды над цепью строятся только при заданной конфигурации и для заданной цепи.
+        /// </summary>
+        private static void RequireState(bool configIsSet, object chain)
+        {
+            if (!configIsSet) throw new InvalidOperationException("CzgConfig is not set.");
+            if (chain == null) throw new ArgumentNullException(nameof(chain));
+        }
+
         #region Basics
 
         /// <summary>Переименовать цепь</summary>
@@ -247,7 +253,7 @@ namespace Melrevio.CZGForms.Commands
                     var chain = chainGroup.AddChain();
                     chain.Name = names[i];
                     var operands = Enumerable.Range(i, 2)
-                                       .Select(j => new CzgChainFunctionOperand2(ChainFunctionOperandType.Chain,
+                                       .Select(j => new CzgChainFunctionOperand2(ChainFunctionOperandType.Sample,
                                                                                 sourceChain.Chains[j % 3]));
 
                     chain.Function = new CzgChainFunction2(operation, operands);
@@ -282,7 +288,7 @@ namespace Melrevio.CZGForms.Commands
                     // i=0 that is phases 0,2 (AC), for i=1 phases 1,0 (BA), for i=2 phases 2,1
                     // (CB), matching the names array.
                     var operands = Enumerable.Range(i + 2, 2).Reverse()
-                                       .Select(j => new CzgChainFunctionOperand2(ChainFunctionOperandType.Chain,
+                                       .Select(j => new CzgChainFunctionOperand2(ChainFunctionOperandType.Sample,
                                                                                 sourceChain.Chains[j % 3]));
 
                     chain.Function = new CzgChainFunction2(operation, operands);
@@ -326,7 +332,7 @@ namespace Melrevio.CZGForms.Commands
                         chain.Name = chainsList.ChainGroups[chain1Index].Chains[i].Name;
                         var operands =
                             new[] { chainsList.ChainGroups[chain1Index].Chains[i], chainsList.ChainGroups[chain2Index].Chains[i] }
-                            .Select(item => new CzgChainFunctionOperand2(ChainFunctionOperandType.Chain, item));
+                            .Select(item => new CzgChainFunctionOperand2(ChainFunctionOperandType.Sample, item));
 
                         chain.Function = new CzgChainFunction2(operation, operands);
                     }
@@ -354,7 +360,7 @@ namespace Melrevio.CZGForms.Commands
                     chain.Name = chain1.Name;
                     var operands =
                         new[] { chain1, chain2 }
-                            .Select(item => new CzgChainFunctionOperand2(ChainFunctionOperandType.Chain, item));
+                            .Select(item => new CzgChainFunctionOperand2(ChainFunctionOperandType.Sample, item));
 
                     chain.Function = new CzgChainFunction2(operation, operands);
                 });
@@ -386,7 +392,7 @@ namespace Melrevio.CZGForms.Commands
                         chain.Name = chainsList.ChainGroups[chain1Index].Chains[i].Name;
                         var operands =
                             new[] { chainsList.ChainGroups[chain1Index].Chains[i], chainsList.ChainGroups[chain2Index].Chains[i] }
-                                .Select(item => new CzgChainFunctionOperand2(ChainFunctionOperandType.Chain, item));
+                                .Select(item => new CzgChainFunctionOperand2(ChainFunctionOperandType.Sample, item));
                         chain.Function = new CzgChainFunction2(operation, operands);
                     }
                 });
@@ -413,7 +419,7 @@ namespace Melrevio.CZGForms.Commands
                     chain.Name = chain1.Name;
                     var operands =
                         new[] { chain1, chain2 }
-                                .Select(item => new CzgChainFunctionOperand2(ChainFunctionOperandType.Chain, item));
+                                .Select(item => new CzgChainFunctionOperand2(ChainFunctionOperandType.Sample, item));
                     chain.Function = new CzgChainFunction2(operation, operands);
                 });
         }
@@ -714,8 +720,8 @@ namespace Melrevio.CZGForms.Commands
                     // The two flag operands have no value yet; they stand for the enabling inputs
                     // and are bound later.
                     var operands = new[]{
-                        new CzgChainFunctionOperand2(ChainFunctionOperandType.Chain, chain1),
-                        new CzgChainFunctionOperand2(ChainFunctionOperandType.Chain, chainsList.ChainGroups[chain2Index].Chains[i]),
+                        new CzgChainFunctionOperand2(ChainFunctionOperandType.Sample, chain1),
+                        new CzgChainFunctionOperand2(ChainFunctionOperandType.Sample, chainsList.ChainGroups[chain2Index].Chains[i]),
                         new CzgChainFunctionOperand2(ChainFunctionOperandType.Flag, null),
                         new CzgChainFunctionOperand2(ChainFunctionOperandType.Flag, null)
                     };

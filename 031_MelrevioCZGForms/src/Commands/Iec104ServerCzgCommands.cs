@@ -7,13 +7,11 @@ using Melrevio.CzgServices.TransactionService;
 using Syrotec.AltFXtension;
 using System.Net;
 using Melrevio.CZGLib.CZG2.Protocols.Iec104Server;
-using Melrevio.CZGLib.CZG.Log;
 using Melrevio.CZGForms.ViewModels.Iec104Server;
 using Melrevio.CZGLib.LZG2;
 
 namespace Melrevio.CZGForms.Commands
 {
-  using static Logger;
 
   public class Iec104ServerCzgCommands : CzgCommandSuiteBase
   {

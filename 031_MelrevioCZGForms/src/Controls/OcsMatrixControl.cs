@@ -6,7 +6,6 @@ using System.Drawing.Drawing2D;
 using System.Linq;
 using System.Windows.Forms;
 using Melrevio.Common;
-using Melrevio.Common.Interfaces;
 using Melrevio.CZGForms.Utils;
 using Melrevio.CZGLib.CZG2.OperationalControlSettings;
 using Melrevio.CzgServices.TransactionService;
@@ -220,7 +219,7 @@ namespace Melrevio.CZGForms.Controls
                     g.TranslateTransform(cellRegion.Left, cellRegion.Bottom); //переносим точку отсчета на нижний левый угол
                     g.RotateTransform(-90);
                     DataGridViewPainter.DrawStringInCell(
-                        (cell?.Value ?? String.Empty).ToString().CutTextByWidth(g, e.CellStyle.Font, cellRegion.Height),
+                        Common.Common.CutTextByWidth((cell?.Value ?? String.Empty).ToString(), g, e.CellStyle.Font, cellRegion.Height),
                         g, new Rectangle(0, 0, cellRegion.Height, cellRegion.Width), e.CellStyle.Font, cellFontColor, 3);
                     e.Handled = true;
                 }

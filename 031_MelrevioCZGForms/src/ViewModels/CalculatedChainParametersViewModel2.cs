@@ -1,7 +1,6 @@
 using Melrevio.CZGLib.CZG2.Chains;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.LZG;
-using Melrevio.CZGLib.LZG2.Chains;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
@@ -164,7 +163,7 @@ namespace Melrevio.CZGForms.ViewModels
                 {
                     // Editable operands are: constants of any function except IMOS, the chain
                     // parameter at index 1 of FIO, and free ASDU operands.
-                    return (this.OperandType == ChainFunctionOperandType.Constant
+                    return (this.OperandType == ChainFunctionOperandType.Number
                         && this._chainPhase.Function.LzgFunction.Index != (int)ChainFunctionType.IMOS)
                         || (this.OperandType == ChainFunctionOperandType.ChainParameter && this._chainPhase.Function.LzgFunction.Index == (int)ChainFunctionType.FIO && this._operandIndex == 1)
                         || (this.OperandType == ChainFunctionOperandType.FreeAsdu);

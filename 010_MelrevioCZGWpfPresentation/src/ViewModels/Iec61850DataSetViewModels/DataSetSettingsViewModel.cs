@@ -1,4 +1,3 @@
-using Melrevio.CZGLib.CZG.Compare;
 using IEC61850TreeModel.Classes;
 using IEC61850TreeModel.Classes.IEC61850Project;
 using IEC61850TreeModel.Enums;
@@ -17,11 +16,8 @@ using Melrevio.Common;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG2;
-using Melrevio.CZGLib.LZG.Persistent;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.CZGWpfPresentation.Services.Interfaces;
-using Melrevio.CZGWpfPresentation.Views.Iec61850DataSetViews.Iec61850DataSetSignals;
-using Melrevio.CZGWpfPresentation.Views.Iec61850DataSetViews.Iec61850DataSetSignals.ElementFilterSignalWindow;
 using Syrotec.AltFXtension;
 using NLog;
 
@@ -584,15 +580,15 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.Iec61850DataSetViewModels
                     DataSetType = CZGWpfPresentation.Properties.Resources.DataSetSettingsViewModel_UpdateProperties_Аналоговый;
                     SignalGroupName = userDataModalValue ? CZGWpfPresentation.Properties.Resources.ListSignals : CZGWpfPresentation.Properties.Resources.DataSetSettingsViewModel_UpdateProperties_Аналоговые_величины;
                     break;
-                case IecDataSetType.Service:
+                case IecDataSetType.Aux:
                     DataSetType = CZGWpfPresentation.Properties.Resources.DataSetSettingsViewModel_UpdateProperties_Служебный;
                     SignalGroupName = userDataModalValue ? CZGWpfPresentation.Properties.Resources.ListSignals : CZGWpfPresentation.Properties.Resources.DataSetSettingsViewModel_UpdateProperties_Служебные_сигналы;
                     break;
-                case IecDataSetType.Binary:
+                case IecDataSetType.Discrete:
                     DataSetType = CZGWpfPresentation.Properties.Resources.DataSetSettingsViewModel_UpdateProperties_Дискретный;
                     SignalGroupName = userDataModalValue ? CZGWpfPresentation.Properties.Resources.ListSignals : CZGWpfPresentation.Properties.Resources.DataSetSettingsViewModel_UpdateProperties_Дискретные_сигналы;
                     break;
-                case IecDataSetType.Complex:
+                case IecDataSetType.Mixed:
                     DataSetType = CZGWpfPresentation.Properties.Resources.DataSetSettingsViewModel_UpdateProperties_Смешанный;
                     SignalGroupName = userDataModalValue ? CZGWpfPresentation.Properties.Resources.ListSignals : CZGWpfPresentation.Properties.Resources.DataSetSettingsViewModel_UpdateProperties_Смешанные_сигналы;
                     break;
@@ -752,7 +748,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.Iec61850DataSetViewModels
         private IList<IDataSetViewModel> SetUnSelectedSignals() =>
             UnSelectedSignals = Signals.Where(item => !item.Selected && (item.Allowed || 
                 (item.TypeSourceSignal.In(IEC61850.CidEnums.ObjectTypesEnum.TYPE_OMP_DOUT_WITH_LED, IEC61850.CidEnums.ObjectTypesEnum.TYPE_OMP_DOUT) && 
-                DataSet.DataSetType == IecDataSetType.Complex))).ToList();
+                DataSet.DataSetType == IecDataSetType.Mixed))).ToList();
 
         /// <summary>
         /// Linked rows are exactly the selected rows in data set order. This also refreshes

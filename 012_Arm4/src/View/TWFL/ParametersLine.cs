@@ -1,3 +1,4 @@
+using Melrevio.CZGLib.CZGFileIO;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -20,7 +21,7 @@ using Cfg.IO;
 using DialogResult = System.Windows.Forms.DialogResult;
 using OpenFileDialog = System.Windows.Forms.OpenFileDialog;
 using Telerik.Windows.Controls;
-using Message = Melrevio.Common.Message;
+using Message = Arm4.View.Message;
 using Resources = Cfg.Properties.Resources;
 using Melrevio.CZGLib.LZG2;
 
@@ -380,13 +381,13 @@ namespace Arm4.View.TWFL
 
         private void OpenConfigFile(object obj)
         {
-            var pathLocator = Features.DefaultPathx86EkraLocator;
+            var pathLocator = Features.DefaultPathx86SybenorLocator;
             // When the default locator is missing the user may pick another executable; if the
             // dialog is cancelled, the missing default path is still used and Process.Start fails
             // inside the try.
             if (!File.Exists(pathLocator))
             {
-                Message.Error(Resources.EkraLocator_NotFound_SpecifyPath);
+                Message.Error(Resources.SybenorLocator_NotFound_SpecifyPath);
                 using (var fdlg = new OpenFileDialog { Filter = Features.StringExeFilter })
                 {
                     if (fdlg.ShowDialog() == DialogResult.OK)

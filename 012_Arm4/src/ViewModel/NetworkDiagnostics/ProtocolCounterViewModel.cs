@@ -1,3 +1,4 @@
+using static Melrevio.Common.Types;
 using System;
 using System.Globalization;
 using System.Linq;

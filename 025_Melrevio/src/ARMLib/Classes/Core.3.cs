@@ -268,7 +268,7 @@ namespace Melrevio.ARMLib.Classes
                 List<byte> data = new List<byte>() { (byte)userName.Length, (byte)password.Length };
                 data.AddRange(System.Text.Encoding.ASCII.GetBytes(userName));
                 data.AddRange(password);
-                connection.Send(PutModBusPacket.ToArray(0, Melrevio.Common.Types.Commands.cwCONNECT, 0, 0, data));
+                connection.Send(PutModBusPacket.ToArray(0, Melrevio.Common.Types.Commands.cwCONNECT, 0, 0, data), 0);
             }
         }
 
@@ -323,7 +323,7 @@ namespace Melrevio.ARMLib.Classes
 								task.Term,
 								(SysTasks)(ushort)task.SysTaskID,
 								0,
-								Melrevio.Common.Types.Commands.cwTASKSTOP,
+								Melrevio.Common.Types.Commands.STOP_ONE_COMMAND,
 								buffer, 
 								0,
 								String.Format(Resources.Core_GINDataReader_RemoveReaderHandler_TaskStop, taskID)
@@ -333,7 +333,7 @@ namespace Melrevio.ARMLib.Classes
 								task.TermE1,
 								(SysTasks)(ushort)task.SysTaskID,
 								0,
-								Melrevio.Common.Types.Commands.cwTASKSTOP,
+								Melrevio.Common.Types.Commands.STOP_ONE_COMMAND,
 								buffer, 
 								0,
 								String.Format(Resources.Core_GINDataReader_RemoveReaderHandler_TaskStop, taskID)
@@ -501,7 +501,7 @@ namespace Melrevio.ARMLib.Classes
             TCPConnection connection = sender as TCPConnection;
             if(connection != null)
             {
-                connection.Send(PutModBusPacket.ToArray(0, Melrevio.Common.Types.Commands.cwGETTERMLIST, 0, 0, null));
+                connection.Send(PutModBusPacket.ToArray(0, Melrevio.Common.Types.Commands.GET_TERM_LIST, 0, 0, null), 0);
             }
             if (ConnectHandler != null)
                 ConnectHandler(sender, e);
@@ -548,12 +548,12 @@ namespace Melrevio.ARMLib.Classes
 
         public bool TermInLicense(Melrevio.ARMLib.Terminals.TerminalE3.Terminal terminal)
         {
-            return this.CanWorkWithoutLicence(terminal.TerminalInfo.GetFuncCode()) || 
+            return CanWorkWithoutLicence(terminal.TerminalInfo.GetFuncCode()) || 
                 this.CoreVariable.License.LicenseTerms.Any(t =>
                                                     t.Name == terminal.Config.Client.Name &&
                                                     t.Num == terminal.Config.Client.Num.ToString() &&
                                                     t.Half == ((int)terminal.Config.Client.Half).ToString()) ||
-                (this.CoreVariable.License.LicenseVersion >= 2 && terminal.Config.Versions[CZGVersionType.cvtHardStruct] >= "4.3.0.0" &&
+                (this.CoreVariable.License.LicenseVersion >= 2 && terminal.Config.Versions[CZGVersionType.CZG] >= "4.3.0.0" &&
                     !String.IsNullOrEmpty(terminal.Config.Client.StationCode) &&
                     terminal.Config.Client.StationCode != "0" &&
                     CoreVariable.License.StationCodes.Contains(Melrevio.Common.Cryptography.Decrypt(terminal.Config.Client.StationCode, "")));

@@ -132,7 +132,7 @@ namespace Melrevio.ARMLib.Classes
 
                     #region SERV_GET_VERSION
 
-                    case Messages.SERV_GET_VERSION:
+                    case Messages.SERV_VERSION:
                         if (SysSubscriber != null)
                             SysSubscriber.HandleResponse((TCPConnection)sndr, null, packetModBus);
                         break;
@@ -199,7 +199,7 @@ namespace Melrevio.ARMLib.Classes
                                     if (HostApp == TerminalHostApp.JSClient)
                                     {
                                         if (CoreVariable.UsableTerminalInfos != null &&
-                                            CoreVariable.UsableTerminalInfos.Any(u => u.TerminalId == terminalId))
+                                            CoreVariable.UsableTerminalInfos.Any(u => u.Address == terminalId))
                                             terminalDatas.Add(termInfo);
                                     }
                                     else if (usableTerminals == null || usableTerminals.Length == 0 || usableTerminals.Contains(terminalId))
@@ -247,7 +247,7 @@ namespace Melrevio.ARMLib.Classes
                                         if (HostApp == TerminalHostApp.JSClient)
                                         {
                                             if (CoreVariable.UsableTerminalInfos != null &&
-                                                CoreVariable.UsableTerminalInfos.Any(u => u.TerminalId == terminalInfo.TERM_ID_))
+                                                CoreVariable.UsableTerminalInfos.Any(u => u.Address == terminalInfo.TERM_ID_))
                                                 terminalDatas.Add(terminalInfo);
                                         }
                                         else if (usableTerminals == null || usableTerminals.Length == 0 || usableTerminals.Contains(terminalInfo.TERM_ID_))
@@ -294,7 +294,7 @@ namespace Melrevio.ARMLib.Classes
                                             if (HostApp == TerminalHostApp.JSClient)
                                             {
                                                 if (CoreVariable.UsableTerminalInfos != null &&
-                                                    CoreVariable.UsableTerminalInfos.Any(u => u.TerminalId == terminalId))
+                                                    CoreVariable.UsableTerminalInfos.Any(u => u.Address == terminalId))
                                                     terminalDatas.Add(termInfo);
                                             }
                                             else if (usableTerminals == null || usableTerminals.Length == 0 || usableTerminals.Contains(terminalId))
@@ -309,7 +309,7 @@ namespace Melrevio.ARMLib.Classes
                                     if (!TermFilter.ContainTerminal(terminalData))
                                         continue;
                                     var exists = Terminals.E3TerminalsArray().Any(term => term.TerminalInfo.CheckSum == terminalData.CheckSum);
-                                    var notForHost = (HostApp == TerminalHostApp.ARMLAPNU && terminalData.GetFuncCode() != FunctionalityCode.LAPNU) ||
+                                    var notForHost = (HostApp == TerminalHostApp.ARMLAPNU && terminalData.GetFuncCode() != FunctionalityCode.ECS_LAPNU) ||
                                                      (HostApp == TerminalHostApp.ARMUPASK && terminalData.GetFuncCode() != FunctionalityCode.UPASK);
                                     if (notForHost || exists ||
                                         _blackList.FirstOrDefault(info => info.TERM_ID_ == terminalData.TERM_ID_ && info.CZG_NAME_ == terminalData.CZG_NAME_) != null)
