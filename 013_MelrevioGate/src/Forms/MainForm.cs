@@ -1008,7 +1008,7 @@ namespace Melrevio.Gate.Forms
                     return;
                 }
 
-                FormAllows formAllows = userRecord.GetMainFormAllows(conn);
+                FormAllows formAllows = CommonFunctions.GetMainFormAllows(conn, userRecord);
 
                 using (var userManagerForm = new UserManagerForm(owner.ConnectionString, ListLayer.RootUserControl, userRecord))
                 {

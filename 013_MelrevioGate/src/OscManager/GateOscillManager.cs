@@ -546,7 +546,7 @@ namespace Melrevio.Gate.OscManager {
 
                                            };
 
-          OscillConverter.ServerConvert(TaskParams[task].GateFileName, tempConvertPath, ref czgConfig, null, null);
+          OscillConverter.ServerConvert(TaskParams[task].GateFileName, tempConvertPath, out czgConfig, null, null);
           if (!Directory.Exists(filename))
             Directory.CreateDirectory(filename);
           //name file
