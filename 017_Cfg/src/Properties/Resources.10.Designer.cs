@@ -541,6 +541,18 @@ namespace Cfg.Properties {
             }
         }
 
+        public static string WaveFaultLocation_SignalRPV {
+            get {
+                return ResourceManager.GetString("WaveFaultLocation_SignalRPV", resourceCulture);
+            }
+        }
+        
+        public static string WaveFaultLocation_StartOMPLine {
+            get {
+                return ResourceManager.GetString("WaveFaultLocation_StartOMPLine", resourceCulture);
+            }
+        }
+        
         public static string WaveformSourceFilesChanged {
             get {
                 return ResourceManager.GetString("WaveformSourceFilesChanged", resourceCulture);

@@ -253,6 +253,18 @@ namespace Cfg.Properties {
             }
         }
         
+        public static string FilesToReg {
+            get {
+                return ResourceManager.GetString("FilesToReg", resourceCulture);
+            }
+        }
+        
+        public static string FilesToSend {
+            get {
+                return ResourceManager.GetString("FilesToSend", resourceCulture);
+            }
+        }
+        
         public static string FilesToSendArchieved {
             get {
                 return ResourceManager.GetString("FilesToSendArchieved", resourceCulture);
