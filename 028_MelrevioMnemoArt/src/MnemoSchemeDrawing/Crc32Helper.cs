@@ -4,7 +4,8 @@ using System.IO;
 namespace Melrevio.MnemoArt.MnemoSchemeDrawing
 {
     /// <summary>
-    /// CRC-32 (IEEE 802.3) of a file, by which the library generator finds images already written.
+    /// CRC-32 (IEEE 802.3, Cfg's Crc32) of a file, by which the library generator finds images already
+    /// written.
     /// </summary>
     public static class Crc32Helper
     {
@@ -27,14 +28,7 @@ namespace Melrevio.MnemoArt.MnemoSchemeDrawing
             {
                 return false;
             }
-            var value = 0xFFFFFFFFu;
-            foreach (var b in bytes)
-            {
-                value ^= b;
-                for (var bit = 0; bit < 8; bit++)
-                    value = (value & 1) != 0 ? (value >> 1) ^ 0xEDB88320u : value >> 1;
-            }
-            crc = value ^ 0xFFFFFFFFu;
+            crc = BitConverter.ToUInt32(Cfg.Modbus.Crc32.Calculate(bytes), 0);
             return true;
         }
     }
