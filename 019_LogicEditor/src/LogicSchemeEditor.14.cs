@@ -220,9 +220,9 @@ namespace LogicEditor
                 if (fontDialog.ShowDialog() == DialogResult.OK)
                 {
                     if (GroupSelected)
-                        _selectedElements.SetFont(fontDialog.Font, FontTarget.PLAIN_TEXT);
+                        _selectedElements.SetFont(fontDialog.Font, FontTarget.Element);
                     else
-                        CurrentElement.SetFont(fontDialog.Font, FontTarget.PLAIN_TEXT);
+                        CurrentElement.SetFont(fontDialog.Font, FontTarget.Element);
                 }
             }
         }
