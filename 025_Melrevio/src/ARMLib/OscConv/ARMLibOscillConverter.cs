@@ -41,7 +41,7 @@ namespace Melrevio.ARMLib.OscConv
 				// moved to the destination, and the temp folder is always removed in finally, even
 				// on failure.
 				OscillConverter.Convert(oscillConvertInfo.OscillFileName, tempFolder,
-					oscillConvertInfo.ProgressUpdateHandler, null, true, ref temp, true, oscillConvertInfo.RsxXmlFileName);
+					oscillConvertInfo.ProgressUpdateHandler, null, true, out temp, true, oscillConvertInfo.RsxXmlFileName);
 
 				if (!Directory.Exists(destDirName)) Directory.CreateDirectory(destDirName);
 
@@ -75,7 +75,7 @@ namespace Melrevio.ARMLib.OscConv
 					{
 						var ext = Path.GetExtension(fileName);
 						if (ext == Features.TxtFileExtension) { }
-						else if (oscillConvertInfo.OscFormat == ConvertToComtrade.OscFileFormat.Comtrade && 
+						else if (oscillConvertInfo.OscFormat == ConvertToComtrade.OscFileFormat.CfgDatHdrInf && 
 							new[] { Features.CfgFileExtension, Features.DatFileExtension, Features.HdrFileExtension, Features.InfFileExtension }.Contains(ext))
 						{
 							// Remembers the cfg/dat names so the completion event can report their
@@ -99,7 +99,7 @@ namespace Melrevio.ARMLib.OscConv
 
 				// The completion event is raised only for Comtrade output; if no cfg or dat file
 				// was produced, the reported path ends at the Comtrade folder.
-				if(oscillConvertInfo.OscFormat == ConvertToComtrade.OscFileFormat.Comtrade)
+				if(oscillConvertInfo.OscFormat == ConvertToComtrade.OscFileFormat.CfgDatHdrInf)
 					oscillConvertInfo.ConvertCompleteHandler?.Invoke(new ConvertCompleteEventArgs(
 						oscillConvertInfo.OscillFileName, Path.Combine(oscillConvertInfo.DestDirName, comtradeFolderName, cfgFileName),
 						Path.Combine(oscillConvertInfo.DestDirName, comtradeFolderName, datFileName), temp.CzgVersion));

@@ -44,7 +44,12 @@ namespace Melrevio.IEC103.IO.Iec60870Part5.Protocol103
 		/// <summary>
 		/// Команда чтения.
 		/// </summary>
-		GenericReadCommand = 42
+		GenericReadCommand = 42,
+
+		/// <summary>
+		/// Команда не разрешена (the Gate's IEC 103 task manager hands such a refused ASDU to its setting manager; value: next free).
+		/// </summary>
+		CommandNotPermitted
 	}
 
 	/// <summary>
@@ -658,7 +663,12 @@ namespace Melrevio.IEC103.IO.Iec60870Part5.Protocol103
 		/// <summary>
 		/// Активировать характеристика 4.
 		/// </summary>
-		ActivateCharacteristic4 = 0x1A
+		ActivateCharacteristic4 = 0x1A,
+
+		/// <summary>
+		/// General (the Gate asks each protection's state with it; value: next free).
+		/// </summary>
+		General
 	}
 
 	/// <summary>
@@ -827,7 +837,22 @@ namespace Melrevio.IEC103.IO.Iec60870Part5.Protocol103
 		/// <summary>
 		/// Относящиеся к записи.
 		/// </summary>
-		RelatedEntries = 23
+		RelatedEntries = 23,
+
+		/// <summary>
+		/// Type (the Gate's password write; value: next free).
+		/// </summary>
+		Type,
+
+		/// <summary>
+		/// Data catalog request (the Gate's oscillogram masks; value: next free).
+		/// </summary>
+		GetDataCatalog,
+
+		/// <summary>
+		/// Information about programming status (the Gate's registrator request; value: next free).
+		/// </summary>
+		InformationAboutProgrammingStatus
 	}
 
 	/// <summary>
