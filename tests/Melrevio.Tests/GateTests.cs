@@ -1,13 +1,25 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.Serialization;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
+using Melrevio.ARMLib;
 using Melrevio.Common;
 using Melrevio.Gate;
+using Melrevio.Gate.ClientConnection;
+using Melrevio.Gate.DeviceConnection;
 using Melrevio.Gate.Forms;
+using Melrevio.UUtils;
+using Microsoft.Win32;
+using TerminalSimulator;
 using Xunit;
+using static Melrevio.Common.Types;
 
 namespace Melrevio.Tests
 {
@@ -100,6 +112,74 @@ namespace Melrevio.Tests
                 Assert.Equal("7.1.0.9", info.CVER_);
                 Assert.Equal("Line", info.PROTECT_OBJ_);
                 Assert.Equal(FunctionalityCode.UPASK, info.GetFuncCode());
+            }
+        }
+
+        /// <summary>
+        /// One Modbus TCP line of the Gate against the terminal stand-in (served in-process on
+        /// 127.0.0.1): the line opens, polls the terminal's presence, starts its listener for ARM
+        /// clients, and an E3 client asking for the terminal list gets the stand-in's terminal.
+        /// The Gate object is made without its constructor and its Run (the user login reads the
+        /// Access database, which Mono lacks); its settings load from the file and Gate.Connect
+        /// builds and opens the line.
+        /// </summary>
+        [Fact]
+        public void LineFindsTheTerminalStandInAndAnE3ClientGetsTheTerminalList()
+        {
+            Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run").Close(); // present on Windows
+            var dir = Path.Combine(Path.GetTempPath(), "gate-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            var data = Path.Combine(dir, "terminal.txt");
+            File.WriteAllText(data, "unit 1\nterminfo czg=0001.dcf|func=1|caption=Stand-in|name=SIM|num=1|half=0|version=7.1.0.9|object=Line 1\n");
+            var terminal = Terminal.Load(data);
+            var device = new TcpListener(IPAddress.Loopback, 0);
+            device.Start();
+            var devicePort = ((IPEndPoint)device.LocalEndpoint).Port;
+            Task.Run(() => { try { while (true) { var c = device.AcceptTcpClient(); Task.Run(() => TerminalSimulator.Program.Serve(c, terminal, false)); } } catch (SocketException) { } });
+            var free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            var clientPort = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            var settingsFile = Path.Combine(dir, "GateSettings.xml");
+            File.WriteAllText(settingsFile, File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(GateTests).Assembly.Location), "GateSettings.xml"))
+                .Replace("TCPPort=\"7500\"", "TCPPort=\"" + clientPort + "\" AuthorizationDisable=\"True\"")
+                .Replace("ParamValue=\"15020\"", "ParamValue=\"" + devicePort + "\""));
+
+            var gate = (Gate.Gate)FormatterServices.GetUninitializedObject(typeof(Gate.Gate));
+            gate.GatePathSettings = new GatePathes();
+            gate.DeviceConnections = new ConcurrentList<DeviceConnectionObj>();
+            gate.ClientConnections = new ConcurrentList<ClientConnectionObj>();
+            gate.GateSettings = new Settings(gate, settingsFile);
+            gate.GateSettings.Load();
+            typeof(Gate.Gate).GetField("tryConnectTokenSource", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(gate, new CancellationTokenSource());
+            try
+            {
+                typeof(Gate.Gate).GetMethod("Connect", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(gate, null);
+                var line = gate.DeviceConnections.Single();
+                for (var i = 0; i < 100 && !line.HasTerminals; i++) Thread.Sleep(100);
+                Assert.True(line.HasTerminals);
+                Assert.Equal(clientPort, line.ListenerTCPPort);
+
+                using (var client = new TcpClient("127.0.0.1", clientPort))
+                {
+                    var request = PutModBusPacket.ToArray(5, Commands.GET_TERM_LIST, 0, 1, null);
+                    client.GetStream().Write(request, 0, request.Length);
+                    var reply = new List<byte>();
+                    var buffer = new byte[1024];
+                    client.ReceiveTimeout = 10000;
+                    do reply.AddRange(buffer.Take(client.GetStream().Read(buffer, 0, buffer.Length)));
+                    while (reply.Count < 4 || reply.Count < BitConverter.ToInt32(reply.ToArray(), 0) + 4);
+                    var answer = new GetModBusPacket(reply);
+                    Assert.Equal((ushort)5, answer.TaskId);
+                    Assert.Equal(Messages.TermListParams, answer.Message);
+                    Assert.Equal((ushort)1, BitConverter.ToUInt16(answer.Data.ToArray(), 0));
+                    Assert.Equal("0001.dcf", Encoding.ASCII.GetString(answer.Data.ToArray(), 2, 8));
+                }
+            }
+            finally
+            {
+                gate.Dispose();
+                device.Stop();
             }
         }
     }

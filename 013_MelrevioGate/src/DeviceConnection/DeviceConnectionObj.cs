@@ -473,8 +473,9 @@ namespace Melrevio.Gate.DeviceConnection
                     }
                     break;
                 default:
-                    // Commands not listed above reach clients only during a connection test.
-                    if (_deviceProtocol.ConnectionTestFlag)
+                    // Commands not listed above (GET_TERM_LIST, GET_DATA, file commands ...) reach
+                    // their clients too, as the summary says; not while a connection test runs.
+                    if (!_deviceProtocol.ConnectionTestFlag)
                         OnGateTaskComplete(new GateTaskCompleteEventArgs(e.Task));
                     break;
             }
