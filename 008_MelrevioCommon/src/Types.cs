@@ -1146,5 +1146,16 @@ namespace Melrevio.Common
             Write = 0x2,
             All = (Read | Write)
         }
+
+        /// <summary>
+        /// Tag types of group tags, whose value is text (ARM's TermTagInfo compares and saves them
+        /// as text). Codes next to the SYS_TT tag-type codes 1..11 and ARM's UINT_MAS (12), so they
+        /// match no value tag.
+        /// </summary>
+        public enum TagsTypes : byte
+        {
+            Group = 13,
+            UnWatchedGroup = 14
+        }
     };
 };

@@ -84,6 +84,8 @@ namespace Melrevio.ARM
         , SYS_TC_Setting_NominalCurrent =0xB1// настройки характеристик токовых входов
 
         , SYS_TC_Alarm = 0xC0
+        , tcConfig = 0xC1   // configuration tags of TermTagManager (sync, emulation masks)
+        , tcLogic = 0xC2    // logic emulation flags of TermTagManager
 
     };
 
