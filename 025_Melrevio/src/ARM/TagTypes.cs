@@ -75,4 +75,12 @@ namespace Melrevio.ARM
         Mnemoscheme = 12,           // "Буфер управления выключателями"
         UserFunctions = 14          // "Выходы матр. доступа"
     }
+
+    /// <summary>
+    /// Modes of the test-block buffer (its mode tag's range: 0 - off, 1 - indication, 2 - relays).
+    /// </summary>
+    public enum TestBlock
+    {
+        Off = 0
+    }
 }

@@ -208,7 +208,7 @@ namespace Melrevio.ARM
                 LogicBuffersTags[VirtualBufferReadyToWriteIndex].Tags.Clear();
                 // Command managers are read from Config91, not from czg. Their tags go into the
                 // buffer at VirtualBufferReadyToWriteIndex, one bit per manager in list order.
-                var commandManagers = m_Terminal.Config91.BlockList.GetBlocksOfType(LzgBlockType2.k_CZG_BT_COMMAND_MANAGER);
+                var commandManagers = m_Terminal.Config91.BlockList.GetBlocksOfType(LzgBlockType2.Module_VInput);
                 headerNameIndex = 0;
                 foreach (var mgr in commandManagers)
                 {
@@ -364,7 +364,7 @@ namespace Melrevio.ARM
 
                 // Blocks are sorted by address so that the running offset index matches the order
                 // in which blocks appear in the message.
-                var usedSmvBlocks = czg.BlockList.GetBlocksOfType(LzgBlockType2.k_CZG_BT_SAMPLED_VALUES_RECEIVED).Cast<CzgSvBlock>().OrderBy(input => input.BlockAddress).ToList();
+                var usedSmvBlocks = czg.BlockList.GetBlocksOfType(LzgBlockType2.Module_SmvInput).Cast<CzgSvBlock>().OrderBy(input => input.BlockAddress).ToList();
                 var blockStates = czg.LZGConfig.SmvBlockStatesList;
                 if (blockStates.Count > 0)
                 {

@@ -123,7 +123,7 @@ namespace Melrevio.ARM
                             // Records the 1-based positions of outputs whose matrix value in the
                             // active settings set is Off; for outputs 2 and 5 off the tag value is
                             // "2;5;". Each matrix line is one IMOS that uses the break matrix.
-                            if (cfg.OffMatrix.GetValue(imos, output, cfg.SettingSuiteList.ActiveSettingsIndex) == CZGOffMatrixValue.Off)
+                            if (cfg.OffMatrix.GetValue(imos, output, cfg.SettingSuiteList.ActiveSettingsIndex) == CZGOffMatrixValue.True)
                             {                                
                                 strValues += i.ToString() + ";";                                
                             }
@@ -332,7 +332,7 @@ namespace Melrevio.ARM
                         // LZGProtect?.Name and get an empty name segment in that case.
                         TermTagInfo<object> tag = new TermTagInfo<object>(string.Format("{0}.[{1}].[{2}]", ProtectGroupName
                             , protect.LZGProtect != null ? protect.LZGProtect.Name : protect.Name, ProtectOnOffName), cnt++
-                            , protect.WorkState == CZGProtectWorkState.Work)
+                            , protect.WorkState == CZGProtectWorkState.On)
                                                             { Category = (uint)SubsTagCategory.OneView | (uint)SubsTagCategory.ManufacturerData | (uint)SubsTagCategory.Archiver,
                                                                 Date = dt,
                                                                 MeasureUnit = string.Empty,
@@ -340,7 +340,7 @@ namespace Melrevio.ARM
                                                                 TagType = (int)SubsTagType.BoolSubsTagType };
                         ProtectTags.Add(tag);
 
-                        if (protect.ProtectType == CZGProtectType.Signalization)
+                        if (protect.ProtectType == CZGProtectType.Protect)
                         {
                             foreach (var ustavka in protect.UstavkaList)
                             {
@@ -377,16 +377,16 @@ namespace Melrevio.ARM
                             {
                                 // Inputs with no binding produce no tags and take no index.
                                 if (protectInput.Binding == null) continue;
-                                CZGVector vec = protectInput.Binding.MeasurandType == VectorMeasurandType.Function
+                                CZGVector vec = protectInput.Binding.VectorType == CZGVectorType.Calculated
                                     ? protectInput.Binding
                                     : protectInput.Binding.GetRealVector();
                                 // An input bound to a vector with no real vector behind it aborts
                                 // the whole build; the catch below logs it and the lists keep
                                 // whatever was added up to that point.
                                 if (vec == null) throw new ArgumentNullException(Melrevio.ARMLib.Properties.Resources.TermTagManager_CreateProtectTags_RealVectorIsAbsent);
-                                var phaseCount = protectInput.PhaseUsing == ProtectInputPhaseUsingType.In3Phase ? 3 : 1;
+                                var phaseCount = protectInput.PhaseUsing == ProtectInputPhaseUsingType.Three ? 3 : 1;
 
-                                if (protectInput.Binding.MeasurandType == VectorMeasurandType.Function)
+                                if (protectInput.Binding.VectorType == CZGVectorType.Calculated)
                                 {
                                     if (protectInput.Binding.VectorType == CZGVectorType.Calculated)
                                     {
@@ -430,7 +430,7 @@ namespace Melrevio.ARM
                                         vec, ref cnt, dt, protectInput.Index + 1, protectInput.Binding).ToArray());
                             }
                         }
-                        else if (protect.ProtectType == CZGProtectType.Reacting)
+                        else if (protect.ProtectType == CZGProtectType.ReactingBody)
                         {
                             var reactBody = protect as CZGReactingBody;
                             if (reactBody != null)
@@ -441,14 +441,14 @@ namespace Melrevio.ARM
                                     // it; with a nominal of 5 and a setting of 1.2 the tag shows
                                     // 6. This needs at least one input with a binding, or it
                                     // throws and the whole build is logged and cut short.
-                                    TermTagInfo<object> tag2 = new TermTagInfo<object>(string.Format("{0}.[{1}].[{2}]", ProtectGroupName, reactBody.Name, ustavka.Name), cnt++, ustavka.UnitType == ProtectUstavkaUnitType.Relative ? reactBody.InputList[0].Binding.Nominal * ustavka.Value : ustavka.Value)
+                                    TermTagInfo<object> tag2 = new TermTagInfo<object>(string.Format("{0}.[{1}].[{2}]", ProtectGroupName, reactBody.Name, ustavka.Name), cnt++, ustavka.UnitType == ProtectUstavkaUnitType.Nominal ? reactBody.InputList[0].Binding.Nominal * ustavka.Value : ustavka.Value)
                                       {
                                           Category = (uint)SubsTagCategory.OneView | (uint)SubsTagCategory.ManufacturerData | (uint)SubsTagCategory.Archiver,
                                           Date = dt,
                                           MeasureUnit = ustavka.Unit.Name,
                                           Range = string.Format("{0:F5}..{1:F5}", ustavka.Min, ustavka.Max),
-                                          Minimum = ustavka.UnitType == ProtectUstavkaUnitType.Relative ? reactBody.InputList[0].Binding.Nominal * ustavka.Min : ustavka.Min,
-                                          Maximum = ustavka.UnitType == ProtectUstavkaUnitType.Relative ? reactBody.InputList[0].Binding.Nominal * ustavka.Max : ustavka.Max,
+                                          Minimum = ustavka.UnitType == ProtectUstavkaUnitType.Nominal ? reactBody.InputList[0].Binding.Nominal * ustavka.Min : ustavka.Min,
+                                          Maximum = ustavka.UnitType == ProtectUstavkaUnitType.Nominal ? reactBody.InputList[0].Binding.Nominal * ustavka.Max : ustavka.Max,
                                           TagType = (int)SubsTagType.FloatSubsTagType
                                       };
                                     ProtectTags.Add(tag2);

@@ -85,14 +85,14 @@ namespace Melrevio.ARM
                             // ProtectSettingIsNominalName suffix. It is true when the setting is
                             // held in UnitMode.Primary. It is writable only when the setting
                             // allows UnitMode.All.
-                            option = new TermTagInfo<object>(String.Format("{0}.[{1}].[{2}].{3}", ProtectGroupName, TerminalEncoding.GetString(czgprotect.Name), czgsetting.Name, ProtectSettingIsNominalName), k++, ((czgsetting.UnitMode == UnitMode.Primary) ? true : false))
+                            option = new TermTagInfo<object>(String.Format("{0}.[{1}].[{2}].{3}", ProtectGroupName, TerminalEncoding.GetString(czgprotect.Name), czgsetting.Name, ProtectSettingIsNominalName), k++, ((czgsetting.UnitMode == UnitMode.Nominal) ? true : false))
                             {
                                 Category = (int)ARM1TagCategories.Protect,
                                 Date = now,
                                 MeasureUnit = czgsetting.Unit.Name,
                                 Range = String.Format(String.Format("True,False", new object[0])),
                                 TagType = (int)TagTypes.BINARY,
-                                IsReadOnly = !(czgsetting.AvailableUnitModes == UnitMode.All)
+                                IsReadOnly = !(czgsetting.AvailableUnitModes == UnitMode.NominalOrAbsolute)
                             };
                             ProtectTags.Add(option);
                         }
@@ -335,11 +335,11 @@ namespace Melrevio.ARM
                         // For an AvgFreq vector the second tag is the average frequency in Hz
                         // instead of an angle in degrees. The Range and Minimum/Maximum of
                         // -360..360 are still set on it.
-                        option = new TermTagInfo<object>(String.Format("{0}.[{1}].{2}", AnalogueGroupName, czgvector.Name, (czgvector.VectorType == CZGVectorType.AvgFreq) ? AnalogueAvgFreqTagName : AnalogueAngleTagName), k++, 0.0)
+                        option = new TermTagInfo<object>(String.Format("{0}.[{1}].{2}", AnalogueGroupName, czgvector.Name, (czgvector.VectorType == CZGVectorType.Average) ? AnalogueAvgFreqTagName : AnalogueAngleTagName), k++, 0.0)
                         {
                             Category = (int)ARM1TagCategories.Analogue,
                             Date = now,
-                            MeasureUnit = (czgvector.VectorType == CZGVectorType.AvgFreq) ? Melrevio.ARMLib.Properties.Resources.TermTagManager_CreateAnalogueTags_Hz : Melrevio.ARMLib.Properties.Resources.TermTagManager_CreateAnalogueTags_Grad,
+                            MeasureUnit = (czgvector.VectorType == CZGVectorType.Average) ? Melrevio.ARMLib.Properties.Resources.TermTagManager_CreateAnalogueTags_Hz : Melrevio.ARMLib.Properties.Resources.TermTagManager_CreateAnalogueTags_Grad,
                             Range = String.Format("-360..360"),
                             TagType = (int)TagTypes.REAL,
                             Minimum = -360.0,

@@ -87,15 +87,15 @@ public partial class TermTagManager : ISubscriber, ISubscriberWrite, IAnMeasures
 			foreach (TermOscillography.OscillFileItem item in m_Terminal.TermOscillography.OscillFiles.ToList())
 			{
 				string path = Path.Combine(Features.OscillPath, item.Name);
-				m_Terminal.fileManager.AddTask(1016, 0, FileOperationType.Delete, path, path, null, null, priorityTask: true);
+				m_Terminal.fileManager.AddTask(1016, 0, FileOperationType.Delete, path, path, null, null);
 				// Each recording has three companion files. Their name is the recording name with
 				// ".a" replaced by "_o", followed by each extension in turn.
 				path = Path.Combine(Features.OscillPath, item.Name.Replace(".a", "_o") + Features.DatFileExtension);
-				m_Terminal.fileManager.AddTask(1016, 0, FileOperationType.Delete, path, path, null, null, priorityTask: true);
+				m_Terminal.fileManager.AddTask(1016, 0, FileOperationType.Delete, path, path, null, null);
 				path = Path.Combine(Features.OscillPath, item.Name.Replace(".a", "_o") + Features.CfgFileExtension);
-				m_Terminal.fileManager.AddTask(1016, 0, FileOperationType.Delete, path, path, null, null, priorityTask: true);
+				m_Terminal.fileManager.AddTask(1016, 0, FileOperationType.Delete, path, path, null, null);
 				path = Path.Combine(Features.OscillPath, item.Name.Replace(".a", "_o") + Features.HdrFileExtension);
-				m_Terminal.fileManager.AddTask(1016, 0, FileOperationType.Delete, path, path, null, null, priorityTask: true);
+				m_Terminal.fileManager.AddTask(1016, 0, FileOperationType.Delete, path, path, null, null);
 			}
 			WriteSettingsComplete(SettingsWriteStatusCode.Ok);
 			return;
@@ -283,7 +283,7 @@ public partial class TermTagManager : ISubscriber, ISubscriberWrite, IAnMeasures
 					{
 						foreach (CZGProtect protect2 in m_Terminal.Config81.ProtectList)
 						{
-							if (protect2.ProtectType != CZGProtectType.Z3Zpp)
+							if (protect2.ProtectType != CZGProtectType.Protect)
 							{
 								continue;
 							}

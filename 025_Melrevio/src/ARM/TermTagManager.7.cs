@@ -66,7 +66,7 @@ namespace Melrevio.ARM
                             ProtectTags[index++].Save();
                             // This tag holds a bool, not a number. The write path reads it with
                             // Convert.ToBoolean, so it must stay convertible to bool.
-                            ProtectTags[index].Value = ustavka.UnitMode == UnitMode.Primary;
+                            ProtectTags[index].Value = ustavka.UnitMode == UnitMode.Nominal;
                             ProtectTags[index++].Save();
                         }
                     }
@@ -82,14 +82,14 @@ namespace Melrevio.ARM
                         foreach(CZGProtect protect in config.ProtectList)
                         {
                             //состояния защит
-                            ProtectTags[index].Value = (protect.WorkState == CZGProtectWorkState.Work) ? 1 : 0;
+                            ProtectTags[index].Value = (protect.WorkState == CZGProtectWorkState.On) ? 1 : 0;
                             ProtectTags[index++].Save();
                             // Protection types other than Technological and Reacting get only
                             // their state tag. Adding setting tags for them would shift every
                             // later index.
                             switch (protect.ProtectType)
                             {
-                                case CZGProtectType.Technological:
+                                case CZGProtectType.Protect:
                                     foreach (CZGProtectUstavka ustavka in protect.UstavkaList)
                                     {
                                         double value = ustavka.Value;
@@ -97,7 +97,7 @@ namespace Melrevio.ARM
                                         ProtectTags[index++].Save();
                                     }
                                     break;
-                                case CZGProtectType.Reacting:
+                                case CZGProtectType.ReactingBody:
                                     // If this cast fails, the protection's settings get no tags at
                                     // all. The write path skips them the same way, so both sides
                                     // stay aligned.
@@ -111,7 +111,7 @@ namespace Melrevio.ARM
                                             // input's nominal and shown in primary units. A stored
                                             // 1.2 with a nominal of 5 displays as 6. WriteSettings
                                             // divides by the same nominal.
-                                            if (ustavka.UnitType == ProtectUstavkaUnitType.Primary)
+                                            if (ustavka.UnitType == ProtectUstavkaUnitType.Nominal)
                                                 value *= react.InputList[0].Binding.Nominal;
 
                                             ProtectTags[index].Value = value;
@@ -187,7 +187,7 @@ namespace Melrevio.ARM
                                     ustavka.Value_Param.SetValue(config.SettingSuiteList.ActiveSettingsIndex, value);
 
                                     bool isPrimary = Convert.ToBoolean(ProtectTags[index++].Value);
-                                    ustavka.UnitMode = (isPrimary) ? UnitMode.Primary : UnitMode.Secondary;
+                                    ustavka.UnitMode = (isPrimary) ? UnitMode.Nominal : UnitMode.Absolute;
                                 }
                             }
                             int index2 = 0;
@@ -274,17 +274,17 @@ namespace Melrevio.ARM
                             {
                                 // A value of 0 means not working, and any other value means
                                 // working. This matches the 1/0 that UpdateSettings writes.
-                                protect.WorkState = (Convert.ToInt32(ProtectTags[index++].Value) == 0) ? CZGProtectWorkState.NoWork : CZGProtectWorkState.Work;
+                                protect.WorkState = (Convert.ToInt32(ProtectTags[index++].Value) == 0) ? CZGProtectWorkState.Off : CZGProtectWorkState.On;
                                 switch (protect.ProtectType)
                                 {
-                                    case CZGProtectType.Technological:
+                                    case CZGProtectType.Protect:
                                         foreach (CZGProtectUstavka ustavka in protect.UstavkaList)
                                         {
                                             var value = Convert.ToDouble(ProtectTags[index++].Value);
                                             ustavka.Value = value;
                                         }
                                         break;
-                                    case CZGProtectType.Reacting:
+                                    case CZGProtectType.ReactingBody:
                                         CZGReactingBody react = protect as CZGReactingBody;
                                         if (react != null)
                                         {
@@ -295,7 +295,7 @@ namespace Melrevio.ARM
                                                 // value is divided by the first input's nominal. A
                                                 // nominal of 0 gives infinity or NaN, not an
                                                 // exception.
-                                                if (ustavka.UnitType == ProtectUstavkaUnitType.Primary)
+                                                if (ustavka.UnitType == ProtectUstavkaUnitType.Nominal)
                                                     ustavka.Value = (value / react.InputList[0].Binding.Nominal);
                                                 else
                                                     ustavka.Value = value;

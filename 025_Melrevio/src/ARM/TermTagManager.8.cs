@@ -211,52 +211,52 @@ namespace Melrevio.ARM
         // them use each tag's own Index, so those tags may be sparse.
         int index = 0;
         foreach (var tag in LogicBuffersTags[(int)EmulBufferType.InOutProtect].Tags)
-            m_Terminal.Emulator.WriteBit(EmulBufferType.InOutProtect, index++, (bool)tag.Value, dontUpdateOnWrite: false);   
+            m_Terminal.Emulator.WriteBit(EmulBufferType.InOutProtect, index++, (bool)tag.Value, write: true);   
         index = 0;
         foreach (var tag in LogicBuffersTags[(int)EmulBufferType.VXN].Tags)
-            m_Terminal.Emulator.WriteBit(EmulBufferType.VXN, index++, (bool)tag.Value, dontUpdateOnWrite: false);   
+            m_Terminal.Emulator.WriteBit(EmulBufferType.VXN, index++, (bool)tag.Value, write: true);   
 
         index = 0;
         foreach (var tag in LogicBuffersTags[(int)EmulBufferType.VXNFlex].Tags)
-            m_Terminal.Emulator.WriteBit(EmulBufferType.VXNFlex, index++, (bool)tag.Value, dontUpdateOnWrite: false);   
+            m_Terminal.Emulator.WriteBit(EmulBufferType.VXNFlex, index++, (bool)tag.Value, write: true);   
 
         // ReSharper disable RedundantArgumentDefaultValue
 
         foreach (var tag in LogicBuffersTags[(int)EmulBufferType.Recept].Tags)
-            m_Terminal.Emulator.WriteBit(EmulBufferType.Recept, tag.Index, (bool)tag.Value, dontUpdateOnWrite: false);
+            m_Terminal.Emulator.WriteBit(EmulBufferType.Recept, tag.Index, (bool)tag.Value, write: true);
 		  
         foreach (var tag in LogicBuffersTags[(int)EmulBufferType.Logic].Tags)
-            m_Terminal.Emulator.WriteBit(EmulBufferType.Logic, tag.Index, (bool)tag.Value, dontUpdateOnWrite: false);
+            m_Terminal.Emulator.WriteBit(EmulBufferType.Logic, tag.Index, (bool)tag.Value, write: true);
 
         foreach (var tag in LogicBuffersTags[(int)EmulBufferType.Service].Tags)
-            m_Terminal.Emulator.WriteBit(EmulBufferType.Service, tag.Index, (bool)tag.Value, dontUpdateOnWrite: false);
+            m_Terminal.Emulator.WriteBit(EmulBufferType.Service, tag.Index, (bool)tag.Value, write: true);
 
         foreach (var tag in LogicBuffersTags[VirtualBufferReadyToWriteIndex].Tags)
-            m_Terminal.Emulator.WriteBit(EmulBufferType.VirtualInputReady, tag.Index, (bool)tag.Value, dontUpdateOnWrite: false);
+            m_Terminal.Emulator.WriteBit(EmulBufferType.VirtualInputReady, tag.Index, (bool)tag.Value, write: true);
 
         foreach (var tag in LogicBuffersTags[10].Tags)
-            m_Terminal.Emulator.WriteBit(EmulBufferType.KeybdEvents, tag.Index, (bool)tag.Value, dontUpdateOnWrite: false);
+            m_Terminal.Emulator.WriteBit(EmulBufferType.KeybdEvents, tag.Index, (bool)tag.Value, write: true);
 
         foreach (var tag in LogicBuffersTags[12].Tags)
-            m_Terminal.Emulator.WriteBit(EmulBufferType.Switches, tag.Index, (bool)tag.Value, dontUpdateOnWrite: false);
+            m_Terminal.Emulator.WriteBit(EmulBufferType.Switches, tag.Index, (bool)tag.Value, write: true);
 
         foreach (var tag in LogicBuffersTags[14].Tags)
-            m_Terminal.Emulator.WriteBit(EmulBufferType.PermMatrix, tag.Index, (bool)tag.Value, dontUpdateOnWrite: false);
+            m_Terminal.Emulator.WriteBit(EmulBufferType.PermMatrix, tag.Index, (bool)tag.Value, write: true);
 
         foreach (var tag in SmvPropertiesTags)
-            m_Terminal.Emulator.WriteBit(EmulBufferType.SmvProperties, tag.Index, (bool)tag.Value, dontUpdateOnWrite: false);
+            m_Terminal.Emulator.WriteBit(EmulBufferType.SmvProperties, tag.Index, (bool)tag.Value, write: true);
 
         foreach (var tag in DspStatesTags)
-            m_Terminal.Emulator.WriteBit(EmulBufferType.DspStates, tag.Index, (bool)tag.Value, dontUpdateOnWrite: false);
+            m_Terminal.Emulator.WriteBit(EmulBufferType.DspStates, tag.Index, (bool)tag.Value, write: true);
 
         foreach (var tag in SSFStatesTags)
-            m_Terminal.Emulator.WriteBit(EmulBufferType.SsfStates, tag.Index, (bool)tag.Value, dontUpdateOnWrite: false);
+            m_Terminal.Emulator.WriteBit(EmulBufferType.SsfStates, tag.Index, (bool)tag.Value, write: true);
 
         foreach (var tag in SwitchResTags)
-            m_Terminal.Emulator.WriteBit(EmulBufferType.SwitchRes, tag.Index, (bool)tag.Value, dontUpdateOnWrite: false);
+            m_Terminal.Emulator.WriteBit(EmulBufferType.SwitchRes, tag.Index, (bool)tag.Value, write: true);
 
         foreach (var tag in SettingGroupTags)
-            m_Terminal.Emulator.WriteBit(EmulBufferType.SettingsGroup, tag.Index, (bool)tag.Value, dontUpdateOnWrite: false);
+            m_Terminal.Emulator.WriteBit(EmulBufferType.SettingsGroup, tag.Index, (bool)tag.Value, write: true);
 		  
         // ReSharper restore RedundantArgumentDefaultValue
     }

@@ -386,14 +386,14 @@ namespace Melrevio.ARM
             if (m_Terminal.IsADSP2191)
             {
                 // IMOS is never waited for on this branch, whatever the memory map holds.
-                WaitGroups &= ~TagWaitGroups.IMOS;
+                WaitGroups &= ~TagWaitGroups.Imos;
 
                 // PRC state is awaited only when block 64 exists and at least one calculated
                 // measuring is configured; either one missing on its own is enough to drop the
                 // wait.
                 if (m_Terminal.MemMapManager[64] == null
                  || !m_Terminal.Config91.CalculatedMeasuringList.Any())
-                    WaitGroups &= ~TagWaitGroups.PRCState;
+                    WaitGroups &= ~TagWaitGroups.CalcMeasure;
 
                 tags.AddRange(CreateProtectTags2().ToArray());
                 // ProtectOutputTags and ProtectInputTags are filled by CreateProtectTags2, so they
@@ -406,7 +406,7 @@ namespace Melrevio.ARM
 
                 if (!m_Terminal.MapMeasurements.ProtectsDescription.Protects.Any())
                 {
-                    WaitGroups &= ~TagWaitGroups.Protects;
+                    WaitGroups &= ~TagWaitGroups.ProtectVectors;
                 }
 
                 tags.AddRange(CreateDiscreteTags2().ToArray());
@@ -421,10 +421,10 @@ namespace Melrevio.ARM
                 if (OscillBufferEnabled)
                     tags.AddRange(CreateOscillTags());
                 else
-                    WaitGroups &= ~TagWaitGroups.Oscillography;
+                    WaitGroups &= ~TagWaitGroups.OscillBuffersState;
 
                 if (!HasTestBlockBuffer)
-                    WaitGroups &= ~TagWaitGroups.TestBlockBuffer;
+                    WaitGroups &= ~TagWaitGroups.TestBlockState;
                 else
                     tags.AddRange(CreateTestBlockTags());
 
@@ -432,7 +432,7 @@ namespace Melrevio.ARM
                 // cleared so updates do not hang.
                 if (!HasEmulLogicParamsBuffer)
                 {
-                    WaitGroups &= ~TagWaitGroups.LogicEmulBufferMask;
+                    WaitGroups &= ~TagWaitGroups.EmulLogicParamsState;
                 }
                 else
                 {
@@ -448,7 +448,7 @@ namespace Melrevio.ARM
                 }
                 else
                 {
-                    WaitGroups &= ~TagWaitGroups.EmulationLogicBuffer;
+                    WaitGroups &= ~TagWaitGroups.EmulationLogicFlagState;
                 }
 
                 if (HardwareConfigBufferEnabled)
@@ -457,7 +457,7 @@ namespace Melrevio.ARM
                     // for the common list, while HardwareModulesTags keeps the grouping.
                     tags.AddRange(CreateHardwareConfigTags().SelectMany(x => x).ToArray());
                 }
-                else WaitGroups &= ~TagWaitGroups.HardwareConfigBlocks;
+                else WaitGroups &= ~TagWaitGroups.HardwareModulesState;
 
                 if (m_Terminal.Config.CzgVersion >= (CZGVersion)"4.5.0.7")
                 {
@@ -467,12 +467,12 @@ namespace Melrevio.ARM
                     calibrationAdcManager.AdcManagerStatusChanged += AdcManagerStatusChanged;
                     tags.AddRange(calibrationAdcManager.AllTags);
                 }
-                else WaitGroups &= ~TagWaitGroups.Adc;
+                else WaitGroups &= ~TagWaitGroups.CalibrationState;
             }
             else
             {
-                WaitGroups &= ~TagWaitGroups.Protects;
-                WaitGroups &= ~TagWaitGroups.PRCState;
+                WaitGroups &= ~TagWaitGroups.ProtectVectors;
+                WaitGroups &= ~TagWaitGroups.CalcMeasure;
                 tags.AddRange(CreateProtectTags().ToArray());
                 tags.AddRange(ProtectOutputTags.ToArray());
                 tags.AddRange(ProtectInputTags.ToArray());

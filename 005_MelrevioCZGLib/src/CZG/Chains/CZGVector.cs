@@ -256,5 +256,27 @@ namespace Melrevio.CZGLib.CZG.Chains
             // change.
             if (Owner != null) Owner.OnVectorNameChanged(this);
         }
+
+        /// <summary>
+        /// The measured vector this one is built on: a real vector is its own, a virtual,
+        /// averaged or calculated vector follows its source; null when none stands behind it
+        /// (a protect vector).
+        /// </summary>
+        public CZGVector GetRealVector()
+        {
+            CZGVector vector = this;
+            while (vector != null && !(vector is CZGRealVector))
+                vector = vector.GetSourceVector();
+            return vector;
+        }
+
+        /// <summary>
+        /// True when the vector's real chain is one phase of a three-phase group (see
+        /// CZGChainList.SettleChainsPhaseGroups).
+        /// </summary>
+        public bool IsPhaseVector()
+        {
+            return SourceRealChain != null && SourceRealChain.PhaseGroup > 0;
+        }
     }
 }

@@ -86,15 +86,15 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
             // lowest and highest members that WriteTags handles.
             ADCModeTag = new TermTagInfo<object>(string.Format("{0}.[{1}]", "ADCParameters", "ADCMod"), 0, (int)0)
             {
-                Category = 0, Date = DateTime.Now, MeasureUnit = string.Empty, Range = string.Format("Режим снятия параметров АЦП: {0} - выключен., {1} - Коэффициенты АЦП, {2} - Смещения нуля", (int)AdcMode.None, (int)AdcMode.CoeffsAdc, (int)AdcMode.ZeroOffsets), TagType = CZGLib.LZG.Tags.LZGTagTypeEnum.Int16, IsReadOnly = false, Minimum = (int)AdcMode.None, Maximum = (int)AdcMode.ZeroOffsets
+                Category = 0, Date = DateTime.Now, MeasureUnit = string.Empty, Range = string.Format("Режим снятия параметров АЦП: {0} - выключен., {1} - Коэффициенты АЦП, {2} - Смещения нуля", (int)AdcMode.None, (int)AdcMode.CoeffsAdc, (int)AdcMode.ZeroOffsets), TagType = (int)CZGLib.LZG.Tags.LZGTagTypeEnum.Int16, IsReadOnly = false, Minimum = (int)AdcMode.None, Maximum = (int)AdcMode.ZeroOffsets
             };
 
             // Both view models must exist before their Create*Tags calls, which read SensorBlocks,
             // Channels and WeHaveRough from them.
-            CoeffsViewModel = new CoeffsViewModel(terminal, isReadWordsMode: true);
+            CoeffsViewModel = new CoeffsViewModel(terminal, isAutotest: true);
             CreateCalibrationCoefficientsTags();
 
-            ZeroOffsetsViewModel = new ZeroOffsetsViewModel(terminal, isReadWordsMode: true);
+            ZeroOffsetsViewModel = new ZeroOffsetsViewModel(terminal, isAutotest: true);
             CreateZeroOffsetsTags();
 
             // AllTags order is the published order: mode tag, coefficient control tags,
@@ -407,7 +407,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
                 Date = DateTime.Now,
                 MeasureUnit = string.Empty,
                 Range = string.Format("0 - {0}", CoeffsViewModel.SensorBlocks.Count - 1),
-                TagType = CZGLib.LZG.Tags.LZGTagTypeEnum.Int16,
+                TagType = (int)CZGLib.LZG.Tags.LZGTagTypeEnum.Int16,
                 IsReadOnly = false,
                 Minimum = 0,
                 Maximum = CoeffsViewModel.SensorBlocks.Count - 1
@@ -419,7 +419,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
                 Date = DateTime.Now,
                 MeasureUnit = string.Empty,
                 Range = string.Format("0 - {0}", 5),
-                TagType = CZGLib.LZG.Tags.LZGTagTypeEnum.Int16,
+                TagType = (int)CZGLib.LZG.Tags.LZGTagTypeEnum.Int16,
                 IsReadOnly = false,
                 Minimum = 0,
                 Maximum = 5
@@ -431,7 +431,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
                 Date = DateTime.Now,
                 MeasureUnit = string.Empty,
                 Range = "True or False",
-                TagType = CZGLib.LZG.Tags.LZGTagTypeEnum.Bool,
+                TagType = (int)CZGLib.LZG.Tags.LZGTagTypeEnum.Bool,
                 IsReadOnly = false
             };
 
@@ -441,7 +441,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
                 Date = DateTime.Now,
                 MeasureUnit = string.Empty,
                 Range = "True or False",
-                TagType = CZGLib.LZG.Tags.LZGTagTypeEnum.Bool,
+                TagType = (int)CZGLib.LZG.Tags.LZGTagTypeEnum.Bool,
                 IsReadOnly = false
             };
 
@@ -451,7 +451,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
                 Date = DateTime.Now,
                 MeasureUnit = string.Empty,
                 Range = "True or False",
-                TagType = CZGLib.LZG.Tags.LZGTagTypeEnum.Bool,
+                TagType = (int)CZGLib.LZG.Tags.LZGTagTypeEnum.Bool,
                 IsReadOnly = false
             };
 
@@ -461,7 +461,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
                 Date = DateTime.Now,
                 MeasureUnit = string.Empty,
                 Range = string.Format("{0} - нет, {1} - Вернуть предыдущие значения, {2} - Записать значения, {3} - Применить значения", (int)CoefficientsAdcCmd.None, (int)CoefficientsAdcCmd.Undo, (int)CoefficientsAdcCmd.WriteTobuffer, (int)CoefficientsAdcCmd.Write),
-                TagType = CZGLib.LZG.Tags.LZGTagTypeEnum.Int16,
+                TagType = (int)CZGLib.LZG.Tags.LZGTagTypeEnum.Int16,
                 IsReadOnly = false,
                 Minimum = (int)CoefficientsAdcCmd.None,
                 Maximum = (int)CoefficientsAdcCmd.Write
@@ -491,7 +491,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
                                     Date = DateTime.Now,
                                     MeasureUnit = string.Empty,
                                     Range = string.Format("{0}..{1}", adcCoeffChannelViewModel.DiapasonsR[diapason].MinADCCoeff, adcCoeffChannelViewModel.DiapasonsR[diapason].MaxADCCoeff),
-                                    TagType = CZGLib.LZG.Tags.LZGTagTypeEnum.Double,
+                                    TagType = (int)CZGLib.LZG.Tags.LZGTagTypeEnum.Double,
                                     IsReadOnly = false,
                                     Minimum = adcCoeffChannelViewModel.DiapasonsR[diapason].MinADCCoeff,
                                     Maximum = adcCoeffChannelViewModel.DiapasonsR[diapason].MaxADCCoeff,
@@ -510,7 +510,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
                                     Date = DateTime.Now,
                                     MeasureUnit = string.Empty,
                                     Range = "True or False",
-                                    TagType = CZGLib.LZG.Tags.LZGTagTypeEnum.Bool,
+                                    TagType = (int)CZGLib.LZG.Tags.LZGTagTypeEnum.Bool,
                                     IsReadOnly = false,
                                 };
 
@@ -529,7 +529,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
                                     Date = DateTime.Now,
                                     MeasureUnit = string.Empty,
                                     Range = "",
-                                    TagType = CZGLib.LZG.Tags.LZGTagTypeEnum.Str,
+                                    TagType = (int)CZGLib.LZG.Tags.LZGTagTypeEnum.Str,
                                     IsReadOnly = true
                                 };
                             CoeffsValuesAndFixings.Add(new CoefficientDiapasonValueAndFixingTag(adcCoeffChannelViewModel.DiapasonsR[diapason], coeffTag, fixTag, setDescriptionTag));
@@ -550,7 +550,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
                                 Date = DateTime.Now,
                                 MeasureUnit = string.Empty,
                                 Range = string.Format("{0}..{1}", adcCoeffChannelViewModel.DiapasonsP[diapason].MinADCCoeff, adcCoeffChannelViewModel.DiapasonsP[diapason].MaxADCCoeff),
-                                TagType = CZGLib.LZG.Tags.LZGTagTypeEnum.Double,
+                                TagType = (int)CZGLib.LZG.Tags.LZGTagTypeEnum.Double,
                                 IsReadOnly = false,
                                 Minimum = adcCoeffChannelViewModel.DiapasonsP[diapason].MinADCCoeff,
                                 Maximum = adcCoeffChannelViewModel.DiapasonsP[diapason].MaxADCCoeff,
@@ -569,7 +569,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
                                 Date = DateTime.Now,
                                 MeasureUnit = string.Empty,
                                 Range = "True or False",
-                                TagType = CZGLib.LZG.Tags.LZGTagTypeEnum.Bool,
+                                TagType = (int)CZGLib.LZG.Tags.LZGTagTypeEnum.Bool,
                                 IsReadOnly = false,
                             };
 
@@ -586,7 +586,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
                                 Date = DateTime.Now,
                                 MeasureUnit = string.Empty,
                                 Range = "",
-                                TagType = CZGLib.LZG.Tags.LZGTagTypeEnum.Str,
+                                TagType = (int)CZGLib.LZG.Tags.LZGTagTypeEnum.Str,
                                 IsReadOnly = true
                             };
                         CoeffsValuesAndFixings.Add(new CoefficientDiapasonValueAndFixingTag(adcCoeffChannelViewModel.DiapasonsP[diapason], coeffTag, fixTag, setDescriptionTag));
@@ -610,7 +610,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
                 Date = DateTime.Now,
                 MeasureUnit = string.Empty,
                 Range = string.Format("{0} - нет, {1} - Вычислить смещения нуля, {2} - Вернуть предыдущие значения, {3} - Записать значения, {4} - Применить значения", (int)ZeroOffsetCmd.None, (int)ZeroOffsetCmd.Calculate, (int)ZeroOffsetCmd.Undo, (int)ZeroOffsetCmd.WriteTobuffer, (int)ZeroOffsetCmd.Write),
-                TagType = CZGLib.LZG.Tags.LZGTagTypeEnum.Int16,
+                TagType = (int)CZGLib.LZG.Tags.LZGTagTypeEnum.Int16,
                 IsReadOnly = false,
                 Minimum = (int)ZeroOffsetCmd.None,
                 Maximum = (int)ZeroOffsetCmd.Write
@@ -628,7 +628,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
                     Date = DateTime.Now,
                     MeasureUnit = string.Empty,
                     Range = "True of False",
-                    TagType = CZGLib.LZG.Tags.LZGTagTypeEnum.Bool,
+                    TagType = (int)CZGLib.LZG.Tags.LZGTagTypeEnum.Bool,
                     IsReadOnly = false,
                 };
                 ZeroOffsetsChannelSelectTags.Add(new ZeroOFfsetsChannelSelectTag(adcZeroOffsetChannelViewModel, zeroOffsetSelectTag));
@@ -647,7 +647,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
                                 Date = DateTime.Now,
                                 MeasureUnit = string.Empty,
                                 Range = string.Format("-{0}..{0}", Math.Abs(adcZeroOffsetChannelViewModel.MaxOffset)),
-                                TagType = CZGLib.LZG.Tags.LZGTagTypeEnum.Int16,
+                                TagType = (int)CZGLib.LZG.Tags.LZGTagTypeEnum.Int16,
                                 IsReadOnly = false,
                                 Minimum = -Math.Abs(adcZeroOffsetChannelViewModel.MaxOffset),
                                 Maximum = Math.Abs(adcZeroOffsetChannelViewModel.MaxOffset)
@@ -666,7 +666,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
                             Date = DateTime.Now,
                             MeasureUnit = string.Empty,
                             Range = string.Format("-{0}..{0}", Math.Abs(adcZeroOffsetChannelViewModel.MaxOffset)),
-                            TagType = CZGLib.LZG.Tags.LZGTagTypeEnum.Int16,
+                            TagType = (int)CZGLib.LZG.Tags.LZGTagTypeEnum.Int16,
                             IsReadOnly = false,
                             Minimum = -Math.Abs(adcZeroOffsetChannelViewModel.MaxOffset),
                             Maximum = Math.Abs(adcZeroOffsetChannelViewModel.MaxOffset)
