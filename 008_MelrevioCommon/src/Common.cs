@@ -381,7 +381,11 @@ namespace Melrevio.Common
 
         public enum ConfiguratorMode
         {
-            None, All, Full, Pro, Free
+            None, All, Full, Pro, Free,
+            // named by 019 LogicEditor; only a name is known
+            LUACompilerMode,
+            md,
+            v4,
         }
 
         public static bool SocketConnected(Socket s)

@@ -56,6 +56,19 @@ namespace Melrevio.Common
     OpcClientService = 24, // named by MnemoArt's element and editing rules; no licence grants it here
     Базовый = 25, // named by MnemoArt's editor (properties popup of dynamic elements); no licence grants it here
     ВетроСофт = 26, // as Базовый
-    ВетроКомплекс = 27 // as Базовый
+    ВетроКомплекс = 27, // as Базовый
+    // named by 019 LogicEditor's licence checks; no licence grants it here
+    OneSensor = 28,
+    OnceDetector = 29,
+    Maximal = 30,
+    New = 31,
+    UserLogicalElement = 32,
+    CreateUserLogicalElement = 33,
+    SubSt35 = 34,
+    ManagementCompany = 35,
+    AdvMini = 36,
+    CzgView = 37,
+    StdMini = 38,
+    BaseArchiveLicense = 39,
   }
 }

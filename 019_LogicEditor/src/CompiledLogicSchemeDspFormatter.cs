@@ -464,7 +464,7 @@ namespace LogicEditor
             result += GetFormattedInputs(funcElement, new[] { funcElement.Inputs[1], funcElement.Inputs[0] }, ref function_count, out invertorFuncs);
             switch (funcElement.Outputs[0].connectLineMode)
             {
-                case ConnectLineMode.Logic:
+                case ConnectLineMode.Direct:
                     result += GetFormattedOutputs(funcElement);
                     break;
                 case ConnectLineMode.Inverse:
@@ -498,7 +498,7 @@ namespace LogicEditor
 
             switch (funcElement.Outputs[0].connectLineMode)
             {
-                case ConnectLineMode.Logic:
+                case ConnectLineMode.Direct:
                     result += GetFormattedOutputs(funcElement);
                     break;
                 case ConnectLineMode.Inverse:

@@ -225,7 +225,7 @@ namespace LogicEditor
             string tmp;
             switch (funcElement.Outputs[0].connectLineMode)
             {
-                case ConnectLineMode.Simple:
+                case ConnectLineMode.Direct:
                     result += GetFormattedOutputs(funcElement);
                     break;
                 case ConnectLineMode.Inverse:
@@ -259,7 +259,7 @@ namespace LogicEditor
             string tmp;
             switch (funcElement.Outputs[0].connectLineMode)
             {
-                case ConnectLineMode.Simple:
+                case ConnectLineMode.Direct:
                     result += GetFormattedOutputs(funcElement);
                     break;
                 case ConnectLineMode.Inverse:

@@ -489,7 +489,7 @@ namespace LogicEditor
               }
               // Without a configuration the element gets the default belonging.
               LogicBelonging elementBelonging = fBElement.FunctionalBlock?.LzgFB.Belonging ?? default(LogicBelonging);
-              libItem.Belonging = elementBelonging;
+              libItem.Belonging = (LogicType)elementBelonging;
             }
             else
             {

@@ -358,13 +358,13 @@ namespace LogicEditor
 							GDIMethods.DrawXOREllipse(_canvas, 1, Color.Black, prevRect, PenStyles.PS_SOLID, SchemeScaleFactor);
 							break;
 						case PrimitiveType.Connector:
-							GDIMethods.DrawXORConnector(_canvas, 1, Color.Black, prevRect, PenStyles.PS_SOLID, false, ConnectorType.In, ConnectLineMode.NoOrthogonal, SchemeScaleFactor);
+							GDIMethods.DrawXORConnector(_canvas, 1, Color.Black, prevRect, PenStyles.PS_SOLID, false, ConnectorType.In, ConnectLineMode.Direct, SchemeScaleFactor);
 							break;
 						case PrimitiveType.SimpleLine:
 							GDIMethods.DrawXORLine(_canvas, 1, Color.Black, prevRect.Left, prevRect.Top, prevRect.Right, prevRect.Bottom, PenStyles.PS_SOLID, SchemeScaleFactor);
 							break;
 						case PrimitiveType.ComplexLine:
-							ComplexLine.DrawXorComplexLine(_canvas, new Point(_mouseDownX, _mouseDownY), new Point(prevX, prevY), LineDirectionType.ComplexLine, SchemeScaleFactor);
+							ComplexLine.DrawXorComplexLine(_canvas, new Point(_mouseDownX, _mouseDownY), new Point(prevX, prevY), LineDirectionType.Vertical, SchemeScaleFactor);
 							break;
 						default:
 							break;
@@ -388,13 +388,13 @@ namespace LogicEditor
 							GDIMethods.DrawXOREllipse(_canvas, 1, Color.Black, currRect, PenStyles.PS_SOLID, SchemeScaleFactor);
 							break;
 						case PrimitiveType.Connector:
-							GDIMethods.DrawXORConnector(_canvas, 1, Color.Black, currRect, PenStyles.PS_SOLID, false, ConnectorType.In, ConnectLineMode.NoOrthogonal, SchemeScaleFactor);
+							GDIMethods.DrawXORConnector(_canvas, 1, Color.Black, currRect, PenStyles.PS_SOLID, false, ConnectorType.In, ConnectLineMode.Direct, SchemeScaleFactor);
 							break;
 						case PrimitiveType.SimpleLine:
 							GDIMethods.DrawXORLine(_canvas, 1, Color.Black, currRect.Left, currRect.Top, currRect.Right, currRect.Bottom, PenStyles.PS_SOLID, SchemeScaleFactor);
 							break;
 						case PrimitiveType.ComplexLine:
-							ComplexLine.DrawXorComplexLine(_canvas, new Point(_mouseDownX, _mouseDownY), new Point(curX, curY), LineDirectionType.ComplexLine, SchemeScaleFactor);
+							ComplexLine.DrawXorComplexLine(_canvas, new Point(_mouseDownX, _mouseDownY), new Point(curX, curY), LineDirectionType.Vertical, SchemeScaleFactor);
 							break;
 						default:
 							break;

@@ -233,7 +233,7 @@ namespace LogicEditor
                             // that painting does not draw it again.
                             ComplexLine.DrawXorComplexLine(_canvas, new Point(_mouseDownX, _mouseDownY),
                                                          new Point(_prevMouseX, _prevMouseY),
-                                                         LineDirectionType.HorizontalVertical, SchemeScaleFactor);
+                                                         LineDirectionType.Vertical, SchemeScaleFactor);
 
           }
 
@@ -246,7 +246,7 @@ namespace LogicEditor
             prevMouseDownElement == null
               ? null
               : prevMouseDownElement.Primitives.OfType<PrimConnector>().FirstOrDefault(
-                conn => conn.IsInput || conn.IsOutput);
+                conn => conn.ConnectorType == ConnectorType.In || conn.ConnectorType == ConnectorType.Out);
 
           #region Устанавливаем связи объекта в соответствии к прописанным в действии связям элементов
 

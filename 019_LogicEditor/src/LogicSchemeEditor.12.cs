@@ -31,7 +31,7 @@ namespace LogicEditor {
                 return;
 
             var framesAndProtectBlock = Elements.Where(
-                    x => x.ElementType == LogicElementsSubType.Frame || x.ElementType == LogicElementsSubType.ProtectBlock)
+                    x => x is Frame || x is ProtectLogicBlock).OfType<RealLogicSchemeElement>()
                 .ToList();
             // The input is turned into an array once, so a lazy sequence is not enumerated again
             // for each element.
@@ -45,8 +45,8 @@ namespace LogicEditor {
                 // element, the right side is null, so the element is compared only with elements
                 // whose FrameGuid equals null.
                 var elementsInFrame = (ParentSchemeEditor?.LogicScheme.GetElementsWithSubsystemElements() ??
-                                       LogicScheme.GetElementsWithSubsystemElements()).Where(x => x.FrameGuid == 
-                            (framesAndProtectBlock.FirstOrDefault(y => y.IsContractionLayer(element)) as RealLogicSchemeElement)?.Guid);
+                                       LogicScheme.GetElementsWithSubsystemElements()).Where(x => framesAndProtectBlock.FirstOrDefault(y => ElementInFrame(y, x)) ==
+                            framesAndProtectBlock.FirstOrDefault(y => ElementInFrame(y, element)));
 
                 // A copy is renamed only when numbering-on-copy is checked and the frame already
                 // holds an element of the same runtime type. It then gets the bare name for its
@@ -54,7 +54,7 @@ namespace LogicEditor {
                 if (isCopy) {
                     element.Name =
                         (!elementsInFrame.All(x => element.GetType() != x.GetType()) && tsbNumeringWhenCopy.Checked)
-                            ? LogicScheme.GetLogicalFunctionTypeToName(element.GetLogicalType())
+                            ? element.Name.TrimEnd("0123456789".ToCharArray())
                             : element.Name;
                 }
                 else {
@@ -116,7 +116,7 @@ namespace LogicEditor {
                 mConst.Name = prefixName + mConst.Name;
                 // Plain monostables are registered as the Response kind. The interrupted ones
                 // below use Recovery.
-                var czgMConst = new Czg.MonostableConstant(MonostableConstantType.Response) {
+                var czgMConst = new Czg.MonostableConstant(MonostableConstantType.NotInterrupted) {
                                                                                             Name = mConst.Name,
                                                                                             SettingValue = mConst.SettingValue,
                                                                                             IsUseInFlexLogic = mConst.IsFlex,
@@ -135,7 +135,7 @@ namespace LogicEditor {
             var monstConstantInterruptedElements = logicSchemeElements.OfType<MonostableConstantInterrupted>();
             foreach (var mConst in monstConstantInterruptedElements) {
                 mConst.Name = prefixName + mConst.Name;
-                var czgMConst = new Czg.MonostableConstant(MonostableConstantType.Recovery) {
+                var czgMConst = new Czg.MonostableConstant(MonostableConstantType.Interrupted) {
                                                                                             Name = mConst.Name,
                                                                                             SettingValue = mConst.SettingValue,
                                                                                             IsUseInFlexLogic = mConst.IsFlex,

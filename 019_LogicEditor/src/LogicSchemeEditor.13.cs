@@ -57,7 +57,7 @@ namespace LogicEditor
                 {
                     var czgMonostable = monostables[index];
                     BindFlexElement(monostable, czgMonostable);
-                    czgMonostable.MonostableConstantType = MonostableConstantType.Constant;
+                    czgMonostable.MonostableConstantType = MonostableConstantType.NotInterrupted;
                     czgMonostable.Name = monostable.Name;
                     czgMonostable.SettingValue = monostable.SettingValue;
                     czgMonostable.SettingChangeable = monostable.SettingChangeable;

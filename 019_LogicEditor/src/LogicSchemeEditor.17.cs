@@ -387,7 +387,7 @@ namespace LogicEditor
 
 		private void toolStripMenuAddLogicElementInput_Click(object sender, EventArgs e)
 		{
-			((LogicalFunction) CurrentElement).AddInput("", ConnectLineMode.PIN);
+			((LogicalFunction) CurrentElement).AddInput("", ConnectLineMode.Direct);
 			UpdateSchemeView();
 		}
 

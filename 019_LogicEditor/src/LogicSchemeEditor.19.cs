@@ -54,7 +54,7 @@ namespace LogicEditor
                 //Перед вставкой новой модели полностью удаляем линки(нетривиально потому, что 
                 //когда удаляются связи(юзер удаляет models с схемы), то модель не полностью 
                 //удаляется) 
-                var elementToAdd = (LogicSchemeElement)_selectedElements[0].CloneElement();
+                var elementToAdd = (LogicSchemeElement)_selectedElements[0].Copy();
                 if (elementToAdd is UserLogicalElement)
                 {
                     var elementToAddWithLinks = (UserLogicalElement)elementToAdd;

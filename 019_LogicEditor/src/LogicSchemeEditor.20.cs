@@ -397,7 +397,7 @@ namespace LogicEditor
 			{
 				// With all four print points zero, selection falls back to a single-point test at
 				// the press point. A press in the container header never selects its contents.
-				return !item.PointInHeader(_mouseDownX, _mouseDownY) && !ElementSelected(item) && (item.SelectionInElement(_pointPrint1.X, _pointPrint1.Y, _pointPrint2.X, _pointPrint2.Y) || (_pointPrint1.X == 0 && _pointPrint1.Y == 0 && _pointPrint2.X == 0 && _pointPrint2.Y == 0 && item.SelectionInElement(_mouseDownX, _mouseDownY, _mouseDownX, _mouseDownY)));
+				return !((RealLogicSchemeElement)item).PointInHeader(_mouseDownX, _mouseDownY) && !ElementSelected(item) && (((RealLogicSchemeElement)item).SelectionInElement(_pointPrint1.X, _pointPrint1.Y, _pointPrint2.X, _pointPrint2.Y) || (_pointPrint1.X == 0 && _pointPrint1.Y == 0 && _pointPrint2.X == 0 && _pointPrint2.Y == 0 && ((RealLogicSchemeElement)item).SelectionInElement(_mouseDownX, _mouseDownY, _mouseDownX, _mouseDownY)));
 			}
 			return false;
 		}
@@ -433,7 +433,7 @@ namespace LogicEditor
 
 		private void LinkConnectorByLabel(PrimConnector x)
 		{
-			LogicScheme.LinkElementConnectorByLabel(x, null);
+			LogicScheme.LinkElementConnectorByLabel(x as BlockConnector, null);
 		}
 
 		private bool IsFlexContainer(LogicSchemeObject el)

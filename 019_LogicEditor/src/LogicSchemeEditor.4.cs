@@ -190,7 +190,7 @@ namespace LogicEditor
                                     .Each(conn =>
                                     {
                                         var prefix = GetPrefixLabelByLabel(conn.Label, pasteElements);
-                                        conn.UpdateProperties(prefix, conn.BitNumber, conn.InOutName, conn.InOutNumber, logicCommand: true);
+                                        conn.UpdateProperties(prefix, conn.BitNumber, conn.InOutName, conn.InOutNumber);
                                         LogicScheme.LinkElementConnectorByLabel(conn, pasteElements); //привязываем созданные линии
                                         labelsUpdate = true;
                                     });
@@ -224,7 +224,7 @@ namespace LogicEditor
             string info;
             // Elements are checked without overflow. Flex memory overflow is checked separately,
             // after placement is known.
-            if (!(ElementsCanBeAddedIntoLogic(pasteElements, out info, out elements, canBeAddedFromCZGOnly: true, checkOverflow: false)))
+            if (!(ElementsCanBeAddedIntoLogic(pasteElements, out info, out elements, editElements: true)))
             {
                 // отображение ошибки если не удовлетворяет режиму логики или производит переполнение конструктива.
                 MessageHelper.ShowError(null, Resources.LogicSchemeEditor_PasteElementsFromBufferCommand_Execute_ + info);
@@ -390,7 +390,7 @@ namespace LogicEditor
                 e.ContextMenu = contextMenuStripBasePrimitive;
             }
 
-            AssignLogicalElementsNames(pasteElements.OfType<LogicalElement>(), canBeAddedFromCZGOnly: true);
+            AssignLogicalElementsNames(pasteElements.OfType<LogicalElement>(), isCopy: true);
 
             AddElementsIntoLogicSchemeCommand_Execute(pasteElements);
 

@@ -136,7 +136,7 @@ namespace LogicEditor
             return Elements.Where(prim => fullParity
                 ? prim.Name.ToUpper() == name.Trim().ToUpper()
                 : prim.Name.ToUpper().IndexOf(name.Trim().ToUpper(), StringComparison.Ordinal) >= 0
-                ).Select(el => el).ToList();
+                ).Cast<LogicSchemeObject>().ToList();
         }
 
         /// <summary>
@@ -269,7 +269,7 @@ namespace LogicEditor
         /// </summary>
         /// <returns>Список элементов защит.</returns>
         protected virtual IEnumerable<ProtectElement> GetLibraryProtectElements(ProtectElement protectElement) 
-        { return Elements.OfType<ProtectElement>().Where(prot => prot.Blocks.Count > 0 && protectElement != prot); }
+        { return Elements.OfType<ProtectElement>().Where(prot => prot.CzgProtect != null && protectElement != prot); }
 
         /// <summary>
         /// Прокрутить скроллы окна редактора, чтобы вид был отцентрирован на элементе logicElement.
@@ -388,12 +388,12 @@ namespace LogicEditor
             FileName = arhFileName;
             LogicFileModelInArh = logicModel;
             var mls = new MainLogicScheme();
-            using (var arh = new ArhFile(FileName, ArhVersion.Xml))
+            using (var arh = new ArhFile(FileName, ArhVersion.None))
             {
                 // If the archive lacks the scheme file, nothing is loaded. FileName and
                 // LogicFileModelInArh have already been replaced by then, but the old scheme
                 // remains shown.
-                if (arh.GetFiles(LogicFileModelInArh.SchemeFileName).Length == 0)
+                if (arh.GetFiles(LogicFileModelInArh.SchemeFileName).ToArray().Length == 0)
                     return;
                 var files = new Dictionary<LogicPart, string>();
                 files.Add(LogicPart.LogicScheme, arh.GetFullFileName(LogicFileModelInArh.SchemeFileName));
@@ -415,7 +415,7 @@ namespace LogicEditor
             // ownership consistent.
             Elements.ForEach(e =>
                 {
-                    if (e.Belonging == LogicType.Unknown)
+                    if (e.Belonging == LogicType.None)
                         e.Belonging = LogicType;
                 });
             RecomputeBoundsUsedByLogicSchemeElements();

@@ -32,13 +32,13 @@ namespace LogicEditor
             this.FileName = arhFileName;
             LogicFileModelInArh = logicModel;
             var schemeLoad = new MainLogicScheme();
-            using (var arhFile = new ArhFile(this.FileName, ArhVersion.Old))
+            using (var arhFile = new ArhFile(this.FileName, ArhVersion.None))
             {
                 #region Определяем LogicFileModel
 
                 if (string.IsNullOrEmpty(LogicFileModelInArh.HardFileName))
                 {
-                    var files = arhFile.GetFiles(Features.AllXmlFilter);
+                    var files = arhFile.GetFiles(Features.AllXmlFilter).ToArray();
                     if (files.Length == 0) throw new Exception(Properties.Resources.LogicSchemeEditor_LoadSchemeFromArh_В_конфигурации_не_найдена_логика_);
                     // The main logic file is the first XML entry that is not the flex part, the
                     // scheme part or the 61850 file; which one wins depends on the order the
@@ -52,7 +52,7 @@ namespace LogicEditor
 
                 // This also covers a HardFileName supplied by the caller, which is not checked
                 // anywhere else before loading.
-                if (arhFile.GetFiles(LogicFileModelInArh.HardFileName).Length == 0)
+                if (arhFile.GetFiles(LogicFileModelInArh.HardFileName).ToArray().Length == 0)
                     throw new Exception(string.Format(CultureInfo.CurrentCulture, Properties.Resources.LogicSchemeEditor_LoadSchemeFromArh_В_конфигурации_не_найдена_логика___0__, LogicFileModelInArh.HardFileName));
                 var dictFilesToLoad = new Dictionary<LogicPart, string>
                                           {
@@ -71,7 +71,7 @@ namespace LogicEditor
 
                 if (loader2 != null && loader2.CzgVersion >= "4.5.0.8")
                 {
-                    if (File.Exists(arhFile.GetFullFileName(LogicFileModelInArh.SchemeFileName)) && arhFile.GetFiles(LogicFileModelInArh.SchemeFileName).Length!=0)
+                    if (File.Exists(arhFile.GetFullFileName(LogicFileModelInArh.SchemeFileName)) && arhFile.GetFiles(LogicFileModelInArh.SchemeFileName).ToArray().Length!=0)
                         dictFilesToLoad.Add(LogicPart.LogicScheme, arhFile.GetFullFileName(LogicFileModelInArh.SchemeFileName));
                     else
                         if (!schemeLoad.CheckStreamContainsLogicScheme(dictFilesToLoad[LogicPart.HardLogic]))
@@ -370,14 +370,14 @@ namespace LogicEditor
                                 // back.
                                 string noncompressedFile = Path.ChangeExtension(BackFileName, Features.ArhFileExtension);
                                 File.Copy(BackFileName, noncompressedFile);
-                                string[] files = arhFile.GetFiles(Features.AllCzgFilter);
-                                string[] xmls = arhFile.GetFiles(Features.AllXmlFilter);
+                                string[] files = arhFile.GetFiles(Features.AllCzgFilter).ToArray();
+                                string[] xmls = arhFile.GetFiles(Features.AllXmlFilter).ToArray();
                                 files = files.Union(xmls).ToArray();
                                 foreach (string file in files) arhFile.Delete(file);
                                 using (ArhFile noncompressedArh = new ArhFile(noncompressedFile))
                                 {
-                                    files = noncompressedArh.GetFiles(Features.AllCzgFilter);
-                                    xmls = noncompressedArh.GetFiles(Features.AllXmlFilter);
+                                    files = noncompressedArh.GetFiles(Features.AllCzgFilter).ToArray();
+                                    xmls = noncompressedArh.GetFiles(Features.AllXmlFilter).ToArray();
                                     files = files.Union(xmls).ToArray();
                                     // Files are added from the uncompressed archive's temporary
                                     // directory, which holds the extracted entries while that

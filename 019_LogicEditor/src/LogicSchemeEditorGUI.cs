@@ -91,7 +91,7 @@ namespace LogicEditor
             bool fEnabledInputs = currentCommonElement != null && !GroupSelected;
             if (fEnabledInputs)
             {
-                bool commonTypeIsVleOrLAblock = currentCommonElement.CommonElementType.InConn(CommonElementType.UserLogicalFunction,
+                bool commonTypeIsVleOrLAblock = currentCommonElement.CommonElementType.In(CommonElementType.UserLogicalFunction,
                                                                                           CommonElementType.VamsetTimeLogicBlock,
                                                                                           CommonElementType.VleLogicBlock,
                                                                                           CommonElementType.VlsLogicBlock);
@@ -149,7 +149,7 @@ namespace LogicEditor
 			toolStripMenuItemRenameFrame.Visible = (toolStripMenuItemRenameFrame.Enabled = CurrentElement is Frame);
             toolStripMenuItemEmulationMode.Visible = toolStripMenuItemEmulationMode.Enabled;
 
-            toolStripSeparator3.Visible = toolStripMenuItemDeleteLogicElementInput.Visible =
+            toolStripSeparator3.Visible = toolStripMenuDeleteLogicElementInput.Visible =
                     toolStripMenuAddLogicElementInput.Visible = toolStripMenuAddLogicElementInput.Enabled;
 
 			toolStripSeparatorBeforeXAlign.Visible = (toolStripMenuItemAddToLibrary.Enabled ||

@@ -24,6 +24,9 @@ namespace LogicEditor
         /// <summary>
         /// Только чтение.
         /// </summary>
-        ReadOnly
+        ReadOnly,
+        // named by 019 LogicEditor; only a name is known
+        ReadOnlySoftware,
+        ReadOnlyHardware,
     }
 }

@@ -524,11 +524,11 @@ namespace LogicEditor
 						// A name is locked when its signal is the source signal of a setting suite
 						// or one of the decoder signals, depending on the switch-group source
 						// mode.
-						if (CZGConfig.SettingSuiteList.SwitchGroupSource == CzgSwitchGroupSourceMode.Signal &&
+						if (CZGConfig.SettingSuiteList.SwitchGroupSource == CzgSwitchGroupSourceMode.Imos &&
 							CZGConfig.SettingSuiteList.Any(setting =>
 															   setting.SourceSignalImos ==
 															   ((PrimConnector)_matrixInputs.Inputs[indexRow]).CzgTag) ||
-							CZGConfig.SettingSuiteList.SwitchGroupSource == CzgSwitchGroupSourceMode.Decoder &&
+							CZGConfig.SettingSuiteList.SwitchGroupSource == CzgSwitchGroupSourceMode.DecoderSignal &&
 							CZGConfig.SettingSuiteList.GetDecoderSignalList.Any(signal => signal ==
 																						  ((PrimConnector)_matrixInputs
 																							  .Inputs[indexRow])

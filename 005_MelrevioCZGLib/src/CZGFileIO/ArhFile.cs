@@ -230,5 +230,21 @@ namespace Melrevio.CZGLib.CZGFileIO
                 File.Delete(fileName);
             File.Move(tempFile, fileName);
         }
+
+        /// <summary>Removes a file from the archive (named by 019's backup restore); Dispose repacks it.</summary>
+        public void Delete(string name)
+        {
+            File.Delete(GetFullFileName(name));
+            _changed = true;
+        }
+
+        /// <summary>Copies the file at <paramref name="path"/> into the archive under <paramref name="nameInArh"/>, or under its own name when that is null; Dispose repacks it.</summary>
+        public void AddFile(string path, string nameInArh)
+        {
+            var target = GetFullFileName(nameInArh ?? Path.GetFileName(path));
+            Directory.CreateDirectory(Path.GetDirectoryName(target));
+            File.Copy(path, target, true);
+            _changed = true;
+        }
     }
 }

@@ -19,6 +19,9 @@ namespace Melrevio.CZGLib.LZG2
         OAPV = 40,
         TAPV = 41,
         Switch_state_CP = 42,
-        Switch_Control_CP = 43
+        Switch_Control_CP = 43,
+        // named by 019 LogicEditor; only a name is known
+        LFT_NXOR2_EXTRA_STATE_SET_AND_RESET = 44,
+        LFT_NXOR2_EXTRA_CONTROL_SET_AND_RESET = 45,
     }
 }

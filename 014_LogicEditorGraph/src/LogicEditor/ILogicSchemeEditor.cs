@@ -9,7 +9,9 @@ namespace LogicEditor
   {
     Expert,
     User,
-    LogicSim
+    LogicSim,
+    // named by 019 LogicEditor; only a name is known
+    SETML,
   }
 
   /// <summary>

@@ -13,5 +13,7 @@ namespace LogicEditor.Graph.LogicElements
     Top,
     Middle,
     Bottom,
+    // named by 019 LogicEditor; only a name is known
+    Page,
   };
 }

@@ -11,5 +11,7 @@ namespace LogicEditor.Graph.LogicElements
     None = 0,
     In = 1,
     Out = 2,
+    // named by 019 LogicEditor; only a name is known
+    PinProtect = 3,
   }
 }

@@ -30,5 +30,10 @@ namespace LogicEditor.Graph.LogicElements
             // LgcSchemeEditor is never copied.
             if ((logicSchemeElementPrim = prim as LogicSchemeElement) != null) logicSchemeElementPrim.Belonging = Belonging;
         }
+
+        /// <summary>
+        /// Можно ли выделить элемент рамкой выделения (named by the editor's band selection).
+        /// </summary>
+        public bool IsSelectable { get; set; } = true;
     }
 }

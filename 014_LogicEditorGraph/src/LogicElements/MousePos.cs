@@ -18,6 +18,8 @@ namespace LogicEditor.Graph.LogicElements
     Bottom,
     LeftBottom,
     LineEndPoint, // Переставление ссылки на выходной сигнал для выхода модуля
-    ConnectPoint // Переставление выключателей присоединения
+    ConnectPoint, // Переставление выключателей присоединения
+    // named by 019 LogicEditor; only a name is known
+    RESIZE_LOGIC_BLOCK = 11,
   }
 }

@@ -124,7 +124,7 @@ namespace LogicEditor.Classes
             Point[] points = new Point[lsfline.NumberPoints];
             for (int i = 0; i < lsfline.NumberPoints; i++)
                 points[i] = new Point(Convert.ToInt32(pointsArray[i << 1]), Convert.ToInt32(pointsArray[(i << 1) + 1]));
-            ComplexLine c_line = new ComplexLine(null, points[0], points[points.Length - 1], LineDirectionType.TLTypeLine);
+            ComplexLine c_line = new ComplexLine(null, points[0], points[points.Length - 1], LineDirectionType.Vertical);
             // The constructor seeds its own points, which are replaced by the file's points.
             c_line.Points.Clear();
             c_line.ConnectionLineID = GetNextLineId(c_lines);
@@ -363,9 +363,9 @@ namespace LogicEditor.Classes
                     }
                     el.RemoveConnectors();
                     for (int i = 0; i < block.Input; i++)
-                        el.AddConnector(ConnectorType.In, 0, "", inoutnumber, block.InConnectorLabels[i], ConnectLineMode.SquareMode, SchemeSignalType.NonInverted);
+                        el.AddConnector(ConnectorType.In, 0, "", inoutnumber, block.InConnectorLabels[i], ConnectLineMode.Direct, SchemeSignalType.@bool);
                     for (int i = 0; i < block.Output; i++)
-                        el.AddConnector(ConnectorType.Out, 0, "", inoutnumber, block.OutConnectorLabels[i], ConnectLineMode.SquareMode, SchemeSignalType.NonInverted);
+                        el.AddConnector(ConnectorType.Out, 0, "", inoutnumber, block.OutConnectorLabels[i], ConnectLineMode.Direct, SchemeSignalType.@bool);
                     block.container = el;
                 }
                 else if (block.Type == DTTypeNumber)

@@ -27,7 +27,12 @@ namespace Melrevio.CZGLib.CZG.Protects {
         /// <summary>
         /// РО без протока по «равно» и с входом включения осциллографирования
         /// </summary>
-        TROF = 5
+        TROF = 5,
+        // named by 019 LogicEditor; only a name is known
+        RON = 6,
+        RO = 7,
+        RONX = 8,
+        FX = 9,
     }
 
     /// <summary>
@@ -251,5 +256,8 @@ namespace Melrevio.CZGLib.CZG.Protects {
         /// </summary>
         OnePhase = 0,
         ThreePhases = 1,
+        // named by 019 LogicEditor; only a name is known
+        ZeroPhaseOnly = 2,
+        No = 3,
     }
 }

@@ -65,7 +65,9 @@ namespace Melrevio.CZGLib.CZG2.Matrix
         /// This was added after BlockStatExtSignal, so the numbering stays contiguous.
         /// </summary>
         InGOOSE_NotReg = 53,
-        OscKeySignal = 54
+        OscKeySignal = 54,
+        // named by 019 LogicEditor; only a name is known
+        DiscreteOut = 55,
     }
 
     /// <summary>

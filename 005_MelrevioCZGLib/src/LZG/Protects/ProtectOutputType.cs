@@ -16,6 +16,8 @@ namespace Melrevio.CZGLib.LZG.Protects
         /// <summary>
         /// Реальный параметр
         /// </summary>
-        Real = 1
+        Real = 1,
+        // named by 019 LogicEditor; only a name is known
+        SIGNALLING = 2,
     }
 }

@@ -9,6 +9,9 @@ namespace Melrevio.CZGLib.LZG2.FuncBlocks
         None=0, //не используется
         FP = 1, //предварительная
         CP = 2, //панельная 
-        All = 3 //для применения в месте к выражениях ЛС защит например
+        All = 3, //для применения в месте к выражениях ЛС защит например
+        // named by 019 LogicEditor; only a name is known
+        Binary = 4,
+        Nonbinary = 5,
     }
 }
