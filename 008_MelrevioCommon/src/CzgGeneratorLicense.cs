@@ -56,6 +56,12 @@ namespace Melrevio.Common
     OpcClientService = 24, // named by MnemoArt's element and editing rules; no licence grants it here
     Базовый = 25, // named by MnemoArt's editor (properties popup of dynamic elements); no licence grants it here
     ВетроСофт = 26, // as Базовый
-    ВетроКомплекс = 27 // as Базовый
+    ВетроКомплекс = 27, // as Базовый
+    CzgGeneratorTie = 28, // named by 010's SystemEventsViewModel (hosts that may edit the system events grid); no licence grants it here
+    CzgGeneratorTieLowEnergy = 29, // as CzgGeneratorTie
+    CzgGeneratorLineDistanceProtection = 30, // as CzgGeneratorTie
+    CzgGeneratorLineDistanceProtectionExt = 31, // as CzgGeneratorTie
+    CzgGeneratorOverload = 32, // as CzgGeneratorTie
+    CzgGeneratorTransformer = 33 // as CzgGeneratorTie
   }
 }

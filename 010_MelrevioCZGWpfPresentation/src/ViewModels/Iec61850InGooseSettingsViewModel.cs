@@ -18,6 +18,7 @@ using Melrevio.CZGWpfPresentation.Commands;
 using Melrevio.CZGWpfPresentation.ViewModels.MatrixInGoose;
 using Melrevio.CZGWpfPresentation.Views;
 using Melrevio.CZGLib.CZG2.Iec61850;
+using Melrevio.CZGLib.CZG2.Iec61850.Goose.Configuration;
 using Melrevio.CZGLib.Export;
 using Melrevio.CZGWpfPresentation.ViewModels;
 using Melrevio.CZGLib.IEC61850Model;
@@ -342,7 +343,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
                                     // StVal entries cannot be added to a packet with fixed
                                     // encoding; the check runs after the dialog, so the user's
                                     // choice is discarded.
-                                    if (dataType == InGoosePacketDataEntryType.StVal && args.GoosePacketSettings.FixedEncoding)
+                                    if (dataType == InGoosePacketDataEntryType.none && args.GoosePacketSettings.FixedEncoding)
                                     {
                                         Common.Common.ShowError(Properties.Resources.MatrixInGooseViewModel_NotNoteType);
                                         return;

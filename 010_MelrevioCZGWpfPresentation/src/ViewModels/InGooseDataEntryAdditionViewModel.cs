@@ -30,7 +30,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
             this.CzgConfig = config;
             this._maxCount = maxCount;
             this._allowNoneType = allowNoneType;
-            this.DataType = config.CzgVersion < "4.5.0.2" ? InGoosePacketDataEntryType.Boolean : InGoosePacketDataEntryType.Bistring;
+            this.DataType = config.CzgVersion < "4.5.0.2" ? InGoosePacketDataEntryType.@bool : InGoosePacketDataEntryType.sps;
         }
 
         public IList<InGoosePacketDataEntryType> AvailableDataTypes
@@ -38,16 +38,16 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
             get
             {
                 // Float and MmsBitString are never offered in this dialog.
-                var res = Enum.GetValues(typeof(InGoosePacketDataEntryType)).Cast<InGoosePacketDataEntryType>().Where(a => a != InGoosePacketDataEntryType.Float && a != InGoosePacketDataEntryType.MmsBitString).ToList();
+                var res = Enum.GetValues(typeof(InGoosePacketDataEntryType)).Cast<InGoosePacketDataEntryType>().Where(a => a != InGoosePacketDataEntryType.@int && a != InGoosePacketDataEntryType.bitstring).ToList();
                 if (this.CzgConfig != null)
                 {
                     if (this.CzgConfig.CzgVersion < "4.5.0.2")
-                        res.Remove(InGoosePacketDataEntryType.Bistring);
+                        res.Remove(InGoosePacketDataEntryType.sps);
                     if (this.CzgConfig.CzgVersion < "4.5.0.9" || this.CzgConfig.CzgVersion == "5.0.0.0" || this.CzgConfig.CzgVersion == "5.0.0.1")
-                        res.Remove(InGoosePacketDataEntryType.Empty);
+                        res.Remove(InGoosePacketDataEntryType.dps);
                 }
                 if (!this._allowNoneType)
-                    res.RemoveAll(x => x == InGoosePacketDataEntryType.None);
+                    res.RemoveAll(x => x == InGoosePacketDataEntryType.none);
                 return res;
             }
         }

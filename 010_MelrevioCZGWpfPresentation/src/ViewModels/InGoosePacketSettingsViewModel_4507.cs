@@ -24,7 +24,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
                 {
 					// Fixed encoding is refused while any data entry is of type Note, but turning
 					// it off is always allowed.
-					if (value && GoosePacketSettings.DataEntries.Any(d => d.DataType == InGoosePacketDataEntryType.Note))
+					if (value && GoosePacketSettings.DataEntries.Any(d => d.DataType == InGoosePacketDataEntryType.none))
                     {
 						Common.Common.ShowError(Resources.MatrixInGooseViewModel_NotNoteType);
                         return;

@@ -271,14 +271,14 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
 
                     if (FrequencyDSP == Features.DspFrequency600 || FrequencyDSP == Features.DspFrequency1200)
                     {
-                        sV.DataSetType = IsCpSv ? SVDataSetType.Measurement : SVDataSetType.Phasor600;
+                        sV.DataSetType = IsCpSv ? SVDataSetType.Three_I : SVDataSetType.IU;
                         sV.Update();
                         continue;
                     }
 
                     if (FrequencyDSP == Features.DspFrequency500 || FrequencyDSP == Features.DspFrequency1000)
                     {
-                        sV.DataSetType = SVDataSetType.Phasor500;
+                        sV.DataSetType = SVDataSetType.IU;
                         sV.Update();
                         continue;
                     }
@@ -378,14 +378,14 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
                                 typeChannels = (int)TypeOfChannelsSV.Quantities;
                                 newAsdu.TypeChannelMaskEnable = 0b111;
                                 newAsdu.LsbI = CzgFeaturesSv.LsbI0001;
-                                newAsdu.DataSetType = IsCpSv ? SVDataSetType.Measurement : SVDataSetType.Phasor600;
+                                newAsdu.DataSetType = IsCpSv ? SVDataSetType.Three_I : SVDataSetType.IU;
                             }
                             else if (frequency.In(Features.DspFrequency500, Features.DspFrequency1000))
                             {
                                 typeChannels = (int)TypeOfChannelsSV.Phasors;
                                 newAsdu.TypeChannelMaskEnable = 0xff;
                                 newAsdu.LsbI = CzgFeaturesSv.LsbI001;
-                                newAsdu.DataSetType = SVDataSetType.Phasor500;
+                                newAsdu.DataSetType = SVDataSetType.IU;
                             }
                             /* Конец. */
 

@@ -20,7 +20,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
             get
             {
                 int hostAppType;
-                CzgConfig.GetHostAppType(out hostAppType);
+                Melrevio.CZGLib.CZG.CzgConfigBase.GetHostAppType(CzgConfig, out hostAppType);
                 var hostAppTypeT = (CzgGeneratorLicense)hostAppType;
                 // The grid can be edited only for the host application types listed here; every
                 // other type gets a read-only grid.

@@ -109,7 +109,7 @@ namespace Melrevio.CzgServices.Reports_v6
             var countRow = 0;
 
             // Добавление таблицы в xml - документ
-            var table = CreateTable(xmlDocument, DefaultSetpointsCountColumn, DefaultSetpointsCountRow, widthColumn: 15);
+            var table = CreateTable(xmlDocument, DefaultSetpointsCountColumn, DefaultSetpointsCountRow);
             worksheet.AppendChild(table);
 
             CreateMoreColumns(xmlDocument, table, 14, 17, 72, 114, 62, 61, 14, 17);
@@ -273,7 +273,7 @@ namespace Melrevio.CzgServices.Reports_v6
         {
             // The Current unit mode shows the unit's own name. Any other mode shows its nominal
             // name.
-            var unitName = setting.UnitMode == Melrevio.CZGLib.LZG.Units.UnitMode.Current
+            var unitName = setting.UnitMode == Melrevio.CZGLib.LZG.Units.UnitMode.Absolute
                                    ? setting.Unit.Name
                                    : setting.Unit.NominalName;
             var valueName = string.Format("{0} {1}", setting.Value, unitName);
@@ -415,8 +415,7 @@ namespace Melrevio.CzgServices.Reports_v6
             // Добавление таблицы в xml - документ
             var table = CreateTable(xmlDocument,
                 DefaultMatrixCountColumn + (_config.OffMatrix?.Count ?? 0),
-                DefaultMatrixCountRow + (_config.Matrix?.ImosList?.Count(i => i.UsedByOffMatrix) ?? 0),
-                widthColumn: 15);
+                DefaultMatrixCountRow + (_config.Matrix?.ImosList?.Count(i => i.UsedByOffMatrix) ?? 0));
 
             worksheets.AppendChild(table);
 
@@ -534,10 +533,10 @@ namespace Melrevio.CzgServices.Reports_v6
 
                     // Pass is shown as "+", NotChecked as "?", and every other value as an empty
                     // bordered cell.
-                    if (value == CZGOffMatrixValue.Pass)
+                    if (value == CZGOffMatrixValue.True)
                         tds.Add(CreateCellMoreAttribute(xmlDocument, "+", new[] {AttributeExcel.StyleID},
                             new[] {StyleXML.CenterTextBlackFrame}));
-                    else if (value == CZGOffMatrixValue.NotChecked)
+                    else if (value == CZGOffMatrixValue.ThirdState)
                         tds.Add(CreateCellMoreAttribute(xmlDocument, "?", new[] { AttributeExcel.StyleID },
                             new[] { StyleXML.CenterTextBlackFrame }));
                     else

@@ -497,7 +497,7 @@ namespace Melrevio.CzgServices.Reports_v6
 
 			bool notEmpty = ImosList != null && ImosList.Any();
 
-            XmlElement table = CreateTable(xmlDocument, new[]{4, 6 , 1, 1},new []{15});
+            XmlElement table = CreateTable(xmlDocument, 4, 6, 1, 1, 15);
             worksheet.AppendChild(table);
 
             CreateColumnMoreAttribute(xmlDocument, table, new []{AttributeExcel.Width}, new []{"57"});
@@ -581,7 +581,7 @@ namespace Melrevio.CzgServices.Reports_v6
 			if (_config.VerCore >= "7.1.0.7") SwitchControls = _config.SwitchControls;
 			int chinaNum = 1;
 
-            XmlElement table = CreateTable(xmlDocument, new[] { 4, 6, 1, 1 }, new[] { 15 });
+            XmlElement table = CreateTable(xmlDocument, 4, 6, 1, 1, 15);
             worksheet.AppendChild(table);
 
             CreateColumnMoreAttribute(xmlDocument, table, new[] { AttributeExcel.StyleID }, new[] { "s71" });
@@ -686,7 +686,7 @@ namespace Melrevio.CzgServices.Reports_v6
             int chinaNum = 0;
 			int startInfNumAnalog = StartInfNumber_analog;
 
-			XmlElement table = CreateTable(xmlDocument, new[] { 4, 6, 1, 1 }, new[] { 15 });
+			XmlElement table = CreateTable(xmlDocument, 4, 6, 1, 1, 15);
 			worksheet.AppendChild(table);
 
 			CreateColumnMoreAttribute(xmlDocument, table, new[] { AttributeExcel.StyleID }, new[] { "s69" });
@@ -922,7 +922,7 @@ namespace Melrevio.CzgServices.Reports_v6
 			int startInfNumDiscr = BaseAddr(7);
 			int startInfNumDiscrOnly = BaseAddr(8);
 
-            XmlElement table = CreateTable(xmlDocument, new[] { 4, 6, 1, 1 }, new[] { 15 });
+            XmlElement table = CreateTable(xmlDocument, 4, 6, 1, 1, 15);
             worksheet.AppendChild(table);
 
             CreateColumnMoreAttribute(xmlDocument, table, new[] { AttributeExcel.StyleID }, new[] { "s66" });

@@ -247,7 +247,7 @@ namespace Melrevio.CzgServices.Reports_v6
         /// <param name="sizeColumns">Ширина добавляемых столбцов</param>
         /// <exception cref="ArgumentException">Неверный аргумент </exception>
         protected void CreateMoreColumns(XmlDocument xmlDocument,
-            XmlElement table, IEnumerable<int> sizeColumns)
+            XmlElement table, params int[] sizeColumns)
         {
             // An empty sequence throws. The sequence is enumerated twice (Any, then foreach), so
             // pass a materialized collection.

@@ -37,23 +37,23 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.Iec61850DataSetViewModels
         /// </summary>
         private IEC61850.CidEnums.ObjectTypesEnum[] _filterTypesForDialog =
         {
-            IEC61850.CidEnums.ObjectTypesEnum.TYPE_ANALOG_SIGNAL,
-            IEC61850.CidEnums.ObjectTypesEnum.TYPE_DIN_HV_SIGNAL,
-            IEC61850.CidEnums.ObjectTypesEnum.TYPE_DIN_HV_CHECK_SUCCESS_SIGNAL,
-            IEC61850.CidEnums.ObjectTypesEnum.TYPE_DINSIGNAL,
-            IEC61850.CidEnums.ObjectTypesEnum.TYPE_DOUTSIGNAL,
-            IEC61850.CidEnums.ObjectTypesEnum.TYPE_LOGIC_ELEMENT_MIX,
-            IEC61850.CidEnums.ObjectTypesEnum.TYPE_LOGIC_ELEMENT_DIN,
-            IEC61850.CidEnums.ObjectTypesEnum.TYPE_RELE_COMMAND,
-            IEC61850.CidEnums.ObjectTypesEnum.TYPE_OMP_DOUT,
-            IEC61850.CidEnums.ObjectTypesEnum.TYPE_OMP_DOUT_WITH_LED,
-            IEC61850.CidEnums.ObjectTypesEnum.TYPE_LED_RESET_COMMAND,
-            IEC61850.CidEnums.ObjectTypesEnum.TYPE_LED,
-            IEC61850.CidEnums.ObjectTypesEnum.TYPE_OPTO_INPUT,
-            IEC61850.CidEnums.ObjectTypesEnum.TYPE_DIAGNOSTIC_SIGNAL,
-            IEC61850.CidEnums.ObjectTypesEnum.TYPE_FUNCTION_SIGNAL,
-            IEC61850.CidEnums.ObjectTypesEnum.TYPE_BINARY_BUTTON_SIGNAL,
-            IEC61850.CidEnums.ObjectTypesEnum.TYPE_SOFT_CHANNEL_SIGNAL
+            IEC61850.CidEnums.ObjectTypesEnum.Chain,
+            IEC61850.CidEnums.ObjectTypesEnum.Imos,
+            IEC61850.CidEnums.ObjectTypesEnum.SSF,
+            IEC61850.CidEnums.ObjectTypesEnum.BinInputs,
+            IEC61850.CidEnums.ObjectTypesEnum.BinOutputs,
+            IEC61850.CidEnums.ObjectTypesEnum.SlowLogicHeader,
+            IEC61850.CidEnums.ObjectTypesEnum.CalcMeasBool,
+            IEC61850.CidEnums.ObjectTypesEnum.Block,
+            IEC61850.CidEnums.ObjectTypesEnum.Switch,
+            IEC61850.CidEnums.ObjectTypesEnum.SwitchWithoutPhase,
+            IEC61850.CidEnums.ObjectTypesEnum.SignalAux,
+            IEC61850.CidEnums.ObjectTypesEnum.Led,
+            IEC61850.CidEnums.ObjectTypesEnum.GooseIn,
+            IEC61850.CidEnums.ObjectTypesEnum.DSPSSF,
+            IEC61850.CidEnums.ObjectTypesEnum.CalcMeas,
+            IEC61850.CidEnums.ObjectTypesEnum.ElKey,
+            IEC61850.CidEnums.ObjectTypesEnum.CalcMeasAnalog
         };
 
         private readonly Iec61850DataSetViewModel _owner;
@@ -87,23 +87,23 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.Iec61850DataSetViewModels
             // _filterTypesForDialog, so changes never alter the offered choices.
             _filterTypes = new List<IEC61850.CidEnums.ObjectTypesEnum>
             {
-                IEC61850.CidEnums.ObjectTypesEnum.TYPE_ANALOG_SIGNAL,
-                IEC61850.CidEnums.ObjectTypesEnum.TYPE_DIN_HV_SIGNAL,
-                IEC61850.CidEnums.ObjectTypesEnum.TYPE_DIN_HV_CHECK_SUCCESS_SIGNAL,
-                IEC61850.CidEnums.ObjectTypesEnum.TYPE_DINSIGNAL,
-                IEC61850.CidEnums.ObjectTypesEnum.TYPE_DOUTSIGNAL,
-                IEC61850.CidEnums.ObjectTypesEnum.TYPE_LOGIC_ELEMENT_MIX,
-                IEC61850.CidEnums.ObjectTypesEnum.TYPE_LOGIC_ELEMENT_DIN,
-                IEC61850.CidEnums.ObjectTypesEnum.TYPE_RELE_COMMAND,
-                IEC61850.CidEnums.ObjectTypesEnum.TYPE_OMP_DOUT,
-                IEC61850.CidEnums.ObjectTypesEnum.TYPE_OMP_DOUT_WITH_LED,
-                IEC61850.CidEnums.ObjectTypesEnum.TYPE_LED_RESET_COMMAND,
-                IEC61850.CidEnums.ObjectTypesEnum.TYPE_LED,
-                IEC61850.CidEnums.ObjectTypesEnum.TYPE_OPTO_INPUT,
-                IEC61850.CidEnums.ObjectTypesEnum.TYPE_DIAGNOSTIC_SIGNAL,
-                IEC61850.CidEnums.ObjectTypesEnum.TYPE_FUNCTION_SIGNAL,
-                IEC61850.CidEnums.ObjectTypesEnum.TYPE_BINARY_BUTTON_SIGNAL,
-                IEC61850.CidEnums.ObjectTypesEnum.TYPE_SOFT_CHANNEL_SIGNAL
+                IEC61850.CidEnums.ObjectTypesEnum.Chain,
+                IEC61850.CidEnums.ObjectTypesEnum.Imos,
+                IEC61850.CidEnums.ObjectTypesEnum.SSF,
+                IEC61850.CidEnums.ObjectTypesEnum.BinInputs,
+                IEC61850.CidEnums.ObjectTypesEnum.BinOutputs,
+                IEC61850.CidEnums.ObjectTypesEnum.SlowLogicHeader,
+                IEC61850.CidEnums.ObjectTypesEnum.CalcMeasBool,
+                IEC61850.CidEnums.ObjectTypesEnum.Block,
+                IEC61850.CidEnums.ObjectTypesEnum.Switch,
+                IEC61850.CidEnums.ObjectTypesEnum.SwitchWithoutPhase,
+                IEC61850.CidEnums.ObjectTypesEnum.SignalAux,
+                IEC61850.CidEnums.ObjectTypesEnum.Led,
+                IEC61850.CidEnums.ObjectTypesEnum.GooseIn,
+                IEC61850.CidEnums.ObjectTypesEnum.DSPSSF,
+                IEC61850.CidEnums.ObjectTypesEnum.CalcMeas,
+                IEC61850.CidEnums.ObjectTypesEnum.ElKey,
+                IEC61850.CidEnums.ObjectTypesEnum.CalcMeasAnalog
             };
         }
 
@@ -548,7 +548,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.Iec61850DataSetViewModels
                                   ? _dataSet.Signals.Select(i => i.Signal)
                                       .Cast<object>()
                                       .ToList()
-                                  : _dataSet.Signals.Where(x => x.SignalType != IecSignalType.Bit6)
+                                  : _dataSet.Signals.Where(x => x.SignalType != IecSignalType.GooseInState)
                                       .Select(i => i.Signal)
                                       .Cast<object>()
                                       .ToList();
@@ -747,7 +747,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.Iec61850DataSetViewModels
         /// </summary>
         private IList<IDataSetViewModel> SetUnSelectedSignals() =>
             UnSelectedSignals = Signals.Where(item => !item.Selected && (item.Allowed || 
-                (item.TypeSourceSignal.In(IEC61850.CidEnums.ObjectTypesEnum.TYPE_OMP_DOUT_WITH_LED, IEC61850.CidEnums.ObjectTypesEnum.TYPE_OMP_DOUT) && 
+                (item.TypeSourceSignal.In(IEC61850.CidEnums.ObjectTypesEnum.SwitchWithoutPhase, IEC61850.CidEnums.ObjectTypesEnum.Switch) && 
                 DataSet.DataSetType == IecDataSetType.Mixed))).ToList();
 
         /// <summary>
@@ -783,7 +783,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.Iec61850DataSetViewModels
             }
 
             // берется выделенный сигнал из набора данных Prefix + LDevice + LNode = .Attribute from linkPrivate
-            var linkPrivate = logicDevice?.SelectMany(y => y.GetAllSubElements<LinkPrivate>() ?? new LinkPrivate[0].Where(x => x.Attribute?.Node61850Type == Node61850Type.ControlBlockGSE).Where(j => j.Attribute?.IsLinked ?? false))
+            var linkPrivate = logicDevice?.SelectMany(y => y.GetAllSubElements<LinkPrivate>() ?? new LinkPrivate[0].Where(x => x.Attribute?.Node61850Type == Node61850Type.Attribute_Linked).Where(j => j.Attribute?.IsLinked ?? false))
                 .ToArray();
             
             // распарсинг списка

@@ -241,7 +241,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.MatrixInGoose
             // Rows with no entry, or with an entry that may not link to a block, never get changed
             // marks.
             if (dataEntry == null || !dataEntry.AllowedLinkToBlock) return;
-            if (dataEntry.DataType != InGoosePacketDataEntryType.Analog)
+            if (dataEntry.DataType != InGoosePacketDataEntryType.@float)
             {
                 if (dataEntry.Block1_Param.OldValue != dataEntry.Block1 || dataEntry.BitIndex1_Param.OldValue != dataEntry.BitIndex1)
                 {
@@ -311,11 +311,11 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.MatrixInGoose
 
         private bool ChangedDataTypeVisible(InGoosePacketDataEntryType dataTypeOld, InGoosePacketDataEntryType dataType)
         {
-            return dataTypeOld.In(InGoosePacketDataEntryType.PointList,
-                                   InGoosePacketDataEntryType.Tcmd,
-                                   InGoosePacketDataEntryType.Toolong)
-                   && dataType.In(InGoosePacketDataEntryType.PointList,
-                                   InGoosePacketDataEntryType.Tcmd);
+            return dataTypeOld.In(InGoosePacketDataEntryType.@bool,
+                                   InGoosePacketDataEntryType.sps,
+                                   InGoosePacketDataEntryType.bitstring2)
+                   && dataType.In(InGoosePacketDataEntryType.@bool,
+                                   InGoosePacketDataEntryType.sps);
         }
 
         private void SetChanged(CzgBlock2 block, int bitIndex, MatrixRowViewModel row)
@@ -895,7 +895,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.MatrixInGoose
             InGoosePacketDataEntryType type)
         {
             // When the encoding is fixed, entries cannot be set to the None type.
-            if (InGoosePacketSettings.FixedEncoding && type == InGoosePacketDataEntryType.None)
+            if (InGoosePacketSettings.FixedEncoding && type == InGoosePacketDataEntryType.none)
             {
                 Common.Common.ShowError(Resources.MatrixInGooseViewModel_NotNoteType);
                 return;
@@ -935,7 +935,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.MatrixInGoose
                 : Columns.ToArray();
             var column = columns[colIndex];
             var isAssignedInGoose = column.IsAssignedInGoose;
-            if (dataEntry.DataType != InGoosePacketDataEntryType.Analog && !column.IsAnalog)
+            if (dataEntry.DataType != InGoosePacketDataEntryType.@float && !column.IsAnalog)
             {
                 var digitalBlockCircuit = column.Circuit;
                 // First binding: this circuit becomes Block1 only when Block1 is unbound, the
@@ -960,9 +960,9 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.MatrixInGoose
                     // Two-bit types cannot share circuits. The binding is refused if this packet
                     // already has a bound entry or the column is used. It is also refused if any
                     // two-bit entry in the configuration uses this circuit index in any block.
-                    if (dataEntry.DataType.In(InGoosePacketDataEntryType.Toolong, InGoosePacketDataEntryType.Dbpos) &&
+                    if (dataEntry.DataType.In(InGoosePacketDataEntryType.bitstring2, InGoosePacketDataEntryType.dps) &&
                         (examples.Any(x => x.Owner.Equals(dataEntry.Owner) && x.Block1 != null) || isAssignedInGoose)
-                        || examples.Where(x => x.DataType.In(InGoosePacketDataEntryType.Toolong, InGoosePacketDataEntryType.Dbpos)).Any(x => x.BitIndex1 == digitalBlockCircuit.Index + 1 || x.BitIndex2 == digitalBlockCircuit.Index + 1))
+                        || examples.Where(x => x.DataType.In(InGoosePacketDataEntryType.bitstring2, InGoosePacketDataEntryType.dps)).Any(x => x.BitIndex1 == digitalBlockCircuit.Index + 1 || x.BitIndex2 == digitalBlockCircuit.Index + 1))
                         return;
                     ExecuteCommand(
                             Resources.MatrixInGooseViewModel_EditingMatrixBindingSignals).Action(()
@@ -988,8 +988,8 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.MatrixInGoose
                             });
                     }
 
-                    if (dataEntry.DataType == InGoosePacketDataEntryType.Dbpos ||
-                        dataEntry.DataType == InGoosePacketDataEntryType.Toolong)
+                    if (dataEntry.DataType == InGoosePacketDataEntryType.dps ||
+                        dataEntry.DataType == InGoosePacketDataEntryType.bitstring2)
                         if (dataEntry.Block2 == null && !isAssignedInGoose)
                         {
                             ExecuteCommand(
@@ -1013,7 +1013,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.MatrixInGoose
                 }
             }
 
-            if (dataEntry.DataType == InGoosePacketDataEntryType.Analog && column.IsAnalog)
+            if (dataEntry.DataType == InGoosePacketDataEntryType.@float && column.IsAnalog)
             {
                 var analogInput = column.AnalogInput;
                 
@@ -1057,8 +1057,8 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.MatrixInGoose
                 var digitalBlockCircuit = column.Circuit;
                 // Two-bit types show 1 or 2 for the two bits. Other digital types show "+" for
                 // Block1 only.
-                if (dataEntry.DataType == InGoosePacketDataEntryType.Dbpos ||
-                    dataEntry.DataType == InGoosePacketDataEntryType.Toolong)
+                if (dataEntry.DataType == InGoosePacketDataEntryType.dps ||
+                    dataEntry.DataType == InGoosePacketDataEntryType.bitstring2)
                 {
                     if (dataEntry.Block1 == digitalBlockCircuit.Owner &&
                         dataEntry.BitIndex1 == digitalBlockCircuit.Index + 1)

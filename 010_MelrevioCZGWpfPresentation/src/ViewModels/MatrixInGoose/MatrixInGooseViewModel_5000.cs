@@ -55,7 +55,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.MatrixInGoose
                 return;
 
             var columns = VInputBlock.Circuits
-                .Where(c => c.Source == null || c.Source.SourceType == SignalSourceType.TechnologicalProtection)
+                .Where(c => c.Source == null || c.Source.SourceType == SignalSourceType.Goose)
                 .Select(c => new MatrixColumnViewModel_5000(this, c, VInputBlock.Name, c.Index + 1)).ToList();
 
             Columns.AddRange(columns);
@@ -68,7 +68,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.MatrixInGoose
             if (VInputBlock == null || !ColumnGroups.Any())
                 return;
 
-            var circuits = VInputBlock.Circuits.Where(c => c.Source == null || c.Source.SourceType == SignalSourceType.TechnologicalProtection).ToList();
+            var circuits = VInputBlock.Circuits.Where(c => c.Source == null || c.Source.SourceType == SignalSourceType.Goose).ToList();
 
             // 1. Добавление столбцов
             var addCircuits = circuits.Except(Columns5000.Select(a => a.Circuit5000)).ToArray();
@@ -206,7 +206,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.MatrixInGoose
             MatrixColumnViewModel_5000 model = columns[colIndex];
 
             // Rows that may not link to a block, and UTC entries, can never be assigned.
-            if (!row.DataEntry.AllowedLinkToBlock || row.DataEntry.DataType == InGoosePacketDataEntryType.Utc) return false;
+            if (!row.DataEntry.AllowedLinkToBlock || row.DataEntry.DataType == InGoosePacketDataEntryType.timestamp) return false;
 
             CzgReceptBlockCircuit2 circuit = model.Circuit5000;
 
@@ -225,8 +225,8 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.MatrixInGoose
 
             //Назначение
             var collection = Columns5000.ToList().Where(c => c.Circuit5000.Source == row.DataEntry).ToList();
-            if (row.DataEntry.DataType != InGoosePacketDataEntryType.PhaseComparisonPackBit &&
-                row.DataEntry.DataType != InGoosePacketDataEntryType.SignalBlockPackBit)
+            if (row.DataEntry.DataType != InGoosePacketDataEntryType.bitstring2 &&
+                row.DataEntry.DataType != InGoosePacketDataEntryType.dps)
             {
                 // A plain signal is assigned only if no other column already holds this entry in
                 // slot 0. Each entry can then feed at most one circuit.

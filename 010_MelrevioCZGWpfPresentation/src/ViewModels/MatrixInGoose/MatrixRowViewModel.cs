@@ -54,9 +54,9 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.MatrixInGoose
                     : string.Empty);
 
         public bool TypeIsBoolOrSps =>
-            _dataType == InGoosePacketDataEntryType.boolean || _dataType == InGoosePacketDataEntryType.sps;
+            _dataType == InGoosePacketDataEntryType.@bool || _dataType == InGoosePacketDataEntryType.sps;
 
-        public bool TypeIsFloat => _dataType == InGoosePacketDataEntryType.floatingpoint;
+        public bool TypeIsFloat => _dataType == InGoosePacketDataEntryType.@float;
 
         public bool TypeIsBitstring2OrDps => _dataType == InGoosePacketDataEntryType.bitstring2 || _dataType == InGoosePacketDataEntryType.dps;
         public bool TypeIsDps => _dataType == InGoosePacketDataEntryType.dps;
@@ -172,8 +172,8 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.MatrixInGoose
             get
             {
                 var available = ((InGoosePacketDataEntryType[]) Enum.GetValues(typeof (InGoosePacketDataEntryType)))
-                    .Where(a => (a != InGoosePacketDataEntryType.notmatchedpos) &&
-                        !(a == InGoosePacketDataEntryType.notmatchedind)).ToList();
+                    .Where(a => (a != InGoosePacketDataEntryType.@int) &&
+                        !(a == InGoosePacketDataEntryType.bitstring)).ToList();
                 if (_czgVersion < "4.5.0.2") available.Remove(InGoosePacketDataEntryType.sps);
                 if (_czgVersion < "4.5.0.9") available.Remove(InGoosePacketDataEntryType.dps);
                 return available;
@@ -193,7 +193,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.MatrixInGoose
 
                 if (TypeIsBoolOrSps)
                     return (DataEntry.DefaultValue as bool?) ?? false;
-                if (DataType == InGoosePacketDataEntryType.floatingpoint)
+                if (DataType == InGoosePacketDataEntryType.@float)
                     return DataEntry.DefaultValue ?? 0d;
 
                 // Only a boxed Int32 counts as a stored two-bit value; any other stored object
@@ -211,7 +211,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.MatrixInGoose
                 }
                 else
                 {
-                    if (DataType == InGoosePacketDataEntryType.floatingpoint)
+                    if (DataType == InGoosePacketDataEntryType.@float)
                     {
                         float res;
                         // Dots are turned into commas before parsing, so this parse expects a

@@ -86,9 +86,9 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.SV
                 // With UIUcToSU or UcToSU, channel index 2 gives 6. Any other layout uses the
                 // index unchanged. The offsets must stay in line with the order of SignalTypes.
                 return (SignalTypes)
-                    (_svSensorOutput.ASDU.DataSetType == SVDataSetType.UIUcUc ? _svSensorOutput.Index + 8 :
-                     _svSensorOutput.ASDU.DataSetType == SVDataSetType.UIUcUcToSU ? _svSensorOutput.Index + 9 :
-                     (_svSensorOutput.ASDU.DataSetType == SVDataSetType.UIUcToSU || _svSensorOutput.ASDU.DataSetType == SVDataSetType.UcToSU) ? _svSensorOutput.Index + 4 :
+                    (_svSensorOutput.ASDU.DataSetType == SVDataSetType.One_I ? _svSensorOutput.Index + 8 :
+                     _svSensorOutput.ASDU.DataSetType == SVDataSetType.One_U ? _svSensorOutput.Index + 9 :
+                     (_svSensorOutput.ASDU.DataSetType == SVDataSetType.Four_U || _svSensorOutput.ASDU.DataSetType == SVDataSetType.Three_U) ? _svSensorOutput.Index + 4 :
                      _svSensorOutput.Index); 
             }
         }

@@ -65,7 +65,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.SignalTypeDialogWindowViewModel
 
 			foreach (var signalType in filterTypes)
 			{
-				var node = new TreeNodeViewModel(signalType.GetSignalTypeDescription(), returnFilterTypes.Contains(signalType), PathImage + GetImage(signalType))
+				var node = new TreeNodeViewModel(GetSignalTypeDescription(signalType), returnFilterTypes.Contains(signalType), PathImage + GetImage(signalType))
 				{
 					TypeSourceSignal = signalType
 				};
@@ -74,18 +74,18 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.SignalTypeDialogWindowViewModel
 				{
 					// The group-indication node cascades its check state to the protection-type
 					// nodes nested under it.
-					case ObjectTypesEnum.PublisherDataSetMemberGroupIndication:
+					case ObjectTypesEnum.SlowLogicHeader:
 						node.IsExpanded = true;
 						node.isEnableCheckedAll = true;
 						_mainNodeViewModel.Node.Add(node);
 						break;
-					case ObjectTypesEnum.ProtTyp_s:
-					case ObjectTypesEnum.ProtTyp_v:
-					case ObjectTypesEnum.ProtTyp_f:
+					case ObjectTypesEnum.SlowLogicBool:
+					case ObjectTypesEnum.SlowLogicDBit:
+					case ObjectTypesEnum.SlowLogicAnalog:
 						// Protection types are nested under the group-indication node only if it
 						// precedes them in filterTypes; otherwise the lookup returns null and they
 						// are dropped from the tree.
-						var groupIndicationNode = _mainNodeViewModel.Node.FirstOrDefault(x => x.TypeSourceSignal == ObjectTypesEnum.PublisherDataSetMemberGroupIndication);
+						var groupIndicationNode = _mainNodeViewModel.Node.FirstOrDefault(x => x.TypeSourceSignal == ObjectTypesEnum.SlowLogicHeader);
 						groupIndicationNode?.Node.Add(node);
 						break;
 					default:
@@ -139,36 +139,36 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.SignalTypeDialogWindowViewModel
 		{
 			switch (typeSourceSignal)
 			{
-				case ObjectTypesEnum.BoolOperGooseSubset:
-				case ObjectTypesEnum.Discrete:
-				case ObjectTypesEnum.IMOSIndicationP5W1N3:
-				case ObjectTypesEnum.RmSigRealEvent:
+				case ObjectTypesEnum.Imos:
+				case ObjectTypesEnum.SSF:
+				case ObjectTypesEnum.DSPSSF:
+				case ObjectTypesEnum.SignalAux:
 					return ImosImage;
-				case ObjectTypesEnum.FloatGooseSubset:
-				case ObjectTypesEnum.IntGooseSubset:
-				case ObjectTypesEnum.UnsignedGooseSubset:
+				case ObjectTypesEnum.CalcMeas:
+				case ObjectTypesEnum.CalcMeasBool:
+				case ObjectTypesEnum.CalcMeasAnalog:
 					return CalcImage;
-				case ObjectTypesEnum.ANN:
-				case ObjectTypesEnum.ANN_OBSOLETE:
-				case ObjectTypesEnum.DQual:
+				case ObjectTypesEnum.Chain:
+				case ObjectTypesEnum.ChainFreq:
+				case ObjectTypesEnum.ChainAng:
 					return ChainImage;
-				case ObjectTypesEnum.EprvOperCommand:
-				case ObjectTypesEnum.ImosExecute:
+				case ObjectTypesEnum.Switch:
+				case ObjectTypesEnum.SwitchWithoutPhase:
 					return SwitchImage;
-				case ObjectTypesEnum.ImosSelect:
+				case ObjectTypesEnum.ElKey:
 					return KeyImage;
-				case ObjectTypesEnum.ImosSelectWithIndication:
-				case ObjectTypesEnum.RmReset:
+				case ObjectTypesEnum.Led:
+				case ObjectTypesEnum.Block:
 					return LedGreenOrRadImage;
-				case ObjectTypesEnum.RmGoosePubControl:
+				case ObjectTypesEnum.GooseIn:
 					return GooseImage;
-				case ObjectTypesEnum.PublisherDataSetMember:
-				case ObjectTypesEnum.PublisherDataSetMemberStringData:
+				case ObjectTypesEnum.BinInputs:
+				case ObjectTypesEnum.BinOutputs:
 					return LedGreenImage;
-				case ObjectTypesEnum.PublisherDataSetMemberGroupIndication:
-				case ObjectTypesEnum.ProtTyp_s:
-				case ObjectTypesEnum.ProtTyp_v:
-				case ObjectTypesEnum.ProtTyp_f:
+				case ObjectTypesEnum.SlowLogicHeader:
+				case ObjectTypesEnum.SlowLogicBool:
+				case ObjectTypesEnum.SlowLogicDBit:
+				case ObjectTypesEnum.SlowLogicAnalog:
 					return SlowImage;
 				default:
 					return string.Empty;

@@ -400,7 +400,7 @@ namespace Melrevio.CZGWpfPresentation.Views.Controls
             {
                 // With fixed encoding, entries of type None are dropped before inserting, and the
                 // user is warned once for all of them.
-                var noneSignals = tempInGoosePacketDataEntry.Where(item => item.DataType == InGoosePacketDataEntryType.None).ToList();
+                var noneSignals = tempInGoosePacketDataEntry.Where(item => item.DataType == InGoosePacketDataEntryType.none).ToList();
                 tempInGoosePacketDataEntry = tempInGoosePacketDataEntry.Where(item => !noneSignals.Contains(item)).ToList();
                 if (noneSignals.Any())
                 {
@@ -454,7 +454,7 @@ namespace Melrevio.CZGWpfPresentation.Views.Controls
             var tempInGoosePacketDataEntry = _copiedInGoosePacketDataEntry;
             if (goose.FixedEncoding)
             {
-                var noneSignals = tempInGoosePacketDataEntry.Where(item => item.DataType == InGoosePacketDataEntryType.None).ToList();
+                var noneSignals = tempInGoosePacketDataEntry.Where(item => item.DataType == InGoosePacketDataEntryType.none).ToList();
                 tempInGoosePacketDataEntry = tempInGoosePacketDataEntry.Where(item => !noneSignals.Contains(item)).ToList();
                 if (noneSignals.Any())
                 {
