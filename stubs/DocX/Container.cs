@@ -186,7 +186,7 @@ namespace Novacode
             Xml.Remove();
         }
 
-        internal void ReplaceText(string searchValue, string newValue)
+        public void ReplaceText(string searchValue, string newValue)
         {
             var text = Text;
             if (string.IsNullOrEmpty(searchValue) || !text.Contains(searchValue)) return;
@@ -399,6 +399,31 @@ namespace Novacode
                 var tcW = Xml.Child("tcPr", true).Child("tcW");
                 tcW.SetAttributeValue(W.N("w"), (int)Math.Round(value * 15));
                 tcW.SetAttributeValue(W.N("type"), "dxa");
+            }
+        }
+
+        /// <summary>Cell background (w:shd fill); Color.Empty when the cell has none.</summary>
+        public Color FillColor
+        {
+            get
+            {
+                var fill = (string)Xml.Element(W.N("tcPr"))?.Element(W.N("shd"))?.Attribute(W.N("fill"));
+                return fill == null || fill == "auto" ? Color.Empty : Color.FromArgb(unchecked((int)0xFF000000) | Convert.ToInt32(fill, 16));
+            }
+            set
+            {
+                var tcPr = Xml.Child("tcPr", true);
+                var shd = tcPr.Element(W.N("shd"));
+                if (shd == null)
+                {
+                    // shd goes before the elements the schema places after it in tcPr
+                    shd = new XElement(W.N("shd"));
+                    var next = tcPr.Elements().FirstOrDefault(e => new[] { "noWrap", "tcMar", "textDirection", "tcFitText", "vAlign", "hideMark" }.Contains(e.Name.LocalName));
+                    if (next != null) next.AddBeforeSelf(shd); else tcPr.Add(shd);
+                }
+                shd.SetAttributeValue(W.N("val"), "clear");
+                shd.SetAttributeValue(W.N("color"), "auto");
+                shd.SetAttributeValue(W.N("fill"), (value.ToArgb() & 0xFFFFFF).ToString("X6"));
             }
         }
 

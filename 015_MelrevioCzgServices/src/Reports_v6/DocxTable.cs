@@ -160,7 +160,7 @@ namespace Melrevio.CzgServices.Reports_v6
         /// <param name="t"></param>
         /// <param name="column">Индекс столбца (индексация начинается с 0</param>
         /// <param name="width">Ширина столбца</param>
-        public static void SetTableColumnWidth(Table t, int column, int width)
+        public static void SetTableColumnWidth(this Table t, int column, int width)
         {
             // Changes the grid column width, then recomputes w:tblW as the sum of all grid
             // columns, then sets tcW in every row for that column.
@@ -190,7 +190,7 @@ namespace Melrevio.CzgServices.Reports_v6
         /// None removes any textDirection so the default applies; BtLr and LrTb write the enum name
         /// as w:val.
         /// </summary>
-        public static void SetTableCellTextDirection(Table t, int row, int column, TableTextDirection direction)
+        public static void SetTableCellTextDirection(this Table t, int row, int column, TableTextDirection direction)
         {
             XElement xml = t.Xml;
 

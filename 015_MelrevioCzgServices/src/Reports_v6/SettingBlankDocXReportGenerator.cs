@@ -233,7 +233,7 @@ namespace Melrevio.CzgServices.Reports_v6
 
             // Only analog input chains, in analog or mixed discrete-and-analog mode, get a
             // transformation-ratio row.
-            var chainGroupList = czgConfig2.ChainList.ChainGroups.Where(ch => ch.ChainType == CzgChainType2.AnalogInput && (ch.ChainMode == CzgChainMode.Analog || ch.ChainMode == CzgChainMode.DiscreteAndAnalog)).ToList();
+            var chainGroupList = czgConfig2.ChainList.ChainGroups.Where(ch => ch.ChainType == CzgChainType2.Real && (ch.ChainMode == CzgChainMode.Phase || ch.ChainMode == CzgChainMode.Linear)).ToList();
             var coeffTransformationTable1 = document.Tables.FirstOrDefault(t => t.GetCaption() == "coeffTransformationTable");
             if (chainGroupList.Any())
             {
@@ -716,7 +716,7 @@ namespace Melrevio.CzgServices.Reports_v6
         /// </summary>
         private string GetMinMaxFormatedData(CzgProtectSetting2 setting)
         {
-            var formatString = (setting.Unit.Unit == Unit.Sec)
+            var formatString = (setting.Unit.Unit == Unit.Second)
                 ? CZGLib.Features.DoubleParameterFormatN3
                 : CZGLib.Features.DoubleParameterFormatN4;
 
