@@ -70,5 +70,11 @@ namespace Melrevio.Common
     CzgView = 37,
     StdMini = 38,
     BaseArchiveLicense = 39,
+    CzgGeneratorTie = 40, // named by 010's SystemEventsViewModel (hosts that may edit the system events grid); no licence grants it here
+    CzgGeneratorTieLowEnergy = 41, // as CzgGeneratorTie
+    CzgGeneratorLineDistanceProtection = 42, // as CzgGeneratorTie
+    CzgGeneratorLineDistanceProtectionExt = 43, // as CzgGeneratorTie
+    CzgGeneratorOverload = 44, // as CzgGeneratorTie
+    CzgGeneratorTransformer = 45 // as CzgGeneratorTie
   }
 }
