@@ -18,11 +18,7 @@ namespace Melrevio.CZGForms
     {
         #region Свойства
 
-        private CZGChain CurrentChain { get; set; }
-        private CZGChain[] SelectedChains { get; set; }
 
-        private CZGVector CurrentVector { get; set; }
-        private CZGVector[] SelectedVectors { get; set; }
         
         #endregion // Свойства
 

@@ -7,7 +7,6 @@ namespace Melrevio.CZGForms
         /// <summary> 
         /// Требуется переменная конструктора.
         /// </summary>
-        private System.ComponentModel.IContainer components = null;
 
         #region Component Designer generated code
 
@@ -1204,6 +1203,5 @@ namespace Melrevio.CZGForms
 
         #endregion
 
-        private System.Windows.Forms.CheckBox chkBxVectorSamplesDiffProtectUsing;
     }
 }

@@ -5,7 +5,6 @@ namespace Melrevio.CZGForms
         /// <summary> 
         /// Required designer variable.
         /// </summary>
-        private System.ComponentModel.IContainer components = null;
 
         #region Component Designer generated code
 

@@ -97,6 +97,7 @@ namespace Melrevio.CZGForms
         private DataGridView dataGrdVwBlockGeneralParameters;
         private Label lblBlockOtherParameters;
         private DataGridView dataGrdVwBlockBits;
+        private DataGridView dataGridControlModeBlocks;
         private ToolStripButton toolStripButtonRemoveBlocks;
         private ActionList actionList1;
         private Crad.Windows.Forms.Actions.Action actRemoveBlocks;

@@ -176,12 +176,6 @@ namespace Melrevio.CZGForms
         private ErrorProvider ErrorProviderProjectFiles;
         private Panel panelBackground;
         private List<TextBox> _changeableTextBoxes;
-        private static readonly object[] VoltageClass =
-            {
-                "35 кВ",
-                "110 кВ",
-                "220 кВ"
-            };
 
         /// <summary>
         /// Конструктор

@@ -40,5 +40,14 @@ namespace Melrevio.CZGForms
         }
 
         #endregion
+
+        /// <summary>
+        /// Перевод уставки в индивидуальную (своё значение в каждой группе уставок конфигурации)
+        /// или общую (одно значение, значение активной группы).
+        /// </summary>
+        protected void ApplySettings<T>(CZGParameter<T> param, SettingsCommand command)
+        {
+            param.ValuesCount = command == SettingsCommand.Individual ? CZGConfig.SettingsGroupCount : 1;
+        }
 	}
 }

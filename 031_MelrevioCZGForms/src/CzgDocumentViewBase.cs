@@ -118,6 +118,24 @@ namespace Melrevio.CZGForms
 
         protected virtual void ApplyUserPermissions() { }
 
+        /// <summary>
+        /// Вид получил фокус (стал активным в окне документов).
+        /// </summary>
+        protected virtual void OnDocumentViewActivated() { }
+
+        protected override void OnEnter(EventArgs e)
+        {
+            base.OnEnter(e);
+            OnDocumentViewActivated();
+        }
+
+        /// <summary>
+        /// Закрытие вида; вид, который не может быть закрыт (например, при незавершённой проверке ввода), оставляет Destroyed = false.
+        /// </summary>
+        public bool Destroyed { get; protected set; }
+
+        public virtual void Destroy() { Destroyed = true; }
+
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
             // A view hidden on close keeps its bindings; a closed one drops them.

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Crad.Windows.Forms;
 using Crad.Windows.Forms.Actions;
-using Melrevio.ARMForms;
 using Melrevio.CZGForms.Controls;
 using Melrevio.CZGForms.Properties;
 using Melrevio.CZGForms.Utils;

@@ -7,7 +7,6 @@ namespace Melrevio.CZGForms
         /// <summary> 
         /// Required designer variable.
         /// </summary>
-        System.ComponentModel.IContainer components = null;
 
 
         #region Component Designer generated code

@@ -15,13 +15,9 @@ using Melrevio.CZGLib.LZG2.Blocks;
 using Melrevio.CzgServices;
 using Melrevio.UUtils;
 using ZedGraph;
-using SchemeType = Melrevio.CZGLib.CZG2.Blocks.SchemeType;
 using LogicEditor.Graph.LogicElements;
-using CzgUnitType = Melrevio.CZGLib.LZG.CzgUnitType;
 using static LogicEditor.Graph.LogicElements.LogicSchemeObject;
 using static Melrevio.CZGLib.Features;
-using IoBoards = Melrevio.CZGLib.CZG2.IoBoards;
-using UnitType = Melrevio.CZGLib.CZG.UnitType;
 using Resources = Melrevio.Common.Properties.Resources;
 
 namespace Melrevio.CZGForms

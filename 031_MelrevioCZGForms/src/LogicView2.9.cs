@@ -20,7 +20,6 @@ using Melrevio.CZGWpfPresentation.Views;
 using Melrevio.CZGWpfPresentation;
 using Melrevio.UUtils;
 using Melrevio.CZGLib.LZG2;
-using CashedPicturesCollection = System.Collections.Generic.Dictionary<string, Melrevio.CZGForms.LogicView2.PictureWithNumber>;
 using Melrevio.CZGForms.Properties;
 namespace Melrevio.CZGForms
 {

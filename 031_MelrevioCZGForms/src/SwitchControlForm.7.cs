@@ -12,7 +12,6 @@ using Melrevio.CZGLib.CZG.Registrator;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.CZGForms.ViewModels;
 using Syrotec.AltFXtension;
-using ProtocolType = Melrevio.CZGLib.LZG2.LzgProgramProtocol.ProtocolType;
 using Melrevio.CZGForms.Properties;
 
 namespace Melrevio.CZGForms

@@ -7,7 +7,6 @@ namespace Melrevio.CZGForms
         /// <summary>
         /// Обязательная переменная конструктора.
         /// </summary>
-        private System.ComponentModel.IContainer components = null;
 
         #region Код, автоматически созданный конструктором форм Windows
 

@@ -17,7 +17,6 @@ using System.Net;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Diagnostics;
-using PropertyGroupType = System.Collections.Concurrent.ConcurrentDictionary<Melrevio.CZGForms.PresentationModel.CzgModelItem, Melrevio.CZGForms.PresentationModel.CzgModelItemProperty>;
 
 using CZGConfig = Melrevio.CZGLib.CZG2.CzgConfig2;
 using System.IO;

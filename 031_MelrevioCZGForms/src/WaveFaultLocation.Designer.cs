@@ -12,7 +12,6 @@ namespace Melrevio.CZGForms
 	{
 		
 		//Required by the Windows Form Designer
-		private System.ComponentModel.IContainer components;
 		
 		//NOTE: The following procedure is required by the Windows Form Designer
 		//It can be modified using the Windows Form Designer.

@@ -12,5 +12,9 @@ namespace LogicEditor.Graph.LogicElements
     @bool = 0,
     dp = 1,
     @float = 2,
+    /// <summary>
+    /// No restriction on the signal type (031 CalculationBlockEditor output check).
+    /// </summary>
+    Undefined,
   }
 }
