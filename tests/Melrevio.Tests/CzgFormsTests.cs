@@ -2,7 +2,10 @@ using System;
 using System.Globalization;
 using System.Threading;
 using Melrevio.Common;
+using Melrevio.CZGForms;
+using Melrevio.CZGForms.Controls;
 using Melrevio.CZGForms.Utils;
+using IEC61850TreeModel.Classes;
 using Melrevio.CZGGenerator;
 using Xunit;
 
@@ -68,6 +71,45 @@ namespace Melrevio.Tests
             var licence = LicenseCollector.GetLicenseByFuncCode(FunctionalityCode.None);
 
             Assert.Equal(HostApplicationType.CzgGeneratorFree, Common.Common.GetHostApplicationTypeByLicenseMap()[licence]);
+        }
+    
+        [Fact]
+        public void TariffCalendarAsksForDaysOfAYearItHasNotColouredYet()
+        {
+            // the electricity metering editor adds a year's calendar days when SelectedUnusedYear comes,
+            // and recolours the shown month through SetDayColor
+            var calendar = new MonthCalendarExtension();
+            int unusedYears = 0, recolours = 0;
+            calendar.SelectedUnusedYear += (s, e) => unusedYears++;
+            calendar.SetDayColor += () => recolours++;
+            calendar.SetColorToDate(new DateTime(2024, 3, 1), System.Drawing.Color.Red);
+
+            calendar.SelectedDate = new DateTime(2024, 3, 25);
+            calendar.SelectedDate = new DateTime(2025, 1, 10);
+            calendar.SelectedDate = new DateTime(2025, 1, 11);
+
+            Assert.Equal(1, unusedYears);
+            Assert.Equal(2, recolours); // two month changes, none within January
+            Assert.Equal(new[] { new DateTime(2025, 1, 11) }, calendar.SelectedDates);
+        }
+
+        [Fact]
+        public void IecPropertyGridReportsOnlyValuesTheModelTook()
+        {
+            // the SCL model editor takes a snapshot (undo step) on PropertyValueChanged
+            int stored = 5, changes = 0;
+            var prop = new PropParameter(null, "Value", v => { if ((int)v < 0) return false; stored = (int)v; return true; },
+                () => stored, typeof(int));
+            var grid = new PropGrid { Properties = new System.Collections.Generic.List<PropParameter> { prop } };
+            grid.PropertyValueChanged += (s, e) => changes++;
+            var cells = (System.Windows.Forms.DataGridView)grid.Controls[0];
+
+            cells[1, 0].Value = "7";
+            cells[1, 0].Value = "-1";
+
+            Assert.Equal(7, stored);
+            Assert.Equal(1, changes);
+            Assert.Equal(7, cells[1, 0].Value);
         }
     }
 }
