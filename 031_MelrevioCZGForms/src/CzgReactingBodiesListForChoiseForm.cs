@@ -128,7 +128,7 @@ namespace Melrevio.CZGForms
            if (CzgConfig == null) return;
 
            //Определяем количество РО
-           Int32 countTypeROInList = CzgConfig.Versions[CZGVersionType.Software] >= "4.0.2.0" ? 3 : 5;
+           Int32 countTypeROInList = CzgConfig.Versions[CZGVersionType.CZG] >= "4.0.2.0" ? 3 : 5;
 
            //Добавили
            for (Int32 i = 0; i < countTypeROInList; i++)

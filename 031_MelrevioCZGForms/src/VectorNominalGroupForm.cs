@@ -152,7 +152,7 @@ namespace Melrevio.CZGForms
 
             // Sample recalculation runs only for configurations at or above this version; older
             // ones keep the samples just copied.
-            if (czgConfig.Versions[CZGVersionType.CompleteCZGVersion] >= (CZGVersion)"4.0.2.0")
+            if (czgConfig.Versions[CZGVersionType.CZG] >= (CZGVersion)"4.0.2.0")
             {
                 czgConfig.VectorList.UpdateVectorsSamples();
             }

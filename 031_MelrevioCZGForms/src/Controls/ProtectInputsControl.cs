@@ -288,7 +288,7 @@ namespace Melrevio.CZGForms.Controls
             if (protect.LZGProtect == null || protect.Owner == null || protect.Owner.Owner == null)
                 return false;
 
-            var czgVersion = protect.Owner.Owner.Versions[CZGVersionType.File];
+            var czgVersion = protect.Owner.Owner.Versions[CZGVersionType.CZG];
             return GetProtectsWithCalculatedBindings(czgVersion).Contains(protect.LZGProtect.Name);
         }
 
@@ -382,11 +382,11 @@ namespace Melrevio.CZGForms.Controls
                         }
                     }
 
-                    if (CzgConfig.Versions[CZGVersionType.File] >= (CZGVersion)"4.0.2.0")
+                    if (CzgConfig.Versions[CZGVersionType.CZG] >= (CZGVersion)"4.0.2.0")
                         CzgConfig.VectorList.UpdateVectorsSamples();
 
                     // Если меняется привязка Ip или Dtr, то следует пересчитать уставки, зависящие от них
-                    if (CzgConfig.Versions[CZGVersionType.File] >= (CZGVersion)"4.0.3.0" &&
+                    if (CzgConfig.Versions[CZGVersionType.CZG] >= (CZGVersion)"4.0.3.0" &&
                         currentProtect.LZGProtect != null && currentProtect.LZGProtect.IsIp &&
                         protectInput.Index == 1 &&
                         currentProtect.UstavkaList[Ip_DtrUstavka_Name].Value != 0)

@@ -157,7 +157,7 @@ namespace Melrevio.CZGForms.Controls
                 return;
             }
 
-            var columnByCondition = CzgConfig.Versions[CZGVersionType.File] >= (CZGVersion)"4.0.5.1"
+            var columnByCondition = CzgConfig.Versions[CZGVersionType.CZG] >= (CZGVersion)"4.0.5.1"
                 && (CzgConfig.CzgVersion < (CZGVersion)"4.5.0.9"
                 || CzgConfig.CzgVersion == (CZGVersion)"5.0.0.0"
                 || CzgConfig.CzgVersion == (CZGVersion)"5.0.0.1")
