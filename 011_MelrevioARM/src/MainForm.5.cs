@@ -24,7 +24,6 @@ using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGWpfPresentation.ViewModels;
 using WeifenLuo.WinFormsUI.Docking;
-using ArmAdminCentre = Melrevio.ARM.Forms.AccessPanel.ArmAdminCentre;
 using Convert = System.Convert;
 
 namespace Melrevio.ARM
@@ -214,22 +213,8 @@ namespace Melrevio.ARM
             }
         }
 
-        private void SortTerminalTree(TerminalSortType value)
-        {
-            toolStripMenuItemSortByTermID.CheckState = CheckState.Unchecked;
-            switch (value)
-            {
-                case TerminalSortType.TerminalID:
-                    toolStripMenuItemSortByTermID.CheckState = CheckState.Checked;
-                    break;
-
-                // Only sorting by terminal ID is supported. Any other value throws before the tree
-                // is reloaded.
-                default: throw new ArgumentOutOfRangeException();
-            }
-
-            ApplicationCore.Terminals.BeginLoadingAllTerminals(this);
-        }
+        // SortTerminalTree: the fuller version in MainForm.6.cs (every TerminalSortType, as the
+        // callers in MainForm.6/.11 need); the one here took TerminalID only.
 
         private void toolStripMenuItemSortByTermID_Click(object sender, EventArgs e)
         {

@@ -1360,7 +1360,7 @@ namespace Melrevio.ARMForms
         private Button buttonApply;
         private Button button1;
         private TableLayoutPanel tableLayoutPanel1;
-        private ProgressBar progressBar1;
+        private System.Windows.Forms.ProgressBar progressBar1;
         private Label label2;
         private Panel panel1;
         private Label label1;
@@ -1391,7 +1391,7 @@ namespace Melrevio.ARMForms
             lbSoftware = new Label();
             openFileDialog = new OpenFileDialog();
             panelMessage = new Panel();
-            progressBar1 = new ProgressBar();
+            progressBar1 = new System.Windows.Forms.ProgressBar();
             panel3 = new Panel();
             buttonApply = new Button();
             button1 = new Button();

@@ -387,7 +387,7 @@ namespace Melrevio.ARM.Forms2
             var isDataPorionneed = true;
             // Client ids at or above the vector id carry partial vector packets. Lower ids are
             // passed through unchanged.
-            if (clientid >= ProtectMeasuresForm.VectClientID)
+            if (clientid >= ProtectMeasuresForm2.VectClientID)
             {
                 address = Utils.ByteArrayToInt(data, 0);
                 var index = 0;
@@ -417,7 +417,7 @@ namespace Melrevio.ARM.Forms2
             }
             if (ct != null)
             {
-                if (isDataPorionneed && clientid >= ProtectMeasuresForm.VectClientID)
+                if (isDataPorionneed && clientid >= ProtectMeasuresForm2.VectClientID)
                 {
                     // The flags are cleared before forwarding so the next full cycle must again
                     // collect every packet before data is passed on.
@@ -433,14 +433,14 @@ namespace Melrevio.ARM.Forms2
                     resData.AddRange(m_VectorData);
                     if (protectMeasuresForm != null)
                     {
-                        protectMeasuresForm.HandleData(ProtectMeasuresForm.VectClientID, resData);
+                        protectMeasuresForm.HandleData(ProtectMeasuresForm2.VectClientID, resData);
                     }
                     if (protectGraphForm != null)
                     {
                         protectGraphForm.Handle(resData);
                     }
                 }
-                else if (clientid == ProtectMeasuresForm.OutsClientID && protectMeasuresForm != null)
+                else if (clientid == ProtectMeasuresForm2.OutsClientID && protectMeasuresForm != null)
                 {
                     protectMeasuresForm.HandleData(clientid, data);
                 }
