@@ -25,6 +25,7 @@ using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGWpfPresentation.ViewModels;
 using WeifenLuo.WinFormsUI.Docking;
 using Convert = System.Convert;
+using TerminalE3 = Melrevio.ARMLib.Terminals.TerminalE3;
 
 namespace Melrevio.ARM
 {

@@ -29,7 +29,6 @@ using Melrevio.CzgServices;
 using Melrevio.Licensing;
 using Melrevio.UUtils;
 using NLog;
-using Terminal = Melrevio.CZGWpfPresentation.Views.Terminal;
 
 #endregion
 

@@ -30,6 +30,7 @@ using Melrevio.UUtils;
 using NLog;
 using WeifenLuo.WinFormsUI.Docking;
 using Crad;
+using TerminalE3 = Melrevio.ARMLib.Terminals.TerminalE3;
 
 namespace Melrevio.ARM
 {
