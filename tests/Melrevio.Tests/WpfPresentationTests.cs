@@ -116,5 +116,49 @@ namespace Melrevio.Tests
             root.Enabled = false;
             Assert.False(b1.EnabledTemp);
         }
+            [Fact]
+        public void SignalTypeFilterDialog_NestsSlowLogicKindsUnderTheirHeader_AndOkReturnsTheCheckedTypes()
+        {
+            // 010 data-set editor: "filter by signal type" dialog as DataSetSettingsViewModel opens it.
+            var offered = new[] { IEC61850.CidEnums.ObjectTypesEnum.Imos, IEC61850.CidEnums.ObjectTypesEnum.SlowLogicHeader, IEC61850.CidEnums.ObjectTypesEnum.SlowLogicBool, IEC61850.CidEnums.ObjectTypesEnum.Switch };
+            var chosen = new System.Collections.Generic.List<IEC61850.CidEnums.ObjectTypesEnum> { IEC61850.CidEnums.ObjectTypesEnum.Switch };
+            var closed = false;
+            var dialog = new Melrevio.CZGWpfPresentation.ViewModels.SignalTypeDialogWindowViewModels.SignalTypeDialogWindowViewModel(offered, () => closed = true, chosen);
+
+            var root = Assert.Single(dialog.MainNodes);
+            Assert.Equal(3, root.Node.Count);
+            var header = root.Node[1];
+            Assert.Equal(IEC61850.CidEnums.ObjectTypesEnum.SlowLogicBool, Assert.Single(header.Node).TypeSourceSignal);
+            Assert.EndsWith("Slow.png", header.ImageSource);
+
+            header.IsChecked = true;    // reaches the slow-logic kind under it
+            dialog.OkCommand.Execute(null);
+            Assert.True(closed);
+            Assert.Equal(new[] { IEC61850.CidEnums.ObjectTypesEnum.SlowLogicBool, IEC61850.CidEnums.ObjectTypesEnum.SlowLogicHeader, IEC61850.CidEnums.ObjectTypesEnum.Switch }, chosen.ToArray());
+        }
+
+        [Fact]
+        public void InGooseEntryAddition_OffersTheCurrentEntryKinds_NoneOnlyWithoutFixedEncoding()
+        {
+            var dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "WpfPresentationTests_" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                var config = ReportsTests.CreateConfig(dir);
+                var open = new Melrevio.CZGWpfPresentation.ViewModels.InGooseDataEntryAdditionViewModel(config, 8, true);
+                var fixedEncoding = new Melrevio.CZGWpfPresentation.ViewModels.InGooseDataEntryAdditionViewModel(config, 8, false);
+
+                // int and bitstring are only read from old files; they are never added by hand
+                Assert.DoesNotContain(Melrevio.CZGLib.CZG2.Iec61850.InGoosePacketDataEntryType.@int, open.AvailableDataTypes);
+                Assert.DoesNotContain(Melrevio.CZGLib.CZG2.Iec61850.InGoosePacketDataEntryType.bitstring, open.AvailableDataTypes);
+                Assert.Contains(Melrevio.CZGLib.CZG2.Iec61850.InGoosePacketDataEntryType.@float, open.AvailableDataTypes);
+                Assert.Contains(Melrevio.CZGLib.CZG2.Iec61850.InGoosePacketDataEntryType.none, open.AvailableDataTypes);
+                Assert.DoesNotContain(Melrevio.CZGLib.CZG2.Iec61850.InGoosePacketDataEntryType.none, fixedEncoding.AvailableDataTypes);
+                Assert.Equal(config.CzgVersion < "4.5.0.2" ? Melrevio.CZGLib.CZG2.Iec61850.InGoosePacketDataEntryType.@bool : Melrevio.CZGLib.CZG2.Iec61850.InGoosePacketDataEntryType.sps, open.DataType);
+            }
+            finally
+            {
+                System.IO.Directory.Delete(dir, true);
+            }
+        }
     }
 }
