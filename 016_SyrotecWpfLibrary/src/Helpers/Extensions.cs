@@ -62,7 +62,7 @@ namespace Syrotec.WpfLibrary.Helpers
         /// Returns the first match in depth-first order, or null when the tree has none; the
         /// starting object itself is never tested.
         /// </summary>
-        public static T FindVisualChild<T>(DependencyObject depObj) where T : DependencyObject
+        public static T FindVisualChild<T>(this DependencyObject depObj) where T : DependencyObject
         {
             if (depObj == null) return null;
 
@@ -86,7 +86,7 @@ namespace Syrotec.WpfLibrary.Helpers
         /// Tests ancestors only, never the object itself; returns null once the root's parent is
         /// null.
         /// </summary>
-        public static T FindVisualParent<T>(DependencyObject depObj) where T : DependencyObject
+        public static T FindVisualParent<T>(this DependencyObject depObj) where T : DependencyObject
         {
             if (depObj == null) return null;
 
