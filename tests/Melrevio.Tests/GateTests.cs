@@ -118,19 +118,20 @@ namespace Melrevio.Tests
         /// <summary>
         /// One Modbus TCP line of the Gate against the terminal stand-in (served in-process on
         /// 127.0.0.1): the line opens, polls the terminal's presence, starts its listener for ARM
-        /// clients, and an E3 client asking for the terminal list gets the stand-in's terminal.
+        /// clients; an E3 client asking for the terminal list gets the stand-in's terminal, and
+        /// asking for memory gets the terminal's registers as the line reads them over Modbus.
         /// The Gate object is made without its constructor and its Run (the user login reads the
         /// Access database, which Mono lacks); its settings load from the file and Gate.Connect
         /// builds and opens the line.
         /// </summary>
         [Fact]
-        public void LineFindsTheTerminalStandInAndAnE3ClientGetsTheTerminalList()
+        public void LineFindsTheTerminalStandInAndAnswersAnE3ClientFromIt()
         {
             Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run").Close(); // present on Windows
             var dir = Path.Combine(Path.GetTempPath(), "gate-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             var data = Path.Combine(dir, "terminal.txt");
-            File.WriteAllText(data, "unit 1\nterminfo czg=0001.dcf|func=1|caption=Stand-in|name=SIM|num=1|half=0|version=7.1.0.9|object=Line 1\n");
+            File.WriteAllText(data, "unit 1\nterminfo czg=0001.dcf|func=1|caption=Stand-in|name=SIM|num=1|half=0|version=7.1.0.9|object=Line 1\nhr 100 0x1234 0x5678\n");
             var terminal = Terminal.Load(data);
             var device = new TcpListener(IPAddress.Loopback, 0);
             device.Start();
@@ -162,18 +163,31 @@ namespace Melrevio.Tests
 
                 using (var client = new TcpClient("127.0.0.1", clientPort))
                 {
-                    var request = PutModBusPacket.ToArray(5, Commands.GET_TERM_LIST, 0, 1, null);
-                    client.GetStream().Write(request, 0, request.Length);
-                    var reply = new List<byte>();
-                    var buffer = new byte[1024];
                     client.ReceiveTimeout = 10000;
-                    do reply.AddRange(buffer.Take(client.GetStream().Read(buffer, 0, buffer.Length)));
-                    while (reply.Count < 4 || reply.Count < BitConverter.ToInt32(reply.ToArray(), 0) + 4);
-                    var answer = new GetModBusPacket(reply);
-                    Assert.Equal((ushort)5, answer.TaskId);
-                    Assert.Equal(Messages.TermListParams, answer.Message);
-                    Assert.Equal((ushort)1, BitConverter.ToUInt16(answer.Data.ToArray(), 0));
-                    Assert.Equal("0001.dcf", Encoding.ASCII.GetString(answer.Data.ToArray(), 2, 8));
+                    Func<ushort, Commands, List<byte>, GetModBusPacket> ask = (taskId, command, parameters) =>
+                    {
+                        var request = PutModBusPacket.ToArray(taskId, command, 0, 1, parameters);
+                        client.GetStream().Write(request, 0, request.Length);
+                        GetModBusPacket answer;
+                        do // while the task works the client gets its middle message (Unknown)
+                        {
+                            var reply = new List<byte>();
+                            var buffer = new byte[1];
+                            while (reply.Count < 4 || reply.Count < BitConverter.ToInt32(reply.ToArray(), 0) + 4)
+                                reply.Add(client.GetStream().Read(buffer, 0, 1) == 1 ? buffer[0] : throw new IOException("closed"));
+                            answer = new GetModBusPacket(reply);
+                        } while (answer.Message == Messages.Unknown);
+                        Assert.Equal(taskId, answer.TaskId);
+                        return answer;
+                    };
+                    var list = ask(5, Commands.GET_TERM_LIST, null);
+                    Assert.Equal(Messages.TermListParams, list.Message);
+                    Assert.Equal((ushort)1, BitConverter.ToUInt16(list.Data.ToArray(), 0));
+                    Assert.Equal("0001.dcf", Encoding.ASCII.GetString(list.Data.ToArray(), 2, 8));
+                    // registers 100 and 101 of terminal 1, read by the line over Modbus
+                    var memory = ask(6, Commands.GET_DATA, BitConverter.GetBytes(100u).Concat(BitConverter.GetBytes((ushort)2)).ToList());
+                    Assert.Equal(Messages.MSG_FROM_MEM_DATA_READ, memory.Message);
+                    Assert.Equal(new byte[] { 100, 0, 0, 0, 0x34, 0x12, 0x78, 0x56 }, memory.Data);
                 }
             }
             finally
