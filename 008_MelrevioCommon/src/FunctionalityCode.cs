@@ -56,6 +56,17 @@ namespace Melrevio.Common
     /// <summary>
     /// Device of UPASK_Digital_Unit
     /// </summary>
-    UPASK_Digital_Unit = 12
+    UPASK_Digital_Unit = 12,
+    /// <summary>
+    /// Functions the ARM's Core lets work without a licence (Core.CanWorkWithoutLicence)
+    /// </summary>
+    ArchiveJurnalIntegrityControl,
+    Diag2,
+    Diag3,
+    IncrementCalculatingMeasurments,
+    MeasuringPotentialMaxTo4,
+    DownLoadFile,
+    UpLoadFile,
+    CustomerTypeControl
   }
 }

@@ -436,7 +436,31 @@ namespace Melrevio.Common
             SetRealTime = 0x1090,
             NetCheckResult = 0x1091,
             NetCheckError = 0x1092,
-            NetCheckEnd = 0x1093
+            NetCheckEnd = 0x1093,
+
+            // --- ARM (Melrevio.ARMLib) client commands with no E3 code above; where the ARM's name is an E3 command above, the same code ---
+            COMMON_TASK = 0x1094,
+            ClientIdentificatian = 0x1095,
+            GET_CUSTOM_DATA = 0x1096,
+            GetAll = 0x1097,
+            GetOscillogramList = GET_OSCILLOGRAM_INFO_LIST_E1,
+            PingHostApp = 0x1098,
+            SEND_FILE_PART = 0x1099,
+            STOP_READ_ARCHIVE = 0x109a,
+            cwCONNECT = 0x109b,
+            cwREGREADREQUEST = 0x109c,
+            cwREGREADREQUESTX = 0x109d,
+            cwREGREADSLICEREQUEST = 0x109e,
+            pmFileCopy = 0x109f,
+            pmFileDelete = 0x10a0,
+            pmFileGetInfo = 0x10a1,
+            pmFileGetListFromServer = 0x10a2,
+            pmFileMove = 0x10a3,
+            pmFileRead = 0x10a4,
+            pmFileSearch = 0x10a5,
+            pmFileWrite = 0x10a6,
+            pmGetAutomaticDIRFiles = 0x10a7,
+            pmSetEvent = 0x10a8
         };
 
         /// <summary>
@@ -787,7 +811,74 @@ namespace Melrevio.Common
             TerminalFileSystemFailure = 0x105f,
             UnSubscribedSuccessfully = 0x1060,
             Unknown = 0x1061,
-            WrongUser = 0x1062
+            WrongUser = 0x1062,
+
+            // --- ARM (Melrevio.ARMLib) replies with no E3 code above; where the ARM's name is an E3 message above (or the Gate's answer to it), the same code ---
+            AuthorizationAllowed = SuccessAccess,
+            AuthorizationDenied = WrongUser,
+            CZGVersionDiscordanceRM = 0x1063,
+            CheckingFileFaid = 0x1064,
+            CzgShortInfo = 0x1065,
+            ErrorReadingPacket = 0x1066,
+            FileAlreadyOpenException = 0x1067,
+            FileChangeData = 0x1068,
+            FileChangeTime = 0x1069,
+            FileClearNullFilesErr = 0x106a,
+            FileClearNullFilsSucsess = 0x106b,
+            FileCopyDirSuccess = 0x106c,
+            FileCreateError = 0x106d,
+            FileCreateSuccess = 0x106e,
+            FileDeleteError = 0x106f,
+            FileDeleteSuccess = 0x1070,
+            FileMoveException = 0x1071,
+            FileMoveSuccess = 0x1072,
+            FileSize = 0x1073,
+            FileSizeError = 0x1074,
+            GetFileExceptionNotFound = 0x1075,
+            MBRO_TERM_INFO = 0x1076,
+            MSG_KEEP_ALIVE = 0x1077,
+            MemoryCheck = 0x1078,
+            ModbusError = 0x1079,
+            ModbusOk = 0x107a,
+            OpenFileExclusivelySucceed = 0x107b,
+            PollRegistratorResponse = 0x107c,
+            RightsGranted = 0x107d,
+            SERV_FILES_COMPARE_ERROR = 0x107e,
+            SERV_FILE_OPEN_ERROR = 0x107f,
+            SERV_FILE_SIZE_TOO_LARGE = 0x1080,
+            SERV_FILTER_NOTIFY = 0x1081,
+            SERV_GET_TERM_INFO = 0x1082,
+            SERV_GET_TERM_INFO_EXT = 0x1083,
+            SERV_NOT_ENOUGH_SPACE = 0x1084,
+            SERV_RECV_FILE_COMPLETE = 0x1085,
+            SERV_RECV_FILE_ERROR = 0x1086,
+            SERV_REG_GET_DIR = 0x1087,
+            SERV_REJECT_ALL_DATA_CMD = 0x1088,
+            SERV_SEND_FILE_ERROR = 0x1089,
+            ServicePacket = 0x108a,
+            SystemException = 0x108b,
+            TERM_FILE_ERROR_FILE_OPERATION = 0x108c,
+            TERM_FILE_ERROR_FILE_OPERATION1 = 0x108d,
+            TERM_FILE_ERROR_FILE_OPERATION2 = 0x108e,
+            TERM_FILE_ERROR_FILE_OPERATION3 = 0x108f,
+            TERM_FILE_ERROR_FILE_OPERATION4 = 0x1090,
+            TERM_FILE_ERROR_FILE_OPERATION5 = 0x1091,
+            TERM_FILE_ERROR_FILE_OPERATION6 = 0x1092,
+            TERM_FILE_ERROR_FILE_OPERATION7 = 0x1093,
+            TERM_FILE_ERROR_FILE_OPERATION8 = 0x1094,
+            TERM_FILE_ERROR_FILE_OPERATION9 = 0x1095,
+            TERM_INCORRECT_STRUCTURE = 0x1096,
+            TERM_RECV_FILE_COMPLETE = 0x1097,
+            TERM_RECV_FILE_INFO = 0x1098,
+            TERM_RECV_FILE_PART = 0x1099,
+            TERM_SEND_FILE_BEGIN = 0x109a,
+            TERM_SEND_FILE_NACK = 0x109b,
+            TERM_SEND_FILE_PROGRESS = 0x109c,
+            TERM_SEND_OSCILLOGRAM = OSCILLOGRAM_E1,
+            TERM_SEND_OSCILLOGRAMS_INFO = OSCILLOGRAM_INFO_LIST_E1,
+            TERM_SEND_OSCILLOGRAM_ERROR = OSCILLOGRAM_E1_ERROR,
+            TERM_WRITE_SETTINGS = SERV_WRITE_SETTINGS,
+            TERM_WRITE_SETTINGS_ERROR = SERV_WRITE_SETTINGS_ERROR
         };
 
         /// <summary>
@@ -871,7 +962,22 @@ namespace Melrevio.Common
             GET_MEM_CONTENT3 = 47465,        //!< чтение данных контента 3
             GET_IED_DATA = 47466,    //!< чтение SCL данных
 
-            SYS_COMMAND_COUNT = 47467         //!< количество команд
+            SYS_COMMAND_COUNT = 47467,        //!< количество команд
+
+            // --- ARM (Melrevio.ARMLib) core task ids: above SYS_COMMAND_COUNT and the terminal's own
+            // file-task ids (47468..); GIN_DATA and FUNCTION_INFORMATION take the reader's id added ---
+            GIN_DATA = 48000,                //!< чтение General Indication (+ id читателя)
+            FUNCTION_INFORMATION = 49000,    //!< чтение Functional Info (+ id читателя)
+            GenInterrogationTask = 50000,
+            MAIN_MEMORY_FORM_ID = 50001,
+            MISC = 50002,
+            MeasReaderStop = 50003,
+            MeasWriterStop = 50004,
+            READ_ARCHIVE = 50005,
+            TERM_GET_DATA = 50006,
+            cstArmRegFormatRefresh = 50007,
+            sysREGISTRATORREQUEST = 50008,
+            sysREGISTRATORSIMPLEREQUEST = 50009
         };
 
         // программы и  формы терминалов

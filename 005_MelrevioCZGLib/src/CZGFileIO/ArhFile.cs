@@ -230,5 +230,11 @@ namespace Melrevio.CZGLib.CZGFileIO
                 File.Delete(fileName);
             File.Move(tempFile, fileName);
         }
+
+        /// <summary>Version argument of the archiver's command line for packing in the given format.</summary>
+        public static string GetArchiveVersion(ArhVersion version)
+        {
+            return version == ArhVersion.None ? string.Empty : "-v " + version;
+        }
     }
 }

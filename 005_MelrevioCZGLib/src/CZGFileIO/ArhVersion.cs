@@ -45,6 +45,10 @@ namespace Melrevio.CZGLib.CZGFileIO
         /// <summary>
         /// Заголовок архива версии 4: the version written for configurations 4.5.0.9 and newer.
         /// </summary>
-        HeaderVerion4 = V1102
+        HeaderVerion4 = V1102,
+        /// <summary>
+        /// Архив 3.x.2 без соли (the ARM opens a terminal's configuration archive with it)
+        /// </summary>
+        Arh3x2_NoSalt
     }
 }

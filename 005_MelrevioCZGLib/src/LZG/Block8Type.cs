@@ -10,6 +10,10 @@ namespace Melrevio.CZGLib.LZG
         Unhook = 2,
         Recept = 3,
         Virtual = 4,
-        UnhookSignal = 7
+        UnhookSignal = 7,
+        InfoFixator,
+        EtypeEclass,
+        BoColorSignal,
+        VLS
     }
 }

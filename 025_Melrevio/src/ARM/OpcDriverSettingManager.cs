@@ -64,7 +64,7 @@ namespace Melrevio.ARM
 			if (data == null || data.Length == 0)
 				throw new ArgumentNullException("[OpcDriverSettingManager.ChangeSetting]: Data array is empty!");
 			var settingGroup = (OpcSettingGroups) data[0];
-			if (settingGroup != OpcSettingGroups.ProgramLining)
+			if (settingGroup != OpcSettingGroups.ProgramLinings)
 				return;
 			if (data.Length < 3)
 				throw new ArgumentException("[OpcDriverSettingManager.ChangeSetting]: index less than format(no index)!");
@@ -92,7 +92,7 @@ namespace Melrevio.ARM
 			if (data == null || data.Length == 0)
 				throw new ArgumentNullException("[OpcDriverSettingManager.UpdateSetting]: Data array is empty!");
 			var settingGroup = (OpcSettingGroups) data[0];
-			if (settingGroup != OpcSettingGroups.ProgramLining)
+			if (settingGroup != OpcSettingGroups.ProgramLinings)
 				return result;
 			if (data.Length < 3)
 				throw new ArgumentException("[OpcDriverSettingManager.UpdateSetting]: index less than format!");

@@ -15,7 +15,7 @@ using Melrevio.CZGLib.LZG2;
 
 namespace Melrevio.ARM
 {
-    public class SettingsWriterObject : IFileWaitObject, ISubscriberWrite
+    public class SettingsWriterObject : IFileWaitObject, ISubscriberWrite, ISubscriber
     {
         #region IFileWaitObject Members
 

@@ -40,6 +40,9 @@ namespace Melrevio.ARMLib
 
         public List<ARMTask> DependedRemoveTasks = new List<ARMTask>(); 
 
+        /// <summary>Parent marker of the ADC-mode writes made by the ADC coefficient calculation.</summary>
+        public static readonly ARMTask ARM_ADC_COFFICIENT_CALCER = new ARMTask(null, -1, 0, 0, null, false, "ADC coefficient calculation");
+
         #endregion
 
         public ARMTask(ARMTaskList owner, int id, int systaskid, int formid, Terminals.BaseTerminal term, bool isperiodic, string description)

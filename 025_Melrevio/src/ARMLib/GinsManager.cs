@@ -77,6 +77,20 @@ namespace Melrevio.ARMLib
         }
 
         /// <summary>
+        /// As above, with the period of the data itself (settings or measures), as Stop(title) expects.
+        /// </summary>
+        public void StartWithUserTitle(string title, BaseHeader header, GinDataManager.VariableInfo.NewASDU delegat)
+        {
+            if (header == null) throw new ArgumentNullException("header");
+            if (delegat == null) throw new ArgumentNullException("delegat");
+
+            if (handlers.ContainsKey(title))
+                Stop(title);
+
+            Run(handlers[title] = new VariablePack(GetId(), delegat, header));
+        }
+
+        /// <summary>
         /// Метод запуска получения измерений, уставок для терминала
         /// </summary>
         /// <param name="title">Заголвок активного обработчика событий о приходе данных</param>

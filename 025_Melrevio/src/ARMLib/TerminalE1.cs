@@ -197,7 +197,7 @@ namespace Melrevio.ARMLib
 
             if (asdu.DataUnits.Count == 0)
                 return;
-            var typedata = asdu.DataUnits[0].DataType == GenericDataType.ASCII7
+            var typedata = asdu.DataUnits[0].DataType == GenericDataType.String
                                ? ((string)asdu.DataUnits[0].TypedData[0]).TrimEnd(new char[] { '\0' })
                                : asdu.DataUnits[0].TypedData[0];
 

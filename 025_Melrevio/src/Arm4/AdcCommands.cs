@@ -17,6 +17,10 @@ namespace Arm4.View
         SelectBlock = 9,
         SelectRange = 10,
         SetValueOfPreciceChannel = 11,
-        SetValueOfRoughChannel = 12
+        SetValueOfRoughChannel = 12,
+        ResetCoeffP,
+        ResetCoeffR,
+        ResetMasks,
+        CheckMasks
     }
 }

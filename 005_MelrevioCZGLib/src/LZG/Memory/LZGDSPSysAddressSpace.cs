@@ -161,6 +161,17 @@ namespace Melrevio.CZGLib.LZG.Memory
             m_BufferIndex = bufferIndex;
             m_OffsetInBuffer = offsetInBuffer;
         }
+
+        // Numbers of the measurement blocks in the terminal's memory map (counted from 0, block n of
+        // AdrDSPSys.ini less one), as the ARM's measurement reader asks for them. Where no file shows
+        // a number, int.MaxValue: the ARM's map reports such a block as absent.
+        public const int RG_Analogs = 26;
+        public const int RG_FrequencyGroups = int.MaxValue;
+        public const int RG_AnalogInp_Values = 71;
+        public const int RG_AnalogInp_PS = 72;
+        public const int Vectors_Update_Flag = int.MaxValue;
+        public const int CalculatedMeasures = 0x71;
+        public const int CalculatedMeasures_v3 = 64;
     }
 
 

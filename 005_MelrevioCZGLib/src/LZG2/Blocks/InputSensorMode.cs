@@ -7,6 +7,7 @@ namespace Melrevio.CZGLib.LZG2.Blocks
     {
         AC = 0,
         DC = 1,
-        DC_AC = 2
+        DC_AC = 2,
+        Ext
     }
 }

@@ -42,7 +42,7 @@ namespace Melrevio.ARM.Diagnostic
                             // group 1.
                             switch (m_Block.LZGBlock.GetBlock8Type(i / 8)) // определяем тип блока
                             {
-                                case CZGLib.LZG.Block8Type.Recv:
+                                case CZGLib.LZG.Block8Type.Recept:
                                     // Labels number circuits from 1 while BitIndex stays
                                     // zero-based.
                                     name = String.Format(Resources.BlockDiag_Block_RecvCircuitMalfunction, i + 1);

@@ -195,7 +195,7 @@ namespace Melrevio.ARM.Registrator
         public void UpdateFilterEvents()
         {
             // Если стан онлайн, то из файла выводятся события, а если нет - тогда пробовать выводить сохраненные события из c-файла
-            if (Terminal != null && Terminal.WorkMode == TerminalE3.TerminalWorkMode.Offline)
+            if (Terminal != null && Terminal.WorkMode == ARMLib.Terminals.TerminalE3.TerminalWorkMode.Offline)
             {
                 // In offline mode the list is rebuilt from events loaded from local files. Reg and
                 // Index are set by position, which assumes AddEvent appended exactly one entry for
@@ -271,7 +271,7 @@ namespace Melrevio.ARM.Registrator
                 catch (Exception exception)
                 {
                     // Load failures are only logged, and the offline list stays as it was left.
-                    Registrator.Log.Info(exception.Message);
+                    Registratorr.Log.Info(exception.Message);
                 }
             }
         }

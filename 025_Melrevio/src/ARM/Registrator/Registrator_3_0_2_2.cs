@@ -36,8 +36,8 @@ namespace Melrevio.ARM.Registrator
                         // Channels pair with packet data entries by position across all packets.
                         // Every entry advances the counter, and only analog entries switch their
                         // channel to analog display. Entries beyond the channel count are skipped.
-                        if (listGooseInSysChannels.Count > indexGooseInData && (dataEntry.DataType == InGoosePacketDataEntryType.AnalogDataValue || dataEntry.DataType == InGoosePacketDataEntryType.AnalogOrNotPacketedDataValue))
-                            listGooseInSysChannels[indexGooseInData].SliceType = SliceType.Analog;
+                        if (listGooseInSysChannels.Count > indexGooseInData && (dataEntry.DataType == InGoosePacketDataEntryType.dps || dataEntry.DataType == InGoosePacketDataEntryType.bitstring2))
+                            listGooseInSysChannels[indexGooseInData].SliceType = SliceType.TwoBits;
                         indexGooseInData++;
                     }
             }
@@ -96,10 +96,10 @@ namespace Melrevio.ARM.Registrator
             var value = isOffline ? GetEventOfflineSliceValue(regEvent, regData.GroupNo, regData.Index) : GetEventSliceValue(regEvent, index);
             // Analog channels return the raw 0 to 3 value as the state. Binary channels map any
             // nonzero value to Active.
-            if (RegDatas[index].SliceType == SliceType.Analog)
+            if (RegDatas[index].SliceType == SliceType.TwoBits)
                 return (EventState)value;
 
-            return value > 0 ? EventState.Active : EventState.Passive;
+            return value > 0 ? EventState.On : EventState.Off;
         }
 
         public override EventState GetEventState(RegEvent regEvent)
@@ -113,7 +113,7 @@ namespace Melrevio.ARM.Registrator
                     throw new ArgumentOutOfRangeException("index");
                 // Only analog channels bypass the base state logic. Other events, and
                 // non-RegEvent_3 events, use the base rule.
-                if (RegDatas[ind].SliceType == SliceType.Analog)
+                if (RegDatas[ind].SliceType == SliceType.TwoBits)
                     return (EventState)regEvent.State;
             }
             return base.GetEventState(regEvent);

@@ -87,9 +87,9 @@ namespace Melrevio.ARMLib.ADCParamCalc
                 {
                     switch (Chain.SensorInput.InputType)
                     {
-                        case SensorInputType.U5:
+                        case SensorInputType.Voltage:
                             return Chain.GetSensorOutputValue() / PreciseValue;
-                        case SensorInputType.I1:
+                        case SensorInputType.Current:
                             return Chain.GetSensorOutputValue() / PreciseValue;
                     }
                 }
@@ -111,9 +111,9 @@ namespace Melrevio.ARMLib.ADCParamCalc
                 {
                     switch (Chain.SensorInput.InputType)
                     {
-                        case SensorInputType.U5:
+                        case SensorInputType.Voltage:
                             return Chain.GetSensorOutputValue() / RoughtValue;
-                        case SensorInputType.I1:
+                        case SensorInputType.Current:
                             // For I1 the coarse coefficient is scaled by 0.1875; the U5 case has
                             // no such scale.
                             return 0.1875 * Chain.GetSensorOutputValue() / RoughtValue;
@@ -149,10 +149,10 @@ namespace Melrevio.ARMLib.ADCParamCalc
                     case CheckMode.Precise:
                         switch (inputType)
                         {
-                            case SensorInputType.I1:
+                            case SensorInputType.Current:
                                 mes = Melrevio.ARMLib.Properties.Resources.BaseADCChannelProps_QuestionMessage_GiveOneCurrentNominal;
                                 break;
-                            case SensorInputType.U5:
+                            case SensorInputType.Voltage:
                                 mes = Melrevio.ARMLib.Properties.Resources.BaseADCChannelProps_QuestionMessage_GiveOneFiveVoltageNominal;
                                 break;
                         }
@@ -160,10 +160,10 @@ namespace Melrevio.ARMLib.ADCParamCalc
                     case CheckMode.Rought:
                         switch (inputType)
                         {
-                            case SensorInputType.I1:
+                            case SensorInputType.Current:
                                 mes = Melrevio.ARMLib.Properties.Resources.BaseADCChannelProps_QuestionMessage_Give3CurrentNominal;
                                 break;
-                            case SensorInputType.U5:
+                            case SensorInputType.Voltage:
                                 mes = Melrevio.ARMLib.Properties.Resources.BaseADCChannelProps_QuestionMessage_GiveOneVoltageNominal;
                                 break;
                         }
@@ -176,7 +176,7 @@ namespace Melrevio.ARMLib.ADCParamCalc
                                                             mes,
                                                             Chain.Name,
                                                             Chain.SensorInput.InputValue,
-                                                            Chain.SensorInput.InputType == SensorInputType.I1 ? "A" : "V",
+                                                            Chain.SensorInput.InputType == SensorInputType.Current ? "A" : "V",
                                                             mode == CheckMode.Precise ? Chain.PreciseADCChannel : Chain.RoughADCChannel,
                                                             Chain.ADCBlock),
                                            Melrevio.ARMLib.Properties.Resources.ADCOffsetCalc_DoWork_Attension,

@@ -115,7 +115,7 @@ namespace Melrevio.ARMLib.ADCParamCalc
             {
                 ClearChannels();
                 // запустить для всех фаз в списке данные
-                foreach (CzgRealChain2 phase in phases.Where(phase => phase is CzgRealChain2 && !((phase as CzgRealChain2).SensorOutput.LzgSensorOutput.Parameters.IsFilter) && (phase as CzgRealChain2).SensorOutput.LzgSensorOutput.Parameters.SensorOutputEnabled && (phase as CzgRealChain2).SensorInputMode == InputSensorMode.InputSensorADC))
+                foreach (CzgRealChain2 phase in phases.Where(phase => phase is CzgRealChain2 && !((phase as CzgRealChain2).SensorOutput.LzgSensorOutput.Parameters.IsFilter) && (phase as CzgRealChain2).SensorOutput.LzgSensorOutput.Parameters.SensorOutputEnabled && (phase as CzgRealChain2).SensorInputMode == InputSensorMode.AC))
                 {
                     channells.Add(new ADCChannelProps(Terminal, phase));
                     channells.Last().ProgressHandler += ADCCoeffCalculater_ProgressHandler;
@@ -124,7 +124,7 @@ namespace Melrevio.ARMLib.ADCParamCalc
                 // Plain ADC channels come first, then filter channels, then one combined DC-mode
                 // entry. The settings write is therefore triggered by the first filter or DC
                 // channel.
-                foreach (CzgRealChain2 phase in phases.Where(phase => phase is CzgRealChain2 && (phase as CzgRealChain2).SensorOutput.LzgSensorOutput.Parameters.IsFilter && (phase as CzgRealChain2).SensorOutput.LzgSensorOutput.Parameters.SensorOutputEnabled && (phase as CzgRealChain2).SensorInputMode == InputSensorMode.InputSensorADC).Cast<CzgRealChain2>())
+                foreach (CzgRealChain2 phase in phases.Where(phase => phase is CzgRealChain2 && (phase as CzgRealChain2).SensorOutput.LzgSensorOutput.Parameters.IsFilter && (phase as CzgRealChain2).SensorOutput.LzgSensorOutput.Parameters.SensorOutputEnabled && (phase as CzgRealChain2).SensorInputMode == InputSensorMode.AC).Cast<CzgRealChain2>())
                 {
                     channells.Add(new ADCFilterChannelProps(Terminal, phase));
                     channells.Last().ProgressHandler += ADCCoeffCalculater_ProgressHandler;
@@ -132,7 +132,7 @@ namespace Melrevio.ARMLib.ADCParamCalc
 
                 // All LDC-mode phases are grouped into a single calibrator, so there is one
                 // recording for all of them.
-                var curadcchains = phases.Where(phase => phase is CzgRealChain2 && (phase as CzgRealChain2).SensorInputMode == InputSensorMode.InputSensorLDC).Cast<CzgRealChain2>().ToList();
+                var curadcchains = phases.Where(phase => phase is CzgRealChain2 && (phase as CzgRealChain2).SensorInputMode == InputSensorMode.DC).Cast<CzgRealChain2>().ToList();
                 if (curadcchains.Count > 0)
                 {
                     channells.Add(new ADCDCModeChannelsProps(Terminal, curadcchains));

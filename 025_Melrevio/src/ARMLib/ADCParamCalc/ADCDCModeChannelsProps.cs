@@ -83,7 +83,7 @@ namespace Melrevio.ARMLib.ADCParamCalc
             _phases = phases;
             // ADC-mode phases belong to the per-channel calibrators; mixing one in here is
             // rejected.
-            if (phases.Any(ph => ph.SensorInputMode == InputSensorMode.InputSensorADC)) throw new InvalidOperationException(Resources.ADCDCModeChannelsProps_ADCDCModeChannelsProps_Msg);
+            if (phases.Any(ph => ph.SensorInputMode == InputSensorMode.AC)) throw new InvalidOperationException(Resources.ADCDCModeChannelsProps_ADCDCModeChannelsProps_Msg);
         }
 
         private const int ADCModeWriteClientID = 1;

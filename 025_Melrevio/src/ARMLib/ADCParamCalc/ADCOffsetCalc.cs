@@ -399,7 +399,7 @@ namespace Melrevio.ARMLib.ADCParamCalc
             // The terminal's DSP clock, not the PC clock, is used, so files dated later than the
             // device's current time are dropped.
             DateTime dateCurrent = Terminal.DSPTime;
-            string fileExtCond = Terminal.Config.CzgVersion >= Melrevio.CZGLib.CZG.Version.CZGVersion.CZG_4_3_0_0 ? ".a" : ".o";
+            string fileExtCond = Terminal.Config.CzgVersion >= "4.3.0.0" ? ".a" : ".o";
             var removedCount = Terminal.TermOscillography.OscillFiles.RemoveAll(oscillFile => (oscillFile.FileInfo.Date.Ticks > dateCurrent.Ticks) && Path.GetExtension(oscillFile.Name).Contains(fileExtCond));
             // Warns the operator only when files were removed; an empty list still becomes an
             // error below.

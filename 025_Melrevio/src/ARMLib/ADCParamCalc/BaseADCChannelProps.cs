@@ -88,12 +88,12 @@ namespace Melrevio.ARMLib.ADCParamCalc
                     return 1;
                 switch (ChainPhase.SensorInputType)
                 {
-                    case SensorInputType.Voltages:
+                    case SensorInputType.Voltage:
                         // Unfiltered voltages are scaled by 3.2, and by a further 1/16 with two
                         // ADC channels. Example: output 100, value 50 gives 6.4, or 0.4 with two
                         // channels.
                         return ChainPhase.SensorOutput.LzgSensorOutput.Parameters.IsFilter ? ChainPhase.SensorOutputValue/PreciseValue : (ChainPhase.SensorOutput.LzgSensorOutput.Parameters.AdcChannelsCount == 2 ? 3.2 * ChainPhase.SensorOutputValue/PreciseValue / 16.0 : 3.2*ChainPhase.SensorOutputValue/PreciseValue);
-                    case SensorInputType.Currents:
+                    case SensorInputType.Current:
                         return ChainPhase.SensorOutputValue/PreciseValue;
                     default:
                         return 1;
@@ -112,11 +112,11 @@ namespace Melrevio.ARMLib.ADCParamCalc
                     return 1;
                 switch (ChainPhase.SensorInputType)
                 {
-                    case SensorInputType.Voltages:
+                    case SensorInputType.Voltage:
                         // With two ADC channels the ratio is divided by 16. Example: output 100,
                         // value 50 gives 0.125.
                         return ChainPhase.SensorOutput.LzgSensorOutput.Parameters.AdcChannelsCount == 2 ? ChainPhase.SensorOutputValue/RoughtValue/16.0 : ChainPhase.SensorOutputValue/RoughtValue;
-                    case SensorInputType.Currents:
+                    case SensorInputType.Current:
                         // Currents in coarse mode are scaled by 0.1875. Example: output 100, value
                         // 50 gives 0.375.
                         return 0.1875 * ChainPhase.SensorOutputValue/RoughtValue;
@@ -164,11 +164,11 @@ namespace Melrevio.ARMLib.ADCParamCalc
                     case CheckMode.Precise:
                         switch (inputType)
                         {
-                            case SensorInputType.Currents:
+                            case SensorInputType.Current:
                                 firstMessage = Resources.BaseADCChannelProps_QuestionMessage_GiveOneCurrentNominal;
                                 koeff = 1;
                                 break;
-                            case SensorInputType.Voltages:
+                            case SensorInputType.Voltage:
                                 if (ChainPhase.SensorOutput.LzgSensorOutput.Parameters.IsFilter)
                                 {
                                     firstMessage = Resources.BaseADCChannelProps_QuestionMessage_GiveOneVoltageNominal;
@@ -187,13 +187,13 @@ namespace Melrevio.ARMLib.ADCParamCalc
                     case CheckMode.Rought:
                         switch (inputType)
                         {
-                            case SensorInputType.Currents:
+                            case SensorInputType.Current:
                                 firstMessage = Resources.BaseADCChannelProps_QuestionMessage_Give3CurrentNominal;
                                 // Coarse current mode asks for three times nominal. Example: 5 A
                                 // gives 15.
                                 koeff = 3;
                                 break;
-                            case SensorInputType.Voltages:
+                            case SensorInputType.Voltage:
                                 firstMessage = Resources.BaseADCChannelProps_QuestionMessage_GiveOneVoltageNominal;
                                 koeff = 1;
                                 break;
@@ -207,7 +207,7 @@ namespace Melrevio.ARMLib.ADCParamCalc
                 string firstMessagePart2 = string.Empty;
                 string secondMessage = string.Empty;
                 string thirdMessage = string.Empty;
-                firstMessagePart2 = inputType == SensorInputType.Voltages
+                firstMessagePart2 = inputType == SensorInputType.Voltage
                                         ? Resources.BaseADCChannelProps_QuestionMessage_V
                                         : Resources.BaseADCChannelProps_QuestionMessage_A;
                 switch (ChainPhase.SensorOutput.LzgSensorOutput.Parameters.InputMode)
@@ -234,7 +234,7 @@ namespace Melrevio.ARMLib.ADCParamCalc
                 firstMessage = string.Format(firstMessage, x, firstMessagePart2, secondMessage, thirdMessage);
 
                 return string.Format(Resources.BaseADCChannelProps_QuestionMessage_Actions, firstMessage, ChainPhase.ChainGroup.Name, ChainPhase.Name,
-                 ChainPhase.SensorInputValue, ChainPhase.SensorInputType == SensorInputType.Currents ? "A" : "V", ChainPhase.SensorOutput.Index + 1, ChainPhase.SensorOutput.Sensor.Name);
+                 ChainPhase.SensorInputValue, ChainPhase.SensorInputType == SensorInputType.Current ? "A" : "V", ChainPhase.SensorOutput.Index + 1, ChainPhase.SensorOutput.Sensor.Name);
             }
         }
 
@@ -262,7 +262,7 @@ namespace Melrevio.ARMLib.ADCParamCalc
                     return -1;
                 CzgConfig2 config = ChainPhase.Owner.Owner;
                 var i = 0;
-                foreach (var sensorBlock in config.BlockList.GetBlocksOfType(LzgBlockType2.Module))
+                foreach (var sensorBlock in config.BlockList.GetBlocksOfType(LzgBlockType2.Module_AnalogInput))
                 {
                     if (sensorBlock == Block)
                         return i;

@@ -155,7 +155,7 @@ namespace Melrevio.ARMLib.ADCParamCalc
         public void Update(CzgConfig2 config)
         {
             var rChains = config.ChainList.GetChainsOfType(CzgChainType2.Real).OfType<CzgRealChain2>().ToList();
-            SensorBlocks = config.BlockList.GetBlocksOfType(LzgBlockType2.SensorBlock).Cast<CzgSensorBlock2>().ToList();
+            SensorBlocks = config.BlockList.GetBlocksOfType(LzgBlockType2.Module_AnalogInput).Cast<CzgSensorBlock2>().ToList();
             Channels = new List<ADCCoeffChannelViewModel>();
             var num = 0;
             foreach (var sensor in SensorBlocks)

@@ -108,7 +108,7 @@ namespace Melrevio.ARMLib.ADCParamCalc
 		protected void Update(CzgConfig2 config)
 		{
 			var realChainList = config.ChainList.GetChainsOfType(CzgChainType2.Real).OfType<CzgRealChain2>().ToList();
-			_sensorBlocks = config.BlockList.GetBlocksOfType(Melrevio.CZGLib.LZG2.Blocks.LzgBlockType2.SensorBlock).Cast<CzgSensorBlock2>().ToList();
+			_sensorBlocks = config.BlockList.GetBlocksOfType(Melrevio.CZGLib.LZG2.Blocks.LzgBlockType2.Module_AnalogInput).Cast<CzgSensorBlock2>().ToList();
 
 			Channels = new List<ADCZeroOffsetChannelViewModel>();
 			int blockIndex = 0;

@@ -414,10 +414,10 @@ namespace Melrevio.ARMLib.Classes
                         {
                             connection.IsLocal = localHost;
                             tcpConnections.Add(connection);
-                            connection.ConnectHandler += new Melrevio.ARMLib.Classes.ConnectEventHandler(OnConnect);
-                            connection.DisconnectHandler += new Melrevio.ARMLib.Classes.DisconnectEventHandler(connection_DisconnectHandler);
+                            connection.ConnectHandler += new ConnectEventHandler(OnConnect);
+                            connection.DisconnectHandler += new DisconnectEventHandler(connection_DisconnectHandler);
                             connection.Open();
-                            connection.PacketHandler += new Melrevio.CZGLib.CZG.IP.PacketHandlerDelegate(CoreVariable.PacketDelegate);
+                            connection.PacketHandler += new PacketEventHandler(CoreVariable.PacketDelegate);
                             Log.Info(Melrevio.Common.Properties.Resources.Melrevio_ARM_StrConnectSucc, ipPortCount[0], connectionCounter + 1);
                         }
                         catch (SocketException socketException)

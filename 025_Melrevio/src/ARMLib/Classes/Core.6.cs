@@ -171,7 +171,7 @@ namespace Melrevio.ARMLib.Classes
 			    if (!ReferenceEquals(task.Term, terminal)) continue;
 			    var id = task.ID;
 			    var data = new List<byte>();
-			    data.AddRange(id.ToByteArray());
+			    data.AddRange(Utils.ToByteArray(id));
 			    if (task.Term != null)
 			        CreateTask(task.Term, (SysTasks)task.SysTaskID, 0, Commands.STOP_READ_ARCHIVE, data, 0, string.Format(Resources.Core_GINDataReader_RemoveReaderHandler_TaskStop, id));
 			    else

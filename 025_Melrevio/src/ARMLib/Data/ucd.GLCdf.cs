@@ -113,6 +113,11 @@ namespace Melrevio.ARMLib.Data
         /// Sets only the Russian field Name, whatever the current language is. NameEnglish and
         /// NameSpanish stay empty.
         /// </summary>
+        /// <summary>A record with no password and no group (a program acting as the user, e.g. the ADC calculator).</summary>
+        public UserRecord(int id, string name) : this(id, name, null, 0)
+        {
+        }
+
         public UserRecord(int id, string name, string password, int groupid)
         {
             Id = id;

@@ -541,7 +541,7 @@ namespace Melrevio.ARMLib.Engine
                         if (!t.Registrator.InProcess)
                         {
                             // Start refreshing
-                            t.Registrator.Refresh(this);
+                            t.Registrator.Refresh(this, 0);
                             _regRequestSend = true;
                         }
                     }

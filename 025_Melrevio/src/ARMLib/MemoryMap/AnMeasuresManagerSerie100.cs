@@ -217,10 +217,10 @@ namespace Melrevio.ARMLib.MemoryMap
                     // A virtual vector has no bytes of its own; it reads the X and Y of its source
                     // vector at the offset given by CalcXYIndex and does not move j.
                     secondaryValue = new ADC_XY(
-                        BitConverter.ToInt16(_vectorData, config.CalcXYIndex(0, config.VectorList.Count,
+                        BitConverter.ToInt16(_vectorData, CommFunc.CalcXYIndex(config, 0, config.VectorList.Count,
                             ((CZGVirtualVector) ph.Phase).SourceVector.Index)),
                         BitConverter.ToInt16(_vectorData,
-                            config.CalcXYIndex(0, config.VectorList.Count,
+                            CommFunc.CalcXYIndex(config, 0, config.VectorList.Count,
                                 ((CZGVirtualVector) ph.Phase).SourceVector.Index) + 2));
                 }
 
@@ -261,10 +261,10 @@ namespace Melrevio.ARMLib.MemoryMap
                 else if (ph.Phase is CZGVirtualVector)
                 {
                     secondaryValue = new ADC_XY(
-                        BitConverter.ToInt16(_vectorData, config.CalcXYIndex(0, config.VectorList.Count,
+                        BitConverter.ToInt16(_vectorData, CommFunc.CalcXYIndex(config, 0, config.VectorList.Count,
                             ((CZGVirtualVector) ph.Phase).SourceVector.Index)),
                         BitConverter.ToInt16(_vectorData,
-                            config.CalcXYIndex(0, config.VectorList.Count,
+                            CommFunc.CalcXYIndex(config, 0, config.VectorList.Count,
                                 ((CZGVirtualVector) ph.Phase).SourceVector.Index) + 2));
                 }
                 if (ph.Phase is CZGAverageVector)
@@ -280,7 +280,7 @@ namespace Melrevio.ARMLib.MemoryMap
                 // the vector's frequency group.
                 int freqGType = ph.Phase.FrequencyGroup;
 
-                var vcount = config.VectorList.Count(vector => vector.VectorType != CZGVectorType.Global);
+                var vcount = config.VectorList.Count(vector => vector.VectorType != CZGVectorType.Virtual);
                 // startFreqValuesIndex is worked out from the current j, so it moves as vectors
                 // are read. Example: j = 8 and vcount = 3 give 16, and group 1 is then read at 16
                 // + 4 + 4 = 24.

@@ -170,6 +170,11 @@ namespace Melrevio.ARMLib.MemoryMap
 		/// <param name="mrinfo">Объект параметров запроса карты памяти.</param>
 		/// <param name="subscriber">Подписчик запроса.</param>
 		/// <param name="clientid">Номер обработчика считывания.</param>
+		public void Add(MemReaderInfo mrinfo, ISubscriber subscriber)
+		{
+			Add(mrinfo, subscriber, 0);
+		}
+
 		public void Add(MemReaderInfo mrinfo, ISubscriber subscriber, int clientid)
 		{
 			MemReaderInfo findreader = FindByParams(mrinfo);

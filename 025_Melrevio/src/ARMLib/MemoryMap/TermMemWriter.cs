@@ -98,6 +98,11 @@ namespace Melrevio.ARMLib.MemoryMap
         /// A matching entry only younger than the timeout is kept, and a new entry is still added
         /// beside it, so one request can be held twice.
         /// </summary>
+        public void Add(MemWriterInfo mrinfo, ISubscriberWrite subscriber)
+        {
+            Add(mrinfo, subscriber, 0);
+        }
+
         public void Add(MemWriterInfo mrinfo, ISubscriberWrite subscriber, int clientid)
         {
             MemWriterInfo foundMrinfo = FindByParams(mrinfo, clientid);

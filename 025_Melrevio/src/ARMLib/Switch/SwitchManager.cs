@@ -106,7 +106,7 @@ namespace Melrevio.ARMLib.Switch
 
                         // Version 2 switches use 20 counter points per table instead of 10, which
                         // changes the header layout.
-                        if (this.DeviceSwitches.Count > 0 && this.DeviceSwitches[0].Version == SwitchVersion.Version2 )
+                        if (this.DeviceSwitches.Count > 0 && this.DeviceSwitches[0].Version == SwitchVersion.Sw_1_1_0_0 )
                         {
                             MaxCountPoints = 20;
                         }

@@ -110,7 +110,7 @@ namespace Melrevio.ARMLib.Discretes.BlockStates
                     {
                         // In the new format only indication blocks with a positive address carry
                         // LEDs, and every one of them is read from the MatrixOut buffer.
-                        if (block.BlockAddress <= 0 || block.BlockType != LzgBlockType2.Indication ) continue;
+                        if (block.BlockAddress <= 0 || block.BlockType != LzgBlockType2.Module_Indication ) continue;
                         var bl = block as CzgIndicationBlock;
                         
                         if (bl!=null)

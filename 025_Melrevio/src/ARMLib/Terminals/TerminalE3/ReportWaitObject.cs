@@ -365,11 +365,11 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
 					// Every reply begins with a 4-byte address. The reply counts only when that
 					// address matches the requested block, although the data-block flag is set
 					// either way.
-					int addr = data.ByteArrayToInt(0);
+					int addr = Utils.ByteArrayToInt(data, 0);
 					if (addr == lzgMemoryBlockDspIdleMinTime.Address)
 					{
 						// The value starts right after the address, at byte 4.
-						MinDspTime = data.ByteArrayToUShort(4);
+						MinDspTime = Utils.ByteArrayToUShort(data, 4);
 						DspIdleTimes.Add(MinDspTime);
 						Current |= ReportWaitType.MinDspIdle;
 					}
@@ -377,7 +377,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
 					break;
 
 				case DSPTimesID:
-					addr = data.ByteArrayToInt(0);
+					addr = Utils.ByteArrayToInt(data, 0);
 
 					if (addr == lzgMemoryBlockDspIdleTimes.Address)
 					{
@@ -385,7 +385,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
 						// Size 3 reads offsets 4, 6 and 8. This assumes Size counts entries, not
 						// bytes.
 						for (int i = 0; i < lzgMemoryBlockDspIdleTimes.Size; i++)
-							DspIdleTimes.Add(data.ByteArrayToUShort(4 + (i << 1)));
+							DspIdleTimes.Add(Utils.ByteArrayToUShort(data, 4 + (i << 1)));
 					}
 
 					Current |= ReportWaitType.DspIdleTimes;

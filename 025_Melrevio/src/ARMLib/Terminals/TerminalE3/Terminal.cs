@@ -776,7 +776,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
         public event LedResetCompleteEventHandler LedResetCompleteHandler;
 
         public bool CanWriteUIFlag = true;
-        public CzgControlModelMode CurrentControlMode_Param = CzgControlModelMode.Disable;
+        public CzgControlModelMode CurrentControlMode_Param = CzgControlModelMode.Undefined;
         public delegate void UpdateGroupSettingsHandler();
         public delegate void UpdateECKStateHandler();
         public UpdateECKStateHandler UpdateECKState;
@@ -890,7 +890,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
             // These ADC helpers act only when the memory map has more than 93 blocks.
             if (MemMapManager.CountBlocks > 93)
             {
-                IList<CzgBlock2> sensorBlocks = Config91.BlockList.GetBlocksOfType(LzgBlockType2.Sensor).ToList();
+                IList<CzgBlock2> sensorBlocks = Config91.BlockList.GetBlocksOfType(LzgBlockType2.Module_AnalogInput).ToList();
                 PreciseAdcChannelCoeffCopy.Clear();
                 PreciseAdcChannelZeroOffsetCopy.Clear();
                 RoughAdcChannelCoeffCopy.Clear();
@@ -928,7 +928,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
         {
             if (MemMapManager.CountBlocks > 93)
             {
-                IList<CzgBlock2> sensorBlocks = Config91.BlockList.GetBlocksOfType(LzgBlockType2.Sensor).ToList();
+                IList<CzgBlock2> sensorBlocks = Config91.BlockList.GetBlocksOfType(LzgBlockType2.Module_AnalogInput).ToList();
                 PreciseAdcChannelCoeffBakup.Clear();
                 PreciseAdcChannelZeroOffsetBakup.Clear();
                 RoughAdcChannelCoeffBakup.Clear();
@@ -958,7 +958,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
         {
             if (this.MemMapManager.CountBlocks > 93)
             {
-                IList<CzgBlock2> sensorBlocks = Config91.BlockList.GetBlocksOfType(LzgBlockType2.Sensor).ToList();
+                IList<CzgBlock2> sensorBlocks = Config91.BlockList.GetBlocksOfType(LzgBlockType2.Module_AnalogInput).ToList();
                 foreach (var blockSensor in sensorBlocks.OfType<CzgSensorBlock2>())
                 {
                     foreach (var output in blockSensor.Outputs)
@@ -976,7 +976,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
         {
             if (this.MemMapManager.CountBlocks > 93)
             {
-                IList<CzgBlock2> sensorBlocks = Config91.BlockList.GetBlocksOfType(LzgBlockType2.Sensor).ToList();
+                IList<CzgBlock2> sensorBlocks = Config91.BlockList.GetBlocksOfType(LzgBlockType2.Module_AnalogInput).ToList();
                 int blocks_counter = 0;
                 foreach (var blockSensor in sensorBlocks.OfType<CzgSensorBlock2>())
                 {
@@ -1912,7 +1912,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
             {
                 if (Config91.BlockList != null && Config91.BlockList.TransceiverBlock != null)
                 {
-                    if ((Config91.BlockList.TransceiverBlock.Function & TransceiverBlockFunctionType.Receiver) != 0)
+                    if ((Config91.BlockList.TransceiverBlock.Function & UPASKFunction.Receiver) != 0)
                     {
                         tempNode = TermStateNode.Nodes.Add(Properties.Resources.Terminal_CreateTermStateTreeNode_RecieverState);
                         if (m_TermStates.ContainsKey(TermStates.ReceiverState))
@@ -1920,7 +1920,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
                         tempNode2 = tempNode.Nodes.Add("status");
                         m_TermStates.Add(TermStates.ReceiverState, tempNode2);
                     }
-                    if ((Config91.BlockList.TransceiverBlock.Function & TransceiverBlockFunctionType.Transmitter) != 0)
+                    if ((Config91.BlockList.TransceiverBlock.Function & UPASKFunction.Transmitter) != 0)
                     {
                         tempNode = TermStateNode.Nodes.Add(Properties.Resources.Terminal_CreateTermStateTreeNode_TransmitterState);
                         if (m_TermStates.ContainsKey(TermStates.TransmitterSate))
@@ -1932,7 +1932,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
 
                 if (Config91.CzgVersion >= "4.5.0.7")
                 {
-                    if (Config91.ControlModeSource.ControlMode != CzgControlModelMode.Disable)
+                    if (Config91.ControlModeSource.ControlMode != CzgControlSourceMode.Undefined)
                     {
                         tempNode = TermStateNode.Nodes.Add(Properties.Resources.Terminal_ManagementMode);
                         if (m_TermStates.ContainsKey(TermStates.ControlMode))
@@ -1994,7 +1994,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
         {
             if (TermTagManager != null)
             {
-                TermTagManager.WriteSettingsComplete(e.Status == SettingsWriteStatusCode.Ok ? SettingsWriteStatusCode.Ok : SettingsWriteStatusCode.Error);
+                TermTagManager.WriteSettingsComplete(e.Status == SettingsWriterOperation.Success ? SettingsWriteStatusCode.Ok : SettingsWriteStatusCode.Error);
             }
         }
 

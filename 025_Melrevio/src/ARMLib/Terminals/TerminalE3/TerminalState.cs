@@ -244,7 +244,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
 						var tmpResult = false;
 						if (index < tmpSize)
 							tmpResult = Convert.ToBoolean(tmpBuff[index/16] & (1 << (index%16)));
-						parserTerminal.CurrentControlMode = tmpResult ? CzgControlModelMode.Remote : CzgControlModelMode.local;
+						parserTerminal.CurrentControlMode = tmpResult ? CzgControlModelMode.Remote : CzgControlModelMode.Local;
 					}
 
 					break;
@@ -276,9 +276,9 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
 					for (int i = 0; i < 16; i++)
 						ekustates[iek32++] = Convert.ToBoolean(ecktor2 & (1 << i));
 					// Only in ECK control mode does key 0 decide the mode: a set bit means remote.
-					if (this.Terminal.Config91.ControlModeSource.ControlMode == CzgControlSourceMode.Eck)
+					if (this.Terminal.Config91.ControlModeSource.ControlMode == CzgControlSourceMode.ECK1)
 					{
-						this.Terminal.CurrentControlMode = ekustates[0] ? CzgControlModelMode.Remote : CzgControlModelMode.local;
+						this.Terminal.CurrentControlMode = ekustates[0] ? CzgControlModelMode.Remote : CzgControlModelMode.Local;
 					}
 
 					this.Terminal.EckStateDataList = ekustates.ToList();
