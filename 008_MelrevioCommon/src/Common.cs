@@ -1432,5 +1432,13 @@ namespace Melrevio.Common
                     bw.Write(pixelData, y * bytesPerPixel, bytesPerPixel);           
             }
         }
+
+        /// <summary>
+        /// Коды типа значения SV (LzgCpuSvStates.Type); named by 019's CPU SV inputs correction, which counts the current channels.
+        /// </summary>
+        public static class SV_VALUE_NUMBER
+        {
+            public const int CURRENT = 0;
+        }
     }
 }

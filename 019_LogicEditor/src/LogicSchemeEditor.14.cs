@@ -250,7 +250,7 @@ namespace LogicEditor
                     // The editor itself, the search window, and the Logic title texts are excluded
                     // from relocalization.
                     if (ctrl is LogicSchemeEditor) return;
-                    if (ctrl is SearchWindow) return;
+                    if (ctrl is FindLogicElementForm) return;
                     if (ctrl.Text == Resources.LogicSchemeEditor_Логика ||
                         ctrl.Text == Resources.LogicSchemeEditor_Logic)
                         return;

@@ -52,7 +52,7 @@ namespace LogicEditor
         private System.Windows.Forms.DataGridViewLinkColumn Column1;
         private ToolStripMenuItem toolStripMenuItemCompileAs;
         private ToolStripMenuItem toolStripMenuItemCompile;
-        private System.Windows.Forms.ToolStrip toolStripElementEditor;
+        internal System.Windows.Forms.ToolStrip toolStripElementEditor;
         private System.Windows.Forms.ToolStripButton toolStripButtonCopyElement;
         private System.Windows.Forms.ToolStripButton toolStripButtonCutElement;
         private System.Windows.Forms.ToolStripButton toolStripButtonPasteElement;

@@ -144,7 +144,7 @@ namespace LogicEditor
 				// если несколько сценариев - кэп!
 				if ((int)_matrixInputs.CzgMatrix.As<CzgMatrix2>()
 								 .Maybe(x => x.Owner)
-								 .Maybe(x => x.ConfigType, 0) >= 5)
+								 .Maybe(x => (int)x.ConfigType, 0) >= 5)
 				{
 					// In this mode rows map one to one onto configuration signals, so the insert
 					// items are hidden.

@@ -46,5 +46,7 @@ namespace LogicEditor.Graph.LogicElements
     InputDetector = 0x13,
     OperationalControl = 0x14,
     HiddenBlock = 0x15,
+    // named by 019 LogicEditor's key-signal rows of a reception chain; only the name is known
+    EventFpCp = 0x16,
   };
 }

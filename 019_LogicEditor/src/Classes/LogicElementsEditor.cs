@@ -6,6 +6,7 @@ namespace LogicEditor.Classes
     using Melrevio.CZGLib.CZG2;
     using LogicEditor.Graph.LogicElements;
     using Melrevio.CZGLib.LZG2;
+    using Melrevio.Common;
 
     public class LogicElementsEditor
     {

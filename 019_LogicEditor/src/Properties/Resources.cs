@@ -961,6 +961,15 @@ namespace LogicEditor.Properties {
             }
         }
         
+        /// <summary>
+        ///   Looks up a localized string similar to Логика.
+        /// </summary>
+        internal static string LogicSchemeEditor_Логика {
+            get {
+                return ResourceManager.GetString("LogicSchemeEditor_Логика", resourceCulture);
+            }
+        }
+        
         internal static string LogicSchemeEditor_Logic_Add_Item_to_Logic {
             get {
                 return ResourceManager.GetString("LogicSchemeEditor_Logic_Add_Item_to_Logic", resourceCulture);

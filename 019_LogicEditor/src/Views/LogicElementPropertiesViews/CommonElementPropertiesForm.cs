@@ -26,7 +26,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
 
 
     public CommonElementPropertiesForm()
-      : base(inputColumsCount: 2, outputColumsCount: 1)
+      : base(2, 1)
     {
       InitializeComponent();
 

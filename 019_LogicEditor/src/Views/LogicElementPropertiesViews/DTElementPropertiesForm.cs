@@ -69,7 +69,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
         public IEnumerable<CzgProtectGroup> ProtectGroups { get; set; }
     
         public DTElementPropertiesForm()
-            : base(inCount: 1, outCount: -1)
+            : base(1, -1)
         {
             InitializeComponent();
 
@@ -136,20 +136,20 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
             var dtInput = dtElement.Input;
             // Only the label comes from the grid. Bit number, name and number are passed back
             // unchanged.
-            dtInput.UpdateProperties(inOutLabel: (dataGridViewInputs.Rows[0].Cells[1].Value ?? string.Empty).ToString(),
-                                     bitNumber: dtInput.BitNumber,
-                                     inOutName: dtInput.InOutName,
-                                     inOutNumber: dtInput.InOutNumber,
-                                     czgImos: null,
-                                     provideNameProcessing: true);
+            dtInput.UpdateProperties((dataGridViewInputs.Rows[0].Cells[1].Value ?? string.Empty).ToString(),
+                                     dtInput.BitNumber,
+                                     dtInput.InOutName,
+                                     dtInput.InOutNumber,
+                                     null,
+                                     true);
 
             var dtOutput = dtElement.Output;
-            dtOutput.UpdateProperties(inOutLabel: (dataGridViewOutputs.Rows[0].Cells[1].Value ?? string.Empty).ToString(),
-                                      bitNumber: dtOutput.BitNumber,
-                                      inOutName: dtOutput.InOutName,
-                                      inOutNumber: dtOutput.InOutNumber,
-                                      czgImos: null,
-                                      provideNameProcessing: true);
+            dtOutput.UpdateProperties((dataGridViewOutputs.Rows[0].Cells[1].Value ?? string.Empty).ToString(),
+                                      dtOutput.BitNumber,
+                                      dtOutput.InOutName,
+                                      dtOutput.InOutNumber,
+                                      null,
+                                      true);
 
             logicElementOwningProtectEditor.Commit();
         }
