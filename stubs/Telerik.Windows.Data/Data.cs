@@ -48,3 +48,39 @@ namespace Telerik.Windows.Data
 
     public class SortDescriptorCollection : ObservableCollection<ISortDescriptor> { }
 }
+
+namespace Telerik.Windows.Data
+{
+    /// <summary>One member of an enum as a list item: its value, its name and the text shown for it
+    /// (the DescriptionAttribute where the member has one, else the name).</summary>
+    public class EnumMemberViewModel
+    {
+        public EnumMemberViewModel(object value, string name, string displayName)
+        {
+            Value = value;
+            Name = name;
+            DisplayName = displayName;
+        }
+
+        public object Value { get; }
+        public string Name { get; }
+        public string DisplayName { get; }
+
+        public override string ToString() => DisplayName;
+    }
+
+    public static class EnumDataSource
+    {
+        /// <summary>The members of TEnum in declaration order, skipping those marked [Browsable(false)].</summary>
+        public static System.Collections.Generic.IEnumerable<EnumMemberViewModel> FromType<TEnum>()
+        {
+            return typeof(TEnum).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static)
+                .Where(f => (f.GetCustomAttributes(typeof(System.ComponentModel.BrowsableAttribute), false)
+                                .FirstOrDefault() as System.ComponentModel.BrowsableAttribute)?.Browsable != false)
+                .Select(f => new EnumMemberViewModel(f.GetValue(null), f.Name,
+                    (f.GetCustomAttributes(typeof(System.ComponentModel.DescriptionAttribute), false)
+                        .FirstOrDefault() as System.ComponentModel.DescriptionAttribute)?.Description ?? f.Name))
+                .ToList();
+        }
+    }
+}

@@ -141,7 +141,8 @@ namespace Arm4.View
         {
             // Uses the cell that last began editing across all grids; spreading a check box change
             // relies on that being this cell.
-            bool multieditOn = sender is CheckBox checkBox && System.Windows.Forms.Control.ModifierKeys == System.Windows.Forms.Keys.Control;
+            var checkBox = sender as CheckBox;
+            bool multieditOn = checkBox != null && System.Windows.Forms.Control.ModifierKeys == System.Windows.Forms.Keys.Control;
             if (multieditOn)
             {
                 var gridView = checkBox.Parent.GetVisualParent<RadGridView>();

@@ -10,7 +10,6 @@ using System.Windows.Media.Imaging;
 using Arm4.Model;
 using Cfg.Modbus;
 using Cfg.Properties;
-using Cfg.Utils;
 using Melrevio.Base;
 using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG.Version;

@@ -14,7 +14,6 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using Arm4.Model;
 using Arm4.View.Mini;
-using Cfg.Files;
 using Cfg.Properties;
 using Syrotec.AltFXtension;
 using Melrevio.Base;

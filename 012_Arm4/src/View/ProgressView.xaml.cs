@@ -274,14 +274,14 @@ namespace Arm4.View
             {
                 result = isUpload 
                     ? conn.UploadFile(srcPath, dstPath)
-                    : conn.DownloadFile(srcPath, dstPath, isInAdm: true);
+                    : conn.DownloadFile(srcPath, dstPath);
                 
                 // A failed upload leaves no partial file on the terminal.
                 if(isUpload && !result && conn.IsFileExist(dstPath))
                     conn.Client.DeleteFile(dstPath);
                 
                 if (hasErrorMsg && !result)
-                    Message.Error(string.Format(Resources.FileUploadError, srcPath), (Window)null);
+                    Message.Error(string.Format(Cfg.Properties.Resources.FileUploadError, srcPath), (Window)null);
             }
             else
             {
@@ -291,7 +291,7 @@ namespace Arm4.View
                 {
                     var progressView = new ProgressView
                     {
-                        Title = Resources.ProgressViewLoadFile + Path.GetFileName(srcPath),
+                        Title = Cfg.Properties.Resources.ProgressViewLoadFile + Path.GetFileName(srcPath),
                         ProgressBar = { IsIndeterminate = false },
                         CancelBtn = { Visibility = Visibility.Visible }
                     };
@@ -310,7 +310,7 @@ namespace Arm4.View
 
                             result = isUpload
                                 ? conn.UploadFile(srcPath, dstPath, handler)
-                                : conn.DownloadFile(srcPath, dstPath, isInAdm: true, progressHandler: handler);
+                                : conn.DownloadFile(srcPath, dstPath, onProgress: handler);
 
                             if (isUpload && !result && conn.IsFileExist(dstPath))
                                 conn.Client.DeleteFile(dstPath);
@@ -321,8 +321,8 @@ namespace Arm4.View
                             {
                                 if (hasErrorMsg && !result)
                                     Message.Error(isUpload 
-                                        ? string.Format(CultureInfo.CurrentCulture, Resources.FileUploadTerminalError, srcPath, Path.GetDirectoryName(dstPath)) 
-                                        : string.Format(CultureInfo.CurrentCulture, Resources.FileUploadError, srcPath), (Window)null);
+                                        ? string.Format(CultureInfo.CurrentCulture, Cfg.Properties.Resources.FileUploadTerminalError, srcPath, Path.GetDirectoryName(dstPath)) 
+                                        : string.Format(CultureInfo.CurrentCulture, Cfg.Properties.Resources.FileUploadError, srcPath), (Window)null);
                                 progressView.DialogResult = true;
                             }));
                         });

@@ -4,7 +4,7 @@ namespace Arm4.View
     /// <summary>
     /// ADC service commands. Values start at 1 and are sent to the terminal.
     /// </summary>
-    enum AdcCommands
+    public enum AdcCommands
     {
         AdcCalibration = 1,
         WriteValues = 2,

@@ -8,5 +8,10 @@ namespace HealthMonitor
     /// </summary>
     public partial class App : Application
     {
+        protected override void OnStartup(StartupEventArgs e)
+        {
+            HealthMonitorUserSettings.Load();
+            base.OnStartup(e);
+        }
     }
 }

@@ -7,7 +7,6 @@ using System.Windows;
 using Arm4.Model;
 using Arm4.Model.Mini;
 using Cfg.Modbus;
-using Cfg.Modbus.Common;
 using Cfg.Properties;
 using Melrevio.Base;
 using Melrevio.Common;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using Arm4.Model;
 using Cfg.ArmSybenor;
-using Cfg.Utils;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Blocks.SV;
 using Melrevio.CZGLib.LZG2;
