@@ -153,7 +153,7 @@ namespace Melrevio.CZGForms
             {
                 // The helper calls the handler itself for each changed cell.
                 dataGridView.CellValueChanged -= dataGridView_CellValueChanged;
-                DataGridViewHelper.InsertCellsFromClipBoard(dataGridView, this, dataGridView_CellValueChanged);
+                ClipboardToDataGridViewInserter.InsertCellsFromClipBoard(dataGridView, this, dataGridView_CellValueChanged);
                 dataGridView.CellValueChanged += dataGridView_CellValueChanged;
                 e.Handled = true;
             }

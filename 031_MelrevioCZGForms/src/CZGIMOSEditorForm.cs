@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Melrevio.CZGLib.CZG;
+using Melrevio.CZGLib.CZG.Matrix;
 using Melrevio.CZGLib.CZGConceptModel.Matrix;
 
 namespace Melrevio.CZGForms

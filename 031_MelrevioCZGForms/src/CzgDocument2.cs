@@ -17,6 +17,7 @@ using Melrevio.CZGWpfPresentation.Views;
 using Melrevio.CZGForms.Properties;
 using Melrevio.CZGForms.Views;
 using Melrevio.MnemoArt;
+using Melrevio.MnemoArt.MnemoSchemeDrawing;
 using LogicEditor;
 
 namespace Melrevio.CZGForms

@@ -175,7 +175,7 @@ namespace Melrevio.CZGForms
         private bool _updateViewRequested;
         private bool _updatePosted;
 
-        protected IViewUpdateAction CreateViewUpdateAction(Action action)
+        protected static IViewUpdateAction CreateViewUpdateAction(Action action)
         {
             return new ViewUpdateAction(action);
         }

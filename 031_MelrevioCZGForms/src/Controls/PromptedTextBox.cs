@@ -21,6 +21,11 @@ namespace Melrevio.CZGForms.Controls
 
         public Color PromptForeColor { get; set; } = SystemColors.GrayText;
 
+        /// <summary>
+        /// Выделять весь текст при получении фокуса.
+        /// </summary>
+        public bool FocusSelect { get; set; }
+
         protected override void WndProc(ref Message m)
         {
             base.WndProc(ref m);
@@ -39,6 +44,7 @@ namespace Melrevio.CZGForms.Controls
         protected override void OnGotFocus(System.EventArgs e)
         {
             base.OnGotFocus(e);
+            if (FocusSelect) SelectAll();
             Invalidate();
         }
 
