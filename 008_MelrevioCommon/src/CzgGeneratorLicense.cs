@@ -75,6 +75,12 @@ namespace Melrevio.Common
     CzgGeneratorLineDistanceProtection = 42, // as CzgGeneratorTie
     CzgGeneratorLineDistanceProtectionExt = 43, // as CzgGeneratorTie
     CzgGeneratorOverload = 44, // as CzgGeneratorTie
-    CzgGeneratorTransformer = 45 // as CzgGeneratorTie
+    CzgGeneratorTransformer = 45, // as CzgGeneratorTie
+    NoAuthorize = 46, // named by 031's CzgDocumentBase (a document's licence before one is read); no licence grants it here
+    Developer = 47, // named by 031's CzgDocumentBase (licence roles it maps to host types); no licence grants it here
+    Engineer = 48, // as Developer
+    Operator = 49, // as Developer
+    Service = 50, // as Developer
+    Commissioning = 51 // as Developer
   }
 }

@@ -40,6 +40,40 @@ namespace Melrevio.CZGForms
 
         public FormAllows Allows { get; set; }
 
+        #region Лицензия и хост-приложение
+
+        /// <summary>
+        /// Права пользователя на вид (только чтение или полный доступ).
+        /// </summary>
+        public CzgViewUserAccessMode UserAccessMode { get; set; } = CzgViewUserAccessMode.Full;
+
+        protected bool IsNoneGeneratorVersion => License == CzgGeneratorLicense.None;
+        protected bool IsAllGeneratorVersion => License == CzgGeneratorLicense.All;
+        protected bool IsFullGeneratorVersion => License == CzgGeneratorLicense.Full;
+        protected bool IsProGeneratorVersion => License == CzgGeneratorLicense.Pro;
+        protected bool IsFreeGeneratorVersion => License == CzgGeneratorLicense.Free;
+        protected bool IsFreeBCGeneratorVersion => License == CzgGeneratorLicense.FreeBC;
+        protected bool IsFreeBCIntGeneratorVersion => License == CzgGeneratorLicense.FreeBCInt;
+        protected bool IsFreeRPAIntGeneratorVersion => License == CzgGeneratorLicense.FreeRPAInt;
+
+        /// <summary>
+        /// Вид открыт в конфигураторе (одна из четырёх редакций генератора).
+        /// </summary>
+        protected bool IsInGenerator => HostApplicationType == HostApplicationType.CzgGeneratorAll || HostApplicationType == HostApplicationType.CzgGeneratorFree ||
+                                        HostApplicationType == HostApplicationType.CzgGeneratorFull || HostApplicationType == HostApplicationType.CzgGeneratorPro;
+
+        protected bool IsArmLapnu => HostApplicationType == HostApplicationType.ArmLapnu;
+        protected bool IsArmUpask => HostApplicationType == HostApplicationType.ArmUpask;
+        protected bool IsInArmOrArmLAPNU => HostApplicationType == HostApplicationType.Arm || IsArmLapnu;
+
+        /// <summary>
+        /// Показ первичных величин (с версии 4.5.0.8, по параметру PrimaryDisplayMode).
+        /// </summary>
+        protected bool IsPrimaryDisplayMode =>
+            CZGConfig != null && CZGConfig.CzgVersion >= "4.5.0.8" && Convert.ToBoolean(ResourceHelper.GetParameter(CommonParamType.PrimaryDisplayMode));
+
+        #endregion
+
         public virtual ViewType ViewType => new ViewType(GetType(), ViewName ?? Text);
 
         /// <summary>

@@ -76,10 +76,10 @@ namespace Melrevio.CZGForms
                 var dtLimit = _ownerForm.CZGConfig.LZGConfig.LimitsList["LE_DT"] as LzgLimitRange;
                 int presicion = 4;
                 if (dtLimit != null && dtLimit.Step < 1 && dtLimit.Step > 0)
-                    presicion = Utils.GetDoublePrecision(dtLimit.Step);
+                    presicion = Melrevio.UUtils.Utils.GetDoublePrecision(dtLimit.Step);
                 // Rounding goes through a fixed-point string, so the stored value matches what the
                 // grid displays at that precision.
-                value = Utils.ParseDouble(value.ToString("F" + presicion));
+                value = Utils.DataParser.ParseDouble(value.ToString("F" + presicion));
                 _ownerForm.ChangeLogicElementSettingValue(LogicElement, value, groupIndex);
             }
 
@@ -211,8 +211,8 @@ namespace Melrevio.CZGForms
                 var dtLimit = _ownerForm.CZGConfig.LZGConfig.LimitsList["LE_TMO"] as LzgLimitRange;
                 int presicion = 4;
                 if (dtLimit != null && dtLimit.Step < 1 && dtLimit.Step > 0)
-                    presicion = Utils.GetDoublePrecision(dtLimit.Step);
-                value = Utils.ParseDouble(value.ToString("F" + presicion));
+                    presicion = Melrevio.UUtils.Utils.GetDoublePrecision(dtLimit.Step);
+                value = Utils.DataParser.ParseDouble(value.ToString("F" + presicion));
                 _ownerForm.ChangeLogicElementSettingValue(LogicElement, value, groupIndex);
             }
 
@@ -284,7 +284,7 @@ namespace Melrevio.CZGForms
                     var periodLimit = _ownerForm.CZGConfig.LZGConfig.LimitsList["LE_GEN_period"] as LzgLimitRange;
                     int presicion = 4;
                     if (periodLimit != null && periodLimit.Step < 1 && periodLimit.Step > 0)
-                        presicion = Utils.GetDoublePrecision(periodLimit.Step);
+                        presicion = Melrevio.UUtils.Utils.GetDoublePrecision(periodLimit.Step);
                     return pg.PeriodInSeconds.ToString("F" + presicion);
                 }
                 set
@@ -292,7 +292,7 @@ namespace Melrevio.CZGForms
                     double periodValue;
                     // Text that cannot be parsed is ignored and the old period stays. Only group 0
                     // is changed from the grid.
-                    if (Utils.TryParseDouble(value, out periodValue))
+                    if (Utils.DataParser.TryParseDouble(value, out periodValue))
                         _ownerForm.ChangePulseGeneratorPeriod(LogicElement as PulseGenerator, periodValue, 0);
                 }
             }
@@ -310,7 +310,7 @@ namespace Melrevio.CZGForms
                     var pulseWidthLimit = _ownerForm.CZGConfig.LZGConfig.LimitsList["LE_GEN_length"] as LzgLimitRange;
                     int presicion = 4;
                     if (pulseWidthLimit != null && pulseWidthLimit.Step < 1 && pulseWidthLimit.Step > 0)
-                        presicion = Utils.GetDoublePrecision(pulseWidthLimit.Step);
+                        presicion = Melrevio.UUtils.Utils.GetDoublePrecision(pulseWidthLimit.Step);
                     return pg.PulseWidthInSeconds.ToString("F" + presicion);
                 }
                 set
@@ -318,7 +318,7 @@ namespace Melrevio.CZGForms
                     var chRom = LogicElement as PulseGenerator;
                     double pulseWidthValue;
                     // Unparsable text leaves the pulse width unchanged. Only group 0 is written.
-                    if (Utils.TryParseDouble(value, out pulseWidthValue))
+                    if (Utils.DataParser.TryParseDouble(value, out pulseWidthValue))
                         _ownerForm.ChangePulseGeneratorPulseWidth(chRom, pulseWidthValue, 0);
                 }
             }

@@ -403,14 +403,14 @@ namespace Melrevio.CZGForms.Views
                         _viewModel.CzgIec104ClientSettings.Select(x => x.Name)
                                   .Any(x => x == (string)e.FormattedValue))
                     {
-                        Common.ShowError(Resources.Iec104Protocol_ServerNameError_NameTaken);
+                        Common.Common.ShowError(Resources.Iec104Protocol_ServerNameError_NameTaken);
                         e.Cancel = true;
                     }
                     break;
                 case _iPServer_PropViewParamServ:
                     if (!IPAddress.TryParse((string)e.FormattedValue, out var ipAddress))
                     {
-                        Common.ShowError(Resources.ControlPermissionForm_Invalid_IP_address_format);
+                        Common.Common.ShowError(Resources.ControlPermissionForm_Invalid_IP_address_format);
                         e.Cancel = true;
                     }
                     break;
@@ -418,14 +418,14 @@ namespace Melrevio.CZGForms.Views
                     // The port must be 1..65535, and the ASDU address below must be 1..255.
                     if (value <= 0 || value > UInt16.MaxValue)
                     {
-                        Common.ShowError(string.Format(Resources.ValueMustBeInRange, 1, UInt16.MaxValue));
+                        Common.Common.ShowError(string.Format(Resources.ValueMustBeInRange, 1, UInt16.MaxValue));
                         e.Cancel = true;
                     }
                     break;
                 case _addrASDU_PropViewParamServ:
                     if (value <= 0 || value > Byte.MaxValue)
                     {
-                        Common.ShowError(string.Format(Resources.ValueMustBeInRange, 1, Byte.MaxValue));
+                        Common.Common.ShowError(string.Format(Resources.ValueMustBeInRange, 1, Byte.MaxValue));
                         e.Cancel = true;
                     }
                     break;
@@ -440,7 +440,7 @@ namespace Melrevio.CZGForms.Views
                 case _intervalGeneralSec_PropParamSurvey:
                     if (value <= 0 || value > _maxPropParamSurvey)
                     {
-                        Common.ShowError(string.Format(Resources.ValueMustBeInRange, 1, _viewModel.MaxSurveyPeriod));
+                        Common.Common.ShowError(string.Format(Resources.ValueMustBeInRange, 1, _viewModel.MaxSurveyPeriod));
                         e.Cancel = true;
                     }
 
@@ -465,21 +465,21 @@ namespace Melrevio.CZGForms.Views
                 case _ASDUAdrLenth_AdditionalOptions:
                     if (value <= 0 || value > _maxASDUAdrLenth)
                     {
-                        Common.ShowError(string.Format(Resources.ValueMustBeInRange, 1, _maxASDUAdrLenth));
+                        Common.Common.ShowError(string.Format(Resources.ValueMustBeInRange, 1, _maxASDUAdrLenth));
                         e.Cancel = true;
                     }
                     break;
                 case _FieldSize_AdditionalOptions:
                     if (value <= 0 || value > _maxFieldSize)
                     {
-                        Common.ShowError(string.Format(Resources.ValueMustBeInRange, 1, _maxFieldSize));
+                        Common.Common.ShowError(string.Format(Resources.ValueMustBeInRange, 1, _maxFieldSize));
                         e.Cancel = true;
                     }
                     break;
                 case _AddrObjectInfoSize_AdditionalOptions:
                     if (value <= 0 || value > _maxAddrObjectInfoSize)
                     {
-                        Common.ShowError(string.Format(Resources.ValueMustBeInRange, 1, _maxAddrObjectInfoSize));
+                        Common.Common.ShowError(string.Format(Resources.ValueMustBeInRange, 1, _maxAddrObjectInfoSize));
                         e.Cancel = true;
                     }
                     break;
@@ -488,7 +488,7 @@ namespace Melrevio.CZGForms.Views
                     // Both of these options share the range 1..32767.
                     if (value <= 0 || value > Int16.MaxValue)
                     {
-                        Common.ShowError(string.Format(Resources.ValueMustBeInRange, 1, Int16.MaxValue));
+                        Common.Common.ShowError(string.Format(Resources.ValueMustBeInRange, 1, Int16.MaxValue));
                         e.Cancel = true;
                     }
 
@@ -496,7 +496,7 @@ namespace Melrevio.CZGForms.Views
                 case _TimeoutOnAcknowledgementIfNoDataMessagePresent_AdditionalOptions:
                     if (value >= _viewModel.SelectServer?.AdditionalParameters.TimeOutOnSenderOrTestingAPDU)
                     {
-                        Common.ShowError(Resources.iec104errort1t2);
+                        Common.Common.ShowError(Resources.iec104errort1t2);
                         e.Cancel = true;
                     }
                     // A t2 value must stay strictly below t1. After that check it falls through to
@@ -505,7 +505,7 @@ namespace Melrevio.CZGForms.Views
                 case _TimeOutOnSenderOrTestingAPDU_AdditionalOptions:
                     if (value <= _viewModel.SelectServer?.AdditionalParameters.TimeoutOnAcknowledgementIfNoDataMessagePresent)
                     {
-                        Common.ShowError(Resources.iec104errort1t2);
+                        Common.Common.ShowError(Resources.iec104errort1t2);
                         e.Cancel = true;
                     }
                     // This is the mirror of the t2 rule: t1 must stay strictly above t2. It then
@@ -515,7 +515,7 @@ namespace Melrevio.CZGForms.Views
                 case _TimeoutForSendingTestBlocksInCaseOfLongIdleTime_AdditionalOptions:
                     if (value <= 0 || value > Byte.MaxValue)
                     {
-                        Common.ShowError(string.Format(Resources.ValueMustBeInRange, 1, Byte.MaxValue));
+                        Common.Common.ShowError(string.Format(Resources.ValueMustBeInRange, 1, Byte.MaxValue));
                         e.Cancel = true;
                     }
 
@@ -694,7 +694,7 @@ namespace Melrevio.CZGForms.Views
             else if (selectedColumn == clmnAddress.Index && !_viewModel.ChangeManySignalAddresses(startIndex, Math.Min(values.Length, dataGridViewServerSignals.RowCount - startIndex), values))
             {
                 dataGridViewServerSignals.ResumeLayout();
-                Common.ShowInfo(Resources.Iec104Client_AddressError);
+                Common.Common.ShowInfo(Resources.Iec104Client_AddressError);
                 return;
             }
 
@@ -794,7 +794,7 @@ namespace Melrevio.CZGForms.Views
             if (e.ColumnIndex == 2 &&
                 int.TryParse(dataGridViewServerSignals[e.ColumnIndex, e.RowIndex].Value.ToString(),
                              out int signalAddress) && signalAddress <= 0)
-                Common.ShowError(string.Format(Resources.ValueMustBeGreatOrEqual, 1));
+                Common.Common.ShowError(string.Format(Resources.ValueMustBeGreatOrEqual, 1));
         }
     }
 }
