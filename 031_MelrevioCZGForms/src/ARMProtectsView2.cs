@@ -124,7 +124,7 @@ namespace Melrevio.CZGForms
             pnl2.ResumeLayout();
             splitContainer1.Panel2.ResumeLayout();
 
-            dtGrdVwProtectSettings.SetDoubleBufferedValue(true);
+            Melrevio.Common.SetControlDoubleBuffered.SetDoubleBufferedValue(dtGrdVwProtectSettings, true);
         }
 
         protected override void OnInitalizing()

@@ -25,7 +25,7 @@ namespace Melrevio.CZGForms
             ViewName = Melrevio.CZGForms.Properties.Resources.ARMVectorsForm_ARMVectorsForm_Вектора;
             dtGrdVectors.Columns[1].ValueType = typeof(double);
             dtGrdVectors.Columns[2].ValueType = typeof(double);
-            dtGrdVectors.SetDoubleBufferedValue(true); 
+            Melrevio.Common.SetControlDoubleBuffered.SetDoubleBufferedValue(dtGrdVectors, true); 
         }
 
         protected override void OnInitalizing()

@@ -139,7 +139,7 @@ namespace Melrevio.CZGForms
 			bmpThirdState = Properties.Resources.ThirdStateMark;
 			bmpThirdState.MakeTransparent(Color.Magenta);
 
-			dtGrdVwRegistratorGroupEvents.SetDoubleBufferedValue(true);
+			Melrevio.Common.SetControlDoubleBuffered.SetDoubleBufferedValue(dtGrdVwRegistratorGroupEvents, true);
 		}
 
 		protected override void OnInitalizing()

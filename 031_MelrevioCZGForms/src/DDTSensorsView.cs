@@ -57,7 +57,7 @@ namespace Melrevio.CZGForms
         public DDTSensorsView()
         {
             InitializeComponent();
-            dataGridViewParameters.SetDoubleBufferedValue(true);
+            Melrevio.Common.SetControlDoubleBuffered.SetDoubleBufferedValue(dataGridViewParameters, true);
         }
 
         protected override void OnInitalizing()

@@ -121,9 +121,9 @@ namespace Melrevio.CZGForms
             cbTypeManipulation.DataSource = limits.ManipulationTypes.Values;
             cbTypeManipulation.SelectedIndex = HfProtect.ManipulationType;
             //Задержка линии
-            nbLineDelay.Minimum = limits.LineDelayLimit.Min;
-            nbLineDelay.Maximum = limits.LineDelayLimit.Max;
-            nbLineDelay.Increment = limits.LineDelayLimit.Step;
+            nbLineDelay.Minimum = (decimal)(limits.LineDelayLimit.Min);
+            nbLineDelay.Maximum = (decimal)(limits.LineDelayLimit.Max);
+            nbLineDelay.Increment = (decimal)(limits.LineDelayLimit.Step);
             nbLineDelay.Value = HfProtect.LineDelay;
             // Handlers are attached only after the initial values are set, so loading does not
             // send changes back to the view model.
@@ -152,14 +152,14 @@ namespace Melrevio.CZGForms
         {
             LzgLimitsList currentLimits = CzgConfig.LZGConfig.LimitsList;
             #region Приемник
-            udReceiverSecureSignStockWarningLevel.Minimum = currentLimits.SecureSignStockWarningLevelLimit.Min;
-            udReceiverSecureSignStockWarningLevel.Maximum = currentLimits.SecureSignStockWarningLevelLimit.Max;
-            udReceiverWarningSignalNoiseLevel.Minimum = currentLimits.WarningSignalNoiseLevelLimit.Min;
-            udReceiverWarningSignalNoiseLevel.Maximum = currentLimits.WarningSignalNoiseLevelLimit.Max;
-            udReceiverBlockSignalNoiseLevel.Minimum = currentLimits.BlockSignalNoiseLevelLimit.Min;
-            udReceiverBlockSignalNoiseLevel.Maximum = currentLimits.BlockSignalNoiseLevelLimit.Max;
-            udSignalNoiseBlockingTime.Minimum = currentLimits.SignalNoiseBlockingTimeLimit.Min;
-            udSignalNoiseBlockingTime.Maximum = currentLimits.SignalNoiseBlockingTimeLimit.Max;
+            udReceiverSecureSignStockWarningLevel.Minimum = (decimal)(currentLimits.SecureSignStockWarningLevelLimit.Min);
+            udReceiverSecureSignStockWarningLevel.Maximum = (decimal)(currentLimits.SecureSignStockWarningLevelLimit.Max);
+            udReceiverWarningSignalNoiseLevel.Minimum = (decimal)(currentLimits.WarningSignalNoiseLevelLimit.Min);
+            udReceiverWarningSignalNoiseLevel.Maximum = (decimal)(currentLimits.WarningSignalNoiseLevelLimit.Max);
+            udReceiverBlockSignalNoiseLevel.Minimum = (decimal)(currentLimits.BlockSignalNoiseLevelLimit.Min);
+            udReceiverBlockSignalNoiseLevel.Maximum = (decimal)(currentLimits.BlockSignalNoiseLevelLimit.Max);
+            udSignalNoiseBlockingTime.Minimum = (decimal)(currentLimits.SignalNoiseBlockingTimeLimit.Min);
+            udSignalNoiseBlockingTime.Maximum = (decimal)(currentLimits.SignalNoiseBlockingTimeLimit.Max);
             cbReceiverUnBlock.DisplayMember = "Value";
             cbReceiverUnBlock.ValueMember = "Key";
             cbReceiverUnBlock.DataSource = DigitalProcessingData.UnBlocked;
@@ -169,31 +169,31 @@ namespace Melrevio.CZGForms
             #endregion
 
             #region Передатчик
-            udTransmAlarmSecureSignLevel.Minimum = currentLimits.AlarmSecureSignLevelLimit.Min;
-            udTransmAlarmSecureSignLevel.Maximum = currentLimits.AlarmSecureSignLevelLimit.Max;
-            udTransmFaultSecureSignalLevel.Minimum = currentLimits.FaultSecureSignalLevelLimit.Min;
-            udTransmFaultSecureSignalLevel.Maximum = currentLimits.FaultSecureSignalLevelLimit.Max;
+            udTransmAlarmSecureSignLevel.Minimum = (decimal)(currentLimits.AlarmSecureSignLevelLimit.Min);
+            udTransmAlarmSecureSignLevel.Maximum = (decimal)(currentLimits.AlarmSecureSignLevelLimit.Max);
+            udTransmFaultSecureSignalLevel.Minimum = (decimal)(currentLimits.FaultSecureSignalLevelLimit.Min);
+            udTransmFaultSecureSignalLevel.Maximum = (decimal)(currentLimits.FaultSecureSignalLevelLimit.Max);
             #endregion
             #region HF protection
-            udHfProtectSecureSignStockWarningLevel.Minimum = currentLimits.ProtectSecureSignStockWarningLevelLimit.Min;
-            udHfProtectSecureSignStockWarningLevel.Maximum = currentLimits.ProtectSecureSignStockWarningLevelLimit.Max;
-            ubHfProtectTimeManipulation.Minimum = currentLimits.TimeManipulationLimit.Min;
-            ubHfProtectTimeManipulation.Maximum = currentLimits.TimeManipulationLimit.Max;
+            udHfProtectSecureSignStockWarningLevel.Minimum = (decimal)(currentLimits.ProtectSecureSignStockWarningLevelLimit.Min);
+            udHfProtectSecureSignStockWarningLevel.Maximum = (decimal)(currentLimits.ProtectSecureSignStockWarningLevelLimit.Max);
+            ubHfProtectTimeManipulation.Minimum = (decimal)(currentLimits.TimeManipulationLimit.Min);
+            ubHfProtectTimeManipulation.Maximum = (decimal)(currentLimits.TimeManipulationLimit.Max);
             #endregion
         }
 
         private void UpdateSignalization()
         {
             //Приемник
-            udReceiverWarningSignalNoiseLevel.Value = Receiver.WarningSignalNoiseLevel;
-            udReceiverBlockSignalNoiseLevel.Value = Receiver.BlockSignalNoiseLevel;
-            udReceiverSecureSignStockWarningLevel.Value = Receiver.SecureSignStockWarningLevel;
+            udReceiverWarningSignalNoiseLevel.Value = (decimal)(Receiver.WarningSignalNoiseLevel);
+            udReceiverBlockSignalNoiseLevel.Value = (decimal)(Receiver.BlockSignalNoiseLevel);
+            udReceiverSecureSignStockWarningLevel.Value = (decimal)(Receiver.SecureSignStockWarningLevel);
             udSignalNoiseBlockingTime.Value = Receiver.SignalNoiseBlockingTime;
             cbReceiverUnBlock.SelectedIndex = Receiver.UnBlock;
             cbReceiverBlocked.Checked = Receiver.IsBlocked;
             //Передатчик
-            udTransmAlarmSecureSignLevel.Value = Transmitter.AlarmSecureSignLevel;
-            udTransmFaultSecureSignalLevel.Value = Transmitter.FaultSecureSignalLevel;
+            udTransmAlarmSecureSignLevel.Value = (decimal)(Transmitter.AlarmSecureSignLevel);
+            udTransmFaultSecureSignalLevel.Value = (decimal)(Transmitter.FaultSecureSignalLevel);
             // HF protection
             udHfProtectSecureSignStockWarningLevel.Value = HfProtect.SecureSignStockWarningLevel;
             ubHfProtectTimeManipulation.Value = HfProtect.TimeManipulation;
@@ -215,10 +215,10 @@ namespace Melrevio.CZGForms
             cbStepRough.DataSource = limits.StepRoughLimit.Values;
             cbStepRough.SelectedIndex = Settings.StepRough;
 
-            udSmoothRough.Minimum = udFirstAdditionalRough.Minimum = udTwoSmoothRough.Minimum = limits.RoughLimitLevel.Min;
+            udSmoothRough.Minimum = udFirstAdditionalRough.Minimum = udTwoSmoothRough.Minimum = (decimal)(limits.RoughLimitLevel.Min);
             // udTwoAdditionalRough gets only a maximum here; its minimum stays at the control
             // default.
-            udSmoothRough.Maximum = udFirstAdditionalRough.Maximum = udTwoSmoothRough.Maximum = udTwoAdditionalRough.Maximum = limits.RoughLimitLevel.Max;
+            udSmoothRough.Maximum = udFirstAdditionalRough.Maximum = udTwoSmoothRough.Maximum = udTwoAdditionalRough.Maximum = (decimal)(limits.RoughLimitLevel.Max);
             cbPowerOutputBuild.DataSource = DigitalProcessingData.PowerOutputBuildLimit.ToList();
             cbStepRough.SelectedIndexChanged += cbStepRough_SelectedIndexChanged;
             cbPowerOutputBuild.SelectedIndexChanged += cbPowerOutputBuild_SelectedIndexChanged;
@@ -354,10 +354,10 @@ namespace Melrevio.CZGForms
         private void LoadCompat()
         {
             LzgLimitsList limits = CzgConfig.LZGConfig.LimitsList;
-            nbStartDuration.Minimum = limits.StartDurationLimit.Min;
-            nbStartDuration.Maximum = limits.StartDurationLimit.Max;
-            nbPulseAttenuator.Minimum = limits.AttenuatorPulseLimit.Min;
-            nbPulseAttenuator.Maximum = limits.AttenuatorPulseLimit.Max;
+            nbStartDuration.Minimum = (decimal)(limits.StartDurationLimit.Min);
+            nbStartDuration.Maximum = (decimal)(limits.StartDurationLimit.Max);
+            nbPulseAttenuator.Minimum = (decimal)(limits.AttenuatorPulseLimit.Min);
+            nbPulseAttenuator.Maximum = (decimal)(limits.AttenuatorPulseLimit.Max);
             cbRemoteDevice.DisplayMember = "Value";
             cbRemoteDevice.ValueMember = "Key";
             cbTypeAc.DisplayMember = cbExchangeProtocol.DisplayMember = "Name";

@@ -445,7 +445,7 @@ namespace Melrevio.CZGForms
                 // All four address fields share the device address limit. The maximum is set
                 // before Value, because a value above the default maximum would make the
                 // assignment throw.
-                nbRecAddrReservList[i].Maximum = nbTransmAddrReservList[i].Maximum = nbTransAddr.Maximum = nbRecAddr.Maximum = limits.DIU_CommandSetParamAddresLimit.Max;
+                nbRecAddrReservList[i].Maximum = nbTransmAddrReservList[i].Maximum = nbTransAddr.Maximum = nbRecAddr.Maximum = (decimal)(limits.DIU_CommandSetParamAddresLimit.Max);
                 // Values are loaded before the ValueChanged handlers are attached, so loading does
                 // not raise edits back into the configuration.
                 nbTransmAddrList[i].Value = CommandSetParams[indexOfDicWithCommandSet].TransmAddr_Param[indexOfCommandSet].Value;

@@ -62,8 +62,8 @@ namespace Melrevio.CZGForms
 
             TabText = Text;
 
-            dtGrdViewCommandsLineInterface.SetDoubleBufferedValue(true);
-            dtGrdViewCommandsSecondLineInterface.SetDoubleBufferedValue(true);
+            Melrevio.Common.SetControlDoubleBuffered.SetDoubleBufferedValue(dtGrdViewCommandsLineInterface, true);
+            Melrevio.Common.SetControlDoubleBuffered.SetDoubleBufferedValue(dtGrdViewCommandsSecondLineInterface, true);
 
             // The command number column stays in view during horizontal scrolling.
             dtGrdViewCommandsLineInterface.Columns[clmnCmdNo.Index].Frozen = true;
@@ -87,8 +87,8 @@ namespace Melrevio.CZGForms
         {
             TabText = Text;
 
-            dtGrdVwFirstInterfaceTimeSlot.SetDoubleBufferedValue(true);
-            dtGrdVwSecondInterfaceTimeSlot.SetDoubleBufferedValue(true);
+            Melrevio.Common.SetControlDoubleBuffered.SetDoubleBufferedValue(dtGrdVwFirstInterfaceTimeSlot, true);
+            Melrevio.Common.SetControlDoubleBuffered.SetDoubleBufferedValue(dtGrdVwSecondInterfaceTimeSlot, true);
 
             // Starts each interface's reserve command lists empty.
             Enumerable.Range(0, CzgConfig.UpaskInterfaceSettings.LineInterfaceCount).Each(lineInterface =>

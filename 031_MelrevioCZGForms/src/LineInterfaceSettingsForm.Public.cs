@@ -305,8 +305,8 @@ namespace Melrevio.CZGForms
             }
             // With no interfaces, the minimum of the duration limit is shown, which keeps the
             // value inside the control's range.
-            udDurationAllCommandLine1.Value = GeneralParams.FirstOrDefault()?.TransferDurationAllCommand ?? CzgConfig.LZGConfig.LimitsList.TransferDurationWithTrackingCmdLimit.Min;
-            udDurationAllCommandLine2.Value = GeneralParams.LastOrDefault()?.TransferDurationAllCommand ?? CzgConfig.LZGConfig.LimitsList.TransferDurationWithTrackingCmdLimit.Min;
+            udDurationAllCommandLine1.Value = (decimal)(GeneralParams.FirstOrDefault()?.TransferDurationAllCommand ?? CzgConfig.LZGConfig.LimitsList.TransferDurationWithTrackingCmdLimit.Min);
+            udDurationAllCommandLine2.Value = (decimal)(GeneralParams.LastOrDefault()?.TransferDurationAllCommand ?? CzgConfig.LZGConfig.LimitsList.TransferDurationWithTrackingCmdLimit.Min);
             // Each group box gets half of the height left after the command table, minus a
             // 26-pixel margin. A disabled interface collapses to the minimum height instead.
             var maxCommandSettingsHeight = (Height - pnCommandTable.Height - 26) / 2;
@@ -475,10 +475,10 @@ namespace Melrevio.CZGForms
                 int num1 = i % 2, num2 = i / 2;
                 cbControlList[i].Checked = SfpModules[num1].SfpParameterList[num2].Control;
                 cbSettingList[i].SelectedIndex = SfpModules[num1].SfpParameterList[num2].Setting;
-                nbThresHoldUpErrList[i].Value = SfpModules[num1].SfpParameterList[num2].ThresHoldUpErr;
-                nbThresHoldDownErrList[i].Value = SfpModules[num1].SfpParameterList[num2].ThresHoldDownErr;
-                nbThresHoldUpWarnList[i].Value = SfpModules[num1].SfpParameterList[num2].ThresHoldUpWarn;
-                nbThresHoldDownWarnList[i].Value = SfpModules[num1].SfpParameterList[num2].ThresHoldDownWarn;
+                nbThresHoldUpErrList[i].Value = (decimal)(SfpModules[num1].SfpParameterList[num2].ThresHoldUpErr);
+                nbThresHoldDownErrList[i].Value = (decimal)(SfpModules[num1].SfpParameterList[num2].ThresHoldDownErr);
+                nbThresHoldUpWarnList[i].Value = (decimal)(SfpModules[num1].SfpParameterList[num2].ThresHoldUpWarn);
+                nbThresHoldDownWarnList[i].Value = (decimal)(SfpModules[num1].SfpParameterList[num2].ThresHoldDownWarn);
             }
             InitializeSFPModuleControlEvents();
             UpdateEnableSfpModuleParameters();

@@ -251,7 +251,7 @@ namespace Melrevio.CZGForms
             splitContainer1.Panel2.ResumeLayout();
 
             // Double buffering on the settings grid, which gets one value column per group.
-            this.dtGrdVwProtectSettings.SetDoubleBufferedValue(true);
+            Melrevio.Common.SetControlDoubleBuffered.SetDoubleBufferedValue(this.dtGrdVwProtectSettings, true);
         }
 
         private readonly ProtectCalledFunctionResultsView _protectCalledFunctionResultsView;

@@ -66,7 +66,7 @@ namespace Melrevio.CZGForms
             // Magenta pixels in the check mark image become transparent, so the mark blends with
             // the cell background.
             bmpGalka.MakeTransparent(Color.Magenta);
-            dgvSignalsMap.SetDoubleBufferedValue(true);
+            Melrevio.Common.SetControlDoubleBuffered.SetDoubleBufferedValue(dgvSignalsMap, true);
             // The check-column width follows the font height, which keeps the mark cells
             // square-ish at any font size.
             cbCollumnWidth = dgvSignalsMap.Font.Height + 10;

@@ -129,7 +129,7 @@ namespace Melrevio.CZGForms
         {
             InitializeComponent();
 
-            this.dtGrdVwSwitchControl.SetDoubleBufferedValue(true);//Устанавливаем - Для исключения мерцания
+            Melrevio.Common.SetControlDoubleBuffered.SetDoubleBufferedValue(this.dtGrdVwSwitchControl, true);//Устанавливаем - Для исключения мерцания
             // Only designer columns appear, each bound through its DataPropertyName set in
             // InitializeView.
             dtGrdVwSwitchControl.AutoGenerateColumns = false;

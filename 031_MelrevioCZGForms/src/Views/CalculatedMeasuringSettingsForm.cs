@@ -49,7 +49,7 @@ namespace Melrevio.CZGForms.Views
         public CalculatedMeasuringSettingsForm()
         {
             InitializeComponent();
-            dgCMSettings.SetDoubleBufferedValue(true);
+            Melrevio.Common.SetControlDoubleBuffered.SetDoubleBufferedValue(dgCMSettings, true);
             _viewModel = new CalculatedMeasuringSettingsViewModel(this);
 
             clmnNumber.DataPropertyName = StaticReflection.GetMemberName<CalculatedMeasuringSettingsViewModel.CalculatedMeasuringSettingItem>(e => e.Number);

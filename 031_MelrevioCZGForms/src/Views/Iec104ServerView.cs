@@ -178,8 +178,8 @@ namespace Melrevio.CZGForms.Views
             clmnCommandName.DataPropertyName = nameof(Iec104CommandViewModel.Name);
             clmnCommandAddress.DataPropertyName = nameof(Iec104CommandViewModel.Address);
             clmnCommandCtlModel.DataSource = _pageViewModel.CtlModels;
-            clmnCommandCtlModel.DisplayMember = nameof(KeyValuePair<string, Iec104CommandCtlModel>.Key);
-            clmnCommandCtlModel.ValueMember = nameof(KeyValuePair<string, Iec104CommandCtlModel>.Value);
+            clmnCommandCtlModel.DisplayMember = nameof(KeyValuePair<string, Melrevio.CZGLib.LZG2.LzgCtlModelBase>.Key);
+            clmnCommandCtlModel.ValueMember = nameof(KeyValuePair<string, Melrevio.CZGLib.LZG2.LzgCtlModelBase>.Value);
             clmnCommandCtlModel.DataPropertyName = nameof(Iec104CommandViewModel.Model);
             dgvCommands.DataSource = _pageViewModel.CommandViewModels;
 
@@ -307,141 +307,141 @@ namespace Melrevio.CZGForms.Views
                 {
                     PropertyTitle = Resources.Iec104S_transmissionRequest,
                     DataPropertyName = nameof(Iec104ClientGroupViewModel.RequestedTransmission),
-                    DisplayMember = nameof(KeyValuePair<string, Iec104RequestedTransmission>.Key),
-                    ValueMember = nameof(KeyValuePair<string, Iec104RequestedTransmission>.Value)
+                    DisplayMember = nameof(KeyValuePair<string, SendRequestType>.Key),
+                    ValueMember = nameof(KeyValuePair<string, SendRequestType>.Value)
                 },
                 new PropertiesViewComboBoxItem
                 {
                     PropertyTitle = Resources.Iec104S_GeneralInteg,
                     DataPropertyName = nameof(Iec104ClientGroupViewModel.GeneralInterrogation),
-                    DisplayMember = nameof(KeyValuePair<string, Iec104RequestedTransmission>.Key),
-                    ValueMember = nameof(KeyValuePair<string, Iec104RequestedTransmission>.Value)
+                    DisplayMember = nameof(KeyValuePair<string, SendRequestType>.Key),
+                    ValueMember = nameof(KeyValuePair<string, SendRequestType>.Value)
                 },
                 new PropertiesViewComboBoxItem
                 {
                     PropertyTitle = Resources.Iec104S_Sporadic,
                     DataPropertyName = nameof(Iec104ClientGroupViewModel.SporadicTransmission),
-                    DisplayMember = nameof(KeyValuePair<string, Iec104RequestedTransmission>.Key),
-                    ValueMember = nameof(KeyValuePair<string, Iec104RequestedTransmission>.Value)
+                    DisplayMember = nameof(KeyValuePair<string, SendRequestType>.Key),
+                    ValueMember = nameof(KeyValuePair<string, SendRequestType>.Value)
                 },
                 new PropertiesViewComboBoxItem
                 {
                     PropertyTitle = Resources.Iec104S_Periodic,
                     DataPropertyName = nameof(Iec104ClientGroupViewModel.PeriodicTransmission),
-                    DisplayMember = nameof(KeyValuePair<string, Iec104RequestedTransmission>.Key),
-                    ValueMember = nameof(KeyValuePair<string, Iec104RequestedTransmission>.Value)
+                    DisplayMember = nameof(KeyValuePair<string, SendRequestType>.Key),
+                    ValueMember = nameof(KeyValuePair<string, SendRequestType>.Value)
                 },
                 new PropertiesViewComboBoxItem
                 {
                     PropertyTitle = Resources.Iec104S_GroupSurvey + 1,
                     DataPropertyName = nameof(Iec104ClientGroupViewModel.InterrogationOfGroup1),
-                    DisplayMember = nameof(KeyValuePair<string, Iec104RequestedTransmission>.Key),
-                    ValueMember = nameof(KeyValuePair<string, Iec104RequestedTransmission>.Value)
+                    DisplayMember = nameof(KeyValuePair<string, SendRequestType>.Key),
+                    ValueMember = nameof(KeyValuePair<string, SendRequestType>.Value)
                 },
                 new PropertiesViewComboBoxItem
                 {
                     PropertyTitle = Resources.Iec104S_GroupSurvey + 2,
                     DataPropertyName = nameof(Iec104ClientGroupViewModel.InterrogationOfGroup2),
-                    DisplayMember = nameof(KeyValuePair<string, Iec104RequestedTransmission>.Key),
-                    ValueMember = nameof(KeyValuePair<string, Iec104RequestedTransmission>.Value)
+                    DisplayMember = nameof(KeyValuePair<string, SendRequestType>.Key),
+                    ValueMember = nameof(KeyValuePair<string, SendRequestType>.Value)
                 },
                 new PropertiesViewComboBoxItem
                 {
                     PropertyTitle = Resources.Iec104S_GroupSurvey + 3,
                     DataPropertyName = nameof(Iec104ClientGroupViewModel.InterrogationOfGroup3),
-                    DisplayMember = nameof(KeyValuePair<string, Iec104RequestedTransmission>.Key),
-                    ValueMember = nameof(KeyValuePair<string, Iec104RequestedTransmission>.Value)
+                    DisplayMember = nameof(KeyValuePair<string, SendRequestType>.Key),
+                    ValueMember = nameof(KeyValuePair<string, SendRequestType>.Value)
                 },
                 new PropertiesViewComboBoxItem
                 {
                     PropertyTitle = Resources.Iec104S_GroupSurvey + 4,
                     DataPropertyName = nameof(Iec104ClientGroupViewModel.InterrogationOfGroup4),
-                    DisplayMember = nameof(KeyValuePair<string, Iec104RequestedTransmission>.Key),
-                    ValueMember = nameof(KeyValuePair<string, Iec104RequestedTransmission>.Value)
+                    DisplayMember = nameof(KeyValuePair<string, SendRequestType>.Key),
+                    ValueMember = nameof(KeyValuePair<string, SendRequestType>.Value)
                 },
                 new PropertiesViewComboBoxItem
                 {
                     PropertyTitle = Resources.Iec104S_GroupSurvey + 5,
                     DataPropertyName = nameof(Iec104ClientGroupViewModel.InterrogationOfGroup5),
-                    DisplayMember = nameof(KeyValuePair<string, Iec104RequestedTransmission>.Key),
-                    ValueMember = nameof(KeyValuePair<string, Iec104RequestedTransmission>.Value)
+                    DisplayMember = nameof(KeyValuePair<string, SendRequestType>.Key),
+                    ValueMember = nameof(KeyValuePair<string, SendRequestType>.Value)
                 },
                 new PropertiesViewComboBoxItem
                 {
                     PropertyTitle = Resources.Iec104S_GroupSurvey + 6,
                     DataPropertyName = nameof(Iec104ClientGroupViewModel.InterrogationOfGroup6),
-                    DisplayMember = nameof(KeyValuePair<string, Iec104RequestedTransmission>.Key),
-                    ValueMember = nameof(KeyValuePair<string, Iec104RequestedTransmission>.Value)
+                    DisplayMember = nameof(KeyValuePair<string, SendRequestType>.Key),
+                    ValueMember = nameof(KeyValuePair<string, SendRequestType>.Value)
                 },
                 new PropertiesViewComboBoxItem
                 {
                     PropertyTitle = Resources.Iec104S_GroupSurvey + 7,
                     DataPropertyName = nameof(Iec104ClientGroupViewModel.InterrogationOfGroup7),
-                    DisplayMember = nameof(KeyValuePair<string, Iec104RequestedTransmission>.Key),
-                    ValueMember = nameof(KeyValuePair<string, Iec104RequestedTransmission>.Value)
+                    DisplayMember = nameof(KeyValuePair<string, SendRequestType>.Key),
+                    ValueMember = nameof(KeyValuePair<string, SendRequestType>.Value)
                 },
                 new PropertiesViewComboBoxItem
                 {
                     PropertyTitle = Resources.Iec104S_GroupSurvey + 8,
                     DataPropertyName = nameof(Iec104ClientGroupViewModel.InterrogationOfGroup8),
-                    DisplayMember = nameof(KeyValuePair<string, Iec104RequestedTransmission>.Key),
-                    ValueMember = nameof(KeyValuePair<string, Iec104RequestedTransmission>.Value)
+                    DisplayMember = nameof(KeyValuePair<string, SendRequestType>.Key),
+                    ValueMember = nameof(KeyValuePair<string, SendRequestType>.Value)
                 },
                 new PropertiesViewComboBoxItem
                 {
                     PropertyTitle = Resources.Iec104S_GroupSurvey + 9,
                     DataPropertyName = nameof(Iec104ClientGroupViewModel.InterrogationOfGroup9),
-                    DisplayMember = nameof(KeyValuePair<string, Iec104RequestedTransmission>.Key),
-                    ValueMember = nameof(KeyValuePair<string, Iec104RequestedTransmission>.Value)
+                    DisplayMember = nameof(KeyValuePair<string, SendRequestType>.Key),
+                    ValueMember = nameof(KeyValuePair<string, SendRequestType>.Value)
                 },
                 new PropertiesViewComboBoxItem
                 {
                     PropertyTitle = Resources.Iec104S_GroupSurvey + 10,
                     DataPropertyName = nameof(Iec104ClientGroupViewModel.InterrogationOfGroup10),
-                    DisplayMember = nameof(KeyValuePair<string, Iec104RequestedTransmission>.Key),
-                    ValueMember = nameof(KeyValuePair<string, Iec104RequestedTransmission>.Value)
+                    DisplayMember = nameof(KeyValuePair<string, SendRequestType>.Key),
+                    ValueMember = nameof(KeyValuePair<string, SendRequestType>.Value)
                 },
                 new PropertiesViewComboBoxItem
                 {
                     PropertyTitle = Resources.Iec104S_GroupSurvey + 11,
                     DataPropertyName = nameof(Iec104ClientGroupViewModel.InterrogationOfGroup11),
-                    DisplayMember = nameof(KeyValuePair<string, Iec104RequestedTransmission>.Key),
-                    ValueMember = nameof(KeyValuePair<string, Iec104RequestedTransmission>.Value)
+                    DisplayMember = nameof(KeyValuePair<string, SendRequestType>.Key),
+                    ValueMember = nameof(KeyValuePair<string, SendRequestType>.Value)
                 },
                 new PropertiesViewComboBoxItem
                 {
                     PropertyTitle = Resources.Iec104S_GroupSurvey + 12,
                     DataPropertyName = nameof(Iec104ClientGroupViewModel.InterrogationOfGroup12),
-                    DisplayMember = nameof(KeyValuePair<string, Iec104RequestedTransmission>.Key),
-                    ValueMember = nameof(KeyValuePair<string, Iec104RequestedTransmission>.Value)
+                    DisplayMember = nameof(KeyValuePair<string, SendRequestType>.Key),
+                    ValueMember = nameof(KeyValuePair<string, SendRequestType>.Value)
                 },
                 new PropertiesViewComboBoxItem
                 {
                     PropertyTitle = Resources.Iec104S_GroupSurvey + 13,
                     DataPropertyName = nameof(Iec104ClientGroupViewModel.InterrogationOfGroup13),
-                    DisplayMember = nameof(KeyValuePair<string, Iec104RequestedTransmission>.Key),
-                    ValueMember = nameof(KeyValuePair<string, Iec104RequestedTransmission>.Value)
+                    DisplayMember = nameof(KeyValuePair<string, SendRequestType>.Key),
+                    ValueMember = nameof(KeyValuePair<string, SendRequestType>.Value)
                 },
                 new PropertiesViewComboBoxItem
                 {
                     PropertyTitle = Resources.Iec104S_GroupSurvey + 14,
                     DataPropertyName = nameof(Iec104ClientGroupViewModel.InterrogationOfGroup14),
-                    DisplayMember = nameof(KeyValuePair<string, Iec104RequestedTransmission>.Key),
-                    ValueMember = nameof(KeyValuePair<string, Iec104RequestedTransmission>.Value)
+                    DisplayMember = nameof(KeyValuePair<string, SendRequestType>.Key),
+                    ValueMember = nameof(KeyValuePair<string, SendRequestType>.Value)
                 },
                 new PropertiesViewComboBoxItem
                 {
                     PropertyTitle = Resources.Iec104S_GroupSurvey + 15,
                     DataPropertyName = nameof(Iec104ClientGroupViewModel.InterrogationOfGroup15),
-                    DisplayMember = nameof(KeyValuePair<string, Iec104RequestedTransmission>.Key),
-                    ValueMember = nameof(KeyValuePair<string, Iec104RequestedTransmission>.Value)
+                    DisplayMember = nameof(KeyValuePair<string, SendRequestType>.Key),
+                    ValueMember = nameof(KeyValuePair<string, SendRequestType>.Value)
                 },
                 new PropertiesViewComboBoxItem
                 {
                     PropertyTitle = Resources.Iec104S_GroupSurvey + 16,
                     DataPropertyName = nameof(Iec104ClientGroupViewModel.InterrogationOfGroup16),
-                    DisplayMember = nameof(KeyValuePair<string, Iec104RequestedTransmission>.Key),
-                    ValueMember = nameof(KeyValuePair<string, Iec104RequestedTransmission>.Value)
+                    DisplayMember = nameof(KeyValuePair<string, SendRequestType>.Key),
+                    ValueMember = nameof(KeyValuePair<string, SendRequestType>.Value)
                 },
             });
 
