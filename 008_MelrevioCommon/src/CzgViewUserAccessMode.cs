@@ -12,6 +12,8 @@ namespace Melrevio.Common
     /// <summary>
     /// Read/Write is supported
     /// </summary>
-    Full
+    Full,
+    None, // named by 031's matrix/ADC views: no access (grids read-only)
+    Prohibition // named by 031's matrix view: editing menus hidden
   }
 }

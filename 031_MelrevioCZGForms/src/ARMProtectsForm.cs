@@ -65,7 +65,7 @@ namespace Melrevio.CZGForms
 		private bool IsProtectHasGraphicForUstavkaList( CZGProtect protect )
 		{
 			// Отрисовка графика разрешена от version == 4.0.3.0
-			if( !( protect != null && protect.ProtectType == CZGProtectType.Z9 ) || this.CZGConfig.Versions[ Melrevio.CZGLib.CZG.Version.CZGVersionType.Micro ] < (Melrevio.CZGLib.CZG.Version.CZGVersion)"4.0.3.0" )
+			if( !( protect != null && protect.ProtectType == CZGProtectType.Z9 ) || this.CZGConfig.Versions[ Melrevio.CZGLib.CZG.Version.CZGVersionType.CZG ] < (Melrevio.CZGLib.CZG.Version.CZGVersion)"4.0.3.0" )
 				return false;
 
 			Melrevio.CZGLib.LZG.Protects.LZGProtect protectModel = protect.LZGProtect;

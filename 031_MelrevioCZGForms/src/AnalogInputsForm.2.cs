@@ -298,7 +298,7 @@ namespace Melrevio.CZGForms
         {
             var currVector = (CZGVectorWithSamples)CurrentVector;
             
-            if (CZGConfig.Versions[CZGVersionType.BinaryConfig] >= "4.0.2.0")
+            if (CZGConfig.Versions[CZGVersionType.CZG] >= "4.0.2.0")
             {
                 rdBtnVectorSamplesAutoSetting.Checked = currVector.SamplesSettingRule == CZGVectorSamplesSettingRule.Automatic;
                 rdBtnVectorSamplesManualSetting.Checked = currVector.SamplesSettingRule == CZGVectorSamplesSettingRule.Manual;

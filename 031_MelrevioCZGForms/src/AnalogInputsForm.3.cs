@@ -63,7 +63,7 @@ namespace Melrevio.CZGForms
                 RecomputeNominalAndTransformationOfAllVectors();
                 LogInfo(Melrevio.CZGForms.Properties.Resources.AnalogInputsForm_OnInitalizing_ + str);
             }
-            if (CZGConfig.Versions[CZGVersionType.Config] >= "4.0.3.0")
+            if (CZGConfig.Versions[CZGVersionType.CZG] >= "4.0.3.0")
             {
                 foreach (CZGProtectVector v in CZGConfig.VectorList.OfType<CZGProtectVector>())
                 {
@@ -129,7 +129,7 @@ namespace Melrevio.CZGForms
             CurrentVector = CZGConfig.VectorList.Count > 0 ? CZGConfig.VectorList[0] : null;
 
             // Настройка для версии 4.0.2
-            tlStrpBtnChainFrequencyGroups.Visible = CZGConfig.Versions[CZGVersionType.Config] >= "4.0.2.0";
+            tlStrpBtnChainFrequencyGroups.Visible = CZGConfig.Versions[CZGVersionType.CZG] >= "4.0.2.0";
 
             UpdateCurrentChainView();
             UpdateCurrentVectorView();
@@ -278,7 +278,7 @@ namespace Melrevio.CZGForms
         private void VectorList_VectorAdded(object sender, CzgElementEventArgs<CZGVector> e)
         {
             var v = e.Element;
-            if (v.Owner.Owner.Versions[CZGVersionType.Config] >= "4.0.2.0") v.Owner.UpdateVectorsSamples();
+            if (v.Owner.Owner.Versions[CZGVersionType.CZG] >= "4.0.2.0") v.Owner.UpdateVectorsSamples();
             RequestViewUpdateAction(ViewUpdateAction_ReloadVectors);
         }
 
@@ -325,7 +325,7 @@ namespace Melrevio.CZGForms
             {
                 currentChainViewModel.Chain = chain;
 
-                bool needToUpdateFrequencyGroupInChain = chain.ChainType == CZGChainType.Real && CZGConfig.Versions[CZGVersionType.Config] >= "4.0.2.0";
+                bool needToUpdateFrequencyGroupInChain = chain.ChainType == CZGChainType.Real && CZGConfig.Versions[CZGVersionType.CZG] >= "4.0.2.0";
                 var item = propVwChainGeneralParameters.Items["FrequencyGroup"];
                 item.Visible = needToUpdateFrequencyGroupInChain;
 
@@ -390,7 +390,7 @@ namespace Melrevio.CZGForms
 
                 grpBxChainParameters.Visible = true;
                 grpBxRealChainSignalSource.Visible = chain.ChainType == CZGChainType.Real;
-                grpBxRealChainAnalogInputs.Visible = chain.ChainType == CZGChainType.Real && CZGConfig.Versions[CZGVersionType.Config] >= "4.0.5.0";
+                grpBxRealChainAnalogInputs.Visible = chain.ChainType == CZGChainType.Real && CZGConfig.Versions[CZGVersionType.CZG] >= "4.0.5.0";
                 grpBxChainCalculate.Visible = chain.ChainType == CZGChainType.Calculated;
                 grpBxDecimationChain.Visible = chain.ChainType == CZGChainType.Decimation;
             }

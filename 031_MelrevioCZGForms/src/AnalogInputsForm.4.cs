@@ -118,7 +118,7 @@ namespace Melrevio.CZGForms
 
                     UpdateProtectVectorView(currentProtectVector);
 
-                    if (CZGConfig.Versions[CZGVersionType.Current] >= "4.0.3.0" && protList.VectorIsMeasuringOfIpWithDtr(currentProtectVector))
+                    if (CZGConfig.Versions[CZGVersionType.CZG] >= "4.0.3.0" && protList.VectorIsMeasuringOfIpWithDtr(currentProtectVector))
                     {
                         foreach (var item in new[] { 
                             2, 
@@ -187,7 +187,7 @@ namespace Melrevio.CZGForms
                 grpBxVectorParameters.Visible = true;
                 grpBxRealVectorSourceChain.Visible = currentCalcVector.VectorType == CZGVectorType.Real;
                 grpBxSamples.Visible = (currentCalcVector.VectorType == CZGVectorType.Real) ||
-                    ((currentCalcVector.VectorType == CZGVectorType.Calculated) && (CZGConfig.Versions[CZGVersionType.Current] >= "4.0.2.0"));
+                    ((currentCalcVector.VectorType == CZGVectorType.Calculated) && (CZGConfig.Versions[CZGVersionType.CZG] >= "4.0.2.0"));
                 grpBxVectorCalculate.Visible = currentCalcVector.VectorType == CZGVectorType.Calculated;
                 grpBxSourceVector.Visible =
                     (currentCalcVector.VectorType == CZGVectorType.Virtual) ||

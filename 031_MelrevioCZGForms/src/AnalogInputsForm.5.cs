@@ -552,7 +552,7 @@ namespace Melrevio.CZGForms
 
             if (samplesSettingRule == CZGVectorSamplesSettingRule.SampleRuleAutomatical)
             {
-                if (CZGConfig.Versions[CZGVersionType.CZG_DESCRIPTION_VERSION] >= (CZGVersion)"4.0.2.0")
+                if (CZGConfig.Versions[CZGVersionType.CZG] >= (CZGVersion)"4.0.2.0")
                 {
                     CZGConfig.VectorList.UpdateVectorsSamples();
                 }

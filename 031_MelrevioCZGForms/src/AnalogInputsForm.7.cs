@@ -84,7 +84,7 @@ namespace Melrevio.CZGForms
             rdBtnVectorSamplesManualSetting.Checked = !rdBtnVectorSamplesAutoSetting.Checked;
             // The explicit sample list is editable only in manual mode.
             chkLstBxSamples.Enabled = rdBtnVectorSamplesManualSetting.Checked;
-            if (CZGConfig.Versions[CZGVersionType.CZGCFG_FILE_VER] < (CZGVersion)"4.0.2.0")
+            if (CZGConfig.Versions[CZGVersionType.CZG] < (CZGVersion)"4.0.2.0")
             {
                 chkBxVectorSamplesDiffProtectUsing.Visible = this.rdBtnVectorSamplesAutoSetting.Checked;
             }
@@ -98,7 +98,7 @@ namespace Melrevio.CZGForms
             // would flip back and forth.
             rdBtnVectorSamplesAutoSetting.Checked = !rdBtnVectorSamplesManualSetting.Checked;
             chkLstBxSamples.Enabled = this.rdBtnVectorSamplesManualSetting.Checked;
-            if (CZGConfig.Versions[CZGVersionType.CZGCFG_FILE_VER] < (CZGVersion)"4.0.2.0")
+            if (CZGConfig.Versions[CZGVersionType.CZG] < (CZGVersion)"4.0.2.0")
             {
                 chkBxVectorSamplesDiffProtectUsing.Visible = rdBtnVectorSamplesAutoSetting.Checked;
             }

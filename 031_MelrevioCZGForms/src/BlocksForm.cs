@@ -395,7 +395,7 @@ namespace Melrevio.CZGForms
                     GetListItemBlock(lstVwBlocks.Items[0]) : null;
 
             dataGrdVwBlockGeneralParameters.Rows[BlockPositionInCassetteRowIndex].Visible = 
-                CZGConfig.Versions[Melrevio.CZGLib.CZG.Version.CZGVersionType.Compiler] >= (Melrevio.CZGLib.CZG.Version.CZGVersion)"4.0.2.0";
+                CZGConfig.Versions[Melrevio.CZGLib.CZG.Version.CZGVersionType.CZG] >= (Melrevio.CZGLib.CZG.Version.CZGVersion)"4.0.2.0";
 
             UpdateCurrentBlockParametersView();
         }

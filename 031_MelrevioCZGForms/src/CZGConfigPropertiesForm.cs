@@ -119,18 +119,18 @@ namespace Melrevio.CZGForms
             base.OnUpdatingView();
 
             // 1. Версии ПО.
-            txtBxCZGVersion.Text = CZGConfig.Versions.GetVersion(CZGVersionType.CZG_VERSION).ToString();
-            txtBxLZGVersion.Text = CZGConfig.Versions.GetVersion(CZGVersionType.LVS_VERSION).ToString();
-            txtBxDZGVersion.Text = CZGConfig.Versions.GetVersion(CZGVersionType.DZG_VERSION).ToString();
-            txtBxOscillVersion.Text = CZGConfig.Versions.GetVersion(CZGVersionType.OSCILLOGRAM_VERSION).ToString();
-            txtBxRegVersion.Text = CZGConfig.Versions.GetVersion(CZGVersionType.REGISTRATOR_VERSION).ToString();
-            txtBxDSPVersion.Text = CZGConfig.Versions.GetVersion(CZGVersionType.DSP_VERSION).ToString();
-            txtBxADVVersion.Text = CZGConfig.Versions.GetVersion(CZGVersionType.ADV_VERSION).ToString();
-            txtBxSwitchRegVersion.Text = CZGConfig.Versions.GetVersion(CZGVersionType.SWITCH_REGISTRATOR_VERSION).ToString();
+            txtBxCZGVersion.Text = CZGConfig.Versions.GetVersion(CZGVersionType.CZG).ToString();
+            txtBxLZGVersion.Text = CZGConfig.Versions.GetVersion(CZGVersionType.LZG).ToString();
+            txtBxDZGVersion.Text = CZGConfig.Versions.GetVersion(CZGVersionType.DZG).ToString();
+            txtBxOscillVersion.Text = CZGConfig.Versions.GetVersion(CZGVersionType.Oscill).ToString();
+            txtBxRegVersion.Text = CZGConfig.Versions.GetVersion(CZGVersionType.Reg).ToString();
+            txtBxDSPVersion.Text = CZGConfig.Versions.GetVersion(CZGVersionType.DSP).ToString();
+            txtBxADVVersion.Text = CZGConfig.Versions.GetVersion(CZGVersionType.ADV).ToString();
+            txtBxSwitchRegVersion.Text = CZGConfig.Versions.GetVersion(CZGVersionType.SwReg).ToString();
 
-            txtBxDZGVersion.Visible = label3.Visible = CZGConfig.Versions[CZGVersionType.CZG_VERSION] <= "4.0.2.0";
+            txtBxDZGVersion.Visible = label3.Visible = CZGConfig.Versions[CZGVersionType.CZG] <= "4.0.2.0";
 
-            txtBxSwitchRegVersion.Visible = label31.Visible = CZGConfig.Versions[CZGVersionType.CZG_VERSION] >= "4.0.3.0";
+            txtBxSwitchRegVersion.Visible = label31.Visible = CZGConfig.Versions[CZGVersionType.CZG] >= "4.0.3.0";
             // 2. Конфигурация.
             // Информация о Проекте.
             txtBxCZGFileName.Text = CZGConfig.CzgFileName;
@@ -138,9 +138,9 @@ namespace Melrevio.CZGForms
             txtBxLogicFileName.Text = CZGConfig.Project.LogicFileName;
             txtBxEightFile.Text = CZGConfig.Project.FileName8Log;
 
-            pnlDzgFile.Visible = CZGConfig.Versions[CZGVersionType.CZG_VERSION] <= "4.0.2.0";
+            pnlDzgFile.Visible = CZGConfig.Versions[CZGVersionType.CZG] <= "4.0.2.0";
 
-            pnlEightFile.Visible = CZGConfig.Versions[CZGVersionType.CZG_VERSION] < "4.0.2.0";
+            pnlEightFile.Visible = CZGConfig.Versions[CZGVersionType.CZG] < "4.0.2.0";
 
             // Информация о Клиенте.
             txtBxDeliveryName.Text = CZGConfig.Client.DeliveryName;
@@ -153,8 +153,8 @@ namespace Melrevio.CZGForms
 
             // портов и терминала.
             txtBxTerminalNetworkAddress.Text = CZGConfig.Soft.TerminalAddress.ToString(CultureInfo.CurrentCulture);
-            dtGrdVwInterfaces.Columns[InterfaceDelay_ColumnIndex].Visible = CZGConfig.Versions[CZGVersionType.CZG_VERSION] >= "4.0.1.2";
-            if (CZGConfig.Versions[CZGVersionType.CZG_VERSION] >= "4.0.1.3")
+            dtGrdVwInterfaces.Columns[InterfaceDelay_ColumnIndex].Visible = CZGConfig.Versions[CZGVersionType.CZG] >= "4.0.1.2";
+            if (CZGConfig.Versions[CZGVersionType.CZG] >= "4.0.1.3")
             {
                 dtGrdVwInterfaces.RowCount = CZGConfig.InterfaceList.Count;
                 dtGrdVwInterfaces.Columns[InterfaceEnabled_ColumnIndex].Visible = true;
@@ -213,14 +213,14 @@ namespace Melrevio.CZGForms
             }
 
             // Синхронизация.
-            if (CZGConfig.Versions[CZGVersionType.CZG_VERSION] >= "4.0.1.3")
+            if (CZGConfig.Versions[CZGVersionType.CZG] >= "4.0.1.3")
             {
                 // The time sync page is added back only if it is missing. An earlier update or
                 // ApplyUserPermissions may have removed it, and adding it twice would duplicate
                 // the tab.
                 if (!tabControl.TabPages.Contains(tbPgTimeSync))
                     tabControl.TabPages.Add(tbPgTimeSync);
-                var isNotVer101 = CZGConfig.Versions[CZGVersionType.CZG_VERSION] >= "4.0.2.0";
+                var isNotVer101 = CZGConfig.Versions[CZGVersionType.CZG] >= "4.0.2.0";
                 pnlHardwareSync.Visible = isNotVer101;
                 label22.Visible = isNotVer101;
                 cmbBxSoftwareSyncInterface.Visible = isNotVer101;
@@ -273,7 +273,7 @@ namespace Melrevio.CZGForms
             numUpDnHardwareSyncCalibratingValue.Value = CZGConfig.Soft.HardwareSynchronization.Calibration;
 
             // АСУ/Сброс.
-            if (CZGConfig.Versions[CZGVersionType.CZG_VERSION] >= "4.0.2.0")
+            if (CZGConfig.Versions[CZGVersionType.CZG] >= "4.0.2.0")
             {
                 if (!tabControl.TabPages.Contains(tbPgASU))
                     tabControl.TabPages.Add(tbPgASU);

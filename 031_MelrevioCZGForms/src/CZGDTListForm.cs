@@ -205,8 +205,8 @@ namespace Melrevio.CZGForms
             // The licence controls only the count box; editing the grid depends on the access mode
             // alone.
             bool allowChange = (IsAllGeneratorVersion || IsFullGeneratorVersion || IsProGeneratorVersion);
-            dtGrdVwDTList.ReadOnly = UserAccessMode == CzgViewUserAccessMode.Read;
-            numUpDwnDtCount.Enabled = allowChange && UserAccessMode != CzgViewUserAccessMode.Read;
+            dtGrdVwDTList.ReadOnly = UserAccessMode == CzgViewUserAccessMode.ReadOnly;
+            numUpDwnDtCount.Enabled = allowChange && UserAccessMode != CzgViewUserAccessMode.ReadOnly;
         }
 		#endregion Обработчики событий ЦЗГ-конфигурации
 		

@@ -686,10 +686,10 @@ namespace Melrevio.CZGForms
             base.OnUpdatingView();
             UpdateProtectOffIndicationBlockList();
 
-            collapsPnlProtectSamples.Visible = CZGConfig.Versions.GetVersion(CZGVersionType.ARM) >=
+            collapsPnlProtectSamples.Visible = CZGConfig.Versions.GetVersion(CZGVersionType.CZG) >=
                                                "4.0.2.0";
             dtGrdVwProtectGeneralParameters.Rows[LibProtect_RowIndex].Visible =
-                CZGConfig.Versions.GetVersion(CZGVersionType.ARM) >=
+                CZGConfig.Versions.GetVersion(CZGVersionType.CZG) >=
                 "4.0.3.0";
             ReloadProtectsList();
             UpdateCurrentProtectView();
@@ -715,7 +715,7 @@ namespace Melrevio.CZGForms
                 bool isProtectHasGraphicForUstavkaList = IsProtectHasGraphicForUstavkaList(CurrentProtect);
 
                 collapsPnlProtectSamples.Visible = CurrentProtect.ProtectType == CZGProtectType.Protect
-                    && CZGConfig.Versions[CZGVersionType.ARM] >= "4.0.2.0";
+                    && CZGConfig.Versions[CZGVersionType.CZG] >= "4.0.2.0";
                 collapsPnlProtectMeasuring.Visible = CurrentProtect.MeasuringList.Count > 0;
                 collapsPnlProtectUstavkaGraphic.Visible = isProtectHasGraphicForUstavkaList;
                 splitterProtectUstavkaGraphic.Visible = isProtectHasGraphicForUstavkaList;
@@ -756,7 +756,7 @@ namespace Melrevio.CZGForms
         {
             if (protect == null ||
                 protect.ProtectType != CZGProtectType.Protect ||
-                CZGConfig.Versions[CZGVersionType.ARM] < "4.0.3.0")
+                CZGConfig.Versions[CZGVersionType.CZG] < "4.0.3.0")
             {
                 return false;
             }
@@ -797,7 +797,7 @@ namespace Melrevio.CZGForms
                         lzgProtectEllipsisCell.DisplayStyle = DataGridViewTextBoxCellDisplayStyle.Ellipsis;
                 }
 
-                if (CZGConfig.Versions[CZGVersionType.ARM] >= "4.0.3.0")
+                if (CZGConfig.Versions[CZGVersionType.CZG] >= "4.0.3.0")
                 {
                     var libProtectCell = (DataGridViewComboBoxObjectListCell)dtGrdVwProtectGeneralParameters[1, LibProtect_RowIndex];
                     libProtectCell.ClearItems();
@@ -850,7 +850,7 @@ namespace Melrevio.CZGForms
                 UpdateProtectOffReceptCircuitList();
                 var onOfReceptCircuitCell = (DataGridViewComboBoxObjectListCell)dtGrdVwProtectGeneralParameters[1, ProtectOnOffReceptCircuit_RowIndex];
                 onOfReceptCircuitCell.SelectedObject = CurrentProtect.OffReceptCircuit;
-                dtGrdVwProtectGeneralParameters.Rows[ProtectOnOffReceptCircuit_RowIndex].Visible = CZGConfig.Versions[CZGVersionType.ARM] >= "4.0.2.0";
+                dtGrdVwProtectGeneralParameters.Rows[ProtectOnOffReceptCircuit_RowIndex].Visible = CZGConfig.Versions[CZGVersionType.CZG] >= "4.0.2.0";
 
                 var onOffSignalActionCell = (DataGridViewComboBoxCell)dtGrdVwProtectGeneralParameters[1, ProtectOnOffSignalType_RowIndex];
                 // The enum value is used as the item index; see the item order in OnInitalizing.
@@ -858,12 +858,12 @@ namespace Melrevio.CZGForms
                 // Signal type and "disable allowed" make sense only with a reception circuit, so
                 // both rows hide without one.
                 dtGrdVwProtectGeneralParameters.Rows[ProtectOnOffSignalType_RowIndex].Visible = CurrentProtect.OffReceptCircuit != null &&
-                    CZGConfig.Versions[CZGVersionType.ARM] >= "4.0.2.0";
+                    CZGConfig.Versions[CZGVersionType.CZG] >= "4.0.2.0";
 
                 var disableFromReceptCircuitAllowedCell = (DataGridViewCheckBoxCellNoCache)dtGrdVwProtectGeneralParameters[1, ProtectDisableFromReceptCircuitAllowed_RowIndex];
                 disableFromReceptCircuitAllowedCell.Value = CurrentProtect.DisableFromReceptCircuitAllowed;
                 dtGrdVwProtectGeneralParameters.Rows[ProtectDisableFromReceptCircuitAllowed_RowIndex].Visible = CurrentProtect.OffReceptCircuit != null &&
-                    CZGConfig.Versions[CZGVersionType.ARM] >= "4.0.2.0";
+                    CZGConfig.Versions[CZGVersionType.CZG] >= "4.0.2.0";
                 #endregion
                 #region Treugol row
 
@@ -1713,7 +1713,7 @@ namespace Melrevio.CZGForms
                 Action = () =>
                              {
                                  protectMeas.Binding = binding;
-                                 if (CZGConfig.Versions[CZGVersionType.ARM] >=
+                                 if (CZGConfig.Versions[CZGVersionType.CZG] >=
                                      "4.0.2.0")
                                      CZGConfig.VectorList.UpdateVectorsSamples();
                              }

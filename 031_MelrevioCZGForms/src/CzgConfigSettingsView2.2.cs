@@ -96,7 +96,7 @@ namespace Melrevio.CZGForms
                 txtBxUniqCabinetNumber.Text = CZGConfig.Client.UniqueNum.ToString(CultureInfo.CurrentCulture);
 
             //Версия схемы ФПО
-            if (CZGConfig.Versions[CZGVersionType.Chch] >= "4.3.0.0")
+            if (CZGConfig.Versions[CZGVersionType.CZG] >= "4.3.0.0")
                 {
                 txtBxFuncSchVers.Text = CZGConfig.Client.VerFs.ToString(CultureInfo.CurrentCulture);
                 txtBX_FSdescrRU.Text = CZGConfig.Client.VerFsDescriptionRu;

@@ -30,7 +30,7 @@ namespace Melrevio.CZGForms
             List<ReceptionChain> digitalRecBuffers = LogicScheme.Elements.OfType<ReceptionChain>().
                 Where(item => item.ReceptionChainElement == ReceptionChainElementType.DigitalBufferUpaskTransceiverReceive).ToList();
 
-            if (CZGConfig.Versions[CZGVersionType.Config] < (CZGVersion)"4.5.0.9")
+            if (CZGConfig.Versions[CZGVersionType.CZG] < (CZGVersion)"4.5.0.9")
             {
                 digitalTransBuffers.ForEach(DeleteElement);
                 digitalRecBuffers.ForEach(DeleteElement);
@@ -321,7 +321,7 @@ namespace Melrevio.CZGForms
             // On older configurations, or when no such switch exists, every buffer of this kind is
             // removed. Bounds and SchemeChanged are touched only if something was actually
             // deleted.
-            if (CZGConfig.Versions[CZGVersionType.Config] < (CZGVersion)"4.5.0.9" || switches.Any() == false)
+            if (CZGConfig.Versions[CZGVersionType.CZG] < (CZGVersion)"4.5.0.9" || switches.Any() == false)
             {
                 if (buffers.Any())
                 {

@@ -90,7 +90,7 @@ namespace Melrevio.CZGForms {
         /// <param name="afterLoading">Осуществляется ли синхронизация после загрузки из ЭС</param>
         void SyncCalculationResultBuffer(bool afterLoading = false)
         {
-            if(this.CZGConfig.Versions[Melrevio.CZGLib.CZG.Version.CZGVersionType.Communications] < "4.5.0.0") return;
+            if(this.CZGConfig.Versions[Melrevio.CZGLib.CZG.Version.CZGVersionType.CZG] < "4.5.0.0") return;
             bool schemeChanged = false;
             var calcBuffer = LogicScheme.Elements
                 .OfType<ReceptionChain>().FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.БуферРегистрации_вер4_5);
@@ -225,7 +225,7 @@ namespace Melrevio.CZGForms {
         /// </summary>
         public void SyncSettingGroupsBuffer()
         {
-            if (((CzgConfigBase) this.CZGConfig).Versions[Melrevio.CZGLib.CZG.Version.CZGVersionType.Communications] < "4.5.0.4") return;
+            if (((CzgConfigBase) this.CZGConfig).Versions[Melrevio.CZGLib.CZG.Version.CZGVersionType.CZG] < "4.5.0.4") return;
             bool schemeChanged = false;
             var elementList = LogicScheme.Elements.OfType<ReceptionChain>().Where(item => item.ReceptionChainElement == ReceptionChainElementType.ActiveSettingsGroup).ToList();
             var settingGroupList = CZGConfig.SettingSuiteList.ToList();

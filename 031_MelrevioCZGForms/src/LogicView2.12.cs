@@ -21,7 +21,7 @@ namespace Melrevio.CZGForms
             
             // Schemes whose configuration version is below this threshold are left as they are. No
             // block is added, removed or resized for them.
-            if (CZGConfig.Versions[Melrevio.CZGLib.CZG.Version.CZGVersionType.LzgConfig] < "4.5.0.9") return;         
+            if (CZGConfig.Versions[Melrevio.CZGLib.CZG.Version.CZGVersionType.LZG] < "4.5.0.9") return;         
             bool result = false;
             var recieverBuffer = LogicScheme.Elements.OfType<ReceptionChain>().Where(item => item.ReceptionChainElement == ReceptionChainElementType.ReceiveState).ToList();
             var transmittedBuffer = LogicScheme.Elements.OfType<ReceptionChain>().Where(item => item.ReceptionChainElement == ReceptionChainElementType.TransmittedState).ToList();

@@ -23,7 +23,7 @@ namespace Melrevio.CZGForms
     {
         private void SyncDspStatesBuffer()
         {
-            if (CZGConfig.Versions[CZGVersionType.DEV] < (CZGVersion)"4.5.0.2") return;
+            if (CZGConfig.Versions[CZGVersionType.CZG] < (CZGVersion)"4.5.0.2") return;
             var isChanged = false;
             var dspStatesBuffer = ((LogicScheme)LogicScheme).Elements.OfType<ReceptionChain>().FirstOrDefault(item =>
                 item.ReceptionChainElement == ReceptionChainElementType.DspStatesBuffer);
@@ -138,7 +138,7 @@ namespace Melrevio.CZGForms
         /// </summary>
         private void SyncSsfStatesBuffer()
         {
-            if (CZGConfig.Versions[CZGVersionType.DEV] < (CZGVersion)"4.5.0.2") return;
+            if (CZGConfig.Versions[CZGVersionType.CZG] < (CZGVersion)"4.5.0.2") return;
             var isChanged = false;
             var ssfStatesBuffer = ((LogicScheme)LogicScheme).Elements.OfType<ReceptionChain>().FirstOrDefault(item =>
                 item.ReceptionChainElement == ReceptionChainElementType.SsfStatesBuffer);

@@ -476,7 +476,7 @@ namespace Melrevio.CZGForms
                                                          .Where(item => item.ReceptionChainElement == ReceptionChainElementType.SlowLogicInputs)
                                                          .ToList();
             List<CzgSlowLogicInputItem> inputs = CZGConfig.SlowLogicInputs?.Where(x=>!x.IsService).ToList();
-            if (CZGConfig.Versions[Melrevio.CZGLib.CZG.Version.CZGVersionType.FrontPanel] < (Melrevio.CZGLib.CZG.Version.CZGVersion)"4.5.1.1" || inputs == null || !inputs.Any())
+            if (CZGConfig.Versions[Melrevio.CZGLib.CZG.Version.CZGVersionType.CZG] < (Melrevio.CZGLib.CZG.Version.CZGVersion)"4.5.1.1" || inputs == null || !inputs.Any())
             {
                 inSignalsBuffers.ForEach(DeleteElement);
                 return;

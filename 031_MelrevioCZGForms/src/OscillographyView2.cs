@@ -470,7 +470,7 @@ namespace Melrevio.CZGForms {
             // The overwrite option row is shown only for device versions below 4.5.0.1. Its cell
             // is written only in that case, and the edit and formatting handlers check the same
             // version.
-            if (CZGConfig.Versions[CZGLib.CZG.Version.CZGVersionType.CZGVersion] < "4.5.0.1")
+            if (CZGConfig.Versions[CZGLib.CZG.Version.CZGVersionType.CZG] < "4.5.0.1")
             {
                 dtGrdVwOscillographyParameters.Rows[6].Visible = true;
                 dtGrdVwOscillographyParameters[1, 6].Value = oscillographySettings.OverwrittngOscillogramsAvailability;
@@ -1383,7 +1383,7 @@ namespace Melrevio.CZGForms {
             // overwrite flag is applied here. This handler can fire before a config is loaded,
             // hence the null check.
             if (CZGConfig !=null &&
-                CZGConfig.Versions[CZGLib.CZG.Version.CZGVersionType.CZGVersion] < "4.5.0.1" &&
+                CZGConfig.Versions[CZGLib.CZG.Version.CZGVersionType.CZG] < "4.5.0.1" &&
                 e.RowIndex == 6) // Перезапись осциллограмм разрешена
             {
                    ChangeOverwrittngOscillogramsAvailability((bool)dataGrid[e.ColumnIndex,e.RowIndex].Value);
@@ -1571,7 +1571,7 @@ namespace Melrevio.CZGForms {
                     isChanged = settings.OscillogramsCount_Param.IsChanged;
                     break;
                 case OscillographyParameterRowIndex_OverwriteOscillogramsEnabled:
-                    if(CZGConfig.Versions[CZGLib.CZG.Version.CZGVersionType.CZGVersion] < "4.5.0.1")
+                    if(CZGConfig.Versions[CZGLib.CZG.Version.CZGVersionType.CZG] < "4.5.0.1")
                         isChanged = settings.OverwrittngOscillogramsAvailability_Param.IsChanged;
                     break;
             }

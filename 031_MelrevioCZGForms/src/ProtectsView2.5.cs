@@ -214,7 +214,7 @@ namespace Melrevio.CZGForms
                                 throw new ArgumentException(string.Format(Properties.Resources.ErrorAddingOfProtect,
                                                                           protectName));
                             CZGConfig.ProtectList.Add(addingProtect);
-                            if (CZGConfig.Versions[CZGVersionType.Config] >= (CZGVersion)"4.3.0.0")
+                            if (CZGConfig.Versions[CZGVersionType.CZG] >= (CZGVersion)"4.3.0.0")
                             {
                                 var group = new CzgProtectGroup
                                 {
@@ -264,7 +264,7 @@ namespace Melrevio.CZGForms
                     foreach (CzgProtect2 protect in protects)
                     {
                         CZGConfig.ProtectList.Remove(protect);
-                        if (CZGConfig.Versions[CZGVersionType.Config] >= (CZGVersion)"4.3.0.0")
+                        if (CZGConfig.Versions[CZGVersionType.CZG] >= (CZGVersion)"4.3.0.0")
                         {
                             // SingleOrDefault assumes a protect belongs to at most one group;
                             // finding it in two throws. A group that becomes empty is removed with

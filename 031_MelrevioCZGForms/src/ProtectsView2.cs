@@ -338,7 +338,7 @@ namespace Melrevio.CZGForms
                 chkLstBxProtectSamples.Width = labelSamples.Width;
             }
 
-            this.toolStripButtonProtectGroups.Visible = this.CZGConfig.Versions[CZGVersionType.Project] >= "4.3.0.0";
+            this.toolStripButtonProtectGroups.Visible = this.CZGConfig.Versions[CZGVersionType.CZG] >= "4.3.0.0";
 
             #endregion
 

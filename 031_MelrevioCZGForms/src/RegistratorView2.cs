@@ -416,14 +416,14 @@ namespace Melrevio.CZGForms
             // Shift-clicks never toggle a bit; Shift is reserved for extending the range
             // selection.
             if (e.Button == MouseButtons.Left && e.RowIndex >= FirstRegistrationDataRowIndex && e.ColumnIndex >= 1
-                && UserAccessMode != CzgViewUserAccessMode.Read && !Control.ModifierKeys.Equals(Keys.Shift))
+                && UserAccessMode != CzgViewUserAccessMode.ReadOnly && !Control.ModifierKeys.Equals(Keys.Shift))
             {
                 if (CZGConfig.IsRegJournalEnabled())
                     ChangeRegistratorBitJournal(e.RowIndex, e.ColumnIndex);
                 else
                     ChangeRegistratorBit(e.RowIndex, e.ColumnIndex);
             }
-            else if (e.Button == MouseButtons.Right && e.ColumnIndex >= 1 && UserAccessMode != CzgViewUserAccessMode.Read
+            else if (e.Button == MouseButtons.Right && e.ColumnIndex >= 1 && UserAccessMode != CzgViewUserAccessMode.ReadOnly
                 && dtGrdVwRegistratorGroupEvents.RowCount > (InterfEnabled ? 2 : 1))
             {
                 // The clicked column travels to the menu handler through Tag;
@@ -707,7 +707,7 @@ namespace Melrevio.CZGForms
             if (dtGrdVwRegistratorGroupEvents.ReadOnly)
                 return;
 
-            if (e.KeyCode == Keys.Space && UserAccessMode != CzgViewUserAccessMode.Read)
+            if (e.KeyCode == Keys.Space && UserAccessMode != CzgViewUserAccessMode.ReadOnly)
             {
                 if (CZGConfig.IsRegJournalEnabled())
                     ChangeRegistratorBitJournal(dtGrdVwRegistratorGroupEvents.CurrentCellAddress.Y, dtGrdVwRegistratorGroupEvents.CurrentCellAddress.X);

@@ -335,15 +335,15 @@ namespace Melrevio.CZGForms {
           CZGProtectCallIzm pIzm = (CZGProtectCallIzm)callIzm;
           TreeNode trN2 = null;
 
-          if (pIzm.ProtectCallIzmType == CZGProtectCallIzmType.Outputs) {
+          if (pIzm.ProtectCallIzmType == CZGProtectCallIzmType.ProtectOutput) {
             CzgProtectOutputCallIzm pCIzm = (CzgProtectOutputCallIzm)pIzm;
             trN2 = CallIzmLayoutManager.GetOrAddProtectOutputIzmNode(trView, pCIzm);
           }
-          else if (pIzm.ProtectCallIzmType == CZGProtectCallIzmType.Measuring) {
+          else if (pIzm.ProtectCallIzmType == CZGProtectCallIzmType.ProtectMeasuring) {
             CzgProtectMeasuringCallIzm pCIzm = (CzgProtectMeasuringCallIzm)pIzm;
             trN2 = CallIzmLayoutManager.GetOrAddProtectMeasuringIzmNode(trView, pCIzm);
           }
-          else if (pIzm.ProtectCallIzmType == CZGProtectCallIzmType.Inputs) {
+          else if (pIzm.ProtectCallIzmType == CZGProtectCallIzmType.ProtectInput) {
             CzgProtectInputCallIzm pCIzm = (CzgProtectInputCallIzm)pIzm;
             trN2 = CallIzmLayoutManager.GetOrAddProtectInputIzmNode(trView, pCIzm);
           }
@@ -355,7 +355,7 @@ namespace Melrevio.CZGForms {
             czgCallIzm.Name = pIzm.Name;
             czgCallIzm.LcdTitle = pIzm.LcdTitle;
             czgCallIzm.SmoothCoeff = pIzm.SmoothCoeff;
-            if (pIzm.ProtectCallIzmType == CZGProtectCallIzmType.Inputs) {
+            if (pIzm.ProtectCallIzmType == CZGProtectCallIzmType.ProtectInput) {
               CzgProtectInputCallIzm pCIzm = (CzgProtectInputCallIzm)pIzm;
               CzgProtectInputCallIzm czgCallIzmInp = pCIzm;
               czgCallIzmInp.ProtectInputModuleUnitType = pCIzm.ProtectInputModuleUnitType;
@@ -411,8 +411,8 @@ namespace Melrevio.CZGForms {
             CzgSwitchResourceCallIzm swRsIzm = new CzgSwitchResourceCallIzm(czgConfig.CallIzmList, czgSwitchPhase);
             CallIzmLayoutManager.GetOrAddSwitchResourceCallIzmNode(callIzmForm.trVwAvailableCallIzms, swRsIzm);
 
-            foreach (SwitchTableInfoType tableType in new SwitchTableInfoType[] { SwitchTableInfoType.Disable, SwitchTableInfoType.Enable }) {
-              SwitchCallIzmType swIzmType = tableType == SwitchTableInfoType.Disable ? SwitchCallIzmType.Disables : SwitchCallIzmType.Enables;
+            foreach (SwitchTableInfoType tableType in new SwitchTableInfoType[] { SwitchTableInfoType.Off, SwitchTableInfoType.On }) {
+              SwitchCallIzmType swIzmType = tableType == SwitchTableInfoType.Off ? SwitchCallIzmType.OffTable : SwitchCallIzmType.OnTable;
 
               // PointIndex -1 marks the total item of a table; it is shown as the overall count of
               // switchings.
@@ -461,7 +461,7 @@ namespace Melrevio.CZGForms {
 
       protected override TreeNode LoadSelectedCallIzm(CZGCallIzm callIzm, TreeView trView) {
         // Switch items are handled here; all other types go to the base version.
-        if (callIzm.CallIzmType == CZGCallIzmType.Switch) {
+        if (callIzm.CallIzmType == CZGCallIzmType.SwitchResource) {
           return CallIzmLayoutManager.GetOrAddSwitchResourceCallIzmNode(trView, (CzgSwitchResourceCallIzm)callIzm);
         }
         else {
@@ -558,7 +558,7 @@ namespace Melrevio.CZGForms {
                   CZGProtectCallIzm callIzm = null;
 
                   switch (pcpic) {
-                    case CZGProtectCallIzmType.Outputs:
+                    case CZGProtectCallIzmType.ProtectOutput:
                       // The pluses item has no ProtectOutput, so it is looked up and added per
                       // protect instead.
                       CzgProtectOutputCallIzm pocIzm = (CzgProtectOutputCallIzm)izm;
@@ -578,7 +578,7 @@ namespace Melrevio.CZGForms {
                         callIzm = outCallIzm;
                       }
                       break;
-                    case CZGProtectCallIzmType.Measuring:
+                    case CZGProtectCallIzmType.ProtectMeasuring:
                       CzgProtectMeasuringCallIzm pmcIzm = (CzgProtectMeasuringCallIzm)trNIzm.Tag;
                       CZGProtectMeasuring protectMeas = pmcIzm.ProtectMeasuring;
                       CZGProtectCallIzm measCallIzm = czgConfig.CallIzmList[protectMeas];
@@ -587,7 +587,7 @@ namespace Melrevio.CZGForms {
                       }
                       callIzm = measCallIzm;
                       break;
-                    case CZGProtectCallIzmType.Inputs:
+                    case CZGProtectCallIzmType.ProtectInput:
                       CzgProtectInputCallIzm pciIzm = (CzgProtectInputCallIzm)trNIzm.Tag;
                       // An input item is keyed by input, phase index and measuring type together,
                       // matching how the tree tells input items apart.
@@ -607,7 +607,7 @@ namespace Melrevio.CZGForms {
                     callIzm.Name = izm.Name;
                     callIzm.LcdTitle = izm.LcdTitle;
                     callIzm.SmoothCoeff = izm.SmoothCoeff;
-                    if (callIzm.ProtectCallIzmType == CZGProtectCallIzmType.Inputs) {
+                    if (callIzm.ProtectCallIzmType == CZGProtectCallIzmType.ProtectInput) {
                       ((CzgProtectInputCallIzm)callIzm).ProtectInputModuleUnitType = ((CzgProtectInputCallIzm)izm).ProtectInputModuleUnitType;
                     }
                   }
@@ -647,7 +647,7 @@ namespace Melrevio.CZGForms {
         base.Save(callIzmForm, czgConfig);
         CZGCallIzmList czgCallIzms = czgConfig.CallIzmList;
 
-        TreeNode trNSwitchIzm = CallIzmLayoutManager.GetCallIzmTypeNode(callIzmForm.trVwSelectedCallIzms, CZGCallIzmType.Switch);
+        TreeNode trNSwitchIzm = CallIzmLayoutManager.GetCallIzmTypeNode(callIzmForm.trVwSelectedCallIzms, CZGCallIzmType.SwitchResource);
         if (trNSwitchIzm != null) {
           foreach (TreeNode trNSwitch in trNSwitchIzm.Nodes) {
             foreach (TreeNode trNPhase in trNSwitch.Nodes) {
@@ -860,7 +860,7 @@ namespace Melrevio.CZGForms {
         if (m_CallIzmPropertiesEditor_CurrentCallIzm is CzgSwitchResourceCallIzm) {
           CzgSwitchResourceCallIzm swRsIzm = (CzgSwitchResourceCallIzm)m_CallIzmPropertiesEditor_CurrentCallIzm;
           // The current unit row applies only to table items; the phase resource item hides it.
-          if (swRsIzm.SwitchCallIzmType == SwitchCallIzmType.Disables || swRsIzm.SwitchCallIzmType == SwitchCallIzmType.Enables) {
+          if (swRsIzm.SwitchCallIzmType == SwitchCallIzmType.OffTable || swRsIzm.SwitchCallIzmType == SwitchCallIzmType.OnTable) {
             DataGridViewComboBoxCell cell = (DataGridViewComboBoxCell)dtGrdCallIzmProperties[1, SwitchCallIzmCurrentMeasuringUnit_RowIndex];
             List<SwitchCallIzmCurrentMeasuringUnit> typesList = (List<SwitchCallIzmCurrentMeasuringUnit>)cell.Tag;
             cell.Value = cell.Items[typesList.IndexOf(swRsIzm.CurrentMeasuringUnit)];
@@ -1349,18 +1349,18 @@ namespace Melrevio.CZGForms {
         else if (callIzm.CallIzmType == CZGCallIzmType.Protect) {
           CZGProtectCallIzm pIzm = (CZGProtectCallIzm)callIzm;
           switch (pIzm.ProtectCallIzmType) {
-            case CZGProtectCallIzmType.Inputs:
+            case CZGProtectCallIzmType.ProtectInput:
               trN = GetProtectInputIzmNode(trView, (CzgProtectInputCallIzm)pIzm);
               break;
-            case CZGProtectCallIzmType.Measuring:
+            case CZGProtectCallIzmType.ProtectMeasuring:
               trN = GetProtectMeasuringIzmNode(trView, (CzgProtectMeasuringCallIzm)pIzm);
               break;
-            case CZGProtectCallIzmType.Outputs:
+            case CZGProtectCallIzmType.ProtectOutput:
               trN = GetProtectOutputIzmNode(trView, (CzgProtectOutputCallIzm)pIzm);
               break;
           }
         }
-        else if (callIzm.CallIzmType == CZGCallIzmType.Switch) {
+        else if (callIzm.CallIzmType == CZGCallIzmType.SwitchResource) {
           trN = GetSwitchResourceCallIzmNode(trView, (CzgSwitchResourceCallIzm)callIzm);
         }
         return trN;
@@ -1375,18 +1375,18 @@ namespace Melrevio.CZGForms {
           else if (callIzm.CallIzmType == CZGCallIzmType.Protect) {
             CZGProtectCallIzm pIzm = (CZGProtectCallIzm)callIzm;
             switch (pIzm.ProtectCallIzmType) {
-              case CZGProtectCallIzmType.Inputs:
+              case CZGProtectCallIzmType.ProtectInput:
                 trN = GetOrAddProtectInputIzmNode(trView, (CzgProtectInputCallIzm)pIzm);
                 break;
-              case CZGProtectCallIzmType.Measuring:
+              case CZGProtectCallIzmType.ProtectMeasuring:
                 trN = GetOrAddProtectMeasuringIzmNode(trView, (CzgProtectMeasuringCallIzm)pIzm);
                 break;
-              case CZGProtectCallIzmType.Outputs:
+              case CZGProtectCallIzmType.ProtectOutput:
                 trN = GetOrAddProtectOutputIzmNode(trView, (CzgProtectOutputCallIzm)pIzm);
                 break;
             }
           }
-          else if (callIzm.CallIzmType == CZGCallIzmType.Switch) {
+          else if (callIzm.CallIzmType == CZGCallIzmType.SwitchResource) {
             trN = GetOrAddSwitchResourceCallIzmNode(trView, (CzgSwitchResourceCallIzm)callIzm);
           }
         }
@@ -1416,7 +1416,7 @@ namespace Melrevio.CZGForms {
         switch (callIzmType) {
           case CZGCallIzmType.Analog: return Properties.Resources.CzgCallIzmLayoutManager_GetCallIzmTypeTitle_Аналоговые_измерения;
           case CZGCallIzmType.Protect: return Properties.Resources.CzgCallIzmLayoutManager_GetCallIzmTypeTitle_Защитные_измерения;
-          case CZGCallIzmType.Switch: return Properties.Resources.CzgCallIzmLayoutManager_GetCallIzmTypeTitle_Ресурс_переключателя;   
+          case CZGCallIzmType.SwitchResource: return Properties.Resources.CzgCallIzmLayoutManager_GetCallIzmTypeTitle_Ресурс_переключателя;   
           // Only the three shown types have a title; any other value throws.
           default: throw new ArgumentException("Error CZGCallIzmType");
         }
@@ -1509,11 +1509,11 @@ namespace Melrevio.CZGForms {
 
       public String GetProtectCallIzmTypeTitle(CZGProtectCallIzmType protectCallIzmType) {
         switch (protectCallIzmType) {
-          case CZGProtectCallIzmType.Outputs:
+          case CZGProtectCallIzmType.ProtectOutput:
             return Properties.Resources.CzgCallIzmLayoutManager_GetProtectCallIzmTypeTitle_Выходы;
-          case CZGProtectCallIzmType.Measuring:
+          case CZGProtectCallIzmType.ProtectMeasuring:
             return Properties.Resources.CzgCallIzmLayoutManager_GetProtectCallIzmTypeTitle_Внутренние_измерения;
-          case CZGProtectCallIzmType.Inputs:
+          case CZGProtectCallIzmType.ProtectInput:
             return Properties.Resources.CzgCallIzmLayoutManager_GetProtectCallIzmTypeTitle_Входы;
           default: throw new ArgumentException("Error CZGProtectCallIzmType");
         }
@@ -1522,7 +1522,7 @@ namespace Melrevio.CZGForms {
       #region Protect Input IZM
       public TreeNode GetProtectInputIzmListNode(TreeView trView, CZGProtect protect) {
         TreeNode trN = GetProtectNode(trView, protect);
-        if (trN != null) return GetTreeNodeByTag(trN.Nodes, CZGProtectCallIzmType.Inputs);
+        if (trN != null) return GetTreeNodeByTag(trN.Nodes, CZGProtectCallIzmType.ProtectInput);
         return null;
       }
 
@@ -1531,9 +1531,9 @@ namespace Melrevio.CZGForms {
         if (trN == null) {
           TreeNode trN2 = GetOrAddProtectNode(trView, protect);
           trN = new TreeNode();
-          trN.Tag = CZGProtectCallIzmType.Inputs;
+          trN.Tag = CZGProtectCallIzmType.ProtectInput;
           trN2.Nodes.Add(trN);
-          trN.Text = GetProtectCallIzmTypeTitle(CZGProtectCallIzmType.Inputs);
+          trN.Text = GetProtectCallIzmTypeTitle(CZGProtectCallIzmType.ProtectInput);
           trN.ImageIndex = ImgIndx_InputList;
           trN.SelectedImageIndex = ImgIndx_InputList;
         }
@@ -1585,7 +1585,7 @@ namespace Melrevio.CZGForms {
       #region Protect Measuring IZM
       public TreeNode GetProtectMeasuringIzmListNode(TreeView trView, CZGProtect protect) {
         TreeNode trN = GetProtectNode(trView, protect);
-        if (trN != null) return GetTreeNodeByTag(trN.Nodes, CZGProtectCallIzmType.Measuring);
+        if (trN != null) return GetTreeNodeByTag(trN.Nodes, CZGProtectCallIzmType.ProtectMeasuring);
         return null;
       }
 
@@ -1594,9 +1594,9 @@ namespace Melrevio.CZGForms {
         if (trN == null) {
           TreeNode trN2 = GetOrAddProtectNode(trView, protect);
           trN = new TreeNode();
-          trN.Tag = CZGProtectCallIzmType.Measuring;
+          trN.Tag = CZGProtectCallIzmType.ProtectMeasuring;
           trN2.Nodes.Add(trN);
-          trN.Text = GetProtectCallIzmTypeTitle(CZGProtectCallIzmType.Measuring);
+          trN.Text = GetProtectCallIzmTypeTitle(CZGProtectCallIzmType.ProtectMeasuring);
           trN.ImageIndex = ImgIndx_MeasuringList;
           trN.SelectedImageIndex = ImgIndx_MeasuringList;
         }
@@ -1658,7 +1658,7 @@ namespace Melrevio.CZGForms {
       #region Protect Output IZM
       public TreeNode GetProtectOutputIzmListNode(TreeView trView, CZGProtect protect) {
         TreeNode trN = GetProtectNode(trView, protect);
-        if (trN != null) return GetTreeNodeByTag(trN.Nodes, CZGProtectCallIzmType.Outputs);
+        if (trN != null) return GetTreeNodeByTag(trN.Nodes, CZGProtectCallIzmType.ProtectOutput);
         return null;
       }
 
@@ -1667,9 +1667,9 @@ namespace Melrevio.CZGForms {
         if (trN == null) {
           TreeNode trN2 = GetOrAddProtectNode(trView, protect);
           trN = new TreeNode();
-          trN.Tag = CZGProtectCallIzmType.Outputs;
+          trN.Tag = CZGProtectCallIzmType.ProtectOutput;
           trN2.Nodes.Add(trN);
-          trN.Text = GetProtectCallIzmTypeTitle(CZGProtectCallIzmType.Outputs);
+          trN.Text = GetProtectCallIzmTypeTitle(CZGProtectCallIzmType.ProtectOutput);
           trN.ImageIndex = ImgIndx_OutputList;
           trN.SelectedImageIndex = ImgIndx_OutputList;
         }
@@ -1716,14 +1716,14 @@ namespace Melrevio.CZGForms {
           trN.Tag = czgSwitch;
           trN.Text = czgSwitch.Name;
           trN.ImageIndex = trN.SelectedImageIndex = ImgIndx_Switch;
-          TreeNode trN2 = GetOrAddCallIzmTypeNode(trVwIzmZaList, CZGCallIzmType.Switch);
+          TreeNode trN2 = GetOrAddCallIzmTypeNode(trVwIzmZaList, CZGCallIzmType.SwitchResource);
           trN2.Nodes.Add(trN);
         }
         return trN;
       }
 
       public TreeNode GetSwitchNode(TreeView trVwIzmZaList, CZGSwitch czgSwitch) {
-        TreeNode trN = GetCallIzmTypeNode(trVwIzmZaList, CZGCallIzmType.Switch);
+        TreeNode trN = GetCallIzmTypeNode(trVwIzmZaList, CZGCallIzmType.SwitchResource);
         if (trN != null) {
           return GetTreeNodeByTag(trN.Nodes, czgSwitch);
         }
@@ -1756,13 +1756,13 @@ namespace Melrevio.CZGForms {
         TreeNode trN = GetSwtichPhaseTableNode(trVwIzmZaList, switchPhase, switchTableType);
         if (trN == null) {
           trN = new TreeNode();
-          if (switchTableType == SwitchTableInfoType.Disable) {
+          if (switchTableType == SwitchTableInfoType.Off) {
             trN.Text = Properties.Resources.CzgCallIzmLayoutManager_GetOrAddSwitchPhaseTableNode_Таблица_отключений;
-            trN.Tag = SwitchCallIzmType.Disables;
+            trN.Tag = SwitchCallIzmType.OffTable;
           }
-          else if (switchTableType == SwitchTableInfoType.Enable) {
+          else if (switchTableType == SwitchTableInfoType.On) {
             trN.Text = Properties.Resources.CzgCallIzmLayoutManager_GetOrAddSwitchPhaseTableNode_Таблица_включений;
-            trN.Tag = SwitchCallIzmType.Enables;
+            trN.Tag = SwitchCallIzmType.OnTable;
           }
           TreeNode trN2 = GetOrAddSwitchPhaseNode(trVwIzmZaList, switchPhase);
           trN2.Nodes.Add(trN);
@@ -1773,8 +1773,8 @@ namespace Melrevio.CZGForms {
       public TreeNode GetSwtichPhaseTableNode(TreeView trVwIzmZaList, CZGSwitchPhase switchPhase, SwitchTableInfoType switchTableType) {
         TreeNode trN = GetSwitchPhaseNode(trVwIzmZaList, switchPhase);
         if (trN != null) {
-          return GetTreeNodeByTag(trN.Nodes, switchTableType == SwitchTableInfoType.Disable ?
-            SwitchCallIzmType.Disables : SwitchCallIzmType.Enables);
+          return GetTreeNodeByTag(trN.Nodes, switchTableType == SwitchTableInfoType.Off ?
+            SwitchCallIzmType.OffTable : SwitchCallIzmType.OnTable);
         }
         return null;
       }
@@ -1793,16 +1793,16 @@ namespace Melrevio.CZGForms {
             trN.Text = Properties.Resources.CzgCallIzmLayoutManager_GetOrAddSwitchResourceCallIzmNode_Ресурс_переключателя_в__;
             trN2.Nodes.Add(trN);
           }
-          else if (swtichResourceCallIzm.SwitchCallIzmType == SwitchCallIzmType.Disables ||
-                    swtichResourceCallIzm.SwitchCallIzmType == SwitchCallIzmType.Enables) {
+          else if (swtichResourceCallIzm.SwitchCallIzmType == SwitchCallIzmType.OffTable ||
+                    swtichResourceCallIzm.SwitchCallIzmType == SwitchCallIzmType.OnTable) {
             trN = new TreeNode();
             trN.Tag = swtichResourceCallIzm;
             // PointIndex -1 is shown as the total count; other points are shown from 1.
             trN.Text = swtichResourceCallIzm.PointIndex == -1 ? Properties.Resources.CzgCallIzmLayoutManager_GetOrAddSwitchResourceCallIzmNode_Общее_количество_переключений : String.Format(CultureInfo.CurrentCulture, Properties.Resources.CzgCallIzmLayoutManager_GetOrAddSwitchResourceCallIzmNode_Точка__0_, 
               swtichResourceCallIzm.PointIndex + 1 );
-            SwitchTableInfoType switchTableType = swtichResourceCallIzm.SwitchCallIzmType == SwitchCallIzmType.Disables ? 
-              SwitchTableInfoType.Disable : 
-              SwitchTableInfoType.Enable;
+            SwitchTableInfoType switchTableType = swtichResourceCallIzm.SwitchCallIzmType == SwitchCallIzmType.OffTable ? 
+              SwitchTableInfoType.Off : 
+              SwitchTableInfoType.On;
             TreeNode trN3 = GetOrAddSwitchPhaseTableNode(trVwIzmZaList, swtichResourceCallIzm.SwitchPhase, switchTableType);
             trN3.Nodes.Add(trN);
           }
@@ -1817,10 +1817,10 @@ namespace Melrevio.CZGForms {
           // returned.
           return trN.Nodes.Cast<TreeNode>().Where(trN2 => trN2.Tag is CzgSwitchResourceCallIzm).FirstOrDefault();
         }
-        else if (swtichResourceCallIzm.SwitchCallIzmType == SwitchCallIzmType.Disables ||
-                  swtichResourceCallIzm.SwitchCallIzmType == SwitchCallIzmType.Enables) {
-          SwitchTableInfoType switchTableType = swtichResourceCallIzm.SwitchCallIzmType == SwitchCallIzmType.Disables ?
-            SwitchTableInfoType.Disable : /*Включения*/ SwitchTableInfoType.Enable;
+        else if (swtichResourceCallIzm.SwitchCallIzmType == SwitchCallIzmType.OffTable ||
+                  swtichResourceCallIzm.SwitchCallIzmType == SwitchCallIzmType.OnTable) {
+          SwitchTableInfoType switchTableType = swtichResourceCallIzm.SwitchCallIzmType == SwitchCallIzmType.OffTable ?
+            SwitchTableInfoType.Off : /*Включения*/ SwitchTableInfoType.On;
           TreeNode trN3 = GetSwtichPhaseTableNode(trVwIzmZaList, swtichResourceCallIzm.SwitchPhase, switchTableType);
           if (trN3 != null) {
             return trN3.Nodes.Cast<TreeNode>().FirstOrDefault(trN4 =>

@@ -508,7 +508,7 @@ namespace Melrevio.CZGForms
 
         private void actAddBool_Execute(object sender, EventArgs e)
         {
-            AddOutputs(LogicSignalType.Bool);
+            AddOutputs(LogicSignalType.@bool);
         }
 
         private void actAddFloat_Execute(object sender, EventArgs e)

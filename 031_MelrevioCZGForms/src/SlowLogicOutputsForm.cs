@@ -136,15 +136,15 @@ namespace Melrevio.CZGForms
                     ? Color.CadetBlue
                     : new Dictionary<LogicSignalType, Color>
                     {
-                        { LogicSignalType.Bool, Color.Aqua },
+                        { LogicSignalType.@bool, Color.Aqua },
                         { LogicSignalType.DoublePoint, Color.Bisque },
                         { LogicSignalType.Float, Color.Azure }
                     }[o.SignalType];
-                dgvOutputs[clmnSendToFP.Index, o.Index].Style.BackColor = o.SignalType == LogicSignalType.Bool
+                dgvOutputs[clmnSendToFP.Index, o.Index].Style.BackColor = o.SignalType == LogicSignalType.@bool
                     ? Features.ReadWriteCellBackColor
                     : Features.ReadOnlyCellBackColor;
                 // Only Bool outputs can be sent to the front panel.
-                dgvOutputs[clmnSendToFP.Index, o.Index].ReadOnly = o.SignalType != LogicSignalType.Bool;
+                dgvOutputs[clmnSendToFP.Index, o.Index].ReadOnly = o.SignalType != LogicSignalType.@bool;
                 // Service outputs keep their address and description fixed.
                 dgvOutputs[clmnDesc.Index, o.Index].ReadOnly = dgvOutputs[clmnAddress.Index, o.Index].ReadOnly = o.IsService;
                 dgvOutputs[clmnAddress.Index, o.Index].Style.BackColor
@@ -158,7 +158,7 @@ namespace Melrevio.CZGForms
 
         private void actAdd_Execute(object sender, EventArgs e)
         {
-            AddOutputs(LogicSignalType.Bool);
+            AddOutputs(LogicSignalType.@bool);
         }
 
         private class AddingCountItem

@@ -166,7 +166,7 @@ namespace Melrevio.CZGForms
 
                 // Operation degrees exist only from LZG 4.0.4.0. On older versions the panel and
                 // its splitter are hidden, and the editor keeps whatever switch it had.
-                if (CZGConfig.Versions[CZGLib.CZG.Version.CZGVersionType.LzgVersion] >= "4.0.4.0")
+                if (CZGConfig.Versions[CZGLib.CZG.Version.CZGVersionType.LZG] >= "4.0.4.0")
                 {
                     collapsPnlSwitchOperationDegrees.Visible = true;
                     splitterSwitchPhasesOperationDegrees.Visible = true;
@@ -182,7 +182,7 @@ namespace Melrevio.CZGForms
                 // Signal delays DT1 to DT4 and the calculation-showing flag exist only from
                 // 4.0.5.1. The text boxes are filled only here, so on older versions they hold
                 // stale text while hidden.
-                if (CZGConfig.Versions[CZGLib.CZG.Version.CZGVersionType.LzgVersion] >= "4.0.5.1")
+                if (CZGConfig.Versions[CZGLib.CZG.Version.CZGVersionType.LZG] >= "4.0.5.1")
                 {
                     chkBxResourceCalculatingShowing.Checked = CurrentSwitch.ResourceCalculatingShowing;
 

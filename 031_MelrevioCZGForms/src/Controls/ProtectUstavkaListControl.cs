@@ -509,7 +509,7 @@ namespace Melrevio.CZGForms.Controls
                 }
 
                 var protectListUstavka = Protect.Owner != null ? Protect.Owner.Owner : null;
-                if (protectListUstavka != null && protectListUstavka.Versions[CZGVersionType.CZGGen] >= "3.8.1.0")
+                if (protectListUstavka != null && protectListUstavka.Versions[CZGVersionType.CZG] >= "3.8.1.0")
                 {
                     if (string.CompareOrdinal(Protect.LZGProtect.Name, "I1") == 0)
                     {
@@ -692,7 +692,7 @@ namespace Melrevio.CZGForms.Controls
                         var protectVector = vct as CZGProtectVector;
                         if (protectVector != null)
                         {
-                            if (config.Versions[CZGVersionType.Cfg] >= "4.0.3.0") protectList.RecomputeParametersOfProtectVector(protectVector);
+                            if (config.Versions[CZGVersionType.CZG] >= "4.0.3.0") protectList.RecomputeParametersOfProtectVector(protectVector);
                         }
                     }
                 }
@@ -709,13 +709,13 @@ namespace Melrevio.CZGForms.Controls
                                                 : SensorInputType.Ток;
                         config.VectorList.Add(vct);
                         protect.MeasuringList[9].Binding = vct;
-                        if (config.Versions[CZGVersionType.Cfg] >= "4.0.3.0") protectList.RecomputeParametersOfProtectVector((CZGProtectVector)vct);
+                        if (config.Versions[CZGVersionType.CZG] >= "4.0.3.0") protectList.RecomputeParametersOfProtectVector((CZGProtectVector)vct);
                     }
                 }
                 config.ProtectList.ReoderProtectVectors();
             }
 
-            if (config.Versions[CZGVersionType.Cfg] >= "4.0.2.0") config.VectorList.UpdateVectorsSamples();
+            if (config.Versions[CZGVersionType.CZG] >= "4.0.2.0") config.VectorList.UpdateVectorsSamples();
             OnOtherProtectParamtersChanged();
         }
 

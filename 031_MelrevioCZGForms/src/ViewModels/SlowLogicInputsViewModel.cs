@@ -117,7 +117,7 @@ namespace Melrevio.CZGForms.ViewModels {
 
 			// Bool inputs accept Discrete sources, any IMOS that is not a CP signal, or any of the
 			// listed analog and setting types.
-			if (item.SignalType == LogicSignalType.Bool && (signalType == CzgDiscreteSignalType.Discrete || !imos.IsCPSignal || new[] {
+			if (item.SignalType == LogicSignalType.@bool && (signalType == CzgDiscreteSignalType.Discrete || !imos.IsCPSignal || new[] {
 				CzgDiscreteSignalType.ExtRTS,
 				CzgDiscreteSignalType.RTS,
 				CzgDiscreteSignalType.ZRMS,

@@ -155,7 +155,7 @@ namespace Melrevio.CZGForms.ViewModels {
 		/// signal type.
 		/// </summary>
 		static Dictionary<LogicSignalType, string> types = new Dictionary<LogicSignalType, string>() {
-			{ LogicSignalType.Bool, "bool" },
+			{ LogicSignalType.@bool, "bool" },
 			{ LogicSignalType.DbPoint, "dp" },
 			{ LogicSignalType.Float, "float" },
 		};

@@ -619,7 +619,7 @@ namespace Melrevio.CZGForms.Views
 			// The interval can be edited only when both firmware versions are new enough, the
 			// product edition allows it, and the limits list has a range entry for it. The bounds
 			// and step then come from that entry, not from the designer defaults.
-			bool Enab = CZGConfig.Versions[CZGVersionType.Ctl] >= "4.1.0.0" && CZGConfig.Versions[CZGVersionType.Soft] >= "4.5.0.0"
+			bool Enab = CZGConfig.Versions[CZGVersionType.CZG] >= "4.1.0.0" && CZGConfig.Versions[CZGVersionType.CZG] >= "4.5.0.0"
 				&& (IsAllGeneratorVersion || IsFullGeneratorVersion);
 			LzgLimitRange limit = CZGConfig.LZGConfig.LimitsList["Soft_CalcMeasurands_0"] as LzgLimitRange;
 			if (limit == null) Enab = false;
