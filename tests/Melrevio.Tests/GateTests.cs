@@ -15,6 +15,7 @@ using Melrevio.Gate;
 using Melrevio.Gate.ClientConnection;
 using Melrevio.Gate.DeviceConnection;
 using Melrevio.Gate.Forms;
+using Melrevio.Gate.ScanerService;
 using Melrevio.UUtils;
 using Microsoft.Win32;
 using TerminalSimulator;
@@ -119,7 +120,8 @@ namespace Melrevio.Tests
         /// One Modbus TCP line of the Gate against the terminal stand-in (served in-process on
         /// 127.0.0.1): the line opens, polls the terminal's presence, starts its listener for ARM
         /// clients; an E3 client asking for the terminal list gets the stand-in's terminal, and
-        /// asking for memory gets the terminal's registers as the line reads them over Modbus.
+        /// asking for memory gets the terminal's registers as the line reads them over Modbus;
+        /// UDP discovery names the line count and the client port.
         /// The Gate object is made without its constructor and its Run (the user login reads the
         /// Access database, which Mono lacks); its settings load from the file and Gate.Connect
         /// builds and opens the line.
@@ -188,6 +190,24 @@ namespace Melrevio.Tests
                     var memory = ask(6, Commands.GET_DATA, BitConverter.GetBytes(100u).Concat(BitConverter.GetBytes((ushort)2)).ToList());
                     Assert.Equal(Messages.MSG_FROM_MEM_DATA_READ, memory.Message);
                     Assert.Equal(new byte[] { 100, 0, 0, 0, 0x34, 0x12, 0x78, 0x56 }, memory.Data);
+                }
+
+                // UDP discovery (as the Gate's constructor starts it): "getip" is answered on the
+                // client's listen port with the line count, the host name and the client TCP port
+                using (var asker = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+                {
+                    int requestPort;
+                    using (var probe = new UdpClient(0)) requestPort = ((IPEndPoint)probe.Client.LocalEndPoint).Port;
+                    using (var scaner = new ServerScaner(gate, requestPort, ((IPEndPoint)asker.Client.LocalEndPoint).Port))
+                    {
+                        scaner.Start();
+                        asker.Send(Encoding.ASCII.GetBytes("getip\0"), 6, new IPEndPoint(IPAddress.Loopback, requestPort));
+                        asker.Client.ReceiveTimeout = 5000;
+                        IPEndPoint from = null;
+                        var found = Encoding.ASCII.GetString(asker.Receive(ref from)).Split(';');
+                        Assert.Equal("1", found[0]);
+                        Assert.Equal(clientPort.ToString(), found[2]);
+                    }
                 }
             }
             finally
