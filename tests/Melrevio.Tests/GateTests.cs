@@ -121,7 +121,8 @@ namespace Melrevio.Tests
         /// 127.0.0.1): the line opens, polls the terminal's presence, starts its listener for ARM
         /// clients; an E3 client asking for the terminal list gets the stand-in's terminal, and
         /// asking for memory gets the terminal's registers as the line reads them over Modbus;
-        /// UDP discovery names the line count and the client port.
+        /// UDP discovery names the line count and the client port; a link check counts the
+        /// terminal's answers.
         /// The Gate object is made without its constructor and its Run (the user login reads the
         /// Access database, which Mono lacks); its settings load from the file and Gate.Connect
         /// builds and opens the line.
@@ -209,6 +210,15 @@ namespace Melrevio.Tests
                         Assert.Equal(clientPort.ToString(), found[2]);
                     }
                 }
+
+                // link check (CheckConnectionLinkForm): three presence requests, all answered
+                var ended = new TaskCompletionSource<ConnectionTestTerminalsEventArgs>();
+                line.ConnectionTestProcessHandler += (sender, e) => { if (e.EndFlag) ended.TrySetResult(e); };
+                line.ConnectionTestTerminals(1, 3, 1000, 10);
+                Assert.True(ended.Task.Wait(10000));
+                Assert.False(ended.Task.Result.DisconnectFlag);
+                Assert.Equal(3UL, ended.Task.Result.TestPacketsSentCount);
+                Assert.Equal(3UL, ended.Task.Result.TestPacketsReceivedCount);
             }
             finally
             {
