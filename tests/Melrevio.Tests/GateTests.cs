@@ -145,6 +145,8 @@ namespace Melrevio.Tests
             var clientPort = ((IPEndPoint)free.LocalEndpoint).Port;
             free.Stop();
             var settingsFile = Path.Combine(dir, "GateSettings.xml");
+            // the stand-in's settings with free ports; AuthorizationDisable is the Gate's option that
+            // lets ARM clients in without the login against the user database
             File.WriteAllText(settingsFile, File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(GateTests).Assembly.Location), "GateSettings.xml"))
                 .Replace("TCPPort=\"7500\"", "TCPPort=\"" + clientPort + "\" AuthorizationDisable=\"True\"")
                 .Replace("ParamValue=\"15020\"", "ParamValue=\"" + devicePort + "\""));
@@ -224,6 +226,7 @@ namespace Melrevio.Tests
             {
                 gate.Dispose();
                 device.Stop();
+                Directory.Delete(dir, true);
             }
         }
     }
