@@ -182,5 +182,78 @@ namespace Melrevio.Tests
             Assert.Empty(loaded.XmlGroups[0].XmlForms);
             Assert.Equal(2, loaded.Export().Nodes.Count);
         }
+    
+
+        private sealed class ReadSubscriber : ISubscriber
+        {
+            public readonly List<int> Handled = new List<int>();
+            public readonly List<int> Errors = new List<int>();
+            public void Handle(List<byte> data, MemReaderInfo memreaderinfo, int clientid) { Handled.Add(clientid); }
+            public void HandleError(List<byte> data, MemReaderInfo memreaderinfo, int clientid) { Errors.Add(clientid); }
+        }
+
+        [Fact]
+        public void MemoryMapReadIsRequestedAnsweredAndDropped()
+        {
+            // A one-off read of 2 words: the reader announces the request once, hands a full answer
+            // (address + 4 bytes) to its subscriber and then forgets the request.
+            var reader = new TermMemReader(null);
+            var requests = new List<TermMemReader.NewReaderEventArgs>();
+            reader.NewReaderHandler += (s, e) => requests.Add(e);
+            var subscriber = new ReadSubscriber();
+
+            reader.Add(new MemReaderInfo(0x30004, 2), subscriber, 7);
+            Assert.Single(requests);
+            var id = requests[0].ReaderInfo.ID;
+
+            reader.Handle(new List<byte> {4, 0, 3, 0, 1, 0, 2, 0}, id);
+            reader.Handle(new List<byte> {4, 0, 3, 0, 1, 0, 2, 0}, id);
+
+            Assert.Equal(new[] {7}, subscriber.Handled);
+            Assert.Empty(subscriber.Errors);
+        }
+
+        [Fact]
+        public void ShortAnswerOfOneOffReadIsAnErrorButPeriodicReadIsShared()
+        {
+            var reader = new TermMemReader(null);
+            var requests = 0;
+            reader.NewReaderHandler += (s, e) => requests++;
+            var first = new ReadSubscriber();
+            var second = new ReadSubscriber();
+
+            // The same periodic read asked twice is sent once (the two-argument Add is client 0).
+            reader.Add(new MemReaderInfo(0x100, 4, 1000), first);
+            reader.Add(new MemReaderInfo(0x100, 4, 1000), second, 3);
+            Assert.Equal(1, requests);
+
+            // A one-off read answered with fewer bytes than its words gets HandleError.
+            var oneOff = new ReadSubscriber();
+            TermMemReader.NewReaderEventArgs request = null;
+            reader.NewReaderHandler += (s, e) => request = e;
+            reader.Add(new MemReaderInfo(0x200, 4), oneOff, 5);
+            reader.Handle(new List<byte> {0, 2, 0, 0, 1, 0}, request.ReaderInfo.ID);
+
+            Assert.Empty(oneOff.Handled);
+            Assert.Equal(new[] {5}, oneOff.Errors);
+        }
+
+        [Fact]
+        public void ReceivedFileCrcIsTheCrc32OfTheLocalFile()
+        {
+            // CRCManager compares the terminal's CRC with this one; CRC-32 of "123456789" is CBF43926.
+            var path = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllText(path, "123456789", Encoding.ASCII);
+                Assert.True(Melrevio.ARMLib.FileManager.Crc32Helper.GetFileCRC(path, out var crc));
+                Assert.Equal(0xCBF43926u, crc);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+            Assert.False(Melrevio.ARMLib.FileManager.Crc32Helper.GetFileCRC(path, out _));
+        }
     }
 }
