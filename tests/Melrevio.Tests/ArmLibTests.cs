@@ -255,5 +255,49 @@ namespace Melrevio.Tests
             }
             Assert.False(Melrevio.ARMLib.FileManager.Crc32Helper.GetFileCRC(path, out _));
         }
+    
+
+        [Fact]
+        public void CoreConnectsToItsGatewayAndAsksForTheTerminalList()
+        {
+            // A gateway on a loopback address: the core opens the line from its server list
+            // ("address:port:connections") and, once connected, sends GET_TERM_LIST.
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Parse("127.0.0.2"), 0);
+            listener.Start();
+            try
+            {
+                var port = ((System.Net.IPEndPoint) listener.LocalEndpoint).Port;
+                var variables = new Melrevio.ARMLib.Classes.CoreVariables
+                {
+                    ServerList = "127.0.0.2:" + port + ":1",
+                    UsableTerminals = new List<int>(),
+                    UsableTerminalInfos = new List<Melrevio.ARMLib.Classes.UsableTerminalInfo>(),
+                    PacketDelegate = (s, e) => { }
+                };
+                using (var core = new Melrevio.ARMLib.Classes.Core(variables, null, Melrevio.ARMLib.Terminals.TerminalE3.TerminalHostApp.ARM))
+                {
+                    core.ConnectToServers();
+                    var accept = listener.AcceptTcpClientAsync();
+                    Assert.True(accept.Wait(5000));
+                    using (var gateway = accept.Result)
+                    {
+                        var stream = gateway.GetStream();
+                        stream.ReadTimeout = 5000;
+                        var head = new byte[4];
+                        for (var n = 0; n < 4; ) n += stream.Read(head, n, 4 - n);
+                        var size = BitConverter.ToInt32(head, 0);
+                        var bytes = new byte[size + 4];
+                        Array.Copy(head, bytes, 4);
+                        for (var n = 4; n < bytes.Length; ) n += stream.Read(bytes, n, bytes.Length - n);
+
+                        Assert.Equal(Commands.GET_TERM_LIST, PutModBusPacket.FromByteArray(bytes).Command);
+                    }
+                }
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
     }
 }
