@@ -14,5 +14,9 @@ namespace LogicEditor.Graph.LogicElements
     @float = 2,
     // named by 019 LogicEditor; only a name is known
     Signal = 3,
+    /// <summary>
+    /// No restriction on the signal type (031 CalculationBlockEditor output check).
+    /// </summary>
+    Undefined,
   }
 }
