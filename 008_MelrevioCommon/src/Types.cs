@@ -965,19 +965,20 @@ namespace Melrevio.Common
             SYS_COMMAND_COUNT = 47467,        //!< количество команд
 
             // --- ARM (Melrevio.ARMLib) core task ids: above SYS_COMMAND_COUNT and the terminal's own
-            // file-task ids (47468..); GIN_DATA and FUNCTION_INFORMATION take the reader's id added ---
-            GIN_DATA = 48000,                //!< чтение General Indication (+ id читателя)
-            FUNCTION_INFORMATION = 49000,    //!< чтение Functional Info (+ id читателя)
-            GenInterrogationTask = 50000,
-            MAIN_MEMORY_FORM_ID = 50001,
-            MISC = 50002,
-            MeasReaderStop = 50003,
-            MeasWriterStop = 50004,
-            READ_ARCHIVE = 50005,
-            TERM_GET_DATA = 50006,
-            cstArmRegFormatRefresh = 50007,
-            sysREGISTRATORREQUEST = 50008,
-            sysREGISTRATORSIMPLEREQUEST = 50009
+            // file-task ids (47468..); GIN_DATA and FUNCTION_INFORMATION take the reader's id added
+            // (ids from 1 up), each with 5000 ids of room ---
+            GIN_DATA = 50000,                //!< чтение General Indication (+ id читателя)
+            FUNCTION_INFORMATION = 55000,    //!< чтение Functional Info (+ id читателя)
+            GenInterrogationTask = 60000,
+            MAIN_MEMORY_FORM_ID = 60001,
+            MISC = 60002,
+            MeasReaderStop = 60003,
+            MeasWriterStop = 60004,
+            READ_ARCHIVE = 60005,
+            TERM_GET_DATA = 60006,
+            cstArmRegFormatRefresh = 60007,
+            sysREGISTRATORREQUEST = 60008,
+            sysREGISTRATORSIMPLEREQUEST = 60009
         };
 
         // программы и  формы терминалов
