@@ -182,6 +182,9 @@ namespace Melrevio.ARM
             TermTagInfo<object> digInputsWorkedTag = new TermTagInfo<object>(string.Format("{0}", "DIGINPUTWORKED"), 0, 0)
                                                               { Category = 130, Date = DateTime.Now, MeasureUnit = string.Empty, Range = @"0 or 1", TagType = (int)SubsTagType.IntegerSubsTagType, Minimum = 0, Maximum = 1 };
             DIGINPUTWORKEDTag = digInputsWorkedTag;
+
+            DIGINPUTALLWORKEDTag = new TermTagInfo<object>(string.Format("{0}", "DIGINPUTALLWORKED"), 0, 0)
+                                                              { Category = 130, Date = DateTime.Now, MeasureUnit = string.Empty, Range = @"0 or 1", TagType = (int)SubsTagType.IntegerSubsTagType, Minimum = 0, Maximum = 1 };
         }
 
         private List<TermTagInfo<object>> CreateOscillTags()

@@ -303,9 +303,8 @@ public partial class TermTagManager : ISubscriber, ISubscriberWrite, IAnMeasures
 			case 7:
 				if (!m_Terminal.IsADSP2191)
 				{
-					// DIGINPUTWORKEDTag is written twice in a row. First it holds "any input set",
-					// then "all inputs set", and only the second value remains. An empty
-					// receptList gives 0 first and then 1.
+					// DIGINPUTWORKEDTag holds "any input set" and DIGINPUTALLWORKEDTag "all inputs
+					// set". An empty receptList gives 0 and 1.
 					bool flag = false;
 					foreach (CZGReceptCircuit recept in receptList)
 					{
@@ -326,8 +325,8 @@ public partial class TermTagManager : ISubscriber, ISubscriberWrite, IAnMeasures
 							break;
 						}
 					}
-					DIGINPUTWORKEDTag.Value = (flag ? 1 : 0);
-					DIGINPUTWORKEDTag.Save();
+					DIGINPUTALLWORKEDTag.Value = (flag ? 1 : 0);
+					DIGINPUTALLWORKEDTag.Save();
 					WriteSettingsComplete(SettingsWriteStatusCode.Ok);
 				}
 				else
