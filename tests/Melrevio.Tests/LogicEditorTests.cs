@@ -53,6 +53,36 @@ namespace Melrevio.Tests
             return new CommonElement(new Point(x, 20), new Size(40, 40)) { CommonElementType = type };
         }
 
+        /// <summary>The editor (019) with its command of adding elements reachable from the test.</summary>
+        private sealed class Editor : LogicEditor.LogicSchemeEditor
+        {
+            public Editor() { LogicScheme = new LogicEditor.MainLogicScheme(); }
+            public void AddElements(params LogicSchemeElement[] elements) { AddElementsIntoLogicSchemeCommand_Execute(elements); }
+        }
+
+        [Fact]
+        public void EditorCommandAddingAnElementIsUndoneAndRedoneOnTheScheme()
+        {
+            using (var editor = new Editor())
+            {
+                editor.AddElements(Element(CommonElementType.And, 20));
+                editor.AddElements(Element(CommonElementType.Or, 200));
+                Assert.Equal(2, editor.Elements.OfType<CommonElement>().Count());
+
+                editor.Undo();
+                Assert.Equal(CommonElementType.And, Assert.Single(editor.Elements.OfType<CommonElement>()).CommonElementType);
+                editor.Undo();
+                Assert.Empty(editor.Elements.OfType<CommonElement>());
+                editor.Undo(); // nothing left to undo
+                Assert.Empty(editor.Elements.OfType<CommonElement>());
+
+                editor.Redo();
+                editor.Redo();
+                Assert.Equal(new[] { CommonElementType.And, CommonElementType.Or },
+                    editor.Elements.OfType<CommonElement>().OrderBy(e => e.Location.X).Select(e => e.CommonElementType).ToArray());
+            }
+        }
+
         [Fact]
         public void SchemeSavedToFileLoadsBackWithItsElementsLineAndCompiledLogic()
         {
