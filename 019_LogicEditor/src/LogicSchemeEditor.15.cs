@@ -190,7 +190,7 @@ namespace LogicEditor
 				// An SMV HighHigh ASDU is visited twice, with offsets 0 and then 4, before moving
 				// on to the next ASDU. Each visit consumes one data set name. Other ASDUs advance
 				// once with offset 0.
-				if (((asdu.DataSetType == SVDataSetType.HighHigh && asduInputOffset == 0) && isSmv))
+				if (((asdu.DataSetType == SVDataSetType.IU && asduInputOffset == 0) && isSmv))
 				{
 					asduInputOffset = 4;
 				}

@@ -94,7 +94,7 @@ namespace LogicEditor
                             LogicScheme.GenerateComplexLineID)
                         {
                             Location = elementsLocation,
-                            Belonging = LogicType.Logic | LogicType.FunctionalCircuit | LogicType.LogicalCircuit,
+                            Belonging = LogicType.FP | LogicType.CP | LogicType.CB,
                         };
 
                         // The user element belongs only to the scheme types that every copied
@@ -133,12 +133,12 @@ namespace LogicEditor
             
             switch (LogicType)
             {
-                case LogicType.Logic:
-                case LogicType.FunctionalCircuit:
+                case LogicType.FP:
+                case LogicType.CP:
                     action.Enabled &= _selectedElements.Any();
                     break;
                 
-                case LogicType.LogicalCircuit:
+                case LogicType.CB:
                     action.Enabled &= _selectedElements.Any() && !_selectedElements.Any(x => x is UserLogicalElement);
                     break;
                 
@@ -235,15 +235,15 @@ namespace LogicEditor
 
             switch (LogicType)
             {
-                case LogicType.FunctionalCircuit:
-                case LogicType.LogicalCircuit:
+                case LogicType.CP:
+                case LogicType.CB:
                     {
                         // Up to one user element may be selected. Execute does nothing when there
                         // is none.
                         action.Enabled &= _selectedElements.Any() && _selectedElements.Count(x => x is UserLogicalElement) <= 1;
                         break;
                     }
-                case LogicType.Logic:
+                case LogicType.FP:
                     {
                         action.Enabled &= _selectedElements.Any();
                         break;

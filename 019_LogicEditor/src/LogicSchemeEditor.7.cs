@@ -179,7 +179,7 @@ namespace LogicEditor
             this.OwnerProjectType = LogicSchemeOwnerProjectType.Arh;
             // For slow logic only the slow logic output and the scheme entry are rewritten; the
             // hard and flex entries in the archive are left as they are.
-            if (LogicType == Graph.LogicElements.LogicType.Slow)
+            if (LogicType == Graph.LogicElements.LogicType.CP)
             {
                 //Скомпилировать и сохранить только медленную логику и схему
                 CompileAndSaveSlowLogic();

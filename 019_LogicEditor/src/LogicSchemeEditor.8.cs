@@ -199,7 +199,7 @@ namespace LogicEditor
 
             if (HasNotConnectedConnectors(LogicScheme))
             {
-                if (LogicType == LogicType.Standart) MessageHelper.ShowInfo(Resources.LogicSchemeEditor_Logic_not_Compile);
+                if (LogicType == LogicType.FP) MessageHelper.ShowInfo(Resources.LogicSchemeEditor_Logic_not_Compile);
                 ShowConnChoosePanel(GetNotConnectedUsedInCompileConnectors(LogicScheme));
                 return false;
             }

@@ -413,7 +413,7 @@ namespace LogicEditor
         /// <summary>
         /// Тип логической схемы.
         /// </summary>
-        public virtual LogicType LogicType { get; protected set; } = LogicType.Lgc;
+        public virtual LogicType LogicType { get; protected set; } = LogicType.FP;
 
         #region Designer Variables
 

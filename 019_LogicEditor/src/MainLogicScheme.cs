@@ -281,7 +281,7 @@ namespace LogicEditor {
 			var flexSettingSize = flexDtcs.Count * 2 + flexCounters.Count + flexConstants.Count * 2 + flexPulseGens.Count * 2 + flexRom.Count * 7;
 			var bufFlexSettingsSize = _lzgLogicBuffers.GetElementsSizeInFlexLogicSettingsBuffer();
 			if (flexSettingSize > bufFlexSettingsSize) {
-				sb += String.Format(Resources.LogicSchemeEditor_CheckBuffersOverflow_, LzgLogicBufferType.NoConfigurateFlex, flexSettingSize, bufFlexSettingsSize);
+				sb += String.Format(Resources.LogicSchemeEditor_CheckBuffersOverflow_, LzgLogicBufferType.FlexLogicSettings, flexSettingSize, bufFlexSettingsSize);
 			}
 
 			var flexElemsTempSize = flexDtcs.Count * 2 + flexCounters.Count * 2 + flexConstants.Count * 3 + flexPulseGens.Count + flexRom.Count +

@@ -43,7 +43,7 @@ namespace LogicEditor
             _bufferSizes = new List<LogicBuffer>();
             var bufferSize = new LogicBuffer()
                                  {
-                                     BufferType = LzgLogicBufferType.LogicStorage,
+                                     BufferType = LzgLogicBufferType.LogicSettings,
                                  };
             bufferSize.SubBuffers.Add(new LogicSubBuffer() {Name = Resources.OptionsForm_DefaultLogicBufferSizes_Резерв, Size = 10, Visible = false});
             bufferSize.SubBuffers.Add(new LogicSubBuffer() {Name = Resources.OptionsForm_DefaultLogicBufferSizes_Память_под_уставки_программных_накладок, Size = 10, Visible = true});
@@ -90,7 +90,7 @@ namespace LogicEditor
                 // Only the LogicStorage buffer's second sub-buffer is halved for display, and the
                 // save step doubles it back. A stored 20 shows as 10 and is saved as 20 again. The
                 // two steps must change together.
-                var programCutsBuffer = _bufferSizes.FirstOrDefault(b => b.BufferType==LzgLogicBufferType.LogicStorage);
+                var programCutsBuffer = _bufferSizes.FirstOrDefault(b => b.BufferType==LzgLogicBufferType.LogicSettings);
                 if (programCutsBuffer != null && programCutsBuffer.SubBuffers.Count > 1)
                     programCutsBuffer.SubBuffers[1].Size /= 2;
             }
@@ -175,7 +175,7 @@ namespace LogicEditor
             }
 
             // Undoes the halving done on load, and must stay after the grid values are read.
-            var programCutsBuffer = _bufferSizes.FirstOrDefault(b => b.BufferType == LzgLogicBufferType.LogicStorage);
+            var programCutsBuffer = _bufferSizes.FirstOrDefault(b => b.BufferType == LzgLogicBufferType.LogicSettings);
             if (programCutsBuffer != null && programCutsBuffer.SubBuffers.Count > 1 ) 
                 programCutsBuffer.SubBuffers[1].Size *= 2;
 

@@ -148,9 +148,6 @@ namespace Melrevio.CZGLib.LZG2
         /// These values follow 47 with gaps; 20, 21, 23 to 30 and 32 to 41 are not members.
         /// </summary>
         BlockStateDiagBuffer = 49,
-        BlockExtStateBuffer = 50,
-        // named by 019 LogicEditor; only a name is known
-        NoConfigurateFlex = 51,
-        LogicStorage = 52,        
+        BlockExtStateBuffer = 50        
     }
 }

@@ -13,20 +13,16 @@ namespace LogicEditor.Graph.LogicElements
     CP = 0x02,
     CB = 0x04,
     All = 0x07,
-    // scheme kinds named by 019 LogicEditor and 031; only the names are known (flags like the ones above)
+    // scheme kinds named by 019 LogicEditor and 031 and found under no other name here (the
+    // editor's Lgc/Standart/Logic, Slow/FunctionalCircuit and LogicalCircuit are FP, CP and CB)
     Nonbinary = 0x08,
-    Logic = 0x10,
-    FunctionalCircuit = 0x20,
-    LogicalCircuit = 0x40,
-    Sl1135 = 0x80,
-    Vls = 0x100,
-    Lgc = 0x200,
-    DU = 0x400,
-    OP = 0x800,
-    Standart = 0x1000,
-    Slow = 0x2000,
-    Control = 0x4000,
-    Calculation = 0x8000,
-    LogicCP = 0x10000
+    Sl1135 = 0x10,
+    Vls = 0x20,
+    DU = 0x40,
+    OP = 0x80,
+    Control = 0x100,
+    // named by 031 (CalculationBlockEditor, LogicViewCP); by the editor's pattern likely CB and CP
+    Calculation = 0x200,
+    LogicCP = 0x400
   }
 }

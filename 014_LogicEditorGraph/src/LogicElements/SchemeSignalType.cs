@@ -12,7 +12,5 @@ namespace LogicEditor.Graph.LogicElements
     @bool = 0,
     dp = 1,
     @float = 2,
-    // named by 019 LogicEditor; only a name is known
-    Signal = 3,
   }
 }

@@ -283,7 +283,7 @@ CommonElementType.ContactorDroppingDelay  };
                 var add = _commonElement.AddInput(inOutLabel, connectLineMode);
                 // New inputs on slETypes elements are created with the Signal type.
                 if (slETypes.Contains(_commonElement.CommonElementType))
-                  add.SignalType = SchemeSignalType.Signal;
+                  add.SignalType = SchemeSignalType.Any;
               }
               else
               {

@@ -16,8 +16,6 @@ namespace Melrevio.CZGLib.LZG2.Blocks.SV
         One_I = 4,
         Three_U = 5,
         One_U = 6,
-        None = 7,
-        // named by 019 LogicEditor; only a name is known
-        HighHigh = 8,
+        None = 7
     }
 }
