@@ -230,5 +230,41 @@ namespace Melrevio.CZGLib.CZGFileIO
                 File.Delete(fileName);
             File.Move(tempFile, fileName);
         }
+
+        /// <summary>
+        /// Unpacks the archive into <paramref name="directory"/> and returns the full names of the
+        /// files written there; null when the archive cannot be read. The archive carries no
+        /// password here, so every password type reads the same.
+        /// </summary>
+        public static string[] UnPack(string fileName, string directory, ArhPasswordType passwordType)
+        {
+            try
+            {
+                Directory.CreateDirectory(directory);
+                Unpack(fileName, directory);
+                return Directory.GetFiles(directory, "*", SearchOption.AllDirectories);
+            }
+            catch (Exception e) when (e is IOException || e is InvalidDataException || e is UnauthorizedAccessException)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Packs <paramref name="directory"/> (the folder the configuration was saved in) into the
+        /// archive <paramref name="fileName"/>; false when the archive cannot be written.
+        /// </summary>
+        public static bool PackConf(CZG2.CzgConfig2 config, string fileName, string directory)
+        {
+            try
+            {
+                Pack(Path.GetFullPath(directory).TrimEnd(Path.DirectorySeparatorChar), Path.GetFullPath(fileName), GetArhVersion(fileName));
+                return true;
+            }
+            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
+            {
+                return false;
+            }
+        }
     }
 }

@@ -689,5 +689,15 @@ namespace Melrevio.CZGLib.Properties {
                         "нных__0_", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Time to wait for the settings to be applied.
+        ///   Its name is also the key of the LZG limit holding that time.
+        /// </summary>
+        public static string TimeWaitApplayingSettings {
+            get {
+                return ResourceManager.GetString("TimeWaitApplayingSettings", resourceCulture);
+            }
+        }
     }
 }

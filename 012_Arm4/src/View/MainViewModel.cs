@@ -512,7 +512,7 @@ namespace Arm4.View
         /// </summary>
         public bool IsAdminIcon => (TerminalBase != null)
             ? TerminalBase.User?.IsAdminIcon ?? false
-            : HftTerminal?.AutorizedRole == UserRoles.Admin;
+            : HftTerminal?.AutorizedRole == HFTProtocols.Enums.UserRoles.admin;
 
         public bool CanAdminister => TerminalBase?.User?.CanAdminister == true;
 

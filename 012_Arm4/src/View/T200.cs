@@ -715,7 +715,7 @@ namespace Arm4.View
 
                 // With key-based switching, each group is linked to its electronic key. An index
                 // outside the range leaves no link.
-                if (newConfig.SettingSuiteList.SwitchGroupSource == CzgSwitchGroupSourceMode.ByKey)
+                if (newConfig.SettingSuiteList.SwitchGroupSource == CzgSwitchGroupSourceMode.ECK)
                 {
                     foreach (var g in newConfig.SettingSuiteList)
                     {
@@ -793,7 +793,7 @@ namespace Arm4.View
                     return String.Empty;
 
                 var fm = new LZGFilesCollectionManager(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "LZG"));
-                var libLzgFileName = fm.GetLatestLzgFilePathByAdv(advVersion, CzgConfigLanguage.Ru);
+                var libLzgFileName = fm.GetLatestLzgFilePathByAdv(advVersion, CzgConfigLanguage.Russian);
                 return libLzgFileName;
             }
             catch
@@ -1169,7 +1169,7 @@ namespace Arm4.View
             var timeInt = BitConverter.ToInt64(MemoryMap.DspTime.Data, 0);
             // The DSP clock is a 64-bit sample counter, and it is turned into a date using the
             // working frequency.
-            var dt = DosDateTime.SamplesDsp2Time(timeInt, 0, Config.WorkingFrequency.Frequency);
+            var dt = Melrevio.UUtils.DspHelper.SamplesDsp2Time(timeInt, 0, Config.WorkingFrequency.Frequency);
 
             var dtValue = dt.ToString("G");
 
@@ -1411,7 +1411,7 @@ namespace Arm4.View
                             if (DialogService.ShowDialog(d) != DialogResult.OK)
                                 return;
 
-                            var rptGen = new Iec104XmlReportGenerator();
+                            var rptGen = new Protocol104DataXmlReportGenerator();
                             rptGen.SetFileName(d.FileName);
 
                             ProgressView.Execute(Resources.Report104ProtocolDataProgress, () => rptGen.GenerateReport(Config), true, false);
@@ -1741,7 +1741,7 @@ namespace Arm4.View
             if (config == null || config.Client == null)
                 return null;
 
-            var strHalf = config.Client.Half != EHalf.First ? string.Format(Resources.T200_TerminalSystem, ((int)config.Client.Half).ToString("00")) : string.Empty;
+            var strHalf = config.Client.Half != EHalf.Unique ? string.Format(Resources.T200_TerminalSystem, ((int)config.Client.Half).ToString("00")) : string.Empty;
             return Utility.RemoveInvalidFileNameChars(Resources.T200_SettingsReport + config.Client.DeliveryName.Replace('/', '-') + "_" + config.Client.Name.Replace('/', '-') + strHalf + DateTime.Now.ToString("_yyyy-MM-dd--HH-mm-ss"));
         }
 
@@ -1762,7 +1762,7 @@ namespace Arm4.View
             else
                 defaultPath += "_Ethernet";
 
-            if (config.Client.Half != EHalf.First)
+            if (config.Client.Half != EHalf.Unique)
                 defaultPath += string.Format(Resources.T200_TerminalSystem, ((int)config.Client.Half).ToString("00"));
 
             return defaultPath;

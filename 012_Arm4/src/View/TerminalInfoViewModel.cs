@@ -247,7 +247,7 @@ namespace Arm4.View
             long samples = BitConverter.ToInt64(memoryMap.DspTime.Data, 0);
 
             // The DSP counts time in samples, so converting to a date needs the working frequency.
-            _termDateTime = DosDateTime.SamplesDsp2Time(samples, 0, config.WorkingFrequency.Frequency);
+            _termDateTime = Melrevio.UUtils.DspHelper.SamplesDsp2Time(samples, 0, config.WorkingFrequency.Frequency);
 
             OnPropertyChanged(nameof(TermDateTime));
 

@@ -139,7 +139,7 @@ namespace Arm4.ViewModel.NetworkDiagnostics
                     case LzgNetCounterType.Time:
                         // The sample count is turned into time using the configured working
                         // frequency, which is read from the global main view model.
-                        outValue = DosDateTime.SamplesDsp2Time(BitConverter.ToInt64(valueBytes, 0), 0.0f,
+                        outValue = Melrevio.UUtils.DspHelper.SamplesDsp2Time(BitConverter.ToInt64(valueBytes, 0), 0.0f,
                             MainViewModel.T200Static.Config.WorkingFrequency.Frequency)
                             .ToString("G", CultureInfo.CurrentCulture);
                         break;
