@@ -33,7 +33,7 @@ namespace Arm4.View
         /// </summary>
         public bool IsLoader => Status == ConnectedTerminalStatus.Connected;
         public bool IsSuccess => Status == ConnectedTerminalStatus.Success;
-        public bool IsProtected => TermDesc.ProtectLevel != ProtectLevel.NoProtect;
+        public bool IsProtected => TermDesc.ProtectLevel != Melrevio.Common.ModbusProtectLevel.None;
         public string GateAddressFull => TermDesc.HasGate ? $"{TermDesc.GateIpAddress}:{TermDesc.GatePort}" : string.Empty;
 
         public IpTerminalViewModel(ConnectIpTerminalsViewModel connectIpTerminals, TermDescription termDesc)

@@ -77,7 +77,7 @@ namespace HealthMonitor.ViewModel
         /// <summary>
         /// Any protect level other than Guest counts as protected.
         /// </summary>
-        public bool IsProtected => TermDesc.ProtectLevel != ProtectLevel.Guest;
+        public bool IsProtected => TermDesc.ProtectLevel != ModbusProtectLevel.None;
 
         /// <summary>Адрес подключения. В случае, если установлено подключение по шлюзу, то выводится IP-шлюза и его порт</summary>
         public string GateAddressFull => TermDesc.HasGate ? string.Format("{0}:{1}", TermDesc.GateIpAddress, TermDesc.GatePort) : string.Empty;

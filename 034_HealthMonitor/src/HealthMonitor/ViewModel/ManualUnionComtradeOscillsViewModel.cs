@@ -234,14 +234,14 @@ namespace HealthMonitor.ViewModel
             // Both handlers are detached while copying, otherwise the copy would raise the
             // opposite handler and the two collections would update each other without end.
             UnsubscribeFromEvents();
-            (SelectedItems as IList).Transfer(Grid.SelectedItems);
+            Melrevio.UUtils.Utils.Transfer(SelectedItems as IList, Grid.SelectedItems);
             SubscribeToEvents();
         }
 
         private void GridSelectedItems_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             UnsubscribeFromEvents();
-            Grid.SelectedItems.Transfer(SelectedItems as IList);
+            Melrevio.UUtils.Utils.Transfer(Grid.SelectedItems, SelectedItems as IList);
             SubscribeToEvents();
         }
 
