@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using Syrotec.AltFXtension;
+using Melrevio.ARMLib;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG;
