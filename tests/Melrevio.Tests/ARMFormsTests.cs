@@ -4,6 +4,7 @@ using System.Linq;
 using System.Xml.Linq;
 using Melrevio.ARM;
 using Melrevio.ARMForms.Switch;
+using Melrevio.ARMLib.Data;
 using Xunit;
 
 namespace Melrevio.Tests
@@ -55,6 +56,20 @@ namespace Melrevio.Tests
                 ArmSettings.Restore(file);
             }
             finally { File.Delete(file); }
+        }
+
+        /// <summary> Menu editor: a stored menu is read from its XML, and a menu without a name takes the record's. </summary>
+        [Fact]
+        public void MenuEditorReadsStoredMenu()
+        {
+            const string xml = "<Group Name=\"\" ImageIndex=\"3\"><Form Name=\"Measures\" ClassName=\"AnalogueMeasures\" ImageIndex=\"9\" /></Group>";
+            var record = new MenuRecord(5, "Operator", xml, "Operator", xml, "Operator", xml);
+
+            var menu = ARMMenu.ReadMenu(record);
+
+            Assert.Equal("Operator", menu.Name);
+            Assert.Equal("AnalogueMeasures", menu.XmlForms.Single().ClassName);
+            Assert.Equal(9, menu.XmlForms.Single().ImageIndex);
         }
     }
 }

@@ -9,7 +9,6 @@ using System.Xml;
 using Melrevio.ARMForms.Properties;
 using Melrevio.ARMLib.Data;
 using Melrevio.Common;
-using DataColumn=Melrevio.ARMLib.Data.DataColumn;
 
 namespace Melrevio.ARMForms.MenuEditor
 {
