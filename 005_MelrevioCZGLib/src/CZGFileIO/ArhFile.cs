@@ -231,6 +231,12 @@ namespace Melrevio.CZGLib.CZGFileIO
             File.Move(tempFile, fileName);
         }
 
+        /// <summary>Version argument of the archiver's command line for packing in the given format.</summary>
+        public static string GetArchiveVersion(ArhVersion version)
+        {
+            return version == ArhVersion.None ? string.Empty : "-v " + version;
+        }
+
         /// <summary>Removes a file from the archive (named by 019's backup restore); Dispose repacks it.</summary>
         public void Delete(string name)
         {
