@@ -12,8 +12,6 @@ namespace LogicEditor.Graph.LogicElements
     @bool = 0,
     dp = 1,
     @float = 2,
-    // named by 019 LogicEditor; only a name is known
-    Signal = 3,
     /// <summary>
     /// No restriction on the signal type (031 CalculationBlockEditor output check).
     /// </summary>
