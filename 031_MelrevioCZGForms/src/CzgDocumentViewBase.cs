@@ -15,7 +15,7 @@ namespace Melrevio.CZGForms
     /// (конфигурация и менеджер команд), подключает события и обновляет вид; закрытие формы
     /// отключает события. Изменения конфигурации идут командами через менеджер команд.
     /// </summary>
-    public class CzgDocumentViewBase : DockContent, ICzgDocumentView
+    public class CzgDocumentViewBase : BaseForm, ICzgDocumentView
     {
         public CzgDocumentViewBase()
         {
@@ -162,13 +162,6 @@ namespace Melrevio.CZGForms
             base.OnEnter(e);
             OnDocumentViewActivated();
         }
-
-        /// <summary>
-        /// Закрытие вида; вид, который не может быть закрыт (например, при незавершённой проверке ввода), оставляет Destroyed = false.
-        /// </summary>
-        public bool Destroyed { get; protected set; }
-
-        public virtual void Destroy() { Destroyed = true; }
 
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
