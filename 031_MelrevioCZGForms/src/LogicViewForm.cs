@@ -87,5 +87,30 @@ namespace Melrevio.CZGForms
         protected virtual void OnWiringCzgEvents() { }
 
         protected virtual void OnUnwiringCzgEvents() { }
+
+        /// <summary>
+        /// Приведение схемы в соответствие с конфигурацией (после загрузки или отмены команды).
+        /// </summary>
+        public void RestoreCzgLogicIntegrity(bool afterLoading)
+        {
+            OnRestoringCzgLogicIntegrity(afterLoading);
+            UpdateSchemeView();
+        }
+
+        /// <summary>
+        /// Синхронизация элементов схемы с конфигурацией; выполняется наследником для своего поколения конфигурации.
+        /// </summary>
+        protected virtual void OnRestoringCzgLogicIntegrity(bool afterLoading = false) { }
+
+        /// <summary>
+        /// Построение схемы по конфигурации (для конфигурации без сохранённой схемы).
+        /// </summary>
+        public void ImportElementsFromCzg()
+        {
+            OnImportingElementsFromCzg();
+            UpdateSchemeView();
+        }
+
+        protected virtual void OnImportingElementsFromCzg() { }
     }
 }
