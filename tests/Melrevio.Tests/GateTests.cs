@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -166,33 +167,34 @@ namespace Melrevio.Tests
                 Assert.True(line.HasTerminals);
                 Assert.Equal(clientPort, line.ListenerTCPPort);
 
-                using (var client = new TcpClient("127.0.0.1", clientPort))
+                // the E3 client as the ARM's core has it (025 TCPConnection); while a task works
+                // the Gate sends its middle message (Unknown), which is passed over here
+                var answers = new BlockingCollection<GetModBusPacket>();
+                var client = new TCPConnection(new byte[] { 127, 0, 0, 1 }, clientPort);
+                client.PacketHandler += (sender, e) =>
                 {
-                    client.ReceiveTimeout = 10000;
-                    Func<ushort, Commands, List<byte>, GetModBusPacket> ask = (taskId, command, parameters) =>
-                    {
-                        var request = PutModBusPacket.ToArray(taskId, command, 0, 1, parameters);
-                        client.GetStream().Write(request, 0, request.Length);
-                        GetModBusPacket answer;
-                        do // while the task works the client gets its middle message (Unknown)
-                        {
-                            var reply = new List<byte>();
-                            var buffer = new byte[1];
-                            while (reply.Count < 4 || reply.Count < BitConverter.ToInt32(reply.ToArray(), 0) + 4)
-                                reply.Add(client.GetStream().Read(buffer, 0, 1) == 1 ? buffer[0] : throw new IOException("closed"));
-                            answer = new GetModBusPacket(reply);
-                        } while (answer.Message == Messages.Unknown);
-                        Assert.Equal(taskId, answer.TaskId);
-                        return answer;
-                    };
-                    var list = ask(5, Commands.GET_TERM_LIST, null);
+                    var answer = new GetModBusPacket(e.PacketData);
+                    if (answer.Message != Messages.Unknown) answers.Add(answer);
+                };
+                client.Open();
+                try
+                {
+                    client.Send(PutModBusPacket.ToArray(5, Commands.GET_TERM_LIST, 0, 1, null), 0);
+                    Assert.True(answers.TryTake(out var list, 10000));
+                    Assert.Equal((ushort)5, list.TaskId);
                     Assert.Equal(Messages.TermListParams, list.Message);
                     Assert.Equal((ushort)1, BitConverter.ToUInt16(list.Data.ToArray(), 0));
                     Assert.Equal("0001.dcf", Encoding.ASCII.GetString(list.Data.ToArray(), 2, 8));
                     // registers 100 and 101 of terminal 1, read by the line over Modbus
-                    var memory = ask(6, Commands.GET_DATA, BitConverter.GetBytes(100u).Concat(BitConverter.GetBytes((ushort)2)).ToList());
+                    client.Send(PutModBusPacket.ToArray(6, Commands.GET_DATA, 0, 1, BitConverter.GetBytes(100u).Concat(BitConverter.GetBytes((ushort)2)).ToList()), 0);
+                    Assert.True(answers.TryTake(out var memory, 10000));
+                    Assert.Equal((ushort)6, memory.TaskId);
                     Assert.Equal(Messages.MSG_FROM_MEM_DATA_READ, memory.Message);
                     Assert.Equal(new byte[] { 100, 0, 0, 0, 0x34, 0x12, 0x78, 0x56 }, memory.Data);
+                }
+                finally
+                {
+                    client.Close();
                 }
 
                 // UDP discovery (as the Gate's constructor starts it): "getip" is answered on the

@@ -13,6 +13,11 @@ namespace Melrevio.ARMLib
     using System.Collections.Generic;
     using System.Threading.Tasks;
 
+    public delegate void PacketEventHandler(object sender, PacketHandleEventArgs e);
+    public delegate void ConnectEventHandler(object sender, ConnectEventArgs e);
+
+    public delegate void DisconnectEventHandler(object sender, DisconnectEventArgs e);
+
     public class TCPConnection : Connection
     {
         private readonly Logger Log = LogManager.GetLogger("Melrevio.ARMLib");
