@@ -604,7 +604,7 @@ namespace Melrevio.ARMForms.TerminalUsersAdmin
 
             // ACL firmware stores a hashed password, so the hash is wrapped by GeneratePassword;
             // other firmware wraps the plain text.
-            var hashPassword = Terminal.IsAclVersion ? TerminalPassword.GeneratePassword(TerminalPassword.GetPasswordHash(password)) : TerminalPassword.GeneratePassword(password);
+            var hashPassword = Terminal.IsAclVersion ? Arm4.Model.TermPassword.GeneratePassword(Arm4.Model.TermPassword.GetPasswordHash(password)) : Arm4.Model.TermPassword.GeneratePassword(password);
 
             AddTransaction(Command.OP_AddNewUser, new List<CmdParam>
                                                 {
@@ -615,7 +615,7 @@ namespace Melrevio.ARMForms.TerminalUsersAdmin
             // The local password list is kept only while it has one entry per user; once the
             // counts differ it is no longer updated, and the password-reuse checks are skipped.
             if(aclBuffer.Passwords.Count == allUsers.Count)
-                aclBuffer.Passwords.Add(Terminal.IsAclVersion ? TerminalPassword.GetPasswordHash(password) : password);
+                aclBuffer.Passwords.Add(Terminal.IsAclVersion ? Arm4.Model.TermPassword.GetPasswordHash(password) : password);
 
             allUsers.Add(userName);
             dataGridViewMatrixUsers.AddMatrixRow(allUsers.LastItem());
@@ -849,11 +849,11 @@ namespace Melrevio.ARMForms.TerminalUsersAdmin
             while (!ValidationPassword(password));
 
             if(aclBuffer.Passwords.Count == allUsers.Count)
-                aclBuffer.Passwords[allUsers.IndexOf(userName)] = Terminal.IsAclVersion ? TerminalPassword.GetPasswordHash(password) : password;
+                aclBuffer.Passwords[allUsers.IndexOf(userName)] = Terminal.IsAclVersion ? Arm4.Model.TermPassword.GetPasswordHash(password) : password;
 
             // Whether to hash is decided by firmware version here, while the stored copy above
             // uses IsAclVersion; the two can differ.
-            var hashPassword = TerminalPassword.GeneratePassword(Terminal.Config91.CzgVersion >= "4.5.0.9" ? TerminalPassword.GetPasswordHash(password) : password);
+            var hashPassword = Arm4.Model.TermPassword.GeneratePassword(Terminal.Config91.CzgVersion >= "4.5.0.9" ? Arm4.Model.TermPassword.GetPasswordHash(password) : password);
             AddTransaction(Command.OP_ChangePassword, new List<CmdParam>
                                                     {
                                                         new StringCmdParam(userName),
@@ -875,7 +875,7 @@ namespace Melrevio.ARMForms.TerminalUsersAdmin
 
             if (Terminal.Config91.CzgVersion >= "4.5.0.9")
             {
-                var tempPassword = Terminal.IsAclVersion ? TerminalPassword.GetPasswordHash(password) : password;
+                var tempPassword = Terminal.IsAclVersion ? Arm4.Model.TermPassword.GetPasswordHash(password) : password;
                 if (aclBuffer.Passwords.Count == allUsers.Count && aclBuffer.Passwords.Contains(tempPassword))
                 {
                     Common.Common.ShowError(Properties.Resources.InvalidCombinationLoginPassword);

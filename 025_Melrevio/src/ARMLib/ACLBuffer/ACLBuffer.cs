@@ -329,7 +329,7 @@ namespace Melrevio.ARMLib.ACLBuffer
                         usersLoadComplete(_userNames);
                         break;
                     }
-                    var password = TerminalPassword.GetPassword(terminal.Encoding.GetString(bytes.ToArray()).ToString());
+                    var password = Arm4.Model.TermPassword.GetPassword(terminal.Encoding.GetString(bytes.ToArray()).ToString());
                     _userPasswords.Add(password);
                     _currentReadingPasswordIdx++;
                     if (_currentReadingPasswordIdx < _usersCount)

@@ -5,7 +5,7 @@ using System.Text;
 
 namespace Arm4.Model
 {
-    internal static class TermPassword
+    public static class TermPassword
     {
         public static int PasswordMaxSize = 16;
 
