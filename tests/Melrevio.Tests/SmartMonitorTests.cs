@@ -16,7 +16,7 @@ namespace Melrevio.Tests
     /// </summary>
     public class SmartMonitorTests
     {
-        private static readonly Type TermPassword = typeof(IntCmdParam).Assembly.GetType("Arm4.Model.TermPassword");
+        private static readonly Type TermPassword = typeof(global::Arm4.Model.TermPassword);
 
         private static string Call(string method, params object[] args)
             => (string)TermPassword.GetMethod(method, BindingFlags.Public | BindingFlags.Static).Invoke(null, args);
