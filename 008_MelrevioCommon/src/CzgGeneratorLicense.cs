@@ -81,6 +81,21 @@ namespace Melrevio.Common
     Engineer = 48, // as Developer
     Operator = 49, // as Developer
     Service = 50, // as Developer
-    Commissioning = 51 // as Developer
+    Commissioning = 51, // as Developer
+    Parameterization = 52, // named by 031's LibraryForm (editions that narrow the block library); no licence grants it here
+    CIT = 53, // as Parameterization
+    VUTZ = 54, // as Parameterization
+    ID = 55, // as Parameterization
+    ZI = 56, // as Parameterization
+    ID_analog = 57, // as Parameterization
+    AllSignals = 58, // named by 031's LocalizationForm (all signals localisable); no licence grants it here
+    ManagerCzg = 59, // named by 031's cabinet outputs view (editions that may edit it); no licence grants it here
+    Demo = 60, // as ManagerCzg
+    UserMb = 61, // as ManagerCzg
+    DePass = 62, // named by 031's blocks view (editions of the matrix input copy); no licence grants it here
+    DePassLs = 63, // as DePass
+    DePassLt = 64, // as DePass
+    Lt = 65, // as DePass
+    Max = 66 // as DePass
   }
 }

@@ -140,7 +140,7 @@ namespace Melrevio.CZGForms
             var dt = GetDT();
             if (dt != null)
             {
-                dt.MaxFlexElements = config.LZGConfig.DescriptionUstLE[LogicElementTypes.led];
+                dt.MaxFlexElements = config.LZGConfig.DescriptionUstLE[LogicElementTypes.DT];
                 dt.AvailableFlexElements = dt.MaxFlexElements -
                                            config.LogicElements.Where(le => le is Delay && le.IsUseInFlexLogic).Count();
             }
@@ -148,7 +148,7 @@ namespace Melrevio.CZGForms
             var dc = GetDC();
             if (dc != null)
             {
-                dc.MaxFlexElements = config.LZGConfig.DescriptionUstLE[LogicElementTypes.counter];
+                dc.MaxFlexElements = config.LZGConfig.DescriptionUstLE[LogicElementTypes.CH];
                 dc.AvailableFlexElements = dc.MaxFlexElements -
                                            config.LogicElements.Where(le => le is Counter && le.IsUseInFlexLogic).Count();
             }
@@ -156,7 +156,7 @@ namespace Melrevio.CZGForms
             var pg = GetPulseGen();
             if (pg != null)
             {
-                pg.MaxFlexElements = config.LZGConfig.DescriptionUstLE[LogicElementTypes.pulseGenerator];
+                pg.MaxFlexElements = config.LZGConfig.DescriptionUstLE[LogicElementTypes.GEN];
                 pg.AvailableFlexElements = pg.MaxFlexElements -
                                            config.LogicElements.Where(le => le is Melrevio.CZGLib.CZG2.Logic.PulseGenerator && le.IsUseInFlexLogic).Count();
             }
@@ -168,9 +168,9 @@ namespace Melrevio.CZGForms
             {
                 foreach (var tmo in tmos)
                 {
-                    tmo.MaxFlexElements = config.LZGConfig.DescriptionUstLE[LogicElementTypes.tMO];
+                    tmo.MaxFlexElements = config.LZGConfig.DescriptionUstLE[LogicElementTypes.TMO];
                     tmo.AvailableFlexElements = tmo.MaxFlexElements -
-                                                config.LogicElements.Where(le => le is MonostableConstant && le.IsUseInFlexLogic).
+                                                config.LogicElements.Where(le => le is Melrevio.CZGLib.CZG2.Logic.MonostableConstant && le.IsUseInFlexLogic).
                                                     Count();
                 }
             }
@@ -186,7 +186,7 @@ namespace Melrevio.CZGForms
             var chrom = GetChrom();
             if (chrom != null)
             {
-                chrom.MaxFlexElements = config.LZGConfig.DescriptionUstLE[LogicElementTypes.Chrom];
+                chrom.MaxFlexElements = config.LZGConfig.DescriptionUstLE[LogicElementTypes.CHRom];
                 chrom.AvailableFlexElements = chrom.MaxFlexElements -
                                               config.LogicElements.Where(le => le is Melrevio.CZGLib.CZG2.Logic.ChRom && le.IsUseInFlexLogic).Count();
             }
@@ -196,14 +196,14 @@ namespace Melrevio.CZGForms
             var ftrig = GetFTrig();
             if (ftrig != null)
             {
-                ftrig.MaxFlexElements = config.LZGConfig.DescriptionUstLE[LogicElementTypes.FTrigger];
+                ftrig.MaxFlexElements = config.LZGConfig.DescriptionUstLE[LogicElementTypes.F_Trig];
                 ftrig.AvailableFlexElements = ftrig.MaxFlexElements - _FTriggerCount;
             }
 
             var rtrig = GetRTrig();
             if (rtrig != null)
             {
-                rtrig.MaxFlexElements = config.LZGConfig.DescriptionUstLE[LogicElementTypes.RTrigger];
+                rtrig.MaxFlexElements = config.LZGConfig.DescriptionUstLE[LogicElementTypes.R_Trig];
                 rtrig.AvailableFlexElements = rtrig.MaxFlexElements - _RTriggerCount;
             }
         }
