@@ -112,7 +112,7 @@ namespace Melrevio.CZGForms
 					// not survive.
 					arhFile.RemoveFoldersFromArh("lcd_disp");
 
-					string[] files = arhFile.GetFiles("*mnemo*");
+					string[] files = arhFile.GetFiles("*mnemo*").ToArray();
 
 					// Archive entries matching "*mnemo*" are moved into the temp folder. They then
 					// return to the archive under "lcd_disp".
@@ -143,7 +143,7 @@ namespace Melrevio.CZGForms
 				{
 					// All existing bitmaps are deleted first, so pages that were removed leave no
 					// stale backgrounds.
-					string[] filesToDel = arhFile.GetFiles(Features.AllBmpFilter);
+					string[] filesToDel = arhFile.GetFiles(Features.AllBmpFilter).ToArray();
 
 					if (filesToDel.Any())
 					{

@@ -774,8 +774,8 @@ namespace Melrevio.CZGForms
             {
                 using (ArhFile arhFile = new ArhFile(fileName, ArhVersion.Version2))
                 {
-                    string[] inArhFiles = arhFile.GetFiles(CZGLib.Features.AllCzgFilter);
-                    string[] bmpArhFiles = arhFile.GetFiles(CZGLib.Features.AllBmpFilter);
+                    string[] inArhFiles = arhFile.GetFiles(CZGLib.Features.AllCzgFilter).ToArray();
+                    string[] bmpArhFiles = arhFile.GetFiles(CZGLib.Features.AllBmpFilter).ToArray();
                     inArhFiles = inArhFiles.Union(bmpArhFiles).ToArray();
 
                     foreach (var inArhFile in inArhFiles)
@@ -866,7 +866,7 @@ namespace Melrevio.CZGForms
                 {
                     using (ArhFile arhFile = new ArhFile(fileName, ArhVersion.Version2))
                     {
-                        string[] inArhFiles = arhFile.GetFiles(CZGLib.Features.AllXmlFilter);
+                        string[] inArhFiles = arhFile.GetFiles(CZGLib.Features.AllXmlFilter).ToArray();
                         foreach (var inArhFile in inArhFiles)
                         {
                             if(inArhFile.Equals(CzgConfig.Project.Iec61850ModelFileName, StringComparison.InvariantCultureIgnoreCase) || (inArhFile.Equals(CzgConfig.Project.LogicFile.HardFileName, StringComparison.InvariantCultureIgnoreCase) && !LogicViewFP.EnabledHardLogic))
@@ -1016,7 +1016,7 @@ namespace Melrevio.CZGForms
             {
                 using (ArhFile arhFile = new ArhFile(fileName, ArhVersion.Version2))
                 {
-                    string[] inArhFiles = arhFile.GetFiles(CZGLib.Features.AllCzgFilter);
+                    string[] inArhFiles = arhFile.GetFiles(CZGLib.Features.AllCzgFilter).ToArray();
 
                     foreach (var inArhFile in inArhFiles)
                         arhFile.Delete(inArhFile);
@@ -1052,7 +1052,7 @@ namespace Melrevio.CZGForms
                 {
                     using (ArhFile arhFile = new ArhFile(fileName, ArhVersion.Version2))
                     {
-                        string[] inArhFiles = arhFile.GetFiles(CZGLib.Features.AllXmlFilter);
+                        string[] inArhFiles = arhFile.GetFiles(CZGLib.Features.AllXmlFilter).ToArray();
                         foreach (var inArhFile in inArhFiles)
                         {
                             arhFile.Delete(inArhFile);

@@ -62,6 +62,7 @@ namespace Melrevio.CZGForms
         protected bool IsInGenerator => HostApplicationType == HostApplicationType.CzgGeneratorAll || HostApplicationType == HostApplicationType.CzgGeneratorFree ||
                                         HostApplicationType == HostApplicationType.CzgGeneratorFull || HostApplicationType == HostApplicationType.CzgGeneratorPro;
 
+        protected bool IsArm => HostApplicationType == HostApplicationType.Arm;
         protected bool IsArmLapnu => HostApplicationType == HostApplicationType.ArmLapnu;
         protected bool IsArmUpask => HostApplicationType == HostApplicationType.ArmUpask;
         protected bool IsInArmOrArmLAPNU => HostApplicationType == HostApplicationType.Arm || IsArmLapnu;
