@@ -47,30 +47,30 @@ namespace Melrevio.CZGForms
         /// </summary>
         public CzgViewUserAccessMode UserAccessMode { get; set; } = CzgViewUserAccessMode.Full;
 
-        protected bool IsNoneGeneratorVersion => License == CzgGeneratorLicense.None;
-        protected bool IsAllGeneratorVersion => License == CzgGeneratorLicense.All;
-        protected bool IsFullGeneratorVersion => License == CzgGeneratorLicense.Full;
-        protected bool IsProGeneratorVersion => License == CzgGeneratorLicense.Pro;
-        protected bool IsFreeGeneratorVersion => License == CzgGeneratorLicense.Free;
-        protected bool IsFreeBCGeneratorVersion => License == CzgGeneratorLicense.FreeBC;
-        protected bool IsFreeBCIntGeneratorVersion => License == CzgGeneratorLicense.FreeBCInt;
-        protected bool IsFreeRPAIntGeneratorVersion => License == CzgGeneratorLicense.FreeRPAInt;
+        public bool IsNoneGeneratorVersion => License == CzgGeneratorLicense.None;
+        public bool IsAllGeneratorVersion => License == CzgGeneratorLicense.All;
+        public bool IsFullGeneratorVersion => License == CzgGeneratorLicense.Full;
+        public bool IsProGeneratorVersion => License == CzgGeneratorLicense.Pro;
+        public bool IsFreeGeneratorVersion => License == CzgGeneratorLicense.Free;
+        public bool IsFreeBCGeneratorVersion => License == CzgGeneratorLicense.FreeBC;
+        public bool IsFreeBCIntGeneratorVersion => License == CzgGeneratorLicense.FreeBCInt;
+        public bool IsFreeRPAIntGeneratorVersion => License == CzgGeneratorLicense.FreeRPAInt;
 
         /// <summary>
         /// Вид открыт в конфигураторе (одна из четырёх редакций генератора).
         /// </summary>
-        protected bool IsInGenerator => HostApplicationType == HostApplicationType.CzgGeneratorAll || HostApplicationType == HostApplicationType.CzgGeneratorFree ||
+        public bool IsInGenerator => HostApplicationType == HostApplicationType.CzgGeneratorAll || HostApplicationType == HostApplicationType.CzgGeneratorFree ||
                                         HostApplicationType == HostApplicationType.CzgGeneratorFull || HostApplicationType == HostApplicationType.CzgGeneratorPro;
 
-        protected bool IsArm => HostApplicationType == HostApplicationType.Arm;
-        protected bool IsArmLapnu => HostApplicationType == HostApplicationType.ArmLapnu;
-        protected bool IsArmUpask => HostApplicationType == HostApplicationType.ArmUpask;
-        protected bool IsInArmOrArmLAPNU => HostApplicationType == HostApplicationType.Arm || IsArmLapnu;
+        public bool IsArm => HostApplicationType == HostApplicationType.Arm;
+        public bool IsArmLapnu => HostApplicationType == HostApplicationType.ArmLapnu;
+        public bool IsArmUpask => HostApplicationType == HostApplicationType.ArmUpask;
+        public bool IsInArmOrArmLAPNU => HostApplicationType == HostApplicationType.Arm || IsArmLapnu;
 
         /// <summary>
         /// Показ первичных величин (с версии 4.5.0.8, по параметру PrimaryDisplayMode).
         /// </summary>
-        protected bool IsPrimaryDisplayMode =>
+        public bool IsPrimaryDisplayMode =>
             CZGConfig != null && CZGConfig.CzgVersion >= "4.5.0.8" && Convert.ToBoolean(ResourceHelper.GetParameter(CommonParamType.PrimaryDisplayMode));
 
         #endregion
