@@ -30,7 +30,7 @@ namespace Melrevio.CZGForms
             { CzgChainMode.Phase, new[] { "A", "B", "C" } },
             { CzgChainMode.Linear, new[] { "AB", "BC", "CA" } },
             { CzgChainMode.Null, new[] { "", "", "" } },
-            { CzgChainMode.None, new[] { "", "", "" } }
+            { CzgChainMode.Undefined, new[] { "", "", "" } }
         };
 
         private Dictionary<CzgChainMode, RadioButton> m_ChainModeRadioButtons;
@@ -147,7 +147,7 @@ namespace Melrevio.CZGForms
                                               { CzgChainMode.Phase, rdBtnChainModePhase },
                                               { CzgChainMode.Linear, rdBtnChainModeLinear },
                                               { CzgChainMode.Null, rdBtnChainModeNull },
-                                              { CzgChainMode.None, rdBtnChainModeNone }
+                                              { CzgChainMode.Undefined, rdBtnChainModeNone }
                                           };
 
             m_ChainPhasesCountRadioButtons = new Dictionary<int, RadioButton>
@@ -375,7 +375,7 @@ namespace Melrevio.CZGForms
                         {
                             // A single three-phase output still gets Phase mode and is named "A".
                             // Any other mode gets None and an empty chain name.
-                            var chainMode = sensorBlock.Outputs[i].LzgSensorOutput.Parameters.InputMode == InputSensorMode.ThreePhase ? CzgChainMode.Phase : CzgChainMode.None;
+                            var chainMode = sensorBlock.Outputs[i].LzgSensorOutput.Parameters.InputMode == InputSensorMode.ThreePhase ? CzgChainMode.Phase : CzgChainMode.Undefined;
 
                             var group = czgConfig.ChainList.AddChainGroup(CzgChainType2.Real, chainMode);
                             GetFreeChainGroupNameParam(czgConfig, sensorBlock.Outputs[i].LzgSensorOutput.Parameters.InputType == SensorInputType.CurrentSignal ?
@@ -437,7 +437,7 @@ namespace Melrevio.CZGForms
                             {
                                 for (Int32 chPhNum = 0; chPhNum < 3; chPhNum++)
                                 {
-                                    CzgChainMode chainMode = sensorRemains[chPhNum].InputMode == InputSensorMode.ThreePhase ? CzgChainMode.Phase : CzgChainMode.None;
+                                    CzgChainMode chainMode = sensorRemains[chPhNum].InputMode == InputSensorMode.ThreePhase ? CzgChainMode.Phase : CzgChainMode.Undefined;
 
                                     //если первый канал фазный, т.е. с учетом 3Uo создание группы производим только для первой цепи
                                     if (chPhNum == 0 || !has_3_phase_channel)
@@ -490,7 +490,7 @@ namespace Melrevio.CZGForms
                                 // residual channel. For example, four three-phase outputs give a
                                 // group with A, B, C plus one Null group.
                                 CzgChainMode chainMode = sensorRemains[0].InputMode == InputSensorMode.ThreePhase ? 
-                                    (has_3_phase_channel ? CzgChainMode.Null : CzgChainMode.Phase) : CzgChainMode.None;
+                                    (has_3_phase_channel ? CzgChainMode.Null : CzgChainMode.Phase) : CzgChainMode.Undefined;
                                 group = czgConfig.ChainList.AddChainGroup(CzgChainType2.Real, chainMode);
                                 if (sensorRemains[0].LzgSensorOutput.Parameters.InputType == SensorInputType.CurrentSignal)
                                 {
@@ -641,7 +641,7 @@ namespace Melrevio.CZGForms
         {
             // Null and None groups have one chain only, so the phase count is forced to 1 and
             // locked.
-            if (ChainMode == CzgChainMode.Null || ChainMode == CzgChainMode.None)
+            if (ChainMode == CzgChainMode.Null || ChainMode == CzgChainMode.Undefined)
             {
                 ChainPhasesCount = 1;
                 grpBxChainPhasesCount.Enabled = false;

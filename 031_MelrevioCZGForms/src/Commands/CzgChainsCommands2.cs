@@ -233,7 +233,7 @@ namespace Melrevio.CZGForms.Commands
             var resourceManager = new CzgFormsResourceManager();
             return CreateCommand(Resources.CzgChainsCommands2_CreateLinearChain_Group11_CreateCommand, () =>
             {
-                var chainGroup = (CzgCalculatedChainGroup)chainsList.AddChainGroup(CzgChainType2.Analog, CzgChainMode.Both);
+                var chainGroup = (CzgCalculatedChainGroup)chainsList.AddChainGroup(CzgChainType2.Calculated, CzgChainMode.Both);
                 var nameKey = "CzgChainsCommands2_CreateLinearChain_CreateCommand__лин";
                 // A free group name is picked from the localized "line" base and written into the
                 // new group's name parameters.
@@ -273,7 +273,7 @@ namespace Melrevio.CZGForms.Commands
             var resourceManager = new CzgFormsResourceManager();
             return CreateCommand(Resources.CzgChainsCommands2_CreateLinearChain_Group1_CreateCommand, () =>
             {
-                var chainGroup = (CzgCalculatedChainGroup)chainsList.AddChainGroup(CzgChainType2.Analog, CzgChainMode.Both);
+                var chainGroup = (CzgCalculatedChainGroup)chainsList.AddChainGroup(CzgChainType2.Calculated, CzgChainMode.Both);
                 var nameKey = "CzgChainsCommands2_CreateLinearChain_CreateCommand__лин";
                 sourceChain.GetFreeChainNameParam(resourceManager.GetName(ref nameKey), chainGroup.Name_Param, null);
 
@@ -314,7 +314,7 @@ namespace Melrevio.CZGForms.Commands
 
             return CreateCommand(Resources.CzgChainsCommands2_SumTwoChainGroups_CreateCommand_Сложение_двух_цепей_, () =>
                 {
-                    var chainGroup = (CzgCalculatedChainGroup)chainsList.AddChainGroup(CzgChainType2.Analog, chainMode);
+                    var chainGroup = (CzgCalculatedChainGroup)chainsList.AddChainGroup(CzgChainType2.Calculated, chainMode);
                     // A harmonic for building the vector is set only when both operands are Signal
                     // groups.
                     if (chainGroup1.ChainType == chainGroup2.ChainType && chainGroup2.ChainType == CzgChainType2.Signal)
@@ -352,7 +352,7 @@ namespace Melrevio.CZGForms.Commands
 
             return CreateCommand(Resources.CzgChainsCommands2_SumTwoChains_CreateCommand_Сложение_фаз_двух_цепей_, () =>
                 {
-                    var chainGroup = (CzgCalculatedChainGroup)chainsList.AddChainGroup(CzgChainType2.Analog, chainMode);
+                    var chainGroup = (CzgCalculatedChainGroup)chainsList.AddChainGroup(CzgChainType2.Calculated, chainMode);
                     chain1.ChainGroup.GetFreeChainNameParam(new[] { chain1.ChainGroup.Name_Param.Ru, chain1.ChainGroup.Name_Param.En, chain1.ChainGroup.Name_Param.Es }, chainGroup.Name_Param, null);
 
                     var operation = CzgConfig.LZGConfig.ChainFunctionList[1];
@@ -381,7 +381,7 @@ namespace Melrevio.CZGForms.Commands
 
             return CreateCommand(Resources.CzgChainsCommands2_SubTwoChainGroups_CreateCommand_Вычитание_двух_цепей_, () =>
                 {
-                    var chainGroup = (CzgCalculatedChainGroup)chainsList.AddChainGroup(CzgChainType2.Analog, chainMode);
+                    var chainGroup = (CzgCalculatedChainGroup)chainsList.AddChainGroup(CzgChainType2.Calculated, chainMode);
                     chainGroup1.GetFreeChainNameParam(new[] { chainGroup1.Name_Param.Ru, chainGroup1.Name_Param.En, chainGroup1.Name_Param.Es }, chainGroup.Name_Param, null);
 
                     var operation = CzgConfig.LZGConfig.ChainFunctionList[0];
@@ -411,7 +411,7 @@ namespace Melrevio.CZGForms.Commands
 
             return CreateCommand(Resources.CzgChainsCommands2_SubTwoChains_CreateCommand_Вычитание_фаз_двух_цепей_, () =>
                 {
-                    var chainGroup = (CzgCalculatedChainGroup)chainsList.AddChainGroup(CzgChainType2.Analog, chainMode);
+                    var chainGroup = (CzgCalculatedChainGroup)chainsList.AddChainGroup(CzgChainType2.Calculated, chainMode);
                     chain1.ChainGroup.GetFreeChainNameParam(new[] { chain1.ChainGroup.Name_Param.Ru, chain1.ChainGroup.Name_Param.En, chain1.ChainGroup.Name_Param.Es }, chainGroup.Name_Param, null);
 
                     var operation = CzgConfig.LZGConfig.ChainFunctionList[0];
@@ -632,7 +632,7 @@ namespace Melrevio.CZGForms.Commands
             return CreateCommand(Resources.CzgChainsCommands2_MultiplyChainByNumber_CreateCommand_Умножение_цепи_на_число_, () =>
             {
                 var chainsList = CzgConfig.ChainList;
-                var chainGroup = (CzgCalculatedChainGroup)chainsList.AddChainGroup(CzgChainType2.Analog, srcChain.ChainMode);
+                var chainGroup = (CzgCalculatedChainGroup)chainsList.AddChainGroup(CzgChainType2.Calculated, srcChain.ChainMode);
                 srcChain.GetFreeChainNameParam(new[] { srcChain.Name_Param.Ru, srcChain.Name_Param.En, srcChain.Name_Param.Es }, chainGroup.Name_Param, null);
 
                 // Entry 8 of the function list is the multiply-by-number operation. Its constant
@@ -658,7 +658,7 @@ namespace Melrevio.CZGForms.Commands
         public void ChainEnabledFromImos(CzgChainGroup srcChain)
         {
             var chainsList = CzgConfig.ChainList;
-            var chainGroup = (CzgCalculatedChainGroup)chainsList.AddChainGroup(CzgChainType2.Analog, srcChain.ChainMode);
+            var chainGroup = (CzgCalculatedChainGroup)chainsList.AddChainGroup(CzgChainType2.Calculated, srcChain.ChainMode);
             srcChain.GetFreeChainNameParam(new[] { srcChain.Name_Param.Ru, srcChain.Name_Param.En, srcChain.Name_Param.Es }, chainGroup.Name_Param, null);
 
             // Entry 9 of the function list takes the source phase plus one unbound flag operand
@@ -700,7 +700,7 @@ namespace Melrevio.CZGForms.Commands
 
             return CreateCommand(Resources.AddSubChainsForm_ChainFunction_AddEnableMatrixInputs, () =>
             {
-                var chainGroup = (CzgCalculatedChainGroup)chainsList.AddChainGroup(CzgChainType2.Analog, srcChain1.ChainMode);
+                var chainGroup = (CzgCalculatedChainGroup)chainsList.AddChainGroup(CzgChainType2.Calculated, srcChain1.ChainMode);
                 if (srcChain1.ChainType == srcChain2.ChainType && srcChain2.ChainType == CzgChainType2.Signal) chainGroup.HarmonicForCreatingVector = chainGroup.DefaultHarmonicForCreatingVector;
                 srcChain1.GetFreeChainNameParam(new[] { srcChain1.Name_Param.Ru, srcChain1.Name_Param.En, srcChain1.Name_Param.Es }, chainGroup.Name_Param, null);
 
@@ -776,7 +776,7 @@ namespace Melrevio.CZGForms.Commands
             return CreateCommand(Resources.CzgChainsCommands2_CreateUCF_CreateCommand_Создание_универсального_цифрового_фильтра, () =>
                 {
                     var chainsList = CzgConfig.ChainList;
-                    var chainGroup = (CzgCalculatedChainGroup)chainsList.AddChainGroup(CzgChainType2.Analog, srcChain.ChainGroup.ChainMode);
+                    var chainGroup = (CzgCalculatedChainGroup)chainsList.AddChainGroup(CzgChainType2.Calculated, srcChain.ChainGroup.ChainMode);
                     chainGroup.Name = srcChain.Name + "_UDF_";
 
                     // Entry 14 of the function list is the filter operation, with a new UCFData as
@@ -801,7 +801,7 @@ namespace Melrevio.CZGForms.Commands
             return CreateCommand(Resources.CzgChainsCommands2_VirtualCalc, () =>
             {
                 var chainsList = CzgConfig.ChainList;
-                var chainGroup = (CzgCalculatedChainGroup)chainsList.AddChainGroup(CzgChainType2.Analog, srcChain.ChainMode);
+                var chainGroup = (CzgCalculatedChainGroup)chainsList.AddChainGroup(CzgChainType2.Calculated, srcChain.ChainMode);
                 // The names are the source names with "_" appended. Unlike the other creators,
                 // there is no free-name lookup, so creating the group twice produces duplicate
                 // names.

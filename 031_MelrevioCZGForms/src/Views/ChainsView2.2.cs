@@ -65,7 +65,7 @@ namespace Melrevio.CZGForms.Views
                     PropertyTitle = Properties.Resources.ChainsView2_ChainsView2_Режим_цепи,
                     DataPropertyName = vmChainGeneral.GetMemberName(e => e.ChainMode),
                     DataSource =  new[] {
-                        new {Value = CzgChainMode.None, Display = Resources.ChainsView2_ChainsView2_Неопределённая},
+                        new {Value = CzgChainMode.Undefined, Display = Resources.ChainsView2_ChainsView2_Неопределённая},
                         new { Value = CzgChainMode.Linear, Display = Resources.ChainsView2_ChainsView2_Линейная},
                         new { Value = CzgChainMode.Phase, Display = Resources.ChainsView2_ChainsView2_Фазная},
                         new { Value = CzgChainMode.Zero, Display = Resources.ChainsView2_ChainsView2_Нулевая }
