@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -15,6 +16,7 @@ using Melrevio.Gate;
 using Melrevio.Gate.ClientConnection;
 using Melrevio.Gate.DeviceConnection;
 using Melrevio.Gate.Forms;
+using Melrevio.Gate.ScanerService;
 using Melrevio.UUtils;
 using Microsoft.Win32;
 using TerminalSimulator;
@@ -119,7 +121,9 @@ namespace Melrevio.Tests
         /// One Modbus TCP line of the Gate against the terminal stand-in (served in-process on
         /// 127.0.0.1): the line opens, polls the terminal's presence, starts its listener for ARM
         /// clients; an E3 client asking for the terminal list gets the stand-in's terminal, and
-        /// asking for memory gets the terminal's registers as the line reads them over Modbus.
+        /// asking for memory gets the terminal's registers as the line reads them over Modbus;
+        /// UDP discovery names the line count and the client port; a link check counts the
+        /// terminal's answers.
         /// The Gate object is made without its constructor and its Run (the user login reads the
         /// Access database, which Mono lacks); its settings load from the file and Gate.Connect
         /// builds and opens the line.
@@ -142,6 +146,8 @@ namespace Melrevio.Tests
             var clientPort = ((IPEndPoint)free.LocalEndpoint).Port;
             free.Stop();
             var settingsFile = Path.Combine(dir, "GateSettings.xml");
+            // the stand-in's settings with free ports; AuthorizationDisable is the Gate's option that
+            // lets ARM clients in without the login against the user database
             File.WriteAllText(settingsFile, File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(GateTests).Assembly.Location), "GateSettings.xml"))
                 .Replace("TCPPort=\"7500\"", "TCPPort=\"" + clientPort + "\" AuthorizationDisable=\"True\"")
                 .Replace("ParamValue=\"15020\"", "ParamValue=\"" + devicePort + "\""));
@@ -161,39 +167,68 @@ namespace Melrevio.Tests
                 Assert.True(line.HasTerminals);
                 Assert.Equal(clientPort, line.ListenerTCPPort);
 
-                using (var client = new TcpClient("127.0.0.1", clientPort))
+                // the E3 client as the ARM's core has it (025 TCPConnection); while a task works
+                // the Gate sends its middle message (Unknown), which is passed over here
+                var answers = new BlockingCollection<GetModBusPacket>();
+                var client = new TCPConnection(new byte[] { 127, 0, 0, 1 }, clientPort);
+                client.PacketHandler += (sender, e) =>
                 {
-                    client.ReceiveTimeout = 10000;
-                    Func<ushort, Commands, List<byte>, GetModBusPacket> ask = (taskId, command, parameters) =>
-                    {
-                        var request = PutModBusPacket.ToArray(taskId, command, 0, 1, parameters);
-                        client.GetStream().Write(request, 0, request.Length);
-                        GetModBusPacket answer;
-                        do // while the task works the client gets its middle message (Unknown)
-                        {
-                            var reply = new List<byte>();
-                            var buffer = new byte[1];
-                            while (reply.Count < 4 || reply.Count < BitConverter.ToInt32(reply.ToArray(), 0) + 4)
-                                reply.Add(client.GetStream().Read(buffer, 0, 1) == 1 ? buffer[0] : throw new IOException("closed"));
-                            answer = new GetModBusPacket(reply);
-                        } while (answer.Message == Messages.Unknown);
-                        Assert.Equal(taskId, answer.TaskId);
-                        return answer;
-                    };
-                    var list = ask(5, Commands.GET_TERM_LIST, null);
+                    var answer = new GetModBusPacket(e.PacketData);
+                    if (answer.Message != Messages.Unknown) answers.Add(answer);
+                };
+                client.Open();
+                try
+                {
+                    client.Send(PutModBusPacket.ToArray(5, Commands.GET_TERM_LIST, 0, 1, null), 0);
+                    Assert.True(answers.TryTake(out var list, 10000));
+                    Assert.Equal((ushort)5, list.TaskId);
                     Assert.Equal(Messages.TermListParams, list.Message);
                     Assert.Equal((ushort)1, BitConverter.ToUInt16(list.Data.ToArray(), 0));
                     Assert.Equal("0001.dcf", Encoding.ASCII.GetString(list.Data.ToArray(), 2, 8));
                     // registers 100 and 101 of terminal 1, read by the line over Modbus
-                    var memory = ask(6, Commands.GET_DATA, BitConverter.GetBytes(100u).Concat(BitConverter.GetBytes((ushort)2)).ToList());
+                    client.Send(PutModBusPacket.ToArray(6, Commands.GET_DATA, 0, 1, BitConverter.GetBytes(100u).Concat(BitConverter.GetBytes((ushort)2)).ToList()), 0);
+                    Assert.True(answers.TryTake(out var memory, 10000));
+                    Assert.Equal((ushort)6, memory.TaskId);
                     Assert.Equal(Messages.MSG_FROM_MEM_DATA_READ, memory.Message);
                     Assert.Equal(new byte[] { 100, 0, 0, 0, 0x34, 0x12, 0x78, 0x56 }, memory.Data);
                 }
+                finally
+                {
+                    client.Close();
+                }
+
+                // UDP discovery (as the Gate's constructor starts it): "getip" is answered on the
+                // client's listen port with the line count, the host name and the client TCP port
+                using (var asker = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+                {
+                    int requestPort;
+                    using (var probe = new UdpClient(0)) requestPort = ((IPEndPoint)probe.Client.LocalEndPoint).Port;
+                    using (var scaner = new ServerScaner(gate, requestPort, ((IPEndPoint)asker.Client.LocalEndPoint).Port))
+                    {
+                        scaner.Start();
+                        asker.Send(Encoding.ASCII.GetBytes("getip\0"), 6, new IPEndPoint(IPAddress.Loopback, requestPort));
+                        asker.Client.ReceiveTimeout = 5000;
+                        IPEndPoint from = null;
+                        var found = Encoding.ASCII.GetString(asker.Receive(ref from)).Split(';');
+                        Assert.Equal("1", found[0]);
+                        Assert.Equal(clientPort.ToString(), found[2]);
+                    }
+                }
+
+                // link check (CheckConnectionLinkForm): three presence requests, all answered
+                var ended = new TaskCompletionSource<ConnectionTestTerminalsEventArgs>();
+                line.ConnectionTestProcessHandler += (sender, e) => { if (e.EndFlag) ended.TrySetResult(e); };
+                line.ConnectionTestTerminals(1, 3, 1000, 10);
+                Assert.True(ended.Task.Wait(10000));
+                Assert.False(ended.Task.Result.DisconnectFlag);
+                Assert.Equal(3UL, ended.Task.Result.TestPacketsSentCount);
+                Assert.Equal(3UL, ended.Task.Result.TestPacketsReceivedCount);
             }
             finally
             {
                 gate.Dispose();
                 device.Stop();
+                Directory.Delete(dir, true);
             }
         }
     }
