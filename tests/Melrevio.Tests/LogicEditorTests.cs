@@ -84,6 +84,25 @@ namespace Melrevio.Tests
         }
 
         [Fact]
+        public void CompileStopsOnAPartlyConnectedGateNamingItButPassesAnUnconnectedOne()
+        {
+            var scheme = new LogicEditor.MainLogicScheme();
+            var and = Element(CommonElementType.And, 20);
+            var or = Element(CommonElementType.Or, 200);
+            and.Name = "AND1";
+            or.Name = "OR1";
+            var spare = Element(CommonElementType.Or, 400);
+            spare.Name = "SPARE";
+            scheme.Elements.AddRange(new LogicSchemeElement[] { and, or, spare });
+            scheme.Elements.Add(ComplexLine.CreateVisibleConnection(and.Outputs[0], or.Inputs[0], scheme.GenerateComplexLineID()));
+
+            var error = Assert.Throws<LogicEditor.LogicSchemeCompilerException>(() => scheme.CompileLogicScheme(false));
+            Assert.Contains("AND1", error.Message);
+            Assert.Contains("OR1", error.Message);
+            Assert.DoesNotContain("SPARE", error.Message);
+        }
+
+        [Fact]
         public void SchemeSavedToFileLoadsBackWithItsElementsLineAndCompiledLogic()
         {
             var scheme = new Scheme();
