@@ -70,5 +70,17 @@ namespace Melrevio.Common
     CzgView = 37,
     StdMini = 38,
     BaseArchiveLicense = 39,
+    CzgGeneratorTie = 40, // named by 010's SystemEventsViewModel (hosts that may edit the system events grid); no licence grants it here
+    CzgGeneratorTieLowEnergy = 41, // as CzgGeneratorTie
+    CzgGeneratorLineDistanceProtection = 42, // as CzgGeneratorTie
+    CzgGeneratorLineDistanceProtectionExt = 43, // as CzgGeneratorTie
+    CzgGeneratorOverload = 44, // as CzgGeneratorTie
+    CzgGeneratorTransformer = 45, // as CzgGeneratorTie
+    NoAuthorize = 46, // named by 031's CzgDocumentBase (a document's licence before one is read); no licence grants it here
+    Developer = 47, // named by 031's CzgDocumentBase (licence roles it maps to host types); no licence grants it here
+    Engineer = 48, // as Developer
+    Operator = 49, // as Developer
+    Service = 50, // as Developer
+    Commissioning = 51 // as Developer
   }
 }

@@ -231,6 +231,12 @@ namespace Melrevio.CZGLib.CZGFileIO
             File.Move(tempFile, fileName);
         }
 
+        /// <summary>Version argument of the archiver's command line for packing in the given format.</summary>
+        public static string GetArchiveVersion(ArhVersion version)
+        {
+            return version == ArhVersion.None ? string.Empty : "-v " + version;
+        }
+
         /// <summary>Removes a file from the archive (named by 019's backup restore); Dispose repacks it.</summary>
         public void Delete(string name)
         {
@@ -245,6 +251,42 @@ namespace Melrevio.CZGLib.CZGFileIO
             Directory.CreateDirectory(Path.GetDirectoryName(target));
             File.Copy(path, target, true);
             _changed = true;
+        }
+
+        /// <summary>
+        /// Unpacks the archive into <paramref name="directory"/> and returns the full names of the
+        /// files written there; null when the archive cannot be read. The archive carries no
+        /// password here, so every password type reads the same.
+        /// </summary>
+        public static string[] UnPack(string fileName, string directory, ArhPasswordType passwordType)
+        {
+            try
+            {
+                Directory.CreateDirectory(directory);
+                Unpack(fileName, directory);
+                return Directory.GetFiles(directory, "*", SearchOption.AllDirectories);
+            }
+            catch (Exception e) when (e is IOException || e is InvalidDataException || e is UnauthorizedAccessException)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Packs <paramref name="directory"/> (the folder the configuration was saved in) into the
+        /// archive <paramref name="fileName"/>; false when the archive cannot be written.
+        /// </summary>
+        public static bool PackConf(CZG2.CzgConfig2 config, string fileName, string directory)
+        {
+            try
+            {
+                Pack(Path.GetFullPath(directory).TrimEnd(Path.DirectorySeparatorChar), Path.GetFullPath(fileName), GetArhVersion(fileName));
+                return true;
+            }
+            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
+            {
+                return false;
+            }
         }
     }
 }

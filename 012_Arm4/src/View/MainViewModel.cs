@@ -14,7 +14,6 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using Arm4.Model;
 using Arm4.View.Mini;
-using Cfg.Files;
 using Cfg.Properties;
 using Syrotec.AltFXtension;
 using Melrevio.Base;
@@ -513,7 +512,7 @@ namespace Arm4.View
         /// </summary>
         public bool IsAdminIcon => (TerminalBase != null)
             ? TerminalBase.User?.IsAdminIcon ?? false
-            : HftTerminal?.AutorizedRole == UserRoles.Admin;
+            : HftTerminal?.AutorizedRole == HFTProtocols.Enums.UserRoles.admin;
 
         public bool CanAdminister => TerminalBase?.User?.CanAdminister == true;
 
