@@ -14,7 +14,8 @@ namespace Melrevio.Tests
     /// <summary>
     /// 014 LogicEditor.Graph: the logic scheme model that the editor (019) and the configurator's
     /// logic views (031) build, save to a .lsf file, load back and emulate; 019 LogicEditor: the
-    /// editor's selection (align) and the slow logic record lines.
+    /// editor's commands with undo/redo, find, the element library file, the compiler's
+    /// connection rule, the selection (align) and the slow logic record lines.
     /// </summary>
     public class LogicEditorTests
     {
@@ -100,6 +101,49 @@ namespace Melrevio.Tests
             Assert.Contains("AND1", error.Message);
             Assert.Contains("OR1", error.Message);
             Assert.DoesNotContain("SPARE", error.Message);
+        }
+
+        [Fact]
+        public void LibraryFileLoadsItsGroupsAndElementsWithTheSchemesTheyServe()
+        {
+            var file = Path.Combine(Path.GetTempPath(), "library-" + Guid.NewGuid().ToString("N") + ".xml");
+            File.WriteAllText(file, "<Library><Elements Name=\"Logic\" UsageInScheme=\"FP|CP\">"
+                + "<Element Name=\"AND\" ElementType=\"Common\" CommonElementType=\"And\" UsageInScheme=\"FP\" />"
+                + "<Element Name=\"RS\" ElementType=\"Common\" CommonElementType=\"RSTrigger\" UsageInScheme=\"FP|CB\" />"
+                + "</Elements></Library>");
+            try
+            {
+                var library = new LogicEditor.LogicLibrary();
+                library.Load(file);
+
+                var group = Assert.IsType<LogicEditor.LogicLibraryGroupItem>(Assert.Single(library.Items));
+                Assert.Equal(LogicType.FP | LogicType.CP, group.Belonging);
+                var items = group.SubItems.Cast<LogicEditor.LogicLibraryElementItem>().ToList();
+                Assert.Equal(new[] { "AND(And)", "RS(RSTrigger)" }, items.Select(i => i.Title).ToArray());
+                Assert.Equal(new[] { LogicType.FP, LogicType.FP | LogicType.CB }, items.Select(i => i.Belonging).ToArray());
+                Assert.IsType<RSTriggerElement>(library.AllLibraryElements[1]);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void EditorFindsElementsByPartOfTheirNameOrByTheWholeName()
+        {
+            using (var editor = new Editor())
+            {
+                var and = Element(CommonElementType.And, 20);
+                var or = Element(CommonElementType.Or, 200);
+                and.Name = "AND12";
+                or.Name = "ORAND";
+                editor.AddElements(and, or);
+
+                Assert.Equal(2, editor.GetListLogicElementsByName(" and ").Count);
+                Assert.Same(or, Assert.Single(editor.GetListLogicElementsByName("orand", true)));
+                Assert.Empty(editor.GetListLogicElementsByName("AND", true));
+            }
         }
 
         [Fact]
