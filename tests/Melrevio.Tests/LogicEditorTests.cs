@@ -14,7 +14,7 @@ namespace Melrevio.Tests
     /// <summary>
     /// 014 LogicEditor.Graph: the logic scheme model that the editor (019) and the configurator's
     /// logic views (031) build, save to a .lsf file, load back and emulate; 019 LogicEditor: the
-    /// editor's commands with undo/redo, find, the element library file, the compiler's
+    /// editor's commands with undo/redo, find, the element library file, the legacy LSF import, the compiler's
     /// connection rule, the selection (align) and the slow logic record lines.
     /// </summary>
     public class LogicEditorTests
@@ -143,6 +143,35 @@ namespace Melrevio.Tests
                 Assert.Equal(2, editor.GetListLogicElementsByName(" and ").Count);
                 Assert.Same(or, Assert.Single(editor.GetListLogicElementsByName("orand", true)));
                 Assert.Empty(editor.GetListLogicElementsByName("AND", true));
+            }
+        }
+
+        [Fact]
+        public void LsfFileImportsItsBlockAsAGateWithItsLabelsAndInvertedInput()
+        {
+            var options = "Version=1;AddressBuffer1=0x100;AddressBuffer2=0x200;AddressBuffer3=0x300;AddressBuffer4=0x400;AddressBuffer5=0x500;"
+                + "AddressBuffer6=0x600;AddressBuffer7=0x700;FixedSize=0;FixedWidth=800;FixedHeight=600;SnapToGrid=1;SnapInOout=1;GridX=10;GridY=10;"
+                + "DisplayGrid=1;DisplayVerticalGrid=1;DisplayHorizGrid=1;VerticalGrid=10;HorizGrid=10;GridType=0;InOutColorOne=255;BGColor=16777215;"
+                + "GridColor=0;ElColor=0;LineColor=0;BlockFontName=Arial;BlockFontSize=8;BlockFontColor=0;BlockFontStyle=;InOutFontName=Arial;"
+                + "InOutFontSize=8;InOutFontColor=0;InOutFontStyle=;TextFontName=Arial;TextFontSize=8;TextFontColor=0;TextFontStyle=";
+            var block = "Block1;{;Type=2;Left=100;Top=60;Width=40;Height=40;Input=2;Output=1;InputConditions=01;OutputConditions=0;"
+                + "InputNames=IN1;IN2;OutputNames=OUT1;}";
+            var file = Path.Combine(Path.GetTempPath(), "legacy-" + Guid.NewGuid().ToString("N") + ".lsf");
+            File.WriteAllText(file, (options + ";" + block).Replace(";", "\r\n").Replace("InputNames=IN1\r\nIN2", "InputNames=IN1;IN2") + "\r\n");
+            try
+            {
+                var scheme = new LogicEditor.MainLogicScheme();
+                scheme.LoadLSFScheme(file);
+
+                var gate = Assert.Single(scheme.Elements.OfType<CommonElement>());
+                Assert.Equal(CommonElementType.And, gate.CommonElementType);
+                Assert.Equal(new[] { "IN1", "IN2" }, gate.Inputs.Select(c => c.Label).ToArray());
+                Assert.Equal(new[] { ConnectLineMode.Direct, ConnectLineMode.Inverse }, gate.Inputs.Select(c => c.connectLineMode).ToArray());
+                Assert.Equal("OUT1", Assert.Single(gate.Outputs).Label);
+            }
+            finally
+            {
+                File.Delete(file);
             }
         }
 
