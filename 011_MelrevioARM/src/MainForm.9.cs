@@ -122,8 +122,8 @@ namespace Melrevio.ARM
             // status text showing, so both are reset here.
             if (terminal.fileManager.IsWorking)
             {
-                ProgressBar.SetProgress(0);
-                ProgressBar.SetVisible(false);
+                Melrevio.Common.ProgressBar.SetProgress(0);
+                Melrevio.Common.ProgressBar.SetVisible(false);
                 StatusLabel.SetStatusText(string.Empty);
             }
             if (terminal is TerminalE3.Terminal)
@@ -293,20 +293,20 @@ namespace Melrevio.ARM
                 switch (e.Packet.Message)
                 {
                     case Messages.FileRequest:
-                        ProgressBar.SetVisible(true);
+                        Melrevio.Common.ProgressBar.SetVisible(true);
                         // Progress is a fraction; 0.5 gives 50, and values past 1 are capped at
                         // 100.
-                        ProgressBar.SetProgress(Math.Min((int)(arg.Progress * 100), 100));
+                        Melrevio.Common.ProgressBar.SetProgress(Math.Min((int)(arg.Progress * 100), 100));
                         StatusLabel.SetStatusText(Common.Properties.Resources.Melrevio_ARM_FileCopyFromServerInProgress + arg.FileName);
                         break;
                     case Messages.FileSend:
-                        ProgressBar.SetVisible(true);
-                        ProgressBar.SetProgress(Math.Min((int)(arg.Progress * 100), 100));
+                        Melrevio.Common.ProgressBar.SetVisible(true);
+                        Melrevio.Common.ProgressBar.SetProgress(Math.Min((int)(arg.Progress * 100), 100));
                         StatusLabel.SetStatusText(Common.Properties.Resources.Melrevio_ARM_FileCopyToServerInProgress + arg.FileName);
                         break;
                     case Messages.DirFileCopyCv:
-                        ProgressBar.SetVisible(true);
-                        ProgressBar.SetProgress(Math.Min((int)(arg.Progress * 100), 100));
+                        Melrevio.Common.ProgressBar.SetVisible(true);
+                        Melrevio.Common.ProgressBar.SetProgress(Math.Min((int)(arg.Progress * 100), 100));
                         StatusLabel.SetStatusText(Common.Properties.Resources.Melrevio_ARM_FileCopyInProgress + arg.FileName);
                         break;
                     case Messages.FileInformation:
@@ -319,8 +319,8 @@ namespace Melrevio.ARM
                     case Messages.DirCreateComplete:
                     case Messages.FileRenameComplete:
                     case Messages.FileOperationCanceled:
-                        ProgressBar.SetProgress(0);
-                        ProgressBar.SetVisible(false);
+                        Melrevio.Common.ProgressBar.SetProgress(0);
+                        Melrevio.Common.ProgressBar.SetVisible(false);
                         StatusLabel.SetStatusText(string.Empty);
                         break;
                     // Completion messages in this group are logged through Log.Error along with
@@ -337,8 +337,8 @@ namespace Melrevio.ARM
                     case Messages.DirCreateError:
                     case Messages.DirDeleteError:
                     case Messages.FormatFileSystemError:
-                        ProgressBar.SetProgress(0);
-                        ProgressBar.SetVisible(false);
+                        Melrevio.Common.ProgressBar.SetProgress(0);
+                        Melrevio.Common.ProgressBar.SetVisible(false);
                         StatusLabel.SetStatusText(string.Empty);
                         Log.Error(Common.Properties.Resources.Melrevio_ARM_StrFileOperationError + arg.FileName);
                         break;

@@ -2246,6 +2246,15 @@ namespace Melrevio.ARM.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Отчет по уставкам.
+        /// </summary>
+        public static string MainForm_SettingsReport {
+            get {
+                return ResourceManager.GetString("MainForm_SettingsReport", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Начало создания отчета по уставкам.
         /// </summary>
         public static string MainForm_BeginGeneratingSettingsReport {
