@@ -2246,6 +2246,15 @@ namespace Melrevio.ARM.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Сводный отчет.
+        /// </summary>
+        public static string MainForm_SummaryReport {
+            get {
+                return ResourceManager.GetString("MainForm_SummaryReport", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Отчет по уставкам.
         /// </summary>
         public static string MainForm_SettingsReport {
