@@ -18,6 +18,10 @@ namespace Melrevio.Switch
 		TestCmdOff = 0x83,
 		TestCmdOn = 0x84,
 		TestResetPhase = 0x85,
-		TestMask = 0x80
+		TestMask = 0x80,
+		// Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
+		ControlOff = 134,
+		ControlOn = 135,
+		GoChecking = 136
 	}
 }

@@ -278,7 +278,9 @@ namespace HFTransceiverClasses
 			TransmissionSignalHfKch1 = 0x04,
 			TransmissionSignalHfKch2 = 0x05,
 			TransmissionSignalHfKch3 = 0x06,
-			TransmissionSignalHfKch4 = 0x07
+			TransmissionSignalHfKch4 = 0x07,
+			// Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
+			Equal = 8
 		}
 		#endregion
 	}

@@ -34,6 +34,10 @@ namespace HFTransceiverClasses
             TestTransmitter,
             TestReceiver,
             Error,//Работа с ошибкой
+            // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
+            ErrorState = 5,
+            Normal = 6,
+            Test = 7
         }
 
 

@@ -158,5 +158,7 @@ namespace Melrevio.Registrator.TermainalRegistratorReader
         /// Для двубитовых событий
         /// </summary>
         TwoBits,
+        // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
+        OnOff = 2
     }
 }

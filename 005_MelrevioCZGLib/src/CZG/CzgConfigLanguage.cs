@@ -25,7 +25,9 @@ namespace Melrevio.CZGLib.CZG
         /// <summary>
         /// Испанский
         /// </summary>
-        Spanish = 3
+        Spanish = 3,
+        // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
+        UnknownLanguage = 4
     }
 
 }

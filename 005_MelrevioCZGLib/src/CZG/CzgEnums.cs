@@ -105,6 +105,8 @@ namespace Melrevio.CZGLib.CZG {
         /// <summary>
         /// Дата выпуска
         /// </summary>
-        DateRelease = 1
+        DateRelease = 1,
+        // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
+        Release = 2
     }
 }

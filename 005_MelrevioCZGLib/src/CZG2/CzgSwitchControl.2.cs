@@ -30,7 +30,14 @@ namespace Melrevio.CZGLib.CZG2
     {
         SinglePhase,        //Однофазный            
         ThreePhaseCommonDrive,       //Трёхфазный с общим приводом
-        ThreePhaseSplitDrive      //Трёхфазный с независимым приводом
+        ThreePhaseSplitDrive,      //Трёхфазный с независимым приводом
+        // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
+        Control = 3,
+        DP = 4,
+        InvertedSignal = 5,
+        Phase = 6,
+        PhaseControl = 7,
+        Standart = 8
     }
 
     /// <summary>
@@ -47,6 +54,21 @@ namespace Melrevio.CZGLib.CZG2
         Sl_Dp,      //внутренний
         InGoose_Bool,//внутренний
         VirtualInput, //внутренний
+        // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
+        BoLogic = 6,
+        GooseLogic = 7,
+        IecGoosePacket = 8,
+        Imos2 = 9,
+        ImosDp = 10,
+        InGooseBool = 11,
+        InGooseDp = 12,
+        MmsPaketBo = 13,
+        SlBool = 14,
+        SlDp = 15,
+        SlLogic = 16,
+        SlLogicDp = 17,
+        SuwaveRecBlock = 18,
+        VirtualImos = 19
     }
 
     /// <summary>

@@ -7,5 +7,11 @@ namespace Melrevio.CZGLib.CZG2 {
     /// <summary>
     /// Источник управления выключателем
     /// </summary>
-    public enum CzgControlSourceMode { Undefined, ECK1, Imos, Button, LogicSignalsByConnections }
+    public enum CzgControlSourceMode { Undefined, ECK1, Imos, Button, LogicSignalsByConnections,
+    // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
+    CompUsed = 5,
+    KeyK1 = 6,
+    LocalRelaySecondStage = 7,
+    NotUsed = 8,
+    SwitchGroupCommand = 9 }
 }

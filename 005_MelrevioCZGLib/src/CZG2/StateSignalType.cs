@@ -11,6 +11,10 @@ namespace Melrevio.CZGLib.CZG2
         /// </summary>
         Info = 0,
         Warning = 1,
-        External = 2
+        External = 2,
+        // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
+        ExternalSignalization = 3,
+        Informational = 4,
+        WarningSignalization = 5
     }
 }

@@ -45,6 +45,8 @@ namespace Melrevio.CZGLib.CZGFileIO
         /// <summary>
         /// Заголовок архива версии 4: the version written for configurations 4.5.0.9 and newer.
         /// </summary>
-        HeaderVerion4 = V1102
+        HeaderVerion4 = V1102,
+        // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
+        V4 = 8
     }
 }

@@ -32,6 +32,9 @@ namespace Melrevio.CZGLib.LZG
     {
         Number = 0,
         Sample = 1,
-        IMOS=2
+        IMOS=2,
+        // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
+        Chain = 3,
+        Constant = 4
     }
 }

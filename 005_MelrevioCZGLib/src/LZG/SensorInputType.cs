@@ -11,6 +11,8 @@ namespace Melrevio.CZGLib.LZG
         /// </summary>
         None = -1,
         Voltage = 0,
-        Current = 1
+        Current = 1,
+        // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
+        InputCurrent = 2
     }
 }

@@ -15,6 +15,12 @@ namespace Melrevio.CZGLib.LZG2
         IPAdress = 5,
         MacAdress = 6,
         FlagsSet = 7,
-        RadioButton = 8
+        RadioButton = 8,
+        // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
+        EnableBool = 9,
+        EnumBool = 10,
+        IpAddr = 11,
+        MacAddress = 12,
+        Str = 13
     }
 }

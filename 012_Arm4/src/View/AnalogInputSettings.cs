@@ -727,7 +727,7 @@ namespace Arm4.View
                                 });
                             }
                             break;
-                        case ChainFunctionOperandType.Imos:
+                        case ChainFunctionOperandType.IMOS:
                             List<NameValuePair<string, CzgImos2>> availableConstant =
                                 MainViewModel.T200Static.Config.Matrix.ImosList.Select(imos => new NameValuePair<string, CzgImos2>($"{imos.Index + 1,-5}: {imos.Name}", imos)).ToList();
                             Settings.Add(new ParameterComboBoxViewModel<object>(

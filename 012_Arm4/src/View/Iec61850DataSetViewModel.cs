@@ -100,7 +100,7 @@ namespace Arm4.View
 			{
 				var res = new Iec61850DataSetSignalViewModel(this, imos.Index, imos.Name,
 					Resources.Iec61850DataSetViewModel_LogicalSignals, imos,
-					IecSignalType.Imos);
+					IecSignalType.IMOS);
 
 				// A logical-signal data set takes protection-output signals only when registration
 				// is enabled, and every other signal; an output data set takes a signal only when

@@ -256,10 +256,10 @@ namespace Arm4.View
             {
                 // With fixed encoding, entries of type None are dropped from the paste and the
                 // user is warned; if none remain, nothing is pasted.
-                bool addingInitValue = ViewModel.Packet.FixedEncoding && copiedInGoosePacketDataEntry.Any(item => item.DataType == InGoosePacketDataEntryType.None);
+                bool addingInitValue = ViewModel.Packet.FixedEncoding && copiedInGoosePacketDataEntry.Any(item => item.DataType == InGoosePacketDataEntryType.none);
                 if (addingInitValue)
                 {
-                    copiedInGoosePacketDataEntry = copiedInGoosePacketDataEntry.Where(item => item.DataType != InGoosePacketDataEntryType.None).ToList();
+                    copiedInGoosePacketDataEntry = copiedInGoosePacketDataEntry.Where(item => item.DataType != InGoosePacketDataEntryType.none).ToList();
                     if (!copiedInGoosePacketDataEntry.Any())
                     {
                         Message.Warning(Melrevio.CZGLib.Properties.Resources.SignalsOfTypeNoneNotInserted);
@@ -305,10 +305,10 @@ namespace Arm4.View
         {
             var copiedInGoosePacketDataEntry = _copiedInGoosePacketDataEntry.ToList();
 
-            bool addingInitValue = ViewModel.Packet.FixedEncoding && copiedInGoosePacketDataEntry.Any(item => item.DataType == InGoosePacketDataEntryType.None);
+            bool addingInitValue = ViewModel.Packet.FixedEncoding && copiedInGoosePacketDataEntry.Any(item => item.DataType == InGoosePacketDataEntryType.none);
             if (addingInitValue)
             {
-                copiedInGoosePacketDataEntry = copiedInGoosePacketDataEntry.Where(item => item.DataType != InGoosePacketDataEntryType.None).ToList();
+                copiedInGoosePacketDataEntry = copiedInGoosePacketDataEntry.Where(item => item.DataType != InGoosePacketDataEntryType.none).ToList();
                 if (!copiedInGoosePacketDataEntry.Any())
                 {
                     Message.Warning(Melrevio.CZGLib.Properties.Resources.SignalsOfTypeNoneNotInserted);

@@ -151,7 +151,7 @@ namespace Arm4.View
                 {
                     if (MainViewModel.T200Static.Config.CzgVersion < (CZGVersion)"4.5.0.2")
                         dataTypes.RemoveAll(x => (InGoosePacketDataEntryType)x.Value == InGoosePacketDataEntryType.Timestamp);
-                    if (!(MainViewModel.T200Static.Cfg7109And8002)) dataTypes.RemoveAll(x => (InGoosePacketDataEntryType)x.Value == InGoosePacketDataEntryType.Quality);
+                    if (!(MainViewModel.T200Static.Cfg7109And8002)) dataTypes.RemoveAll(x => (InGoosePacketDataEntryType)x.Value == InGoosePacketDataEntryType.quality);
                 }
 
                 this._dataTypes = dataTypes;
@@ -252,7 +252,7 @@ namespace Arm4.View
                
                 // Fixed encoding cannot be switched on while any row has type None. Raising the
                 // change notice brings the checkbox back to the stored value.
-                if (value && this.DataCollection.Any(d => d.Type == InGoosePacketDataEntryType.None))
+                if (value && this.DataCollection.Any(d => d.Type == InGoosePacketDataEntryType.none))
                 {
                     Message.Error(Cfg.Properties.Resources.NotNoneType);
                     OnPropertyChanged("FixedEncoding");
@@ -740,12 +740,12 @@ namespace Arm4.View
                     // packet. Any row may not take a circuit already used by a two-bit or quality
                     // entry.
                     if (dataEntry.DataType
-                         .In(InGoosePacketDataEntryType.TwoBitField, InGoosePacketDataEntryType.Quality)
+                         .In(InGoosePacketDataEntryType.TwoBitField, InGoosePacketDataEntryType.quality)
                         && (all.Any(x => x.BitIndex1 == circuit.Index + 1 && x.Block1 != null)
                             || this.ColumnManager[row].GetIsAssignedInGoose)
                         || all
                            .Where(x => x.DataType.In(InGoosePacketDataEntryType.TwoBitField,
-                                                     InGoosePacketDataEntryType.Quality))
+                                                     InGoosePacketDataEntryType.quality))
                            .Any(x => x.BitIndex1 == circuit.Index + 1 || x.BitIndex2 == circuit.Index + 1))
                         return;
                     dataEntry.SetBit1(circuit.Owner, circuit.Index + 1);
@@ -761,7 +761,7 @@ namespace Arm4.View
                         return;
                     }
                     if (dataEntry.DataType == InGoosePacketDataEntryType.TwoBitField
-                        || dataEntry.DataType == InGoosePacketDataEntryType.Quality)
+                        || dataEntry.DataType == InGoosePacketDataEntryType.quality)
                     {
                         if (dataEntry.Block2 == null && !isBusy)
                         {
@@ -959,7 +959,7 @@ namespace Arm4.View
 
         private void SetSelectedRowDataType(InGoosePacketDataEntryType type)
         {
-            if (this.Packet.FixedEncoding && type == InGoosePacketDataEntryType.None)
+            if (this.Packet.FixedEncoding && type == InGoosePacketDataEntryType.none)
             {
                 Message.Error(Cfg.Properties.Resources.NotNoneType);
                 return;
@@ -996,7 +996,7 @@ namespace Arm4.View
 
         private void SetAllRowDataType(InGoosePacketDataEntryType type)
         {
-            if (this.Packet.FixedEncoding && type == InGoosePacketDataEntryType.None)
+            if (this.Packet.FixedEncoding && type == InGoosePacketDataEntryType.none)
             {
                 Message.Error(Cfg.Properties.Resources.NotNoneType);
                 return;

@@ -26,6 +26,12 @@ namespace Arm4.View
 
         public PageViewModelBase Menu { get; set; }
 
+        /// <summary>
+        /// Set while the profile menu is activated on the terminal; MainViewModel then refuses to
+        /// import settings into a terminal without CFG41.
+        /// </summary>
+        public bool Activated { get; set; }
+
         public bool HasMenus => IsOnline && Owner.ITerminal is T200;
 
         /// <summary>

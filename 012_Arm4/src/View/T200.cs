@@ -259,6 +259,25 @@ namespace Arm4.View
 
         int _delayBeforeUnlock;
 
+        /// <summary>
+        /// A terminal with no connection: a configuration opened from a file, or the designer.
+        /// </summary>
+        public T200() : this(null)
+        {
+        }
+
+        /// <summary>
+        /// Reporting settings of the terminal (SDI report level, use of primary settings); null
+        /// until they are known, which leaves importing settings allowed.
+        /// </summary>
+        public DerSettings Der { get; set; }
+
+        /// <summary>
+        /// True when the terminal's configuration is of CFG41 or later; without it settings are not
+        /// imported while the menu is activated.
+        /// </summary>
+        public bool CFG41 { get; set; }
+
         public T200(TermConnection connection)
             : base(connection)
         {

@@ -157,7 +157,7 @@ namespace Arm4.View
 			{
 				if(entry.Block1 == this.Circuit.Owner
 				&& entry.BitIndex1 == this.Index + 1)
-					return entry.DataType == InGoosePacketDataEntryType.Quality ||
+					return entry.DataType == InGoosePacketDataEntryType.quality ||
 						entry.DataType == InGoosePacketDataEntryType.DateTime ? "1" : "+";
 				if(entry.Block2 == this.Circuit.Owner
 				&& entry.BitIndex2 == this.Index + 1)
@@ -239,7 +239,7 @@ namespace Arm4.View
 		{
 			// Any entry gets a mark here without a check that it belongs to this circuit; for
 			// quality entries, SourceParam 1 selects "1" and every other value "2".
-			return entry.DataType != InGoosePacketDataEntryType.Quality ? "+" : (this.Circuit.SourceParam == 1 ? "1" : "2");
+			return entry.DataType != InGoosePacketDataEntryType.quality ? "+" : (this.Circuit.SourceParam == 1 ? "1" : "2");
 		}
 
 		public override bool GetIsBusy()

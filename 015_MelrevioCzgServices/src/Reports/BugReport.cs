@@ -20,7 +20,13 @@ namespace Melrevio.CzgServices.Reports
             AttachLog           = 0x01,
             AttachSystemInfo    = 0x02,
             AttachScreenShot    = 0x04,
-            AttachProjectFile   = 0x08
+            AttachProjectFile   = 0x08,
+            // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free bits.
+            Log = 0x10,
+            None = 0,
+            Project = 0x20,
+            Screenshot = 0x40,
+            SysInfo = 0x80
         }
 
         /// <summary>

@@ -17,6 +17,13 @@ namespace Arm4.View
         SelectBlock = 9,
         SelectRange = 10,
         SetValueOfPreciceChannel = 11,
-        SetValueOfRoughChannel = 12
+        SetValueOfRoughChannel = 12,
+        // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
+        ResetTimer = 13,
+        SetData = 14,
+        SetData2 = 15,
+        SetMasks = 16,
+        Stop = 17,
+        Undo = 18
     }
 }

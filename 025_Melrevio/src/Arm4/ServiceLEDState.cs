@@ -1,5 +1,5 @@
 namespace Arm4.View
 {
     /// <summary>Статус светодиода.</summary>
-    public enum ServiceLEDState { Unknown, Good, Bad, Warn }
+    public enum ServiceLEDState { Unknown, Good, Bad, Warn, Off, On }
 }

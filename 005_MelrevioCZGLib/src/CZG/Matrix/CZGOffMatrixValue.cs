@@ -17,6 +17,13 @@ namespace Melrevio.CZGLib.CZG.Matrix {
         /// <summary>
         /// 3-е сост. (не используется)
         /// </summary>
-        ThirdState = 2
+        ThirdState = 2,
+        // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
+        Off = 3,
+        On = 4,
+        Reset = 5,
+        Set = 6,
+        Toggle = 7,
+        Unknown = 8
     }
 }

@@ -18,7 +18,10 @@ namespace Melrevio.CZGLib.CZG.Switch {
         /// <summary>
         /// Коммутационный элемент
         /// </summary>
-        Switching = 2
+        Switching = 2,
+        // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
+        TableByDefault = 3,
+        TableOnOff = 4
     }
 
     /// <summary>
@@ -34,7 +37,10 @@ namespace Melrevio.CZGLib.CZG.Switch {
         /// <summary>
         /// По изменению положения
         /// </summary>
-        ByChangeOfPosition = 1
+        ByChangeOfPosition = 1,
+        // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
+        ResourseByImos = 2,
+        ResourseByTable = 3
     }
 
     /// <summary>

@@ -23,6 +23,8 @@ namespace Melrevio.CZGLib.CZG2.Blocks
         /// stay fixed.
         /// </summary>
         Red,
-        Yellow
+        Yellow,
+        // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
+        Orange = 3
     }
 }

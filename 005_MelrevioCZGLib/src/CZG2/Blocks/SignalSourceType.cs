@@ -24,6 +24,12 @@ namespace Melrevio.CZGLib.CZG2.Blocks
         Switch,
         QualityGoose,
         ValidityGoose,
-        CalcMeas
+        CalcMeas,
+        // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
+        Binputs = 6,
+        Blocks = 7,
+        Iec61850Goose = 8,
+        InGoose = 9,
+        Led = 10
     }
 }

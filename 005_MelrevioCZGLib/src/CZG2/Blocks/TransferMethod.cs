@@ -11,6 +11,9 @@ namespace Melrevio.CZGLib.CZG2.Blocks
         None = 0,
         SingleFreq = 1,
         DoubleFreqSerial = 2,
-        DoubleFreqParallel = 3
+        DoubleFreqParallel = 3,
+        // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
+        DoubleFrequencyProtectionChannel = 4,
+        DoubleFrequencyTelemechanicChannel = 5
     }
 }

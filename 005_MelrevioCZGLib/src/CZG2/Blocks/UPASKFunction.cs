@@ -18,7 +18,26 @@ namespace Melrevio.CZGLib.CZG2.Blocks
         Transceiver = 3,
         HFT_K = 4,
         HFT = 5,
-        HFPU_Kh300_Kc600 = 6
+        HFPU_Kh300_Kc600 = 6,
+        // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free bits.
+        DigitalAnalogReceiver = 8,
+        DigitalAnalogTransmitter = 0x10,
+        DsVch = 0x20,
+        DsVchTk = 0x40,
+        Full = 0x80,
+        HF303P = 0x100,
+        HF304P = 0x200,
+        HFTransceiveDigitalProcessingDevice = 0x400,
+        Measurer = 0x800,
+        RPUS = 0x1000,
+        ReceiverPMapiControl = 0x2000,
+        Receivers = 0x4000,
+        RecieverSignal = 0x8000,
+        Repeater = 0x10000,
+        ShftK = 0x20000,
+        ShftT = 0x40000,
+        TransferSignalOrCommand = 0x80000,
+        TransmitterPMapiControl = 0x100000
     }
 
     /// <summary>
@@ -33,6 +52,9 @@ namespace Melrevio.CZGLib.CZG2.Blocks
         /// </summary>
         Upask = 0,
         DigitalProcessUnit = 1,
-        LineInterface = 2
+        LineInterface = 2,
+        // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free bits.
+        Normal = 4,
+        Transmitter = 8
     }
 }

@@ -29,6 +29,9 @@ namespace Melrevio.CZGLib.CZG2.Chains
         /// <summary>
         /// This value continues the explicit numbering after Virtual.
         /// </summary>
-        Telemetry = 5
+        Telemetry = 5,
+        // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
+        ChainSv = 6,
+        Signalization = 7
     }
 }

@@ -35,6 +35,19 @@ namespace Melrevio.CZGLib.CZG2.DigitalProcessUnit
             ANKA_AVPA,
             AKPA_B,
             HFTO,
+            // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
+            CabinetHFT = 10,
+            CabinetIACMISDUvK = 11,
+            CabinetMTmini = 12,
+            CabinetPKMHF = 13,
+            CabinetPKMLF = 14,
+            HardCabinetLF = 15,
+            NONE = 16,
+            PP01 = 17,
+            PP02 = 18,
+            PVZ90 = 19,
+            PVZAKM = 20,
+            RTFrunzenskaya3 = 21
         }
 
         public enum LocationStripes

@@ -37,7 +37,16 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
         Discrete = 0,
         Analog = 1,
         Aux = 2,
-        Mixed = 3
+        Mixed = 3,
+        // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
+        AnalogInput = 4,
+        Auxiliary = 5,
+        LogicalSignal = 6,
+        Output = 7,
+        Аналоговый = 8,
+        Вспомогательный = 9,
+        Дискретный = 10,
+        Смешанный = 11
     }
 
     /// <summary>
@@ -79,7 +88,34 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
         SettlementCycle_Synchronization = 32,
         Iec103Primary_Bool = 33,
         Iec103Primary_Float = 34,
-        Iec104Client = 35
+        Iec104Client = 35,
+        // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
+        AdditionalNode = 36,
+        AnalogInput = 37,
+        AvrSai = 38,
+        BinaryDataReceived = 39,
+        CalcVal = 40,
+        CalculatedMeasuring = 41,
+        CzgBlocksState = 42,
+        DiscreteCommands = 43,
+        DiscreteInput = 44,
+        DiscreteOut = 45,
+        DiscreteOutput = 46,
+        Dsignal = 47,
+        ElectronicKeyInput = 48,
+        Gsignal = 49,
+        InGoose = 50,
+        InputSignal = 51,
+        Led = 52,
+        RealDspState = 53,
+        ReceptCircuitMcp = 54,
+        RegSSFstate = 55,
+        Reserve = 56,
+        Ssignal = 57,
+        StateOfInputGooseSubscription = 58,
+        SwitchFeedbackStatus = 59,
+        SystemDiag = 60,
+        TransformerInput = 61
     }
 
     /// <summary>
@@ -100,7 +136,23 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
         quality = 6,
         timestamp = 7,
         sps = 9,
-        dps = 10
+        dps = 10,
+        // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
+        AnalogInput = 11,
+        BCD = 12,
+        BOOLEAN = 13,
+        BOOLEAN_ExtPair = 14,
+        BOOLEAN_Pair = 15,
+        DateTime = 16,
+        Dint = 17,
+        Dummy = 18,
+        ENUMERATED = 19,
+        Gs32 = 20,
+        INTEGER = 21,
+        Integer = 22,
+        SignalList = 23,
+        TwoBitField = 24,
+        Validity = 25
     }
 
     /// <summary>
@@ -161,6 +213,15 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
         UrcbAux = 4,
         BrcbAux = 5,
         UrcbMixed = 6,
-        BrcbMixed = 7
+        BrcbMixed = 7,
+        // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
+        BufferedAnalog = 8,
+        BufferedAuxiliary = 9,
+        BufferedDiscrete = 10,
+        BufferedMixed = 11,
+        UnbufferedAnalog = 12,
+        UnbufferedAuxiliary = 13,
+        UnbufferedDiscrete = 14,
+        UnbufferedMixed = 15
     }
 }

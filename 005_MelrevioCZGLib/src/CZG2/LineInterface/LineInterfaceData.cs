@@ -17,7 +17,9 @@ namespace Melrevio.CZGLib.CZG2.LineInterface
             OB_SFP_100,
             E1_SFP_2,
             C37_SFP,
-            C37_ST
+            C37_ST,
+            // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
+            Emulation = 4
         }
         #endregion
 

@@ -6,7 +6,9 @@ namespace Melrevio.CZGLib.CZG2.Logic
     public enum DelayType
     {
         Work = 0,
-        Return = 1
+        Return = 1,
+        // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
+        oneInSecond = 2
     }
 
     /// <summary>
@@ -15,7 +17,9 @@ namespace Melrevio.CZGLib.CZG2.Logic
     public enum LogicElementCategory
     {
         Element = 0,
-        FunctionalBlock = 1
+        FunctionalBlock = 1,
+        // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
+        FreeSpace = 2
     }
 
     /// <summary>
@@ -24,7 +28,10 @@ namespace Melrevio.CZGLib.CZG2.Logic
     public enum MonostableConstantType
     {
         NotInterrupted = 0,
-        Interrupted = 1
+        Interrupted = 1,
+        // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
+        Pulse = 2,
+        WithInterruption = 3
     }
 
     /// <summary>

@@ -65,7 +65,17 @@ namespace Melrevio.CZGLib.CZG2.Matrix
         /// This was added after BlockStatExtSignal, so the numbering stays contiguous.
         /// </summary>
         InGOOSE_NotReg = 53,
-        OscKeySignal = 54
+        OscKeySignal = 54,
+        // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
+        CzgDiscreteSignalSignalingOption = 55,
+        DatItf = 56,
+        DefModeKz = 57,
+        HDrDemand = 58,
+        HDrEnable = 59,
+        OutSignal = 60,
+        SlBool = 61,
+        SlDp = 62,
+        SwitchCircuit = 63
     }
 
     /// <summary>

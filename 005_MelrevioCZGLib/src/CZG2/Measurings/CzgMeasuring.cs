@@ -25,7 +25,9 @@ namespace Melrevio.CZGLib.CZG2.Measurings
         MagnitudeInNominals = 1,
         MagnitudeInPrimary = 2,
         Angle = 3,
-        Frequency = 4
+        Frequency = 4,
+        // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
+        Value = 5
     }
 
     /// <summary>
@@ -45,6 +47,12 @@ namespace Melrevio.CZGLib.CZG2.Measurings
         CalculatedMeasuring = 6,   // РВ
         MnemoScheme = 7,
         ECKMenuItem = 8,
-        ECKCommand = 9
+        ECKCommand = 9,
+        // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
+        CDMeasuring = 10,
+        CtrlCommand = 11,
+        MeasuringCanal = 12,
+        MeasuringElement = 13,
+        Protect = 14
     }
 }

@@ -7,7 +7,10 @@ namespace Melrevio.CZGLib.LZG.Protects
     {
         One = 0,
         Three = 1,
-        OneOrThree = 2
+        OneOrThree = 2,
+        // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
+        BinaryPhaseInput3Phase = 3,
+        IsThreeUsing = 4
     }
 
     /// <summary>

@@ -32,6 +32,14 @@ namespace Melrevio.CZGLib.LZG.Units
     {
         Nominal = 0,
         Absolute = 1,
-        NominalOrAbsolute = 2
+        NominalOrAbsolute = 2,
+        // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
+        Abslt = 3,
+        All = 4,
+        Alt = 5,
+        MainOnly = 6,
+        Percent = 7,
+        Primary = 8,
+        SingleValue = 9
     }
 }

@@ -38,6 +38,31 @@ namespace Melrevio.CZGLib.LZG2.Blocks
         Module_CPU_Twfl = 21,
         Module_AnalogInput_Twfl = 22,
         Module_DigitalProcessUnit = 23,
-        Module_DigitalInterfaceUnit = 24
+        Module_DigitalInterfaceUnit = 24,
+        // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
+        AdcMeasuring = 25,
+        AnalogInput = 26,
+        Block17 = 27,
+        BlockCpuSv = 28,
+        BlockSv = 29,
+        CPU_StubMK = 30,
+        CpuSV = 31,
+        CpuSvBlock = 32,
+        Discrete = 33,
+        ESwitchKeysLcd = 34,
+        Indication_32LED = 35,
+        InputBlock_4In = 36,
+        InputBlock_4Out = 37,
+        ODin = 38,
+        PWMControllerBlock = 39,
+        RegSSF = 40,
+        RegStateDSP = 41,
+        Rele_6ROut = 42,
+        SmvInput = 43,
+        StdDigitalOut = 44,
+        StdHardOut = 45,
+        TransmittPWM = 46,
+        VirtualAnalogInput = 47,
+        VirtualInput = 48
     }
 }

@@ -19,7 +19,9 @@ namespace Arm4.View.Mini
 namespace Arm4.View
 {
     /// <summary>Режимы функциональных вводов и дискретных входов.</summary>
-    public enum TerminalModes { Work, Block, Test, TestBlock, Output, Unknown }
+    public enum TerminalModes { Work, Block, Test, TestBlock, Output, Unknown,
+    // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
+    Switch_off = 6 }
 
     /// <summary>Флаги состояния выходных рес.</summary>
     [System.Flags]

@@ -16,6 +16,15 @@ namespace Melrevio.CZGLib.LZG2.Blocks.SV
         One_I = 4,
         Three_U = 5,
         One_U = 6,
-        None = 7
+        None = 7,
+        // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
+        ADSEC = 8,
+        ADSEQ = 9,
+        AF = 10,
+        Extended = 11,
+        Frequency = 12,
+        IMOS = 13,
+        NonStandart = 14,
+        SFCM = 15
     }
 }

@@ -34,7 +34,7 @@ public class InGooseDataEntryAdditionViewModel : ViewModelBase, IDataErrorInfo
         // Integer.
         if (MainViewModel.T200Static.Config.CzgVersion < "4.5.0.2") availableTypes.RemoveAll(x => x == InGoosePacketDataEntryType.Gs32);
         if (!MainViewModel.T200Static.Cfg7109And8002) availableTypes.RemoveAll(x => x == InGoosePacketDataEntryType.Dummy);
-        if (!allowNoneType) availableTypes.RemoveAll(x => x == InGoosePacketDataEntryType.None);
+        if (!allowNoneType) availableTypes.RemoveAll(x => x == InGoosePacketDataEntryType.none);
         AvailableDataTypes = availableTypes;
         InGoosePacketDataEntryType defaultType = MainViewModel.T200Static.Config.CzgVersion < "4.5.0.2" ? InGoosePacketDataEntryType.Integer : InGoosePacketDataEntryType.Gs32;
 
