@@ -98,5 +98,31 @@ namespace Melrevio.Tests
                 File.Delete(data);
             }
         }
+
+        [Fact]
+        public void ConfigurationFolderPacksIntoAnArchiveAndUnpacksWhole()
+        {
+            // T200 packs the folder it saved the configuration in (given with a trailing separator)
+            // and unpacks archives opened from files or read from the terminal.
+            var root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            var folder = Path.Combine(root, "conf") + Path.DirectorySeparatorChar;
+            Directory.CreateDirectory(Path.Combine(folder, "lib"));
+            File.WriteAllText(Path.Combine(folder, "t.czg"), "cfg");
+            File.WriteAllText(Path.Combine(folder, "lib", "m.xml"), "<m/>");
+            var arh = Path.Combine(root, "t.arh");
+            try
+            {
+                Assert.True(Melrevio.CZGLib.CZGFileIO.ArhFile.PackConf(null, arh, folder));
+                var files = Melrevio.CZGLib.CZGFileIO.ArhFile.UnPack(arh, Path.Combine(root, "out"), Melrevio.CZGLib.CZGFileIO.ArhPasswordType.Compressed);
+                Assert.Equal(2, files.Length);
+                Assert.Equal("cfg", File.ReadAllText(Path.Combine(root, "out", "t.czg")));
+                Assert.Equal("<m/>", File.ReadAllText(Path.Combine(root, "out", "lib", "m.xml")));
+                Assert.Null(Melrevio.CZGLib.CZGFileIO.ArhFile.UnPack(Path.Combine(root, "conf", "t.czg"), Path.Combine(root, "bad"), Melrevio.CZGLib.CZGFileIO.ArhPasswordType.Compressed));
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
+        }
     }
 }
