@@ -20,7 +20,7 @@ namespace Arm4.View.Classes
         /// </summary>
         /// <param name="fname">Имя файла.</param>
         /// <returns>Валидное имя файла.</returns>
-        public static string RemoveInvalidFileNameChars(string fname)
+        public static string RemoveInvalidFileNameChars(this string fname)
         {
             // A file name, unlike a path, may not hold separators, so they are replaced as well,
             // e.g. "a/b" becomes "a_b".

@@ -16,7 +16,7 @@ namespace Arm4.ViewModel.NetworkDiagnostics
 
         private readonly LzgSmvBlocksSignalStateList LzgSmvBlocksSignalStateList;
 
-        public CpSvProtocolCounterViewModel(LzgProgramProtocolCounter counter, string group, int offset, int region, int clientNum = 0,
+        public CpSvProtocolCounterViewModel(LzgProgramProtocolCounter counter, string group, int offset, Cfg.ArmSybenor.MemBlockNumber region, int clientNum = 0,
            bool isVisible = true, LzgSmvBlocksSignalStateList lzgSmvBlocksSignalStateList = null)
            : base(counter, group, offset, region, clientNum)
         {

@@ -81,7 +81,7 @@ namespace Arm4.ViewModel.NetworkDiagnostics
         /// Only counters in the matching region take the data, but every subgroup is visited
         /// recursively whatever its own contents.
         /// </summary>
-        public void UpdateValue(byte[] data, int region)
+        public void UpdateValue(byte[] data, Cfg.ArmSybenor.MemBlockNumber region)
         {
             foreach (var counter in Counters.Where(c => c.Region == region))
                 counter.UpdateValue(data);
