@@ -21,6 +21,13 @@ namespace Arm4.View
         ResetCoeffP,
         ResetCoeffR,
         ResetMasks,
-        CheckMasks
+        CheckMasks,
+        // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
+        ResetTimer = 17,
+        SetData = 18,
+        SetData2 = 19,
+        SetMasks = 20,
+        Stop = 21,
+        Undo = 22
     }
 }

@@ -8,6 +8,13 @@ namespace Melrevio.CZGLib.LZG2.Blocks
         AC = 0,
         DC = 1,
         DC_AC = 2,
-        Ext
+        Ext,
+        // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
+        Harmonic = 4,
+        IndependantUniversalInput = 5,
+        Match = 6,
+        Normal = 7,
+        NormalFilter = 8,
+        Satisfy = 9
     }
 }
