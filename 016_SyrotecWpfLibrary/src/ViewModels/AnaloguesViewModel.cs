@@ -178,8 +178,8 @@ namespace Syrotec.WpfLibrary.ViewModels
         void RunReading()
         {
             // Subscribes for both measure types with the value 2000.
-            E3Terminal.AnMeasuresManager.AddSubscriber(this, MeasureType.Analogue, 2000);
-            E3Terminal.AnMeasuresManager.AddSubscriber(this, MeasureType.Protect, 2000);
+            E3Terminal.AnMeasuresManager.AddSubscriber(this, MeasureType.AnalogueInputs, 2000);
+            E3Terminal.AnMeasuresManager.AddSubscriber(this, MeasureType.ProtectMeasures, 2000);
         }
 
         void StopReading()
