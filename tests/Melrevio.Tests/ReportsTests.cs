@@ -162,6 +162,30 @@ namespace Melrevio.Tests
             }
         }
 
+        [Fact]
+        public void SettingsFormOfACreatedConfigurationFillsTheTemplateWithTheClient()
+        {
+            // as MainForm_Syctem does: a folder for the form, then the report (here run synchronously)
+            var config = CreateConfig(dir);
+            config.Client.Name = "Bay 7";
+            config.Client.DeliveryName = "Substation North";
+            var generator = new SettingBlankDocXReportGenerator(config) { SaveFolderPath = dir };
+            Assert.False(generator.HasBlankFile());
+            generator.GenerateReport(config);
+
+            Assert.True(generator.HasBlankFile());
+            var path = Directory.GetFiles(dir, "*.docx").Single();
+            using (var doc = DocumentFormat.OpenXml.Packaging.WordprocessingDocument.Open(path, false))
+            {
+                var text = doc.MainDocumentPart.Document.Body.InnerText;
+                Assert.Contains("Cubicle: Bay 7", text);
+                Assert.Contains("Delivery: Substation North", text);
+                // no analogue chains: the transformation-ratio section goes with its markers
+                Assert.DoesNotContain("<", text);
+                Assert.DoesNotContain("Transformation ratios", text);
+            }
+        }
+
         private class OneParagraphDocx : DocxCreator
         {
             public override IEnumerable<IEnumerable<string>> GenerateReport()
