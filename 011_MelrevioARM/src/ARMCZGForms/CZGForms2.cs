@@ -10,6 +10,7 @@ using Melrevio.ARM.Properties;
 using Melrevio.ARMLib;
 using Melrevio.ARMLib.Data;
 using Melrevio.ARMLib.Terminals.TerminalE3;
+using TerminalE3 = Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.Common;
 using Melrevio.CZGForms;
 using Melrevio.CZGLib.CZG;

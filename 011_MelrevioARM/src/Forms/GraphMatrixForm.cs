@@ -12,6 +12,7 @@ using static Melrevio.Common.Types;
 using Melrevio.ARMLib;
 using Melrevio.ARMLib.Terminals;
 using Melrevio.ARMLib.Terminals.TerminalE3;
+using TerminalE3 = Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Blocks;
 using Melrevio.CZGLib.CZG.Protects;

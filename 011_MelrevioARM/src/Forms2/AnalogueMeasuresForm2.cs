@@ -796,6 +796,9 @@ namespace Melrevio.ARM.Forms2
 			calculatedMeasuresList = calcMeasures;
 		}
 
+		// This screen shows the analogue inputs only; the protection measures are not listed.
+		public void HandleProtectMeasures(List<AnalogueInputData> protectMeasures) { }
+
 		public void HandleAnalogueInputs(List<AnalogueInputData> analogueInputs)
 		{
 			var index1 = 0;
