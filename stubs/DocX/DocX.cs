@@ -92,8 +92,29 @@ namespace Novacode
             return new DocX(fileName, document, parts);
         }
 
+        // Schema order of table and cell properties and of border/margin sides; elements are
+        // added in call order, so they are put in this order when saved.
+        private static readonly string[] TablePropertyOrder = { "tblStyle", "tblpPr", "tblOverlap", "bidiVisual", "tblStyleRowBandSize", "tblStyleColBandSize", "tblW", "jc", "tblCellSpacing", "tblInd", "tblBorders", "shd", "tblLayout", "tblCellMar", "tblLook", "tblCaption", "tblDescription" };
+        private static readonly string[] CellPropertyOrder = { "cnfStyle", "tcW", "gridSpan", "hMerge", "vMerge", "tcBorders", "shd", "noWrap", "tcMar", "textDirection", "tcFitText", "vAlign", "hideMark" };
+        private static readonly string[] SideOrder = { "top", "start", "left", "bottom", "end", "right", "insideH", "insideV", "tl2br", "tr2bl" };
+
+        private static void Order(XElement element, string[] order)
+        {
+            var children = element.Elements().OrderBy(e => Array.IndexOf(order, e.Name.LocalName) is int i && i >= 0 ? i : order.Length).ToList();
+            element.RemoveNodes();
+            element.Add(children);
+        }
+
         public void Save()
         {
+            foreach (var tblPr in document.Descendants(W.N("tblPr")))
+                Order(tblPr, TablePropertyOrder);
+            foreach (var tcPr in document.Descendants(W.N("tcPr")))
+            {
+                Order(tcPr, CellPropertyOrder);
+                foreach (var sides in tcPr.Elements().Where(e => e.Name == W.N("tcBorders") || e.Name == W.N("tcMar")))
+                    Order(sides, SideOrder);
+            }
             using (var stream = new FileStream(fileName, FileMode.Create, FileAccess.Write))
             using (var zip = new ZipArchive(stream, ZipArchiveMode.Create))
             {
