@@ -186,6 +186,27 @@ namespace Melrevio.Tests
             }
         }
 
+        [Fact]
+        public void SettingsFormListsEachAnalogueChainGroupInTheTransformationRatioTable()
+        {
+            var config = CreateConfig(dir);
+            foreach (var mode in new[] { Melrevio.CZGLib.CZG2.Chains.CzgChainMode.Phase, Melrevio.CZGLib.CZG2.Chains.CzgChainMode.Linear })
+            {
+                var group = config.ChainList.AddChainGroup(Melrevio.CZGLib.CZG2.Chains.CzgChainType2.Real, mode);
+                group.AddChain();
+                group.Name = mode.ToString();
+            }
+            new SettingBlankDocXReportGenerator(config) { SaveFolderPath = dir }.GenerateReport(config);
+
+            using (var doc = DocumentFormat.OpenXml.Packaging.WordprocessingDocument.Open(Directory.GetFiles(dir, "*.docx").Single(), false))
+            {
+                var body = doc.MainDocumentPart.Document.Body;
+                Assert.Contains("1. Transformation ratios", body.InnerText);
+                var rows = body.Elements<DocumentFormat.OpenXml.Wordprocessing.Table>().First().Elements<DocumentFormat.OpenXml.Wordprocessing.TableRow>().Select(r => r.InnerText).ToArray();
+                Assert.Equal(new[] { "TransformerRatio", "ТТ Phase", "ТТ Linear" }, rows);
+            }
+        }
+
         private class OneParagraphDocx : DocxCreator
         {
             public override IEnumerable<IEnumerable<string>> GenerateReport()
