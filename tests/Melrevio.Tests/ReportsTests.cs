@@ -162,6 +162,51 @@ namespace Melrevio.Tests
             }
         }
 
+        [Fact]
+        public void SettingsFormOfACreatedConfigurationFillsTheTemplateWithTheClient()
+        {
+            // as MainForm_Syctem does: a folder for the form, then the report (here run synchronously)
+            var config = CreateConfig(dir);
+            config.Client.Name = "Bay 7";
+            config.Client.DeliveryName = "Substation North";
+            var generator = new SettingBlankDocXReportGenerator(config) { SaveFolderPath = dir };
+            Assert.False(generator.HasBlankFile());
+            generator.GenerateReport(config);
+
+            Assert.True(generator.HasBlankFile());
+            var path = Directory.GetFiles(dir, "*.docx").Single();
+            using (var doc = DocumentFormat.OpenXml.Packaging.WordprocessingDocument.Open(path, false))
+            {
+                var text = doc.MainDocumentPart.Document.Body.InnerText;
+                Assert.Contains("Cubicle: Bay 7", text);
+                Assert.Contains("Delivery: Substation North", text);
+                // no analogue chains: the transformation-ratio section goes with its markers
+                Assert.DoesNotContain("<", text);
+                Assert.DoesNotContain("Transformation ratios", text);
+            }
+        }
+
+        [Fact]
+        public void SettingsFormListsEachAnalogueChainGroupInTheTransformationRatioTable()
+        {
+            var config = CreateConfig(dir);
+            foreach (var mode in new[] { Melrevio.CZGLib.CZG2.Chains.CzgChainMode.Phase, Melrevio.CZGLib.CZG2.Chains.CzgChainMode.Linear })
+            {
+                var group = config.ChainList.AddChainGroup(Melrevio.CZGLib.CZG2.Chains.CzgChainType2.Real, mode);
+                group.AddChain();
+                group.Name = mode.ToString();
+            }
+            new SettingBlankDocXReportGenerator(config) { SaveFolderPath = dir }.GenerateReport(config);
+
+            using (var doc = DocumentFormat.OpenXml.Packaging.WordprocessingDocument.Open(Directory.GetFiles(dir, "*.docx").Single(), false))
+            {
+                var body = doc.MainDocumentPart.Document.Body;
+                Assert.Contains("1. Transformation ratios", body.InnerText);
+                var rows = body.Elements<DocumentFormat.OpenXml.Wordprocessing.Table>().First().Elements<DocumentFormat.OpenXml.Wordprocessing.TableRow>().Select(r => r.InnerText).ToArray();
+                Assert.Equal(new[] { "TransformerRatio", "ТТ Phase", "ТТ Linear" }, rows);
+            }
+        }
+
         private class OneParagraphDocx : DocxCreator
         {
             public override IEnumerable<IEnumerable<string>> GenerateReport()
