@@ -381,7 +381,11 @@ namespace Melrevio.Common
 
         public enum ConfiguratorMode
         {
-            None, All, Full, Pro, Free
+            None, All, Full, Pro, Free,
+            // named by 019 LogicEditor; only a name is known
+            LUACompilerMode,
+            md,
+            v4,
         }
 
         public static bool SocketConnected(Socket s)
@@ -1427,6 +1431,14 @@ namespace Melrevio.Common
                 for (int y = height-1; y >= 0; y--)
                     bw.Write(pixelData, y * bytesPerPixel, bytesPerPixel);           
             }
+        }
+
+        /// <summary>
+        /// Коды типа значения SV (LzgCpuSvStates.Type); named by 019's CPU SV inputs correction, which counts the current channels.
+        /// </summary>
+        public static class SV_VALUE_NUMBER
+        {
+            public const int CURRENT = 0;
         }
     }
 }

@@ -144,7 +144,7 @@ namespace LogicEditor
 				// если несколько сценариев - кэп!
 				if ((int)_matrixInputs.CzgMatrix.As<CzgMatrix2>()
 								 .Maybe(x => x.Owner)
-								 .Maybe(x => x.ConfigType, 0) >= 5)
+								 .Maybe(x => (int)x.ConfigType, 0) >= 5)
 				{
 					// In this mode rows map one to one onto configuration signals, so the insert
 					// items are hidden.
@@ -524,11 +524,11 @@ namespace LogicEditor
 						// A name is locked when its signal is the source signal of a setting suite
 						// or one of the decoder signals, depending on the switch-group source
 						// mode.
-						if (CZGConfig.SettingSuiteList.SwitchGroupSource == CzgSwitchGroupSourceMode.Signal &&
+						if (CZGConfig.SettingSuiteList.SwitchGroupSource == CzgSwitchGroupSourceMode.Imos &&
 							CZGConfig.SettingSuiteList.Any(setting =>
 															   setting.SourceSignalImos ==
 															   ((PrimConnector)_matrixInputs.Inputs[indexRow]).CzgTag) ||
-							CZGConfig.SettingSuiteList.SwitchGroupSource == CzgSwitchGroupSourceMode.Decoder &&
+							CZGConfig.SettingSuiteList.SwitchGroupSource == CzgSwitchGroupSourceMode.DecoderSignal &&
 							CZGConfig.SettingSuiteList.GetDecoderSignalList.Any(signal => signal ==
 																						  ((PrimConnector)_matrixInputs
 																							  .Inputs[indexRow])

@@ -231,6 +231,28 @@ namespace Melrevio.CZGLib.CZGFileIO
             File.Move(tempFile, fileName);
         }
 
+        /// <summary>Version argument of the archiver's command line for packing in the given format.</summary>
+        public static string GetArchiveVersion(ArhVersion version)
+        {
+            return version == ArhVersion.None ? string.Empty : "-v " + version;
+        }
+
+        /// <summary>Removes a file from the archive (named by 019's backup restore); Dispose repacks it.</summary>
+        public void Delete(string name)
+        {
+            File.Delete(GetFullFileName(name));
+            _changed = true;
+        }
+
+        /// <summary>Copies the file at <paramref name="path"/> into the archive under <paramref name="nameInArh"/>, or under its own name when that is null; Dispose repacks it.</summary>
+        public void AddFile(string path, string nameInArh)
+        {
+            var target = GetFullFileName(nameInArh ?? Path.GetFileName(path));
+            Directory.CreateDirectory(Path.GetDirectoryName(target));
+            File.Copy(path, target, true);
+            _changed = true;
+        }
+
         /// <summary>
         /// Unpacks the archive into <paramref name="directory"/> and returns the full names of the
         /// files written there; null when the archive cannot be read. The archive carries no

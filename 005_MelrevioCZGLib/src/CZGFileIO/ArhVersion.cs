@@ -46,7 +46,11 @@ namespace Melrevio.CZGLib.CZGFileIO
         /// Заголовок архива версии 4: the version written for configurations 4.5.0.9 and newer.
         /// </summary>
         HeaderVerion4 = V1102,
+        /// <summary>
+        /// Архив 3.x.2 без соли (the ARM opens a terminal's configuration archive with it)
+        /// </summary>
+        Arh3x2_NoSalt,
         // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
-        V4 = 8
+        V4 = 9
     }
 }

@@ -18,12 +18,16 @@ namespace Arm4.View
         SelectRange = 10,
         SetValueOfPreciceChannel = 11,
         SetValueOfRoughChannel = 12,
+        ResetCoeffP,
+        ResetCoeffR,
+        ResetMasks,
+        CheckMasks,
         // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
-        ResetTimer = 13,
-        SetData = 14,
-        SetData2 = 15,
-        SetMasks = 16,
-        Stop = 17,
-        Undo = 18
+        ResetTimer = 17,
+        SetData = 18,
+        SetData2 = 19,
+        SetMasks = 20,
+        Stop = 21,
+        Undo = 22
     }
 }

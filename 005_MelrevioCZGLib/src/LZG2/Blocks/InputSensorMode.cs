@@ -8,12 +8,13 @@ namespace Melrevio.CZGLib.LZG2.Blocks
         AC = 0,
         DC = 1,
         DC_AC = 2,
+        Ext,
         // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
-        Harmonic = 3,
-        IndependantUniversalInput = 4,
-        Match = 5,
-        Normal = 6,
-        NormalFilter = 7,
-        Satisfy = 8
+        Harmonic = 4,
+        IndependantUniversalInput = 5,
+        Match = 6,
+        Normal = 7,
+        NormalFilter = 8,
+        Satisfy = 9
     }
 }

@@ -26,7 +26,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
 
 
     public CommonElementPropertiesForm()
-      : base(inputColumsCount: 2, outputColumsCount: 1)
+      : base(2, 1)
     {
       InitializeComponent();
 
@@ -283,7 +283,7 @@ CommonElementType.ContactorDroppingDelay  };
                 var add = _commonElement.AddInput(inOutLabel, connectLineMode);
                 // New inputs on slETypes elements are created with the Signal type.
                 if (slETypes.Contains(_commonElement.CommonElementType))
-                  add.SignalType = SchemeSignalType.Signal;
+                  add.SignalType = SchemeSignalType.Any;
               }
               else
               {
