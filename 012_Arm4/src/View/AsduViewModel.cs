@@ -2,6 +2,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
+using Melrevio.CZGLib.CZG2;
 
 namespace Arm4.View
 {
