@@ -93,7 +93,7 @@ namespace Melrevio.ARM
                     return;
 
                 // Only protections of type PS whose graph index is a Z graph are listed.
-                foreach (CZGProtect czgProtect in m_czgConfig.ProtectList.Where(t => t.ProtectType == CZGProtectType.PS &&
+                foreach (CZGProtect czgProtect in m_czgConfig.ProtectList.Where(t => t.ProtectType == CZGProtectType.Protect &&
                                                ZGraphFactory.IsZ(t.LZGProtect.Index)))
                 {
                     comboBoxProtects.Items.Add(czgProtect);

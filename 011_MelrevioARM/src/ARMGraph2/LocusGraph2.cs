@@ -287,7 +287,7 @@ namespace Melrevio.ARM.ARMGraph2
                     double angle = (Math.PI / 180.0) * Locuses[i].Angle;
                     // The locus pen is shared and mutated, so width is reset before each use.
                     Locuses[i].Pen.Width = 1;
-                    if (Locuses[i].Type == LocusArea.FromSettings && Locuses[i].Characteristic != null)
+                    if (Locuses[i].Type == LocusType.Protect && Locuses[i].Characteristic != null)
                     {
                         for (int k = 0; k < Locuses[i].Characteristic.Count; k++)
                         {

@@ -146,7 +146,7 @@ namespace Melrevio.ARM.ARMGraph2
         /// <summary>
         /// Always returns null, whatever the arguments are.
         /// </summary>
-        public static IntegralProtectGraph GetIntegralProtectGraph(CzgProtect2 czgProtect, Control control, CzgConfig2 czgConfig)
+        public static IntegralGraphicBase GetIntegralProtectGraph(CzgProtect2 czgProtect, Control control, CzgConfig2 czgConfig)
         {
             return null;
         }

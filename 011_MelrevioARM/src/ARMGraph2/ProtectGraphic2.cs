@@ -55,7 +55,7 @@ namespace Melrevio.ARM.ARMGraph2
                     }
                     else
                     {
-                        m_Terminal.AnMeasuresManager.AddSubscriber(this, MeasureType.CalcMeasures, 2000);
+                        m_Terminal.AnMeasuresManager.AddSubscriber(this, MeasureType.Power, 2000);
 
                         if (m_czgProtect.LzgProtect.Index == 24)
                         {
@@ -63,12 +63,12 @@ namespace Melrevio.ARM.ARMGraph2
                             // while the analogue subscription is added, then put back.
                             var time = Terminal.TerminalMeasuresPeriod;
                             Terminal.TerminalMeasuresPeriod = 300;
-                            m_Terminal.AnMeasuresManager.AddSubscriber(this, MeasureType.AnalogueInput, 2000);
+                            m_Terminal.AnMeasuresManager.AddSubscriber(this, MeasureType.AnalogueInputs, 2000);
                             Terminal.TerminalMeasuresPeriod = time;
                         }
                         else
                         {
-                            m_Terminal.AnMeasuresManager.AddSubscriber(this, MeasureType.AnalogueInput, 2000);
+                            m_Terminal.AnMeasuresManager.AddSubscriber(this, MeasureType.AnalogueInputs, 2000);
                         }
                     }
                     // Initialize runs only once a terminal with a measurement map is present;

@@ -507,7 +507,7 @@ namespace Melrevio.ARM.ARMGraph2
 
     public class VectorData2
     {
-        public ChainInputType ChainInputType = ChainInputType.Un_Initial;
+        public ChainInputType ChainInputType = ChainInputType.None;
 
         public MeasureVectorType VectorType;
 

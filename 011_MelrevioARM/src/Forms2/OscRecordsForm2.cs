@@ -33,6 +33,7 @@ using Melrevio.ARM.Properties;
 
 using DebugLevel = Melrevio.ARMLib.Debug.DebugLevel;
 using Messages = Melrevio.Common.Types.Messages;
+using static Melrevio.ARM.TermOscillography;
 
 namespace Melrevio.ARM.Forms2
 {

@@ -353,17 +353,17 @@ namespace Melrevio.ARM.Forms2
                         // ToArgb packs the colour as 0xAARRGGBB. On a little-endian machine
                         // GetBytes yields B,G,R,A, and reversing that gives A,R,G,B. For example,
                         // opaque red is saved as "255,255,0,0".
-                        var lst = BitConverter.GetBytes(obj.Graph.GraphColor.ToArgb()).Reverse().ToList();
+                        var lst = BitConverter.GetBytes(obj.Graph.GraphColor.ToArgb()).AsEnumerable().Reverse().ToList();
                         xmlAttribute.Value = string.Join(",", lst);
                         if (node.Attributes != null)
                             node.Attributes.Append(xmlAttribute);
                         xmlAttribute = document.CreateAttribute(FontColorArgb);
-                        lst = BitConverter.GetBytes(obj.Graph.FontColor.ToArgb()).Reverse().ToList();
+                        lst = BitConverter.GetBytes(obj.Graph.FontColor.ToArgb()).AsEnumerable().Reverse().ToList();
                         xmlAttribute.Value = string.Join(",", lst);
                         if (node.Attributes != null)
                             node.Attributes.Append(xmlAttribute);
                         xmlAttribute = document.CreateAttribute(BackgroundColorArgb);
-                        lst = BitConverter.GetBytes(obj.Graph.BackgroundColor.ToArgb()).Reverse().ToList();
+                        lst = BitConverter.GetBytes(obj.Graph.BackgroundColor.ToArgb()).AsEnumerable().Reverse().ToList();
                         xmlAttribute.Value = string.Join(",", lst);
                         if (node.Attributes != null)
                             node.Attributes.Append(xmlAttribute);

@@ -120,8 +120,8 @@ namespace Melrevio.ARM.Forms2
                         }
 
                         InitializeConfig(_Term, _Term.Config91);
-                        _Term.AnMeasuresManager.AddSubscriber(this, MeasureType.AnInput, 2000);
-                        _Term.AnMeasuresManager.AddSubscriber(this, MeasureType.Protect, 2000);
+                        _Term.AnMeasuresManager.AddSubscriber(this, MeasureType.AnalogueInputs, 2000);
+                        _Term.AnMeasuresManager.AddSubscriber(this, MeasureType.ProtectMeasures, 2000);
 
                     }
 
@@ -944,7 +944,7 @@ namespace Melrevio.ARM.Forms2
                     // ToArgb packs A,R,G,B from the high byte down. On a little-endian machine
                     // GetBytes returns them low byte first, so Reverse restores A,R,G,B order. For
                     // example 0xFF102030 gives "255,16,32,48", the order LoadSettings parses.
-                    var argbComponents = BitConverter.GetBytes(BackgroundColor.ToArgb()).Reverse().ToList();
+                    var argbComponents = BitConverter.GetBytes(BackgroundColor.ToArgb()).AsEnumerable().Reverse().ToList();
                     attr.Value = String.Join<byte>(",", argbComponents);
                     rootNode.Attributes.Append(attr);
                 }

@@ -119,5 +119,14 @@ namespace Syrotec.WpfLibrary.Properties {
                 return ResourceManager.GetString("Timeline_LongTimeAction_ErrorText", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Error while drawing: {0}.
+        /// </summary>
+        internal static string ErrorDrawing {
+            get {
+                return ResourceManager.GetString("ErrorDrawing", resourceCulture);
+            }
+        }
     }
 }

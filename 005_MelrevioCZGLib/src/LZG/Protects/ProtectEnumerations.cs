@@ -85,7 +85,8 @@ namespace Melrevio.CZGLib.LZG.Protects
         Voltage = 0,
         Current = 1,
         VoltageOrCurrent = 2,
-        Resistance = 3
+        Resistance = 3,
+        ABC = 4
     }
 
     /// <summary>

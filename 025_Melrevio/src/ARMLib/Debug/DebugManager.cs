@@ -34,6 +34,12 @@ namespace Melrevio.ARMLib.Debug
 			Log.Trace(levelMessage);
 		}
 
+		/// <summary>An exception logged without a level goes under ExceptionMessage (the ARM graphs' drawing errors).</summary>
+		public static void AppendDebugMessageWithLevel(string message, Exception exc)
+		{
+			AppendDebugMessageWithLevel(message, exc, DebugLevel.ExceptionMessage);
+		}
+
 		public static void AppendDebugMessageWithLevel(string message, Exception exc, DebugLevel level)
 		{
 			if (exc != null)
