@@ -298,7 +298,7 @@ namespace Arm4.View
 
             // Archives from V4 onward are not unpacked or checked here; they are accepted as they
             // are and marked with Is1102.
-            if (arhVersion < Melrevio.CZGLib.CZGFileIO.ArhVersion.V4)
+            if (arhVersion < Melrevio.CZGLib.CZGFileIO.ArhVersion.HeaderVerion4)
             {
                 ArhFile.UnPack(fileName, TempFolder, ArhPasswordType.Core);
                 string lzgFilePath = Path.Combine(TempFolder, Features.LzgFileName);

@@ -68,6 +68,16 @@ namespace Melrevio.CZGLib.CZG2.Matrix
         OscKeySignal = 54,
         // named by 019 LogicEditor; only a name is known
         DiscreteOut = 55,
+        // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
+        CzgDiscreteSignalSignalingOption = 56,
+        DatItf = 57,
+        DefModeKz = 58,
+        HDrDemand = 59,
+        HDrEnable = 60,
+        OutSignal = 61,
+        SlBool = 62,
+        SlDp = 63,
+        SwitchCircuit = 64
     }
 
     /// <summary>
