@@ -489,22 +489,22 @@ namespace Melrevio.ARM.ARMGraph2
                     // Settings kept in secondary units are divided by the first input's nominal,
                     // so every point is in the per-unit scale. Without an input the nominal is 1
                     // and values pass through unchanged.
-                    i0 = (czgprotect.Settings[Isr0Index].UnitMode == UnitMode.Primary) ? czgprotect.Settings[Isr0Index].Value : czgprotect.Settings[Isr0Index].Value/nom;
+                    i0 = (czgprotect.Settings[Isr0Index].UnitMode == UnitMode.Nominal) ? czgprotect.Settings[Isr0Index].Value : czgprotect.Settings[Isr0Index].Value/nom;
                 }
                 double k = 0;
                 if (czgprotect.Settings.Count > KtminIndex)
                 {
-                    k = (czgprotect.Settings[KtminIndex].UnitMode == UnitMode.Primary) ? czgprotect.Settings[KtminIndex].Value : czgprotect.Settings[KtminIndex].Value/ nom;
+                    k = (czgprotect.Settings[KtminIndex].UnitMode == UnitMode.Nominal) ? czgprotect.Settings[KtminIndex].Value : czgprotect.Settings[KtminIndex].Value/ nom;
                 }
                 double b = 0;
                 if (czgprotect.Settings.Count > BIndex)
                 {
-                    b = (czgprotect.Settings[BIndex].UnitMode == UnitMode.Primary) ? czgprotect.Settings[BIndex].Value : czgprotect.Settings[BIndex].Value / nom;
+                    b = (czgprotect.Settings[BIndex].UnitMode == UnitMode.Nominal) ? czgprotect.Settings[BIndex].Value : czgprotect.Settings[BIndex].Value / nom;
                 }
                 double iot = 0;
                 if (czgprotect.Settings.Count > IntIndex)
                 {
-                    iot = (czgprotect.Settings[IntIndex].UnitMode == UnitMode.Primary) ? czgprotect.Settings[IntIndex].Value : czgprotect.Settings[IntIndex].Value / nom;
+                    iot = (czgprotect.Settings[IntIndex].UnitMode == UnitMode.Nominal) ? czgprotect.Settings[IntIndex].Value : czgprotect.Settings[IntIndex].Value / nom;
                 }
                 // Points, in per-unit of the nominal: flat pickup segment from (0, i0) to (iot,
                 // i0), slope k*nom up to b, a vertical marker at b going up to 5, then back down
@@ -533,17 +533,17 @@ namespace Melrevio.ARM.ARMGraph2
                 double i0 = 0;
                 if (czgprotect.Settings.Count > Isr0Index)
                 {
-                    i0 = (czgprotect.Settings[Isr0Index].UnitMode == UnitMode.Primary) ? czgprotect.Settings[Isr0Index].Value : czgprotect.Settings[Isr0Index].Value / nom;
+                    i0 = (czgprotect.Settings[Isr0Index].UnitMode == UnitMode.Nominal) ? czgprotect.Settings[Isr0Index].Value : czgprotect.Settings[Isr0Index].Value / nom;
                 }
                 double I1 = 0;
                 if (czgprotect.Settings.Count > Int1Index)
                 {
-                    I1 = (czgprotect.Settings[Int1Index].UnitMode == UnitMode.Primary) ? czgprotect.Settings[Int1Index].Value : czgprotect.Settings[Int1Index].Value / nom;
+                    I1 = (czgprotect.Settings[Int1Index].UnitMode == UnitMode.Nominal) ? czgprotect.Settings[Int1Index].Value : czgprotect.Settings[Int1Index].Value / nom;
                 }
                 double I2 = 0;
                 if (czgprotect.Settings.Count > Int2Index)
                 {
-                    I2 = (czgprotect.Settings[Int2Index].UnitMode == UnitMode.Primary) ? czgprotect.Settings[Int2Index].Value : czgprotect.Settings[Int2Index].Value / nom;
+                    I2 = (czgprotect.Settings[Int2Index].UnitMode == UnitMode.Nominal) ? czgprotect.Settings[Int2Index].Value : czgprotect.Settings[Int2Index].Value / nom;
                 }
                 // The slope settings are read without a count check and without conversion by unit
                 // mode, so the settings list must hold at least Kt2Index + 1 entries.

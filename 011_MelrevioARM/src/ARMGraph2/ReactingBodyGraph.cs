@@ -55,7 +55,7 @@ namespace Melrevio.ARM.ARMGraph2
 				double U_SrabAbstract = m_czgProtect.Settings[SrabIndex].Value;
 				double U_ReturnRelative = m_czgProtect.Settings[KReturnIndex].Value;
 
-				if (m_czgProtect.Settings[SrabIndex].UnitMode == UnitMode.Secondary)
+				if (m_czgProtect.Settings[SrabIndex].UnitMode == UnitMode.Absolute)
 				{
 					_U_Srab = U_SrabAbstract;
 				}
@@ -75,7 +75,7 @@ namespace Melrevio.ARM.ARMGraph2
 
 				MaxY = m_czgProtect.Settings[SrabIndex].Maximum + 1;
 
-				if (m_czgProtect.Settings[SrabIndex].UnitMode == UnitMode.Primary)
+				if (m_czgProtect.Settings[SrabIndex].UnitMode == UnitMode.Nominal)
 				{
 					_U_Max = m_czgProtect.Settings[SrabIndex].Maximum*m_czgProtect.Settings[SrabIndex].Nominal;
 					MaxY = _U_Max;
