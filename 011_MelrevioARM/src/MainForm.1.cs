@@ -117,7 +117,7 @@ namespace Melrevio.ARM
 
         #region User
 
-        private User CurrentUser;
+        private UserRecord CurrentUser;
         private FormAllows FormAllowsModes;
         private string userName = string.Empty;
         private string userPassword = string.Empty;

@@ -442,7 +442,7 @@ namespace Melrevio.ARM {
 
     private void ToolStripMenuItemMakeOfflineArchiv_Click(object sender, EventArgs e) {
       var terminal = m_CurrTreeSelTerminal as Terminal;
-      if ((terminal == null) || (terminal.WorkMode != TerminalWorkMode.OnLine) || (terminal.Config == null)) {
+      if ((terminal == null) || (terminal.WorkMode != TerminalWorkMode.Online) || (terminal.Config == null)) {
         return;
       }
 

@@ -266,7 +266,7 @@ namespace Melrevio.ARM
                             ActiveSetting = terminal.ShConfigFile == null ? null : terminal.ShConfigFile.ActiveSettingIndex.ToString(),
                             SystemInfo = useTermVerInfo ? terminal.MapMeasurements.SystemInfo.CreateSystemInformationList() : null,
                             ServVersion =
-                                terminal.WorkMode == TerminalWorkMode.Remote ? terminal.tcpConnection.ServVersion : null,
+                                terminal.WorkMode == TerminalWorkMode.Online ? terminal.tcpConnection.ServVersion : null,
                             IsLzgMemoryBlockDspIdleTimes = reportWaitObject.lzgMemoryBlockDspIdleTimes != null,
                             BlockHardwareConfigurationDataList = !is81 ? reportWaitObject.BlockHardwareConfigurationDataList : null
                         };
@@ -325,7 +325,7 @@ namespace Melrevio.ARM
                             DspIdleTimes91 = reportWaitObject.DspIdleTimes91,
                             DspIdleTimes = is81 ? reportWaitObject.DspIdleTimes : null,
                             ActiveSetting = terminal.ShConfigFile == null ? null : terminal.ShConfigFile.ActiveSettingIndex.ToString(),
-                            ServVersion = terminal.WorkMode == TerminalWorkMode.Remote ? terminal.tcpConnection.ServVersion : null,
+                            ServVersion = terminal.WorkMode == TerminalWorkMode.Online ? terminal.tcpConnection.ServVersion : null,
                             SystemInfo = !is81 && terminal.Config91.Versions[Melrevio.CZGLib.CZG.Version.CZGVersionType.Term] >= "4.3.0.0" && terminal.MapMeasurements.SystemInfo != null && terminal.MapMeasurements.SystemInfo.IsValid
                                 ? terminal.MapMeasurements.SystemInfo.CreateSystemInformationList()
                                 : null,

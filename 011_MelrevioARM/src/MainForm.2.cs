@@ -323,11 +323,11 @@ namespace Melrevio.ARM
                                                    m_CurrTreeSelTerminal.WriteEnabled &&
                                                    !m_CurrTreeSelTerminal.Emulation &&
                                                    m_CurrTreeSelTerminal.WorkMode ==
-                                                   TerminalE3.TerminalWorkMode.listen &&
+                                                   TerminalE3.TerminalWorkMode.Online &&
             !BaseTerminal.FormADCOpened;
                         importSettingsToolStripMenuItem.Enabled = importFromXmlToolStripMenuItem.Enabled = actWriteSettings.Enabled;
                         toolStripMenuItemADCParamMode.Enabled =m_CurrTreeSelTerminal != null && 
-                                                    m_CurrTreeSelTerminal.WorkMode == TerminalE3.TerminalWorkMode.listen &&
+                                                    m_CurrTreeSelTerminal.WorkMode == TerminalE3.TerminalWorkMode.Online &&
                                                     m_CurrTreeSelTerminal is TerminalE3.Terminal &&
             ((TerminalE3.Terminal)m_CurrTreeSelTerminal).Config.Versions[CZGVersionType.CzgConfig81] >= (CZGVersion)"4.1.0.0" && ((TerminalE3.Terminal)m_CurrTreeSelTerminal).Config91.BlockList.OfType<CzgSensorBlock2>().Any() && !m_CurrTreeSelTerminal.Emulation && !BaseTerminal.FormADCOpened;
                     }
@@ -367,7 +367,7 @@ namespace Melrevio.ARM
             actWriteSettings.Enabled = m_CurrTreeSelTerminal != null
                                        && m_CurrTreeSelTerminal.WriteEnabled
                                        && !m_CurrTreeSelTerminal.Emulation
-                                       && m_CurrTreeSelTerminal.WorkMode == TerminalE3.TerminalWorkMode.listen &&
+                                       && m_CurrTreeSelTerminal.WorkMode == TerminalE3.TerminalWorkMode.Online &&
                                         !BaseTerminal.FormADCOpened;
             // A direct cast, so a selected terminal of another type throws here; null passes
             // through.
@@ -377,7 +377,7 @@ namespace Melrevio.ARM
             toolStripMenuItemWriteSet.Enabled = actWriteSettings.Enabled && terminal?.ShConfigFile?.SettingSetList.Any() == true &&
                                                 terminal.CanWriteUIFlag && !terminal.Emulation;
             importSettingsToolStripMenuItem.Enabled = importFromXmlToolStripMenuItem.Enabled = actWriteSettings.Enabled;
-            toolStripMenuItemADCParamMode.Enabled = terminal!=null && terminal.WorkMode == TerminalE3.TerminalWorkMode.listen && terminal.Config.Versions[CZGVersionType.CzgConfig81] >= (CZGVersion)"4.1.0.0" && terminal.Config91.BlockList.OfType<CzgSensorBlock2>().Any() && !terminal.Emulation;
+            toolStripMenuItemADCParamMode.Enabled = terminal!=null && terminal.WorkMode == TerminalE3.TerminalWorkMode.Online && terminal.Config.Versions[CZGVersionType.CzgConfig81] >= (CZGVersion)"4.1.0.0" && terminal.Config91.BlockList.OfType<CzgSensorBlock2>().Any() && !terminal.Emulation;
         }
 
         /// <summary>

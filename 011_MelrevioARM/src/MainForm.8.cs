@@ -592,7 +592,7 @@ namespace Melrevio.ARM
 
                     // Debug mode prunes after TermForms is filled, so the removed forms stay in
                     // the terminal's list.
-                    if (actTerm.WorkMode == TerminalE3.TerminalWorkMode.eDebugSh)
+                    if (actTerm.WorkMode == TerminalE3.TerminalWorkMode.DebugSh)
                     {
                         DeleteNodesForDebugSh(actTerm);
                     }

@@ -108,7 +108,7 @@ namespace Melrevio.ARM
         private void DayDspTime_ChangeHandler(object sender)
         {
             var term = sender as TerminalE3.Terminal;
-            toolStripMenuItemOpenExplorer.Enabled = term != null && term.Config != null && term.WorkMode == TerminalE3.TerminalWorkMode.CONTROL 
+            toolStripMenuItemOpenExplorer.Enabled = term != null && term.Config != null && term.WorkMode == TerminalE3.TerminalWorkMode.Online 
                 && _licenseInfo.ActionTimeEnabled && (_licenseInfo.CheckDate(term.DSPTime) && term.DSPTime != new DateTime() || term.Config.CzgVersion < (CZGVersion)"4.1.0.0" && _licenseInfo.CheckDate(DateTime.Now));
         }
 

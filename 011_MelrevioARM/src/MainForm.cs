@@ -43,7 +43,7 @@ namespace Melrevio.ARM
 		/// <summary> Инициализация системы. </summary>
 		private void InitializeSystem()
 		{
-			DebugManager.AppendDebugMessageWithLevel(Resources.Melrevio_ARM_Debug_StartInitSystem, DebugLevel.Internal);
+			DebugManager.AppendDebugMessageWithLevel(Resources.Melrevio_ARM_Debug_StartInitSystem, DebugLevel.SystemMessage);
 			try
 			{
 				if (Math.Abs(System.Drawing.SystemFonts.DefaultFont.Size - 8.25) > 0.005 && !Melrevio.ARM.Properties.Settings.Default.IsFontNotStandardChecked)
@@ -154,7 +154,7 @@ namespace Melrevio.ARM
 			}
 			finally
 			{
-				DebugManager.AppendDebugMessageWithLevel(Resources.Melrevio_ARM_Debug_EndInitSystem, DebugLevel.Internal);
+				DebugManager.AppendDebugMessageWithLevel(Resources.Melrevio_ARM_Debug_EndInitSystem, DebugLevel.SystemMessage);
 			}
 		}
 
@@ -410,7 +410,7 @@ namespace Melrevio.ARM
 			_exitUserName = String.Empty;
 			try
 			{
-				DebugManager.AppendDebugMessageWithLevel(Resources.Melrevio_ARM_Debug_TermFormsClosing, DebugLevel.Internal);
+				DebugManager.AppendDebugMessageWithLevel(Resources.Melrevio_ARM_Debug_TermFormsClosing, DebugLevel.SystemMessage);
 				if (_forms != null)
 					while (_forms.Count > 0)
 						CloseForm(_forms[0]);
@@ -446,11 +446,11 @@ namespace Melrevio.ARM
 			}
 			catch (Exception exp)
 			{
-				DebugManager.AppendDebugMessageWithLevel(Resources.Melrevio_ARM_Debug_ClosingError, exp, DebugLevel.Internal);
+				DebugManager.AppendDebugMessageWithLevel(Resources.Melrevio_ARM_Debug_ClosingError, exp, DebugLevel.SystemMessage);
 			}
 			finally
 			{
-				DebugManager.AppendDebugMessageWithLevel(Resources.Melrevio_ARM_Debug_ClosingSuccess, DebugLevel.Internal);
+				DebugManager.AppendDebugMessageWithLevel(Resources.Melrevio_ARM_Debug_ClosingSuccess, DebugLevel.SystemMessage);
 			}
 		}
 

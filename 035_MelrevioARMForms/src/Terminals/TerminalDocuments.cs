@@ -266,8 +266,8 @@ namespace Melrevio.ARMForms.Terminals
         {
             this.listViewDocuments.Items.Clear();
             this._storageSizeOccuped = 0;
-            this.Term.fileManager.AddTask(1016, FormID, ARMLib.FileManager.FileOperationType.GetFileList, FactoryDir, string.Empty, this, null, true);
-            this.Term.fileManager.AddTask(1016, FormID, ARMLib.FileManager.FileOperationType.GetFileList, StorageDir, string.Empty, this, null, true);
+            this.Term.fileManager.AddTask(1016, FormID, ARMLib.FileManager.FileOperationType.DirEntry, FactoryDir, string.Empty, this, null, true);
+            this.Term.fileManager.AddTask(1016, FormID, ARMLib.FileManager.FileOperationType.DirEntry, StorageDir, string.Empty, this, null, true);
         }
 
         /// <summary>
@@ -354,14 +354,14 @@ namespace Melrevio.ARMForms.Terminals
 
             // Failed operations are dropped here except delete and upload, whose cases below still
             // refresh the view after a failure.
-            if (filetask.State == ARMLib.FileManager.FileState.OperationError && filetask.FileOperation != ARMLib.FileManager.FileOperationType.DeleteFile && filetask.FileOperation != ARMLib.FileManager.FileOperationType.PutFile && filetask.FileOperation != ARMLib.FileManager.FileOperationType.PutCreateFile)
+            if (filetask.State == ARMLib.FileManager.FileState.Error && filetask.FileOperation != ARMLib.FileManager.FileOperationType.DeleteFile && filetask.FileOperation != ARMLib.FileManager.FileOperationType.Send && filetask.FileOperation != ARMLib.FileManager.FileOperationType.UploadFile)
             {
                 return;
             }
             
             switch (filetask.FileOperation)
             {
-                case ARMLib.FileManager.FileOperationType.GetFileList:
+                case ARMLib.FileManager.FileOperationType.DirEntry:
                     var fileList = filetask.ParamForWaitObject as List<string>;
                     if (fileList == null)
                     {
@@ -428,7 +428,7 @@ namespace Melrevio.ARMForms.Terminals
                     }
 
                     break;
-                case ARMLib.FileManager.FileOperationType.GetFile:
+                case ARMLib.FileManager.FileOperationType.Recieve:
                     string destFileName = filetask.DestFileName;
 
                     // Если получен zip-архив - распаковываем документ и убираем расширение архива из имени
@@ -508,8 +508,8 @@ namespace Melrevio.ARMForms.Terminals
                     }
 
                     break;
-                case ARMLib.FileManager.FileOperationType.PutFile:
-                case ARMLib.FileManager.FileOperationType.PutCreateFile:
+                case ARMLib.FileManager.FileOperationType.Send:
+                case ARMLib.FileManager.FileOperationType.UploadFile:
                     // Matches the finished upload to its temporary archive by file name so that
                     // archive's temporary folder can be removed.
                     int index = this.tempDir.FindIndex(file => string.Equals(Path.GetFileName(file), Path.GetFileName(filetask.SourceFileName)));
@@ -545,8 +545,8 @@ namespace Melrevio.ARMForms.Terminals
                     }
 
                     break;
-                case ARMLib.FileManager.FileOperationType.PutFile:
-                case ARMLib.FileManager.FileOperationType.PutCreateFile:
+                case ARMLib.FileManager.FileOperationType.Send:
+                case ARMLib.FileManager.FileOperationType.UploadFile:
                     // После закачки документа нужно еще раз обновить размер памяти или содержимое папки. Иначе будут возникать проблемы при попытка закачать документ, когда по логике обновления эта вовзможность уже закрыта
                     this.UpdateAll();
                     break;
@@ -707,7 +707,7 @@ namespace Melrevio.ARMForms.Terminals
                 File.Delete(destDocPathFileName);
             }
 
-            this.Term.fileManager.AddTask(1016, 1, ARMLib.FileManager.FileOperationType.GetFile, sourceDocPathFileName, destDocPathFileName, this, null, true);
+            this.Term.fileManager.AddTask(1016, 1, ARMLib.FileManager.FileOperationType.Recieve, sourceDocPathFileName, destDocPathFileName, this, null, true);
         }
 
         /// <summary>
@@ -756,7 +756,7 @@ namespace Melrevio.ARMForms.Terminals
                 }
                 else
                 {
-                    this.Term.fileManager.AddTask(1016, 2, ARMLib.FileManager.FileOperationType.GetFile, sourceDocPathFileName, tempDestDocPathFileName, this, null, true);
+                    this.Term.fileManager.AddTask(1016, 2, ARMLib.FileManager.FileOperationType.Recieve, sourceDocPathFileName, tempDestDocPathFileName, this, null, true);
                 }
             }
         }
@@ -884,7 +884,7 @@ namespace Melrevio.ARMForms.Terminals
 
                     // Если в процессе закачки переходим в раздел для обновления его размера, то закачанный файл не обновляется
                     this.sizeUpdateFlag = true;
-                    this.Term.fileManager.AddTask(1016, FormID, ARMLib.FileManager.FileOperationType.PutFile, tempFileName, destDocPathFileName, this, null, true);
+                    this.Term.fileManager.AddTask(1016, FormID, ARMLib.FileManager.FileOperationType.Send, tempFileName, destDocPathFileName, this, null, true);
                 }
             }
         }
