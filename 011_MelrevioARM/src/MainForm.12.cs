@@ -221,7 +221,7 @@ namespace Melrevio.ARM
                 }
                 else
                 {
-                    str += terminal.Config91.SettingSuiteList[i].Name.RemoveInvalidFileNameChars().Trim();
+                    str += Common.Common.RemoveInvalidFileNameChars(terminal.Config91.SettingSuiteList[i].Name).Trim();
                 }
 
                 if (i == terminal.Config91.SettingSuiteList.ActiveSettingsIndex)
@@ -273,11 +273,11 @@ namespace Melrevio.ARM
 
                         if (is81)
                         {
-                            gen.GenerateReport(terminal.Config81, fileName.RemoveInvalidPathChars(), true);
+                            gen.GenerateReport(terminal.Config81, Common.Common.RemoveInvalidPathChars(fileName), true);
                         }
                         else if (terminal.Config.CzgVersion < "4.5.0.7" || terminal.Config91.SettingSuiteList.Count == 1)
                         {
-                            gen.GenerateReport2(terminal.Config91, fileName.RemoveInvalidPathChars(), true, 0);
+                            gen.GenerateReport2(terminal.Config91, Common.Common.RemoveInvalidPathChars(fileName), true, 0);
                         }
                         else
                         {
@@ -326,7 +326,7 @@ namespace Melrevio.ARM
                             DspIdleTimes = is81 ? reportWaitObject.DspIdleTimes : null,
                             ActiveSetting = terminal.ShConfigFile == null ? null : terminal.ShConfigFile.ActiveSettingIndex.ToString(),
                             ServVersion = terminal.WorkMode == TerminalWorkMode.Online ? terminal.tcpConnection.ServVersion : null,
-                            SystemInfo = !is81 && terminal.Config91.Versions[Melrevio.CZGLib.CZG.Version.CZGVersionType.Term] >= "4.3.0.0" && terminal.MapMeasurements.SystemInfo != null && terminal.MapMeasurements.SystemInfo.IsValid
+                            SystemInfo = !is81 && terminal.Config91.Versions[Melrevio.CZGLib.CZG.Version.CZGVersionType.CZG] >= "4.3.0.0" && terminal.MapMeasurements.SystemInfo != null && terminal.MapMeasurements.SystemInfo.IsValid
                                 ? terminal.MapMeasurements.SystemInfo.CreateSystemInformationList()
                                 : null,
                             BlockHardwareConfigurationDataList = !is81 ? reportWaitObject.BlockHardwareConfigurationDataList : null

@@ -108,7 +108,7 @@ namespace Melrevio.ARM
             if (((TerminalE3.Terminal) sender).TermStateNode != null && !(ExistRootTreeNodeByText(treeViewTermStates, ((TerminalE3.Terminal) sender).TermStateNode.Text)) && !IsOffline)
                 treeViewTermStates.Nodes.Add(((TerminalE3.Terminal) sender).TermStateNode);
 
-            if (e.NewConfig.Versions.GetVersion(CZGVersionType.CzgConfig81) >= (CZGVersion)"4.0.2.0")
+            if (e.NewConfig.Versions.GetVersion(CZGVersionType.CZG) >= (CZGVersion)"4.0.2.0")
                 SetTerminalWriteEnabled(terminal);
 
             terminal.StatusFormManager.CloseForm();
@@ -329,7 +329,7 @@ namespace Melrevio.ARM
                         toolStripMenuItemADCParamMode.Enabled =m_CurrTreeSelTerminal != null && 
                                                     m_CurrTreeSelTerminal.WorkMode == TerminalE3.TerminalWorkMode.Online &&
                                                     m_CurrTreeSelTerminal is TerminalE3.Terminal &&
-            ((TerminalE3.Terminal)m_CurrTreeSelTerminal).Config.Versions[CZGVersionType.CzgConfig81] >= (CZGVersion)"4.1.0.0" && ((TerminalE3.Terminal)m_CurrTreeSelTerminal).Config91.BlockList.OfType<CzgSensorBlock2>().Any() && !m_CurrTreeSelTerminal.Emulation && !BaseTerminal.FormADCOpened;
+            ((TerminalE3.Terminal)m_CurrTreeSelTerminal).Config.Versions[CZGVersionType.CZG] >= (CZGVersion)"4.1.0.0" && ((TerminalE3.Terminal)m_CurrTreeSelTerminal).Config91.BlockList.OfType<CzgSensorBlock2>().Any() && !m_CurrTreeSelTerminal.Emulation && !BaseTerminal.FormADCOpened;
                     }
                 }
             }
@@ -377,7 +377,7 @@ namespace Melrevio.ARM
             toolStripMenuItemWriteSet.Enabled = actWriteSettings.Enabled && terminal?.ShConfigFile?.SettingSetList.Any() == true &&
                                                 terminal.CanWriteUIFlag && !terminal.Emulation;
             importSettingsToolStripMenuItem.Enabled = importFromXmlToolStripMenuItem.Enabled = actWriteSettings.Enabled;
-            toolStripMenuItemADCParamMode.Enabled = terminal!=null && terminal.WorkMode == TerminalE3.TerminalWorkMode.Online && terminal.Config.Versions[CZGVersionType.CzgConfig81] >= (CZGVersion)"4.1.0.0" && terminal.Config91.BlockList.OfType<CzgSensorBlock2>().Any() && !terminal.Emulation;
+            toolStripMenuItemADCParamMode.Enabled = terminal!=null && terminal.WorkMode == TerminalE3.TerminalWorkMode.Online && terminal.Config.Versions[CZGVersionType.CZG] >= (CZGVersion)"4.1.0.0" && terminal.Config91.BlockList.OfType<CzgSensorBlock2>().Any() && !terminal.Emulation;
         }
 
         /// <summary>
@@ -561,7 +561,7 @@ namespace Melrevio.ARM
                 return null;
             string terminalSystem = string.Empty;
             // The half number is padded to two digits, e.g. 3 gives "03"; half_none adds nothing.
-            if (client.Half != EHalf.half_none)
+            if (client.Half != EHalf.Unique)
                 terminalSystem = string.Format(Common.Properties.Resources.Melrevio_ARM_TerminalSystem__0_, ((int)client.Half).ToString("00"));
             // Slashes become dashes and invalid characters are stripped, and a timestamp to the
             // second keeps names unique, e.g. "_2024.01.05_14-03-09".

@@ -44,9 +44,9 @@ namespace Melrevio.ARM {
 
             terminal.ReportWaitObject = waitObject;
 
-            CZGVersion version = terminal.Config.Versions[CZGVersionType.FirmWare];
+            CZGVersion version = terminal.Config.Versions[CZGVersionType.CZG];
 
-            if (terminal.Config.Versions[CZGVersionType.FirmWare] < "4.1.0.0") {
+            if (terminal.Config.Versions[CZGVersionType.CZG] < "4.1.0.0") {
                 waitObject.WaitCompleteHandler += ReportWaitObject_WaitCompleteHandler;
             }
             else {
@@ -86,7 +86,7 @@ namespace Melrevio.ARM {
                     terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.Recieve, terminal.FullMvnName, terminal.FullMvnName, waitObject);
                 }
 
-                if (terminal.FullShName != String.Empty && terminal.Config.Versions[CZGVersionType.FirmWare] < "4.0.3.0") {
+                if (terminal.FullShName != String.Empty && terminal.Config.Versions[CZGVersionType.CZG] < "4.0.3.0") {
                     terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.Recieve, terminal.FullShName, terminal.FullShName, waitObject);
                 }
 
@@ -500,7 +500,7 @@ namespace Melrevio.ARM {
             using (TextWriter writer = new StreamWriter(@"d:\ToTranslate.txt", false, Encoding.Default)) {
                 Type type = typeof(ResourceHelper);
                 var prop = type.GetProperties();
-                var rh = new ResourceHelper();
+                object rh = null; // ResourceHelper is static: its properties are read without an instance
                 foreach (var p in prop) {
                     writer.WriteLine("{0} = {1}", p.Name.PadRight(50, ' '), p.GetValue(rh, null));
                 }

@@ -49,7 +49,7 @@ namespace Melrevio.ARM
                 System.Windows.Window adc;
                 // Any result other than the coefficients button, including no button recorded,
                 // opens the zero-offset window.
-                if (selectModeWindow.Btn != ADCServices.SelectModeWindow.Buttons.CoeffButton)
+                if (selectModeWindow.Btn != 0)
                 {
                     adc = new ADCServices.ZeroOffsetsWindow();
                 }

@@ -591,7 +591,7 @@ namespace Melrevio.ARM
 
             toolStripButtonRefreshSettings.Enabled = toolStripMenuItemWriteProgram.Enabled = false;
 
-            string fileToHomeDir = term.Config.Versions[CZGVersionType.CzgFile] <= "4.0.2.0"
+            string fileToHomeDir = term.Config.Versions[CZGVersionType.CZG] <= "4.0.2.0"
                 ? term.FullLocalDzgName
                 : term.FullLocalCzgName; // fileToHomeDir - файл, что лежит в домашней папке с терминала
 
@@ -712,7 +712,7 @@ namespace Melrevio.ARM
             ScaleFromSizeFont.Instance.Scale = Font.Size / DefaultFont.Size;
             UserFont.Instance.UserFontForm = Font;
             if (Iec61850InGooseSettingsViewModel.UpdateDelegate != null)
-                Iec61850InGooseSettingsViewModel.UpdateDelegate.Execute();
+                Iec61850InGooseSettingsViewModel.UpdateDelegate.Execute(null);
         }
 
         private void ChangeControlFont(Control control, Font font)

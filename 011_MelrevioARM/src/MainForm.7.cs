@@ -235,11 +235,11 @@ namespace Melrevio.ARM
         {
             switch (e.MsgType)
             {
-                case MessageType.INFORMATION:
+                case MessageType.Info:
                     Log.Info(e.Msg);
                     Common.Common.ShowInfo(e.Msg);
                     break;
-                case MessageType.ERROR:
+                case MessageType.Error:
                     if (string.IsNullOrEmpty(e.Msg) && e.Exc != null)
                     {
                         Log.Error($"{e.Exc.Message} \n {e.Exc.StackTrace}");

@@ -193,7 +193,7 @@ namespace Melrevio.ARM
                     {
                         DeleteNodesForIncorrectConfiguration(actTerm);
                     }
-                    else if ( actTerm.Config != null && actTerm.Config.Versions[CZGVersionType.eFormat] < (CZGVersion)@"4.1.0.0")
+                    else if ( actTerm.Config != null && actTerm.Config.Versions[CZGVersionType.CZG] < (CZGVersion)@"4.1.0.0")
                     {
                         //для версий 4.* и 3.* вырезать вкладки! (в i_82.htm из настроек, информация в файле ekraasu.czg, минилокики onLogic.czg)
 
@@ -214,14 +214,14 @@ namespace Melrevio.ARM
                             RemoveFormFromTreeNode(treeNode, TerminalForm.eAutomationLogicList);
                         }
 
-                        if (actTerm.Config.Versions.GetVersion(CZGVersionType.eFormat) < (CZGVersion)@"4.0.3.0"
+                        if (actTerm.Config.Versions.GetVersion(CZGVersionType.CZG) < (CZGVersion)@"4.0.3.0"
                             || actTerm.Config81.SwitchList == null || actTerm.Config81.SwitchList.Count <= 0)
                         {
                             RemoveFormFromTreeNode(treeNode, TerminalForm.eSwitchLogicList);
                             RemoveFormFromTreeNode(treeNode, TerminalForm.ePhases);
                         }
 
-                        if (actTerm.Config.Versions.GetVersion(CZGVersionType.eFormat) < (CZGVersion)@"4.0.3.0" ||
+                        if (actTerm.Config.Versions.GetVersion(CZGVersionType.CZG) < (CZGVersion)@"4.0.3.0" ||
                             actTerm.Config81.ProgramLinings == null || actTerm.Config81.ProgramLinings.Count <= 0)
                         {
                             RemoveFormFromTreeNode(treeNode, TerminalForm.eProgramLinings);
@@ -282,7 +282,7 @@ namespace Melrevio.ARM
                         RemoveFormFromTreeNode(treeNode, TerminalForm.eSetVFunction); //функция задания напряжения
                         RemoveFormFromTreeNode(treeNode, TerminalForm.eCalcProcStatistics); //статистика нагрузки процессора
                         RemoveFormFromTreeNode(treeNode, TerminalForm.eOscGBeKStatistic); //статистика ГБЭК осциллограмм
-                        if (actTerm.Config.ConfigType == CzgConfigType.eMiniLogic && actTerm.Config.Versions[CZGVersionType.eFormat] < (CZGVersion)@"4.0.8.0")
+                        if (actTerm.Config.ConfigType == CzgConfigType.eMiniLogic && actTerm.Config.Versions[CZGVersionType.CZG] < (CZGVersion)@"4.0.8.0")
                         {
                             RemoveFormFromTreeNode(treeNode, TerminalForm.eOscSettings);
                             RemoveFormFromTreeNode(treeNode, TerminalForm.eOscAnalogsSettings); //настройки осциллограмм миниЛогики
@@ -565,9 +565,9 @@ namespace Melrevio.ARM
 
                         if (actTerm.Config != null)
                         {
-                            if ((actTerm.Config.Versions[CZGVersionType.eFormat] < (CZGVersion)@"3.1.0.0"
+                            if ((actTerm.Config.Versions[CZGVersionType.CZG] < (CZGVersion)@"3.1.0.0"
                                  && !File.Exists(Path.ChangeExtension(actTerm.FullLocalCzgName, "reg"))) ||
-                                (actTerm.Config.Versions[CZGVersionType.eFormat] >= (CZGVersion)@"3.1.0.0"
+                                (actTerm.Config.Versions[CZGVersionType.CZG] >= (CZGVersion)@"3.1.0.0"
                                  && !File.Exists(Path.ChangeExtension(actTerm.FullLocalCzgName, "reg3"))
                                  && !File.Exists(Path.ChangeExtension(actTerm.FullLocalCzgName, "reg"))
                                  && !File.Exists(actTerm.FullTerminalTempMailDir +
@@ -609,7 +609,7 @@ namespace Melrevio.ARM
                     //для 1-го терминала
                     if (currentTerminalNeedUpdate)
                     {
-                        ControlUtils.InvokeControlAction(this, new Action(ActiveTerminalFormChange));
+                        ControlUtils.InvokeControlAction(this, new System.Action(ActiveTerminalFormChange));
                     }
                 }
 
@@ -621,10 +621,10 @@ namespace Melrevio.ARM
 
                 if (m_TerminalsStatusForm != null && actTerm.WorkMode == TerminalE3.TerminalWorkMode.eDemo)
                 {
-                    ControlUtils.InvokeControlAction(this, new Action(() => UpdateTerminalsStatusForm(actTerm)));
+                    ControlUtils.InvokeControlAction(this, new System.Action(() => UpdateTerminalsStatusForm(actTerm)));
                 }
 
-                if (actTerm.Config != null && actTerm.Config.Versions.GetVersion(CZGVersionType.eFormat) >= (CZGVersion)@"4.0.2.0")
+                if (actTerm.Config != null && actTerm.Config.Versions.GetVersion(CZGVersionType.CZG) >= (CZGVersion)@"4.0.2.0")
                 {
                     SetTerminalWriteEnabled(actTerm);
                 }

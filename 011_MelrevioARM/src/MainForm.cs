@@ -432,8 +432,8 @@ namespace Melrevio.ARM
 				CurrentUser = null;
 				if (FormAllowsModes != null)
 				{
-					FormAllowsModes.UserAdminMode = FormMode.NoVisible;
-					FormAllowsModes.MenuEditorFormMode = FormMode.NoVisible;
+					FormAllowsModes.UserAdminMode = FormMode.None;
+					FormAllowsModes.MenuEditorFormMode = FormMode.None;
 				}
 				if (treeViewTerminalMenu != null)
 					treeViewTerminalMenu.Nodes.Clear();

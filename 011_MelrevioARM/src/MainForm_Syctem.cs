@@ -506,7 +506,7 @@ namespace Melrevio.ARM {
 
             Log.Info(Resources.MainForm_BeginGeneratingModbusReport, terminal.GetCaption());
 
-            if (terminal.Config.Versions[CZGVersionType.Czg] < (CZGVersion)"4.1.0.0") {
+            if (terminal.Config.Versions[CZGVersionType.CZG] < (CZGVersion)"4.1.0.0") {
                 var generator = new CZGModBusDataExcelReportGenerator();
                 using (var optionsForm = new ModBusOpcReportOptionsForm()) {
                     var options = new ReportOptions();
