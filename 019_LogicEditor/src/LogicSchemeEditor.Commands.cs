@@ -105,6 +105,14 @@ namespace LogicEditor
         {
             var memento = buffer[buffer.Count - 1];
             buffer.RemoveAt(buffer.Count - 1);
+            RestoreFromMemento(memento);
+        }
+
+        /// <summary>
+        /// Восстанавливает схему из снимка (как отмена/повтор), без буферов отмены.
+        /// </summary>
+        public void RestoreFromMemento(ILogicSchemeMemento memento)
+        {
             ClearElementsSelection(false);
             LogicScheme.RestoreFromMemento(memento);
             foreach (var element in Elements)
@@ -145,7 +153,15 @@ namespace LogicEditor
         protected void AddElementsIntoLogicSchemeCommand_Execute(IEnumerable<LogicSchemeElement> elements)
         {
             var list = elements.ToList();
-            ExecuteCommand(() => AddElementsRange(list), null);
+            ExecuteCommand(() => AddElementsIntoLogicSchemeCommand_Executing(list), null);
+        }
+
+        /// <summary>
+        /// Добавляет элементы в схему (внутри команды); наследники дополняют конфигурацию.
+        /// </summary>
+        protected virtual void AddElementsIntoLogicSchemeCommand_Executing(IList<LogicSchemeElement> addingElements)
+        {
+            AddElementsRange(addingElements);
         }
 
         /// <summary>
@@ -206,7 +222,7 @@ namespace LogicEditor
             }, null);
         }
 
-        protected void RemoveSelectedElementsCommand_Executing(IList<LogicSchemeElement> removingElements)
+        protected virtual void RemoveSelectedElementsCommand_Executing(IList<LogicSchemeElement> removingElements)
         {
             foreach (var element in removingElements)
                 LogicScheme.DeleteElement(element);
@@ -214,7 +230,7 @@ namespace LogicEditor
             /// <summary>
         /// Заголовок вкладки повторяет заголовок окна схемы.
         /// </summary>
-        private void UpdateTabTitle()
+        protected virtual void UpdateTabTitle()
         {
             TabText = Text;
         }

@@ -5,6 +5,11 @@ using Melrevio.CZGForms.Views;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CzgServices.TransactionService;
 using LogicEditor;
+using LogicEditor.Graph.LogicElements;
+using Melrevio.CZGLib.CZG.Matrix;
+using Melrevio.CZGLib.CZG.Protects;
+using Melrevio.CZGLib.CZGConceptModel.Blocks;
+using Melrevio.CZGLib.CZGConceptModel.Matrix;
 
 namespace Melrevio.CZGForms
 {
@@ -112,5 +117,56 @@ namespace Melrevio.CZGForms
         }
 
         protected virtual void OnImportingElementsFromCzg() { }
+
+        /// <summary>
+        /// Синхронизация защит схемы с конфигурацией.
+        /// </summary>
+        public virtual void SyncProtects() { }
+
+        /// <summary>
+        /// Синхронизация приёмных цепей схемы с конфигурацией.
+        /// </summary>
+        public virtual void SyncPrcList(bool updateBounds = true) { }
+
+        /// <summary>
+        /// Синхронизация выдержек времени схемы с конфигурацией.
+        /// </summary>
+        public virtual void SyncDTs(bool flex = false) { }
+
+        /// <summary>
+        /// Синхронизация программных накладок схемы с конфигурацией.
+        /// </summary>
+        public virtual void SyncProgramLinings(bool flex = false) { }
+
+        /// <summary>
+        /// Обновить вход/выход защиты на схеме по защите конфигурации.
+        /// </summary>
+        protected virtual void UpdateLogicProtectInOutFromCzgProtect(BlockConnector logicProtctInOut, ICzgProtect czgProtect) { }
+
+        /// <summary>
+        /// Цепь блока выходов по номеру бита (null, если бита нет).
+        /// </summary>
+        protected virtual ICzgOutputBlockCircuit GetOutputBlockCircuitByBit(int bitNumber) => null;
+
+        /// <summary>
+        /// Обновить выход матрицы на схеме по выходу матрицы отключений конфигурации.
+        /// </summary>
+        protected virtual void UpdateLogicMatrixOutputFromCzgOffCircuit(BlockConnector logicMatrixOutput, CZGOffMatrixOutput offCircuit) { }
+
+        /// <summary>
+        /// Обновить имя и номер входа матрицы на схеме по входу матрицы конфигурации (метку правит наследник).
+        /// </summary>
+        protected virtual void UpdateLogicImosPropertiesByCzgImos(BlockConnector logicImos, ICzgImos czgImos)
+        {
+            if (string.CompareOrdinal(logicImos.InOutName, czgImos.Name) == 0 && logicImos.InOutNumber == czgImos.Index)
+                return;
+            logicImos.UpdateProperties(logicImos.Label, logicImos.BitNumber, czgImos.Name, czgImos.Index, czgImos, true);
+            SchemeChanged = true;
+        }
+
+        /// <summary>
+        /// Обновить вход матрицы конфигурации по входу матрицы на схеме (адрес и имя переносит наследник).
+        /// </summary>
+        protected virtual void UpdateCzgImosPropertiesByLogicImos(ICzgImos czgImos, BlockConnector logicImos) { }
     }
 }
