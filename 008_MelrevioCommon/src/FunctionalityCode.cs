@@ -67,6 +67,11 @@ namespace Melrevio.Common
     MeasuringPotentialMaxTo4,
     DownLoadFile,
     UpLoadFile,
-    CustomerTypeControl
+    CustomerTypeControl,
+    // named by 031's document (config function code that sets the configurator's licence)
+    Commissioning,
+    Service,
+    Terminal,
+    TerminalExtended
   }
 }

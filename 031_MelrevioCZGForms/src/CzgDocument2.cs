@@ -287,7 +287,7 @@ namespace Melrevio.CZGForms
 						}
 						else
 						{
-							LogError(string.Format(Resources.CzgDocument2_SaveUserImagesElement_MissingImageError, Path.GetFileName(elementImagePath)));
+							LogError(string.Format(Resources.CzgDocument2_SaveUserImagesElement_MissingImageError, Path.GetFileName(elementImagePath)), null);
 						}
 					}
 					return;
@@ -339,7 +339,7 @@ namespace Melrevio.CZGForms
 					bool exist = File.Exists(elementImagePath);
 					if (!exist)
 					{
-						LogError(string.Format(Resources.CzgDocument2_SaveUserImagesElement_MissingImageError, Path.GetFileName(elementImagePath)));
+						LogError(string.Format(Resources.CzgDocument2_SaveUserImagesElement_MissingImageError, Path.GetFileName(elementImagePath)), null);
 						return;
 					}
 

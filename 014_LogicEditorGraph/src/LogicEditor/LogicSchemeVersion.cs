@@ -41,5 +41,14 @@ namespace LogicEditor
     DSP_2181_universal,
     DSP_2181_v400_01,
     DSP_2181,
+    // named by 031's document (scheme version chosen by configuration version), in ascending order
+    Version_4_1_0_0,
+    Version_4_1_1_0,
+    Version_4_4_0_0,
+    Version_4_5_0_3,
+    Version_4_5_0_4,
+    Version_4_5_0_5,
+    Version_4_5_0_8,
+    Version_4_5_1_1,
   }
 }
