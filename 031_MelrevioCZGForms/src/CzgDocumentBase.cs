@@ -645,7 +645,7 @@ namespace Melrevio.CZGForms
                 {
                     // Each section reopens the archive separately; each ArhFile is disposed before
                     // the next section opens the same file again.
-                    using (ArhFile arhFile = new ArhFile(fileName, ArhVersion.V1100))
+                    using (ArhFile arhFile = new ArhFile(fileName, ArhVersion.Version2))
                     using (Stream stream = arhFile.OpenFile(Path.GetFileNameWithoutExtension(fileName) + CZGLib.Features.CidXml, FileMode.Create, FileAccess.Write))
                     {
                         czgConfig2.SaveIEDContainer(stream);
@@ -654,7 +654,7 @@ namespace Melrevio.CZGForms
 
                 if (czgConfig2.MmsClientSettings.MMSClient != null)
                 {
-                    using (ArhFile arhFile = new ArhFile(fileName, ArhVersion.V1100))
+                    using (ArhFile arhFile = new ArhFile(fileName, ArhVersion.Version2))
                     using (Stream stream = arhFile.OpenFile(Path.GetFileNameWithoutExtension(fileName) + CZGLib.Features.MmsFileExtension, FileMode.Create, FileAccess.Write))
                     {
                         czgConfig2.SaveMMSClient(stream);
@@ -674,7 +674,7 @@ namespace Melrevio.CZGForms
                 {
                     Directory.CreateDirectory(tempPath);
 
-                    using (ArhFile arhFile = new ArhFile(fileName, ArhVersion.V1100))
+                    using (ArhFile arhFile = new ArhFile(fileName, ArhVersion.Version2))
                     {
                         var twflfileName = string.Format("{0}_{1}", Path.GetFileNameWithoutExtension(fileName), CZGLib.Features.TwflXmlFile);
                         using (Stream stream = arhFile.OpenFile(twflfileName, FileMode.Create, FileAccess.Write))
@@ -722,7 +722,7 @@ namespace Melrevio.CZGForms
                 if (string.IsNullOrEmpty(czgConfig.Project?.ElectricityMeteringFileName))
                     czgConfig2.Project.ElectricityMeteringFileName = System.IO.Path.GetFileNameWithoutExtension(fileName) + CZGLib.Features.ElectricityMeteringXmlFile;
 
-                using (ArhFile arhFile = new ArhFile(fileName, ArhVersion.V1100))
+                using (ArhFile arhFile = new ArhFile(fileName, ArhVersion.Version2))
                 using (Stream stream = arhFile.OpenFile(czgConfig2.Project.ElectricityMeteringFileName, FileMode.Create, FileAccess.Write))
                 {
                     czgConfig2.ElectricityMeteringPointList.Save(stream);
@@ -730,7 +730,7 @@ namespace Melrevio.CZGForms
             }
             if (czgConfig2 != null && czgConfig2.OperationalControlSupported())
             {
-                using (ArhFile arhFile = new ArhFile(fileName, ArhVersion.V1100))
+                using (ArhFile arhFile = new ArhFile(fileName, ArhVersion.Version2))
                 {
                     // Default buffer states are written only for non-empty buffers.
                     if (czgConfig2.OperationalControlSettings.GetBoolBufferSize() > 0)
@@ -772,7 +772,7 @@ namespace Melrevio.CZGForms
             // scheme and config are written back.
             if (isArhFile && System.IO.File.Exists(fileName))
             {
-                using (ArhFile arhFile = new ArhFile(fileName, ArhVersion.V1100))
+                using (ArhFile arhFile = new ArhFile(fileName, ArhVersion.Version2))
                 {
                     string[] inArhFiles = arhFile.GetFiles(CZGLib.Features.AllCzgFilter).ToArray();
                     string[] bmpArhFiles = arhFile.GetFiles(CZGLib.Features.AllBmpFilter).ToArray();
@@ -841,7 +841,7 @@ namespace Melrevio.CZGForms
                 if (string.Equals(czgConfig2.Project.Iec61850ModelFileName, czgConfig2.Project.LogicFileName, StringComparison.OrdinalIgnoreCase))//если имя совпало с файлом логики
                     czgConfig2.Project.Iec61850ModelFileName = System.IO.Path.GetFileNameWithoutExtension(czgConfig2.Project.Iec61850ModelFileName) + "_" + DateTime.Now.ToString("HH_mm_ss") + CZGLib.Features._61850_Xml;
 
-                using (ArhFile arhFile = new ArhFile(fileName, ArhVersion.V1100))
+                using (ArhFile arhFile = new ArhFile(fileName, ArhVersion.Version2))
                 using (Stream stream = arhFile.OpenFile(czgConfig2.Project.Iec61850ModelFileName, FileMode.Create, FileAccess.Write))
                 {
                     czgConfig2.Iec61850Settings.AdditionalNodes.Save(stream);
@@ -864,7 +864,7 @@ namespace Melrevio.CZGForms
                     ||
                     !LogicScheme.HasCompiledDSPLogic)
                 {
-                    using (ArhFile arhFile = new ArhFile(fileName, ArhVersion.V1100))
+                    using (ArhFile arhFile = new ArhFile(fileName, ArhVersion.Version2))
                     {
                         string[] inArhFiles = arhFile.GetFiles(CZGLib.Features.AllXmlFilter).ToArray();
                         foreach (var inArhFile in inArhFiles)
@@ -1014,7 +1014,7 @@ namespace Melrevio.CZGForms
             bool isArhFile = string.Compare(CZGLib.Features.ArhFileExtension, System.IO.Path.GetExtension(fileName), StringComparison.OrdinalIgnoreCase) == 0;
             if (isArhFile && System.IO.File.Exists(fileName))
             {
-                using (ArhFile arhFile = new ArhFile(fileName, ArhVersion.V1100))
+                using (ArhFile arhFile = new ArhFile(fileName, ArhVersion.Version2))
                 {
                     string[] inArhFiles = arhFile.GetFiles(CZGLib.Features.AllCzgFilter).ToArray();
 
@@ -1036,7 +1036,7 @@ namespace Melrevio.CZGForms
                     czgConfig2.Project.Iec61850ModelFileName = System.IO.Path.GetFileNameWithoutExtension(czgConfig2.Project.Iec61850ModelFileName) + "_" + DateTime.Now.ToString("HH_mm_ss") + CZGLib.Features._61850_Xml;
 
                 //iec61850 addit
-                using (ArhFile arhFile = new ArhFile(fileName, ArhVersion.V1100))
+                using (ArhFile arhFile = new ArhFile(fileName, ArhVersion.Version2))
                 using (Stream stream = arhFile.OpenFile(czgConfig2.Project.Iec61850ModelFileName, FileMode.Create, FileAccess.Write))
                 {
                     czgConfig2.Iec61850Settings.AdditionalNodes.Save(stream);
@@ -1050,7 +1050,7 @@ namespace Melrevio.CZGForms
             {
                 if (!ArhFile.ArhContainsFiles(fileName, CzgConfig.Project.LogicFileName) || LogicViewFP.SchemeChanged)
                 {
-                    using (ArhFile arhFile = new ArhFile(fileName, ArhVersion.V1100))
+                    using (ArhFile arhFile = new ArhFile(fileName, ArhVersion.Version2))
                     {
                         string[] inArhFiles = arhFile.GetFiles(CZGLib.Features.AllXmlFilter).ToArray();
                         foreach (var inArhFile in inArhFiles)

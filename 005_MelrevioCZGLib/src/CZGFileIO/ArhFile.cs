@@ -288,36 +288,5 @@ namespace Melrevio.CZGLib.CZGFileIO
                 return false;
             }
         }
-
-        /// <summary>Names (relative to the archive root) of all files of the archive.</summary>
-        public IEnumerable<string> GetFiles()
-        {
-            return GetFiles("*");
-        }
-
-        /// <summary>Copies a file of the archive (its name in the archive, or its full name under TempDir) to <paramref name="destination"/>.</summary>
-        public void ExtractFileTo(string name, string destination)
-        {
-            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(destination)));
-            File.Copy(GetFullFileName(name), destination, true);
-        }
-
-        /// <summary>Removes the named folders (with their files) from the archive; Dispose repacks it.</summary>
-        public void RemoveFoldersFromArh(params string[] folders)
-        {
-            foreach (var path in folders.Select(GetFullFileName).Where(Directory.Exists))
-            {
-                Directory.Delete(path, true);
-                _changed = true;
-            }
-        }
-
-        /// <summary>Adds the files to the root of the archive <paramref name="arhFileName"/> under their own names.</summary>
-        public static void AddFilesToArh(IEnumerable<string> files, string arhFileName)
-        {
-            using (var arh = new ArhFile(arhFileName))
-                foreach (var file in files)
-                    arh.AddFile(file, null);
-        }
     }
 }
