@@ -11,6 +11,7 @@ using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Logic;
 using Melrevio.CZGLib.LZG2;
 using Syrotec.AltFXtension;
+using Version = Melrevio.CZGLib.CZG.Version;
 
 namespace Melrevio.CZGForms
 {

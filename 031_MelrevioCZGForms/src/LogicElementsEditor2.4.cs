@@ -119,7 +119,7 @@ namespace Melrevio.CZGForms
             {
                 // The main-grid upper bound for the max counter value is maxCHromStepValue unless
                 // an LE_CHrom_Nmax limit replaces it.
-                int maxValue = this.maxCHromStepValue;
+                int maxValue = maxCHromStepValue;
                 var maxLimit = limitsList["LE_CHrom_Nmax"] as LzgLimitRange;
                 if (maxLimit != null) maxValue = (int)maxLimit.Max;
                 int minValue = elementVm.ChRomNStart;
@@ -143,7 +143,7 @@ namespace Melrevio.CZGForms
             }
             else if (sender == dgViewGroupSettings && e.ColumnIndex == this.clmnChRomNMax_Group.Index)
             {
-                int maxValue = this.maxCHromStepValue;
+                int maxValue = maxCHromStepValue;
                 var element = (ChRom)elementVm.LogicElement;
                 var maxLimit = limitsList["LE_CHrom_Nmax"] as LzgLimitRange;
                 if (maxLimit != null) maxValue = (int)maxLimit.Max;

@@ -466,7 +466,7 @@ namespace Melrevio.CZGForms
                                         var lr = CZGConfig.LZGConfig.LimitsList["LE_GEN_length"] as LzgLimitRange;
                                         int precision = 3;
                                         if (lr != null && lr.Step < 1 && lr.Step > 0)
-                                            precision = lr.Step.GetDoublePrecision();
+                                            precision = Melrevio.UUtils.Utils.GetDoublePrecision(lr.Step);
                                         for (int i = 0; i < dataView.RowCount; i++)
                                         {
                                             dataView[clmnPulseGeneratorPeriod_Group.Index, i].Value =

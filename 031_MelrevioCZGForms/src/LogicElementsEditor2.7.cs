@@ -259,7 +259,7 @@ namespace Melrevio.CZGForms
                     // Elements that are not Delay report Operate, and assigning a type to them
                     // does nothing.
                     var dt = LogicElement as Delay;
-                    return dt != null ? dt.DelayType : DelayType.Operate;
+                    return dt != null ? dt.DelayType : DelayType.Work;
                 }
                 set
                 {
@@ -548,7 +548,7 @@ namespace Melrevio.CZGForms
                 {
                     switch (Value)
                     {
-                        case DelayType.Operate:
+                        case DelayType.Work:
                             return Resources.DTLogicElementTypeViewModel_Title_Срабатывание;
                         case DelayType.Return:
                             return Resources.DTLogicElementTypeViewModel_Title_Возврат;

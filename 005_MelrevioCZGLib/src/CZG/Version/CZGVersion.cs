@@ -163,5 +163,12 @@ namespace Melrevio.CZGLib.CZG.Version
         public int Release { get; private set; }
         public int Build { get; private set; }
         public int Major { get; private set; }
+
+        // named by 031's views (configuration versions the views compare with)
+        public static readonly CZGVersion Version_4_1_1_0 = "4.1.1.0";
+        public static readonly CZGVersion Version_4_4_0_0 = "4.4.0.0";
+        public static readonly CZGVersion Version_4_5_0_3 = "4.5.0.3";
+        public static readonly CZGVersion Version_4_5_0_4 = "4.5.0.4";
+        public static readonly CZGVersion Version_4_5_0_7 = "4.5.0.7";
     }    
 }
