@@ -97,6 +97,18 @@ namespace Melrevio.ARMForms.Controls
         }
 
         /// <summary>
+        /// The same for 16-bit words (memory blocks read word by word): bit i % 16 of word i / 16
+        /// lights lamp led of row i.
+        /// </summary>
+        public virtual void SetValues(ushort[] values, int led)
+        {
+            if (values == null || led < 0 || led >= m_CountLED) return;
+            for (var i = 0; i < m_Count && i / 16 < values.Length; i++)
+                m_State[led, i] = (values[i / 16] & (1 << (i % 16))) != 0;
+            Invalidate();
+        }
+
+        /// <summary>
         /// Draws a block panel: a frame in pen, the block name and title, then one row per visible
         /// circuit with its number, its lamps (brushes[row, 0] off, brushes[row, 1] on) and its
         /// label. The panel grows to fit; the brushes are disposed here.

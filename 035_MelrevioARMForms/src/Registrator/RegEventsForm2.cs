@@ -223,7 +223,7 @@ namespace Melrevio.ARMForms.Registrator
       }
       catch (Exception ex)
       {
-        DebugManager.AppendDebugMessageWithLevel(Resources.Melrevio_ARM_RegSelectEventError, ex, DebugLevel.High);
+        DebugManager.AppendDebugMessageWithLevel(Resources.Melrevio_ARM_RegSelectEventError, ex, DebugLevel.Error);
       }
     }
     /// <summary>
