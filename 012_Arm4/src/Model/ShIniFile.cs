@@ -120,7 +120,7 @@ namespace Arm4.Model
         {
             var record = section.Records.FirstOrDefault(s => s.Key == key);
             double result;
-            if (record != null && record.Parameters.Any() && record.Parameters[0].TryParseDouble(out result))
+            if (record != null && record.Parameters.Any() && Utility.TryParseDouble(record.Parameters[0], out result))
                 return result;
             return defaultValue;
         }

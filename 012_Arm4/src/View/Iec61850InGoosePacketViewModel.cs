@@ -150,7 +150,7 @@ namespace Arm4.View
                 if (MainViewModel.T200Static.Config != null)
                 {
                     if (MainViewModel.T200Static.Config.CzgVersion < (CZGVersion)"4.5.0.2")
-                        dataTypes.RemoveAll(x => (InGoosePacketDataEntryType)x.Value == InGoosePacketDataEntryType.Timestamp);
+                        dataTypes.RemoveAll(x => (InGoosePacketDataEntryType)x.Value == InGoosePacketDataEntryType.timestamp);
                     if (!(MainViewModel.T200Static.Cfg7109And8002)) dataTypes.RemoveAll(x => (InGoosePacketDataEntryType)x.Value == InGoosePacketDataEntryType.quality);
                 }
 

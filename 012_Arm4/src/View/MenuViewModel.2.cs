@@ -122,7 +122,7 @@ namespace Arm4.View
                         CheckAddedFunc = t200 => t200.Cfg07 && t200.Config.BlockList.IndicationBlock?.LzgBlock != null &&
                                             t200.Config.BlockList.IndicationBlock.LzgBlock.OperationalKey
                         != LzgIndicationBlockOperationalKey.None && t200.Config.ControlModeSource.ControlMode
-                        != ControlMode.NotUsed
+                        != CzgControlSourceMode.NotUsed
                     };
 
                 case MenuItemType.RemoteControlEck:

@@ -9,6 +9,7 @@ using Cfg.Properties;
 using Melrevio.CZGLib.CZG2;
 using System.Windows.Data;
 using System.Globalization;
+using Arm4.ViewModel;
 
 namespace Arm4.View
 {
