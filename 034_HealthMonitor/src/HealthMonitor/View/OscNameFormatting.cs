@@ -1,3 +1,4 @@
+using Melrevio.Gate.OscManager;
 using Melrevio.CZGLib.CZG2;
 
 namespace HealthMonitor.View
