@@ -213,7 +213,7 @@ namespace Melrevio.ARM.Forms
             }
             catch (Exception exc)
             {
-                DebugManager.AppendDebugMessageWithLevel(Melrevio.ARM.Properties.Resources.RecCircMeasForm_ErrorProcessingtheReceiverUnitsData, exc, DebugLevel.E);
+                DebugManager.AppendDebugMessageWithLevel(Melrevio.ARM.Properties.Resources.RecCircMeasForm_ErrorProcessingtheReceiverUnitsData, exc, DebugLevel.Error);
             }
         }
 

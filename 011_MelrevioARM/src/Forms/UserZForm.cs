@@ -59,10 +59,10 @@ namespace Melrevio.ARM.Forms
 					var type = vector.MeasurandType;
 					switch (type)
 					{
-						case VectorMeasurandType.U:
+						case VectorMeasurandType.Voltage:
 							comboBoxUs.Items.Add(vector);
 							break;
-						case VectorMeasurandType.I:
+						case VectorMeasurandType.Current:
 							comboBoxIs.Items.Add(vector);
 							break;
 					}

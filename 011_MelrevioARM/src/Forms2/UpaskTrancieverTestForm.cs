@@ -15,6 +15,7 @@ using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.UPASK;
 using Melrevio.CZGLib.LZG.Memory;
 using Melrevio.Common;
+using FunctionEnum = Melrevio.CZGLib.CZG2.Blocks.UPASKFunction;
 
 
 namespace Melrevio.ARM.Forms2
@@ -232,7 +233,7 @@ namespace Melrevio.ARM.Forms2
 			{
 				this.tabControl.TabPages.Remove(this.tpReceiverTest);
 			}
-			if ((_term.Config91.BlockList.TransceiverBlock.Function & FunctionEnum.Transmiter) == 0) 
+			if ((_term.Config91.BlockList.TransceiverBlock.Function & FunctionEnum.Transmitter) == 0) 
 			{
 				this.tabControl.TabPages.Remove(this.tpTransmitterTest);
 			}

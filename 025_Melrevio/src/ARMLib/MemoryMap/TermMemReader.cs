@@ -269,6 +269,12 @@ namespace Melrevio.ARMLib.MemoryMap
 		/// <param name="mrinfo">Объект параметров запроса карты памяти.</param>
 		/// <param name="subscriber">Подписчик запроса.</param>
 		/// <param name="clientid">Номер обработчика считывания.</param>
+		/// <summary>Removes a subscriber that was added without a client ID (Add(mrinfo, subscriber) gives it 0).</summary>
+		public void Remove(MemReaderInfo mrinfo, ISubscriber subscriber)
+		{
+			Remove(mrinfo, subscriber, 0);
+		}
+
 		public void Remove(MemReaderInfo mrinfo, ISubscriber subscriber, int clientid)
 		{
 			MemReaderInfo findreader = FindByParams(mrinfo);
