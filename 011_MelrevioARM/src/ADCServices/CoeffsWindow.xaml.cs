@@ -57,13 +57,13 @@ namespace Melrevio.ARM.ADCServices {
             // Any nonzero access value means access was refused; the window closes through the
             // dispatcher so it does not close inside the property-change notification.
             if (_viewModel.Access > 0) {
-                MessageBox.Show(Resources.CoeffsWindow_AccessError);
+                MessageBox.Show(Properties.Resources.CoeffsWindow_AccessError);
                 Dispatcher.BeginInvoke(new Action(Close));
             }
         }
 
         public void InitColumns() {
-            Title = Resources.CoeffsWindow_InitColumns_Title + Term.GetCaption();
+            Title = Properties.Resources.CoeffsWindow_InitColumns_Title + Term.GetCaption();
 
             var chckStyle = new Style(typeof (System.Windows.Controls.CheckBox));
             chckStyle.Setters.Add(new Setter(FrameworkElement.HorizontalAlignmentProperty, HorizontalAlignment.Center));
@@ -83,7 +83,7 @@ namespace Melrevio.ARM.ADCServices {
                             NotifyOnValidationError = true
                         },
                         Width = 60,
-                        Header = String.Format(Resources.InitColumns_Д_0__Груб_, i + 1),
+                        Header = String.Format(Properties.Resources.InitColumns_Д_0__Груб_, i + 1),
                         CellStyle = roughPointsStyle
                     });
 
@@ -109,7 +109,7 @@ namespace Melrevio.ARM.ADCServices {
                         UpdateSourceTrigger = UpdateSourceTrigger.LostFocus
                     },
                     Width = 60,
-                    Header = String.Format(Resources.InitColumns_Д_0__Точн_, i + 1),
+                    Header = String.Format(Properties.Resources.InitColumns_Д_0__Точн_, i + 1),
                     CellStyle = pointsStyle
                 });
 
@@ -215,7 +215,7 @@ namespace Melrevio.ARM.ADCServices {
             try {
                 var saveFileDialog = new SaveFileDialog() {
                     Filter = "txt |*.txt",
-                    FileName = Resources.CoeffsWindow_ExportClick_Коэффициенты_АЦП_v7_ + Term.GetCaption()
+                    FileName = Properties.Resources.CoeffsWindow_ExportClick_Коэффициенты_АЦП_v7_ + Term.GetCaption()
                 };
                 if (saveFileDialog.ShowDialog() != true) {
                     return;

@@ -46,7 +46,7 @@ namespace Melrevio.ARM.ADCServices {
             // the window through the dispatcher.
             _viewModel.PropertyChanged -= VmPropertyChanged;
             if (_viewModel.Access > 0) {
-                MessageBox.Show(Resources.CoeffsWindow_AccessError);
+                MessageBox.Show(Properties.Resources.CoeffsWindow_AccessError);
                 Dispatcher.BeginInvoke(new Action(Close));
             }
         }
@@ -60,7 +60,7 @@ namespace Melrevio.ARM.ADCServices {
         }
 
         private void InitColumns() {
-            Title = Resources.ZeroOffsetsWindow_InitColumns_Title + Term.GetCaption();
+            Title = Properties.Resources.ZeroOffsetsWindow_InitColumns_Title + Term.GetCaption();
 
             // Six ranges per channel. Without rough ranges, each precise column is wider and uses
             // the plain range header.
@@ -74,7 +74,7 @@ namespace Melrevio.ARM.ADCServices {
                                          NotifyOnValidationError = true
                                      },
                     Width = 60,
-                    Header = string.Format(Resources.InitColumns_Д_0__Груб_, i + 1),
+                    Header = string.Format(Properties.Resources.InitColumns_Д_0__Груб_, i + 1),
                     CellStyle = GetCellStyle(i, true)
 
                 });
@@ -89,7 +89,7 @@ namespace Melrevio.ARM.ADCServices {
                     },
                     Width = (ViewModel.WeHaveRough) ? 60 : 100,
 
-                    Header = ((ViewModel.WeHaveRough) ? string.Format(Resources.InitColumns_Д_0__Точн_, i + 1) : String.Format(Resources.InitColumns_Диапазон__0_, i+1)),
+                    Header = ((ViewModel.WeHaveRough) ? string.Format(Properties.Resources.InitColumns_Д_0__Точн_, i + 1) : String.Format(Properties.Resources.InitColumns_Диапазон__0_, i+1)),
                     CellStyle = GetCellStyle(i, false)
                 });
             }
@@ -152,7 +152,7 @@ namespace Melrevio.ARM.ADCServices {
 
             else
             {
-                MessageBox.Show(Resources.ZeroOffsetsWindow_CalcClick_Err);
+                MessageBox.Show(Properties.Resources.ZeroOffsetsWindow_CalcClick_Err);
             }
         }
 
@@ -167,14 +167,14 @@ namespace Melrevio.ARM.ADCServices {
 
             else
             {
-                MessageBox.Show(Resources.ZeroOffsetsWindow_CalcClick_Err);
+                MessageBox.Show(Properties.Resources.ZeroOffsetsWindow_CalcClick_Err);
             }
         }
 
         private void ExportClick(object sender, RoutedEventArgs e) {
             try {
                 var saveFileDialog = new SaveFileDialog {
-                    Filter = "txt |*.txt", FileName = Resources.ButtonOffsetsContent + Term.GetCaption()
+                    Filter = "txt |*.txt", FileName = Properties.Resources.ButtonOffsetsContent + Term.GetCaption()
                 };
                 if (saveFileDialog.ShowDialog() != true) {
                     return;
