@@ -84,7 +84,7 @@ namespace Melrevio.ARM.Forms
 				if(_Term.Config != null)
 				{
 					int dtIndex = 1;
-					foreach(CZGLib.CZG.Logic.CZGDT DT in _Term.Config81.DTList)
+					foreach(CZGLib.CZG.Program.CZGDT DT in _Term.Config81.DTList)
 					{
 						// Rows are named DT1, DT2, … in list order. Each row's Tag keeps its DT
 						// object for later edits.
@@ -126,7 +126,7 @@ namespace Melrevio.ARM.Forms
 				{
 					if(dataGridView.Rows[e.RowIndex].Tag != null)
 					{
-						CZGLib.CZG.Logic.CZGDT DT = dataGridView.Rows[e.RowIndex].Tag as CZGLib.CZG.Logic.CZGDT;
+						CZGLib.CZG.Program.CZGDT DT = dataGridView.Rows[e.RowIndex].Tag as CZGLib.CZG.Program.CZGDT;
 						if(DT != null)
 						{
 							double value = DT.DTValue;
@@ -152,7 +152,7 @@ namespace Melrevio.ARM.Forms
 				{
 					if(dataGridView.Rows[e.RowIndex].Tag != null)
 					{
-						CZGLib.CZG.Logic.CZGDT DT = dataGridView.Rows[e.RowIndex].Tag as CZGLib.CZG.Logic.CZGDT;
+						CZGLib.CZG.Program.CZGDT DT = dataGridView.Rows[e.RowIndex].Tag as CZGLib.CZG.Program.CZGDT;
 						if(DT != null)
 						{
 							CZGLib.CZG.Logic.CZGDTType dtType = DT.DTType;
