@@ -14,6 +14,7 @@ using System.Drawing;
 using System.Xml;
 using System.Linq;
 using MemoryMap = Melrevio.ARMLib.MemoryMap;
+using Melrevio.Common.Dialogs;
 
 namespace Melrevio.ARM.Forms
 {
@@ -337,7 +338,7 @@ namespace Melrevio.ARM.Forms
             if (CurrentMemInfo == null)
             {
                 DebugManager.AppendDebugMessageWithLevel(Melrevio.Common.Properties.Resources.Melrevio_ARM_ParmaIsNull +
-                                                         string.Format(Melrevio.Common.Properties.Resources.Core_ModuleMethod, "MemMapParamsForm.cs", "toolStripButtonPauseMem_Click()"), DebugLevel.DEBUG_CRITICAL);
+                                                         string.Format(Melrevio.Common.Properties.Resources.Core_ModuleMethod, "MemMapParamsForm.cs", "toolStripButtonPauseMem_Click()"), DebugLevel.Critical);
                 return;
             }
             // Toggle: a running watch is stopped; any other state starts it. Listeners are told
