@@ -22,6 +22,8 @@ namespace Melrevio.Switch
 		// Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
 		ControlOff = 134,
 		ControlOn = 135,
-		GoChecking = 136
+		GoChecking = 136,
+		// Used by name by 035 SwitchMonReportControl (a state that leaves the test row as it is); next free value.
+		InductiveSensorState = 137
 	}
 }

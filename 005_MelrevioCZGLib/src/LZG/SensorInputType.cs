@@ -13,6 +13,9 @@ namespace Melrevio.CZGLib.LZG
         Voltage = 0,
         Current = 1,
         // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
-        InputCurrent = 2
+        InputCurrent = 2,
+        // Used by name by 035 ADCSettingUC (acceptance rules for relay and sampling inputs); next free values.
+        Relay = 3,
+        Sampling = 4
     }
 }

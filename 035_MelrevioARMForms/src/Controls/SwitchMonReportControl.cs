@@ -188,10 +188,10 @@ namespace Melrevio.ARMForms.Controls
                     SwitchEvent ev = DeviceSwitch.Terminal.SwitchManager.TestMode
                                          ? list.Find(
                                              delegate (SwitchEvent e)
-                                             { return e.State == SwitchState.TestOn || e.State == SwitchState.TestOff || e.State == SwitchState.CollectOff; })
+                                             { return e.State == SwitchState.TestOn || e.State == SwitchState.TestOff || e.State == SwitchState.TestResetPhase; })
                                          : list.Find(
                                              delegate(SwitchEvent e)
-                                                 { return(e.State == SwitchState.On || e.State == SwitchState.Off || e.State == SwitchState.Reset); });
+                                                 { return(e.State == SwitchState.On || e.State == SwitchState.Off || e.State == SwitchState.ResetPhase); });
                     if (ev != null && list.Count > 0)
                     {
                         // Time is shown with padded milliseconds, for example 5 ms becomes ".005"
@@ -208,7 +208,7 @@ namespace Melrevio.ARMForms.Controls
                         // Reset and CollectOff are both shown as "Reset" in red text.
                         switch (ev.State)
                         {
-                            case SwitchState.Undefined:
+                            case SwitchState.Unknown:
                                 dataGridView.Rows[m_LastIndex].Cells[1].Value = "???";
                                 break;
                             case SwitchState.On:
@@ -221,8 +221,8 @@ namespace Melrevio.ARMForms.Controls
                                 dataGridView.Rows[m_LastIndex].Cells[1].Value = Melrevio.Common.Properties.Resources.Melrevio_ARM_RegSignalOff;
                                 dataGridView.Rows[m_LastIndex].DefaultCellStyle.BackColor = Color.PaleGreen;
                                 break;
-                            case SwitchState.Reset:
-                            case SwitchState.CollectOff:
+                            case SwitchState.ResetPhase:
+                            case SwitchState.TestResetPhase:
                                 dataGridView.Rows[m_LastIndex].Cells[1].Value = "Reset";
                                 dataGridView.Rows[m_LastIndex].DefaultCellStyle.ForeColor = Color.Red;
                                 break;
@@ -230,7 +230,7 @@ namespace Melrevio.ARMForms.Controls
                         // Timing is averaged over all events in the group. For example, durations
                         // of 10, 20 and 30 ms sum to 60 ms, and 60 / 3 = 20 ms is shown as
                         // "00.020".
-                        if (m_DeviceSwitch.Version == SwitchVersion.V1 || m_DeviceSwitch.Version == SwitchVersion.V2)
+                        if (m_DeviceSwitch.Version == SwitchVersion.Sw_1_0_0_2 || m_DeviceSwitch.Version == SwitchVersion.Sw_1_1_0_0)
                         {
                             long pauseTicks = 0;
                             long durationTicks = 0;
@@ -321,10 +321,10 @@ namespace Melrevio.ARMForms.Controls
                 {
                     switch (condition.Type)
                     {
-                        case SwitchConditionType.Undefined:
+                        case SwitchConditionType.None:
                             throw new ArgumentException(
                                 Melrevio.Common.Properties.Resources.Melrevio_ARM_SwitchThrowNoCond);
-                        case SwitchConditionType.Discret:
+                        case SwitchConditionType.ImosAnalyzing:
                             if (condition.Parameters.Any() && condition.Parameters[0] != null)
                             {
                                 var conditionParameter = (ICzgImos) condition.Parameters[0];
@@ -481,7 +481,7 @@ namespace Melrevio.ARMForms.Controls
                 foreach (List<SwitchEvent> list in listOfevents)
                 {
                     SwitchEvent ev = list.Find(delegate(SwitchEvent e)
-                                                   { return (e.State == SwitchState.TestOn || e.State == SwitchState.TestOff || e.State == SwitchState.CollectOff); });
+                                                   { return (e.State == SwitchState.TestOn || e.State == SwitchState.TestOff || e.State == SwitchState.TestResetPhase); });
                     if (ev != null && list.Count > 0)
                     {
                             TestGrid.Rows.Insert(m_TestLastIndex, new object[]
@@ -492,7 +492,7 @@ namespace Melrevio.ARMForms.Controls
 
                         switch (ev.State)
                         {
-                            case SwitchState.Undefined:
+                            case SwitchState.Unknown:
                                     TestGrid.Rows[m_TestLastIndex].Cells[1].Value = "???";
                                 break;
                             case SwitchState.TestOn:
@@ -501,15 +501,15 @@ namespace Melrevio.ARMForms.Controls
                             case SwitchState.TestOff:
                                     TestGrid.Rows[m_TestLastIndex].Cells[1].Value = Melrevio.Common.Properties.Resources.Melrevio_ARM_RegSignalOff;
                                     break;
-                            case SwitchState.CollectOff:
+                            case SwitchState.TestResetPhase:
                                     TestGrid.Rows[m_TestLastIndex].Cells[1].Value = "Reset";
                                     break;
                             // These states leave the default "off" text in the row.
-                            case SwitchState.Testing:
+                            case SwitchState.TestMask:
                             case SwitchState.InductiveSensorState:
                                      break;
                         }
-                        if (m_DeviceSwitch.Version == SwitchVersion.V1 || m_DeviceSwitch.Version == SwitchVersion.V2)
+                        if (m_DeviceSwitch.Version == SwitchVersion.Sw_1_0_0_2 || m_DeviceSwitch.Version == SwitchVersion.Sw_1_1_0_0)
                         {
                             long pauseTicks = 0;
                             long durationTicks = 0;

@@ -226,21 +226,21 @@ namespace Melrevio.ARMForms.Controls
 
                         switch (sev[0].State)
                         {
-                            case SwitchState.None:
+                            case SwitchState.Unknown:
                                 dataGridView.Rows[m_LastIndex].Cells[1].Value = "???";
                                 break;
                             case SwitchState.On:
-                            case SwitchState.PendingOn:
+                            case SwitchState.TestOn:
                                 dataGridView.Rows[m_LastIndex].Cells[1].Value = Resources.Melrevio_ARM_RegSignalOn;
                                 dataGridView.Rows[m_LastIndex].DefaultCellStyle.BackColor = Color.Pink;
                                 break;
                             case SwitchState.Off:
-                            case SwitchState.PendingOff:
+                            case SwitchState.TestOff:
                                 dataGridView.Rows[m_LastIndex].Cells[1].Value = Resources.Melrevio_ARM_RegSignalOff;
                                 dataGridView.Rows[m_LastIndex].DefaultCellStyle.BackColor = Color.PaleGreen;
                                 break;
-                            case SwitchState.Reset:
-                            case SwitchState.ResetPend:
+                            case SwitchState.ResetPhase:
+                            case SwitchState.TestResetPhase:
                                 dataGridView.Rows[m_LastIndex].Cells[1].Value = "Reset";
                                 dataGridView.Rows[m_LastIndex].DefaultCellStyle.ForeColor = Color.Red;
                                 break;
@@ -359,9 +359,9 @@ namespace Melrevio.ARMForms.Controls
                 // the whole report with an exception.
                 switch (sinfo.SwitchPhase.SwitchConditions[0].Type)
                 {
-                    case SwitchConditionType.NoCondition:
+                    case SwitchConditionType.None:
                         throw new ArgumentException(Resources.Melrevio_ARM_SwitchThrowNoCond);
-                    case SwitchConditionType.ProtectionTriggered:
+                    case SwitchConditionType.ImosAnalyzing:
                         res += String.Format("I{0} ", ((ICzgImos)sinfo.SwitchPhase.SwitchConditions[0].Parameters[0]).Index) + ((ICzgImos)sinfo.SwitchPhase.SwitchConditions[0].Parameters[0]).Name + Environment.NewLine;
                         break;
                 }
@@ -599,16 +599,16 @@ namespace Melrevio.ARMForms.Controls
 
                     switch (sev[0].State)
                     {
-                        case SwitchState.None:
+                        case SwitchState.Unknown:
                             TestGrid.Rows[m_TestLastIndex].Cells[1].Value = "???";
                             break;
-                        case SwitchState.PendingOn:
+                        case SwitchState.TestOn:
                             TestGrid.Rows[m_TestLastIndex].Cells[1].Value = Resources.Melrevio_ARM_RegSignalOn;
                             break;
-                        case SwitchState.PendingOff:
+                        case SwitchState.TestOff:
                             TestGrid.Rows[m_TestLastIndex].Cells[1].Value = Resources.Melrevio_ARM_RegSignalOff;
                             break;
-                        case SwitchState.ResetPend:
+                        case SwitchState.TestResetPhase:
                             TestGrid.Rows[m_TestLastIndex].Cells[1].Value = "Reset";
                             break;
                     }

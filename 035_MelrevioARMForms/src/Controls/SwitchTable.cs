@@ -42,7 +42,7 @@ namespace Melrevio.ARMForms.Controls
 			}
 		}
 
-		SwitchTableInfoType m_SwitchTableType = SwitchTableInfoType.TableOff;
+		SwitchTableInfoType m_SwitchTableType = SwitchTableInfoType.Off;
 		public SwitchTableInfoType SwitchTableType
 		{
 			get { return m_SwitchTableType; }
@@ -79,12 +79,12 @@ namespace Melrevio.ARMForms.Controls
 						string columnName = Resources.Melrevio_ARM_SwitchOffCount;
 						switch (SwitchTableType)
 						{
-							case SwitchTableInfoType.TableOff:
+							case SwitchTableInfoType.Off:
 								int firstRow = dataGridView.Columns.Add(Resources.Melrevio_ARM_SwitchOffCurrents, Resources.Melrevio_ARM_SwitchOffCurrents);
 								dataGridView.Columns[firstRow].SortMode = DataGridViewColumnSortMode.NotSortable;
 								columnName = Resources.Melrevio_ARM_SwitchOffCount;
 								break;
-							case SwitchTableInfoType.TableOn:
+							case SwitchTableInfoType.On:
 								int secondRow = dataGridView.Columns.Add(Resources.Melrevio_ARM_SwitchOnCurrents, Resources.Melrevio_ARM_SwitchOnCurrents);
 								dataGridView.Columns[secondRow].SortMode = DataGridViewColumnSortMode.NotSortable;
 								columnName = Resources.Melrevio_ARM_SwitchOnCount;
@@ -202,7 +202,7 @@ namespace Melrevio.ARMForms.Controls
 			
 			switch (SwitchTableType)
 			{
-				case SwitchTableInfoType.TableOff:
+				case SwitchTableInfoType.Off:
 					// When the device is primary and phase 0 has at least one vector, each
 					// threshold is scaled by 1000 and divided by that vector's Transformation. For
 					// example, 0.5 × 1000 / 200 gives "2.5000" under the F4 format. Otherwise the
@@ -233,7 +233,7 @@ namespace Melrevio.ARMForms.Controls
 							dataGridView.Rows[currentRow].Cells[i + 1].Value = m_DeviceSwitch.CZGSwitchPhases[i].SwitchOffCount.ToString();
 					}
 					break;
-				case SwitchTableInfoType.TableOn:
+				case SwitchTableInfoType.On:
 					dataGridView.Columns[0].HeaderText = m_DeviceSwitch.IsPrimary ? Resources.Melrevio_ARM_SwitchOnCurrentsK : Resources.Melrevio_ARM_SwitchOnCurrents;
 					for (int i = 0; i < m_DeviceSwitch.CZGSwitch.SwitchTableOn.Count; i++)
 					{
@@ -264,7 +264,7 @@ namespace Melrevio.ARMForms.Controls
 		{
 			switch (SwitchTableType)
 			{
-				case SwitchTableInfoType.TableOff:
+				case SwitchTableInfoType.Off:
 					dataGridView.Columns[0].HeaderText = m_DeviceSwitch.IsPrimary ? Resources.Melrevio_ARM_SwitchOffCurrentsK : Resources.Melrevio_ARM_SwitchOffCurrents;
 					for (int i = 0; i < m_DeviceSwitch.CZGSwitch.SwitchTableOff.Count; i++)
 					{
@@ -284,7 +284,7 @@ namespace Melrevio.ARMForms.Controls
 							dataGridView.Rows[currentRow].Cells[i + 1].Value = m_DeviceSwitch.CZGSwitchPhases[i].SwitchOffCount.ToString();
 					}
 					break;
-				case SwitchTableInfoType.TableOn:
+				case SwitchTableInfoType.On:
 					dataGridView.Columns[0].HeaderText = m_DeviceSwitch.IsPrimary ? Resources.Melrevio_ARM_SwitchOnCurrentsK : Resources.Melrevio_ARM_SwitchOnCurrents;
 					for (int i = 0; i < m_DeviceSwitch.CZGSwitch.SwitchTableOn.Count; i++)
 					{
@@ -320,10 +320,10 @@ namespace Melrevio.ARMForms.Controls
 			string result = string.Empty;
 			switch (SwitchTableType)
 			{
-				case SwitchTableInfoType.TableOff:
+				case SwitchTableInfoType.Off:
 					result += Environment.NewLine + Resources.Melrevio_ARM_SwitchResCurrOffTable + " " + Switch.CZGSwitch.Name + Environment.NewLine;
 					break;
-				case SwitchTableInfoType.TableOn:
+				case SwitchTableInfoType.On:
 					result += Environment.NewLine + Resources.Melrevio_ARM_SwitchResCurrOnTable + " " + Switch.CZGSwitch.Name + Environment.NewLine;
 					break;
 			}
@@ -380,14 +380,14 @@ namespace Melrevio.ARMForms.Controls
 						// than the grid text. This happens only while the row index falls within
 						// that phase's SwitchStartSwitches list, so a shorter list leaves the grid
 						// text in place.
-						if (j > 0 && i > 0 && ((SwitchTableType == SwitchTableInfoType.TableOff && i - 1 < m_DeviceSwitch.CZGSwitchPhases[j - 1].SwitchPhase.SwitchStartSwitchesOff.Count)
-							|| ((SwitchTableType == SwitchTableInfoType.TableOn && i - 1 < m_DeviceSwitch.CZGSwitchPhases[j - 1].SwitchPhase.SwitchStartSwitchesOn.Count))))
+						if (j > 0 && i > 0 && ((SwitchTableType == SwitchTableInfoType.Off && i - 1 < m_DeviceSwitch.CZGSwitchPhases[j - 1].SwitchPhase.SwitchStartSwitchesOff.Count)
+							|| ((SwitchTableType == SwitchTableInfoType.On && i - 1 < m_DeviceSwitch.CZGSwitchPhases[j - 1].SwitchPhase.SwitchStartSwitchesOn.Count))))
 							switch (SwitchTableType)
 							{
-								case SwitchTableInfoType.TableOff:
+								case SwitchTableInfoType.Off:
 									row = (!isTestView ? m_DeviceSwitch.CZGSwitchPhases[j-1].SwitchOffCounts[i-1] : m_DeviceSwitch.CZGSwitchPhases[j-1].TestSwitchOffCounts[i-1]).ToString();
 									break;
-								case SwitchTableInfoType.TableOn:
+								case SwitchTableInfoType.On:
 									row = (!isTestView ? m_DeviceSwitch.CZGSwitchPhases[j-1].SwitchOnCounts[i-1] : m_DeviceSwitch.CZGSwitchPhases[j-1].TestSwitchOnCounts[i-1]).ToString();
 									break;
 							}
@@ -395,10 +395,10 @@ namespace Melrevio.ARMForms.Controls
 						{
 							switch (SwitchTableType)
 							{
-								case SwitchTableInfoType.TableOff:
+								case SwitchTableInfoType.Off:
 									row = isTestView ? m_DeviceSwitch.CZGSwitchPhases[j-1].TestSwitchOffCount.ToString() : m_DeviceSwitch.CZGSwitchPhases[j-1].SwitchOffCount.ToString();
 									break;
-								case SwitchTableInfoType.TableOn:
+								case SwitchTableInfoType.On:
 									row = isTestView ? m_DeviceSwitch.CZGSwitchPhases[j-1].TestSwitchOnCount.ToString() : m_DeviceSwitch.CZGSwitchPhases[j-1].SwitchOnCount.ToString();
 									break;
 							}
@@ -416,10 +416,10 @@ namespace Melrevio.ARMForms.Controls
 			result = string.Empty;
 			switch (SwitchTableType)
 			{
-				case SwitchTableInfoType.TableOff:
+				case SwitchTableInfoType.Off:
 					result += Environment.NewLine + Resources.Melrevio_ARM_SwitchResStartOffTable + " " + Switch.CZGSwitch.Name + Environment.NewLine;
 					break;
-				case SwitchTableInfoType.TableOn:
+				case SwitchTableInfoType.On:
 					result += Environment.NewLine + Resources.Melrevio_ARM_SwitchResStartOnTable + " " + Switch.CZGSwitch.Name + Environment.NewLine;
 					break;
 			}
@@ -469,14 +469,14 @@ namespace Melrevio.ARMForms.Controls
 						string row = grid.Rows[i].Cells[j].Value != null ? grid.Rows[i].Cells[j].Value.ToString() : string.Empty;
 						// In this second table the cells show the SwitchStartSwitches entries
 						// themselves instead of the per-range counts.
-						if (j > 0 && i > 0 && ((SwitchTableType == SwitchTableInfoType.TableOff && i - 1 < m_DeviceSwitch.CZGSwitchPhases[j - 1].SwitchPhase.SwitchStartSwitchesOff.Count)
-							|| SwitchTableType == SwitchTableInfoType.TableOn && (i - 1 < m_DeviceSwitch.CZGSwitchPhases[j-1].SwitchPhase.SwitchStartSwitchesOn.Count)))
+						if (j > 0 && i > 0 && ((SwitchTableType == SwitchTableInfoType.Off && i - 1 < m_DeviceSwitch.CZGSwitchPhases[j - 1].SwitchPhase.SwitchStartSwitchesOff.Count)
+							|| SwitchTableType == SwitchTableInfoType.On && (i - 1 < m_DeviceSwitch.CZGSwitchPhases[j-1].SwitchPhase.SwitchStartSwitchesOn.Count)))
 							switch (SwitchTableType)
 							{
-								case SwitchTableInfoType.TableOff:
+								case SwitchTableInfoType.Off:
 									row = m_DeviceSwitch.CZGSwitchPhases[j - 1].SwitchPhase.SwitchStartSwitchesOff[i - 1].ToString();
 									break;
-								case SwitchTableInfoType.TableOn:
+								case SwitchTableInfoType.On:
 									row = m_DeviceSwitch.CZGSwitchPhases[j - 1].SwitchPhase.SwitchStartSwitchesOn[i - 1].ToString();
 									break;
 							}
@@ -484,10 +484,10 @@ namespace Melrevio.ARMForms.Controls
 						{
 							switch (SwitchTableType)
 							{
-								case SwitchTableInfoType.TableOff:
+								case SwitchTableInfoType.Off:
 									row = m_DeviceSwitch.CZGSwitchPhases[j - 1].StartSwitchOffCount.ToString();
 									break;
-								case SwitchTableInfoType.TableOn:
+								case SwitchTableInfoType.On:
 									row = m_DeviceSwitch.CZGSwitchPhases[j - 1].StartSwitchOnCount.ToString();
 									break;
 							}
@@ -615,7 +615,7 @@ namespace Melrevio.ARMForms.Controls
 
 			switch (SwitchTableType)
 			{
-				case SwitchTableInfoType.TableOff:
+				case SwitchTableInfoType.Off:
 					testGrid.Columns[0].HeaderText = m_DeviceSwitch.IsPrimary ? Resources.Melrevio_ARM_SwitchOffCurrentsK : Resources.Melrevio_ARM_SwitchOffCurrents;
 					for (int i = 0; i < m_DeviceSwitch.CZGSwitch.SwitchTableOff.Count; i++)
 					{
@@ -636,7 +636,7 @@ namespace Melrevio.ARMForms.Controls
 							testGrid.Rows[currentRow].Cells[i + 1].Value = m_DeviceSwitch.CZGSwitchPhases[i].TestSwitchOffCount.ToString();
 					}
 					break;
-				case SwitchTableInfoType.TableOn:
+				case SwitchTableInfoType.On:
 					testGrid.Columns[0].HeaderText = m_DeviceSwitch.IsPrimary ? Resources.Melrevio_ARM_SwitchOnCurrentsK : Resources.Melrevio_ARM_SwitchOnCurrents;
 					for (int i = 0; i < m_DeviceSwitch.CZGSwitch.SwitchTableOn.Count; i++)
 					{
@@ -674,7 +674,7 @@ namespace Melrevio.ARMForms.Controls
 				return;
 			switch (SwitchTableType)
 			{
-				case SwitchTableInfoType.TableOff:
+				case SwitchTableInfoType.Off:
 					testGrid.Columns[0].HeaderText = m_DeviceSwitch.IsPrimary ? Resources.Melrevio_ARM_SwitchOffCurrentsK : Resources.Melrevio_ARM_SwitchOffCurrents;
 					for (int i = 0; i < m_DeviceSwitch.CZGSwitch.SwitchTableOff.Count; i++)
 					{
@@ -690,7 +690,7 @@ namespace Melrevio.ARMForms.Controls
 							testGrid.Rows[currentRow].Cells[i + 1].Value = m_DeviceSwitch.CZGSwitchPhases[i].TestSwitchOffCount.ToString();
 					}
 					break;
-				case SwitchTableInfoType.TableOn:
+				case SwitchTableInfoType.On:
 					testGrid.Columns[0].HeaderText = m_DeviceSwitch.IsPrimary ? Resources.Melrevio_ARM_SwitchOnCurrentsK : Resources.Melrevio_ARM_SwitchOnCurrents;
 					for (int i = 0; i < m_DeviceSwitch.CZGSwitch.SwitchTableOn.Count; i++)
 					{

@@ -145,7 +145,7 @@ namespace Melrevio.ARMForms.Forms2
             // j is this block's position among the owner's ANALOG blocks, and k counts its
             // outputs. Both index the backup arrays, which must hold at least Outputs.Count
             // entries for block j.
-            int j = block.Owner.GetBlocksOfType(Melrevio.CZGLib.LZG2.Blocks.LzgBlockType2.ANALOG).ToList().IndexOf(block);
+            int j = block.Owner.GetBlocksOfType(Melrevio.CZGLib.LZG2.Blocks.LzgBlockType2.Module_AnalogInput).ToList().IndexOf(block);
 			foreach(CzgSensorOutput2 czgSensorBlock2 in block.Outputs)
 			{
 				int newRowIndex = dataGridViewADC.Rows.Add();

@@ -165,7 +165,7 @@ namespace Melrevio.ARMForms.Switch
 						// order of the tables.
 						for ( int i = ( this.m_Terminal.SwitchManager.DeviceSwitches.Count - 1 ); i >= 0; i-- )
 						{
-							var st = new SwitchTable( this.m_Terminal.SwitchManager.DeviceSwitches[i], SwitchTableInfoType.SwitchTablesOn ) { Title = Resources.Melrevio_ARM_SwitchTableOns + this.m_Terminal.SwitchManager.DeviceSwitches[i].CZGSwitch.Name };
+							var st = new SwitchTable( this.m_Terminal.SwitchManager.DeviceSwitches[i], SwitchTableInfoType.On ) { Title = Resources.Melrevio_ARM_SwitchTableOns + this.m_Terminal.SwitchManager.DeviceSwitches[i].CZGSwitch.Name };
 							this.m_SwitchTablesOn.Add( st );
 							st.Dock = DockStyle.Top;
 							this.Controls.Add( st );
@@ -175,7 +175,7 @@ namespace Melrevio.ARMForms.Switch
 							// Every new table starts from the widths loaded from settings.
 							st.ColWidthes = this.m_ColWidthes;
 							st.DataGridColumnResizeHandler += switchTable_DataGridColumnResizeHandler;
-							st = new SwitchTable( this.m_Terminal.SwitchManager.DeviceSwitches[i], SwitchTableInfoType.SwitchTablesOff ) { Title = Resources.Melrevio_ARM_SwitchTableOffs + this.m_Terminal.SwitchManager.DeviceSwitches[i].CZGSwitch.Name };
+							st = new SwitchTable( this.m_Terminal.SwitchManager.DeviceSwitches[i], SwitchTableInfoType.Off ) { Title = Resources.Melrevio_ARM_SwitchTableOffs + this.m_Terminal.SwitchManager.DeviceSwitches[i].CZGSwitch.Name };
 							this.m_SwitchTablesOff.Add(st);
 							st.Dock = DockStyle.Top;
 							this.Controls.Add(st);

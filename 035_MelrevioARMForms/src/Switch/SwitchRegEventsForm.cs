@@ -163,48 +163,48 @@ namespace Melrevio.ARMForms.Switch
 
                     switch (ev.State)
                     {
-                        case SwitchState.Неопределено:
+                        case SwitchState.Unknown:
                             // An undefined state gets no image index and shows "???" as its text.
                             item.SubItems.Add("???");
                             break;
 
-                        case SwitchState.ВКЛ:
+                        case SwitchState.On:
                             item.ImageIndex = 0; item.SubItems.Add(Resources.Melrevio_ARM_RegSignalOn);
                             break;
 
-                        case SwitchState.ВКЛ_команда:
+                        case SwitchState.CmdOn:
                             item.ImageIndex = 0; item.SubItems.Add(Resources.Melrevio_ARM_RegSignalOn + "(Cmd)");
                             break;
 
-                        case SwitchState.ОТКЛ:
+                        case SwitchState.Off:
                             item.ImageIndex = 1; item.SubItems.Add(Resources.Melrevio_ARM_RegSignalOff);
                             break;
 
-                        case SwitchState.ОТКЛ_команда:
+                        case SwitchState.CmdOff:
                             item.ImageIndex = 1; item.SubItems.Add(Resources.Melrevio_ARM_RegSignalOff + "(Cmd)");
                             break;
 
-                        case SwitchState.ТестОВкл:
+                        case SwitchState.TestOn:
                             item.ImageIndex = 0; item.SubItems.Add(Resources.Melrevio_ARM_RegSignalOn + "(Test)");
                             break;
 
-                        case SwitchState.ТестОВклКом:
+                        case SwitchState.TestCmdOn:
                             item.ImageIndex = 0; item.SubItems.Add(Resources.Melrevio_ARM_RegSignalOn + "(Test Cmd)");
                             break;
 
-                        case SwitchState.ТестОТкл:
+                        case SwitchState.TestOff:
                             item.ImageIndex = 1; item.SubItems.Add(Resources.Melrevio_ARM_RegSignalOff + "(Test)");
                             break;
 
-                        case SwitchState.ТестОТклКом:
+                        case SwitchState.TestCmdOff:
                             item.ImageIndex = 1; item.SubItems.Add(Resources.Melrevio_ARM_RegSignalOff + "(Test Cmd)");
                             break;
 
-                        case SwitchState.Взведен:
+                        case SwitchState.ResetPhase:
                             item.ImageIndex = 2; item.SubItems.Add("Reset");
                             break;
 
-                        case SwitchState.ТестОВзвед:
+                        case SwitchState.TestResetPhase:
                             item.ImageIndex = 2; item.SubItems.Add("TestResetPhase");
                             break;
                     }

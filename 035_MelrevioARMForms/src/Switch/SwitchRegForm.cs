@@ -268,7 +268,7 @@ namespace Melrevio.ARMForms.Switch
             {
                 case TestModeWriteClientID:
                     {
-                        DebugManager.AppendDebugMessageWithLevel(Melrevio.ARMForms.Properties.Resources.SwitchRegForm_Handle_Succ, DebugLevel.Standart);
+                        DebugManager.AppendDebugMessageWithLevel(Melrevio.ARMForms.Properties.Resources.SwitchRegForm_Handle_Succ, DebugLevel.Info);
                         this.toolStripButtonTestModeOn.Image = this._Term.SwitchManager.TestMode
                                                                        ? Properties.Resources.StopAutoEmulImage
                                                                        : Properties.Resources.StartAutoEmulImage;
@@ -290,7 +290,7 @@ namespace Melrevio.ARMForms.Switch
             {
                 case TestModeWriteClientID:
                     {
-                        DebugManager.AppendDebugMessageWithLevel(Melrevio.ARMForms.Properties.Resources.SwitchRegForm_HandleError, DebugLevel.Standart);
+                        DebugManager.AppendDebugMessageWithLevel(Melrevio.ARMForms.Properties.Resources.SwitchRegForm_HandleError, DebugLevel.Info);
                         this._Term.SwitchManager.TestMode = !this._Term.SwitchManager.TestMode;
                         this.toolStripButtonTestModeOn.Image = this._Term.SwitchManager.TestMode
                                                                        ? Properties.Resources.StopAutoEmulImage
@@ -424,7 +424,7 @@ namespace Melrevio.ARMForms.Switch
                     this.Term.MemoryReader.Add(new MemReaderInfo(this.lzgMemoryBlockTestMode.Address, this.lzgMemoryBlockTestMode.Size, 0), this, TestModeReadClientID);
                 }
 
-                if (terminal.Config.Versions[CZGLib.CZG.Version.CZGVersionType.CoreVersion] < (CZGLib.CZG.Version.CZGVersion)"1.0.0.2")
+                if (terminal.Config.Versions[CZGLib.CZG.Version.CZGVersionType.VerCore] < (CZGLib.CZG.Version.CZGVersion)"1.0.0.2")
                 {
                     if (this.m_SwitchMonReportForm != null)
                     {
@@ -625,7 +625,7 @@ namespace Melrevio.ARMForms.Switch
                     fn = this.saveFileDialog.FileName;
                     using (TextWriter tw = new StreamWriter(this.saveFileDialog.FileName, false, Encoding.Default))
                     {
-                        DebugManager.AppendDebugMessageWithLevel(Melrevio.Common.Properties.Resources.Melrevio_ARM_SwitchRepProgress + this.saveFileDialog.FileName, DebugLevel.Standart);
+                        DebugManager.AppendDebugMessageWithLevel(Melrevio.Common.Properties.Resources.Melrevio_ARM_SwitchRepProgress + this.saveFileDialog.FileName, DebugLevel.Info);
                         tw.WriteLine(Melrevio.Common.Properties.Resources.Melrevio_ARM_SwitchReport + this.Term.Config.Client.DeliveryName + " " + this.Term.GetCaption() + Environment.NewLine);
                         // The first switch pairs with the last control. With 3 switches, the
                         // indices used are 2, 1, 0.
@@ -651,7 +651,7 @@ namespace Melrevio.ARMForms.Switch
                             }
                             index--;
                         }
-                        DebugManager.AppendDebugMessageWithLevel(Melrevio.Common.Properties.Resources.Melrevio_ARM_SwitchReportReady + this.saveFileDialog.FileName, DebugLevel.Standart);
+                        DebugManager.AppendDebugMessageWithLevel(Melrevio.Common.Properties.Resources.Melrevio_ARM_SwitchReportReady + this.saveFileDialog.FileName, DebugLevel.Info);
                     }
                 }
                 catch (UnauthorizedAccessException)
@@ -660,7 +660,7 @@ namespace Melrevio.ARMForms.Switch
                 }
                 catch (Exception exc)
                 {
-                    DebugManager.AppendDebugMessageWithLevel(Melrevio.Common.Properties.Resources.Melrevio_ARM_SwitchReportError, exc, DebugLevel.Standart);
+                    DebugManager.AppendDebugMessageWithLevel(Melrevio.Common.Properties.Resources.Melrevio_ARM_SwitchReportError, exc, DebugLevel.Info);
                     Melrevio.Common.Common.ShowError(Melrevio.Common.Properties.Resources.Melrevio_ARM_SwitchReportError + " " + exc.Message);
                     // A partly written file is deleted after a failure. Access-denied errors are
                     // caught above and leave the file untouched.
@@ -711,7 +711,7 @@ namespace Melrevio.ARMForms.Switch
             }
             catch (Exception exc)
             {
-                DebugManager.AppendDebugMessageWithLevel(Melrevio.Common.Properties.Resources.Melrevio_ARM_SwitchPrintingError, exc, DebugLevel.Standart);
+                DebugManager.AppendDebugMessageWithLevel(Melrevio.Common.Properties.Resources.Melrevio_ARM_SwitchPrintingError, exc, DebugLevel.Info);
                 Melrevio.Common.Common.ShowError(Melrevio.Common.Properties.Resources.Melrevio_ARM_SwitchPrintingError + exc.Message);
             }
             finally
@@ -1096,7 +1096,7 @@ namespace Melrevio.ARMForms.Switch
                 {
                     using (TextWriter tw = new StreamWriter(this.saveFileDialog.FileName, false, Encoding.Default))
                     {
-                        DebugManager.AppendDebugMessageWithLevel(Melrevio.Common.Properties.Resources.Melrevio_ARM_SwitchRepProgress + this.saveFileDialog.FileName, DebugLevel.Standart);
+                        DebugManager.AppendDebugMessageWithLevel(Melrevio.Common.Properties.Resources.Melrevio_ARM_SwitchRepProgress + this.saveFileDialog.FileName, DebugLevel.Info);
                         tw.WriteLine(Melrevio.Common.Properties.Resources.Melrevio_ARM_SwitchReport + this.Term.Config.Client.DeliveryName + " " + this.Term.GetCaption() + Environment.NewLine);
 
                         tw.WriteLine(Melrevio.ARMForms.Properties.Resources.SwitchRegForm_toolStripMenuItemLastTestModeReport_Click_TestModeReport + Environment.NewLine);
@@ -1114,12 +1114,12 @@ namespace Melrevio.ARMForms.Switch
                             tw.WriteLine(m_SwitchRegEventSliceForm.SwitchTablesOn[index].GetTestModeReport());
                             index--;
                         }
-                        DebugManager.AppendDebugMessageWithLevel(Melrevio.Common.Properties.Resources.Melrevio_ARM_SwitchReportReady + this.saveFileDialog.FileName, DebugLevel.Standart);
+                        DebugManager.AppendDebugMessageWithLevel(Melrevio.Common.Properties.Resources.Melrevio_ARM_SwitchReportReady + this.saveFileDialog.FileName, DebugLevel.Info);
                     }
                 }
                 catch (Exception exc)
                 {
-                    DebugManager.AppendDebugMessageWithLevel(Melrevio.Common.Properties.Resources.Melrevio_ARM_SwitchReportError, exc, DebugLevel.Standart);
+                    DebugManager.AppendDebugMessageWithLevel(Melrevio.Common.Properties.Resources.Melrevio_ARM_SwitchReportError, exc, DebugLevel.Info);
                     Melrevio.Common.Common.ShowError(Melrevio.Common.Properties.Resources.Melrevio_ARM_SwitchReportError, exc);
                 }
             }
