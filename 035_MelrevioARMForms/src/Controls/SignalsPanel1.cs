@@ -109,6 +109,18 @@ namespace Melrevio.ARMForms.Controls
         }
 
         /// <summary>
+        /// The reverse of SetValues(value, led): bit i is set when lamp led of row i is lit (rows 0..31).
+        /// </summary>
+        public uint GetUintValue(int led)
+        {
+            uint value = 0;
+            if (led < 0 || led >= m_CountLED) return value;
+            for (var i = 0; i < m_Count && i < 32; i++)
+                if (m_State[led, i]) value |= 1u << i;
+            return value;
+        }
+
+        /// <summary>
         /// Draws a block panel: a frame in pen, the block name and title, then one row per visible
         /// circuit with its number, its lamps (brushes[row, 0] off, brushes[row, 1] on) and its
         /// label. The panel grows to fit; the brushes are disposed here.

@@ -216,7 +216,7 @@ namespace Melrevio.ARMForms.Diagnostic
             // then find no panel in Handle.
             List<CZGBlock> czgList = config.BlockList.Where(t => t.Address > 0).ToList();
             // сравнивает по имени
-            if (config.Versions.GetVersion(CZGVersionType.Konfigurator) < "4.0.2.0")
+            if (config.Versions.GetVersion(CZGVersionType.CZG) < "4.0.2.0")
                 czgList.Sort(new BlockComparerByName<CZGBlock>());
             else
                 // сравнивает по номеру
@@ -256,7 +256,7 @@ namespace Melrevio.ARMForms.Diagnostic
                 m_InOutProtectBlocks.Add(czgProtect.OnOffIndicationVD.Owner.Owner);
             }
             // сравнивает по имени
-            if (config.Versions.GetVersion(CZGVersionType.Konfigurator) < "4.0.2.0")
+            if (config.Versions.GetVersion(CZGVersionType.CZG) < "4.0.2.0")
                 m_InOutProtectBlocks.Sort(new BlockComparerByName<CZGBlock>());
             else
                 // сравнивает по номеру
