@@ -600,7 +600,7 @@ namespace Melrevio.ARMForms.ADCServices
         {
             _terminal.SettingsWriterObject.WaitCompleteHandler -= SettingsWriterObject_WaitCompleteHandler;
 
-            Common.ShowInfo(e.Status == SettingsWriterOperation.Executed ? Resources.Melrevio_ARM_WriteADCCoeffSuccess : Resources.Melrevio_ARM_WriteADCCoeffError);
+            Common.ShowInfo(e.Status == SettingsWriterOperation.Success ? Resources.Melrevio_ARM_WriteADCCoeffSuccess : Resources.Melrevio_ARM_WriteADCCoeffError);
             _terminal.ConfigFilesWaitObject.ReInit();
 
             toolStripButtonCalcOffset.Enabled = toolStripButtonRunCoeffs.Enabled = toolStripButtonWriteCoeffs.Enabled = true;

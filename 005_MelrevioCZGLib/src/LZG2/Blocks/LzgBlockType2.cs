@@ -63,6 +63,8 @@ namespace Melrevio.CZGLib.LZG2.Blocks
         StdHardOut = 45,
         TransmittPWM = 46,
         VirtualAnalogInput = 47,
-        VirtualInput = 48
+        VirtualInput = 48,
+        // Used by name by 035 ADCServiceForm (the network sensor blocks of the ADC service screen); next free value.
+        Sensor2WireModbus = 49
     }
 }
