@@ -324,5 +324,23 @@ namespace Melrevio.Registrator.TermainalRegistratorReader
             foreach (var item in _czgConfig.RegistratorParameters.JournalItems.Where(j => j.EnabledJournal))
                 JournalsNames[item.Index - 1] = item.Name;
         }
+
+        /// <summary>
+        ///     Срез состояний на момент события: for each group (by group type) one value per bit,
+        ///     the last value the slices up to and including the given one set (0 where none did).
+        /// </summary>
+        public List<List<byte>> GetEventSlice(EventSlice eventSlice)
+        {
+            var result = Groups.Select(g => Enumerable.Repeat((byte) 0, g.BitNames.Count).ToList()).ToList();
+            foreach (var slice in Slices)
+            {
+                var group = (int) slice.GroupType;
+                if (group < result.Count && slice.BitIndex < result[group].Count)
+                    result[group][slice.BitIndex] = slice.Value;
+                if (slice == eventSlice)
+                    break;
+            }
+            return result;
+        }
     }
 }
