@@ -71,5 +71,22 @@ namespace Melrevio.Tests
             Assert.Equal("AnalogueMeasures", menu.XmlForms.Single().ClassName);
             Assert.Equal(9, menu.XmlForms.Single().ImageIndex);
         }
+
+        /// <summary> Registrator slice screen: the state of every signal at an event is the last value set up to it. </summary>
+        [Fact]
+        public void RegistratorSliceAtEventKeepsLastValues()
+        {
+            var reg = new Melrevio.Registrator.TermainalRegistratorReader.Registrator_3_0_x_x();
+            reg.Groups.Add(new Melrevio.Registrator.TermainalRegistratorReader.RegGroup("DSP", 2));
+            reg.Groups.Add(new Melrevio.Registrator.TermainalRegistratorReader.RegGroup("IMOS", 2));
+            var imos = Melrevio.Registrator.TermainalRegistratorReader.EventGroupTypes.IMOS;
+            var on = new Melrevio.Registrator.TermainalRegistratorReader.EventSlice { GroupType = imos, BitIndex = 1, Value = 1 };
+            var off = new Melrevio.Registrator.TermainalRegistratorReader.EventSlice { GroupType = imos, BitIndex = 1, Value = 0 };
+            reg.Slices.AddRange(new[] { on, off });
+
+            Assert.Equal(1, reg.GetEventSlice(on)[1][1]);
+            Assert.Equal(0, reg.GetEventSlice(off)[1][1]);
+            Assert.Equal(0, reg.GetEventSlice(on)[0][0]);
+        }
     }
 }
