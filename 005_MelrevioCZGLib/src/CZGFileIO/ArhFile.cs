@@ -288,5 +288,42 @@ namespace Melrevio.CZGLib.CZGFileIO
                 return false;
             }
         }
+
+        /// <summary>Names (relative to the archive root) of all files of the archive.</summary>
+        public IEnumerable<string> GetFiles()
+        {
+            return GetFiles("*");
+        }
+
+        /// <summary>Copies the file <paramref name="name"/> of the archive (relative, or a full name under TempDir) to <paramref name="destination"/>.</summary>
+        public void ExtractFileTo(string name, string destination)
+        {
+            var folder = Path.GetDirectoryName(Path.GetFullPath(destination));
+            if (!string.IsNullOrEmpty(folder))
+                Directory.CreateDirectory(folder);
+            File.Copy(GetFullFileName(name), destination, true);
+        }
+
+        /// <summary>Removes the named folders with their files from the archive; Dispose repacks it.</summary>
+        public void RemoveFoldersFromArh(params string[] folders)
+        {
+            foreach (var folder in folders)
+            {
+                var path = GetFullFileName(folder);
+                if (Directory.Exists(path))
+                    Directory.Delete(path, true);
+            }
+            _changed = true;
+        }
+
+        /// <summary>Adds the files to the archive <paramref name="arhFileName"/> (made when missing) under their own names, packed in the given version.</summary>
+        public static void AddFilesToArh(IEnumerable<string> files, string arhFileName, ArhVersion arhVersion = ArhVersion.None)
+        {
+            using (var arh = new ArhFile(arhFileName, arhVersion))
+            {
+                foreach (var path in files)
+                    arh.AddFile(path, null);
+            }
+        }
     }
 }

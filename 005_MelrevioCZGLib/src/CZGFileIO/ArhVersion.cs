@@ -49,6 +49,10 @@ namespace Melrevio.CZGLib.CZGFileIO
         /// <summary>
         /// Архив 3.x.2 без соли (the ARM opens a terminal's configuration archive with it)
         /// </summary>
-        Arh3x2_NoSalt
+        Arh3x2_NoSalt,
+        /// <summary>
+        /// Вторая версия формата (the configurator's views write their archives with it): V1100.
+        /// </summary>
+        Version2 = V1100
     }
 }
