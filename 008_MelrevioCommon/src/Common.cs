@@ -386,6 +386,9 @@ namespace Melrevio.Common
             LUACompilerMode,
             md,
             v4,
+            // Named by the configurator's views (031).
+            DFC,
+            UROV
         }
 
         public static bool SocketConnected(Socket s)

@@ -15,5 +15,11 @@ namespace Melrevio.Common
             typeof(Control).GetProperty("DoubleBuffered", BindingFlags.Instance | BindingFlags.NonPublic)
                            .SetValue(control, value, null);
         }
+
+        public static void SetDoubleBufferedValue(Control[] controls, bool value)
+        {
+            foreach (var control in controls)
+                SetDoubleBufferedValue(control, value);
+        }
     }
 }

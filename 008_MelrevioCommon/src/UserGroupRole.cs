@@ -24,6 +24,10 @@ namespace Melrevio.Common
     /// <summary>
     /// Dropped
     /// </summary>
-    Other
+    Other,
+    // Named by the configurator's views (031).
+    Operator,
+    Engineer,
+    Metrolog
   }
 }

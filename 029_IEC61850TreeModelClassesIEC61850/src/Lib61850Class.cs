@@ -19,5 +19,11 @@ namespace IEC61850TreeModel.Classes.IEC61850Project {
         BDA,
         SDA,
         SDO,
+        // Named by the configurator's views (031).
+        LNode,
+        LNodeRef,
+        DA,
+        DAInstance,
+        SubDAInstance
     }
 }

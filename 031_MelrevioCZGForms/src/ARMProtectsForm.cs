@@ -95,7 +95,7 @@ namespace Melrevio.CZGForms
 					dtGrdProtects[ ProtectActive_ColIndex, i ].Dispose();
 					dtGrdProtects[ ProtectActive_ColIndex, i ] = new DataGridViewCheckBoxCellNoCache();
 				}
-				dtGrdProtects[ ProtectActive_ColIndex, i ].Value = protect.WorkState == CZGProtectWorkState.Turn_on;
+				dtGrdProtects[ ProtectActive_ColIndex, i ].Value = protect.WorkState == CZGProtectWorkState.On;
 				// Functions that cannot be switched off get a read-only checkbox greyed with the
 				// control colour; the others keep their inherited background.
 				dtGrdProtects[ ProtectActive_ColIndex, i ].ReadOnly = !protect.OffEnable;
@@ -164,7 +164,7 @@ namespace Melrevio.CZGForms
 				CZGProtect protect = (CZGProtect)grid.Rows[ e.RowIndex ].Tag;
 				// The checkbox value is written straight to the function's work state, so each
 				// committed change takes effect at once.
-				protect.WorkState = (bool)grid[ e.ColumnIndex, e.RowIndex ].Value ? CZGProtectWorkState.Turn_on : CZGProtectWorkState.Turn_off;
+				protect.WorkState = (bool)grid[ e.ColumnIndex, e.RowIndex ].Value ? CZGProtectWorkState.On : CZGProtectWorkState.Off;
 			}
 		}
 

@@ -82,11 +82,11 @@ namespace Melrevio.CZGForms
         {
             _chainGroups.Clear();
             _chainGroups.AddRange(czgConfig.ChainList.ChainGroups
-                .Where(item => item.ChainType == CzgChainType2.ANALOG || item.ChainType == CzgChainType2.COMMON || item.ChainType == CzgChainType2.TELEMETRY));
+                .Where(item => item.ChainType == CzgChainType2.ANALOG || item.ChainType == CzgChainType2.COMMON || item.ChainType == CzgChainType2.Telemetry));
 
             _chains.Clear();
             _chains.AddRange(czgConfig.ChainList
-                .Where(item => item.ChainGroup.ChainType == CzgChainType2.ANALOG || item.ChainGroup.ChainType == CzgChainType2.COMMON || item.ChainGroup.ChainType == CzgChainType2.TELEMETRY)
+                .Where(item => item.ChainGroup.ChainType == CzgChainType2.ANALOG || item.ChainGroup.ChainType == CzgChainType2.COMMON || item.ChainGroup.ChainType == CzgChainType2.Telemetry)
                 .ToArray());
         }
 
@@ -116,8 +116,8 @@ namespace Melrevio.CZGForms
             }
             // A telemetry chain is rejected only against an analog chain in AC mode, in either
             // order. Telemetry with analog DC passes.
-            if ((ChainGroup1.ChainType == CzgChainType2.TELEMETRY && ChainGroup2.ChainType == CzgChainType2.ANALOG && ChainGroup2.SensorInputMode == InputSensorMode.AC) ||
-                (ChainGroup2.ChainType == CzgChainType2.TELEMETRY && ChainGroup1.ChainType == CzgChainType2.ANALOG && ChainGroup1.SensorInputMode == InputSensorMode.AC))
+            if ((ChainGroup1.ChainType == CzgChainType2.Telemetry && ChainGroup2.ChainType == CzgChainType2.ANALOG && ChainGroup2.SensorInputMode == InputSensorMode.AC) ||
+                (ChainGroup2.ChainType == CzgChainType2.Telemetry && ChainGroup1.ChainType == CzgChainType2.ANALOG && ChainGroup1.SensorInputMode == InputSensorMode.AC))
             { 
                 return Resources.AddSubChainsForm_ValidateData_TelemetryAnalogAC;
             }

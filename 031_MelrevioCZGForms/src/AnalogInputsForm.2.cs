@@ -231,13 +231,13 @@ namespace Melrevio.CZGForms
                     case CZGVectorType.DiffCurrentProjection:
                         vectorColor = Color.Red;
                         break;
-                    case CZGVectorType.VirtualVector:
+                    case CZGVectorType.Virtual:
                         vectorColor = Color.Blue;
                         break;
                     case CZGVectorType.OtherProtect:
                         vectorColor = Color.Green;
                         break;
-                    case CZGVectorType.AverageVector:
+                    case CZGVectorType.Average:
                         vectorColor = Color.Gray;
                         break;
                 }
@@ -300,14 +300,14 @@ namespace Melrevio.CZGForms
             
             if (CZGConfig.Versions[CZGVersionType.CZG] >= "4.0.2.0")
             {
-                rdBtnVectorSamplesAutoSetting.Checked = currVector.SamplesSettingRule == CZGVectorSamplesSettingRule.Automatic;
+                rdBtnVectorSamplesAutoSetting.Checked = currVector.SamplesSettingRule == CZGVectorSamplesSettingRule.Auto;
                 rdBtnVectorSamplesManualSetting.Checked = currVector.SamplesSettingRule == CZGVectorSamplesSettingRule.Manual;
 
                 chkBxVectorSamplesDiffProtectUsing.Visible = false;
             }
             else
             {
-                if (currVector.SamplesSettingRule == CZGVectorSamplesSettingRule.Automatic)
+                if (currVector.SamplesSettingRule == CZGVectorSamplesSettingRule.Auto)
                 {
                     if (IsVectorSamplesAutoSetForDiffProtect((CZGVectorWithSamples)CurrentVector))
                     {
@@ -590,13 +590,13 @@ namespace Melrevio.CZGForms
             // Moving is allowed only inside a run of one vector type, and virtual vectors never
             // move. The neighbour above must have the same type, so a block cannot cross into
             // another type group.
-            bool moveChainUpEnable = selectedVectors.Length != 0 && selectedVectorTypes.Count == 1 && selectedVectorTypes[0] != CZGVectorType.VirtualVector && 
+            bool moveChainUpEnable = selectedVectors.Length != 0 && selectedVectorTypes.Count == 1 && selectedVectorTypes[0] != CZGVectorType.Virtual && 
                 selectedVectors[0].Index > 0 && selectedVectors[0].VectorType == CZGConfig.VectorList[selectedVectors[0].Index - 1].VectorType;
             tlStrpBtnUpVector.Enabled = moveChainUpEnable;
 
             // The same rule applies at the bottom edge. The last selected vector must have a
             // same-type neighbour below it.
-            bool moveChainDownEnable = selectedVectors.Length != 0 && selectedVectorTypes.Count == 1 && selectedVectorTypes[0] != CZGVectorType.VirtualVector && 
+            bool moveChainDownEnable = selectedVectors.Length != 0 && selectedVectorTypes.Count == 1 && selectedVectorTypes[0] != CZGVectorType.Virtual && 
                 selectedVectors[selectedVectors.Length - 1].Index != CZGConfig.VectorList.Count - 1 && selectedVectors[selectedVectors.Length - 1].VectorType == CZGConfig.VectorList[selectedVectors[selectedVectors.Length - 1].Index + 1].VectorType;
             tlStrpBtnDownVector.Enabled = moveChainDownEnable;
         }

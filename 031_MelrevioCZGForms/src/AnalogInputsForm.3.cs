@@ -104,7 +104,7 @@ namespace Melrevio.CZGForms
 
             // Получили расчетные функции по векторам
             var vectorFuncList = from item in CZGConfig.LZGConfig.VectorFunctionList
-                                 where item.ResultType == VectorFunctionResultType.VECTOR
+                                 where item.ResultType == VectorFunctionResultType.Vector
                                  select item;
             cmbBxVectorFunction.DisplayMember = "Display";
             cmbBxVectorFunction.ValueMember = "Value";

@@ -154,7 +154,7 @@ namespace Melrevio.CZGForms
 
             // A calculated vector is a single vector, so memory for only one is required, whatever
             // the number of selected vectors.
-            if (CZGConfig.FreeVectorMemorySpace < CZGConfig.VectorList.GetVectorMemory(CZGVectorType.CZG_VECTOR_CALCULATED))
+            if (CZGConfig.FreeVectorMemorySpace < CZGConfig.VectorList.GetVectorMemory(CZGVectorType.Calculated))
             {
                 MessageBox.Show(
                     Properties.Resources.AnalogInputsForm_CreateRealVectorsFromSelectedChains_Ошибка_создания_реальных_векторов__превышен_предел_памяти_векторов_,
@@ -262,7 +262,7 @@ namespace Melrevio.CZGForms
             if (selVectors.Length == 0) return;
 
             // Same per-vector memory check as for averaged vectors, using the virtual vector size.
-            if (CZGConfig.FreeVectorMemorySpace < selVectors.Length * CZGConfig.VectorList.GetVectorMemory(CZGVectorType.CZG_VECTOR_VIRTUAL))
+            if (CZGConfig.FreeVectorMemorySpace < selVectors.Length * CZGConfig.VectorList.GetVectorMemory(CZGVectorType.Virtual))
             {
                 MessageBox.Show(
                     Properties.Resources.AnalogInputsForm_CreateRealVectorsFromSelectedChains_Ошибка_создания_реальных_векторов__превышен_предел_памяти_векторов_,
@@ -464,7 +464,7 @@ namespace Melrevio.CZGForms
                         // calculated vectors in the same nominal group. This is done inside the
                         // action, so redo repeats it too.
                         if (vector.VectorType == CZGVectorType.CZG_VECTOR_GENERATED ||
-                            vector.VectorType == CZGVectorType.CZG_VECTOR_CALCULATED)
+                            vector.VectorType == CZGVectorType.Calculated)
                         {
                             RecomputeNominalAndTransformationOfCalcVectorsDependedOn(
                                 vectorList.GetVectorsOfTheSameNominalGroup(vector));
@@ -489,7 +489,7 @@ namespace Melrevio.CZGForms
                         // As with the nominal, a new transformation on a generated or calculated
                         // vector is passed on to the calculated vectors of its nominal group.
                         if (vector.VectorType == CZGVectorType.CZG_VECTOR_GENERATED ||
-                            vector.VectorType == CZGVectorType.CZG_VECTOR_CALCULATED)
+                            vector.VectorType == CZGVectorType.Calculated)
                         {
                             RecomputeNominalAndTransformationOfCalcVectorsDependedOn(
                                 vectorList.GetVectorsOfTheSameNominalGroup(vector));
@@ -550,7 +550,7 @@ namespace Melrevio.CZGForms
             // taken. The command replays the complete resulting configuration.
             CZGConfig.VectorList.SetVectorSampleSettingRule(currentVector, samplesSettingRule);
 
-            if (samplesSettingRule == CZGVectorSamplesSettingRule.SampleRuleAutomatical)
+            if (samplesSettingRule == CZGVectorSamplesSettingRule.Auto)
             {
                 if (CZGConfig.Versions[CZGVersionType.CZG] >= (CZGVersion)"4.0.2.0")
                 {

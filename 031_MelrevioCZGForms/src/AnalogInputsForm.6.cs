@@ -227,9 +227,9 @@ namespace Melrevio.CZGForms
 				// Only these function kinds get derived values: NormalComponent only when the
 				// vector is dimensionless, DifferenceModulo and SumVectors always. Any other
 				// function keeps the nominal and transformation typed by the user.
-				return ((indexOfFunction == (int)LZGVectorFunction.NormalComponent && calcVector.MeasurandType == VectorMeasurandType.Dimensionless)
-					     || indexOfFunction == (int)LZGVectorFunction.DifferenceModulo
-					     || indexOfFunction == (int)LZGVectorFunction.SumVectors);
+				return ((indexOfFunction == (int)LZGVectorFunction.NormalComponent && calcVector.MeasurandType == VectorMeasurandType.DimensionlessQuantity)
+					     || indexOfFunction == (int)LZGVectorFunction.SubFunctionIndex
+					     || indexOfFunction == (int)LZGVectorFunction.AddFunctionIndex);
 			}
 			return false;
 		}
@@ -238,8 +238,8 @@ namespace Melrevio.CZGForms
 		{
 			double nominal = calcVector.Nominal;
 			int indexOfFunction = calcVector.Function.LZGFunction.Index;
-			if (indexOfFunction == (int)LZGVectorFunction.DifferenceModulo
-				|| indexOfFunction == (int)LZGVectorFunction.SumVectors)
+			if (indexOfFunction == (int)LZGVectorFunction.SubFunctionIndex
+				|| indexOfFunction == (int)LZGVectorFunction.AddFunctionIndex)
 			{
 				var sourceVector = (CZGVector)calcVector.Function.Operands[0].Value;
 				// The first operand's nominal is divided by the square root of 3, so a source
@@ -249,7 +249,7 @@ namespace Melrevio.CZGForms
 			}
 			else if (indexOfFunction == (int)LZGVectorFunction.NormalComponent)
 			{
-				if (calcVector.MeasurandType == VectorMeasurandType.Dimensionless)
+				if (calcVector.MeasurandType == VectorMeasurandType.DimensionlessQuantity)
 				{
 					var sourceVector1 = (CZGVector)calcVector.Function.Operands[0].Value;
 					var sourceVector2 = (CZGVector)calcVector.Function.Operands[1].Value;
@@ -270,8 +270,8 @@ namespace Melrevio.CZGForms
 		{
 			var transformation = calcVector.Transformation;
 			int indexOfFunction = calcVector.Function.LZGFunction.Index;
-			if (indexOfFunction == (int)LZGVectorFunction.DifferenceModulo
-				|| indexOfFunction == (int)LZGVectorFunction.SumVectors)
+			if (indexOfFunction == (int)LZGVectorFunction.SubFunctionIndex
+				|| indexOfFunction == (int)LZGVectorFunction.AddFunctionIndex)
 			{
 				var sourceVector = (CZGVector)calcVector.Function.Operands[0].Value;
 				// Here the transformation is copied from the first operand as it is, with no
@@ -280,7 +280,7 @@ namespace Melrevio.CZGForms
 			}
 			else if (indexOfFunction == (int)LZGVectorFunction.NormalComponent)
 			{
-				if (calcVector.MeasurandType == VectorMeasurandType.Dimensionless)
+				if (calcVector.MeasurandType == VectorMeasurandType.DimensionlessQuantity)
 				{
 					var sourceVector1 = (CZGVector)calcVector.Function.Operands[0].Value;
 					var sourceVector2 = (CZGVector)calcVector.Function.Operands[1].Value;
@@ -514,7 +514,7 @@ namespace Melrevio.CZGForms
 				}
 				// Rows 6 to 13 only affect protection vectors. The general switch above has
 				// already handled rows 0, 2, 3 and 5 for every vector type.
-				if (currentVector.VectorType == CZGVectorType.Protection)
+				if (currentVector.VectorType == CZGVectorType.Protect)
 				{
 					switch (e.RowIndex)
 					{

@@ -330,7 +330,7 @@ namespace Melrevio.CZGForms
         /// </summary>
         private void rdBtnVectorSamplesAutoSetting_Click(object sender, EventArgs e)
         {
-            var rule = rdBtnVectorSamplesAutoSetting.Checked ? CZGVectorSamplesSettingRule.Automatic : CZGVectorSamplesSettingRule.Manual;
+            var rule = rdBtnVectorSamplesAutoSetting.Checked ? CZGVectorSamplesSettingRule.Auto : CZGVectorSamplesSettingRule.Manual;
             // ReSharper disable once RedundantBoolCompare
             var differentialProtectionActive = chkBxVectorSamplesDiffProtectUsing.Checked == true;
             ChangeCurrentVectorSamplesSettingRule(rule, differentialProtectionActive);

@@ -20,6 +20,7 @@ using Melrevio.CZGLib.CZG2.Blocks.SV;
 using Melrevio.CZGLib.CZG2.PhysicalValuesContainer;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.UUtils;
+using Melrevio.Common;
 using WeifenLuo.WinFormsUI.Docking;
 
 namespace Melrevio.CZGForms

@@ -113,14 +113,14 @@ namespace Melrevio.CZGForms
             for (int i = 0; i < 48; i++)
             {
                 dtGrdVwADCChannels.Rows[i].Cells[0].Value = i + 1;
-                dtGrdVwADCChannels.Rows[i].Cells[FirstADCBlockColumnIndex].Value = adcBlockChannelList.GetADCChannel(CZGADCBlockIndex.FirstBlockADC, i).Coeff;
-                dtGrdVwADCChannels.Rows[i].Cells[SecondADCBlockColumnIndex].Value = adcBlockChannelList.GetADCChannel(CZGADCBlockIndex.SecondBlockADC, i).Coeff;
+                dtGrdVwADCChannels.Rows[i].Cells[FirstADCBlockColumnIndex].Value = adcBlockChannelList.GetADCChannel(CZGADCBlockIndex.First, i).Coeff;
+                dtGrdVwADCChannels.Rows[i].Cells[SecondADCBlockColumnIndex].Value = adcBlockChannelList.GetADCChannel(CZGADCBlockIndex.Second, i).Coeff;
             }
 
             //Показываем только используемые блоки АЦП
             IList<CZGADCBlockIndex> usedAdcBlocks = CZGConfig.ChainList.GetUsedAdcBlocks();
-            dtGrdVwADCChannels.Columns[FirstADCBlockColumnIndex].Visible = usedAdcBlocks.Contains(CZGADCBlockIndex.FirstBlockADC);
-            dtGrdVwADCChannels.Columns[SecondADCBlockColumnIndex].Visible = usedAdcBlocks.Contains(CZGADCBlockIndex.SecondBlockADC);
+            dtGrdVwADCChannels.Columns[FirstADCBlockColumnIndex].Visible = usedAdcBlocks.Contains(CZGADCBlockIndex.First);
+            dtGrdVwADCChannels.Columns[SecondADCBlockColumnIndex].Visible = usedAdcBlocks.Contains(CZGADCBlockIndex.Second);
         }
 
         /// <summary>
@@ -273,7 +273,7 @@ namespace Melrevio.CZGForms
                 // Only the first 48 lines are applied, and extra lines are ignored. With fewer
                 // lines, the remaining channels keep their values.
                 int adcChannelsCount = Math.Min(adcChannelsCoeffs.Length, 48);
-                var adcBlockIndexes = new[] { CZGADCBlockIndex.FirstBlockADC, CZGADCBlockIndex.SecondBlockADC };
+                var adcBlockIndexes = new[] { CZGADCBlockIndex.First, CZGADCBlockIndex.Second };
                 var adcBlockChannelList = CZGConfig.ADCBlockChannelList;
                 IList<CZGADCBlockIndex> usedAdcBlocks = CZGConfig.ChainList.GetUsedAdcBlocks();
 

@@ -159,8 +159,8 @@ namespace Melrevio.CZGForms
 					// two type names.
 					if (cell.Items.Count == 0)
 					{
-						cell.Items.Add(GetDTTypeName(CZGDTType.Actuation));
-						cell.Items.Add(GetDTTypeName(CZGDTType.Vozvrat));
+						cell.Items.Add(GetDTTypeName(CZGDTType.Work));
+						cell.Items.Add(GetDTTypeName(CZGDTType.Return));
 					}
 					UpdateDtView(i);
 				}

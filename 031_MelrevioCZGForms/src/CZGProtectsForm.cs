@@ -842,7 +842,7 @@ namespace Melrevio.CZGForms
                 dtGrdVwProtectGeneralParameters[1, ProtectOffEnable_RowIndex].Value = CurrentProtect.OffEnable;
                 #endregion
                 #region On/off state
-                dtGrdVwProtectGeneralParameters[1, ProtectOnOffState_RowIndex].Value = CurrentProtect.WorkState == CZGProtectWorkState.FullyWorking;
+                dtGrdVwProtectGeneralParameters[1, ProtectOnOffState_RowIndex].Value = CurrentProtect.WorkState == CZGProtectWorkState.On;
                 // The on/off state cannot be edited unless the protect allows switching off.
                 dtGrdVwProtectGeneralParameters[1, ProtectOnOffState_RowIndex].ReadOnly = !CurrentProtect.OffEnable;
                 #endregion
@@ -918,7 +918,7 @@ namespace Melrevio.CZGForms
                     dtGrdVwProtectOutputs[ProtectOutputTitle_ColumnIndex, i].Value = output.Name;
                     dtGrdVwProtectOutputs[ProtectOutputUsing_ColumnIndex, i].Value = output.Explotable;
 
-                    dtGrdVwProtectOutputs.Rows[i].Visible = output.OutputType == ProtectOutputType.Output;
+                    dtGrdVwProtectOutputs.Rows[i].Visible = output.OutputType == ProtectOutputType.Real;
                 }
 
                 dtGrdVwProtectOutputs.Height = dtGrdVwProtectOutputs.PreferredSize.Height;
@@ -1443,7 +1443,7 @@ namespace Melrevio.CZGForms
                                  // working, so a stale "off" state cannot remain.
                                  if (!currentProtect.OffEnable)
                                      currentProtect.WorkState =
-                                         CZGProtectWorkState.FullyWorking;
+                                         CZGProtectWorkState.On;
                              }
             };
 
@@ -1672,7 +1672,7 @@ namespace Melrevio.CZGForms
                         if (outputUsing)
                             currentRo.ShowOutputPhasesInARMLogicEmulation = ROOutputVisiblePhasesInARMLogicEmulation.All;
                         else
-                            currentRo.ShowOutputPhasesInARMLogicEmulation = ROOutputVisiblePhasesInARMLogicEmulation.None;
+                            currentRo.ShowOutputPhasesInARMLogicEmulation = ROOutputVisiblePhasesInARMLogicEmulation.No;
                             foreach (var output in currentRo.OutputList)
                             {
                                 if (output.SRAB_ZA_Bit != currentRo.SRAB_ZA_Bit)
@@ -1811,7 +1811,7 @@ namespace Melrevio.CZGForms
                 }
                 else if (e.RowIndex == 6)
                 {
-                    ChangeCurrentProtectOnOffState((bool)dtGrdVw[e.ColumnIndex, e.RowIndex].Value ? CZGProtectWorkState.FullyWorking : CZGProtectWorkState.OutOfWork);
+                    ChangeCurrentProtectOnOffState((bool)dtGrdVw[e.ColumnIndex, e.RowIndex].Value ? CZGProtectWorkState.On : CZGProtectWorkState.Off);
                 }
                 else if (e.RowIndex == 7)
                 {
@@ -1837,7 +1837,7 @@ namespace Melrevio.CZGForms
                         {
                             ChangeCurrentTROThreePhasesShowing((bool) dtGrdVw[1, e.RowIndex].Value
                                                                    ? ROOutputVisiblePhasesInARMLogicEmulation.All
-                                                                   : ROOutputVisiblePhasesInARMLogicEmulation.None);
+                                                                   : ROOutputVisiblePhasesInARMLogicEmulation.No);
                         }
                     }
                 }

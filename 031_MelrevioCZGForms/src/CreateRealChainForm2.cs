@@ -239,7 +239,7 @@ namespace Melrevio.CZGForms
                         {
                             if (asdu.HasCurrentType)
                             {
-                                var currents = asdu.SensorOutputs.Where(x => x.LzgSensorOutput.Parameters.InputType == SensorInputType.CurrentSignal).ToArray();
+                                var currents = asdu.SensorOutputs.Where(x => x.LzgSensorOutput.Parameters.InputType == SensorInputType.Current).ToArray();
 
                                 // An output counts as busy when any real chain already uses it.
                                 // All three outputs must also share the input mode of the first
@@ -253,7 +253,7 @@ namespace Melrevio.CZGForms
 
                             if (asdu.HasVoltageType)
                             {
-                                var voltages = asdu.SensorOutputs.Where(x => x.LzgSensorOutput.Parameters.InputType == SensorInputType.VoltageSignal).ToArray();
+                                var voltages = asdu.SensorOutputs.Where(x => x.LzgSensorOutput.Parameters.InputType == SensorInputType.Voltage).ToArray();
 
                                 if (voltages.Take(3).All(x => !busySensorOutputs.Contains(x) && x.InputMode == voltages[0].InputMode))
                                 {
@@ -343,7 +343,7 @@ namespace Melrevio.CZGForms
                             sensorRemains[0].LzgSensorOutput.Parameters.InputMode.In(InputSensorMode.ThreePhase, InputSensorMode.NuetralGround))
                         {
                             var group = czgConfig.ChainList.AddChainGroup(CzgChainType2.Real, CzgChainMode.Phase);
-                            GetFreeChainGroupNameParam(czgConfig, sensorRemains[0].LzgSensorOutput.Parameters.InputType == SensorInputType.CurrentSignal ?
+                            GetFreeChainGroupNameParam(czgConfig, sensorRemains[0].LzgSensorOutput.Parameters.InputType == SensorInputType.Current ?
                                 "CreateRealChainForm2_AddAllChains_Itc" : "CreateRealChainForm2_AddAllChains_Utv", "1", "{1}", @group.Name_Param);
 
                             for (Int32 chPhNum = 0; chPhNum < 3; chPhNum++)
@@ -378,7 +378,7 @@ namespace Melrevio.CZGForms
                             var chainMode = sensorBlock.Outputs[i].LzgSensorOutput.Parameters.InputMode == InputSensorMode.ThreePhase ? CzgChainMode.Phase : CzgChainMode.Undefined;
 
                             var group = czgConfig.ChainList.AddChainGroup(CzgChainType2.Real, chainMode);
-                            GetFreeChainGroupNameParam(czgConfig, sensorBlock.Outputs[i].LzgSensorOutput.Parameters.InputType == SensorInputType.CurrentSignal ?
+                            GetFreeChainGroupNameParam(czgConfig, sensorBlock.Outputs[i].LzgSensorOutput.Parameters.InputType == SensorInputType.Current ?
                                 "CreateRealChainForm2_AddAllChains_Itc" : "CreateRealChainForm2_AddAllChains_Utv", "1", "{1}", @group.Name_Param);
 
                             var chainPhase = (CzgRealChain2)group.AddChain(String.Empty);
@@ -443,7 +443,7 @@ namespace Melrevio.CZGForms
                                     if (chPhNum == 0 || !has_3_phase_channel)
                                     {
                                         group = czgConfig.ChainList.AddChainGroup(CzgChainType2.Real, chainMode);
-                                        GetFreeChainGroupNameParam(czgConfig, sensorRemains[chPhNum].LzgSensorOutput.Parameters.InputType == SensorInputType.CurrentSignal ?
+                                        GetFreeChainGroupNameParam(czgConfig, sensorRemains[chPhNum].LzgSensorOutput.Parameters.InputType == SensorInputType.Current ?
                                             "CreateRealChainForm2_AddAllChains_Itc" : "CreateRealChainForm2_AddAllChains_Utv", (asdus.IndexOf(asdu) + 1).ToString(), "{0}_{1}", group.Name_Param);
 
                                         group.HarmonicForCreatingVector = group.DefaultHarmonicForCreatingVector;
@@ -492,7 +492,7 @@ namespace Melrevio.CZGForms
                                 CzgChainMode chainMode = sensorRemains[0].InputMode == InputSensorMode.ThreePhase ? 
                                     (has_3_phase_channel ? CzgChainMode.Null : CzgChainMode.Phase) : CzgChainMode.Undefined;
                                 group = czgConfig.ChainList.AddChainGroup(CzgChainType2.Real, chainMode);
-                                if (sensorRemains[0].LzgSensorOutput.Parameters.InputType == SensorInputType.CurrentSignal)
+                                if (sensorRemains[0].LzgSensorOutput.Parameters.InputType == SensorInputType.Current)
                                 {
                                     GetFreeChainGroupNameParam(czgConfig, chainMode == CzgChainMode.Null ? "CreateRealChainForm2_AddAllChains_Intc" :
                                                                                                    "CreateRealChainForm2_AddAllChains_Itc", (asdus.IndexOf(asdu) + 1).ToString(), "{0}_{1}", group.Name_Param);

@@ -50,7 +50,7 @@ namespace Melrevio.CZGForms
             // NoAttribute may repeat across rows, but every other IEC 61850 attribute may belong
             // to only one row. The current row is excluded by reference so that its own value does
             // not count as a duplicate.
-            bool duplicateType = attribyte61850Value != (int) Attribute61850InfoType.NoAttribute
+            bool duplicateType = attribyte61850Value != (int) Attribute61850InfoType.None
                 && CZGConfig.AdditionalInformationList.Where(
                     add => !ReferenceEquals(add, curAdditionalInfo)).Select(
                         additional => additional.Atrib61850IEC).Contains(attribyte61850Value);
@@ -65,10 +65,10 @@ namespace Melrevio.CZGForms
                 // text in all three languages and clears the value. Picking NoAttribute clears
                 // only the parameter name.
                 switch (attribyte61850Value) {
-                    case (int) Attribute61850InfoType.NoAttribute:
+                    case (int) Attribute61850InfoType.None:
                         curAdditionalInfo.Parameter = string.Empty;
                         break;
-                    case (int) Attribute61850InfoType.ConfigRevision: {
+                    case (int) Attribute61850InfoType.ConfigRev: {
                         string resStr = "ConfigRevisionText";
                         curAdditionalInfo.FullParameterLangValues(
                             resManager.GetResourceValue(ref resStr, CzgFormsResourceManager.Languages.Ru),
@@ -77,7 +77,7 @@ namespace Melrevio.CZGForms
                         curAdditionalInfo.ParameterValue = string.Empty;
                         break;
                     }
-                    case (int) Attribute61850InfoType.HardwareRevision: {
+                    case (int) Attribute61850InfoType.HwRev: {
                         string resStr = "HardwareRevisionText";
                         curAdditionalInfo.FullParameterLangValues(
                             resManager.GetResourceValue(ref resStr, CzgFormsResourceManager.Languages.Ru),
@@ -131,7 +131,7 @@ namespace Melrevio.CZGForms
                     ExecuteCommand(Melrevio.Common.Properties.Resources.CzgConfigSettingsView2_ChangeDateFactoreTime_Изменение_даты_изготовления_терминала,
                         () =>
                         {
-                            CZGConfig.Client.ChangeTerminalDate(TypeDate.FactoryDate, dateFactory);
+                            CZGConfig.Client.ChangeTerminalDate(TypeDate.DateFactory, dateFactory);
                         });
                 	textBoxDateFactoryTerm.Text = dateFactory.ToString("MM.yyyy", System.Globalization.CultureInfo.InvariantCulture);
                 }
@@ -164,7 +164,7 @@ namespace Melrevio.CZGForms
                     ExecuteCommand(Melrevio.Common.Properties.Resources.CzgConfigSettingsView2_ChangeDateFactoreTime_Изменение_даты_ввода_эксплуатации,
                         () =>
                         {
-                            CZGConfig.Client.ChangeTerminalDate(TypeDate.ReleaseDate, dateRelease);
+                            CZGConfig.Client.ChangeTerminalDate(TypeDate.DateRelease, dateRelease);
                         });
 					textBoxDateRelease.Text = dateRelease.ToString("dd.MM.yyyy", System.Globalization.CultureInfo.InvariantCulture);
                 }

@@ -31,9 +31,9 @@ namespace Melrevio.CZGForms
             // counts as both.
             bool HFPPK = function == UPASKFunction.PVZLK,
                  PVZL = function.In(UPASKFunction.PVZL, UPASKFunction.PVZLK),
-                 Transc = function == UPASKFunction.Transciever,
-                 RT = function.In(UPASKFunction.Receiver, UPASKFunction.Transciever),
-                 TT = function.In(UPASKFunction.Transmitter, UPASKFunction.Transciever);
+                 Transc = function == UPASKFunction.Transceiver,
+                 RT = function.In(UPASKFunction.Receiver, UPASKFunction.Transceiver),
+                 TT = function.In(UPASKFunction.Transmitter, UPASKFunction.Transceiver);
 
             pnRecCentralFreq.Visible = RT;
             pnTransfCentralFreq.Visible = TT;
@@ -47,7 +47,7 @@ namespace Melrevio.CZGForms
 
             // Overrides the visibility set on the line above: the auto period is shown only when
             // no remote device is configured.
-            pnAutoPeriod.Visible = PVZL | Transc && Compatable.RemoteDevice == DigitalProcessingData.RemoteDevice.None;
+            pnAutoPeriod.Visible = PVZL | Transc && Compatable.RemoteDevice == DigitalProcessingData.RemoteDevice.NONE;
             pnAutoThresHold.Visible = Transc;
             if (PVZL)
             {
@@ -194,7 +194,7 @@ namespace Melrevio.CZGForms
         private void UpdateGeneralParameters()
         {
             if (DigitalProcessParams == null) return;
-            var TT = DigitalProcessBlock.Function == UPASKFunction.Transciever;
+            var TT = DigitalProcessBlock.Function == UPASKFunction.Transceiver;
             nbRecCentralFreq.Value = (decimal)Receiver.CentralFreq;
             nbTransfCentralFreq.Value = (decimal)Transmitter.CentralFreq;
             var PVZL = DigitalProcessBlock.Function.In(UPASKFunction.PVZL, UPASKFunction.PVZLK);

@@ -290,7 +290,7 @@ namespace Melrevio.CZGForms
             if (Compatable == null)
                 return;
 
-            var isPvzl = Compatable.RemoteDevice == RemoteDevice.Pvzl;
+            var isPvzl = Compatable.RemoteDevice == RemoteDevice.PVZL;
             var isStrelaAdn = Compatable.RemoteDevice == RemoteDevice.StrelaAdn;
             cbAutoMode.SelectedIndexChanged -= cbAutoMode_SelectedIndexChanged;
 
@@ -314,10 +314,10 @@ namespace Melrevio.CZGForms
             cbAutoMode.SelectedIndexChanged += cbAutoMode_SelectedIndexChanged;
 
             var isAkLine = DigitalProcessBlock.Function == UPASKFunction.UPASKPvzlAk;
-            pnLineAk.Visible = isAkLine && Compatable.RemoteDevice.NotIn(RemoteDevice.None, RemoteDevice.Pvzl, RemoteDevice.Vzpi);
+            pnLineAk.Visible = isAkLine && Compatable.RemoteDevice.NotIn(RemoteDevice.NONE, RemoteDevice.PVZL, RemoteDevice.Vzpi);
             pnStartDuration.Visible = isAkLine && Compatable.RemoteDevice == RemoteDevice.StrelaMain;
             pnAttenuatorPulse.Visible = isAkLine & isPvzl;
-            pnAutoPeriod.Visible = DigitalProcessBlock.Function >= UPASKFunction.UPASKPvzlProtect && Compatable.RemoteDevice == RemoteDevice.None;
+            pnAutoPeriod.Visible = DigitalProcessBlock.Function >= UPASKFunction.UPASKPvzlProtect && Compatable.RemoteDevice == RemoteDevice.NONE;
             // A hidden auto period is reset to 0 in the model, so no value that cannot be edited
             // stays set.
             if (!pnAutoPeriod.Visible)

@@ -201,7 +201,7 @@ namespace Melrevio.CZGForms
             var currentLanguage = CommFunc.GetCurrentLanguage();
             switch (currentLanguage)
             {
-                case CzgConfigLanguage.ENUSA:
+                case CzgConfigLanguage.English:
                     tlStrpBtnBaseChannel.Image = Resources.BaseChain;
                     toolStripDropDownButton.Image = Resources.BaseChain;
                     tsMenuItemPhase.Image = Resources.BaseChain;
@@ -351,7 +351,7 @@ namespace Melrevio.CZGForms
 	        bool isChainSelected = false;
 	        if (SelectedChainTreeNode != null)
 	        {
-		        isSensorIn1 = IsChainSelected && SelectedChainTreeNode.Parent.Index != 0 && SelectedChainTreeNode.Tag is CzgRealChain2 && (SelectedChainTreeNode.Tag as CzgRealChain2).ChainGroup.ChainMode == CzgChainMode.Three_phase;
+		        isSensorIn1 = IsChainSelected && SelectedChainTreeNode.Parent.Index != 0 && SelectedChainTreeNode.Tag is CzgRealChain2 && (SelectedChainTreeNode.Tag as CzgRealChain2).ChainGroup.ChainMode == CzgChainMode.Phase;
 		        is3Phase = Is3PhaseChain(SelectedChainTreeNode);
 		        isChainSelected = IsChainSelected && SelectedChainTreeNode.Tag is CzgRealChain2 && (SelectedChainTreeNode.Tag as CzgRealChain2).ChainGroup.SensorInputMode == InputSensorMode.Alternative;
 		        tlStrpBtnBaseChannel.Enabled = IsChainSelected && SelectedChainTreeNode.Parent.Index != 0 && IsCorrectForVersion(SelectedChainTreeNode) && !isChainSelected;

@@ -36,7 +36,7 @@ namespace Melrevio.CZGForms
             } 
         }
 
-        private List<Node61850Type> paramlessNodeTypes = new List<IEC61850TreeModel.Enums.Node61850Type>{Node61850Type.igMMS_ReportsFolder};
+        private List<Node61850Type> paramlessNodeTypes = new List<IEC61850TreeModel.Enums.Node61850Type>{Node61850Type.ReportFolder};
 
         public MMSClientSettingsForm()
         {
@@ -89,7 +89,7 @@ namespace Melrevio.CZGForms
             // Only top-level IED entries count toward the limit; with the limit at 20 and 20 IEDs
             // present, any further drop is refused before the command runs, so nothing is recorded
             // for undo.
-            if (Client != null && Client.Container.SubElements.Count(x => x.Node61850Type == Node61850Type.igMMS_IED) >= maxClientCount)
+            if (Client != null && Client.Container.SubElements.Count(x => x.Node61850Type == Node61850Type.IED) >= maxClientCount)
             {
                 Common.Common.ShowError(string.Format(System.Globalization.CultureInfo.CurrentCulture, Properties.Resources.MMSClientSettingsForm_MaxClientCount, maxClientCount));
                 return;
@@ -172,7 +172,7 @@ namespace Melrevio.CZGForms
                 // instead of one per signal; the list includes the node itself, so removing a
                 // single FCDA also unlinks it.
                 CZGConfig.Matrix.BeginBatchChanging();
-                foreach (var fcda in nodes.Where(x => x.Node61850Type == Node61850Type.igMMS_FCDA).OfType<MMS_Fcda>().ToList())
+                foreach (var fcda in nodes.Where(x => x.Node61850Type == Node61850Type.FCDA).OfType<MMS_Fcda>().ToList())
                     Client.RemoveImosMmsClient(fcda);
                 CZGConfig.Matrix.EndBatchChanging();
             }
@@ -202,7 +202,7 @@ namespace Melrevio.CZGForms
             // Only datasets get a signals editor; other node types get a tab with no editors.
             switch (SelectedNode.Node61850Type)
             {
-                case Node61850Type.igMMS_DS:
+                case Node61850Type.DS:
                     updatables = new IUpdatable[]
                     {
                         new MMSDataSetEditor(CZGConfig, tvDevContainer.Nodes, CzgCommandManager)
@@ -245,14 +245,14 @@ namespace Melrevio.CZGForms
         {
             var selectedNode = SelectedNode;
             bool nodeNotNull = selectedNode != null;
-            actAddDS.Visible = nodeNotNull && selectedNode.Node61850Type == Node61850Type.igMMS_LD;
-            actAddReport.Visible = nodeNotNull && selectedNode.Node61850Type == Node61850Type.igMMS_DS;
-            actAddLD.Visible = nodeNotNull && selectedNode.Node61850Type == Node61850Type.igMMS_IED;
+            actAddDS.Visible = nodeNotNull && selectedNode.Node61850Type == Node61850Type.LD;
+            actAddReport.Visible = nodeNotNull && selectedNode.Node61850Type == Node61850Type.DS;
+            actAddLD.Visible = nodeNotNull && selectedNode.Node61850Type == Node61850Type.IED;
             // Add IED is offered only when nothing is selected, since IEDs sit at the root; each
             // other add action is shown only for its parent type.
             actAddIED.Visible = !nodeNotNull;
             // Report folders cannot be removed on their own.
-            actRemove.Visible = nodeNotNull && selectedNode.Node61850Type != Node61850Type.igMMS_ReportsFolder;
+            actRemove.Visible = nodeNotNull && selectedNode.Node61850Type != Node61850Type.ReportFolder;
         }
 
         private void tvDevContainer_MouseDown(object sender, MouseEventArgs e)
@@ -358,8 +358,8 @@ namespace Melrevio.CZGForms
                     var nodes = tvDevContainer.Nodes;
                     var idx = nodes.IndexOf(tvDevContainer.SelectedNode);
                     var prevNode = nodes[idx - 1].Tag as BaseElement61850;
-                    var prevNodeFcda = prevNode?.GetAllSubElements().Where(x => x.Node61850Type == Node61850Type.igMMS_FCDA).OfType<MMS_Fcda>().FirstOrDefault();
-                    var fcdas = SelectedNode.GetAllSubElements().Where(x => x.Node61850Type == Node61850Type.igMMS_FCDA).OfType<MMS_Fcda>();
+                    var prevNodeFcda = prevNode?.GetAllSubElements().Where(x => x.Node61850Type == Node61850Type.FCDA).OfType<MMS_Fcda>().FirstOrDefault();
+                    var fcdas = SelectedNode.GetAllSubElements().Where(x => x.Node61850Type == Node61850Type.FCDA).OfType<MMS_Fcda>();
                     Client.ImosMmsClientMove(fcdas, prevNodeFcda, true);
                 }
             }));
@@ -380,8 +380,8 @@ namespace Melrevio.CZGForms
                     var nodes = tvDevContainer.Nodes;
                     var idx = nodes.IndexOf(tvDevContainer.SelectedNode);
                     var nextNode = nodes[idx + 1].Tag as BaseElement61850;
-                    var nextNodeFcda = nextNode?.GetAllSubElements().Where(x => x.Node61850Type == Node61850Type.igMMS_FCDA).OfType<MMS_Fcda>().LastOrDefault();
-                    var fcdas = SelectedNode.GetAllSubElements().Where(x => x.Node61850Type == Node61850Type.igMMS_FCDA).OfType<MMS_Fcda>();
+                    var nextNodeFcda = nextNode?.GetAllSubElements().Where(x => x.Node61850Type == Node61850Type.FCDA).OfType<MMS_Fcda>().LastOrDefault();
+                    var fcdas = SelectedNode.GetAllSubElements().Where(x => x.Node61850Type == Node61850Type.FCDA).OfType<MMS_Fcda>();
                     Client.ImosMmsClientMove(fcdas, nextNodeFcda, false);
                 }
             }));

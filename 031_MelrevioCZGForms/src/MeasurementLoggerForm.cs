@@ -448,12 +448,12 @@ namespace Melrevio.CZGForms
                 case { } num1 when num1.In(clmnTriggerImos.Index, clmnTriggerCondition.Index):
                     // Timed triggers do not use the Imos and condition cells, so those cells are
                     // locked.
-                    cell.ReadOnly = settingList.TriggerType == MeasurementTriggerType.Time;
+                    cell.ReadOnly = settingList.TriggerType == MeasurementTriggerType.Timer;
                     break;
                 case { } num2 when num2 == clmnTriggerPeriod.Index:
                     // Event triggers do not use a period, so that cell is locked. The cast reaches
                     // IsChanged through ICzgParameter.
-                    cell.ReadOnly = settingList.TriggerType == MeasurementTriggerType.Event;
+                    cell.ReadOnly = settingList.TriggerType == MeasurementTriggerType.Imos;
                     isChanged = ((ICzgParameter)settingList.Period_Param).IsChanged;
                     break;
             }

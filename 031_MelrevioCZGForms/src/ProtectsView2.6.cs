@@ -82,7 +82,7 @@ namespace Melrevio.CZGForms
                         // In primary display mode the cell shows the stored value multiplied by
                         // TransFormation, so here it is divided back before storing. With
                         // TransFormation 100 and Precision 2, an entry of 250 is stored as 2.50.
-                        if (IsPrimaryDisplayMode && protectSetting.UnitMode == UnitMode.UnitMode_Primary)
+                        if (IsPrimaryDisplayMode && protectSetting.UnitMode == UnitMode.Primary)
                             value = Math.Round(value / protectSetting.TransFormation, protectSetting.Precision);
                     }
 
@@ -158,9 +158,9 @@ namespace Melrevio.CZGForms
                 // TransFormation only when the grid shows primary values and the setting is in
                 // primary units. In every other case it is 1.
                 double tr = IsPrimaryDisplayMode &&
-                                     (unitMode == UnitMode.UnitMode_Primary ||
+                                     (unitMode == UnitMode.Primary ||
                                       (unitMode == UnitMode.UnitMode_Both &&
-                                       protectSetting.UnitMode == UnitMode.UnitMode_Primary))
+                                       protectSetting.UnitMode == UnitMode.Primary))
                                          ? protectSetting.TransFormation
                                          : 1;
                 var maximum = protectSetting.LimitMaximum(precision);
@@ -398,7 +398,7 @@ namespace Melrevio.CZGForms
             // protections.
             Common.Common.ConfiguratorMode configMdl = Common.Common.GetConfiguratorModeMap().ContainsKey(HostApplicationType)
                                      ? Common.Common.GetConfiguratorModeMap()[HostApplicationType]
-                                     : Common.Common.ConfiguratorMode.NONE;
+                                     : Common.Common.ConfiguratorMode.None;
 
             // In UROV and DFC modes, protections cannot be added from the library, whether by drag
             // and drop or directly.

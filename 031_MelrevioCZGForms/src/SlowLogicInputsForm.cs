@@ -355,7 +355,7 @@ namespace Melrevio.CZGForms
                     != dgv[e.ColumnIndex, e.RowIndex].Value)
                 {
                     DataGridViewPainter.DrawCell(gr, br, Bk_cignal_pana, Bk_cignal_line,
-                        DataGridViewPainter.BorderFlags.BottomBorder);
+                        DataGridViewPainter.BorderFlags.Bottom);
                     DataGridViewPainter.DrawStringInCell(Common.Common.CutTextByWidth((cell?.Value ?? string.Empty).ToString(), gr, e.CellStyle.Font, br.Width), gr, br, e.CellStyle.Font, FG_cignal_pana, 3);
                 }
                 else
@@ -513,12 +513,12 @@ namespace Melrevio.CZGForms
 
         private void actAddFloat_Execute(object sender, EventArgs e)
         {
-            AddOutputs(LogicSignalType.Float);
+            AddOutputs(LogicSignalType.@float);
         }
 
         private void actAddDP_Execute(object sender, EventArgs e)
         {
-            AddOutputs(LogicSignalType.DP);
+            AddOutputs(LogicSignalType.dp);
         }
 
         private void actRemove_Execute(object sender, EventArgs e)

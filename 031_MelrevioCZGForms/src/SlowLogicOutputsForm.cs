@@ -137,8 +137,8 @@ namespace Melrevio.CZGForms
                     : new Dictionary<LogicSignalType, Color>
                     {
                         { LogicSignalType.@bool, Color.Aqua },
-                        { LogicSignalType.DoublePoint, Color.Bisque },
-                        { LogicSignalType.Float, Color.Azure }
+                        { LogicSignalType.dp, Color.Bisque },
+                        { LogicSignalType.@float, Color.Azure }
                     }[o.SignalType];
                 dgvOutputs[clmnSendToFP.Index, o.Index].Style.BackColor = o.SignalType == LogicSignalType.@bool
                     ? Features.ReadWriteCellBackColor
@@ -243,12 +243,12 @@ namespace Melrevio.CZGForms
 
         private void actAddDP_Execute(object sender, EventArgs e)
         {
-            AddOutputs(LogicSignalType.DoublePoint);
+            AddOutputs(LogicSignalType.dp);
         }
 
         private void actAddFloat_Execute(object sender, EventArgs e)
         {
-            AddOutputs(LogicSignalType.Float);
+            AddOutputs(LogicSignalType.@float);
         }
 
         private void actPaste_Execute(object sender, EventArgs e)

@@ -144,7 +144,7 @@ namespace Melrevio.CZGForms
 
             // Только в версии прошивки 5.000 и 7/8 доступен отдельный тип для управления разъединителями
             if (isAutomatic)
-                supportedTypes.Add(SwitchControlType.Earthingswitch);
+                supportedTypes.Add(SwitchControlType.GroundingKnife);
 
             // Типы коммутационных аппаратов
             clmnType.DataSource = supportedTypes.Select(x => new { Key = switchTypeNames[(int)x], Val = x }).ToList();
@@ -293,7 +293,7 @@ namespace Melrevio.CZGForms
             // Only Boolean GOOSE entries are offered. Without IEC 61850 the list holds just none.
             _inDpsGooseDs = CZGConfig.EthernetProtocols.Iec61850 != null
                 ? CZGConfig.Iec61850Settings.InGooseSettings.PacketSettings.
-                    SelectMany(a => a.DataEntries.Where(e => e.DataType == Melrevio.CZGLib.CZG2.Iec61850.InGoosePacketDataEntryType.Boolean)).
+                    SelectMany(a => a.DataEntries.Where(e => e.DataType == Melrevio.CZGLib.CZG2.Iec61850.InGoosePacketDataEntryType.BOOLEAN)).
                     Select(x =>
                         new ComboBoxDataItem
                         {

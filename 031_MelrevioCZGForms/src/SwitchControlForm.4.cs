@@ -247,7 +247,7 @@ namespace Melrevio.CZGForms
                             // start signal is locked while the start mode is FromSwitchControl.
                             // The common row (index 0) of pole-per-phase or armature switches
                             // stays editable.
-                            if (selectedSw.Switch.StartResourceCalcMode == StartResourceCalcType.FromSwitchControl &&
+                            if (selectedSw.Switch.StartResourceCalcMode == StartResourceCalcType.ByControlSignal &&
                                 dsParams[r].IsBindingStartSignalSwitch &&
                                 !(dsParams[r].Index == 0 && (selectedSw.SubType == SwitchControlSubType.PolePerPhase ||
                                  selectedSw.SubType == SwitchControlSubType.Armature)))

@@ -460,7 +460,7 @@ namespace Melrevio.CZGForms
             this.switchResCntrlOn.CzgSwitch = null;
             this.switchResCntrlOn.Name = "switchResCntrlOn";
             this.switchResCntrlOn.SwitchCellValidatingAction = null;
-            this.switchResCntrlOn.SwitchTableType = Melrevio.CZGLib.CZG.Switch.SwitchTableInfoType.SwitchOnTable;
+            this.switchResCntrlOn.SwitchTableType = Melrevio.CZGLib.CZG.Switch.SwitchTableInfoType.On;
             // 
             // splitterSwitchOffTable
             // 
@@ -485,7 +485,7 @@ namespace Melrevio.CZGForms
             this.switchResCntrlOff.CzgSwitch = null;
             this.switchResCntrlOff.Name = "switchResCntrlOff";
             this.switchResCntrlOff.SwitchCellValidatingAction = null;
-            this.switchResCntrlOff.SwitchTableType = Melrevio.CZGLib.CZG.Switch.SwitchTableInfoType.SwitchOffTable;
+            this.switchResCntrlOff.SwitchTableType = Melrevio.CZGLib.CZG.Switch.SwitchTableInfoType.Off;
             // 
             // panel1
             // 

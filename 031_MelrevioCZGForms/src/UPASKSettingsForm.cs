@@ -352,7 +352,7 @@ namespace Melrevio.CZGForms
 
             // Exact match: the column is shown only when BlockType is exactly Receiver or exactly
             // Both.
-            clmnCommandsReassignment.Visible =new[] {UPASKBlockType.Receiver, UPASKBlockType.Both}.Contains(BlockType);
+            clmnCommandsReassignment.Visible =new[] {UPASKBlockType.Receiver, UPASKBlockType.Transceiver}.Contains(BlockType);
 
             cbReceiverOn.Checked = _Receiver.IsOn;
 

@@ -302,7 +302,7 @@ namespace Melrevio.CZGForms
            
             #region LoadGridView
             // Adding and removing lines is available only under the Professional license.
-            toolStripLinesAction.Enabled = License == CzgGeneratorLicense.Professional;
+            toolStripLinesAction.Enabled = License == CzgGeneratorLicense.Pro;
             var parametersLines = Config2.WaveFaultLocationParameters.ParametersLines;
             // List items are numbered from 1 ("Line 1", "Line 2", ...), while the underlying
             // collection is indexed from 0.

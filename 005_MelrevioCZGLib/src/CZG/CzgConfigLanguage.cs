@@ -27,7 +27,10 @@ namespace Melrevio.CZGLib.CZG
         /// </summary>
         Spanish = 3,
         // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
-        UnknownLanguage = 4
+        UnknownLanguage = 4,
+        // Named by the configurator's views (031).
+        BYELORUSSIAN = 5,
+        UKRAINIAN = 6
     }
 
 }

@@ -21,7 +21,9 @@ namespace Melrevio.CZGLib.CZG2
         CurrentBreaker,  //Выключатель с односторонним приводом
         Switch,          //Выключатель с двухторонним приводом
         Other, 
-        GroundingKnife       //Заземляющие ножи     
+        GroundingKnife,       //Заземляющие ножи
+        // Named by the configurator's views (031).
+        LoadBreak     
     }
     /// <summary>
     /// Тип выражения
@@ -37,7 +39,15 @@ namespace Melrevio.CZGLib.CZG2
         InvertedSignal = 5,
         Phase = 6,
         PhaseControl = 7,
-        Standart = 8
+        Standart = 8,
+        // Named by the configurator's views (031).
+        Other = 9,
+        SwitchScanning = 10,
+        Manual = 11,
+        PolePerPhase = 12,
+        Armature = 13,
+        ДС = 14,
+        DoubleCoil = 15
     }
 
     /// <summary>
@@ -68,7 +78,26 @@ namespace Melrevio.CZGLib.CZG2
         SlLogic = 16,
         SlLogicDp = 17,
         SuwaveRecBlock = 18,
-        VirtualImos = 19
+        VirtualImos = 19,
+        // Named by the configurator's views (031).
+        GooseDp = 20,
+        OffOrDp = 21,
+        FreeLogic = 22,
+        FreeIndex = 23,
+        DoubleState = 24,
+        FreeLogicNegative = 25,
+        HardwareInputs = 26,
+        SourceFromDataPointInvert = 27,
+        SourceFromDataPointWithSubstitution = 28,
+        SourceFromDataPoint = 29,
+        SourceFromGMMSWithSubstitution = 30,
+        SourceFromGMMS = 31,
+        None = 32,
+        MmsRead = 33,
+        VirtualInputs = 34,
+        FastLogicOutputs = 35,
+        SlowLogicOutputsBool = 36,
+        SlowLogicOutputsDp = 37
     }
 
     /// <summary>

@@ -8,5 +8,8 @@ namespace Melrevio.CZGLib.CZG2 {
     Group = 6,
     ImosSignal = 7,
     SettingSuites = 8,
-    TriggerEntry = 9 }
+    TriggerEntry = 9,
+    // Named by the configurator's views (031).
+    ElectronicKey = 10,
+    Setting = 11 }
 }

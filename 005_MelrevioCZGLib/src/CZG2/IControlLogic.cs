@@ -13,5 +13,11 @@ namespace Melrevio.CZGLib.CZG2 {
     KeyK1 = 6,
     LocalRelaySecondStage = 7,
     NotUsed = 8,
-    SwitchGroupCommand = 9 }
+    SwitchGroupCommand = 9,
+    // Named by the configurator's views (031).
+    ElectronicKey = 10,
+    Setting = 11,
+    KeyLay = 12,
+    Automatic = 13,
+    Terminal = 14 }
 }

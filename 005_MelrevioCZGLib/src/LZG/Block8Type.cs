@@ -14,6 +14,12 @@ namespace Melrevio.CZGLib.LZG
         InfoFixator,
         EtypeEclass,
         BoColorSignal,
-        VLS
+        VLS,
+        // Named by the configurator's views (031).
+        Load = 8,
+        Relay = 9,
+        Reserve = 10,
+        ReceptBlock = 11,
+        Output = 12
     }
 }

@@ -7,6 +7,8 @@ namespace Melrevio.CZGLib.LZG
         /// </summary>
         None = 0,
         Input = 1,
-        Output = 2
+        Output = 2,
+        // Named by the configurator's views (031).
+        Outside = 3
     }
 }

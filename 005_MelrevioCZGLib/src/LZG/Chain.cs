@@ -35,6 +35,9 @@ namespace Melrevio.CZGLib.LZG
         IMOS=2,
         // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
         Chain = 3,
-        Constant = 4
+        Constant = 4,
+        // Named by the configurator's views (031).
+        ParameterDouble = 5,
+        Double = 6
     }
 }

@@ -13,6 +13,13 @@ namespace Melrevio.CZGLib.LZG
         Voltage = 0,
         Current = 1,
         // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
-        InputCurrent = 2
+        InputCurrent = 2,
+        // Named by the configurator's views (031).
+        InputA = 3,
+        InputB = 4,
+        ADC = 5,
+        Switch = 6,
+        Tc = 7,
+        Tn = 8
     }
 }

@@ -6,6 +6,10 @@ namespace Melrevio.CZGLib.LZG
     public enum VectorFunctionOperandType
     {
         Number = 0,
-        Vector = 1
+        Vector = 1,
+        // Named by the configurator's views (031).
+        Manual = 2,
+        Coefficient = 3,
+        Numeric = 4
     }
 }

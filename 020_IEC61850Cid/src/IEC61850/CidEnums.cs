@@ -1024,7 +1024,9 @@ namespace IEC61850
             EX,
             SR,
             BL,
-            OR
+            OR,
+            // Named by the configurator's views (031).
+            ANY = 1
         }
 
         public enum DataSetType

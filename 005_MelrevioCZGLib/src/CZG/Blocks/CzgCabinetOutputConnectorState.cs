@@ -6,5 +6,8 @@ namespace Melrevio.CZGLib.CZG.Blocks {
         None,
         Off,
         On,
+        // Named by the configurator's views (031).
+        NormalOpen,
+        NormalClosed
     }
 }

@@ -17,6 +17,9 @@ namespace Melrevio.CZGLib.CZG.Chains
         /// <summary>
         /// calculated value added for additional signal decimation
         /// </summary>
-        Decimation = 3
+        Decimation = 3,
+        // Named by the configurator's views (031).
+        Discet = 4,
+        Analog = 5
     }
 }

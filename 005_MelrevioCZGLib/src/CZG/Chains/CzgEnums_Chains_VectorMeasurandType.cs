@@ -33,7 +33,20 @@ namespace Melrevio.CZGLib.CZG.Chains {
         /// <summary>
         /// Вектор, средних значений между сетью и нагрузкой
         /// </summary>
-        Average = 5
+        Average = 5,
+        // Named by the configurator's views (031).
+        UA = 6,
+        UB = 7,
+        UC = 8,
+        Frequency = 9,
+        DiffCurrentProjection = 10,
+        OtherProtect = 11,
+        RestrainCurrentProjection = 12,
+        CZG_VECTOR_GENERATED = 13,
+        CZG_VECTOR_INTEGRAL = 14,
+        DefFreqAndZNorm = 15,
+        CurrentPhasor = 16,
+        VoltagePhasor = 17
     }
 
     /// <summary>

@@ -24,6 +24,10 @@ namespace Melrevio.CZGLib.CZG.Matrix {
         Reset = 5,
         Set = 6,
         Toggle = 7,
-        Unknown = 8
+        Unknown = 8,
+        // Named by the configurator's views (031).
+        ToCircuit = 9,
+        NotFixation = 10,
+        NotToCircuit = 11
     }
 }

@@ -33,6 +33,16 @@ namespace Melrevio.CZGLib.CZG.Protects {
         RO = 7,
         RONX = 8,
         FX = 9,
+        // Named by the configurator's views (031).
+        FarDetectingRO = 10,
+        DelayedThermalRO_F = 11,
+        ThermalRO_F = 12,
+        ForwardRO = 13,
+        RearRO = 14,
+        Profiltering1 = 15,
+        Profiltering3 = 16,
+        PhaseRelay_Dif87T_3 = 17,
+        PhaseRelay_Dif87T_2 = 18
     }
 
     /// <summary>
@@ -74,7 +84,11 @@ namespace Melrevio.CZGLib.CZG.Protects {
         /// <summary>
         /// Полная защита
         /// </summary>
-        Protect = 1
+        Protect = 1,
+        // Named by the configurator's views (031).
+        Z9 = 2,
+        ROLogic = 3,
+        RZA = 4
     }
 
     /// <summary>
@@ -116,7 +130,10 @@ namespace Melrevio.CZGLib.CZG.Protects {
         /// <summary>
         /// По фронту блокируется, становясь On
         /// </summary>
-        On_Rising = 3
+        On_Rising = 3,
+        // Named by the configurator's views (031).
+        Direct = 4,
+        Inverted = 5
     }
 
     /// <summary>
@@ -187,7 +204,10 @@ namespace Melrevio.CZGLib.CZG.Protects {
         /// <summary>
         /// Не используется
         /// </summary>
-        NoBinding = 2
+        NoBinding = 2,
+        // Named by the configurator's views (031).
+        Reserved = 3,
+        SelfDetermined = 4
     }
 
     /// <summary>
@@ -219,7 +239,10 @@ namespace Melrevio.CZGLib.CZG.Protects {
         /// <summary>
         /// Режим "частота"
         /// </summary>
-        ModuleFrequency = 1
+        ModuleFrequency = 1,
+        // Named by the configurator's views (031).
+        Module = 2,
+        Phase = 3
     }
 
     /// <summary>
@@ -244,7 +267,9 @@ namespace Melrevio.CZGLib.CZG.Protects {
         None = 0,
         Resource = 1,
         OffTable = 2,
-        OnTable = 3
+        OnTable = 3,
+        // Named by the configurator's views (031).
+        Switches = 4
     }
 
     /// <summary>
@@ -259,5 +284,7 @@ namespace Melrevio.CZGLib.CZG.Protects {
         // named by 019 LogicEditor; only a name is known
         ZeroPhaseOnly = 2,
         No = 3,
+        // Named by the configurator's views (031).
+        All = 4
     }
 }

@@ -21,7 +21,9 @@ namespace Melrevio.CZGLib.CZG.Switch {
         Switching = 2,
         // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
         TableByDefault = 3,
-        TableOnOff = 4
+        TableOnOff = 4,
+        // Named by the configurator's views (031).
+        CircuitRelay = 5
     }
 
     /// <summary>
@@ -40,7 +42,9 @@ namespace Melrevio.CZGLib.CZG.Switch {
         ByChangeOfPosition = 1,
         // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
         ResourseByImos = 2,
-        ResourseByTable = 3
+        ResourseByTable = 3,
+        // Named by the configurator's views (031).
+        Synchronization = 4
     }
 
     /// <summary>

@@ -37,7 +37,14 @@ namespace Melrevio.CZGLib.CZG2.Blocks
         ShftK = 0x20000,
         ShftT = 0x40000,
         TransferSignalOrCommand = 0x80000,
-        TransmitterPMapiControl = 0x100000
+        TransmitterPMapiControl = 0x100000,
+        // Named by the configurator's views (031): the next free bits.
+        PVZL = 0x200000,
+        PVZLK = 0x400000,
+        UPASKHfProtect = 0x800000,
+        UPASKPvzlProtect = 0x1000000,
+        UPASKPvzlAk = 0x2000000,
+        AutomaticProtection = 0x4000000
     }
 
     /// <summary>

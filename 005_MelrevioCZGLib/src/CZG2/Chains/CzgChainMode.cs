@@ -34,5 +34,7 @@ namespace Melrevio.CZGLib.CZG2.Chains
         /// Нулевой
         /// </summary>
         Null = 3,
+        // Named by the configurator's views (031).
+        Type1 = 4
     }
 }

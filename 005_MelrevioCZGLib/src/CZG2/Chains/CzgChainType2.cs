@@ -32,6 +32,16 @@ namespace Melrevio.CZGLib.CZG2.Chains
         Telemetry = 5,
         // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
         ChainSv = 6,
-        Signalization = 7
+        Signalization = 7,
+        // Named by the configurator's views (031).
+        InputDiscrete = 8,
+        CalculatedVector = 9,
+        InputU = 10,
+        InputI = 11,
+        ANALOG = 12,
+        COMMON = 13,
+        ThreePhase = 14,
+        SinglePhase = 15,
+        ChainGroupType_I = 16
     }
 }

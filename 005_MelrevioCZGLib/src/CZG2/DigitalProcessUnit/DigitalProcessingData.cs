@@ -17,6 +17,9 @@ namespace Melrevio.CZGLib.CZG2.DigitalProcessUnit
             DoubleEndCombine,
             DoubleEndSpiced,
             ThreeEnd,
+            // Named by the configurator's views (031).
+            UHF,
+            TwoFullDuplex
         }
 
         /// <summary>
@@ -47,7 +50,16 @@ namespace Melrevio.CZGLib.CZG2.DigitalProcessUnit
             PP02 = 18,
             PVZ90 = 19,
             PVZAKM = 20,
-            RTFrunzenskaya3 = 21
+            RTFrunzenskaya3 = 21,
+            // Named by the configurator's views (031).
+            PVZLK = 22,
+            MessagePVZL = 23,
+            StrelaAdn = 24,
+            IpatnFixedFrequency = 25,
+            IpatnMovableFrequency = 26,
+            IpatnFixedWithDelay = 27,
+            Vzpi = 28,
+            StrelaMain = 29
         }
 
         public enum LocationStripes

@@ -77,7 +77,14 @@ namespace Melrevio.CZGLib.CZG2.Matrix
         OutSignal = 61,
         SlBool = 62,
         SlDp = 63,
-        SwitchCircuit = 64
+        SwitchCircuit = 64,
+        // Named by the configurator's views (031).
+        Logical = 65,
+        Reference = 66,
+        nnUNKNOWN = 67,
+        nnLOCKOUT = 68,
+        nnIN_RIN_GOOSE = 69,
+        nnOUT_GOOSE = 70
     }
 
     /// <summary>

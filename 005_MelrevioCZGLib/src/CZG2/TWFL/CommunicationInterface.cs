@@ -28,6 +28,13 @@ namespace Melrevio.CZGLib.CZG2.TWFL
         /// <summary>
         /// COM 4.
         /// </summary>
-        Serial4
+        Serial4,
+        // Named by the configurator's views (031).
+        TCP,
+        UDP,
+        NoUsed,
+        Network,
+        RS485Three,
+        RS485Four
     }
 }

@@ -10,7 +10,10 @@ namespace Melrevio.CZGLib.LZG.Protects
         OneOrThree = 2,
         // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
         BinaryPhaseInput3Phase = 3,
-        IsThreeUsing = 4
+        IsThreeUsing = 4,
+        // Named by the configurator's views (031).
+        Phases = 5,
+        Static = 6
     }
 
     /// <summary>
@@ -89,7 +92,11 @@ namespace Melrevio.CZGLib.LZG.Protects
         Current = 1,
         VoltageOrCurrent = 2,
         Resistance = 3,
-        ABC = 4
+        ABC = 4,
+        // Named by the configurator's views (031).
+        DigitalQuantity = 5,
+        Percents = 6,
+        Primary = 7
     }
 
     /// <summary>
@@ -99,6 +106,10 @@ namespace Melrevio.CZGLib.LZG.Protects
     {
         Vector = 0,
         Avarage = 1,
-        VectorOrAvarage = 2
+        VectorOrAvarage = 2,
+        // Named by the configurator's views (031).
+        Module = 3,
+        Both = 4,
+        Phase = 5
     }
 }

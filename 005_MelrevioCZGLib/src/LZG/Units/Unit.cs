@@ -22,7 +22,9 @@ namespace Melrevio.CZGLib.LZG.Units
         Logic = 12,
         Logic8 = 50,
         Logic2 = 58,
-        Logic4 = 59
+        Logic4 = 59,
+        // Named by the configurator's views (031).
+        I = 60
     }
 
     /// <summary>
@@ -40,6 +42,10 @@ namespace Melrevio.CZGLib.LZG.Units
         MainOnly = 6,
         Percent = 7,
         Primary = 8,
-        SingleValue = 9
+        SingleValue = 9,
+        // Named by the configurator's views (031).
+        Both = 10,
+        Secondary = 11,
+        UnitMode_Both = 12
     }
 }

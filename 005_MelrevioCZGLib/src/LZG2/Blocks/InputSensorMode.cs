@@ -15,6 +15,13 @@ namespace Melrevio.CZGLib.LZG2.Blocks
         Match = 6,
         Normal = 7,
         NormalFilter = 8,
-        Satisfy = 9
+        Satisfy = 9,
+        // Named by the configurator's views (031).
+        ThreePhase = 10,
+        NuetralGround = 11,
+        Alternative = 12,
+        IAllHarmonics = 13,
+        MNoHarmonic = 14,
+        INoHarmonic = 15
     }
 }

@@ -63,6 +63,32 @@ namespace Melrevio.CZGLib.LZG2.Blocks
         StdHardOut = 45,
         TransmittPWM = 46,
         VirtualAnalogInput = 47,
-        VirtualInput = 48
+        VirtualInput = 48,
+        // Named by the configurator's views (031).
+        InputDigitalTransform = 49,
+        InputDigital = 50,
+        OutputDigitalTransform = 51,
+        Control = 52,
+        ControlSwitchgear = 53,
+        Sync = 54,
+        Supply = 55,
+        BPS = 56,
+        Cpu = 57,
+        ReserveFOL = 58,
+        Transceiver = 59,
+        MainProcessor = 60,
+        EventServer = 61,
+        IzmerFault = 62,
+        MeasuringUpdate = 63,
+        Indication = 64,
+        Switch = 65,
+        eSwitch = 66,
+        TimeSynchronizer = 67,
+        Register = 68,
+        Signalling = 69,
+        RegulatorControlSwitchgear = 70,
+        TapControlSwitchgear = 71,
+        TapControlSwitchgear3 = 72,
+        RegulatorControlSwitchgear3 = 73
     }
 }

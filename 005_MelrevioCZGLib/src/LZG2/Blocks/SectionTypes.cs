@@ -18,6 +18,10 @@ namespace Melrevio.CZGLib.LZG2.Blocks
         EscOneBit = 0,
         EscMultipleBits = 1,
         Button = 2,
-        Relay = 3
+        Relay = 3,
+        // Named by the configurator's views (031).
+        KeysButton = 4,
+        KeyOff = 5,
+        Key = 6
     }
 }

@@ -178,7 +178,19 @@ namespace IEC61850TreeModel.Enums {
         MMS_Report,
         MMS_ReportFolder,
         MMS_ReportBuffered,
-        MMS_FCDAExtRef
+        MMS_FCDAExtRef,
+        // Named by the configurator's views (031).
+        Subscription,
+        DataSet,
+        DA,
+        SDA,
+        SDO,
+        BDA,
+        DataSetControl,
+        DataTypeTemplates,
+        DOI,
+        SubBDA,
+        DAI
     }
 
     public enum Signalization {

@@ -24,6 +24,9 @@ namespace Melrevio.Comtrade.ViewModels.Hdr
         [LocalizedDescription("RowNameSuccessfulTapv", typeof (Resources))] SuccessfulTapv,
         [LocalizedDescription("RowNameUnsuccessfulTapv", typeof (Resources))] UnsuccessfulTapv,
         [LocalizedDescription("RowNameNobreakDuration", typeof (Resources))] DurationOfNoCurrentPause,
+        // Named by the configurator's views (031).
+        ServiceBreakoutThreePhaseShortCircuitZero,
+        ServiceBreakoutThreePhaseShortCircuitTransferFromLineZero
     }
 
     public interface IApvSetting

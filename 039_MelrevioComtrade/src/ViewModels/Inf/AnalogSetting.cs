@@ -32,6 +32,11 @@ namespace Melrevio.Comtrade.ViewModels.Inf
         /// </summary>
         [LocalizedDescription("RowNameAnalogThreePhaseFrequency", typeof(Resources))]
         ThreePhaseFrequency,
+        // Named by the configurator's views (031).
+        TtZero,
+        TtNp,
+        TtHp,
+        TnZero
     }
 
     public interface IAnalogSetting
