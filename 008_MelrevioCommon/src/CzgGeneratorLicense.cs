@@ -96,6 +96,15 @@ namespace Melrevio.Common
     DePassLs = 63, // as DePass
     DePassLt = 64, // as DePass
     Lt = 65, // as DePass
-    Max = 66 // as DePass
+    Max = 66, // as DePass
+    CZG2_ND4 = 67, // named by 031's views (electricity metering, switch control, blocks view); no licence grants it here
+    CZG2_ND8 = 68, // named by 031's views (electricity metering, switch control, blocks view); no licence grants it here
+    Free2A = 69, // named by 031's views (electricity metering, switch control, blocks view); no licence grants it here
+    Free5A = 70, // named by 031's views (electricity metering, switch control, blocks view); no licence grants it here
+    Unknown = 71, // named by 031's views (electricity metering, switch control, blocks view); no licence grants it here
+    Constructor = 72, // named by 031's views (electricity metering, switch control, blocks view); no licence grants it here
+    EditorSettings = 73, // named by 031's views (electricity metering, switch control, blocks view); no licence grants it here
+    Designer = 74, // named by 031's blocks view; no licence grants it here
+    Adjuster = 75 // as Designer
   }
 }

@@ -904,7 +904,7 @@ namespace Melrevio.CZGForms
                     // The loading form runs on its own thread with the same UI culture. It is
                     // started only for more than 15 settings, and it is closed and aborted after
                     // the view has been filled.
-                    Thread formThread = new Thread(() => (formManager.CreateShowDialogForm(Melrevio.CZGForms.Properties.Resources.DataLoading))) { CurrentUICulture = Thread.CurrentThread.CurrentUICulture };
+                    Thread formThread = new Thread(() => formManager.CreateShowDialogForm(Melrevio.CZGForms.Properties.Resources.DataLoading)) { CurrentUICulture = Thread.CurrentThread.CurrentUICulture };
                     if (CurrentProtect.Settings.Count > 15) formThread.Start();
                     UpdateCurrentProtectView();
                     formManager.CloseForm();

@@ -206,8 +206,8 @@ namespace Melrevio.CZGForms
                 var diInput = digitalBlock as CzgDigitalInputsBlock;
                 var diOutput = digitalBlock as CzgDigitalInputsOutputsBlock;
 
-                var diBlocknOrInto = diInput != null && diInput.LzgBlock.ProgrammableDigitalInputsType > LzgDigitalInputsType.None ||
-                                     diOutput != null && diOutput.LzgBlock.ProgrammableDigitalInputsType > LzgDigitalInputsType.None;
+                var diBlocknOrInto = diInput != null && diInput.LzgBlock.ProgrammableDigitalInputsType > ProgrammableDigitalInputType.None ||
+                                     diOutput != null && diOutput.LzgBlock.ProgrammableDigitalInputsType > ProgrammableDigitalInputType.None;
 
                 panelBase.Visible = vInput != null && !clmnPulse.Visible;
 

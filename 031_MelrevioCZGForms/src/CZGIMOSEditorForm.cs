@@ -103,13 +103,13 @@ namespace Melrevio.CZGForms
         /// Показ редактора для конфигурации с выделенным входом imos (или без выделения при null);
         /// по OK изменения сохраняются в конфигурацию.
         /// </summary>
-        public void Execute(ICzgConfig czgConfig, ICzgImos imos)
+        public bool Execute(ICzgConfig czgConfig, ICzgImos imos)
         {
             LoadCzgConfig(czgConfig);
             foreach (DataGridViewRow row in dtGrdVwIMOS.Rows)
                 if (imos != null && row.Tag == imos)
                     dtGrdVwIMOS.CurrentCell = row.Cells[1];
-            if (ShowDialog() != DialogResult.OK) return;
+            if (ShowDialog() != DialogResult.OK) return false;
             dtGrdVwIMOS.EndEdit();
 
             var names = new List<string>();
@@ -124,6 +124,7 @@ namespace Melrevio.CZGForms
                 usings.Add(row.Cells[2].Value is bool b && b);
             }
             SaveImoses(czgConfig, names.Count, names, objects, usings);
+            return true;
         }
 
         protected virtual IEnumerable<ICzgImos> RetrieveImoses(ICzgConfig czgConfig)

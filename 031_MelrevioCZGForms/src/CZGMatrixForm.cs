@@ -815,7 +815,7 @@ namespace Melrevio.CZGForms
 
         private static bool EditImosList(CZGConfig czgConfig, int currentImosIndex)
         {
-            HostApplicationType hostAppType = czgConfig.GetHostAppType();
+            HostApplicationType hostAppType = (HostApplicationType)CzgConfigBase.GetHostAppType(czgConfig);
 
             using (CZGIMOSEditorForm imosEditorForm = new CZGIMOSEditorForm())
             {

@@ -147,7 +147,7 @@ namespace Melrevio.CZGForms
 			base.OnInitalizing();
 
 			_interfaceList = CZGConfig.GetComponent<CZGInterfaceList>();
-			InitializeEnabledRegistratorGroups(CZGConfig);
+			InitializeEnabledRegistratorGroups((CzgConfigBase)CZGConfig);
 
 			if (_interfaceList != null)
 				dtGrdVwRegistratorGroupEvents.ColumnCount =
@@ -643,7 +643,7 @@ namespace Melrevio.CZGForms
 			if (SelectedRegistratorGroup != null)
 			{
 				dtGrdVwRegistratorGroupEvents.ReadOnly =
-					!(License != CzgGeneratorLicense.Basic || !SelectedRegistratorGroup.CZGRegistratorGroups.Any(i => new[] {"CalcMeas", "CpLogicBinaryOut",
+					!(License != CzgGeneratorLicense.Базовый || !SelectedRegistratorGroup.CZGRegistratorGroups.Any(i => new[] {"CalcMeas", "CpLogicBinaryOut",
 						                      "CpLogicDbitOut", "SSF"}.Contains(i.Name))) || 
 					(CZGConfig.CzgVersion >= "4.3.0.0" &&
 					  SelectedRegistratorGroup.CZGRegistratorGroups.Any(i => i.Name == "InOutProt"));
@@ -1202,14 +1202,14 @@ namespace Melrevio.CZGForms
 			// toggle.
 			if (e.Button == MouseButtons.Left && e.RowIndex >= FirstRegistrationDataRowIndex && e.ColumnIndex >= FirstRegistrationDataColumnIndex)
 			{
-				if (UserAccessMode != UserLevelAccessMode.ReadOnly)
+				if (UserAccessMode != CzgViewUserAccessMode.ReadOnly)
 				{
 					ChangeRegistratorBit(e.RowIndex, e.ColumnIndex);
 				}
 			}
 			else if (e.Button == MouseButtons.Right && e.ColumnIndex >= FirstRegistrationDataColumnIndex && dtGrdVwRegistratorGroupEvents.RowCount > (InterfEnabled ? 2 : 1))
 			{//если клики по полям с событиями:
-				if (UserAccessMode != UserLevelAccessMode.ReadOnly)
+				if (UserAccessMode != CzgViewUserAccessMode.ReadOnly)
 				{
 					contextMenu.Tag = e.ColumnIndex;
 					contextMenu.Show(dtGrdVwRegistratorGroupEvents, dtGrdVwRegistratorGroupEvents.PointToClient(Control.MousePosition));
@@ -1225,7 +1225,7 @@ namespace Melrevio.CZGForms
 
 			if (e.KeyCode == Keys.Space)
 			{
-				if (UserAccessMode != UserLevelAccessMode.ReadOnly)
+				if (UserAccessMode != CzgViewUserAccessMode.ReadOnly)
 				{
 					ChangeRegistratorBit(dtGrdVwRegistratorGroupEvents.CurrentCellAddress.Y, dtGrdVwRegistratorGroupEvents.CurrentCellAddress.X);
 				}

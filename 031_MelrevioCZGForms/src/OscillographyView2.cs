@@ -1636,7 +1636,7 @@ namespace Melrevio.CZGForms {
                 // The handler is attached even when the menu is not shown in limited access mode.
                 // It stays attached until the next menu click.
                 contextMenu.ItemClicked += contextMenu_ItemClicked;
-                if(UserAccessMode != UserAccessModeType.ModeLimited)
+                if(UserAccessMode != CzgViewUserAccessMode.Prohibition)
                     contextMenu.Show(sender as Control, dataGridView.PointToClient(Control.MousePosition));
             }
             // Tag holds the matrix column last pressed, which IsCurrentColumn and

@@ -23,7 +23,7 @@ public partial class ProtectsView2 : CzgDocumentView2
     /// </summary>
     private void UpdateCurrentProtectView()
     {
-      dtGrdVwGeneralParameters.Rows[2].Visible = CZGConfig.Versions[Version.CZGVersionType.CZG] >= "4.3.0.0";
+      dtGrdVwGeneralParameters.Rows[2].Visible = CZGConfig.Versions[Melrevio.CZGLib.CZG.Version.CZGVersionType.CZG] >= "4.3.0.0";
       
       CzgProtect2 currentProtect = CurrentProtect;
       toolStripMenuItemDuplicateProtect.Enabled = currentProtect != null;
