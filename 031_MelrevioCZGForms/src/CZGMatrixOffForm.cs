@@ -154,6 +154,17 @@ namespace Melrevio.CZGForms
             base.OnUninitalizing();
         }
 
+        // OffMatrixView2 wires only the base view's events through these, skipping this form's own.
+        protected void BaseOnWiringCzgEvents()
+        {
+            base.OnWiringCzgEvents();
+        }
+
+        protected void BaseOnUnwiringCzgEvents()
+        {
+            base.OnUnwiringCzgEvents();
+        }
+
         protected override void OnWiringCzgEvents()
         {
             base.OnWiringCzgEvents();

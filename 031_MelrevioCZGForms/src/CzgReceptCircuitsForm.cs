@@ -115,6 +115,17 @@ namespace Melrevio.CZGForms
             ColumnInverse.Visible = CZGConfig.CzgVersion >= "4.3.0.1";
         }
 
+        // ReceptCircuitsView2 wires only the base view's events through these, skipping this form's own.
+        protected void BaseOnWiringCzgEvents()
+        {
+            base.OnWiringCzgEvents();
+        }
+
+        protected void BaseOnUnwiringCzgEvents()
+        {
+            base.OnUnwiringCzgEvents();
+        }
+
         protected override void OnWiringCzgEvents()
         {
             base.OnWiringCzgEvents();

@@ -128,6 +128,17 @@ namespace Melrevio.CZGForms
         } 
         #endregion
 
+        // ShkafOutputsView2 wires only the base view's events through these, skipping this form's own.
+        protected void BaseOnWiringCzgEvents()
+        {
+            base.OnWiringCzgEvents();
+        }
+
+        protected void BaseOnUnwiringCzgEvents()
+        {
+            base.OnUnwiringCzgEvents();
+        }
+
         #region OnWiringCzgEvents
         /// <summary>
         /// Every handler added here must be removed in OnUnwiringCzgEvents. Otherwise the block

@@ -323,7 +323,7 @@ namespace Melrevio.CZGForms
             // The signal-type combo is pushed from the view model on every paint of that cell.
             if (e.ColumnIndex == ImosesColumnIndexOfSignalType)
             {
-                dGVImosToHdr.SetComboBoxValue(im.SignalType.Value, e.RowIndex);
+                dGVImosToHdr.SetComboBoxValue(im.SignalType.Value.GetValueOrDefault(), e.RowIndex);
             }
         }
 

@@ -81,7 +81,7 @@ namespace Melrevio.CZGForms
         {
           dGVImosToInf.Refresh();
 
-          UpdateChains(e.EquipmentViewModel);
+          UpdateChains(e.EquipmentViewModel as InfElectricalEquipmentViewModel);
           dgvChains.Refresh();
         };
 
@@ -235,7 +235,7 @@ namespace Melrevio.CZGForms
       // Repainting the combo column pushes the stored signal type back into the cell.
       if (e.ColumnIndex == SignalsColumnIndexOfSignalType)
       {
-        dGVImosToInf.SetComboBoxValue(imosViewModel.SignalType.Value, e.RowIndex);
+        dGVImosToInf.SetComboBoxValue(imosViewModel.SignalType.Value.GetValueOrDefault(), e.RowIndex);
       }
     }
 

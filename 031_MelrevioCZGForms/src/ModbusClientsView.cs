@@ -931,7 +931,7 @@ namespace Melrevio.CZGForms
                             // circuit index are stored one-based as "0x" plus six hex digits, e.g.
                             // circuit index 4 becomes "0x000005".
                             this.data.DataReceiver.Param1 = string.Format("0x{0}",
-                                (((CZGElement) circuit.Owner).Index + 1).ToString("X6",
+                                (((ICzgElement) circuit.Owner).Index + 1).ToString("X6",
                                     CultureInfo.InvariantCulture));
                             this.data.DataReceiver.Param2 = string.Format("0x{0}",
                                 (circuit.Index + 1).ToString("X6", CultureInfo.InvariantCulture));

@@ -199,7 +199,7 @@ namespace Melrevio.CZGForms
             // Reception circuits are only updated while four or fewer lines exist, so a fifth line
             // leaves the circuit count as it is.
             if (Config2.WaveFaultLocationParameters.ParametersLines.Count <= 4)
-                Config2.BlockList.WaveFaultBlock?.UpdateReceptCircuits(isRemove: false);
+                Config2.BlockList.WaveFaultBlock?.UpdateReceptCircuits(isClearCircuitsCommand: false);
             // After adding, the first line is selected, not the new one.
             _viewModel.CurrentLine = Config2.WaveFaultLocationParameters.ParametersLines.FirstOrDefault();
             UpdateParametersLine(_viewModel.CurrentLine);
@@ -211,7 +211,7 @@ namespace Melrevio.CZGForms
             // Removal updates the circuits only when fewer than four lines remain, mirroring the
             // add limit.
             if (Config2.WaveFaultLocationParameters.ParametersLines.Count < 4)
-                Config2.BlockList.WaveFaultBlock?.UpdateReceptCircuits(isRemove: true);
+                Config2.BlockList.WaveFaultBlock?.UpdateReceptCircuits(isClearCircuitsCommand: true);
             var line = Config2.WaveFaultLocationParameters.ParametersLines;
             if (line.Any())
             {
