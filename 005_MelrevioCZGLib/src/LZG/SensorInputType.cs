@@ -14,12 +14,15 @@ namespace Melrevio.CZGLib.LZG
         Current = 1,
         // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
         InputCurrent = 2,
+        // Used by name by 035 ADCSettingUC (acceptance rules for relay and sampling inputs); next free values.
+        Relay = 3,
+        Sampling = 4,
         // Named by the configurator's views (031).
-        InputA = 3,
-        InputB = 4,
-        ADC = 5,
-        Switch = 6,
-        Tc = 7,
-        Tn = 8
+        InputA = 5,
+        InputB = 6,
+        ADC = 7,
+        Switch = 8,
+        Tc = 9,
+        Tn = 10
     }
 }
