@@ -174,7 +174,7 @@ namespace Melrevio.CZGForms
 
                 // The resource tab is enabled only when a switch is attached and its resource type
                 // is not EnableIndexWorkTimeIsFixed_NoResource.
-                tabPageResource.Enabled = sDs.Switch != null && sDs.Switch.ResourceType != ProtectionResource.ResourceType.EnableIndexWorkTimeIsFixed_NoResource;
+                tabPageResource.Enabled = sDs.Switch != null && sDs.Switch.ResourceType != Melrevio.CZGLib.CZG.Switch.SwitchResourceType.None;
 
                 // The parameter panel is shown only while the resource tab is attached to a
                 // parent.

@@ -125,6 +125,12 @@ namespace Melrevio.CZGForms
 
         private System.ComponentModel.IContainer components = null;
 
+        /// <summary>
+        /// True when the hard logic may be edited: IEC 61850 control is then offered as the switch
+        /// control protocol. Off unless the host sets it.
+        /// </summary>
+        public bool EnabledChangeHardLogic { get; set; }
+
         public SwitchControlForm() : base()
         {
             InitializeComponent();
