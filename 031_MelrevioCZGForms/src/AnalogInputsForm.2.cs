@@ -168,9 +168,9 @@ namespace Melrevio.CZGForms
         {
             switch (chainFunction.LZGFunction.Index)
             {
-                case (int)ChainFunctionType.Difference:
+                case LZGChainFunctionList.SubFunctionIndex:
                     return Resources.AnalogInputsForm_GetChainFunctionDescription_Примечание__Из_первой_цепи_вычитается_вторая_;
-                case (int)ChainFunctionType.DifferenceWithConvertion:
+                case LZGChainFunctionList.NominalationFunctionIndex:
                     return Resources.AnalogInputsForm_GetChainFunctionDescription_Примечание__Вторая_цепь_приводится_к_номиналу_первой_;
             }
 
