@@ -20,6 +20,7 @@ using Melrevio.CZGLib.CZG2.Blocks.SV;
 using Melrevio.CZGLib.CZG2.PhysicalValuesContainer;
 using Melrevio.CZGLib.LZG2;
 using Melrevio.UUtils;
+using Melrevio.Common;
 using WeifenLuo.WinFormsUI.Docking;
 
 namespace Melrevio.CZGForms
@@ -205,8 +206,8 @@ namespace Melrevio.CZGForms
                 var diInput = digitalBlock as CzgDigitalInputsBlock;
                 var diOutput = digitalBlock as CzgDigitalInputsOutputsBlock;
 
-                var diBlocknOrInto = diInput != null && diInput.LzgBlock.ProgrammableDigitalInputsType > LzgDigitalInputsType.None ||
-                                     diOutput != null && diOutput.LzgBlock.ProgrammableDigitalInputsType > LzgDigitalInputsType.None;
+                var diBlocknOrInto = diInput != null && diInput.LzgBlock.ProgrammableDigitalInputsType > ProgrammableDigitalInputType.None ||
+                                     diOutput != null && diOutput.LzgBlock.ProgrammableDigitalInputsType > ProgrammableDigitalInputType.None;
 
                 panelBase.Visible = vInput != null && !clmnPulse.Visible;
 

@@ -16,6 +16,13 @@ namespace Melrevio.CZGLib.LZG
         InputCurrent = 2,
         // Used by name by 035 ADCSettingUC (acceptance rules for relay and sampling inputs); next free values.
         Relay = 3,
-        Sampling = 4
+        Sampling = 4,
+        // Named by the configurator's views (031).
+        InputA = 5,
+        InputB = 6,
+        ADC = 7,
+        Switch = 8,
+        Tc = 9,
+        Tn = 10
     }
 }

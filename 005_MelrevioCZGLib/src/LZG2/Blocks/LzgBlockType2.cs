@@ -65,6 +65,32 @@ namespace Melrevio.CZGLib.LZG2.Blocks
         VirtualAnalogInput = 47,
         VirtualInput = 48,
         // Used by name by 035 ADCServiceForm (the network sensor blocks of the ADC service screen); next free value.
-        Sensor2WireModbus = 49
+        Sensor2WireModbus = 49,
+        // Named by the configurator's views (031).
+        InputDigitalTransform = 50,
+        InputDigital = 51,
+        OutputDigitalTransform = 52,
+        Control = 53,
+        ControlSwitchgear = 54,
+        Sync = 55,
+        Supply = 56,
+        BPS = 57,
+        Cpu = 58,
+        ReserveFOL = 59,
+        Transceiver = 60,
+        MainProcessor = 61,
+        EventServer = 62,
+        IzmerFault = 63,
+        MeasuringUpdate = 64,
+        Indication = 65,
+        Switch = 66,
+        eSwitch = 67,
+        TimeSynchronizer = 68,
+        Register = 69,
+        Signalling = 70,
+        RegulatorControlSwitchgear = 71,
+        TapControlSwitchgear = 72,
+        TapControlSwitchgear3 = 73,
+        RegulatorControlSwitchgear3 = 74
     }
 }
