@@ -96,6 +96,14 @@ namespace Melrevio.Common
     DePassLs = 63, // as DePass
     DePassLt = 64, // as DePass
     Lt = 65, // as DePass
-    Max = 66 // as DePass
+    Max = 66, // as DePass
+    // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+    All_DEMO,
+    All_Synthesis,
+    BC,
+    BC_RPA,
+    Int_Synthesis,
+    RPA,
+    RPA_Synthesis
   }
 }

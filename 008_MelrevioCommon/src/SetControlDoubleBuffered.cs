@@ -15,5 +15,10 @@ namespace Melrevio.Common
             typeof(Control).GetProperty("DoubleBuffered", BindingFlags.Instance | BindingFlags.NonPublic)
                            .SetValue(control, value, null);
         }
+
+        public static void SetDoubleBufferedValue(Control[] controls, bool value)
+        {
+            foreach (Control control in controls) SetDoubleBufferedValue(control, value);
+        }
     }
 }

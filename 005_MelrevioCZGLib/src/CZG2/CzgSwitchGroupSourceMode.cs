@@ -8,5 +8,7 @@ namespace Melrevio.CZGLib.CZG2 {
     Group = 6,
     ImosSignal = 7,
     SettingSuites = 8,
-    TriggerEntry = 9 }
+    TriggerEntry = 9,
+    // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+    Auxiliary }
 }

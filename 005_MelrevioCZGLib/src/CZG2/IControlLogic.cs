@@ -2,7 +2,9 @@ namespace Melrevio.CZGLib.CZG2 {
     /// <summary>
     /// Режим управления
     /// </summary>
-    public enum CzgControlModelMode { Undefined, Remote, Local }
+    public enum CzgControlModelMode { Undefined, Remote, Local,
+ // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+ Normal }
 
     /// <summary>
     /// Источник управления выключателем
@@ -13,5 +15,8 @@ namespace Melrevio.CZGLib.CZG2 {
     KeyK1 = 6,
     LocalRelaySecondStage = 7,
     NotUsed = 8,
-    SwitchGroupCommand = 9 }
+    SwitchGroupCommand = 9,
+    // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+    Local,
+    NoTemporary }
 }

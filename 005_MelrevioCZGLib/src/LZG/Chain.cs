@@ -35,6 +35,11 @@ namespace Melrevio.CZGLib.LZG
         IMOS=2,
         // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
         Chain = 3,
-        Constant = 4
+        Constant = 4,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        CalculatedChain,
+        ChainParameter,
+        FreeAsdu,
+        Flag
     }
 }

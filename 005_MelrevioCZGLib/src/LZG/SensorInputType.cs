@@ -13,6 +13,8 @@ namespace Melrevio.CZGLib.LZG
         Voltage = 0,
         Current = 1,
         // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
-        InputCurrent = 2
+        InputCurrent = 2,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        DC
     }
 }

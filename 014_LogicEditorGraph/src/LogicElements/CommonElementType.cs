@@ -116,5 +116,7 @@ namespace LogicEditor.Graph.LogicElements
     AffectingSwitch = 176,
     Pulser = 177,
     LatchingSwitch = 178,
+    // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+    LLIn
   }
 }

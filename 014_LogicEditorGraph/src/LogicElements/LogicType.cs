@@ -23,6 +23,8 @@ namespace LogicEditor.Graph.LogicElements
     Control = 0x100,
     // named by 031 (CalculationBlockEditor, LogicViewCP); by the editor's pattern likely CB and CP
     Calculation = 0x200,
-    LogicCP = 0x400
+    LogicCP = 0x400,
+    // named by 031 (CycleSignalViewModel, as LogicSchemeElementBelonging.Out): library output elements
+    Out = 0x800
   }
 }

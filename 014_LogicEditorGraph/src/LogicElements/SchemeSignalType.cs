@@ -16,5 +16,10 @@ namespace LogicEditor.Graph.LogicElements
     /// No restriction on the signal type (031 CalculationBlockEditor output check).
     /// </summary>
     Undefined,
+    // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+    AfterRange,
+    React,
+    Telealarm,
+    Telemeasurement
   }
 }

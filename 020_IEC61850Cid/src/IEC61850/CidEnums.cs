@@ -1006,7 +1006,23 @@ namespace IEC61850
             // members used by the IEC 61850 tree model (IEC61850TreeModel)
             CONTROL_SPCSO, CONTROL_DPCSO, STATUS_INTSTATE, PhysConn, Mmxu, Mmxn, Mv, KeyElem, Lib, SwitchOnOff, ControlBlk_DO_ctlModel, ControlBlk_DO_ctlNum, ControlBlk_DO_ctlVal, ControlBlk_DO_measuredVal, Data_Object_In_Instance_Name_Space, FunctCat_EE, FunctCat_EFunctCat_H_H_RLN, Input_Signal_BOOLEAN, Input_Signal_FLOAT, Logical_Device, Logical_Node, Output_Signal_BOOLEAN, Output_Signal_FLOAT, Output_Signal_INT32, Report_Control, Signal_BOOLEAN, Signal_FLOAT, Signal_INT32, Signal_Visible_String,
             // kinds compared against or given to links by Melrevio.CZGLib (ConfigIec61850Synchronizer, IEDContainer); DBPOS and Enum stay last for CzgConfigLateCorrectorAlgorithm_4_5_1_1's Type >= DBPOS
-            Visibility, Status, Sps, Ind, SpsCfg, DpsCfg, Unknown, Signal, ImosMatrix, EckKeySt, Imos2, DBPOS, Enum
+            Visibility, Status, Sps, Ind, SpsCfg, DpsCfg, Unknown, Signal, ImosMatrix, EckKeySt, Imos2, DBPOS, Enum,
+            // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+            Crossswitch,
+            GooseQuality,
+            GooseTime,
+            LatchedDO,
+            LogicScheme,
+            OutputSignal,
+            SDeviation,
+            SignalBool,
+            SignalCalc,
+            SignalGoose,
+            SignalHmi,
+            SlowLSchemeInput4,
+            SlowLSchemeOutput,
+            SlowLogic,
+            SlowTSchemeInput
         }
         
         public enum FCEnum//Блок 7.4 функциональные ограничения (FC)
@@ -1163,7 +1179,11 @@ namespace IEC61850
             // status attribute of a switch control position (Melrevio.CZGLib)
             Status,
             // attribute kinds compared against or given to links by Melrevio.CZGLib (IEDContainer, ConfigIec61850Synchronizer)
-            Array, BStr13, dataset, StructComp, Struct, dchg, Qchg, dupd, Tuc, r_flag, BYNAME, INDEXED, WireCreate, Enum
+            Array, BStr13, dataset, StructComp, Struct, dchg, Qchg, dupd, Tuc, r_flag, BYNAME, INDEXED, WireCreate, Enum,
+            // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+            Dbpos,
+            INT128,
+            VisString255
         }
         #endregion
 
@@ -1193,7 +1213,10 @@ namespace IEC61850
             @float,
             quality,
             timestamp,
-            sps
+            sps,
+            // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+            SubstitutionLN,
+            SubstitutionLNdoda
         }
         #endregion
 

@@ -56,7 +56,7 @@ namespace Melrevio.CZGForms.Commands
             return new CzgCommand(Resources.BayViewModel_SelectSignal_Change_control_mode_Local, () =>
                  {
                      // A null signal clears the selection, setting the type to UNKNOWN.
-                     bay.LockeyType = selectedSignal?.Type ?? ObjectTypesEnum.UNKNOWN;
+                     bay.LockeyType = selectedSignal?.Type ?? ObjectTypesEnum.Unknown;
                      // Lockey becomes null when no signal is given.
                      bay.Lockey = selectedSignal?.Value;
                  });

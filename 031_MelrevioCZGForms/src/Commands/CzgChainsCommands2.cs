@@ -790,7 +790,7 @@ namespace Melrevio.CZGForms.Commands
                          new[]
                                 {
                                     new CzgChainFunctionOperand2(srcChain),
-                                    new CzgChainFunctionOperand2(ChainFunctionOperandType.Const, new UCFData())
+                                    new CzgChainFunctionOperand2(ChainFunctionOperandType.Constant, new UCFData())
                                 });
                 });
         }

@@ -231,8 +231,8 @@ namespace Melrevio.CZGForms.Commands
                                                  ToList().ForEach(ssf => datasets[3].Add(ssf));
 
                                              // Создание блоков сообщений.
-                                             const ReportFields Fields_ = ReportFields.DATA_REFERENCE | ReportFields.STATUS_FLAGS |
-                                                                          ReportFields.ENTRIED_DATA | ReportFields.TIME_STAMP;
+                                             const ReportFields Fields_ = ReportFields.DAT_REF | ReportFields.STATUS_FLAGS |
+                                                                          ReportFields.ENTR_ID | ReportFields.REPT_TM;
                                              const ReportTransferOptions TransferFlags_ = ReportTransferOptions.OptionalFields;
                                              // Each data set gets two unbuffered and two buffered
                                              // report blocks, except measurements, which gets two

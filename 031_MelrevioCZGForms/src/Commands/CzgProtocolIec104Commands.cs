@@ -51,7 +51,7 @@ namespace Melrevio.CZGForms.Commands
             // Undo puts the removed station back, so the IEC 61850 data sets are subscribed again
             // to all client components. The null-conditional chain skips this when any level of
             // the settings is absent.
-            commandElement.AfterUndo += (sender, args) =>
+            ((CzgCommand)commandElement).AfterUndo += (sender, args) =>
             {
                 CzgConfig?.Iec61850Settings?.DataSets?.SubscribeIec104ClientAllComponents();
             };
@@ -321,7 +321,7 @@ namespace Melrevio.CZGForms.Commands
 
             // Undo puts the removed signals back, so the data set subscriptions are rebuilt, as
             // they are when a station is restored.
-            command.AfterUndo += (sender, args) =>
+            ((CzgCommand)command).AfterUndo += (sender, args) =>
             {
                 CzgConfig?.Iec61850Settings?.DataSets?.SubscribeIec104ClientAllComponents();
             };

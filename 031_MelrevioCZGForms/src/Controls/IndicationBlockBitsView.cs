@@ -254,14 +254,10 @@ namespace Melrevio.CZGForms.Controls
         internal void InsertNamesFromClipBoard()
         {
             ClipboardToDataGridViewInserter.InsertNamesFromClipBoard(
-                dataGrdVwBlockBits: dataGrdVwBlockBits,
-                dataGridVievCellEventHandler: dataGrdVwBlockBits_CellEndEdit,
-                nameIndex: 1,
-                parsingNeeded: true, isFullInsert: false, isAppendEndOfRowsMissed: true,
-                columnIndex: 1,
-                dataGridVievCellFormattingEventHandler: null,
-                dataGridVievCellParsingEventHandler: null,
-                dataGridVievCellValidatingEventHandler: null);
+                dgv: dataGrdVwBlockBits,
+                eventHandler: dataGrdVwBlockBits_CellEndEdit,
+                columnNameIndex: 1,
+                parser: null);
         }
 
         /// <summary>
@@ -394,14 +390,10 @@ namespace Melrevio.CZGForms.Controls
             {
                 // Дополнительно отформатируем данные из буфера обмена
                 ClipboardToDataGridViewInserter.InsertNamesFromClipBoard(
-                    dataGrdVwBlockBits: dataGrdVwBlockBits,
-                    dataGridVievCellEventHandler: dataGrdVwBlockBits_CellEndEdit,
-                    nameIndex: 1,
-                    parsingNeeded: true, isFullInsert: true, isAppendEndOfRowsMissed: true,
-                    columnIndex: 1,
-                    dataGridVievCellParsingEventHandler: dataGrdVwBlockBits_CellParsing,
-                    dataGridVievCellFormattingEventHandler: null,
-                    dataGridVievCellValidatingEventHandler: null);
+                    dgv: dataGrdVwBlockBits,
+                    eventHandler: dataGrdVwBlockBits_CellEndEdit,
+                    columnNameIndex: 1,
+                    parser: dataGrdVwBlockBits_CellParsing);
             }
         }
     }

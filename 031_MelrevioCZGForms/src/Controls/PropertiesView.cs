@@ -120,6 +120,11 @@ namespace Melrevio.CZGForms.Controls
                     Add(item);
             }
 
+            public void AddRange(params PropertiesViewItem[] items)
+            {
+                AddRange((IEnumerable<PropertiesViewItem>)items);
+            }
+
             
             /// <summary>
             /// Удалить элемент из коллекции

@@ -144,7 +144,7 @@ namespace Melrevio.CZGForms.Controls
 
             // Only the Dtr setting of this control's own Ip protection changes which rows are
             // visible, so other setting changes are ignored.
-            if (modifiedProtect == Protect && modifiedProtect.ProtectType == CZGProtectType.Zaschit)
+            if (modifiedProtect == Protect && modifiedProtect.ProtectType == CZGProtectType.Protect)
             {
                 if (modifiedProtect.LZGProtect.IsIp && string.CompareOrdinal(e.Ustavka.Name, Ip_DtrUstavka_Name) == 0)
                 {
@@ -173,7 +173,7 @@ namespace Melrevio.CZGForms.Controls
                 // row count depends on the Dtr setting, which is why the Dtr change handler
                 // redraws the grid.
                 var visibleProtectInputsCount = Protect.InputList.Count;
-                if (Protect.ProtectType == CZGProtectType.Zaschit &&
+                if (Protect.ProtectType == CZGProtectType.Protect &&
                     Protect.LZGProtect.IsIp &&
                     Protect.UstavkaList[Ip_DtrUstavka_Name].Value == 0)
                 {
@@ -192,11 +192,11 @@ namespace Melrevio.CZGForms.Controls
                 {
                     var protectInput = Protect.InputList[i];
                     
-                    if (Protect.ProtectType == CZGProtectType.Zaschit)
+                    if (Protect.ProtectType == CZGProtectType.Protect)
                     {
-                        if (protectInput.LZGProtectInput.MeasurandType == ProtectInputMeasurandType.I)
+                        if (protectInput.LZGProtectInput.MeasurandType == ProtectInputMeasurandType.Current)
                             dtGrdVwProtectInputs[ProtectInputTitle_ColumtIndex, i].Value = Properties.Resources.ProtectInputsControl_UpdateView_Токовый_вход;
-                        else if (protectInput.LZGProtectInput.MeasurandType == ProtectInputMeasurandType.U)
+                        else if (protectInput.LZGProtectInput.MeasurandType == ProtectInputMeasurandType.Voltage)
                             dtGrdVwProtectInputs[ProtectInputTitle_ColumtIndex, i].Value = Properties.Resources.ProtectInputsControl_UpdateView_Напряжен__вход;
                         else if (protectInput.LZGProtectInput.MeasurandType == ProtectInputMeasurandType.Analog)
                             dtGrdVwProtectInputs[ProtectInputTitle_ColumtIndex, i].Value = Properties.Resources.ProtectInputsControl_UpdateView_Аналоговый_вход;
@@ -233,7 +233,7 @@ namespace Melrevio.CZGForms.Controls
                     
                     bool usePhaseB = protectInput.PhaseUsing == ProtectInputPhaseUsingType.PhaseABC;
                     bool hasPhaseUsingOption = false;
-                    if (Protect.ProtectType == CZGProtectType.Zaschit)
+                    if (Protect.ProtectType == CZGProtectType.Protect)
                         hasPhaseUsingOption = protectInput.LZGProtectInput.PhaseUsing == ProtectInputPhaseUsingType.PhaseAB_PhaseABC;
 
                     dtGrdVwProtectInputs[ProtectInputPhasing_ColumnIndex, i].Value = usePhaseB;
@@ -296,7 +296,7 @@ namespace Melrevio.CZGForms.Controls
         {
             var list = new List<CZGVector>();
 
-            if (Protect.ProtectType == CZGProtectType.Zaschit)
+            if (Protect.ProtectType == CZGProtectType.Protect)
             {
                 list.AddRange(CzgConfig.VectorList.GetVectorsOfType(protectInput.LZGProtectInput.MeasurandType));
             }

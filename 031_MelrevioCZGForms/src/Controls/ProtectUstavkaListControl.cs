@@ -227,7 +227,7 @@ namespace Melrevio.CZGForms.Controls
             var ownerProtect = e.ProtectInput.Owner.Owner;
             // Only the binding of input 0 affects the view, because it feeds the unit combo of the
             // reacting-body trip setting.
-            if (ownerProtect.ProtectType == CZGProtectType.Reactingbody &&
+            if (ownerProtect.ProtectType == CZGProtectType.ReactingBody &&
                 e.ProtectInput.Index == 0)
             {
                 UpdateView();
@@ -378,7 +378,7 @@ namespace Melrevio.CZGForms.Controls
                 else
                     dtGrdVwProtectUstavka[ProtectUstavkaDiapason_ColumnIndex, settingIndex].Value = string.Empty;
                 
-				if (Protect.ProtectType == CZGProtectType.Reactingbody)
+				if (Protect.ProtectType == CZGProtectType.ReactingBody)
 				{
 				    dtGrdVwProtectUstavka.Columns[ProtectUstavkaUniqDiapason_ColumnIndex].Visible = m_UniqDiapasonColumnVisible;
                     dtGrdVwProtectUstavka.Columns[ProtectUstavkaMin_ColumnIndex].Visible = true;
@@ -634,7 +634,7 @@ namespace Melrevio.CZGForms.Controls
                         if (protect.MeasuringList[i].BindingType == ProtectMeasuringBindingType.Auto &&
                             binding.VectorType == CZGVectorType.Protect)
                         {
-                            if(!config.IntegrityManager.IsVectorRestricted(binding))
+                            if(!((CzgConfigIntegrityManager)config.IntegrityManager).IsVectorRestricted(binding))
                                 config.VectorList.Remove(binding);                            
                         }
                     }
@@ -643,7 +643,7 @@ namespace Melrevio.CZGForms.Controls
                 {
                     var binding = protect.MeasuringList[9].Binding;
                     protect.MeasuringList[9].Binding = null;
-                    if(!config.IntegrityManager.IsVectorRestricted(binding))
+                    if(!((CzgConfigIntegrityManager)config.IntegrityManager).IsVectorRestricted(binding))
                         config.VectorList.Remove(binding);                        
                 }
 
@@ -658,12 +658,12 @@ namespace Melrevio.CZGForms.Controls
             {
                 // For a nonzero Dtr, a required input 1 with no binding gets the first vector of
                 // its measurand type, or stays null if none exists.
-                if (protect.InputList[1].Binding == null && protect.InputList[1].SignalBindingNecessity == ProtectInputSignalBindingNecessity.Necessarily)
+                if (protect.InputList[1].Binding == null && protect.InputList[1].SignalBindingNecessity == ProtectInputSignalBindingNecessity.Necessery)
                 {
                     var binding= 
                         protect.ProtectType == CZGProtectType.Measuring
                         ? protect.InputList[1].LZGProtectInput.MeasurandType
-                        : ProtectInputMeasurandType.I;
+                        : ProtectInputMeasurandType.Current;
                     var vectors = config.VectorList.GetVectorsOfType(binding);
                     protect.InputList[1].Binding = vectors.Count > 0 ? vectors[0] : null;
                 }
@@ -685,7 +685,7 @@ namespace Melrevio.CZGForms.Controls
                             vct = config.VectorList.CreateProtectVector(protect.Name + @" " + measuring.Name);
                             ((CZGProtectVector)vct).SensorType = ((LzgObject)measuring.Unit).Index == 1
                                                     ? SensorInputType.Voltage
-                                                    : SensorInputType.Ток;
+                                                    : SensorInputType.Current;
                             config.VectorList.Add(vct);
                         }
                         measuring.Binding = vct;
@@ -706,7 +706,7 @@ namespace Melrevio.CZGForms.Controls
                         vct = config.VectorList.CreateProtectVector(protect.Name + @" " + protect.MeasuringList[9].Name);
                         ((CZGProtectVector)vct).SensorType = ((LzgObject)protect.MeasuringList[9].Unit).Index == 1
                                                 ? SensorInputType.Voltage
-                                                : SensorInputType.Ток;
+                                                : SensorInputType.Current;
                         config.VectorList.Add(vct);
                         protect.MeasuringList[9].Binding = vct;
                         if (config.Versions[CZGVersionType.CZG] >= "4.0.3.0") protectList.RecomputeParametersOfProtectVector((CZGProtectVector)vct);
@@ -902,7 +902,7 @@ namespace Melrevio.CZGForms.Controls
             if (e.RowIndex < 0 || e.ColumnIndex < 0) return; //Нет настоящего изменения ячейки
             var grid = (DataGridView)sender;
 
-            if (Protect.ProtectType == CZGProtectType.Reactingbody)
+            if (Protect.ProtectType == CZGProtectType.ReactingBody)
             {
                 if (e.RowIndex == ROUSrabRowIndex) // ROUSrabIndex - Уставка срабатывания
                 {
@@ -948,7 +948,7 @@ namespace Melrevio.CZGForms.Controls
             var dgv = sender as DataGridView;
 
            // Получаем доступ к базовому DataGridViewComboBoxEditingControl       
-            if (Protect.ProtectType == CZGProtectType.Reactingbody &&
+            if (Protect.ProtectType == CZGProtectType.ReactingBody &&
                 dgv.CurrentCellAddress.X == ProtectUstavkaMeasurand_ColumnIndex &&
                 dgv.CurrentCellAddress.Y == ROUSrabRowIndex)
             {
@@ -961,7 +961,7 @@ namespace Melrevio.CZGForms.Controls
 
         void cmbBxMeasurand_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (Protect.ProtectType == CZGProtectType.Reactingbody &&
+            if (Protect.ProtectType == CZGProtectType.ReactingBody &&
             dtGrdVwProtectUstavka.CurrentCellAddress.X == ProtectUstavkaMeasurand_ColumnIndex &&
             dtGrdVwProtectUstavka.CurrentCellAddress.Y == ROUSrabRowIndex)
             {
@@ -1025,7 +1025,7 @@ namespace Melrevio.CZGForms.Controls
             else if (e.ColumnIndex == ProtectUstavkaMin_ColumnIndex || e.ColumnIndex == ProtectUstavkaMax_ColumnIndex)
             {
                 var errMessage = string.Empty;
-                if (Protect.ProtectType == CZGProtectType.Reactingbody && e.RowIndex == ROUSrabRowIndex)
+                if (Protect.ProtectType == CZGProtectType.ReactingBody && e.RowIndex == ROUSrabRowIndex)
                 {
                     double minOrMax;
                     if (DataParser.TryParseDouble(e.FormattedValue.ToString(), out minOrMax))

@@ -351,7 +351,7 @@ namespace Melrevio.CZGForms.Controls
 					{
 						var t = (IDataSetViewModel)selected.Value;
 						var sdo = new SignalFromDO();
-						sdo.SourceSignal = selected.Type.GetSignalTypeDescription();
+						sdo.SourceSignal = GetSignalTypeDescription(selected.Type);
 						sdo.TitleWithNumber = t.TitleWithNumber ?? string.Empty;
 						sdo.Signal = t;
 						// The data set on both sides records the path of the attribute's parent as

@@ -7,6 +7,7 @@ using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.LZG2.Blocks;
+using Melrevio.CZGLib.LZG2;
 
 namespace Melrevio.CZGForms.Controls
 {

@@ -54,9 +54,9 @@ namespace Melrevio.CZGForms.Controls
         /// </summary>
         private readonly List<KeyValuePair<TransferMethod, string>> TransferMethods = new List<KeyValuePair<TransferMethod, string>>
             {
-                new KeyValuePair<TransferMethod, string>(TransferMethod.OneFrequencyDuplex, Melrevio.CZGLib.Properties.Resources.OneFrequency),
-                new KeyValuePair<TransferMethod, string>(TransferMethod.ConsistentDuplex, Melrevio.CZGLib.Properties.Resources.TwoFrequencyCons),
-                new KeyValuePair<TransferMethod, string>(TransferMethod.ParallelDuplex,  Melrevio.CZGLib.Properties.Resources.TwoFrequencyParall)
+                new KeyValuePair<TransferMethod, string>(TransferMethod.SingleFreq, Melrevio.CZGLib.Properties.Resources.OneFrequency),
+                new KeyValuePair<TransferMethod, string>(TransferMethod.DoubleFreqSerial, Melrevio.CZGLib.Properties.Resources.TwoFrequencyCons),
+                new KeyValuePair<TransferMethod, string>(TransferMethod.DoubleFreqParallel,  Melrevio.CZGLib.Properties.Resources.TwoFrequencyParall)
             };
 
         /// <summary>

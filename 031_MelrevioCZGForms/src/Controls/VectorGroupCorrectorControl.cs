@@ -179,7 +179,7 @@ namespace Melrevio.CZGForms.Controls
             // chains.
             this.inputsChains = this.Config.ChainList.ChainGroups
                                     .Where(x => x.ChainType == CzgChainType2.Real && (x.ChainMode == CzgChainMode.Analog || x.ChainMode == CzgChainMode.Spectral) &&
-                                        x.SensorInputType == SensorInputType.I && x.Chains.Count == 3)
+                                        x.SensorInputType == SensorInputType.Current && x.Chains.Count == 3)
                                     .Select(x => new ComboBoxDataItem(x.Name, x)).ToList();
 
             // The first entry is always "none", with a null value. Selection code falls back to
@@ -194,7 +194,7 @@ namespace Melrevio.CZGForms.Controls
             // Zero-sequence inputs are real digital current groups with exactly one chain.
             this.zeroChains = this.Config.ChainList.ChainGroups
                                 .Where(x => x.ChainType == CzgChainType2.Real && x.ChainMode == CzgChainMode.Digital &&
-                                    x.SensorInputType == SensorInputType.I && x.Chains.Count == 1)
+                                    x.SensorInputType == SensorInputType.Current && x.Chains.Count == 1)
                                 .Select(x => new ComboBoxDataItem(x.Name, x)).ToList();
             this.zeroChains.Insert(0, new ComboBoxDataItem(Resources.VectorGroupCorrectorControl_None, null));
             this.zeroSource.DataSource = this.zeroChains;

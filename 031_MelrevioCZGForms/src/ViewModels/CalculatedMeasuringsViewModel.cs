@@ -881,7 +881,7 @@ namespace Melrevio.CZGForms.ViewModels
 
 					// The mode is assigned directly, not through a command, so undoing the unit
 					// change does not restore the previous mode.
-					CalculatedMeasuring.MeasuringUnitMode = (st.Equals(Resources.CalculatedMeasuringsViewModel_pu)) ? UnitMode.IsPersent : UnitMode.IsUnitValue;
+					CalculatedMeasuring.MeasuringUnitMode = (st.Equals(Resources.CalculatedMeasuringsViewModel_pu)) ? UnitMode.Percent : UnitMode.Absolute;
 
 				}
 			}
@@ -891,8 +891,8 @@ namespace Melrevio.CZGForms.ViewModels
 			/// </summary>
 			public bool IsNominal
 			{
-				get { return CalculatedMeasuring.MeasuringUnitMode == UnitMode.IsPersent; }
-				set { _ownerViewModel.ChangeCalculatedMeasuringUnitMode(CalculatedMeasuring, value ? UnitMode.IsPersent : UnitMode.IsUnitValue); }
+				get { return CalculatedMeasuring.MeasuringUnitMode == UnitMode.Percent; }
+				set { _ownerViewModel.ChangeCalculatedMeasuringUnitMode(CalculatedMeasuring, value ? UnitMode.Percent : UnitMode.Absolute); }
 			}
 
 			/// <summary>

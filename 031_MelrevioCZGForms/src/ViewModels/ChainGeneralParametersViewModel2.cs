@@ -90,12 +90,12 @@ namespace Melrevio.CZGForms.ViewModels {
         private static readonly System.Collections.Generic.Dictionary<CzgChainMode, String> m_ChainModesTitles = new System.Collections.Generic.Dictionary<CzgChainMode, String>() {
             {CzgChainMode.Phase, Resources.ChainGeneralParametersViewModel2_m_ChainModesTitles_Фазная},
             {CzgChainMode.Linear, Resources.ChainGeneralParametersViewModel2_m_ChainModesTitles_Линейная},
-            {CzgChainMode.Zero, Resources.ChainGeneralParametersViewModel2_m_ChainModesTitles_Нулевая},
-            {CzgChainMode.Unknown, Resources.ChainGeneralParametersViewModel2_m_ChainModesTitles_Неопределённая},
+            {CzgChainMode.Null, Resources.ChainGeneralParametersViewModel2_m_ChainModesTitles_Нулевая},
+            {CzgChainMode.Undefined, Resources.ChainGeneralParametersViewModel2_m_ChainModesTitles_Неопределённая},
         };
 
         public CzgChainMode ChainMode {
-            get { return (CurrentChain == null ? CzgChainMode.Unknown : CurrentChain.ChainGroup.ChainMode); }
+            get { return (CurrentChain == null ? CzgChainMode.Undefined : CurrentChain.ChainGroup.ChainMode); }
             set {
                 if (CurrentChain == null || CurrentChain.ChainGroup.ChainMode == value)
                     return;

@@ -216,7 +216,7 @@ namespace Melrevio.CZGForms.ViewModels
                     value.SchemeIsCorrect = model.PrepareAndCheckScheme(out error, false);
                     value.ErrorMessage = error;
 
-                    var calcBlockResultSignalType = elements.GetCalcBlockResultSignalType();
+                    var calcBlockResultSignalType = global::LogicEditor.Graph.Commons.GetCalcBlockResultSignalType(elements);
                     if (calcBlockResultSignalType != outputItem?.SignalType)
                     {
                         switch (calcBlockResultSignalType)

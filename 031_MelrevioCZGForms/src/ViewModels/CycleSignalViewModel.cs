@@ -261,8 +261,8 @@ namespace Melrevio.CZGForms.ViewModels
         {            
             // Telesignalling uses the AfterRange connector and telemetry uses React; the library
             // must hold an output LLIn element of that type, or the signal keeps no scheme.
-            SchemeSignalType outType = signal.SignalClass == CycleSignalClass.Telesignalization ? SchemeSignalType.AfterRange : SchemeSignalType.React;
-            var sourceElement = CzgDocumentBase.LogicLibrary.AllLibraryElements.OfType<InOutElement>().FirstOrDefault(x => x.Belonging.HasFlag(LogicSchemeElementBelonging.Out) && x.CommonElementType == CommonElementType.LLIn && x.Connector.SignalType == outType);
+            SchemeSignalType outType = signal.SignalClass == CycleSignalClass.Signalization ? SchemeSignalType.AfterRange : SchemeSignalType.React;
+            var sourceElement = CzgDocumentBase.LogicLibrary.AllLibraryElements.OfType<InOutElement>().FirstOrDefault(x => x.Belonging.HasFlag(LogicType.Out) && x.CommonElementType == CommonElementType.LLIn && x.Connector.SignalType == outType);
             if (sourceElement == null) return;
             var outElement = Commons.CloneElement(sourceElement);
             if (outElement == null) return;            
@@ -272,7 +272,7 @@ namespace Melrevio.CZGForms.ViewModels
             // edited, which keeps the control parameters hidden.
             signal.Scheme.SchemeIsCorrect = false;
             
-            LogicSignalType type = signal.SignalClass == CycleSignalClass.Telesignalization ? LogicSignalType.DI : LogicSignalType.DR;            
+            LogicSignalType type = signal.SignalClass == CycleSignalClass.Signalization ? LogicSignalType.DI : LogicSignalType.DR;            
             var logicOutput = new CzgSlowLogicOutputItem(true, type);
             logicOutput.Description = signal.Name;
             signal.SlowLogicOutput = logicOutput;            

@@ -541,7 +541,7 @@ namespace Melrevio.CZGForms.ViewModels
         {
             // Defaults are applied only to a non-empty list, and they use the Digital block type.
             if (!(signals?.Any() ?? false)) return;
-            ExecuteCommand(_settingsCommand.SetUpaskReceiverDefaultValues_CreateCommand(signals, UPASKTypeBlock.Digital));
+            ExecuteCommand(_settingsCommand.SetUpaskReceiverDefaultValues_CreateCommand(signals, UPASKTypeBlock.DigitalProcessUnit));
         }
 
         #endregion
@@ -824,7 +824,7 @@ namespace Melrevio.CZGForms.ViewModels
         {
             // Only null is rejected here. An empty list still produces a defaults command.
             if (signals == null) return;
-            ExecuteCommand(_settingsCommand.SetUpaskTransmitterDefaultValues_CreateCommand(signals, UPASKTypeBlock.Digital));
+            ExecuteCommand(_settingsCommand.SetUpaskTransmitterDefaultValues_CreateCommand(signals, UPASKTypeBlock.DigitalProcessUnit));
         }
 
         #endregion

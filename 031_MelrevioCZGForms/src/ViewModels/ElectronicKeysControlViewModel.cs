@@ -99,7 +99,7 @@ namespace Melrevio.CZGForms.ViewModels
             var message = string.Format(Resources.ElectronicKeysControlViewModel_ChangingECUToState, eKey.Index + 1, eKey.Name, newValue ? eKey.DescActive : eKey.DescPassive);
 
             // если на группу назначен ЭК, то выведем соответствующее сообщение
-            if (CzgConfig.SettingSuiteList.SwitchGroupSource == CzgSwitchGroupSourceMode.ElectronicKeys && 
+            if (CzgConfig.SettingSuiteList.SwitchGroupSource == CzgSwitchGroupSourceMode.ECK && 
                 CzgConfig.SettingSuiteList.Any(setting => setting.SourceSignalEck == eKey ))
             {
                 var eName = eKey.Name;

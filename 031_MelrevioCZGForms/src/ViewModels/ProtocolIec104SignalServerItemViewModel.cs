@@ -115,7 +115,7 @@ namespace Melrevio.CZGForms.ViewModels
             if (model == null)
                 return;
 
-            Flags = new CzgChildObjectList<FlagBoolSignal>();
+            Flags = new CzgChildObjectList<FlagBoolSignal>(model);
             // Each flag is copied into a new FlagBoolSignal. Later edits to Flags do not reach the
             // model except through the command in ChangeFlags.
             model.Flags.Each(x => Flags.Add(new FlagBoolSignal(model, x.Flag, x.NameFlag)));

@@ -239,7 +239,7 @@ namespace Melrevio.CZGForms.ViewModels
             {
                 // Current reversal is hidden for versions before V4_5_0_9 and for exactly V5_0_0_0
                 // and V5_0_0_1. Otherwise it is shown only for a current-type sensor input.
-                if (m_CurrentChainPhase == null || CzgConfig.CzgVersion < CZGLib.CZG.Version.CZGVersion.V4_5_0_9 || CzgConfig.CzgVersion == CZGLib.CZG.Version.CZGVersion.V5_0_0_0 || CzgConfig.CzgVersion == CZGLib.CZG.Version.CZGVersion.V5_0_0_1)
+                if (m_CurrentChainPhase == null || CzgConfig.CzgVersion < (CZGLib.CZG.Version.CZGVersion)"4.5.0.9" || CzgConfig.CzgVersion == (CZGLib.CZG.Version.CZGVersion)"5.0.0.0" || CzgConfig.CzgVersion == (CZGLib.CZG.Version.CZGVersion)"5.0.0.1")
                     return false;
 
                 var realChain = m_CurrentChainPhase.SensorOutput as CzgSensorOutput2;

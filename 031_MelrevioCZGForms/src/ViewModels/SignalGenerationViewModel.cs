@@ -48,7 +48,7 @@ namespace Melrevio.CZGForms.ViewModels
                 // shown, including the case where no signal is set.
                 return (CycleSignal?.SignalClass != CycleSignalClass.Signalization ||
                         SignalType != CycleSignalsImosType.GenerationOsc) &&
-                       (CycleSignal?.SignalClass != CycleSignalClass.Discrete ||
+                       (CycleSignal?.SignalClass != CycleSignalClass.Signalization ||
                         !SignalType.In(CycleSignalsImosType.StartCtl, CycleSignalsImosType.CurrentCtl,
                             CycleSignalsImosType.VoltageCtl));
             }

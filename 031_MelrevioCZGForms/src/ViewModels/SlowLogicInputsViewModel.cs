@@ -102,7 +102,7 @@ namespace Melrevio.CZGForms.ViewModels {
 			CzgDiscreteSignalType signalType = imos.DiscreteSignal.SignalType;
 
 			// Float inputs accept the listed boolean and bit sources as well.
-			if (item.SignalType == LogicSignalType.Float && signalType.In(
+			if (item.SignalType == LogicSignalType.@float && signalType.In(
 				CzgDiscreteSignalType.ExternalDiscrete,
 				CzgDiscreteSignalType.LogicOutputBool,
 				CzgDiscreteSignalType.LogicInputBool,
@@ -156,7 +156,7 @@ namespace Melrevio.CZGForms.ViewModels {
 			}
 			// A blank or whitespace address is exempt from the duplicate check, so several inputs
 			// may be left without an address.
-			if (addr.Trim() != string.Empty && lschm.CheckOutputLabelForUsing(addr, item)) {
+			if (addr.Trim() != string.Empty && lschm.CheckOutputLabelForUsing(addr, new object[] { item })) {
 				Common.Common.ShowError(Resources.SlowLogicInputWithSameAddress);
 				return;
 			}

@@ -157,7 +157,7 @@ namespace Melrevio.CZGForms.ViewModels {
 		static Dictionary<LogicSignalType, string> types = new Dictionary<LogicSignalType, string>() {
 			{ LogicSignalType.@bool, "bool" },
 			{ LogicSignalType.DbPoint, "dp" },
-			{ LogicSignalType.Float, "float" },
+			{ LogicSignalType.@float, "float" },
 		};
 
 		/// Signal type

@@ -145,7 +145,7 @@ namespace Melrevio.CZGForms.Views
 					// Frequency rows may set only the FP-result and oscillography flags; every
 					// other unit may set only the oscillography flag. Columns left of clmnFPResult
 					// stay editable in both cases.
-					if (unit.Unit == Unit.Frequency)
+					if (unit.Unit == Unit.Hz)
 						setReadonly = j < clmnFPResult.Index;
 					else
 						setReadonly = !(j < clmnFPResult.Index || j == clmnOscillography.Index);
@@ -164,7 +164,7 @@ namespace Melrevio.CZGForms.Views
 
                 // Keeps the grid consistent with the rule above: a non-frequency row cannot carry
                 // a checked FP-result flag, even if the data still holds one.
-                if (calculatedMeasuring.MeasuringUnit.Unit != Unit.Frequency
+                if (calculatedMeasuring.MeasuringUnit.Unit != Unit.Hz
                     && (bool)dtGrdVwCalculatedMeasurings.Rows[calculatedMeasuring.Index].Cells[clmnFPResult.Index].Value)
                 {
                     dtGrdVwCalculatedMeasurings.Rows[calculatedMeasuring.Index].Cells[clmnFPResult.Index].Value = false;

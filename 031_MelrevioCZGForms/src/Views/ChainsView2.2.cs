@@ -68,7 +68,7 @@ namespace Melrevio.CZGForms.Views
                         new {Value = CzgChainMode.Undefined, Display = Resources.ChainsView2_ChainsView2_Неопределённая},
                         new { Value = CzgChainMode.Linear, Display = Resources.ChainsView2_ChainsView2_Линейная},
                         new { Value = CzgChainMode.Phase, Display = Resources.ChainsView2_ChainsView2_Фазная},
-                        new { Value = CzgChainMode.Zero, Display = Resources.ChainsView2_ChainsView2_Нулевая }
+                        new { Value = CzgChainMode.Null, Display = Resources.ChainsView2_ChainsView2_Нулевая }
                     }.ToList(),
                     ValueMember = "Value",
                     DisplayMember = "Display"

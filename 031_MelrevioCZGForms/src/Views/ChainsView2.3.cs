@@ -240,7 +240,7 @@ namespace Melrevio.CZGForms.Views
                                         numberParamCell.Style.Format = Features.IntegerParameterFormat;
                                 }
                                 break;
-                            case ChainFunctionOperandType.Imos:
+                            case ChainFunctionOperandType.IMOS:
                                 var imosParamCell = dtGrdVwChainFunctionParameters[1, j] as DataGridViewComboBoxCell;
                                 if (imosParamCell == null)
                                 {

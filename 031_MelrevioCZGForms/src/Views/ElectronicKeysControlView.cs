@@ -171,7 +171,7 @@ namespace Melrevio.CZGForms.Views
                 }
                 // When the control source is ECU1 the first key is reserved: its name and
                 // descriptions are locked in the generator, and its state is locked on ARM.
-                IsReservedECU1 = CZGConfig.ControlModeSource.ControlMode == CzgControlSourceMode.ECU1;
+                IsReservedECU1 = CZGConfig.ControlModeSource.ControlMode == CzgControlSourceMode.ECK1;
                 var argb = IsReservedECU1 ? Settings.Default.DisabledDataGridViewCellBackColor : Color.White;
                 if (IsInGenerator && IsReservedECU1)
                 {

@@ -393,7 +393,7 @@ namespace Melrevio.CZGForms.Views
             // A blank value cancels the edit, but the checks below still run on it.
             if (string.IsNullOrWhiteSpace(e.FormattedValue.ToString())) e.Cancel = true;
 
-            double value = ((string)e.FormattedValue).ParseStringToDouble();
+            double value = Melrevio.Common.Common.ParseStringToDouble((string)e.FormattedValue);
             switch (e.PropertyItem.Index)
             {
                 case _paramName_PropViewParamServ:
@@ -434,7 +434,7 @@ namespace Melrevio.CZGForms.Views
 
         private void PropertiesViewParamSurvey_PropertyValueCellValidating(object sender, PropertiesViewCellValidatingEventArgs e)
         {
-            double value = e.FormattedValue.ToString().ParseStringToDouble();
+            double value = Melrevio.Common.Common.ParseStringToDouble(e.FormattedValue.ToString());
             switch (e.PropertyItem.Index)
             {
                 case _intervalGeneralSec_PropParamSurvey:
@@ -455,7 +455,7 @@ namespace Melrevio.CZGForms.Views
         {
             // Check-box options produce bool values and skip all numeric checks.
             if (e.FormattedValue is bool) return;
-            double value = ((string) e.FormattedValue).ParseStringToDouble();
+            double value = Melrevio.Common.Common.ParseStringToDouble((string) e.FormattedValue);
             // A fractional value cancels the edit, but the switch still runs, so a range message
             // can also appear for the same input.
             if (!value.Equals((int) value)) e.Cancel = true;
@@ -596,7 +596,7 @@ namespace Melrevio.CZGForms.Views
             }
             else if (e.ColumnIndex == clmnAddress.Index)
             {
-                int newValue = (int) (dataGridViewServerSignals[e.ColumnIndex, e.RowIndex].Value?.ToString()).ParseStringToDouble();
+                int newValue = (int) Melrevio.Common.Common.ParseStringToDouble(dataGridViewServerSignals[e.ColumnIndex, e.RowIndex].Value?.ToString());
                 // An address is rejected if it is a duplicate, blank, or not positive, and the
                 // stored address is restored.
                 if (_viewModel.SignalsServer.Select(x => x.AddressSignal).Any(x => x.Equals(newValue)) ||

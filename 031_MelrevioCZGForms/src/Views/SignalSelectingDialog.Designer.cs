@@ -123,8 +123,8 @@ namespace Melrevio.CZGForms.Views
                         {
                             case ObjectTypesEnum.SignalGoose:
                                 if (Attribute61850 == null) break;
-                                if (!SignalsTypes.GetAttrTypes(Attribute61850).Any(t => t.In(AttrType.BOOLEAN, AttrType.INT8, AttrType.INT16, AttrType.INT32,
-                                    AttrType.INT64, AttrType.INT128,  AttrType.VisString255, AttrType.Dbpos, AttrType.Quality, AttrType.Enum))) continue;
+                                if (!SignalsTypes.GetAttrTypes(Attribute61850).Any(t => t.In(AttrType.BOOLEAN, AttrType.Int8, AttrType.Int16, AttrType.Int32,
+                                    AttrType.Int64, AttrType.INT128,  AttrType.VisString255, AttrType.Dbpos, AttrType.Quality, AttrType.Enum))) continue;
                                 if (devNameNode != null && o.Index >= 0)
                                 {
                                     var pktNameNode = devNameNode.Nodes.Add(
@@ -178,7 +178,7 @@ namespace Melrevio.CZGForms.Views
 
         private TreeNode BuildMainNodeTree(ObjectTypesEnum type)
         {
-            var node = new TreeNode(type.GetSignalTypeDescription());
+            var node = new TreeNode(GetSignalTypeDescription(type));
             node.Tag = type;
             node.ImageIndex = GetImageIndex(type);
             node.SelectedImageIndex = GetImageIndex(type);

@@ -74,7 +74,11 @@ namespace Melrevio.CZGLib.CZG.Protects {
         /// <summary>
         /// Полная защита
         /// </summary>
-        Protect = 1
+        Protect = 1,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        AnalogReactor,
+        CZG,
+        Measuring
     }
 
     /// <summary>
@@ -187,7 +191,11 @@ namespace Melrevio.CZGLib.CZG.Protects {
         /// <summary>
         /// Не используется
         /// </summary>
-        NoBinding = 2
+        NoBinding = 2,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        Auto,
+        Forbidden,
+        ParentProtectMeasuringValue
     }
 
     /// <summary>

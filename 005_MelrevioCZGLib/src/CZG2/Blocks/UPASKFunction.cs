@@ -37,7 +37,10 @@ namespace Melrevio.CZGLib.CZG2.Blocks
         ShftK = 0x20000,
         ShftT = 0x40000,
         TransferSignalOrCommand = 0x80000,
-        TransmitterPMapiControl = 0x100000
+        TransmitterPMapiControl = 0x100000,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free bits.
+        L5L1 = 0x200000,
+        Buffer = 0x400000
     }
 
     /// <summary>

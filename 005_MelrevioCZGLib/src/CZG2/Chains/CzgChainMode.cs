@@ -34,5 +34,14 @@ namespace Melrevio.CZGLib.CZG2.Chains
         /// Нулевой
         /// </summary>
         Null = 3,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        Analog,
+        Both,
+        Digital,
+        GroupWith1Transformer,
+        PulseMemory,
+        PulseRecord,
+        Spectral,
+        TOPhase
     }
 }

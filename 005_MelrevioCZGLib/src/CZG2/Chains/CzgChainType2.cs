@@ -32,6 +32,17 @@ namespace Melrevio.CZGLib.CZG2.Chains
         Telemetry = 5,
         // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
         ChainSv = 6,
-        Signalization = 7
+        Signalization = 7,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        Analog,
+        BinaryInput,
+        ComplexInput,
+        Control,
+        Dos,
+        Fault,
+        MemoryComplexInput,
+        Oscilloscope,
+        Signal,
+        Vrcs
     }
 }

@@ -53,7 +53,9 @@ namespace Melrevio.CZGLib.CZG2.DigitalProcessUnit
         public enum LocationStripes
         {
             Adjacent,
-            Spaced
+            Spaced,
+            // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+            INS_1030_MHz_3_std
         }
 
         /// <summary>

@@ -46,7 +46,10 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
         Аналоговый = 8,
         Вспомогательный = 9,
         Дискретный = 10,
-        Смешанный = 11
+        Смешанный = 11,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        IMOS,
+        TEMPLATE
     }
 
     /// <summary>
@@ -176,7 +179,9 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
         /// <summary>
         /// The default is 0x8070, which combines SEQ_NUM, REPT_TM, RSN_INC and CNF_REV.
         /// </summary>
-        Default = SEQ_NUM | REPT_TM | RSN_INC | CNF_REV
+        Default = SEQ_NUM | REPT_TM | RSN_INC | CNF_REV,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        STATUS_FLAGS = 0x80 // next free bit
     }
 
     /// <summary>
@@ -194,7 +199,9 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
         /// <summary>
         /// The default is 0x44, which combines DAT_CNG and GI.
         /// </summary>
-        Default = DAT_CNG | GI
+        Default = DAT_CNG | GI,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        OptionalFields = 0x80 // next free bit
     }
 
     /// <summary>
@@ -222,6 +229,10 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
         UnbufferedAnalog = 12,
         UnbufferedAuxiliary = 13,
         UnbufferedDiscrete = 14,
-        UnbufferedMixed = 15
+        UnbufferedMixed = 15,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        BUFFERED,
+        UNBUFFERED,
+        PERIODIC
     }
 }

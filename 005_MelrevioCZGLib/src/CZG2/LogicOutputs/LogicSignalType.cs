@@ -17,6 +17,17 @@ namespace Melrevio.CZGLib.CZG2.LogicOutputs
         OUTPUT_SAIUS_PREPARED = 4,
         OUTPUT_SAR = 5,
         OUTPUT_FLEX = 6,
-        unsignedInt = 7
+        unsignedInt = 7,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        DI,
+        DR,
+        DbPoint,
+        DiscreteFromItu,
+        Dispatching,
+        NONE,
+        PrimaryDiscrete,
+        Сигнал_1,
+        Сигнал_2,
+        Сигнал_3
     }
 }

@@ -77,7 +77,30 @@ namespace Melrevio.CZGLib.CZG2.Matrix
         OutSignal = 61,
         SlBool = 62,
         SlDp = 63,
-        SwitchCircuit = 64
+        SwitchCircuit = 64,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        CpSignal,
+        Discrete,
+        EventShort,
+        ExtRTS,
+        ExtZRMS,
+        ExternalDiscrete,
+        InputDbPoint,
+        Int32,
+        LogicInputBit,
+        LogicInputBool,
+        LogicInputFloat,
+        LogicInputLong,
+        LogicOutputBit,
+        LogicOutputBool,
+        LogicOutputFloat,
+        LogicOutputLong,
+        MathReaderBool,
+        MathReaderFloat,
+        RTS,
+        SettingsNumber,
+        Standard,
+        ZRMS
     }
 
     /// <summary>

@@ -786,5 +786,10 @@ namespace Melrevio.CZGLib.CZG2.Matrix
         public TypeSignal SettlementCycleTypeSignal => TypeSignal.Discrete;
 
         #endregion
+
+        /// <summary>
+        /// What the recorder uses this input for (the switch editor of 031 reads it).
+        /// </summary>
+        public RegistratorPurpose RegistratorPurpose { get; set; }
     }
 }

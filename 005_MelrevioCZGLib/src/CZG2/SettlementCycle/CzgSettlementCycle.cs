@@ -16,7 +16,9 @@ namespace Melrevio.CZGLib.CZG2.SettlementCycle
         //Сигнализация (binary output control)
         Signalization,
         //Измерения аналоговых величин (analog output setpoint command)
-        Measurements
+        Measurements,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        Telealarm
     }
 
     /// <summary>
@@ -31,7 +33,9 @@ namespace Melrevio.CZGLib.CZG2.SettlementCycle
         /// <summary>
         /// Рассчитываемые сигналы
         /// </summary>
-        Calculated
+        Calculated,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        Main
     }
 
     /// <summary>
@@ -74,6 +78,11 @@ namespace Melrevio.CZGLib.CZG2.SettlementCycle
         /// <summary>
         /// This is value 14. Any new entry must also be added to the numbered summary list.
         /// </summary>
-        DifferenceBetweenSets
+        DifferenceBetweenSets,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        CurrentCtl,
+        GenerationOsc,
+        StartCtl,
+        VoltageCtl
     }
 }

@@ -14,6 +14,8 @@ namespace Melrevio.CZGLib.CZG2.SettlementCycle
         None,
         averaging, 
         antecedent,
-        median
+        median,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        Текущее
     }
 }

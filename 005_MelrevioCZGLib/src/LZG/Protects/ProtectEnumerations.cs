@@ -10,7 +10,11 @@ namespace Melrevio.CZGLib.LZG.Protects
         OneOrThree = 2,
         // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
         BinaryPhaseInput3Phase = 3,
-        IsThreeUsing = 4
+        IsThreeUsing = 4,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        PhaseAB,
+        PhaseABC,
+        PhaseAB_PhaseABC
     }
 
     /// <summary>
@@ -33,7 +37,9 @@ namespace Melrevio.CZGLib.LZG.Protects
         NotEnable = 0,
         Enable = 1,
         DependsOnProtect = 2,
-        Hidden = 3
+        Hidden = 3,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        Bind
     }
 
     /// <summary>
@@ -43,7 +49,10 @@ namespace Melrevio.CZGLib.LZG.Protects
     {
         Nominal = 0,
         Absolute = 1,
-        NominalOrAbsolute = 2
+        NominalOrAbsolute = 2,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        Primary,
+        Secondary
     }
 
     /// <summary>
@@ -89,7 +98,10 @@ namespace Melrevio.CZGLib.LZG.Protects
         Current = 1,
         VoltageOrCurrent = 2,
         Resistance = 3,
-        ABC = 4
+        ABC = 4,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        Analog,
+        Power
     }
 
     /// <summary>

@@ -22,7 +22,13 @@ namespace Melrevio.CZGLib.LZG.Units
         Logic = 12,
         Logic8 = 50,
         Logic2 = 58,
-        Logic4 = 59
+        Logic4 = 59,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        Code,
+        Discrete,
+        MultUnits,
+        Relative,
+        State
     }
 
     /// <summary>

@@ -15,6 +15,9 @@ namespace Melrevio.CZGLib.LZG2.Blocks
         Match = 6,
         Normal = 7,
         NormalFilter = 8,
-        Satisfy = 9
+        Satisfy = 9,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        AmplitudeMode,
+        CurrentDift
     }
 }

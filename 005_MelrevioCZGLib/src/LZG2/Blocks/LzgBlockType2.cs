@@ -63,6 +63,12 @@ namespace Melrevio.CZGLib.LZG2.Blocks
         StdHardOut = 45,
         TransmittPWM = 46,
         VirtualAnalogInput = 47,
-        VirtualInput = 48
+        VirtualInput = 48,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        DigitalBlock,
+        ExtendMemoryBlock,
+        ExtendedDigitalBlock,
+        RPA,
+        RSTrigger
     }
 }

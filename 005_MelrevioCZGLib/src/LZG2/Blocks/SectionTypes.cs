@@ -18,6 +18,9 @@ namespace Melrevio.CZGLib.LZG2.Blocks
         EscOneBit = 0,
         EscMultipleBits = 1,
         Button = 2,
-        Relay = 3
+        Relay = 3,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        Normal,
+        SS_INT
     }
 }

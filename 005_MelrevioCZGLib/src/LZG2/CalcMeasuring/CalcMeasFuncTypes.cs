@@ -266,6 +266,10 @@ namespace Melrevio.CZGLib.LZG2.CalcMeasuring
         OutSP = 51,
         OutSAR = 52,
         OutFlex = 53,
-        Number = 54
+        Number = 54,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        currentSimpleName,
+        transRatio,
+        voltageSimpleName
     }
 }

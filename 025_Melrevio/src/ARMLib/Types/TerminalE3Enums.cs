@@ -139,7 +139,10 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
         Online,
         Offline,
         DebugSh,
-        IncorrectConfiguration
+        IncorrectConfiguration,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        Autotest,
+        Emulation
     }
 
     /// <summary>Raised by CalibrationAdcManager when its reads or writes end.</summary>

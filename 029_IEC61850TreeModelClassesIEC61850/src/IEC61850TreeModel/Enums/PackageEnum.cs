@@ -178,7 +178,10 @@ namespace IEC61850TreeModel.Enums {
         MMS_Report,
         MMS_ReportFolder,
         MMS_ReportBuffered,
-        MMS_FCDAExtRef
+        MMS_FCDAExtRef,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        MmsClient,
+        MmsClientDs
     }
 
     public enum Signalization {

@@ -27,8 +27,8 @@ namespace Melrevio.CZGForms.Views.SettelemsCycle
             cbSyncRole.DataSource = new List<KeyValuePair<SCSyncRole, string>>
             {
                 new KeyValuePair<SCSyncRole, string>(SCSyncRole.None, Properties.Resources.SCicleRole_None),
-                new KeyValuePair<SCSyncRole, string>(SCSyncRole.Master, Properties.Resources.SCicleRole_Primary),
-                new KeyValuePair<SCSyncRole, string>(SCSyncRole.Slave, Properties.Resources.SCicleRole_Secondary)
+                new KeyValuePair<SCSyncRole, string>(SCSyncRole.Primary, Properties.Resources.SCicleRole_Primary),
+                new KeyValuePair<SCSyncRole, string>(SCSyncRole.Secondary, Properties.Resources.SCicleRole_Secondary)
             };
             cbSyncRole.SelectedValueChanged += cbSyncRole_SelectedValueChanged;
         }

@@ -44,7 +44,7 @@ namespace Melrevio.CZGForms.Views.SettelemsCycle
 		private readonly List<ComboBoxDataItem> ActionAfterFixValues =
 			new List<ComboBoxDataItem>
 			{
-				new ComboBoxDataItem(Resources.SCycleSignalFormBase__Extend_commit, TSActionAfterFix.Extend),
+				new ComboBoxDataItem(Resources.SCycleSignalFormBase__Extend_commit, TSActionAfterFix.ExtendFix),
 				new ComboBoxDataItem(Resources.SCycleSignalFormBase_install_0, TSActionAfterFix.Set0),
 				new ComboBoxDataItem(Resources.SCycleSignalFormBase_install_1, TSActionAfterFix.Set1)
 			};
@@ -406,7 +406,7 @@ namespace Melrevio.CZGForms.Views.SettelemsCycle
 		{
 			// The tab that is currently open decides whether the new signal is calculated or
 			// received.
-			var type = tcMain.SelectedTab == tpCalculated ? CycleSignalType.Calculated : CycleSignalType.Received;
+			var type = tcMain.SelectedTab == tpCalculated ? CycleSignalType.Calculated : CycleSignalType.Receiving;
 			var param = new KeyValuePair<CycleSignalClass, CycleSignalType>(CycleSignalClass.Telealarm, type);
 			ViewModel.AddTelealarmSignalCommand.Execute(param);
 			// After adding a signal, the combo lists are rebuilt from the matrix, because the add
@@ -544,7 +544,7 @@ namespace Melrevio.CZGForms.Views.SettelemsCycle
 			// selection and scheme editing.
 			ViewModel.SelectSignalTypes(tcMain.SelectedTab == tpCalculated
 				? CycleSignalType.Calculated
-				: CycleSignalType.Received);
+				: CycleSignalType.Receiving);
 			UpdateColumsView();
 			UpdateSignalGenerationvView();
 		}
@@ -554,7 +554,7 @@ namespace Melrevio.CZGForms.Views.SettelemsCycle
 			clmnCalculation.Visible = clmnSchemeEditor.Visible =
 				ViewModel.SelectedType == CycleSignalType.Calculated;
 			signalColumn.Visible = clmnSelectInput.Visible =
-				ViewModel.SelectedType == CycleSignalType.Received;
+				ViewModel.SelectedType == CycleSignalType.Receiving;
 
 			// The coordination column appears only when the settlement cycle has synchronisation
 			// enabled.

@@ -30,17 +30,17 @@ namespace Melrevio.CZGForms.Views.SettelemsCycle
         /// </summary>
         private readonly System.Collections.Generic.List<ComboBoxDataItem> СoordinationMeasureValues = new System.Collections.Generic.List<ComboBoxDataItem>
         {
-            new ComboBoxDataItem(Properties.Resources.SCycleSignalFormBase_none, TISyncMode.Prohibited),
-            new ComboBoxDataItem(Properties.Resources.MeasurementCycleSignalForm_averaging, TISyncMode.Averaging),
-            new ComboBoxDataItem(Properties.Resources.MeasurementCycleSignalForm_maximum_x_, TISyncMode.Maximum),
+            new ComboBoxDataItem(Properties.Resources.SCycleSignalFormBase_none, TISyncMode.None),
+            new ComboBoxDataItem(Properties.Resources.MeasurementCycleSignalForm_averaging, TISyncMode.averaging),
+            new ComboBoxDataItem(Properties.Resources.MeasurementCycleSignalForm_maximum_x_, TISyncMode.maximumAbs),
         };
 
         private readonly System.Collections.Generic.List<ComboBoxDataItem> PrimaryMethodValues = new System.Collections.Generic.List<ComboBoxDataItem>
         {
             new ComboBoxDataItem(Properties.Resources.SCycleSignalFormBase_none, ProcessingMethod.None),
-            new ComboBoxDataItem(Properties.Resources.MeasurementCycleSignalForm_averaging, ProcessingMethod.Averaging),
-            new ComboBoxDataItem(Properties.Resources.MeasurementCycleSignalForm_antecedent, ProcessingMethod.Forerunner),
-            new ComboBoxDataItem(Properties.Resources.MeasurementCycleSignalForm_median, ProcessingMethod.Median),
+            new ComboBoxDataItem(Properties.Resources.MeasurementCycleSignalForm_averaging, ProcessingMethod.averaging),
+            new ComboBoxDataItem(Properties.Resources.MeasurementCycleSignalForm_antecedent, ProcessingMethod.antecedent),
+            new ComboBoxDataItem(Properties.Resources.MeasurementCycleSignalForm_median, ProcessingMethod.median),
         };
 
         public TelemetrySignalForm()
@@ -48,7 +48,7 @@ namespace Melrevio.CZGForms.Views.SettelemsCycle
             InitializeComponent();
             // The class must be set before anything reads the view model, so that this form works
             // only with measuring signals.
-            ViewModel.SelectedClass = CycleSignalClass.Measuring;
+            ViewModel.SelectedClass = CycleSignalClass.Measurements;
 
             // Колонка "Единица измерения"
             dgvSignals.Columns.Insert(clmnSelectInput.Index + 1, _unitColumn);
@@ -102,7 +102,7 @@ namespace Melrevio.CZGForms.Views.SettelemsCycle
         {
             // The calculated tab adds calculated signals. Every other tab adds main signals.
             var typeSignal = tcMain.SelectedTab == tpCalculated ? CycleSignalType.Calculated : CycleSignalType.Main;
-            var param = new KeyValuePair<CycleSignalClass, CycleSignalType>(CycleSignalClass.Measuring, typeSignal);
+            var param = new KeyValuePair<CycleSignalClass, CycleSignalType>(CycleSignalClass.Measurements, typeSignal);
             ViewModel.AddMeasuringSignalCommand.Execute(param);
             // The signal lists are rebuilt after adding, so the new signal can be chosen in the
             // parameter combos.

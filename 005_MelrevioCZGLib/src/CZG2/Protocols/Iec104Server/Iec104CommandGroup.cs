@@ -20,6 +20,11 @@ namespace Melrevio.CZGLib.CZG2.Protocols.Iec104Server
         SingleCommand,
         DoubleCommand,
         SetPointCommand,
-        RegulatingStepCommand
+        RegulatingStepCommand,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        AnalogGroup,
+        BinaryGroup,
+        DoubleBinaryGroup,
+        StepPositionGroup
     }
 }

@@ -21,6 +21,8 @@ namespace Melrevio.CZGLib.CZG2.Protocols.Iec104Server
         SinglePointInformation,
         DoublePointInformation,
         ShortFloatingPointNumber,
-        ValueWithTransientStateIndication
+        ValueWithTransientStateIndication,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        ChangeMoment
     }
 }

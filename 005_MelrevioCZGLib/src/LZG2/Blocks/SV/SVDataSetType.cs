@@ -25,6 +25,14 @@ namespace Melrevio.CZGLib.LZG2.Blocks.SV
         Frequency = 12,
         IMOS = 13,
         NonStandart = 14,
-        SFCM = 15
+        SFCM = 15,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        InputsC,
+        InputsV,
+        MeasurementsC,
+        MeasurementsCV,
+        MeasurementsV,
+        OptionsC,
+        OptionsV
     }
 }
