@@ -98,12 +98,12 @@ namespace Melrevio.Common
     Lt = 65, // as DePass
     Max = 66, // as DePass
     // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
-    All_DEMO,
-    All_Synthesis,
-    BC,
-    BC_RPA,
-    Int_Synthesis,
-    RPA,
-    RPA_Synthesis
+    All_DEMO = 76, // named by 031's chains view; no licence grants it here
+    All_Synthesis = 77, // named by 031's chains view; no licence grants it here
+    BC = 78, // named by 031's chains view; no licence grants it here
+    BC_RPA = 79, // named by 031's chains view; no licence grants it here
+    Int_Synthesis = 80, // named by 031's chains view; no licence grants it here
+    RPA = 81, // named by 031's chains view; no licence grants it here
+    RPA_Synthesis = 82 // named by 031's chains view; no licence grants it here
   }
 }

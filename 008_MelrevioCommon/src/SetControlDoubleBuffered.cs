@@ -18,7 +18,8 @@ namespace Melrevio.Common
 
         public static void SetDoubleBufferedValue(Control[] controls, bool value)
         {
-            foreach (Control control in controls) SetDoubleBufferedValue(control, value);
+            foreach (var control in controls)
+                SetDoubleBufferedValue(control, value);
         }
     }
 }

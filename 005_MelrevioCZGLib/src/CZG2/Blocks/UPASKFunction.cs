@@ -39,8 +39,8 @@ namespace Melrevio.CZGLib.CZG2.Blocks
         TransferSignalOrCommand = 0x80000,
         TransmitterPMapiControl = 0x100000,
         // Member(s) the 031 views name; no value shown anywhere, so the next free bits.
-        L5L1 = 0x200000,
-        Buffer = 0x400000
+        L5L1 = 0x8000000,
+        Buffer = 0x10000000
     }
 
     /// <summary>
