@@ -105,6 +105,14 @@ namespace Melrevio.Common
     Constructor = 72, // named by 031's views (electricity metering, switch control, blocks view); no licence grants it here
     EditorSettings = 73, // named by 031's views (electricity metering, switch control, blocks view); no licence grants it here
     Designer = 74, // named by 031's blocks view; no licence grants it here
-    Adjuster = 75 // as Designer
+    Adjuster = 75, // as Designer
+    // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+    All_DEMO = 76, // named by 031's chains view; no licence grants it here
+    All_Synthesis = 77, // named by 031's chains view; no licence grants it here
+    BC = 78, // named by 031's chains view; no licence grants it here
+    BC_RPA = 79, // named by 031's chains view; no licence grants it here
+    Int_Synthesis = 80, // named by 031's chains view; no licence grants it here
+    RPA = 81, // named by 031's chains view; no licence grants it here
+    RPA_Synthesis = 82 // named by 031's chains view; no licence grants it here
   }
 }

@@ -11,5 +11,7 @@ namespace Melrevio.CZGLib.CZG2 {
     TriggerEntry = 9,
     // Named by the configurator's views (031).
     ElectronicKey = 10,
-    Setting = 11 }
+    Setting = 11,
+    // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+    Auxiliary }
 }

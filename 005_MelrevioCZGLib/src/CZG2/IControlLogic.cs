@@ -2,7 +2,9 @@ namespace Melrevio.CZGLib.CZG2 {
     /// <summary>
     /// Режим управления
     /// </summary>
-    public enum CzgControlModelMode { Undefined, Remote, Local }
+    public enum CzgControlModelMode { Undefined, Remote, Local,
+ // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+ Normal }
 
     /// <summary>
     /// Источник управления выключателем
@@ -19,5 +21,8 @@ namespace Melrevio.CZGLib.CZG2 {
     Setting = 11,
     KeyLay = 12,
     Automatic = 13,
-    Terminal = 14 }
+    Terminal = 14,
+    // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+    Local,
+    NoTemporary }
 }

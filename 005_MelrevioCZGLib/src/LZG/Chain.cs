@@ -38,6 +38,11 @@ namespace Melrevio.CZGLib.LZG
         Constant = 4,
         // Named by the configurator's views (031).
         ParameterDouble = 5,
-        Double = 6
+        Double = 6,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        CalculatedChain,
+        ChainParameter,
+        FreeAsdu,
+        Flag
     }
 }

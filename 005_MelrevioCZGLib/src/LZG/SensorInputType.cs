@@ -23,6 +23,8 @@ namespace Melrevio.CZGLib.LZG
         ADC = 7,
         Switch = 8,
         Tc = 9,
-        Tn = 10
+        Tn = 10,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        DC
     }
 }

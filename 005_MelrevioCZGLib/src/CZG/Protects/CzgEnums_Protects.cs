@@ -88,7 +88,11 @@ namespace Melrevio.CZGLib.CZG.Protects {
         // Named by the configurator's views (031).
         Z9 = 2,
         ROLogic = 3,
-        RZA = 4
+        RZA = 4,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        AnalogReactor,
+        CZG,
+        Measuring
     }
 
     /// <summary>
@@ -207,7 +211,11 @@ namespace Melrevio.CZGLib.CZG.Protects {
         NoBinding = 2,
         // Named by the configurator's views (031).
         Reserved = 3,
-        SelfDetermined = 4
+        SelfDetermined = 4,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        Auto,
+        Forbidden,
+        ParentProtectMeasuringValue
     }
 
     /// <summary>

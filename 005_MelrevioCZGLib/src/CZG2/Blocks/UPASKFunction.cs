@@ -44,7 +44,10 @@ namespace Melrevio.CZGLib.CZG2.Blocks
         UPASKHfProtect = 0x800000,
         UPASKPvzlProtect = 0x1000000,
         UPASKPvzlAk = 0x2000000,
-        AutomaticProtection = 0x4000000
+        AutomaticProtection = 0x4000000,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free bits.
+        L5L1 = 0x8000000,
+        Buffer = 0x10000000
     }
 
     /// <summary>

@@ -35,6 +35,15 @@ namespace Melrevio.CZGLib.CZG2.Chains
         /// </summary>
         Null = 3,
         // Named by the configurator's views (031).
-        Type1 = 4
+        Type1 = 4,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        Analog,
+        Both,
+        Digital,
+        GroupWith1Transformer,
+        PulseMemory,
+        PulseRecord,
+        Spectral,
+        TOPhase
     }
 }

@@ -42,6 +42,17 @@ namespace Melrevio.CZGLib.CZG2.Chains
         COMMON = 13,
         ThreePhase = 14,
         SinglePhase = 15,
-        ChainGroupType_I = 16
+        ChainGroupType_I = 16,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        Analog,
+        BinaryInput,
+        ComplexInput,
+        Control,
+        Dos,
+        Fault,
+        MemoryComplexInput,
+        Oscilloscope,
+        Signal,
+        Vrcs
     }
 }

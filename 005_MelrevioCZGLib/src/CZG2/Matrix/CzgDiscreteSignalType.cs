@@ -84,7 +84,30 @@ namespace Melrevio.CZGLib.CZG2.Matrix
         nnUNKNOWN = 67,
         nnLOCKOUT = 68,
         nnIN_RIN_GOOSE = 69,
-        nnOUT_GOOSE = 70
+        nnOUT_GOOSE = 70,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        CpSignal,
+        Discrete,
+        EventShort,
+        ExtRTS,
+        ExtZRMS,
+        ExternalDiscrete,
+        InputDbPoint,
+        Int32,
+        LogicInputBit,
+        LogicInputBool,
+        LogicInputFloat,
+        LogicInputLong,
+        LogicOutputBit,
+        LogicOutputBool,
+        LogicOutputFloat,
+        LogicOutputLong,
+        MathReaderBool,
+        MathReaderFloat,
+        RTS,
+        SettingsNumber,
+        Standard,
+        ZRMS
     }
 
     /// <summary>

@@ -13,7 +13,11 @@ namespace Melrevio.CZGLib.LZG.Protects
         IsThreeUsing = 4,
         // Named by the configurator's views (031).
         Phases = 5,
-        Static = 6
+        Static = 6,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        PhaseAB,
+        PhaseABC,
+        PhaseAB_PhaseABC
     }
 
     /// <summary>
@@ -36,7 +40,9 @@ namespace Melrevio.CZGLib.LZG.Protects
         NotEnable = 0,
         Enable = 1,
         DependsOnProtect = 2,
-        Hidden = 3
+        Hidden = 3,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        Bind
     }
 
     /// <summary>
@@ -46,7 +52,10 @@ namespace Melrevio.CZGLib.LZG.Protects
     {
         Nominal = 0,
         Absolute = 1,
-        NominalOrAbsolute = 2
+        NominalOrAbsolute = 2,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        Primary,
+        Secondary
     }
 
     /// <summary>
@@ -96,7 +105,10 @@ namespace Melrevio.CZGLib.LZG.Protects
         // Named by the configurator's views (031).
         DigitalQuantity = 5,
         Percents = 6,
-        Primary = 7
+        Primary = 7,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        Analog,
+        Power
     }
 
     /// <summary>

@@ -24,7 +24,13 @@ namespace Melrevio.CZGLib.LZG.Units
         Logic2 = 58,
         Logic4 = 59,
         // Named by the configurator's views (031).
-        I = 60
+        I = 60,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        Code,
+        Discrete,
+        MultUnits,
+        Relative,
+        State
     }
 
     /// <summary>

@@ -22,6 +22,9 @@ namespace Melrevio.CZGLib.LZG2.Blocks
         Alternative = 12,
         IAllHarmonics = 13,
         MNoHarmonic = 14,
-        INoHarmonic = 15
+        INoHarmonic = 15,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        AmplitudeMode,
+        CurrentDift
     }
 }

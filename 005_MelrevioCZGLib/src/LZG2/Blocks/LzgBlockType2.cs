@@ -91,6 +91,12 @@ namespace Melrevio.CZGLib.LZG2.Blocks
         RegulatorControlSwitchgear = 71,
         TapControlSwitchgear = 72,
         TapControlSwitchgear3 = 73,
-        RegulatorControlSwitchgear3 = 74
+        RegulatorControlSwitchgear3 = 74,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        DigitalBlock,
+        ExtendMemoryBlock,
+        ExtendedDigitalBlock,
+        RPA,
+        RSTrigger
     }
 }

@@ -22,6 +22,9 @@ namespace Melrevio.CZGLib.LZG2.Blocks
         // Named by the configurator's views (031).
         KeysButton = 4,
         KeyOff = 5,
-        Key = 6
+        Key = 6,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        Normal,
+        SS_INT
     }
 }

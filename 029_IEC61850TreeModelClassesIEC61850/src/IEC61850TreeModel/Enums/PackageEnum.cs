@@ -190,7 +190,10 @@ namespace IEC61850TreeModel.Enums {
         DataTypeTemplates,
         DOI,
         SubBDA,
-        DAI
+        DAI,
+        // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
+        MmsClient,
+        MmsClientDs
     }
 
     public enum Signalization {
