@@ -137,6 +137,51 @@ namespace Melrevio.CZGForms
 
         #endregion
 
+        #region Журнал и импорт
+
+        /// <summary>
+        /// Журнал документа; вне документа - общий журнал генератора.
+        /// </summary>
+        public NLog.Logger Logger => (CzgDocument as CzgDocumentBase)?.Log ?? NLog.LogManager.GetLogger("Melrevio.CZGGenerator");
+
+        protected void LogInfo(string msg) => Logger.Info(msg);
+
+        protected void LogError(string msg) => Logger.Error(msg);
+
+        protected void LogError(string msg, Exception exception) => Logger.Error(exception, msg);
+
+        protected void LogErrorAndNotifyUser(string msg)
+        {
+            LogError(msg);
+            MessageBox.Show(msg, Properties.Resources.CzgDocumentViewBase_LogErrorAndNotifyUser_CZG_генератор__Ошибка_, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        }
+
+        protected void LogErrorAndNotifyUserWithoutException(string msg, Exception exception)
+        {
+            LogError(msg, exception);
+            MessageBox.Show(msg, Properties.Resources.CzgDocumentViewBase_LogErrorAndNotifyUser_CZG_генератор__Ошибка_, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        }
+
+        /// <summary>
+        /// Импорт из таблицы входов шкафа: диалог параметров, затем фоновый импорт в конфигурацию
+        /// и обновление вида по его окончании.
+        /// </summary>
+        protected void ImportShkafInputsTable(Melrevio.CzgServices.CZGImport.ImportShkafInputTableOptionsForm options, ICzgConfig czgConfig)
+        {
+            if (!options.Execute())
+                return;
+            var service = new Melrevio.CzgServices.CZGImport.CzgCabinetInputsTableImportService();
+            service.ExecuteCompleted += (s, e) =>
+            {
+                if (e.Exception != null)
+                    LogErrorAndNotifyUserWithoutException(Properties.Resources.CzgDocumentViewBase_ImportShkafInputsTable_Ошибка_при_импорте_данных_из_таблицы_входов_шкафа_, e.Exception);
+                UpdateView();
+            };
+            service.ExecuteAsync(options, (CZGConfig)czgConfig);
+        }
+
+        #endregion
+
         #region Точки расширения
 
         protected virtual void OnInitalizing() { }
