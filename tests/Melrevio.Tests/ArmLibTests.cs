@@ -246,14 +246,14 @@ namespace Melrevio.Tests
             try
             {
                 File.WriteAllText(path, "123456789", Encoding.ASCII);
-                Assert.True(Melrevio.ARMLib.FileManager.Crc32Helper.GetFileCRC(path, out var crc));
+                Assert.True(Melrevio.Common.Crc32Helper.GetFileCRC(path, out var crc));
                 Assert.Equal(0xCBF43926u, crc);
             }
             finally
             {
                 File.Delete(path);
             }
-            Assert.False(Melrevio.ARMLib.FileManager.Crc32Helper.GetFileCRC(path, out _));
+            Assert.False(Melrevio.Common.Crc32Helper.GetFileCRC(path, out _));
         }
     
 

@@ -1,11 +1,12 @@
 using System;
 using System.IO;
 
-namespace Melrevio.ARMLib.FileManager
+namespace Melrevio.Common
 {
     /// <summary>
-    /// CRC-32 of a local file (Cfg's Crc32), compared by CRCManager with the CRC the terminal reports
-    /// for the file it sent.
+    /// CRC-32 (IEEE 802.3, Cfg's Crc32) of a local file: the ARM's CRCManager compares it with the CRC
+    /// the terminal reports for a file it sent; MnemoArt's library generator finds images already
+    /// written by it. Its callers name it in Melrevio.Common.
     /// </summary>
     public static class Crc32Helper
     {
