@@ -20,9 +20,9 @@ namespace Melrevio.CZGForms
         private static Dictionary<Node61850Type, int> imgIndexes =
             new Dictionary<Node61850Type, int>
             {
-                {Node61850Type.lubio_Server_IED, 0},
-                {Node61850Type.lubio_Server_LD, 1},
-                {Node61850Type.lubio_dataset, 2},
+                {Node61850Type.IED, 0},
+                {Node61850Type.LD, 1},
+                {Node61850Type.DS, 2},
             };
 
         /// <summary>

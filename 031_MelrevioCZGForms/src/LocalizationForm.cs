@@ -672,5 +672,16 @@ namespace Melrevio.CZGForms
             public int col;
             public string Value;
         }
+
+        /// <summary>
+        /// A copied cell as the paste walks it: column, row and text.
+        /// </summary>
+        class ab<TCol, TRow, TVal>
+        {
+            public readonly TCol Col;
+            public readonly TRow Row;
+            public readonly TVal Val;
+            public ab(TCol col, TRow row, TVal val) { Col = col; Row = row; Val = val; }
+        }
     }
 }

@@ -22,11 +22,11 @@ namespace Melrevio.CZGForms
         /// </summary>
         static Dictionary<Node61850Type, int> imgIndexes = new Dictionary<Node61850Type, int>
             {
-                { Node61850Type.LogicalDevice, 0 },
+                { Node61850Type.MMS_LD, 0 },
                 { Node61850Type.DataSet, 1 },
-                { Node61850Type.ReportsFolder, 2 },
-                { Node61850Type.LinkedReportControl, 4 },
-                { Node61850Type.BufferedReportControl, 5 }
+                { Node61850Type.MMS_ReportFolder, 2 },
+                { Node61850Type.MMS_Report, 4 },
+                { Node61850Type.MMS_ReportBuffered, 5 }
             };
 
         /// <summary>
@@ -167,8 +167,8 @@ namespace Melrevio.CZGForms
                             // linked-report-control icon, not the ReportsFolder icon in the table.
                             unlinkedRCBTn = new TreeNode(Properties.Resources.MMSClientTreeBuilder_UnlinkedRCB)
                             {
-                                ImageIndex = imgIndexes[Node61850Type.LinkedReportControl],
-                                SelectedImageIndex = imgIndexes[Node61850Type.LinkedReportControl],
+                                ImageIndex = imgIndexes[Node61850Type.MMS_Report],
+                                SelectedImageIndex = imgIndexes[Node61850Type.MMS_Report],
                                 Tag = unlinkedRCB
                             };
                             treeView.InvokeControlAction(() => ldTn.Nodes.Add(unlinkedRCBTn));
@@ -217,7 +217,7 @@ namespace Melrevio.CZGForms
             // icon whatever their node type. Types missing from the table return -1, which shows
             // no image.
             if (element is MMS_Report && (element as MMS_Report).Buffered)
-                return imgIndexes[Node61850Type.BufferedReportControl];
+                return imgIndexes[Node61850Type.MMS_ReportBuffered];
             else if (imgIndexes.ContainsKey(element.Node61850Type))
                 return imgIndexes[element.Node61850Type];
             else

@@ -208,7 +208,7 @@ namespace Melrevio.CZGForms
     /// Only IED and Communication nodes may be removed from the library. Deeper nodes are left
     /// alone.
     /// </summary>
-    private readonly List<Node61850Type> types = new List<Node61850Type> { Node61850Type.ied, Node61850Type.Communication };
+    private readonly List<Node61850Type> types = new List<Node61850Type> { Node61850Type.IED, Node61850Type.Communication };
 
     private BaseElement61850 SelectedNode
     {

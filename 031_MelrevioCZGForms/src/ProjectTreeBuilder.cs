@@ -20,7 +20,7 @@ namespace Melrevio.CZGForms
 			/// </summary>
 			private static List<Node61850Type> AddingIrnoreList = new List<Node61850Type>
 			{
-				Node61850Type.ADDR,
+				Node61850Type.Address,
 				Node61850Type.PrivateParameter,
 				Node61850Type.Tapsetting
 			};
@@ -38,7 +38,7 @@ namespace Melrevio.CZGForms
 					.OfType<Attribute61850>()
 					.Select(x => x.Fc)
 					.Distinct()
-					.Where(x => x != FCEnum.NONE)
+					.Where(x => x != FCEnum.NotSpecified)
 					.ToList();
 				
 				// The element's own constraint is added even when it is NONE, which the filter
@@ -182,7 +182,7 @@ namespace Melrevio.CZGForms
 			private static bool NeedBuildSubTree(Node61850Type nType, Node61850Type subType)
 			{
 				// Data set, report and sampled value containers show no children here.
-				if(nType == Node61850Type.DataSetsNode || nType == Node61850Type.ReportIED || nType == Node61850Type.SampledValuesIED)
+				if(nType == Node61850Type.DS || nType == Node61850Type.ReportControl || nType == Node61850Type.SampledValueControl)
 					return false;
 
 				return IEC61850StructureBuilder.NeedBuildSubTree(nType, subType);

@@ -20,12 +20,12 @@ namespace Melrevio.CZGForms
 		/// </summary>
 		private static Dictionary<Node61850Type, string> head = new Dictionary<Node61850Type, string>
 		{
-			{ Node61850Type.GSEControlNode, "GOOSE" },
-			{ Node61850Type.ReportNode, "Reports" },
-			{ Node61850Type.SGCN, "SGCB" },
-			{ Node61850Type.DataSetsNode, "DataSets" },
-			{ Node61850Type.SV, "SV" },
-			{ Node61850Type.LogsNode, "Logs" }
+			{ Node61850Type.GSEControl, "GOOSE" },
+			{ Node61850Type.ReportControl, "Reports" },
+			{ Node61850Type.SettingControl, "SGCB" },
+			{ Node61850Type.DS, "DataSets" },
+			{ Node61850Type.SampledValueControl, "SV" },
+			{ Node61850Type.LogControl, "Logs" }
 		};
 
 		public static void SyncTree(TreeView treeView, IED ied)
@@ -64,7 +64,7 @@ namespace Melrevio.CZGForms
 				}
 				
 				// Setting group blocks show as a single node named after their logical device.
-				if(kvp.Key == Node61850Type.SGCN)
+				if(kvp.Key == Node61850Type.SettingControl)
 					SyncSingledNodes(node, subnodes);
 				else
 					SyncNodeLdOrdered(node, subnodes);

@@ -8,5 +8,8 @@ namespace LogicEditor.Graph.LogicElements
     None = -1,
     Inverse = 0,
     Direct = 1,
+    // Input kinds the configurator's Visio logic import sets (031): dynamic (added) and static inputs.
+    Dinamic,
+    Static,
   }
 }

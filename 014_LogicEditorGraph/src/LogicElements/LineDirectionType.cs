@@ -10,6 +10,8 @@ namespace LogicEditor.Graph.LogicElements
     /// </summary>
     Unknown = 0,
     Horizontal,
-    Vertical
+    Vertical,
+    // Right, horizontal then down: the route the configurator's Visio logic import gives its lines (031).
+    RightHorizontalDown
   }
 }

@@ -40,7 +40,7 @@ namespace Melrevio.CZGForms.Controls
         }
         private CollapsablePanel cpProp;
 
-        public Node61850TabPage(IUpdatable[] ctrls)
+        public Node61850TabPage(params IUpdatable[] ctrls)
         {
             // A null array becomes empty, so later loops over Ctrls never need a null check.
             Ctrls = ctrls ?? new IUpdatable[0];
