@@ -50,7 +50,7 @@ namespace Melrevio.ARM {
             }
             // In WorkModes the report goes through BeginReportGenerating, and only one terminal at
             // a time may have a pending ReportWaitObject.
-            if (term.WorkMode == TerminalWorkMode.WorkModes) {
+            if (term.WorkMode == TerminalWorkMode.Online) {
                 if (ApplicationCore.Terminals.E3TerminalsArray().ToList().Any(t => t.ReportWaitObject != null)) {
                     Common.Common.ShowInfo(CommonResources.Melrevio_ARM_ReportStr54);
                     return;
@@ -145,13 +145,13 @@ namespace Melrevio.ARM {
                 var typeReport = ConfigReportTypes.Full;
 
                 switch (terminal.Config.ConfigType) {
-                    case CzgType.Ustavka:
+                    case CzgConfigType.v01_Cf_mb_DOS: case CzgConfigType.v02_Cf_Target_Old_50Hz: case CzgConfigType.v03_Cf_Target_FreqIndependent:
                         generateList.Add(new CzgConfigUstavkaReportGenerator((CZGConfig)terminal.Config));
                         break;
-                    case CzgType.Layer:
+                    case CzgConfigType.v04_Cf_Target_FreqIndependent:
                         generateList.Add(new CzgConfigUstavkaReportGenerator((CZGConfig)terminal.Config));
                         break;
-                    case CzgType.UstavkaOrLayer:
+                    case CzgConfigType.v05_Cf_Target_FreqIndependent:
                         generateList.Add(new CzgConfigUstavkaReportGenerator((CZGConfig)terminal.Config));
                         break;
                     default:
@@ -177,7 +177,7 @@ namespace Melrevio.ARM {
                                 // in the view. The summary file then starts with a bare directory
                                 // separator.
                                 var classReport = new ConfigReportView(Terminal.DefaultConfigReportType);
-                                if (classReport.ShowDialog(this).IsOK()) {
+                                if (classReport.ShowDialog(this) == DialogResult.OK) {
                                     reportType = ConfigReportTypes.Summary | ConfigReportTypes.Full;
                                     pathName = string.Empty;
                                 }
@@ -314,7 +314,7 @@ namespace Melrevio.ARM {
 
                 if (generateList.Count > 0) {
                     generateList.ForEach(generator => {
-                        Log.Info(Resources.MainForm_GeneratingSettingsIn_0_, terminal.GetCaption());
+                        Log.Info(Resources.MainForm_BeginGeneratingSettingsReport, terminal.GetCaption());
                         bool flagUstavkaExport = false;
 
                         // LastActiveDutyLayer equal to 1 means last layer and 0 means first layer.
@@ -544,7 +544,7 @@ namespace Melrevio.ARM {
             // Configs of type Czg and later are written asynchronously, and the busy state is
             // cleared in reportGenerator_Completed. Older Ustavka configs run synchronously, so
             // the busy state is ended here.
-            if (config.ConfigType >= CzgType.Czg) {
+            if (config.ConfigType >= CzgConfigType.v06_Cf_Target_FreqIndependent) {
                 var generator = new CZGConfigSettingsExcelReportGenerator();
                 generator.Completed += reportGenerator_Completed;
                 generator.GenerateReportAsync((CzgConfig2)config, ResourceHelper.GetParameter(CommonParamType.Language).ToString());
@@ -575,7 +575,7 @@ namespace Melrevio.ARM {
 
             var config = terminal.Config;
 
-            if (config.ConfigType >= CzgType.Czg) {
+            if (config.ConfigType >= CzgConfigType.v06_Cf_Target_FreqIndependent) {
                 Log.Info(Resources.MainForm_BeginGeneratingASUReport, terminal.GetCaption());
                 var generator = new OPCDataReportGenerator();
                 generator.Completed += reportGenerator_Completed;
@@ -595,7 +595,7 @@ namespace Melrevio.ARM {
 
             var config = terminal.Config;
 
-            if (config.ConfigType >= CzgType.Czg) {
+            if (config.ConfigType >= CzgConfigType.v06_Cf_Target_FreqIndependent) {
                 Log.Info(Resources.MainForm_BeginGenerating103Report, terminal.GetCaption());
                 var generator = new Protocol103DataExcelReportGenerator();
                 generator.Completed += reportGenerator_Completed;
@@ -613,7 +613,7 @@ namespace Melrevio.ARM {
             }
 
             var config = terminal.Config;
-            if (config.ConfigType >= CzgType.Czg) {
+            if (config.ConfigType >= CzgConfigType.v06_Cf_Target_FreqIndependent) {
                 var configType = config as CzgConfig2;
                 // The ASDU address is used only when the parameter's Russian name matches exactly;
                 // otherwise the report gets an empty address.
@@ -733,7 +733,7 @@ namespace Melrevio.ARM {
                            + Resources.MainForm_toolStripMenuItemPrintSettings_Click__Отчет_по_уставкам +
                            DateTime.Now.ToString("_yyyy.MM.dd_HH-mm-ss") + Features.TxtFileExtension;
             try {
-                if (terminal.WorkMode == TerminalWorkMode.WorkModes) {
+                if (terminal.WorkMode == TerminalWorkMode.Online) {
                     BeginReportGenerating(terminal, fileName, true, false);
                 } else {
                     GenerateSettingsReport(terminal, fileName, true);

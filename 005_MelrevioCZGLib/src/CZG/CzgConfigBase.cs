@@ -953,5 +953,9 @@ namespace Melrevio.CZGLib.CZG
         }
 
         #endregion
+
+        private CzgConfigurationSettings _configurationSettings;
+        /// <summary>Настройки конфигурации для отчётов по уставкам (клиент конфигурации и среда).</summary>
+        public CzgConfigurationSettings ConfigurationSettings => _configurationSettings ?? (_configurationSettings = new CzgConfigurationSettings(this));
     }
 }

@@ -2255,6 +2255,33 @@ namespace Melrevio.ARM.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Ошибка при формировании отчета по уставкам {0}: {1}.
+        /// </summary>
+        public static string MainForm_WhenGeneratingSettingsErrorIn_0__1_ {
+            get {
+                return ResourceManager.GetString("MainForm_WhenGeneratingSettingsErrorIn_0__1_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Отчет по уставкам {0} сформирован.
+        /// </summary>
+        public static string MainForm_GeneratingSettingsTrueIn_0_ {
+            get {
+                return ResourceManager.GetString("MainForm_GeneratingSettingsTrueIn_0_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to {0} успешно сохранен.
+        /// </summary>
+        public static string MainForm_FileSuccessfullySaved {
+            get {
+                return ResourceManager.GetString("MainForm_FileSuccessfullySaved", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Отчет по уставкам.
         /// </summary>
         public static string MainForm_SettingsReport {

@@ -433,5 +433,10 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
 				OnWaitComplete();
 			}
 		}
+
+		/// <summary>Какие отчёты по уставкам делать (сводный/полный).</summary>
+		public ConfigReportTypes ConfigReportType = ConfigReportTypes.None;
+		/// <summary>Папка, куда писать отчёты по уставкам.</summary>
+		public string SaveReportPath = string.Empty;
 	}
 }

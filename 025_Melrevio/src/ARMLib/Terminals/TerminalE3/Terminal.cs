@@ -2816,5 +2816,32 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
 
             base.Dispose();
         }
+
+        /// <summary>Какой отчёт по уставкам предлагать по умолчанию (сводный/полный).</summary>
+        public static Melrevio.CzgServices.Reports.ConfigReportTypes DefaultConfigReportType { get; set; } = Melrevio.CzgServices.Reports.ConfigReportTypes.Full;
+
+        /// <summary>Версия сервера терминала в режиме Online, иначе null.</summary>
+        public string Version => WorkMode == TerminalWorkMode.Online && tcpConnection != null ? tcpConnection.ServVersion : null;
+
+        /// <summary>Имя устройства без пользовательского названия.</summary>
+        public string PureDeviceName => GetDefaultCaption();
+
+        /// <summary>Папка файла конфигурации терминала.</summary>
+        public string FullConfigDir => Path.GetDirectoryName(FullLocalConfigName);
+
+        /// <summary>Имя конфигурации (имя её файла без расширения).</summary>
+        public string ConfigurationName => Path.GetFileNameWithoutExtension(FullLocalConfigName);
+
+        /// <summary>Настройки редактора уставок для этого терминала.</summary>
+        public TerminalConfigEditor TerminalConfigEditor { get; } = new TerminalConfigEditor();
+
+        /// <summary>Нужен ли экспорт уставок (пакета уставок) при отчёте.</summary>
+        public bool NeedUstavkaExport() => TerminalConfigEditor.NeedUstavkaExport;
+
+        /// <summary>Уровни функциональности рабочего места (FunctionalWSId).</summary>
+        public enum TerminalFunctionalityId
+        {
+            ExtSettingsSignal
+        }
     }
 }
