@@ -878,7 +878,20 @@ namespace Melrevio.Common
             TERM_SEND_OSCILLOGRAMS_INFO = OSCILLOGRAM_INFO_LIST_E1,
             TERM_SEND_OSCILLOGRAM_ERROR = OSCILLOGRAM_E1_ERROR,
             TERM_WRITE_SETTINGS = SERV_WRITE_SETTINGS,
-            TERM_WRITE_SETTINGS_ERROR = SERV_WRITE_SETTINGS_ERROR
+            TERM_WRITE_SETTINGS_ERROR = SERV_WRITE_SETTINGS_ERROR,
+
+            // --- ARM main form: file-operation results it names that no code above has; next free codes ---
+            FileSystemFormatComplete = 0x109d,
+            DirFileCopyCvComplete = 0x109e,
+            DirFileCopyLcdComplete = 0x109f,
+            DirDeleteCompleteLcd = 0x10a0,
+            FileCopyToServerComplete = 0x10a1,
+            FileCopyFromServerComplete = 0x10a2,
+            FileCopyComplete = 0x10a3,
+            FileInformationComplete = 0x10a4,
+            DirCreateError = 0x10a5,
+            DirDeleteError = 0x10a6,
+            FormatFileSystemError = 0x10a7
         };
 
         /// <summary>

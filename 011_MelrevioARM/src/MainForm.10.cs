@@ -391,7 +391,7 @@ namespace Melrevio.ARM {
     }
 
     void toolStripMenuItemDocuments_Click(object sender, EventArgs e) {
-      OpenForm(CurrTreeSelTerminal, new ARMMenuInfo(new XmlForm(string.Empty, TerminalForm.TassMessageForm.ToString()), FormMode.TassControlManual, CurrTreeSelTerminal));
+      OpenForm(CurrTreeSelTerminal, new ARMMenuInfo(new XmlForm(string.Empty, TerminalForm.TassMessageForm.ToString()), FormMode.All, CurrTreeSelTerminal));
     }
 
     private void MenuItemExportModbusXml_Click(object sender, EventArgs e) {

@@ -567,7 +567,7 @@ namespace Melrevio.ARM {
                     return;
                 }
 
-                OpenForm(terminal, new ARMMenuInfo(new XmlForm(string.Empty, TerminalForm.ExplorerForm.ToString()), FormMode.Default, CurrTreeSelTerminal));
+                OpenForm(terminal, new ARMMenuInfo(new XmlForm(string.Empty, TerminalForm.ExplorerForm.ToString()), FormMode.All, CurrTreeSelTerminal));
             }
         }
 

@@ -42,12 +42,12 @@ namespace Melrevio.ARM
         {
             switch (packet.Message)
             {
-                case Messages.CONNECT_REQUEST:
+                case Messages.ReadSuccess:
 
                     if (connection != null)
                     {
                         string newSalt =
-                            EncodingHelper.GetStringFromZeroBasedByteArray(packet.Data);
+                            EncodingHelper.GetStringFromZeroBasedByteArray(packet.Data, 0);
                         string hash =
                             DeviceHelper.GetMd5Hash(userPassword + newSalt);
 
@@ -61,17 +61,17 @@ namespace Melrevio.ARM
                         data.AddRange(Encoding.Unicode.GetBytes(hash));
 
                         connection.Send(
-                            PutModBusPacket.ToArray(0, Commands.USER_REQUEST, 0, 0,
-                                                    data));
+                            PutModBusPacket.ToArray(0, Commands.RegistrationRequest, 0, 0,
+                                                    data), 0);
                     }
                     break;
 
-                case Messages.VERSION_REQUEST:
+                case Messages.ServicePacket:
 
                     if (connection != null)
                     {
                         connection.ServVersion =
-                            EncodingHelper.GetStringFromZeroBasedByteArray(packet.Data);
+                            EncodingHelper.GetStringFromZeroBasedByteArray(packet.Data, 0);
 
                         if (connection.ServVersion != string.Empty)
                         {
@@ -91,13 +91,13 @@ namespace Melrevio.ARM
                                 }
                                 else if ((CZGVersion)connection.ServVersion > old_version)
                                 {
-                                    connection.Send(PutModBusPacket.ToArray(0, Commands.GET_FORM_ALLOWS,
-                                                                            10000, 0));
+                                    connection.Send(PutModBusPacket.ToArray(0, Commands.ClientIdentificatian,
+                                                                            10000, 0, null), 0);
                                 }
                                 else
                                 {
-                                    connection.Send(PutModBusPacket.ToArray(0, Commands.INFO_MODE,
-                                                                            10000, 0));
+                                    connection.Send(PutModBusPacket.ToArray(0, Commands.PingHostApp,
+                                                                            10000, 0, null), 0);
                                 }
                             }
                             else
@@ -110,20 +110,20 @@ namespace Melrevio.ARM
 
                                 if ((CZGVersion)connection.ServVersion > old_version)
                                 {
-                                    connection.Send(PutModBusPacket.ToArray(0, Commands.GET_FORM_ALLOWS,
-                                                                            10000, 0));
+                                    connection.Send(PutModBusPacket.ToArray(0, Commands.ClientIdentificatian,
+                                                                            10000, 0, null), 0);
                                 }
                                 else
                                 {
-                                    connection.Send(PutModBusPacket.ToArray(0, Commands.INFO_MODE,
-                                                                            10000, 0));
+                                    connection.Send(PutModBusPacket.ToArray(0, Commands.PingHostApp,
+                                                                            10000, 0, null), 0);
                                 }
                             }
                         }
                     }
                     break;
 
-                case Messages.USER_ACCEPTED:
+                case Messages.AuthorizationAllowed:
                     if (connection != null)
                     {
                         Log.Info(Resources.MainForm_HandleResponse_Пользователь_ +
@@ -148,13 +148,13 @@ namespace Melrevio.ARM
 
                                 if ((CZGVersion)connection.ServVersion > new CZGVersion(2, 1, 3, 4))
                                 {
-                                    connection.Send(PutModBusPacket.ToArray(0, Commands.GET_FORM_ALLOWS,
-                                                                            10000, 0));
+                                    connection.Send(PutModBusPacket.ToArray(0, Commands.ClientIdentificatian,
+                                                                            10000, 0, null), 0);
                                 }
                                 else
                                 {
-                                    connection.Send(PutModBusPacket.ToArray(0, Commands.INFO_MODE,
-                                                                            10000, 0));
+                                    connection.Send(PutModBusPacket.ToArray(0, Commands.PingHostApp,
+                                                                            10000, 0, null), 0);
                                 }
                             }
                             catch (SerializationException ex)
@@ -177,7 +177,7 @@ namespace Melrevio.ARM
                         ApplicationCore.RemoveTerminals();
                     }
                     break;
-                case Messages.USER_NOT_EXISTS:
+                case Messages.AuthorizationDenied:
                     if (connection != null)
                     {
                         string generalMessage =
@@ -194,7 +194,7 @@ namespace Melrevio.ARM
                     }
                     break;
 
-                case Messages.DIAGNOSTIC_RESULT:
+                case Messages.ErrorReadingPacket:
                     EnterToSystem(connection);
                     break;
             }

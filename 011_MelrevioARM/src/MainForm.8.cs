@@ -641,16 +641,16 @@ namespace Melrevio.ARM
                 string modelName = termE1.E1Dev.Properties["Название"].Trim().Replace("\"", "");
                 TreeNode treeNod = new TreeNode(modelName);
                 treeNod.Tag = new ARMMenuInfo(new XmlForm(termE1.GetCaption(), "E1_Measurands",
-                                           (int)TerminalForm.eE1Measurand, -1), FormMode.Control, termE1);
+                                           (int)TerminalForm.eE1Measurand, -1), FormMode.All, termE1);
 
                 TreeNode treeNodCh1 = new TreeNode(Resources.MainForm_ApplicationCore_ConfigLoadedHandler_61850, 4, 4);
                 treeNodCh1.Tag = new ARMMenuInfo(new XmlForm(Resources.MainForm_ApplicationCore_ConfigLoadedHandler_61850,
-                                        "Access61850", (int)TerminalForm.eAccess61850, -1), FormMode.Control, termE1);
+                                        "Access61850", (int)TerminalForm.eAccess61850, -1), FormMode.All, termE1);
                 treeNod.Nodes.Add(treeNodCh1);
 
                 TreeNode treeNodCh2 = new TreeNode(Resources.RegistratorForm2_RegistratorForm2_Регистратор_событий, 13, 13);
                 treeNodCh2.Tag = new ARMMenuInfo(new XmlForm(Resources.RegistratorForm2_RegistratorForm2_Регистратор_событий,
-                                          "Registrator", (int)TerminalForm.eEventRecords, -1), FormMode.Control, termE1);
+                                          "Registrator", (int)TerminalForm.eEventRecords, -1), FormMode.All, termE1);
                 treeNod.Nodes.Add(treeNodCh2);
 
                 ControlUtils.InvokeControlAction(treeViewTerminalMenu, tree =>

@@ -292,33 +292,33 @@ namespace Melrevio.ARM
             {
                 switch (e.Packet.Message)
                 {
-                    case Messages.FileRequest:
+                    case Messages.TERM_RECV_FILE_PART:
                         Melrevio.Common.ProgressBar.SetVisible(true);
                         // Progress is a fraction; 0.5 gives 50, and values past 1 are capped at
                         // 100.
                         Melrevio.Common.ProgressBar.SetProgress(Math.Min((int)(arg.Progress * 100), 100));
                         StatusLabel.SetStatusText(Common.Properties.Resources.Melrevio_ARM_FileCopyFromServerInProgress + arg.FileName);
                         break;
-                    case Messages.FileSend:
+                    case Messages.SERV_RECV_FILE_PART:
                         Melrevio.Common.ProgressBar.SetVisible(true);
                         Melrevio.Common.ProgressBar.SetProgress(Math.Min((int)(arg.Progress * 100), 100));
                         StatusLabel.SetStatusText(Common.Properties.Resources.Melrevio_ARM_FileCopyToServerInProgress + arg.FileName);
                         break;
-                    case Messages.DirFileCopyCv:
+                    case Messages.TERM_SEND_FILE_PROGRESS:
                         Melrevio.Common.ProgressBar.SetVisible(true);
                         Melrevio.Common.ProgressBar.SetProgress(Math.Min((int)(arg.Progress * 100), 100));
                         StatusLabel.SetStatusText(Common.Properties.Resources.Melrevio_ARM_FileCopyInProgress + arg.FileName);
                         break;
-                    case Messages.FileInformation:
+                    case Messages.TERM_RECV_FILE_INFO:
                     case Messages.FileSystemFormatComplete:
                     case Messages.DirFileCopyCvComplete:
                     case Messages.DirFileCopyLcdComplete:
-                    case Messages.DirDeleteCompleteCv:
+                    case Messages.TERM_DELETE_DIR:
                     case Messages.DirDeleteCompleteLcd:
-                    case Messages.FileDeleteComplete:
-                    case Messages.DirCreateComplete:
-                    case Messages.FileRenameComplete:
-                    case Messages.FileOperationCanceled:
+                    case Messages.TERM_DELETE_FILE:
+                    case Messages.TERM_CREATE_DIR:
+                    case Messages.TERM_RENAME_FILE:
+                    case Messages.SERV_CLIENT_TASK_STOPPED:
                         Melrevio.Common.ProgressBar.SetProgress(0);
                         Melrevio.Common.ProgressBar.SetVisible(false);
                         StatusLabel.SetStatusText(string.Empty);
@@ -330,9 +330,9 @@ namespace Melrevio.ARM
                     case Messages.FileCopyFromServerComplete:
                     case Messages.FileCopyComplete:
                     case Messages.FileInformationComplete:
-                    case Messages.FileRequestError:
-                    case Messages.FileSendError:
-                    case Messages.FileCopyError:
+                    case Messages.SERV_RECV_FILE_ERROR:
+                    case Messages.SERV_SEND_FILE_ERROR:
+                    case Messages.SERV_COPY_FILE_ERROR:
                     case Messages.FileDeleteError:
                     case Messages.DirCreateError:
                     case Messages.DirDeleteError:

@@ -237,7 +237,7 @@ namespace Melrevio.ARM
 				return;
 			try
 			{
-				connection.Send(PutModBusPacket.ToArray(0, Commands.EnterUserToSystem, 0, 0, new List<byte>()), 0);
+				connection.Send(PutModBusPacket.ToArray(0, Commands.AskGateSaltID, 0, 0, new List<byte>()), 0);
 			}
 			catch (Exception ex)
 			{

@@ -43,6 +43,11 @@ namespace Melrevio.CZGLib.CZG {
         /// CZG и LZG версий 300.х - платформа М300
         /// </summary>
         v08_M300_Platform = 7,
+
+        /// <summary>
+        /// Мини-логика (named by the ARM main form; no value shown anywhere, so the next free value)
+        /// </summary>
+        eMiniLogic = 8,
     };
 
     /// <summary>

@@ -24,5 +24,7 @@ namespace Melrevio.CZGLib.CZG2 {
     Terminal = 14,
     // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
     Local,
-    NoTemporary }
+    NoTemporary,
+    // Named by the ARM main form (011); no value shown anywhere, so the next free value.
+    LocalExternal }
 }

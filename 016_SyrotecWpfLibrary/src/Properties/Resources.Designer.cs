@@ -128,5 +128,14 @@ namespace Syrotec.WpfLibrary.Properties {
                 return ResourceManager.GetString("ErrorDrawing", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to _active.
+        /// </summary>
+        internal static string MainForm_GenerateSettingsReport__active {
+            get {
+                return ResourceManager.GetString("MainForm_GenerateSettingsReport__active", resourceCulture);
+            }
+        }
     }
 }

@@ -97,6 +97,14 @@ namespace Melrevio.ARMLib.Data
             element.SetAttribute(ClassAttribute, ClassName);
             return element;
         }
+
+        /// <summary>The TerminalForm the line opens, where a caller gives it (the ARM's fixed E1 menu); else -1.</summary>
+        public int FormId = -1;
+
+        public XmlForm(string name, string className, int formId, int imageIndex) : this(name, className, imageIndex)
+        {
+            FormId = formId;
+        }
     }
 
     /// <summary>A group of menu lines; the whole menu is its root group.</summary>

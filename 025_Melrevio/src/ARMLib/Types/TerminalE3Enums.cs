@@ -142,7 +142,14 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
         IncorrectConfiguration,
         // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
         Autotest,
-        Emulation
+        Emulation,
+        // Members the ARM main form (011 MainForm.6/.8) names; no value shown anywhere, so the next free values.
+        Presentation,
+        Backup,
+        Manual,
+        eDemo,
+        eMiniLogic,
+        eDyn
     }
 
     /// <summary>Raised by CalibrationAdcManager when its reads or writes end.</summary>
