@@ -978,7 +978,8 @@ namespace Melrevio.Common
             TERM_GET_DATA = 60006,
             cstArmRegFormatRefresh = 60007,
             sysREGISTRATORREQUEST = 60008,
-            sysREGISTRATORSIMPLEREQUEST = 60009
+            sysREGISTRATORSIMPLEREQUEST = 60009,
+            LoadSHFiles = 60010              //!< выкачать sh.rtb терминала для сравнения (035 TerminalSoftwareUpdater)
         };
 
         // программы и  формы терминалов

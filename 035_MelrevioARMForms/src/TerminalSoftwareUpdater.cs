@@ -27,6 +27,7 @@ using Melrevio.CZGLib.LZG.Memory;
 using Melrevio.CZGLib.LZG2;
 using Syrotec.AltFXtension;
 using NLog;
+using CommandType = Melrevio.ARMLib.MemoryMap.CommandType;
 
 namespace Melrevio.ARMForms
 {
@@ -134,7 +135,7 @@ namespace Melrevio.ARMForms
                         return true;
                     }
                     
-                    if (_arhVersionConfig == _arhVersionCore && _arhVersionCore == ArhVersion.v4)
+                    if (_arhVersionConfig == _arhVersionCore && _arhVersionCore == ArhVersion.HeaderVerion4)
                         return !_textBoxesPanel2.Any(a => string.IsNullOrEmpty(a.Text));
                 }
             }
@@ -206,7 +207,7 @@ namespace Melrevio.ARMForms
                 var cm = new ContextMenu();
                 foreach (var fileName in _fileNames)
                 {
-                    AddRowControl(tableLayoutPanel1, ind, fileName, cm, ArhPasswordType.Текущая_конф, _textBoxes,
+                    AddRowControl(tableLayoutPanel1, ind, fileName, cm, ArhPasswordType.Cfg, _textBoxes,
                         _labelVersions);
                     ind++;
                 }
@@ -214,7 +215,7 @@ namespace Melrevio.ARMForms
 
                 ind = 0;
                 tableLayoutPanel2.RowCount = 1;
-                AddRowControl(tableLayoutPanel2, ind, FileNameCore, cm, ArhPasswordType.Прошивка, _textBoxesPanel2);
+                AddRowControl(tableLayoutPanel2, ind, FileNameCore, cm, ArhPasswordType.Core, _textBoxesPanel2);
                 #endregion init core table
                 _defaultPanelConfHeight = panelConf.Height;
                 panelConf.Height = _defaultPanelConfHeight + tableLayoutPanel1.Height;
@@ -275,7 +276,7 @@ namespace Melrevio.ARMForms
             }
             UnpackConfigurations();
             if (_closeFormFlag) return false;
-            if (_terminal.WorkMode != TerminalWorkMode.Simulation)
+            if (_terminal.WorkMode != TerminalWorkMode.Emulation)
             {
                 // Prefer the logic library unpacked from the chosen firmware. Without one, use the
                 // library already loaded for the device.
@@ -284,7 +285,7 @@ namespace Melrevio.ARMForms
                 // A mismatch forces the operator to pick a matching core.arh; cancelling that
                 // aborts validation.
                 if ((!_editCoreFlag && !CheckLzgVersion())
-                    || (_editCoreFlag && _arhVersionCore != ArhVersion.v4 && _lzgConfigVers != _lzgCoreVers))
+                    || (_editCoreFlag && _arhVersionCore != ArhVersion.HeaderVerion4 && _lzgConfigVers != _lzgCoreVers))
                 {
                     Common.Common.ShowWarning(
                         Resources.ConfigUpdaterControl_Validate_DefferentVersionsCfgAndCore);
@@ -292,7 +293,7 @@ namespace Melrevio.ARMForms
                 }
                 // v4 firmware skips the logic-file and config-load checks, so CopyCfgToTempFile is
                 // not called on this path.
-                if (_arhVersionCore == ArhVersion.v4) return true;
+                if (_arhVersionCore == ArhVersion.HeaderVerion4) return true;
 
                 logicFilesError = !CheckLogicFiles(_lzgFileName);
                 if (logicFilesError)
@@ -362,7 +363,7 @@ namespace Melrevio.ARMForms
                 if (tableLayoutPanel2.RowCount > 1) RemoveRowCore();
                 var arhVersion = ArhFile.GetArhVersion(fileName);
                 _arhVersionCore = arhVersion;
-                if (arhVersion == ArhVersion.v4)
+                if (arhVersion == ArhVersion.HeaderVerion4)
                 {
                     _lzgCoreVers = (CZGVersion) "0.0.0.0";
                     AddRowCore();
@@ -453,7 +454,7 @@ namespace Melrevio.ARMForms
             {
                 var fileName = Path.ChangeExtension(_terminal.ShConfigFile.SettingSetList[i].ConfName, extension);
                 _fileNames.Add(fileName);
-                AddRowControl(tableLayoutPanel1, i, fileName, cm, ArhPasswordType.Текущая_конф, _textBoxes, _labelVersions);
+                AddRowControl(tableLayoutPanel1, i, fileName, cm, ArhPasswordType.Cfg, _textBoxes, _labelVersions);
             }
         }
 
@@ -535,7 +536,7 @@ namespace Melrevio.ARMForms
                     // Otherwise the device's own sh.rtb is requested from its first drive so it
                     // can be compared. The file callbacks below are empty.
                     var srcPath = Path.Combine(_terminal.HDD[0], FileNameShRtb);
-                    _terminal.fileManager.AddTask(SysTasks.LoadSHFiles, 0, FileOperationType.LOAD, srcPath, srcPath, this);
+                    _terminal.fileManager.AddTask((int)SysTasks.LoadSHFiles, 0, FileOperationType.Recieve, srcPath, srcPath, this);
                 }
             }
         }
@@ -566,7 +567,7 @@ namespace Melrevio.ARMForms
                 _lzgCoreVers = lzgConfig.LZGVersion;
                 var arhVersion = ArhFile.GetArhVersion(fileName);
                 _arhVersionCore = arhVersion;
-                if (arhVersion == ArhVersion.v4)
+                if (arhVersion == ArhVersion.HeaderVerion4)
                 {
                     if (_terminal.Config.CzgVersion < (CZGVersion)"4.5.0.9")
                         _lzgCoreVers = (CZGVersion) "0.0.0.0";
@@ -707,16 +708,16 @@ namespace Melrevio.ARMForms
             var index = (int)arr[0];
             var type = (ArhPasswordType)arr[1];
             var filter = string.Empty;
-            if (type == ArhPasswordType.Текущая_конф)
+            if (type == ArhPasswordType.Cfg)
             {
                 openFileDialog.FileName = _editCoreFlag && _goToVersionUp4507Flag ? _terminal.ConfigFileName : index == 0 ? string.Empty : _fileNames[index];
                 filter = (_editCoreFlag && _goToVersionUp4507Flag && _fileNames[index] != _terminal.ConfigFileName ? _terminal.ConfigFileName + ";" : string.Empty) + _fileNames[index];
             }
-            else if (type == ArhPasswordType.Прошивка)
+            else if (type == ArhPasswordType.Core)
             {
                 openFileDialog.FileName = filter = FileNameCore;
             }
-            else if (type == ArhPasswordType.sh)
+            else if (type == ArhPasswordType.ShRtb)
             {
                 openFileDialog.FileName = filter = FileNameShRtb;
             }
@@ -725,17 +726,17 @@ namespace Melrevio.ARMForms
             if (openFileDialog.ShowDialog() == DialogResult.OK)
             {
                 buttonApply.Enabled = false;
-                if (type == ArhPasswordType.Текущая_конф)
+                if (type == ArhPasswordType.Cfg)
                 {
                     OpenConfig(openFileDialog.FileName, index);
                     return;
                 }
-                if (type == ArhPasswordType.Прошивка)
+                if (type == ArhPasswordType.Core)
                 {
                     OpenCore(openFileDialog.FileName, index);
                     return;
                 }
-                if (type == ArhPasswordType.sh)
+                if (type == ArhPasswordType.ShRtb)
                 {
                     OpenShRtb(openFileDialog.FileName, index);
                     return;
@@ -1330,7 +1331,7 @@ namespace Melrevio.ARMForms
             tableLayoutPanel2.RowCount++;
             // The form and panel grow by the height the new row adds, so the layout stays fitted.
             var h = tableLayoutPanel2.Height;
-            AddRowControl(tableLayoutPanel2, tableLayoutPanel2.RowCount - 1, FileNameShRtb, cm, ArhPasswordType.sh, _textBoxesPanel2);
+            AddRowControl(tableLayoutPanel2, tableLayoutPanel2.RowCount - 1, FileNameShRtb, cm, ArhPasswordType.ShRtb, _textBoxesPanel2);
             var dh = tableLayoutPanel2.Height - h;
             panelCore.Height += dh;
             Height += dh;

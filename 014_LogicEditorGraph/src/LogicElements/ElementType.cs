@@ -48,5 +48,8 @@ namespace LogicEditor.Graph.LogicElements
     HiddenBlock = 0x15,
     // named by 019 LogicEditor's key-signal rows of a reception chain; only the name is known
     EventFpCp = 0x16,
+    // named by 035 ARMStructureDataService (elements whose inputs the ARM lists as logic points); next free values
+    Coincidence = 0x17,
+    Counter = 0x18,
   };
 }

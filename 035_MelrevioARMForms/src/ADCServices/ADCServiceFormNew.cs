@@ -141,11 +141,11 @@ namespace Melrevio.ARMForms.ADCServices
 
     private void InitializeForm()
     {
-      _lzgMemoryBlock = _terminal.MemMapManager[LzgMemoryBlockType.AdcSetting];
+      _lzgMemoryBlock = _terminal.MemMapManager[(int)LZGMemoryMapType.AdcSetting];
 
       Text += string.Format(@"  [{0}]", _terminal.GetCaption());
 
-      var blocks = _terminal.Config91.ChainList.GetChainsOfType(CzgChainType2.Sensor).OfType<CzgRealChain2>().ToList();
+      var blocks = _terminal.Config91.ChainList.GetChainsOfType(CzgChainType2.Real).OfType<CzgRealChain2>().ToList();
 
       _sensorBlocks = _terminal.Config91.BlockList.GetBlocksOfType(LzgBlockType2.Module_AnalogInput).Cast<CzgSensorBlock2>().ToList();
 
@@ -185,7 +185,7 @@ namespace Melrevio.ARMForms.ADCServices
       }
 
       var networkBlocks =
-        _terminal.Config91.BlockList.GetBlocksOfType(LzgBlockType2.NetworkSMV2Block)
+        _terminal.Config91.BlockList.GetBlocksOfType(LzgBlockType2.Sensor2WireModbus)
         .OfType<CzgSensorBlockSMV2>()
         .ToList();
       NetworkBlocksButton.Enabled = networkBlocks.Count > 0;
@@ -310,7 +310,7 @@ namespace Melrevio.ARMForms.ADCServices
         _chainsForCalculation.Clear();
         // The chains are ordered as in the configuration list, and duplicates are dropped. This
         // order sets the order of the prompts in GetMessage.
-        var allchains = _terminal.Config91.ChainList.GetChainsOfType(CzgChainType2.Sensor).OfType<CzgRealChain2>().ToList();
+        var allchains = _terminal.Config91.ChainList.GetChainsOfType(CzgChainType2.Real).OfType<CzgRealChain2>().ToList();
         foreach (var chain in allchains)
         {
           if (chains.Contains(chain) && !_chainsForCalculation.Contains(chain))
@@ -925,7 +925,7 @@ namespace Melrevio.ARMForms.ADCServices
           }
           else if (_chainIndex >= 0 && _chainIndex < _chainsForCalculation.Count)
           {
-            if (_chainsForCalculation[_chainIndex].SensorOutput.RoughAdcChannelExists)
+            if ((_chainsForCalculation[_chainIndex].SensorOutput as CzgSensorOutput2)?.RoughAdcChannelExists == true)
               _roughFlag = true;
             else
               _chainIndex++;
@@ -968,13 +968,13 @@ namespace Melrevio.ARMForms.ADCServices
       // Only valid while _chainIndex is within _chainsForCalculation. The status-2 handler checks
       // this before calling.
       var chain = _chainsForCalculation[_chainIndex];
-      CzgSensorOutput2 sensorOutput = chain.SensorOutput;
+      CzgSensorOutput2 sensorOutput = (CzgSensorOutput2)chain.SensorOutput;
 
       string message = string.Empty;
       double nominal = 0;
       switch (chain.SensorInputMode)
       {
-        case InputSensorMode.Simple:
+        case InputSensorMode.DC:
           switch (chain.SensorInputType)
           {
             case SensorInputType.Current:
@@ -1001,7 +1001,7 @@ namespace Melrevio.ARMForms.ADCServices
 
           message = string.Format(Melrevio.ARMLib.Properties.Resources.ADCDCModeChannelsProps_QuestionMessage_Connect, message);
           break;
-        case InputSensorMode.Reference:
+        case InputSensorMode.AC:
           var smallMessage = string.Empty;
           if (_roughFlag)
           {

@@ -212,5 +212,27 @@ namespace Melrevio.ARMForms.Controls
                 ScrollPanel.Location = new Point(0, Height - ScrollPanel.Height);
             }
         }
+
+        /// <summary>
+        /// Element i of values lights lamp led of row i.
+        /// </summary>
+        public virtual void SetValues(System.Collections.Generic.List<bool> values, int led)
+        {
+            if (led < 0 || led >= m_CountLED) return;
+            for (var i = 0; i < values.Count && i < m_Count; i++)
+                m_State[led, i] = values[i];
+            Invalidate();
+        }
+
+        /// <summary>
+        /// Height the panel takes once laid out: it is drawn once off screen, which sizes it.
+        /// </summary>
+        public int GetHeight()
+        {
+            using (var bitmap = new Bitmap(1, 1))
+            using (var g = Graphics.FromImage(bitmap))
+                Draw(g);
+            return Height;
+        }
     }
 }

@@ -265,6 +265,7 @@ namespace Melrevio.ARMForms.Diagnostic
             int period = terminal.TerminalMeasuresPeriod;
             // The whole diagnostic memory block is read every TerminalMeasuresPeriod, and each
             // read is passed to Handle with client id 0.
+            if (memoryBlock != null)
             terminal.MemoryReader.Add(new MemReaderInfo(memoryBlock.Address, memoryBlock.Size,
               period, null), this, 0);
         }

@@ -130,7 +130,7 @@ namespace Melrevio.ARMForms.Diagnostic
             if (config == null)
                 return;
 
-            var blocksData = terminal.MemMapManager[RamSection.Blocks];
+            var blocksData = terminal.MemMapManager[(int)LZGMemoryMapType.HardwareDiagnosis];
             int panelStep = collapsablePanelBlocks.Height - dataGridBlocks.Height;
             int mp = terminal.TerminalMeasuresPeriod;
 
@@ -189,10 +189,10 @@ namespace Melrevio.ARMForms.Diagnostic
             for (int i = 0; i < targetBlocks.Count; i++)
             {
                 var countMeasure = 1;
-                if (targetBlocks[i].LzgBlock.BlockType == LzgBlockType2.Ks)
+                if (targetBlocks[i].LzgBlock.BlockType == LzgBlockType2.RegSSF)
                     countMeasure = zinitcnt;
 
-                else if (targetBlocks[i].LzgBlock.BlockType == LzgBlockType2.Rz)
+                else if (targetBlocks[i].LzgBlock.BlockType == LzgBlockType2.RegStateDSP)
                     countMeasure = flmcnt;
 
                 var mea1 = new BitArray(localData.Skip(offset).Take(countMeasure * 2).ToArray());
@@ -256,9 +256,9 @@ namespace Melrevio.ARMForms.Diagnostic
                                     var signalParamsDSP = config.DspStates[error.RegStateKey - 1];
                                     if (signalParamsDSP.IsCustomParams)
                                     {
-                                        dataGridErrors[columnHeaderType.Index, idx].Value = (signalParamsDSP.Type == (int)DspSignalType.Error)
+                                        dataGridErrors[columnHeaderType.Index, idx].Value = (signalParamsDSP.Type == (int)StateSignalType.External)
                                             ? Resources.DiagnosticBlocksForm2_UpdateSelected_Error
-                                            : ((signalParamsDSP.Type == (int)DspSignalType.Warning)
+                                            : ((signalParamsDSP.Type == (int)StateSignalType.Warning)
                                                 ? Resources.DiagnosticBlocksForm2_UpdateSelected_Warning
                                                 : Resources.DiagnosticBlocksForm2_UpdateSelected_Inf);
 
@@ -270,7 +270,7 @@ namespace Melrevio.ARMForms.Diagnostic
                                         var fCode = Convert.ToInt32(Common.Cryptography.Decrypt(Term.Config91.Client.FunctionalityCode, string.Empty));
                                         if (fCode > 0 && stateDSP != null)
                                         {
-                                            error.IsError = (stateDSP.Defaults[fCode - 1].Type == (int)DspSignalType.Error);
+                                            error.IsError = (stateDSP.Defaults[fCode - 1].Type == (int)StateSignalType.External);
                                             dataGridErrors[columnHeaderType.Index, idx].Value =
                                             (error.IsError)
                                                 ? Resources.DiagnosticBlocksForm2_UpdateSelected_Error
@@ -286,9 +286,9 @@ namespace Melrevio.ARMForms.Diagnostic
                                     var signalParamsSSF = config.SSFStates[error.RegStateKey - 1];
                                     if (signalParamsSSF.IsCustomParams)
                                     {
-                                        dataGridErrors[columnHeaderType.Index, idx].Value = (signalParamsSSF.Type == (int)DspSignalType.Error)
+                                        dataGridErrors[columnHeaderType.Index, idx].Value = (signalParamsSSF.Type == (int)StateSignalType.External)
                                             ? Resources.DiagnosticBlocksForm2_UpdateSelected_Error
-                                            : ((signalParamsSSF.Type == (int)DspSignalType.Warning)
+                                            : ((signalParamsSSF.Type == (int)StateSignalType.Warning)
                                                 ? Resources.DiagnosticBlocksForm2_UpdateSelected_Warning
                                                 : Resources.DiagnosticBlocksForm2_UpdateSelected_Inf);
 
@@ -300,7 +300,7 @@ namespace Melrevio.ARMForms.Diagnostic
                                         var fCode = Convert.ToInt32(Common.Cryptography.Decrypt(Term.Config91.Client.FunctionalityCode, string.Empty));
                                         if (fCode > 0 && stateSSF != null)
                                         {
-                                            error.IsError = (stateSSF.Defaults[fCode - 1].Type == (int)DspSignalType.Error);
+                                            error.IsError = (stateSSF.Defaults[fCode - 1].Type == (int)StateSignalType.External);
                                             dataGridErrors[columnHeaderType.Index, idx].Value =
                                                 (error.IsError)
                                                     ? Resources.DiagnosticBlocksForm2_UpdateSelected_Error

@@ -579,7 +579,7 @@ namespace Melrevio.ARMForms.Diagnostic
 
                             // Only USART ports get a number in the group name, which is the
                             // 1-based port index.
-                            string groupname = port.PortTypeLabel.ToUpper() + (port.Type == CzgSerialPortType.Usart ? (port.PortIndex + 1).ToString() : string.Empty);
+                            string groupname = port.PortTypeLabel.ToUpper() + (port.Type == (int)CzgSerialPortType.Usart ? (port.PortIndex + 1).ToString() : string.Empty);
                             var group = this.listViewSerial.Groups.Add(groupname, groupname);
 
                             foreach (LzgProgramProtocolCounter item in this.selectedCounter.Region1.Counters)

@@ -77,10 +77,10 @@ namespace Melrevio.ARMForms.Diagnostic
             if (config == null)
                 return;
             // For configurations older than this version, the grid is left unfilled.
-            if (config.Versions[CZGVersionType.LogicEditor] < (CZGVersion)"4.5.0.5")
+            if (config.Versions[CZGVersionType.CZG] < (CZGVersion)"4.5.0.5")
                 return;
 
-            CzgSvBlock svBlock = config.BlockList.GetBlocksOfType(LzgBlockType2.SV).Where(block => block is CzgSvBlock).Cast<CzgSvBlock>().ToList().FirstOrDefault();
+            CzgSvBlock svBlock = config.BlockList.GetBlocksOfType(LzgBlockType2.Module_SmvInput).Where(block => block is CzgSvBlock).Cast<CzgSvBlock>().ToList().FirstOrDefault();
             if (svBlock == null) return;
             
             diagnosticSVDataGridView.SuspendLayout();
@@ -176,7 +176,7 @@ namespace Melrevio.ARMForms.Diagnostic
                 // A Common data set takes two consecutive names. The first uses channels from
                 // index 0 and the second, on the same ASDU, uses channels from index 4. Only then
                 // does the next ASDU start.
-                if (asdu.DataSetType == SVDataSetType.Common && asduInputOffset == 0)
+                if (asdu.DataSetType == SVDataSetType.IU && asduInputOffset == 0)
                     asduInputOffset = 4;
                 else
                 {

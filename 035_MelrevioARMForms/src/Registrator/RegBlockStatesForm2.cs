@@ -55,10 +55,10 @@ namespace Melrevio.ARMForms.Registrator
                     m_Blocks.AddRange(
                                       m_Terminal.Config91.BlockList.Where(
                                                                           t =>
-                                                                          t.BlockType == LzgBlockType2.BooleanOutput
+                                                                          t.BlockType == LzgBlockType2.Module_VOutput
                                                                           || t.BlockType
                                                                              == LzgBlockType2.Module_Indication
-                                                                          || t.BlockType == LzgBlockType2.Output
+                                                                          || t.BlockType == LzgBlockType2.Module_BinaryOutput
                                                                           || t.BlockType
                                                                              ==
                                                                              LzgBlockType2.
@@ -195,7 +195,7 @@ namespace Melrevio.ARMForms.Registrator
                             // A combined input/output block also passes its input bit mask, so
                             // only its input bits are applied.
                             if (blockDigitalInput is CzgDigitalInputsOutputsBlock)
-                                bp.SetValues(BitConverter.ToUInt32(regevent.slice, blockValuesIndex), 0, ((LzgDigitalInputsOutputsBlock)((CzgDigitalBlock)blockDigitalInput as CzgDigitalInputsOutputsBlock).LzgBlock).InputBitsMask);
+                                bp.SetValues(BitConverter.ToUInt32(regevent.slice, blockValuesIndex), 0, (uint)((LzgDigitalInputsOutputsBlock)((CzgDigitalBlock)blockDigitalInput as CzgDigitalInputsOutputsBlock).LzgBlock).InputBitsMask);
                             else
                                 bp.SetValues(BitConverter.ToUInt32(regevent.slice, blockValuesIndex), 0);
 
@@ -207,9 +207,9 @@ namespace Melrevio.ARMForms.Registrator
                         // а) блоки входных сигналов: КФ, ЧС, ЧИ, все упорядочены, каж¬дый входной сигнал имеет отображение в ЧС, ЧИ, СКФ в порядке их IEC адресов. 
                         // б) блоки выходных бинарных сигналов: СВС, ВИМ все упорядочены, каждый выход¬ной бинарный сигнал имеет отображение в ВИМ в порядке их IEC адресов.
 
-                        var dblocks = Term.Config91.BlockList.GetBlocksOfType(LzgBlockType2.Output);
+                        var dblocks = Term.Config91.BlockList.GetBlocksOfType(LzgBlockType2.Module_BinaryOutput);
 
-                        var outputBlocks = Term.Config91.BlockList.GetBlocksOfType(LzgBlockType2.ControlPanel);
+                        var outputBlocks = Term.Config91.BlockList.GetBlocksOfType(LzgBlockType2.Module_BinaryInOut);
                         foreach (var item in outputBlocks)
                             dblocks.Add(item);
                         outputBlocks = Term.Config91.BlockList.GetBlocksOfType(LzgBlockType2.Module_Indication);
@@ -218,7 +218,7 @@ namespace Melrevio.ARMForms.Registrator
                         // outputBlocks now holds only the control panel blocks. Only those blocks
                         // pass the output bit mask, and their panel is cast to
                         // DigitalInOutBlockPanel2.
-                        outputBlocks = Term.Config91.BlockList.GetBlocksOfType(LzgBlockType2.ControlPanel);
+                        outputBlocks = Term.Config91.BlockList.GetBlocksOfType(LzgBlockType2.Module_BinaryInOut);
 
                         // The indication block's words, 2 bytes per 16 circuits rounded up, are
                         // skipped before the other blocks.
@@ -229,7 +229,7 @@ namespace Melrevio.ARMForms.Registrator
                         // offset 2 bytes back.
                         blockValuesIndex += dblocks.IndexOf(czgBlock) * 2;//остальные
                         if (outputBlocks.Contains(czgBlock))
-                            bp.SetValues(BitConverter.ToUInt32(regevent.slice, blockValuesIndex), 0, ((LzgDigitalInputsOutputsBlock)((CzgDigitalBlock)((DigitalInOutBlockPanel2)bp).CZGBlock).LzgBlock).OutputBitsMask);
+                            bp.SetValues(BitConverter.ToUInt32(regevent.slice, blockValuesIndex), 0, (uint)((LzgDigitalInputsOutputsBlock)((CzgDigitalBlock)((DigitalInOutBlockPanel2)bp).CZGBlock).LzgBlock).OutputBitsMask);
                         else
                             bp.SetValues(BitConverter.ToUInt32(regevent.slice, blockValuesIndex), 0);
                     }
@@ -255,7 +255,7 @@ namespace Melrevio.ARMForms.Registrator
             // "Prc". Other block types keep the empty name.
             switch (czgBlock.BlockType)
             {
-                case LzgBlockType2.ControlPanel://упр
+                case LzgBlockType2.Module_BinaryInOut://упр
                     rgName = "MatrixOut";
                     break;
                 case LzgBlockType2.ComplexOutput:
@@ -264,10 +264,10 @@ namespace Melrevio.ARMForms.Registrator
                     rgName = "Prc";
                     break;
 
-                case LzgBlockType2.Output:
+                case LzgBlockType2.Module_BinaryOutput:
                     rgName = "MatrixOut";
                     break;
-                case LzgBlockType2.BooleanOutput://СВС
+                case LzgBlockType2.Module_VOutput://СВС
                     rgName = "MatrixOut";
                     break;
                 case LzgBlockType2.Module_Indication:

@@ -299,7 +299,7 @@ namespace Melrevio.ARMForms.Registrator
                     {
                         // Connected terminals without a parser are skipped. Their events come from
                         // the packet load instead.
-                        if (registrator.Parser != null || term.WorkMode == TerminalWorkMode.AutonomousMode)
+                        if (registrator.Parser != null || term.WorkMode == TerminalWorkMode.Offline)
                             registrator.SetEventsByFilter(e.From, e.To, e.EventGroups);                        
                     }
                 }
@@ -361,18 +361,18 @@ namespace Melrevio.ARMForms.Registrator
                     // Version 1 needs both the reg and reg-dat files before parsing. Version 2
                     // needs only the reg file. Version 3 arrives by packets and waits for no
                     // files.
-                    case RegVersion.Ver_1_0_0_0:
+                    case RegVersion.REG_1_0_0_0:
                         m_WaitFiles.Add(t, WaitFiles.WaitAll);
                         m_GetRegFiles.Add(t, WaitFiles.None);
                         break;
-                    case RegVersion.Ver_2_0_0_0:
-                    case RegVersion.Ver_2_0_0_1:
+                    case RegVersion.REG_2_0_0_0:
+                    case RegVersion.REG_2_0_0_1:
                         m_WaitFiles.Add(t, WaitFiles.WaitReg);
                         m_GetRegFiles.Add(t, WaitFiles.None);
                         break;
-                    case RegVersion.Ver_3_0_0_0:
-                    case RegVersion.Ver_3_0_0_1:
-                    case RegVersion.Ver_3_0_0_2:
+                    case RegVersion.REG_3_0_0_0:
+                    case RegVersion.REG_3_0_0_1:
+                    case RegVersion.REG_3_0_2_2:
                         m_WaitFiles.Add(t, WaitFiles.None);
                         m_GetRegFiles.Add(t, WaitFiles.None);
                         break;
@@ -894,10 +894,10 @@ namespace Melrevio.ARMForms.Registrator
             if (filetask == null) return;
             // A timed-out transfer adds no bit, so that terminal stays waiting until the next
             // refresh.
-            if (filetask.State == FileState.Timeout) return;
+            if (filetask.State == FileState.Error) return;
             var op = filetask.FileOperation;
 
-            if (op == FileOperationType.Receive)
+            if (op == FileOperationType.Recieve)
             {
                 var terminals = m_Terminals.Where(t => ((t.Registrator is Registrator_1_0_0_0) || (t.Registrator is Registrator_2_0_0_0))).OfType<Terminal>();
                 foreach (var terminal in terminals)
@@ -1067,7 +1067,7 @@ namespace Melrevio.ARMForms.Registrator
         /// </summary>
         private void toolStripButtonRefresh_Click(object sender, EventArgs e)
         {
-            if (m_Terminals.Any() && (m_Terminals[0].WorkMode != TerminalWorkMode.AutonomousMode))
+            if (m_Terminals.Any() && (m_Terminals[0].WorkMode != TerminalWorkMode.Offline))
             {
                 var max = 100;
                 var initval = 30;
@@ -1168,10 +1168,10 @@ namespace Melrevio.ARMForms.Registrator
                 _regBlockStatesForm.Term = terminal as Terminal;
             }
 
-            toolStripButtonRefresh.Enabled = terminal.WorkMode != TerminalWorkMode.AutonomousMode;
+            toolStripButtonRefresh.Enabled = terminal.WorkMode != TerminalWorkMode.Offline;
 
             var registratorE3 = terminal.Registrator as Registrator_3_0_0_1;
-            if (terminal.WorkMode == TerminalWorkMode.AutonomousMode)
+            if (terminal.WorkMode == TerminalWorkMode.Offline)
             {
                 if (registratorE3 != null)
                 {
@@ -1188,7 +1188,7 @@ namespace Melrevio.ARMForms.Registrator
                     var srcpath = registratorE1.Terminal.FullLocalRegName;
                     var srcpath2 = Path.ChangeExtension(srcpath, ".reg3");
                     if (!System.IO.File.Exists(registratorE1.Terminal.FullLocalRegName))
-                        registratorE1.Terminal.fileManager.AddTask(1004, FormID, FileOperationType.Receive, registratorE3.Terminal.FullRegName, registratorE3.Terminal.FullLocalRegName, this, null, false);
+                        registratorE1.Terminal.fileManager.AddTask(1004, FormID, FileOperationType.Recieve, registratorE3.Terminal.FullRegName, registratorE3.Terminal.FullLocalRegName, this, null, false);
 
                     if (System.IO.File.Exists(srcpath2))
                     {
@@ -1220,7 +1220,7 @@ namespace Melrevio.ARMForms.Registrator
         {
             if (termE1 != null)
             {
-                termE1.fileManager.AddTask(1004, 0, FileOperationType.Forward, Common.BE2704Events.RegFileName,
+                termE1.fileManager.AddTask(1004, 0, FileOperationType.RecieveFromServ, Common.BE2704Events.RegFileName,
                                            termE1.FullLocalRegName, termE1, DIR.FILE_MANAGER, null);
             }
         }
@@ -1320,26 +1320,26 @@ namespace Melrevio.ARMForms.Registrator
 
             switch (packet.Message)
             {
-                case Messages.LOAD_REG_FILE:
+                case Messages.SERV_REG_SEND:
                     if (task.Term.Registrator is Registrator_3_0_0_0)
                     {
                         HandleData(packet.Data, task.Term);
                     }
                     break;
 
-                case Messages.LOAD_REG_FILE_BEGIN:
+                case Messages.SERV_REG_3_0_0_1_SEND_BEGIN:
                     if (task.Term.Registrator is Registrator_3_0_0_1)
                     {
                         BeginHandleData(packet.Data, task.Term);
                     }
                     break;
-                case Messages.LOAD_REG_FILE_EVENTS:
+                case Messages.SERV_REG_3_0_0_1_SEND_PROGRESS:
                     if (task.Term.Registrator is Registrator_3_0_0_1)
                     {
                         HandleData(packet.Data, task.Term, 0);
                     }
                     break;
-                case Messages.LOAD_REG_FILE_END:
+                case Messages.SERV_REG_3_0_0_1_SEND_END:
                     if (task.Term.Registrator is Registrator_3_0_0_1)
                     {
                         EndHandleData(packet.Data, task.Term);

@@ -7,6 +7,8 @@ namespace Melrevio.CZGLib.LZG.Memory
     public enum LZGMemoryMapType
     {
         ReinitSettingsStatusBlock = 3,  // команды управления страницей памяти настроек
-        ForceOscillationBlock = 31      // пуск и состояние осциллографа
+        ForceOscillationBlock = 31,     // пуск и состояние осциллографа
+        AdcSetting = 140,               // сервис АЦП: команды и состояние калибровки (Arm4's ADCService, block 141)
+        HardwareDiagnosis = 38          // диагностика блоков: биты неисправности и состояния по блокам (Arm4's HardwareDiagnosis, block 39)
     }
 }

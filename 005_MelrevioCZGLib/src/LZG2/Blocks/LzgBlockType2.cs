@@ -97,6 +97,10 @@ namespace Melrevio.CZGLib.LZG2.Blocks
         ExtendMemoryBlock,
         ExtendedDigitalBlock,
         RPA,
-        RSTrigger
+        RSTrigger,
+        // Output blocks 035's RegBlockStatesForm2 reads from the registrator's "Prc" group; next free values.
+        ComplexOutput,
+        AdditionalPowerSupply,
+        AnalogOutput
     }
 }

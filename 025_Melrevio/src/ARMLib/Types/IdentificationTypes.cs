@@ -9,7 +9,13 @@ namespace Melrevio.ARMLib.MemoryMap
         None = 0,
         Configuration = 1,
         Firmware = 2,
-        Settings = 3
+        Settings = 3,
+        // The firmware updater's (035 TerminalSoftwareUpdater) names; no file shows their codes, so
+        // they take the codes SmartMonitor's ArmIdCommandType uses: a refused try at writing an older
+        // version (TryWritingOlderConf = 6), a firmware-only write, a write that carries a configuration.
+        TryWrite = 6,
+        WriteCoreOnly = Firmware,
+        WriteCoreOnlyRebootRuncZG = Configuration
     }
 
     /// <summary>

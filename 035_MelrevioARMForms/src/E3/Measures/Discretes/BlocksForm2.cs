@@ -229,14 +229,14 @@ namespace Melrevio.ARMForms.E3.Measures.Discretes
             // The order of this list sets the layout of the following data: output matrix blocks,
             // then in/out virtual blocks, then input-only virtual blocks, one 16-bit word each at
             // i*2.
-            var blocs = config.BlockList.GetBlocksOfType(LzgBlockType2.OutputMatrix);
-            var blocs2 = config.BlockList.GetBlocksOfType(LzgBlockType2.VirtualInputsOutputs);
+            var blocs = config.BlockList.GetBlocksOfType(LzgBlockType2.Module_BinaryOutput);
+            var blocs2 = config.BlockList.GetBlocksOfType(LzgBlockType2.Module_BinaryInOut);
             foreach (var b in blocs2) blocs.Add(b);
-            blocs2 = config.BlockList.GetBlocksOfType(LzgBlockType2.VirtualInputs);
+            blocs2 = config.BlockList.GetBlocksOfType(LzgBlockType2.Module_VInput);
             foreach (var b in blocs2) blocs.Add(b);
             // blocs2 is reset to the in/out virtual blocks so that only those get the output bits
             // mask; their panels are cast to DigitalInOutBlockPanel2.
-            blocs2 = config.BlockList.GetBlocksOfType(LzgBlockType2.VirtualInputsOutputs);
+            blocs2 = config.BlockList.GetBlocksOfType(LzgBlockType2.Module_BinaryInOut);
 
             var byteArr = data.ToArray();
             for (var i = 0; i < blocs.Count; i++)
@@ -245,7 +245,7 @@ namespace Melrevio.ARMForms.E3.Measures.Discretes
                 if (blockPanel != null)
                 {
                     if (blocs2.Contains(blocs[i]))
-                        blockPanel.SetValues(BitConverter.ToUInt16(byteArr, (i * 2)), 0, (blockPanel as DigitalInOutBlockPanel2).CZGBlock.LzgBlock.OutputBitsMask);
+                        blockPanel.SetValues(BitConverter.ToUInt16(byteArr, (i * 2)), 0, (uint)((LzgDigitalInputsOutputsBlock)(blockPanel as DigitalInOutBlockPanel2).CZGBlock.LzgBlock).OutputBitsMask);
                     else
                         blockPanel.SetValues(BitConverter.ToUInt16(byteArr, (i * 2)), 0);
                 }
@@ -273,7 +273,7 @@ namespace Melrevio.ARMForms.E3.Measures.Discretes
                     if (csmnBlock is CzgDigitalInputsOutputsBlock czgDigitalInputsOutputsBlock)
                         blockPanel.SetValues(
                             BitConverter.ToUInt16(byteArr, indx), 0,
-                                                             czgDigitalInputsOutputsBlock.LzgBlock.InputBitsMask);
+                                                             (uint)((LzgDigitalInputsOutputsBlock)czgDigitalInputsOutputsBlock.LzgBlock).InputBitsMask);
                     else
                         blockPanel.SetValues(BitConverter.ToUInt16(byteArr, indx), 0);
                 }
@@ -372,10 +372,10 @@ namespace Melrevio.ARMForms.E3.Measures.Discretes
         private void InitializePanels(CzgConfig2 config)
         {
             var x = 0;
-            var blocksList = config.BlockList.Where(t => t.BlockType == LzgBlockType2.IndicationBlock ||
-                                                        t.BlockType == LzgBlockType2.VirtualInputs ||
-                                                        t.BlockType == LzgBlockType2.SupplyAndControl ||
-                                                        t.BlockType == LzgBlockType2.OutputMatrix).ToList();
+            var blocksList = config.BlockList.Where(t => t.BlockType == LzgBlockType2.Module_Indication ||
+                                                        t.BlockType == LzgBlockType2.Module_VInput ||
+                                                        t.BlockType == LzgBlockType2.Module_Control ||
+                                                        t.BlockType == LzgBlockType2.Module_BinaryOutput).ToList();
             blocksList.AddRange(config.BlockList.GetDigitalInputsBlocks);
 
             // Rebuilding on a configuration change removes old panels first so that GetBlockPanel

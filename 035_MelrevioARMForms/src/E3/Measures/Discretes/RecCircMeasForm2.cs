@@ -16,6 +16,7 @@ using static Melrevio.Common.Types;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.LZG.Memory;
+using OpcData = Melrevio.ARMLib.Discretes.OpcData;
 
 namespace Melrevio.ARMForms.E3.Measures.Discretes
 {
@@ -188,11 +189,11 @@ namespace Melrevio.ARMForms.E3.Measures.Discretes
                     SignalsPanel1 panel1 = null;
                     switch (block.BlockType)
                     {
-                        case Melrevio.CZGLib.LZG2.Blocks.LzgBlockType2.CzgDigitalInputBlockCircuit:
-                        case Melrevio.CZGLib.LZG2.Blocks.LzgBlockType2.CzgFixedDigitalInputBlockCircuit:
-                        case Melrevio.CZGLib.LZG2.Blocks.LzgBlockType2.CzgDigitalRelayBlockCircuit:
+                        case Melrevio.CZGLib.LZG2.Blocks.LzgBlockType2.Module_BinaryInput:
+                        case Melrevio.CZGLib.LZG2.Blocks.LzgBlockType2.Module_Control:
+                        case Melrevio.CZGLib.LZG2.Blocks.LzgBlockType2.Module_SwitchgearControl:
                             panel1 = new DigitalInputBlockPanel2(block as CzgDigitalBlock); break;
-                        case Melrevio.CZGLib.LZG2.Blocks.LzgBlockType2.CzgDigitalInOutBlockCircuit: panel1 = new DigitalInOutBlockPanel2((block as Melrevio.CZGLib.CZG2.Blocks.CzgDigitalInputsOutputsBlock), DigInOutBlockViewMode.Inputs); break;
+                        case Melrevio.CZGLib.LZG2.Blocks.LzgBlockType2.Module_BinaryInOut: panel1 = new DigitalInOutBlockPanel2((block as Melrevio.CZGLib.CZG2.Blocks.CzgDigitalInputsOutputsBlock), DigInOutBlockViewMode.Inputs); break;
                         default:
                             break;
                     }
