@@ -14,7 +14,7 @@ namespace Melrevio.CZGLib.CZG2
     /// One setting group; it can be bound to the key or signal that activates it.
     /// </summary>
     [Serializable]
-    public class CZGSettingSuite: CZGElement<CZGSettingSuiteList>
+    public partial class CZGSettingSuite: CZGElement<CZGSettingSuiteList>
     {
         public LangStringParameter LangName_Param;
         public CZGParameter<ElectronicKey> SourceSignalEck_Param;

@@ -25,6 +25,8 @@ namespace Melrevio.CZGLib.LZG
         Tc = 9,
         Tn = 10,
         // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
-        DC
+        DC,
+        // Named by 015 DocxSettingReportCreator (current input with reverse zero sequence); next free value.
+        CurrentReverseNull
     }
 }

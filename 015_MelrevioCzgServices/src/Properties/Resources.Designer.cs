@@ -3454,5 +3454,515 @@ namespace Melrevio.CzgServices.Properties {
                 return ResourceManager.GetString("WarningSignalName", resourceCulture);
             }
         }
+        
+        public static string AdditionalSettingGroupFaceName {
+            get {
+                return ResourceManager.GetString("AdditionalSettingGroupFaceName", resourceCulture);
+            }
+        }
+        
+        public static string AnalogueBlock {
+            get {
+                return ResourceManager.GetString("AnalogueBlock", resourceCulture);
+            }
+        }
+        
+        public static string BlockDinamicDisabled {
+            get {
+                return ResourceManager.GetString("BlockDinamicDisabled", resourceCulture);
+            }
+        }
+        
+        public static string BlockDinamicEnabled {
+            get {
+                return ResourceManager.GetString("BlockDinamicEnabled", resourceCulture);
+            }
+        }
+        
+        public static string ByDefault {
+            get {
+                return ResourceManager.GetString("ByDefault", resourceCulture);
+            }
+        }
+        
+        public static string CRCHeader {
+            get {
+                return ResourceManager.GetString("CRCHeader", resourceCulture);
+            }
+        }
+        
+        public static string Counter {
+            get {
+                return ResourceManager.GetString("Counter", resourceCulture);
+            }
+        }
+        
+        public static string CounterInitMask0x10Shortly {
+            get {
+                return ResourceManager.GetString("CounterInitMask0x10Shortly", resourceCulture);
+            }
+        }
+        
+        public static string CounterResetMask0x10Shortly {
+            get {
+                return ResourceManager.GetString("CounterResetMask0x10Shortly", resourceCulture);
+            }
+        }
+        
+        public static string Counter_Increment {
+            get {
+                return ResourceManager.GetString("Counter_Increment", resourceCulture);
+            }
+        }
+        
+        public static string Counter_Input {
+            get {
+                return ResourceManager.GetString("Counter_Input", resourceCulture);
+            }
+        }
+        
+        public static string Counter_MaxValue {
+            get {
+                return ResourceManager.GetString("Counter_MaxValue", resourceCulture);
+            }
+        }
+        
+        public static string Counter_Output {
+            get {
+                return ResourceManager.GetString("Counter_Output", resourceCulture);
+            }
+        }
+        
+        public static string Curcit {
+            get {
+                return ResourceManager.GetString("Curcit", resourceCulture);
+            }
+        }
+        
+        public static string CzgUnit {
+            get {
+                return ResourceManager.GetString("CzgUnit", resourceCulture);
+            }
+        }
+        
+        public static string DataHeader {
+            get {
+                return ResourceManager.GetString("DataHeader", resourceCulture);
+            }
+        }
+        
+        public static string DelayingTimeShort {
+            get {
+                return ResourceManager.GetString("DelayingTimeShort", resourceCulture);
+            }
+        }
+        
+        public static string DifferenceSettingsView_MainSettingGroupCaption {
+            get {
+                return ResourceManager.GetString("DifferenceSettingsView_MainSettingGroupCaption", resourceCulture);
+            }
+        }
+        
+        public static string DifferenceSettingsView_MatrixSizes {
+            get {
+                return ResourceManager.GetString("DifferenceSettingsView_MatrixSizes", resourceCulture);
+            }
+        }
+        
+        public static string DigitalBoard {
+            get {
+                return ResourceManager.GetString("DigitalBoard", resourceCulture);
+            }
+        }
+        
+        public static string DigitalInitConfigurationViewModel_HeaderHeader {
+            get {
+                return ResourceManager.GetString("DigitalInitConfigurationViewModel_HeaderHeader", resourceCulture);
+            }
+        }
+        
+        public static string DistributionPeriod {
+            get {
+                return ResourceManager.GetString("DistributionPeriod", resourceCulture);
+            }
+        }
+        
+        public static string ExpandoInitDigital_ParameterNames {
+            get {
+                return ResourceManager.GetString("ExpandoInitDigital_ParameterNames", resourceCulture);
+            }
+        }
+        
+        public static string Information {
+            get {
+                return ResourceManager.GetString("Information", resourceCulture);
+            }
+        }
+        
+        public static string InitGroupPanelView_ParameterNames {
+            get {
+                return ResourceManager.GetString("InitGroupPanelView_ParameterNames", resourceCulture);
+            }
+        }
+        
+        public static string InterruptedPulse {
+            get {
+                return ResourceManager.GetString("InterruptedPulse", resourceCulture);
+            }
+        }
+        
+        public static string IpAddress {
+            get {
+                return ResourceManager.GetString("IpAddress", resourceCulture);
+            }
+        }
+        
+        public static string KSPNetwork {
+            get {
+                return ResourceManager.GetString("KSPNetwork", resourceCulture);
+            }
+        }
+        
+        public static string KSPNumber {
+            get {
+                return ResourceManager.GetString("KSPNumber", resourceCulture);
+            }
+        }
+        
+        public static string LanLocalSetting {
+            get {
+                return ResourceManager.GetString("LanLocalSetting", resourceCulture);
+            }
+        }
+        
+        public static string LanRemoteSetting {
+            get {
+                return ResourceManager.GetString("LanRemoteSetting", resourceCulture);
+            }
+        }
+        
+        public static string Linkage {
+            get {
+                return ResourceManager.GetString("Linkage", resourceCulture);
+            }
+        }
+        
+        public static string LogRSUsk {
+            get {
+                return ResourceManager.GetString("LogRSUsk", resourceCulture);
+            }
+        }
+        
+        public static string LzgUnit {
+            get {
+                return ResourceManager.GetString("LzgUnit", resourceCulture);
+            }
+        }
+        
+        public static string Melrevio_ARM_ReportStr00 {
+            get {
+                return ResourceManager.GetString("Melrevio_ARM_ReportStr00", resourceCulture);
+            }
+        }
+        
+        public static string Melrevio_ARM_ReportStr75 {
+            get {
+                return ResourceManager.GetString("Melrevio_ARM_ReportStr75", resourceCulture);
+            }
+        }
+        
+        public static string Melrevio_ARM_ReportStr81 {
+            get {
+                return ResourceManager.GetString("Melrevio_ARM_ReportStr81", resourceCulture);
+            }
+        }
+        
+        public static string Melrevio_ARM_ReportStr82 {
+            get {
+                return ResourceManager.GetString("Melrevio_ARM_ReportStr82", resourceCulture);
+            }
+        }
+        
+        public static string NetMask {
+            get {
+                return ResourceManager.GetString("NetMask", resourceCulture);
+            }
+        }
+        
+        public static string No {
+            get {
+                return ResourceManager.GetString("No", resourceCulture);
+            }
+        }
+        
+        public static string NotPhaseShifted {
+            get {
+                return ResourceManager.GetString("NotPhaseShifted", resourceCulture);
+            }
+        }
+        
+        public static string OperationTimeShort {
+            get {
+                return ResourceManager.GetString("OperationTimeShort", resourceCulture);
+            }
+        }
+        
+        public static string OscAnalogCircuitNumber {
+            get {
+                return ResourceManager.GetString("OscAnalogCircuitNumber", resourceCulture);
+            }
+        }
+        
+        public static string OscAnalogDelay {
+            get {
+                return ResourceManager.GetString("OscAnalogDelay", resourceCulture);
+            }
+        }
+        
+        public static string OscDigitalCircuitNumber {
+            get {
+                return ResourceManager.GetString("OscDigitalCircuitNumber", resourceCulture);
+            }
+        }
+        
+        public static string OscDigitalDdelay {
+            get {
+                return ResourceManager.GetString("OscDigitalDdelay", resourceCulture);
+            }
+        }
+        
+        public static string OscNumberQuanta {
+            get {
+                return ResourceManager.GetString("OscNumberQuanta", resourceCulture);
+            }
+        }
+        
+        public static string OscOscillographingEnabled {
+            get {
+                return ResourceManager.GetString("OscOscillographingEnabled", resourceCulture);
+            }
+        }
+        
+        public static string OscPage_CurrentOscPlane {
+            get {
+                return ResourceManager.GetString("OscPage_CurrentOscPlane", resourceCulture);
+            }
+        }
+        
+        public static string OscSizeOfCircuit {
+            get {
+                return ResourceManager.GetString("OscSizeOfCircuit", resourceCulture);
+            }
+        }
+        
+        public static string OscStampTime {
+            get {
+                return ResourceManager.GetString("OscStampTime", resourceCulture);
+            }
+        }
+        
+        public static string OscilloscopePulseShort {
+            get {
+                return ResourceManager.GetString("OscilloscopePulseShort", resourceCulture);
+            }
+        }
+        
+        public static string Output {
+            get {
+                return ResourceManager.GetString("Output", resourceCulture);
+            }
+        }
+        
+        public static string Parameter {
+            get {
+                return ResourceManager.GetString("Parameter", resourceCulture);
+            }
+        }
+        
+        public static string PartHeader {
+            get {
+                return ResourceManager.GetString("PartHeader", resourceCulture);
+            }
+        }
+        
+        public static string PhaseShift180 {
+            get {
+                return ResourceManager.GetString("PhaseShift180", resourceCulture);
+            }
+        }
+        
+        public static string PultHeader {
+            get {
+                return ResourceManager.GetString("PultHeader", resourceCulture);
+            }
+        }
+        
+        public static string RSUSK {
+            get {
+                return ResourceManager.GetString("RSUSK", resourceCulture);
+            }
+        }
+        
+        public static string ReportIndexBlockHeaderPrefix {
+            get {
+                return ResourceManager.GetString("ReportIndexBlockHeaderPrefix", resourceCulture);
+            }
+        }
+        
+        public static string ReportRowIndexCaption {
+            get {
+                return ResourceManager.GetString("ReportRowIndexCaption", resourceCulture);
+            }
+        }
+        
+        public static string ReportSignalNameCaption {
+            get {
+                return ResourceManager.GetString("ReportSignalNameCaption", resourceCulture);
+            }
+        }
+        
+        public static string ReserveLine {
+            get {
+                return ResourceManager.GetString("ReserveLine", resourceCulture);
+            }
+        }
+        
+        public static string ReturningDelayShort {
+            get {
+                return ResourceManager.GetString("ReturningDelayShort", resourceCulture);
+            }
+        }
+        
+        public static string SynchroEnabled {
+            get {
+                return ResourceManager.GetString("SynchroEnabled", resourceCulture);
+            }
+        }
+        
+        public static string SynchroLzgConsole {
+            get {
+                return ResourceManager.GetString("SynchroLzgConsole", resourceCulture);
+            }
+        }
+        
+        public static string SynchroMode {
+            get {
+                return ResourceManager.GetString("SynchroMode", resourceCulture);
+            }
+        }
+        
+        public static string SynchronizingPulseLength {
+            get {
+                return ResourceManager.GetString("SynchronizingPulseLength", resourceCulture);
+            }
+        }
+        
+        public static string SynchronizingPulsePeriod {
+            get {
+                return ResourceManager.GetString("SynchronizingPulsePeriod", resourceCulture);
+            }
+        }
+        
+        public static string TDGPS {
+            get {
+                return ResourceManager.GetString("TDGPS", resourceCulture);
+            }
+        }
+        
+        public static string There_is {
+            get {
+                return ResourceManager.GetString("There_is", resourceCulture);
+            }
+        }
+        
+        public static string There_is_not {
+            get {
+                return ResourceManager.GetString("There_is_not", resourceCulture);
+            }
+        }
+        
+        public static string TimeAlignmentRelativeToGps {
+            get {
+                return ResourceManager.GetString("TimeAlignmentRelativeToGps", resourceCulture);
+            }
+        }
+        
+        public static string TimesTableHeader_DelayTimes {
+            get {
+                return ResourceManager.GetString("TimesTableHeader_DelayTimes", resourceCulture);
+            }
+        }
+        
+        public static string TimesTableHeader_DiscretizationPeriod {
+            get {
+                return ResourceManager.GetString("TimesTableHeader_DiscretizationPeriod", resourceCulture);
+            }
+        }
+        
+        public static string TimesTableHeader_OperTimes {
+            get {
+                return ResourceManager.GetString("TimesTableHeader_OperTimes", resourceCulture);
+            }
+        }
+        
+        public static string TimesTableHeader_OscillographyPulse {
+            get {
+                return ResourceManager.GetString("TimesTableHeader_OscillographyPulse", resourceCulture);
+            }
+        }
+        
+        public static string TimesTableHeader_ReturnDelayTimes {
+            get {
+                return ResourceManager.GetString("TimesTableHeader_ReturnDelayTimes", resourceCulture);
+            }
+        }
+        
+        public static string UnitHeader {
+            get {
+                return ResourceManager.GetString("UnitHeader", resourceCulture);
+            }
+        }
+        
+        public static string VersionHeader38 {
+            get {
+                return ResourceManager.GetString("VersionHeader38", resourceCulture);
+            }
+        }
+        
+        public static string VersionHeader_33 {
+            get {
+                return ResourceManager.GetString("VersionHeader_33", resourceCulture);
+            }
+        }
+        
+        public static string WindowsBlock {
+            get {
+                return ResourceManager.GetString("WindowsBlock", resourceCulture);
+            }
+        }
+        
+        public static string Yes {
+            get {
+                return ResourceManager.GetString("Yes", resourceCulture);
+            }
+        }
+        
+        public static string nomI {
+            get {
+                return ResourceManager.GetString("nomI", resourceCulture);
+            }
+        }
+        
+        public static string nomU {
+            get {
+                return ResourceManager.GetString("nomU", resourceCulture);
+            }
+        }
+        
+        public static string synchronization {
+            get {
+                return ResourceManager.GetString("synchronization", resourceCulture);
+            }
+        }
     }
 }

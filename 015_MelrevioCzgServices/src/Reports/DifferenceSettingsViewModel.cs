@@ -17,7 +17,7 @@ namespace Melrevio.CzgServices.Reports
     /// <summary>
     /// Этот класс реализует ViewModel для анализа различий между характеристиками в обеих группах уставок и заполняет коллекцию параметров с отличающимися значениями
     /// </summary>
-    public class DifferenceSettingsViewModel
+    public partial class DifferenceSettingsViewModel
     {
         public CzgConfig2 CzgConfig;
 

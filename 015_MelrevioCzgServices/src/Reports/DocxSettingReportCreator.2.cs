@@ -25,10 +25,10 @@ namespace Melrevio.CzgServices.Reports {
             // columns and two Di blocks, later header cells span 5.
             foreach (var block in _config.BlockList) {
                 switch (block.BlockType) {
-                    case LzgBlockType2.Bi:
+                    case LzgBlockType2.Module_Indication:
                         totalCount += ((LzgIndicationBlock)block.LzgBlock).ColumnsCount;
                         break;
-                    case LzgBlockType2.Di:
+                    case LzgBlockType2.Module_BinaryOutput:
                         totalCount++;
                         break;
                 }
@@ -98,7 +98,7 @@ namespace Melrevio.CzgServices.Reports {
                 Resources.TerminalSettingsDocXReportGenerator_GenerateReport_GenaratorVersion,
                 Application.ProductVersion
             };
-            if (_config.VerDoc >= "4.0.3.0") {
+            if (_config.CzgVersion >= "4.0.3.0") {
                 yield return new[] {
                     Resources.TerminalSettingsDocXReportGenerator_GenerateReport_ConfigCreatedIn,
                     _config.User.OwnerUser.AppName

@@ -116,13 +116,13 @@ namespace Melrevio.CzgServices.Reports{
 				// Any edge value other than Fall or Front adds no reaction row, so the table just
 				// has one row fewer.
 				switch (_config.Soft.HardTimeSyncSettings.SyncSignalFixingEdge){
-					case HardwareSyncSignalEdge.Fall:
+					case HardwareSyncSignalEdge.Negative:
 						yield return new string[]{
 							Resources.TerminalSettingsDocXReportGenerator_GenerateReport_Reaction,
 							Resources.TerminalSettingsDocXReportGenerator_GenerateReport_OnFall
 						};
 						break;
-					case HardwareSyncSignalEdge.Front:
+					case HardwareSyncSignalEdge.Positive:
 						yield return new string[]{
 							Resources.TerminalSettingsDocXReportGenerator_GenerateReport_Reaction,
 							Resources.TerminalSettingsDocXReportGenerator_GenerateReport_OnFront

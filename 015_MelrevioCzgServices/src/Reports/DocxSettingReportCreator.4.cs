@@ -90,7 +90,7 @@ namespace Melrevio.CzgServices.Reports
             {
                 switch (czgLogicElement.DelayType_Param.OldValue)
                 {
-                    case DelayType.OperatingRelay:
+                    case DelayType.Work:
                         yield return new[]
                         {
                             czgLogicElement.Name,
@@ -98,7 +98,7 @@ namespace Melrevio.CzgServices.Reports
                             Resources.Melrevio_ARM_ReportStr13
                         };
                         break;
-                    case DelayType.ResetRelay:
+                    case DelayType.Return:
                         yield return new[]
                         {
                             czgLogicElement.Name,

@@ -97,7 +97,7 @@ namespace Melrevio.CzgServices.Reports
                             case CZGOffMatrixValue.Off:
                                 blockRowData.Add(string.Empty);
                                 break;
-                            case CZGOffMatrixValue.NoOutput:
+                            case CZGOffMatrixValue.ThirdState:
                                 blockRowData.Add("?");
                                 break;
                         }

@@ -23,7 +23,7 @@ namespace Melrevio.CzgServices.Reports
         {
             // The query is lazy, so it runs again on each enumeration. The header loop and every
             // input row must see the same blocks in the same order.
-            IEnumerable< CzgBlock2 > indicationBlocks = _config.BlockList.Where( b => b.LzgBlock.BlockType.In( LzgBlockType2.Indication, LzgBlockType2.In_Out_Relay ) );
+            IEnumerable< CzgBlock2 > indicationBlocks = _config.BlockList.Where( b => b.LzgBlock.BlockType.In( LzgBlockType2.Module_Indication, LzgBlockType2.Module_BinaryInOut ) );
             // With no LED or relay blocks there is nothing to map, so the table is empty, with no
             // header rows.
             if ( indicationBlocks.IsEmpty() )
@@ -52,7 +52,7 @@ namespace Melrevio.CzgServices.Reports
                      };
             foreach ( CzgBlock2 block in indicationBlocks )
             {
-                if ( block.BlockType == LzgBlockType2.Indication )
+                if ( block.BlockType == LzgBlockType2.Module_Indication )
                 {
                     CzgIndicationBlock ledsBlock = ( CzgIndicationBlock ) block;
                     string ledName = block.Name_Param + ".";
@@ -84,7 +84,7 @@ namespace Melrevio.CzgServices.Reports
                 foreach ( CzgBlock2 block in indicationBlocks )
                     switch ( block.BlockType )
                     {
-                        case LzgBlockType2.Indication:
+                        case LzgBlockType2.Module_Indication:
                             CzgIndicationBlock ledsBlock = ( CzgIndicationBlock ) block;
                             CzgOutputBlockMatrixRowValues values = _config.Matrix[i].GetBlockMatrixValues( ledsBlock );
                             // This expands the block's bits for the chosen group into a flat list
@@ -104,7 +104,7 @@ namespace Melrevio.CzgServices.Reports
                             }
                             break;
 
-                        case LzgBlockType2.In_Out_Relay:
+                        case LzgBlockType2.Module_BinaryInOut:
                             CzgDigitalBlock relayBlock = ( CzgDigitalBlock ) block;
                             // A relay block is shown as the first 16-bit word for the group,
                             // padded to four hex digits.

@@ -164,9 +164,9 @@ namespace Melrevio.CzgServices.Reports
             // "Version.SubVersion".
             yield return new[]
                          {
-                            string.Format(@"{0}:\{1}", info.DriveName, info.FileName),
-                            info.FileCreated.TicksToStr(Resources.Melrevio_ARM_ReportStr00),
-                            string.Format(@"{0}.{1}", info.Version, info.SubVersion)
+                            info.Name,
+                            info.ModifyTime.ToString(Resources.Melrevio_ARM_ReportStr00),
+                            info.Version
                          };
          }
       }
@@ -515,7 +515,7 @@ namespace Melrevio.CzgServices.Reports
                         Resources.CzgUnit,
                         string.Format("version  38 = версия {0}.{1}", _config.Versions.Czg / 10, _config.Versions.Czg % 10),
                         string.Format("version  33 = версия {0}.{1}", _config.Versions.Czg33 / 10, _config.Versions.Czg33 % 10),
-                        Resources.OscPage_CurrentOscPlane + ": " + _config.GlobalDataSettings.CzgSectionTabsHelper.Memory.Current.DspVersionString
+                        Resources.OscPage_CurrentOscPlane + ": " + _config.DspVersion
                      };
       }
 
@@ -587,8 +587,8 @@ namespace Melrevio.CzgServices.Reports
          // Otherwise the sequence is empty and the whole section is skipped.
          if (_config.BlockList.OfType<UskoreniePriv>().Any())
          {
-            foreach (var @switch in _config.LzgConfig.SwitchControlConfig.Switches)
-               yield return new SwitchPhaseView(@switch, _config);
+            foreach (var switchView in GetSwitchInfo)
+               yield return switchView;
          }
       }
 
@@ -763,7 +763,7 @@ namespace Melrevio.CzgServices.Reports
                  // the next one, so j = 0 gives "31" and "32", and j = 1 gives "63" and "64".
                  innerHeaderRow.Add(((j + 1) * 32 - 1).ToString());
                  innerHeaderRow.Add(((j + 1) * 32).ToString());
-                 innerHeaderRow.Add(Resources.InitGroupPanelView_ParameterNames[(int)panelConfigurationParameter.NotEqualParameters[0].Parameter]);
+                 innerHeaderRow.Add(Resources.InitGroupPanelView_ParameterNames.Split(';')[(int)panelConfigurationParameter.NotEqualParameters[0].Parameter]);
                  // Values are read in reverse, MainValues[3 - j], so at most four panel blocks can
                  // be shown. A fifth would index at -1.
                  innerHeaderRow.Add((parameter.MainValues[3 - j] == 0 ? Resources.BlockDinamicDisabled : Resources.BlockDinamicEnabled).EncodeStr(encoding));
@@ -794,7 +794,7 @@ namespace Melrevio.CzgServices.Reports
                {
                  innerHeaderRow.Add(((j + 1) * 32 - 1).ToString());
                  innerHeaderRow.Add(((j + 1) * 32).ToString());
-                 innerHeaderRow.Add(Resources.ExpandoInitDigital_ParameterNames[(int)parameterInfo.NotEqualParameters[0].Parameter]);
+                 innerHeaderRow.Add(Resources.ExpandoInitDigital_ParameterNames.Split(';')[(int)parameterInfo.NotEqualParameters[0].Parameter]);
                  // Uses the same reversed four-slot layout as the panel block rows, so at most
                  // four blocks are valid here too.
                  var tempValue = parameter.MainValues[3 - j];
@@ -883,7 +883,7 @@ namespace Melrevio.CzgServices.Reports
             {
                switch (czgBlock.BlockType)
                {
-                  case LzgBlockType2.BlockIndicationPanel:
+                  case LzgBlockType2.Module_Indication:
                      var param = czgBlock as CzgIndicationBlock;
                      if (param != null)
                      {
@@ -895,7 +895,7 @@ namespace Melrevio.CzgServices.Reports
                      }
                      break;
 
-                  case LzgBlockType2.BlockDigitalOutputs:
+                  case LzgBlockType2.Module_BinaryOutput:
                      var czgDigitalOutputsBlock = czgBlock as CzgDigitalOutputsBlock;
                      if (czgDigitalOutputsBlock != null)
                      {
@@ -979,7 +979,7 @@ namespace Melrevio.CzgServices.Reports
                // Grouped sub-blocks place the entry by group layout, from row j's Index. Other
                // rows use the source row's position when empty, and the output row j otherwise.
                if (block.LzgBlock.SubBlocks[block.Rows[k].Index].SubGroupSize > 1)
-                  sourcePosition = (block.Rows[j].Index + 1) - (block.LzgBlock.SubBlocks[block.Rows[j].Index].GroupSize - block.LzgBlock.SubBlocks[block.Rows[j].Index].SubGroupSize);
+                  sourcePosition = (int)(block.Rows[j].Index + 1) - (block.LzgBlock.SubBlocks[block.Rows[j].Index].GroupSize - block.LzgBlock.SubBlocks[block.Rows[j].Index].SubGroupSize);
                else
                   sourcePosition = isEmpty ? (int)block.Rows[k].Index + 1 : j;
                // The builder is grown, never shrunk, so that every fixed offset written below
@@ -1135,7 +1135,7 @@ namespace Melrevio.CzgServices.Reports
         {
           switch (czgBlock.BlockType)
           {
-            case LzgBlockType2.BlockIndicationPanel:
+            case LzgBlockType2.Module_Indication:
               var param = czgBlock as CzgIndicationBlock;
               if (param != null)
               {
@@ -1147,7 +1147,7 @@ namespace Melrevio.CzgServices.Reports
               }
               break;
 
-            case LzgBlockType2.BlockDigitalOutputs:
+            case LzgBlockType2.Module_BinaryOutput:
               var czgDigitalOutputsBlock = czgBlock as CzgDigitalOutputsBlock;
               if (czgDigitalOutputsBlock != null)
               {

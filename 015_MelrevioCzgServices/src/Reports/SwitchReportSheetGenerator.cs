@@ -169,6 +169,13 @@ namespace Melrevio.CzgServices.Reports
             this.Table = table;
         }
 
+        /// <summary>
+        /// Пустой блок; заголовок и данные задаются инициализатором.
+        /// </summary>
+        public TableBlock()
+        {
+        }
+
         #endregion
     }
 }

@@ -11,7 +11,7 @@ namespace Melrevio.CZGLib.CZG.Matrix
 	/// Выходная цепь защиты в ВК1608 – цепь защиты или алгоритма защиты, которая транслируется на выход светодиода/реле в ВК1608.
 	/// </summary>
 	[Serializable]
-	public class CZGOffMatrixOutput : CZGElement<CZGOffMatrix>
+	public partial class CZGOffMatrixOutput : CZGElement<CZGOffMatrix>
 	{
 		private bool Is4508
 		{

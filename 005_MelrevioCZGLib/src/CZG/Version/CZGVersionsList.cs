@@ -6,7 +6,7 @@ using Melrevio.CZGLib.ETAL;
 namespace Melrevio.CZGLib.CZG.Version
 {
     [Serializable]
-    public class CZGVersionsList : CZGComponent
+    public partial class CZGVersionsList : CZGComponent
     {
         public const string _ComponentName = "Version";
         public override string ComponentName

@@ -174,7 +174,7 @@ namespace Melrevio.CZGLib.CZG2.Blocks
   }
 
   [System.Serializable]
-  public class CzgIndicationBlock : CzgDigitalBlock<CzgIndicationBlockCircuit, LzgIndicationBlock>
+  public partial class CzgIndicationBlock : CzgDigitalBlock<CzgIndicationBlockCircuit, LzgIndicationBlock>
   {
     public const int DefaultLedsCount = 192;
     public const int LedsCountInAEight = 8;
@@ -343,7 +343,7 @@ namespace Melrevio.CZGLib.CZG2.Blocks
   }
 
   [System.Serializable]
-  public class CzgDigitalOutputsBlock : CzgDigitalBlock<CzgRelayBlockCircuit, LzgDigitalOutputsBlock>
+  public partial class CzgDigitalOutputsBlock : CzgDigitalBlock<CzgRelayBlockCircuit, LzgDigitalOutputsBlock>
   {
     public CzgDigitalOutputsBlock(LzgDigitalOutputsBlock lzgBlock)
       : base(lzgBlock, -1)

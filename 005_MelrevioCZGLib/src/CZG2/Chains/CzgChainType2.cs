@@ -53,6 +53,8 @@ namespace Melrevio.CZGLib.CZG2.Chains
         MemoryComplexInput,
         Oscilloscope,
         Signal,
-        Vrcs
+        Vrcs,
+        // Named by 015 DocxSettingReportCreator (chains with the reverse-current setting); next free value.
+        Rls
     }
 }

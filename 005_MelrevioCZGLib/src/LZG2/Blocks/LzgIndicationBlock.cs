@@ -9,7 +9,7 @@ using Melrevio.CZGLib.Properties;
 namespace Melrevio.CZGLib.LZG2.Blocks
 {
 	[Serializable]
-	public class LzgIndicationBlock : LzgDigitalBlock
+	public partial class LzgIndicationBlock : LzgDigitalBlock
 	{
 		/// <summary>
 		/// Calculated from Columns, so there is no separate count to keep in step.
