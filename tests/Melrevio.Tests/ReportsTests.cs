@@ -163,6 +163,29 @@ namespace Melrevio.Tests
         }
 
         [Fact]
+        public void TerminalSettingsReportOfACreatedConfigurationIsAWordDocumentWithItsValues()
+        {
+            var config = CreateConfig(dir);
+            config.SettingSuiteList[0].Protections.Add(new CzgProtectionSetting { Name = "MTZ-7" });
+            var path = Path.Combine(dir, "terminal.docx");
+            new DocxSettingReportCreator(config)
+            {
+                SystemInfo = new List<KeyValuePair<string, string>> { new KeyValuePair<string, string>("Terminal", "T200-42") },
+                Data = new List<TermFileVersionInfo> { new TermFileVersionInfo { Name = "dsp.bin", Version = "3.8", ModifyTime = new DateTime(2020, 5, 1) } },
+                DspIdleTimes91 = new List<double> { 0.003, 0.001 }
+            }.Create(path, 0);
+
+            using (var doc = DocumentFormat.OpenXml.Packaging.WordprocessingDocument.Open(path, false))
+            {
+                var text = doc.MainDocumentPart.Document.Body.InnerText;
+                Assert.Contains("T200-42", text);
+                Assert.Contains("dsp.bin", text);
+                Assert.Contains("MTZ-7", text);
+                Assert.Contains(config.DspVersion.ToString(), text);
+            }
+        }
+
+        [Fact]
         public void SettingsFormOfACreatedConfigurationFillsTheTemplateWithTheClient()
         {
             // as MainForm_Syctem does: a folder for the form, then the report (here run synchronously)
