@@ -23,7 +23,8 @@ namespace Melrevio.CZGLib.CZG
                      Resources.CzgConfigTypeManager_ConfigTypeTitleList__05v_CF_Target_0_5___100_Гц_,
                      Resources.CzgConfigTypeManager_ConfigTypeTitleList__06v_CF_Target_0_5___100_Гц_,
                      Resources.CzgConfigTypeManager_ConfigTypeTitleList__07v_CF_Target_0_5___100_Гц_,
-                     Resources.CzgConfigTypeManager_ConfigTypeTitleList__08v_M300_Platform
+                     Resources.CzgConfigTypeManager_ConfigTypeTitleList__08v_M300_Platform,
+                     Resources.CzgConfigTypeManager_ConfigTypeTitleList__09v_MiniLogic
                  };
 
         /// <summary>   Gets the title of the CZG configuration type. </summary>

@@ -980,6 +980,15 @@ namespace Melrevio.CZGLib.Properties {
         }
 
         /// <summary>
+        ///   Looks up a localized string similar to Мини-логика.
+        /// </summary>
+        public static string CzgConfigTypeManager_ConfigTypeTitleList__09v_MiniLogic {
+            get {
+                return ResourceManager.GetString("CzgConfigTypeManager_ConfigTypeTitleList__09v_MiniLogic", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Looks up a localized string similar to Неправильно сделаны настройки контроля доступа по Ethernet-портам!На Ethernet-портах {0} заданы одинаковые IP-адреса!Установите поочередно каждый рубильник в положение &apos;Вкл.&apos; и для каждого перенастройте доступ на порту {0} таким образом, чтобы получившиеся диапазоны IP-адресов разных Ethernet-портов не пересекались..
         /// </summary>
         public static string CzgControlPermissionVerificationRule_DuplicateIPAddressesError {
