@@ -346,7 +346,7 @@ namespace Melrevio.CZGForms
             // A single restricted chain cancels the whole removal. Nothing is removed and only the
             // first offending chain is reported.
             foreach (var chain in removingChains)
-                if (CZGConfig.IntegrityManager.IsChainRestricted(chain))
+                if (((CzgConfigIntegrityManager) CZGConfig.IntegrityManager).IsChainRestricted(chain))
                 {
                     MessageBox.Show(
                         string.Format(CultureInfo.CurrentCulture,

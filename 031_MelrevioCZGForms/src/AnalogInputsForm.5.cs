@@ -314,7 +314,7 @@ namespace Melrevio.CZGForms
             // Every selected vector is checked before any removal. If a single one has dependants,
             // nothing is removed.
             foreach (CZGVector vector in removingVectors)
-                if (CZGConfig.IntegrityManager.IsVectorRestricted(vector))
+                if (((CzgConfigIntegrityManager) CZGConfig.IntegrityManager).IsVectorRestricted(vector))
                 {
                     MessageBox.Show(
                         Properties.Resources.AnalogInputsForm_RemoveSelectedVectors_Ошибка_удаления_вектора__Заданный_вектор_не_может_быть_удален__так_как_от_него_зависят_другие_элементы_конфигурации_, 

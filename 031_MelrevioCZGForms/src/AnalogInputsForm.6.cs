@@ -227,7 +227,7 @@ namespace Melrevio.CZGForms
 				// Only these function kinds get derived values: NormalComponent only when the
 				// vector is dimensionless, DifferenceModulo and SumVectors always. Any other
 				// function keeps the nominal and transformation typed by the user.
-				return ((indexOfFunction == (int)LZGVectorFunction.NormalComponent && calcVector.MeasurandType == VectorMeasurandType.DimensionlessQuantity)
+				return ((indexOfFunction == (int)LZGVectorFunction.DivFunctionIndex && calcVector.MeasurandType == VectorMeasurandType.DimensionlessQuantity)
 					     || indexOfFunction == (int)LZGVectorFunction.SubFunctionIndex
 					     || indexOfFunction == (int)LZGVectorFunction.AddFunctionIndex);
 			}
@@ -247,7 +247,7 @@ namespace Melrevio.CZGForms
 				// back to 1.
 				nominal = sourceVector != null ? sourceVector.Nominal / Math.Pow(3, 0.5) : 1;
 			}
-			else if (indexOfFunction == (int)LZGVectorFunction.NormalComponent)
+			else if (indexOfFunction == (int)LZGVectorFunction.DivFunctionIndex)
 			{
 				if (calcVector.MeasurandType == VectorMeasurandType.DimensionlessQuantity)
 				{
@@ -278,7 +278,7 @@ namespace Melrevio.CZGForms
 				// square-root-of-3 scaling. A missing source vector falls back to 1.
 				transformation = sourceVector != null ? sourceVector.Transformation : 1;
 			}
-			else if (indexOfFunction == (int)LZGVectorFunction.NormalComponent)
+			else if (indexOfFunction == (int)LZGVectorFunction.DivFunctionIndex)
 			{
 				if (calcVector.MeasurandType == VectorMeasurandType.DimensionlessQuantity)
 				{

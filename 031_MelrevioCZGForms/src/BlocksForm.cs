@@ -232,7 +232,7 @@ namespace Melrevio.CZGForms
                     cell.Value = CurrentBlock.ReceptBlockNumber;
                 }
                 
-                foreach (int bitIndex in Enumerable.Range(0, CZGBlock.BitsPerBlock))
+                foreach (int bitIndex in Enumerable.Range(0, LZGBlock.CircuitCount))
                     UpdateCurrentBlockBitView(bitIndex);
 
                 // The relay column is shown only when at least one circuit of the block is a Load

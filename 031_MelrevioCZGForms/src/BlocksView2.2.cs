@@ -207,7 +207,7 @@ namespace Melrevio.CZGForms
                 var diOutput = digitalBlock as CzgDigitalInputsOutputsBlock;
 
                 var diBlocknOrInto = diInput != null && diInput.LzgBlock.ProgrammableDigitalInputsType > ProgrammableDigitalInputType.None ||
-                                     diOutput != null && diOutput.LzgBlock.ProgrammableDigitalInputsType > ProgrammableDigitalInputType.None;
+                                     diOutput != null && ((LzgDigitalInputsOutputsBlock)diOutput.LzgBlock).ProgrammableDigitalInputsType > ProgrammableDigitalInputType.None;
 
                 panelBase.Visible = vInput != null && !clmnPulse.Visible;
 

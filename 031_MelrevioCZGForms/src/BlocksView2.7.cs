@@ -151,7 +151,7 @@ namespace Melrevio.CZGForms
                         CZGConfig.BlockList.Add(czgBlock);
                     });
                 }
-                else if (czgBlock is CzgESwitchKeysBlock && CZGConfig.BlockList.OfType<CzgESwitchKeysBlock>().Count(x => x.LzgBlock.ID != IndBlockID) >= 2)
+                else if (czgBlock is CzgESwitchKeysBlock && CZGConfig.BlockList.OfType<CzgESwitchKeysBlock>().Count(x => (x.LzgBlock as LzgESwitchKeyBlock)?.ID != IndBlockID) >= 2)
                 {
                     Common.Common.ShowError(CZGLib.Properties.Resources.BlockView2_ESwitchKey_ConfigNotContieneMoreTwoECK);
                     return;

@@ -1330,7 +1330,7 @@ namespace Melrevio.CZGForms
 				return;
 
 			// Bulk set and clear are available only when the configuration contains a CPU block.
-			menu.Enabled = CZGConfig.ContainCpuBlock();
+			menu.Enabled = ((CzgConfigBase)CZGConfig).ContainCpuBlock();
 		}
 
 		protected override void Dispose(bool disposing)

@@ -56,7 +56,7 @@ namespace Melrevio.CZGForms
         {
             get
             {
-                return base.CZGConfig;
+                return (CzgConfigBase)base.CZGConfig;
             }
         }
         #endregion

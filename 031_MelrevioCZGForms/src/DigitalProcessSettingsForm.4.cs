@@ -278,7 +278,7 @@ namespace Melrevio.CZGForms
 
         private void cbRemoteDevice_SelectedIndexChanged(object sender, EventArgs e)
         {
-            _viewModel.ChangeRemoteDevice(Compatable, (DigitalProcessUnit.DigitalProcessingData.RemoteDevice) cbRemoteDevice.SelectedValue, label21.Text);
+            _viewModel.ChangeRemoteDevice(Compatable, (DigitalProcessingData.RemoteDevice) cbRemoteDevice.SelectedValue, label21.Text);
             // The set of visible compatibility parameters depends on the remote device, so it is
             // refreshed after every device change.
             SetCompatableParametersVisible();

@@ -148,7 +148,7 @@ namespace Melrevio.CZGForms
 
         private void dtGrdECK_CellEndEdit(object sender, DataGridViewCellEventArgs e)
         {
-            if (e.RowIndex < 0 || e.ColumnIndex < 0 || CzgDocument.IsClosing) return;
+            if (e.RowIndex < 0 || e.ColumnIndex < 0 || (CzgDocument as CzgDocumentBase)?.IsClosing == true) return;
             int sectionIndex, keysButtonIndex, buttonIndex;
             CzgESwitchKeysBlock block;
             GetCurrentPositionIndexDtGrd(e.RowIndex, out sectionIndex, out keysButtonIndex, out buttonIndex, out block);

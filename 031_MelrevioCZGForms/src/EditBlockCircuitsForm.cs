@@ -133,7 +133,7 @@ namespace Melrevio.CZGForms
 
     private void EditBlockCircuitsForm_FontChanged(object sender, EventArgs e)
     {
-      this.FixFormSize();
+      Melrevio.Common.Common.FixFormSize(this);
     }
 
     private void EditBlockCircuitsForm_FormClosing(object sender, FormClosingEventArgs e)

@@ -338,7 +338,7 @@ namespace Melrevio.CZGForms
             bool haveImoses  = CZGConfig.Matrix.ImosList.Any();
             bool haveBlocks =
                 CZGConfig.BlockList.GetDigitalOutputsBlocks.Any(
-                    x => (x.LzgBlock as LzgESwitchKeyBlock)?.ID != LzgESwitchKeysEnum2.EnableValveProtect);
+                    x => (x.LzgBlock as LzgESwitchKeyBlock)?.ID != BlocksView2.IndBlockID);
 
             if(haveBlocks && haveImoses)
             {

@@ -358,7 +358,7 @@ namespace Melrevio.CZGForms
                 this.lstVwProtects.Items.Clear();
                 foreach (CzgProtect2 protect in protectList)
                 {
-                    ListViewItem item = this.lstVwProtects.Items.Add(this.GetProtectTitle(protect));
+                    ListViewItem item = this.lstVwProtects.Items.Add(GetProtectTitle(protect));
                     item.Tag = protect;
                 }
 

@@ -161,7 +161,7 @@ namespace Melrevio.CZGForms
                         // When the resource is counted on state change, the value of a row bound
                         // to the start signal is locked. For the SwitchScanning and Manual
                         // subtypes, the row with index 0 stays editable.
-                        if (sDs.Switch.StartResourceCalcMode == Switch.StartResourceCalcType.ChangeState &&
+                        if (sDs.Switch.StartResourceCalcMode == CZGLib.CZG.Switch.StartResourceCalcType.ByChangeOfPosition &&
                             source[i].IsBindingStartSignalSwitch &&
                             (source[i].Index != 0 || (sDs.SubType != SwitchControlSubType.SwitchScanning &&
                                                       sDs.SubType != SwitchControlSubType.Manual)))

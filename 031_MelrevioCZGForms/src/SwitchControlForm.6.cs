@@ -377,7 +377,7 @@ namespace Melrevio.CZGForms
                                     // None removes the bound switch from the switch list.
                                     _switchControl.Owner.Owner.SwitchList.Remove(_switchControl.Switch);
                                     break;
-                                case SwitchResourceType.Discrete:
+                                case SwitchResourceType.Mechanical:
                                     _switchControl.SynchronizationBindingStartSignalsSwitch();
                                     // Discrete clears the vectors of every phase owned by the
                                     // bound switch.
@@ -385,7 +385,7 @@ namespace Melrevio.CZGForms
                                         .Where(sw => sw.OwningSwitch == _switchControl.Switch).ToList()
                                         .Each(sw => sw.SwitchVectors.Clear());
                                     break;
-                                case SwitchResourceType.Analog:
+                                case SwitchResourceType.Switching:
                                     // Analog rebuilds the switch vectors from the switch's
                                     // current.
                                     _switchControl.Switch?.UpdateSwitchVectors(_switchControl.Switch.Current);

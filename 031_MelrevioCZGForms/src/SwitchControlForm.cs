@@ -270,7 +270,7 @@ namespace Melrevio.CZGForms
 
             this.clmnSwitch.DisplayMember = "Txt";
             this.clmnSwitch.ValueMember = "Val";
-            this.clmnSwitch.DataSource = GetSwitchDataSource();
+            this.clmnSwitch.DataSource = GetSwitchDataSource(null);
             this.clmnSwitch.DataPropertyName = "SwitchIdx";
 
             this.clmnSwitchName.DataPropertyName = "SwitchName";

@@ -22,6 +22,8 @@ namespace Melrevio.CZGForms
 {
     public partial class SwitchResourceForm : CzgDocumentViewBase
     {
+        public new CzgConfigBase CZGConfig { get { return (CzgConfigBase)base.CZGConfig; } }
+
         /// <summary>
         /// Indices into imageList1, whose keys are set in this same order: 1 Empty, 2 phase, 3
         /// SwitchCountOff, 4 SwitchCountOn, 5 VectorList, 6 RealVector. Index 0 is never used for

@@ -346,7 +346,7 @@ namespace Melrevio.CZGForms
 
             dtGrdViewReciverSignals.DataSource = _viewModel.ReceiverSignalItems.ToList();
             // The second frequency column applies only to TransitiveOrMiddle or Both transfer.
-            clmnRFreq2.Visible = TransferMethod == TransferMethod.TransitiveOrMiddle || TransferMethod == TransferMethod.Both;
+            clmnRFreq2.Visible = TransferMethod == TransferMethod.DoubleFreqSerial || TransferMethod == TransferMethod.DoubleFreqParallel;
             clmnRDigitalTransmission.ReadOnly = !_Receiver.DigitalTrans;
             clmnRDigitalTransmission.DefaultCellStyle.BackColor = clmnRDigitalTransmission.ReadOnly ? Features.ReadOnlyCellBackColor : Features.ReadWriteCellBackColor;
 
@@ -444,7 +444,7 @@ namespace Melrevio.CZGForms
             var limits= CZGConfig.LZGConfig.LimitsList;
 
             dtGrdViewTransmSignals.DataSource = _viewModel.TransmitterSignalItems.ToList();
-            clmnTFreq2.Visible = TransferMethod == TransferMethod.TransitiveOrMiddle || TransferMethod == TransferMethod.Both;
+            clmnTFreq2.Visible = TransferMethod == TransferMethod.DoubleFreqSerial || TransferMethod == TransferMethod.DoubleFreqParallel;
 
             clmnTDigitalRecieve.ReadOnly = !_transmitter.DigitalReceive;
             clmnTDigitalRecieve.DefaultCellStyle.BackColor = clmnTDigitalRecieve.ReadOnly ? Features.ReadOnlyCellBackColor : Features.ReadWriteCellBackColor;

@@ -33,13 +33,13 @@ namespace Melrevio.CZGForms
             base.OnUpdatingView();
             // Oscillography, network and sync tabs are removed only while more than one page
             // exists, so repeated refreshes do not try to remove them twice.
-            if (CZGConfig.Client.IsRASOrRZA && tabControlHfOscillohraph.TabPages.Count > 1)
+            if (Config2.Client.IsRASOrRZA && tabControlHfOscillohraph.TabPages.Count > 1)
             {
                 tabControlHfOscillohraph.TabPages.Remove(OscillographyPage);
                 tabControlHfOscillohraph.TabPages.Remove(NetWorkPage);
                 tabControlHfOscillohraph.TabPages.Remove(SyncTimePage);
             }
-            else if (CZGConfig.Client.IsWaveFault)
+            else if (Config2.Client.IsWaveFault)
             {
                 // The three pages are added back together, keyed on the oscillography page alone;
                 // they are always removed and added as a set.
@@ -55,9 +55,9 @@ namespace Melrevio.CZGForms
                 UpdateTerminalSerialPortsSettings();
                 UpdateHardwareTimeSyncSettingsView();
             }
-            MaxParamLineCount = CZGConfig.Client.IsWaveFault ? Features.MaxParametersLineForWaveFault : Features.MaxParametersLineForOmpOrRas;
-            grpTwflInputs.Visible = !CZGConfig.Client.IsWaveFault;
-            grpNetWorkParameters.Visible = CZGConfig.Client.IsWaveFault;
+            MaxParamLineCount = Config2.Client.IsWaveFault ? Features.MaxParametersLineForWaveFault : Features.MaxParametersLineForOmpOrRas;
+            grpTwflInputs.Visible = !Config2.Client.IsWaveFault;
+            grpNetWorkParameters.Visible = Config2.Client.IsWaveFault;
             // For the wave locator a selected line that no longer belongs to the list is replaced
             // by the last line, or null when the list is empty.
             _viewModel.CurrentLine = Config2.Client.IsWaveFault && !Config2.WaveFaultLocationParameters.ParametersLines.Contains(_viewModel.CurrentLine) ? Config2.WaveFaultLocationParameters.ParametersLines.LastOrDefault() : _viewModel.CurrentLine;
@@ -270,7 +270,7 @@ namespace Melrevio.CZGForms
             {
                 comboBoxSyncSignalPeriond.DataSource = CzgHardTimeSyncSettings2.SyncSignalPeriodAvailableValues
                     .Select(x => x.TotalSeconds)
-                    .Where(x => x < 32768d / CZGConfig.WorkingFrequency.Frequency)
+                    .Where(x => x < 32768d / Config2.WorkingFrequency.Frequency)
                     .ToList();
                 // A saved period missing from the filtered list gives index -1, so nothing is
                 // selected rather than a wrong value.

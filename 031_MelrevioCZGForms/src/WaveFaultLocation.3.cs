@@ -128,9 +128,9 @@ namespace Melrevio.CZGForms
             var rowNotwfl = InputFuncdataGridView.Rows[1];
             // Rows 1 to 3 apply only to the wave fault mode. Otherwise just row 0 is shown and
             // filled.
-            InputFuncdataGridView.Rows[2].Visible = InputFuncdataGridView.Rows[3].Visible = rowNotwfl.Visible = CZGConfig.Client.IsWaveFault;
+            InputFuncdataGridView.Rows[2].Visible = InputFuncdataGridView.Rows[3].Visible = rowNotwfl.Visible = Config2.Client.IsWaveFault;
 
-            var rowsCount = CZGConfig.Client.IsWaveFault ? 4 : 1;
+            var rowsCount = Config2.Client.IsWaveFault ? 4 : 1;
             for (int i = 0; i < rowsCount; i++)
             {
                 InputFuncdataGridView[clmnSetterCheckbox.Index, i].Value = _viewModel.CurrentLine.InputFunction[i].SetPoint;

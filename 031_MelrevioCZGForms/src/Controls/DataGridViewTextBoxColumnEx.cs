@@ -49,6 +49,11 @@ namespace Melrevio.CZGForms.Controls
 
         public DataGridViewTextBoxCellDisplayStyle DisplayStyle { get; set; }
 
+        /// <summary>
+        /// Текст ячейки (или объединённой области) пишется снизу вверх.
+        /// </summary>
+        public bool IsVerticalTextOrientation { get; set; }
+
         public override object Clone()
         {
             var clone = (DataGridViewTextBoxCellEx)base.Clone();
@@ -57,6 +62,7 @@ namespace Melrevio.CZGForms.Controls
             clone.BottomBoldLine = BottomBoldLine;
             clone.WidthBoldLine = WidthBoldLine;
             clone.DisplayStyle = DisplayStyle;
+            clone.IsVerticalTextOrientation = IsVerticalTextOrientation;
             return clone;
         }
 
@@ -105,23 +111,42 @@ namespace Melrevio.CZGForms.Controls
                 return;
             }
 
+            // Vertical text is drawn below by DrawVerticalText instead of the base cell.
+            var parts = IsVerticalTextOrientation ? paintParts & ~DataGridViewPaintParts.ContentForeground : paintParts;
             if (RowSpan > 1 || ColumnSpan > 1)
             {
                 var spanBounds = GetSpanBounds(cellBounds);
                 var state = graphics.Save();
                 graphics.SetClip(spanBounds);
                 base.Paint(graphics, spanBounds, spanBounds, rowIndex, cellState, value, formattedValue, errorText,
-                    cellStyle, advancedBorderStyle, paintParts);
+                    cellStyle, advancedBorderStyle, parts);
                 graphics.Restore(state);
                 cellBounds = spanBounds;
             }
             else
                 base.Paint(graphics, clipBounds, cellBounds, rowIndex, cellState, value, formattedValue, errorText,
-                    cellStyle, advancedBorderStyle, paintParts);
+                    cellStyle, advancedBorderStyle, parts);
+
+            if (IsVerticalTextOrientation && (paintParts & DataGridViewPaintParts.ContentForeground) != 0)
+                DrawVerticalText(graphics, cellBounds, formattedValue as string,
+                    (cellState & DataGridViewElementStates.Selected) != 0 ? cellStyle.SelectionForeColor : cellStyle.ForeColor, cellStyle.Font);
 
             if (BottomBoldLine)
                 using (var pen = new Pen(DataGridView?.GridColor ?? Color.Black, WidthBoldLine))
                     graphics.DrawLine(pen, cellBounds.Left, cellBounds.Bottom - (WidthBoldLine + 1) / 2, cellBounds.Right, cellBounds.Bottom - (WidthBoldLine + 1) / 2);
+        }
+
+        private static void DrawVerticalText(Graphics graphics, Rectangle bounds, string text, Color color, Font font)
+        {
+            if (string.IsNullOrEmpty(text))
+                return;
+            var state = graphics.Save();
+            graphics.TranslateTransform(bounds.Left + bounds.Width / 2f, bounds.Top + bounds.Height / 2f);
+            graphics.RotateTransform(-90);
+            using (var brush = new SolidBrush(color))
+            using (var format = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center })
+                graphics.DrawString(text, font, brush, new RectangleF(-bounds.Height / 2f, -bounds.Width / 2f, bounds.Height, bounds.Width), format);
+            graphics.Restore(state);
         }
     }
 
@@ -141,6 +166,57 @@ namespace Melrevio.CZGForms.Controls
     /// </summary>
     public class DataGridViewComboBoxCellEx : DataGridViewComboBoxCell
     {
+        private int _rowSpan = 1;
+
+        /// <summary>
+        /// Число строк, на которые ячейка растягивается вниз; накрытые ячейки рисуют только фон.
+        /// </summary>
+        public int RowSpan
+        {
+            get => _rowSpan;
+            set { _rowSpan = Math.Max(1, value); DataGridView?.Invalidate(); }
+        }
+
+        public override object Clone()
+        {
+            var clone = (DataGridViewComboBoxCellEx)base.Clone();
+            clone._rowSpan = _rowSpan;
+            return clone;
+        }
+
+        protected override void Paint(Graphics graphics, Rectangle clipBounds, Rectangle cellBounds, int rowIndex,
+            DataGridViewElementStates cellState, object value, object formattedValue, string errorText,
+            DataGridViewCellStyle cellStyle, DataGridViewAdvancedBorderStyle advancedBorderStyle, DataGridViewPaintParts paintParts)
+        {
+            var grid = DataGridView;
+            if (grid != null && RowIndex >= 0 && ColumnIndex >= 0)
+                for (int r = RowIndex - 1; r >= 0; r--)
+                    if (grid[ColumnIndex, r] is DataGridViewComboBoxCellEx owner && r + owner.RowSpan > RowIndex)
+                    {
+                        // A covered cell: the owner draws the combo over the whole span.
+                        using (var brush = new SolidBrush(owner.InheritedStyle.BackColor))
+                            graphics.FillRectangle(brush, cellBounds);
+                        grid.InvalidateCell(owner);
+                        return;
+                    }
+
+            if (grid != null && RowSpan > 1)
+            {
+                int height = cellBounds.Height;
+                for (int r = RowIndex + 1; r < Math.Min(grid.RowCount, RowIndex + RowSpan); r++)
+                    if (grid.Rows[r].Visible) height += grid.Rows[r].Height;
+                var spanBounds = new Rectangle(cellBounds.X, cellBounds.Y, cellBounds.Width, height);
+                var state = graphics.Save();
+                graphics.SetClip(spanBounds);
+                base.Paint(graphics, spanBounds, spanBounds, rowIndex, cellState, value, formattedValue, errorText,
+                    cellStyle, advancedBorderStyle, paintParts);
+                graphics.Restore(state);
+            }
+            else
+                base.Paint(graphics, clipBounds, cellBounds, rowIndex, cellState, value, formattedValue, errorText,
+                    cellStyle, advancedBorderStyle, paintParts);
+        }
+
         protected override object GetFormattedValue(object value, int rowIndex, ref DataGridViewCellStyle cellStyle,
             System.ComponentModel.TypeConverter valueTypeConverter, System.ComponentModel.TypeConverter formattedValueTypeConverter,
             DataGridViewDataErrorContexts context)
