@@ -26,7 +26,23 @@ namespace Melrevio.CZGLib.CZG2
 
         public class EnvironmentParamsData
         {
-            public Dictionary<uint, EnvironmentParamData> EnvironmentParam { get; } = new Dictionary<uint, EnvironmentParamData>();
+            public EnvironmentParamList EnvironmentParam { get; } = new EnvironmentParamList();
+        }
+
+        /// <summary>Параметры по индексу; параметр, который не задан, читается со значением 0.</summary>
+        public class EnvironmentParamList : Dictionary<uint, EnvironmentParamData>
+        {
+            public new EnvironmentParamData this[uint index]
+            {
+                get
+                {
+                    EnvironmentParamData param;
+                    if (!TryGetValue(index, out param))
+                        Add(index, param = new EnvironmentParamData());
+                    return param;
+                }
+                set { base[index] = value; }
+            }
         }
 
         public class EnvironmentParamData
