@@ -1411,7 +1411,7 @@ namespace Melrevio.ARM
             try
             {
                 selColsForm.SelectedColumns = SelectedColumns;
-                if ((Term != null) && Term.Config.Versions[CZGVersionType.ARM] >= (CZGVersion)"4.0.2.0")
+                if ((Term != null) && Term.Config.Versions[CZGVersionType.CZG] >= (CZGVersion)"4.0.2.0")
                 {
                     selColsForm.HideAverageCoulumnCheckbox();
                 }
@@ -1493,17 +1493,17 @@ namespace Melrevio.ARM
                     {
                         m_GetFlag[n] = false;
                     }
-                    if ((config.Versions.GetVersion(CZGVersionType.ARM) < (CZGVersion)"4.0.0.0"))
+                    if ((config.Versions.GetVersion(CZGVersionType.CZG) < (CZGVersion)"4.0.0.0"))
                     {
                         // A copy of the buffer is passed, so packets arriving for the next cycle
                         // cannot change the bytes being decoded.
                         Handle_4_0_0_0(config, new List<byte>(m_VectorData));
                     }
-                    if (config.Versions.GetVersion(CZGVersionType.ARM) >= (CZGVersion)"4.0.0.0" && config.Versions.GetVersion(CZGVersionType.ARM) < (CZGVersion)"4.0.2.0")
+                    if (config.Versions.GetVersion(CZGVersionType.CZG) >= (CZGVersion)"4.0.0.0" && config.Versions.GetVersion(CZGVersionType.CZG) < (CZGVersion)"4.0.2.0")
                     {
                         Handle_4_0_0_0(config, new List<byte>(m_VectorData));
                     }
-                    if (config.Versions.GetVersion(CZGVersionType.ARM) >= (CZGVersion)"4.0.2.0")
+                    if (config.Versions.GetVersion(CZGVersionType.CZG) >= (CZGVersion)"4.0.2.0")
                     {
                         Handle_4_0_2_0(config, new List<byte>(m_VectorData));
                     }
@@ -1595,8 +1595,8 @@ namespace Melrevio.ARM
             // After the rows are rebuilt, the first row becomes the base vector. If the list is
             // empty, the setter turns this into -1.
             BaseVectorIndex = 0;
-            toolStripButtonUseRC.Visible = config.Versions.GetVersion(CZGVersionType.ARM) >= (CZGVersion)"4.0.2.0";
-            if (config.Versions[CZGVersionType.ARM] >= (CZGVersion)"4.0.2.0")
+            toolStripButtonUseRC.Visible = config.Versions.GetVersion(CZGVersionType.CZG) >= (CZGVersion)"4.0.2.0";
+            if (config.Versions[CZGVersionType.CZG] >= (CZGVersion)"4.0.2.0")
             {
                 SelectedColumns.Remove(6);
             }

@@ -191,7 +191,7 @@ namespace Melrevio.ARM
                     // to ind*32+31. Bit (j - number) of the word is remapped to the bit given by
                     // the protect's OnOffIndicationVD index in its owning block. For example, ind
                     // 1 covers protects 32 to 63, and protect 40 is read from bit 8.
-                    uint purebits = data.ByteArrayToUInt(offset + ind * sizeof(UInt32));
+                    uint purebits = Utils.ByteArrayToUInt(data, offset + ind * sizeof(UInt32));
                     uint allbits = 0;
                     int number = (ind << 5);
                     // The loop runs to the end of ProtectList rather than stopping after 32
@@ -221,7 +221,7 @@ namespace Melrevio.ARM
                     throw new ARMException(Resources.Melrevio_ARM_ParmaIsNull + "(blockPanel - recept block) at ISubscriber.Handle()");
                 }
                 blockPanel.SetValues(
-                    data.ByteArrayToUInt(offset + ((_Term.Config81.BlockList.GetReceptBlock(i).ReceptBlockNumber - 1) * sizeof(UInt32))), 0);
+                    Utils.ByteArrayToUInt(data, offset + ((_Term.Config81.BlockList.GetReceptBlock(i).ReceptBlockNumber - 1) * sizeof(UInt32))), 0);
             }
             // Other
             offset += _Term.MemMapManager.OPCServerPrcBlockSize * 2;
@@ -238,12 +238,12 @@ namespace Melrevio.ARM
                     // memory word is ORed with the current panel value so those bits are kept.
                     if (!m_InOutProtectBlocks.Contains(czgBlock))
                     {
-                        blockPanel.SetValues(data.ByteArrayToUInt(offset + ((czgBlock.Address - 1) * sizeof(UInt32))), 0);
+                        blockPanel.SetValues(Utils.ByteArrayToUInt(data, offset + ((czgBlock.Address - 1) * sizeof(UInt32))), 0);
                     }
                     else
                     {
                         blockPanel.SetValues(
-                            data.ByteArrayToUInt(offset + ((czgBlock.Address - 1) * sizeof(UInt32))) | blockPanel.GetUintValue(0),
+                            Utils.ByteArrayToUInt(data, offset + ((czgBlock.Address - 1) * sizeof(UInt32))) | blockPanel.GetUintValue(0),
                             0);
                     }
                 }
@@ -257,7 +257,7 @@ namespace Melrevio.ARM
                 {
                     throw new ARMException(Resources.Melrevio_ARM_ParmaIsNull + "(blockPanel - error bit block) at ISubscriber.Handle()");
                 }
-                uint invert = (data.ByteArrayToUInt(offset) & ((uint) 0x40000000)) > 0 ? UInt32.MaxValue : 0;
+                uint invert = (Utils.ByteArrayToUInt(data, offset) & ((uint) 0x40000000)) > 0 ? UInt32.MaxValue : 0;
                 errorPanel.SetValues(invert & _Term.Config81.Soft.ErrorBit.CircuitSetMask | errorPanel.GetUintValue(0), 0);
             }
             if (_Term.Config81.Soft.SrabBits != null)
@@ -267,7 +267,7 @@ namespace Melrevio.ARM
                 {
                     throw new ARMException(Resources.Melrevio_ARM_ParmaIsNull + "(blockPanel - srab bit block) at ISubscriber.Handle()");
                 }
-                uint invert = ((data.ByteArrayToUInt(offset) & ((uint) 0x80000000)) > 0) ? UInt32.MaxValue : 0;
+                uint invert = ((Utils.ByteArrayToUInt(data, offset) & ((uint) 0x80000000)) > 0) ? UInt32.MaxValue : 0;
                 srabPanel.SetValues(invert & _Term.Config81.Soft.SrabBits.CircuitSetMask | srabPanel.GetUintValue(0), 0);
             }
         }
@@ -306,7 +306,7 @@ namespace Melrevio.ARM
                 return;
 
             LZGMemoryBlock memzaBlock = terminal.MemMapManager[36];
-            if (config.Versions.GetVersion(CZGVersionType.ConfigBin) <= (CZGVersion)"3.8.0.1" && memzaBlock == null)
+            if (config.Versions.GetVersion(CZGVersionType.CZG) <= (CZGVersion)"3.8.0.1" && memzaBlock == null)
             {
                 Melrevio.Common.Common.ShowInfo(Resources.Melrevio_ARM_WindowNotSupported);
                 return;
@@ -316,7 +316,7 @@ namespace Melrevio.ARM
 
             List<CZGBlock> list =
                 config.BlockList.Where(t => t.Address > 0).ToList();
-            if (config.Versions.GetVersion(CZGVersionType.BaseType) < (CZGVersion)"4.0.2.0")
+            if (config.Versions.GetVersion(CZGVersionType.CZG) < (CZGVersion)"4.0.2.0")
             {
                 list.Sort(new BlockComparerByName<CZGBlock>());
             }

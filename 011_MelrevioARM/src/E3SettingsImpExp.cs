@@ -107,7 +107,7 @@ namespace Melrevio.ARM
 
                 newConfig = Classes.CommFunc.GetCZGConfig(fileOfConfig);
                 newConfig.Load(lzgFileName, fileOfConfig, true);
-                if (newConfig.Versions.GetVersion(CZGVersionType.Melrevio) < (CZGVersion)"4.0.3.0" && File.Exists(dzgFileName))
+                if (newConfig.Versions.GetVersion(CZGVersionType.CZG) < (CZGVersion)"4.0.3.0" && File.Exists(dzgFileName))
                     ((CZGConfig)newConfig).LoadDZG(dzgFileName);
 
                 // The loaded state is marked as the unchanged baseline before any block is copied
@@ -769,7 +769,7 @@ namespace Melrevio.ARM
               return;
 
            var i = 0;
-           foreach (CZGDT c in newConf.DTList) {
+           foreach (Melrevio.CZGLib.CZG.Program.CZGDT c in newConf.DTList) {
               curConf.DTList[i].DTType = c.DTType;
               curConf.DTList[i].DTValue = c.DTValue;
               i++;

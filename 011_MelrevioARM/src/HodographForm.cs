@@ -816,7 +816,7 @@ namespace Melrevio.ARM
                 int index = 0;
                 foreach (var protect in config.ProtectList)
                 {
-                    if (protect.ProtectType == CZGProtectType.MeasuringElement)
+                    if (protect.ProtectType == CZGProtectType.ReactingBody)
                     {
                         if (ZGraphFactory.IsZ(protect.LZGProtect.Index))
                         {

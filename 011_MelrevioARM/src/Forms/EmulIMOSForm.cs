@@ -505,7 +505,7 @@ namespace Melrevio.ARM.Forms
             toolStripProgressBar.Style = ProgressBarStyle.Marquee;
             // Only one progress thread may run at a time, because each one watches a different
             // counter.
-            if (ProgressThread != null && ProgressThread.ThreadState == ThreadState.Running)
+            if (ProgressThread != null && ProgressThread.ThreadState == System.Threading.ThreadState.Running)
             {
                 throw new ARMException("ProgressThread still running. Can't create new thread for exiting from emulation. EmulIMOSForm.cs.");
             }

@@ -224,7 +224,7 @@ namespace Melrevio.ARM.Forms
 			{
                 // Older firmware without the discrete block in the memory map cannot show this
                 // window; the form keeps its previous panels.
-                if ((config.Versions.GetVersion(Melrevio.CZGLib.CZG.Version.CZGVersionType.Firmware) <= new Melrevio.CZGLib.CZG.Version.CZGVersion("3.8.0.1")) &&
+                if ((config.Versions.GetVersion(Melrevio.CZGLib.CZG.Version.CZGVersionType.CZG) <= new Melrevio.CZGLib.CZG.Version.CZGVersion("3.8.0.1")) &&
                     (terminal.MemMapManager[Melrevio.CZGLib.CZG.Blocks.CZGBlockType.BLOCK_DS08B] == null))
                 {
                     // Прошивка 3.8.0.1 начала поддерживать дискретный блок 8Вх, 9Вых В, 16Вых Р
@@ -236,7 +236,7 @@ namespace Melrevio.ARM.Forms
 				// Считываем все блоки. Кроме неопределённых блоков.
 				var BlockList = config.BlockList.Where(t => t.Address > 0).ToList();
                 // Сортируем в зависимости от версии Configuration
-                if (config.Versions.GetVersion(Melrevio.CZGLib.CZG.Version.CZGVersionType.Configuration) < new Melrevio.CZGLib.CZG.Version.CZGVersion("4.0.2.0")) 
+                if (config.Versions.GetVersion(Melrevio.CZGLib.CZG.Version.CZGVersionType.CZG) < new Melrevio.CZGLib.CZG.Version.CZGVersion("4.0.2.0")) 
                 {
                     BlockList.Sort(new BlockComparerByName<CZGBlock>());
                 }
@@ -312,7 +312,7 @@ namespace Melrevio.ARM.Forms
                     }
                 }
                 // Сортируем в зависимости от версии Configuration
-                if (config.Versions.GetVersion(Melrevio.CZGLib.CZG.Version.CZGVersionType.Configuration) < new Melrevio.CZGLib.CZG.Version.CZGVersion("4.0.2.0")) 
+                if (config.Versions.GetVersion(Melrevio.CZGLib.CZG.Version.CZGVersionType.CZG) < new Melrevio.CZGLib.CZG.Version.CZGVersion("4.0.2.0")) 
                 {
                     m_InOutProtectBlocks.Sort(new BlockComparerByName<CZGBlock>());
                 }

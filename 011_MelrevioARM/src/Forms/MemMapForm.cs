@@ -299,10 +299,10 @@ namespace Melrevio.ARM.Forms
             MemMapInfo memMapInfo = m_MemMapParamsForm.CurrentDivision.GetMemMapInfo(num);
             if(memMapInfo == null)
             {
-                DebugManager.AppendDebugMessageWithLevel(Resources.Melrevio_ARM_ParmaIsNull + String.Format(Resources.Core_ModuleMethod, "MemMapForm.cs", "HandleData()"), DebugLevel.Problem);
+                DebugManager.AppendDebugMessageWithLevel(Resources.Melrevio_ARM_ParmaIsNull + String.Format(Resources.Core_ModuleMethod, "MemMapForm.cs", "HandleData()"), DebugLevel.Error);
                 return;
             }
-            if ((czgConfig.Versions.GetVersion(CZGVersionType.Firmware) < (CZGVersion)"4.0.2.0") || 
+            if ((czgConfig.Versions.GetVersion(CZGVersionType.CZG) < (CZGVersion)"4.0.2.0") || 
                 (memMapInfo.Adress < MemMapConst.ADCAdress))
             {
                 uint adress = Utils.ByteArrayToUInt(data, 0);
@@ -318,7 +318,7 @@ namespace Melrevio.ARM.Forms
                     return;
                 }
             }
-            else if (czgConfig.Versions[CZGVersionType.Firmware] >= (CZGVersion)"4.1.0.0")
+            else if (czgConfig.Versions[CZGVersionType.CZG] >= (CZGVersion)"4.1.0.0")
             {
                 if (memreaderinfo.Adress != memMapInfo.Adress)
                 {

@@ -118,33 +118,33 @@ namespace Melrevio.ARM.Forms {
       }
       // Without a terminal configuration, only emptiness and hex format are checked.
       if (_Terminal?.Config == null) return true;
-      var requestedVolume = _Terminal.Config.Versions.GetVersion(CZGVersionType.Firmware2) <
+      var requestedVolume = _Terminal.Config.Versions.GetVersion(CZGVersionType.CZG) <
                             (CZGVersion) "4.0.2.0"?
                             MemMapConst.ADCAdress :
                             MemMapConst.ADCAdress2;
       // Range check by Firmware2 version. An address past the limit is replaced by the limit minus
       // the current word count, floored at 0 and written as five hex digits. The method still
       // returns true, so OK stores the replaced address.
-      if (_Terminal.Config.Versions.GetVersion(CZGVersionType.Firmware2) < (CZGVersion)"4.0.2.0" && Convert.ToInt32(textBoxAddress.Text.Trim(), 16) > 0xffff) {
+      if (_Terminal.Config.Versions.GetVersion(CZGVersionType.CZG) < (CZGVersion)"4.0.2.0" && Convert.ToInt32(textBoxAddress.Text.Trim(), 16) > 0xffff) {
         //адрес считывания вывалился за масимальный размер 64 столбца
         Common.Common.ShowError(Common.Properties.Resources.Melrevio_ARM_MemMapWrongAdress);
         textBoxAddress.Text = string.Format("{0:X5}", Math.Max(0, (int)(MemMapConst.ADCAdress - numericUpDownWordCount.Value)));
       } else
-      if (_Terminal.Config.Versions.GetVersion(CZGVersionType.Firmware2) >= (CZGVersion)"4.0.2.0" &&
-          _Terminal.Config.Versions.GetVersion(CZGVersionType.Firmware2) < (CZGVersion)"4.1.0.0" && 
+      if (_Terminal.Config.Versions.GetVersion(CZGVersionType.CZG) >= (CZGVersion)"4.0.2.0" &&
+          _Terminal.Config.Versions.GetVersion(CZGVersionType.CZG) < (CZGVersion)"4.1.0.0" && 
           Convert.ToInt32(textBoxAddress.Text.Trim(), 16) > 0x20000) {
         //адрес считывания вывалился за масимальный размер 128 столбцов
         Common.Common.ShowError(Common.Properties.Resources.Melrevio_ARM_MemMapWrongAdress);
         textBoxAddress.Text = string.Format("{0:X5}", Math.Max(0, (int)(MemMapConst.ADCAdress2 - numericUpDownWordCount.Value)));
       } else
-        if (_Terminal.Config.Versions.GetVersion(CZGVersionType.Firmware2) >= (CZGVersion)"4.5.0.7" &&
+        if (_Terminal.Config.Versions.GetVersion(CZGVersionType.CZG) >= (CZGVersion)"4.5.0.7" &&
             Convert.ToInt32(textBoxAddress.Text.Trim(), 16) > maxAddr) {
         //адрес считывания вывалился за масимальный размер КБ
         Common.Common.ShowError(Common.Properties.Resources.Melrevio_ARM_MemMapWrongAdress);
         textBoxAddress.Text = string.Format("{0:X5}", Math.Max(0, (int)(maxAddr - numericUpDownWordCount.Value)));
       } else
-      if (_Terminal.Config.Versions.GetVersion(CZGVersionType.Firmware2) >= (CZGVersion)"4.1.0.0" &&
-          _Terminal.Config.Versions.GetVersion(CZGVersionType.Firmware2) < (CZGVersion)"4.5.0.7" &&
+      if (_Terminal.Config.Versions.GetVersion(CZGVersionType.CZG) >= (CZGVersion)"4.1.0.0" &&
+          _Terminal.Config.Versions.GetVersion(CZGVersionType.CZG) < (CZGVersion)"4.5.0.7" &&
           Convert.ToInt32(textBoxAddress.Text.Trim(), 16) > MemMapConst.MaxAddrForSybenor200) {
         //адрес считывания вывалился за масимальный размер 2КБ
         Common.Common.ShowError(Common.Properties.Resources.Melrevio_ARM_MemMapWrongAdress);
@@ -153,20 +153,20 @@ namespace Melrevio.ARM.Forms {
       // Trims the word count so that address plus count stays within the firmware limit. For
       // example, with maxAddr 0xFFFF (65535), address 0xFF00 (65280) and count 512, the sum is
       // over the limit, so the count becomes 65535 - 65280 + 1 = 256.
-      if (_Terminal.Config.Versions.GetVersion(CZGVersionType.Firmware2) < (CZGVersion)"4.1.0.0" &&
+      if (_Terminal.Config.Versions.GetVersion(CZGVersionType.CZG) < (CZGVersion)"4.1.0.0" &&
           Convert.ToInt32(textBoxAddress.Text.Trim(), 16) + numericUpDownWordCount.Value > requestedVolume) {
         //скорректировать объём выгружаемых данных
         numericUpDownWordCount.Value = requestedVolume - Convert.ToInt32(textBoxAddress.Text.Trim(), 16) + 1; 
       } else
-      if (_Terminal.Config.Versions.GetVersion(CZGVersionType.Firmware2) >= (CZGVersion)"4.1.0.0" &&
+      if (_Terminal.Config.Versions.GetVersion(CZGVersionType.CZG) >= (CZGVersion)"4.1.0.0" &&
           Convert.ToInt32(textBoxAddress.Text.Trim(), 16) + numericUpDownWordCount.Value >
             MemMapConst.MaxAddrForSybenor200 &&
-          _Terminal.Config.Versions.GetVersion(CZGVersionType.Firmware2) < (CZGVersion) "4.5.0.7") {
+          _Terminal.Config.Versions.GetVersion(CZGVersionType.CZG) < (CZGVersion) "4.5.0.7") {
         //скорректировать объём выгружаемых данных
         numericUpDownWordCount.Value = MemMapConst.MaxAddrForSybenor200 -
                                        Convert.ToInt32(textBoxAddress.Text.Trim(), 16) + 1;
       } else 
-      if (_Terminal.Config.Versions.GetVersion(CZGVersionType.Firmware2) >= (CZGVersion) "4.5.0.7" &&
+      if (_Terminal.Config.Versions.GetVersion(CZGVersionType.CZG) >= (CZGVersion) "4.5.0.7" &&
           Convert.ToInt32(textBoxAddress.Text.Trim(), 16) + numericUpDownWordCount.Value > maxAddr) {
         //скорректировать объём выгружаемых данных
         numericUpDownWordCount.Value = maxAddr - 

@@ -9,6 +9,7 @@ using Melrevio.Common;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG2;
 using EmulationType = Melrevio.ARMLib.Terminals.TerminalE3.EmulationType;
+using EmulBufferType = Arm4.View.EmulBufferType;
 
 namespace Melrevio.ARM.Forms2
 {
@@ -178,7 +179,7 @@ namespace Melrevio.ARM.Forms2
 				// matrix entries were dropped from the list; row 0 writes bit 4. Nothing is
 				// written unless emulation is toggled on, so clearing checks while stopped stays
 				// local.
-				Term.Emulator.WriteBit(EmulBufferType.EmulationInputs, e.Index + 4, e.NewValue == CheckState.Checked, true);
+				Term.Emulator.WriteBit(EmulBufferType.Imos, e.Index + 4, e.NewValue == CheckState.Checked, true);
 			}
 		}
 
@@ -188,7 +189,7 @@ namespace Melrevio.ARM.Forms2
 			{
 				// Only the last write passes true for the final argument, so the batch of clears
 				// is flagged once after all bits are set.
-				Term.Emulator.WriteBit(EmulBufferType.EmulationInputs, i + 4, false, i == checkedListBox.Items.Count - 1);
+				Term.Emulator.WriteBit(EmulBufferType.Imos, i + 4, false, i == checkedListBox.Items.Count - 1);
 			}
 			// Checks are cleared after the bits are written; each SetItemChecked fires ItemCheck,
 			// which writes the same bit again with the last argument true.

@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using System.Xml;
 using Melrevio.ARM.ARMGraph;
 using Melrevio.ARM.ARMGraph2;
+using ZGraphFactory = Melrevio.ARM.ARMGraph2.ZGraphFactory;
 using Melrevio.ARM.Properties;
 using Melrevio.ARMLib;
 using Melrevio.ARMLib.MemoryMap;
@@ -415,7 +416,7 @@ namespace Melrevio.ARM.Forms2
         {
             if (_paused || Term.Config91 == null || Term.MapMeasurements?.ProtectsDescription?.Protects == null) return;
 
-            if (Term.Config91.Versions[CZGVersionType.Metrologic] < "4.2.0.0") return;
+            if (Term.Config91.Versions[CZGVersionType.CZG] < "4.2.0.0") return;
 
             foreach (var locus in m_Locuses)
             {
@@ -559,7 +560,7 @@ namespace Melrevio.ARM.Forms2
                             {
                                 var zLocus = new LocusData2();
 
-                                if (terminal.Config91.Versions[CZGVersionType.Metrologic] <= "4.1.0.0")
+                                if (terminal.Config91.Versions[CZGVersionType.CZG] <= "4.1.0.0")
                                 {
                                     var chainGroup = protect.Inputs[0].Binding.ChainGroup;
                                     var chain = chainGroup.Chains[i];
@@ -584,7 +585,7 @@ namespace Melrevio.ARM.Forms2
                                         zLocus.VectorU.Name = terminal.MapMeasurements.AnaloguesDescription.AnalogueInputs[zLocus.VectorU.VectorID].Name;
                                 }
 
-                                if (terminal.Config91.Versions[CZGVersionType.Metrologic] >= "4.2.0.0")
+                                if (terminal.Config91.Versions[CZGVersionType.CZG] >= "4.2.0.0")
                                 {
                                     zLocus.VectorZ = new LocusVectorData2()
                                     {
@@ -635,7 +636,7 @@ namespace Melrevio.ARM.Forms2
                                 // indexing leaves the VectorColors array.
                                 zLocus.Color = VectorColors[colorIndex];
                                 zLocus.EndType = toolStripButtonPoint.Checked ? VectEndType.Point : VectEndType.Arrow;
-                                zLocus.IsZVect = terminal.Config91.Versions[CZGVersionType.Metrologic] >= "4.2.0.0";
+                                zLocus.IsZVect = terminal.Config91.Versions[CZGVersionType.CZG] >= "4.2.0.0";
 
                                 m_Locuses.Add(zLocus);
                             }
@@ -667,8 +668,8 @@ namespace Melrevio.ARM.Forms2
             }
 
             terminal.AnMeasuresManager.AddSubscriber(this, MeasureType.Analogue, 2000);
-            if (Term.Config91.Versions[CZGVersionType.Metrologic] >= "4.2.0.0")
-                terminal.AnMeasuresManager.AddSubscriber(this, MeasureType.ProtectZ, 2000);
+            if (Term.Config91.Versions[CZGVersionType.CZG] >= "4.2.0.0")
+                terminal.AnMeasuresManager.AddSubscriber(this, MeasureType.ProtectMeasures, 2000);
         }
 
 

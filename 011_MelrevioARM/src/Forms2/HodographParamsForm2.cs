@@ -6,6 +6,7 @@ using System.IO;
 using System.Windows.Forms;
 using Melrevio.ARM.ARMGraph;
 using Melrevio.ARM.ARMGraph2;
+using ZGraphFactory = Melrevio.ARM.ARMGraph2.ZGraphFactory;
 using Melrevio.ARM.FormsBaseClasses;
 using Melrevio.ARMForms.User;
 using Melrevio.ARMLib;

@@ -179,7 +179,7 @@ namespace Melrevio.ARM.Forms2
                     {
                         toolStripComboBoxProtects.Items.Add(new ProtectItem(_czgConfig.ProtectList[i], i + 1));
                     }
-                    toolStripButtonUseRC.Visible = _czgConfig.Versions.GetVersion(Melrevio.CZGLib.CZG.Version.CZGVersionType.BITFILE_VERSION) >= (Melrevio.CZGLib.CZG.Version.CZGVersion)"4.0.2.0";
+                    toolStripButtonUseRC.Visible = _czgConfig.Versions.GetVersion(Melrevio.CZGLib.CZG.Version.CZGVersionType.CZG) >= (Melrevio.CZGLib.CZG.Version.CZGVersion)"4.0.2.0";
                     if (_czgConfig.ProtectList.Count > selindex)
                     {
                         toolStripComboBoxProtects.SelectedIndex = selindex;
@@ -188,7 +188,7 @@ namespace Melrevio.ARM.Forms2
                     // From this bitfile version onwards, the average column is hidden by giving it
                     // zero width rather than by removing it. The column index constants keep their
                     // meaning.
-                    if (_czgConfig.Versions[Melrevio.CZGLib.CZG.Version.CZGVersionType.BITFILE_VERSION] >= (Melrevio.CZGLib.CZG.Version.CZGVersion)"4.0.2.0")
+                    if (_czgConfig.Versions[Melrevio.CZGLib.CZG.Version.CZGVersionType.CZG] >= (Melrevio.CZGLib.CZG.Version.CZGVersion)"4.0.2.0")
                     {
                         listViewInput.Columns[InputAverageIndex].Width = 0;
                     }
@@ -619,10 +619,10 @@ namespace Melrevio.ARM.Forms2
 
                 switch (setting.LzgSetting.AvailableUnitModes)
                 {
-                    case Melrevio.CZGLib.LZG.Units.UnitMode.BOTH:
+                    case Melrevio.CZGLib.LZG.Units.UnitMode.NominalOrAbsolute:
                         comboBoxCell.Items.Add(setting.Unit.NominalName);
                         comboBoxCell.Items.Add(setting.Unit.Name);
-                        if (setting.UnitMode == Melrevio.CZGLib.LZG.Units.UnitMode.ONLY_NOMINAL)
+                        if (setting.UnitMode == Melrevio.CZGLib.LZG.Units.UnitMode.Nominal)
                         {
                             comboBoxCell.Value = comboBoxCell.Items[0];
                         }
@@ -631,11 +631,11 @@ namespace Melrevio.ARM.Forms2
                             comboBoxCell.Value = comboBoxCell.Items[1];
                         }
                         break;
-                    case Melrevio.CZGLib.LZG.Units.UnitMode.ONLY_ORIGINAL:
+                    case Melrevio.CZGLib.LZG.Units.UnitMode.Absolute:
                         comboBoxCell.Items.Add(setting.Unit.Name);
                         comboBoxCell.Value = comboBoxCell.Items[0];
                         break;
-                    case Melrevio.CZGLib.LZG.Units.UnitMode.ONLY_NOMINAL:
+                    case Melrevio.CZGLib.LZG.Units.UnitMode.Nominal:
                         comboBoxCell.Items.Add(setting.Unit.NominalName);
                         comboBoxCell.Value = comboBoxCell.Items[0];
                         break;
@@ -1171,7 +1171,7 @@ namespace Melrevio.ARM.Forms2
                 // Combo item 0 is the nominal unit when both units are offered. The stored value
                 // is converted into relative units unless it is already nominal or the nominal is
                 // zero.
-                if (tsetting.UnitMode != Melrevio.CZGLib.LZG.Units.UnitMode.ONLY_NOMINAL && tsetting.Nominal != 0)
+                if (tsetting.UnitMode != Melrevio.CZGLib.LZG.Units.UnitMode.Nominal && tsetting.Nominal != 0)
                     dataGridViewSettings.Rows[e.RowIndex].Cells[1].Value = string.Format("{0:F4}", tsetting.Value / tsetting.Nominal);
                 else dataGridViewSettings.Rows[e.RowIndex].Cells[1].Value = string.Format("{0:F4}", tsetting.Value);
             }
@@ -1181,7 +1181,7 @@ namespace Melrevio.ARM.Forms2
 
                 // A setting stored as nominal is scaled back to absolute units through Nominal
                 // when the absolute unit is chosen.
-                if (tsetting.UnitMode == Melrevio.CZGLib.LZG.Units.UnitMode.ONLY_NOMINAL)
+                if (tsetting.UnitMode == Melrevio.CZGLib.LZG.Units.UnitMode.Nominal)
                     dataGridViewSettings.Rows[e.RowIndex].Cells[1].Value = string.Format("{0:F4}", value * tsetting.Nominal);
                 else dataGridViewSettings.Rows[e.RowIndex].Cells[1].Value = string.Format("{0:F4}", value);
             }

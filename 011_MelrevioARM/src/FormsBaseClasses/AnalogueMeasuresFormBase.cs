@@ -300,7 +300,7 @@ namespace Melrevio.ARM.FormsBaseClasses
                     this.listViewMeasures.Columns[FreqColumnIndex].Width = 0;
                 }
 
-                if (Term != null && Term.Config.Versions[CZGVersionType.Unified] >= "4.0.2.0")
+                if (Term != null && Term.Config.Versions[CZGVersionType.CZG] >= "4.0.2.0")
                 {
                     // Remove does nothing if the index is not in the list.
                     ColumnIndexes.Remove(AverageColumnIndex);
@@ -411,7 +411,7 @@ namespace Melrevio.ARM.FormsBaseClasses
             xmlRoot.Attributes.Append(xmlAttribute);
             xmlAttribute = xmlDocument.CreateAttribute(AverageColumnWidthAttributeName);
 
-            if (this.listViewMeasures.Columns[AverageColumnIndex].Width > 0 || Term.Config.Versions[CZGVersionType.Unified] >= "4.0.2.0" || DictColWidths.Count <= 6)
+            if (this.listViewMeasures.Columns[AverageColumnIndex].Width > 0 || Term.Config.Versions[CZGVersionType.CZG] >= "4.0.2.0" || DictColWidths.Count <= 6)
             {
                 xmlAttribute.Value = this.listViewMeasures.Columns[AverageColumnIndex].Width.ToString();
             }

@@ -53,6 +53,8 @@ namespace Melrevio.CZGLib.CZG2.Chains
         MemoryComplexInput,
         Oscilloscope,
         Signal,
-        Vrcs
+        Vrcs,
+        // Named by the ARM's protection measures screen (011 ProtectMeasuresForm2); next free value.
+        Backlash
     }
 }

@@ -149,7 +149,10 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
         Manual,
         eDemo,
         eMiniLogic,
-        eDyn
+        eDyn,
+        // Named by the ARM's emulation screens (011 EmulIMOSForm/EmulIMOSForm2): the terminal's own run state.
+        Run,
+        WorkModeNotReady
     }
 
     /// <summary>Raised by CalibrationAdcManager when its reads or writes end.</summary>
