@@ -453,7 +453,7 @@ namespace Melrevio.ARM
                         int count = lzgMemoryBlockInDT.Size << 4;
                         result = new string[count];
                         visibils = new bool[count];
-                        int ddtCount = _Term.Config.Versions.GetVersion(CZGVersionType.CONFIG) < (CZGVersion)"3.8.0.0" ? 1 : 2;
+                        int ddtCount = _Term.Config.Versions.GetVersion(CZGVersionType.CZG) < (CZGVersion)"3.8.0.0" ? 1 : 2;
                         int ddtOffset = ddtCount << 4;
 
                         for (int i = 0; i < count; i++)

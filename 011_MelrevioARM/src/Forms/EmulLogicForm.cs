@@ -219,7 +219,7 @@ namespace Melrevio.ARM.Forms
             m_WaitAnswerSet = WaitAnswerSet.None;
             // A new exit thread is refused while the previous wait is still running, so the
             // exception surfaces instead of two timers racing.
-            if (ProgressThread.ThreadState == ThreadState.Running)
+            if (ProgressThread.ThreadState == System.Threading.ThreadState.Running)
             {
                 throw new ARMException(
                     "ProgressThread still running. Can't create new thread for exiting from emulation. EmulIMOSForm.cs.");
@@ -388,7 +388,7 @@ namespace Melrevio.ARM.Forms
 
         private void toolStripButtonEmulFlag_Click(object sender, EventArgs e)
         {
-            if (Term.WorkMode == TerminalWorkMode.Debug)
+            if (Term.WorkMode == TerminalWorkMode.DebugSh)
             {
                 if (toolStripButtonEmulFlag.Checked) //запускаем эмуляцию
                 {
@@ -461,7 +461,7 @@ namespace Melrevio.ARM.Forms
 
                 m_InOutProtBuffer[iSelectedBuf] = wBinSelectedValue;
 
-                if (Term != null && Term.WorkMode == TerminalWorkMode.Debug)
+                if (Term != null && Term.WorkMode == TerminalWorkMode.DebugSh)
                 {
                     var data = new List<byte>();
                     data.Clear();
@@ -479,7 +479,7 @@ namespace Melrevio.ARM.Forms
 
         private void toolStripButtonReset_Click(object sender, EventArgs e)
         {
-            if (Term != null && Term.WorkMode == TerminalWorkMode.Debug)
+            if (Term != null && Term.WorkMode == TerminalWorkMode.DebugSh)
             {
                 for (int i = 0; i < checkedListBoxRO.Items.Count; i++)
                 {
@@ -539,7 +539,7 @@ namespace Melrevio.ARM.Forms
 
             m_RecCircBuffer[groupIndex] = wBinSelectedValue;
 
-            if (Term != null && Term.WorkMode == TerminalWorkMode.Debug)
+            if (Term != null && Term.WorkMode == TerminalWorkMode.DebugSh)
             {
                 var data = new List<byte>();
                 data.Clear();
@@ -586,7 +586,7 @@ namespace Melrevio.ARM.Forms
 
                     m_EmulBuffer[iSelectedBuf] = wBinSelectedValue;
 
-                    if (Term != null && Term.WorkMode == TerminalWorkMode.Debug)
+                    if (Term != null && Term.WorkMode == TerminalWorkMode.DebugSh)
                     {
                         var data1 = new List<byte>();
                         data1.Clear();
@@ -626,7 +626,7 @@ namespace Melrevio.ARM.Forms
 
                 m_UserBuffer[iSelectedBuf] = wBinSelectedValue;
 
-                if (Term != null && Term.WorkMode == TerminalWorkMode.Debug)
+                if (Term != null && Term.WorkMode == TerminalWorkMode.DebugSh)
                 {
                     var data = new List<byte>();
                     data.Clear();
@@ -676,7 +676,7 @@ namespace Melrevio.ARM.Forms
             InitializeStatusStrip(Melrevio.Common.Properties.Resources.Melrevio_ARM_EmulationExit);
     
     
-            if (ProgressThread.ThreadState == ThreadState.Running)
+            if (ProgressThread.ThreadState == System.Threading.ThreadState.Running)
             {
                 throw new ARMException("ProgressThread still running. Can't create new thread for exiting from emulation. EmulIMOSForm.cs.");
             }
@@ -771,7 +771,7 @@ namespace Melrevio.ARM.Forms
                     }
                     m_WaitAnswerSet |= WaitAnswerSet.GetInOutProtect;
 
-                    if (Term.Config.Versions.GetVersion(CZGVersionType.Generator) >= "4.0.3.0")
+                    if (Term.Config.Versions.GetVersion(CZGVersionType.CZG) >= "4.0.3.0")
                     {
                         MemReaderInfo readstartuserblock = new MemReaderInfo(m_lzgMemoryBlockUserBuffer.Address + 0,
                         m_lzgMemoryBlockUserBuffer.Size, 0, null);
@@ -886,7 +886,7 @@ namespace Melrevio.ARM.Forms
 
                         for (int i = 0; i < Term.Config81.ProtectList.Count; ++i)
                         {
-                            ushort itemData = Term.Config81.ProtectList[i].WorkState == CZGProtectWorkState.Active ? (ushort)1 : (ushort)0;
+                            ushort itemData = Term.Config81.ProtectList[i].WorkState == CZGProtectWorkState.On ? (ushort)1 : (ushort)0;
                             m_InOutProtBuffer[i / 16] |= (ushort)(itemData << (ushort)i % 16);
                         }
                         foreach (var w in m_InOutProtBuffer)
@@ -912,7 +912,7 @@ namespace Melrevio.ARM.Forms
                     //сброшены логические защиты, сбросим флаг
                     var writem9 = new List<byte>();
 
-                    if (Term.Config.Versions[CZGVersionType.Generator] >= "4.0.3.0")
+                    if (Term.Config.Versions[CZGVersionType.CZG] >= "4.0.3.0")
                     {
                         if (_discarding)
                         {
@@ -1024,7 +1024,7 @@ namespace Melrevio.ARM.Forms
                                 (m_WaitAnswerSet & WaitAnswerSet.SetEmulBuffer) == WaitAnswerSet.SetEmulBuffer &&
                                 (m_WaitAnswerSet & WaitAnswerSet.SetRecCircuits) == WaitAnswerSet.SetRecCircuits &&
                                 (m_WaitAnswerSet & WaitAnswerSet.SetOldRecCircuits) == WaitAnswerSet.SetOldRecCircuits &&
-                                (((Term.Config.Versions[CZGVersionType.Generator] < "4.0.3.0")) || (((m_WaitAnswerSet & WaitAnswerSet.GetUserBuffer) == WaitAnswerSet.GetUserBuffer))))
+                                (((Term.Config.Versions[CZGVersionType.CZG] < "4.0.3.0")) || (((m_WaitAnswerSet & WaitAnswerSet.GetUserBuffer) == WaitAnswerSet.GetUserBuffer))))
                             {
                                 EmulationFlag = true;
                             }
@@ -1048,7 +1048,7 @@ namespace Melrevio.ARM.Forms
                             (m_WaitAnswerSet & WaitAnswerSet.SetEmulBuffer) == WaitAnswerSet.SetEmulBuffer &&
                             (m_WaitAnswerSet & WaitAnswerSet.SetRecCircuits) == WaitAnswerSet.SetRecCircuits)
                         {
-                            if (Term.Config.Versions.GetVersion(CZGVersionType.Generator) >= "4.0.2.0")
+                            if (Term.Config.Versions.GetVersion(CZGVersionType.CZG) >= "4.0.2.0")
                             {
                                 MemReaderInfo readIMOSflag =
                                     new MemReaderInfo(Term.MemMapManager.OPCServerInOutZaUstBlockAddress,
@@ -1154,8 +1154,8 @@ namespace Melrevio.ARM.Forms
             {
                 // The user-button panel and its splitter are shown only for generators from
                 // 4.0.3.0.
-                splitter5.Visible = (config.Versions[CZGVersionType.Generator] >= "4.0.3.0") ? true : false;
-                groupBoxUserBuffer.Visible = (config.Versions[CZGVersionType.Generator] >= "4.0.3.0") ? true : false;
+                splitter5.Visible = (config.Versions[CZGVersionType.CZG] >= "4.0.3.0") ? true : false;
+                groupBoxUserBuffer.Visible = (config.Versions[CZGVersionType.CZG] >= "4.0.3.0") ? true : false;
 
                 if (terminal != null)
                 {
@@ -1177,7 +1177,7 @@ namespace Melrevio.ARM.Forms
                 checkedListBoxProtects.Items.Clear();
                 foreach (CZGProtect prot in config.ProtectList)
                 {
-                    if (prot.ProtectType == CZGProtectType.Reacting)
+                    if (prot.ProtectType == CZGProtectType.ReactingBody)
                     {
                         var body = prot as CZGReactingBody;
                         if (body != null)
@@ -1192,7 +1192,7 @@ namespace Melrevio.ARM.Forms
                                 else if (body.OutputList.Count > 0)
                                     checkedListBoxRO.Items.Add(new ItemData(body.Name + " " + body.OutputList[0].Name, body.OutputList[0]));
 
-                                if (body.ShowOutputPhasesInARMLogicEmulation == ROOutputVisiblePhasesInARMLogicEmulation.OutputPhasesWillBeAvailable)
+                                if (body.ShowOutputPhasesInARMLogicEmulation == ROOutputVisiblePhasesInARMLogicEmulation.ThreePhases)
                                 {
                                     for (i = 0; i < body.OutputList.Count - 1; i++)
                                     {
@@ -1214,7 +1214,7 @@ namespace Melrevio.ARM.Forms
                         {
                             // Only explotable SRAB_ZA outputs can be emulated from the protection
                             // list.
-                            if ((prot.OutputList[i].LZGOutput.OutputType == ProtectOutputType.SRAB_ZA) &&
+                            if ((prot.OutputList[i].LZGOutput.OutputType == ProtectOutputType.Real) &&
                                 prot.OutputList[i].Explotable)
                             {
                                 checkedListBoxProtects.Items.Add(new ItemData(prot.Name + " " + prot.OutputList[i].Name, prot.OutputList[i]));
@@ -1266,7 +1266,7 @@ namespace Melrevio.ARM.Forms
                     checkedListBoxUserBuffer.Items.Clear();
                     if (m_lzgMemoryBlockUserBuffer != null)
                     {
-                        if (config.Versions[CZGVersionType.Generator] >= "4.0.3.0")
+                        if (config.Versions[CZGVersionType.CZG] >= "4.0.3.0")
                         {
                             for (i = 0; i < config.ProgramLinings.Count; i++)
                             {
