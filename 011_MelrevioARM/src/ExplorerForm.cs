@@ -183,7 +183,7 @@ namespace Melrevio.ARM
 
         private void SetAccessRights(FormMode mode)
         {
-            if ((mode & FormMode.ARM_ReadOnly) != FormMode.ARM_ReadOnly)
+            if ((mode & FormMode.Write) == FormMode.Write)
             {
                 buttonF5.Enabled = (lastListView == listViewTerm);
                 buttonF8.Enabled = (lastListView == listViewLocalHDD);
@@ -401,8 +401,8 @@ namespace Melrevio.ARM
         /// <returns>Возвращает истину, если длина пути допустима</returns>
         private bool СheckPathLength(string tmpPath, string currentTermDir, string fileName)
         {
-            int length = Path.Combine(tmpPath, fileName).GetLengthDosByteArrayOfString(_Term.Encoding) + 1;
-            length += Path.Combine(currentTermDir, fileName).GetLengthDosByteArrayOfString(_Term.Encoding) + 1;
+            int length = EncodingHelper.GetLengthDosByteArrayOfString(Path.Combine(tmpPath, fileName), _Term.Encoding) + 1;
+            length += EncodingHelper.GetLengthDosByteArrayOfString(Path.Combine(currentTermDir, fileName), _Term.Encoding) + 1;
 
             return length <= (maxPath) ? true : false;
         }
@@ -743,7 +743,7 @@ namespace Melrevio.ARM
                         {
                             string fullTermFileName = Path.Combine(CurrentTermDir, filerecord);
 
-                            if (filerecord.CheckFileOrFolderNameForInvalidChars())
+                            if (Melrevio.Common.Common.CheckFileOrFolderNameForInvalidChars(filerecord))
                             {
                                 _Term.fileManager.AddTask(
                                    ExplorerTaskID,                          // идентификатор задачи
@@ -1290,7 +1290,7 @@ namespace Melrevio.ARM
                     List<TermTreeNode> nodes = GetSubNodes(node.Level, item.Text);
                     foreach (TermTreeNode currentNode in nodes)
                     {
-                        if (ArhHelper.CheckFilePathCorrectSymbols(currentNode.Name, ref incorrectSymbols) && currentNode.Name.CheckFileOrFolderNameForInvalidChars())
+                        if (ArhHelper.CheckFilePathCorrectSymbols(currentNode.Name, out incorrectSymbols) && Melrevio.Common.Common.CheckFileOrFolderNameForInvalidChars(currentNode.Name))
                         {
                             ListViewItem addedItem = listViewTerm.Items.Add(currentNode.Name);
                             addedItem.Name = currentNode.Name;
@@ -1321,7 +1321,7 @@ namespace Melrevio.ARM
 
                     foreach (TermTreeNode currentNode in t)
                     {
-                        if (ArhHelper.CheckFilePathCorrectSymbols(currentNode.Name, ref incorrectSymbols) && currentNode.Name.CheckFileOrFolderNameForInvalidChars())
+                        if (ArhHelper.CheckFilePathCorrectSymbols(currentNode.Name, out incorrectSymbols) && Melrevio.Common.Common.CheckFileOrFolderNameForInvalidChars(currentNode.Name))
                         {
                             ListViewItem addedItem = listViewTerm.Items.Add(currentNode.Name);
                             addedItem.Name = currentNode.Name;
@@ -1524,7 +1524,7 @@ namespace Melrevio.ARM
                            continue;
                         }
 
-                        if (!fullTermFileName.CheckSizeOfFileForTerminal())
+                        if (!Melrevio.Common.Common.CheckSizeOfFileForTerminal(fullTermFileName))
                             continue;
 
                         if (СheckPathLength("", CurrentTermDir, fileName))
@@ -1701,7 +1701,7 @@ namespace Melrevio.ARM
                             continue;
                         }
 
-                        if (!fullTermFileName.CheckSizeOfFileForTerminal())
+                        if (!Melrevio.Common.Common.CheckSizeOfFileForTerminal(fullTermFileName))
                             continue;
 
                         if (СheckPathLength("", CurrentTermDir, fileName))
@@ -2465,7 +2465,7 @@ namespace Melrevio.ARM
         // Обработчик ответов терминала: по полученному списку файлов каталога запрашивает информацию о каждом файле
         public void HandleResponse(TCPConnection connection, ARMTask task, GetModBusPacket packet)
         {
-            if (packet.Message == Messages.DirInfo && task != null && task.SysTaskID == ExplorerTaskID)
+            if (packet.Message == Messages.TERM_DIR_INFO && task != null && task.SysTaskID == ExplorerTaskID)
             {
                 List<String> filearray = new List<String>();
 
