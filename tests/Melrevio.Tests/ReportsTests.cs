@@ -166,7 +166,7 @@ namespace Melrevio.Tests
         public void TerminalSettingsReportOfACreatedConfigurationIsAWordDocumentWithItsValues()
         {
             var config = CreateConfig(dir);
-            config.SettingSuiteList[0].Protections.Add(new CzgProtectionSetting { Name = "MTZ-7" });
+            config.GlobalDataSettings.EthernetParameters.KSP1.MainIp.Value = 0xC0A8010A;
             var path = Path.Combine(dir, "terminal.docx");
             new DocxSettingReportCreator(config)
             {
@@ -180,7 +180,7 @@ namespace Melrevio.Tests
                 var text = doc.MainDocumentPart.Document.Body.InnerText;
                 Assert.Contains("T200-42", text);
                 Assert.Contains("dsp.bin", text);
-                Assert.Contains("MTZ-7", text);
+                Assert.Contains("192.168.1.10", text);
                 Assert.Contains(config.DspVersion.ToString(), text);
             }
         }

@@ -70,12 +70,12 @@ namespace Melrevio.CzgServices.Reports
             DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_OscillographingAnalogCircuits, GetOscillographingAnalogCircuits());
             DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_DelayTime, GetDelayTimes(groupIndex));
 
-            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.CzgConfigUstavkaTxtReportGenerator_GenerateReport2_Формирователи_импульсов__с_прерыванием_, Generate1(groupIndex));
-            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.CzgConfigUstavkaTxtReportGenerator_GenerateReport2_Счётчики, Generate2(groupIndex));
-            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport2_ProgramLinings, Generate3(groupIndex));
+            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.CzgConfigUstavkaTxtReportGenerator_GenerateReport2_Формирователи_импульсов__с_прерыванием_, GetMonostableConstantTable(groupIndex));
+            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.CzgConfigUstavkaTxtReportGenerator_GenerateReport2_Счётчики, GetCountTable(groupIndex));
+            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport2_ProgramLinings, GetProgramLiningTable(groupIndex));
 
             DocxXmlHelpers.WriteParagraph(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_ADC_Coefficients, true, 14, "left");
-            GetAdcCoefficientsTables()
+            GetSensorBlockTables()
                .Each(table => DocxXmlHelpers.WriteTableWithTitle(writer, table.Title, table.Table));
 
             DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_AnalogInputNominals, GetVectorsNominals());
@@ -99,7 +99,7 @@ namespace Melrevio.CzgServices.Reports
             DocxXmlHelpers.WriteParagraph(writer, Resources.Melrevio_ARM_ReportStr40, false, 8, "left");
             WriteMatrixTableFromBlocks(writer, groupIndex);
 
-            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.Melrevio_ARM_ReportStr47, GenerateProtectsInfo(groupIndex));
+            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.Melrevio_ARM_ReportStr47, GetProtectsTableRows(groupIndex));
             var offMatrix = _config.OffMatrix;
             // The off-circuit table and the off-matrix tables are written only when OffMatrix has
             // entries. The tables would otherwise be headers with no columns.
@@ -1203,7 +1203,7 @@ namespace Melrevio.CzgServices.Reports
          model.UpdateProperties();
 
          if (!model.Parameters.Any()) return;
-         var table = GenerateDifferenceSettingsTableRows(model, encoding);
+         var table = GetSettingsList(model, encoding);
          if (table.IsEmpty()) return;
          // The column count of the first row sets the width of the one-cell rows, so those rows
          // span the full table. The generator is a lazy iterator, so IsEmpty, First and the
