@@ -166,7 +166,7 @@ namespace Melrevio.Tests
         public void TerminalSettingsReportOfACreatedConfigurationIsAWordDocumentWithItsValues()
         {
             var config = CreateConfig(dir);
-            config.GlobalDataSettings.EthernetParameters.KSP1.MainIp.Value = 0xC0A8010A;
+            config.Soft.OscillographySettings.OscillogramsCount = 73;
             var path = Path.Combine(dir, "terminal.docx");
             new DocxSettingReportCreator(config)
             {
@@ -180,8 +180,8 @@ namespace Melrevio.Tests
                 var text = doc.MainDocumentPart.Document.Body.InnerText;
                 Assert.Contains("T200-42", text);
                 Assert.Contains("dsp.bin", text);
-                Assert.Contains("192.168.1.10", text);
-                Assert.Contains(config.DspVersion.ToString(), text);
+                Assert.Contains("01.05.2020 00:00:00", text);
+                Assert.Contains(Melrevio.CzgServices.Properties.Resources.Melrevio_ARM_ReportStr64 + ":73", text);
             }
         }
 

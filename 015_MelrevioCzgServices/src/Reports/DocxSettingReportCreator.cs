@@ -56,19 +56,19 @@ namespace Melrevio.CzgServices.Reports
             DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_SystemInformation, GetSystemInfo());
 
             // Информация о файлах системы
-            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_SystemFilesInformation, GeеFileData());
+            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_SystemFilesInformation, Melrevio_ARM_ReportS80_2());
 
             // Диагностика DSP
-            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_DSP_Diagnostics, GetDspIdleTimesData());
+            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_DSP_Diagnostics, Melrevio_ARM_ReportS82_3());
             // Информация о группе с минимальным временем простоя
             DocxXmlHelpers.WriteParagraph(writer, GetMinDspTimeInfo(), false, 20, "left");
 
             // Рассчитанные уставки
-            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_LAN_Settings, GetLanSettings());
-            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_SyncParams, GetSyncSettings());
-            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_OscParams, GetOscillographSettings());
-            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_OscillographingAnalogCircuits, GetOscillographingAnalogCircuits());
-            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_DelayTime, GetDelayTimes(groupIndex));
+            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_LAN_Settings, CzgNS());
+            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_SyncParams, Melrevio_ARM_ReportS84_5());
+            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_OscParams, Melrevio_ARM_ReportS86_7());
+            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_OscillographingAnalogCircuits, Melrevio_ARM_Report12());
+            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_DelayTime, GetTimeRelayTable(groupIndex));
 
             DocxXmlHelpers.WriteTableWithTitle(writer, Resources.CzgConfigUstavkaTxtReportGenerator_GenerateReport2_Формирователи_импульсов__с_прерыванием_, GetMonostableConstantTable(groupIndex));
             DocxXmlHelpers.WriteTableWithTitle(writer, Resources.CzgConfigUstavkaTxtReportGenerator_GenerateReport2_Счётчики, GetCountTable(groupIndex));
@@ -78,19 +78,19 @@ namespace Melrevio.CzgServices.Reports
             GetSensorBlockTables()
                .Each(table => DocxXmlHelpers.WriteTableWithTitle(writer, table.Title, table.Table));
 
-            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_AnalogInputNominals, GetVectorsNominals());
+            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_AnalogInputNominals, GenerateVectorTable());
 
-            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.ReverseCurrent180, GetChainInfo());
+            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.ReverseCurrent180, GenerateValueTable());
 
             DocxXmlHelpers.WriteParagraph(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport2_Units, true, 14, "left");
 
             // States whether checks are enabled before the unit table.
             DocxXmlHelpers.WriteParagraph(writer, string.Format("{0}: {1}", Resources.Melrevio_ARM_ReportStr67, _config.Checks.ChecksEnabled ? Resources.Melrevio_ARM_ReportStr68 : Resources.Melrevio_ARM_ReportStr69), false, 10, "left");
-            DocxXmlHelpers.WriteTableWithTitle(writer, string.Empty, GetUnitTableData());
+            DocxXmlHelpers.WriteTableWithTitle(writer, string.Empty, GenerateArmTable());
             DocxXmlHelpers.WriteParagraph(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport2_UnitVer0, false, 8, "left");
             DocxXmlHelpers.WriteParagraph(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport2_UnitVer1, false, 8, "left");
 
-            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_Matrix, GenerateMatrixTableRows(groupIndex), 11, WriteDisplayMatrixHeader);
+            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_Matrix, GetFieldsTable(groupIndex), 11, WriteDisplayMatrixHeader);
             DocxXmlHelpers.WriteParagraph(writer, Resources.Melrevio_ARM_ReportStr35, false, 8, "left");
             DocxXmlHelpers.WriteParagraph(writer, Resources.Melrevio_ARM_ReportStr36, false, 8, "left");
             DocxXmlHelpers.WriteParagraph(writer, Resources.Melrevio_ARM_ReportStr37, false, 8, "left");
@@ -105,11 +105,11 @@ namespace Melrevio.CzgServices.Reports
             // entries. The tables would otherwise be headers with no columns.
             if (offMatrix != null && offMatrix.Any())
             {
-               DocxXmlHelpers.WriteTableWithTitle(writer, Resources.Melrevio_ARM_ReportStrOffCircuit, GenerateOffCircuitsInfo());
+               DocxXmlHelpers.WriteTableWithTitle(writer, Resources.Melrevio_ARM_ReportStrOffCircuit, GetDetectorSettings());
                DocxXmlHelpers.WriteParagraph(writer, Resources.Melrevio_ARM_MatrixOff, true, 14, "left");
                // Each chunk of at most 25 outputs is written as its own table with a rotated-name
                // header.
-               GenerateOffMatrixInfo(groupIndex)
+               GetOutputCircuits(groupIndex, 25)
                   .Each(table => DocxXmlHelpers.WriteTableWithTitle(writer, string.Empty, table, 11, WriteOffMatrixHeader));
             }
 
@@ -117,10 +117,10 @@ namespace Melrevio.CzgServices.Reports
             WriteSwitchControlsTables(writer);
 
             DocxXmlHelpers.WriteParagraph(writer, Resources.BlocksDelayTimes, true, 14, "center");
-            GetDelayTables()
+            GetDigitalBlocksTableRow
                .Each(b => DocxXmlHelpers.WriteTableWithTitle(writer, b.Title, b.Table));
 
-            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport2_Параметры_платы_резервирования_Ethernet, GetHirschmannInfo());
+            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport2_Параметры_платы_резервирования_Ethernet, GenerateHirshmanTable());
             // The difference table is only appended when the report is built for the active
             // setting group.
             if (groupIndex == _config.SettingSuiteList.ActiveSettingsIndex) WriteDifferenceSettingsTable(writer, _config.Versions.CzgEncoding);
@@ -1142,7 +1142,7 @@ namespace Melrevio.CzgServices.Reports
                 for (var ledColumn = 0; ledColumn < param.LzgBlock.ColumnsCount; ledColumn++)// вывод строки "Светодиоды"
                 {
                   var rowTitle = Resources.Melrevio_ARM_ReportStr41 + string.Format("{0}.{1}", czgBlock.Name, param.GetLedColumnName(ledColumn));
-                  DocxXmlHelpers.WriteTableWithTitle(writer, rowTitle, GenerateIndicationBlockMatrixTableRows(param, matrixGroup, ledColumn), 11, WriteBlockHeader);
+                  DocxXmlHelpers.WriteTableWithTitle(writer, rowTitle, GetFieldsTable(param, matrixGroup, ledColumn), 11, WriteBlockHeader);
                 }
               }
               break;
@@ -1151,7 +1151,7 @@ namespace Melrevio.CzgServices.Reports
               var czgDigitalOutputsBlock = czgBlock as CzgDigitalOutputsBlock;
               if (czgDigitalOutputsBlock != null)
               {
-                DocxXmlHelpers.WriteTableWithTitle(writer, (Resources.Melrevio_ARM_ReportStr41 + " " + czgBlock.Name), GenerateDigitalOutputsBlockMatrixTableRows(czgDigitalOutputsBlock, matrixGroup));
+                DocxXmlHelpers.WriteTableWithTitle(writer, (Resources.Melrevio_ARM_ReportStr41 + " " + czgBlock.Name), GetFieldsTable(czgDigitalOutputsBlock, matrixGroup));
               }
               break;
           }
