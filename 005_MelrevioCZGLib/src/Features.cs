@@ -352,5 +352,12 @@ namespace Melrevio.CZGLib {
         public static readonly string EthernetInterfaceNameDefault = @"Ethernet W{0}";
         public static readonly string GateWayNetWorkDefault = "0.0.0.0";
         public static readonly string None = "none";
+
+        // Functionality codes of the Pro KEU licence that 031's LogicElementsEditor2 compares with the client's FuncCode;
+        // no value is shown anywhere, so they continue after the last FunctionalityCode (12).
+        public enum CzgProKEUFuncCode2 {
+            NAP_UIN = 13,
+            MAI = 14
+        }
     }
 }

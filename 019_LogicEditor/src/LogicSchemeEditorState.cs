@@ -28,5 +28,6 @@ namespace LogicEditor
         // named by 019 LogicEditor; only a name is known
         ReadOnlySoftware,
         ReadOnlyHardware,
+        OnlyUsedOnlineElements, // named by 031's SubSystemLogicViewForm
     }
 }

@@ -1,3 +1,6 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
 using Melrevio.CZGForms.Commands;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZGFileIO;
@@ -48,6 +51,35 @@ namespace Melrevio.CZGForms
         protected void ApplySettings<T>(CZGParameter<T> param, SettingsCommand command)
         {
             param.ValuesCount = command == SettingsCommand.Individual ? CZGConfig.SettingsGroupCount : 1;
+        }
+
+        /// <summary>
+        /// Выбор источника значения уставки: индивидуальные значения в каждой группе уставок (Да) или одно общее
+        /// значение для всех групп (Нет). Возвращает null при отказе, иначе true, если значения не изменились, и false,
+        /// если уставка переведена (сетка должна перечитать значение). predicate решает, можно ли сделать значение общим;
+        /// android вызывается, когда уставка стала общей. secondParam (например, номинальное значение) переводится вместе с param.
+        /// transformation и signal служат только для показа и здесь не нужны.
+        /// </summary>
+        protected object SourсeSettingsExecute(ICzgParameter param, Func<ICzgParameter, bool> predicate = null, bool individualAllowed = true,
+            object transformation = null, object signal = null, ICzgParameter secondParam = null, Action android = null)
+        {
+            if (param == null) return null;
+            var answer = MessageBox.Show("Задать уставку индивидуально для каждой группы уставок (Да) или общей для всех групп (Нет)?",
+                ViewName, individualAllowed ? MessageBoxButtons.YesNoCancel : MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
+            if (answer == DialogResult.Cancel) return null;
+            var command = answer == DialogResult.Yes ? SettingsCommand.Individual : SettingsCommand.General;
+            if (command == SettingsCommand.General && predicate != null && !predicate(param)) return true;
+            var count = command == SettingsCommand.Individual ? CZGConfig.SettingsGroupCount : 1;
+            var changed = false;
+            foreach (var p in new[] { param, secondParam }.Where(p => p != null))
+            {
+                var valuesCount = p.GetType().GetProperty("ValuesCount");
+                if (valuesCount == null || (int)valuesCount.GetValue(p) == count) continue;
+                valuesCount.SetValue(p, count);
+                changed = true;
+            }
+            if (command == SettingsCommand.General) android?.Invoke();
+            return !changed;
         }
 	}
 }

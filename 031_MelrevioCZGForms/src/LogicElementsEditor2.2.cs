@@ -238,7 +238,7 @@ namespace Melrevio.CZGForms
             return (logicElement.SettingVisible || IsAllGeneratorVersion) && ((logicElement is Delay && tabPage == tbPgDT)
                     || (logicElement is Counter && tabPage == tbPgCounters)
                     || (logicElement is ProgramLining && tabPage == tbPgProgramLining && (HostApplicationType != Common.HostApplicationType.CzgSettingApplication || logicElement.EnableInLAPNU))
-                    || (mono != null && ((mono.MonostableConstantType == MonostableConstantType.vnutr && tabPage == tbPgMonostableConstants) || (mono.MonostableConstantType == MonostableConstantType.shemprogr && tabPage == tbPgMonostableConstantInterruptedList)))
+                    || (mono != null && ((mono.MonostableConstantType == MonostableConstantType.NotInterrupted && tabPage == tbPgMonostableConstants) || (mono.MonostableConstantType == MonostableConstantType.Interrupted && tabPage == tbPgMonostableConstantInterruptedList)))
                     || (logicElement is PulseGenerator && tabPage == tabPgPulseGenerators)
                     || (logicElement is ChRom && tabPage == tabChroms)
                     || (logicElement is AnalogConstant && tabPage == tbPgAnalogConstants)

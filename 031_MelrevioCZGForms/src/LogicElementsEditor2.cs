@@ -59,7 +59,7 @@ namespace Melrevio.CZGForms
 					// the blocks are dropped. Any non-null value, even an empty one, turns on user
 					// element settings editing. A null value changes nothing.
 					if(value.All(elem => elem is FunctionalBlockElement))
-						_dynamicElements = value.SelectMany(elem => (elem as FunctionalBlockElement).CzgFuncBlockElementInstances);
+						_dynamicElements = value.SelectMany(elem => (elem as FunctionalBlockElement).FunctionalBlock.LogicElements.Select(x => x.LogicElement));
 					else
 						_dynamicElements = value.Where(elem => elem is LogicalElement).Cast<LogicalElement>().Select(elem => elem.CzgLogicalElement);
 					_isUserElementSettingsEditing = true;

@@ -26,9 +26,9 @@ namespace Melrevio.CZGForms
         public void SyncTrancieverDigitalBuffer()
         {
             List<ReceptionChain> digitalTransBuffers = LogicScheme.Elements.OfType<ReceptionChain>().
-                Where(item => item.ReceptionChainElement == ReceptionChainElementType.DigitalBufferUpaskTransceiverTransmit).ToList();
+                Where(item => item.ReceptionChainElement == ReceptionChainElementType.DigitalTransmittingSignals).ToList();
             List<ReceptionChain> digitalRecBuffers = LogicScheme.Elements.OfType<ReceptionChain>().
-                Where(item => item.ReceptionChainElement == ReceptionChainElementType.DigitalBufferUpaskTransceiverReceive).ToList();
+                Where(item => item.ReceptionChainElement == ReceptionChainElementType.DigitalReceivingSignals).ToList();
 
             if (CZGConfig.Versions[CZGVersionType.CZG] < (CZGVersion)"4.5.0.9")
             {
@@ -71,7 +71,7 @@ namespace Melrevio.CZGForms
                     // until it no longer overlaps non-flex elements.
                     digitalTransBuffer = new ReceptionChain(new Point(550, 50), new Size(200, Features.ImosDividerHeight), true)
                     {
-                        ReceptionChainElement = ReceptionChainElementType.DigitalBufferUpaskTransceiverTransmit
+                        ReceptionChainElement = ReceptionChainElementType.DigitalTransmittingSignals
                     };
                     AddElement(digitalTransBuffer, false);
                     MoveElementDownToFreePosition(digitalTransBuffer, LogicScheme.Elements.Where(
@@ -154,7 +154,7 @@ namespace Melrevio.CZGForms
                 {
                     digitalRecBuffer = new ReceptionChain(new Point(550, 50), new Size(200, Features.ImosDividerHeight), true)
                     {
-                        ReceptionChainElement = ReceptionChainElementType.DigitalBufferUpaskTransceiverReceive
+                        ReceptionChainElement = ReceptionChainElementType.DigitalReceivingSignals
                     };
                     AddElement(digitalRecBuffer, false);
                     MoveElementDownToFreePosition(digitalRecBuffer, LogicScheme.Elements.Where(
@@ -285,10 +285,10 @@ namespace Melrevio.CZGForms
             // With no digital process block the function is null, and all three flags become
             // false.
             UPASKFunction? upaskFunction = CZGConfig.BlockList.DigitalProcessBlock?.Function;
-            CZGConfig.UpaskDigitalSettings.HasReceiver = upaskFunction?.In(UPASKFunction.Receiver, UPASKFunction.ReceiverTransmitter, 
+            CZGConfig.UpaskDigitalSettings.HasReceiver = upaskFunction?.In(UPASKFunction.Receiver, UPASKFunction.Transceiver, 
                 UPASKFunction.ReceiverTransmitterProtect) ?? false;
             CZGConfig.UpaskDigitalSettings.HasTransmitter = upaskFunction?.In(UPASKFunction.Transmitter, 
-                UPASKFunction.ReceiverTransmitter, UPASKFunction.ReceiverTransmitterProtect) ?? false;
+                UPASKFunction.Transceiver, UPASKFunction.ReceiverTransmitterProtect) ?? false;
             CZGConfig.UpaskDigitalSettings.HasProtect = upaskFunction?.In(UPASKFunction.Protect, 
                 UPASKFunction.ReceiverTransmitterProtect) ?? false;
 
@@ -316,7 +316,7 @@ namespace Melrevio.CZGForms
             List<Melrevio.CZGLib.CZG2.CzgSwitchControl> switches = CZGConfig.SwitchControls.Where(x => 
                 CZGConfig.LZGConfig.ProgramProtocols[x.Originator.Protocol - 1].IsIec61850).ToList();
             List<ReceptionChain> buffers = LogicScheme.Elements.OfType<ReceptionChain>().
-                Where(item => item.ReceptionChainElement == ReceptionChainElementType.SwitchingDevicesBuffer).ToList();
+                Where(item => item.ReceptionChainElement == ReceptionChainElementType.SwitchingDevices).ToList();
             ReceptionChain buffer = buffers.FirstOrDefault();
             // On older configurations, or when no such switch exists, every buffer of this kind is
             // removed. Bounds and SchemeChanged are touched only if something was actually

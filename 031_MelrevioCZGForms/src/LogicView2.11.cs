@@ -205,7 +205,7 @@ namespace Melrevio.CZGForms {
             if (this.CZGConfig?.SettlementCycleSupported() != true || this.LogicScheme == null) return;
             bool schemeChanged = false;
             var sCycleBuff = LogicScheme.Elements
-                .OfType<ReceptionChain>().FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.SettlementCycleBuffer_v1);
+                .OfType<ReceptionChain>().FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.SettlementCycleBuffer);
 
             var sCycleBuffList = CZGConfig.Matrix.ImosList.Where(x => x.TransferToLogic).ToList();
 
@@ -227,7 +227,7 @@ namespace Melrevio.CZGForms {
         {
             if (((CzgConfigBase) this.CZGConfig).Versions[Melrevio.CZGLib.CZG.Version.CZGVersionType.CZG] < "4.5.0.4") return;
             bool schemeChanged = false;
-            var elementList = LogicScheme.Elements.OfType<ReceptionChain>().Where(item => item.ReceptionChainElement == ReceptionChainElementType.ActiveSettingsGroup).ToList();
+            var elementList = LogicScheme.Elements.OfType<ReceptionChain>().Where(item => item.ReceptionChainElement == ReceptionChainElementType.SettingGroupsBuffer).ToList();
             var settingGroupList = CZGConfig.SettingSuiteList.ToList();
 
             int ind = 0;
@@ -249,7 +249,7 @@ namespace Melrevio.CZGForms {
                 int height = Features.ImosDividerHeight * settingGroupList.Count;
                 settingGroupsBuffer = new ReceptionChain(new System.Drawing.Point(50, 50), new System.Drawing.Size(width, height), true)
                 {
-                    ReceptionChainElement = ReceptionChainElementType.ActiveSettingsGroup,
+                    ReceptionChainElement = ReceptionChainElementType.SettingGroupsBuffer,
                     Name = Resources.LogicView2_SyncSettingGroupsBuffer_ActiveSettingsGroup
                 };
                 AddElement(settingGroupsBuffer);

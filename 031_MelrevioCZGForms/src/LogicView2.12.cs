@@ -23,8 +23,8 @@ namespace Melrevio.CZGForms
             // block is added, removed or resized for them.
             if (CZGConfig.Versions[Melrevio.CZGLib.CZG.Version.CZGVersionType.LZG] < "4.5.0.9") return;         
             bool result = false;
-            var recieverBuffer = LogicScheme.Elements.OfType<ReceptionChain>().Where(item => item.ReceptionChainElement == ReceptionChainElementType.ReceiveState).ToList();
-            var transmittedBuffer = LogicScheme.Elements.OfType<ReceptionChain>().Where(item => item.ReceptionChainElement == ReceptionChainElementType.TransmittedState).ToList();
+            var recieverBuffer = LogicScheme.Elements.OfType<ReceptionChain>().Where(item => item.ReceptionChainElement == ReceptionChainElementType.RecieverStates).ToList();
+            var transmittedBuffer = LogicScheme.Elements.OfType<ReceptionChain>().Where(item => item.ReceptionChainElement == ReceptionChainElementType.TransmitterStates).ToList();
             var receivedServicesBuffer = LogicScheme.Elements.OfType<ReceptionChain>().Where(item => item.ReceptionChainElement == ReceptionChainElementType.ReceivedServices).ToList();
             var TransmittedServicesBuffer = LogicScheme.Elements.OfType<ReceptionChain>().Where(item => item.ReceptionChainElement == ReceptionChainElementType.TransmittedServices).ToList();
             
@@ -62,7 +62,7 @@ namespace Melrevio.CZGForms
                     var size = new Size(200, Features.ImosDividerHeight);
                     reciever = new ReceptionChain(new Point(50, 50), size, true)
                     { 
-                        ReceptionChainElement = ReceptionChainElementType.ReceiveState,
+                        ReceptionChainElement = ReceptionChainElementType.RecieverStates,
                         Name = Resources.LogicView2_ReceiverState
                     };
 
@@ -157,7 +157,7 @@ namespace Melrevio.CZGForms
                     var size = new Size(200, Features.ImosDividerHeight);
                     transmitted = new ReceptionChain(new Point(50, 50), size, true)
                     {
-                        ReceptionChainElement = ReceptionChainElementType.TransmittedState,
+                        ReceptionChainElement = ReceptionChainElementType.TransmitterStates,
                         Name = Resources.LogicView2_TransmitterState
                     };
 

@@ -19,7 +19,7 @@ namespace Melrevio.CZGForms
         public void SyncSwitchingDevicesBuffer()
         {
             var allElements = LogicScheme.Elements.OfType<ReceptionChain>().ToList();
-            var elements = allElements.Where(item => item.ReceptionChainElement == ReceptionChainElementType.BufferSwitchingDevices).ToList();
+            var elements = allElements.Where(item => item.ReceptionChainElement == ReceptionChainElementType.SwitchingDevices).ToList();
 
             var changed = false;
             // Protocol numbers are 1-based, so Protocol - 1 indexes ProgramProtocols. Only switch
@@ -51,7 +51,7 @@ namespace Melrevio.CZGForms
                 buffer = new ReceptionChain(new Point(50, 50), size, true)
                              {
                                  ReceptionChainElement =
-                                     ReceptionChainElementType.BufferSwitchingDevices
+                                     ReceptionChainElementType.SwitchingDevices
                              };
                 AddElement(buffer, false);
                 changed = changeSize = true;
@@ -150,7 +150,7 @@ namespace Melrevio.CZGForms
 
             var parametersLines = CZGConfig.WaveFaultLocationParameters.ParametersLines;
 
-            var bufferAli = LogicScheme.Elements.OfType<ReceptionChain>().FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.BufferFaultLocation);
+            var bufferAli = LogicScheme.Elements.OfType<ReceptionChain>().FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.FaultLocationBlock);
             var hasParametersLines = CZGConfig.WaveFaultLocationParameters.ParametersLines.Count > 0;
 
             var changed = false;
@@ -164,7 +164,7 @@ namespace Melrevio.CZGForms
                     var size = new Size(200, Features.ImosDividerHeight * parametersLines.Count);
                     bufferAli = new ReceptionChain(new Point(500, 50), size, true)
                     {
-                        ReceptionChainElement = ReceptionChainElementType.BufferFaultLocation,
+                        ReceptionChainElement = ReceptionChainElementType.FaultLocationBlock,
                         Name = Melrevio.Common.Properties.Resources.LogicView2_FaultLocation
                     };
 
@@ -220,7 +220,7 @@ namespace Melrevio.CZGForms
 
             var changed = false;
             var smvBuffer = LogicScheme.Elements.OfType<SmvInputsElement>().FirstOrDefault();
-            var allBlocks = CZGConfig.BlockList.GetBlocksOfType(LzgBlockType2.SmvIn)
+            var allBlocks = CZGConfig.BlockList.GetBlocksOfType(LzgBlockType2.SmvInput)
                                               .Where(block => block is CzgSvBlock)
                                               .Cast<CzgSvBlock>().ToList();
 
@@ -312,7 +312,7 @@ namespace Melrevio.CZGForms
         {
             var changed = false;
             var cpuSvBuffer = LogicScheme.Elements.OfType<CpuSvInputsElement>().FirstOrDefault();
-            var cpuSvBlocks = CZGConfig.BlockList.GetBlocksOfType(LzgBlockType2.SvCpu)
+            var cpuSvBlocks = CZGConfig.BlockList.GetBlocksOfType(LzgBlockType2.CpuSV)
                                               .OfType<CzgCpuSvBlock>().ToList();
 
             // Same rule as the SMV buffer: no SvCpu blocks means no diagnostics buffer.

@@ -26,7 +26,7 @@ namespace Melrevio.CZGForms
             if (CZGConfig.Versions[CZGVersionType.CZG] < (CZGVersion)"4.5.0.2") return;
             var isChanged = false;
             var dspStatesBuffer = ((LogicScheme)LogicScheme).Elements.OfType<ReceptionChain>().FirstOrDefault(item =>
-                item.ReceptionChainElement == ReceptionChainElementType.DspStatesBuffer);
+                item.ReceptionChainElement == ReceptionChainElementType.DspStates);
 
             //Если для логики не задано ни одного сигнала, удаляем буфер
             var dspStatesList = CZGConfig.DspStates.Where(x => x.UseInLogic).ToList();
@@ -50,7 +50,7 @@ namespace Melrevio.CZGForms
                 var newBufferSize = new Size(200, Features.ImosDividerHeight * dspStatesList.Count);
                 dspStatesBuffer = new ReceptionChain(new Point(50, 50), newBufferSize, true)
                 {
-                    ReceptionChainElement = ReceptionChainElementType.DspStatesBuffer,
+                    ReceptionChainElement = ReceptionChainElementType.DspStates,
                     Name = Resources.LogicView2_SyncDspStatesBuffer_EventsFP
                 };
 
@@ -141,7 +141,7 @@ namespace Melrevio.CZGForms
             if (CZGConfig.Versions[CZGVersionType.CZG] < (CZGVersion)"4.5.0.2") return;
             var isChanged = false;
             var ssfStatesBuffer = ((LogicScheme)LogicScheme).Elements.OfType<ReceptionChain>().FirstOrDefault(item =>
-                item.ReceptionChainElement == ReceptionChainElementType.SsfStatesBuffer);
+                item.ReceptionChainElement == ReceptionChainElementType.SsfStates);
 
             //Если для логики не задано ни одного сигнала, удаляем буфер
             var ssfStatesList = CZGConfig.SSFStates.Where(x => x.UseInLogic).ToList();
@@ -162,7 +162,7 @@ namespace Melrevio.CZGForms
                 var newBufferSize = new Size(200, Features.ImosDividerHeight * ssfStatesList.Count);
                 ssfStatesBuffer = new ReceptionChain(new Point(50, 50), newBufferSize, true)
                 {
-                    ReceptionChainElement = ReceptionChainElementType.SsfStatesBuffer,
+                    ReceptionChainElement = ReceptionChainElementType.SsfStates,
                     Name = Resources.LogicView2_SyncSsfStatesBuffer_EventsCP
                 };
 
@@ -318,11 +318,11 @@ namespace Melrevio.CZGForms
                 {
                     // Only matrix and flex matrix chains have configuration outputs to update. The
                     // DSP and SSF buffers are handled by the sync methods above.
-                    if (chain.ReceptionChainElement == ReceptionChainElementType.Matrix)
+                    if (chain.ReceptionChainElement == ReceptionChainElementType.MatrixOutput)
                     {
                         UpdateCZGMatrixOutputsFromLogicOne(chain);
                     }
-                    else if (chain.ReceptionChainElement == ReceptionChainElementType.FlexMatrix)
+                    else if (chain.ReceptionChainElement == ReceptionChainElementType.FlexMatrixOutput)
                     {
                         UpdateCZGFlexMatrixOutputsFromLogicOne(chain);
                     }

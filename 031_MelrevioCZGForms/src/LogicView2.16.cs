@@ -78,8 +78,8 @@ namespace Melrevio.CZGForms
             this.CZGConfig.OffMatrix.OffCircuitNameChanged -= new EventHandler<CzgOffCircuitEventArgs>(OffMatrix_OffCircuitNameChanged);
             this.CZGConfig.OffMatrix.OffCircuitShortNameChanged -= new EventHandler<CzgOffCircuitEventArgs>(OffMatrix_OffCircuitShortNameChanged);
             this.CZGConfig.MnemoSchemeElements.ElementNameChanged -= new EventHandler<CzgElementEventArgs<ICzgElement>>(MnemoSchemeElementsOnElementNameChanged);
-            this.CZGConfig.MnemoSchemeElements.MnemoElementAdded -= new EventHandler<CzgElementEventArgs<MnemoSchemeElement>>(MnemoSchemeElements_MnemoElementAdded);
-               this.CZGConfig.MnemoSchemeElements.MnemoElementRemoved -= new EventHandler<CzgElementEventArgs<MnemoSchemeElement>>(MnemoSchemeElements_MnemoElementRemoved);
+            this.CZGConfig.MnemoSchemeElements.MnemoElementAdded -= new EventHandler<CzgElementEventArgs<Melrevio.CZGLib.CZG2.MnemoScheme.Elements.MnemoSchemeElement>>(MnemoSchemeElements_MnemoElementAdded);
+               this.CZGConfig.MnemoSchemeElements.MnemoElementRemoved -= new EventHandler<CzgElementEventArgs<Melrevio.CZGLib.CZG2.MnemoScheme.Elements.MnemoSchemeElement>>(MnemoSchemeElements_MnemoElementRemoved);
             this.CZGConfig.SwitchList.ElementNameChanged -= new EventHandler<CzgElementEventArgs<ICzgElement>>(SwitchList_ElementNameChanged);
             this.CZGConfig.SwitchList.SwitchAdded -= SwitchList_SwitchAdded;
             this.CZGConfig.SwitchList.SwitchRemoved -= SwitchList_SwitchRemoved;

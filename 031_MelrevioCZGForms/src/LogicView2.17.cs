@@ -339,11 +339,11 @@ namespace Melrevio.CZGForms
             // The buffer element is searched for at the top level first; only when none is found
             // there is the first hidden container's subscheme searched. With no container either,
             // the list is empty and a new buffer is created further down.
-            var ibList = LogicScheme.Elements.OfType<ReceptionChain>().Where(item => item.ReceptionChainElement == ReceptionChainElementType.InputBlockDetector).OfType<InputBlockDetectorElement>().ToList();
+            var ibList = LogicScheme.Elements.OfType<ReceptionChain>().Where(item => item.ReceptionChainElement == ReceptionChainElementType.InputDetectorState).OfType<InputBlockDetectorElement>().ToList();
             if (ibList.IsEmpty())
             {
                 var hc = LogicScheme.Elements.OfType<HiddenContainer>().FirstOrDefault();
-                ibList = hc?.Subscheme.Elements.OfType<InputBlockDetectorElement>().Where(item => item.ReceptionChainElement == ReceptionChainElementType.InputBlockDetector).ToList() 
+                ibList = hc?.Subscheme.Elements.OfType<InputBlockDetectorElement>().Where(item => item.ReceptionChainElement == ReceptionChainElementType.InputDetectorState).ToList() 
                     ?? new List<InputBlockDetectorElement>();
             }
             // Sensor blocks are ordered by cassette bus address, then by block address. This order
@@ -366,7 +366,7 @@ namespace Melrevio.CZGForms
                 // The initial height allows two divider rows per block. For example, three sensor
                 // blocks give a height of ImosDividerHeight * 6.
                 var size = new Size(200, Features.ImosDividerHeight * blocks.Count * 2);
-                ibBuffer = new InputBlockDetectorElement(new Point(50, 50), size) { ReceptionChainElement = ReceptionChainElementType.InputBlockDetector };
+                ibBuffer = new InputBlockDetectorElement(new Point(50, 50), size) { ReceptionChainElement = ReceptionChainElementType.InputDetectorState };
                 AddElement(ibBuffer, true);
                 // The new buffer is pushed down to a free spot among the non-flex elements only.
                 // Flex elements are not treated as obstacles.

@@ -31,8 +31,8 @@ namespace Melrevio.CZGForms
         private static readonly IDictionary<DTType, DelayType> LogicDTTypeToCZGDTType =
             new Dictionary<DTType, DelayType>
                 {
-                    {DTType.Front, DelayType.Front},
-                    {DTType.Back, DelayType.Back},
+                    {DTType.Work, DelayType.Work},
+                    {DTType.Back, DelayType.Return},
                 };
 
         /// <summary>

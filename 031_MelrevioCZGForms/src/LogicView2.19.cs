@@ -274,7 +274,7 @@ namespace Melrevio.CZGForms
                 czgFreqOut.InOutNumber = currentInd + 1;
                 czgFreqOut.InOutName = blk.Name + "_rare";
                 ((PrimConnector) czgFreqOut).ConnectorType = ConnectorType.ExclusivelyPropertiesConnector;
-                ((PrimConnector)czgFreqOut).SignalType = SchemeSignalType.Discret;
+                ((PrimConnector)czgFreqOut).SignalType = SchemeSignalType.@bool;
                 ((PrimConnector) czgFreqOut).NotUsedInCompile = true;
 
                 // The second output of the pair sits directly after the first.
@@ -285,7 +285,7 @@ namespace Melrevio.CZGForms
                 czgRareOut.InOutNumber = currentInd + 1;
                 czgRareOut.InOutName = blk.Name + "_freq";
                 ((PrimConnector) czgRareOut).ConnectorType = ConnectorType.ExclusivelyPropertiesConnector;
-                ((PrimConnector)czgRareOut).SignalType = SchemeSignalType.Discret; 
+                ((PrimConnector)czgRareOut).SignalType = SchemeSignalType.@bool; 
                 ((PrimConnector) czgRareOut).NotUsedInCompile = true;
             }
             // Outputs are renumbered so that non-input outputs, such as sensor blocks, come first

@@ -160,13 +160,13 @@ namespace Melrevio.CZGForms
         {
             var matrImoses = CZGConfig.GetComponent<CZGOffMatrix>();
             var container = Elements.OfType<FlexLogicContainer>().FirstOrDefault();
-            var lgcElem = Elements.OfType<ReceptionChain>().FirstOrDefault(rc => rc.ReceptionChainElement == ReceptionChainElementType.FlexMatrix);
+            var lgcElem = Elements.OfType<ReceptionChain>().FirstOrDefault(rc => rc.ReceptionChainElement == ReceptionChainElementType.FlexMatrixOutput);
             if (lgcElem == null && CZGConfig.UseFlexLogic && container != null)
             {
                 int flexOutputCount = matrImoses.Count(output => output.IsFlex);
                 lgcElem = new ReceptionChain(new Point(container.Left + 50, container.Top + 50), new Size(180, flexOutputCount > 0 ? 19*flexOutputCount : 20), true)
                 {
-                    ReceptionChainElement = ReceptionChainElementType.FlexMatrix,
+                    ReceptionChainElement = ReceptionChainElementType.FlexMatrixOutput,
                     Name = Resources.FlexMatrixOutName
                 };
                 AddElement(lgcElem, true);

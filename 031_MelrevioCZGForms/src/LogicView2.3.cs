@@ -205,7 +205,7 @@ namespace Melrevio.CZGForms
                 var binding = inputItem.Binding;
                 // A single-phase input shows the full name of its binding. Any other input shows
                 // its chain group name. The names are joined with ';'.
-                inParams += inputItem.PhaseUsing == ProtectInputPhaseUsingType.SinglePhase
+                inParams += inputItem.PhaseUsing == ProtectInputPhaseUsingType.One
                     ? binding.FullName
                     : binding.ChainGroup.Name;
             }

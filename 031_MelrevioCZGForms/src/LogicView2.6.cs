@@ -317,7 +317,7 @@ namespace Melrevio.CZGForms
                 logicPulseGenerators = logicPulseGenerators.Except(addedLogicPulseGenerator).ToArray();
                 // Unlike the timers, the limit here counts only flex pulse generators, whether
                 // they are in use or not.
-                if (flex && CZGConfig.UseFlexLogic && LogicElements.GetFlexPulseGenerators().Count < CZGConfig.LZGConfig.DescriptionUstLE[LogicElementTypes.PulseGenerator])
+                if (flex && CZGConfig.UseFlexLogic && LogicElements.GetFlexPulseGenerators().Count < CZGConfig.LZGConfig.DescriptionUstLE[LogicElementTypes.GEN])
                 {
                     addedLogicPulseGenerator.Each(elem =>
                     {

@@ -53,9 +53,9 @@ namespace Melrevio.CZGForms
                     czgLogicElement2 = LogicElements.GetChroms().FirstOrDefault(elem => !_existsIndexes.Contains(elem.Index));
                 else if (element is CounterElement)
                     czgLogicElement2 = LogicElements.GetCounters().FirstOrDefault(elem => !_existsIndexes.Contains(elem.Index));
-                else if (element is ProgramLining)
+                else if (element is LogicEditor.Graph.LogicElements.ProgramLining)
                     czgLogicElement2 = LogicElements.GetProgramLinings().FirstOrDefault(elem => !_existsIndexes.Contains(elem.Index));
-                else if (element is MonostableConstant)
+                else if (element is LogicEditor.Graph.LogicElements.MonostableConstant)
                     czgLogicElement2 = LogicElements.GetMonostableConstants().FirstOrDefault(elem => !_existsIndexes.Contains(elem.Index));
                 else if (element is MonostableConstantInterrupted)
                     czgLogicElement2 = LogicElements.GetMonostableConstantInterruptedList().FirstOrDefault(elem => !_existsIndexes.Contains(elem.Index));
@@ -226,7 +226,7 @@ namespace Melrevio.CZGForms
 
             foreach (var czgImos in CZGConfig.Matrix.ImosList)
             {
-                if (czgImos.DiscreteSignal.Maybe(x => x.SignalType == CzgDiscreteSignalType.Service))
+                if (czgImos.DiscreteSignal.Maybe(x => x.SignalType == CzgDiscreteSignalType.ServiceSignal))
                 {
                     var logicImos = matrixInputs.Inputs[czgImos.Index];
                     if (CZGConfig.CzgVersion >= "4.1.1.0" && CZGConfig.CzgVersion < "4.5.0.4")
@@ -269,7 +269,7 @@ namespace Melrevio.CZGForms
                     var src = LogicLibrary.GetMeasuringOrgansOutputsElement();
                     if (src != null)
                     {
-                        receptionChainROMGS = src.CloneElement<ReceptionChain>();
+                        receptionChainROMGS = src.Copy() as ReceptionChain;
                         if (receptionChainROMGS != null)
                         {
                             // The block is placed at a fixed start point, then moved down until it

@@ -71,7 +71,7 @@ namespace Melrevio.CZGForms
             var mnemoSwitches = CZGConfig.MnemoSchemeElements.OfType<SwitchElementBase>().Select(x => (MnemoSchemeElement)x).ToList();
             var userMnemoSwitches = CZGConfig.MnemoSchemeElements.OfType<UserDynamicElement>().Select(x => (MnemoSchemeElement)x).ToArray();
             mnemoSwitches.AddRange(userMnemoSwitches);
-            var existingMnemoSwitched = ((LogicEditor.Graph.LogicScheme)LogicScheme).Elements.OfType<ReceptionChain>().FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.MnemoSwitches);
+            var existingMnemoSwitched = ((LogicEditor.Graph.LogicScheme)LogicScheme).Elements.OfType<ReceptionChain>().FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.MnemoSwitchesControl);
             // With no switches on the single-line diagram the block is removed entirely rather
             // than left empty.
             if (mnemoSwitches.Count == 0)
@@ -90,7 +90,7 @@ namespace Melrevio.CZGForms
                 Size size = new Size(200, Math.Max(Features.ImosDividerHeight * mnemoSwitches.Count, 20));
                 existingMnemoSwitched = new ReceptionChain(new Point(50, 50), size, true)
                 {
-                    ReceptionChainElement = ReceptionChainElementType.MnemoSwitches,
+                    ReceptionChainElement = ReceptionChainElementType.MnemoSwitchesControl,
                     Name = Resources.LogicView2_SyncMnemoSwitchesControlElement_Выключатели_мнемосхемы
                 };
                 AddElement(existingMnemoSwitched, false);
@@ -177,7 +177,7 @@ namespace Melrevio.CZGForms
             // The ready-bits block may sit either on the top-level scheme or inside the first
             // hidden container's subscheme; both places are searched so an existing block is
             // reused instead of duplicated.
-            var existedReadyBits = ((LogicEditor.Graph.LogicScheme)LogicScheme).Elements.OfType<ReceptionChain>().FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.VirtualBufferReadyBits) ?? ((LogicEditor.Graph.LogicScheme)LogicScheme).Elements.OfType<HiddenContainer>().FirstOrDefault()?.Subscheme.Elements.OfType<ReceptionChain>().FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.VirtualBufferReadyBits);
+            var existedReadyBits = ((LogicEditor.Graph.LogicScheme)LogicScheme).Elements.OfType<ReceptionChain>().FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.VirtualBufferReady) ?? ((LogicEditor.Graph.LogicScheme)LogicScheme).Elements.OfType<HiddenContainer>().FirstOrDefault()?.Subscheme.Elements.OfType<ReceptionChain>().FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.VirtualBufferReady);
             if (vBufferBlocks.Count == 0)
             {
                 if (existedReadyBits != null)
@@ -192,7 +192,7 @@ namespace Melrevio.CZGForms
                 Size size = new Size(200, Features.ImosDividerHeight * vBufferBlocks.Count);
                 existedReadyBits = new ReceptionChain(new Point(50, 50), size, true)
                 {
-                    ReceptionChainElement = ReceptionChainElementType.VirtualBufferReadyBits,
+                    ReceptionChainElement = ReceptionChainElementType.VirtualBufferReady,
                     Name = Resources.LogicView2_SyncVirtualBufferReadyBits_Готовность_виртуальных_входов
                 };
                 AddElement(existedReadyBits, false);

@@ -30,6 +30,16 @@ namespace Melrevio.CZGForms
             protected set { base.CZGConfig = value; }
         }
 
+        /// <summary>
+        /// Форма библиотеки гибкой логики хост-приложения документа (счётчики зарезервированных триггеров).
+        /// </summary>
+        private FlexLogicLibraryForm _flexLogicLibraryForm => CzgDocument?.HostApplication?.FlexLogicLibraryForm;
+
+        /// <summary>
+        /// Выходы элемента матрицы плавающих выходных реле уже связаны с объектами конфигурации (привязка выполняется один раз).
+        /// </summary>
+        private bool IsFlexMatrixOutputsConnectedWithCzg { get; set; }
+
         private static bool IsLogging
         {
             get

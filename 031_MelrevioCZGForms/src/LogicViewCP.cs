@@ -41,7 +41,7 @@ namespace Melrevio.CZGForms
         public LogicViewCP()
         {
             InitializeComponent();
-            LogicScheme.LogicSchemeVersion = LogicEditor.LogicSchemeVersion.ApplicLogic12;
+            ((LogicEditor.Graph.MainLogicSchemeCore)LogicScheme).LogicSchemeVersion = LogicEditor.LogicSchemeVersion.ApplicLogic12;
             SchemeVersionSelected = true;
         }
 
@@ -460,9 +460,9 @@ namespace Melrevio.CZGForms
 
         private static Dictionary<LogicSignalType, SchemeSignalType> logicInTypes = new Dictionary<LogicSignalType, SchemeSignalType>
         {
-            { LogicSignalType.AI_Analog, SchemeSignalType.AnalogSignal },
-            { LogicSignalType.SI_Discrete, SchemeSignalType.DiscreteSignal },
-            { LogicSignalType.DI_DoublePoint, SchemeSignalType.DoublePointSignal },
+            { LogicSignalType.@float, SchemeSignalType.@float },
+            { LogicSignalType.@bool, SchemeSignalType.@bool },
+            { LogicSignalType.dp, SchemeSignalType.dp },
         };
 
         /// <summary>
@@ -532,7 +532,7 @@ namespace Melrevio.CZGForms
                     port.InOutNumber = inp.Index;
                     port.InOutName = inp.Name;
                     port.Label = inp.Address;
-                    port.ConnectorType = ConnectorType.Input;
+                    port.ConnectorType = ConnectorType.In;
                     port.SignalType = logicInTypes[inp.SignalType];
                 });
             }
@@ -638,7 +638,7 @@ namespace Melrevio.CZGForms
                     var iindex = imoses.First(i => i.Equals(x.Imos)).Index - startImosIndex;
                     var output = sigOutsBuffer.InsertInput(Math.Min(iindex, sigOutsBuffer.Inputs.Count), x.Name);
                     output.CzgTag = x;
-                    output.ConnectorType = ConnectorType.Output;
+                    output.ConnectorType = ConnectorType.Out;
                     output.SignalType = logicInTypes[x.SignalType];
                     output.Name = output.Label = x.Imos.FSAddress;
                     LogInfo(String.Format(Resources.LogicViewCP_SlowLogicOutputAdded, x.Imos.FSAddress));
@@ -731,7 +731,7 @@ namespace Melrevio.CZGForms
                 throw new InvalidOperationException();
 
             InitMainProgressBar();
-            tsLabelAccuracy.Visible = tsCBAccuracy.Visible = true;
+            AccuracyLabel.Visible = AccuracyComboBox.Visible = true;
             try
             {
                 CPLogicShaper_1_0_0_0 shaper = CZGConfig.OperationalControlSupported()
@@ -771,7 +771,7 @@ namespace Melrevio.CZGForms
         protected override void StopLogicSimulation()
         {
             SetEmulationTimeEnabled(false);
-            tsLabelAccuracy.Visible = tsCBAccuracy.Visible = false;
+            AccuracyLabel.Visible = AccuracyComboBox.Visible = false;
             SchemeEditorState = _beforeSimulationState;
             LogicScheme.StopEmulation();
             UpdateSchemeView();
@@ -808,7 +808,7 @@ namespace Melrevio.CZGForms
 
         public override void SaveSchemeToArh(string arhFileName, LogicFileModel logicModel)
         {
-            SetSchemeProperties(SchemeProperties.AllProperies);
+            SetSchemeProperties(SchemeProperties.All);
             if (BackUpFileBeforSaving)
             {
                 if (File.Exists(arhFileName))
@@ -823,7 +823,7 @@ namespace Melrevio.CZGForms
             }
             FileName = arhFileName;
             LogicFileModelInArh = logicModel;
-            OwnerProjectType = LogicSchemeOwnerProjectType.Archity;
+            OwnerProjectType = LogicSchemeOwnerProjectType.Arh;
             // Each settlement-cycle signal with a scheme is wrapped in a temporary calculation
             // block so it is saved with the logic.
             var signals =
@@ -927,7 +927,7 @@ namespace Melrevio.CZGForms
                     {
                         signals[cb.Key].Scheme.SchemeIsCorrect = SlowLogicSchemeChecker.CheckScheme(CZGConfig,
                             signals[cb.Key].Scheme.Data as List<LogicSchemeElement>, 
-                            SlowLogicSchemeType.Scheme, out message, false);
+                            SlowLogicSchemeType.MainScheme, out message, false);
                         signals[cb.Key].Scheme.ErrorMessage = message;
                     }
                 });
@@ -972,7 +972,7 @@ namespace Melrevio.CZGForms
         private void InitializeComponent()
         {
             SuspendLayout();
-            panelCanvas.Size = new Size(776, 426);
+            SchemeCanvas.Size = new Size(776, 426);
             AutoScaleDimensions = new SizeF(6F, 13F);
             AutoScaleMode = AutoScaleMode.Font;
             ClientSize = new Size(800, 450);

@@ -467,7 +467,7 @@ namespace Melrevio.CZGForms
             var howHigh = (buffer.Height * buffer.ScaleY) / buffer.Outputs.Count(x => x.VisibleOutput);
             // The label prefix depends on the buffer type: the diagnostics state buffer uses the
             // state diagnostics prefix, and every other buffer uses the extended state prefix.
-            var label = buffer.ReceptionChainElement == ReceptionChainElementType.BlockDiagnosticsStateState ? Melrevio.CZGLib.CZG2.Matrix.CzgBlockStateDiagDiscreteSignal.Label : Melrevio.CZGLib.CZG2.Matrix.CzgBlockExtStateDiscreteSignal.Label;
+            var label = buffer.ReceptionChainElement == ReceptionChainElementType.BlockStateDiagBuffer ? Melrevio.CZGLib.CZG2.Matrix.CzgBlockStateDiagDiscreteSignal.Label : Melrevio.CZGLib.CZG2.Matrix.CzgBlockExtStateDiscreteSignal.Label;
 
             if (count != 0)
             {
@@ -539,7 +539,7 @@ namespace Melrevio.CZGForms
             var elements = LogicScheme.Elements.OfType<ReceptionChain>();
 
             // ищем буфер
-            var RemoteControlElement = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.Буфер_сигналов || item.ReceptionChainElement == ReceptionChainElementType.DistantControlProtect2);
+            var RemoteControlElement = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.DPU_RemoteControlBuffer || item.ReceptionChainElement == ReceptionChainElementType.DPU_RemoteControlBufferTwo);
 
             // All protect service buffers exist only while protection is on in the digital
             // settings.
@@ -566,7 +566,7 @@ namespace Melrevio.CZGForms
 
 
             // управление дискретными из буфера старта
-            var buffStartState = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.ВыходыУПАСКПФП || item.DPU_LogicSignal == DPU_LogicSignals.СигналыУправляющейЧасти);
+            var buffStartState = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.DPU_TransmitterSignalLogicBuffer || item.DPU_LogicSignal == DPU_LogicSignals.DPU_TransmitterSignal);
             var pt = new Point(buffStartState?.X ?? 0, buffStartState?.Y ?? 0);
 
             // обновляем список сигналов
@@ -580,8 +580,8 @@ namespace Melrevio.CZGForms
                 cncPaskDigitalInputs.ProtectServiceSignals = serviceSignalsRest.Union(cncPaskDigitalInputs.ProtectServiceSignals.Except(serviceSignalsRest)).ToList();
             }
 
-            var protectElements = elements.Where(item => item.ReceptionChainElement.In(ReceptionChainElementType.Буфер_сигналов, ReceptionChainElementType.ИндикацияИзмерений, ReceptionChainElementType.ЗащитаПеревозбужденияСТуходом, ReceptionChainElementType.DistantControlProtect2, ReceptionChainElementType.ПротекторДвухчастотныхРазногабаритныхМультиРеле, ReceptionChainElementType.ЗащитаПеревозбужденияСТуходом2Test)
-                                                                                              && item.DPU_LogicSignal.NotIn(DPU_LogicSignals.ТelecontrolFPP, DPU_LogicSignals.СигналыУправляющейЧасти));
+            var protectElements = elements.Where(item => item.ReceptionChainElement.In(ReceptionChainElementType.DPU_RemoteControlBuffer, ReceptionChainElementType.DPU_MeasureIndicationBuffer, ReceptionChainElementType.DPU_StateAkBuffer, ReceptionChainElementType.DPU_RemoteControlBufferTwo, ReceptionChainElementType.ПротекторДвухчастотныхРазногабаритныхМультиРеле, ReceptionChainElementType.DPU_StateLogicBuffer)
+                                                                                              && item.DPU_LogicSignal.NotIn(DPU_LogicSignals.DPU_ReceiverSignal, DPU_LogicSignals.DPU_TransmitterSignal));
 
             // добавляем к элементу буфера связи сигналов
             if (needAddBuffer)
@@ -592,7 +592,7 @@ namespace Melrevio.CZGForms
                     if (RemoteControlElement == null)
                     {
                         var size = new Size(300, ImosDividerHeight);
-                        RemoteControlElement = new ReceptionChain(new Point(50, 50), size, true) { ReceptionChainElement = ReceptionChainElementType.Буфер_сигналов };
+                        RemoteControlElement = new ReceptionChain(new Point(50, 50), size, true) { ReceptionChainElement = ReceptionChainElementType.DPU_RemoteControlBuffer };
                         AddElement(RemoteControlElement, false);
                         // A new buffer is placed below the elements that are not flexible,
                         // ignoring the other protect buffers so they do not push it down.
@@ -601,7 +601,7 @@ namespace Melrevio.CZGForms
                     }
                     else
                     {
-                        RemoteControlElement.ReceptionChainElement = ReceptionChainElementType.Буфер_сигналов;
+                        RemoteControlElement.ReceptionChainElement = ReceptionChainElementType.DPU_RemoteControlBuffer;
                         // An existing buffer goes 30 units below the start-state buffer. Without
                         // one, it returns to that buffer's saved position when X is positive.
                         if (buffStartState != null)
@@ -609,7 +609,7 @@ namespace Melrevio.CZGForms
                         else if (pt.X > 0)
                             RemoteControlElement.MoveTo(pt);
                     }
-                    RemoteControlElement.Name = Common.Properties.Resources.LogicView2_RemoteControlElement;
+                    RemoteControlElement.Name = Melrevio.Common.Properties.Resources.LogicView2_RemoteControlElement;
                     LinkServiceSignal(RemoteControlElement, servDiscreteSignalsBlock46, ref changed);
                 }
             }
@@ -624,7 +624,7 @@ namespace Melrevio.CZGForms
             bool changed = false;
             var elements = LogicScheme.Elements.OfType<ReceptionChain>();
             // ищем буфер
-            var IndicationMeasureElement = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.ИндикацияИзмерений);
+            var IndicationMeasureElement = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.DPU_MeasureIndicationBuffer);
 
 
             var needAddBuffer = CZGConfig.UpaskDigitalSettings.HasProtect;
@@ -642,13 +642,13 @@ namespace Melrevio.CZGForms
                 return;
             }
 
-            var RemoteControlElement = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.Буфер_сигналов);
+            var RemoteControlElement = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.DPU_RemoteControlBuffer);
             var pt = new Point(RemoteControlElement?.X ?? 0, RemoteControlElement?.Y ?? 0);
 
             var inputsAnalogDiscreteBuffer = CZGConfig.LZGConfig.DigitalProcessBlock;
 
-            var protectElements = elements.Where(item => item.ReceptionChainElement.In(ReceptionChainElementType.Буфер_сигналов, ReceptionChainElementType.ИндикацияИзмерений, ReceptionChainElementType.ЗащитаПеревозбужденияСТуходом, ReceptionChainElementType.DistantControlProtect2, ReceptionChainElementType.ПротекторДвухчастотныхРазногабаритныхМультиРеле, ReceptionChainElementType.ЗащитаПеревозбужденияСТуходом2Test)
-                                                                                                && item.DPU_LogicSignal.NotIn(DPU_LogicSignals.ТelecontrolFPP, DPU_LogicSignals.СигналыУправляющейЧасти));
+            var protectElements = elements.Where(item => item.ReceptionChainElement.In(ReceptionChainElementType.DPU_RemoteControlBuffer, ReceptionChainElementType.DPU_MeasureIndicationBuffer, ReceptionChainElementType.DPU_StateAkBuffer, ReceptionChainElementType.DPU_RemoteControlBufferTwo, ReceptionChainElementType.ПротекторДвухчастотныхРазногабаритныхМультиРеле, ReceptionChainElementType.DPU_StateLogicBuffer)
+                                                                                                && item.DPU_LogicSignal.NotIn(DPU_LogicSignals.DPU_ReceiverSignal, DPU_LogicSignals.DPU_TransmitterSignal));
 
             // добавляем к буферу сигналы
             if (needAddBuffer)
@@ -666,7 +666,7 @@ namespace Melrevio.CZGForms
                     if (IndicationMeasureElement == null)
                     {
                         var size = new Size(300, ImosDividerHeight);
-                        IndicationMeasureElement = new ReceptionChain(new Point(50, 50), size, true) { ReceptionChainElement = ReceptionChainElementType.ИндикацияИзмерений };
+                        IndicationMeasureElement = new ReceptionChain(new Point(50, 50), size, true) { ReceptionChainElement = ReceptionChainElementType.DPU_MeasureIndicationBuffer };
                         AddElement(IndicationMeasureElement, false);
                         // When placing a new buffer, the remote control buffer still counts as an
                         // obstacle, unlike the other protect buffers, so this one lands below it.
@@ -680,7 +680,7 @@ namespace Melrevio.CZGForms
                         else if (pt.X > 0)
                             IndicationMeasureElement.MoveTo(pt);
                     }
-                    IndicationMeasureElement.Name = Common.Properties.Resources.LogicView2_IndicationMeasuring;
+                    IndicationMeasureElement.Name = Melrevio.Common.Properties.Resources.LogicView2_IndicationMeasuring;
                     LinkServiceSignal(IndicationMeasureElement, servDiscreteSignalsBlock48, ref changed, lastIdOnBlock);
                 }
             }
@@ -696,7 +696,7 @@ namespace Melrevio.CZGForms
             var elements = LogicScheme.Elements.OfType<ReceptionChain>();
 
             // ищем буфер
-            var StateAkElementBuffer = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.ЗащитаПеревозбужденияСТуходом);
+            var StateAkElementBuffer = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.DPU_StateAkBuffer);
 
             var needAddBuffer = CZGConfig.UpaskDigitalSettings.HasProtect;
 
@@ -713,9 +713,9 @@ namespace Melrevio.CZGForms
                 return;
             }
 
-            var buffIndicationMeasure = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.ИндикацияИзмерений);
-            var LogicStateElementBuffer = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.ЗащитаПеревозбужденияСТуходом2Test);
-            var remoteControlElement = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.Буфер_сигналов);
+            var buffIndicationMeasure = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.DPU_MeasureIndicationBuffer);
+            var LogicStateElementBuffer = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.DPU_StateLogicBuffer);
+            var remoteControlElement = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.DPU_RemoteControlBuffer);
             var pt = new Point(buffIndicationMeasure?.X ?? 0, buffIndicationMeasure?.Y ?? 0);
 
             var DiscreteSignalsBlock = CZGConfig.LZGConfig.DigitalProcessBlock;
@@ -733,7 +733,7 @@ namespace Melrevio.CZGForms
                     if (StateAkElementBuffer == null)
                     {
                         var size = new Size(300, ImosDividerHeight);
-                        StateAkElementBuffer = new ReceptionChain(new Point(50, 50), size, true) { ReceptionChainElement = ReceptionChainElementType.ЗащитаПеревозбужденияСТуходом };
+                        StateAkElementBuffer = new ReceptionChain(new Point(50, 50), size, true) { ReceptionChainElement = ReceptionChainElementType.DPU_StateAkBuffer };
                         AddElement(StateAkElementBuffer, false);
                         // A new state buffer ignores the logic state buffer and the remote control
                         // buffer when it looks for free space.
@@ -747,7 +747,7 @@ namespace Melrevio.CZGForms
                         else if (pt.X > 0)
                             StateAkElementBuffer.MoveTo(pt);
                     }
-                    StateAkElementBuffer.Name = Common.Properties.Resources.LogicView2_StateAkBuffer;
+                    StateAkElementBuffer.Name = Melrevio.Common.Properties.Resources.LogicView2_StateAkBuffer;
                     LinkServiceSignal(StateAkElementBuffer, servDiscreteSignalsBlock45, ref changed, lastIdOnBlock);
                 }
             }
@@ -764,7 +764,7 @@ namespace Melrevio.CZGForms
 
             var elements = LogicScheme.Elements.OfType<ReceptionChain>();
             // ищем буфер
-            var LogicStateElementBuffer = elements.FirstOrDefault(item => item.Name?.Equals(Common.Properties.Resources.LogicView2_StateLogicBuffer) ?? false);
+            var LogicStateElementBuffer = elements.FirstOrDefault(item => item.Name?.Equals(Melrevio.Common.Properties.Resources.LogicView2_StateLogicBuffer) ?? false);
 
             var needAddBuffer = CZGConfig.UpaskDigitalSettings.HasProtect;
 
@@ -781,7 +781,7 @@ namespace Melrevio.CZGForms
                 return;
             }
 
-            var buffStateAkElement = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.ЗащитаПеревозбужденияСТуходом);
+            var buffStateAkElement = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.DPU_StateAkBuffer);
             var pt = new Point(buffStateAkElement?.X ?? 0, buffStateAkElement?.Y ?? 0);
 
             var DiscreteSignalsBlock = CZGConfig.LZGConfig.DigitalProcessBlock;
@@ -800,7 +800,7 @@ namespace Melrevio.CZGForms
                     if (LogicStateElementBuffer == null)
                     {
                         var size = new Size(300, ImosDividerHeight);
-                        LogicStateElementBuffer = new ReceptionChain(new Point(50, 50), size, true) { ReceptionChainElement = ReceptionChainElementType.ЗащитаПеревозбужденияСТуходом2Test };
+                        LogicStateElementBuffer = new ReceptionChain(new Point(50, 50), size, true) { ReceptionChainElement = ReceptionChainElementType.DPU_StateLogicBuffer };
                         AddElement(LogicStateElementBuffer, false);
                         MoveElementDownToFreePosition(LogicStateElementBuffer, LogicScheme.Elements.Where(element => !element.IsFlex), true);
                         changed = true;
@@ -812,7 +812,7 @@ namespace Melrevio.CZGForms
                         else if (pt.X > 0)
                             LogicStateElementBuffer.MoveTo(pt);
                     }
-                    LogicStateElementBuffer.Name = Common.Properties.Resources.LogicView2_StateLogicBuffer;
+                    LogicStateElementBuffer.Name = Melrevio.Common.Properties.Resources.LogicView2_StateLogicBuffer;
                     LinkServiceSignal(LogicStateElementBuffer, servDiscreteSignalsBlock43, ref changed, lastIdOnBlock);
                 }
             }
@@ -835,17 +835,17 @@ namespace Melrevio.CZGForms
 
             var ReceiverServiceElementTwo = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.ЗащитаКанала1);
 
-            var ReceiverSignalsElement = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.ВходыУПАСКПФП || item.DPU_LogicSignal == DPU_LogicSignals.ТelecontrolFPP || item.ReceptionChainElement == ReceptionChainElementType.ВходыDIUPFP);
+            var ReceiverSignalsElement = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.DPU_ReceiverSignalLogicBuffer || item.DPU_LogicSignal == DPU_LogicSignals.DPU_ReceiverSignal || item.ReceptionChainElement == ReceptionChainElementType.ВходыDIUPFP);
 
-            var ReceiverDigitalElement = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.ВходыУПАСКДПФП || item.DPU_LogicSignal == DPU_LogicSignals.ДискретныеВходы || item.ReceptionChainElement == ReceptionChainElementType.ВходыDIUDPFP);
+            var ReceiverDigitalElement = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.DPU_ReceiverDigSignalLogicBuffer || item.DPU_LogicSignal == DPU_LogicSignals.DPU_DigitalReceiverSignal || item.ReceptionChainElement == ReceptionChainElementType.ВходыDIUDPFP);
 
-            var TransmitterSignalsElement = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.ВыходыУПАСКПФП || item.DPU_LogicSignal == DPU_LogicSignals.СигналыУправляющейЧасти || item.ReceptionChainElement == ReceptionChainElementType.ВыходыDIUPFP);
+            var TransmitterSignalsElement = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.DPU_TransmitterSignalLogicBuffer || item.DPU_LogicSignal == DPU_LogicSignals.DPU_TransmitterSignal || item.ReceptionChainElement == ReceptionChainElementType.ВыходыDIUPFP);
 
-            var TransmitterDigitalElement = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.ВыходыУПАСКДПФП || item.DPU_LogicSignal == DPU_LogicSignals.ДискретныеВыходы || item.ReceptionChainElement == ReceptionChainElementType.ВыходыDIUDPFP);
+            var TransmitterDigitalElement = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.DPU_TransmitterDigSignalLogicBuffer || item.DPU_LogicSignal == DPU_LogicSignals.DPU_DigitalTransmitterSignal || item.ReceptionChainElement == ReceptionChainElementType.ВыходыDIUDPFP);
 
 
-            var protectElements = elements.Where(item => item.ReceptionChainElement.In(ReceptionChainElementType.Буфер_сигналов, ReceptionChainElementType.ИндикацияИзмерений, ReceptionChainElementType.ЗащитаПеревозбужденияСТуходом, ReceptionChainElementType.DistantControlProtect2, ReceptionChainElementType.ПротекторДвухчастотныхРазногабаритныхМультиРеле, ReceptionChainElementType.ЗащитаПеревозбужденияСТуходом2Test)
-                                                                                                && item.DPU_LogicSignal.NotIn(DPU_LogicSignals.ТelecontrolFPP, DPU_LogicSignals.СигналыУправляющейЧасти));
+            var protectElements = elements.Where(item => item.ReceptionChainElement.In(ReceptionChainElementType.DPU_RemoteControlBuffer, ReceptionChainElementType.DPU_MeasureIndicationBuffer, ReceptionChainElementType.DPU_StateAkBuffer, ReceptionChainElementType.DPU_RemoteControlBufferTwo, ReceptionChainElementType.ПротекторДвухчастотныхРазногабаритныхМультиРеле, ReceptionChainElementType.DPU_StateLogicBuffer)
+                                                                                                && item.DPU_LogicSignal.NotIn(DPU_LogicSignals.DPU_ReceiverSignal, DPU_LogicSignals.DPU_TransmitterSignal));
             // работа с буферами приёмника
             // определяем позицию фиктивного буфера
             var pt = new Point(ReceiverSignalsElement?.X ?? 0, ReceiverSignalsElement?.Y ?? 0);
@@ -922,14 +922,14 @@ namespace Melrevio.CZGForms
                     if (ReceiverSignalsElement == null)
                     {
                         var size = new Size(200, ImosDividerHeight);
-                        ReceiverSignalsElement = new ReceptionChain(new Point(50, 50), size, true) { ReceptionChainElement = ReceptionChainElementType.ВходыУПАСКПФП };
+                        ReceiverSignalsElement = new ReceptionChain(new Point(50, 50), size, true) { ReceptionChainElement = ReceptionChainElementType.DPU_ReceiverSignalLogicBuffer };
                         AddElement(ReceiverSignalsElement, false);
                         MoveElementDownToFreePosition(ReceiverSignalsElement, LogicScheme.Elements.Where(element => !element.IsFlex && !protectElements.Contains(element) && element != TransmitterSignalsElement), false);
                         changed = true;
                     }
                     else
                     {
-                        ReceiverSignalsElement.ReceptionChainElement = ReceptionChainElementType.ВходыУПАСКПФП;
+                        ReceiverSignalsElement.ReceptionChainElement = ReceptionChainElementType.DPU_ReceiverSignalLogicBuffer;
                         // An existing receiver signals buffer is stacked 30 units below the second
                         // service buffer when that buffer exists.
                         if (ReceiverServiceElementTwo != null)
@@ -945,13 +945,13 @@ namespace Melrevio.CZGForms
                     if (ReceiverDigitalElement == null)
                     {
                         var size = new Size(200, ImosDividerHeight);
-                        ReceiverDigitalElement = new ReceptionChain(new Point(550, 50), size, true) { ReceptionChainElement = ReceptionChainElementType.ВходыУПАСКДПФП };
+                        ReceiverDigitalElement = new ReceptionChain(new Point(550, 50), size, true) { ReceptionChainElement = ReceptionChainElementType.DPU_ReceiverDigSignalLogicBuffer };
                         AddElement(ReceiverDigitalElement, false);
                         MoveElementDownToFreePosition(ReceiverDigitalElement, LogicScheme.Elements.Where(element => !element.IsFlex && element != TransmitterDigitalElement), false);
                         changed = true;
                     }
                     else
-                        ReceiverDigitalElement.ReceptionChainElement = ReceptionChainElementType.ВходыУПАСКДПФП;
+                        ReceiverDigitalElement.ReceptionChainElement = ReceptionChainElementType.DPU_ReceiverDigSignalLogicBuffer;
 
                     ReceiverDigitalElement.Name = Properties.Resources.LogicView2_DigitalUpaskTransmit;
                     LinkConnectorsOfDiscreteSignals(ReceiverDigitalElement, transcieverDiscreteSignal, ref changed);
@@ -978,7 +978,7 @@ namespace Melrevio.CZGForms
                     if (TransmitterSignalsElement == null)
                     {
                         var size = new Size(200, ImosDividerHeight);
-                        TransmitterSignalsElement = new ReceptionChain(new Point(50, 50), size, true) { ReceptionChainElement = ReceptionChainElementType.ВыходыУПАСКПФП };
+                        TransmitterSignalsElement = new ReceptionChain(new Point(50, 50), size, true) { ReceptionChainElement = ReceptionChainElementType.DPU_TransmitterSignalLogicBuffer };
                         AddElement(TransmitterSignalsElement, false);
                         // A new transmitter buffer goes straight below the receiver signals buffer
                         // when one exists, rather than searching for free space.
@@ -990,7 +990,7 @@ namespace Melrevio.CZGForms
                     }
                     else
                     {
-                        TransmitterSignalsElement.ReceptionChainElement = ReceptionChainElementType.ВыходыУПАСКПФП;
+                        TransmitterSignalsElement.ReceptionChainElement = ReceptionChainElementType.DPU_TransmitterSignalLogicBuffer;
                         if (ReceiverSignalsElement != null)
                             TransmitterSignalsElement.MoveTo(new Point(ReceiverSignalsElement.X, ReceiverSignalsElement.Y + ReceiverSignalsElement.EmulationSize.Height + 30));
                         else if (pt.X > 0)
@@ -1009,14 +1009,14 @@ namespace Melrevio.CZGForms
                     if (TransmitterDigitalElement == null)
                     {
                         var size = new Size(200, ImosDividerHeight);
-                        TransmitterDigitalElement = new ReceptionChain(new Point(550, 50), size, true) { ReceptionChainElement = ReceptionChainElementType.ВыходыУПАСКДПФП };
+                        TransmitterDigitalElement = new ReceptionChain(new Point(550, 50), size, true) { ReceptionChainElement = ReceptionChainElementType.DPU_TransmitterDigSignalLogicBuffer };
                         AddElement(TransmitterDigitalElement, false);
                         MoveElementDownToFreePosition(TransmitterDigitalElement, LogicScheme.Elements.Where(element => !element.IsFlex), true);
                         changed = true;
                     }
                     else
                     {
-                        TransmitterDigitalElement.ReceptionChainElement = ReceptionChainElementType.ВыходыУПАСКДПФП;
+                        TransmitterDigitalElement.ReceptionChainElement = ReceptionChainElementType.DPU_TransmitterDigSignalLogicBuffer;
                         if (ReceiverDigitalElement != null)
                             TransmitterDigitalElement.MoveTo(new Point(ReceiverDigitalElement.X, ReceiverDigitalElement.Y + ReceiverDigitalElement.EmulationSize.Height + 30));
                         else if (pt_sec.X > 0)
@@ -1046,10 +1046,10 @@ namespace Melrevio.CZGForms
 
             var elements = LogicScheme.Elements.OfType<ReceptionChain>();
             // ищем буфера
-            var LineInterfaceFirst = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.СигналыАудиоТЧБ);
-            var LineInterfaceSecond = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.СигналыАудиоTelecontrol);
-            var ReceiverSignalsElementLineInterfaceFirst = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.ВходыЛЧБ);
-            var TransmitterSignalsElementLineInterfaceFirst = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.ВыходыЛЧБ);
+            var LineInterfaceFirst = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.LineInterface1States);
+            var LineInterfaceSecond = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.LineInterface2States);
+            var ReceiverSignalsElementLineInterfaceFirst = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.ReceiverSignalInterface1Buffer);
+            var TransmitterSignalsElementLineInterfaceFirst = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.TransmitterSignalInterface1Buffer);
 
 
             if (CZGConfig.BlockList.LineInterfaceBlock != null)
@@ -1064,7 +1064,7 @@ namespace Melrevio.CZGForms
                         if (LineInterfaceFirst is null)
                         {
                             var size = new Size(400, ImosDividerHeight);
-                            LineInterfaceFirst = new ReceptionChain(new Point(50, 50), size, true) { ReceptionChainElement = ReceptionChainElementType.СигналыАудиоТЧБ };
+                            LineInterfaceFirst = new ReceptionChain(new Point(50, 50), size, true) { ReceptionChainElement = ReceptionChainElementType.LineInterface1States };
                             AddElement(LineInterfaceFirst, false);
                             // On creation the signals are linked before placement, so the buffer
                             // already has its final height when free space is searched.
@@ -1086,7 +1086,7 @@ namespace Melrevio.CZGForms
                         if (ReceiverSignalsElementLineInterfaceFirst is null)
                         {
                             var size = new Size(200, ImosDividerHeight);
-                            ReceiverSignalsElementLineInterfaceFirst = new ReceptionChain(new Point(50, 50), size, true) { ReceptionChainElement = ReceptionChainElementType.ВходыЛЧБ };
+                            ReceiverSignalsElementLineInterfaceFirst = new ReceptionChain(new Point(50, 50), size, true) { ReceptionChainElement = ReceptionChainElementType.ReceiverSignalInterface1Buffer };
                             AddElement(ReceiverSignalsElementLineInterfaceFirst, false);
                             MoveElementDownToFreePosition(ReceiverSignalsElementLineInterfaceFirst, LogicScheme.Elements.Where(element => !element.IsFlex), true);
                             LinkConnectorsOfDiscreteSignals(ReceiverSignalsElementLineInterfaceFirst, receiver, ref changed);
@@ -1110,7 +1110,7 @@ namespace Melrevio.CZGForms
                             var size = new Size(200, ImosDividerHeight);
                             // Transmitter buffers start 570 units to the right of the receiver
                             // column.
-                            TransmitterSignalsElementLineInterfaceFirst = new ReceptionChain(new Point(50 + 570, 50), size, true) { ReceptionChainElement = ReceptionChainElementType.ВыходыЛЧБ };
+                            TransmitterSignalsElementLineInterfaceFirst = new ReceptionChain(new Point(50 + 570, 50), size, true) { ReceptionChainElement = ReceptionChainElementType.TransmitterSignalInterface1Buffer };
                             AddElement(TransmitterSignalsElementLineInterfaceFirst, false);
                             MoveElementDownToFreePosition(TransmitterSignalsElementLineInterfaceFirst, LogicScheme.Elements.Where(element => !element.IsFlex), true);
                             LinkConnectorsOfDiscreteSignals(TransmitterSignalsElementLineInterfaceFirst, transmitter, ref changed);
@@ -1143,12 +1143,12 @@ namespace Melrevio.CZGForms
 
             var elements = LogicScheme.Elements.OfType<ReceptionChain>();
             // ищем буфера
-            var LineInterfaceFirst = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.СигналыАудиоТЧБ);
-            var LineInterfaceSecond = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.СигналыАудиоTelecontrol);
-            var ReceiverSignalsElementLineInterfaceFirst = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.ВходыЛЧБ);
-            var ReceiverSignalsElementLineInterfaceSecond = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.ВходыTelecontrol);
-            var TransmitterSignalsElementLineInterfaceFirst = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.ВыходыЛЧБ);
-            var TransmitterSignalsElementLineInterfaceSecond = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.ВыходыTelecontrol);
+            var LineInterfaceFirst = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.LineInterface1States);
+            var LineInterfaceSecond = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.LineInterface2States);
+            var ReceiverSignalsElementLineInterfaceFirst = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.ReceiverSignalInterface1Buffer);
+            var ReceiverSignalsElementLineInterfaceSecond = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.ReceiverSignalInterface2Buffer);
+            var TransmitterSignalsElementLineInterfaceFirst = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.TransmitterSignalInterface1Buffer);
+            var TransmitterSignalsElementLineInterfaceSecond = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.TransmitterSignalInterface2Buffer);
 
             var cncUpaskLineInterfaceBlock = CZGConfig.BlockList.LineInterfaceBlock;
 
@@ -1174,7 +1174,7 @@ namespace Melrevio.CZGForms
                         if (LineInterfaceSecond == null)
                         {
                             var size = new Size(400, ImosDividerHeight);
-                            LineInterfaceSecond = new ReceptionChain(new Point(50, 50), size, true) { ReceptionChainElement = ReceptionChainElementType.СигналыАудиоTelecontrol };
+                            LineInterfaceSecond = new ReceptionChain(new Point(50, 50), size, true) { ReceptionChainElement = ReceptionChainElementType.LineInterface2States };
                             AddElement(LineInterfaceSecond, false);
                             MoveElementDownToFreePosition(LineInterfaceSecond, LogicScheme.Elements.Where(element => !element.IsFlex), true);
                             changed = true;
@@ -1201,7 +1201,7 @@ namespace Melrevio.CZGForms
                         if (ReceiverSignalsElementLineInterfaceSecond == null)
                         {
                             var size = new Size(200, ImosDividerHeight);
-                            ReceiverSignalsElementLineInterfaceSecond = new ReceptionChain(new Point(50, 50), size, true) { ReceptionChainElement = ReceptionChainElementType.ВходыTelecontrol };
+                            ReceiverSignalsElementLineInterfaceSecond = new ReceptionChain(new Point(50, 50), size, true) { ReceptionChainElement = ReceptionChainElementType.ReceiverSignalInterface2Buffer };
                             AddElement(ReceiverSignalsElementLineInterfaceSecond, false);
                             MoveElementDownToFreePosition(ReceiverSignalsElementLineInterfaceSecond, LogicScheme.Elements.Where(element => !element.IsFlex), true);
                             LinkConnectorsOfDiscreteSignals(ReceiverSignalsElementLineInterfaceSecond, receiver1, ref changed);
@@ -1222,7 +1222,7 @@ namespace Melrevio.CZGForms
                         if (TransmitterSignalsElementLineInterfaceSecond == null)
                         {
                             var size = new Size(200, ImosDividerHeight);
-                            TransmitterSignalsElementLineInterfaceSecond = new ReceptionChain(new Point(50 + 570, 50), size, true) { ReceptionChainElement = ReceptionChainElementType.ВыходыTelecontrol };
+                            TransmitterSignalsElementLineInterfaceSecond = new ReceptionChain(new Point(50 + 570, 50), size, true) { ReceptionChainElement = ReceptionChainElementType.TransmitterSignalInterface2Buffer };
                             AddElement(TransmitterSignalsElementLineInterfaceSecond, false);
                             MoveElementDownToFreePosition(TransmitterSignalsElementLineInterfaceSecond, LogicScheme.Elements.Where(element => !element.IsFlex), true);
                             changed = true;
@@ -1253,7 +1253,7 @@ namespace Melrevio.CZGForms
 
             var elements = LogicScheme.Elements.OfType<ReceptionChain>();
             // ищем буферы
-            var BlockStateElement = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.BlockDiagnosticsStateState);
+            var BlockStateElement = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.BlockStateDiagBuffer);
 
             var needAddServe = CZGConfig.BlockStateDiagSignalList.Where(x => x.UseInLogic).ToList();
 
@@ -1262,13 +1262,13 @@ namespace Melrevio.CZGForms
                 if (BlockStateElement == null)
                 {
                     var size = new Size(300, ImosDividerHeight);
-                    BlockStateElement = new ReceptionChain(new Point(500, 50), size, true) { ReceptionChainElement = ReceptionChainElementType.BlockDiagnosticsStateState };
+                    BlockStateElement = new ReceptionChain(new Point(500, 50), size, true) { ReceptionChainElement = ReceptionChainElementType.BlockStateDiagBuffer };
                     AddElement(BlockStateElement, false);
                     MoveElementDownToFreePosition(BlockStateElement, LogicScheme.Elements.Where(element => !element.IsFlex), true);
                     changed = true;
                 }
 
-                BlockStateElement.Name = Common.Properties.Resources.LogicView2_DiagErrorBlockElement;
+                BlockStateElement.Name = Melrevio.Common.Properties.Resources.LogicView2_DiagErrorBlockElement;
 
                 // Identity Select followed by ToList<IBlockStateSignal> converts the list to the
                 // interface type the link method takes.
@@ -1289,8 +1289,8 @@ namespace Melrevio.CZGForms
 
             var elements = LogicScheme.Elements.OfType<ReceptionChain>().ToList();
             // ищем буферы
-            var BlockStateElement = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.BlockDiagnosticsStateState);
-            var BlockStateExtElement = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.BlockExtState);
+            var BlockStateElement = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.BlockStateDiagBuffer);
+            var BlockStateExtElement = elements.FirstOrDefault(item => item.ReceptionChainElement == ReceptionChainElementType.BlockExtStateBuffer);
 
             var needAddServe = CZGConfig.BlockExtStateSignalList.Where(x => x.UseInLogic).ToList();
 
@@ -1301,7 +1301,7 @@ namespace Melrevio.CZGForms
                 if (BlockStateExtElement == null)
                 {
                     var size = new Size(300, ImosDividerHeight);
-                    BlockStateExtElement = new ReceptionChain(new Point(500, 50), size, true) { ReceptionChainElement = ReceptionChainElementType.BlockExtState };
+                    BlockStateExtElement = new ReceptionChain(new Point(500, 50), size, true) { ReceptionChainElement = ReceptionChainElementType.BlockExtStateBuffer };
                     AddElement(BlockStateExtElement, false);
                     MoveElementDownToFreePosition(BlockStateExtElement, LogicScheme.Elements.Where(element => !element.IsFlex), true);
                     changed = true;
@@ -1314,7 +1314,7 @@ namespace Melrevio.CZGForms
                         BlockStateExtElement.MoveTo(new Point(BlockStateElement.X, BlockStateElement.Y + BlockStateElement.EmulationSize.Height + 30));
                 }
 
-                BlockStateExtElement.Name = Common.Properties.Resources.LogicView2_ExtStatusBlockElement;
+                BlockStateExtElement.Name = Melrevio.Common.Properties.Resources.LogicView2_ExtStatusBlockElement;
 
                 LinkBlockStatusDiscreteSignals(BlockStateExtElement, needAddServe.Select(x => x).ToList<IBlockStateSignal>(), ref changed);
             }

@@ -27,13 +27,30 @@ namespace Melrevio.CZGForms
         private CzgDocumentBase _czgDocument;
         private bool _czgEventsWired;
 
-        public new ICzgConfig CZGConfig => _czgConfig;
+        public new ICzgConfig CZGConfig
+        {
+            get => _czgConfig;
+            protected set { _czgConfig = value; base.CZGConfig = value as CzgConfigBase; }
+        }
 
-        public CzgDocumentBase CzgDocument => _czgDocument;
+        public CzgDocumentBase CzgDocument
+        {
+            get => _czgDocument;
+            set => _czgDocument = value;
+        }
 
         ICzgDocument ICzgDocumentView.CzgDocument => _czgDocument;
 
         public CzgCommandManager CzgCommandManager { get; private set; }
+
+        /// <summary>
+        /// Менеджер команд, общий с представлениями подсхем (они получают его от родительского представления).
+        /// </summary>
+        public CzgCommandManager CommandManager
+        {
+            get => CzgCommandManager;
+            set => CzgCommandManager = value;
+        }
 
         public virtual bool IsCzgCommandsTemplateRealized => false;
 

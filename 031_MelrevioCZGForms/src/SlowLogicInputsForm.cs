@@ -256,7 +256,7 @@ namespace Melrevio.CZGForms
         /// </summary>
         private void dgvSignalsMap_Resize(object sender, EventArgs e)
         {
-            (sender as DataGridView).SetFrozenRowsOnResizeDataGridView(1);
+            Utils.DataGridViewHelper.SetFrozenRowsOnResizeDataGridView(sender as DataGridView, 1);
             UpdateView();
         }
         /// <summary>

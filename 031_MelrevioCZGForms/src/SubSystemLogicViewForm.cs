@@ -225,7 +225,7 @@ namespace Melrevio.CZGForms
 
             // The older CZGConfig accepts neither DTElement nor ProgramLining, whatever the base
             // decided.
-            if (CZGConfig is CZGConfig && ((element is DTElement) || (element is ProgramLining)))
+            if (CZGConfig is CZGConfig && ((element is DTElement) || (element is LogicEditor.Graph.LogicElements.ProgramLining)))
             {
                 accept = false;
             }
@@ -245,11 +245,11 @@ namespace Melrevio.CZGForms
                                 logicalFunction.CommonElementType == CommonElementType.TimerOperandMemory ||
                                 logicalFunction.CommonElementType == CommonElementType.TimerOperatorWaiting ||
                                 logicalFunction.CommonElementType == CommonElementType.LineWaiting ||
-                                logicalFunction.CommonElementType == CommonElementType.Maximum ||
-                                logicalFunction.CommonElementType == CommonElementType.OneVibrator ||
+                                logicalFunction.CommonElementType == CommonElementType.Max ||
+                                logicalFunction.CommonElementType == CommonElementType.OneVibr ||
                                 logicalFunction.CommonElementType == CommonElementType.RSTrigger ||
                                 logicalFunction.CommonElementType == CommonElementType.EqualsMultiC ||
-                                logicalFunction.CommonElementType == CommonElementType.SchmittTrigger) &&
+                                logicalFunction.CommonElementType == CommonElementType.STrig) &&
                                 (!(element is LogicalConstantElement) && !(element is OneVibrElement) && !(element is XorElement))) ||
                                (element is InOutElement);
                 }

@@ -3,6 +3,7 @@ namespace Melrevio.CZGLib.CZG2 {
     /// No explicit values, so RPA is 0 and ACS is 1.
     /// </summary>
     public enum Belonging : int {
-        RPA, ACS
+        RPA, ACS,
+        General // named by 031's LogicElementsEditor2
     }
 }

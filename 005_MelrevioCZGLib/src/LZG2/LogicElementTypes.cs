@@ -43,6 +43,10 @@ namespace Melrevio.CZGLib.LZG2
         /// <summary>
         /// Задний фронт
         /// </summary>
-        R_Trig = 8
+        R_Trig = 8,
+        MonostableConstant = 9, // named by 031's LogicView2
+        FlexDT = 10,
+        FlexProgramLining = 11,
+        FlexCnt = 12
     }
 }

@@ -50,5 +50,6 @@ namespace LogicEditor
     Version_4_5_0_5,
     Version_4_5_0_8,
     Version_4_5_1_1,
+    ApplicLogic12, // named by 031's LogicViewCP
   }
 }

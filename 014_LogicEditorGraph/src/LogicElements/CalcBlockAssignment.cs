@@ -7,5 +7,6 @@ namespace LogicEditor.Graph.LogicElements
     /// </summary>
     None = -1,
     SettlementCycle = 0,
+    PM_CBM_Q_H = 1, // named by 031's LogicViewCP
   }
 }

@@ -117,6 +117,13 @@ namespace LogicEditor.Graph.LogicElements
     Pulser = 177,
     LatchingSwitch = 178,
     // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
-    LLIn
+    LLIn,
+    FR, // named by 031's logic views; the next free values
+    TriggerSR,
+    Impulse,
+    TimerOperandMemory,
+    TimerOperatorWaiting,
+    LineWaiting,
+    EqualsMultiC
   }
 }

@@ -13,5 +13,9 @@ namespace LogicEditor.Graph.LogicElements
     Out = 2,
     // named by 019 LogicEditor; only a name is known
     PinProtect = 3,
+    // named by 031's logic views
+    Discrete = 4,
+    ExclusivelyPropertiesConnector = 5,
+    Guid = 6,
   }
 }

@@ -20,6 +20,8 @@ namespace LogicEditor.Graph.LogicElements
     AfterRange,
     React,
     Telealarm,
-    Telemeasurement
+    Telemeasurement,
+    Plain, // named by 031's logic views
+    Digital
   }
 }

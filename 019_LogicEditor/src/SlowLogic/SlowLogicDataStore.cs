@@ -8,7 +8,8 @@ namespace LogicEditor.SlowLogic
     public enum SlowLogicSchemeType : byte
     {
         MainScheme,
-        CalculationBlock
+        CalculationBlock,
+        Controlling // named by 031's LogicViewCP
     }
 
     public enum SubBufferType

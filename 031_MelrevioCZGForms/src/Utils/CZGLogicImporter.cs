@@ -89,7 +89,7 @@ namespace Melrevio.CZGForms.Utils
                     var el = new DTElement(new System.Drawing.Point(vsShape.X * scaleX + offsetX, vsShape.Y * scaleY + offsetY),
                         new System.Drawing.Size(1, vsShape.H * scaleH)) {
                         Ustavka = double.Parse(vsShape.Props["Значение уставки"]),
-                        DTType = vsShape.Props.ContainsValue("Регулируемый элемент задержки на возврат") ? DTType.Back : DTType.Front
+                        DTType = vsShape.Props.ContainsValue("Регулируемый элемент задержки на возврат") ? DTType.Back : DTType.Work
                     };
                     if (vsShape.Props.ContainsKey("Обозначение"))
                         el.Name = vsShape.Props["Обозначение"];
@@ -437,10 +437,10 @@ namespace Melrevio.CZGForms.Utils
                 }
 
                 // create elements
-                CreateCommonElements(eList,ors,CommonElementType.OR,"DW");
-                CreateCommonElements(eList, nors, CommonElementType.NOR, "DW");
-                CreateCommonElements(eList, ands, CommonElementType.AND, "DX");
-                CreateCommonElements(eList, nands, CommonElementType.NAND, "DX");
+                CreateCommonElements(eList,ors,CommonElementType.Or,"DW");
+                CreateCommonElements(eList, nors, CommonElementType.OrNot, "DW");
+                CreateCommonElements(eList, ands, CommonElementType.And, "DX");
+                CreateCommonElements(eList, nands, CommonElementType.AndNot, "DX");
                 CreateDTElements(eList, dts);
                 CreateRSElements(eList, rss);
                 // Line IDs come from the scheme, so no connections are built when the document has

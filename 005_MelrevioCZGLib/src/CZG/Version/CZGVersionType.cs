@@ -43,6 +43,7 @@ namespace Melrevio.CZGLib.CZG.Version
         /// <summary>
         /// версия ARM.dll
         /// </summary>
-        VerCore = 8
+        VerCore = 8,
+        Передаточный = 9 // named by 031's LogicView2
     }
 }

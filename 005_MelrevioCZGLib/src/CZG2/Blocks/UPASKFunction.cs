@@ -47,7 +47,11 @@ namespace Melrevio.CZGLib.CZG2.Blocks
         AutomaticProtection = 0x4000000,
         // Member(s) the 031 views name; no value shown anywhere, so the next free bits.
         L5L1 = 0x8000000,
-        Buffer = 0x10000000
+        Buffer = 0x10000000,
+        Protect = 0x20000000, // named by 031's logic views
+        ReceiverTransmitterProtect = Transceiver | Protect,
+        Дипломат = 0x40000000,
+        АПВ = unchecked((int)0x80000000)
     }
 
     /// <summary>

@@ -8,7 +8,9 @@ namespace Melrevio.CZGLib.CZG2.Logic
         Work = 0,
         Return = 1,
         // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
-        oneInSecond = 2
+        oneInSecond = 2,
+        Repeating = 3, // named by 031's logic views
+        Timer = 4
     }
 
     /// <summary>
@@ -19,7 +21,9 @@ namespace Melrevio.CZGLib.CZG2.Logic
         Element = 0,
         FunctionalBlock = 1,
         // Members the callers (012 SmartMonitor) use by name; no value shown anywhere, so the next free values.
-        FreeSpace = 2
+        FreeSpace = 2,
+        FixedSetting = 3, // named by 031's LogicElementsEditor2
+        OutputLogicElement = 4
     }
 
     /// <summary>
@@ -44,6 +48,10 @@ namespace Melrevio.CZGLib.CZG2.Logic
         /// defined trigger.
         /// </summary>
         FTrig = 8,
-        RTrig = 9
+        RTrig = 9,
+        FR = 10, // named by 031's logic views
+        R = 11,
+        FRTriggerSR = 12,
+        FRTriggerT = 13
     }
 }

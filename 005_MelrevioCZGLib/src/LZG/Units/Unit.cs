@@ -30,7 +30,11 @@ namespace Melrevio.CZGLib.LZG.Units
         Discrete,
         MultUnits,
         Relative,
-        State
+        State,
+        LogicUnit, // named by 031's LogicView2
+        MathUnit1,
+        MathUnit2,
+        LogFunctionalUnit
     }
 
     /// <summary>

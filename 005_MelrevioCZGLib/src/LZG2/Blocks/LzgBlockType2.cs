@@ -97,6 +97,7 @@ namespace Melrevio.CZGLib.LZG2.Blocks
         ExtendMemoryBlock,
         ExtendedDigitalBlock,
         RPA,
-        RSTrigger
+        RSTrigger,
+        VirtualBuffer // named by 031's LogicView2
     }
 }
