@@ -23,7 +23,9 @@ namespace Melrevio.CZGForms
 
         #region ICzgDocumentView
 
-        public ICzgConfig CZGConfig { get; protected set; }
+        public CzgConfigBase CZGConfig { get; protected set; }
+
+        ICzgConfig ICzgDocumentView.CZGConfig => CZGConfig;
 
         public ICzgDocument CzgDocument { get; private set; }
 
@@ -101,7 +103,7 @@ namespace Melrevio.CZGForms
                 UnwireCzgEvents();
                 OnUninitalizing();
             }
-            CZGConfig = czgConfig;
+            CZGConfig = (CzgConfigBase)czgConfig;
             CzgCommandManager = commandManager;
             OnInitalizing();
             WireCzgEvents();

@@ -71,6 +71,11 @@ namespace Melrevio.CZGForms
 		bool IsNoName { get; }
 
 		/// <summary>
+		/// Признак того, что документ закрывается
+		/// </summary>
+		bool IsClosing { get; }
+
+		/// <summary>
 		/// Главная (контейнерная) форма приложения
 		/// </summary>
 		ICzgDocumentHostApplication HostApplication { get; }

@@ -344,11 +344,11 @@ namespace Melrevio.CZGForms
                 return;
 
             if (IsMatrixTab)
-                ExecuteCommand(_commands.DeleteItems_CreateCommand(Settings.MatrixList, selectedRows.ToList(), Resources.OcsParameterChanging));
+                ExecuteCommand(_commands.DeleteItems_CreateCommand<MatrixOcsItemList, MatrixOcsItem>(Settings.MatrixList, selectedRows.ToList(), Resources.OcsParameterChanging));
             else if (IsVKeyTab)
-                ExecuteCommand(_commands.DeleteItems_CreateCommand(Settings.VirtualKeys, selectedRows.ToList(), Resources.OcsParameterChanging));
+                ExecuteCommand(_commands.DeleteItems_CreateCommand<VirtualKeyOcsItemList, VirtualKeyOcsItem>(Settings.VirtualKeys, selectedRows.ToList(), Resources.OcsParameterChanging));
             else if (IsVarTab)
-                ExecuteCommand(_commands.DeleteItems_CreateCommand(Settings.Variables, selectedRows.ToList(), Resources.OcsParameterChanging));
+                ExecuteCommand(_commands.DeleteItems_CreateCommand<VariableOcsItemList, VariableOcsItem>(Settings.Variables, selectedRows.ToList(), Resources.OcsParameterChanging));
 
             // An empty list clears the selection, since the removed indexes may no longer exist
             // after the delete.
@@ -362,13 +362,13 @@ namespace Melrevio.CZGForms
                 return;
 
             if (IsMatrixTab)
-                ExecuteCommand(_commands.MoveItems_CreateCommand(Settings.MatrixList, 
+                ExecuteCommand(_commands.MoveItems_CreateCommand<MatrixOcsItemList, MatrixOcsItem>(Settings.MatrixList, 
                     selectedRows.ToList(), true, Resources.OcsParameterChanging));
             else if (IsVKeyTab)
-                ExecuteCommand(_commands.MoveItems_CreateCommand(Settings.VirtualKeys, 
+                ExecuteCommand(_commands.MoveItems_CreateCommand<VirtualKeyOcsItemList, VirtualKeyOcsItem>(Settings.VirtualKeys, 
                     selectedRows.ToList(), true, Resources.OcsParameterChanging));
             else if (IsVarTab)
-                ExecuteCommand(_commands.MoveItems_CreateCommand(Settings.Variables, 
+                ExecuteCommand(_commands.MoveItems_CreateCommand<VariableOcsItemList, VariableOcsItem>(Settings.Variables, 
                     selectedRows.ToList(), true, Resources.OcsParameterChanging));
 
             // The indexes are taken from the grid before it is rebound and shifted by one, so the
@@ -382,13 +382,13 @@ namespace Melrevio.CZGForms
                 return;
 
             if (IsMatrixTab)
-                ExecuteCommand(_commands.MoveItems_CreateCommand(Settings.MatrixList, 
+                ExecuteCommand(_commands.MoveItems_CreateCommand<MatrixOcsItemList, MatrixOcsItem>(Settings.MatrixList, 
                     selectedRows.ToList(), false, Resources.OcsParameterChanging));
             else if (IsVKeyTab)
-                ExecuteCommand(_commands.MoveItems_CreateCommand(Settings.VirtualKeys, 
+                ExecuteCommand(_commands.MoveItems_CreateCommand<VirtualKeyOcsItemList, VirtualKeyOcsItem>(Settings.VirtualKeys, 
                     selectedRows.ToList(), false, Resources.OcsParameterChanging));
             else if (IsVarTab)
-                ExecuteCommand(_commands.MoveItems_CreateCommand(Settings.Variables, 
+                ExecuteCommand(_commands.MoveItems_CreateCommand<VariableOcsItemList, VariableOcsItem>(Settings.Variables, 
                     selectedRows.ToList(), false, Resources.OcsParameterChanging));
 
             // Each index is shifted down by one to follow the moved items, so row 5 becomes 6.
