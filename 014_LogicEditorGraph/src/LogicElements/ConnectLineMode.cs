@@ -8,5 +8,7 @@ namespace LogicEditor.Graph.LogicElements
     None = -1,
     Inverse = 0,
     Direct = 1,
+    Dinamic = 2, // named by 031's CZGLogicImporter: dynamic (edge) and static inputs of an imported element
+    Static = 3,
   }
 }

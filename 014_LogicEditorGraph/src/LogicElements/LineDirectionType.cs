@@ -10,6 +10,7 @@ namespace LogicEditor.Graph.LogicElements
     /// </summary>
     Unknown = 0,
     Horizontal,
-    Vertical
+    Vertical,
+    RightHorizontalDown // named by 031's CZGLogicImporter
   }
 }

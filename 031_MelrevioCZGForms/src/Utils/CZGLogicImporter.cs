@@ -6,6 +6,7 @@ using LogicEditor;
 using Melrevio.CZGForms;
 using LogicEditor.Graph.LogicElements;
 using System.Runtime.InteropServices;
+using Microsoft.Office.Interop.Visio;
 
 namespace Melrevio.CZGForms.Utils
 {
