@@ -8,7 +8,8 @@ namespace LogicEditor.Graph.LogicElements
     None = -1,
     Inverse = 0,
     Direct = 1,
-    Dinamic = 2, // named by 031's CZGLogicImporter: dynamic (edge) and static inputs of an imported element
-    Static = 3,
+    // Input kinds the configurator's Visio logic import sets (031): dynamic (added) and static inputs.
+    Dinamic,
+    Static,
   }
 }

@@ -11,6 +11,7 @@ namespace LogicEditor.Graph.LogicElements
     Unknown = 0,
     Horizontal,
     Vertical,
-    RightHorizontalDown // named by 031's CZGLogicImporter
+    // Right, horizontal then down: the route the configurator's Visio logic import gives its lines (031).
+    RightHorizontalDown
   }
 }

@@ -98,6 +98,10 @@ namespace Melrevio.CZGLib.LZG2.Blocks
         ExtendedDigitalBlock,
         RPA,
         RSTrigger,
+        // Output blocks 035's RegBlockStatesForm2 reads from the registrator's "Prc" group; next free values.
+        ComplexOutput,
+        AdditionalPowerSupply,
+        AnalogOutput,
         VirtualBuffer // named by 031's LogicView2
     }
 }
