@@ -55,6 +55,8 @@ namespace Melrevio.CZGLib.CZG2.Chains
         Signal,
         Vrcs,
         // Named by 015 DocxSettingReportCreator (chains with the reverse-current setting); next free value.
-        Rls
+        Rls,
+        // Named by the ARM's protection measures screen (011 ProtectMeasuresForm2); next free value.
+        Backlash
     }
 }
