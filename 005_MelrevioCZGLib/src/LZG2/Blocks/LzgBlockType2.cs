@@ -101,6 +101,7 @@ namespace Melrevio.CZGLib.LZG2.Blocks
         // Output blocks 035's RegBlockStatesForm2 reads from the registrator's "Prc" group; next free values.
         ComplexOutput,
         AdditionalPowerSupply,
-        AnalogOutput
+        AnalogOutput,
+        VirtualBuffer // named by 031's LogicView2
     }
 }
