@@ -388,7 +388,10 @@ namespace Melrevio.Common
             v4,
             // Named by the configurator's views (031).
             DFC,
-            UROV
+            UROV,
+            // Named by the configurator's main window (022): Main is the library mode it falls back to.
+            Main,
+            New
         }
 
         public static bool SocketConnected(Socket s)

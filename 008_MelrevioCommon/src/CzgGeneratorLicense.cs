@@ -113,6 +113,15 @@ namespace Melrevio.Common
     BC_RPA = 79, // named by 031's chains view; no licence grants it here
     Int_Synthesis = 80, // named by 031's chains view; no licence grants it here
     RPA = 81, // named by 031's chains view; no licence grants it here
-    RPA_Synthesis = 82 // named by 031's chains view; no licence grants it here
+    RPA_Synthesis = 82, // named by 031's chains view; no licence grants it here
+    Sybenor = 83, // named by 022's project tree builder and caption; no licence grants it here
+    Kadry = 84, // named by 022's project tree builder and caption; no licence grants it here
+    Kadry2 = 85, // named by 022's project tree builder and caption; no licence grants it here
+    Series141 = 86, // named by 022's project tree builder and caption; no licence grants it here
+    Series141Lite = 87, // named by 022's project tree builder and caption; no licence grants it here
+    Series143 = 88, // named by 022's project tree builder and caption; no licence grants it here
+    SBN = 89, // named by 022's project tree builder and caption; no licence grants it here
+    SBND = 90, // named by 022's project tree builder and caption; no licence grants it here
+    Svtp5d = 91, // named by 022's project tree builder and caption; no licence grants it here
   }
 }

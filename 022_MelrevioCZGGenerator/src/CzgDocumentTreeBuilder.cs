@@ -564,7 +564,7 @@ namespace Melrevio.CZGGenerator
         private static void BuildDocumentTree(CzgDocument czgDocument, TreeNode documentNode)
         {
             // Old-format documents are gated on the central processor firmware version alone.
-            var cfgVersion = czgDocument.CzgConfig.Versions[Version.CZGVersionType.CentralProcessor];
+            var cfgVersion = czgDocument.CzgConfig.Versions[Version.CZGVersionType.CZG];
             var hdBranch = AddMainDocumentViewNode(documentNode, Resources.CzgDocumentTreeBuilder_BuildDocumentTree_Апаратная_часть, ImgIndTree.CabinetIndex);
             AddDocumentViewNode(hdBranch, CzgDocumentViewTypes.BlocksView, ImgIndTree.PanelIndex);
             var lic = czgDocument.License;
@@ -596,7 +596,7 @@ namespace Melrevio.CZGGenerator
             var logic = AddDocumentViewNode(lgBranch, CzgDocumentViewTypes.LogicViewType, Resources.CzgDocumentTreeBuilder_BuildDocumentTree_Логика, ImgIndTree.ParamsIndex);
             AddDocumentViewNode(logic, CzgDocumentViewTypes.DTListView, ImgIndTree.DelayTimeIndex);
 
-            if (czgDocument.CzgConfig.Versions[Version.CZGVersionType.CentralProcessor] >= (Version.CZGVersion)"4.0.3.0")
+            if (czgDocument.CzgConfig.Versions[Version.CZGVersionType.CZG] >= (Version.CZGVersion)"4.0.3.0")
                 AddDocumentViewNode(lgBranch, CzgDocumentViewTypes.ProgramLiningsView, Resources.CzgDocumentTreeBuilder_BuildDocumentTree_Программные_накладки, ImgIndTree.ImosOverIndex);
             AddDocumentViewNode(lgBranch, CzgDocumentViewTypes.MatrixView, ImgIndTree.MatrixIndex);
             if (cfgVersion >= (Version.CZGVersion)"4.0.2.0")

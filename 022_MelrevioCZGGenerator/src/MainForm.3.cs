@@ -323,10 +323,10 @@ namespace Melrevio.CZGGenerator
                 // afterwards.
                 if (reserveNow && reserveOld && (this.HostApplicationType == HostApplicationType.Configurator && !flag || this.HostApplicationType == HostApplicationType.ConfigWpfTest))
                 {
-                    using (var reserveNewArh = new ArhFile(fileName, ArhVersion.SevenZip))
+                    using (var reserveNewArh = new ArhFile(fileName, ArhVersion.Version2))
                     {
                         var newFiles = reserveNewArh.GetFiles();
-                        using (var reserveOldArh = new ArhFile(doc.FileName, ArhVersion.SevenZip))
+                        using (var reserveOldArh = new ArhFile(doc.FileName, ArhVersion.Version2))
                         {
                             var oldFiles = reserveOldArh.GetFiles(Features.AllXmlFilter);
                             foreach (var file in oldFiles)
@@ -606,7 +606,7 @@ namespace Melrevio.CZGGenerator
                     _projectTreeFrom.AddDocument(doc, CzgDocumentTreeBuilder.DocumentInfo.NewDocument);
 
                     var installedView = _projectTreeFrom.GetDocumentFirstView(doc);
-                    if (installedView.IsNotNull)
+                    if (installedView.IsNotNull())
                         doc.OpenDocumentView(installedView);
 
                     _projectTreeFrom.Activate();

@@ -73,11 +73,11 @@ namespace Melrevio.CZGGenerator {
 			var configLanguage = CZGLib.CZG.CzgConfigBase.GetConfigLanguage(fileName);
 			if (isCzgVersion_410plus)
 				configLanguage = Thread.CurrentThread.CurrentUICulture.Name.StartsWith("en")
-									 ? CzgConfigLanguage.EN
+									 ? CzgConfigLanguage.English
 									 : Thread.CurrentThread.CurrentUICulture.Name.StartsWith("es")
-											 ? CzgConfigLanguage.ES
-											 : CzgConfigLanguage.RU;
-			if (configLanguage == CzgConfigLanguage._unknown) configLanguage = CzgConfigLanguage.RU;
+											 ? CzgConfigLanguage.Spanish
+											 : CzgConfigLanguage.Russian;
+			if (configLanguage == CzgConfigLanguage.UnknownLanguage) configLanguage = CzgConfigLanguage.Russian;
 			var flexConfigLanguage = configLanguage;
 			bool isLoadMnemoFile = false;
 			var mnemoFilePath = String.Empty;
@@ -209,7 +209,7 @@ namespace Melrevio.CZGGenerator {
 			_openedDocuments.Add(czgDocument);
 			_projectTreeFrom.AddDocument(czgDocument, CzgDocumentTreeBuilder.DocumentInfo.OpenDocument);
 			var documentView = _projectTreeFrom.GetDocumentFirstView(czgDocument);
-			if (documentView.IsNotNull) czgDocument.OpenDocumentView(documentView);
+			if (documentView.IsNotNull()) czgDocument.OpenDocumentView(documentView);
 			_projectTreeFrom.Activate();
 			CzgConfig2 czgConfig2 = czgDocument.CzgConfig as CzgConfig2;
 			if (czgConfig2 != null && czgConfig2.Soft.Flash_Param.IsChanged) LogInfoAndNotifyUser(Log, Resources.MainForm_OpenDocument_);
@@ -365,7 +365,7 @@ namespace Melrevio.CZGGenerator {
 		);
 
 		private static void UnpackingMnemoFilesFromArh(string arhFileName, string unpackFolder) {
-			using (ArhFile arhFile = new ArhFile(arhFileName, ArhVersion._unknown)) {
+			using (ArhFile arhFile = new ArhFile(arhFileName, ArhVersion.None)) {
 				var allBmpInArh = arhFile.GetFiles(Features.AllBmpFilter);
 				// Bitmaps whose path contains "nemo" are not extracted. The comparison is
 				// case-sensitive and uses the current culture.

@@ -263,11 +263,11 @@ namespace Melrevio.CZGGenerator {
             toolStripContainer1.TopToolStripPanel.Controls.Remove(toolStripLogic);
             toolStripContainer1.TopToolStripPanel.Controls.Remove(toolStripCzgConfig);
 
-            _locationToolStripList.Add(new LocationToolStrip(this.toolStripReports, Properties.Settings.Default.MainForm_toolStripReports_Location));
-            _locationToolStripList.Add(new LocationToolStrip(this.toolStripFile, Properties.Settings.Default.MainForm_toolStripFile_Location));
-            _locationToolStripList.Add(new LocationToolStrip(this.toolStripFlexLogic, Properties.Settings.Default.MainForm_toolStripFlexLogic_Location));
-            _locationToolStripList.Add(new LocationToolStrip(this.toolStripLogic, Properties.Settings.Default.MainForm_toolStripLogic_Location));
-            _locationToolStripList.Add(new LocationToolStrip(this.toolStripCzgConfig, Properties.Settings.Default.MainForm_toolStripCzgConfig_Location));
+            _locationToolStripList.Add(new LocationToolStrip(this.toolStripReports, Properties.Settings.Default.MainForm_toolStripReports_Location, true));
+            _locationToolStripList.Add(new LocationToolStrip(this.toolStripFile, Properties.Settings.Default.MainForm_toolStripFile_Location, true));
+            _locationToolStripList.Add(new LocationToolStrip(this.toolStripFlexLogic, Properties.Settings.Default.MainForm_toolStripFlexLogic_Location, true));
+            _locationToolStripList.Add(new LocationToolStrip(this.toolStripLogic, Properties.Settings.Default.MainForm_toolStripLogic_Location, true));
+            _locationToolStripList.Add(new LocationToolStrip(this.toolStripCzgConfig, Properties.Settings.Default.MainForm_toolStripCzgConfig_Location, true));
 
             // Final refresh of command availability and caption after all panels, the licence mode
             // and any file opened from the command line are in place.
@@ -292,7 +292,7 @@ namespace Melrevio.CZGGenerator {
 				// The map lookup throws if the licence value has no entry, so every licence flag
 				// combination must map to a host type.
 				HostApplicationType = Common.Common.GetHostApplicationTypeByLicenseMap()[
-					LicenseCollector.GetLicenseByFuncCode(FunctionalityCode.HostApplicationTypeFlagMask)];
+					LicenseCollector.GetLicenseByFuncCode(Melrevio.Common.FunctionalityCode.None)];
 				_projectTreeFrom.HostApplicationType = HostApplicationType;
 
 				// This lookup indexes directly and throws for a missing host type, while the
@@ -350,6 +350,11 @@ namespace Melrevio.CZGGenerator {
         /// Ключ для списка последних файлов
         /// </summary>
         private const string MruRegistryKeyName = "software\\Sybenor\\CZGGenerator\\MRU";
+        /// <summary>
+        /// Most files kept in the recent files lists
+        /// </summary>
+        private const int MaxMRUFilesCount = 10;
+        private static readonly NLog.Logger _log = NLog.LogManager.GetLogger("Melrevio.CZGGenerator");
 
         private Melrevio.CzgServices.Reports_v6.OPCDataReportGenerator _opcDataReportGeneratorV6;
         private Melrevio.CzgServices.Reports_v6.OPCDataXmlReportGenerator _opcDataXmlReportGenerator;
