@@ -271,7 +271,7 @@ namespace Melrevio.CZGGenerator
 				System.Windows.Forms.ToolStripManager.Merge(scheme.toolStripElementEditor, this.toolStripLogic);
 				this.toolStripLogic.Visible = true;
 
-				if (scheme.Mode == SchemeMode.View && !scheme.SchemeVersionSelected)
+				if (scheme.Mode == SchemeMode.Scheme && !scheme.SchemeVersionSelected)
 					scheme.SelectSchemeVersionByAskingUser();
 
 				CzgConfig2 config = docView.CZGConfig as CzgConfig2;

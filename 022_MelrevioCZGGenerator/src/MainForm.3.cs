@@ -339,7 +339,7 @@ namespace Melrevio.CZGGenerator
                                     reserveOldArh.ExtractFileTo(file, tempExtract);
                                     if (File.Exists(tempExtract))
                                     {
-                                        reserveNewArh.AddFile(tempExtract);
+                                        reserveNewArh.AddFile(tempExtract, file);
                                         File.Delete(tempExtract);
                                     }
                                     // Directory.Delete without recursion succeeds only when the
@@ -529,6 +529,11 @@ namespace Melrevio.CZGGenerator
 
             return true;
         }
+
+        /// <summary>
+        /// Config types kept in an archive together with their related files: cabinet level and later.
+        /// </summary>
+        private static readonly CzgConfigType[] ConfigTypesMustBeSavedAsArh = { CzgConfigType.v06_Cf_Target_FreqIndependent, CzgConfigType.v07_Cf_Target_FreqIndependent, CzgConfigType.v08_M300_Platform };
 
         private static bool ConfigMustBeSavedAsArh(ICzgConfig czgConfig)
         {

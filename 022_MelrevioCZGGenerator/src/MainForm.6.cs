@@ -68,7 +68,7 @@ namespace Melrevio.CZGGenerator
                                 // Logic integrity is restored only after a successful import and
                                 // before the matrix inputs are relabelled, because the labels come
                                 // from the freshly imported matrix.
-                                logicView.RestoreCzgLogicIntegrity();
+                                logicView.RestoreCzgLogicIntegrity(false);
                                 var matrixInputs = logicView.GetMatrixInputs();
                                 var imosCount = czgDocument.CzgConfig.Matrix.ImosCount;
                                 if (matrixInputs != null)
@@ -134,7 +134,7 @@ namespace Melrevio.CZGGenerator
                         {
                             statForm.ChangeStatus(Resources.MainForm_actImportDataConfigurationSynchronizationLogic);
                             var logicView = czgDocument2.LogicViewFP;
-                            logicView.RestoreCzgLogicIntegrity(externalCall: false);
+                            logicView.RestoreCzgLogicIntegrity(afterLoading: false);
                         }
 
                         // If ExecuteNotAsync or RestoreCzgLogicIntegrity throws, this line is

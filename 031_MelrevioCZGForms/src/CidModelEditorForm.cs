@@ -699,7 +699,7 @@ namespace Melrevio.CZGForms
             if (page == null)
                 return;
             BaseElement61850 node = page.Node;
-            tvNodes.SelectNodeByTag(node);
+            TreeNodeHelper.SelectNodeByTag(tvNodes, node);
         }
 
         private void VerifyTree()
@@ -726,7 +726,7 @@ namespace Melrevio.CZGForms
             // an earlier run.
             if (e.RowIndex < 0 || e.RowIndex >= _messageDSource.Count) return;
             BaseElement61850 node = _messageDSource[e.RowIndex].Node;
-            tvNodes.SelectNodeByTag(node);
+            TreeNodeHelper.SelectNodeByTag(tvNodes, node);
         }
 
         private void tsbVerify_Click(object sender, EventArgs e)
@@ -736,7 +736,7 @@ namespace Melrevio.CZGForms
 
         private void NodeClicked(object sender, EventArgs e)
         {
-            tvNodes.SelectNodeByTag(sender as BaseElement61850);
+            TreeNodeHelper.SelectNodeByTag(tvNodes, sender as BaseElement61850);
         }
 
         private void actionFillModel_Execute_1(object sender, EventArgs e)

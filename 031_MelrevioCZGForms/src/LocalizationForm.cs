@@ -492,7 +492,7 @@ namespace Melrevio.CZGForms
             // Cells are grouped by source column and then ordered by row, which sets the paste
             // layout below.
             var bufferList = _buffer.OrderBy(x => x.col).ThenBy(x => x.row)
-                 .Select(x => new ab<int, int, string>(x.col, x.row, x.Value)).ToList();
+                 .Select(x => new { Col = x.col, Row = x.row, Val = x.Value }).ToList();
             if (!bufferList.Any())
                 return;
 
