@@ -263,11 +263,11 @@ namespace Melrevio.CZGGenerator {
             toolStripContainer1.TopToolStripPanel.Controls.Remove(toolStripLogic);
             toolStripContainer1.TopToolStripPanel.Controls.Remove(toolStripCzgConfig);
 
-            _locationToolStripList.Add(new LocationToolStrip(this.toolStripReports, Properties.Settings.Default.MainForm_toolStripReports_Location, true));
-            _locationToolStripList.Add(new LocationToolStrip(this.toolStripFile, Properties.Settings.Default.MainForm_toolStripFile_Location, true));
-            _locationToolStripList.Add(new LocationToolStrip(this.toolStripFlexLogic, Properties.Settings.Default.MainForm_toolStripFlexLogic_Location, true));
-            _locationToolStripList.Add(new LocationToolStrip(this.toolStripLogic, Properties.Settings.Default.MainForm_toolStripLogic_Location, true));
-            _locationToolStripList.Add(new LocationToolStrip(this.toolStripCzgConfig, Properties.Settings.Default.MainForm_toolStripCzgConfig_Location, true));
+            _locationToolStripList.Add(new LocationToolStrip(this.toolStripReports, Properties.Settings.Default.MainForm_toolStripReports_Location, false));
+            _locationToolStripList.Add(new LocationToolStrip(this.toolStripFile, Properties.Settings.Default.MainForm_toolStripFile_Location, false));
+            _locationToolStripList.Add(new LocationToolStrip(this.toolStripFlexLogic, Properties.Settings.Default.MainForm_toolStripFlexLogic_Location, false));
+            _locationToolStripList.Add(new LocationToolStrip(this.toolStripLogic, Properties.Settings.Default.MainForm_toolStripLogic_Location, false));
+            _locationToolStripList.Add(new LocationToolStrip(this.toolStripCzgConfig, Properties.Settings.Default.MainForm_toolStripCzgConfig_Location, false));
 
             // Final refresh of command availability and caption after all panels, the licence mode
             // and any file opened from the command line are in place.
