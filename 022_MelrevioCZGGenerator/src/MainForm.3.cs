@@ -323,10 +323,10 @@ namespace Melrevio.CZGGenerator
                 // afterwards.
                 if (reserveNow && reserveOld && (this.HostApplicationType == HostApplicationType.Configurator && !flag || this.HostApplicationType == HostApplicationType.ConfigWpfTest))
                 {
-                    using (var reserveNewArh = new ArhFile(fileName, ArhVersion.SevenZip))
+                    using (var reserveNewArh = new ArhFile(fileName, ArhVersion.Version2))
                     {
                         var newFiles = reserveNewArh.GetFiles();
-                        using (var reserveOldArh = new ArhFile(doc.FileName, ArhVersion.SevenZip))
+                        using (var reserveOldArh = new ArhFile(doc.FileName, ArhVersion.Version2))
                         {
                             var oldFiles = reserveOldArh.GetFiles(Features.AllXmlFilter);
                             foreach (var file in oldFiles)
@@ -339,7 +339,7 @@ namespace Melrevio.CZGGenerator
                                     reserveOldArh.ExtractFileTo(file, tempExtract);
                                     if (File.Exists(tempExtract))
                                     {
-                                        reserveNewArh.AddFile(tempExtract);
+                                        reserveNewArh.AddFile(tempExtract, file);
                                         File.Delete(tempExtract);
                                     }
                                     // Directory.Delete without recursion succeeds only when the
@@ -530,6 +530,11 @@ namespace Melrevio.CZGGenerator
             return true;
         }
 
+        /// <summary>
+        /// Config types kept in an archive together with their related files: cabinet level and later.
+        /// </summary>
+        private static readonly CzgConfigType[] ConfigTypesMustBeSavedAsArh = { CzgConfigType.v06_Cf_Target_FreqIndependent, CzgConfigType.v07_Cf_Target_FreqIndependent, CzgConfigType.v08_M300_Platform };
+
         private static bool ConfigMustBeSavedAsArh(ICzgConfig czgConfig)
         {
             return ConfigTypesMustBeSavedAsArh.Contains(czgConfig.ConfigType);
@@ -606,7 +611,7 @@ namespace Melrevio.CZGGenerator
                     _projectTreeFrom.AddDocument(doc, CzgDocumentTreeBuilder.DocumentInfo.NewDocument);
 
                     var installedView = _projectTreeFrom.GetDocumentFirstView(doc);
-                    if (installedView.IsNotNull)
+                    if (installedView.IsNotNull())
                         doc.OpenDocumentView(installedView);
 
                     _projectTreeFrom.Activate();
