@@ -60,7 +60,7 @@ namespace Telerik.Windows.Controls
         }
     }
 
-    public class RadContextMenu : ContextMenu
+    public partial class RadContextMenu : ContextMenu
     {
         public static readonly DependencyProperty ContextMenuProperty =
             DependencyProperty.RegisterAttached("ContextMenu", typeof(RadContextMenu), typeof(RadContextMenu));
@@ -82,7 +82,7 @@ namespace Telerik.Windows.Controls
 
     public enum TextSearchMode { StartsWith, StartsWithCaseSensitive, Contains, ContainsCaseSensitive }
 
-    public class RadComboBox : ComboBox
+    public partial class RadComboBox : ComboBox
     {
         public bool IsFilteringEnabled { get; set; }
         public TextSearchMode TextSearchMode { get; set; }
@@ -101,7 +101,7 @@ namespace Telerik.Windows.Controls
 
     public class RadListBoxItem : ListBoxItem { }
 
-    public class RadTabControl : TabControl { }
+    public partial class RadTabControl : TabControl { }
 
     public class RadTabItem : TabItem { }
 
@@ -153,7 +153,7 @@ namespace Telerik.Windows.Controls
 
     public class RadProgressBar : ProgressBar { }
 
-    public class RadNumericUpDown : RadRangeBase { }
+    public partial class RadNumericUpDown : RadRangeBase { }
 
     public class RadWatermarkTextBox : TextBox
     {
@@ -189,7 +189,7 @@ namespace Telerik.Windows.Controls
 
         public bool IsDropDownOpen { get; set; }
 
-        public event EventHandler Click;
+        public event RoutedEventHandler Click;
 
         public event EventHandler SelectedColorChanged;
     }

@@ -43,7 +43,7 @@ namespace Telerik.Windows.Controls
         public GridViewDataControl DataControl { get; internal set; }
         public Telerik.Windows.Data.SortingState SortingState { get; set; }
 
-        public event EventHandler<ColumnSortingStateChangedEventArgs> SortingStateChanged;
+        public event EventHandler<RadRoutedPropertyChangedEventArgs<Telerik.Windows.Data.SortingState>> SortingStateChanged;
 
         public virtual FrameworkElement CreateCellElement(GridViewCell cell, object dataItem)
             => CellTemplate?.LoadContent() as FrameworkElement ?? new TextBlock { DataContext = dataItem };
@@ -181,7 +181,7 @@ namespace Telerik.Windows.Controls
     {
         public GridViewColumn Column { get; set; }
         public FrameworkElement EditingElement { get; set; }
-        public object Row { get; set; }
+        public GridViewRowItem Row { get; set; }
         public RoutedEventArgs EditingEventArgs { get; set; }
     }
 

@@ -84,3 +84,13 @@ namespace Telerik.Windows.Data
         }
     }
 }
+
+namespace Telerik.Windows.Data
+{
+    /// <summary>Groups the rows by a key taken from each element; the groups are ordered by a key taken from the group.</summary>
+    public class GroupDescriptor<TElement, TKey, TSortingKey> : GroupDescriptorBase
+    {
+        public System.Linq.Expressions.Expression<System.Func<TElement, TKey>> GroupingExpression { get; set; }
+        public System.Linq.Expressions.Expression<System.Func<IGrouping<TKey, TElement>, TSortingKey>> GroupSortingExpression { get; set; }
+    }
+}

@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace Arm4.Model
 {
-    internal class MemoryMap : IEnumerable<MemoryBlock>
+    internal partial class MemoryMap : IEnumerable<MemoryBlock>
     {
         private readonly List<MemoryBlock> _memoryMap = new List<MemoryBlock>();
 

@@ -72,3 +72,18 @@ namespace Arm4.Model
         public readonly System.Collections.Generic.List<ProtectVectorDescr> ProtectVectors = new System.Collections.Generic.List<ProtectVectorDescr>();
     }
 }
+namespace Arm4.Model
+{
+    /// <summary>
+    /// Единица вектора защиты (ProtectVectorDescr.Unit, слово из буфера описания). Амперы - всё, что не
+    /// В и не Ом (AnalogInputsPage); номера не видны нигде, поэтому по порядку.
+    /// </summary>
+    internal static class ProtectVectorUnit
+    {
+        public const int A = 0;
+        public const int V = 1;
+        public const int Om = 2;
+        public const int DEG = 3;
+        public const int RAD = 4;
+    }
+}

@@ -6,6 +6,9 @@ using Melrevio.CZGLib;
 using Cfg.Properties;
 using System.Collections.Generic;
 using Arm4.View;
+using Message = Arm4.View.Message;
+using Telerik.Windows.Documents.Spreadsheet.Model;
+using Telerik.Windows.Documents.Spreadsheet.FormatProviders.OpenXml.Xlsx;
 
 namespace Arm4.Model
 {
@@ -25,7 +28,7 @@ namespace Arm4.Model
                 FilterIndex = 1
             })
             {
-                exportSaveFileDialogHtml.FileOk += Classes.ExtendedPath.OpenSaveDialogFileOk;
+                exportSaveFileDialogHtml.FileOk += View.Classes.ExtendedPath.OpenSaveDialogFileOk;
                 if (DialogService.ShowDialog(exportSaveFileDialogHtml) != DialogResult.OK) return;
                 try
                 {
@@ -61,7 +64,7 @@ namespace Arm4.Model
                 FilterIndex = 1
             })
             {
-                exportSaveFileDialogXlsx.FileOk += Classes.ExtendedPath.OpenSaveDialogFileOk;
+                exportSaveFileDialogXlsx.FileOk += View.Classes.ExtendedPath.OpenSaveDialogFileOk;
                 if (DialogService.ShowDialog(exportSaveFileDialogXlsx) != DialogResult.OK) return;
                 try
                 {
@@ -105,7 +108,7 @@ namespace Arm4.Model
             };
             try
             {
-                exportSaveFileDialogXlsx.FileOk += Classes.ExtendedPath.OpenSaveDialogFileOk;
+                exportSaveFileDialogXlsx.FileOk += View.Classes.ExtendedPath.OpenSaveDialogFileOk;
                 if (DialogService.ShowDialog(exportSaveFileDialogXlsx) != DialogResult.OK) return;
                 var workbook = dataGrid1.ExportToWorkbook(exportOptions);
                 var worksheet = workbook.ActiveWorksheet;

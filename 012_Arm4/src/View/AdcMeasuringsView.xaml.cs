@@ -25,7 +25,7 @@ namespace Arm4.View
         private void SignalsList_OnMouseRightButtonDown(object sender, MouseButtonEventArgs e)
         {
             // Only a right-click that actually selected a row changes the reference channel.
-            if (!e.SelectOnClick())
+            if (!ControlUtils.SelectOnClick(e))
                 return;
             
             if (SignalsList.SelectedItem is AdcInputViewModel input)

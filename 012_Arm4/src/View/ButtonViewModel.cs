@@ -196,7 +196,7 @@ namespace Arm4.View
                 // key. When that list is null, the null-conditional comparison is false and the
                 // generated label is used instead.
                 if (Config.BlockList?.IndicationBlock?.LzgBlock.OperationalKeysNames?.Count > key)
-                    return key >= 0 ? Config.BlockList.IndicationBlock.LzgBlock.OperationalKeysNames[key].LanguageString : null;
+                    return key >= 0 ? Config.BlockList.IndicationBlock.LzgBlock.OperationalKeysNames[key].GetValue() : null;
                 else
                     return key >= 0 ? (key % 2 == 0 ? "" : "Shift+") + "S" + ((key / 2) + 1).ToString() : null;
             }

@@ -124,7 +124,7 @@ namespace Arm4.View
             ipAddressViewModel.Value = NormalizeIp(ipAddressViewModel.Value);
             if (!ipAddressViewModel.IsValid)
             {
-                Message.Error(Resources.ErrorValidationIpAddress, this);
+                Message.Error(Cfg.Properties.Resources.ErrorValidationIpAddress, this);
                 return false;
             }
             // With no list selection the version is null. Whether connecting is allowed then
@@ -132,7 +132,7 @@ namespace Arm4.View
             string versionTerminal = terminal?.TermDesc.CoreVersion;
             if (!CZGVersionsRegistry.CoreVersionSupported(versionTerminal))
             {
-                Message.Error(String.Format(Resources.MainForm_OpenDocument_Версия_LZG_не_поддерживается, versionTerminal));
+                Message.Error(String.Format(Cfg.Properties.Resources.MainForm_OpenDocument_Версия_LZG_не_поддерживается, versionTerminal));
                 return false;
             }
             return true;
@@ -163,7 +163,7 @@ namespace Arm4.View
             {
                 if (!_portViewModel.IsValid)
                 {
-                    Message.Error(Resources.ErrorValidationTcpPort, this);
+                    Message.Error(Cfg.Properties.Resources.ErrorValidationTcpPort, this);
                     return;
                 }
 
@@ -174,18 +174,18 @@ namespace Arm4.View
                 {
                     if (string.IsNullOrEmpty(gateIpAddressViewModel.Value))
                     {
-                        Message.Error(Resources.YouMustEnterIpAddressGate, this);
+                        Message.Error(Cfg.Properties.Resources.YouMustEnterIpAddressGate, this);
                         return;
                     }
                     if (!gateIpAddressViewModel.IsValid)
                     {
-                        Message.Error(Resources.ErrorValidationIpAddressGate, this);
+                        Message.Error(Cfg.Properties.Resources.ErrorValidationIpAddressGate, this);
                         return;
                     }
 
                     if (!_gatePortViewModel.IsValid)
                     {
-                        Message.Error(Resources.ErrorValidationIpAddressToGate, this);
+                        Message.Error(Cfg.Properties.Resources.ErrorValidationIpAddressToGate, this);
                         return;
                     }
 
@@ -211,7 +211,7 @@ namespace Arm4.View
             {
                 if (ComPortHft.SelectedItem == null)
                 {
-                    Message.Error(Resources.ConnectView_ConnectButton_Click_Port_not_selected, this);
+                    Message.Error(Cfg.Properties.Resources.ConnectView_ConnectButton_Click_Port_not_selected, this);
                     return;
                 }
                 string port = (string)ComPortHft.SelectedItem;
@@ -244,7 +244,7 @@ namespace Arm4.View
             Logging.TraceUserMethod(string.Format("{0}  {1}", connectionType, termConnection.Client.Address));
             Connection = termConnection;
 
-            ProgressView progressView = new ProgressView(null) { Owner = this, Title = string.Format("{0}...", Resources.Connection) };
+            ProgressView progressView = new ProgressView(null) { Owner = this, Title = string.Format("{0}...", Cfg.Properties.Resources.Connection) };
             // The connect runs off the UI thread while the progress dialog below blocks the
             // window. Every touch of controls and DialogResult must go back through the
             // dispatcher. Setting progressView.DialogResult is what closes the modal and lets
@@ -345,7 +345,7 @@ namespace Arm4.View
 
         private void TcpDeleteAllClick(object sender, RoutedEventArgs e)
         {
-            if (!Message.Question(Resources.RequestDeleteAllTerminals))
+            if (!Message.Question(Cfg.Properties.Resources.RequestDeleteAllTerminals))
                 return;
             // RemoveAll goes through the selected item's Owner, so nothing is removed when no row
             // is selected.
@@ -473,7 +473,7 @@ namespace Arm4.View
             Arm4UserSettings.Inst.Terminals = Arm4UserSettings.Inst.Terminals.Where(t => t.Address != port || t.IsHft).ToList();
             comPort_SelectionChanged(null, null);
 
-            ProgressView progressView = new ProgressView(null) { Owner = this, Title = Resources.SearchTerminalProgress };
+            ProgressView progressView = new ProgressView(null) { Owner = this, Title = Cfg.Properties.Resources.SearchTerminalProgress };
             Utility.StartNewTaskWithSaveCulture(() =>
             {
                 Thread.Sleep(10);
@@ -674,13 +674,13 @@ namespace Arm4.View
         {
             if (!moxaIpAddressViewModel.IsValid)
             {
-                Message.Error(Resources.ErrorValidationIpAddress, this);
+                Message.Error(Cfg.Properties.Resources.ErrorValidationIpAddress, this);
               return;
             }
 
             if (!_moxaPortViewModel.IsValid)
             {
-                Message.Error(Resources.ErrorValidationTcpPort, this);      
+                Message.Error(Cfg.Properties.Resources.ErrorValidationTcpPort, this);      
                 return;
             }
 
@@ -695,10 +695,10 @@ namespace Arm4.View
                 var client = new ModbusRtuByTcpClient(moxaIpAddressViewModel.Value, int.Parse(_moxaPortViewModel.Value), 0);
                 if (!client.Connect(false))
                 {
-                    Message.Error(String.Format(Resources.CouldNotConnectToTerminal, client.Address + ":" + client.Port + " " + client.Addr));
+                    Message.Error(String.Format(Cfg.Properties.Resources.CouldNotConnectToTerminal, client.Address + ":" + client.Port + " " + client.Addr));
                     return;
                 }
-                ProgressView progressView = new ProgressView(null) { Owner = this, Title = Resources.SearchTerminalProgress };
+                ProgressView progressView = new ProgressView(null) { Owner = this, Title = Cfg.Properties.Resources.SearchTerminalProgress };
                 Utility.StartNewTaskWithSaveCulture(() =>
                 {
                     Thread.Sleep(10);
@@ -719,7 +719,7 @@ namespace Arm4.View
 
             if (terms == null || !terms.Any())
             {
-                Message.Error(Resources.NoTerminalsFound);
+                Message.Error(Cfg.Properties.Resources.NoTerminalsFound);
                 return;
             }
 
@@ -747,7 +747,7 @@ namespace Arm4.View
 
         private void MoxaIpDeleteAllClick(object sender, Telerik.Windows.RadRoutedEventArgs e)
         {
-            if (!Message.Question(Resources.RequestDeleteAllTerminals))
+            if (!Message.Question(Cfg.Properties.Resources.RequestDeleteAllTerminals))
                 return;
             if (TermListMoxa.SelectedItem is IpTerminalViewModel term)
                 term.Owner.RemoveAll();

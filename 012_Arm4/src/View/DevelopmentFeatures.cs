@@ -205,10 +205,10 @@ namespace Arm4.View
             string lzgVersionStr = ShIniFile.GetStringParameterValue(versionSection, "VerLzg");
 
             CZGVersion czgVersion = default(CZGVersion);
-            if (!CZGVersion.TryParse(czgVersionStr, ref czgVersion))
+            if (!CZGVersion.TryParse(czgVersionStr, out czgVersion))
                 throw new ValidationException(Resources.InvalidFileStructure);
             CZGVersion lzgVersion = default(CZGVersion);
-            if (!CZGVersion.TryParse(lzgVersionStr, ref lzgVersion))
+            if (!CZGVersion.TryParse(lzgVersionStr, out lzgVersion))
                 throw new ValidationException(Resources.InvalidFileStructure);
 
             // Verification runs before the versions and FileName are assigned, so a failure here

@@ -2,6 +2,7 @@ using System;
 using Arm4.Model;
 using Cfg.Properties;
 using Melrevio.CZGLib.CZG;
+using Telerik.Windows;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using System.CodeDom.Compiler;

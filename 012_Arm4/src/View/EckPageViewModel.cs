@@ -3,6 +3,7 @@ using System.Linq;
 using Arm4.Model;
 using Syrotec.AltFXtension;
 using Melrevio.CZGLib.CZG2.Blocks;
+using Melrevio.CZGLib.CZG2;
 
 namespace Arm4.View
 {

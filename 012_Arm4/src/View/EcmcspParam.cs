@@ -20,7 +20,7 @@ namespace Arm4.View
         public static string CreateParam(TermDescription termDescr)
         {
             // Only TCP connections have a URL form; others give an empty string.
-            if (termDescr.ConnectionType != ConnctionType.TCP)
+            if (termDescr.ConnectionType != Melrevio.Base.ConnectionType.Tcp)
                 return string.Empty;
 
             return termDescr.HasGate

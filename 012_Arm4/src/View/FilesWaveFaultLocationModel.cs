@@ -233,7 +233,7 @@ namespace Arm4.View
 
                 if (isOpenFile)
                 {
-                    string sybenorLocatorPath = Utility.GetPathSybenorLocatorViewer();
+                    string sybenorLocatorPath = Utility.GetPathEkraLocatorViewer();
                     // If the viewer is not installed, the file is downloaded and nothing else
                     // happens.
                     if (File.Exists(sybenorLocatorPath))

@@ -1,4 +1,5 @@
 using Melrevio.Base;
+using static HFTProtocols.Enums;
 using HFTUIClasses.Controls;
 using HFTTerminal = HFTransceiverClasses.HFTTerminal;
 
@@ -22,7 +23,7 @@ namespace Arm4.View
             {
                 if (Terminal.Control.WorkMode == HFTransceiverClasses.StateEnums.WorkModeTypes.TestReceiver)
                 {
-                    if (Terminal.CommandManager.CmdInQueue(HFTModbusCommands.WriteWorkMode)) return;
+                    if (Terminal.CommandManager.CmdInQueue(HFTModbusCommands.WRITE_WORK_MODE)) return;
                     Terminal.CommandManager.WriteWorkMode(null, HFTransceiverClasses.StateEnums.WorkModeTypes.TestReceiver, HFTransceiverClasses.ControlEnums.TransmitterTestTypes.Equal);
                 }
             }

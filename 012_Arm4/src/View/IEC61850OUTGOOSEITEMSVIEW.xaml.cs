@@ -5,6 +5,7 @@ using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using Melrevio.CZGLib.CZG;
 using IO = System.IO;
+using Version = Melrevio.CZGLib.CZG.Version;
 
 namespace Arm4.View
 {

@@ -108,8 +108,8 @@ namespace Arm4.View
                 LibAttr = lib61850Type.Data.Find(d => d != null && d.Name == Title);
             // Type-class children resolve against DO types and Attribute-class ones against DA
             // types; any other class leaves LibAttrType null and NodesToAdd null.
-            if (attr.Class == Lib61850Class.Type) LibAttrType = MainViewModel.T200Static.Lib61850.DoTypes.Find(t => t != null && t.Id == attr.Type);
-            if (attr.Class == Lib61850Class.Attribute) LibAttrType = MainViewModel.T200Static.Lib61850.DaTypes.Find(t => t != null && t.Id == attr.Type);
+            if (attr.Class == Lib61850Class.SDO) LibAttrType = MainViewModel.T200Static.Lib61850.DoTypes.Find(t => t != null && t.Id == attr.Type);
+            if (attr.Class == Lib61850Class.SDA) LibAttrType = MainViewModel.T200Static.Lib61850.DaTypes.Find(t => t != null && t.Id == attr.Type);
 
             foreach (Iec61850DataObject dO1 in Attr.Attributes)
                 Nodes.Add(new IeAttrNodeVm(owner, this, dO1));

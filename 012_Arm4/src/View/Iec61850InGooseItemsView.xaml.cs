@@ -81,7 +81,7 @@ namespace Arm4.View
 
                 // A file for this device goes through the importer's own-file path, and any other
                 // file goes through the general import.
-                var packetSettingsList = isSameIed ? IEC61850DataImporter.ImportYourFile(config, fileName, true, true) : IEC61850DataImporter.Import(config, fileName);
+                var packetSettingsList = isSameIed ? IEC61850DataImporter.ImportYourFile(config, fileName, true, true) : IEC61850DataImporter.Import(config, fileName, true);
 
                 var validator = new Iec61850DataImporterValid(config);
                 if (!packetSettingsList.Any())
@@ -142,7 +142,7 @@ namespace Arm4.View
                             item.ApplicationId, item.GooseId));
                 }
 
-                IEC61850DataImporter.AddPacketSettingsList(config, selectedPackets, false);
+                IEC61850DataImporter.AddPacketSettingsList(config, selectedPackets, false, null);
                 ViewModel.ForceUpdate();
                 ViewModel.UpdateAddEnabled();
             }

@@ -263,7 +263,7 @@ namespace Arm4.View
                 // The size is checked with the new encoding before it is stored. With no GOOSE
                 // size section in the limits, no check is made.
                 if (sizeGooseInOutMsg.ExistsGooseSizeSection
-                    && this.Packet.GetSizeInGooseWithParams(fixedEncoding: value)
+                    && this.Packet.GetSizeInGooseWithParams(newFixedEncoding: value)
                     > sizeGooseInOutMsg.MaxGooseApduSizeOutMsg)
                 {
                     Message.Error(Cfg.Properties.Resources.ExceededMaximumSizeOfInGooseMessage);
@@ -291,7 +291,7 @@ namespace Arm4.View
                 // The whole APDU size is worked out with the new name length; a name that would
                 // push the message past the maximum is refused.
                 if (sizeGooseInOutMsg.ExistsGooseSizeSection
-                    && this.Packet.GetSizeInGooseWithParams(controlBlockNameSize: value.Length)
+                    && this.Packet.GetSizeInGooseWithParams(newControlBlockNameLen: value.Length)
                     > sizeGooseInOutMsg.MaxGooseApduSizeOutMsg)
                 {
                     Message.Error(Cfg.Properties.Resources.ExceededMaximumSizeOfInGooseMessage);
@@ -318,7 +318,7 @@ namespace Arm4.View
 
                 var sizeGooseInOutMsg = MainViewModel.T200Static.Config.LZGConfig.SizeGooseInOutMsg;
                 if (sizeGooseInOutMsg.ExistsGooseSizeSection
-                    && this.Packet.GetSizeInGooseWithParams(dataSetNameSize: value.Length)
+                    && this.Packet.GetSizeInGooseWithParams(newDataSetNameLen: value.Length)
                     > sizeGooseInOutMsg.MaxGooseApduSizeOutMsg)
                 {
                     Message.Error(Cfg.Properties.Resources.ExceededMaximumSizeOfInGooseMessage);
@@ -343,7 +343,7 @@ namespace Arm4.View
 
                 var sizeGooseInOutMsg = MainViewModel.T200Static.Config.LZGConfig.SizeGooseInOutMsg;
                 if (sizeGooseInOutMsg.ExistsGooseSizeSection
-                    && this.Packet.GetSizeInGooseWithParams(gooseIdSize: value.Length)
+                    && this.Packet.GetSizeInGooseWithParams(newGooseIdLen: value.Length)
                     > sizeGooseInOutMsg.MaxGooseApduSizeOutMsg)
                 {
                     Message.Error(Cfg.Properties.Resources.ExceededMaximumSizeOfInGooseMessage);
@@ -391,7 +391,7 @@ namespace Arm4.View
             this.UpdateNotAllowedBindingRows();
             this._gooseConfigurationVersion = new ParameterRangeViewModel<int>(packet.GooseConfigurationVersion_Param, 0,
                                                                               config.LZGConfig.LimitsList
-                                                                                    .Iec61850GooseInParams5.Max, stateFormat: "", description: string.Format(Resources.GooseConfigverion0, "ConfRev"));
+                                                                                    .Iec61850GooseInParams5.Max, null, string.Format(Resources.GooseConfigverion0, "ConfRev"));
 
             // Before the MAC changes, the change is refused if another packet already on the new
             // MAC has this packet's application id. This keeps the pair unique.
@@ -757,7 +757,7 @@ namespace Arm4.View
                     if (dataEntry.Block1 == circuit.Owner
                         && dataEntry.BitIndex1 == circuit.Index + 1)
                     {
-                        dataEntry.SetBit1(null);
+                        dataEntry.SetBit1(null, 0);
                         return;
                     }
                     if (dataEntry.DataType == InGoosePacketDataEntryType.TwoBitField
@@ -770,7 +770,7 @@ namespace Arm4.View
                         else if (dataEntry.Block2 == circuit.Owner
                                  && dataEntry.BitIndex2 == circuit.Index + 1)
                         {
-                            dataEntry.SetBit2(null);
+                            dataEntry.SetBit2(null, 0);
                         }
                     }
                 }

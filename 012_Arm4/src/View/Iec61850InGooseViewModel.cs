@@ -6,6 +6,7 @@ using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Iec61850;
+using Melrevio.CZGLib.CZG2.Iec61850.Goose.Configuration;
 
 namespace Arm4.View
 {

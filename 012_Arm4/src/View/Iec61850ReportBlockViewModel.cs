@@ -164,7 +164,7 @@ namespace Arm4.View
             // Empty and BitReserved are not flags the user can set. The remaining enum values must
             // match the eight titles in order, because titleFields[index++] would throw if there
             // were more.
-            IEnumerable<ReportFields> fieldTypes = ((ReportFields[]) Enum.GetValues(typeof(ReportFields))).Except(new[] {ReportFields.Empty, ReportFields.BitReserved});
+            IEnumerable<ReportFields> fieldTypes = ((ReportFields[]) Enum.GetValues(typeof(ReportFields))).Except(new[] {ReportFields.None, ReportFields.STATUS_FLAGS, ReportFields.Default});
             int index = 0;
             foreach (var fieldType in fieldTypes)
             {
@@ -181,7 +181,7 @@ namespace Arm4.View
             // As with the fields, the five titles are paired with the remaining transfer options
             // in enum order.
             var transferTypes = ((ReportTransferOptions[])Enum.GetValues(typeof(ReportTransferOptions))).Except(new[] {
-                ReportTransferOptions.Empty, ReportTransferOptions.BitReserved });
+                ReportTransferOptions.None, ReportTransferOptions.OptionalFields, ReportTransferOptions.Default });
             foreach (var transferType in transferTypes)
             {
                 Settings.Add(new FlagParamViewModel<ReportTransferOptions>(ReportBlock.TransferOptions_Param, transferType, Cfg.Properties.Resources.Modes,

@@ -161,7 +161,7 @@ namespace Arm4.View
                 }
             }
 
-            this.MainViewModel.WriteUserAction(this.TestMode ? Resources.MatrixInputsEmulationDisabled : Resources.MatrixInputEmulationEnabled);
+            MainViewModel.WriteUserAction(this.TestMode ? Resources.MatrixInputsEmulationDisabled : Resources.MatrixInputEmulationEnabled);
             // Writes the flag to the opposite of the current state: 0 switches emulation off,
             // OnTestMode switches it on.
             t200.Connection.Client.WriteWord(t200.MemoryMap.LogicOutEmulFlag.Address, this.TestMode ? 0 : OnTestMode);

@@ -4,6 +4,7 @@ using Cfg.Properties;
 using Melrevio.CZGLib;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Version;
+using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG2;
@@ -27,6 +28,14 @@ namespace Arm4.View
 
         public string Group { get; }
         public ImosesPageViewModel Owner { get; set; }
+
+        public ImosViewModel(ImosesPageViewModel owner, CzgConfig2 config, string group, CzgImos2 imos)
+            : base(imos.RegistratorEvent)
+        {
+            Owner = owner;
+            Group = group;
+            Imos = imos;
+        }
 
         public bool OscillEnabled
         {

@@ -324,10 +324,10 @@ namespace Arm4.View
 				if (CzgConfig.CzgVersion >= (CZGVersion)"4.5.0.1")
 					newMeasuringTree.Add(new MnemoschemeMeasuringListTreeNode
 					{
-						ChildItems = new ObservableCollection<MeasuringTreeNode>(CzgConfig.MnemoSchemeElements.Pages.Select(item => new MnemoschemeMeasuringTreeNode(new IndicationMnemoScheme(CzgConfig.MnemoSchemeElements.Pages.IndexOf(item))))),
+						ChildItems = new ObservableCollection<MeasuringTreeNode>(CzgConfig.MnemoSchemeElements.Pages.Select(item => new MnemoschemeMeasuringTreeNode(new IndicationMnemoScheme(CzgConfig.MnemoSchemeElements.Pages.IndexOf(item), 0)))),
 					});
 				else
-					newMeasuringTree.Add(new MnemoschemeMeasuringTreeNode(new IndicationMnemoScheme(-1)));
+					newMeasuringTree.Add(new MnemoschemeMeasuringTreeNode(new IndicationMnemoScheme(-1, 0)));
 			}
 			// Enabled = 4.5.0.008
 			if (CzgConfig.CzgVersion >= (CZGVersion)"4.5.0.8" && CzgConfig.BlockList.IndicationBlock != null && CzgConfig.BlockList.IndicationBlock.LzgBlock.IsHorizontal)

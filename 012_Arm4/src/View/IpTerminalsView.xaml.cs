@@ -55,7 +55,7 @@ namespace Arm4.View
                     : new TermConnection(ConnectionType.TCPIP, TermDesc.Address, 0, 0, TermDesc.Port);
                 // The connection exists only for this check; it is disposed right after the
                 // answer.
-                Status = newCNN.Client.Connect(false) ? ConnectedTerminalStatus.Success : ConnectedTerminalStatus.Fail;
+                Status = newCNN.Client.Connect(false) ? ConnectedTerminalStatus.Success : ConnectedTerminalStatus.Error;
                 newCNN.Dispose();
             });
         }

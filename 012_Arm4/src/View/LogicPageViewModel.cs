@@ -190,7 +190,7 @@ namespace Arm4.View
             IEnumerable<PrimitiveViewModel> foundBlocks = Logic.GetListLogicElementsByName(name, isFullParity);
             // Name matches are mapped to the rectangle whose scheme element's parent is the
             // match's element; matches without such a rectangle are dropped.
-            _foundElements = foundBlocks.Select(e => Logic.Elements.OfType<RectViewModel>().FirstOrDefault(r => r.SchemeElement.Parent == e.SchemeElement)).Where(p => p != null).ToList();
+            _foundElements = foundBlocks.Select(e => Logic.Elements.OfType<RectViewModel>().FirstOrDefault(r => r.SchemeElement.Parent == e.SchemeElement)).Where(p => p != null).ToList<PrimitiveViewModel>();
             break;
           case SearchLogicMode.SearchByLabel:
             // Поиск по адресу

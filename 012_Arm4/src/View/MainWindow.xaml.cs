@@ -1065,7 +1065,7 @@ namespace Arm4.View
 
 				SoftwareUpdateView dlg = new SoftwareUpdateView {Owner = this};
 
-				dlg.DataContext = new SoftwareUpdateViewModel(ViewModel, UpdateType.Cfg, isValidatCore:true);
+				dlg.DataContext = new SoftwareUpdateViewModel(ViewModel, UpdateType.Cfg, isUploadConfig:true);
 				DialogService.ShowDialog(dlg);
 			}), DispatcherPriority.ContextIdle);
 		}
@@ -1457,7 +1457,7 @@ namespace Arm4.View
 					try
 					{
 						res = ProgressView.Execute(Properties.Resources.ImportSettingsProgress,
-							() => { msgs = Melrevio.CZGLib.Export.ImportXml.Import(MainViewModel.T200Static.Config, fileName); }, reloadRha:true);
+							() => { msgs = Melrevio.CZGLib.Export.ImportXml.Import(MainViewModel.T200Static.Config, fileName); }, rethrow: true);
 
 						// msgs holds import warnings; an empty list means a clean import.
 						if (res && !msgs.Any())
@@ -1742,7 +1742,7 @@ namespace Arm4.View
 					File.Copy(fileName, backupFilePath);
 				Logging.TraceUserMethod(fileName);
 				bool isLzgLoaded = ProgressView.LoadFile(ViewModel.T200.Connection,
-					ViewModel.T200.FullLzgName, fileName, inform: false, httpTerminalFile: false);
+					ViewModel.T200.FullLzgName, fileName, hasErrorMsg: false);
 
 				if (!isLzgLoaded)
 				{
@@ -2129,7 +2129,7 @@ namespace Arm4.View
 			var currentUser = ViewModel.T200.User;
 			UserAdministrationViewModel administrationViewModel =
 				new UserAdministrationViewModel(aclBuffer, currentUser.Name);
-			WriteConfirmView confirmDialog = new WriteConfirmView(Properties.Resources.NewPassword, isNewPassword:true) {Owner=this};
+			WriteConfirmView confirmDialog = new WriteConfirmView(Properties.Resources.NewPassword, null) {Owner=this};
 
 			// The handler returns false to keep the dialog open; a duplicate password is refused
 			// before any change is made.
@@ -2214,7 +2214,7 @@ namespace Arm4.View
 		private AuthorizationResult RequestAuthorization(TerminalBase terminal)
 		{
 			AuthorizationResult authRes = new AuthorizationResult();
-			WriteConfirmView confirmDialog = new WriteConfirmView(Properties.Resources.User)
+			WriteConfirmView confirmDialog = new WriteConfirmView(Properties.Resources.User, null, true, false, true)
 				{Terminal = terminal};
 			confirmDialog.UserDataValidationHandler += (string login, string password, out string msg) =>
 				terminal.Authorization(authRes, login, password, out msg);
@@ -2259,7 +2259,7 @@ namespace Arm4.View
 				}
 				
 				
-				WriteConfirmView confirmDialog = new WriteConfirmView(Properties.Resources.User)
+				WriteConfirmView confirmDialog = new WriteConfirmView(Properties.Resources.User, null, true, false, true)
 					{Terminal = ViewModel.TerminalBase};
 
 				AuthorizationResult authRes = new AuthorizationResult();
@@ -2281,7 +2281,7 @@ namespace Arm4.View
 
 			if (ViewModel.HftTerminal != null)
 			{
-				WriteConfirmView confirmDialog = new WriteConfirmView(Properties.Resources.User);
+				WriteConfirmView confirmDialog = new WriteConfirmView(Properties.Resources.User, null, true, false, true);
 
 				confirmDialog.UserDataValidationHandler += (string login, string password, out string msg) =>
 					ViewModel.HftTerminal.Authorization(login, password, out msg);
@@ -2528,7 +2528,7 @@ namespace Arm4.View
 								oscillFile = dlg.FileName;
 
 							CzgConfigBase config = null;
-							Melrevio.ConvertToComtrade.OscillConverter.ServerConvert(oscillFile, folder, ref config, null, null);
+							Melrevio.ConvertToComtrade.OscillConverter.ServerConvert(oscillFile, folder, out config, null, null);
 						}, false, true);
 						Message.Info(Cfg.Properties.Resources.EndConvertingToComtrade);
 					}

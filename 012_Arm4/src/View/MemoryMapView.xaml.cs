@@ -169,7 +169,7 @@ namespace Arm4.View
                     if (index + 3 >= bytes.Length) break;
                     var arr = bytes.Skip(index).Take(4).ToArray();
                     if (Mode == MemMapMode.InvFloat)
-                        arr = arr.Reverse().ToArray();
+                        arr = Enumerable.Reverse(arr).ToArray();
                     var data = BitConverter.ToSingle(arr, 0);
                     result.Add(new KeyValuePair<string, bool>(data.ToString("G").PadLeft(16), false)); //Float
                 }

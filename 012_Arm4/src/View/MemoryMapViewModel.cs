@@ -59,7 +59,7 @@ namespace Arm4.View
             }
         }
         public MemMapMode Mode { get; set; }
-        public IEnumerable ModeItems => Enum.GetValues(typeof(MemMapMode)).Cast<MemMapMode>().Select(m => new NamedValue<string, MemMapMode>(m.ToString(), m));
+        public IEnumerable ModeItems => Enum.GetValues(typeof(MemMapMode)).Cast<MemMapMode>().Select(m => new Melrevio.Base.Extensions.NameValuePair<string, MemMapMode>(m.ToString(), m));
 
         public ObservableCollection<MemBlockViewModel> Blocks { get; private set; }
         public bool IsCaptureChangeValue

@@ -492,7 +492,7 @@ namespace Arm4.View
                             oscillFile = dstAFilePath;
                         }
                         CzgConfigBase config; //Параметры блока в момент осцилограммы
-                        OscillConverter.ServerConvert(oscillFile, comtradePath, out config);
+                        OscillConverter.ServerConvert(oscillFile, comtradePath, out config, null, null);
 
                     }, false , true);
                     // A record is listed as converted only when the conversion throws nothing. A

@@ -136,7 +136,7 @@ namespace Arm4.View
 
         public ParameterViewModel(string group,
             string name,
-            object value,
+            object value = null,
             UnitViewModel unit = null,
             string descr = "")
         {
@@ -934,7 +934,7 @@ namespace Arm4.View
             Max = max;
         }
 
-        public TimeSpanParamViewModel(ICzgParameter<TimeSpan> param, Component comp, Func<double> minFunc, Func<double> maxFunc, string group, string name, UnitViewModel unit = null, string descr = "")
+        public TimeSpanParamViewModel(ICzgParameter<TimeSpan> param, Component comp, Func<double> minFunc, Func<double> maxFunc, string group, string name = "", UnitViewModel unit = null, string descr = "")
             : base(param, minFunc, maxFunc, group, name, unit, descr)
         {
             _component = comp;

@@ -343,5 +343,15 @@ namespace Arm4.View
                         i => (i.IsSerial || i.IsEthernet) && i.TurnEnable) == 1))
                 throw new ValidationException(Melrevio.CZGLib.Properties.Resources.CannotDisableAllInterface);
         }
+
+        /// <summary>Тип последовательного порта терминала (CzgSerialPort.Type): 0 - RS-485 (Com), иначе USB.</summary>
+        private static class Terminal
+        {
+            public static class Port
+            {
+                public const int Port485 = 0;
+                public const int Usb = 1;
+            }
+        }
     }
 }

@@ -43,7 +43,7 @@ namespace Arm4.View
             CorrectionValue = CorrectionParameterSetting;
             // Settings whose unit is the most significant section show as integers; all others use
             // as many decimals as the precision, for example "N2".
-            StringFormat = _setting.Unit.Unit == Unit.MostSignificantSection
+            StringFormat = _setting.Unit.Unit == Melrevio.CZGLib.LZG.Units.Unit.MostSignificantSection
                 ? IntegerParameterFormat
                 : "N" + _setting.Precision;
 
@@ -82,7 +82,7 @@ namespace Arm4.View
         {
             val = PrimaryDisplayMode ? val / _setting.TransFormation : val;
             
-            if (_setting.Unit.Unit == Unit.MostSignificantSection)
+            if (_setting.Unit.Unit == Melrevio.CZGLib.LZG.Units.Unit.MostSignificantSection)
                 val =  Math.Round(val);
             else
             {

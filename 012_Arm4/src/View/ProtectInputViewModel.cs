@@ -40,7 +40,7 @@ namespace Arm4.View
         // отображение угла от - 180 до 180 - обработаем это.
         protected override double CalcAngle(double angle, double baseAngle)
         {
-            if (VectorDescr.Unit == UnitMode.DEG || VectorDescr.Unit == UnitMode.RAD)
+            if (VectorDescr.Unit == ProtectVectorUnit.DEG || VectorDescr.Unit == ProtectVectorUnit.RAD)
             {
                 double ret = base.CalcAngle(angle, baseAngle);
                 if (ret > 180) ret -= 360;

@@ -12,6 +12,7 @@ using Melrevio.CZGLib.CZG2.Logic;
 using Melrevio.CZGLib.CZG2.Protects;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.LZG2;
+using Units = Melrevio.CZGLib.LZG.Units;
 
 namespace Arm4.View
 {

@@ -51,7 +51,7 @@ namespace Arm4.View
         }
       };
       radGridView.ColumnGroups.Add(viewColumnGroup);
-      CZGInterfaceList componentList = config2.CZGConfig.GetComponent<CZGInterfaceList>();
+      CZGInterfaceList componentList = config2.InterfaceList;
       int? count = componentList?.EnabledInterfaces.Count;
       // A missing interface list leaves count null, so no per-interface columns are added, but the
       // group and the "All" column still are.

@@ -24,7 +24,7 @@ namespace Arm4.View
             Settings.Add(new BoolParameterCheckBoxViewModel(_registratorPcapSettings.EnabledRegPcap_Param,
                 Cfg.Properties.Resources.RegistratorPcap_Form_Title, limitsList.Pcap_Recorder_0.ParamName, ""));
             Settings.Add(new ParameterComboBoxViewModel<int>(config.Soft.RegistratorPcapSettings.NetworkInterface_Param,
-                config.LZGConfig.LimitsList.Pcap_Recorder_1, Arm4.Cfg.Properties.Resources.RegistratorPcap_Form_Title));
+                config.LZGConfig.LimitsList.Pcap_Recorder_1, Cfg.Properties.Resources.RegistratorPcap_Form_Title));
             Settings.Add(new ParameterRangeViewModel<int>(_registratorPcapSettings.MaxTimeBeforeCrash_Param, (double)limitsList.Pcap_Recorder_2.Min,
                 (double)limitsList.Pcap_Recorder_2.Max, Cfg.Properties.Resources.RegistratorPcap_Form_Title, limitsList.Pcap_Recorder_2.ParamName, Cfg.Properties.Resources.UnitSec, ""));
             Settings.Add(new ParameterRangeViewModel<int>(_registratorPcapSettings.MaxTimeAfterCrash_Param, (double)limitsList.Pcap_Recorder_3.Min,

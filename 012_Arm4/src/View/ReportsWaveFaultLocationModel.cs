@@ -222,7 +222,7 @@ namespace Arm4.View
 
                 if (isOpenFile)
                 {
-                    string sybenorLocatorPath = Utility.GetPathSybenorLocatorViewer();
+                    string sybenorLocatorPath = Utility.GetPathEkraLocatorViewer();
                     if (File.Exists(sybenorLocatorPath))
                     {
                         const string sybenorLocatorArgumentFormat = "/f:\"{0}\"";

@@ -96,7 +96,7 @@ namespace Arm4.View
             };
             // The window closes whether or not SendMail succeeds; only success shows a message
             // here.
-            if (Model.SendServer.SendMail(dictionary)) Message.Info(Cfg.Properties.Resources.SendErrorView_ReportSentSuccessfully);
+            if (Utilites.SendServer.SendMail(dictionary)) Message.Info(Cfg.Properties.Resources.SendErrorView_ReportSentSuccessfully);
             Close();
         }
 

@@ -76,7 +76,7 @@ namespace Arm4.View
             // The notice is shown before the new language is stored, since the comparison needs
             // the old value.
             if (Arm4UserSettings.Inst.Language != (string)ComboBoxLanguage.SelectedItem)
-                Message.Info(Resources.LanguageChange, this);
+                Message.Info(Cfg.Properties.Resources.LanguageChange, this);
             Arm4UserSettings.Inst.Language              = (string) ComboBoxLanguage.SelectedItem;
             Arm4UserSettings.Inst.DisplayMethod         = SignalNameDisplay.SelectedIndex;
             // The statistics flag is copied to SendServer too, so the change applies immediately,

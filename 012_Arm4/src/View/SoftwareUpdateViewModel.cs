@@ -652,7 +652,7 @@ namespace Arm4.View
     {
       // The identification command must succeed before any file is written. If it fails, nothing
       // is uploaded.
-      if (!Terminal.ArmIdentificator.SendIdentificationCommand(IsCoreEdit ? ArmIdCommandType.Core : ArmIdCommandType.Cfg, MainViewModel.Instance.ITerminal?.UserName))
+      if (!Terminal.ArmIdentificator.SendIdentificationCommand(IsCoreEdit ? ArmIdCommandType.Firmware : ArmIdCommandType.Configuration, MainViewModel.Instance.ITerminal?.UserName))
         throw new InfoException(Resources.AnErrorOccurredWhileWritingToArmId);
 
       var newSoftwareUpdate = (CZGVersion)Terminal.Connection.Description.CoreVersion >= new CZGVersion(7, 1, 0, 1) &&
@@ -767,7 +767,7 @@ namespace Arm4.View
 
     private bool CheckModeTerminal(params TerminalModes[] modes)
     {
-      var term = MainViewModel.T200Static ?? throw new NullReferenceException(nameof(term));
+      var term = MainViewModel.T200Static ?? throw new NullReferenceException("term");
       // Terminals with neither feature always pass.
       if (!term.Cfg7109And8002 && !term.Cfg11And8003)
         return true;

@@ -957,12 +957,12 @@ namespace Arm4.View
 			string stateName = isVisibleSTATE ? Cfg.Properties.Resources.SCFormStOff : Cfg.Properties.Resources.State;
 			var stateTypes = owner.Is4511Not5000 ? StateSwitchTypeSourceDs4511 : StateSwitchTypeSourceDs;
 			Params.Add(new SwitchParamViewModel(this, SwitchControl, stateName, SwitchControl.OffOrDpStateSignals, 0, true,
-				source: stateTypes));
+				switchTypeSourceState: stateTypes));
 			if (isVisibleSTATE)
 			{
 				stateName = Cfg.Properties.Resources.SCFormStOn;
 				Params.Add(new SwitchParamViewModel(this, SwitchControl, stateName, SwitchControl.OnStateSignals, 0, true,
-					source: stateTypes));
+					switchTypeSourceState: stateTypes));
 			}
 			//параметры для фаз
 			if (is4511NotSubtype0or1)
@@ -971,20 +971,20 @@ namespace Arm4.View
 					SwitchSignalSourceType.SlBool, SwitchSignalSourceType.InGooseBool);
 				var stateName2 = isVisibleSTATE2 ? Cfg.Properties.Resources.SCFormStOff : Cfg.Properties.Resources.State;
 				Params.Add(new SwitchParamViewModel(this, SwitchControl, stateName2 + " A", SwitchControl.OffOrDpStateSignals, 1,
-					true, source: stateTypes));
+					true, switchTypeSourceState: stateTypes));
 				Params.Add(new SwitchParamViewModel(this, SwitchControl, stateName2 + " B", SwitchControl.OffOrDpStateSignals, 2, true,
-					source: stateTypes));
+					switchTypeSourceState: stateTypes));
 				Params.Add(new SwitchParamViewModel(this, SwitchControl, stateName2 + " C", SwitchControl.OffOrDpStateSignals, 3, true,
-					source: stateTypes));
+					switchTypeSourceState: stateTypes));
 				if (isVisibleSTATE2)
 				{
 					stateName2 = Cfg.Properties.Resources.SCFormStOn;
 					Params.Add(new SwitchParamViewModel(this, SwitchControl, stateName2 + " A", SwitchControl.OnStateSignals, 1, true,
-						source: stateTypes));
+						switchTypeSourceState: stateTypes));
 					Params.Add(new SwitchParamViewModel(this, SwitchControl, stateName2 + " B", SwitchControl.OnStateSignals, 2, true,
-						source: stateTypes));
+						switchTypeSourceState: stateTypes));
 					Params.Add(new SwitchParamViewModel(this, SwitchControl, stateName2 + " C", SwitchControl.OnStateSignals, 3, true,
-						source: stateTypes));
+						switchTypeSourceState: stateTypes));
 				}
 			}
 			var enableType = owner.Is4511Not5000 ? EnableSwitchTypeSourceDs4511 : null;
@@ -1022,16 +1022,16 @@ namespace Arm4.View
 						this, SwitchControl, Cfg.Properties.Resources.SubstitutionSign, SwitchControl.SubstitutionSignIndexes, 0,
 						owner.Is4511Not5000, Cfg.Properties.Resources.ManagementPermission, enableType));
 			Params.Add(new SwitchParamViewModel(this, SwitchControl, Cfg.Properties.Resources.SCFormLocalControl,
-					SwitchControl.LocalControlIndexes, 0, owner.Is4511Not5000, source: enableType));
+					SwitchControl.LocalControlIndexes, 0, owner.Is4511Not5000, switchTypeSourceState: enableType));
 
 			if (institutional4503 && is4511NotSubtype0)
 			{
 				Params.Add(new SwitchParamViewModel(this, SwitchControl, Cfg.Properties.Resources.SCFormLocalControl + " A",
-						SwitchControl.LocalControlIndexes, 1, owner.Is4511Not5000, source: enableType));
+						SwitchControl.LocalControlIndexes, 1, owner.Is4511Not5000, switchTypeSourceState: enableType));
 				Params.Add(new SwitchParamViewModel(this, SwitchControl, Cfg.Properties.Resources.SCFormLocalControl + " B",
-						SwitchControl.LocalControlIndexes, 2, owner.Is4511Not5000, source: enableType));
+						SwitchControl.LocalControlIndexes, 2, owner.Is4511Not5000, switchTypeSourceState: enableType));
 				Params.Add(new SwitchParamViewModel(this, SwitchControl, Cfg.Properties.Resources.SCFormLocalControl + " C",
-						SwitchControl.LocalControlIndexes, 3, owner.Is4511Not5000, source: enableType));
+						SwitchControl.LocalControlIndexes, 3, owner.Is4511Not5000, switchTypeSourceState: enableType));
 			}
 
 			var typeOnSource = owner.Is4511Not5000 ? SwitchTypeSourceDs : null;
@@ -1040,10 +1040,10 @@ namespace Arm4.View
 			if (owner.CzgVersion < "5.0.0.0")
 			{
 				Params.Add(new SwitchParamViewModel(this, SwitchControl, Cfg.Properties.Resources.SCFormOffCircuit,
-					SwitchControl.OffSignalIndexes, 0, owner.Is4511Not5000, source: typeOnSource));
+					SwitchControl.OffSignalIndexes, 0, owner.Is4511Not5000, switchTypeSourceState: typeOnSource));
 
 				Params.Add(new SwitchParamViewModel(this, SwitchControl, Cfg.Properties.Resources.SCFormOnCircuit,
-					SwitchControl.OnSignalIndexes, 0, owner.Is4511Not5000, source: typeOnSource));
+					SwitchControl.OnSignalIndexes, 0, owner.Is4511Not5000, switchTypeSourceState: typeOnSource));
 			}
 
 			OnPropertyChanged("Params");

@@ -122,13 +122,13 @@ namespace Arm4.View
                 {
                     ErrorManager.ErrorUpdate(
                         string.Format(
-                            Arm4.Cfg.Properties.Resources.FileUploadError,
+                            Cfg.Properties.Resources.FileUploadError,
                             src));
                     return;
                 }
             }
 
-            ProgressView.Execute(Arm4.Cfg.Properties.Resources.LoadingListEventsProgress, () =>
+            ProgressView.Execute(Cfg.Properties.Resources.LoadingListEventsProgress, () =>
             {
                 // Ordering by switch index gives the parser its switch list in index order, with
                 // unit-backed switches first.

@@ -176,7 +176,7 @@ namespace Arm4.View
         {
             _circuit = circuit;
             Block =
-                $"{circuit.Owner.Owner.Name} ({circuit.Owner.Owner.LzgName}) {circuit.Owner.Owner.LzgBlock.BlockTypeDescription.Title}";
+                $"{circuit.Owner.Name} ({circuit.Owner.LzgName}) {circuit.Owner.LzgBlock.BlockTypeDescription.Title}";
             // Word index times 16 plus the output index, e.g. word 2, output 5 gives bit 37.
             BitIndex = (word << 4) + circuit.OutputIndex;
         }

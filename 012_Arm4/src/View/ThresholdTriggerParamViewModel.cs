@@ -31,7 +31,7 @@ namespace Arm4.View
                 return values.Union(progParams).ToList();
             }
         }
-        public ThresholdTriggerParamViewModel(string group, string name, object value, string unit = "", string descr = "")
+        public ThresholdTriggerParamViewModel(string group, string name, object value = null, string unit = "", string descr = "")
             : base(group, name, value, unit, descr)
         {
         }

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Controls;
 using Melrevio.CZGLib.CZG2.Blocks;
 using Melrevio.CZGLib.LZG2.Blocks;
+using Melrevio.CZGLib.LZG2;
 
 namespace Arm4.View
 {
@@ -27,7 +28,7 @@ namespace Arm4.View
             }
         }
 
-        public TimeSyncSrcHardwareViewModel(string group, string name, object value, string unit = "", string descr = "")
+        public TimeSyncSrcHardwareViewModel(string group, string name, object value = null, string unit = "", string descr = "")
             : base(group, name, value, unit, descr)
         {
         }

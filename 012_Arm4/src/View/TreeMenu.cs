@@ -80,7 +80,7 @@ namespace Arm4.View
       {
         Tag = (object) control
       };
-      TemplateFactory.AttachScaleControl((DependencyObject) radContextMenu);
+      TemplateFactory.AttachScaleControl(radContextMenu);
       RadMenuItem radMenuItem1 = new RadMenuItem()
       {
         Header = (object) Cfg.Properties.Resources.Expand_Submenu
@@ -107,7 +107,7 @@ namespace Arm4.View
       // MenuOnOpened finds this item by this tag to enable or disable it.
       radMenuItem4.Tag = (object) "OpenNewWindowTag";
       radContextMenu.Items.Add((object) radMenuItem4);
-      radContextMenu.Opened += new RoutedEventHandler(TreeMenu.MenuOnOpened);
+      radContextMenu.Opened += new RadRoutedEventHandler(TreeMenu.MenuOnOpened);
 
       RadMenuItem bookmarkItem = new RadMenuItem();
       // The header is refreshed after toggling so a later look at the item shows the new state.

@@ -39,7 +39,7 @@ namespace Arm4.View
          var isTransmitter = measuringState == UPASKFunction.TransferSignalOrCommand;
          var isTranceiver = isReciever || isTransmitter;
 
-         var isTwocrossband = config.UpaskDigitalSettings.DigitalProcessParams.LineType == LineType.Twocrossband;
+         var isTwocrossband = config.UpaskDigitalSettings.DigitalProcessParams.LineType == DigitalProcessingData.LineType.TwoFullDuplex;
 
          Measurings = new List<UpaskDigitalMeasuringItemViewModel>();
          if (isTranceiver)

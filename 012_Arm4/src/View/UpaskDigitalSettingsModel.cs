@@ -72,7 +72,7 @@ namespace Arm4.View
                     )
                 );
 
-                if (config.UpaskDigitalSettings.DigitalProcessParams.LineType == DigitalProcessingData.LineType.Dual)
+                if (config.UpaskDigitalSettings.DigitalProcessParams.LineType == DigitalProcessingData.LineType.TwoFullDuplex)
                 {
                     Settings.Add(
                         new ParameterRangeViewModel<Int32>(

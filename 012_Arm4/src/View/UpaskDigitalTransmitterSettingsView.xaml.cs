@@ -11,6 +11,7 @@ using Melrevio.CZGLib.CZG2.UPASK;
 using Melrevio.CZGLib.LZG;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
+using Syrotec.AltFXtension;
 
 namespace Arm4.View
 {

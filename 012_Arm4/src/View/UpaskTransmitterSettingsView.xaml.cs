@@ -31,8 +31,8 @@ namespace Arm4.View
             // duration limit.
             _transferDurationViewModel = new IntRangeViewModel(
                 UpaskStaticData.TransferDurationLimit.DefaultValue,
-                UpaskStaticData.TransferDurationLimit.Min,
-                UpaskStaticData.TransferDurationLimit.Max
+                (int)UpaskStaticData.TransferDurationLimit.Min,
+                (int)UpaskStaticData.TransferDurationLimit.Max
             );
 
             TransferDurationTextBox.DataContext = _transferDurationViewModel;

@@ -396,7 +396,7 @@ namespace Arm4.View
                                                                                           // Only half-duplex lines offer three devices, so a
                                                                                           // device number above 2 is reset to 1 when leaving
                                                                                           // half-duplex. Numbers 1 and 2 are kept.
-                                                                                          if (value != DigitalProcessingData.LineType.HalfDuplex &&  commonParams.DeviceNum > 2)
+                                                                                          if (value != DigitalProcessingData.LineType.TwoFullDuplex &&  commonParams.DeviceNum > 2)
                                                                                               commonParams.DeviceNum = 1;                                                                                          
                                                                                           // The list is rebuilt so the device-number combo
                                                                                           // picks up the new range, 1 to 3 for half-duplex and
@@ -406,7 +406,7 @@ namespace Arm4.View
                 });
                 // This is read after the line-type combo is built, so a rebuild from AfterChange
                 // sees the newly chosen line type.
-                deviceCount = config.UpaskDigitalSettings.DigitalProcessParams.LineType == DigitalProcessingData.LineType.HalfDuplex ? 3 : 2;
+                deviceCount = config.UpaskDigitalSettings.DigitalProcessParams.LineType == DigitalProcessingData.LineType.TwoFullDuplex ? 3 : 2;
                 Settings.Add(new ParameterComboBoxViewModel<int>(commonParams.DeviceNum_Param,
                                                                Enumerable.Range(1, deviceCount).Select(x => new { text = x, value = x }), Resources.CommonParameters, Resources.DeviceNum, null, ""));
             }

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using Melrevio.CZGLib.CZG2;
+using Syrotec.AltFXtension;
 
 namespace Arm4.View
 {

@@ -128,7 +128,7 @@ namespace Arm4.ViewModel
         protected override void OnUpdateTimer(TermConnection connection, MemoryMap memoryMap)
         {
             // Editing is allowed only when local control is off and the user can administer.
-            var state = !MainViewModel.Instance.TerminalInfo.LocalRemoteControl && MainViewModel.Instance.CanAdminister;
+            var state = !((TerminalInfoViewModel) MainViewModel.Instance.TerminalInfo).LocalRemoteControl && MainViewModel.Instance.CanAdminister;
             var term = MainViewModel.T200Static;
             var block = memoryMap.EckControl;
             if (term != null && block != null && Config2.BlockList != null && term.Connection.ReadMemoryIntoBlock(block))

@@ -30,7 +30,9 @@ namespace Melrevio.CZGLib.LZG.Units
         Discrete,
         MultUnits,
         Relative,
-        State
+        State,
+        // Named by SmartMonitor (012): settings in this unit show as whole numbers; next free value.
+        MostSignificantSection
     }
 
     /// <summary>

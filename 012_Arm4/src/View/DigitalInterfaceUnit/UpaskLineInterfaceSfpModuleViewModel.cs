@@ -66,7 +66,7 @@ namespace Arm4.View.DigitalInterfaceUnit
                 });
                 // ThresHoldLimitsValueList runs parallel to ThresHoldLimitList and holds each
                 // limit's default, parsed to double.
-                ThresHoldLimitList.Each(limit => ThresHoldLimitsValueList.Add(limit.DefaultValue.ParseStringToDouble()));
+                ThresHoldLimitList.Each(limit => ThresHoldLimitsValueList.Add(Common.ParseStringToDouble(limit.DefaultValue)));
 
             }
 

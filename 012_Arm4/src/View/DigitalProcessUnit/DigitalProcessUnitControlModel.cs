@@ -92,7 +92,7 @@ namespace Arm4.View.DigitalProcessUnit
         /// <summary>
         /// Определяет, что у УПАСКа 3 контроллера
         /// </summary>
-        public bool IsLineTypeThreeEnd => _t200?.Config?.UpaskDigitalSettings.DigitalProcessParams.LineType == LineType.ThreeEnds;
+        public bool IsLineTypeThreeEnd => _t200?.Config?.UpaskDigitalSettings.DigitalProcessParams.LineType == Melrevio.CZGLib.CZG2.DigitalProcessUnit.DigitalProcessingData.LineType.ThreeEnd;
 
         /// <summary>
         /// Тип подключаемого УСП - ПВЗ-90

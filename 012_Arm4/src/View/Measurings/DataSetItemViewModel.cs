@@ -4,6 +4,7 @@ using Melrevio.CZGLib.CZG2.Iec61850;
 using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.LIB61850;
 using Melrevio.CZGLib.LZG;
+using Arm4.ViewModel;
 using Melrevio.Switch;
 using System;
 using Telerik.Windows.Controls;

@@ -37,9 +37,9 @@ internal class WaveFaultLocationSyncTimeViewModel : ParametersViewModelBase
         // built-in periods are kept only while below 2^16 / (2 * frequency) seconds. At 50 Hz that
         // bound is 65536 / 100 = 655.36 s.
         var syncSignalperiodDict = (config.LZGConfig.LimitsList.Soft_PPS_Sinch_0 != null
-            ? config.LZGConfig.LimitsList.Soft_PPS_Sinch_0.Values.Select(value => new NameToValue<string, TimeSpan>(value, TimeSpan.FromSeconds(double.Parse(value)))).ToList()
+            ? config.LZGConfig.LimitsList.Soft_PPS_Sinch_0.Values.Select(value => new Melrevio.Base.Extensions.NameValuePair<string, TimeSpan>(value, TimeSpan.FromSeconds(double.Parse(value)))).ToList()
             : CzgHardTimeSyncSettings2.SyncSignalPeriodAvailableValues.Where(x => x.TotalSeconds < Math.Pow(2, 16) / (2 * config.WorkingFrequency.Frequency)).Select(value =>
-                    new NameToValue<string, TimeSpan>(value.TotalSeconds.ToString(), value)).ToList());
+                    new Melrevio.Base.Extensions.NameValuePair<string, TimeSpan>(value.TotalSeconds.ToString(), value)).ToList());
         // Only the first period choice is shown. An empty list shows null.
         Settings.Add(new ParameterViewModel(hardwareSyncGroupName, Resources.SyncSignalPeriodName, syncSignalperiodDict.FirstOrDefault()?.Name, Resources.UnitSec));
         // Each optional row below appears only when its limit exists in the list with the expected

@@ -129,7 +129,7 @@ namespace Arm4.ViewModel.NetworkDiagnostics
                     case LzgNetCounterType.Date:
                         try
                         {
-                            outValue = DosDateTime.BCDByteArrayToDateTime(valueBytes).ToString("G", CultureInfo.CurrentCulture);
+                            outValue = Melrevio.UUtils.Utils.BCDByteArrayToDateTime(valueBytes).ToString("G", CultureInfo.CurrentCulture);
                         }
                         catch (Exception)
                         {

@@ -1,5 +1,6 @@
 using Arm4.Model;
 using Melrevio.CZGLib.CZG2.Blocks;
+using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.LZG2.Blocks;
 using System.Linq;
 using System.Windows;

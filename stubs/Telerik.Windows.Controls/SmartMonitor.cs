@@ -1,0 +1,134 @@
+// Stand-in for Telerik UI for WPF (not served here): members the SmartMonitor (012) code uses.
+namespace Telerik.Windows.Controls
+{
+    public enum ValueFormat { Numeric, Currency, Percentage }
+
+    public partial class RadNumericUpDown
+    {
+        /// <summary>The value, null when the box is empty (the range's value otherwise).</summary>
+        public new double? Value
+        {
+            get => base.Value;
+            set { if (value.HasValue) base.Value = value.Value; }
+        }
+
+        /// <summary>Whole numbers only: the value is rounded when set.</summary>
+        public bool IsInteger { get; set; }
+
+        public ValueFormat ValueFormat { get; set; }
+
+        protected override void OnValueChanged(double oldValue, double newValue)
+        {
+            if (IsInteger && newValue != System.Math.Round(newValue)) base.Value = System.Math.Round(newValue);
+            else base.OnValueChanged(oldValue, newValue);
+        }
+    }
+}
+
+namespace Telerik.Windows.Controls.GridView
+{
+    /// <summary>A block of grid cells shown merged: its first row and column and how far it spans.</summary>
+    public class MergedCellInfo
+    {
+        public MergedCellInfo(int verticalStart, int horizontalStart, int verticalLength, int horizontalLength)
+        {
+            VerticalStart = verticalStart;
+            HorizontalStart = horizontalStart;
+            VerticalLength = verticalLength;
+            HorizontalLength = horizontalLength;
+        }
+
+        public int VerticalStart { get; }
+        public int HorizontalStart { get; }
+        public int VerticalLength { get; }
+        public int HorizontalLength { get; }
+    }
+
+    /// <summary>The cell that shows a merged block.</summary>
+    public class GridViewMergedCell : GridViewCellBase { }
+}
+
+namespace Telerik.Windows.Controls
+{
+    public partial class RadContextMenu
+    {
+        /// <summary>Raised as the menu opens, before it is shown (handlers may still change its items).</summary>
+        public event RadRoutedEventHandler Opening;
+
+        protected override void OnOpened(System.Windows.RoutedEventArgs e)
+        {
+            Opening?.Invoke(this, new RadRoutedEventArgs(e.RoutedEvent, this));
+            base.OnOpened(e);
+        }
+    }
+}
+
+namespace Telerik.Windows.Controls
+{
+    public partial class RadComboBox
+    {
+        /// <summary>Lets several items be chosen at once; they are then held in SelectedItems.</summary>
+        public bool AllowMultipleSelection { get; set; }
+
+        public System.Collections.ObjectModel.ObservableCollection<object> SelectedItems { get; } = new System.Collections.ObjectModel.ObservableCollection<object>();
+    }
+}
+
+namespace Telerik.Windows.Controls
+{
+    public delegate void RadSelectionChangedEventHandler(object sender, RadSelectionChangedEventArgs e);
+
+    public partial class RadTabControl
+    {
+        /// <summary>Raised when another tab is chosen, with the tabs removed from and added to the selection.</summary>
+        public new event RadSelectionChangedEventHandler SelectionChanged;
+
+        protected override void OnSelectionChanged(System.Windows.Controls.SelectionChangedEventArgs e)
+        {
+            base.OnSelectionChanged(e);
+            SelectionChanged?.Invoke(this, new RadSelectionChangedEventArgs(e.RoutedEvent, e.RemovedItems, e.AddedItems));
+        }
+    }
+}
+
+namespace Telerik.Windows.Controls
+{
+    /// <summary>Base of the data controls: names the items-source property the grids share.</summary>
+    public class DataControl : GridView.BaseItemsControl
+    {
+        public static readonly System.Windows.DependencyProperty ItemsSourceProperty = GridView.GridViewDataControl.ItemsSourceProperty;
+    }
+}
+
+namespace Telerik.Windows.Controls
+{
+    public static class GridViewDocumentExportExtensions
+    {
+        /// <summary>The grid's visible bound columns and its rows as a workbook of one worksheet (headers on the first row when asked).</summary>
+        public static Telerik.Windows.Documents.Spreadsheet.Model.Workbook ExportToWorkbook(this GridView.GridViewDataControl grid, GridViewDocumentExportOptions options = null)
+        {
+            var workbook = new Telerik.Windows.Documents.Spreadsheet.Model.Workbook();
+            var sheet = workbook.AddWorksheet();
+            var columns = new System.Collections.Generic.List<GridViewBoundColumnBase>();
+            foreach (var c in grid.Columns)
+                if (c is GridViewBoundColumnBase b && c.IsVisible && (options == null || !options.ExcludedColumns.Contains(c))) columns.Add(b);
+            var row = 0;
+            if (options?.ShowColumnHeaders ?? true)
+            {
+                for (var i = 0; i < columns.Count; i++) sheet.Cells[row, i].SetValue(System.Convert.ToString(columns[i].Header));
+                row++;
+            }
+            foreach (var item in grid.Items)
+            {
+                for (var i = 0; i < columns.Count; i++)
+                {
+                    var path = columns[i].DataMemberBinding?.Path?.Path;
+                    var value = string.IsNullOrEmpty(path) ? item : item?.GetType().GetProperty(path)?.GetValue(item);
+                    sheet.Cells[row, i].SetValue(System.Convert.ToString(value));
+                }
+                row++;
+            }
+            return workbook;
+        }
+    }
+}
