@@ -56,41 +56,41 @@ namespace Melrevio.CzgServices.Reports
             DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_SystemInformation, GetSystemInfo());
 
             // Информация о файлах системы
-            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_SystemFilesInformation, GeеFileData());
+            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_SystemFilesInformation, Melrevio_ARM_ReportS80_2());
 
             // Диагностика DSP
-            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_DSP_Diagnostics, GetDspIdleTimesData());
+            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_DSP_Diagnostics, Melrevio_ARM_ReportS82_3());
             // Информация о группе с минимальным временем простоя
             DocxXmlHelpers.WriteParagraph(writer, GetMinDspTimeInfo(), false, 20, "left");
 
             // Рассчитанные уставки
-            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_LAN_Settings, GetLanSettings());
-            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_SyncParams, GetSyncSettings());
-            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_OscParams, GetOscillographSettings());
-            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_OscillographingAnalogCircuits, GetOscillographingAnalogCircuits());
-            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_DelayTime, GetDelayTimes(groupIndex));
+            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_LAN_Settings, CzgNS());
+            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_SyncParams, Melrevio_ARM_ReportS84_5());
+            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_OscParams, Melrevio_ARM_ReportS86_7());
+            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_OscillographingAnalogCircuits, Melrevio_ARM_Report12());
+            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_DelayTime, GetTimeRelayTable(groupIndex));
 
-            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.CzgConfigUstavkaTxtReportGenerator_GenerateReport2_Формирователи_импульсов__с_прерыванием_, Generate1(groupIndex));
-            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.CzgConfigUstavkaTxtReportGenerator_GenerateReport2_Счётчики, Generate2(groupIndex));
-            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport2_ProgramLinings, Generate3(groupIndex));
+            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.CzgConfigUstavkaTxtReportGenerator_GenerateReport2_Формирователи_импульсов__с_прерыванием_, GetMonostableConstantTable(groupIndex));
+            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.CzgConfigUstavkaTxtReportGenerator_GenerateReport2_Счётчики, GetCountTable(groupIndex));
+            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport2_ProgramLinings, GetProgramLiningTable(groupIndex));
 
             DocxXmlHelpers.WriteParagraph(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_ADC_Coefficients, true, 14, "left");
-            GetAdcCoefficientsTables()
+            GetSensorBlockTables()
                .Each(table => DocxXmlHelpers.WriteTableWithTitle(writer, table.Title, table.Table));
 
-            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_AnalogInputNominals, GetVectorsNominals());
+            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_AnalogInputNominals, GenerateVectorTable());
 
-            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.ReverseCurrent180, GetChainInfo());
+            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.ReverseCurrent180, GenerateValueTable());
 
             DocxXmlHelpers.WriteParagraph(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport2_Units, true, 14, "left");
 
             // States whether checks are enabled before the unit table.
             DocxXmlHelpers.WriteParagraph(writer, string.Format("{0}: {1}", Resources.Melrevio_ARM_ReportStr67, _config.Checks.ChecksEnabled ? Resources.Melrevio_ARM_ReportStr68 : Resources.Melrevio_ARM_ReportStr69), false, 10, "left");
-            DocxXmlHelpers.WriteTableWithTitle(writer, string.Empty, GetUnitTableData());
+            DocxXmlHelpers.WriteTableWithTitle(writer, string.Empty, GenerateArmTable());
             DocxXmlHelpers.WriteParagraph(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport2_UnitVer0, false, 8, "left");
             DocxXmlHelpers.WriteParagraph(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport2_UnitVer1, false, 8, "left");
 
-            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_Matrix, GenerateMatrixTableRows(groupIndex), 11, WriteDisplayMatrixHeader);
+            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport_Matrix, GetFieldsTable(groupIndex), 11, WriteDisplayMatrixHeader);
             DocxXmlHelpers.WriteParagraph(writer, Resources.Melrevio_ARM_ReportStr35, false, 8, "left");
             DocxXmlHelpers.WriteParagraph(writer, Resources.Melrevio_ARM_ReportStr36, false, 8, "left");
             DocxXmlHelpers.WriteParagraph(writer, Resources.Melrevio_ARM_ReportStr37, false, 8, "left");
@@ -99,17 +99,17 @@ namespace Melrevio.CzgServices.Reports
             DocxXmlHelpers.WriteParagraph(writer, Resources.Melrevio_ARM_ReportStr40, false, 8, "left");
             WriteMatrixTableFromBlocks(writer, groupIndex);
 
-            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.Melrevio_ARM_ReportStr47, GenerateProtectsInfo(groupIndex));
+            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.Melrevio_ARM_ReportStr47, GetProtectsTableRows(groupIndex));
             var offMatrix = _config.OffMatrix;
             // The off-circuit table and the off-matrix tables are written only when OffMatrix has
             // entries. The tables would otherwise be headers with no columns.
             if (offMatrix != null && offMatrix.Any())
             {
-               DocxXmlHelpers.WriteTableWithTitle(writer, Resources.Melrevio_ARM_ReportStrOffCircuit, GenerateOffCircuitsInfo());
+               DocxXmlHelpers.WriteTableWithTitle(writer, Resources.Melrevio_ARM_ReportStrOffCircuit, GetDetectorSettings());
                DocxXmlHelpers.WriteParagraph(writer, Resources.Melrevio_ARM_MatrixOff, true, 14, "left");
                // Each chunk of at most 25 outputs is written as its own table with a rotated-name
                // header.
-               GenerateOffMatrixInfo(groupIndex)
+               GetOutputCircuits(groupIndex, 25)
                   .Each(table => DocxXmlHelpers.WriteTableWithTitle(writer, string.Empty, table, 11, WriteOffMatrixHeader));
             }
 
@@ -117,10 +117,10 @@ namespace Melrevio.CzgServices.Reports
             WriteSwitchControlsTables(writer);
 
             DocxXmlHelpers.WriteParagraph(writer, Resources.BlocksDelayTimes, true, 14, "center");
-            GetDelayTables()
+            GetDigitalBlocksTableRow
                .Each(b => DocxXmlHelpers.WriteTableWithTitle(writer, b.Title, b.Table));
 
-            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport2_Параметры_платы_резервирования_Ethernet, GetHirschmannInfo());
+            DocxXmlHelpers.WriteTableWithTitle(writer, Resources.TerminalSettingsDocXReportGenerator_GenerateReport2_Параметры_платы_резервирования_Ethernet, GenerateHirshmanTable());
             // The difference table is only appended when the report is built for the active
             // setting group.
             if (groupIndex == _config.SettingSuiteList.ActiveSettingsIndex) WriteDifferenceSettingsTable(writer, _config.Versions.CzgEncoding);
@@ -164,9 +164,9 @@ namespace Melrevio.CzgServices.Reports
             // "Version.SubVersion".
             yield return new[]
                          {
-                            string.Format(@"{0}:\{1}", info.DriveName, info.FileName),
-                            info.FileCreated.TicksToStr(Resources.Melrevio_ARM_ReportStr00),
-                            string.Format(@"{0}.{1}", info.Version, info.SubVersion)
+                            info.Name,
+                            info.ModifyTime.ToString(Resources.Melrevio_ARM_ReportStr00),
+                            info.Version
                          };
          }
       }
@@ -515,7 +515,7 @@ namespace Melrevio.CzgServices.Reports
                         Resources.CzgUnit,
                         string.Format("version  38 = версия {0}.{1}", _config.Versions.Czg / 10, _config.Versions.Czg % 10),
                         string.Format("version  33 = версия {0}.{1}", _config.Versions.Czg33 / 10, _config.Versions.Czg33 % 10),
-                        Resources.OscPage_CurrentOscPlane + ": " + _config.GlobalDataSettings.CzgSectionTabsHelper.Memory.Current.DspVersionString
+                        Resources.OscPage_CurrentOscPlane + ": " + _config.DspVersion
                      };
       }
 
@@ -587,8 +587,8 @@ namespace Melrevio.CzgServices.Reports
          // Otherwise the sequence is empty and the whole section is skipped.
          if (_config.BlockList.OfType<UskoreniePriv>().Any())
          {
-            foreach (var @switch in _config.LzgConfig.SwitchControlConfig.Switches)
-               yield return new SwitchPhaseView(@switch, _config);
+            foreach (var switchView in GetSwitchInfo)
+               yield return switchView;
          }
       }
 
@@ -763,7 +763,7 @@ namespace Melrevio.CzgServices.Reports
                  // the next one, so j = 0 gives "31" and "32", and j = 1 gives "63" and "64".
                  innerHeaderRow.Add(((j + 1) * 32 - 1).ToString());
                  innerHeaderRow.Add(((j + 1) * 32).ToString());
-                 innerHeaderRow.Add(Resources.InitGroupPanelView_ParameterNames[(int)panelConfigurationParameter.NotEqualParameters[0].Parameter]);
+                 innerHeaderRow.Add(Resources.InitGroupPanelView_ParameterNames.Split(';')[(int)panelConfigurationParameter.NotEqualParameters[0].Parameter]);
                  // Values are read in reverse, MainValues[3 - j], so at most four panel blocks can
                  // be shown. A fifth would index at -1.
                  innerHeaderRow.Add((parameter.MainValues[3 - j] == 0 ? Resources.BlockDinamicDisabled : Resources.BlockDinamicEnabled).EncodeStr(encoding));
@@ -794,7 +794,7 @@ namespace Melrevio.CzgServices.Reports
                {
                  innerHeaderRow.Add(((j + 1) * 32 - 1).ToString());
                  innerHeaderRow.Add(((j + 1) * 32).ToString());
-                 innerHeaderRow.Add(Resources.ExpandoInitDigital_ParameterNames[(int)parameterInfo.NotEqualParameters[0].Parameter]);
+                 innerHeaderRow.Add(Resources.ExpandoInitDigital_ParameterNames.Split(';')[(int)parameterInfo.NotEqualParameters[0].Parameter]);
                  // Uses the same reversed four-slot layout as the panel block rows, so at most
                  // four blocks are valid here too.
                  var tempValue = parameter.MainValues[3 - j];
@@ -883,7 +883,7 @@ namespace Melrevio.CzgServices.Reports
             {
                switch (czgBlock.BlockType)
                {
-                  case LzgBlockType2.BlockIndicationPanel:
+                  case LzgBlockType2.Module_Indication:
                      var param = czgBlock as CzgIndicationBlock;
                      if (param != null)
                      {
@@ -895,7 +895,7 @@ namespace Melrevio.CzgServices.Reports
                      }
                      break;
 
-                  case LzgBlockType2.BlockDigitalOutputs:
+                  case LzgBlockType2.Module_BinaryOutput:
                      var czgDigitalOutputsBlock = czgBlock as CzgDigitalOutputsBlock;
                      if (czgDigitalOutputsBlock != null)
                      {
@@ -979,7 +979,7 @@ namespace Melrevio.CzgServices.Reports
                // Grouped sub-blocks place the entry by group layout, from row j's Index. Other
                // rows use the source row's position when empty, and the output row j otherwise.
                if (block.LzgBlock.SubBlocks[block.Rows[k].Index].SubGroupSize > 1)
-                  sourcePosition = (block.Rows[j].Index + 1) - (block.LzgBlock.SubBlocks[block.Rows[j].Index].GroupSize - block.LzgBlock.SubBlocks[block.Rows[j].Index].SubGroupSize);
+                  sourcePosition = (int)(block.Rows[j].Index + 1) - (block.LzgBlock.SubBlocks[block.Rows[j].Index].GroupSize - block.LzgBlock.SubBlocks[block.Rows[j].Index].SubGroupSize);
                else
                   sourcePosition = isEmpty ? (int)block.Rows[k].Index + 1 : j;
                // The builder is grown, never shrunk, so that every fixed offset written below
@@ -1135,23 +1135,23 @@ namespace Melrevio.CzgServices.Reports
         {
           switch (czgBlock.BlockType)
           {
-            case LzgBlockType2.BlockIndicationPanel:
+            case LzgBlockType2.Module_Indication:
               var param = czgBlock as CzgIndicationBlock;
               if (param != null)
               {
                 for (var ledColumn = 0; ledColumn < param.LzgBlock.ColumnsCount; ledColumn++)// вывод строки "Светодиоды"
                 {
                   var rowTitle = Resources.Melrevio_ARM_ReportStr41 + string.Format("{0}.{1}", czgBlock.Name, param.GetLedColumnName(ledColumn));
-                  DocxXmlHelpers.WriteTableWithTitle(writer, rowTitle, GenerateIndicationBlockMatrixTableRows(param, matrixGroup, ledColumn), 11, WriteBlockHeader);
+                  DocxXmlHelpers.WriteTableWithTitle(writer, rowTitle, GetFieldsTable(param, matrixGroup, ledColumn), 11, WriteBlockHeader);
                 }
               }
               break;
 
-            case LzgBlockType2.BlockDigitalOutputs:
+            case LzgBlockType2.Module_BinaryOutput:
               var czgDigitalOutputsBlock = czgBlock as CzgDigitalOutputsBlock;
               if (czgDigitalOutputsBlock != null)
               {
-                DocxXmlHelpers.WriteTableWithTitle(writer, (Resources.Melrevio_ARM_ReportStr41 + " " + czgBlock.Name), GenerateDigitalOutputsBlockMatrixTableRows(czgDigitalOutputsBlock, matrixGroup));
+                DocxXmlHelpers.WriteTableWithTitle(writer, (Resources.Melrevio_ARM_ReportStr41 + " " + czgBlock.Name), GetFieldsTable(czgDigitalOutputsBlock, matrixGroup));
               }
               break;
           }
@@ -1203,7 +1203,7 @@ namespace Melrevio.CzgServices.Reports
          model.UpdateProperties();
 
          if (!model.Parameters.Any()) return;
-         var table = GenerateDifferenceSettingsTableRows(model, encoding);
+         var table = GetSettingsList(model, encoding);
          if (table.IsEmpty()) return;
          // The column count of the first row sets the width of the one-cell rows, so those rows
          // span the full table. The generator is a lazy iterator, so IsEmpty, First and the
