@@ -168,7 +168,7 @@ namespace Melrevio.CZGForms
         /// Импорт из таблицы входов шкафа: диалог параметров, затем фоновый импорт в конфигурацию
         /// и обновление вида по его окончании.
         /// </summary>
-        protected void ImportShkafInputsTable(Melrevio.CzgServices.CZGImport.ImportShkafInputTableOptionsForm options, ICzgConfig czgConfig)
+        protected void ImportShkafInputsTable(Melrevio.CzgServices.CZGImport.ImportOptionsFormBase options, ICzgConfig czgConfig)
         {
             if (!options.Execute())
                 return;
@@ -179,7 +179,7 @@ namespace Melrevio.CZGForms
                     LogErrorAndNotifyUserWithoutException(Properties.Resources.CzgDocumentViewBase_ImportShkafInputsTable_Ошибка_при_импорте_данных_из_таблицы_входов_шкафа_, e.Exception);
                 UpdateView();
             };
-            service.ExecuteAsync(options, (CZGConfig)czgConfig);
+            service.ExecuteAsync(options, (CzgConfigBase)czgConfig);
         }
 
         #endregion

@@ -177,7 +177,7 @@ public partial class ProtectsView2 : CzgDocumentView2
           List<CzgChain2> chainsForBinding = chainList.ChainGroups.Where(item =>
                                                                          item.HasChainType(allowedSensorInputTypes) &&
                                                                          (item.HasChainMode(allowedChainModes) ||
-                                                                          item.ChainModeType == ChainModeType.CombineIpAndInI) &&
+                                                                          item.ChainMode == CzgChainMode.CombineIpAndInI) &&
                                                                          (protectInput.HasСheckSensorInputMode == false ||
                                                                           protectInput.SensorInputMode == item.SensorInputMode ||
                                                                           item.HarmonicForCreatingVector > 0)).
@@ -187,7 +187,7 @@ public partial class ProtectsView2 : CzgDocumentView2
           // input does not check the sensor mode or accepts all harmonics, so they can appear
           // twice if the filter already took them.
           if (protectInput.HasСheckSensorInputMode == false || protectInput.SensorInputMode == InputSensorMode.IAllHarmonics)
-            chainsForBinding.AddRange(chainList.Where(chain => chain.ChainGroup.ChainType == CzgChainType2.ChainGroupType_I).Where(item => item.ChainMode == ChainMode.Full));
+            chainsForBinding.AddRange(chainList.Where(chain => chain.ChainGroup.ChainType == CzgChainType2.ChainGroupType_I).Where(item => item.ChainGroup.ChainMode == CzgChainMode.Full));
 
           // A binding that no longer fits is still put first in the list, so the cell can show it
           // instead of failing on an unknown value, and the error text marks it as the wrong type.
@@ -205,7 +205,7 @@ public partial class ProtectsView2 : CzgDocumentView2
           // IAllHarmonics input when it does not (harmonic 0).
           List<CzgChain2> chainsForBinding = chainList.Where(item => item.HasChainType(allowedSensorInputTypes) &&
                                                                      (item.HasChainMode(allowedChainModes) ||
-                                                                      item.ChainModeType == ChainModeType.CombineIpAndInI) &&
+                                                                      item.ChainGroup.ChainMode == CzgChainMode.CombineIpAndInI) &&
                                                                      (!protectInput.HasСheckSensorInputMode ||
                                                                       protectInput.SensorInputMode == item.SensorInputMode ||
                                                                       item.SensorInputMode == InputSensorMode.MNoHarmonic &&
@@ -216,7 +216,7 @@ public partial class ProtectsView2 : CzgDocumentView2
                                                                       protectInput.SensorInputMode == InputSensorMode.IAllHarmonics)).ToList();
           if(protectInput.HasСheckSensorInputMode == false || protectInput.SensorInputMode == InputSensorMode.IAllHarmonics)
             chainsForBinding.AddRange(chainList.Where(chain => chain.ChainGroup.ChainType == CzgChainType2.ChainGroupType_I).
-                                                Where(item => item.ChainMode == ChainMode.Full));
+                                                Where(item => item.ChainGroup.ChainMode == CzgChainMode.Full));
 
           if (protectInput.Binding != null && chainsForBinding.Contains(protectInput.Binding) == false)
           {

@@ -114,6 +114,9 @@ namespace Melrevio.CZGLib.CZG2.Blocks
         public CzgSupplyAndControlBlock SupplyAndControlBlock
         {
             get { return this.OfType<CzgSupplyAndControlBlock>().FirstOrDefault(); }
+            // Settable for 031 BlocksView2: the slot follows the list, so a block set here joins the list;
+            // null leaves the list as it is (the slot empties when the block is removed from the list).
+            set { if (value != null && !Contains(value)) Add(value); }
         }
         /// <summary>
         /// Блок линейного преобразователя
@@ -135,6 +138,9 @@ namespace Melrevio.CZGLib.CZG2.Blocks
         public CzgCpuBlock CpuBlock
         {
             get { return this.OfType<CzgCpuBlock>().FirstOrDefault(); }
+            // Settable for 031 BlocksView2: the slot follows the list, so a block set here joins the list;
+            // null leaves the list as it is (the slot empties when the block is removed from the list).
+            set { if (value != null && !Contains(value)) Add(value); }
         }
         /// <summary>
         /// Возвращает блок синхронизации.
@@ -142,6 +148,9 @@ namespace Melrevio.CZGLib.CZG2.Blocks
         public CzgSyncBlock SyncBlock
         {
             get { return this.OfType<CzgSyncBlock>().FirstOrDefault(); }
+            // Settable for 031 BlocksView2: the slot follows the list, so a block set here joins the list;
+            // null leaves the list as it is (the slot empties when the block is removed from the list).
+            set { if (value != null && !Contains(value)) Add(value); }
         }
 
         public CzgSvBlock SvBlock

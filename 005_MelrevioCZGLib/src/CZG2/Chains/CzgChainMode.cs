@@ -44,6 +44,9 @@ namespace Melrevio.CZGLib.CZG2.Chains
         PulseMemory,
         PulseRecord,
         Spectral,
-        TOPhase
+        TOPhase,
+        // Named by 031 ProtectsView2 (protection input binding); next free values.
+        CombineIpAndInI,
+        Full
     }
 }

@@ -111,5 +111,11 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
 
             return stringBuilder.ToString();
         }
+
+        // Named by 031 BlocksView2 (removal of MMS input blocks).
+        /// <summary>
+        /// Входящие по MMS сигналы: блоки дискретных (MirBit) и аналоговых входов и списки, в которые они входят.
+        /// </summary>
+        public InMmsSettings InMmsSettings { get; } = new InMmsSettings();
     }
 }
