@@ -891,7 +891,9 @@ namespace Melrevio.Common
             FileInformationComplete = 0x10a4,
             DirCreateError = 0x10a5,
             DirDeleteError = 0x10a6,
-            FormatFileSystemError = 0x10a7
+            FormatFileSystemError = 0x10a7,
+            // --- 011 OscRecordsForm: acknowledgement of a file operation (no code above has it); next free code ---
+            MESSAGE_FILEOP_ACK = 0x10a8
         };
 
         /// <summary>

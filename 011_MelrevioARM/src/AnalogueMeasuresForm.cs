@@ -37,6 +37,14 @@ namespace Melrevio.ARM
 
         // Шрифт пользователя
         Font m_UserFont;
+
+        Terminal m_Terminal;
+        int m_Digits = 4;
+        bool m_AllShow;
+        ListViewItem m_BaseItem;
+        bool m_BaseSelected;
+        bool m_CtrlKey;
+        Font m_ListFont;
         #region Выбранные колонки
 
         // Имя файла настроек формы
@@ -56,7 +64,7 @@ namespace Melrevio.ARM
             // This lets saved columns and precision replace the defaults.
             InitializeComponent();
             // Загружаем настройки
-            FormSettingsFileName = settingsprofile + Path.DirectorySeparatorChar + this.SettingsFileName;
+            FormSettingsFileName = settingsprofile + Path.DirectorySeparatorChar + SettingsFileName;
             (this as ISettingsSupport).LoadSettings(FormSettingsFileName);
             // Инициализируем форму
             InitializeForm();
@@ -1132,38 +1140,38 @@ namespace Melrevio.ARM
                 XmlElement root = doc.DocumentElement;
                 if (root != null)
                 {
-                    if (root.Attributes[this.NameColumnWidthNameAttributeName] != null)
+                    if (root.Attributes[NameColumnWidthNameAttributeName] != null)
                        listViewMeasures.Columns[0].Width = Convert.ToInt32(root.Attributes[NameColumnWidthNameAttributeName].Value);
-                    if (root.Attributes[this.PrimaryColumnWidthAttributeName] != null)
+                    if (root.Attributes[PrimaryColumnWidthAttributeName] != null)
                        listViewMeasures.Columns[1].Width = Convert.ToInt32(root.Attributes[PrimaryColumnWidthAttributeName].Value);
-                    if (root.Attributes[this.SecondaryColumnWidthAttributeName] != null)
+                    if (root.Attributes[SecondaryColumnWidthAttributeName] != null)
                        listViewMeasures.Columns[2].Width = Convert.ToInt32(root.Attributes[SecondaryColumnWidthAttributeName].Value);
-                    if (root.Attributes[this.RelatedColumnWidthAttributeName] != null)
+                    if (root.Attributes[RelatedColumnWidthAttributeName] != null)
                        listViewMeasures.Columns[3].Width = Convert.ToInt32(root.Attributes[RelatedColumnWidthAttributeName].Value);
-                    if (root.Attributes[this.AngleColumnWidthAttributeName] != null)
+                    if (root.Attributes[AngleColumnWidthAttributeName] != null)
                        listViewMeasures.Columns[4].Width = Convert.ToInt32(root.Attributes[AngleColumnWidthAttributeName].Value);
-                    if (root.Attributes[this.FreqColumnWidthAttributeName] != null)
+                    if (root.Attributes[FreqColumnWidthAttributeName] != null)
                        listViewMeasures.Columns[5].Width = Convert.ToInt32(root.Attributes[FreqColumnWidthAttributeName].Value);
-                    if (root.Attributes[this.AverageColumnWidthAttributeName] != null)
+                    if (root.Attributes[AverageColumnWidthAttributeName] != null)
                     {
                         // The average column width is applied only when a seventh column exists.
                         if (listViewMeasures.Columns.Count > 6)
                             listViewMeasures.Columns[6].Width = Convert.ToInt32(root.Attributes[AverageColumnWidthAttributeName].Value);
                     }
-                    if (root.Attributes[this.AllShowAttributeName] != null)
+                    if (root.Attributes[AllShowAttributeName] != null)
                     {
                         toolStripButtonAllShow.Checked = Convert.ToBoolean(root.Attributes[AllShowAttributeName].Value);
                         // Setting AllShow only adds rows once a terminal configuration is present.
                         // Before that, it just records the flag.
                         AllShow = toolStripButtonAllShow.Checked;
                     }
-                    if (root.Attributes[this.UseRCChainAttributeName] != null)
+                    if (root.Attributes[UseRCChainAttributeName] != null)
                     {
                         toolStripButtonUseRC.Checked = Convert.ToBoolean(root.Attributes[UseRCChainAttributeName].Value);
                     }
-                    if (root.Attributes[this.DigitsAttributeName] != null)
+                    if (root.Attributes[DigitsAttributeName] != null)
                         m_Digits = Convert.ToInt32(root.Attributes[DigitsAttributeName].Value);
-                    if (root.Attributes[this.SelectedColumnsIndexesAttributeName] != null)
+                    if (root.Attributes[SelectedColumnsIndexesAttributeName] != null)
                     {
                         string attrValue = root.Attributes[SelectedColumnsIndexesAttributeName].Value;
                         string[] indexes = attrValue.Split(new string[]{","}, StringSplitOptions.None);
@@ -1176,11 +1184,11 @@ namespace Melrevio.ARM
                     // The current tool strip location is the default for any coordinate missing
                     // from the file.
                     System.Drawing.Point p = toolStripAnMeas.Location;
-                    if (root.Attributes[this.ToolStripXAttributeName] != null)
+                    if (root.Attributes[ToolStripXAttributeName] != null)
                     {
                         p.X = Convert.ToInt32(root.Attributes[ToolStripXAttributeName].Value);
                     }
-                    if (root.Attributes[this.ToolStripYAttributeName] != null)
+                    if (root.Attributes[ToolStripYAttributeName] != null)
                     {
                         p.Y = Convert.ToInt32(root.Attributes[ToolStripYAttributeName].Value);
                     }
@@ -1204,9 +1212,9 @@ namespace Melrevio.ARM
             {
                 doc.AppendChild(doc.CreateXmlDeclaration("1.0", "UTF-8", null));
 
-                XmlElement root = doc.CreateElement(this.RootTagName);
+                XmlElement root = doc.CreateElement(RootTagName);
 
-                XmlAttribute atr = doc.CreateAttribute(this.NameColumnWidthNameAttributeName);
+                XmlAttribute atr = doc.CreateAttribute(NameColumnWidthNameAttributeName);
                 // setValues receives the terminal and the show-all flag before the user settings
                 // are written.
                 setValues(this.Term, this.AllShow);
@@ -1218,10 +1226,10 @@ namespace Melrevio.ARM
                 cols = cols.Remove(cols.Length - 1);
                 atr.Value = cols;
                 root.Attributes.Append(atr);
-                atr = doc.CreateAttribute(this.ToolStripXAttributeName);
+                atr = doc.CreateAttribute(ToolStripXAttributeName);
                 atr.Value = this.toolStripAnMeas.Location.X.ToString();
                 root.Attributes.Append(atr);
-                atr = doc.CreateAttribute(this.ToolStripYAttributeName);
+                atr = doc.CreateAttribute(ToolStripYAttributeName);
                 atr.Value = this.toolStripAnMeas.Location.Y.ToString();
                 root.Attributes.Append(atr);
 

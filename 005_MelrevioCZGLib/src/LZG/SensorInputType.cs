@@ -27,6 +27,8 @@ namespace Melrevio.CZGLib.LZG
         // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
         DC,
         // Named by 015 DocxSettingReportCreator (current input with reverse zero sequence); next free value.
-        CurrentReverseNull
+        CurrentReverseNull,
+        // Named by 011 AnalogueMeasuresForm2 (an additional input, unit "input"); next free value.
+        Additional
     }
 }

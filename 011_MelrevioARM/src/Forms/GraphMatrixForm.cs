@@ -57,7 +57,7 @@ namespace Melrevio.ARM.Forms
 						blockPanel.Mode = value;
 						// Outside the Configure form mode every block panel is disabled on each
 						// mode change, so the user can look at links but not edit them.
-						if ((FormMode & GraphMatrixFormModes.Configure) != GraphMatrixFormModes.Configure)
+						if ((FormMode & FormMode.Write) != FormMode.Write)
 						{
                             blockPanel.Enabled = false;
 						}

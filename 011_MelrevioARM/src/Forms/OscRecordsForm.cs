@@ -165,7 +165,7 @@ namespace Melrevio.ARM.Forms
         private void OnRefreshOscill(RefreshOscillEventArgs e)
         {
             // The listing reply comes back in IFileWaitObject.Handle as a GetDiskContent task.
-            Term.fileManager.AddTask(1016, 0, FileOperationType.GetDiskContent, Features.OscillPath, string.Empty, this,
+            Term.fileManager.AddTask(1016, 0, FileOperationType.ChangeDir, Features.OscillPath, string.Empty, this,
                                      null, true);
         }
         private void OnDeleteOscill(DeleteOscillEventArgs e)
@@ -198,7 +198,7 @@ namespace Melrevio.ARM.Forms
             if (fid != null)
             {
                 var loadedpath = this.GetOscillogramLoadedFilePath(fid, item.Text);
-                Term.fileManager.AddTask(1003, FormID, FileOperationType.GetBinaryFile, Features.OscillPath + item.Text, loadedpath, this, null, true);
+                Term.fileManager.AddTask(1003, FormID, FileOperationType.DownloadFile, Features.OscillPath + item.Text, loadedpath, this, null, true);
             }
             else
             {
@@ -516,7 +516,7 @@ namespace Melrevio.ARM.Forms
 
             switch (filetask.FileOperation)
             {
-                case FileOperationType.GetInfo:
+                case FileOperationType.GetFileInfo:
                     {
                         var param = filetask.ParamForWaitObject as FileInfoObject;
                         // Directories reported by GetInfo are left out of the list.
@@ -524,7 +524,7 @@ namespace Melrevio.ARM.Forms
                             this.AddOscillogramItem(Path.GetFileName(filetask.SourceFileName), param);
                         break;
                     }
-                case FileOperationType.GetBinaryFile:
+                case FileOperationType.DownloadFile:
                     {
                             string fn = Path.GetFileName(filetask.SourceFileName)??string.Empty;
                             var item = listViewOscills.FindItemWithText(fn);
@@ -555,7 +555,7 @@ namespace Melrevio.ARM.Forms
                                                                      ResourceHelper.GetParameter(
                                                                          CommonParamType.Language).ToString()),
                                                          };
-                                thread.Start(new OscillConvertInfo(filetask.DestFileName, Path.GetDirectoryName(filetask.DestFileName), ProgressUpdateMethod, ConvertCompleteMethod, null, OscFileFormat.Ascii));
+                                thread.Start(new OscillConvertInfo(filetask.DestFileName, Path.GetDirectoryName(filetask.DestFileName), ProgressUpdateMethod, ConvertCompleteMethod, null, OscFileFormat.CfgDatHdrInf));
                             }
                             else
                             {
@@ -576,7 +576,7 @@ namespace Melrevio.ARM.Forms
                         }
                         break;
                     }
-                case FileOperationType.GetDiskContent:
+                case FileOperationType.ChangeDir:
                     {
                         //разобрать присланный ответ
                         // данные - лист файлов
@@ -592,7 +592,7 @@ namespace Melrevio.ARM.Forms
                                     string fext = Path.GetExtension(f).ToUpper();
                                     if (fext != string.Empty)
                                     {
-                                        char third = Term.Config.Versions[CZGVersionType.MT25] >=
+                                        char third = Term.Config.Versions[CZGVersionType.CZG] >=
                                                      (CZGVersion) "4.3.0.0"
                                                          ? 'A'
                                                          : 'O';
@@ -601,8 +601,8 @@ namespace Melrevio.ARM.Forms
                                         // one list item through the GetInfo case.
                                         if (fext[1] == third && fext != Features.OscFileExtension)
                                         {
-                                            Term.fileManager.AddTask((SysTasks) TaskID.GetDiskContent, FormID,
-                                                                     FileOperationType.GetInfo,
+                                            Term.fileManager.AddTask((int)SysTasks.GET_EXPLORER, FormID,
+                                                                     FileOperationType.GetFileInfo,
                                                                      Features.OscillPath + f, string.Empty, this);
                                         }
                                     }
@@ -776,7 +776,7 @@ namespace Melrevio.ARM.Forms
                                          CultureInfo.GetCultureInfo(
                                              ResourceHelper.GetParameter(CommonParamType.Language).ToString()),
                                  };
-                thread.Start(new OscillConvertInfo(fileName, Path.GetDirectoryName(fileName), ProgressUpdateMethod, ConvertCompleteMethod, null, OscFileFormat.Ascii));
+                thread.Start(new OscillConvertInfo(fileName, Path.GetDirectoryName(fileName), ProgressUpdateMethod, ConvertCompleteMethod, null, OscFileFormat.CfgDatHdrInf));
 
             }
         }
@@ -866,7 +866,7 @@ namespace Melrevio.ARM.Forms
                                 if (!_showOscills.Contains(item.Text))
                                 {
                                     _showOscills.Add(item.Text);
-                                    Term.fileManager.AddTask(1003, FormID, FileOperationType.GetBinaryFile,
+                                    Term.fileManager.AddTask(1003, FormID, FileOperationType.DownloadFile,
                                         Features.OscillPath + item.Text, fullfilename, this, null, true);
                                 }
                                 else
@@ -1053,12 +1053,12 @@ namespace Melrevio.ARM.Forms
             if (task == null) return;
             switch (task.SysTaskID)
             {
-                case ((int)TaskID.GetDiskContent):
+                case ((int)SysTasks.GET_EXPLORER):
                     switch ((Messages)packet.Message)
                     {
                         case Messages.MESSAGE_FILEOP_ACK:
                             break;
-                        case Messages.MESSAGE_FILEOP_DATA:
+                        case Messages.TERM_DIR_INFO:
                             {
                                 int i = 0;
                                 while (i < packet.Data.Count)
@@ -1070,13 +1070,13 @@ namespace Melrevio.ARM.Forms
                                     string fext = Path.GetExtension(f).ToUpper();
                                     if (fext != string.Empty)
                                     {
-                                        char third = task.Term.Config.Versions[CZGVersionType.MT25] >= (CZGVersion)"4.3.0.0"
+                                        char third = task.Term.Config.Versions[CZGVersionType.CZG] >= (CZGVersion)"4.3.0.0"
                                                          ? 'A'
                                                          : 'O';
                                         if (fext[1] == third && fext != Features.OscFileExtension)
                                         {
-                                            task.Term.fileManager.AddTask((SysTasks)TaskID.GetDiskContent, task.FormID,
-                                                     FileOperationType.GetInfo,
+                                            task.Term.fileManager.AddTask((int)SysTasks.GET_EXPLORER, task.FormID,
+                                                     FileOperationType.GetFileInfo,
                                                      Features.OscillPath + f, string.Empty, this);
                                         }
                                     }

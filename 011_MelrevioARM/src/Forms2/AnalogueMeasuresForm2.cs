@@ -91,7 +91,7 @@ namespace Melrevio.ARM.Forms2
 					{
 						switch (czgChain.SensorInputType)
 						{
-							case SensorInputType.Default:
+							case SensorInputType.Voltage:
 								unit = Resources.MeasureVoltageStr;
 								break;
 							case SensorInputType.Additional:
@@ -318,7 +318,7 @@ namespace Melrevio.ARM.Forms2
 			{
 				switch (czgChain.SensorInputType)
 				{
-					case SensorInputType.Default:
+					case SensorInputType.Voltage:
 						stringUnit = Resources.MeasureVoltageStr;
 						break;
 					case SensorInputType.Additional:
@@ -691,7 +691,7 @@ namespace Melrevio.ARM.Forms2
 			try
 			{
 				selectColumnsForm.SelectedColumns = SelectedColumns;
-				if (Term != null && Term.Config.Versions[CZGLib.CZG.Version.CZGVersionType.Software] >= (CZGLib.CZG.Version.CZGVersion) "4.0.2.0")
+				if (Term != null && Term.Config.Versions[CZGLib.CZG.Version.CZGVersionType.CZG] >= (CZGLib.CZG.Version.CZGVersion) "4.0.2.0")
 					selectColumnsForm.HideAverageCoulumnCheckbox();
 				if (selectColumnsForm.ShowDialog() != DialogResult.OK)
 					return;
@@ -791,6 +791,31 @@ namespace Melrevio.ARM.Forms2
 			listViewMeasures.RedrawItems(0, listViewMeasures.Items.Count - 1, true);
 		}
 
+		/// <summary>
+		/// Makes the angles of rows from..from+count-1 relative to the base row (as AnalogueMeasuresForm does),
+		/// wrapped into -180..180; rows showing no angle ("-") and the base row itself are left as they are.
+		/// </summary>
+		private void CorrectAnglesToBase(int from, int count)
+		{
+			double baseAngle;
+			if (BaseVectorIndex < from || BaseVectorIndex >= from + count || BaseVectorIndex >= listViewMeasures.Items.Count ||
+			    !double.TryParse(listViewMeasures.Items[BaseVectorIndex].SubItems[4].Text, out baseAngle))
+				return;
+			for (var i = from; i < from + count && i < listViewMeasures.Items.Count; i++)
+			{
+				double sourceAngle;
+				if (i == BaseVectorIndex || !double.TryParse(listViewMeasures.Items[i].SubItems[4].Text, out sourceAngle))
+					continue;
+				sourceAngle -= baseAngle;
+				if (sourceAngle > 180)
+					sourceAngle -= 360;
+				else if (sourceAngle < -180)
+					sourceAngle += 360;
+				listViewMeasures.Items[i].SubItems[4].Text = string.Format("  {0:F1}", sourceAngle);
+			}
+			listViewMeasures.Items[BaseVectorIndex].SubItems[4].Text = string.Format("  {0:F1}", 0.0);
+		}
+
 		public void HandleCalcMeasures(List<double> calcMeasures)
 		{
 			calculatedMeasuresList = calcMeasures;
@@ -835,10 +860,10 @@ namespace Melrevio.ARM.Forms2
 				var str3 = string.Format("  {0:F" + Digits + "}", analogueInputs[index1].Value/analogueInput.Nominal);
 				// Angle and frequency are shown only for chains in the default sensor mode or with
 				// no chain; other modes show a dash for the angle and leave frequency blank.
-				var str4 = czgChain2 == null || czgChain2.SensorInputMode == InputSensorMode.Default
+				var str4 = czgChain2 == null || czgChain2.SensorInputMode == InputSensorMode.AC
 					? string.Format("  {0:F1}", analogueInputs[index1].Angle)
 					: "-";
-				var str5 = czgChain2 == null || czgChain2.SensorInputMode == InputSensorMode.Default
+				var str5 = czgChain2 == null || czgChain2.SensorInputMode == InputSensorMode.AC
 					? string.Format("  {0:F1}", analogueInputs[index1].Freq)
 					: string.Empty;
 				if (listViewItem == null)
@@ -957,9 +982,9 @@ namespace Melrevio.ARM.Forms2
 			{
 				// The form subscribes for primary, calculated and analogue input measures at the
 				// terminal's own period; each one feeds one of the Handle methods.
-				terminal.AnMeasuresManager.AddSubscriber(this, MeasureType.PrimaryMeasures,
+				terminal.AnMeasuresManager.AddSubscriber(this, MeasureType.Analogue,
 					terminal.TerminalMeasuresPeriod);
-				terminal.AnMeasuresManager.AddSubscriber(this, MeasureType.CalculatedMeasures,
+				terminal.AnMeasuresManager.AddSubscriber(this, MeasureType.Power,
 					terminal.TerminalMeasuresPeriod);
 				terminal.AnMeasuresManager.AddSubscriber(this, MeasureType.AnalogueInputs, terminal.TerminalMeasuresPeriod);
 				if (terminal.MapMeasurements != null)

@@ -23,6 +23,7 @@ using Melrevio.CZGLib.LZG2;
 using Melrevio.CZGLib.LZG2.Blocks;
 using Melrevio.UUtils;
 using Melrevio.ARM.Properties;
+using EmulBufferType = Arm4.View.EmulBufferType;
 #region
 
 #endregion
@@ -313,7 +314,7 @@ namespace Melrevio.ARM.Forms2
         {
             if (EmulationFlag && !m_Init && Term != null)
             {
-                Term.Emulator.WriteBit(EmulBufferType.PinInput, e.Index, e.NewValue == CheckState.Checked, true);
+                Term.Emulator.WriteBit(EmulBufferType.InOutProtect, e.Index, e.NewValue == CheckState.Checked, true);
                 if (e.NewValue == CheckState.Unchecked)
                 {
                     // protOutItems holds positions in checkedListBoxProtects, not buffer bits; the
@@ -326,16 +327,16 @@ namespace Melrevio.ARM.Forms2
                         var ind = ((ItemData)checkedListBoxProtects.Items[index]).Index;
                         // Each output in this batch is written with the last argument false. Only
                         // the closing write below passes true, and only in Regular work mode.
-                        Term.Emulator.WriteBit(EmulBufferType.ProtectOutput, (ushort)ind, false, false);
+                        Term.Emulator.WriteBit(EmulBufferType.Logic, (ushort)ind, false, false);
                     }
 
-                    if (Term.WorkMode == TerminalWorkMode.Regular)
+                    if (Term.WorkMode == TerminalWorkMode.Run)
                     {
                         // Bit 0 is written back with the value it already has. This gives one
                         // final write with the last argument true after the batch above, without
                         // changing any output bit.
-                        Term.Emulator.WriteBit(EmulBufferType.ProtectOutput, 0,
-                            Term.Emulator.GetBufferBit(EmulBufferType.ProtectOutput, 0), true);
+                        Term.Emulator.WriteBit(EmulBufferType.Logic, 0,
+                            Term.Emulator.GetBufferBit(EmulBufferType.Logic, 0), true);
                     }
                 }
             }
@@ -349,7 +350,7 @@ namespace Melrevio.ARM.Forms2
             }
 
             var ind = ((ItemData)checkedListBoxInRecCirc.Items[e.Index]).Index;
-            Term.Emulator.WriteBit(EmulBufferType.OutputCircs, ind, e.NewValue == CheckState.Checked, true);
+            Term.Emulator.WriteBit(EmulBufferType.Recept, ind, e.NewValue == CheckState.Checked, true);
         }
 
         private void checkedListBoxOutRecCirc_ItemCheck(object sender, ItemCheckEventArgs e)
@@ -360,7 +361,7 @@ namespace Melrevio.ARM.Forms2
             }
 
             var ind = ((ItemData)checkedListBoxOutRecCirc.Items[e.Index]).Index;
-            Term.Emulator.WriteBit(EmulBufferType.OutputCircs, ind, e.NewValue == CheckState.Checked, true);
+            Term.Emulator.WriteBit(EmulBufferType.Recept, ind, e.NewValue == CheckState.Checked, true);
         }
 
         /// <summary>
@@ -395,7 +396,7 @@ namespace Melrevio.ARM.Forms2
             // a protect has unused outputs.
             var index = ((ItemData)checkedListBoxProtects.Items[e.Index]).Index;
             if (!controlProt)
-                Term.Emulator.WriteBit(EmulBufferType.ProtectOutput, (ushort)index, e.NewValue == CheckState.Checked,
+                Term.Emulator.WriteBit(EmulBufferType.Logic, (ushort)index, e.NewValue == CheckState.Checked,
                     true);
         }
 
@@ -421,7 +422,7 @@ namespace Melrevio.ARM.Forms2
             }
 
             var ind = ((ItemData)checkedListBoxService.Items[e.Index]).Index;
-            Term.Emulator.WriteBit(EmulBufferType.ServiceSignal, ind, e.NewValue == CheckState.Checked, true);
+            Term.Emulator.WriteBit(EmulBufferType.Service, ind, e.NewValue == CheckState.Checked, true);
         }
 
         private void EmulLogicForm_FormClosing(object sender, FormClosingEventArgs e)
@@ -590,7 +591,7 @@ namespace Melrevio.ARM.Forms2
                     //Готовность виртуальных входных сигналов
                     groupBoxVirtualInputReady.Visible = terminal.MemMapManager[98] != null;
                     var virtualInputReadyBlocks = terminal.Config91.BlockList.GetBlocksOfType(
-                        LzgBlockType2.VirtualPinStateControl);
+                        LzgBlockType2.VirtualInput);
                     checkedListBoxVirtualInputReady.Items.Clear();
                     index = 0;
                     foreach (var czgBlock2 in virtualInputReadyBlocks)
@@ -670,7 +671,7 @@ namespace Melrevio.ARM.Forms2
                     if (terminal.MemMapManager.CountBlocks > 119 && Term.Config.CzgVersion >= "4.5.0.0")
                     {
                         checkedListBoxSmvInputs.Items.Clear();
-                        var blocks = terminal.Config91.BlockList.GetBlocksOfType(LzgBlockType2.SmvBlockWrite)
+                        var blocks = terminal.Config91.BlockList.GetBlocksOfType(LzgBlockType2.BlockSv)
                                                 .Cast<CzgSvBlock>()
                                                 .OrderBy(input => input.BlockAddress).ToList();
                         var smvStatesList = terminal.Config91.LZGConfig.SmvBlockStatesList;
@@ -851,12 +852,12 @@ namespace Melrevio.ARM.Forms2
                 for (var i = 0; i < checkedListBoxInOutProt.Items.Count; i++)
                 {
                     // For this list, item position is used directly as the PinInput bit.
-                    checkedListBoxInOutProt.SetItemChecked(i, Term.Emulator.GetBufferBit(EmulBufferType.PinInput, i));
+                    checkedListBoxInOutProt.SetItemChecked(i, Term.Emulator.GetBufferBit(EmulBufferType.InOutProtect, i));
                 }
                 for (var i = 0; i < checkedListBoxService.Items.Count; i++)
                 {
                     checkedListBoxService.SetItemChecked(i,
-                        Term.Emulator.GetBufferBit(EmulBufferType.ServiceSignal,
+                        Term.Emulator.GetBufferBit(EmulBufferType.Service,
                             ((ItemData)checkedListBoxService.Items[i]).Index));
                 }
                 for (var i = 0; i < checkedListBoxVXN.Items.Count; i++)
@@ -872,13 +873,13 @@ namespace Melrevio.ARM.Forms2
                     for (var i = 0; i < checkedListBoxVirtualInputReady.Items.Count; i++)
                     {
                         checkedListBoxVirtualInputReady.SetItemChecked(i,
-                            Term.Emulator.GetBufferBit(EmulBufferType.InputUsrConfig, i));
+                            Term.Emulator.GetBufferBit(EmulBufferType.VirtualInputReady, i));
                     }
                 }
                 for (var i = 0; i < checkedListBoxKeyboard.Items.Count; i++)
                 {
                     checkedListBoxKeyboard.SetItemChecked(i,
-                        Term.Emulator.GetBufferBit(EmulBufferType.KeyBoard,
+                        Term.Emulator.GetBufferBit(EmulBufferType.KeybdEvents,
                             ((ItemData)checkedListBoxKeyboard.Items[i]).Index));
                 }
                 for (var i = 0; i < checkedListBoxSwitches.Items.Count; i++)
@@ -893,7 +894,7 @@ namespace Melrevio.ARM.Forms2
                     var ind = ((ItemData)checkedListBoxPermissionsMatrix.Items[i]).Index;
 
                     checkedListBoxPermissionsMatrix.SetItemChecked(i,
-                        Term.Emulator.GetBufferBit(EmulBufferType.PermissionMatrix, ind));
+                        Term.Emulator.GetBufferBit(EmulBufferType.PermMatrix, ind));
                 }
                 if (gbSmvInputs.Visible)
                 {
@@ -902,7 +903,7 @@ namespace Melrevio.ARM.Forms2
                         var ind = ((ItemData)checkedListBoxSmvInputs.Items[i]).Index;
 
                         checkedListBoxSmvInputs.SetItemChecked(i,
-                            Term.Emulator.GetBufferBit(EmulBufferType.SmvInput, ind));
+                            Term.Emulator.GetBufferBit(EmulBufferType.SmvProperties, ind));
                     }
                 }
 
@@ -911,7 +912,7 @@ namespace Melrevio.ARM.Forms2
                     for (var i = 0; i < checkedListBoxSettingGroup.Items.Count; i++)
                     {
                         var ind = ((ItemData)checkedListBoxSettingGroup.Items[i]).Index;
-                        checkedListBoxSettingGroup.SetItemChecked(i, Term.Emulator.GetBufferBit(EmulBufferType.SettingGroups, ind));
+                        checkedListBoxSettingGroup.SetItemChecked(i, Term.Emulator.GetBufferBit(EmulBufferType.SettingsGroup, ind));
                     }
                 }
             }
@@ -945,7 +946,7 @@ namespace Melrevio.ARM.Forms2
             }
 
             var ind = ((ItemData)checkedListBoxVirtualInputReady.Items[e.Index]).Index;
-            Term.Emulator.WriteBit(EmulBufferType.InputUsrConfig, ind, e.NewValue == CheckState.Checked, true);
+            Term.Emulator.WriteBit(EmulBufferType.VirtualInputReady, ind, e.NewValue == CheckState.Checked, true);
         }
 
         private void checkedListBoxKeyboard_ItemCheck(object sender, ItemCheckEventArgs e)
@@ -956,7 +957,7 @@ namespace Melrevio.ARM.Forms2
             }
 
             var ind = ((ItemData)checkedListBoxKeyboard.Items[e.Index]).Index;
-            Term.Emulator.WriteBit(EmulBufferType.KeyBoard, ind, e.NewValue == CheckState.Checked, true);
+            Term.Emulator.WriteBit(EmulBufferType.KeybdEvents, ind, e.NewValue == CheckState.Checked, true);
         }
 
         private void checkedListBoxSwitches_ItemCheck(object sender, ItemCheckEventArgs e)
@@ -978,7 +979,7 @@ namespace Melrevio.ARM.Forms2
             }
 
             var ind = ((ItemData)checkedListBoxPermissionsMatrix.Items[e.Index]).Index;
-            Term.Emulator.WriteBit(EmulBufferType.PermissionMatrix, ind, e.NewValue == CheckState.Checked, true);
+            Term.Emulator.WriteBit(EmulBufferType.PermMatrix, ind, e.NewValue == CheckState.Checked, true);
         }
 
         private void checkedListBoxSmvInputs_ItemCheck(object sender, ItemCheckEventArgs e)
@@ -989,7 +990,7 @@ namespace Melrevio.ARM.Forms2
             }
 
             var ind = ((ItemData)checkedListBoxSmvInputs.Items[e.Index]).Index;
-            Term.Emulator.WriteBit(EmulBufferType.SmvInput, ind, e.NewValue == CheckState.Checked, true);
+            Term.Emulator.WriteBit(EmulBufferType.SmvProperties, ind, e.NewValue == CheckState.Checked, true);
         }
 
         //ДВС
@@ -998,7 +999,7 @@ namespace Melrevio.ARM.Forms2
             if (!toolStripButtonEmulFlag.Checked || m_Init)
                 return;
             var ind = ((ItemData)checkedListBoxDspStates.Items[e.Index]).Index;
-            Term.Emulator.WriteBit(EmulBufferType.DspState, ind, e.NewValue == CheckState.Checked, true);
+            Term.Emulator.WriteBit(EmulBufferType.DspStates, ind, e.NewValue == CheckState.Checked, true);
         }
 
         //ССФ
@@ -1007,7 +1008,7 @@ namespace Melrevio.ARM.Forms2
             if (!toolStripButtonEmulFlag.Checked || m_Init)
                 return;
             var ind = ((ItemData)checkedListBoxSSFStates.Items[e.Index]).Index;
-            Term.Emulator.WriteBit(EmulBufferType.SSFState, ind, e.NewValue == CheckState.Checked, true);
+            Term.Emulator.WriteBit(EmulBufferType.SsfStates, ind, e.NewValue == CheckState.Checked, true);
         }
 
         //Ресурс выключателей.
@@ -1036,7 +1037,7 @@ namespace Melrevio.ARM.Forms2
             for (int i = 0; i < checkedListBoxSettingGroup.Items.Count; i++)
             {
                 checkedListBoxSettingGroup.SetItemChecked(i, i == index);
-                Term.Emulator.WriteBit(EmulBufferType.SettingGroups, i, i == index, i == checkedListBoxSettingGroup.Items.Count - 1);
+                Term.Emulator.WriteBit(EmulBufferType.SettingsGroup, i, i == index, i == checkedListBoxSettingGroup.Items.Count - 1);
             }
             checkedListBoxSettingGroup.ItemCheck += checkedListBoxSettingGroup_ItemCheck;
         }
@@ -1048,7 +1049,7 @@ namespace Melrevio.ARM.Forms2
         /// </summary>
         private void actEmulation_Execute(object sender, EventArgs e)
         {
-            if (Term.WorkMode == TerminalWorkMode.Regular)
+            if (Term.WorkMode == TerminalWorkMode.Run)
             {
                 if (BaseTerminal.FormADCOpened)
                 {
@@ -1071,11 +1072,11 @@ namespace Melrevio.ARM.Forms2
 
         private void actResetEmulation_Execute(object sender, EventArgs e)
         {
-            if (Term == null || Term.WorkMode != TerminalWorkMode.Regular)
+            if (Term == null || Term.WorkMode != TerminalWorkMode.Run)
                 return;
             foreach (ItemData item in checkedListBoxProtects.Items)
             {
-                Term.Emulator.WriteBit(EmulBufferType.ProtectOutput, item.Index, false,
+                Term.Emulator.WriteBit(EmulBufferType.Logic, item.Index, false,
                     item.Index == checkedListBoxProtects.Items.Count - 1);
             }
             // Unchecking the items afterwards fires checkedListBoxProtects_ItemCheck, which can

@@ -151,7 +151,7 @@ namespace Melrevio.ARM.Forms2
 				dgViewOscills.InvokeControlAction(control => control.Sort(dgColumnDateTime, ListSortDirection.Descending));
 			}
 
-			toolStripButtonRefreshOscills.Enabled = Term.WorkMode == TerminalWorkMode.Work;
+			toolStripButtonRefreshOscills.Enabled = Term.WorkMode == TerminalWorkMode.Online;
 			ShowOscillCountInStatusLabel();
 		}
 
@@ -207,7 +207,7 @@ namespace Melrevio.ARM.Forms2
 			{
 			    string localfilename = GetOscillogramLoadedFilePath(param, fn);
 				
-				Term.fileManager.AddTask(SysTasks.ScopeRead, FormID, FileOperationType.Read, Features.OscillPath + fn,
+				Term.fileManager.AddTask(SysTasks.GET_FILE_OSCILL, FormID, FileOperationType.DownloadFile, Features.OscillPath + fn,
 				                         localfilename, this, null);
 			}
 			else
@@ -347,27 +347,27 @@ namespace Melrevio.ARM.Forms2
 			rsxXmlFileName = terminal.FullLocalRsxXmlName;
 
 			// Delete or lock is only offered in working mode on a terminal that allows writes.
-			toolStripButtonDel.Enabled = terminal.WriteEnabled && terminal.WorkMode == TerminalWorkMode.Work;
+			toolStripButtonDel.Enabled = terminal.WriteEnabled && terminal.WorkMode == TerminalWorkMode.Online;
 			toolStripButtonRefreshOscills.Enabled = false;
 			toolStripButtonOMPReport.Enabled = false;
 
 			switch (terminal.WorkMode)
 			{
-				case TerminalWorkMode.Work:
+				case TerminalWorkMode.Online:
 				    int oscillographyBufferSize = 10000; // Максимально возможное кол-во осциллограмм в рабочем режиме
 				    LZGMemoryBlock LZGBlock = terminal.MemMapManager[9];
 
-                    _oscillBuffer = new bool[terminal.Config.Versions[CZGVersionType.ConfigVersion] >= "4.5.0.2" ? oscillographyBufferSize : LZGBlock.Size<<4];
+                    _oscillBuffer = new bool[terminal.Config.Versions[CZGVersionType.CZG] >= "4.5.0.2" ? oscillographyBufferSize : LZGBlock.Size<<4];
 					terminal.MemoryReader.Add(new MemReaderInfo(LZGBlock.Address, LZGBlock.Size), this);
 					break;
-				case TerminalWorkMode.NoWork:
+				case TerminalWorkMode.Offline:
 					// Without a live connection only the records cached on disk are listed.
 					LoadCachedOscillograms();
 					ShowOscillCountInStatusLabel();
 					break;
 			}
 			// формат осциллограмм терминала до с4.5.0.1
-			bool isOldOscillographyFormat = terminal.Config.Versions[CZGVersionType.ConfigVersion] < "4.5.0.1";
+			bool isOldOscillographyFormat = terminal.Config.Versions[CZGVersionType.CZG] < "4.5.0.1";
 
 			toolStripButtonDel.Image = isOldOscillographyFormat ? imageList1.Images[ImageIndexes.DeletedOscill] : imageList1.Images[ImageIndexes.LockedOscill];
 			toolStripButtonDel.Text = isOldOscillographyFormat ? Resources.OscillDelete : Resources.OscillLock;
@@ -418,11 +418,11 @@ namespace Melrevio.ARM.Forms2
 
 			//ctrdeleted true для полноценной работы с файлами осциллограмм 4.3-
 			bool ctrdeleted = (_oscillBuffer == null || _oscillBuffer.Length <= oscIndex || !_oscillBuffer[oscIndex]) && !exceptionOccurred;
-            ctrdeleted = Term.Config.Versions[CZGVersionType.ConfigVersion] < "4.5.0.1" ? ctrdeleted : !ctrdeleted;
+            ctrdeleted = Term.Config.Versions[CZGVersionType.CZG] < "4.5.0.1" ? ctrdeleted : !ctrdeleted;
             bool oscillIsProtected = !ctrdeleted; // флаг защиты от записи
 
 			int imageIndex;
-            if (Term.Config.Versions[CZGVersionType.ConfigVersion] >= "4.5.0.1") // если версия терминала больше 4.5.0.1, устанавливаем соответствующую иконку 
+            if (Term.Config.Versions[CZGVersionType.CZG] >= "4.5.0.1") // если версия терминала больше 4.5.0.1, устанавливаем соответствующую иконку 
             {
                 imageIndex = OscillogramIsLoaded(fileInfoObject, fileName) ? ImageIndexes.LoadedOscill : ImageIndexes.Oscill;
                 SetProtected(row, oscillIsProtected);
@@ -494,7 +494,7 @@ namespace Melrevio.ARM.Forms2
             bool oscillIsProtected = !ctrdeleted; // флаг защиты от записи
 
 			int imageIndex;
-            if (Term.Config.Versions[CZGVersionType.ConfigVersion] >= "4.5.0.1")
+            if (Term.Config.Versions[CZGVersionType.CZG] >= "4.5.0.1")
             {
                 if (OscillogramIsLoaded(fileInfoObject, fileName))
                 {
@@ -621,7 +621,7 @@ namespace Melrevio.ARM.Forms2
 				return;
 			}
 
-			if (filetask.FileOperation == FileOperationType.Read)
+			if (filetask.FileOperation == FileOperationType.DownloadFile)
 			{
 				string sourceFileName = Path.GetFileName(filetask.SourceFileName);
 				if (m_ShowOscills.Contains(sourceFileName))
@@ -648,7 +648,7 @@ namespace Melrevio.ARM.Forms2
 
 			string fileName = Path.GetFileName(filetask.SourceFileName);
 
-			if (filetask.State == FileState.UploadFileError)
+			if (filetask.State == FileState.Error)
 			{
 				LastLoadToDirUpdate = null;
 				if (m_ShowOscills.Contains(fileName))
@@ -659,7 +659,7 @@ namespace Melrevio.ARM.Forms2
 
 			switch (filetask.FileOperation)
 			{
-				case FileOperationType.GetInfo:
+				case FileOperationType.GetFileInfo:
 					var info = (FileInfoObject) filetask.ParamForWaitObject;
 					// Attribute bit 16 marks a directory, which is skipped.
 					if (info != null && (info.Attributes & 16)!= 16) 
@@ -667,7 +667,7 @@ namespace Melrevio.ARM.Forms2
 						AddOscillogramItem(fileName, info);
 					}
 					break;
-				case FileOperationType.Read:
+				case FileOperationType.DownloadFile:
 					// дублирующиеся обращения
 					var fileNameLocal = fileName ?? string.Empty;
 					var dgRow = dgViewOscills.Rows.Cast<DataGridViewRow>()
@@ -688,7 +688,7 @@ namespace Melrevio.ARM.Forms2
 					// converted.
 					if (!_archieving)
 					{
-                        if (Term.Config.Versions[CZGVersionType.ConfigVersion] < "4.1.0.0")
+                        if (Term.Config.Versions[CZGVersionType.CZG] < "4.1.0.0")
                         {
                             var oscConvertThread = new System.Threading.Thread(ARMLibOscillConverter.ConvertThreadMethod);
                             oscConvertThread.CurrentUICulture = System.Globalization.CultureInfo.GetCultureInfo(ResourceHelper.GetParameter(CommonParamType.Language).ToString());
@@ -700,7 +700,7 @@ namespace Melrevio.ARM.Forms2
 						else
 						{
 							string destFile = (string)filetask.DestFileName.Clone();
-                            if (Term.Config.Versions[CZGVersionType.ConfigVersion] >= "4.3.0.0")
+                            if (Term.Config.Versions[CZGVersionType.CZG] >= "4.3.0.0")
 							{
 							    try
 							    {
@@ -753,7 +753,7 @@ namespace Melrevio.ARM.Forms2
 
 					GetNextOscill();
 					break;
-				case FileOperationType.Find:
+				case FileOperationType.DirEntry:
 					var newOscills = filetask.ParamForWaitObject as List<string>;
 					if (newOscills == null)
 					{
@@ -767,11 +767,11 @@ namespace Melrevio.ARM.Forms2
 							string ext = Path.GetExtension(folderSubItemName).ToUpper();
 							if (ext != string.Empty)
 							{
-								char oscExtChar = (Term.Config.Versions[CZGVersionType.ConfigVersion] >= "4.3.0.0") ? 'A' : 'O';
+								char oscExtChar = (Term.Config.Versions[CZGVersionType.CZG] >= "4.3.0.0") ? 'A' : 'O';
 								if (ext[1] == oscExtChar && !ext.Equals(Features.OscFileExtension)
 								)
 								{
-									Term.fileManager.AddTask(SysTasks.OscList, FormID, FileOperationType.GetInfo, Features.OscillPath + folderSubItemName, "", this,null);
+									Term.fileManager.AddTask(SysTasks.GET_EXPLORER, FormID, FileOperationType.GetFileInfo, Features.OscillPath + folderSubItemName, "", this,null);
 								}
 							}
 						}
@@ -901,7 +901,7 @@ namespace Melrevio.ARM.Forms2
 		void ISubscriber.HandleError(List<byte> data, MemReaderInfo memreaderinfo, int clientid)
 		{
 			OnRefreshOscill();
-			toolStripButtonRefreshOscills.Enabled = Term.WorkMode == TerminalWorkMode.Work;
+			toolStripButtonRefreshOscills.Enabled = Term.WorkMode == TerminalWorkMode.Online;
 		}
 
 		private void toolStripButtonSelAll_Click(object sender, EventArgs e)
@@ -950,7 +950,7 @@ namespace Melrevio.ARM.Forms2
 				if (saveOscillogramFormatDialog.ShowDialog(this) == DialogResult.OK)
 				{
 					_oscillsDir = Term.FullTerminalOscillDir;
-					_oscFormat = saveOscillogramFormatDialog.CffSelectedFormat ? OscFileFormat.CFF : OscFileFormat.Comtrade;
+					_oscFormat = saveOscillogramFormatDialog.CffSelectedFormat ? OscFileFormat.Cff : OscFileFormat.CfgDatHdrInf;
 				    LoadOscill(false);
 				}
 			}
@@ -1047,7 +1047,7 @@ namespace Melrevio.ARM.Forms2
 					{
 						if (saveOscillogramFormatDialog.ShowDialog(this) == DialogResult.OK)
 						{
-							_oscFormat = saveOscillogramFormatDialog.CffSelectedFormat ? OscFileFormat.CFF : OscFileFormat.Comtrade;
+							_oscFormat = saveOscillogramFormatDialog.CffSelectedFormat ? OscFileFormat.Cff : OscFileFormat.CfgDatHdrInf;
 							LoadOscill(false);
 						}
 					}
@@ -1218,7 +1218,7 @@ namespace Melrevio.ARM.Forms2
 			}
 
             // The write only goes out in working mode and after the user agrees.
-            if (deleteAnswer && Term.WorkMode == TerminalWorkMode.Work) 
+            if (deleteAnswer && Term.WorkMode == TerminalWorkMode.Online) 
             {
                 if (Term.Config.CzgVersion >= "4.5.0.1")
                 {
@@ -1300,9 +1300,9 @@ namespace Melrevio.ARM.Forms2
 					OpenRecViewer(cfgFileName);
 				}
 				else 
-					if (Term.WorkMode == TerminalWorkMode.Work)
+					if (Term.WorkMode == TerminalWorkMode.Online)
 					{
-						_oscFormat = OscFileFormat.Comtrade;
+						_oscFormat = OscFileFormat.CfgDatHdrInf;
 						dgViewOscills.InvokeControlAction(control => control.Enabled = false);
 						
 						if (!m_RealShowOscills.Contains(localfilename))
@@ -1313,7 +1313,7 @@ namespace Melrevio.ARM.Forms2
 						if (!m_ShowOscills.Contains(fileName))
 						{
 							m_ShowOscills.Add(fileName);
-						    Term.fileManager.AddTask(SysTasks.ScopeRead, FormID, FileOperationType.Read,
+						    Term.fileManager.AddTask(SysTasks.GET_FILE_OSCILL, FormID, FileOperationType.DownloadFile,
 						                             Features.OscillPath + fileName, localfilename, this, null);
 						}
 						else
@@ -1369,15 +1369,15 @@ namespace Melrevio.ARM.Forms2
 		{
 			if (task != null)
 			{
-				if (task.SysTaskID == (int) SysTasks.OscList)
+				if (task.SysTaskID == (int) SysTasks.GET_EXPLORER)
 				{
 					switch (packet.Message)
 					{
-						case Messages.READ_FILE_BEGIN:
+						case Messages.MESSAGE_FILEOP_ACK:
 							break;
-						case Messages.READ_FILE_ERROR:
+						case Messages.TERM_DIR_INFO_ERROR:
 							break;
-						case Messages.READ_FILE_END:
+						case Messages.TERM_DIR_INFO:
 							// The reply is a run of zero-terminated names; each step moves past a
 							// name and its terminator.
 							for(int i = 0; i< packet.Data.Count;)
@@ -1387,13 +1387,13 @@ namespace Melrevio.ARM.Forms2
 								string ext = Path.GetExtension(folderSubItemName).ToUpper();
 								if (ext != string.Empty)
 								{
-									char oscExtChar = (task.Term.Config.Versions[CZGVersionType.ConfigVersion] >= "4.3.0.0")
+									char oscExtChar = (task.Term.Config.Versions[CZGVersionType.CZG] >= "4.3.0.0")
                                         ? 'A'
                                         : 'O';
 									if (ext[1] == oscExtChar && !ext.Equals(Features.OscFileExtension)
 	                                    )
 									{
-									    task.Term.fileManager.AddTask(SysTasks.OscList, task.FormID, FileOperationType.GetInfo,
+									    task.Term.fileManager.AddTask(SysTasks.GET_EXPLORER, task.FormID, FileOperationType.GetFileInfo,
 									                                  Features.OscillPath + folderSubItemName, "", this, null);
 									}
 								}
@@ -1469,12 +1469,12 @@ namespace Melrevio.ARM.Forms2
 
 		private void UpdateButtonEnabled()
 		{
-			toolStripButtonLoad.Enabled = Term != null && Term.WorkMode == TerminalWorkMode.Work && CheckedRows.Any();
+			toolStripButtonLoad.Enabled = Term != null && Term.WorkMode == TerminalWorkMode.Online && CheckedRows.Any();
 			toolStripButtonLoadTo.Enabled = toolStripButtonLoad.Enabled;
 			toolStripButtonArch.Enabled = toolStripButtonLoad.Enabled;
 
 		    // Delete or lock needs at least one checked row, working mode and write access.
-		    toolStripButtonDel.Enabled = (toolStripButtonLoad.Enabled || Term?.Config?.CzgVersion >= "4.5.0.1") && Term.WriteEnabled && Term.WorkMode == TerminalWorkMode.Work && CheckedRows.Any() && CheckedRows.Count > 0;
+		    toolStripButtonDel.Enabled = (toolStripButtonLoad.Enabled || Term?.Config?.CzgVersion >= "4.5.0.1") && Term.WriteEnabled && Term.WorkMode == TerminalWorkMode.Online && CheckedRows.Any() && CheckedRows.Count > 0;
             toolStripButtonView.Enabled = CheckedRows.Any();
 
 			if (!toolStripButtonView.Enabled)

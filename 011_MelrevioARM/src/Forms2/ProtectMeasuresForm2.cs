@@ -1767,6 +1767,30 @@ namespace Melrevio.ARM.Forms2
             }
         }
 
+        /// <summary>
+        /// Fills the rows of the protection's filter vectors (listViewMeasure, each tagged with its
+        /// ProtectVectorInfo) from the protection measures: value (times the vector's transformation in
+        /// primary mode), value over the vector's nominal, and angle. Vectors past the list are skipped.
+        /// </summary>
+        internal void HandleProtectMeasures(List<AnalogueInputData> protectMeasures)
+        {
+            if (_czgProtect == null || protectMeasures == null)
+                return;
+            foreach (ListViewItem item in listViewMeasure.Items)
+            {
+                if (!(item.Tag is ProtectVectorInfo))
+                    continue;
+                var vect = (ProtectVectorInfo)item.Tag;
+                if (vect.VectorIndex < 0 || vect.VectorIndex >= protectMeasures.Count)
+                    continue;
+                var data = protectMeasures[(int)vect.VectorIndex];
+                float coeff = IsPrimaryDisplayMode ? vect.VectorTransformation : 1;
+                item.SubItems[MeasureAbsValueIndex].Text = "  " + string.Format("{0:F" + Settings.Default.Digits + "}", data.Value * coeff);
+                item.SubItems[MeasureRelValueIndex].Text = "  " + string.Format("{0:F" + Settings.Default.Digits + "}", data.Value / vect.VectorNominal);
+                item.SubItems[MeasureAngleIndex].Text = string.Format("{0:F1}", data.Angle);
+            }
+        }
+
         internal void HandleCalcMeasures(List<double> calcMeasures)
         {
             if (_czgProtect == null || m_Terminal.MapMeasurements.ProtectsDescription == null ||

@@ -572,11 +572,11 @@ namespace Melrevio.ARM.Forms2
                 // Each call subscribes this form to one measure type with a period of 2000. Every
                 // config change repeats these calls.
                 terminal.AnMeasuresManager.AddSubscriber(
-                    this, MeasureType.Currents, 2000);
+                    this, MeasureType.AnalogueInputs, 2000);
                 terminal.AnMeasuresManager.AddSubscriber(
-                    this, MeasureType.SimpleMeasures, 2000);
+                    this, MeasureType.Power, 2000);
                 terminal.AnMeasuresManager.AddSubscriber(
-                    this, MeasureType.Dif, 2000);
+                    this, MeasureType.ProtectMeasures, 2000);
             }
         }
         private void UpdateProtect(ProtectMeasures protectMeasures)

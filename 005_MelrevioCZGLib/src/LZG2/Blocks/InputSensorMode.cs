@@ -25,6 +25,8 @@ namespace Melrevio.CZGLib.LZG2.Blocks
         INoHarmonic = 15,
         // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
         AmplitudeMode,
-        CurrentDift
+        CurrentDift,
+        // Named by 011 AnalogueMeasuresForm2 (an arccosine-mode input has no angle to show); next free value.
+        Arccosine
     }
 }
