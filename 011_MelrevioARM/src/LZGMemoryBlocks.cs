@@ -17,4 +17,14 @@ namespace Melrevio.ARM
     {
         public const int FixMeasure = 26;
     }
+
+    /// <summary>
+    /// Memory-map ranges MainForm's menu pruning asks MemMapManager for. No file shows the number of the
+    /// external-inputs block, so it lies past any map: MemMapManager[eExtInput] reports it absent (null)
+    /// and the passive external signals screen is pruned (MainForm.8 prunes it for every terminal anyway).
+    /// </summary>
+    public static class MemMapRange
+    {
+        public const int eExtInput = int.MaxValue;
+    }
 }

@@ -288,12 +288,12 @@ namespace Melrevio.ARM
                             RemoveFormFromTreeNode(treeNode, TerminalForm.eOscAnalogsSettings); //настройки осциллограмм миниЛогики
                         }
 
-                        if (!CZGHelper.CheckCZGVersion(actTerm.Client.HasLicense, actTerm.Config81.CalculatorMeasurings))
+                        if (!CZGHelper.CheckCZGVersion(ApplicationCore.TermInLicense(actTerm), actTerm.Config81.CabinetMeasurands))
                         {
                             RemoveFormFromTreeNode(treeNode, TerminalForm.eMeasTransClass); //класс точности измерений
                         }
 
-                        if (!CZGHelper.CheckCZGVersion(actTerm.Client.HasLicense, actTerm.Config81.CalculatorMeasurings))
+                        if (!CZGHelper.CheckCZGVersion(ApplicationCore.TermInLicense(actTerm), actTerm.Config81.CabinetMeasurands))
                         {
                             RemoveFormFromTreeNode(treeNode, TerminalForm.eOscClc); //класс точности осциллограмм
                         }
@@ -445,12 +445,12 @@ namespace Melrevio.ARM
                         // removals, so groups emptied by either step disappear.
                         RemoveEmptyGroupsFromTreeNode(treeNode);//удаление пустых кнопок
 
-                        if (!CZGHelper.CheckCZGVersion(actTerm.Client.HasLicense, config2.CalculatedMeasuringList))
+                        if (!CZGHelper.CheckCZGVersion(ApplicationCore.TermInLicense(actTerm), config2.CalculatedMeasuringList))
                         {
                             RemoveFormFromTreeNode(treeNode, TerminalForm.eOscClc); //класс точности осциллограмм
                         }
 
-                        if (!CZGHelper.CheckCZGVersion(actTerm.Client.HasLicense, config2.CalculatedMeasuringList))
+                        if (!CZGHelper.CheckCZGVersion(ApplicationCore.TermInLicense(actTerm), config2.CalculatedMeasuringList))
                         {
                             RemoveFormFromTreeNode(treeNode, TerminalForm.eMeasTransClass); //класс точности измерений
                         }
