@@ -155,5 +155,8 @@ namespace Melrevio.CZGForms
         /// This is qualified so the name binds to the Iec104ServerView in Melrevio.CZGForms.Views.
         /// </summary>
         public static Type Iec60870_5_104Server => typeof(Melrevio.CZGForms.Views.Iec104ServerView);
+
+        // Named by 022's project tree builder (SBN editions only).
+        public static Type FunctionIndexSettingsView => typeof(FunctionIndexSettingsView);
     }
 }

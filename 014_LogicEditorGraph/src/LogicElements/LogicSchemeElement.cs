@@ -35,5 +35,10 @@ namespace LogicEditor.Graph.LogicElements
         /// Можно ли выделить элемент рамкой выделения (named by the editor's band selection).
         /// </summary>
         public bool IsSelectable { get; set; } = true;
+
+        /// <summary>
+        /// Описание элемента для сообщений (named by 022's history entry for hiding start sheet elements): его имя.
+        /// </summary>
+        public string ElementDescription => Name;
     }
 }

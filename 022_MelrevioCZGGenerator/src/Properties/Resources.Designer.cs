@@ -1978,5 +1978,17 @@ namespace Melrevio.CZGGenerator.Properties {
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
+        
+        internal static string CzgDocumentTreeBuilder_BuildDocumentTree_FunctionsIndex {
+            get {
+                return ResourceManager.GetString("CzgDocumentTreeBuilder_BuildDocumentTree_FunctionsIndex", resourceCulture);
+            }
+        }
+        
+        internal static string MainForm_UnusedOutputs {
+            get {
+                return ResourceManager.GetString("MainForm_UnusedOutputs", resourceCulture);
+            }
+        }
     }
 }
