@@ -101,7 +101,7 @@ namespace HealthMonitor.View
             }
         }
         /// <summary>Состояние LED идикатора</summary>
-        public ServiceLEDState ConnectedLed { get { return HasConnected && State.IsConnected ? ServiceLEDState.Green : ServiceLEDState.Yellow; } }
+        public ServiceLEDState ConnectedLed { get { return HasConnected && State.IsConnected ? ServiceLEDState.Good : ServiceLEDState.Warn; } }
 
         public ConnectedTerminalStateViewModel State { get; set; }
         public string ConnectionTypeName

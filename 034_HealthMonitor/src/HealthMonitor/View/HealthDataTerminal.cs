@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.ExceptionServices;
 using System.Linq;
 using System.Windows;
 using Arm4.Model;
@@ -355,7 +356,7 @@ namespace HealthMonitor.View
             {
               // The conversion fills czgConfigBase, which is used for naming and is disposed in
               // finally.
-              OscillConverter.ServerConvert(unpackOscillogramm, tempFolderName, ref czgConfigBase, null, null);
+              OscillConverter.ServerConvert(unpackOscillogramm, tempFolderName, out czgConfigBase, null, null);
             }
             catch (Exception e)
             {

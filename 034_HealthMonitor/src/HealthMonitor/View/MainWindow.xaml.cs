@@ -12,6 +12,7 @@ using Cfg.Properties;
 using Hardcodet.Wpf.TaskbarNotification;
 using Modals;
 using ViewModel;
+using MainViewModel = Main.MainViewModel;
 
 public partial class MainWindow
 {
