@@ -124,5 +124,29 @@ namespace Melrevio.Tests
                 Directory.Delete(root, true);
             }
         }
+
+        [Fact]
+        public void NetworkDiagnosticsCounterValuesFollowTheirType()
+        {
+            // network diagnostics: a protocol counter is read from its words in the block by its type key
+            string Read(int typeKey, int sizeWords, byte[] block)
+            {
+                var counter = new Melrevio.CZGLib.LZG2.LzgProgramProtocolCounter
+                {
+                    Type = new Melrevio.CZGLib.LZG2.LzgProgramProtocolCounterType { Key = typeKey, Size = sizeWords }
+                };
+                var vmType = typeof(IntCmdParam).Assembly.GetType("Arm4.ViewModel.NetworkDiagnostics.ProtocolCounterViewModel");
+                var region = Enum.ToObject(typeof(IntCmdParam).Assembly.GetType("Cfg.ArmSybenor.MemBlockNumber"), 0);
+                var vm = Activator.CreateInstance(vmType, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null,
+                    new object[] { counter, "g", 1, region, 0 }, null);
+                vmType.GetMethod("UpdateValue").Invoke(vm, new object[] { block });
+                return (string)vmType.GetProperty("Value").GetValue(vm);
+            }
+
+            var data = new byte[] { 0xFF, 0xFF, 192, 168, 0, 5 };
+            Assert.Equal("192.168.0.5", Read(8, 2, data));      // IP address
+            Assert.Equal("43200", Read(1, 1, data));            // unsigned word 0xA8C0
+            Assert.Equal(string.Empty, Read(8, 1, data));       // two bytes are no address: empty, no exception
+        }
     }
 }
