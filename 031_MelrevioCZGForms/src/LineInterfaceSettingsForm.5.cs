@@ -53,7 +53,7 @@ namespace Melrevio.CZGForms
             // -1), every CommandMatrixType row is left as it was; otherwise only the row matching
             // the slot type can become editable. The enum's integer values are used directly as
             // row indices.
-            Enum.GetValues(typeof(CommandMatrixType)).Cast<int>().ForEach(r=>dt[clmnFirstTelemehanic.Index, r].ReadOnly = !(rowTelemehanic < 0 || r == rowTelemehanic) || dt[clmnFirstTelemehanic.Index, r].ReadOnly);
+            Enum.GetValues(typeof(CommandMatrixType)).Cast<int>().ToList().ForEach(r=>dt[clmnFirstTelemehanic.Index, r].ReadOnly = !(rowTelemehanic < 0 || r == rowTelemehanic) || dt[clmnFirstTelemehanic.Index, r].ReadOnly);
         }
         
         private void dtUserControl_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)

@@ -247,9 +247,9 @@ namespace Melrevio.CZGForms
             gbSpeedTwo.Enabled = isSecondLineInterfaceEnabled && GeneralParams[0].Speed == 0;
 
             // Byte shift is only offered for interface types other than
-            // TypeLineInterface.LineInterface.
-            cbByteShift.Enabled = isLineInterfaceEnabled && GeneralParams[0].TypeLineInterface != TypeLineInterface.LineInterface;
-            cbByteShiftTwo.Enabled = isSecondLineInterfaceEnabled && GeneralParams[1].TypeLineInterface != TypeLineInterface.LineInterface;
+            // TypeLineInterface.Emulation.
+            cbByteShift.Enabled = isLineInterfaceEnabled && GeneralParams[0].TypeLineInterface != LineInterfaceData.TypeLineInterface.Emulation;
+            cbByteShiftTwo.Enabled = isSecondLineInterfaceEnabled && GeneralParams[1].TypeLineInterface != LineInterfaceData.TypeLineInterface.Emulation;
 
             // Even indices belong to the first interface and odd indices to the second.
             Enumerable.Range(0, CzgConfig.UpaskInterfaceSettings.MaxPartCount)
@@ -297,8 +297,8 @@ namespace Melrevio.CZGForms
 
             cbEnableLoopbackTest.Enabled = true;
 
-            cbByteShift.Enabled = isLineInterfaceEnabled && GeneralParams[0].TypeLineInterface != TypeLineInterface.LineInterface;
-            cbByteShiftTwo.Enabled = isSecondLineInterfaceEnabled && GeneralParams[1].TypeLineInterface != TypeLineInterface.LineInterface;
+            cbByteShift.Enabled = isLineInterfaceEnabled && GeneralParams[0].TypeLineInterface != LineInterfaceData.TypeLineInterface.Emulation;
+            cbByteShiftTwo.Enabled = isSecondLineInterfaceEnabled && GeneralParams[1].TypeLineInterface != LineInterfaceData.TypeLineInterface.Emulation;
         }
 
         private void UpdateEnableCommandSetParameters()

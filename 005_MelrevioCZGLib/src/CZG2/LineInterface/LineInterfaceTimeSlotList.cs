@@ -82,6 +82,36 @@ namespace Melrevio.CZGLib.CZG2.LineInterface
         public ObservableCollection<ICzgParameter<bool>> SecondReservCommands_Param { get; set; }
 
        
+        /// <summary>
+        /// The slot carries something: a command of any set or telemechanics (the rows CheckedRows counts).
+        /// </summary>
+        public bool EnableTransferBslkAuto =>
+            Commands_Param.Any(x => x.Value) || FirstReservCommands_Param.Any(x => x.Value) ||
+            SecondReservCommands_Param.Any(x => x.Value) || Telemehanic;
+
+        /// <summary>
+        /// What the slot is linked to: telemechanics when its telemechanics flag is set, else commands.
+        /// </summary>
+        public TimeSlotCommandLinkType CommandLinkType => Telemehanic ? TimeSlotCommandLinkType.Telemechanic : TimeSlotCommandLinkType.Commands;
+
+        /// <summary>
+        /// Value of the time-slot grid column: 0 the slot number (1-based), 1..MaxPartCount the
+        /// commands, MaxPartCount + 1 telemechanics, then the first and the second reserve commands;
+        /// null past them.
+        /// </summary>
+        public object this[int column]
+        {
+            get
+            {
+                var parts = Owner.config.UpaskInterfaceSettings.MaxPartCount;
+                if (column == 0) return Index + 1;
+                if (column <= parts) return Commands_Param[column - 1].Value;
+                if (column == parts + 1) return Telemehanic;
+                if (column <= 2 * parts + 1) return FirstReservCommands_Param[column - parts - 2].Value;
+                if (column <= 3 * parts + 1) return SecondReservCommands_Param[column - 2 * parts - 2].Value;
+                return null;
+            }
+        }
     }
 
     [Serializable]
