@@ -34,7 +34,9 @@ namespace Melrevio.CZGLib.LZG.Units
         LogicUnit, // named by 031's LogicView2
         MathUnit1,
         MathUnit2,
-        LogFunctionalUnit
+        LogFunctionalUnit,
+        // Named by SmartMonitor (012): settings in this unit show as whole numbers; next free value.
+        MostSignificantSection
     }
 
     /// <summary>
