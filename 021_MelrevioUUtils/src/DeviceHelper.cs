@@ -58,8 +58,9 @@ namespace Melrevio.UUtils
                     strQuery = "SELECT * FROM Win32_PhysicalMedia";
                     break;
             }
-            ManagementObjectSearcher mos = new ManagementObjectSearcher(strQuery);
-            var moc = mos.Get();
+            ManagementObjectCollection moc;
+            // Without WMI (Mono has none) the reading is empty, as for a CPU without ProcessorId.
+            try { moc = new ManagementObjectSearcher(strQuery).Get(); } catch (NotImplementedException) { return string.Empty; }
             string strDevSN = string.Empty;
             if (dev == DeviceType.CPU && moc.Count > 0)
             {

@@ -162,7 +162,7 @@ namespace Melrevio.CZGGenerator {
             // at the end of the constructor.
             InitLicense(false);
             actNoSortTree.Checked = true;
-            dockPanel.Extender.FloatWindowFactory = new MainFormFloatWindowFactory();
+            dockPanel.Theme.Extender.FloatWindowFactory = new MainFormFloatWindowFactory();
             actionNewProject.Visible = actSaveCZGDocument.Enabled = false;
             _isLogging = Properties.Settings.Default.IsLogging;
             // ActiveDocument is still null at this point, so this always leaves the menu item
