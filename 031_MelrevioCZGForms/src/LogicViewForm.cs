@@ -217,7 +217,7 @@ namespace Melrevio.CZGForms
         /// связываются по порядку; при syncImosWithMatrix лишние входы удаляются, недостающие добавляются;
         /// при syncImosState свойства входов обновляются по конфигурации.
         /// </summary>
-        protected virtual void SyncImos(bool syncImosWithMatrix, bool syncImosState = false)
+        public virtual void SyncImos(bool syncImosWithMatrix, bool syncImosState = false)
         {
             var czgMatrix = base.CZGConfig?.GetComponent<ICzgMatrix>();
             var matrixInputs = GetMatrixInputs();
