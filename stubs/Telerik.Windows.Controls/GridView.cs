@@ -313,7 +313,8 @@ namespace Telerik.Windows.Controls.GridView
         public static readonly DependencyProperty RowHeightProperty =
             DependencyProperty.Register(nameof(RowHeight), typeof(double), typeof(GridViewDataControl), new PropertyMetadata(double.NaN));
         public static readonly DependencyProperty ItemsSourceProperty =
-            DependencyProperty.Register(nameof(ItemsSource), typeof(IEnumerable), typeof(GridViewDataControl));
+            DependencyProperty.Register(nameof(ItemsSource), typeof(IEnumerable), typeof(GridViewDataControl),
+                new PropertyMetadata(null, (d, e) => ((GridViewDataControl)d).Items.SetSource((IEnumerable)e.NewValue)));
         public static readonly DependencyProperty SelectedItemProperty =
             DependencyProperty.Register(nameof(SelectedItem), typeof(object), typeof(GridViewDataControl),
                 new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
@@ -351,7 +352,7 @@ namespace Telerik.Windows.Controls.GridView
         public GridViewCellInfo CurrentCellInfo { get; set; }
         public GridViewCell CurrentCell { get; set; }
         public object CurrentItem { get; set; }
-        public IList Items => ItemsSource as IList ?? new ArrayList();
+        public Telerik.Windows.Data.DataItemCollection Items { get; } = new Telerik.Windows.Data.DataItemCollection();
         public GridViewColumnCollection Columns { get; } = new GridViewColumnCollection();
         public ObservableCollection<GridViewColumnGroup> ColumnGroups { get; } = new ObservableCollection<GridViewColumnGroup>();
         public Telerik.Windows.Data.GroupDescriptorCollection GroupDescriptors { get; } = new Telerik.Windows.Data.GroupDescriptorCollection();
@@ -382,6 +383,7 @@ namespace Telerik.Windows.Controls.GridView
         public bool CancelEdit() => true;
         public void Rebind() => GetBindingExpression(ItemsSourceProperty)?.UpdateTarget();
         public void ScrollIntoView(object item) { }
+        public void ScrollIntoViewAsync(object item, GridViewColumn column, Action<FrameworkElement> scrollFinishedCallback) => ScrollIntoView(item);
         public void ScrollIndexIntoView(int index) { if (index >= 0 && index < Items.Count) ScrollIntoView(Items[index]); }
         public void ExpandAllGroups() => AutoExpandGroups = true;
         public void CollapseAllGroups() => AutoExpandGroups = false;
@@ -426,10 +428,7 @@ namespace Telerik.Windows.Controls.GridView
 
     public class GridViewHeaderCell : GridViewCellBase { }
 
-    public class GridViewRowItem : Control
-    {
-        public object Item => DataContext;
-    }
+    public class GridViewRowItem : Telerik.Windows.Controls.RadRowItem { }
 
     public class GridViewRow : GridViewRowItem
     {

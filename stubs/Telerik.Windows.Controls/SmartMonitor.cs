@@ -132,3 +132,52 @@ namespace Telerik.Windows.Controls
         }
     }
 }
+
+namespace Telerik.Windows.Data
+{
+    using System.Collections;
+    using System.Collections.Specialized;
+
+    /// <summary>The grid's items: a copy of its ItemsSource that follows the source's own changes
+    /// when the source reports them (items added there are added here, with the same event).</summary>
+    public class DataItemCollection : System.Collections.ObjectModel.ObservableCollection<object>
+    {
+        private IEnumerable _source;
+
+        internal void SetSource(IEnumerable source)
+        {
+            if (_source is INotifyCollectionChanged old) old.CollectionChanged -= OnSourceChanged;
+            _source = source;
+            if (source is INotifyCollectionChanged changing) changing.CollectionChanged += OnSourceChanged;
+            Reload();
+        }
+
+        private void OnSourceChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            if (e.Action == NotifyCollectionChangedAction.Add && e.NewStartingIndex >= 0 && e.NewStartingIndex <= Count)
+            {
+                var index = e.NewStartingIndex;
+                foreach (var item in e.NewItems) InsertItem(index++, item);
+            }
+            else Reload();
+        }
+
+        private void Reload()
+        {
+            Items.Clear();
+            if (_source != null) foreach (var item in _source) Items.Add(item);
+            OnPropertyChanged(new System.ComponentModel.PropertyChangedEventArgs(nameof(Count)));
+            OnPropertyChanged(new System.ComponentModel.PropertyChangedEventArgs("Item[]"));
+            OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+        }
+    }
+}
+
+namespace Telerik.Windows.Controls
+{
+    /// <summary>A row of an items control; its item is the row's data context.</summary>
+    public class RadRowItem : System.Windows.Controls.Control
+    {
+        public object Item => DataContext;
+    }
+}

@@ -28,7 +28,7 @@ namespace Arm4.View
                 // columns 1 and 2.
                 LineInterfaceList.Columns.Insert(i + 1, column);
                 // Headers are numbered from 1, one for each line interface.
-                string columnHeader = string.Format(Resources.LineInterface, i + 1);
+                string columnHeader = string.Format(Cfg.Properties.Resources.LineInterface, i + 1);
                 column.Header = columnHeader;
                 column.IsReadOnly = false;
                 column.Tag = true;

@@ -28,7 +28,7 @@ namespace Arm4.View
             // Inserts one editable value column per line interface after column 0, named Value1
             // and Value2.
             for (var ind = 0; ind < 2; ++ind)
-                LineInterfaceList.Columns.Insert(ind + 1, new ValueColumn(ind, false, true) { Header = string.Format(Resources.LineInterface, ind + 1), IsReadOnly = false, Tag = true, IsGroupSeetingColumn = false,
+                LineInterfaceList.Columns.Insert(ind + 1, new ValueColumn(ind, false, true) { Header = string.Format(Cfg.Properties.Resources.LineInterface, ind + 1), IsReadOnly = false, Tag = true, IsGroupSeetingColumn = false,
                     UniqueName = "Value" + (ind + 1)});
 
         }

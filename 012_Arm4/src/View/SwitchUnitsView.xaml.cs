@@ -5,6 +5,7 @@ namespace Arm4.View
 
     using Cfg.Properties;
     using Telerik.Windows.Controls;
+    using Arm4.ViewModel;
 
     /// <summary>
     /// Interaction logic for SwitchUnitsView.xaml

@@ -24,8 +24,8 @@ namespace Arm4.View
             // Set on load because DataContext is not yet assigned in the constructor.
             TransferDurationTextBox.DataContext = ViewModel.TransferFirstDelayViewModel;
             TransferDurationTextBox2.DataContext = ViewModel.TransferSecondDelayViewModel;
-            FirstLabel.Content = string.Format(Resources.SetTransferingDurationForAllLiCommandsMs, 1);
-            SecondLabel.Content = string.Format(Resources.SetTransferingDurationForAllLiCommandsMs, 2);
+            FirstLabel.Content = string.Format(Cfg.Properties.Resources.SetTransferingDurationForAllLiCommandsMs, 1);
+            SecondLabel.Content = string.Format(Cfg.Properties.Resources.SetTransferingDurationForAllLiCommandsMs, 2);
             // Both lists share the screen height left after 390 pixels, e.g. 1080 gives 345 each.
             SignalsList.MaxHeight = SignalsList2.MaxHeight = (SystemParameters.PrimaryScreenHeight - 390) / 2;
         }
