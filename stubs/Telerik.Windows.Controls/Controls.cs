@@ -212,7 +212,7 @@ namespace Telerik.Windows.Controls
         }
     }
 
-    public class RadSlider : Slider { }
+    public partial class RadSlider : Slider { }
 
     public class RadExpander : Expander { }
 

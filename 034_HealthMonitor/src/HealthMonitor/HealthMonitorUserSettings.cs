@@ -6,6 +6,7 @@ using Arm4.Model;
 using Arm4.View;
 using HealthMonitor.View;
 using Melrevio.Base;
+using Melrevio.Gate.OscManager;
 using Microsoft.Win32;
 
 namespace HealthMonitor
@@ -50,6 +51,9 @@ namespace HealthMonitor
         public double StateLabelFontSize { get; set; }
         public double StateNameColumnWidth { get; set; }
 
+        /// <summary>Where downloaded oscillograms are written (base folder and its sub-folders)</summary>
+        public OscillFolderSettings OscillFolderSettings { get; set; }
+
         public HealthMonitorUserSettings()
         {
             Connections = new TermConnectionList();
@@ -62,6 +66,7 @@ namespace HealthMonitor
             LostConnectionInterval = 30;
             StateLabelFontSize = 12;
             StateNameColumnWidth = 200;
+            OscillFolderSettings = new OscillFolderSettings();
         }
 
         /// <summary>A terminal found on a port replaces an earlier one found on the same port and address.</summary>

@@ -181,7 +181,7 @@ namespace HealthMonitor.View
             {
                 var client = multyKit.Config.Client;
                 // A set half is added as a two-digit kit suffix, e.g. half 1 gives "_<Kit>_01".
-                var detailKit = client.Half != EHalf.Undef
+                var detailKit = client.Half != EHalf.Unique
                                     ? string.Format("_{0}_{1}", Resources.Kit, ((int) client.Half).ToString("00"))
                                     : string.Empty;
                 return string.Format("{0} {1} {2} {3}{4}", form, client.ProtectObject, client.Name,
@@ -280,7 +280,7 @@ namespace HealthMonitor.View
                 CreateTerminal(connection);
                 // Any protection level above L0 stops here in Autorization; the configuration is
                 // only loaded later by Autorization after a successful login.
-                if (connection.Description.ProtectLevel != ProtectLevel.L0)
+                if (connection.Description.ProtectLevel != Melrevio.Common.ModbusProtectLevel.None)
                 {
                     State.ChangeState(ConnectedTerminalState.Autorization);
                     return;
@@ -370,7 +370,7 @@ namespace HealthMonitor.View
                     }
 
                     CreateTerminal(connection);
-                    if (connection.Description.ProtectLevel != ProtectLevel.L0)
+                    if (connection.Description.ProtectLevel != Melrevio.Common.ModbusProtectLevel.None)
                     {
                         State.ChangeState(ConnectedTerminalState.Autorization);
                         return;

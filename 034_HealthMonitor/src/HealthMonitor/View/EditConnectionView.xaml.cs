@@ -47,7 +47,7 @@ namespace HealthMonitor.View
       // Init must follow InitializeComponent, because ViewModel reads DataContext, which the XAML
       // sets.
       ViewModel.Init(lineSettings);
-      Title = Resources.Editing;
+      Title = Cfg.Properties.Resources.Editing;
     }
 
     public EditConnectionView(string createConncectionName)
@@ -55,7 +55,7 @@ namespace HealthMonitor.View
       InitializeComponent();
       Icon = Utility.CreateResourceBitmapImage("app.ico");
       ViewModel.Init(createConncectionName);
-      Title = Resources.Adding;
+      Title = Cfg.Properties.Resources.Adding;
     }
 
     /// <summary>
@@ -67,7 +67,7 @@ namespace HealthMonitor.View
     {
       if (ViewModel.BaseConnection == null)
       {
-        Message.Error(Resources.SelectTypeConnection, this);
+        Message.Error(Cfg.Properties.Resources.SelectTypeConnection, this);
         return;
       }
 

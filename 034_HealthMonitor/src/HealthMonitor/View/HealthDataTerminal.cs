@@ -369,7 +369,10 @@ namespace HealthMonitor.View
             // single CFF file. The TXT file is moved in both cases.
             var oscFileFormatComtrade = this.LineSettings.OscillSettings.OscFileFormat == OscFileFormat.CfgDarHdrInf;
 
-            var newBaseName = OscNameFormatting.GetName(this.LineSettings.OscillSettings, oscill.AFileNameWithoutExtension, oscill.Date, czgConfigBase);
+            // An older configuration (not CzgConfig2) names the file from the terminal's description.
+            var newBaseName = czgConfigBase is Melrevio.CZGLib.CZG2.CzgConfig2 czgConfig2
+              ? OscNameFormatting.GetName(this.LineSettings.OscillSettings, Path.GetFileNameWithoutExtension(oscill.AFileName), oscill.Date, czgConfig2)
+              : OscNameFormatting.GetName(this.LineSettings.OscillSettings, Path.GetFileNameWithoutExtension(oscill.AFileName), oscill.Date, this.Terminal.Connection.Description);
 
             var pathes = OscillogrammPathes.CreatePathes(tempFolderName, unpackOscillogramm);
             var newLocalCfgFileName = Path.Combine(folderPath, newBaseName + Melrevio.CZGLib.Features.CfgFileExtension);

@@ -47,7 +47,7 @@ namespace HealthMonitor.View
     /// Logged only when fault-record logging is enabled and the type does not exceed the configured
     /// level. Errors and info messages go to different task-log channels.
     /// </summary>
-    public void Add(string msg, OscLoggingMsgType type)
+    public void Add(string msg, OscLoggingMsgType type = OscLoggingMsgType.Default)
     {
       if (this.CheckWriteToLog(type))
       {

@@ -525,8 +525,8 @@ namespace HealthMonitor.ViewModel
                     // settings are skipped; no connection is attempted for them.
                     if (!HealthMonitorUserSettings.Inst.Terminals.Any(z => z.Address.Equals(item.TermConnectionData.Address)))
                     {
-                        TermConnection connect = new TermConnection(item.TermConnectionData.ConnectionType, item.TermConnectionData.Address, (int)item.TermConnectionData.ModbusAddress);
-                        connect.Client.Connect();
+                        TermConnection connect = new TermConnection(item.TermConnectionData.ConnectionType, item.TermConnectionData.Address, (int)item.TermConnectionData.ModbusAddress, item.TermConnectionData.ComSpeed);
+                        connect.Client.Connect(connect.Client.NeedToScan);
                         if (connect.Client.Connected)
                         {
                             TermDescription termDescription = connect.GetDescription();
@@ -576,7 +576,7 @@ namespace HealthMonitor.ViewModel
             }
 
             // Connecting runs under a progress view so the user sees that the dialog is busy.
-            ProgressView.Execute(Resources.Connection, () => connect.Client.Connect());
+            ProgressView.Execute(Resources.Connection, () => connect.Client.Connect(connect.Client.NeedToScan));
 
             // The "could not connect" text is shown exactly when the connection attempt failed;
             // nothing else happens in that case.
@@ -705,7 +705,7 @@ namespace HealthMonitor.ViewModel
         {
             // The addresses already known are passed in, so the search dialog can tell which
             // devices are already listed.
-            SearchDialog searchDialog = new SearchDialog(showIP: true, addresses: this.Model.IpTerminals.Terminals.Select(x => x.TermDesc).ToList()) { Owner = this.Owner };
+            SearchDialog searchDialog = new SearchDialog(multiAddingMode: true, addedTerminals: this.Model.IpTerminals.Terminals.Select(x => x.TermDesc).ToList()) { Owner = this.Owner };
             var result = DialogService.ShowDialog(searchDialog);
             if (result != true)
                 return;
@@ -718,7 +718,7 @@ namespace HealthMonitor.ViewModel
             foreach (TermSearchInfoViewmodel terminal in searchDialog.Terminals)
             {
                 if (terminal.IsSelect)
-                    this.AddTerminal(new TermConnection(ConnectionType.TCPIP, terminal.IP, terminal.Port, terminal.AddrModbus), true);
+                    this.AddTerminal(new TermConnection(ConnectionType.TCPIP, terminal.IP, terminal.AddrModbus, 0, terminal.Port), true);
             }
         }
 
@@ -765,7 +765,7 @@ namespace HealthMonitor.ViewModel
             var termDescription = this.Model.TermListIpSelectedItem.TermDesc;
             // The device is added, marked as selected if it already exists, and then the dialog
             // closes with a positive result.
-            this.AddTerminal(new TermConnection(ConnectionType.TCPIP, termDescription.Address, termDescription.Port, (int)termDescription.TermAddr));
+            this.AddTerminal(new TermConnection(ConnectionType.TCPIP, termDescription.Address, (int)termDescription.TermAddr, 0, termDescription.Port));
             this.DialogResult = true;
             this.Owner.Close();
         }

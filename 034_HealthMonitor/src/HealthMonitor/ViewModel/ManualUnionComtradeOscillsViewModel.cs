@@ -291,7 +291,7 @@ namespace HealthMonitor.ViewModel
 
                             // The encoding is detected per file before parsing, since selected
                             // recordings may differ in encoding.
-                            var comtradeEncoding = fileName.GetFileEncoding();
+                            var comtradeEncoding = Shared.Common.GetFileEncoding(fileName);
                             var comtradeFile = new Comtrade.Comtrade(fileName, comtradeEncoding, false);
                             UnionOscillsVM.OscillsCollection.Add(new OscillogramInfo(comtradeFile, fileName, UnionOscillsVM, isSingleFileSelect));
                         }
@@ -372,7 +372,7 @@ namespace HealthMonitor.ViewModel
             // A merge needs at least two recordings; one or none is rejected.
             if (UnionOscillsVM.OscillsCollection == null || UnionOscillsVM.OscillsCollection.Count <= 1)
             {
-                Message.Error(Resources.HealthMonitorManualUnionOsillCollectionEmpy, null);
+                Message.Error(Resources.HealthMonitorManualUnionOsillCollectionEmpy);
                 return;
             }
 
@@ -381,9 +381,9 @@ namespace HealthMonitor.ViewModel
             // All trigger points must fall within the allowed shift. The millisecond value goes
             // through short.Parse, so a tolerance above 32767 throws here instead of being
             // checked.
-            if (!signalDifferenceTime.TriggerTimeCheckInterval(short.Parse(UnionOscillsVM.SignalDifferenceTimeMs.ToString())))
+            if (!ComtradeOperations.TriggerTimeCheckInterval(signalDifferenceTime, short.Parse(UnionOscillsVM.SignalDifferenceTimeMs.ToString())))
             {
-                Message.Error(Resources.HealthMonitorManualUnionOutOfRanageSignalDifferenceTiem, null);
+                Message.Error(Resources.HealthMonitorManualUnionOutOfRanageSignalDifferenceTiem);
                 return;
             }
 
@@ -409,7 +409,7 @@ namespace HealthMonitor.ViewModel
                         // Only recordings listed as modified are reloaded, matched by name.
                         if (modifiedWaveforms.All(x => x.OsсillogramName != oscill.OsсillogramName)) continue;
 
-                        var oscillEncoding = oscill.PathFileOscill.GetFileEncoding();
+                        var oscillEncoding = Shared.Common.GetFileEncoding(oscill.PathFileOscill);
                         var comtrade = new Comtrade.Comtrade(oscill.PathFileOscill, oscillEncoding, true);
                         oscill.ComtradeFile = comtrade;
                     }
@@ -457,7 +457,7 @@ namespace HealthMonitor.ViewModel
 
                         //Объединяем осциллограммы
                         var unionComtrade = Comtrade.ComtradeOperations.UniteComtrades(comtrades, UnionOscillsVM.OscillsCollection.Select(x => x.Prefix).ToList(),
-                                                                                       UnionOscillsVM.OutputEncodingSelected.GetEncoding(), UnionOscillsVM.UseMinFrequency);
+                                                                                       Helper.GetEncoding(UnionOscillsVM.OutputEncodingSelected), UnionOscillsVM.UseMinFrequency);
 
                         //Создаем имя файла
                         if (UnionOscillsVM.SaveFormatSelected == UnionOscillsVM.SaveFormatCollection.FirstOrDefault())
