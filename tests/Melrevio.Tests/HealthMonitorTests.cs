@@ -44,5 +44,24 @@ namespace Melrevio.Tests
             Assert.False(comparer.Equals(downloaded, null));
             Assert.Equal(comparer.GetHashCode(downloaded), comparer.GetHashCode(onTerminal[0]));
         }
+
+        [Fact]
+        public void DownloadedOscillogramGoesToTheFolderOfItsTerminal()
+        {
+            // oscillogram download: the folder follows the settings (place, then date) and the
+            // terminal's description: station, then device name with its number
+            var settings = new Melrevio.Gate.OscManager.OscillFolderSettings
+            {
+                BasePath = "base",
+                Ierarchy = Melrevio.Gate.OscManager.TreeIerarchy.PlaceStartDate,
+                PlaceType = Melrevio.Gate.OscManager.NodePlaceType.Station | Melrevio.Gate.OscManager.NodePlaceType.Device,
+                StartDateType = Melrevio.Gate.OscManager.NodeStartDateType.SubNodeYMD
+            };
+            var description = new Arm4.Model.TermDescription { Caption = "PS-110", ProtectedObj = "Bay 2", Name = "T200", Num = "7" };
+            var path = settings.GetPath(new System.DateTime(2026, 12, 13), description);
+            var sep = System.IO.Path.DirectorySeparatorChar;
+            Assert.Equal("base" + sep + "PS-110" + sep + "T200_7" + sep + "2026_12_13" + sep, path);
+            Assert.Equal(string.Empty, settings.GetPath(System.DateTime.Now, (Arm4.Model.TermDescription)null));
+        }
     }
 }
