@@ -525,7 +525,7 @@ namespace HealthMonitor.ViewModel
                     // settings are skipped; no connection is attempted for them.
                     if (!HealthMonitorUserSettings.Inst.Terminals.Any(z => z.Address.Equals(item.TermConnectionData.Address)))
                     {
-                        TermConnection connect = new TermConnection(item.TermConnectionData.ConnectionType, item.TermConnectionData.Address, (int)item.TermConnectionData.ModbusAddress, item.TermConnectionData.ComSpeed);
+                        TermConnection connect = new TermConnection(item.TermConnectionData.ConnectionType, item.TermConnectionData.Address, (int)item.TermConnectionData.ModbusAddress, item.TermConnectionData.ComSpeed, item.TermConnectionData.Port);
                         connect.Client.Connect(connect.Client.NeedToScan);
                         if (connect.Client.Connected)
                         {
