@@ -24,5 +24,29 @@ namespace Melrevio.Tests
             Assert.True(ZGraphFactory2.IsZ("b_3z<_i"));
             Assert.False(ZGraphFactory2.IsZ("B_I>"));
         }
+
+        /// <summary> Workstation window: the tree's image list comes from MainForm's resources with one image per key the designer names. </summary>
+        [Fact]
+        public void MainFormImageListHoldsAnImageForEveryDesignerKey()
+        {
+            var manager = new System.Resources.ResourceManager("Melrevio.ARM.MainForm", typeof(Melrevio.ARM.CZGHelper).Assembly);
+            using (var imageList = new System.Windows.Forms.ImageList())
+            {
+                imageList.ImageStream = (System.Windows.Forms.ImageListStreamer)manager.GetObject("imageList.ImageStream");
+                Assert.Equal(25, imageList.Images.Count);
+                imageList.Images.SetKeyName(24, "61850.png");
+                Assert.Equal("61850.png", imageList.Images.Keys[24]);
+            }
+        }
+
+        /// <summary> Menu pruning: the accuracy-class screens stay only for a terminal the licence admits and that has calculated measurings. </summary>
+        [Fact]
+        public void AccuracyClassScreensNeedLicenceAndMeasurings()
+        {
+            Assert.False(Melrevio.ARM.CZGHelper.CheckCZGVersion(false, new[] { 1 }));
+            Assert.False(Melrevio.ARM.CZGHelper.CheckCZGVersion(true, new int[0]));
+            Assert.False(Melrevio.ARM.CZGHelper.CheckCZGVersion(true, null));
+            Assert.True(Melrevio.ARM.CZGHelper.CheckCZGVersion(true, new[] { 1 }));
+        }
     }
 }
