@@ -116,7 +116,7 @@ namespace Melrevio.ARM.ARMGraph
                         else
                             DebugManager.AppendDebugMessageWithLevel(
                                 Properties.Resources.IntegralProtectGraph_ZeroVectorWhenDrawingProtectionAgainstSymmetricAndAsymmetricOverloads,
-                                DebugLevel.Low);
+                                DebugLevel.Debug);
                     }
                 }
                 m_ApproxCoeffs = CommFunc.CalcApproxCoeffs(Protect);
@@ -133,8 +133,8 @@ namespace Melrevio.ARM.ARMGraph
             foreach (var vect1 in m_Vectors)
             {
                 CZGVector vect = vect1.CZGVector;
-                ADC_XY adcXY = new ADC_XY((short)(data.ByteArrayToUShort(vect1.ProtectVectorData.Offset + 8)),
-                                          (short)(data.ByteArrayToUShort(vect1.ProtectVectorData.Offset + 10)));
+                ADC_XY adcXY = new ADC_XY((short)(Utils.ByteArrayToUShort(data, vect1.ProtectVectorData.Offset + 8)),
+                                          (short)(Utils.ByteArrayToUShort(data, vect1.ProtectVectorData.Offset + 10)));
 
                 double amplitude = Melrevio.Common.Common.GetAmplitude(adcXY.X, adcXY.Y);
 

@@ -92,7 +92,9 @@ namespace Melrevio.CZGLib.CZG.Protects {
         // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
         AnalogReactor,
         CZG,
-        Measuring
+        Measuring,
+        // Named by 011 ProtectGraphForm (distance protections, drawn on the Z graph); next free value.
+        Distantion
     }
 
     /// <summary>
