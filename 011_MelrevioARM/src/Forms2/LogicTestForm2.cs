@@ -416,7 +416,7 @@ namespace Melrevio.ARM.Forms2
             }
             catch (Exception ex) 
             {
-                DebugManager.AppendDebugMessageWithLevel(Resources.LogicTestForm2_buttonWrite_Click__ErrorSetupTestRelay, ex, DebugLevel.Exceptions);
+                DebugManager.AppendDebugMessageWithLevel(Resources.LogicTestForm2_buttonWrite_Click__ErrorSetupTestRelay, ex, DebugLevel.ExceptionMessage);
             }
         }
 
@@ -427,7 +427,7 @@ namespace Melrevio.ARM.Forms2
         {
             switch (e.State)
             {
-                case CompleteState.Success:
+                case CompleteState.Ok:
                     errorProvider1.Clear();
                     // On a successful reset the selections go back to empty or to the "none" entry
                     // at index 0. This is done only after the device confirms, so a failed reset

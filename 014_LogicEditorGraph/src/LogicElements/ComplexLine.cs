@@ -2492,5 +2492,16 @@ namespace LogicEditor.Graph.LogicElements
 						.Maybe(x => x.DisabledInCompilation, false);
 			}
 		}
+
+		/// <summary>
+		/// Kinds of connection lines the ARM's logic test (011 LogicTestForm2) draws; the value goes to ConnectionLineID.
+		/// </summary>
+		public enum ConnectionLineIDs
+		{
+			LogicElement = 0,
+			LogicElementAndFrame = 1,
+			LogicElementAndRelow = 2,
+			Relow = 3
+		}
 	}
 }

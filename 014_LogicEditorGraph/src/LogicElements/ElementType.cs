@@ -51,5 +51,8 @@ namespace LogicEditor.Graph.LogicElements
     // named by 035 ARMStructureDataService (elements whose inputs the ARM lists as logic points); next free values
     Coincidence = 0x17,
     Counter = 0x18,
+    // named by 011 LogicTestForm2 (monostable with constant time, not interrupted / interrupted); next free values
+    MonostableConstant = 0x19,
+    MonostableConstantInterrupted = 0x1A,
   };
 }

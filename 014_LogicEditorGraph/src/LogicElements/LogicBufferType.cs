@@ -248,5 +248,10 @@ namespace LogicEditor.Graph.LogicElements
     DiscreteLine = 198,
     DiscreteDLine = 199,
     AnalogLine = 200,
+    // named by 011 LogicTestForm2 (discrete inputs of a subgroup / group, discrete outputs without / with zero); next free values
+    DISubGroup = 201,
+    DIGroup = 202,
+    DOWithoutZero = 203,
+    DOWithZero = 204,
   }
 }
