@@ -27,4 +27,17 @@ namespace Melrevio.ARM
     {
         public const int eExtInput = int.MaxValue;
     }
+
+    /// <summary>
+    /// Memory-map blocks ProtectsForm (old series) reads: the output relay bits (the block the sibling
+    /// screens read outputs from, MemMapManager[4]), the vector block (26, as AnalogueMeasuresForm and
+    /// VectorsForm read it). No file shows the number of the protection counters block, so it lies past
+    /// any map and reads as absent (ProtectsForm then skips it).
+    /// </summary>
+    public static class Item
+    {
+        public const int OutputRelay = 4;
+        public const int Vectors = 26;
+        public const int PortProtectCounters = int.MaxValue;
+    }
 }

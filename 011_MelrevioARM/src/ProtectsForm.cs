@@ -17,7 +17,6 @@ using System.IO;
 using Melrevio.UUtils;
 using static Melrevio.Common.Types;
 using Melrevio.ARM.Classes;
-using ProtectMeasuresForm = Melrevio.ARM.Forms2.ProtectMeasuresForm2;
 
 namespace Melrevio.ARM
 {
