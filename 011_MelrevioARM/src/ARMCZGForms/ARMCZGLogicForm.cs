@@ -5,6 +5,7 @@ using Melrevio.ARMLib;
 using Melrevio.ARMLib.FileManager;
 using Melrevio.ARMLib.MemoryMap;
 using Melrevio.ARMLib.Terminals.TerminalE3;
+using TerminalE3 = Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.ARMLib.Debug;
 using Melrevio.Common;
 using static Melrevio.Common.Types;
@@ -90,7 +91,7 @@ namespace Melrevio.ARM.ARMCZGForms
             }
             // Only the download of this terminal's scheme file is handled; other finished tasks
             // reaching this object are ignored.
-            if (filetask.State == FileState.FILE_READED &&
+            if (filetask.State == FileState.Done &&
                 filetask.SourceFileName == Term.FullXmlName)
             {
                 // The scheme is read from the local copy that the download task saved into the
@@ -145,21 +146,21 @@ namespace Melrevio.ARM.ARMCZGForms
                     SetLogicData(LogicBufferType.OutputDT, 0, buf);
                     break;
                 case RecChainID:
-                    SetLogicData(LogicBufferType.Chain, 0, buf);
+                    SetLogicData(LogicBufferType.RecChain, 0, buf);
                     break;
                 case TempID:
-                    SetLogicData(LogicBufferType.Logic, 0, buf);
+                    SetLogicData(LogicBufferType.Temp, 0, buf);
                     break;
                 case PIOID:
-                    SetLogicData(LogicBufferType.Protection, 0, buf);
+                    SetLogicData(LogicBufferType.PIO, 0, buf);
                     break;
                 case UserBufferID:
                     // The measure-function buffer is the only one written at offset 4 rather than
                     // 0 inside its logic buffer.
-                    SetLogicData(LogicBufferType.MeasureFunction, 4, buf);
+                    SetLogicData(LogicBufferType.User, 4, buf);
                     break;                
                 case CalcProtOutBufferID:
-                    SetLogicData(LogicBufferType.ProtectionOutputs, 0, buf);
+                    SetLogicData(LogicBufferType.ProtectCalculatedOutputs, 0, buf);
                     break;
             }
         }
@@ -195,7 +196,7 @@ namespace Melrevio.ARM.ARMCZGForms
                         // The download saves the file locally and calls back into
                         // IFileWaitObject.Handle on this form, which finishes the setup.
                         Term.fileManager.AddTask(1, FormID,
-                                                 FileOperationType.FILE_DOWNLOAD_AND_SAVE, Term.FullXmlName,
+                                                 FileOperationType.Recieve, Term.FullXmlName,
                                                  Term.FullTerminalDir + System.IO.Path.GetFileName(Term.FullXmlName),
                                                  this, null, true);
                     }

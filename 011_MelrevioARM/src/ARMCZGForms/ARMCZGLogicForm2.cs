@@ -18,6 +18,7 @@ using Melrevio.ARMLib;
 using LogicEditor.Graph.LogicElements;
 using Melrevio.CZGLib.LZG;
 using Melrevio.CZGLib.CZG;
+using Features = Melrevio.CZGLib.Features;
 
 namespace Melrevio.ARM.ARMCZGForms
 {
@@ -138,7 +139,7 @@ namespace Melrevio.ARM.ARMCZGForms
             var item = (filetask_ as FileTask);
             if (item != null)
             {
-                if (item.State == FileState.Complete && item.SourceFileName == Term.FullXmlName)
+                if (item.State == FileState.Done && item.SourceFileName == Term.FullXmlName)
                 {
                     // The scheme must be loaded before the functional blocks and setting groups
                     // are synced, and before emulation starts. InitializeConfig comes last so that
@@ -156,7 +157,7 @@ namespace Melrevio.ARM.ARMCZGForms
 
         void IFileWaitObject.HandleError(object filetask_)
         {
-            DebugManager.AppendDebugMessageWithLevel(string.Format(Melrevio.Common.Properties.Resources.Melrevio_ARM_Error, Resources.ARMCZGLogicFormLogicFileNotReaded), DebugLevel.Level2);
+            DebugManager.AppendDebugMessageWithLevel(string.Format(Melrevio.Common.Properties.Resources.Melrevio_ARM_Error, Resources.ARMCZGLogicFormLogicFileNotReaded), DebugLevel.Info);
         }
 
         #endregion
@@ -196,19 +197,19 @@ namespace Melrevio.ARM.ARMCZGForms
                         break;
 
                     case InputDTID:
-                        SetLogicData(LogicBufferType.InputDTs, 0, tmpList);
+                        SetLogicData(LogicBufferType.InputDT, 0, tmpList);
                         break;
 
                     case OutputDTID:
-                        SetLogicData(LogicBufferType.OutputDTs, 0, tmpList);
+                        SetLogicData(LogicBufferType.OutputDT, 0, tmpList);
                         break;
 
                     case RecChainID:
-                        SetLogicData(LogicBufferType.InputSignals, 0, tmpList);
+                        SetLogicData(LogicBufferType.RecChain, 0, tmpList);
                         break;
 
                     case TempID:
-                        SetLogicData(LogicBufferType.InternalVariables, 0, tmpList);
+                        SetLogicData(LogicBufferType.Temp, 0, tmpList);
                         break;
 
                     // TempHardID replies go to buffer type 27.
@@ -227,11 +228,11 @@ namespace Melrevio.ARM.ARMCZGForms
                         break;
 
                     case PIOID:
-                        SetLogicData(LogicBufferType.InOut, 0, tmpList);
+                        SetLogicData(LogicBufferType.PIO, 0, tmpList);
                         break;
                     case UserBufferID:
                         // This is the only buffer written with a non-zero start offset, 4.
-                        SetLogicData(LogicBufferType.UserBuffer, 4, tmpList);
+                        SetLogicData(LogicBufferType.User, 4, tmpList);
                         break;
 
                     case MeasureProtOutBufferID:
@@ -261,7 +262,7 @@ namespace Melrevio.ARM.ARMCZGForms
                     // The same bytes feed two views. They go to the virtual buffer, and are also
                     // split into 2-byte sequence steps, so 6 bytes give three steps.
                     case LogicBufferRAMID:
-                        SetLogicData(LogicBufferType.VirtualBuffer, 0, tmpList);
+                        SetLogicData(LogicBufferType.VirtualBufferReady, 0, tmpList);
 
                         var data15 = new List<int>();
                         for (var i = 0; i < tmpList.Length / sizeof(Int16); i++)
@@ -289,7 +290,7 @@ namespace Melrevio.ARM.ARMCZGForms
                         break;
 
                     case ConstantsBufferID:
-                        SetLogicData(LogicBufferType.ServiceBuffer, 0, tmpList);
+                        SetLogicData(LogicBufferType.ServiceSignals, 0, tmpList);
                         break;
 
                     case AccessMatrixID:
@@ -338,11 +339,11 @@ namespace Melrevio.ARM.ARMCZGForms
                         // ServiceBufferID is used here only as the length 10.
                         var tmpDataBuffer = new byte[ServiceBufferID];
                         Array.ConstrainedCopy(tmpList, 0, tmpDataBuffer, 0, tmpDataBuffer.Length);
-                        SetLogicData(LogicBufferType.TM, 0, tmpDataBuffer);
+                        SetLogicData(LogicBufferType.TransmitterSignalsBuffer, 0, tmpDataBuffer);
 
                         var tmpDataBufferKm = new byte[ServiceBufferID];
                         Array.ConstrainedCopy(tmpList, ServiceBufferID, tmpDataBufferKm, 0, tmpDataBufferKm.Length);
-                        SetLogicData(LogicBufferType.KM, 0, tmpDataBufferKm);
+                        SetLogicData(LogicBufferType.ReceiverSignalsBuffer, 0, tmpDataBufferKm);
 
                         var tmpDataBufferInputSensorBuffer = new byte[4];
                         // FlexLogicTemVarsID is used here only as the offset 20.
@@ -389,7 +390,7 @@ namespace Melrevio.ARM.ARMCZGForms
 
         void ISubscriber.HandleError(List<byte> data, MemReaderInfo memreaderinfo, int clientid)
         {
-            DebugManager.AppendDebugMessageWithLevel(Melrevio.Common.Properties.Resources.Melrevio_ARM_ErrorReadLogicBuffer, DebugLevel.Level3);
+            DebugManager.AppendDebugMessageWithLevel(Melrevio.Common.Properties.Resources.Melrevio_ARM_ErrorReadLogicBuffer, DebugLevel.Debug);
         }
 
         #endregion
@@ -421,7 +422,7 @@ namespace Melrevio.ARM.ARMCZGForms
                             }
                             else
                             {
-                                Term.fileManager.AddTask(1, this.FormID, FileOperationType.Load, Term.FullXmlName,
+                                Term.fileManager.AddTask(1, this.FormID, FileOperationType.Recieve, Term.FullXmlName,
                                                          Term.FullTerminalDir + Path.GetFileName(Term.FullXmlName), this, null, true);
                             }
                             break;
@@ -625,7 +626,7 @@ namespace Melrevio.ARM.ARMCZGForms
             if (lzgMemoryBlockConstants != null)
                 Term.MemoryReader.Add(new MemReaderInfo(lzgMemoryBlockConstants, (int) period, null), this, ConstantsBufferID);
             else
-                SetLogicData(LogicBufferType.ServiceBuffer, 0, new byte[] {0x02});
+                SetLogicData(LogicBufferType.ServiceSignals, 0, new byte[] {0x02});
 
             if (lzgMemoryBlockAccessMatrix != null)
                 Term.MemoryReader.Add(new MemReaderInfo(lzgMemoryBlockAccessMatrix, (int) period, null), this, AccessMatrixID);

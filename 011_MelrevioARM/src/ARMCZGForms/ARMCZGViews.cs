@@ -276,7 +276,7 @@ namespace Melrevio.ARM.ARMCZGForms
     }
 
     //МЭК61850
-    public class ARMCZGIec61850View<T> : Common.BaseForm, ARMLib.ITerminalSupport, CZGForms.IWpfSupportForm, Common.IFontSupport
+    public class ARMCZGIec61850View<T> : Common.BaseForm, ARMLib.ITerminalSupport, IWpfSupportForm, Common.IFontSupport
     {
         CZGForms.CzgDocumentViewBase _form;
 
@@ -352,7 +352,7 @@ namespace Melrevio.ARM.ARMCZGForms
         /// </summary>
         public CZGForms.CzgDocumentViewBase CreateForm()
         {
-            CZGForms.Views.ViewType viewType = new CZGForms.Views.ViewType(typeof(T));
+            CZGForms.ViewType viewType = new CZGForms.ViewType(typeof(T));
             
 
             CZGForms.CzgDocumentViewBase czg = viewType.CreateInstance() as CZGForms.CzgDocumentViewBase;
@@ -397,7 +397,7 @@ namespace Melrevio.ARM.ARMCZGForms
         /// </summary>
         public CZGForms.CzgDocumentViewBase GetForm()
         {
-            CZGForms.Views.ViewType viewType = new CZGForms.Views.ViewType(typeof(T));
+            CZGForms.ViewType viewType = new CZGForms.ViewType(typeof(T));
 
 
             CZGForms.CzgDocumentViewBase czg = viewType.CreateInstance() as CZGForms.CzgDocumentViewBase;

@@ -232,8 +232,8 @@ namespace Melrevio.ARM.ARMCZGForms {
         protected override void SetAvailabilityIU() {
             UserGroupRole role = Common.Common.ArmUserRole;
             switch (role) {
-                case FixedUserGroupRole.ArmUser:
-                case FixedUserGroupRole.NR:
+                case UserGroupRole.User:
+                case UserGroupRole.Adjuster:
                     cbReceiverOn.Enabled = cbReceiverSpectr.Enabled = udReceiverSensitivity.Enabled = cbAttenuator.Enabled = udReceiverCalibrationLevel.Enabled = cbRecTelemech.Enabled = cbDigitTrans.Enabled = true;
                     udReceiverCentralFreq.Enabled = cbReceiverFreqWidth.Enabled = udReceiverSecurityFreq.Enabled = udReceiverTelemechanicFreq.Enabled = false;
                     cbTransmOn.Enabled = cbTransmSpectr.Enabled = udTransmCommandSignalLevel.Enabled = cbSecureSignCmdLevel.Enabled = cbTransTelemech.Enabled = cbDigitRecieve.Enabled = btnResieverResetDefault.Enabled = btnReciverSetDelayForCommands.Enabled = udReciverDelayForAllCommands.Enabled = true;

@@ -16,8 +16,6 @@ using Melrevio.CZGForms;
 using Melrevio.CZGLib.CZG;
 using WeifenLuo.WinFormsUI.Docking;
 using ListBox = System.Windows.Forms.ListBox;
-using Message = Melrevio.CZGLib.CZG.Error.Message;
-using TextBox = Melrevio.CZGForms.TextBox;
 
 namespace Melrevio.ARM.ARMCZGForms
 {

@@ -152,7 +152,10 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
         eDyn,
         // Named by the ARM's emulation screens (011 EmulIMOSForm/EmulIMOSForm2): the terminal's own run state.
         Run,
-        WorkModeNotReady
+        WorkModeNotReady,
+        // Named by 011 ARMUpaskSettingsForm (measurer correction allowed in the factory and control modes); next free values.
+        Factory,
+        Control
     }
 
     /// <summary>Raised by CalibrationAdcManager when its reads or writes end.</summary>
