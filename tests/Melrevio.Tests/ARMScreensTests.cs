@@ -33,9 +33,9 @@ namespace Melrevio.Tests
             using (var imageList = new System.Windows.Forms.ImageList())
             {
                 imageList.ImageStream = (System.Windows.Forms.ImageListStreamer)manager.GetObject("imageList.ImageStream");
-                Assert.Equal(25, imageList.Images.Count);
-                imageList.Images.SetKeyName(24, "61850.png");
-                Assert.Equal("61850.png", imageList.Images.Keys[24]);
+                Assert.Equal(28, imageList.Images.Count);
+                imageList.Images.SetKeyName(27, "on.png");
+                Assert.Equal("on.png", imageList.Images.Keys[27]);
             }
         }
 
