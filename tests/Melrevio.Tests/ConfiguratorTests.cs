@@ -45,7 +45,7 @@ namespace Melrevio.Tests
             Directory.CreateDirectory(Path.Combine(Path.GetDirectoryName(typeof(MainForm).Assembly.Location), "LZG"));
             // NLog's configuration, which the exe reads from the NLog.config beside it.
             NLog.LogManager.Configuration = new NLog.Config.LoggingConfiguration();
-            libs.ForEach(f => File.Copy(Path.Combine("SclLibrary", "lib61850.xml"), f));
+            libs.ForEach(f => File.Copy(Path.Combine("SclLibrary", "lib61850.xml"), f, true));
             try
             {
                 using (var main = new MainForm(new SplashScreenForm()))
