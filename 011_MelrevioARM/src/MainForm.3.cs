@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using System.Xml;
 using WeifenLuo.WinFormsUI.Docking;
 using DockContent = WeifenLuo.WinFormsUI.Docking.DockContent;
+using AboutForm = LogicEditor.AboutForm;
 using Melrevio.ARM.Forms2;
 using Melrevio.ARMForms.Properties;
 using Melrevio.ARMLib;

@@ -4,8 +4,9 @@ using System.Windows.Forms;
 namespace LogicEditor
 {
     /// <summary>
-    /// Окно "О программе" LogicSim: название и версия программы. (The Gate's AboutForm can't be
-    /// referenced from here: 013 reaches this assembly through 035 and 031.)
+    /// Окно "О программе": название и версия запущенной программы (LogicSim, and the workstation
+    /// shows it too). The Gate's AboutForm can't be referenced from here: 013 reaches this assembly
+    /// through 035 and 031.
     /// </summary>
     public class AboutForm : Form
     {
