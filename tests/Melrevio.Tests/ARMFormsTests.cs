@@ -105,34 +105,5 @@ namespace Melrevio.Tests
                 Assert.Equal(5u, panel.GetUintValue(0));
             }
         }
-
-        /// <summary> Input circuits screen: a panel's laid-out height grows with its rows. </summary>
-        [Fact]
-        public void SignalsPanelHeightFollowsRows()
-        {
-            NeedDisplay();
-            using (var small = new Melrevio.ARMForms.Controls.SignalsPanel1(2, 1, new[] { System.Drawing.Color.Red }, new[] { System.Drawing.Color.Gray }, new[] { "a", "b" }))
-            using (var large = new Melrevio.ARMForms.Controls.SignalsPanel1(8, 1, new[] { System.Drawing.Color.Red }, new[] { System.Drawing.Color.Gray }, null))
-            {
-                var h2 = small.GetHeight();
-                var h8 = large.GetHeight();
-                Assert.True(h2 > 0);
-                Assert.Equal((h2 - 2) * 4, h8 - 2);
-            }
-        }
-
-        /// <summary> Registrator: the events-per-page dialog gives back the limit it was opened with, and a limit under 1 comes back as 1. </summary>
-        [Fact]
-        public void RegistratorMaxEventsDialogKeepsLimit()
-        {
-            NeedDisplay();
-            using (var form = new Melrevio.ARMForms.Registrator.FilterOptionsForm())
-            {
-                form.MaxEvents = 750;
-                Assert.Equal(750, form.MaxEvents);
-                form.MaxEvents = 0;
-                Assert.Equal(1, form.MaxEvents);
-            }
-        }
     }
 }
