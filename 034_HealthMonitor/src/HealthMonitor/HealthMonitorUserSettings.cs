@@ -41,7 +41,18 @@ namespace HealthMonitor
         public bool ShowFirstCloseInfo { get; set; }
         public bool DoNotDisplayConnectedConnections { get; set; }
         public bool OscStatisticVisible { get; set; }
-        public bool AutoUnionOscillEnable { get; set; }
+        private bool _autoUnionOscillEnable;
+        /// <summary>The tray's and the settings dialog's switch of the automatic union: starts and stops it</summary>
+        public bool AutoUnionOscillEnable
+        {
+            get => _autoUnionOscillEnable;
+            set
+            {
+                if (_autoUnionOscillEnable == value) return;
+                _autoUnionOscillEnable = value;
+                HealthMonitorAutoUnionSettings.Inst.Run(value);
+            }
+        }
 
         /// <summary>Seconds between polls of the queue of one connection</summary>
         public int QueueByConnectionInterval { get; set; }
