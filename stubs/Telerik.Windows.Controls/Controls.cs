@@ -27,6 +27,9 @@ namespace Telerik.Windows.Controls
     public class RadMenu : Menu
     {
         public Orientation Orientation { get; set; } = Orientation.Horizontal;
+
+        /// <summary>Bound items are shown in RadMenuItems, which raise RadMenuItem.Click.</summary>
+        protected override DependencyObject GetContainerForItemOverride() => new RadMenuItem();
     }
 
     public class RadMenuItem : MenuItem
@@ -298,7 +301,15 @@ namespace Telerik.Windows.Controls
 
     public class RadPaneGroup : TabControl { }
 
-    public class RadPane : TabItem { }
+    public class RadPane : TabItem
+    {
+        /// <summary>A hidden pane is collapsed.</summary>
+        public static readonly DependencyProperty IsHiddenProperty =
+            DependencyProperty.Register(nameof(IsHidden), typeof(bool), typeof(RadPane),
+                new PropertyMetadata(false, (d, e) => ((RadPane)d).Visibility = (bool)e.NewValue ? Visibility.Collapsed : Visibility.Visible));
+
+        public bool IsHidden { get => (bool)GetValue(IsHiddenProperty); set => SetValue(IsHiddenProperty, value); }
+    }
 
     // property grid
     public class RadPropertyGrid : Control

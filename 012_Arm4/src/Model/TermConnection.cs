@@ -139,6 +139,19 @@ namespace Arm4.Model
             return DownloadFile(srcPath, dstPath, out _, info, onProgress, hasErrorLog);
         }
 
+        /// <summary>
+        /// isInAdm: the transfer runs under a window that reports its failure itself
+        /// (ProgressView.LoadFile); the failure is then written to the log without the visible error.
+        /// </summary>
+        public bool DownloadFile(string srcPath, string dstPath, bool isInAdm,
+            ModbusClient.ProgressHandler progressHandler = null)
+        {
+            var result = DownloadFile(srcPath, dstPath, null, progressHandler, !isInAdm);
+            if (!result && isInAdm)
+                Logging.Error(string.Format(Resources.FileUploadError, srcPath));
+            return result;
+        }
+
         public bool DownloadFile(string srcPath, string dstPath,
             out FileCompleteCode fileCompleteCode,
             FileInfo info = null,

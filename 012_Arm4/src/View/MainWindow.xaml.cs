@@ -2129,7 +2129,7 @@ namespace Arm4.View
 			var currentUser = ViewModel.T200.User;
 			UserAdministrationViewModel administrationViewModel =
 				new UserAdministrationViewModel(aclBuffer, currentUser.Name);
-			WriteConfirmView confirmDialog = new WriteConfirmView(Properties.Resources.NewPassword, null) {Owner=this};
+			WriteConfirmView confirmDialog = new WriteConfirmView(Properties.Resources.NewPassword, isNewPassword:true) {Owner=this};
 
 			// The handler returns false to keep the dialog open; a duplicate password is refused
 			// before any change is made.
@@ -2214,7 +2214,7 @@ namespace Arm4.View
 		private AuthorizationResult RequestAuthorization(TerminalBase terminal)
 		{
 			AuthorizationResult authRes = new AuthorizationResult();
-			WriteConfirmView confirmDialog = new WriteConfirmView(Properties.Resources.User, null, true, false, true)
+			WriteConfirmView confirmDialog = new WriteConfirmView(Properties.Resources.User)
 				{Terminal = terminal};
 			confirmDialog.UserDataValidationHandler += (string login, string password, out string msg) =>
 				terminal.Authorization(authRes, login, password, out msg);
@@ -2259,7 +2259,7 @@ namespace Arm4.View
 				}
 				
 				
-				WriteConfirmView confirmDialog = new WriteConfirmView(Properties.Resources.User, null, true, false, true)
+				WriteConfirmView confirmDialog = new WriteConfirmView(Properties.Resources.User)
 					{Terminal = ViewModel.TerminalBase};
 
 				AuthorizationResult authRes = new AuthorizationResult();
@@ -2281,7 +2281,7 @@ namespace Arm4.View
 
 			if (ViewModel.HftTerminal != null)
 			{
-				WriteConfirmView confirmDialog = new WriteConfirmView(Properties.Resources.User, null, true, false, true);
+				WriteConfirmView confirmDialog = new WriteConfirmView(Properties.Resources.User);
 
 				confirmDialog.UserDataValidationHandler += (string login, string password, out string msg) =>
 					ViewModel.HftTerminal.Authorization(login, password, out msg);

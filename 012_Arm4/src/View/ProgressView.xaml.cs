@@ -274,7 +274,7 @@ namespace Arm4.View
             {
                 result = isUpload 
                     ? conn.UploadFile(srcPath, dstPath)
-                    : conn.DownloadFile(srcPath, dstPath);
+                    : conn.DownloadFile(srcPath, dstPath, isInAdm: true);
                 
                 // A failed upload leaves no partial file on the terminal.
                 if(isUpload && !result && conn.IsFileExist(dstPath))
@@ -310,7 +310,7 @@ namespace Arm4.View
 
                             result = isUpload
                                 ? conn.UploadFile(srcPath, dstPath, handler)
-                                : conn.DownloadFile(srcPath, dstPath, onProgress: handler);
+                                : conn.DownloadFile(srcPath, dstPath, isInAdm: true, progressHandler: handler);
 
                             if (isUpload && !result && conn.IsFileExist(dstPath))
                                 conn.Client.DeleteFile(dstPath);

@@ -27,6 +27,16 @@ namespace Arm4.View
         /// </summary>
         private const byte MaxFailedAuthCnt = 3;
 
+        /// <summary>
+        /// The user's own dialogs: the login and password that the validation handler checks with the
+        /// terminal (OK once both are filled, its errors shown), or with isNewPassword the new password
+        /// alone (as the user administration asks it).
+        /// </summary>
+        public WriteConfirmView(string msg, bool isNewPassword = false)
+            : this(msg, null, !isNewPassword, isNewPassword, !isNewPassword)
+        {
+        }
+
         public WriteConfirmView(string msg, string pwd, bool needLogin = false, bool authorization200 = true, bool showError = false)
         {
             InitializeComponent();

@@ -100,8 +100,11 @@ namespace Arm4.View.Mini
 
         public Arm4.Model.Mini.SettingTable SettingTable => Tab.SettingTable;
 
-        public List<Arm4.Model.Mini.SettingTableColumn> Columns => SettingTable.Columns;
+        /// <summary>Column titles, as its view shows them.</summary>
+        public List<string> Columns => SettingTable.Columns.Select(c => c.Title).ToList();
 
-        public List<Arm4.Model.Mini.SettingTableRow> Rows => SettingTable.Rows;
+        /// <summary>Cell texts by row: the setting's value, else the item's own value.</summary>
+        public List<List<string>> Rows => SettingTable.Rows
+            .Select(r => r.Items.Select(i => i.Setting?.GetData()?.ToString() ?? i.Val).ToList()).ToList();
     }
 }
