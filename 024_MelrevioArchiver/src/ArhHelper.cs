@@ -18,6 +18,11 @@ namespace Melrevio.Archiver
         [DllImport("ArhLib64.dll", EntryPoint = "ExecuteCommand", CallingConvention = CallingConvention.Cdecl)]
         public static extern int ExecuteCommand(int len, string wideString);
 
+        // The same line as the bytes the string above is marshalled to (ANSI code page), but whole:
+        // Mono's marshalling ends a string at a character that Crypt has turned into 0.
+        [DllImport("ArhLib64.dll", EntryPoint = "ExecuteCommand", CallingConvention = CallingConvention.Cdecl)]
+        private static extern int ExecuteCommand(int len, byte[] line);
+
         static readonly object LockObj = new object();
 
         [HandleProcessCorruptedStateExceptions]
@@ -51,7 +56,7 @@ namespace Melrevio.Archiver
                         Environment.CurrentDirectory = workDirectory;
 
                     string a = Crypt(comLine);
-                    code = ExecuteCommand(a.Length, a);
+                    code = ExecuteCommand(a.Length, System.Text.Encoding.Default.GetBytes(a + "\0"));
                 }
                 catch (AccessViolationException x)
                 {

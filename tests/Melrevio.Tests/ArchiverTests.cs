@@ -1,13 +1,14 @@
 using System;
 using System.IO;
 using Melrevio.Archiver;
+using Melrevio.CZGLib.CZGFileIO;
 using Xunit;
 
 namespace Melrevio.Tests
 {
     /// <summary>
-    /// 024 Melrevio.Archiver. Packing and unpacking run in the native ArhLib64.dll, which is not here:
-    /// these tests cover what the managed side decides before and after that call.
+    /// 024 Melrevio.Archiver. Packing and unpacking run in the native ArhLib64.dll (here its stand-in,
+    /// stubs/ArhLib64); these tests cover that call and what the managed side decides around it.
     /// </summary>
     public class ArchiverTests : IDisposable
     {
@@ -29,12 +30,30 @@ namespace Melrevio.Tests
             var archive = Path.Combine(_dir, "rec.A4");
             File.WriteAllBytes(archive, new byte[] { 1, 2, 3 });
 
-            // without ArhLib64 the call fails inside and comes back as the undefined code
+            // a file that is no archive comes back as the archiver's code 2
             var ex = Assert.Throws<ArhException>(() => ArhHelper.UnPackOscillogramm(archive));
             Assert.Contains("Archive extract error", ex.Message);
-            Assert.Contains("Undefined code error", ex.Message);
+            Assert.Contains("Archiver message code 2", ex.Message);
             Assert.Empty(Directory.GetDirectories(_dir));
             Assert.False(File.Exists(Path.Combine(_dir, "rec.o4")));
+        }
+
+        [Fact]
+        public void An_archive_written_by_ArhFile_unpacks_through_the_archiver()
+        {
+            // as the configurator writes a project archive and the workstation unpacks it
+            var archive = Path.Combine(_dir, "Bay 7.arh");
+            using (var arh = new ArhFile(archive, ArhVersion.HeaderVerion4))
+            {
+                using (var w = new StreamWriter(arh.OpenFile("Bay 7.czg", FileMode.Create, FileAccess.Write))) w.Write("<czg/>");
+                using (var w = new StreamWriter(arh.OpenFile(Path.Combine("lcd_disp", "1.bmp"), FileMode.Create, FileAccess.Write))) w.Write("bmp");
+            }
+
+            var folder = Path.Combine(_dir, "Подстанция 5");
+            ArhHelper.UnPack(archive, folder, "pass");
+            Assert.Equal("<czg/>", File.ReadAllText(Path.Combine(folder, "Bay 7.czg")));
+            Assert.Equal("bmp", File.ReadAllText(Path.Combine(folder, "lcd_disp", "1.bmp")));
+            Assert.Equal(2, Directory.GetFileSystemEntries(folder).Length);
         }
 
         [Fact]
