@@ -353,11 +353,12 @@ namespace Novacode
             }
         }
 
-        /// <summary>Merges cells startIndex..endIndex into the first (its span grows; their paragraphs move into it).</summary>
+        /// <summary>Merges cells startIndex..endIndex into the first (its span grows; their paragraphs move into it); a range of one cell leaves it as it is.</summary>
         public void MergeCells(int startIndex, int endIndex)
         {
             var cells = Xml.Elements(W.N("tc")).ToList();
-            if (startIndex < 0 || endIndex >= cells.Count || endIndex <= startIndex) throw new IndexOutOfRangeException();
+            if (startIndex < 0 || endIndex >= cells.Count || endIndex < startIndex) throw new IndexOutOfRangeException();
+            if (endIndex == startIndex) return;
             var first = cells[startIndex];
             int span = 0;
             for (int i = startIndex; i <= endIndex; i++)
