@@ -20,30 +20,21 @@ namespace Melrevio.Tests
         [Fact]
         public void TagManagerBuildsTheTagListFromTheConfiguration()
         {
-            var dir = Path.Combine(Path.GetTempPath(), "tag-tests-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            try
-            {
-                var config = ReportsTests.CreateConfig(dir);
-                var terminal = new Terminal(null, TerminalHostApp.ARM, CzgConfigLanguage.Russian) { Config = config, Config91 = config, IsADSP2191 = true };
-                terminal.MapMeasurements = new MapMeasurements(terminal);
+            var config = ReportsTests.CreateConfig();
+            var terminal = new Terminal(null, TerminalHostApp.ARM, CzgConfigLanguage.Russian) { Config = config, Config91 = config, IsADSP2191 = true };
+            terminal.MapMeasurements = new MapMeasurements(terminal);
 
-                var tags = new TermTagManager(terminal).AllTags;
+            var tags = new TermTagManager(terminal).AllTags;
 
-                Assert.DoesNotContain(null, tags);
-                Assert.Equal(tags.Count, tags.Select(t => t.ID).Distinct().Count());
-                Assert.DoesNotContain(tags, t => t.IsChanged());
-                var pps = tags.Single(t => t.ID == "HardwareSync.[PPSFLAG]");
-                Assert.Equal((uint)TagCategory.tcConfig, pps.Category);
-                Assert.Equal((byte)TagTypes.Discrete, pps.TagType);
-                Assert.Equal((uint)ARM1TagCategories.SettGR, tags.Single(t => t.ID == "SettingsGroups.[ActiveSettingsGroup]").Category);
-                Assert.Equal(new[] { "OUTPUTBUFFER", "OUTPUTOFFSET", "SWFLAG", "IGRESETVALUE", "DIGINPUTSREADValue", "DIGINPUTWORKED", "DIGINPUTALLWORKED" },
-                    tags.Skip(tags.Count - 7).Select(t => t.ID).ToArray());
-            }
-            finally
-            {
-                Directory.Delete(dir, true);
-            }
+            Assert.DoesNotContain(null, tags);
+            Assert.Equal(tags.Count, tags.Select(t => t.ID).Distinct().Count());
+            Assert.DoesNotContain(tags, t => t.IsChanged());
+            var pps = tags.Single(t => t.ID == "HardwareSync.[PPSFLAG]");
+            Assert.Equal((uint)TagCategory.tcConfig, pps.Category);
+            Assert.Equal((byte)TagTypes.Discrete, pps.TagType);
+            Assert.Equal((uint)ARM1TagCategories.SettGR, tags.Single(t => t.ID == "SettingsGroups.[ActiveSettingsGroup]").Category);
+            Assert.Equal(new[] { "OUTPUTBUFFER", "OUTPUTOFFSET", "SWFLAG", "IGRESETVALUE", "DIGINPUTSREADValue", "DIGINPUTWORKED", "DIGINPUTALLWORKED" },
+                tags.Skip(tags.Count - 7).Select(t => t.ID).ToArray());
         }
 
         /// <summary>

@@ -24,7 +24,7 @@ namespace Melrevio.Tests
         [Fact]
         public void FullReportWritesTheNamedDocxWithTheClientAndServerVersion()
         {
-            var config = ReportsTests.CreateConfig(dir);
+            var config = ReportsTests.CreateConfig();
             config.Client.Name = "Bay 7";
             var path = Path.Combine(dir, "Отчет по уставкам - Bay 7.docx");
             var generator = new CzgConfigFullReportGenerator(config, "7.1.2", path, false);
@@ -47,7 +47,7 @@ namespace Melrevio.Tests
         [Fact]
         public void AdvancedReportToATxtNameWritesText()
         {
-            var config = ReportsTests.CreateConfig(dir);
+            var config = ReportsTests.CreateConfig();
             config.Client.DeliveryName = "Substation North";
             var path = Path.Combine(dir, "settings.txt");
             var generator = new CzgConfigAdvancedReportGenerator(config);

@@ -39,26 +39,17 @@ namespace Melrevio.Tests
         [Fact]
         public void HdrTriggerInfoIsTheMatrixInputWhoseChannelRises()
         {
-            var dir = Path.Combine(Path.GetTempPath(), "hdr-tests-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            try
+            var config = ReportsTests.CreateConfig();
+            // the record's discrete channel "Trip" rises at sample 1 (1 ms at 1000 samples a second)
+            config.Matrix.AddRow().Imos.Name = "Trip";
+            using (var record = ComtradeTests.MakeRecord(FileType.Ascii))
             {
-                var config = ReportsTests.CreateConfig(dir);
-                // the record's discrete channel "Trip" rises at sample 1 (1 ms at 1000 samples a second)
-                config.Matrix.AddRow().Imos.Name = "Trip";
-                using (var record = ComtradeTests.MakeRecord(FileType.Ascii))
-                {
-                    var hdr = new HdrDataSource(config, record.CfgLayout);
-                    var info = Assert.Single(hdr.ImosInfos);
-                    Assert.Equal("Trip", info.TriggerCondition);
-                    Assert.Equal(0.001m, info.TimeFromStart);
-                    Assert.Equal(record.CfgLayout.StartPoint.AddSeconds(0.001m), info.ImosTriggerDt);
-                    Assert.Null(info.ElectricalEquipment);
-                }
-            }
-            finally
-            {
-                Directory.Delete(dir, true);
+                var hdr = new HdrDataSource(config, record.CfgLayout);
+                var info = Assert.Single(hdr.ImosInfos);
+                Assert.Equal("Trip", info.TriggerCondition);
+                Assert.Equal(0.001m, info.TimeFromStart);
+                Assert.Equal(record.CfgLayout.StartPoint.AddSeconds(0.001m), info.ImosTriggerDt);
+                Assert.Null(info.ElectricalEquipment);
             }
         }
 
@@ -102,7 +93,7 @@ namespace Melrevio.Tests
             Directory.CreateDirectory(dir);
             try
             {
-                var config = ReportsTests.CreateConfig(dir);
+                var config = ReportsTests.CreateConfig();
                 config.Client.Name = "Bay 7";
                 config.Client.DeliveryName = "North";
                 foreach (var name in new[] { "Trip", "Start" })

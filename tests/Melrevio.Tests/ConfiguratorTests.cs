@@ -41,8 +41,6 @@ namespace Melrevio.Tests
             var dir = Path.GetDirectoryName(Application.ExecutablePath);
             var libs = new[] { Path.Combine(dir, Melrevio.CZGLib.Features.SclLibrary), Path.Combine(dir, "SclLibrary", "lib61850.xml") }.Distinct().Where(f => !File.Exists(f)).ToList();
             var libDir = Directory.Exists(Path.Combine(dir, "SclLibrary")) ? null : Directory.CreateDirectory(Path.Combine(dir, "SclLibrary"));
-            // The logic library collection (LZG beside the exe's assembly), empty as the exe ships it.
-            Directory.CreateDirectory(Path.Combine(Path.GetDirectoryName(typeof(MainForm).Assembly.Location), "LZG"));
             // NLog's configuration, which the exe reads from the NLog.config beside it.
             NLog.LogManager.Configuration = new NLog.Config.LoggingConfiguration();
             libs.ForEach(f => File.Copy(Path.Combine("SclLibrary", "lib61850.xml"), f, true));

@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Text;
+using System.Text.RegularExpressions;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG2;
@@ -9,7 +9,6 @@ using Melrevio.CZGLib.CzgVerification;
 using Melrevio.CZGLib.DZG;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.Export;
-using Melrevio.CZGLib.LZG2.Blocks;
 using Melrevio.CZGLib.Properties;
 using NLog;
 using Xunit;
@@ -49,38 +48,24 @@ namespace Melrevio.Tests
         }
 
         /// <summary>
-        /// The smallest device library the loaders take, laid out as the library collection is
-        /// (type title\library version\Shlib.lzg, its text resources shlib.xml beside it): the
-        /// [LIB] header with the library, loader and core versions the registry pairs, and the
-        /// few sections a device always has; every other section may be missing.
+        /// The device library 005 ships (LZG beside its assembly) laid out in the test's library
+        /// collection as the shipped one is (type title\library version\Shlib.lzg, its text
+        /// resources shlib.xml beside it), under the [LIB] header of the versions the registry
+        /// pairs for the loader version: the shipped one itself for the newest.
         /// </summary>
         private void WriteLzg(CZGVersion adv, CzgConfigType type = Type)
         {
+            var shipped = Path.Combine(Path.GetDirectoryName(typeof(CzgConfigFactory).Assembly.Location), "LZG",
+                CzgConfigTypeManager.GetCZGConfigTypeTitle(Type), CZGVersionsRegistry.GetLzgVersionForCzg(CZGVersionsRegistry.GetCzgVersionForAdv(Adv)).ToString());
             var lzg = CZGVersionsRegistry.GetLzgVersionForCzg(CZGVersionsRegistry.GetCzgVersionForAdv(adv));
             var dir = Path.Combine(_dir, CzgConfigTypeManager.GetCZGConfigTypeTitle(type), lzg.ToString());
             Directory.CreateDirectory(dir);
-            var text = new StringBuilder();
-            text.Append("[LIB]\nver=" + lzg.ToString().Replace('.', ';') + "\nadv=" + adv + "\ncore=" + CZGVersionsRegistry.GetCoreVersionByAdv(type, adv) + "\n");
-            // one Ethernet interface at least, the two serial ports and the service port
-            text.Append("[EthernetInterface]\n0=Eth1;Eth1\n[Interface]\n1=COM1\n2=COM2\n3=USB\n");
-            // one working frequency (1200, 24 samples a period)
-            text.Append("[WorkingFrequency]\n1=1200;24\n");
-            // the recorder groups the configuration keeps its event masks for, one recorder journal
-            text.Append("[RegDefaultMask]\n");
-            var groups = new[] { "IMOS", "InOutProt", "MatrixOut", "Prc", "StateDSP", "SSF", "GooseIn" }
-                .Take(type < CzgConfigType.v06_Cf_Target_FreqIndependent ? 6 : 7).ToArray();
-            for (var i = 0; i < groups.Length; i++) text.Append(i + 1 + "=" + groups[i] + "\n");
-            text.Append("[RegDefaultNames]\nDefaultParams=Journal;Journal;1\n");
-            // one identifier counter for each kind of item the configuration numbers
-            text.Append("[UserDataTypes]\n1=Id;1\n[UserDataGroups]\n");
-            foreach (var idType in typeof(CzgIdType).GetFields())
-                text.Append(idType.GetValue(null) + "=" + idType.Name + ";" + idType.Name + ";1\n");
-            // the block types numbered from 1, each naming the section its blocks are listed in
-            text.Append("[LibModules]\n");
-            foreach (LzgBlockType2 blockType in Enum.GetValues(typeof(LzgBlockType2)))
-                if (blockType != LzgBlockType2.None) text.Append((int)blockType + "=" + blockType + "\n");
-            File.WriteAllText(Path.Combine(dir, "Shlib.lzg"), text.ToString());
-            File.WriteAllText(Path.Combine(dir, "shlib.xml"), "<shlib/>");
+            var header = "[LIB]\nver=" + lzg.ToString().Replace('.', ';') + "\nadv=" + adv + "\ncore=" + CZGVersionsRegistry.GetCoreVersionByAdv(type, adv) + "\n";
+            var text = Regex.Replace(File.ReadAllText(Path.Combine(shipped, "Shlib.lzg")), @"\[LIB\][^\[]*", header);
+            // a type before v06 keeps recorder masks for six groups: no GOOSE inputs
+            if (type < CzgConfigType.v06_Cf_Target_FreqIndependent) text = text.Replace("7=GooseIn\n", "");
+            File.WriteAllText(Path.Combine(dir, "Shlib.lzg"), text);
+            File.Copy(Path.Combine(shipped, "shlib.xml"), Path.Combine(dir, "shlib.xml"));
         }
 
         private CzgConfig2 Create(CZGVersion adv)

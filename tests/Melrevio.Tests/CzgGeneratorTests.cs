@@ -37,7 +37,7 @@ namespace Melrevio.Tests
         [Fact]
         public void OpcXmlReportSplitsTheCabinetNameIntoModelAndConfiguration()
         {
-            var config = ReportsTests.CreateConfig(dir);
+            var config = ReportsTests.CreateConfig();
             config.Client.Name = "ШЭ2607-041";
             var sheet = new OpcProbe().Sheets(config).Single();
 
@@ -51,7 +51,7 @@ namespace Melrevio.Tests
         [Fact]
         public void Protocol103XmlReportHeadsTheDiscreteSignalsWithTheConfiguration()
         {
-            var config = ReportsTests.CreateConfig(dir);
+            var config = ReportsTests.CreateConfig();
             config.Client.Name = "Bay 7";
             config.Client.DeliveryName = "Substation North";
             var sheet = new P103Probe().Sheets(config).Single();

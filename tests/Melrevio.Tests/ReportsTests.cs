@@ -12,7 +12,6 @@ using Melrevio.CzgServices.TransactionService;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG2;
-using Melrevio.CZGLib.LZG2.Blocks;
 using Xunit;
 using Excel = Microsoft.Office.Interop.Excel;
 
@@ -105,36 +104,20 @@ namespace Melrevio.Tests
         }
 
         /// <summary>
-        /// The smallest device library CzgConfigFactory creates a configuration from (as in
-        /// CzgConfigTests of h35): library collection folder type title\library version\Shlib.lzg.
+        /// A configuration created as the configurator's New does, from the device library 005
+        /// ships (LZG beside its assembly: type title\library version\Shlib.lzg).
         /// </summary>
-        internal static CzgConfig2 CreateConfig(string dir)
+        internal static CzgConfig2 CreateConfig()
         {
             const CzgConfigType type = CzgConfigType.v07_Cf_Target_FreqIndependent;
             var adv = CZGVersionsRegistry.GetAdvVersionsFor(type).Last();
-            var lzg = CZGVersionsRegistry.GetLzgVersionForCzg(CZGVersionsRegistry.GetCzgVersionForAdv(adv));
-            var lib = Path.Combine(dir, "lib", CzgConfigTypeManager.GetCZGConfigTypeTitle(type), lzg.ToString());
-            Directory.CreateDirectory(lib);
-            var text = new System.Text.StringBuilder();
-            text.Append("[LIB]\nver=" + lzg.ToString().Replace('.', ';') + "\nadv=" + adv + "\ncore=" + CZGVersionsRegistry.GetCoreVersionByAdv(type, adv) + "\n");
-            text.Append("[EthernetInterface]\n0=Eth1;Eth1\n[Interface]\n1=COM1\n2=COM2\n3=USB\n[WorkingFrequency]\n1=1200;24\n[RegDefaultMask]\n");
-            var groups = new[] { "IMOS", "InOutProt", "MatrixOut", "Prc", "StateDSP", "SSF", "GooseIn" };
-            for (var i = 0; i < groups.Length; i++) text.Append(i + 1 + "=" + groups[i] + "\n");
-            text.Append("[RegDefaultNames]\nDefaultParams=Journal;Journal;1\n[UserDataTypes]\n1=Id;1\n[UserDataGroups]\n");
-            foreach (var idType in typeof(CzgIdType).GetFields())
-                text.Append(idType.GetValue(null) + "=" + idType.Name + ";" + idType.Name + ";1\n");
-            text.Append("[LibModules]\n");
-            foreach (LzgBlockType2 blockType in Enum.GetValues(typeof(LzgBlockType2)))
-                if (blockType != LzgBlockType2.None) text.Append((int)blockType + "=" + blockType + "\n");
-            File.WriteAllText(Path.Combine(lib, "Shlib.lzg"), text.ToString());
-            File.WriteAllText(Path.Combine(lib, "shlib.xml"), "<shlib/>");
-            return (CzgConfig2)new CzgConfigFactory(Path.Combine(dir, "lib")).Create(type, adv, CzgConfigLanguage.Russian, null);
+            return (CzgConfig2)new CzgConfigFactory().Create(type, adv, CzgConfigLanguage.Russian, null);
         }
 
         [Fact]
         public void SettingsTxtReportOfACreatedConfigurationListsItsValues()
         {
-            var config = CreateConfig(dir);
+            var config = CreateConfig();
             config.Client.Name = "Bay 7";
             config.Client.DeliveryName = "Substation North";
             var path = Path.Combine(dir, "settings.txt");
@@ -148,7 +131,7 @@ namespace Melrevio.Tests
         [Fact]
         public void SettingsDocxReportOfACreatedConfigurationIsAWordDocumentWithItsValues()
         {
-            var config = CreateConfig(dir);
+            var config = CreateConfig();
             config.Client.Name = "Bay 7";
             config.Client.DeliveryName = "Substation North";
             var path = Path.Combine(dir, "settings.docx");
@@ -165,7 +148,7 @@ namespace Melrevio.Tests
         [Fact]
         public void TerminalSettingsReportOfACreatedConfigurationIsAWordDocumentWithItsValues()
         {
-            var config = CreateConfig(dir);
+            var config = CreateConfig();
             config.Soft.OscillographySettings.OscillogramsCount = 73;
             var path = Path.Combine(dir, "terminal.docx");
             new DocxSettingReportCreator(config)
@@ -189,7 +172,7 @@ namespace Melrevio.Tests
         public void SettingsFormOfACreatedConfigurationFillsTheTemplateWithTheClient()
         {
             // as MainForm_Syctem does: a folder for the form, then the report (here run synchronously)
-            var config = CreateConfig(dir);
+            var config = CreateConfig();
             config.Client.Name = "Bay 7";
             config.Client.DeliveryName = "Substation North";
             var generator = new SettingBlankDocXReportGenerator(config) { SaveFolderPath = dir };
@@ -212,7 +195,7 @@ namespace Melrevio.Tests
         [Fact]
         public void SettingsFormListsEachAnalogueChainGroupInTheTransformationRatioTable()
         {
-            var config = CreateConfig(dir);
+            var config = CreateConfig();
             foreach (var mode in new[] { Melrevio.CZGLib.CZG2.Chains.CzgChainMode.Phase, Melrevio.CZGLib.CZG2.Chains.CzgChainMode.Linear })
             {
                 var group = config.ChainList.AddChainGroup(Melrevio.CZGLib.CZG2.Chains.CzgChainType2.Real, mode);

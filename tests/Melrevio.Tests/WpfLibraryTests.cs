@@ -20,37 +20,28 @@ namespace Melrevio.Tests
         [Fact]
         public void AnaloguesViewModelShowsTheInputValuesTheTerminalReads()
         {
-            var dir = Path.Combine(Path.GetTempPath(), "wpflib-tests-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            try
-            {
-                var config = ReportsTests.CreateConfig(dir);
-                var terminal = new Terminal(null, TerminalHostApp.ARM, CzgConfigLanguage.Russian) { Config = config, Config91 = config, IsADSP2191 = true };
-                terminal.MapMeasurements = new MapMeasurements(terminal);
-                terminal.AnMeasuresManager.Terminal = terminal;
-                var description = terminal.MapMeasurements.AnaloguesDescription;
-                description.AnalogueInputs.Add(new AnInputDesc(description, 2, "Ua", "Ua", "Ua", true, true, 100f, 1000f, 0));
+            var config = ReportsTests.CreateConfig();
+            var terminal = new Terminal(null, TerminalHostApp.ARM, CzgConfigLanguage.Russian) { Config = config, Config91 = config, IsADSP2191 = true };
+            terminal.MapMeasurements = new MapMeasurements(terminal);
+            terminal.AnMeasuresManager.Terminal = terminal;
+            var description = terminal.MapMeasurements.AnaloguesDescription;
+            description.AnalogueInputs.Add(new AnInputDesc(description, 2, "Ua", "Ua", "Ua", true, true, 100f, 1000f, 0));
 
-                var viewModel = new AnaloguesViewModel();
-                viewModel.Initialize(terminal);
-                Assert.Equal("1. Ua", viewModel.AnaloguesValues.Single().Name);
+            var viewModel = new AnaloguesViewModel();
+            viewModel.Initialize(terminal);
+            Assert.Equal("1. Ua", viewModel.AnaloguesValues.Single().Name);
 
-                // a read of the inputs block: 4-byte header, then value, angle and frequency
-                var data = new List<byte>(new byte[4]);
-                foreach (var f in new[] { 57.5f, 30f, 50f }) data.AddRange(BitConverter.GetBytes(f));
-                terminal.AnMeasuresManager.Handle(data, (MemReaderInfo)null, 3);
+            // a read of the inputs block: 4-byte header, then value, angle and frequency
+            var data = new List<byte>(new byte[4]);
+            foreach (var f in new[] { 57.5f, 30f, 50f }) data.AddRange(BitConverter.GetBytes(f));
+            terminal.AnMeasuresManager.Handle(data, (MemReaderInfo)null, 3);
 
-                var row = viewModel.AnaloguesValues.Single();
-                Assert.Equal(57.5, row.Secondary, 3);
-                Assert.Equal(57500, row.Primary, 1);
-                Assert.Equal(0.575, row.Relative, 3);
-                Assert.Equal(30, row.Angle, 3);
-                Assert.Equal(50, row.Frequency, 3);
-            }
-            finally
-            {
-                Directory.Delete(dir, true);
-            }
+            var row = viewModel.AnaloguesValues.Single();
+            Assert.Equal(57.5, row.Secondary, 3);
+            Assert.Equal(57500, row.Primary, 1);
+            Assert.Equal(0.575, row.Relative, 3);
+            Assert.Equal(30, row.Angle, 3);
+            Assert.Equal(50, row.Frequency, 3);
         }
     }
 }

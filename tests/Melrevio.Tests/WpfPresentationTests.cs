@@ -140,25 +140,17 @@ namespace Melrevio.Tests
         [Fact]
         public void InGooseEntryAddition_OffersTheCurrentEntryKinds_NoneOnlyWithoutFixedEncoding()
         {
-            var dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "WpfPresentationTests_" + Guid.NewGuid().ToString("N"));
-            try
-            {
-                var config = ReportsTests.CreateConfig(dir);
-                var open = new Melrevio.CZGWpfPresentation.ViewModels.InGooseDataEntryAdditionViewModel(config, 8, true);
-                var fixedEncoding = new Melrevio.CZGWpfPresentation.ViewModels.InGooseDataEntryAdditionViewModel(config, 8, false);
+            var config = ReportsTests.CreateConfig();
+            var open = new Melrevio.CZGWpfPresentation.ViewModels.InGooseDataEntryAdditionViewModel(config, 8, true);
+            var fixedEncoding = new Melrevio.CZGWpfPresentation.ViewModels.InGooseDataEntryAdditionViewModel(config, 8, false);
 
-                // int and bitstring are only read from old files; they are never added by hand
-                Assert.DoesNotContain(Melrevio.CZGLib.CZG2.Iec61850.InGoosePacketDataEntryType.@int, open.AvailableDataTypes);
-                Assert.DoesNotContain(Melrevio.CZGLib.CZG2.Iec61850.InGoosePacketDataEntryType.bitstring, open.AvailableDataTypes);
-                Assert.Contains(Melrevio.CZGLib.CZG2.Iec61850.InGoosePacketDataEntryType.@float, open.AvailableDataTypes);
-                Assert.Contains(Melrevio.CZGLib.CZG2.Iec61850.InGoosePacketDataEntryType.none, open.AvailableDataTypes);
-                Assert.DoesNotContain(Melrevio.CZGLib.CZG2.Iec61850.InGoosePacketDataEntryType.none, fixedEncoding.AvailableDataTypes);
-                Assert.Equal(config.CzgVersion < "4.5.0.2" ? Melrevio.CZGLib.CZG2.Iec61850.InGoosePacketDataEntryType.@bool : Melrevio.CZGLib.CZG2.Iec61850.InGoosePacketDataEntryType.sps, open.DataType);
-            }
-            finally
-            {
-                System.IO.Directory.Delete(dir, true);
-            }
+            // int and bitstring are only read from old files; they are never added by hand
+            Assert.DoesNotContain(Melrevio.CZGLib.CZG2.Iec61850.InGoosePacketDataEntryType.@int, open.AvailableDataTypes);
+            Assert.DoesNotContain(Melrevio.CZGLib.CZG2.Iec61850.InGoosePacketDataEntryType.bitstring, open.AvailableDataTypes);
+            Assert.Contains(Melrevio.CZGLib.CZG2.Iec61850.InGoosePacketDataEntryType.@float, open.AvailableDataTypes);
+            Assert.Contains(Melrevio.CZGLib.CZG2.Iec61850.InGoosePacketDataEntryType.none, open.AvailableDataTypes);
+            Assert.DoesNotContain(Melrevio.CZGLib.CZG2.Iec61850.InGoosePacketDataEntryType.none, fixedEncoding.AvailableDataTypes);
+            Assert.Equal(config.CzgVersion < "4.5.0.2" ? Melrevio.CZGLib.CZG2.Iec61850.InGoosePacketDataEntryType.@bool : Melrevio.CZGLib.CZG2.Iec61850.InGoosePacketDataEntryType.sps, open.DataType);
         }
     }
 }
