@@ -353,12 +353,17 @@ namespace Novacode
             }
         }
 
-        /// <summary>Merges cells startIndex..endIndex into the first (its span grows; their paragraphs move into it); a range of one cell leaves it as it is.</summary>
+        /// <summary>
+        /// Merges the row's cells from startIndex to endIndex into the first (its span grows; their
+        /// paragraphs move into it). A range holding one cell or none (the settings report merges its
+        /// hex caption over the block columns, of which there may be one or none) leaves the row as it is.
+        /// </summary>
         public void MergeCells(int startIndex, int endIndex)
         {
             var cells = Xml.Elements(W.N("tc")).ToList();
-            if (startIndex < 0 || endIndex >= cells.Count || endIndex < startIndex) throw new IndexOutOfRangeException();
-            if (endIndex == startIndex) return;
+            if (startIndex < 0) throw new IndexOutOfRangeException();
+            endIndex = Math.Min(endIndex, cells.Count - 1);
+            if (endIndex <= startIndex) return;
             var first = cells[startIndex];
             int span = 0;
             for (int i = startIndex; i <= endIndex; i++)
