@@ -242,6 +242,72 @@ namespace Melrevio.Tests
         }
 
         [Fact]
+        public void CabinetInputTableImportFillsTheConfigurationFromTheSchemeWorkbook()
+        {
+            // the functional scheme's sheets, smallest: two input signals, one matrix output, one
+            // analogue input group, one cabinet current input; "Служебный" says where the input
+            // sheet's columns are (the signal type column, four right of "АСУ", stays free)
+            var path = Path.Combine(dir, "scheme.xlsx");
+            Action<IXLWorksheet, int, string[]> row = (sheet, r, values) =>
+            {
+                for (int c = 0; c < values.Length; c++) sheet.Cell(r, c + 1).Value = values[c];
+            };
+            using (var xl = new XLWorkbook())
+            {
+                var meta = xl.AddWorksheet("Служебный");
+                var columns = new[] { "Адрес", "ID защиты", "ID сигнала защиты", "Вход", "Регистратор", "Осциллограф", "Пуск осциллографа", "АСУ", "Защита", "Сигнал защиты", "Предупредительная сигнализация", "Аварийная сигнализация" };
+                for (int i = 0; i < columns.Length; i++)
+                    row(meta, i + 2, new[] { "Защиты по объектам", string.Format("R1C{0}:R20C{0}", i < 11 ? i + 1 : i + 2), columns[i] });
+                row(meta, 14, new[] { "Исходник для клеммника", "R1C1:R3C4" });
+                var inputs = xl.AddWorksheet("Защиты по объектам");
+                inputs.Cell(1, 4).Value = "Вход";
+                row(inputs, 2, new[] { "DI1", "", "", "1", "+", "", "", "", "Ввод 1 отключен" });
+                row(inputs, 3, new[] { "DI2", "", "", "2", "", "+", "", "", "Ввод 2 отключен" });
+                xl.AddWorksheet("Состав кассет").Cell(1, 1).Value = "Кассета";
+                xl.AddWorksheet("Табл. сигнал.").Cell(1, 1).Value = "Сигнализация";
+                var matrix = xl.AddWorksheet("Матрица");
+                matrix.Cell(3, 4).Value = "KL1";
+                matrix.Cell(4, 4).Value = "Отключение выключателя";
+                matrix.Cell(5, 1).Value = "DI1";
+                matrix.Cell(5, 4).Value = "+";
+                xl.AddWorksheet("Блок реле").Cell(1, 1).Value = "Блоки";
+                var analog = xl.AddWorksheet("Табл.анал.сигналов");
+                analog.Cell(1, 1).Value = "Аналоговые сигналы";
+                row(analog, 3, new[] { "1", "A", "Ввод 10 кВ", "", "5", "+" });
+                row(analog, 4, new[] { "2", "C", "Ввод 10 кВ", "", "5" });
+                xl.AddWorksheet("Блок анал.сигналов").Cell(1, 1).Value = "Датчики";
+                var terminals = xl.AddWorksheet("Исходник для клеммника");
+                terminals.Range("A1:D1").Merge().Value = "Цепи тока";
+                row(terminals, 2, new[] { "X1:1", "Aн", "ТТ ввода", "A1" });
+                row(terminals, 3, new[] { "X1:2", "Aк", "ТТ ввода", "A1" });
+                xl.SaveAs(path);
+            }
+            // two input rows for the two signals (a terminal's library gives its service inputs)
+            var config = CreateConfig();
+            config.Matrix.AddRow(0);
+            config.Matrix.AddRow(1);
+
+            // as the configurator's MainForm runs it: the options form with every part chosen
+            using (var options = new Melrevio.CzgServices.CZGImport.ImportOptionsForm2 { FileName = path })
+                Assert.Null(new Melrevio.CzgServices.CZGImport.CzgCabinetInputsTableImportService().ExecuteNotAsync(options, config));
+
+            var input1 = config.Matrix.ImosList.Single(i => i.FSAddress == "DI1");
+            var input2 = config.Matrix.ImosList.Single(i => i.FSAddress == "DI2");
+            Assert.Equal("Ввод 1 отключен", input1.Name);
+            Assert.Equal("Ввод 2 отключен", input2.Name);
+            Assert.Equal("Отключение выключателя", config.OffMatrix.Single().Name);
+            Assert.True(input1.UsedByOffMatrix);
+            Assert.False(input2.UsedByOffMatrix);
+            var group = config.ChainList.ChainGroups.Single();
+            Assert.Equal("Ввод 10 кВ", group.Name);
+            Assert.Equal(new[] { "A", "C" }, group.Chains.Select(c => c.Name).ToArray());
+            var cabinetInput = config.AnalogInputs.Single();
+            Assert.Equal("ТТ ввода A", cabinetInput.Name);
+            Assert.Equal("X1:1", cabinetInput.InputTerminalName);
+            Assert.Equal("X1:2", cabinetInput.OutputTerminalName);
+        }
+
+        [Fact]
         public void DocxCreatorPacksTheDocumentIntoAWordPackage()
         {
             var path = Path.Combine(dir, "settings.docx");
