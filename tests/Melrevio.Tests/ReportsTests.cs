@@ -12,7 +12,6 @@ using Melrevio.CzgServices.TransactionService;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG2;
-using Melrevio.CZGLib.LZG2.Blocks;
 using Xunit;
 using Excel = Microsoft.Office.Interop.Excel;
 
@@ -105,36 +104,20 @@ namespace Melrevio.Tests
         }
 
         /// <summary>
-        /// The smallest device library CzgConfigFactory creates a configuration from (as in
-        /// CzgConfigTests of h35): library collection folder type title\library version\Shlib.lzg.
+        /// A configuration created as the configurator's New does, from the device library 005
+        /// ships (LZG beside its assembly: type title\library version\Shlib.lzg).
         /// </summary>
-        internal static CzgConfig2 CreateConfig(string dir)
+        internal static CzgConfig2 CreateConfig()
         {
             const CzgConfigType type = CzgConfigType.v07_Cf_Target_FreqIndependent;
             var adv = CZGVersionsRegistry.GetAdvVersionsFor(type).Last();
-            var lzg = CZGVersionsRegistry.GetLzgVersionForCzg(CZGVersionsRegistry.GetCzgVersionForAdv(adv));
-            var lib = Path.Combine(dir, "lib", CzgConfigTypeManager.GetCZGConfigTypeTitle(type), lzg.ToString());
-            Directory.CreateDirectory(lib);
-            var text = new System.Text.StringBuilder();
-            text.Append("[LIB]\nver=" + lzg.ToString().Replace('.', ';') + "\nadv=" + adv + "\ncore=" + CZGVersionsRegistry.GetCoreVersionByAdv(type, adv) + "\n");
-            text.Append("[EthernetInterface]\n0=Eth1;Eth1\n[Interface]\n1=COM1\n2=COM2\n3=USB\n[WorkingFrequency]\n1=1200;24\n[RegDefaultMask]\n");
-            var groups = new[] { "IMOS", "InOutProt", "MatrixOut", "Prc", "StateDSP", "SSF", "GooseIn" };
-            for (var i = 0; i < groups.Length; i++) text.Append(i + 1 + "=" + groups[i] + "\n");
-            text.Append("[RegDefaultNames]\nDefaultParams=Journal;Journal;1\n[UserDataTypes]\n1=Id;1\n[UserDataGroups]\n");
-            foreach (var idType in typeof(CzgIdType).GetFields())
-                text.Append(idType.GetValue(null) + "=" + idType.Name + ";" + idType.Name + ";1\n");
-            text.Append("[LibModules]\n");
-            foreach (LzgBlockType2 blockType in Enum.GetValues(typeof(LzgBlockType2)))
-                if (blockType != LzgBlockType2.None) text.Append((int)blockType + "=" + blockType + "\n");
-            File.WriteAllText(Path.Combine(lib, "Shlib.lzg"), text.ToString());
-            File.WriteAllText(Path.Combine(lib, "shlib.xml"), "<shlib/>");
-            return (CzgConfig2)new CzgConfigFactory(Path.Combine(dir, "lib")).Create(type, adv, CzgConfigLanguage.Russian, null);
+            return (CzgConfig2)new CzgConfigFactory().Create(type, adv, CzgConfigLanguage.Russian, null);
         }
 
         [Fact]
         public void SettingsTxtReportOfACreatedConfigurationListsItsValues()
         {
-            var config = CreateConfig(dir);
+            var config = CreateConfig();
             config.Client.Name = "Bay 7";
             config.Client.DeliveryName = "Substation North";
             var path = Path.Combine(dir, "settings.txt");
@@ -148,7 +131,7 @@ namespace Melrevio.Tests
         [Fact]
         public void SettingsDocxReportOfACreatedConfigurationIsAWordDocumentWithItsValues()
         {
-            var config = CreateConfig(dir);
+            var config = CreateConfig();
             config.Client.Name = "Bay 7";
             config.Client.DeliveryName = "Substation North";
             var path = Path.Combine(dir, "settings.docx");
@@ -165,7 +148,7 @@ namespace Melrevio.Tests
         [Fact]
         public void TerminalSettingsReportOfACreatedConfigurationIsAWordDocumentWithItsValues()
         {
-            var config = CreateConfig(dir);
+            var config = CreateConfig();
             config.Soft.OscillographySettings.OscillogramsCount = 73;
             var path = Path.Combine(dir, "terminal.docx");
             new DocxSettingReportCreator(config)
@@ -189,7 +172,7 @@ namespace Melrevio.Tests
         public void SettingsFormOfACreatedConfigurationFillsTheTemplateWithTheClient()
         {
             // as MainForm_Syctem does: a folder for the form, then the report (here run synchronously)
-            var config = CreateConfig(dir);
+            var config = CreateConfig();
             config.Client.Name = "Bay 7";
             config.Client.DeliveryName = "Substation North";
             var generator = new SettingBlankDocXReportGenerator(config) { SaveFolderPath = dir };
@@ -212,7 +195,7 @@ namespace Melrevio.Tests
         [Fact]
         public void SettingsFormListsEachAnalogueChainGroupInTheTransformationRatioTable()
         {
-            var config = CreateConfig(dir);
+            var config = CreateConfig();
             foreach (var mode in new[] { Melrevio.CZGLib.CZG2.Chains.CzgChainMode.Phase, Melrevio.CZGLib.CZG2.Chains.CzgChainMode.Linear })
             {
                 var group = config.ChainList.AddChainGroup(Melrevio.CZGLib.CZG2.Chains.CzgChainType2.Real, mode);
@@ -256,6 +239,72 @@ namespace Melrevio.Tests
                     writer.WriteEndElement();
                 }
             }
+        }
+
+        [Fact]
+        public void CabinetInputTableImportFillsTheConfigurationFromTheSchemeWorkbook()
+        {
+            // the functional scheme's sheets, smallest: two input signals, one matrix output, one
+            // analogue input group, one cabinet current input; "Служебный" says where the input
+            // sheet's columns are (the signal type column, four right of "АСУ", stays free)
+            var path = Path.Combine(dir, "scheme.xlsx");
+            Action<IXLWorksheet, int, string[]> row = (sheet, r, values) =>
+            {
+                for (int c = 0; c < values.Length; c++) sheet.Cell(r, c + 1).Value = values[c];
+            };
+            using (var xl = new XLWorkbook())
+            {
+                var meta = xl.AddWorksheet("Служебный");
+                var columns = new[] { "Адрес", "ID защиты", "ID сигнала защиты", "Вход", "Регистратор", "Осциллограф", "Пуск осциллографа", "АСУ", "Защита", "Сигнал защиты", "Предупредительная сигнализация", "Аварийная сигнализация" };
+                for (int i = 0; i < columns.Length; i++)
+                    row(meta, i + 2, new[] { "Защиты по объектам", string.Format("R1C{0}:R20C{0}", i < 11 ? i + 1 : i + 2), columns[i] });
+                row(meta, 14, new[] { "Исходник для клеммника", "R1C1:R3C4" });
+                var inputs = xl.AddWorksheet("Защиты по объектам");
+                inputs.Cell(1, 4).Value = "Вход";
+                row(inputs, 2, new[] { "DI1", "", "", "1", "+", "", "", "", "Ввод 1 отключен" });
+                row(inputs, 3, new[] { "DI2", "", "", "2", "", "+", "", "", "Ввод 2 отключен" });
+                xl.AddWorksheet("Состав кассет").Cell(1, 1).Value = "Кассета";
+                xl.AddWorksheet("Табл. сигнал.").Cell(1, 1).Value = "Сигнализация";
+                var matrix = xl.AddWorksheet("Матрица");
+                matrix.Cell(3, 4).Value = "KL1";
+                matrix.Cell(4, 4).Value = "Отключение выключателя";
+                matrix.Cell(5, 1).Value = "DI1";
+                matrix.Cell(5, 4).Value = "+";
+                xl.AddWorksheet("Блок реле").Cell(1, 1).Value = "Блоки";
+                var analog = xl.AddWorksheet("Табл.анал.сигналов");
+                analog.Cell(1, 1).Value = "Аналоговые сигналы";
+                row(analog, 3, new[] { "1", "A", "Ввод 10 кВ", "", "5", "+" });
+                row(analog, 4, new[] { "2", "C", "Ввод 10 кВ", "", "5" });
+                xl.AddWorksheet("Блок анал.сигналов").Cell(1, 1).Value = "Датчики";
+                var terminals = xl.AddWorksheet("Исходник для клеммника");
+                terminals.Range("A1:D1").Merge().Value = "Цепи тока";
+                row(terminals, 2, new[] { "X1:1", "Aн", "ТТ ввода", "A1" });
+                row(terminals, 3, new[] { "X1:2", "Aк", "ТТ ввода", "A1" });
+                xl.SaveAs(path);
+            }
+            // two input rows for the two signals (a terminal's library gives its service inputs)
+            var config = CreateConfig();
+            config.Matrix.AddRow(0);
+            config.Matrix.AddRow(1);
+
+            // as the configurator's MainForm runs it: the options form with every part chosen
+            using (var options = new Melrevio.CzgServices.CZGImport.ImportOptionsForm2 { FileName = path })
+                Assert.Null(new Melrevio.CzgServices.CZGImport.CzgCabinetInputsTableImportService().ExecuteNotAsync(options, config));
+
+            var input1 = config.Matrix.ImosList.Single(i => i.FSAddress == "DI1");
+            var input2 = config.Matrix.ImosList.Single(i => i.FSAddress == "DI2");
+            Assert.Equal("Ввод 1 отключен", input1.Name);
+            Assert.Equal("Ввод 2 отключен", input2.Name);
+            Assert.Equal("Отключение выключателя", config.OffMatrix.Single().Name);
+            Assert.True(input1.UsedByOffMatrix);
+            Assert.False(input2.UsedByOffMatrix);
+            var group = config.ChainList.ChainGroups.Single();
+            Assert.Equal("Ввод 10 кВ", group.Name);
+            Assert.Equal(new[] { "A", "C" }, group.Chains.Select(c => c.Name).ToArray());
+            var cabinetInput = config.AnalogInputs.Single();
+            Assert.Equal("ТТ ввода A", cabinetInput.Name);
+            Assert.Equal("X1:1", cabinetInput.InputTerminalName);
+            Assert.Equal("X1:2", cabinetInput.OutputTerminalName);
         }
 
         [Fact]
