@@ -274,7 +274,7 @@ namespace Melrevio.ARM
 					Melrevio.Common.ResourceHelper.GetParameter(
 						Melrevio.Common.CommonParamType.Database) + @""";",
 					Melrevio.Common.Common.DBPass);
-			var connection = new System.Data.OleDb.OleDbConnection(ConnectionString);
+			var connection = new OleDbConnection(ConnectionString);
 			// Это флаг удачного завершения входа пользователя.
 			//true - завершилась вход успешно (пользователь есть в БД, с имеем введенными паолем).
 			//false - Пользователь отменил ввод или был введен не верный пароль.
@@ -524,7 +524,7 @@ namespace Melrevio.ARM
 		/// <summary> Установить основные разрешения формы </summary>
 		private void SetMainFormAllows(UserRecord user)
 		{
-			var connection = new System.Data.OleDb.OleDbConnection(ConnectionString);
+			var connection = new OleDbConnection(ConnectionString);
 			try
 			{
 				connection.Open();

@@ -182,6 +182,53 @@ namespace Melrevio.Tests
             Assert.Empty(loaded.XmlGroups[0].XmlForms);
             Assert.Equal(2, loaded.Export().Nodes.Count);
         }
+
+        /// <summary>
+        /// The login on the shipped ARMDB (Data/ARMDB.sql, run by the Jet stand-in on an empty file):
+        /// the administrator the Gate writes through User.Add is found by User.Find with its
+        /// password (the name without case, as Jet compares) and refused with a wrong one, and
+        /// GetMainFormAllows gives the administrators' group its rights and the terminal menu.
+        /// </summary>
+        [Fact]
+        public void AdministratorWrittenByTheGateLogsInWithTheGroupsRightsAndMenu()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "armdb-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            var file = Path.Combine(dir, "ARMDB.mdb");
+            File.WriteAllBytes(file, new byte[0]);
+            var connection = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Jet OLEDB:Database Password=;Data Source=\"" + file + "\";");
+            connection.Open();
+            try
+            {
+                User.Add(connection, new UserRecord(0, "admin", "Adm1n-pass", 748068744));
+
+                var user = User.Find(connection, "Admin", "Adm1n-pass");
+                Assert.NotNull(user);
+                Assert.Equal("admin", user.Name);
+                Assert.Equal(748068744, user.GroupId);
+                Assert.Null(User.Find(connection, "admin", "Adm1n-Pass"));
+
+                var allows = CommonFunctions.GetMainFormAllows(connection, user);
+                Assert.Equal("Administrators", allows.UserGroup.NameEnglish);
+                Assert.Equal(FormMode.All, allows.UserAdminMode);
+                Assert.Equal(FormMode.All, allows.UserEditFormMode);
+                Assert.Equal(FormMode.All, allows.MenuEditorFormMode);
+                Assert.Equal(FormMode.All, allows.FileManagerMode);
+                Assert.True(allows.WriteEnabled);
+                var document = new XmlDocument();
+                document.LoadXml(allows.MenuList.Single().XmlMenuEnglish);
+                var menu = new XmlGroup();
+                menu.LoadFromDocument(document);
+                var lines = menu.XmlGroups.SelectMany(g => g.XmlForms).ToList();
+                Assert.Contains(lines, line => line.ClassName == "AnalogueMeasures");
+                Assert.All(lines, line => Assert.Equal(FormMode.All, allows.FormModes[(TerminalForm)Enum.Parse(typeof(TerminalForm), line.ClassName)]));
+            }
+            finally
+            {
+                connection.Close();
+                Directory.Delete(dir, true);
+            }
+        }
     
 
         private sealed class ReadSubscriber : ISubscriber

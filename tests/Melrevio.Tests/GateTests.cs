@@ -7,10 +7,12 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Melrevio.ARMLib;
+using Melrevio.ARMLib.Data;
 using Melrevio.Common;
 using Melrevio.Gate;
 using Melrevio.Gate.ClientConnection;
@@ -124,9 +126,9 @@ namespace Melrevio.Tests
         /// asking for memory gets the terminal's registers as the line reads them over Modbus;
         /// UDP discovery names the line count and the client port; a link check counts the
         /// terminal's answers.
-        /// The Gate object is made without its constructor and its Run (the user login reads the
-        /// Access database, which Mono lacks); its settings load from the file and Gate.Connect
-        /// builds and opens the line.
+        /// The Gate object is made without its constructor and its Run (which asks for the
+        /// administrator in a dialog); its settings load from the file and Gate.Connect builds and
+        /// opens the line.
         /// </summary>
         [Fact]
         public void LineFindsTheTerminalStandInAndAnswersAnE3ClientFromIt()
@@ -223,6 +225,103 @@ namespace Melrevio.Tests
                 Assert.False(ended.Task.Result.DisconnectFlag);
                 Assert.Equal(3UL, ended.Task.Result.TestPacketsSentCount);
                 Assert.Equal(3UL, ended.Task.Result.TestPacketsReceivedCount);
+            }
+            finally
+            {
+                gate.Dispose();
+                device.Stop();
+                Directory.Delete(dir, true);
+            }
+        }
+
+        /// <summary>
+        /// The E3 client registration: the client asks for the salt, sends the user's name and the
+        /// MD5 of password and salt, and the line's task manager reads the user from ARMDB (the
+        /// administrator written by User.Add on the shipped schema) and answers with the user's
+        /// FormAllows; for a wrong password it has no user (AuthorizationDisable, which the client
+        /// connection needs to take the salt request, lets the client in without rights).
+        /// </summary>
+        [Fact]
+        public void E3ClientRegistersWithTheUserOfTheDatabase()
+        {
+            Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run").Close(); // present on Windows
+            var dir = Path.Combine(Path.GetTempPath(), "gate-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            var database = Path.Combine(dir, "ARMDB.mdb");
+            File.WriteAllBytes(database, new byte[0]);
+            var connectionString = "Provider=Microsoft.Jet.OLEDB.4.0;Jet OLEDB:Database Password=;Data Source=\"" + database + "\";";
+            using (var connection = new OleDbConnection(connectionString))
+            {
+                connection.Open();
+                User.Add(connection, new UserRecord(0, "admin", "Adm1n-pass", 748068744));
+            }
+            var data = Path.Combine(dir, "terminal.txt");
+            File.WriteAllText(data, "unit 1\nterminfo czg=0001.dcf|func=1|caption=Stand-in|name=SIM|num=1|half=0|version=7.1.0.9|object=Line 1\n");
+            var terminal = Terminal.Load(data);
+            var device = new TcpListener(IPAddress.Loopback, 0);
+            device.Start();
+            var devicePort = ((IPEndPoint)device.LocalEndpoint).Port;
+            Task.Run(() => { try { while (true) { var c = device.AcceptTcpClient(); Task.Run(() => TerminalSimulator.Program.Serve(c, terminal, false)); } } catch (SocketException) { } });
+            var free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            var clientPort = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            var settingsFile = Path.Combine(dir, "GateSettings.xml");
+            File.WriteAllText(settingsFile, File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(GateTests).Assembly.Location), "GateSettings.xml"))
+                .Replace("TCPPort=\"7500\"", "TCPPort=\"" + clientPort + "\" AuthorizationDisable=\"True\"")
+                .Replace("ParamValue=\"15020\"", "ParamValue=\"" + devicePort + "\""));
+
+            var gate = (Gate.Gate)FormatterServices.GetUninitializedObject(typeof(Gate.Gate));
+            gate.GatePathSettings = new GatePathes();
+            gate.DeviceConnections = new ConcurrentList<DeviceConnectionObj>();
+            gate.ClientConnections = new ConcurrentList<ClientConnectionObj>();
+            gate.GateSettings = new Settings(gate, settingsFile);
+            gate.GateSettings.Load();
+            typeof(Gate.Gate).GetProperty("ConnectionString").SetValue(gate, connectionString);
+            typeof(Gate.Gate).GetField("tryConnectTokenSource", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(gate, new CancellationTokenSource());
+            try
+            {
+                typeof(Gate.Gate).GetMethod("Connect", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(gate, null);
+                var line = gate.DeviceConnections.Single();
+                for (var i = 0; i < 100 && !line.HasTerminals; i++) Thread.Sleep(100);
+                Assert.True(line.HasTerminals);
+
+                // the ARM's side of it (MainForm.HandleResponse on ReadSuccess)
+                var answers = new BlockingCollection<GetModBusPacket>();
+                var client = new TCPConnection(new byte[] { 127, 0, 0, 1 }, clientPort);
+                client.PacketHandler += (sender, e) =>
+                {
+                    var answer = new GetModBusPacket(e.PacketData);
+                    if (answer.Message != Messages.Unknown) answers.Add(answer);
+                };
+                client.Open();
+                try
+                {
+                    Func<string, GetModBusPacket> register = password =>
+                    {
+                        client.Send(PutModBusPacket.ToArray(0, Commands.AskGateSaltID, 0, 0, new List<byte>()), 0);
+                        Assert.True(answers.TryTake(out var salt, 10000));
+                        Assert.Equal(Messages.ReadSuccess, salt.Message);
+                        var hash = DeviceHelper.GetMd5Hash(password + EncodingHelper.GetStringFromZeroBasedByteArray(salt.Data, 0));
+                        var request = new List<byte> { (byte)Encoding.Unicode.GetBytes("admin").Length, (byte)(hash.Length << 1) };
+                        request.AddRange(Encoding.Unicode.GetBytes("admin"));
+                        request.AddRange(Encoding.Unicode.GetBytes(hash));
+                        client.Send(PutModBusPacket.ToArray(0, Commands.RegistrationRequest, 0, 0, request), 0);
+                        Assert.True(answers.TryTake(out var answer, 10000));
+                        return answer;
+                    };
+
+                    Assert.Empty(register("Adm1n-Pass").Data);
+                    var accepted = register("Adm1n-pass");
+                    Assert.Equal(Messages.SuccessAccess, accepted.Message);
+                    var allows = (FormAllows)new BinaryFormatter().Deserialize(new MemoryStream(accepted.Data.ToArray()));
+                    Assert.Equal("admin", allows.UserRec.Name);
+                    Assert.Equal(FormMode.All, allows.UserAdminMode);
+                }
+                finally
+                {
+                    client.Close();
+                }
             }
             finally
             {

@@ -6,7 +6,6 @@ namespace Melrevio.ARMLib.Data
     using System;
     using System.Collections.Generic;
     using System.Data;
-    using System.Data.OleDb;
 
     public class ARMMenuDB
     {

@@ -411,7 +411,7 @@ namespace Melrevio.ARMLib.Data
         #endregion
         #region Constructors
 
-        public UserList(System.Data.OleDb.OleDbConnection connection, ListLayer layer, byte[] stream)
+        public UserList(OleDbConnection connection, ListLayer layer, byte[] stream)
         {
             Init(connection, layer, stream);
         }
@@ -479,7 +479,7 @@ namespace Melrevio.ARMLib.Data
         /// Appends without clearing, so calling Init again duplicates entries. Terminal ignores
         /// connection, ARM ignores stream, and any other layer adds nothing.
         /// </summary>
-        public void Init(System.Data.OleDb.OleDbConnection connection, ListLayer layer, byte[] stream)
+        public void Init(OleDbConnection connection, ListLayer layer, byte[] stream)
         {
             switch (layer)
             {
@@ -515,7 +515,7 @@ namespace Melrevio.ARMLib.Data
         #endregion
         #region Constructors
 
-        public UserGroupList(System.Data.OleDb.OleDbConnection connection, ListLayer layer, byte[] stream)
+        public UserGroupList(OleDbConnection connection, ListLayer layer, byte[] stream)
         {
             Init(connection, layer, stream);
         }
@@ -579,7 +579,7 @@ namespace Melrevio.ARMLib.Data
         /// <summary>
         /// Appends without clearing. The layer rules are the same as in UserList.Init.
         /// </summary>
-        public void Init(System.Data.OleDb.OleDbConnection connection, ListLayer layer, byte[] stream)
+        public void Init(OleDbConnection connection, ListLayer layer, byte[] stream)
         {
             switch (layer)
             {

@@ -5,6 +5,7 @@ namespace Melrevio.ARMLib.Data
     /// <summary>
     /// One row of the [Menus] table (ARMMenuDB): a menu name and its menu XML in each language.
     /// </summary>
+    [System.Serializable]
     public class MenuRecord
     {
         public int ID;
