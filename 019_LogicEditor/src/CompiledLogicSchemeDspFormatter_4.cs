@@ -23,12 +23,12 @@ namespace LogicEditor
                                                                                                          {
                                                                                                              {
                                                                                                                  CommonElementType
-                                                                                                                     .Disjunction,
+                                                                                                                     .Or,
                                                                                                                  0
                                                                                                                  },
                                                                                                              {
                                                                                                                  CommonElementType
-                                                                                                                     .Conjunction,
+                                                                                                                     .And,
                                                                                                                  1
                                                                                                                  },
                                                                                                              {

@@ -62,7 +62,7 @@ namespace LogicEditor
             var result = GetCodeByIndex(index);
 
             // A negative result means the table could not supply a code, so the fixed code is
-            // kept. For example, with no LzgConfig a Conjunction still yields 1.
+            // kept. For example, with no LzgConfig an And still yields 1.
             return result < 0 ? index : result;
         }
 

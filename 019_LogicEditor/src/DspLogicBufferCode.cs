@@ -85,9 +85,16 @@ namespace LogicEditor
 		/// <summary> Закодировать буфер логики </summary>
 		public static int OfLogicBuffer(LogicBufferType logicBufferType)
 		{
-			// An unknown buffer type throws KeyNotFoundException. None maps to -1, which callers
-			// must not format as an address.
-			return m_LogicBuffersCodes[logicBufferType];
+			// None maps to -1, which callers must not format as an address. A buffer of the
+			// terminal's own list (up to BlockExtStateBuffer) that the table does not name is coded
+			// by its number, as LogHelper writes it into the log and the terminal's models (012,
+			// 034) number it; any other buffer throws KeyNotFoundException.
+			int code;
+			if (m_LogicBuffersCodes.TryGetValue(logicBufferType, out code))
+				return code;
+			if (logicBufferType > LogicBufferType.BlockExtStateBuffer)
+				throw new KeyNotFoundException(logicBufferType.ToString());
+			return (int)logicBufferType;
 		}
     }
 }

@@ -87,7 +87,7 @@ namespace LogicEditor
 		{
 			// Whole words of BitNumber are added to the reception chain's word and the remainder
 			// is the bit, e.g. BitNumber = DspBitNumber + 3 gives word Word + 1, bit 3.
-			SetBlockConnectorAddress(connector, LogicBufferType.SIGNALS, receptionChain.Word + connector.BitNumber/DspBitNumber, connector.BitNumber%DspBitNumber);
+			SetBlockConnectorAddress(connector, LogicBufferType.BitSwitchResourceBuffer, receptionChain.Word + connector.BitNumber/DspBitNumber, connector.BitNumber%DspBitNumber);
 		}
 
 		/// <summary>
@@ -103,22 +103,22 @@ namespace LogicEditor
 			// depend on input order; bits are packed from 0, DspBitNumber per word.
 			foreach (ProgramLining pl in flexProgramLinings.Where(pl => pl.IsFlex).OrderBy(x => x.LogicElementIndex))
 			{
-				SetBlockConnectorAddress(pl.Outputs[0], LogicBufferType.TEMP_BUF_FLEX, currentBitIndex / DspBitNumber, currentBitIndex % DspBitNumber);
+				SetBlockConnectorAddress(pl.Outputs[0], LogicBufferType.TempFlexLogicBuffer, currentBitIndex / DspBitNumber, currentBitIndex % DspBitNumber);
 				currentBitIndex++;
 			}
 		}
 
 		/// <summary>
-		/// In this version the temp buffer for hard elements is TEMP_SIGNALS.
+		/// In this version the temp buffer for hard elements is the bit buffer of temp signals.
 		/// </summary>
 		protected override LogicBufferType GetTempBuf()
 		{
-			return LogicBufferType.TEMP_SIGNALS;
+			return LogicBufferType.TempBitLogicBuffer;
 		}
 
 		protected override LogicBufferType GetTempBufFlex()
 		{
-			return LogicBufferType.FLEX_TEMP_SIGNALS;
+			return LogicBufferType.TempBitFlexLogicBuffer;
 		}
 
 		protected override void CalculateFlexConnectorsTempAddressesFirstBit(MainLogicScheme logicScheme, List<BlockConnector> hardLogicElementsOutputs)

@@ -35,13 +35,13 @@ namespace LogicEditor
 			// инициализация ЧитатьИзПЗУ-ПАМ
 			foreach (ChRom chRom in GetOrderdChRoms(chRoms).Where(elem => elem.IsFlex))
 			{
-				chRom.UstAddress = new WordAddress(LogicBufferType.FLEX_SETTINGS, settingsFlexBufferWordIndex);
+				chRom.UstAddress = new WordAddress(LogicBufferType.SettingsFlexLogicBuffer, settingsFlexBufferWordIndex);
 				// Each ChRom takes 7 consecutive settings words, e.g. a start of 10 gives two
 				// ChRoms words 10 and 17.
 				settingsFlexBufferWordIndex += 7;
-				chRom.TempVariableAddress = new WordAddress(LogicBufferType.TEMP_VAR_FLEX, tempFlexVariableBufferWordIndex++);
+				chRom.TempVariableAddress = new WordAddress(LogicBufferType.NonvolatileFlexElementsState, tempFlexVariableBufferWordIndex++);
 				// One flex temp-buffer word per ChRom; the advanced index is what gets returned.
-				chRom.TempVariable1Address = new WordAddress(LogicBufferType.TEMP_BUF_FLEX, tempFlexBufferWordIndex++);
+				chRom.TempVariable1Address = new WordAddress(LogicBufferType.TempFlexLogicBuffer, tempFlexBufferWordIndex++);
 			}
 
 			// ЭнергоНеЗависимыеR-S-триггерыRустановлЕн
@@ -50,7 +50,7 @@ namespace LogicEditor
 			{
 				// Triggers are packed one bit each, right after the ChRom temp-variable words:
 				// word = ChRom count + bitOffset / DspBitNumber.
-				SetBlockConnectorAddress(triggerByR.Outputs[0], LogicBufferType.TEMP_VAR_FLEX,
+				SetBlockConnectorAddress(triggerByR.Outputs[0], LogicBufferType.NonvolatileFlexElementsState,
 					bitOffset/DspBitNumber + tempFlexVariableBufferWordIndex, bitOffset%DspBitNumber);
 				bitOffset++;
 			}
@@ -80,19 +80,19 @@ namespace LogicEditor
 			// инициализация ЧитатьИзПЗУ-ПАМ
 			foreach (ChRom chRom in GetOrderdChRoms(chRoms).Where(elem => !elem.IsFlex))
 			{
-				chRom.UstAddress = new WordAddress(LogicBufferType.FLASH_SETTINGS, settingsBufferWordIndex);
+				chRom.UstAddress = new WordAddress(LogicBufferType.UstLogicBuffer, settingsBufferWordIndex);
 				// The settings and temp indexes are ref, so the caller carries on after 7 settings
 				// words and 1 temp word per ChRom.
 				settingsBufferWordIndex += 7;
-				chRom.TempVariableAddress = new WordAddress(LogicBufferType.TEMP_VAR, tempVariableBufferWordIndex++);
-				chRom.TempVariable1Address = new WordAddress(LogicBufferType.TEMP_BUF, tempBufferWordIndex++);
+				chRom.TempVariableAddress = new WordAddress(LogicBufferType.NonvolatileElementsState, tempVariableBufferWordIndex++);
+				chRom.TempVariable1Address = new WordAddress(LogicBufferType.Temp, tempBufferWordIndex++);
 			}
 
 			// ЭнергоНеЗависимыеR-S-триггерыRустановлЕн
 			int bitOffset = 0;
 			foreach (NonvolatileRSTriggerByR triggerByR in nonvolatileRsTriggersByR.Where(elem => !elem.IsFlex))
 			{
-				SetBlockConnectorAddress(triggerByR.Outputs[0], LogicBufferType.TEMP_VAR,
+				SetBlockConnectorAddress(triggerByR.Outputs[0], LogicBufferType.NonvolatileElementsState,
 					bitOffset/DspBitNumber + tempVariableBufferWordIndex, bitOffset%DspBitNumber);
 				bitOffset++;
 			}

@@ -476,7 +476,7 @@ namespace LogicEditor
                     // word.
                     int i = (wordIndex * DspBitNumber) + pin.BitNumber;
 
-                    this.SetBlockConnectorAddress(pin, LogicBufferType.DiskretsForLogic, i / DspBitNumber, i % DspBitNumber, 0, 0);
+                    this.SetBlockConnectorAddress(pin, LogicBufferType.Input, i / DspBitNumber, i % DspBitNumber, 0, 0);
                 }
             }
         }

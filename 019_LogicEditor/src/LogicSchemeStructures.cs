@@ -156,9 +156,9 @@ namespace LogicEditor
 
 		protected override bool LogicElementIsFunction(LogicalElement logicElement)
 		{
-			// FunctionalBlockElement is always a function, even if it derives from one of the
-			// excluded types. Anything else outside the listed types is a function too.
-			return !(logicElement is CommonElement ||
+			// Besides the gates of the base compiler, timers, pulse generators, ROM readers and
+			// functional blocks are functions too; the version 4 formatter writes each of them.
+			return (logicElement is CommonElement ||
 					logicElement is DTElement ||
 					logicElement is XorElement ||
 					logicElement is MonostableConstantBase ||

@@ -64,8 +64,6 @@ namespace LogicEditor.Graph.LogicElements
     Delay = 124,
     BooleanFrontNegative = 125,
     BooleanFrontPositive = 126,
-    Disjunction = 127,
-    Conjunction = 128,
     Negative = 129,
     Invertor = 130,
     PulseImitator = 131,
