@@ -348,7 +348,9 @@ namespace LogicEditor.Graph
             }
             else
             {
-                xElement = GetSchemeElement();
+                // Unpacked, but with the part's elements as in the packed form, so the file loads
+                // back without a separate scheme part.
+                xElement = GetSchemeAsXmlElement(logicPart);
                 xDocument.Add(xElement);
             }
 
