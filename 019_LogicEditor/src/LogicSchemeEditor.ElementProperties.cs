@@ -9,32 +9,11 @@ using Melrevio.CZGLib.CZG2.Logic;
 
 namespace LogicEditor
 {
-    // Members of the editor that its menu handlers and MainForm name and no file held: the
-    // version choice for a new or loaded scheme, the element properties dialog and the matrix
-    // jumpers made after it.
+    // The element properties command: the properties window of the current element (read-only
+    // when the editor is), the editor's texts put into the window's language, and the matrix
+    // output jumpers made after a matrix is edited.
     public partial class LogicSchemeEditor
     {
-        /// <summary>
-        /// Спрашивает у пользователя версию логической схемы и задаёт её главной схеме.
-        /// </summary>
-        public void SelectSchemeVersionByAskingUser()
-        {
-            var mainScheme = LogicScheme as MainLogicScheme;
-            if (mainScheme == null)
-                return;
-            using (var form = new Form { Text = Text, FormBorderStyle = FormBorderStyle.FixedDialog, StartPosition = FormStartPosition.CenterParent, ClientSize = new System.Drawing.Size(260, 70), MinimizeBox = false, MaximizeBox = false })
-            using (var versions = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Left = 10, Top = 10, Width = 240 })
-            using (var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Left = 175, Top = 40 })
-            {
-                versions.Items.AddRange(Enum.GetValues(typeof(LogicSchemeVersion)).Cast<object>().ToArray());
-                versions.SelectedItem = mainScheme.LogicSchemeVersion;
-                form.Controls.AddRange(new Control[] { versions, ok });
-                form.AcceptButton = ok;
-                if (form.ShowDialog(this) == DialogResult.OK && versions.SelectedItem != null)
-                    mainScheme.LogicSchemeVersion = (LogicSchemeVersion)versions.SelectedItem;
-            }
-        }
-
         /// <summary>
         /// Настройка открываемого окна свойств элемента: только чтение по состоянию редактора.
         /// </summary>
