@@ -15,7 +15,8 @@ namespace Melrevio.Tests
     /// 014 LogicEditor.Graph: the logic scheme model that the editor (019) and the configurator's
     /// logic views (031) build, save to a .lsf file, load back and emulate; 019 LogicEditor: the
     /// editor's commands with undo/redo, find, the element library file, the legacy LSF import, the compiler's
-    /// connection rule, the selection (align) and the slow logic record lines.
+    /// connection rule and its DSP text at each scheme version the editor offers, the selection
+    /// (align) and the slow logic record lines.
     /// </summary>
     public class LogicEditorTests
     {
@@ -45,9 +46,6 @@ namespace Melrevio.Tests
                 return;
             }
         }
-
-        /// <summary>The editor's scheme (MainLogicScheme in 019) derives from this core; its constructor is protected.</summary>
-        private sealed class Scheme : MainLogicSchemeCore { }
 
         private static CommonElement Element(CommonElementType type, int x)
         {
@@ -175,30 +173,64 @@ namespace Melrevio.Tests
             }
         }
 
-        [Fact]
-        public void SchemeSavedToFileLoadsBackWithItsElementsLineAndCompiledLogic()
+        /// <summary>
+        /// Two outputs of a protection feed an AND, whose output passes through an OR (its other
+        /// input a third protection output) to the matrix inputs, so the AND's output takes a temp
+        /// buffer bit. Flex logic is off, as the editor compiles without a configuration.
+        /// </summary>
+        private static LogicEditor.MainLogicScheme SmallScheme(LogicEditor.LogicSchemeVersion version)
         {
-            var scheme = new Scheme();
-            var and = Element(CommonElementType.And, 20);
-            var or = Element(CommonElementType.Or, 200);
-            scheme.Elements.Add(and);
-            scheme.Elements.Add(or);
-            scheme.Elements.Add(ComplexLine.CreateVisibleConnection(and.Outputs[0], or.Inputs[0], scheme.GenerateComplexLineID()));
+            var scheme = new LogicEditor.MainLogicScheme { LogicSchemeVersion = version, EnabledFlexLogic = false };
+            var protect = new ProtectElement(new Point(20, 20), new Size(40, 60)) { Word = 1 };
+            protect.AddOutput();
+            protect.AddOutput();
+            for (var i = 0; i < 3; i++) protect.Outputs[i].BitNumber = i;
+            var and = Element(CommonElementType.And, 120);
+            var or = Element(CommonElementType.Or, 220);
+            and.Name = "AND1";
+            or.Name = "OR1";
+            var matrix = new MatrixInputs(new Point(320, 20), new Size(40, 40));
+            scheme.Elements.AddRange(new LogicSchemeElement[] { protect, and, or, matrix });
+            foreach (var link in new[] { Tuple.Create(protect.Outputs[0], and.Inputs[0]), Tuple.Create(protect.Outputs[1], and.Inputs[1]),
+                Tuple.Create(and.Outputs[0], or.Inputs[0]), Tuple.Create(protect.Outputs[2], or.Inputs[1]), Tuple.Create(or.Outputs[0], matrix.Inputs[0]) })
+                scheme.Elements.Add(ComplexLine.CreateVisibleConnection(link.Item1, link.Item2, scheme.GenerateComplexLineID()));
+            return scheme;
+        }
 
-            var file = Path.Combine(Path.GetTempPath(), "logic-" + Guid.NewGuid().ToString("N") + ".lsf");
+        [Fact]
+        public void SmallSchemeCompilesToDspTextAtEachVersionTheEditorOffers()
+        {
+            foreach (var version in LogicEditor.LogicSchemeEditor.SchemeVersions)
+            {
+                var result = SmallScheme(version).CompileLogicScheme(false);
+                Assert.True(result.ErrorCount == 0, version + ": " + result.ErrorCount + " errors");
+                Assert.Contains("{ AND1 -", result.DspFormattedLogic);
+                Assert.Contains("{ OR1 -", result.DspFormattedLogic);
+            }
+        }
+
+        [Fact]
+        public void SchemeSavedToFileLoadsBackWithItsElementsLinesAndCompiledLogic()
+        {
+            var scheme = SmallScheme(LogicEditor.LogicSchemeVersion.Version_5_0);
+            var compiled = scheme.CompileLogicScheme(false);
+
+            var file = Path.Combine(Path.GetTempPath(), "logic-" + Guid.NewGuid().ToString("N") + ".xml");
             try
             {
-                scheme.Save(file, "1.0", "AX0 = DM(0x100);", "0x100 And");
-                var loaded = new Scheme();
+                scheme.Save(file, "1.0", compiled.DspFormattedLogic, compiled.TempAddressMap);
+                var loaded = new LogicEditor.MainLogicScheme();
                 loaded.Load(file);
 
-                var elements = loaded.Elements.OfType<CommonElement>().OrderBy(e => e.Location.X).ToList();
-                Assert.Equal(new[] { CommonElementType.And, CommonElementType.Or }, elements.Select(e => e.CommonElementType).ToArray());
-                Assert.Single(loaded.Elements.OfType<ComplexLine>());
-                Assert.Same(elements[1].Inputs[0].ConnectedLine, elements[0].Outputs[0].ConnectedLine);
-                Assert.Null(elements[1].Inputs[1].ConnectedLine);
-                Assert.Equal("AX0 = DM(0x100);", loaded.compiledDSPLogic.Trim());
-                Assert.Equal("0x100 And", loaded.compiledTempAdressMap.Trim());
+                Assert.Equal(LogicEditor.LogicSchemeVersion.Version_5_0, loaded.LogicSchemeVersion);
+                var gates = loaded.Elements.OfType<CommonElement>().OrderBy(e => e.Location.X).ToList();
+                Assert.Equal(new[] { CommonElementType.And, CommonElementType.Or }, gates.Select(e => e.CommonElementType).ToArray());
+                Assert.Single(loaded.Elements.OfType<ProtectElement>());
+                Assert.Single(loaded.Elements.OfType<MatrixInputs>());
+                Assert.Equal(5, loaded.Elements.OfType<ComplexLine>().Count());
+                Assert.Same(gates[1].Inputs[0].ConnectedLine, gates[0].Outputs[0].ConnectedLine);
+                Assert.Equal(compiled.DspFormattedLogic.Trim(), loaded.compiledDSPLogic.Trim());
+                Assert.Equal(compiled.TempAddressMap.Trim(), loaded.compiledTempAdressMap.Trim());
             }
             finally
             {
