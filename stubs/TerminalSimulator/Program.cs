@@ -1,9 +1,10 @@
 // Stand-in for a relay-protection terminal (a device the Gate polls). It is no part of the product:
 // it listens on 127.0.0.1 and answers Modbus requests the way the Gate's ModbusDeviceProtocol and
-// ModbusRTUProtocolDep3 frame them, from the registers in a small data file.
-//   TerminalSimulator.exe [port] [data file] [--rtu]
-// Default port 502 (Modbus TCP, MBAP header); --rtu answers RTU frames with CRC16 over TCP, as
-// the Gate's "Modbus RTU by TCP" lines send them.
+// ModbusRTUProtocolDep3 frame them, from the registers in a small data file and a folder of files.
+//   TerminalSimulator.exe [port] [data file] [--rtu | --iec103]
+// Default port 502 (Modbus TCP, MBAP header; the TCP auto-search on UDP 50000 is answered too);
+// --rtu answers RTU frames with CRC16 over TCP, as the Gate's "Modbus RTU by TCP" lines send them;
+// --iec103 answers IEC 60870-5-103 FT1.2 frames over TCP (Iec103Slave.cs).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -21,18 +22,33 @@ namespace TerminalSimulator
         public static void Main(string[] args)
         {
             var rtu = args.Contains("--rtu");
-            var rest = args.Where(a => a != "--rtu").ToArray();
+            var iec103 = args.Contains("--iec103");
+            var rest = args.Where(a => a != "--rtu" && a != "--iec103").ToArray();
             var port = rest.Length > 0 ? int.Parse(rest[0], CultureInfo.InvariantCulture) : 502;
             var file = rest.Length > 1 ? rest[1] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "terminal.txt");
             var terminal = Terminal.Load(file);
             var listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();
-            Console.WriteLine("Terminal stand-in on 127.0.0.1:{0} ({1}), units {2}, data {3}", port, rtu ? "Modbus RTU by TCP" : "Modbus TCP",
-                string.Join(",", terminal.Units), file);
+            Console.WriteLine("Terminal stand-in on 127.0.0.1:{0} ({1}), units {2}, data {3}", port,
+                iec103 ? "IEC 60870-5-103" : rtu ? "Modbus RTU by TCP" : "Modbus TCP", string.Join(",", terminal.Units), file);
+            if (!rtu && !iec103)
+            {
+                try
+                {
+                    new SearchResponder(terminal, SearchResponder.SearchPort, port).Start();
+                }
+                catch (SocketException e)
+                {
+                    Console.WriteLine("No answer to the TCP auto-search (UDP {0}): {1}", SearchResponder.SearchPort, e.Message);
+                }
+            }
             while (true)
             {
                 var client = listener.AcceptTcpClient();
-                new Thread(() => Serve(client, terminal, rtu)) { IsBackground = true }.Start();
+                if (iec103)
+                    new Thread(() => Iec103Slave.Serve(client, terminal)) { IsBackground = true }.Start();
+                else
+                    new Thread(() => Serve(client, terminal, rtu)) { IsBackground = true }.Start();
             }
         }
 
@@ -102,6 +118,15 @@ namespace TerminalSimulator
                 case 0x03: case 0x04: case 0x06: rest = 4 + 2; break;
                 case 0x11: rest = 2; break;
                 case 0x44: rest = 6 + 2; break;
+                case 0x43:
+                    // sub-function, then the data length: two bytes for the extended read and
+                    // write (8, 9), one byte for the others
+                    var sub = ReadExactly(stream, 1);
+                    if (sub == null) return null;
+                    var size = ReadExactly(stream, sub[0] == 8 || sub[0] == 9 ? 2 : 1);
+                    if (size == null) return null;
+                    var body = ReadExactly(stream, (size.Length == 2 ? (size[0] << 8) | size[1] : size[0]) + 2);
+                    return body == null ? null : head.Concat(sub).Concat(size).Concat(body).ToArray();
                 case 0x10:
                 case 0x45:
                     var fixedPart = ReadExactly(stream, head[1] == 0x10 ? 5 : 7);
@@ -129,13 +154,17 @@ namespace TerminalSimulator
     }
 
     /// <summary>The registers of the simulated terminals and the answers built from them.</summary>
-    public class Terminal
+    public partial class Terminal
     {
         private readonly Dictionary<uint, ushort> _holding = new Dictionary<uint, ushort>();
         private readonly Dictionary<uint, ushort> _input = new Dictionary<uint, ushort>();
         private readonly object _lock = new object();
         public readonly List<byte> Units = new List<byte>();
         public byte[] SlaveId = new byte[0];
+        /// <summary>Name answered to the TCP auto-search: the identity's caption, or the id text.</summary>
+        public string Name = string.Empty;
+        /// <summary>Register of the settings re-init block (reinit key), if any.</summary>
+        public uint? ReinitRegister;
 
         public static Terminal Load(string path)
         {
@@ -148,8 +177,21 @@ namespace TerminalSimulator
                 switch (parts[0].ToLowerInvariant())
                 {
                     case "unit": terminal.Units.Add((byte)Number(parts[1])); break;
-                    case "id": terminal.SlaveId = Encoding.ASCII.GetBytes(line.Substring(2).Trim()); break;
-                    case "terminfo": terminal.SlaveId = TermInfoBlock(line.Substring(8).Trim()); break;
+                    case "id":
+                        terminal.Name = line.Substring(2).Trim();
+                        terminal.SlaveId = Encoding.ASCII.GetBytes(terminal.Name);
+                        break;
+                    case "terminfo":
+                        terminal.SlaveId = TermInfoBlock(line.Substring(8).Trim());
+                        terminal.Name = Encoding.ASCII.GetString(terminal.SlaveId, 13 + 5, 31).TrimEnd('\0');
+                        break;
+                    case "fill":
+                        for (uint i = 0, at = Number(parts[1]); i < Number(parts[2]); i++) terminal._holding[at + i] = (ushort)Number(parts[3]);
+                        break;
+                    case "reinit": terminal.ReinitRegister = Number(parts[1]); break;
+                    case "files": terminal.FilesRoot = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(path)), line.Substring(5).Trim()); break;
+                    case "gin": terminal.GenericData[((byte)Number(parts[1]), (byte)Number(parts[2]))] = string.Join(" ", parts.Skip(3)); break;
+                    case "point": terminal.Points.Add(((byte)Number(parts[1]), (byte)Number(parts[2]), parts[3].ToLowerInvariant() == "on")); break;
                     case "hr":
                     case "ir":
                         var table = parts[0].ToLowerInvariant() == "hr" ? terminal._holding : terminal._input;
@@ -222,6 +264,7 @@ namespace TerminalSimulator
                     case 0x06:
                         if (!_holding.ContainsKey(Word(pdu, 1))) return Error(function, 2);
                         _holding[Word(pdu, 1)] = Word(pdu, 3);
+                        AfterWrite(Word(pdu, 1), 1);
                         return pdu.Take(5).ToArray();
                     case 0x10:
                         return Write(pdu, Word(pdu, 1), Word(pdu, 3), 6, 5);
@@ -229,6 +272,8 @@ namespace TerminalSimulator
                         return Write(pdu, ((uint)Word(pdu, 1) << 16) | Word(pdu, 3), Word(pdu, 5), 8, 7);
                     case 0x11:
                         return new[] { function, (byte)SlaveId.Length }.Concat(SlaveId).ToArray();
+                    case 0x43:
+                        return FileFunction(pdu);
                     default:
                         return Error(function, 1);
                 }
@@ -255,7 +300,19 @@ namespace TerminalSimulator
             for (uint i = 0; i < count; i++)
                 if (!_holding.ContainsKey(start + i)) return Error(pdu[0], 2);
             for (var i = 0; i < count; i++) _holding[start + (uint)i] = Word(pdu, dataAt + i * 2);
+            AfterWrite(start, count);
             return pdu.Take(headerLength).ToArray();
+        }
+
+        /// <summary>
+        /// The settings re-init: 1 written to the first register of the re-init block starts it, and
+        /// the block's status word (byte 4, which the workstation's SettingsWriterObject polls) turns
+        /// to 2, settings applied.
+        /// </summary>
+        private void AfterWrite(uint start, int count)
+        {
+            if (ReinitRegister is uint reinit && reinit >= start && reinit < start + count && _holding[reinit] == 1)
+                _holding[reinit + 2] = 2;
         }
 
         private static ushort Word(byte[] data, int at)
