@@ -267,7 +267,9 @@ namespace Melrevio.Gate.TaskManager
                         // A single data unit with GIN 0x78/0x01 answers a device type request sent
                         // in the generic format, which is the counterpart of the identification
                         // ASDU handled above.
-                        if( t.Command == Commands.CmdGetDevType && asd.DataUnits.Count == 1 )
+                        // The same answer tells a presence poll (IsPresent) that the terminal is there;
+                        // a periodic poll then waits for its next period.
+                        if( ( t.Command == Commands.CmdGetDevType || t.Command == Commands.IsPresent ) && asd.DataUnits.Count == 1 )
                         {
                             if( asd.DataUnits[0].Gin.Equals( new GIN( 0x78, 0x01 ) ) )
                             {
@@ -276,10 +278,16 @@ namespace Melrevio.Gate.TaskManager
                                 var deviceName = ( ( (ReadOnlyCollection<object>)asd.DataUnits[0].TypedData )[0] ).ToString();
                                 t.ReturnMessage = Messages.MsgGetDevType;
                                 var encode = new System.Text.ASCIIEncoding();
+                                t.TaskResult.Clear();
                                 t.TaskResult.AddRange( encode.GetBytes( deviceName ) );
                                 t.State = TaskState.Stopped;
                                 _lastCmdMsg = ProtocolMsg.CommandExecuted;
                                 OnTaskExecuted( new TaskExecuteEventArgs( t, _lastCmdMsg ) );
+                                if( t.Command == Commands.IsPresent && t.IsPeriodic )
+                                {
+                                    t.NextHandleTime = t.BeginHandleTime.AddMilliseconds( t.Period );
+                                    t.State = TaskState.Idle;
+                                }
                             }
                         }
 
@@ -636,6 +644,20 @@ namespace Melrevio.Gate.TaskManager
                     }
 
                     break;
+                case Commands.IsPresent:
+                    // A 103 terminal's presence poll is the device type request below, answered in
+                    // AsduRecieved. A request still unanswered when its wait (the poll period, at
+                    // least the line's timeout) is over counts as a timeout.
+                    if( task.State == TaskState.Work )
+                    {
+                        if( DateTime.Now < task.NextHandleTime ) break;
+                        task.State = TaskState.Stopped;
+                        _lastCmdMsg = ProtocolMsg.CommandTimeout;
+                        break;
+                    }
+                    task.State = TaskState.Work;
+                    task.NextHandleTime = DateTime.Now.AddMilliseconds( Math.Max( task.Period, Owner.LineOptions.Timeout.Value ) );
+                    goto case Commands.CmdGetDevType;
                 case Commands.CmdGetDevType: //запрашивание типа устройства
                     // Unknown addresses get a slave created on demand and subscribed, so the
                     // device can be identified before it is configured.

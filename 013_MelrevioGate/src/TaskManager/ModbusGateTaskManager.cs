@@ -352,6 +352,7 @@ namespace Melrevio.Gate.TaskManager
                     }
                     break;
                 case Commands.DOWNLOAD_OSCILL:
+                case Commands.ReadOscill: // the line's automatic oscillogram load (RunOscillsLoad)
                     _gateOscillMngr.AddTask(task);
                     break;
                 case Commands.GetSRec:
