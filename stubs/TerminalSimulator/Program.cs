@@ -186,7 +186,8 @@ namespace TerminalSimulator
                         terminal.Name = Encoding.ASCII.GetString(terminal.SlaveId, 13 + 5, 31).TrimEnd('\0');
                         break;
                     case "fill":
-                        for (uint i = 0, at = Number(parts[1]); i < Number(parts[2]); i++) terminal._holding[at + i] = (ushort)Number(parts[3]);
+                        for (uint i = 0, at = Number(parts[1]); i < Number(parts[2]); i++)
+                            terminal._holding[at + i] = (ushort)Number(parts[3 + (int)(i % (parts.Length - 3))]);
                         break;
                     case "reinit": terminal.ReinitRegister = Number(parts[1]); break;
                     case "files": terminal.FilesRoot = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(path)), line.Substring(5).Trim()); break;
