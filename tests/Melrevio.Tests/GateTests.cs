@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.Serialization;
@@ -158,6 +159,7 @@ namespace Melrevio.Tests
             gate.ClientConnections = new ConcurrentList<ClientConnectionObj>();
             gate.GateSettings = new Settings(gate, settingsFile);
             gate.GateSettings.Load();
+            gate.GateSettings.LineSettingList.RemoveAll(l => l.ID.Value != 1); // the Modbus TCP line only
             typeof(Gate.Gate).GetField("tryConnectTokenSource", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(gate, new CancellationTokenSource());
             try
             {
@@ -229,6 +231,151 @@ namespace Melrevio.Tests
                 gate.Dispose();
                 device.Stop();
                 Directory.Delete(dir, true);
+            }
+        }
+
+        /// <summary>
+        /// The Gate as the line test above makes it (no constructor and Run: the user login reads
+        /// the database), its settings from the shipped GateSettings.xml with one line only, that
+        /// line pointed at the given device port; Gate.Connect builds and opens it.
+        /// </summary>
+        private static Gate.Gate ConnectGate(string dir, int lineId, int devicePort, Action<Settings> adjust = null)
+        {
+            Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run").Close();
+            var free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            var clientPort = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            var settingsFile = Path.Combine(dir, "GateSettings.xml");
+            File.WriteAllText(settingsFile, File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(GateTests).Assembly.Location), "GateSettings.xml"))
+                .Replace("TCPPort=\"7500\"", "TCPPort=\"" + clientPort + "\"")
+                .Replace("ParamValue=\"" + (15019 + lineId) + "\"", "ParamValue=\"" + devicePort + "\""));
+            var gate = (Gate.Gate)FormatterServices.GetUninitializedObject(typeof(Gate.Gate));
+            gate.GatePathSettings = new GatePathes();
+            gate.DeviceConnections = new ConcurrentList<DeviceConnectionObj>();
+            gate.ClientConnections = new ConcurrentList<ClientConnectionObj>();
+            gate.GateSettings = new Settings(gate, settingsFile);
+            gate.GateSettings.Load();
+            gate.GateSettings.LineSettingList.RemoveAll(l => l.ID.Value != lineId);
+            adjust?.Invoke(gate.GateSettings);
+            typeof(Gate.Gate).GetField("tryConnectTokenSource", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(gate, new CancellationTokenSource());
+            typeof(Gate.Gate).GetMethod("Connect", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(gate, null);
+            return gate;
+        }
+
+        /// <summary>A stand-in served in-process on 127.0.0.1 (its port); serve gets each connection.</summary>
+        private static TcpListener ServeStandIn(Action<TcpClient> serve, out int port)
+        {
+            var device = new TcpListener(IPAddress.Loopback, 0);
+            device.Start();
+            port = ((IPEndPoint)device.LocalEndpoint).Port;
+            Task.Run(() => { try { while (true) { var c = device.AcceptTcpClient(); Task.Run(() => serve(c)); } } catch (SocketException) { } });
+            return device;
+        }
+
+        /// <summary>
+        /// The automatic oscillogram load of the shipped Modbus TCP line (OscLoadEnable, RunOscillsLoad)
+        /// against the shipped terminal stand-in: the line finds the terminal, lists C:\OSCILL\, reads
+        /// bay1.o01 with the file function and converts it to COMTRADE in the oscillogram folder, with
+        /// the configuration recorded in it (station, device, the two matrix inputs as it recorded them).
+        /// </summary>
+        [Fact]
+        public void LineLoadsTheOscillogramOfTheTerminalAndConvertsItToComtrade()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "gate-" + Guid.NewGuid().ToString("N"));
+            var shipped = Path.GetDirectoryName(typeof(GateTests).Assembly.Location);
+            foreach (var file in Directory.GetFiles(Path.Combine(shipped, "disk"), "*", SearchOption.AllDirectories))
+            {
+                var copy = Path.Combine(dir, file.Substring(shipped.Length + 1));
+                Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                File.Copy(file, copy);
+            }
+            File.Copy(Path.Combine(shipped, "terminal.txt"), Path.Combine(dir, "terminal.txt"));
+            var terminal = Terminal.Load(Path.Combine(dir, "terminal.txt"));
+            var device = ServeStandIn(c => TerminalSimulator.Program.Serve(c, terminal, false), out var devicePort);
+            var oscFolder = Path.Combine(dir, "osc");
+            var gate = ConnectGate(dir, 1, devicePort, s => s.CommonSettingsObj.OscillogrammFolderSettings.BasePath = oscFolder);
+            try
+            {
+                string[] cfg = new string[0];
+                for (var i = 0; i < 300 && cfg.Length == 0; i++)
+                {
+                    Thread.Sleep(100);
+                    cfg = Directory.Exists(oscFolder) ? Directory.GetFiles(oscFolder, "*.cfg", SearchOption.AllDirectories) : cfg;
+                }
+                Assert.Equal("bay1_o01.cfg", Path.GetFileName(Assert.Single(cfg)));
+                Thread.Sleep(500); // the data file is moved beside it right after
+                using (var record = new global::Comtrade.Comtrade(cfg[0]))
+                {
+                    Assert.Equal("Substation 1", record.CfgLayout.GeneralInfo.StationName);
+                    Assert.Equal("Bay 1", record.CfgLayout.GeneralInfo.RecDevId);
+                    Assert.Equal(new[] { "Trip", "Start" }, record.CfgLayout.DigitalChannels.Select(d => d.ChId.Trim()).ToArray());
+                    Assert.Equal(new bool?[] { false, true, true, true, false }, record.CfgLayout.DigitalChannels[0].DValues.ToArray());
+                }
+            }
+            finally
+            {
+                gate.Dispose();
+                device.Stop();
+                Directory.Delete(dir, true);
+            }
+        }
+
+        /// <summary>
+        /// The shipped IEC 103 line (over TCP) against the stand-in's IEC 103 slave: the line's
+        /// presence poll asks the terminal for its device type (generic read of GIN 0x78/0x01) and
+        /// the terminal found is listed under the type it answered.
+        /// </summary>
+        [Fact]
+        public void Iec103LineFindsItsTerminalByItsDeviceType()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "gate-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "terminal.txt"), "unit 3\ngin 0x78 0x01 BAY1\n");
+            var terminal = Terminal.Load(Path.Combine(dir, "terminal.txt"));
+            var device = ServeStandIn(c => Iec103Slave.Serve(c, terminal), out var devicePort);
+            var gate = ConnectGate(dir, 3, devicePort);
+            try
+            {
+                var line = gate.DeviceConnections.Single();
+                for (var i = 0; i < 100 && !line.HasTerminals; i++) Thread.Sleep(100);
+                var found = Assert.Single(line.TerminalList).TerminalInfo;
+                Assert.Equal((ushort)3, found.TERM_ID_);
+                Assert.Equal("BAY1", found.TYPE);
+                Assert.Equal("BAY1", found.CAPTION_);
+            }
+            finally
+            {
+                gate.Dispose();
+                device.Stop();
+                Directory.Delete(dir, true);
+            }
+        }
+
+        /// <summary>
+        /// The TCP auto-search (AutoAddingTerminalForm's TerminalIPScaner on an interface) on this
+        /// machine's loopback interface finds the shipped terminal stand-in: its address, its Modbus
+        /// address and its name, read from its t_find answer.
+        /// </summary>
+        [Fact]
+        public void TcpAutoSearchFindsTheTerminalStandIn()
+        {
+            var terminal = Terminal.Load(Path.Combine(Path.GetDirectoryName(typeof(GateTests).Assembly.Location), "terminal.txt"));
+            int searchPort, listenPort;
+            using (var probe = new UdpClient(0)) searchPort = ((IPEndPoint)probe.Client.LocalEndPoint).Port;
+            using (var probe = new UdpClient(0)) listenPort = ((IPEndPoint)probe.Client.LocalEndPoint).Port;
+            var loopback = NetworkInterface.GetAllNetworkInterfaces().First(i => i.NetworkInterfaceType == NetworkInterfaceType.Loopback);
+            using (var responder = new SearchResponder(terminal, searchPort, 15020))
+            using (var scaner = new TerminalIPScaner(listenPort, searchPort))
+            {
+                responder.Start();
+                scaner.Start(loopback);
+                for (var i = 0; i < 100 && scaner.IsWork; i++) Thread.Sleep(100);
+                var found = Assert.Single(scaner.FindedTerminalIPs);
+                Assert.Equal(IPAddress.Loopback, found.IP);
+                Assert.Equal(1, found.NetAddress);
+                Assert.Equal("Substation 1", found.Name);
+                Assert.True(found.DataIsReady);
             }
         }
     }

@@ -124,7 +124,7 @@ namespace Melrevio.Gate.OscManager {
       task.State = TaskState.Work;
 
       Tasks.Add(new GateOscTask(task));
-      Owner.Owner.AppendToLog(LogLevel.Trace, string.Format(Resources.GateOscillManager_AddTask, task.GetClientTaskIDs()));
+      Owner.Owner.AppendToLog(LogLevel.Trace, string.Format(Resources.GateOscillManager_AddTask, task.GetClientTaskIDs(), task.Command));
     }
 
     public void DoWork() {
