@@ -10,6 +10,7 @@ using System.IO;
 using System.Linq;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 
 namespace TerminalSimulator
 {
@@ -65,7 +66,10 @@ namespace TerminalSimulator
                         else continue; // single characters and noise are not answered
                         if ((control & 0x40) == 0) continue; // only frames of a primary station
                         var answer = Answer(terminal, class1, control & 0x0F, address, asdu);
-                        if (answer != null) stream.Write(answer, 0, answer.Length);
+                        if (answer == null) continue;
+                        // answered after the time a 9600-baud line (11 bits a byte) carries both frames
+                        Thread.Sleep(((asdu?.Length ?? 0) + 6 + answer.Length) * 11 * 1000 / 9600);
+                        stream.Write(answer, 0, answer.Length);
                     }
                 }
                 catch (IOException) { }
