@@ -105,8 +105,8 @@ namespace Melrevio.Tests
                 var czg = Path.Combine(dir, "bay7.czg");
                 config.SaveCzgTo(czg, true);
                 var osc = Path.Combine(dir, "rec.osc");
-                // discrete word: bit 0 Trip, bit 1 Start
-                WriteOscillogram(osc, new DateTime(2024, 3, 1, 12, 0, 0), new[] { new short[] { 0, 0 }, new short[] { 0, 1 }, new short[] { 0, 3 } },
+                // discrete word: bit 0 the library's oscillograph start, bit 1 Trip, bit 2 Start
+                WriteOscillogram(osc, new DateTime(2024, 3, 1, 12, 0, 0), new[] { new short[] { 0, 0 }, new short[] { 0, 2 }, new short[] { 0, 6 } },
                     File.ReadAllBytes(czg), File.ReadAllBytes(config.LZGConfig.FileName));
 
                 string cfgFile = null;
@@ -121,9 +121,9 @@ namespace Melrevio.Tests
                     Assert.Equal("North", cfg.GeneralInfo.StationName);
                     Assert.Equal("Bay 7", cfg.GeneralInfo.RecDevId);
                     Assert.Empty(cfg.AnalogChannels);
-                    Assert.Equal(new[] { "Trip", "Start" }, cfg.DigitalChannels.Select(d => d.ChId.Trim()).ToArray());
-                    Assert.Equal(new bool?[] { false, true, true }, cfg.DigitalChannels[0].DValues.ToArray());
-                    Assert.Equal(new bool?[] { false, false, true }, cfg.DigitalChannels[1].DValues.ToArray());
+                    Assert.Equal(new[] { config.Matrix.ImosList[0].Name, "Trip", "Start" }, cfg.DigitalChannels.Select(d => d.ChId.Trim()).ToArray());
+                    Assert.Equal(new bool?[] { false, true, true }, cfg.DigitalChannels[1].DValues.ToArray());
+                    Assert.Equal(new bool?[] { false, false, true }, cfg.DigitalChannels[2].DValues.ToArray());
                     Assert.Equal(new DateTime(2024, 3, 1, 12, 0, 0), cfg.TriggerPoint.ToDateTime());
                 }
             }

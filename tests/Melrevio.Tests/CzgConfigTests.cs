@@ -110,9 +110,8 @@ namespace Melrevio.Tests
         [Fact]
         public void ExportedXmlImportsBackTheOscillographyTimes()
         {
+            // the library's oscillograph start, recorded in the oscillograms, gives the record its size
             var config = Create(Adv);
-            // one matrix input recorded in the oscillograms gives the record its size
-            config.Matrix.AddRow().Imos.Oscillography = true;
             var oscill = config.Soft.OscillographySettings;
             var before = oscill.TimeBeforeCrash;
             var xml = Path.Combine(_dir, "bay7.xml");

@@ -358,8 +358,10 @@ namespace Melrevio.CZGLib.IEC61850Model
                     return new ObjectCollection(CzgConfig.LZGConfig.MmsAuxSignalsList);
                 case ObjectTypesEnum.Lib61850:
                     return new ObjectCollection(new List<object> { Library });
+                case ObjectTypesEnum.PhysConn:
                 case ObjectTypesEnum.NetworkInterface:
-                    // Only enabled Ethernet interfaces are offered.
+                    // Only enabled Ethernet interfaces are offered (a physical connection's port
+                    // is one of them).
                     return new ObjectCollection(CzgConfig.InterfaceList.Where(i => i.IsEthernet && i.Enable));
                 case ObjectTypesEnum.EthernetPorts:
                     return new ObjectCollection(CzgConfig.Soft.TerminalNetworkSettings.EthernetPorts);

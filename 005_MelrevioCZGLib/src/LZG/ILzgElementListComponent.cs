@@ -1,9 +1,10 @@
 namespace Melrevio.CZGLib.LZG
 {
     /// <summary>
-    /// A library component made of a list of elements; Count gives how many.
+    /// A library component made of a list of elements; Count gives how many, and IndexOf each
+    /// element's place (its Index).
     /// </summary>
-    public interface ILzgElementListComponent : ILzgComponent
+    public interface ILzgElementListComponent : ILzgComponent, ILzgObjectList
     {
         int Count
         {
