@@ -504,7 +504,11 @@ namespace LogicEditor
         private void MainForm_MdiChildActivate(object sender, EventArgs e)
         {
             if (this.ActiveMdiChild is LogicSchemeEditor)
+            {
                 ToolStripManager.Merge((this.ActiveMdiChild as LogicSchemeEditor).toolStripElementEditor, toolStripMain);
+                // the library lists the elements the active scheme's kind may use
+                logicLibraryControl.SetUsageInScheme((this.ActiveMdiChild as LogicSchemeEditor).LogicType);
+            }
         }
 
         /// <summary>

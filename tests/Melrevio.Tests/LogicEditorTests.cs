@@ -106,27 +106,16 @@ namespace Melrevio.Tests
         [Fact]
         public void LibraryFileLoadsItsGroupsAndElementsWithTheSchemesTheyServe()
         {
-            var file = Path.Combine(Path.GetTempPath(), "library-" + Guid.NewGuid().ToString("N") + ".xml");
-            File.WriteAllText(file, "<Library><Elements Name=\"Logic\" UsageInScheme=\"FP|CP\">"
-                + "<Element Name=\"AND\" ElementType=\"Common\" CommonElementType=\"And\" UsageInScheme=\"FP\" />"
-                + "<Element Name=\"RS\" ElementType=\"Common\" CommonElementType=\"RSTrigger\" UsageInScheme=\"FP|CB\" />"
-                + "</Elements></Library>");
-            try
-            {
-                var library = new LogicEditor.LogicLibrary();
-                library.Load(file);
+            // the library the editor ships beside its exe, where MainForm looks for it
+            var library = new LogicEditor.LogicLibrary();
+            library.Load(Path.Combine(Path.GetDirectoryName(typeof(LogicEditor.MainForm).Assembly.Location), "Library.xml"));
 
-                var group = Assert.IsType<LogicEditor.LogicLibraryGroupItem>(Assert.Single(library.Items));
-                Assert.Equal(LogicType.FP | LogicType.CP, group.Belonging);
-                var items = group.SubItems.Cast<LogicEditor.LogicLibraryElementItem>().ToList();
-                Assert.Equal(new[] { "AND(And)", "RS(RSTrigger)" }, items.Select(i => i.Title).ToArray());
-                Assert.Equal(new[] { LogicType.FP, LogicType.FP | LogicType.CB }, items.Select(i => i.Belonging).ToArray());
-                Assert.IsType<RSTriggerElement>(library.AllLibraryElements[1]);
-            }
-            finally
-            {
-                File.Delete(file);
-            }
+            var group = Assert.IsType<LogicEditor.LogicLibraryGroupItem>(Assert.Single(library.Items));
+            Assert.Equal(LogicType.FP | LogicType.CP, group.Belonging);
+            var items = group.SubItems.Cast<LogicEditor.LogicLibraryElementItem>().ToList();
+            Assert.Equal(new[] { "AND(And)", "OR(Or)", "RS(RSTrigger)" }, items.Select(i => i.Title).ToArray());
+            Assert.Equal(new[] { LogicType.FP, LogicType.FP, LogicType.FP | LogicType.CB }, items.Select(i => i.Belonging).ToArray());
+            Assert.IsType<RSTriggerElement>(library.AllLibraryElements[2]);
         }
 
         [Fact]
