@@ -1,5 +1,8 @@
 // Stand-in for the Excel interop Application, Workbooks and Workbook: workbooks are ClosedXML
 // workbooks, created empty or from a template file, opened from a file, saved with SaveAs.
+// Showing the application (Visible = true), where Excel would show its workbooks to the user,
+// writes each workbook that has no file yet to the temp folder under the name Excel gives it
+// (the template's name and a number, e.g. Settings1.xlsx).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -17,7 +20,20 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         public Workbooks Workbooks { get; }
-        public bool Visible { get; set; }
+
+        public bool Visible
+        {
+            get { return visible; }
+            set
+            {
+                visible = value;
+                if (!value) return;
+                foreach (Workbook workbook in Workbooks)
+                    if (workbook.FullName == null) workbook.SaveAs(Path.Combine(Path.GetTempPath(), workbook.Name + ".xlsx"));
+            }
+        }
+
+        private bool visible;
         public bool DisplayAlerts { get; set; } = true;
         public bool AskToUpdateLinks { get; set; } = true;
         public bool ScreenUpdating { get; set; } = true;
@@ -49,6 +65,7 @@ namespace Microsoft.Office.Interop.Excel
     public class Workbooks : IEnumerable
     {
         private readonly List<Workbook> items = new List<Workbook>();
+        private readonly Dictionary<string, int> made = new Dictionary<string, int>();
 
         internal Workbooks(Application application)
         {
@@ -65,7 +82,11 @@ namespace Microsoft.Office.Interop.Excel
             var path = Template as string;
             var xl = string.IsNullOrEmpty(path) ? new XLWorkbook() : new XLWorkbook(path);
             if (xl.Worksheets.Count == 0) xl.AddWorksheet("Sheet1");
-            return Track(new Workbook(Application, xl, null));
+            // named as Excel names it: Book1, Book2 ... or the template's name and a number
+            var name = string.IsNullOrEmpty(path) ? "Book" : Path.GetFileNameWithoutExtension(path);
+            made.TryGetValue(name, out int count);
+            made[name] = ++count;
+            return Track(new Workbook(Application, xl, null) { DefaultName = name + count });
         }
 
         /// <summary>Opens a workbook file; the other arguments of Excel's Open are accepted and not needed.</summary>
@@ -114,7 +135,8 @@ namespace Microsoft.Office.Interop.Excel
         internal XLWorkbook Xl { get; }
         public Application Application { get; }
         public string FullName { get; private set; }
-        public string Name => FullName == null ? "Book" : Path.GetFileName(FullName);
+        public string Name => FullName == null ? DefaultName : Path.GetFileName(FullName);
+        internal string DefaultName { get; set; } = "Book";
         public Sheets Worksheets { get; }
         public Sheets Sheets => Worksheets;
         public bool Saved { get; set; }
@@ -131,7 +153,8 @@ namespace Microsoft.Office.Interop.Excel
             object ConflictResolution = null, object AddToMru = null, object TextCodepage = null, object TextVisualLayout = null, object Local = null)
         {
             var path = Path.GetFullPath(Convert.ToString(Filename));
-            using (var stream = new FileStream(path, FileMode.Create, FileAccess.Write))
+            // read and write: a workbook made from a template is written through the package it reads
+            using (var stream = new FileStream(path, FileMode.Create, FileAccess.ReadWrite))
                 Xl.SaveAs(stream);
             FullName = path;
             Saved = true;

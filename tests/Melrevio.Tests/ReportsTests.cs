@@ -115,6 +115,35 @@ namespace Melrevio.Tests
         }
 
         [Fact]
+        public void ExcelSettingsReportOfACreatedConfigurationFillsTheTrippingMatrixOfTheShippedTemplate()
+        {
+            // as the configurator's menu runs it: the shipped template filled, then shown by Excel
+            // (the stand-in writes the shown workbook to the temp folder under Excel's name for it)
+            var config = CreateConfig();
+            var imos = config.Matrix.AddRow().Imos;
+            imos.Name = "Trip";
+            imos.UsedByOffMatrix = true;
+            new CZGConfigSettingsExcelReportGenerator().GenerateReport(config);
+
+            var path = Path.Combine(Path.GetTempPath(), Path.GetFileNameWithoutExtension(Melrevio.CzgServices.Properties.Resources.ReportFileName_ReportOnSettings) + "1.xlsx");
+            try
+            {
+                using (var xl = new XLWorkbook(path))
+                {
+                    var sheet = xl.Worksheet(Melrevio.CzgServices.Properties.Resources.ReportOnSettingsSheetName_TrippingMatrix);
+                    var template = sheet.DefinedName("ImosRow").Ranges.Single().FirstRow().RowNumber();
+                    Assert.True(sheet.Row(template).IsHidden);
+                    Assert.Equal(imos.Index + 1, sheet.Cell(template + 1, 2).GetDouble());
+                    Assert.Equal("Trip", sheet.Cell(template + 1, 3).GetString());
+                }
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
         public void SettingsTxtReportOfACreatedConfigurationListsItsValues()
         {
             var config = CreateConfig();
