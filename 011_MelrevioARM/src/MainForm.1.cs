@@ -280,7 +280,8 @@ namespace Melrevio.ARM
         /// <summary>
         /// The form of a TerminalForm; terminals with a configuration of the second series
         /// (CzgConfig2) get the forms of the second series where both exist. Null for a form this
-        /// program does not have.
+        /// program does not have. The names of an E3 terminal's own menu (e*) and the name the
+        /// Documents item asks for open the form that shows the same.
         /// </summary>
         private BaseForm CreateTerminalForm(TerminalForm formType, Terminal terminal)
         {
@@ -291,6 +292,7 @@ namespace Melrevio.ARM
                 case TerminalForm.AnalogueMeasures:
                     return second ? (BaseForm)new AnalogueMeasuresForm2(profile) : new AnalogueMeasuresForm(profile);
                 case TerminalForm.VectorMeasures:
+                case TerminalForm.ePhasorDiagram:
                     return second ? (BaseForm)new VectorsForm2(profile) : new VectorsForm(profile);
                 case TerminalForm.ProtectMeasures:
                     return second ? (BaseForm)new ProtectsForm2(profile) : new ProtectsForm(profile);
@@ -301,6 +303,7 @@ namespace Melrevio.ARM
                 case TerminalForm.BlockStates:
                     return second ? (BaseForm)new BlocksForm2(profile) : new BlocksForm(profile);
                 case TerminalForm.Oscills:
+                case TerminalForm.eOsc:
                     return second ? (BaseForm)new OscRecordsForm2(profile) : new OscRecordsForm(profile);
                 case TerminalForm.EmulIMOS:
                     return second ? (BaseForm)new EmulIMOSForm2() : new EmulIMOSForm(profile);
@@ -312,35 +315,90 @@ namespace Melrevio.ARM
                     return second ? (BaseForm)new GraphDiscreteSignalsForm2(profile) : new GraphDiscreteSignalsForm(profile);
                 case TerminalForm.LogicForm:
                     return second ? (BaseForm)new ARMCZGLogicForm2() : new ARMCZGLogicForm();
-                case TerminalForm.DiscreteSignals: return new DiscreteSignalsForm(profile);
+                case TerminalForm.DiscreteSignals:
+                case TerminalForm.eDiscrets: return new DiscreteSignalsForm(profile);
                 case TerminalForm.MemoryMap: return new MemMapForm(profile);
-                case TerminalForm.DTUst: return new DTForm();
-                case TerminalForm.ADCCoefUst: return new ADCSettingForm(profile);
+                case TerminalForm.DTUst:
+                case TerminalForm.eDT: return new DTForm();
+                case TerminalForm.ADCCoefUst:
+                    return second ? new ADCSettingForm(profile) : ConfigView(new ARMCZGADCChannelsForm(), terminal);
                 case TerminalForm.Registrator:
                 case TerminalForm.RegEvents:
-                case TerminalForm.RegisteredEvents: return new RegistratorForm2(profile);
+                case TerminalForm.RegisteredEvents:
+                case TerminalForm.eSoe:
+                case TerminalForm.eEventRecords: return new RegistratorForm2(profile);
                 case TerminalForm.FileManager:
                 case TerminalForm.fmFileManager:
-                case TerminalForm.ExplorerForm: return new ExplorerForm(profile);
+                case TerminalForm.ExplorerForm:
+                case TerminalForm.eExplorerTree: return new ExplorerForm(profile);
                 case TerminalForm.TerminalCommonStateForm:
                 case TerminalForm.CommonState: return new StatePanelCommonsForm(profile);
                 case TerminalForm.TerminalBlockStateForm:
                 case TerminalForm.BlockState: return new DiagnosticBlocksForm(profile);
                 case TerminalForm.SwitchRegistratorForm: return new SwitchRegForm(profile);
                 case TerminalForm.GraphMatrixForm: return new GraphMatrixForm(profile);
-                case TerminalForm.ProgramLiningsForm: return new ProgramLiningsSettingsForm(profile);
+                case TerminalForm.ProgramLiningsForm:
+                case TerminalForm.eProgramLinings:
+                    return second ? new ProgramLiningsSettingsForm(profile) : ConfigView(new ARMProgramLiningsForm(), terminal);
                 case TerminalForm.DSPDiagnosticForm: return new DSPDiagnosticForm(profile);
                 case TerminalForm.LogicTestForm: return new LogicTestForm2(profile);
                 case TerminalForm.IndicationTestForm: return new IndicationTestForm();
                 case TerminalForm.BlockDelayForm: return new BlockDelayForm();
                 case TerminalForm.NetworkDiagnostics: return new NetworkDiagnosticForm();
-                case TerminalForm.TerminalDocuments: return new TerminalDocuments();
+                case TerminalForm.TerminalDocuments:
+                case TerminalForm.TassMessageForm: return new TerminalDocuments();
                 case TerminalForm.UpaskMeasures: return new UpaskMeasuresForm();
                 case TerminalForm.UpaskTrancieverTest: return new UpaskTrancieverTestForm();
                 case TerminalForm.SmvBlockStatesForm:
                 case TerminalForm.SmvBlockStates: return new SmvBlockStatesForm();
+                // the settings views of the configuration (031's views as ARMCZGForms wraps them)
+                case TerminalForm.ProtectUst:
+                    return ConfigView(second ? (BaseForm)new ARMCZGProtectsForm2() : new ARMCZGProtectsForm(), terminal);
+                case TerminalForm.NominalUst:
+                    return ConfigView(second ? (BaseForm)new ARMCZGChainsView2() : new ARMCZGAnalogInputsForm(), terminal);
+                case TerminalForm.OscillUst:
+                case TerminalForm.eOscSettings:
+                    return ConfigView(second ? (BaseForm)new ARMCZGOscillographyForm2() : new ARMCZGOscillographyForm(), terminal);
+                case TerminalForm.ProtIOUst: return second ? ConfigView(new ARMCZGImosView2(), terminal) : null;
+                case TerminalForm.MatrixUst:
+                    return ConfigView(second ? (BaseForm)new ARMCZGMatrixForm2() : new ARMCZGMatrixForm(), terminal);
+                case TerminalForm.SysUst:
+                case TerminalForm.eSystemParameters:
+                    return ConfigView(second ? (BaseForm)new ARMSysSettingsForm2() : new ARMSysSettingsForm(), terminal);
+                case TerminalForm.RegUst:
+                    return ConfigView(second ? (BaseForm)new ARMCZGRegistratorForm2() : new ARMCZGRegistratorForm(), terminal);
+                case TerminalForm.OutMatrOffForm:
+                    return ConfigView(second ? (BaseForm)new ARMCZGOutMatrOffForm2() : new ARMCZGOutMatrOffForm(), terminal);
+                case TerminalForm.IndicationMatrForm: return second ? ConfigView(new ARMCZGIndicationMatrForm2(), terminal) : null;
+                case TerminalForm.SwitchRegistratorUst: return ConfigView(new ARMCZGSwitchResourceForm(), terminal);
+                case TerminalForm.LogicElementSettingsForm: return second ? ConfigView(new ARMCZGLogicElementsForm2(), terminal) : null;
+                case TerminalForm.CalcMeasuresForm:
+                case TerminalForm.CalculatedMeasures:
+                    if (!second)
+                        return null;
+                    return ConfigView(((CzgConfig2)terminal.Config).CzgVersion >= "4.5.0.3"
+                        ? (BaseForm)new ARMCZGCalculatedMeasuresForm_4503() : new ARMCZGCalculatedMeasuresForm2(), terminal);
+                case TerminalForm.CalculatedMeasuresUst:
+                case TerminalForm.CalcMeaSettings:
+                case TerminalForm.CalcMeasSettings: return second ? ConfigView(new ARMCalcMeaSettingsForm(), terminal) : null;
+                case TerminalForm.SwitchControlForm: return second ? ConfigView(new ARMCZGSwitchControlForm(), terminal) : null;
+                case TerminalForm.UserData: return second ? ConfigView(new ARMUserDataForm(), terminal) : null;
+                case TerminalForm.UpaskSettings: return second ? ConfigView(new ARMUpaskSettingsForm(), terminal) : null;
+                case TerminalForm.ElectronicKeys: return second ? ConfigView(new ARMElectronicKeysControlView(), terminal) : null;
+                case TerminalForm.ControlPermissionForm: return second ? ConfigView(new ARMControlPermissionForm(), terminal) : null;
                 default: return null;
             }
+        }
+
+        /// <summary>
+        /// A settings view of ARMCZGForms shows a configuration only once it is given one (its Term
+        /// is a plain property): it gets the terminal's configuration as it would on an update.
+        /// </summary>
+        private static BaseForm ConfigView(BaseForm view, Terminal terminal)
+        {
+            if (terminal != null && terminal.Config != null)
+                ((ITerminalSupport)view).UpdateConfig(terminal, terminal.Config);
+            return view;
         }
 
         #endregion

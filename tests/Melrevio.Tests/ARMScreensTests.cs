@@ -1,5 +1,13 @@
+using System.Reflection;
+using System.Windows.Forms;
+using Melrevio.ARM;
+using Melrevio.ARM.ARMCZGForms;
 using Melrevio.ARM.ARMGraph;
+using Melrevio.ARMLib.Data;
+using Melrevio.ARMLib.Terminals.TerminalE3;
+using Melrevio.CZGLib.CZG;
 using Xunit;
+using static Melrevio.Common.Types;
 using ZGraphFactory2 = Melrevio.ARM.ARMGraph2.ZGraphFactory;
 
 namespace Melrevio.Tests
@@ -47,6 +55,39 @@ namespace Melrevio.Tests
             Assert.False(Melrevio.ARM.CZGHelper.CheckCZGVersion(true, new int[0]));
             Assert.False(Melrevio.ARM.CZGHelper.CheckCZGVersion(true, null));
             Assert.True(Melrevio.ARM.CZGHelper.CheckCZGVersion(true, new[] { 1 }));
+        }
+
+        /// <summary>
+        /// Workstation: a line of a terminal's menu tree (its ClassName names a TerminalForm) opens
+        /// its screen through MainForm.OpenForm: the settings view for that name, registered for the
+        /// terminal and shown in the document area under the line's name.
+        /// </summary>
+        [Fact]
+        public void MenuLineOpensItsSettingsScreenForTheTerminal()
+        {
+            using (var main = new MainForm())
+            {
+                var terminal = new Terminal(null, TerminalHostApp.ARM, CzgConfigLanguage.Russian);
+                var root = new TreeNode("Bay 7") { Tag = new ARMMenuInfo(null, FormMode.None, terminal) };
+                var line = new TreeNode("Protection settings") { Tag = new ARMMenuInfo(new XmlForm("Protection settings", "ProtectUst"), FormMode.All, null) };
+                root.Nodes.Add(line);
+                var tree = (TreeView)Field(main, "treeViewTerminalMenu");
+                tree.Nodes.Add(root);
+                tree.SelectedNode = line;
+
+                typeof(MainForm).GetMethod("OpenFormBySelectedNode", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, null);
+
+                var form = ((Melrevio.ARMForms.FormList)Field(main, "_forms")).FindForm(terminal, TerminalForm.ProtectUst);
+                Assert.IsType<ARMCZGProtectsForm>(form);
+                Assert.Same(terminal, ((ARMCZGProtectsForm)form).Term);
+                Assert.Equal("Protection settings", form.TabText);
+                Assert.Same(Field(main, "dockPanelMain"), form.DockPanel);
+            }
+        }
+
+        private static object Field(object owner, string name)
+        {
+            return owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
     }
 }
