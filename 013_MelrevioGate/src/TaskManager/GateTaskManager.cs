@@ -403,7 +403,7 @@ namespace Melrevio.Gate.TaskManager
             {
                 task.ReturnMessage = Messages.CommandNotExecute;
                 task.State = TaskState.ErrorStop;
-                Owner.AppendToLog(LogLevel.Error, string.Format(Resources.GateTaskManager_ExecuteCommand_Exception + " " + e.Message + " trace: " + e.StackTrace, task.Command), e);
+                Owner.AppendToLog(LogLevel.Error, string.Format(Resources.GateTaskManager_ExecuteCommand_Exception, task.Command, e.Message, e.StackTrace), e);
             }
         }
 
