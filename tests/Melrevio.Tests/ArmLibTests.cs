@@ -5,23 +5,7 @@ using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 using System.Xml;
-using System.Collections.Concurrent;
-using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
-using System.Runtime.Serialization;
-using System.Threading;
-using System.Threading.Tasks;
 using Melrevio.ARMLib;
-using Melrevio.ARMLib.Classes;
-using Melrevio.ARMLib.FileManager;
-using Melrevio.ARMLib.Terminals.TerminalE3;
-using Melrevio.CZGLib.CZG;
-using Melrevio.Gate;
-using Melrevio.Gate.ClientConnection;
-using Melrevio.Gate.DeviceConnection;
-using Melrevio.UUtils;
-using Microsoft.Win32;
 using Melrevio.ARMLib.Data;
 using Melrevio.ARMLib.MemoryMap;
 using Melrevio.ARMLib.Registrator.RegParser;
@@ -361,89 +345,6 @@ namespace Melrevio.Tests
             {
                 listener.Stop();
             }
-        }
-
-        /// <summary>
-        /// A file command of the workstation's core is answered by the Gate's task manager: a file
-        /// of the Gate's folder asked for as a server file (the core's pmFileGetListFromServer, the
-        /// Gate's RECV_FILE_TCP_IP_FROM_SERVER) comes back in parts, with its attributes and its
-        /// end, and the core's file task puts it where it was asked to. The Gate's line runs on the
-        /// terminal stand-in as in GateTests.
-        /// </summary>
-        [Fact]
-        public void CoreFileCommandIsAnsweredByTheGateTaskManager()
-        {
-            Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run").Close();
-            var dir = Path.Combine(Path.GetTempPath(), "armfile-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            var data = Path.Combine(dir, "terminal.txt");
-            File.WriteAllText(data, "unit 1\nterminfo czg=0001.dcf|func=1|caption=Stand-in|name=SIM|num=1|half=0|version=7.1.0.9|object=Line 1\n");
-            var terminalData = TerminalSimulator.Terminal.Load(data);
-            var device = new TcpListener(IPAddress.Loopback, 0);
-            device.Start();
-            Task.Run(() => { try { while (true) { var c = device.AcceptTcpClient(); Task.Run(() => TerminalSimulator.Program.Serve(c, terminalData, false)); } } catch (SocketException) { } });
-            var free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            var clientPort = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            var settingsFile = Path.Combine(dir, "GateSettings.xml");
-            File.WriteAllText(settingsFile, File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(GateTests).Assembly.Location), "GateSettings.xml"))
-                .Replace("TCPPort=\"7500\"", "TCPPort=\"" + clientPort + "\" AuthorizationDisable=\"True\"")
-                .Replace("ParamValue=\"15020\"", "ParamValue=\"" + ((IPEndPoint)device.LocalEndpoint).Port + "\""));
-            var gate = (Gate.Gate)FormatterServices.GetUninitializedObject(typeof(Gate.Gate));
-            gate.GatePathSettings = new GatePathes();
-            gate.DeviceConnections = new ConcurrentList<DeviceConnectionObj>();
-            gate.ClientConnections = new ConcurrentList<ClientConnectionObj>();
-            gate.GateSettings = new Gate.Settings(gate, settingsFile);
-            gate.GateSettings.Load();
-            typeof(Gate.Gate).GetField("tryConnectTokenSource", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(gate, new CancellationTokenSource());
-            var gateFile = Path.Combine(gate.GatePathSettings.EtcFolder, "arm-" + Guid.NewGuid().ToString("N") + ".txt");
-            var text = string.Concat(Enumerable.Repeat("line of the Gate's file\n", 500));
-            File.WriteAllText(gateFile, text);
-            Core core = null;
-            var variables = new CoreVariables
-            {
-                ServerList = "127.0.0.2:" + clientPort + ":1",
-                UsableTerminals = new List<int>(),
-                UsableTerminalInfos = new List<UsableTerminalInfo>(),
-                PacketDelegate = (s, e) => core.HandleData(s, e)
-            };
-            try
-            {
-                typeof(Gate.Gate).GetMethod("Connect", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(gate, null);
-                var line = gate.DeviceConnections.Single();
-                for (var i = 0; i < 100 && !line.HasTerminals; i++) Thread.Sleep(100);
-                using (core = new Core(variables, null, TerminalHostApp.ARM))
-                {
-                    core.ConnectToServers();
-                    var terminal = new Terminal(core.tcpConnections.Single(), TerminalHostApp.ARM, CzgConfigLanguage.Russian) { TerminalInfo = new TermInfo { TERM_ID_ = 1 } };
-                    // the core's handler, joined as HandleData joins it for each terminal the Gate lists
-                    terminal.fileManager.RecieveFromServerCommandEvent += (EventHandler<DoCommandHandleEventArgs>)Delegate.CreateDelegate(
-                        typeof(EventHandler<DoCommandHandleEventArgs>), core, "fileManager_RecieveFromServerCommandEvent");
-                    var received = new FileWaiter();
-                    var dest = Path.Combine(dir, "received.txt");
-                    terminal.fileManager.AddTask(1, 0, FileOperationType.RecieveFromServ, Path.GetFileName(gateFile), dest, received, Melrevio.ARMLib.FileManager.DIR.DIR_ETC);
-
-                    Assert.True(received.Done.Wait(20000));
-                    Assert.True(received.Handled);
-                    Assert.Equal(text, File.ReadAllText(dest));
-                }
-            }
-            finally
-            {
-                gate.Dispose();
-                device.Stop();
-                File.Delete(gateFile);
-                Directory.Delete(dir, true);
-            }
-        }
-
-        private sealed class FileWaiter : IFileWaitObject
-        {
-            public readonly ManualResetEventSlim Done = new ManualResetEventSlim();
-            public bool Handled;
-            public void Handle(object filetask) { Handled = true; Done.Set(); }
-            public void HandleError(object filetask) { Done.Set(); }
         }
     }
 }

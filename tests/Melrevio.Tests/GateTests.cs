@@ -478,5 +478,69 @@ namespace Melrevio.Tests
                 Directory.Delete(dir, true);
             }
         }
+
+        /// <summary>
+        /// A file command of the workstation's core is answered by the Gate's task manager: a file of
+        /// the terminal stand-in's C:\ asked for as the core asks for a configuration file (its file
+        /// info, pmFileGetInfo, then the file, pmFileRead) comes back through the Gate's file commands
+        /// (GET_FILE_INFO, RECV_FILE_TCP_IP, read from the terminal with the file function) and the
+        /// core's file task puts it where it was asked to.
+        /// </summary>
+        [Fact]
+        public void CoreFileCommandIsAnsweredByTheGateTaskManager()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "gate-" + Guid.NewGuid().ToString("N"));
+            var shipped = Path.GetDirectoryName(typeof(GateTests).Assembly.Location);
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "terminal.txt"), "unit 1\nfiles disk\n");
+            Directory.CreateDirectory(Path.Combine(dir, "disk"));
+            File.Copy(Path.Combine(shipped, "disk", "sh.ini"), Path.Combine(dir, "disk", "sh.ini"));
+            var terminal = Terminal.Load(Path.Combine(dir, "terminal.txt"));
+            var device = ServeStandIn(c => TerminalSimulator.Program.Serve(c, terminal, false), out var devicePort);
+            var gate = ConnectGate(dir, 1, devicePort, s => s.CommonSettingsObj.AuthorizationDisable.Value = true);
+            Melrevio.ARMLib.Classes.Core core = null;
+            var variables = new Melrevio.ARMLib.Classes.CoreVariables
+            {
+                ServerList = "127.0.0.2:" + gate.DeviceConnections.Single().ListenerTCPPort + ":1",
+                UsableTerminals = new List<int>(),
+                UsableTerminalInfos = new List<Melrevio.ARMLib.Classes.UsableTerminalInfo>(),
+                PacketDelegate = (sender, e) => core.HandleData(sender, e)
+            };
+            try
+            {
+                for (var i = 0; i < 100 && !gate.DeviceConnections.Single().HasTerminals; i++) Thread.Sleep(100);
+                using (core = new Melrevio.ARMLib.Classes.Core(variables, null, Melrevio.ARMLib.Terminals.TerminalE3.TerminalHostApp.ARM))
+                {
+                    core.ConnectToServers();
+                    var armTerminal = new Melrevio.ARMLib.Terminals.TerminalE3.Terminal(core.tcpConnections.Single(),
+                        Melrevio.ARMLib.Terminals.TerminalE3.TerminalHostApp.ARM, Melrevio.CZGLib.CZG.CzgConfigLanguage.Russian)
+                    { TerminalInfo = new TermInfo { TERM_ID_ = 1 } };
+                    // the core's handlers, joined as HandleData joins them for each terminal the Gate lists
+                    armTerminal.fileManager.CreateTaskEvent += core.fileManager_CreateTaskEvent;
+                    armTerminal.fileManager.RecieveCommandEvent += core.fileManager_RecieveCommandEvent;
+                    var received = new FileWaiter();
+                    var dest = Path.Combine(dir, "received", "sh.ini");
+                    armTerminal.fileManager.AddTask(1, 0, Melrevio.ARMLib.FileManager.FileOperationType.Recieve, @"C:\sh.ini", dest, received);
+
+                    Assert.True(received.Done.Wait(20000));
+                    Assert.True(received.Handled);
+                    Assert.Equal(File.ReadAllText(Path.Combine(dir, "disk", "sh.ini")), File.ReadAllText(dest));
+                }
+            }
+            finally
+            {
+                gate.Dispose();
+                device.Stop();
+                Directory.Delete(dir, true);
+            }
+        }
+
+        private sealed class FileWaiter : IFileWaitObject
+        {
+            public readonly ManualResetEventSlim Done = new ManualResetEventSlim();
+            public bool Handled;
+            public void Handle(object filetask) { Handled = true; Done.Set(); }
+            public void HandleError(object filetask) { Done.Set(); }
+        }
     }
 }
