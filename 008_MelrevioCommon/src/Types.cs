@@ -847,7 +847,7 @@ namespace Melrevio.Common
             SERV_FILE_OPEN_ERROR = 0x107f,
             SERV_FILE_SIZE_TOO_LARGE = 0x1080,
             SERV_FILTER_NOTIFY = 0x1081,
-            SERV_GET_TERM_INFO = 0x1082,
+            SERV_GET_TERM_INFO = SERV_PRESENT_TERMS,
             SERV_GET_TERM_INFO_EXT = 0x1083,
             SERV_NOT_ENOUGH_SPACE = 0x1084,
             SERV_RECV_FILE_COMPLETE = 0x1085,
