@@ -311,9 +311,8 @@ namespace Melrevio.Tests
                 row(terminals, 3, new[] { "X1:2", "Aк", "ТТ ввода", "A1" });
                 xl.SaveAs(path);
             }
-            // two input rows for the two signals (a terminal's library gives its service inputs)
+            // two input rows for the two signals: the library's service input and one added
             var config = CreateConfig();
-            config.Matrix.AddRow(0);
             config.Matrix.AddRow(1);
 
             // as the configurator's MainForm runs it: the options form with every part chosen
