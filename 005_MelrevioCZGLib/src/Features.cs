@@ -354,10 +354,10 @@ namespace Melrevio.CZGLib {
         public static readonly string None = "none";
 
         // Functionality codes of the Pro KEU licence that 031's LogicElementsEditor2 compares with the client's FuncCode;
-        // no value is shown anywhere, so they continue after the last FunctionalityCode (12).
+        // no value is shown anywhere, so they are negative: no function code a terminal reports is one of them.
         public enum CzgProKEUFuncCode2 {
-            NAP_UIN = 13,
-            MAI = 14
+            NAP_UIN = -13,
+            MAI = -14
         }
     }
 }

@@ -58,20 +58,21 @@ namespace Melrevio.Common
     /// </summary>
     UPASK_Digital_Unit = 12,
     /// <summary>
-    /// Functions the ARM's Core lets work without a licence (Core.CanWorkWithoutLicence)
+    /// Functions the ARM's Core lets work without a licence (Core.CanWorkWithoutLicence).
+    /// Their codes are not known: negative, so no function-code byte a terminal reports is one of them
     /// </summary>
-    ArchiveJurnalIntegrityControl,
-    Diag2,
-    Diag3,
-    IncrementCalculatingMeasurments,
-    MeasuringPotentialMaxTo4,
-    DownLoadFile,
-    UpLoadFile,
-    CustomerTypeControl,
-    // named by 031's document (config function code that sets the configurator's licence)
-    Commissioning,
-    Service,
-    Terminal,
-    TerminalExtended
+    ArchiveJurnalIntegrityControl = -1,
+    Diag2 = -2,
+    Diag3 = -3,
+    IncrementCalculatingMeasurments = -4,
+    MeasuringPotentialMaxTo4 = -5,
+    DownLoadFile = -6,
+    UpLoadFile = -7,
+    CustomerTypeControl = -8,
+    // named by 031's document (config function code that sets the configurator's licence); codes not known either
+    Commissioning = -9,
+    Service = -10,
+    Terminal = -11,
+    TerminalExtended = -12
   }
 }
