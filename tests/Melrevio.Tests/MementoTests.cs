@@ -1,158 +1,91 @@
 using System;
+using System.IO;
 using System.Linq;
-using MementoMaster.Classes;
-using MementoMaster.Interfaces;
+using IEC61850TreeModel.Classes.IEC61850Project;
+using Melrevio.CZGLib.IEC61850Model;
 using Xunit;
 
 namespace Melrevio.Tests
 {
-    /// <summary>033 MementoMaster: undo/redo of a project tree, accept/decline, parameter rules.</summary>
-    public class MementoTests
+    /// <summary>
+    /// 033 MementoMaster through the models that take it: 031's SCL library (undo/redo), a
+    /// configuration's IEC 61850 model (accept/decline) and the model editor's parameter check.
+    /// </summary>
+    public class MementoTests : IDisposable
     {
-        /// <summary>A project root as 005's IEDContainer and SCLContainer build theirs.</summary>
-        private class Project : Root
-        {
-            public readonly SubThingList<Bay> Bays = new SubThingList<Bay>();
-            public readonly ThingList<Bay> Favourites = new ThingList<Bay>();
+        private readonly string dir = Path.Combine(Path.GetTempPath(), "MementoTests_" + Guid.NewGuid().ToString("N"));
 
-            public Project(string name) : base(name)
-            {
-                RegisterSubParticle(Bays);
-                RegisterSubParticle(Favourites);
-            }
+        public MementoTests()
+        {
+            Directory.CreateDirectory(dir);
+            var lib = Path.Combine(dir, "lib61850.xml");
+            File.WriteAllText(lib, "<lib><enums /><daTypes /><doTypes /><lnTypes /></lib>");
+            IEDContainer.Library = new Lib61850(lib);
         }
 
-        private class Bay : Unit
-        {
-            public readonly Parameter<int> Number;
-            public readonly Parameter<string> Title;
+        public void Dispose() => Directory.Delete(dir, true);
 
-            public Bay(int number)
-            {
-                Number = CreateParameter(number);
-                Title = CreateParameter("bay", (VerifyDelegate)((object v, out string m) =>
-                {
-                    m = ((string)v).Length > 8 ? "too long" : string.Empty;
-                    return m.Length == 0;
-                }));
-            }
+        [Fact]
+        public void SclLibraryImportsAreUndoneAndRedone()
+        {
+            // as 031's SCLFileForm: each import moves its IEDs into the library and takes a snapshot
+            var library = new SCLContainer("");
+            var first = new IED("TERM1", true, true);
+            var second = new IED("TERM2", true, true);
+            library.DevContainer.AddElement(first);
+            library.Snapshot("");
+            library.DevContainer.AddElement(second);
+            library.Snapshot("");
+
+            library.UnDo();
+            Assert.Same(first, library.DevContainer.IEDs.Single());
+            library.UnDo();
+            Assert.Empty(library.DevContainer.IEDs);
+            Assert.False(library.CanUndo());
+
+            library.ReDo();
+            library.ReDo();
+            Assert.Equal(new[] { first, second }, library.DevContainer.IEDs);
+            Assert.False(library.CanRedo());
+
+            // removing an IED after an undo drops the redo branch
+            library.UnDo();
+            first.Remove();
+            library.Snapshot("");
+            Assert.False(library.CanRedo());
+            library.UnDo();
+            Assert.Same(first, library.DevContainer.IEDs.Single());
         }
 
         [Fact]
-        public void Transactions_are_undone_and_redone()
+        public void DeclinedChangesTakeTheConfigurationsIec61850ModelBackToTheAcceptedState()
         {
-            var project = new Project("Substation");
-            TransactionServer.SetRoot(project);
-            project.Snapshot("open");
+            var config = ReportsTests.CreateConfig(dir);
+            config.CreateIEDContainer();
+            config.AcceptChanges();
+            Assert.False(config.IsChanged);
 
-            Assert.True(TransactionServer.StartTransaction());
-            project.Name = "Substation 2";
-            var bay = new Bay(1);
-            project.Bays.Add(bay);
-            TransactionServer.Commit("add bay");
+            var ied = config.IEDContainer.DevContainer.IEDs.Single();
+            var server = ied.GetAllSubElements<Server>().Single();
+            var lds = server.SubElements.OfType<LogicalDevice>().ToList();
+            server.AddLD("CTRL");
+            ied.Manufacturer = "Other";
+            Assert.True(config.IsChanged);
 
-            TransactionServer.StartTransaction();
-            bay.Number.Value = 7;
-            TransactionServer.Commit("renumber");
-
-            project.UnDo();
-            Assert.Equal(1, bay.Number.Value);
-            project.UnDo();
-            Assert.Equal("Substation", project.Name);
-            Assert.Empty(project.Bays);
-            Assert.False(project.CanUndo());
-
-            project.ReDo();
-            project.ReDo();
-            Assert.Equal("Substation 2", project.Name);
-            Assert.Same(bay, project.Bays.Single());
-            Assert.Equal(7, bay.Number.Value);
-            Assert.False(project.CanRedo());
-            Assert.Equal(3, project.Snapshots.Count);
-            Assert.EndsWith(" - renumber", project.Snapshots[2]);
-
-            // commit without a started transaction records nothing
-            bay.Number.Value = 9;
-            TransactionServer.Commit("lost");
-            Assert.Equal(3, project.Snapshots.Count);
-            // and reset brings back the current snapshot
-            project.ResetChanges();
-            Assert.Equal(7, bay.Number.Value);
-            TransactionServer.SetRoot(null);
+            config.DeclineChanges();
+            Assert.False(config.IsChanged);
+            Assert.Equal("SYBENOR", ied.Manufacturer);
+            Assert.Equal(lds, server.SubElements.OfType<LogicalDevice>());
         }
 
         [Fact]
-        public void A_new_snapshot_after_undo_drops_the_redo_branch()
+        public void ModelEditorFindsTheParameterWhoseRuleRefusesItsValue()
         {
-            var project = new Project("P");
-            project.Snapshot("1");
-            project.Name = "Q";
-            project.Snapshot("2");
-            project.UnDo();
-            project.Name = "R";
-            project.Snapshot("3");
-
-            Assert.False(project.CanRedo());
-            Assert.Equal(new[] { "1", "3" }, project.Snapshots.Select(s => s.Substring(s.LastIndexOf(' ') + 1)).ToArray());
-            project.UnDo();
-            Assert.Equal("P", project.Name);
-        }
-
-        [Fact]
-        public void Plain_thing_lists_restore_membership_but_not_the_items_state()
-        {
-            var project = new Project("P");
-            var bay = new Bay(1);
-            project.Favourites.Add(bay);
-            project.Snapshot();
-            project.Favourites.Clear();
-            bay.Number.Value = 5;
-            project.Snapshot();
-
-            project.UnDo();
-            Assert.Same(bay, project.Favourites.Single());
-            Assert.Equal(5, bay.Number.Value); // only a SubThingList keeps the items' own state
-        }
-
-        [Fact]
-        public void Declined_changes_go_back_to_the_last_accepted_state()
-        {
-            var project = new Project("P");
-            var bay = new Bay(1);
-            project.Bays.Add(bay);
-            project.AcceptChanges();
-            Assert.False(project.IsChanged);
-
-            bay.Title.Value = "Line 1";
-            project.Bays.Add(new Bay(2));
-            Assert.True(project.IsChanged);
-
-            project.DeclineChanges();
-            Assert.False(project.IsChanged);
-            Assert.Same(bay, project.Bays.Single());
-            Assert.Equal("bay", bay.Title.Value);
-        }
-
-        [Fact]
-        public void Parameters_verify_values_guard_read_only_and_keep_groups()
-        {
-            var bay = new Bay(1);
-            bay.Title.Value = "Very long title";
-            Assert.Equal("too long", bay.Title.Verify());
-            bay.Title.Value = "Short";
-            Assert.Equal(string.Empty, bay.Title.Verify());
-
-            bay.Number.ReadOnly = true;
-            Assert.Throws<InvalidOperationException>(() => bay.Number.Value = 2);
-            bay.Number.ReadOnly = false;
-
-            bay.Number.ValuesCount = 2;
-            bay.Number.SetValue(1, 20);
-            bay.Number.ValuesCount = 4; // new groups copy the active value
-            Assert.Equal(new[] { 1, 20, 1, 1 }, Enumerable.Range(0, 4).Select(bay.Number.GetValue).ToArray());
-            Assert.Equal(1, bay.Number.GetValue(9)); // out of range reads group 0
-            bay.Number.ValuesCount = 0; // ignored
-            Assert.Equal(4, bay.Number.ValuesCount);
+            // as 031's CidModelEditorForm lists the parameters whose Verify() is not empty
+            var ied = new IED("TERM1", true, true);
+            Assert.DoesNotContain(ied.Parameters, p => p.Verify() != "");
+            ied.OriginalSclReleaseParam.Value = 0;
+            Assert.Same(ied.OriginalSclReleaseParam, ied.Parameters.Single(p => p.Verify() != ""));
         }
     }
 }

@@ -31,5 +31,16 @@ namespace Melrevio.CZGLib.CZG
             if (unit != null)
                 unit.AcceptChanges();
         }
+
+        /// <summary>
+        /// Declines changes on the Unit only, as AcceptChanges accepts them there: the base value
+        /// arrays still hold the value from before the Unit was set.
+        /// </summary>
+        protected internal override void DeclineChanges()
+        {
+            var unit = Value as Unit;
+            if (unit != null)
+                unit.DeclineChanges();
+        }
     }
 }
