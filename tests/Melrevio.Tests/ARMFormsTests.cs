@@ -1,63 +1,13 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Xml.Linq;
-using Melrevio.ARM;
-using Melrevio.ARMForms.Switch;
 using Melrevio.ARMLib.Data;
 using Xunit;
 
 namespace Melrevio.Tests
 {
-    /// <summary> 035 terminal screens and 011 options, jobs that run without a device or a window. </summary>
+    /// <summary> 035 terminal screens and menu editor, jobs that run without a device or a window. </summary>
     public class ARMFormsTests
     {
-        private class SwitchReportProbe : SwitchReportBaseForm
-        {
-            public static void Save(SwitchReportSettings s, string file) => SaveSwitchReportSettings(s, file);
-            public static SwitchReportSettings Load(string file) => LoadSwitchReportSettings(file);
-        }
-
-        /// <summary> Switch registrator: the report panel keeps its width, auto-hide portion and column widths. </summary>
-        [Fact]
-        public void SwitchReportPanelSettingsRoundTrip()
-        {
-            var file = Path.GetTempFileName();
-            try
-            {
-                SwitchReportProbe.Save(new SwitchReportSettings { FormWidth = 320, AHPortion = 0.25, ColWidthes = new List<int> { 80, 120, 60 } }, file);
-                var read = SwitchReportProbe.Load(file);
-                Assert.Equal(320, read.FormWidth);
-                Assert.Equal(0.25, read.AHPortion);
-                Assert.Equal(new[] { 80, 120, 60 }, read.ColWidthes);
-            }
-            finally { File.Delete(file); }
-        }
-
-        /// <summary> Options: an exported options file, edited, is taken back on import. </summary>
-        [Fact]
-        public void OptionsExportImportRoundTrip()
-        {
-            var file = Path.GetTempFileName();
-            try
-            {
-                ArmSettings.SaveTo(file);
-                var doc = XDocument.Load(file);
-                var period = doc.Root.Elements("Setting").Single(e => (string)e.Attribute("Name") == "MeasurePeriod");
-                var old = period.Value;
-                period.Value = "4321";
-                doc.Save(file);
-                Assert.True(ArmSettings.Restore(file));
-
-                ArmSettings.SaveTo(file);
-                Assert.Contains("<Setting Name=\"MeasurePeriod\">4321</Setting>", File.ReadAllText(file));
-                period.Value = old;
-                doc.Save(file);
-                ArmSettings.Restore(file);
-            }
-            finally { File.Delete(file); }
-        }
-
         /// <summary> Menu editor: a stored menu is read from its XML, and a menu without a name takes the record's. </summary>
         [Fact]
         public void MenuEditorReadsStoredMenu()

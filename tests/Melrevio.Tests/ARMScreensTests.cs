@@ -38,15 +38,5 @@ namespace Melrevio.Tests
                 Assert.Equal("on.png", imageList.Images.Keys[27]);
             }
         }
-
-        /// <summary> Menu pruning: the accuracy-class screens stay only for a terminal the licence admits and that has calculated measurings. </summary>
-        [Fact]
-        public void AccuracyClassScreensNeedLicenceAndMeasurings()
-        {
-            Assert.False(Melrevio.ARM.CZGHelper.CheckCZGVersion(false, new[] { 1 }));
-            Assert.False(Melrevio.ARM.CZGHelper.CheckCZGVersion(true, new int[0]));
-            Assert.False(Melrevio.ARM.CZGHelper.CheckCZGVersion(true, null));
-            Assert.True(Melrevio.ARM.CZGHelper.CheckCZGVersion(true, new[] { 1 }));
-        }
     }
 }

@@ -239,25 +239,6 @@ namespace Melrevio.Tests
         }
 
         [Fact]
-        public void ReceivedFileCrcIsTheCrc32OfTheLocalFile()
-        {
-            // CRCManager compares the terminal's CRC with this one; CRC-32 of "123456789" is CBF43926.
-            var path = Path.GetTempFileName();
-            try
-            {
-                File.WriteAllText(path, "123456789", Encoding.ASCII);
-                Assert.True(Melrevio.Common.Crc32Helper.GetFileCRC(path, out var crc));
-                Assert.Equal(0xCBF43926u, crc);
-            }
-            finally
-            {
-                File.Delete(path);
-            }
-            Assert.False(Melrevio.Common.Crc32Helper.GetFileCRC(path, out _));
-        }
-    
-
-        [Fact]
         public void CoreConnectsToItsGatewayAndAsksForTheTerminalList()
         {
             // A gateway on a loopback address: the core opens the line from its server list

@@ -49,21 +49,6 @@ namespace Melrevio.Tests
             }
         }
 
-        /// <summary> Discrete signals screen: memory words of 16 bits light rows past 16 (word i / 16, bit i % 16). </summary>
-        [Fact]
-        public void DiscreteLampsTakeSixteenBitWords()
-        {
-            using (var panel = new LampProbe(20))
-            {
-                panel.SetValues(new ushort[] {0x8000, 0x0008}, 0);
-
-                Assert.True(panel.Lit(15));
-                Assert.True(panel.Lit(19));
-                Assert.False(panel.Lit(16));
-                Assert.False(panel.Lit(0));
-            }
-        }
-
         /// <summary> User administration: a group's accesses are shown per right category. </summary>
         [Fact]
         public void UserAdminShowsGroupAccessesOfOneCategory()

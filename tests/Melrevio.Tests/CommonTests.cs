@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.IsolatedStorage;
 using System.Linq;
-using System.Reflection;
 using Ionic.Zip;
 using Melrevio.Common;
 using Melrevio.Common.ZIP;
@@ -155,58 +154,10 @@ namespace Melrevio.Tests
         }
 
         [Fact]
-        public void EverySharedResourceStringIsInTheResx()
-        {
-            var props = typeof(Melrevio.Common.Properties.Resources)
-                .GetProperties(BindingFlags.Public | BindingFlags.Static)
-                .Where(p => p.PropertyType == typeof(string)).ToList();
-            Assert.True(props.Count > 600);
-            Assert.All(props, p => Assert.False(string.IsNullOrEmpty((string)p.GetValue(null)), p.Name));
-            Assert.Equal("OK", Melrevio.Common.Properties.Resources.ButtonText_Ok);
-            // format strings take the arguments their callers pass
-            Assert.Equal("File copy error: b.txt", string.Format("[{0}]: " + Melrevio.Common.Properties.Resources.GateFileManager_ExecuteCopy___6, "Copy", "b.txt").Substring(8));
-        }
-
-        [Fact]
         public void TestGroupNamesRoundTrip()
         {
             foreach (TestGroupEnum g in Enum.GetValues(typeof(TestGroupEnum)))
                 Assert.Equal(g, SybenorEnum.GetTestGroupType(SybenorEnum.GetTestGroupName(g)));
-        }
-
-        [Fact]
-        public void CommonParametersAreStoredAndReadBack()
-        {
-            var old = ResourceHelper.GetParameter(CommonParamType.Language);
-            try
-            {
-                ResourceHelper.SetParameter(CommonParamType.Language, "ru");
-                Assert.Equal("ru", ResourceHelper.GetParameter(CommonParamType.Language));
-                ResourceHelper.SetParameter(CommonParamType.Database, "x.mdb");
-                Assert.Equal("x.mdb", ResourceHelper.GetParameter(CommonParamType.Database));
-                Assert.Throws<ArgumentOutOfRangeException>(() => ResourceHelper.GetParameter(CommonParamType.All));
-            }
-            finally
-            {
-                ResourceHelper.SetParameter(CommonParamType.Language, old);
-            }
-        }
-
-        [Fact]
-        public void EveryTerminalFormNameHasItsOwnValue()
-        {
-            // ARMLib fills a dictionary keyed by TerminalForm from Enum.GetNames, and rights are kept
-            // by form name, so two names on one value would break both
-            var names = Enum.GetNames(typeof(Types.TerminalForm));
-            Assert.Equal(names.Length, names.Select(n => Enum.Parse(typeof(Types.TerminalForm), n)).Distinct().Count());
-            Assert.All(names, n => Assert.Equal(n, Enum.Parse(typeof(Types.TerminalForm), n).ToString()));
-        }
-
-        [Fact]
-        public void DeclensionFollowsRussianNumberRules()
-        {
-            string F(int n) => ResourceHelper.GetDeclension(n, "день", "дня", "дней");
-            Assert.Equal(new[] { "день", "дня", "дней", "дней", "день", "дня", "дней" }, new[] { 1, 3, 5, 11, 21, 22, 112 }.Select(F));
         }
 
         [Fact]

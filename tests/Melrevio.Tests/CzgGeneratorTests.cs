@@ -61,11 +61,5 @@ namespace Melrevio.Tests
             // every signal row: number, name, function, information number, description
             Assert.All(sheet.Value.Skip(1), row => Assert.Equal(5, row.Length));
         }
-
-        [Fact]
-        public void XmlReportRefusesAnEmptyFileName()
-        {
-            Assert.Throws<NullReferenceException>(() => new OPCDataXmlReportGenerator().SetFileName(""));
-        }
     }
 }

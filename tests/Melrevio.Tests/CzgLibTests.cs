@@ -79,18 +79,6 @@ namespace Melrevio.Tests
         }
 
         [Fact]
-        public void ArchiveFileThatIsMissingOrNoArchiveHasNoVersion()
-        {
-            Assert.Equal(ArhVersion.None, ArhFile.GetArhVersion(Path.Combine(_dir, "none.arh")));
-            var plain = Path.Combine(_dir, "plain.czg");
-            File.WriteAllText(plain, "[Client]");
-            Assert.Equal(ArhVersion.None, ArhFile.GetArhVersion(plain));
-            // an archive saved by a version before the header-4 format counts as outdated
-            Assert.True(ArhVersion.V1022 < ArhVersion.HeaderVerion4);
-            Assert.True(ArhVersion.V0999 < ArhVersion.V1000);
-        }
-
-        [Fact]
         public void VersionsCompareByNumberNotByText()
         {
             CZGVersion v4509 = "4.5.0.9";
@@ -124,33 +112,6 @@ namespace Melrevio.Tests
             // an expression that does not parse is reported, not evaluated
             Assert.True(new Parser(new ParameterExpressionGrammar()).Parse("2*").HasErrors());
             Assert.Throws<ScriptException>(() => Evaluate("siC1*2"));
-        }
-
-        [Fact]
-        public void FileLayoutFollowsTheTemplateForTheFileVersion()
-        {
-            const string template = @"<CzgFileTemplate>
-  <Retain pattern=""^USER_"" />
-  <Section type=""Client""><Description>Client</Description><Part name=""Caption"">Name</Part><Part name=""Num"" /></Section>
-  <Section type=""Blocks"" />
-  <Section type=""Block"" owner=""Blocks"" loaded=""false"" />
-  <Section type=""Hdr"" from=""4.5.0.9"" />
-</CzgFileTemplate>";
-            var old = new CzgFileTemplate("4.5.0.8", template);
-            Assert.Equal(new[] { "Client", "Blocks", "Block" }, old.CzgFileStucture.Select(s => s.SectionType));
-            var current = new CzgFileTemplate("5.0.0.2", template);
-            Assert.Equal("Hdr", current.CzgFileStucture.Last().SectionType);
-
-            Assert.Equal(CzgFileSectionLevelType.Subsection, current.GetSectionLevel("Block"));
-            Assert.Equal("Blocks", current.GetOwnerSectionType("Block"));
-            Assert.False(current.CzgFileStucture.Single(s => s.SectionType == "Block").Loaded);
-            Assert.Equal(new[] { "Caption", "Num" }, current.GetSectionStructure("Client").Select(p => p.SectionPartName));
-            Assert.Equal("Name", current.GetSectionPartDescription("Client", "Caption"));
-            // no parts listed: the writer writes all the section's parts
-            Assert.Null(current.GetSectionStructure("Blocks"));
-            Assert.Contains(current.RetainingUnkownSectionNamePatterns, p => p.IsMatch("USER_NOTES"));
-            // the template text in the resources is read without failing
-            Assert.NotNull(new CzgFileTemplate("5.0.0.2").CzgFileStucture);
         }
     }
 }

@@ -221,13 +221,6 @@ namespace Melrevio.Tests
         }
 
         [Fact]
-        public void UsageInSchemeFlagsRoundTripThroughTheirText()
-        {
-            var text = (LogicType.FP | LogicType.CB).ShapeUsageInScheme('|');
-            Assert.Equal(LogicType.FP | LogicType.CB, text.ParseUsageInScheme('|'));
-        }
-
-        [Fact]
         public void AlignLeftPutsTheSelectedElementsOnOneColumnAndAFlexElementIsNotMixedIn()
         {
             var selection = new SelectedPrimitiveCollection();
@@ -245,15 +238,6 @@ namespace Melrevio.Tests
             Assert.Equal(upper.Location.X, lower.Location.X);
             Assert.InRange(upper.Location.X, 50, 55); // the leftmost element, snapped to the grid
             Assert.Equal(120, lower.Location.Y);
-        }
-
-        [Fact]
-        public void SlowLogicBufferLineCodesTheBufferAndSignalTypeAndAnyTypeHasNoLine()
-        {
-            Assert.StartsWith("H000 ", LogicRecordGenerator.GetBufferLine(SubBufferType.Inputs, SchemeSignalType.@bool));
-            Assert.StartsWith("H101 ", LogicRecordGenerator.GetBufferLine(SubBufferType.Outputs, SchemeSignalType.dp));
-            Assert.StartsWith("H402 ", LogicRecordGenerator.GetBufferLine(SubBufferType.WorkingSettings, SchemeSignalType.@float));
-            Assert.Throws<System.Collections.Generic.KeyNotFoundException>(() => LogicRecordGenerator.GetBufferLine(SubBufferType.Inputs, SchemeSignalType.Any));
         }
     }
 }

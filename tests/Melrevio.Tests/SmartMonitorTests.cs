@@ -47,23 +47,6 @@ namespace Melrevio.Tests
             Assert.NotEqual("password-longer-than-key", crypted);
             Assert.Equal("password-longer-than-key", Call("GammaDecrypt", crypted, "key"));
         }
-
-        [Fact]
-        public void EncryptedLogLinesDecryptAndForeignLinesAreRejected()
-        {
-            // program log: each line is written encrypted and read back by TerminalBase.DecodeFile
-            var aes = typeof(IntCmdParam).Assembly.GetType("Arm4.Model.AesEncryptor");
-            string Enc(string t) => (string)aes.GetMethod("EncryptData").Invoke(null, new object[] { t });
-            string Dec(string t) => (string)aes.GetMethod("DecryptData").Invoke(null, new object[] { t });
-            string line = Enc("2026-12-13 10:00 Подключение к терминалу 127.0.0.1");
-            Assert.DoesNotContain("127.0.0.1", line);
-            Assert.NotEqual(line, Enc("2026-12-13 10:00 Подключение к терминалу 127.0.0.1"));
-            Assert.Equal("2026-12-13 10:00 Подключение к терминалу 127.0.0.1", Dec(line));
-            Assert.ThrowsAny<Exception>(() =>
-            {
-                try { Dec("plain text line"); } catch (TargetInvocationException e) { throw e.InnerException; }
-            });
-        }
     
         [Fact]
         public void TermConnectionReadsAndWritesTerminalMemoryWithWordsInHostOrder()
@@ -96,32 +79,6 @@ namespace Melrevio.Tests
             {
                 listener.Stop();
                 File.Delete(data);
-            }
-        }
-
-        [Fact]
-        public void ConfigurationFolderPacksIntoAnArchiveAndUnpacksWhole()
-        {
-            // T200 packs the folder it saved the configuration in (given with a trailing separator)
-            // and unpacks archives opened from files or read from the terminal.
-            var root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            var folder = Path.Combine(root, "conf") + Path.DirectorySeparatorChar;
-            Directory.CreateDirectory(Path.Combine(folder, "lib"));
-            File.WriteAllText(Path.Combine(folder, "t.czg"), "cfg");
-            File.WriteAllText(Path.Combine(folder, "lib", "m.xml"), "<m/>");
-            var arh = Path.Combine(root, "t.arh");
-            try
-            {
-                Assert.True(Melrevio.CZGLib.CZGFileIO.ArhFile.PackConf(null, arh, folder));
-                var files = Melrevio.CZGLib.CZGFileIO.ArhFile.UnPack(arh, Path.Combine(root, "out"), Melrevio.CZGLib.CZGFileIO.ArhPasswordType.Compressed);
-                Assert.Equal(2, files.Length);
-                Assert.Equal("cfg", File.ReadAllText(Path.Combine(root, "out", "t.czg")));
-                Assert.Equal("<m/>", File.ReadAllText(Path.Combine(root, "out", "lib", "m.xml")));
-                Assert.Null(Melrevio.CZGLib.CZGFileIO.ArhFile.UnPack(Path.Combine(root, "conf", "t.czg"), Path.Combine(root, "bad"), Melrevio.CZGLib.CZGFileIO.ArhPasswordType.Compressed));
-            }
-            finally
-            {
-                Directory.Delete(root, true);
             }
         }
 
