@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.Windows.Forms;
+using Melrevio.Common.Properties;
 
 namespace Melrevio.Common.Dialogs
 {
@@ -35,8 +36,8 @@ namespace Melrevio.Common.Dialogs
             _max = max;
             _lblCaption = new Label { Text = caption ?? string.Empty, AutoSize = true, Left = 12, Top = 12 };
             _txtBxValue = new TextBox { Left = 12, Top = 34, Width = 300 };
-            var btnOk = new Button { Text = "OK", Left = 156, Top = 66, DialogResult = DialogResult.None };
-            var btnCancel = new Button { Text = "Отмена", Left = 237, Top = 66, DialogResult = DialogResult.Cancel };
+            var btnOk = new Button { Text = Resources.ButtonText_Ok, Left = 156, Top = 66, DialogResult = DialogResult.None };
+            var btnCancel = new Button { Text = Resources.ButtonText_Cancel, Left = 237, Top = 66, DialogResult = DialogResult.Cancel };
             btnOk.Click += (s, e) => { if (ValidateInput()) DialogResult = DialogResult.OK; };
             Controls.AddRange(new Control[] { _lblCaption, _txtBxValue, btnOk, btnCancel });
             AcceptButton = btnOk;
@@ -116,8 +117,8 @@ namespace Melrevio.Common.Dialogs
             if (!valid)
             {
                 MessageBox.Show(this, IsNumber && _min != null && _max != null
-                        ? string.Format(CultureInfo.CurrentCulture, "Введите число от {0} до {1}", _min, _max)
-                        : "Неверное значение", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        ? string.Format(CultureInfo.CurrentCulture, "{0}: {1} - {2}", Resources.Melrevio_ARM_OutOfRange, _min, _max)
+                        : Resources.Melrevio_ARM_StrIncorrectData, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 _txtBxValue.Focus();
             }
             return valid;

@@ -1399,6 +1399,60 @@ namespace Melrevio.ARMForms.Properties {
         }
         
         /// <summary>
+        ///   Ищет локализованную строку, похожую на Дата.
+        /// </summary>
+        public static string TerminalFilesView_Date {
+            get {
+                return ResourceManager.GetString("TerminalFilesView_Date", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Файл.
+        /// </summary>
+        public static string TerminalFilesView_File {
+            get {
+                return ResourceManager.GetString("TerminalFilesView_File", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Открыть.
+        /// </summary>
+        public static string TerminalFilesView_Open {
+            get {
+                return ResourceManager.GetString("TerminalFilesView_Open", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Открыть папку.
+        /// </summary>
+        public static string TerminalFilesView_OpenFolder {
+            get {
+                return ResourceManager.GetString("TerminalFilesView_OpenFolder", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Обновить.
+        /// </summary>
+        public static string TerminalFilesView_Refresh {
+            get {
+                return ResourceManager.GetString("TerminalFilesView_Refresh", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Размер.
+        /// </summary>
+        public static string TerminalFilesView_Size {
+            get {
+                return ResourceManager.GetString("TerminalFilesView_Size", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Ищет локализованную строку, похожую на Выберите хотя бы один терминал.
         /// </summary>
         public static string TerminalFilterForm_buttonOK_Click_Выберите_хотя_бы_один_терминал_ {

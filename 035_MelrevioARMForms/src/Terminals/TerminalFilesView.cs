@@ -24,16 +24,16 @@ namespace Melrevio.ARMForms.Terminals
 
         public TerminalFilesView()
         {
-            listViewFiles.Columns.Add("File", 360);
-            listViewFiles.Columns.Add("Size", 90, HorizontalAlignment.Right);
-            listViewFiles.Columns.Add("Date", 140);
+            listViewFiles.Columns.Add(Resources.TerminalFilesView_File, 360);
+            listViewFiles.Columns.Add(Resources.TerminalFilesView_Size, 90, HorizontalAlignment.Right);
+            listViewFiles.Columns.Add(Resources.TerminalFilesView_Date, 140);
             listViewFiles.DoubleClick += (s, e) => OpenSelectedFile();
             var toolStrip = new ToolStrip();
-            var buttonOpen = new ToolStripButton("Open");
+            var buttonOpen = new ToolStripButton(Resources.TerminalFilesView_Open);
             buttonOpen.Click += (s, e) => OpenSelectedFile();
-            var buttonOpenFolder = new ToolStripButton("Open folder");
+            var buttonOpenFolder = new ToolStripButton(Resources.TerminalFilesView_OpenFolder);
             buttonOpenFolder.Click += (s, e) => OpenSelectedFileFolder();
-            var buttonRefresh = new ToolStripButton("Refresh");
+            var buttonRefresh = new ToolStripButton(Resources.TerminalFilesView_Refresh);
             buttonRefresh.Click += (s, e) => LoadTerminal();
             toolStrip.Items.AddRange(new ToolStripItem[] { buttonOpen, buttonOpenFolder, buttonRefresh });
             Controls.Add(listViewFiles);
