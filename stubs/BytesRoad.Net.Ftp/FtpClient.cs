@@ -14,13 +14,11 @@ namespace BytesRoad.Net.Ftp
     /// <summary>Progress of a transfer: bytes moved so far in the current file.</summary>
     public class DataTransferedEventArgs : EventArgs
     {
-        public DataTransferedEventArgs(long transfered, long wholeTransfered)
+        public DataTransferedEventArgs(long wholeTransfered)
         {
-            Transfered = transfered;
             WholeTransfered = wholeTransfered;
         }
 
-        public long Transfered { get; private set; }
         public long WholeTransfered { get; private set; }
     }
 
@@ -180,7 +178,7 @@ namespace BytesRoad.Net.Ftp
                 {
                     destination.Write(buffer, 0, read);
                     whole += read;
-                    DataTransfered?.Invoke(this, new DataTransferedEventArgs(read, whole));
+                    DataTransfered?.Invoke(this, new DataTransferedEventArgs(whole));
                 }
             }
         }

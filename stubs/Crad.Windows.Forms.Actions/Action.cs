@@ -14,7 +14,6 @@ namespace Crad.Windows.Forms.Actions
     {
         private readonly List<Component> targets = new List<Component>();
         private string text = string.Empty;
-        private string toolTipText = string.Empty;
         private Image image;
         private bool enabled = true;
         private bool isChecked;
@@ -25,18 +24,11 @@ namespace Crad.Windows.Forms.Actions
         public event CancelEventHandler BeforeExecute;
         /// <summary>Raised when the action runs (a bound item clicked, or DoExecute).</summary>
         public event EventHandler Execute;
-        /// <summary>Raised after Execute.</summary>
-        public event EventHandler AfterExecute;
         /// <summary>Raised by DoUpdate (the list calls it when the application is idle) to refresh Enabled/Checked.</summary>
         public event EventHandler Update;
 
-        public ActionList ActionList { get; internal set; }
-
         [DefaultValue("")]
         public string Text { get { return text; } set { text = value ?? string.Empty; Apply(); } }
-
-        [DefaultValue("")]
-        public string ToolTipText { get { return toolTipText; } set { toolTipText = value ?? string.Empty; Apply(); } }
 
         public Image Image { get { return image; } set { image = value; Apply(); } }
 
@@ -55,10 +47,7 @@ namespace Crad.Windows.Forms.Actions
 
         public Keys ShortcutKeys { get { return shortcutKeys; } set { shortcutKeys = value; Apply(); } }
 
-        /// <summary>The items bound to this action.</summary>
-        public IEnumerable<Component> Targets { get { return targets; } }
-
-        /// <summary>Runs the action if it is enabled: BeforeExecute (may cancel), Execute, AfterExecute.</summary>
+        /// <summary>Runs the action if it is enabled: BeforeExecute (may cancel), then Execute.</summary>
         public void DoExecute()
         {
             if (!Enabled) return;
@@ -67,7 +56,6 @@ namespace Crad.Windows.Forms.Actions
             if (cancel.Cancel) return;
             if (CheckOnClick) Checked = !Checked;
             Execute?.Invoke(this, EventArgs.Empty);
-            AfterExecute?.Invoke(this, EventArgs.Empty);
         }
 
         /// <summary>Raises Update so that its handlers set Enabled/Checked/Visible/Text.</summary>
@@ -108,7 +96,6 @@ namespace Crad.Windows.Forms.Actions
             if (target is ToolStripItem item)
             {
                 if (text.Length > 0) item.Text = text;
-                if (toolTipText.Length > 0) item.ToolTipText = toolTipText;
                 if (image != null) item.Image = image;
                 item.Enabled = enabled;
                 item.Visible = visible;

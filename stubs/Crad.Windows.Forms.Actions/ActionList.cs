@@ -3,30 +3,23 @@
 // the application is idle, so that Enabled/Checked follow the handlers of Update.
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Windows.Forms;
 
 namespace Crad.Windows.Forms.Actions
 {
-    [ProvideProperty("Action", typeof(Component))]
-    public class ActionList : Component, IExtenderProvider, ISupportInitialize
+    public class ActionList : Component, ISupportInitialize
     {
         private readonly Dictionary<Component, Action> bindings = new Dictionary<Component, Action>();
         private ContainerControl containerControl;
         private bool idleHooked;
 
-        public ActionList()
-        {
-            Actions = new ActionCollection(this);
-        }
-
-        public ActionList(IContainer container) : this()
+        public ActionList(IContainer container)
         {
             container?.Add(this);
         }
 
-        public ActionCollection Actions { get; }
+        public List<Action> Actions { get; } = new List<Action>();
 
         /// <summary>The form the actions belong to; once set, actions are updated when the application is idle.</summary>
         public ContainerControl ContainerControl
@@ -41,17 +34,6 @@ namespace Crad.Windows.Forms.Actions
                     idleHooked = true;
                 }
             }
-        }
-
-        public bool CanExtend(object extendee)
-        {
-            return extendee is ToolStripItem || extendee is ButtonBase;
-        }
-
-        public Action GetAction(Component component)
-        {
-            Action action;
-            return component != null && bindings.TryGetValue(component, out action) ? action : null;
         }
 
         /// <summary>Binds a menu item, toolbar item or button to an action (null unbinds it).</summary>
@@ -96,35 +78,6 @@ namespace Crad.Windows.Forms.Actions
                 idleHooked = false;
             }
             base.Dispose(disposing);
-        }
-    }
-
-    /// <summary>The actions of an ActionList; an added action knows its list.</summary>
-    public class ActionCollection : Collection<Action>
-    {
-        private readonly ActionList owner;
-
-        internal ActionCollection(ActionList owner)
-        {
-            this.owner = owner;
-        }
-
-        public void AddRange(Action[] actions)
-        {
-            foreach (var action in actions)
-                Add(action);
-        }
-
-        protected override void InsertItem(int index, Action item)
-        {
-            base.InsertItem(index, item);
-            item.ActionList = owner;
-        }
-
-        protected override void SetItem(int index, Action item)
-        {
-            base.SetItem(index, item);
-            item.ActionList = owner;
         }
     }
 }

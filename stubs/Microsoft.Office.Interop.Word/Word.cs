@@ -10,12 +10,11 @@ using System.Xml.Linq;
 
 namespace Microsoft.Office.Interop.Word
 {
-    public enum WdStatistic { wdStatisticWords = 0, wdStatisticLines = 1, wdStatisticPages = 2, wdStatisticCharacters = 3, wdStatisticParagraphs = 4, wdStatisticCharactersWithSpaces = 5 }
+    public enum WdStatistic { wdStatisticPages = 2 }
 
     public interface _Application
     {
         Documents Documents { get; }
-        bool Visible { get; set; }
         void Quit(ref object SaveChanges, ref object OriginalFormat, ref object RouteDocument);
     }
 
@@ -27,7 +26,6 @@ namespace Microsoft.Office.Interop.Word
         }
 
         public Documents Documents { get; }
-        public bool Visible { get; set; }
 
         public void Quit(ref object SaveChanges, ref object OriginalFormat, ref object RouteDocument)
         {
@@ -39,8 +37,6 @@ namespace Microsoft.Office.Interop.Word
     public class Documents
     {
         internal readonly List<Document> Open_ = new List<Document>();
-
-        public int Count => Open_.Count;
 
         public Document Open(ref object FileName, ref object ConfirmConversions, ref object ReadOnly, ref object AddToRecentFiles,
             ref object PasswordDocument, ref object PasswordTemplate, ref object Revert, ref object WritePasswordDocument,
@@ -58,6 +54,7 @@ namespace Microsoft.Office.Interop.Word
         private static readonly XNamespace W = "http://schemas.openxmlformats.org/wordprocessingml/2006/main";
         private static readonly XNamespace ExtendedProperties = "http://schemas.openxmlformats.org/officeDocument/2006/extended-properties";
         private readonly Documents owner;
+        private readonly string FullName;
 
         internal Document(Documents owner, string fullName)
         {
@@ -66,11 +63,8 @@ namespace Microsoft.Office.Interop.Word
             if (!File.Exists(fullName)) throw new FileNotFoundException("The document could not be found.", fullName);
         }
 
-        public string FullName { get; }
-
         public int ComputeStatistics(WdStatistic Statistic, ref object IncludeFootnotesAndEndnotes)
         {
-            if (Statistic != WdStatistic.wdStatisticPages) throw new NotSupportedException("Only the page count is available.");
             using (var zip = ZipFile.OpenRead(FullName))
             {
                 var app = zip.GetEntry("docProps/app.xml");

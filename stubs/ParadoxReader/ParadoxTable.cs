@@ -28,10 +28,6 @@ namespace ParadoxReader
         private readonly byte[] _fieldSizes;
         private readonly Encoding _encoding;
 
-        public string[] FieldNames { get; private set; }
-
-        public int RecordCount { get; private set; }
-
         public ParadoxTable(string dbPath, string tableName)
         {
             var file = Directory.EnumerateFiles(dbPath, tableName + ".db")
@@ -41,7 +37,6 @@ namespace ParadoxReader
             _recordSize = ReadUInt16(0x00);
             _headerSize = ReadUInt16(0x02);
             _blockSize = ReadByte(0x05) * 0x400;
-            RecordCount = ReadInt32(0x06);
             _firstBlock = ReadUInt16(0x0E);
             var fieldCount = ReadUInt16(0x21);
             var version = ReadByte(0x39);
@@ -56,7 +51,6 @@ namespace ParadoxReader
                 _fieldTypes[i] = _reader.ReadByte();
                 _fieldSizes[i] = _reader.ReadByte();
             }
-            FieldNames = ReadFieldNames(fieldInfo + fieldCount * 2, fieldCount, version);
         }
 
         /// <summary>All records, block by block along the chain of data blocks.</summary>
@@ -137,22 +131,6 @@ namespace ParadoxReader
             return value;
         }
 
-        private string[] ReadFieldNames(int pointers, int fieldCount, byte version)
-        {
-            // A table-name pointer and one pointer per field, then the table name, then the names.
-            var tableNameLength = version >= 0x0C ? 261 : 79;
-            _stream.Position = pointers + 4 + fieldCount * 4 + tableNameLength;
-            var names = new string[fieldCount];
-            for (var i = 0; i < fieldCount && _stream.Position < _headerSize; i++)
-            {
-                var name = new List<byte>();
-                byte b;
-                while (_stream.Position < _headerSize && (b = _reader.ReadByte()) != 0) name.Add(b);
-                names[i] = _encoding.GetString(name.ToArray());
-            }
-            return names;
-        }
-
         private static Encoding GetEncoding(ushort codePage)
         {
             try
@@ -175,12 +153,6 @@ namespace ParadoxReader
         {
             _stream.Position = at;
             return _reader.ReadUInt16();
-        }
-
-        private int ReadInt32(int at)
-        {
-            _stream.Position = at;
-            return _reader.ReadInt32();
         }
 
         public void Dispose()

@@ -54,16 +54,14 @@ namespace Telerik.WinControls.UI
 
     public class GridViewCellEventArgs : System.EventArgs
     {
-        public GridViewCellEventArgs(GridViewRowInfo row, GridViewDataColumn column, int rowIndex, int columnIndex)
+        public GridViewCellEventArgs(GridViewRowInfo row, int rowIndex, int columnIndex)
         {
             Row = row;
-            Column = column;
             RowIndex = rowIndex;
             ColumnIndex = columnIndex;
         }
 
         public GridViewRowInfo Row { get; }
-        public GridViewDataColumn Column { get; }
         public int RowIndex { get; }
         public int ColumnIndex { get; }
         public object Value => Row?.Cells[ColumnIndex].Value;

@@ -9,26 +9,11 @@ using IEC61850.Common;
 
 namespace IEC61850.Common
 {
-    public enum FunctionalConstraint
-    {
-        ST = 0, MX = 1, SP = 2, SV = 3, CF = 4, DC = 5, SG = 6, SE = 7, SR = 8, OR = 9, BL = 10,
-        EX = 11, CO = 12, US = 13, MS = 14, RP = 15, BR = 16, LG = 17, GO = 18, ALL = 99, NONE = -1
-    }
+    public enum FunctionalConstraint { ST = 0 }
 
-    public enum ACSIClass
-    {
-        ACSI_CLASS_DATA_OBJECT, ACSI_CLASS_DATA_SET, ACSI_CLASS_BRCB, ACSI_CLASS_URCB,
-        ACSI_CLASS_LCB, ACSI_CLASS_LOG, ACSI_CLASS_SGCB, ACSI_CLASS_GoCB, ACSI_CLASS_GsCB,
-        ACSI_CLASS_MSVCB, ACSI_CLASS_USVCB
-    }
+    public enum ACSIClass { ACSI_CLASS_DATA_OBJECT, ACSI_CLASS_DATA_SET, ACSI_CLASS_BRCB, ACSI_CLASS_URCB }
 
-    public enum MmsType
-    {
-        MMS_ARRAY = 0, MMS_STRUCTURE = 1, MMS_BOOLEAN = 2, MMS_BIT_STRING = 3, MMS_INTEGER = 4,
-        MMS_UNSIGNED = 5, MMS_FLOAT = 6, MMS_OCTET_STRING = 7, MMS_VISIBLE_STRING = 8,
-        MMS_GENERALIZED_TIME = 9, MMS_BINARY_TIME = 10, MMS_BCD = 11, MMS_OBJ_ID = 12, MMS_STRING = 13,
-        MMS_UTC_TIME = 14, MMS_DATA_ACCESS_ERROR = 15
-    }
+    public enum MmsType { MMS_ARRAY = 0, MMS_STRUCTURE = 1 }
 }
 
 namespace IEC61850.Client
@@ -38,36 +23,27 @@ namespace IEC61850.Client
         public IedConnectionException(string message) : base(message) { }
     }
 
-    /// <summary>An MMS value: a leaf with its text, or an array/structure of elements.</summary>
+    /// <summary>An MMS value: a leaf, or an array/structure of elements. Every read of the stand-in
+    /// fails, so no value is ever made.</summary>
     public class MmsValue
     {
-        private readonly MmsType _type;
-        private readonly List<MmsValue> _elements = new List<MmsValue>();
-        private readonly string _text;
+        private MmsValue() { }
 
-        public MmsValue(MmsType type, string text, IEnumerable<MmsValue> elements = null)
-        {
-            _type = type;
-            _text = text;
-            if (elements != null) _elements.AddRange(elements);
-        }
+        public new MmsType GetType() { return MmsType.MMS_ARRAY; }
 
-        public new MmsType GetType() { return _type; }
+        public int Size() { return 0; }
 
-        public int Size() { return _elements.Count; }
+        public MmsValue GetElement(int index) { throw new ArgumentOutOfRangeException(nameof(index)); }
 
-        public MmsValue GetElement(int index) { return _elements[index]; }
-
-        public override string ToString() { return _text ?? "unknown"; }
+        public override string ToString() { return "unknown"; }
     }
 
+    /// <summary>A data set's values; every read of the stand-in fails, so none is ever made.</summary>
     public class DataSet
     {
-        private readonly MmsValue _values;
+        private DataSet() { }
 
-        public DataSet(MmsValue values) { _values = values; }
-
-        public MmsValue GetValues() { return _values; }
+        public MmsValue GetValues() { return null; }
     }
 
     public class IedConnection
