@@ -1,5 +1,6 @@
 // Stand-in for the Excel interop Application, Workbooks and Workbook: workbooks are ClosedXML
-// workbooks, created empty or from a template file, opened from a file, saved with SaveAs.
+// workbooks, created empty or from a template file, opened from a file, saved with SaveAs; Quit
+// closes them all without saving.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -20,9 +21,6 @@ namespace Microsoft.Office.Interop.Excel
         public bool Visible { get; set; }
         public bool DisplayAlerts { get; set; } = true;
         public bool AskToUpdateLinks { get; set; } = true;
-        public bool ScreenUpdating { get; set; } = true;
-        public bool Interactive { get; set; } = true;
-        public Workbook ActiveWorkbook { get; internal set; }
 
         /// <summary>Closes every workbook without saving.</summary>
         public void Quit()
@@ -46,18 +44,15 @@ namespace Microsoft.Office.Interop.Excel
     {
     }
 
-    public class Workbooks : IEnumerable
+    public class Workbooks
     {
         private readonly List<Workbook> items = new List<Workbook>();
+        private readonly Application application;
 
         internal Workbooks(Application application)
         {
-            Application = application;
+            this.application = application;
         }
-
-        public Application Application { get; }
-        public int Count => items.Count;
-        public Workbook this[int index] => items[index - 1];
 
         /// <summary>A new workbook: empty with one sheet, or a copy of the template file (not bound to it).</summary>
         public Workbook Add(object Template = null)
@@ -65,7 +60,7 @@ namespace Microsoft.Office.Interop.Excel
             var path = Template as string;
             var xl = string.IsNullOrEmpty(path) ? new XLWorkbook() : new XLWorkbook(path);
             if (xl.Worksheets.Count == 0) xl.AddWorksheet("Sheet1");
-            return Track(new Workbook(Application, xl, null));
+            return Track(new Workbook(application, xl));
         }
 
         /// <summary>Opens a workbook file; the other arguments of Excel's Open are accepted and not needed.</summary>
@@ -76,54 +71,36 @@ namespace Microsoft.Office.Interop.Excel
             XLWorkbook xl;
             using (var stream = new FileStream(Filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 xl = new XLWorkbook(stream);
-            return Track(new Workbook(Application, xl, Filename));
+            return Track(new Workbook(application, xl));
         }
 
         public void Close()
         {
-            foreach (var workbook in items.ToArray())
-                workbook.Close(false);
-        }
-
-        internal void Remove(Workbook workbook)
-        {
-            items.Remove(workbook);
-            if (Application.ActiveWorkbook == workbook) Application.ActiveWorkbook = items.Count > 0 ? items[items.Count - 1] : null;
+            foreach (var workbook in items)
+                workbook.Xl.Dispose();
+            items.Clear();
         }
 
         private Workbook Track(Workbook workbook)
         {
             items.Add(workbook);
-            Application.ActiveWorkbook = workbook;
             return workbook;
         }
-
-        public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
 
     public class _Workbook
     {
-        internal _Workbook(Application application, XLWorkbook xl, string fullName)
+        internal _Workbook(Application application, XLWorkbook xl)
         {
             Application = application;
             Xl = xl;
-            FullName = fullName;
             Worksheets = new Sheets((Workbook)this);
         }
 
         internal XLWorkbook Xl { get; }
         public Application Application { get; }
-        public string FullName { get; private set; }
-        public string Name => FullName == null ? "Book" : Path.GetFileName(FullName);
         public Sheets Worksheets { get; }
         public Sheets Sheets => Worksheets;
-        public bool Saved { get; set; }
-        public dynamic ActiveSheet => Worksheets.Active;
-
-        public void Activate()
-        {
-            Application.ActiveWorkbook = (Workbook)this;
-        }
 
         /// <summary>Writes the workbook (as .xlsx content, whatever the extension) to the file.</summary>
         public void SaveAs(object Filename = null, object FileFormat = null, object Password = null, object WriteResPassword = null,
@@ -133,32 +110,12 @@ namespace Microsoft.Office.Interop.Excel
             var path = Path.GetFullPath(Convert.ToString(Filename));
             using (var stream = new FileStream(path, FileMode.Create, FileAccess.Write))
                 Xl.SaveAs(stream);
-            FullName = path;
-            Saved = true;
-        }
-
-        public void Save()
-        {
-            if (FullName == null) throw new InvalidOperationException("The workbook has no file yet: use SaveAs.");
-            SaveAs(FullName);
-        }
-
-        /// <summary>Closes the workbook; with SaveChanges true it is saved first (to Filename when given).</summary>
-        public void Close(object SaveChanges = null, object Filename = null, object RouteWorkbook = null)
-        {
-            if (SaveChanges is bool && (bool)SaveChanges)
-            {
-                if (Filename is string) SaveAs(Filename);
-                else Save();
-            }
-            Application.Workbooks.Remove((Workbook)this);
-            Xl.Dispose();
         }
     }
 
     public class Workbook : _Workbook
     {
-        internal Workbook(Application application, XLWorkbook xl, string fullName) : base(application, xl, fullName)
+        internal Workbook(Application application, XLWorkbook xl) : base(application, xl)
         {
         }
     }
@@ -182,16 +139,6 @@ namespace Microsoft.Office.Interop.Excel
             {
                 if (Index is string) return Wrap(workbook.Xl.Worksheet((string)Index));
                 return Wrap(workbook.Xl.Worksheet(Convert.ToInt32(Index)));
-            }
-        }
-
-        internal Worksheet Active
-        {
-            get
-            {
-                foreach (var sheet in workbook.Xl.Worksheets)
-                    if (sheet.TabActive) return Wrap(sheet);
-                return Wrap(workbook.Xl.Worksheet(1));
             }
         }
 

@@ -6,18 +6,15 @@ namespace Microsoft.Office.Interop.Excel
     public enum XlLineStyle { xlContinuous = 1, xlDash = -4115, xlDashDot = 4, xlDashDotDot = 5, xlDot = -4118, xlDouble = -4119, xlSlantDashDot = 13, xlLineStyleNone = -4142 }
     public enum XlHAlign { xlHAlignCenter = -4108, xlHAlignCenterAcrossSelection = 7, xlHAlignDistributed = -4117, xlHAlignFill = 5, xlHAlignGeneral = 1, xlHAlignJustify = -4130, xlHAlignLeft = -4131, xlHAlignRight = -4152 }
     public enum XlVAlign { xlVAlignBottom = -4107, xlVAlignCenter = -4108, xlVAlignDistributed = -4117, xlVAlignJustify = -4130, xlVAlignTop = -4160 }
-    public enum XlInsertShiftDirection { xlShiftDown = -4121, xlShiftToRight = -4161 }
-    public enum XlDeleteShiftDirection { xlShiftToLeft = -4159, xlShiftUp = -4162 }
-    public enum XlSheetVisibility { xlSheetVisible = -1, xlSheetHidden = 0, xlSheetVeryHidden = 2 }
-    public enum XlSheetType { xlChart = -4109, xlDialogSheet = -4116, xlExcel4IntlMacroSheet = 4, xlExcel4MacroSheet = 3, xlWorksheet = -4167 }
-    public enum XlSaveAsAccessMode { xlExclusive = 3, xlNoChange = 1, xlShared = 2 }
+    public enum XlInsertShiftDirection { xlShiftDown = -4121 }
+    public enum XlSheetVisibility { xlSheetVisible = -1, xlSheetHidden = 0 }
+    public enum XlSheetType { xlWorksheet = -4167 }
+    public enum XlSaveAsAccessMode { xlNoChange = 1 }
     public enum XlReferenceStyle { xlA1 = 1, xlR1C1 = -4150 }
-    public enum XlFileFormat { xlWorkbookNormal = -4143, xlOpenXMLWorkbook = 51, xlExcel8 = 56 }
-    public enum Constants { xlBottom = -4107, xlCenter = -4108, xlLeft = -4131, xlRight = -4152, xlTop = -4160, xlGeneral = 1, xlNone = -4142, xlAutomatic = -4105 }
 }
 
 namespace Microsoft.Office.Core
 {
     // Stand-in for the one enum of the Office core library that 015 names (Shapes.AddLabel).
-    public enum MsoTextOrientation { msoTextOrientationHorizontal = 1, msoTextOrientationUpward = 2, msoTextOrientationDownward = 3, msoTextOrientationVertical = 5 }
+    public enum MsoTextOrientation { msoTextOrientationHorizontal = 1 }
 }

@@ -34,15 +34,9 @@ namespace Microsoft.Office.Interop.Excel
         private IXLFont All => range.Xl.Style.Font;
 
         public dynamic Bold { get { return First.Bold; } set { All.Bold = Convert.ToBoolean(value); } }
-        public dynamic Italic { get { return First.Italic; } set { All.Italic = Convert.ToBoolean(value); } }
         public dynamic Size { get { return First.FontSize; } set { All.FontSize = Convert.ToDouble(value); } }
         public dynamic Name { get { return First.FontName; } set { All.FontName = Convert.ToString(value); } }
         public dynamic Color { get { return ExcelColor.FromXl(First.FontColor); } set { All.FontColor = ExcelColor.ToXl(value); } }
-        public dynamic Underline
-        {
-            get { return First.Underline != XLFontUnderlineValues.None; }
-            set { All.Underline = Convert.ToBoolean(value) ? XLFontUnderlineValues.Single : XLFontUnderlineValues.None; }
-        }
         public dynamic Subscript
         {
             get { return First.VerticalAlignment == XLFontVerticalTextAlignmentValues.Subscript; }

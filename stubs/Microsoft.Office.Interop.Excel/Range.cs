@@ -80,7 +80,6 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
-        public bool MergeCells => FirstCell.IsMerged();
 
         /// <summary>Value of one cell (null, double, string, bool); of several an object[,] from 1.</summary>
         public dynamic Value2
@@ -216,18 +215,16 @@ namespace Microsoft.Office.Interop.Excel
         {
             if (WholeRows) Worksheet.Xl.Row(Row).InsertRowsAbove(RowCount);
             else if (WholeColumns) Worksheet.Xl.Column(Column).InsertColumnsBefore(ColumnCount);
-            else if (Shift is XlInsertShiftDirection && (XlInsertShiftDirection)Shift == XlInsertShiftDirection.xlShiftToRight) Xl.InsertColumnsBefore(ColumnCount);
             else Xl.InsertRowsAbove(RowCount);
             return true;
         }
 
-        /// <summary>Deletes whole rows/columns, or the cells shifting the rest up (default) or left.</summary>
+        /// <summary>Deletes whole rows/columns, or the cells shifting the rest up.</summary>
         public dynamic Delete(object Shift = null)
         {
             if (WholeRows) Worksheet.Xl.Rows(Row, LastRow).Delete();
             else if (WholeColumns) Worksheet.Xl.Columns(Column, LastColumn).Delete();
-            else Xl.Delete(Shift is XlDeleteShiftDirection && (XlDeleteShiftDirection)Shift == XlDeleteShiftDirection.xlShiftToLeft
-                ? XLShiftDeletedCells.ShiftCellsLeft : XLShiftDeletedCells.ShiftCellsUp);
+            else Xl.Delete(XLShiftDeletedCells.ShiftCellsUp);
             return true;
         }
 
@@ -261,13 +258,6 @@ namespace Microsoft.Office.Interop.Excel
         public dynamic Select()
         {
             Xl.Select();
-            return true;
-        }
-
-        public dynamic Activate()
-        {
-            Worksheet.Activate();
-            FirstCell.SetActive();
             return true;
         }
 

@@ -1,7 +1,6 @@
 // Stand-in for the Excel interop worksheet: cells, rows, columns and named or addressed ranges of
 // a ClosedXML worksheet, its page setup, comments and label shapes.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using ClosedXML.Excel;
 using Microsoft.Office.Core;
@@ -20,7 +19,7 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         internal IXLWorksheet Xl { get; }
-        public Workbook Parent { get; }
+        internal Workbook Parent { get; }
         public Application Application => Parent.Application;
         public PageSetup PageSetup { get; }
         public Shapes Shapes { get; }
@@ -54,8 +53,8 @@ namespace Microsoft.Office.Interop.Excel
 
         public XlSheetVisibility Visible
         {
-            get { return Xl.Visibility == XLWorksheetVisibility.Visible ? XlSheetVisibility.xlSheetVisible : Xl.Visibility == XLWorksheetVisibility.Hidden ? XlSheetVisibility.xlSheetHidden : XlSheetVisibility.xlSheetVeryHidden; }
-            set { Xl.Visibility = value == XlSheetVisibility.xlSheetVisible ? XLWorksheetVisibility.Visible : value == XlSheetVisibility.xlSheetHidden ? XLWorksheetVisibility.Hidden : XLWorksheetVisibility.VeryHidden; }
+            get { return Xl.Visibility == XLWorksheetVisibility.Visible ? XlSheetVisibility.xlSheetVisible : XlSheetVisibility.xlSheetHidden; }
+            set { Xl.Visibility = value == XlSheetVisibility.xlSheetVisible ? XLWorksheetVisibility.Visible : XLWorksheetVisibility.Hidden; }
         }
 
         public HPageBreaks HPageBreaks => new HPageBreaks(Xl.PageSetup.RowBreaks.Count);
@@ -127,12 +126,6 @@ namespace Microsoft.Office.Interop.Excel
             var password = Password as string;
             if (password == null) Xl.Protect(); else Xl.Protect(password);
         }
-
-        public void Unprotect(object Password = null)
-        {
-            var password = Password as string;
-            if (password == null) Xl.Unprotect(); else Xl.Unprotect(password);
-        }
     }
 
     public class Worksheet : _Worksheet
@@ -166,11 +159,7 @@ namespace Microsoft.Office.Interop.Excel
 
         public int FirstPageNumber { get { return (int)(xl.PageSetup.FirstPageNumber ?? 1); } set { xl.PageSetup.FirstPageNumber = value; } }
         public string RightFooter { get { return Text(xl.PageSetup.Footer.Right); } set { Set(xl.PageSetup.Footer.Right, value); } }
-        public string CenterFooter { get { return Text(xl.PageSetup.Footer.Center); } set { Set(xl.PageSetup.Footer.Center, value); } }
-        public string LeftFooter { get { return Text(xl.PageSetup.Footer.Left); } set { Set(xl.PageSetup.Footer.Left, value); } }
         public string RightHeader { get { return Text(xl.PageSetup.Header.Right); } set { Set(xl.PageSetup.Header.Right, value); } }
-        public string CenterHeader { get { return Text(xl.PageSetup.Header.Center); } set { Set(xl.PageSetup.Header.Center, value); } }
-        public string LeftHeader { get { return Text(xl.PageSetup.Header.Left); } set { Set(xl.PageSetup.Header.Left, value); } }
 
         private static string Text(IXLHFItem item) => item.GetText(XLHFOccurrence.AllPages);
 
@@ -193,18 +182,12 @@ namespace Microsoft.Office.Interop.Excel
         public int Count { get; }
     }
 
-    /// <summary>Label shapes of a sheet. ClosedXML writes no drawing shapes, so labels are kept with the sheet object only.</summary>
+    /// <summary>Label shapes of a sheet. ClosedXML writes no drawing shapes, so a label is not written to the file.</summary>
     public class Shapes
     {
-        private readonly List<Shape> items = new List<Shape>();
-
-        public int Count => items.Count;
-
         public Shape AddLabel(MsoTextOrientation Orientation, float Left, float Top, float Width, float Height)
         {
-            var shape = new Shape { Left = Left, Top = Top, Width = Width, Height = Height };
-            items.Add(shape);
-            return shape;
+            return new Shape { Left = Left, Top = Top };
         }
     }
 
@@ -212,8 +195,6 @@ namespace Microsoft.Office.Interop.Excel
     {
         public float Left { get; set; }
         public float Top { get; set; }
-        public float Width { get; set; }
-        public float Height { get; set; }
         public TextFrame TextFrame { get; } = new TextFrame();
 
         public void IncrementLeft(float increment) { Left += increment; }
