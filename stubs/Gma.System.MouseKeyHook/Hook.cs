@@ -8,8 +8,6 @@ namespace Gma.System.MouseKeyHook
 {
     public interface IKeyboardMouseEvents : IDisposable
     {
-        /// <summary>Raised for every mouse message seen by the hook (the message code: WM_LBUTTONUP is 0x202).</summary>
-        event EventHandler<int> MouseMessage;
     }
 
     public static class Hook
@@ -22,8 +20,6 @@ namespace Gma.System.MouseKeyHook
             private readonly HookProc _proc;
             private IntPtr _handle;
 
-            public event EventHandler<int> MouseMessage;
-
             public GlobalMouseHook()
             {
                 _proc = OnHook;
@@ -32,11 +28,7 @@ namespace Gma.System.MouseKeyHook
                         _handle = SetWindowsHookEx(14 /* WH_MOUSE_LL */, _proc, GetModuleHandle(module.ModuleName), 0);
             }
 
-            private IntPtr OnHook(int code, IntPtr wParam, IntPtr lParam)
-            {
-                if (code >= 0) MouseMessage?.Invoke(this, wParam.ToInt32());
-                return CallNextHookEx(_handle, code, wParam, lParam);
-            }
+            private IntPtr OnHook(int code, IntPtr wParam, IntPtr lParam) => CallNextHookEx(_handle, code, wParam, lParam);
 
             public void Dispose()
             {

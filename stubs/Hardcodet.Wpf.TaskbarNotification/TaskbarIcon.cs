@@ -8,7 +8,7 @@ using System.Windows.Markup;
 
 namespace Hardcodet.Wpf.TaskbarNotification
 {
-    public enum BalloonIcon { None, Info, Warning, Error }
+    public enum BalloonIcon { Info }
 
     public class TaskbarIcon : FrameworkElement, IDisposable
     {
@@ -44,10 +44,7 @@ namespace Hardcodet.Wpf.TaskbarNotification
 
         public void ShowBalloonTip(string title, string message, BalloonIcon symbol)
         {
-            notifyIcon.ShowBalloonTip(3000, title, message,
-                symbol == BalloonIcon.Error ? System.Windows.Forms.ToolTipIcon.Error
-                : symbol == BalloonIcon.Warning ? System.Windows.Forms.ToolTipIcon.Warning
-                : symbol == BalloonIcon.Info ? System.Windows.Forms.ToolTipIcon.Info : System.Windows.Forms.ToolTipIcon.None);
+            notifyIcon.ShowBalloonTip(3000, title, message, System.Windows.Forms.ToolTipIcon.Info);
         }
 
         public void Dispose() => notifyIcon.Dispose();

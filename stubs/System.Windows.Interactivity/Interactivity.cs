@@ -1,4 +1,4 @@
-// Stand-in for System.Windows.Interactivity (not served here): Behavior<T>, Interaction.Triggers, EventTrigger, InvokeCommandAction.
+// Stand-in for System.Windows.Interactivity (not served here): Behavior<T> as a base class, Interaction.Triggers, EventTrigger, InvokeCommandAction.
 using System;
 using System.Reflection;
 using System.Windows;
@@ -11,11 +11,7 @@ namespace System.Windows.Interactivity
 {
     public abstract class Behavior : InteractionFreezable
     {
-        public DependencyObject AssociatedObject { get; private set; }
-
-        public void Attach(DependencyObject obj) { AssociatedObject = obj; OnAttached(); }
-
-        public void Detach() { OnDetaching(); AssociatedObject = null; }
+        public DependencyObject AssociatedObject { get; }
 
         protected virtual void OnAttached() { }
 
@@ -34,16 +30,9 @@ namespace System.Windows.Interactivity
 
     public abstract class TriggerAction : InteractionFreezable
     {
-        public DependencyObject AssociatedObject { get; internal set; }
-
         internal void CallInvoke(object parameter) => Invoke(parameter);
 
         protected abstract void Invoke(object parameter);
-    }
-
-    public abstract class TriggerAction<T> : TriggerAction where T : DependencyObject
-    {
-        protected new T AssociatedObject => (T)base.AssociatedObject;
     }
 
     public class TriggerActionCollection : FreezableCollection<TriggerAction> { }
@@ -58,7 +47,6 @@ namespace System.Windows.Interactivity
         public void Attach(DependencyObject obj)
         {
             AssociatedObject = obj;
-            foreach (var a in Actions) a.AssociatedObject = obj;
             OnAttached();
         }
 
@@ -87,14 +75,10 @@ namespace System.Windows.Interactivity
 
     public class TriggerCollection : FreezableCollection<TriggerBase> { }
 
-    public class BehaviorCollection : FreezableCollection<Behavior> { }
-
     public static class Interaction
     {
         public static readonly DependencyProperty TriggersProperty =
             DependencyProperty.RegisterAttached("ShadowTriggers", typeof(TriggerCollection), typeof(Interaction));
-        public static readonly DependencyProperty BehaviorsProperty =
-            DependencyProperty.RegisterAttached("ShadowBehaviors", typeof(BehaviorCollection), typeof(Interaction));
 
         public static TriggerCollection GetTriggers(DependencyObject obj)
         {
@@ -106,21 +90,9 @@ namespace System.Windows.Interactivity
             }
             return c;
         }
-
-        public static BehaviorCollection GetBehaviors(DependencyObject obj)
-        {
-            if (!(obj.GetValue(BehaviorsProperty) is BehaviorCollection c))
-            {
-                c = new BehaviorCollection();
-                obj.SetValue(BehaviorsProperty, c);
-                c.Changed += (s, e) => { foreach (var b in c) if (b.AssociatedObject == null) b.Attach(obj); };
-            }
-            return c;
-        }
-
     }
 
-    public class InvokeCommandAction : TriggerAction<DependencyObject>
+    public class InvokeCommandAction : TriggerAction
     {
         public static readonly DependencyProperty CommandProperty =
             DependencyProperty.Register(nameof(Command), typeof(ICommand), typeof(InvokeCommandAction));

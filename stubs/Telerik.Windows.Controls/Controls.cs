@@ -3,7 +3,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using System.Windows.Media;
 
 namespace Telerik.Windows.Controls
 {
@@ -80,7 +79,7 @@ namespace Telerik.Windows.Controls
             => (System.Windows.Input.Mouse.DirectlyOver as T) ?? (System.Windows.Input.Mouse.DirectlyOver as DependencyObject)?.ParentOfType<T>() ?? PlacementTarget as T;
     }
 
-    public enum TextSearchMode { StartsWith, StartsWithCaseSensitive, Contains, ContainsCaseSensitive }
+    public enum TextSearchMode { Contains }
 
     public partial class RadComboBox : ComboBox
     {
@@ -157,8 +156,6 @@ namespace Telerik.Windows.Controls
 
     public class RadWatermarkTextBox : TextBox
     {
-        public object WatermarkContent { get; set; }
-
         /// <summary>The text as typed so far (Text itself follows its binding's update rule).</summary>
         public string CurrentText { get => Text; set => Text = value; }
     }
@@ -182,11 +179,6 @@ namespace Telerik.Windows.Controls
 
     public class RadColorPicker : Control
     {
-        public static readonly DependencyProperty SelectedColorProperty =
-            DependencyProperty.Register(nameof(SelectedColor), typeof(Color), typeof(RadColorPicker));
-
-        public Color SelectedColor { get => (Color)GetValue(SelectedColorProperty); set => SetValue(SelectedColorProperty, value); }
-
         public bool IsDropDownOpen { get; set; }
 
         public event RoutedEventHandler Click;
@@ -213,8 +205,6 @@ namespace Telerik.Windows.Controls
     }
 
     public partial class RadSlider : Slider { }
-
-    public class RadExpander : Expander { }
 
     public class RadBusyIndicator : ContentControl
     {
@@ -324,15 +314,12 @@ namespace Telerik.Windows.Controls
 
 namespace Telerik.Windows.Controls.Docking
 {
-    public enum DockState { DockedLeft, DockedBottom, DockedRight, DockedTop, FloatingDockable, FloatingOnly }
+    public enum DockState { DockedLeft, DockedRight }
 }
 
 namespace Telerik.Windows.Controls
 {
-    [Flags]
-    public enum PagerDisplayModes { None = 0, First = 1, Last = 2, Previous = 4, Next = 8, Numeric = 16, Text = 32, All = 63,
-        FirstLastPreviousNext = 15, FirstLastPreviousNextNumeric = 31, FirstPreviousNext = 13, FirstPreviousNextNumeric = 29,
-        PreviousNext = 12, PreviousNextNumeric = 28 }
+    public enum PagerDisplayModes { All }
 }
 
 namespace Telerik.Windows.Controls.Data.PropertyGrid
@@ -340,7 +327,6 @@ namespace Telerik.Windows.Controls.Data.PropertyGrid
     public class PropertyDefinition : DependencyObject
     {
         public object DisplayName { get; set; }
-        public string Description { get; set; }
         public string GroupName { get; set; }
         public bool IsReadOnly { get; set; }
         public int? OrderIndex { get; set; }

@@ -26,12 +26,6 @@ namespace Telerik.Windows.Controls
         protected void OnPropertyChanged<T>(Expression<Func<T>> propertyExpression)
             => OnPropertyChanged(((MemberExpression)propertyExpression.Body).Member.Name);
 
-        public static void InvokeOnUIThread(Action action)
-        {
-            var d = Application.Current?.Dispatcher;
-            if (d == null || d.CheckAccess()) action(); else d.Invoke(action);
-        }
-
         public void Dispose()
         {
             Dispose(true);
@@ -70,15 +64,12 @@ namespace Telerik.Windows.Controls
         public Window Owner { get; set; }
         public object OkButtonContent { get; set; }
         public object CancelButtonContent { get; set; }
-        public string DefaultPromptResultValue { get; set; }
         public EventHandler<WindowClosedEventArgs> Closed { get; set; }
-        public Style WindowStyle { get; set; }
     }
 
     public class WindowClosedEventArgs : EventArgs
     {
         public bool? DialogResult { get; set; }
-        public string PromptResult { get; set; }
     }
 
     public static class RadGlyph

@@ -32,26 +32,18 @@ namespace Telerik.Windows.Controls
         public TextTrimming TextTrimming { get; set; }
         public TextTrimming HeaderTextTrimming { get; set; }
         public TextWrapping HeaderTextWrapping { get; set; }
-        public TextAlignment HeaderTextAlignment { get; set; }
         public TextAlignment TextAlignment { get; set; }
         public DataTemplate CellTemplate { get; set; }
         public Telerik.Windows.Data.AggregateFunctionCollection AggregateFunctions { get; } = new Telerik.Windows.Data.AggregateFunctionCollection();
         public DataTemplate CellEditTemplate { get; set; }
-        public DataTemplateSelector CellTemplateSelector { get; set; }
         public Style CellStyle { get; set; }
         public Style HeaderCellStyle { get; set; }
         public GridViewDataControl DataControl { get; internal set; }
-        public Telerik.Windows.Data.SortingState SortingState { get; set; }
 
         public event EventHandler<RadRoutedPropertyChangedEventArgs<Telerik.Windows.Data.SortingState>> SortingStateChanged;
 
         public virtual FrameworkElement CreateCellElement(GridViewCell cell, object dataItem)
             => CellTemplate?.LoadContent() as FrameworkElement ?? new TextBlock { DataContext = dataItem };
-    }
-
-    public class ColumnSortingStateChangedEventArgs : EventArgs
-    {
-        public Telerik.Windows.Data.SortingState NewSortingState { get; set; }
     }
 
     public abstract class GridViewBoundColumnBase : GridViewColumn
@@ -133,16 +125,9 @@ namespace Telerik.Windows.Controls
     {
         public static RoutedUICommand Copy { get; } = new RoutedUICommand("Copy", "Copy", typeof(RadGridViewCommands));
         public static RoutedUICommand Paste { get; } = new RoutedUICommand("Paste", "Paste", typeof(RadGridViewCommands));
-        public static RoutedUICommand Delete { get; } = new RoutedUICommand("Delete", "Delete", typeof(RadGridViewCommands));
-        public static RoutedUICommand BeginEdit { get; } = new RoutedUICommand("BeginEdit", "BeginEdit", typeof(RadGridViewCommands));
-        public static RoutedUICommand CommitEdit { get; } = new RoutedUICommand("CommitEdit", "CommitEdit", typeof(RadGridViewCommands));
     }
 
-    public class GridViewSelectedCellsChangedEventArgs : EventArgs
-    {
-        public IList<GridViewCellInfo> AddedCells { get; set; } = new List<GridViewCellInfo>();
-        public IList<GridViewCellInfo> RemovedCells { get; set; } = new List<GridViewCellInfo>();
-    }
+    public class GridViewSelectedCellsChangedEventArgs : EventArgs { }
 
     public class GridViewSortedEventArgs : EventArgs
     {
@@ -155,7 +140,6 @@ namespace Telerik.Windows.Controls
         public object NewValue { get; set; }
         public object OldValue { get; set; }
         public bool IsValid { get; set; } = true;
-        public object ErrorMessage { get; set; }
         public object Row { get; set; }
     }
 
@@ -163,12 +147,8 @@ namespace Telerik.Windows.Controls
     {
         public GridViewCell Cell { get; set; }
         public object NewData { get; set; }
-        public object OldData { get; set; }
-        public GridViewEditAction EditAction { get; set; }
         public FrameworkElement EditingElement { get; set; }
     }
-
-    public enum GridViewEditAction { Cancel, Commit }
 
     public class GridViewBeginningEditRoutedEventArgs : RadRoutedEventArgs
     {
@@ -182,7 +162,6 @@ namespace Telerik.Windows.Controls
         public GridViewColumn Column { get; set; }
         public FrameworkElement EditingElement { get; set; }
         public GridViewRowItem Row { get; set; }
-        public RoutedEventArgs EditingEventArgs { get; set; }
     }
 
     public class GridViewCellClipboardEventArgs : EventArgs
@@ -194,41 +173,25 @@ namespace Telerik.Windows.Controls
 
     public class GridViewElementExportingToDocumentEventArgs : EventArgs
     {
-        public ExportElement Element { get; set; }
         public object DataContext { get; set; }
         public object Value { get; set; }
         public bool Cancel { get; set; }
     }
 
-    public enum ExportElement { Table, HeaderRow, HeaderCell, Row, Cell, FooterRow, FooterCell, GroupHeaderRow, GroupHeaderCell, GroupFooterRow, GroupFooterCell, CommonColumnHeaderCell, CommonColumnHeaderRow }
-
     public class GridViewExportOptions
     {
-        public ExportFormat Format { get; set; }
         public bool ShowColumnHeaders { get; set; } = true;
-        public bool ShowColumnFooters { get; set; }
-        public bool ShowGroupFooters { get; set; }
-        public System.Text.Encoding Encoding { get; set; } = System.Text.Encoding.UTF8;
-        public IEnumerable Items { get; set; }
     }
 
     public class GridViewDocumentExportOptions
     {
         public System.Collections.Generic.List<GridViewColumn> ExcludedColumns { get; } = new System.Collections.Generic.List<GridViewColumn>();
         public bool ShowColumnHeaders { get; set; } = true;
-        public bool ShowColumnFooters { get; set; }
-        public bool ShowGroupFooters { get; set; }
-        public bool ShowColumnGroups { get; set; }
-        public bool ExportDefaultStyles { get; set; }
         public bool AutoFitColumnsWidth { get; set; }
-        public IEnumerable Items { get; set; }
     }
-
-    public enum ExportFormat { Csv, ExcelML, Html, Text }
 
     public class SelectionChangeEventArgs : RadRoutedEventArgs
     {
-        public IList<object> AddedItems { get; set; } = new List<object>();
         public IList<object> RemovedItems { get; set; } = new List<object>();
     }
 
@@ -252,18 +215,15 @@ namespace Telerik.Windows.Controls.GridView
         public System.ComponentModel.ListSortDirection SortDirection { get; set; }
     }
 
-    public enum GridViewSelectionUnit { FullRow, Cell, Mixed }
+    public enum GridViewSelectionUnit { FullRow, Cell }
 
     [Flags]
-    public enum GridViewEditTriggers { None = 0, CellClick = 1, CurrentCellClick = 2, F2 = 4, TextInput = 8, Default = 14, CheckBoxSingleClick = 16, Custom = 32 }
+    public enum GridViewEditTriggers { CurrentCellClick = 2, F2 = 4, TextInput = 8, CheckBoxSingleClick = 16, Custom = 32 }
 
     [Flags]
-    public enum GridViewClipboardPasteMode { None = 0, Cells = 1, InsertNewRows = 2, SkipHiddenColumns = 4, OverwriteWithEmptyValues = 8, AllowPasteToReadOnlyCell = 16, ValueForClipboardOnly = 32, Default = 21 }
+    public enum GridViewClipboardPasteMode { Cells = 1, InsertNewRows = 2, AllowPasteToReadOnlyCell = 16, ValueForClipboardOnly = 32 }
 
-    [Flags]
-    public enum GridViewClipboardCopyMode { None = 0, Cells = 1, Header = 2, Footer = 4, SkipHiddenColumns = 8, Default = 11 }
-
-    public enum GroupRenderMode { Nested, Flat }
+    public enum GroupRenderMode { Flat }
 
     public class BaseItemsControl : Control
     {
@@ -284,8 +244,6 @@ namespace Telerik.Windows.Controls.GridView
             DependencyProperty.Register(nameof(CanUserFreezeColumns), typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(false));
         public static readonly DependencyProperty CanUserInsertRowsProperty =
             DependencyProperty.Register(nameof(CanUserInsertRows), typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(false));
-        public static readonly DependencyProperty CanUserSortColumnsProperty =
-            DependencyProperty.Register(nameof(CanUserSortColumns), typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(true));
         public static readonly DependencyProperty ClipboardPasteModeProperty =
             DependencyProperty.Register(nameof(ClipboardPasteMode), typeof(GridViewClipboardPasteMode), typeof(GridViewDataControl));
         public static readonly DependencyProperty EditTriggersProperty =
@@ -298,18 +256,21 @@ namespace Telerik.Windows.Controls.GridView
             DependencyProperty.Register(nameof(SelectionUnit), typeof(GridViewSelectionUnit), typeof(GridViewDataControl));
         public static readonly DependencyProperty ShowGroupPanelProperty =
             DependencyProperty.Register(nameof(ShowGroupPanel), typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(false));
+        // Set by styles only (012's CustomGridViewStyle), so they have no property wrappers.
+        public static readonly DependencyProperty CanUserSortColumnsProperty =
+            DependencyProperty.Register("CanUserSortColumns", typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(true));
         public static readonly DependencyProperty CanUserReorderColumnsProperty =
-            DependencyProperty.Register(nameof(CanUserReorderColumns), typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(true));
+            DependencyProperty.Register("CanUserReorderColumns", typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(true));
         public static readonly DependencyProperty CanUserSortGroupsProperty =
-            DependencyProperty.Register(nameof(CanUserSortGroups), typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(true));
+            DependencyProperty.Register("CanUserSortGroups", typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(true));
         public static readonly DependencyProperty EnableColumnGroupsVirtualizationProperty =
-            DependencyProperty.Register(nameof(EnableColumnGroupsVirtualization), typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(true));
+            DependencyProperty.Register("EnableColumnGroupsVirtualization", typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(true));
         public static readonly DependencyProperty EnableColumnVirtualizationProperty =
-            DependencyProperty.Register(nameof(EnableColumnVirtualization), typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(true));
+            DependencyProperty.Register("EnableColumnVirtualization", typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(true));
         public static readonly DependencyProperty EnableRowVirtualizationProperty =
-            DependencyProperty.Register(nameof(EnableRowVirtualization), typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(true));
+            DependencyProperty.Register("EnableRowVirtualization", typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(true));
         public static readonly DependencyProperty IsFilteringAllowedProperty =
-            DependencyProperty.Register(nameof(IsFilteringAllowed), typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(true));
+            DependencyProperty.Register("IsFilteringAllowed", typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(true));
         public static readonly DependencyProperty RowHeightProperty =
             DependencyProperty.Register(nameof(RowHeight), typeof(double), typeof(GridViewDataControl), new PropertyMetadata(double.NaN));
         public static readonly DependencyProperty ItemsSourceProperty =
@@ -332,26 +293,17 @@ namespace Telerik.Windows.Controls.GridView
         public bool CanUserDeleteRows { get => (bool)GetValue(CanUserDeleteRowsProperty); set => SetValue(CanUserDeleteRowsProperty, value); }
         public bool CanUserFreezeColumns { get => (bool)GetValue(CanUserFreezeColumnsProperty); set => SetValue(CanUserFreezeColumnsProperty, value); }
         public bool CanUserInsertRows { get => (bool)GetValue(CanUserInsertRowsProperty); set => SetValue(CanUserInsertRowsProperty, value); }
-        public bool CanUserSortColumns { get => (bool)GetValue(CanUserSortColumnsProperty); set => SetValue(CanUserSortColumnsProperty, value); }
         public GridViewClipboardPasteMode ClipboardPasteMode { get => (GridViewClipboardPasteMode)GetValue(ClipboardPasteModeProperty); set => SetValue(ClipboardPasteModeProperty, value); }
         public GridViewEditTriggers EditTriggers { get => (GridViewEditTriggers)GetValue(EditTriggersProperty); set => SetValue(EditTriggersProperty, value); }
         public Visibility RowIndicatorVisibility { get => (Visibility)GetValue(RowIndicatorVisibilityProperty); set => SetValue(RowIndicatorVisibilityProperty, value); }
         public SelectionMode SelectionMode { get => (SelectionMode)GetValue(SelectionModeProperty); set => SetValue(SelectionModeProperty, value); }
         public GridViewSelectionUnit SelectionUnit { get => (GridViewSelectionUnit)GetValue(SelectionUnitProperty); set => SetValue(SelectionUnitProperty, value); }
         public bool ShowGroupPanel { get => (bool)GetValue(ShowGroupPanelProperty); set => SetValue(ShowGroupPanelProperty, value); }
-        public bool CanUserReorderColumns { get => (bool)GetValue(CanUserReorderColumnsProperty); set => SetValue(CanUserReorderColumnsProperty, value); }
-        public bool CanUserSortGroups { get => (bool)GetValue(CanUserSortGroupsProperty); set => SetValue(CanUserSortGroupsProperty, value); }
-        public bool EnableColumnGroupsVirtualization { get => (bool)GetValue(EnableColumnGroupsVirtualizationProperty); set => SetValue(EnableColumnGroupsVirtualizationProperty, value); }
-        public bool EnableColumnVirtualization { get => (bool)GetValue(EnableColumnVirtualizationProperty); set => SetValue(EnableColumnVirtualizationProperty, value); }
-        public bool EnableRowVirtualization { get => (bool)GetValue(EnableRowVirtualizationProperty); set => SetValue(EnableRowVirtualizationProperty, value); }
-        public bool IsFilteringAllowed { get => (bool)GetValue(IsFilteringAllowedProperty); set => SetValue(IsFilteringAllowedProperty, value); }
         public double RowHeight { get => (double)GetValue(RowHeightProperty); set => SetValue(RowHeightProperty, value); }
 
         public ObservableCollection<object> SelectedItems { get; } = new ObservableCollection<object>();
         public ObservableCollection<GridViewCellInfo> SelectedCells { get; } = new ObservableCollection<GridViewCellInfo>();
-        public GridViewCellInfo CurrentCellInfo { get; set; }
         public GridViewCell CurrentCell { get; set; }
-        public object CurrentItem { get; set; }
         public Telerik.Windows.Data.DataItemCollection Items { get; } = new Telerik.Windows.Data.DataItemCollection();
         public GridViewColumnCollection Columns { get; } = new GridViewColumnCollection();
         public ObservableCollection<GridViewColumnGroup> ColumnGroups { get; } = new ObservableCollection<GridViewColumnGroup>();
@@ -359,7 +311,6 @@ namespace Telerik.Windows.Controls.GridView
         public Telerik.Windows.Data.SortDescriptorCollection SortDescriptors { get; } = new Telerik.Windows.Data.SortDescriptorCollection();
         public GridViewLength ColumnWidth { get; set; }
         public Telerik.Windows.Data.FilteringMode FilteringMode { get; set; }
-        public GridViewClipboardCopyMode ClipboardCopyMode { get; set; }
         public bool ShowColumnFooters { get; set; }
         public bool ShowColumnHeaders { get; set; } = true;
         public bool ShowColumnWhenGrouped { get; set; }
@@ -378,18 +329,14 @@ namespace Telerik.Windows.Controls.GridView
         public event EventHandler<GridViewSelectedCellsChangedEventArgs> SelectedCellsChanged;
         public event EventHandler<GridViewSortedEventArgs> Sorted;
 
-        public bool BeginEdit() => !IsReadOnly;
         public bool CommitEdit() => true;
         public bool CancelEdit() => true;
-        public void Rebind() => GetBindingExpression(ItemsSourceProperty)?.UpdateTarget();
         public void ScrollIntoView(object item) { }
         public void ScrollIntoViewAsync(object item, GridViewColumn column, Action<FrameworkElement> scrollFinishedCallback) => ScrollIntoView(item);
         public void ScrollIndexIntoView(int index) { if (index >= 0 && index < Items.Count) ScrollIntoView(Items[index]); }
         public void ExpandAllGroups() => AutoExpandGroups = true;
         public void CollapseAllGroups() => AutoExpandGroups = false;
-        public void SelectAll() { SelectedItems.Clear(); foreach (var i in Items) SelectedItems.Add(i); }
-        public void UnselectAll() => SelectedItems.Clear();
-        public void Export(System.IO.Stream stream, GridViewExportOptions options) => ExportText(stream, options.Format == ExportFormat.Csv ? "," : "\t", options.ShowColumnHeaders);
+        public void Export(System.IO.Stream stream, GridViewExportOptions options) => ExportText(stream, ",", options.ShowColumnHeaders);
 
         public void ExportToXlsx(System.IO.Stream stream, GridViewDocumentExportOptions options) => ExportText(stream, "\t", options.ShowColumnHeaders);
 
@@ -409,7 +356,6 @@ namespace Telerik.Windows.Controls.GridView
     public class GridViewCellBase : ContentControl
     {
         public GridViewColumn Column { get; set; }
-        public GridViewDataControl ParentOfGrid => this.ParentOfType<GridViewDataControl>();
     }
 
     public class GridViewCell : GridViewCellBase
@@ -419,9 +365,8 @@ namespace Telerik.Windows.Controls.GridView
         public bool IsCurrent { get; set; }
         public bool IsSelected { get; set; }
         public GridViewRow ParentRow => this.ParentOfType<GridViewRow>();
-        public GridViewDataControl DataControl => ParentOfGrid;
+        public GridViewDataControl DataControl => this.ParentOfType<GridViewDataControl>();
         public GridViewBoundColumnBase DataColumn => Column as GridViewBoundColumnBase;
-        public void BeginEdit() => IsInEditMode = true;
         public void CommitEdit() => IsInEditMode = false;
         public void CancelEdit() => IsInEditMode = false;
     }

@@ -1,6 +1,5 @@
 // Stand-in for Telerik UI for WPF (not served here): global managers (localization, animation, automation, touch).
 using System.Globalization;
-using System.Resources;
 
 namespace Telerik.Windows.Controls
 {
@@ -10,13 +9,8 @@ namespace Telerik.Windows.Controls
 
         public static LocalizationManager Manager { get; set; } = new LocalizationManager();
 
-        public ResourceManager ResourceManager { get; set; }
-
-        public CultureInfo Culture { get; set; }
-
-        public virtual string GetStringOverride(string key) => ResourceManager?.GetString(key, Culture ?? DefaultCulture);
-
-        public static string GetString(string key) => Manager?.GetStringOverride(key);
+        /// <summary>The text of a control's caption key; the stand-in's controls have no captions of their own.</summary>
+        public virtual string GetStringOverride(string key) => null;
     }
 
     public class RadRangeBase : System.Windows.Controls.Primitives.RangeBase { }
@@ -32,11 +26,11 @@ namespace Telerik.Windows.Controls.Animation
 
 namespace Telerik.Windows.Automation.Peers
 {
-    public enum AutomationMode { Advanced, Basic, Disabled }
+    public enum AutomationMode { Disabled }
 
     public static class AutomationManager
     {
-        public static AutomationMode AutomationMode { get; set; } = AutomationMode.Advanced;
+        public static AutomationMode AutomationMode { get; set; }
     }
 }
 

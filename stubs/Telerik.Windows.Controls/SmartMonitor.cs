@@ -1,7 +1,7 @@
 // Stand-in for Telerik UI for WPF (not served here): members the SmartMonitor (012) code uses.
 namespace Telerik.Windows.Controls
 {
-    public enum ValueFormat { Numeric, Currency, Percentage }
+    public enum ValueFormat { Numeric }
 
     public partial class RadNumericUpDown
     {
@@ -27,21 +27,10 @@ namespace Telerik.Windows.Controls
 
 namespace Telerik.Windows.Controls.GridView
 {
-    /// <summary>A block of grid cells shown merged: its first row and column and how far it spans.</summary>
+    /// <summary>A block of grid cells shown merged: its first row (the stand-in grid merges no cells).</summary>
     public class MergedCellInfo
     {
-        public MergedCellInfo(int verticalStart, int horizontalStart, int verticalLength, int horizontalLength)
-        {
-            VerticalStart = verticalStart;
-            HorizontalStart = horizontalStart;
-            VerticalLength = verticalLength;
-            HorizontalLength = horizontalLength;
-        }
-
         public int VerticalStart { get; }
-        public int HorizontalStart { get; }
-        public int VerticalLength { get; }
-        public int HorizontalLength { get; }
     }
 
     /// <summary>The cell that shows a merged block.</summary>
@@ -108,7 +97,7 @@ namespace Telerik.Windows.Controls
         public static Telerik.Windows.Documents.Spreadsheet.Model.Workbook ExportToWorkbook(this GridView.GridViewDataControl grid, GridViewDocumentExportOptions options = null)
         {
             var workbook = new Telerik.Windows.Documents.Spreadsheet.Model.Workbook();
-            var sheet = workbook.AddWorksheet();
+            var sheet = workbook.ActiveWorksheet;
             var columns = new System.Collections.Generic.List<GridViewBoundColumnBase>();
             foreach (var c in grid.Columns)
                 if (c is GridViewBoundColumnBase b && c.IsVisible && (options == null || !options.ExcludedColumns.Contains(c))) columns.Add(b);

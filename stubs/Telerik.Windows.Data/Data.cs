@@ -1,5 +1,4 @@
-// Stand-in for Telerik.Windows.Data (not served here): filtering/sorting enums and aggregate functions.
-using System.Collections;
+// Stand-in for Telerik.Windows.Data (not served here): filtering/sorting enums, aggregate functions, group descriptors, enum items.
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Markup;
@@ -8,24 +7,17 @@ using System.Windows.Markup;
 
 namespace Telerik.Windows.Data
 {
-    public enum FilteringMode { Popup, FilterRow }
+    public enum FilteringMode { FilterRow }
 
-    public enum SortingState { None, Ascending, Descending }
+    public enum SortingState { }
 
+    /// <summary>A column footer's aggregate (the stand-in grid shows no footers).</summary>
     public abstract class AggregateFunction
     {
-        public string Caption { get; set; }
         public string ResultFormatString { get; set; }
-
-        public abstract object Compute(IEnumerable values);
-
-        public string Format(IEnumerable values) => string.Format(ResultFormatString ?? "{0}", Compute(values));
     }
 
-    public class MaxFunction : AggregateFunction
-    {
-        public override object Compute(IEnumerable values) => values.Cast<object>().Where(v => v != null).Max();
-    }
+    public class MaxFunction : AggregateFunction { }
 
     public class AggregateFunctionCollection : Collection<AggregateFunction> { }
 
@@ -51,19 +43,17 @@ namespace Telerik.Windows.Data
 
 namespace Telerik.Windows.Data
 {
-    /// <summary>One member of an enum as a list item: its value, its name and the text shown for it
+    /// <summary>One member of an enum as a list item: its value and the text shown for it
     /// (the DescriptionAttribute where the member has one, else the name).</summary>
     public class EnumMemberViewModel
     {
-        public EnumMemberViewModel(object value, string name, string displayName)
+        public EnumMemberViewModel(object value, string displayName)
         {
             Value = value;
-            Name = name;
             DisplayName = displayName;
         }
 
         public object Value { get; }
-        public string Name { get; }
         public string DisplayName { get; }
 
         public override string ToString() => DisplayName;
@@ -77,7 +67,7 @@ namespace Telerik.Windows.Data
             return typeof(TEnum).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static)
                 .Where(f => (f.GetCustomAttributes(typeof(System.ComponentModel.BrowsableAttribute), false)
                                 .FirstOrDefault() as System.ComponentModel.BrowsableAttribute)?.Browsable != false)
-                .Select(f => new EnumMemberViewModel(f.GetValue(null), f.Name,
+                .Select(f => new EnumMemberViewModel(f.GetValue(null),
                     (f.GetCustomAttributes(typeof(System.ComponentModel.DescriptionAttribute), false)
                         .FirstOrDefault() as System.ComponentModel.DescriptionAttribute)?.Description ?? f.Name))
                 .ToList();

@@ -1,9 +1,8 @@
 // Stand-in for Telerik.Windows.Documents.Spreadsheet.FormatProviders.OpenXml (not served here): the workbook as an
-// Office Open XML package (one sheet part per worksheet, text as inline strings, numbers as values).
+// Office Open XML package (one sheet part, text as inline strings, numbers as values).
 using System.Globalization;
 using System.IO;
 using System.IO.Compression;
-using System.Linq;
 using System.Security;
 using System.Text;
 using Telerik.Windows.Documents.Spreadsheet.Model;
@@ -17,27 +16,19 @@ namespace Telerik.Windows.Documents.Spreadsheet.FormatProviders.OpenXml.Xlsx
 
         public void Export(Workbook workbook, Stream output)
         {
-            var sheets = workbook.Worksheets.ToList();
             using (var zip = new ZipArchive(output, ZipArchiveMode.Create, true))
             {
-                var types = new StringBuilder("<?xml version=\"1.0\" encoding=\"UTF-8\"?><Types xmlns=\"http://schemas.openxmlformats.org/package/2006/content-types\">"
+                Write(zip, "xl/worksheets/sheet1.xml", SheetXml(workbook.ActiveWorksheet));
+                Write(zip, "[Content_Types].xml", "<?xml version=\"1.0\" encoding=\"UTF-8\"?><Types xmlns=\"http://schemas.openxmlformats.org/package/2006/content-types\">"
                     + "<Default Extension=\"rels\" ContentType=\"application/vnd.openxmlformats-package.relationships+xml\"/><Default Extension=\"xml\" ContentType=\"application/xml\"/>"
-                    + "<Override PartName=\"/xl/workbook.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.spreadsheetml.sheet.main+xml\"/>");
-                var book = new StringBuilder($"<?xml version=\"1.0\" encoding=\"UTF-8\"?><workbook xmlns=\"{Main}\" xmlns:r=\"{Rel}\"><sheets>");
-                var bookRels = new StringBuilder("<?xml version=\"1.0\" encoding=\"UTF-8\"?><Relationships xmlns=\"http://schemas.openxmlformats.org/package/2006/relationships\">");
-                for (var i = 0; i < sheets.Count; i++)
-                {
-                    var n = i + 1;
-                    types.Append($"<Override PartName=\"/xl/worksheets/sheet{n}.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.spreadsheetml.worksheet+xml\"/>");
-                    book.Append($"<sheet name=\"{SecurityElement.Escape(sheets[i].Name)}\" sheetId=\"{n}\" r:id=\"rId{n}\"/>");
-                    bookRels.Append($"<Relationship Id=\"rId{n}\" Type=\"{Rel}/worksheet\" Target=\"worksheets/sheet{n}.xml\"/>");
-                    Write(zip, $"xl/worksheets/sheet{n}.xml", SheetXml(sheets[i]));
-                }
-                Write(zip, "[Content_Types].xml", types.Append("</Types>").ToString());
+                    + "<Override PartName=\"/xl/workbook.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.spreadsheetml.sheet.main+xml\"/>"
+                    + "<Override PartName=\"/xl/worksheets/sheet1.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.spreadsheetml.worksheet+xml\"/></Types>");
                 Write(zip, "_rels/.rels", "<?xml version=\"1.0\" encoding=\"UTF-8\"?><Relationships xmlns=\"http://schemas.openxmlformats.org/package/2006/relationships\">"
                     + $"<Relationship Id=\"rId1\" Type=\"{Rel}/officeDocument\" Target=\"xl/workbook.xml\"/></Relationships>");
-                Write(zip, "xl/workbook.xml", book.Append("</sheets></workbook>").ToString());
-                Write(zip, "xl/_rels/workbook.xml.rels", bookRels.Append("</Relationships>").ToString());
+                Write(zip, "xl/workbook.xml", $"<?xml version=\"1.0\" encoding=\"UTF-8\"?><workbook xmlns=\"{Main}\" xmlns:r=\"{Rel}\"><sheets>"
+                    + "<sheet name=\"Sheet1\" sheetId=\"1\" r:id=\"rId1\"/></sheets></workbook>");
+                Write(zip, "xl/_rels/workbook.xml.rels", "<?xml version=\"1.0\" encoding=\"UTF-8\"?><Relationships xmlns=\"http://schemas.openxmlformats.org/package/2006/relationships\">"
+                    + $"<Relationship Id=\"rId1\" Type=\"{Rel}/worksheet\" Target=\"worksheets/sheet1.xml\"/></Relationships>");
             }
         }
 

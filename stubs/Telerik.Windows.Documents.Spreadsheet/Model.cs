@@ -1,4 +1,4 @@
-// Stand-in for Telerik.Windows.Documents.Spreadsheet (not served here): a workbook of worksheets whose cells hold text or numbers.
+// Stand-in for Telerik.Windows.Documents.Spreadsheet (not served here): a workbook of one worksheet whose cells hold text or numbers.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -6,46 +6,23 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
 {
     public class Workbook
     {
-        public List<Worksheet> Worksheets { get; } = new List<Worksheet>();
-
-        public Worksheet ActiveWorksheet { get; set; }
-
-        public Worksheet AddWorksheet(string name = null)
-        {
-            var sheet = new Worksheet(name ?? "Sheet" + (Worksheets.Count + 1));
-            Worksheets.Add(sheet);
-            if (ActiveWorksheet == null) ActiveWorksheet = sheet;
-            return sheet;
-        }
+        public Worksheet ActiveWorksheet { get; } = new Worksheet();
     }
 
     public class Worksheet
     {
-        internal readonly SortedDictionary<int, SortedDictionary<int, object>> CellRows = new SortedDictionary<int, SortedDictionary<int, object>>();
+        private readonly SortedDictionary<int, SortedDictionary<int, object>> CellRows = new SortedDictionary<int, SortedDictionary<int, object>>();
 
-        public Worksheet(string name) { Name = name; }
-
-        public string Name { get; }
+        internal Worksheet() { }
 
         public Cells Cells => new Cells(this);
 
         public Rows Rows => new Rows(this);
 
-        /// <summary>Horizontal alignment set on whole rows.</summary>
-        public IDictionary<int, RadHorizontalAlignment> RowAlignments { get; } = new Dictionary<int, RadHorizontalAlignment>();
+        /// <summary>The rows from the first to the last one holding a value (one empty row when none).</summary>
+        public CellRange UsedCellRange => new CellRange(CellRows.Count == 0 ? 1 : CellRows.Keys.Max() + 1);
 
-        /// <summary>The range from the first cell to the last row and column holding a value (one empty row when none).</summary>
-        public CellRange UsedCellRange
-        {
-            get
-            {
-                var lastRow = CellRows.Count == 0 ? 0 : CellRows.Keys.Max();
-                var lastColumn = CellRows.Count == 0 ? 0 : CellRows.Values.Where(r => r.Count > 0).Select(r => r.Keys.Max()).DefaultIfEmpty(0).Max();
-                return new CellRange(0, 0, lastRow, lastColumn);
-            }
-        }
-
-        /// <summary>The cell values by row and column (for the format providers).</summary>
+        /// <summary>The cell values by row and column (for the format provider).</summary>
         public IEnumerable<KeyValuePair<int, SortedDictionary<int, object>>> GetRows() => CellRows;
 
         internal void Set(int row, int column, object value)
@@ -87,57 +64,25 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
 
     public class CellRange
     {
-        public CellRange(int fromRow, int fromColumn, int toRow, int toColumn)
-        {
-            FromIndex = new CellIndex(fromRow, fromColumn);
-            ToIndex = new CellIndex(toRow, toColumn);
-        }
+        internal CellRange(int rowCount) { RowCount = rowCount; }
 
-        public CellIndex FromIndex { get; }
-        public CellIndex ToIndex { get; }
-        public int RowCount => ToIndex.RowIndex - FromIndex.RowIndex + 1;
-        public int ColumnCount => ToIndex.ColumnIndex - FromIndex.ColumnIndex + 1;
+        public int RowCount { get; }
     }
 
-    public class CellIndex
-    {
-        public CellIndex(int rowIndex, int columnIndex)
-        {
-            RowIndex = rowIndex;
-            ColumnIndex = columnIndex;
-        }
-
-        public int RowIndex { get; }
-        public int ColumnIndex { get; }
-    }
-
-    public enum RadHorizontalAlignment { General, Left, Center, Right, Fill, Justify, CenterContinuous, Distributed }
+    public enum RadHorizontalAlignment { Center }
 
     public class Rows
     {
-        private readonly Worksheet _sheet;
+        internal Rows(Worksheet sheet) { }
 
-        internal Rows(Worksheet sheet) { _sheet = sheet; }
-
-        public RowSelection this[int fromIndex, int toIndex] => new RowSelection(_sheet, fromIndex, toIndex);
+        public RowSelection this[int fromIndex, int toIndex] => new RowSelection();
     }
 
     public class RowSelection
     {
-        private readonly Worksheet _sheet;
-        private readonly int _from;
-        private readonly int _to;
+        internal RowSelection() { }
 
-        internal RowSelection(Worksheet sheet, int from, int to)
-        {
-            _sheet = sheet;
-            _from = from;
-            _to = to;
-        }
-
-        public void SetHorizontalAlignment(RadHorizontalAlignment alignment)
-        {
-            for (var i = _from; i <= _to; i++) _sheet.RowAlignments[i] = alignment;
-        }
+        /// <summary>The written sheet has no styles, so the alignment is not kept.</summary>
+        public void SetHorizontalAlignment(RadHorizontalAlignment alignment) { }
     }
 }

@@ -8,15 +8,13 @@ using Sys = System.IO.Compression;
 
 namespace Telerik.Windows.Zip
 {
-    public enum ZipArchiveMode { Create, Read, Update }
+    public enum ZipArchiveMode { Create = 1 }
 
-    public enum CompressionLevel { NoCompression = 0, Fastest = 1, Optimal = 6, Best = 9 }
+    public enum CompressionLevel { Optimal = 6 }
 
     public class ZipArchive : IDisposable
     {
         internal readonly Sys.ZipArchive Inner;
-
-        public ZipArchive(Stream stream) : this(stream, ZipArchiveMode.Read, false, null) { }
 
         public ZipArchive(Stream stream, ZipArchiveMode mode, bool leaveStreamOpen, Encoding entryNameEncoding)
         {
@@ -29,8 +27,6 @@ namespace Telerik.Windows.Zip
 
         public ZipArchiveEntry CreateEntry(string entryName) => new ZipArchiveEntry(Inner.CreateEntry(entryName));
 
-        public ZipArchiveEntry GetEntry(string entryName) => Inner.GetEntry(entryName) is Sys.ZipArchiveEntry e ? new ZipArchiveEntry(e) : null;
-
         public void Dispose() => Inner.Dispose();
     }
 
@@ -42,13 +38,8 @@ namespace Telerik.Windows.Zip
 
         public string FullName => Inner.FullName;
         public string Name => Inner.Name;
-        public long Length => Inner.Length;
-        public long CompressedLength => Inner.CompressedLength;
-        public DateTimeOffset LastWriteTime => Inner.LastWriteTime;
 
         public Stream Open() => Inner.Open();
-
-        public void Delete() => Inner.Delete();
 
         public void Dispose() { }
     }
@@ -60,13 +51,7 @@ namespace Telerik.Windows.Zip.Extensions
     {
         public static void CreateFromDirectory(string sourceDirectoryName, string destinationArchiveFileName,
             CompressionLevel compressionLevel, bool includeBaseDirectory)
-            => Sys.ZipFile.CreateFromDirectory(sourceDirectoryName, destinationArchiveFileName,
-                compressionLevel == CompressionLevel.NoCompression ? Sys.CompressionLevel.NoCompression
-                : compressionLevel == CompressionLevel.Fastest ? Sys.CompressionLevel.Fastest : Sys.CompressionLevel.Optimal,
-                includeBaseDirectory);
-
-        public static void CreateFromDirectory(string sourceDirectoryName, string destinationArchiveFileName)
-            => Sys.ZipFile.CreateFromDirectory(sourceDirectoryName, destinationArchiveFileName);
+            => Sys.ZipFile.CreateFromDirectory(sourceDirectoryName, destinationArchiveFileName, Sys.CompressionLevel.Optimal, includeBaseDirectory);
 
         public static void ExtractToDirectory(string sourceArchiveFileName, string destinationDirectoryName)
             => Sys.ZipFile.ExtractToDirectory(sourceArchiveFileName, destinationDirectoryName);
