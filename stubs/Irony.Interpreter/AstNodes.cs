@@ -13,14 +13,10 @@ namespace Irony.Interpreter.Ast
     {
         public AstNode Parent;
         public string AsString;
-        public BnfTerm Term;
-        public SourceSpan Span;
         public readonly List<AstNode> ChildNodes = new List<AstNode>();
 
         public virtual void Init(AstContext context, ParseTreeNode treeNode)
         {
-            Term = treeNode.Term;
-            Span = treeNode.Span;
             AsString = treeNode.Term == null ? GetType().Name : treeNode.Term.Name;
             treeNode.AstNode = this;
         }

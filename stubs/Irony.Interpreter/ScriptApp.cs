@@ -40,24 +40,20 @@ namespace Irony.Interpreter
     {
         private readonly StringBuilder _output = new StringBuilder();
         private readonly Parser _parser;
-
-        public LanguageData Language { get; }
-        public ScriptThread MainThread { get; }
+        private readonly LanguageData _language;
+        private readonly ScriptThread _thread = new ScriptThread();
 
         public ScriptApp(LanguageData language)
         {
-            Language = language;
+            _language = language;
             _parser = new Parser(language);
-            MainThread = new ScriptThread(this);
         }
 
         public void ClearOutputBuffer() => _output.Clear();
 
         public string GetOutput() => _output.ToString();
 
-        public void Write(string text) => _output.Append(text);
-
-        public void WriteLine(string text) => _output.AppendLine(text);
+        private void WriteLine(string text) => _output.AppendLine(text);
 
         /// <summary>Runs the script; its value is returned and written to the output.</summary>
         public object Evaluate(string script)
@@ -66,14 +62,14 @@ namespace Irony.Interpreter
             if (tree.HasErrors())
                 throw new ScriptException(tree.ParserMessages.Count > 0 ? tree.ParserMessages[0].Message : "Syntax error.");
             if (!(tree.Root.AstNode is AstNode))
-                Language.Grammar.BuildAst(Language, tree);
+                _language.Grammar.BuildAst(_language, tree);
             var root = tree.Root.AstNode as AstNode;
             if (root == null)
                 throw new ScriptException("The grammar builds no AST for this script.");
             object result;
             try
             {
-                result = root.Evaluate(MainThread);
+                result = root.Evaluate(_thread);
             }
             catch (ScriptException) { throw; }
             catch (Exception ex)
@@ -81,7 +77,7 @@ namespace Irony.Interpreter
                 throw new ScriptException(ex.Message, ex);
             }
             if (result != null)
-                WriteLine(Convert.ToString(result, Language.Grammar.DefaultCulture ?? CultureInfo.InvariantCulture));
+                WriteLine(Convert.ToString(result, _language.Grammar.DefaultCulture ?? CultureInfo.InvariantCulture));
             return result;
         }
     }

@@ -7,13 +7,7 @@ namespace Irony.Interpreter
 {
     public class ScriptThread
     {
-        public ScriptApp App { get; }
         public AstNode CurrentNode { get; set; }
         public IDictionary<string, object> Globals { get; } = new Dictionary<string, object>();
-
-        public ScriptThread(ScriptApp app)
-        {
-            App = app;
-        }
     }
 }
