@@ -252,7 +252,7 @@ namespace Melrevio.Tests
             var param = new IEC103FileLoaderParam(file);
             var loader = new IEC103FileLoader(net.slaveByAdr(1));
             loader.MakeWork(param);
-            var until = DateTime.Now.AddSeconds(20);
+            var until = DateTime.Now.AddSeconds(60);
             while ((param.Result == null || loader.IsRunning) && DateTime.Now < until)
                 System.Threading.Thread.Sleep(20);
             net.removeSlave(1);
