@@ -440,11 +440,12 @@ namespace Melrevio.Common
 
             // --- ARM (Melrevio.ARMLib) client commands with no E3 code above; where the ARM's name is an E3 command above, the same code; its file commands (pm*File*, SEND_FILE_PART) are the Gate's commands that do their work ---
             COMMON_TASK = 0x1094,
-            ClientIdentificatian = 0x1095,
+            // sent after the login, every 10 s: the terminal list, new form to a Gate past 2.1.3.4, else the old one
+            ClientIdentificatian = GET_TERM_LIST_NEW,
             GET_CUSTOM_DATA = 0x1096,
             GetAll = 0x1097,
             GetOscillogramList = GET_OSCILLOGRAM_INFO_LIST_E1,
-            PingHostApp = 0x1098,
+            PingHostApp = GET_TERM_LIST,
             SEND_FILE_PART = CLIENT_SEND_FILE_PART,
             STOP_READ_ARCHIVE = 0x109a,
             cwCONNECT = 0x109b,
@@ -755,10 +756,10 @@ namespace Melrevio.Common
             GetOscillogramOk = OSCILLOGRAM_E1,
             ItCannotToOpenFile = 0x102f,
             LoadingErrorFtp32768sizeExcess = 0x1030,
-            MSG_FROM_MEM_DATA_READ = 0x1031,
-            MSG_FROM_MEM_DATA_READ_ADDRESS_OR_SIZE_ERROR = 0x1032,
-            MSG_TO_MEM_DATA_WRITE = 0x1033,
-            MSG_TO_MEM_DATA_WRITE_ADDRESS_OR_SIZE_ERROR = 0x1034,
+            MSG_FROM_MEM_DATA_READ = TERM_GET_DATA, // the Gate's memory results are the codes the ARM reads them under (same payload)
+            MSG_FROM_MEM_DATA_READ_ADDRESS_OR_SIZE_ERROR = TERM_GET_DATA_ERROR,
+            MSG_TO_MEM_DATA_WRITE = TERM_SET_DATA,
+            MSG_TO_MEM_DATA_WRITE_ADDRESS_OR_SIZE_ERROR = TERM_SET_DATA_ERROR,
             MsgGeneralCmdResultDone = 0x1035,
             MsgGeneralInterrogationDone = 0x1036,
             MsgGetDevType = 0x1037,
@@ -848,14 +849,14 @@ namespace Melrevio.Common
             SERV_FILE_SIZE_TOO_LARGE = 0x1080,
             SERV_FILTER_NOTIFY = 0x1081,
             SERV_GET_TERM_INFO = SERV_PRESENT_TERMS,
-            SERV_GET_TERM_INFO_EXT = 0x1083,
+            SERV_GET_TERM_INFO_EXT = SERV_PRESENT_TERMS_NEW, // the Gate's answer to GET_TERM_LIST_NEW
             SERV_NOT_ENOUGH_SPACE = 0x1084,
             SERV_RECV_FILE_COMPLETE = 0x1085,
             SERV_RECV_FILE_ERROR = 0x1086,
             SERV_REG_GET_DIR = 0x1087,
             SERV_REJECT_ALL_DATA_CMD = 0x1088,
             SERV_SEND_FILE_ERROR = 0x1089,
-            ServicePacket = 0x108a,
+            ServicePacket = SERV_VERSION, // the Gate's version, the answer to GET_VERSION
             SystemException = 0x108b,
             TERM_FILE_ERROR_FILE_OPERATION = TERM_FILE_ERROR_NOENT,
             TERM_FILE_ERROR_FILE_OPERATION1 = TERM_FILE_ERROR_ACCES,
@@ -987,6 +988,8 @@ namespace Melrevio.Common
             GenInterrogationTask = 60000,
             MAIN_MEMORY_FORM_ID = 60001,
             MISC = 60002,
+            MeasReader = GET_MEM_CONTENT,    //!< a memory reader's task (+ id of the reader): the core reads its answers from GET_MEM_CONTENT on
+            MeasWriter = SET_MEM_CONTENT,    //!< a memory writer's task (+ id of the writer), from SET_MEM_CONTENT on
             MeasReaderStop = 60003,
             MeasWriterStop = 60004,
             READ_ARCHIVE = 60005,

@@ -104,7 +104,10 @@ namespace Melrevio.Gate.ClientConnection
 
             Statistic.AddCommand(task.Command.ToString(), rawData, true);
 
-            if (!_clientAuthorized && !task.Command.Equals(Commands.RebootCpuRam) && !task.Command.Equals(Commands.Unknown) && !task.Command.Equals(Commands.OpcodeSizeError) && !task.Command.Equals(Commands.Authorization))
+            // Before its login a client may take the Gate's login steps (version, salt, registration
+            // against ARMDB, GateTaskManager); the registration's SuccessAccess (Ok) authorizes it.
+            if (!_clientAuthorized && !task.Command.Equals(Commands.RebootCpuRam) && !task.Command.Equals(Commands.Unknown) && !task.Command.Equals(Commands.OpcodeSizeError) && !task.Command.Equals(Commands.Authorization)
+                && !task.Command.Equals(Commands.AskVersion) && !task.Command.Equals(Commands.AskGateSaltID) && !task.Command.Equals(Commands.RegistrationRequest))
             {
                 _deviceConnection.AppendToLog(LogLevel.Trace, Resources.ClientConnectionObj_Protocol_PacketHandler_1);
                 SendResponseToClient(0, Messages.ServerAccessDenied, new byte[] { });

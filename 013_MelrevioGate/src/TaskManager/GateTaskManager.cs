@@ -139,7 +139,8 @@ namespace Melrevio.Gate.TaskManager
             switch (task.Command)
             {
                 case Commands.AskVersion:
-                    task.ReturnMessage = Messages.ReadSuccess;
+                    // The version is its own message (the workstation reads ReadSuccess as the salt).
+                    task.ReturnMessage = Messages.SERV_VERSION;
                     task.TaskResult.AddRange(
                         EncodingHelper.GetByteArrayFromWinString(string.Format("{0}\0",FileVersionInfo.GetVersionInfo(Assembly.GetEntryAssembly().Location).ProductVersion)));
                     

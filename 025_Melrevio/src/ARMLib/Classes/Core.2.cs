@@ -279,7 +279,7 @@ namespace Melrevio.ARMLib.Classes
 
                 // The reader's task is found by its system task id, which is MeasReader plus the
                 // reader ID. This is the same id it was created under.
-                var task = TaskList.GetTaskBySysTaskID(e.Terminal, (Int32)SysTasks.GET_MAP_DATA + e.ReaderInfo.ID);
+                var task = TaskList.GetTaskBySysTaskID(e.Terminal, (Int32)SysTasks.MeasReader + e.ReaderInfo.ID);
                 // With no running task, only a debug message is written, and only when E3
                 // terminals and TCP connections exist. Nothing is stopped.
                 if (task == null)
@@ -297,7 +297,7 @@ namespace Melrevio.ARMLib.Classes
                 ARMTask t = CreateTask(e.Terminal, SysTasks.MeasReaderStop, 0, Commands.STOP_ONE_COMMAND, param, 0,
                     String.Format(Resources.Core_GINDataReader_RemoveReaderHandler_TaskStop, adr));
                 // зависимая задача - сама активная задача
-                t.DependedRemoveTasks = TaskList.GetTasksBySysTaskID(e.Terminal, (Int32)SysTasks.GET_MAP_DATA + e.ReaderInfo.ID);
+                t.DependedRemoveTasks = TaskList.GetTasksBySysTaskID(e.Terminal, (Int32)SysTasks.MeasReader + e.ReaderInfo.ID);
             }
         }
 
@@ -330,7 +330,7 @@ namespace Melrevio.ARMLib.Classes
                 param.AddRange(Utils.ToByteArray((Int32)adr));
                 // The task id is MeasReader plus the reader ID, truncated to UInt16. The remove
                 // handler looks the task up by the same sum.
-                CreateTask(e.Terminal, (SysTasks)(UInt16)((UInt16)SysTasks.GET_MAP_DATA + e.ReaderInfo.ID), 0,
+                CreateTask(e.Terminal, (SysTasks)(UInt16)((UInt16)SysTasks.MeasReader + e.ReaderInfo.ID), 0,
                     Commands.GET_DATA, param, e.ReaderInfo.Period,
                     string.Format(Resources.Core_MemoryReader_NewReaderHandler_Msg2, e.ReaderInfo.Adress));
             }
@@ -345,7 +345,7 @@ namespace Melrevio.ARMLib.Classes
                         param.AddRange(Utils.ToByteArray((Int32)adr));
                         adr = (ulong)e.ReaderInfo.Count;
                         param.AddRange(Utils.ToByteArray((Int32)adr));
-                        CreateTask(e.Terminal, (SysTasks)(UInt16)((UInt16)SysTasks.GET_MAP_DATA + e.ReaderInfo.ID), 0,
+                        CreateTask(e.Terminal, (SysTasks)(UInt16)((UInt16)SysTasks.MeasReader + e.ReaderInfo.ID), 0,
                             Commands.GET_DATA_LADDR, param, e.ReaderInfo.Period,
                             string.Format(Resources.Core_MemoryReader_NewReaderHandler_Msg, e.ReaderInfo.Adress));
                     }
@@ -381,7 +381,7 @@ namespace Melrevio.ARMLib.Classes
                         param.AddRange(Utils.ToByteArray(value));
                         value = pg[1];
                         param.AddRange(Utils.ToByteArray(value));
-                        ARMTask t = CreateTask(e.Terminal, (SysTasks)(UInt16)((UInt16)SysTasks.GET_MAP_DATA + e.ReaderInfo.ID), 0,
+                        ARMTask t = CreateTask(e.Terminal, (SysTasks)(UInt16)((UInt16)SysTasks.MeasReader + e.ReaderInfo.ID), 0,
                             Commands.GET_DATA_ADC, param, e.ReaderInfo.Period,
                             string.Format(Resources.Core_MemoryReader_NewReaderHandler_Msg1, e.ReaderInfo.Adress));
                         e.ReaderInfo.Task = t;
@@ -570,7 +570,7 @@ namespace Melrevio.ARMLib.Classes
                 ulong adr = (ulong)(e.WriterInfo.Adress <= 0xFFFF ? Commands.SET_DATA : Commands.SET_DATA_LADDR);
                 param.AddRange(Utils.ToByteArray((Int32)adr));
 
-                var task = TaskList.GetTaskBySysTaskID(e.Terminal, (Int32)SysTasks.SET_MAP_DATA + e.WriterInfo.ID);
+                var task = TaskList.GetTaskBySysTaskID(e.Terminal, (Int32)SysTasks.MeasWriter + e.WriterInfo.ID);
                 if (task == null)
                 {
                     // Unlike the reader handler, a missing writer task throws while E3 terminals
@@ -586,7 +586,7 @@ namespace Melrevio.ARMLib.Classes
                 var t = CreateTask(e.Terminal, SysTasks.MeasWriterStop, 0, Commands.STOP_ONE_COMMAND,
                     param, 0, string.Format(Resources.Core_GINDataReader_RemoveReaderHandler_TaskStop, adr));
                 // зависимая задача - сама активная задача
-                t.DependedRemoveTasks = TaskList.GetTasksBySysTaskID(e.Terminal, (Int32)SysTasks.SET_MAP_DATA + e.WriterInfo.ID);
+                t.DependedRemoveTasks = TaskList.GetTasksBySysTaskID(e.Terminal, (Int32)SysTasks.MeasWriter + e.WriterInfo.ID);
 
             }
         }
@@ -617,7 +617,7 @@ namespace Melrevio.ARMLib.Classes
                 // The parameters are the address and count as four bytes each, then the raw data
                 // bytes.
                 param.AddRange(e.WriterInfo.Data.ToArray());
-                CreateTask(e.Terminal, (SysTasks)(UInt16)((UInt16)SysTasks.SET_MAP_DATA + e.WriterInfo.ID), 0,
+                CreateTask(e.Terminal, (SysTasks)(UInt16)((UInt16)SysTasks.MeasWriter + e.WriterInfo.ID), 0,
                     Commands.SET_DATA_LADDR, param, e.WriterInfo.Period,
                     string.Format(Resources.Core_MemoryWriter_NewWriterHandler_Msg, e.WriterInfo.Adress));
             }
@@ -629,7 +629,7 @@ namespace Melrevio.ARMLib.Classes
                 adr = (ulong)e.WriterInfo.Count;
                 param.AddRange(Utils.ToByteArray((Int32)adr));
                 param.AddRange(e.WriterInfo.Data.ToArray());
-                CreateTask(e.Terminal, (SysTasks)(UInt16)((UInt16)SysTasks.SET_MAP_DATA + e.WriterInfo.ID), 0,
+                CreateTask(e.Terminal, (SysTasks)(UInt16)((UInt16)SysTasks.MeasWriter + e.WriterInfo.ID), 0,
                     Commands.SET_DATA, param, e.WriterInfo.Period,
                     string.Format(Resources.Core_MemoryWriter_NewWriterHandler_Msg1, e.WriterInfo.Adress));
             }

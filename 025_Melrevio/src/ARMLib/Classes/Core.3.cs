@@ -501,6 +501,8 @@ namespace Melrevio.ARMLib.Classes
             TCPConnection connection = sender as TCPConnection;
             if(connection != null)
             {
+                // The Gate's version (SERV_VERSION) goes to the host, which logs in to a Gate from 3.0 on.
+                connection.Send(PutModBusPacket.ToArray(0, Melrevio.Common.Types.Commands.GET_VERSION, 0, 0, null), 0);
                 connection.Send(PutModBusPacket.ToArray(0, Melrevio.Common.Types.Commands.GET_TERM_LIST, 0, 0, null), 0);
             }
             if (ConnectHandler != null)
