@@ -67,9 +67,10 @@ namespace Melrevio.Common
         }
 
         /// <summary>
-        /// Port types by number, as the Gate sets them: 0 - COM, 1 - second COM, 2 - USB, 3 - TCP.
+        /// Port types by number, as the Gate sets them: 0 - COM, 1 - second COM, 2 - USB, 3 - TCP; named
+        /// as a terminal's folder names them (BaseTerminal.PortTypeSuffix, read back by Core.LoadOffline).
         /// </summary>
-        private static readonly string[] PortTypeNames = { "COM", "COM", "USB", "TCP" };
+        private static readonly string[] PortTypeNames = { "COM1", "COM2", "USB", "Ethernet" };
 
         /// <summary>
         /// Identifies the terminal among all lines of all servers: address, configuration, number,
