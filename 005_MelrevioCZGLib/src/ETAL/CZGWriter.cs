@@ -228,7 +228,11 @@ namespace Melrevio.CZGLib.ETAL
                             }
                             else
                             {
-                                sectionParts.AddRange(section.Parts);
+                                // Without a structure a named part is still written once, the last
+                                // one of that name as above (a later save step rewrites a part an
+                                // earlier one wrote, e.g. Soft's ThresholdTrigger at 4.5.1.1).
+                                sectionParts.AddRange(section.Parts.Where((sp, index) => string.IsNullOrEmpty(sp.Name) ||
+                                    !section.Parts.Skip(index + 1).Any(later => String.CompareOrdinal(later.Name, sp.Name) == 0)));
                             }
 
                             //запись part-ов
