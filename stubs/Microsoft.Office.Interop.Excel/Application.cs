@@ -1,6 +1,6 @@
 // Stand-in for the Excel interop Application, Workbooks and Workbook: workbooks are ClosedXML
-// workbooks, created empty or from a template file, opened from a file, saved with SaveAs.
-// Showing the application (Visible = true), where Excel would show its workbooks to the user,
+// workbooks, created empty or from a template file, opened from a file, saved with SaveAs; Quit
+// closes them all without saving. Showing the application (Visible = true), where Excel would show its workbooks to the user,
 // writes each workbook that has no file yet to the temp folder under the name Excel gives it
 // (the template's name and a number, e.g. Settings1.xlsx).
 using System;
@@ -36,9 +36,6 @@ namespace Microsoft.Office.Interop.Excel
         private bool visible;
         public bool DisplayAlerts { get; set; } = true;
         public bool AskToUpdateLinks { get; set; } = true;
-        public bool ScreenUpdating { get; set; } = true;
-        public bool Interactive { get; set; } = true;
-        public Workbook ActiveWorkbook { get; internal set; }
 
         /// <summary>Closes every workbook without saving.</summary>
         public void Quit()
@@ -109,13 +106,11 @@ namespace Microsoft.Office.Interop.Excel
         internal void Remove(Workbook workbook)
         {
             items.Remove(workbook);
-            if (Application.ActiveWorkbook == workbook) Application.ActiveWorkbook = items.Count > 0 ? items[items.Count - 1] : null;
         }
 
         private Workbook Track(Workbook workbook)
         {
             items.Add(workbook);
-            Application.ActiveWorkbook = workbook;
             return workbook;
         }
 
@@ -140,12 +135,6 @@ namespace Microsoft.Office.Interop.Excel
         public Sheets Worksheets { get; }
         public Sheets Sheets => Worksheets;
         public bool Saved { get; set; }
-        public dynamic ActiveSheet => Worksheets.Active;
-
-        public void Activate()
-        {
-            Application.ActiveWorkbook = (Workbook)this;
-        }
 
         /// <summary>Writes the workbook (as .xlsx content, whatever the extension) to the file.</summary>
         public void SaveAs(object Filename = null, object FileFormat = null, object Password = null, object WriteResPassword = null,
@@ -205,16 +194,6 @@ namespace Microsoft.Office.Interop.Excel
             {
                 if (Index is string) return Wrap(workbook.Xl.Worksheet((string)Index));
                 return Wrap(workbook.Xl.Worksheet(Convert.ToInt32(Index)));
-            }
-        }
-
-        internal Worksheet Active
-        {
-            get
-            {
-                foreach (var sheet in workbook.Xl.Worksheets)
-                    if (sheet.TabActive) return Wrap(sheet);
-                return Wrap(workbook.Xl.Worksheet(1));
             }
         }
 

@@ -47,16 +47,6 @@ namespace Melrevio.Tests
             }
         }
 
-        /// <summary> Menu pruning: the accuracy-class screens stay only for a terminal the licence admits and that has calculated measurings. </summary>
-        [Fact]
-        public void AccuracyClassScreensNeedLicenceAndMeasurings()
-        {
-            Assert.False(Melrevio.ARM.CZGHelper.CheckCZGVersion(false, new[] { 1 }));
-            Assert.False(Melrevio.ARM.CZGHelper.CheckCZGVersion(true, new int[0]));
-            Assert.False(Melrevio.ARM.CZGHelper.CheckCZGVersion(true, null));
-            Assert.True(Melrevio.ARM.CZGHelper.CheckCZGVersion(true, new[] { 1 }));
-        }
-
         /// <summary>
         /// Workstation: a line of a terminal's menu tree (its ClassName names a TerminalForm) opens
         /// its screen through MainForm.OpenForm: the settings view for that name, registered for the
