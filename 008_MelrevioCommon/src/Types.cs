@@ -986,7 +986,7 @@ namespace Melrevio.Common
             GIN_DATA = 50000,                //!< чтение General Indication (+ id читателя)
             FUNCTION_INFORMATION = 55000,    //!< чтение Functional Info (+ id читателя)
             GenInterrogationTask = 60000,
-            MAIN_MEMORY_FORM_ID = 60001,
+            MAIN_MEMORY_FORM_ID = GET_EXPLORER,     // the core's directory listing task: HandleData reads its TERM_DIR_INFO answer under GET_EXPLORER (1016)
             MISC = 60002,
             MeasReader = GET_MEM_CONTENT,    //!< a memory reader's task (+ id of the reader): the core reads its answers from GET_MEM_CONTENT on
             MeasWriter = SET_MEM_CONTENT,    //!< a memory writer's task (+ id of the writer), from SET_MEM_CONTENT on

@@ -36,8 +36,8 @@ namespace Melrevio.ARMLib.MemoryMap
         {
             public enum Device
             {
-                ConfigDesc = 69,
-                AnalogInputs = 71,
+                ConfigDesc = 69,        // Arm4's ConfigDescription 70
+                AnalogInputs = 70,      // the analogue inputs' description, Arm4's AnalogDescription 71 (their values are 71, LZGMemoryBlock.RG_AnalogInp_Values)
                 ProtectsDescription = 73
             }
         }

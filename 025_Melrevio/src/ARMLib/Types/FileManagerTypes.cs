@@ -16,13 +16,14 @@ namespace Melrevio.ARMLib.FileManager
         RecieveArchDirFromServ,
         DirEntry,
         ChangeDir,
-        GetFileInfo,
         FileDelete,
         DeleteFile,
-        DownloadFile,
         UploadFile,
         RenameAndUploadFile,
-        RenameFile
+        RenameFile,
+        // the forms' names for operations FileManager runs
+        GetFileInfo = FileInfoOnly,
+        DownloadFile = Recieve
     }
 
     /// <summary>
