@@ -382,11 +382,12 @@ namespace Melrevio.Tests
         }
 
         /// <summary>
-        /// The E3 client registration: the client asks for the salt, sends the user's name and the
-        /// MD5 of password and salt, and the line's task manager reads the user from ARMDB (the
-        /// administrator written by User.Add on the shipped schema) and answers with the user's
-        /// FormAllows; for a wrong password it has no user (AuthorizationDisable, which the client
-        /// connection needs to take the salt request, lets the client in without rights).
+        /// The E3 client's login to the Gate, as the workstation takes it (025 Core.OnConnect, 011
+        /// MainForm.HandleResponse): before it the Gate refuses other commands; the client asks for
+        /// the version and the salt, sends the user's name and the MD5 of password and salt, and the
+        /// line's task manager reads the user from ARMDB (the administrator written by User.Add on
+        /// the shipped schema) and answers with the user's FormAllows, or refuses a wrong password;
+        /// then the terminal list is answered.
         /// </summary>
         [Fact]
         public void E3ClientRegistersWithTheUserOfTheDatabase()
@@ -415,7 +416,7 @@ namespace Melrevio.Tests
             free.Stop();
             var settingsFile = Path.Combine(dir, "GateSettings.xml");
             File.WriteAllText(settingsFile, File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(GateTests).Assembly.Location), "GateSettings.xml"))
-                .Replace("TCPPort=\"7500\"", "TCPPort=\"" + clientPort + "\" AuthorizationDisable=\"True\"")
+                .Replace("TCPPort=\"7500\"", "TCPPort=\"" + clientPort + "\"")
                 .Replace("ParamValue=\"15020\"", "ParamValue=\"" + devicePort + "\""));
 
             var gate = (Gate.Gate)FormatterServices.GetUninitializedObject(typeof(Gate.Gate));
@@ -424,6 +425,7 @@ namespace Melrevio.Tests
             gate.ClientConnections = new ConcurrentList<ClientConnectionObj>();
             gate.GateSettings = new Settings(gate, settingsFile);
             gate.GateSettings.Load();
+            gate.GateSettings.CommonSettingsObj.AuthorizationDisable.Value = false; // one CommonSettings a process: other tests set it
             gate.GateSettings.LineSettingList.RemoveAll(l => l.ID.Value != 1); // the Modbus TCP line only
             typeof(Gate.Gate).GetProperty("ConnectionString").SetValue(gate, connectionString);
             typeof(Gate.Gate).GetField("tryConnectTokenSource", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(gate, new CancellationTokenSource());
@@ -459,12 +461,25 @@ namespace Melrevio.Tests
                         return answer;
                     };
 
-                    Assert.Empty(register("Adm1n-Pass").Data);
+                    Func<Commands, GetModBusPacket> ask = command =>
+                    {
+                        client.Send(PutModBusPacket.ToArray(0, command, 0, 0, null), 0);
+                        Assert.True(answers.TryTake(out var answer, 10000));
+                        return answer;
+                    };
+                    Assert.Equal(Messages.ServerAccessDenied, ask(Commands.ClientIdentificatian).Message);
+                    var version = ask(Commands.GET_VERSION);
+                    Assert.Equal(Messages.ServicePacket, version.Message);
+                    Assert.NotEmpty(EncodingHelper.GetStringFromZeroBasedByteArray(version.Data, 0));
+                    Assert.Equal(Messages.AuthorizationDenied, register("Adm1n-Pass").Message);
                     var accepted = register("Adm1n-pass");
                     Assert.Equal(Messages.SuccessAccess, accepted.Message);
                     var allows = (FormAllows)new BinaryFormatter().Deserialize(new MemoryStream(accepted.Data.ToArray()));
                     Assert.Equal("admin", allows.UserRec.Name);
                     Assert.Equal(FormMode.All, allows.UserAdminMode);
+                    var list = ask(Commands.ClientIdentificatian);
+                    Assert.Equal(Messages.SERV_GET_TERM_INFO_EXT, list.Message);
+                    Assert.Equal(1, BitConverter.ToInt32(list.Data.ToArray(), 1));
                 }
                 finally
                 {

@@ -139,8 +139,8 @@ namespace Melrevio.Tests
                 using (var connection = new TermConnection(ConnectionType.Tcp, "127.0.0.1", 1, 0, port) { ExtendedFileFunc = true })
                 {
                     Assert.True(connection.Client.Connect(false));
-                    var record = Assert.Single(connection.Client.GetFilesList(OscListViewModelBase.OscPath));
-                    Assert.Equal("bay1.o01", record);
+                    var record = "bay1.o01"; // beside it its packed copy bay1.a01
+                    Assert.Contains(record, connection.Client.GetFilesList(OscListViewModelBase.OscPath));
                     var info = connection.Client.GetFileInfo(OscListViewModelBase.OscPath + record);
                     var local = Path.Combine(dir, record);
                     Assert.True(connection.DownloadFile(info.Path, local, info));
