@@ -289,7 +289,8 @@ namespace Melrevio.Tests
         public void CoreConnectsToItsGatewayAndAsksForTheTerminalList()
         {
             // A gateway on a loopback address: the core opens the line from its server list
-            // ("address:port:connections") and, once connected, sends GET_TERM_LIST.
+            // ("address:port:connections") and, once connected, asks the gateway's version
+            // (GET_VERSION, which its host's login waits for) and sends GET_TERM_LIST.
             var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Parse("127.0.0.2"), 0);
             listener.Start();
             try
@@ -311,14 +312,17 @@ namespace Melrevio.Tests
                     {
                         var stream = gateway.GetStream();
                         stream.ReadTimeout = 5000;
-                        var head = new byte[4];
-                        for (var n = 0; n < 4; ) n += stream.Read(head, n, 4 - n);
-                        var size = BitConverter.ToInt32(head, 0);
-                        var bytes = new byte[size + 4];
-                        Array.Copy(head, bytes, 4);
-                        for (var n = 4; n < bytes.Length; ) n += stream.Read(bytes, n, bytes.Length - n);
+                        foreach (var command in new[] { Commands.GET_VERSION, Commands.GET_TERM_LIST })
+                        {
+                            var head = new byte[4];
+                            for (var n = 0; n < 4; ) n += stream.Read(head, n, 4 - n);
+                            var size = BitConverter.ToInt32(head, 0);
+                            var bytes = new byte[size + 4];
+                            Array.Copy(head, bytes, 4);
+                            for (var n = 4; n < bytes.Length; ) n += stream.Read(bytes, n, bytes.Length - n);
 
-                        Assert.Equal(Commands.GET_TERM_LIST, PutModBusPacket.FromByteArray(bytes).Command);
+                            Assert.Equal(command, PutModBusPacket.FromByteArray(bytes).Command);
+                        }
                     }
                 }
             }
