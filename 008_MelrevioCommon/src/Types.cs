@@ -704,7 +704,7 @@ namespace Melrevio.Common
             // --- Gateway (Melrevio.Gate) results; where the Gate's name is an E3 message above, the same code; its file results are the codes the ARM reads them under (same payload) ---
             ACTION_IN_PROGRESS = 0x1000,
             AnErrorWasDetectedWhileCreatingALocalFile = SERV_RECV_FILE_ERROR,
-            AttibutesAndTimeSettedToFile = 0x1002,
+            AttibutesAndTimeSettedToFile = SERVER_SET_FILE_INFO_COMPLETE,
             BAD_SETTING_DATA = 0x1003,
             CMS__BLOCK_CZG_ = 0x1004,
             CMS__IED_DATA_ = TERM_GET_IED_DATA,
@@ -743,8 +743,8 @@ namespace Melrevio.Common
             FileHasBeenDeletedSuccessfully = TERM_RENAME_FILE,
             FileInfoReceivedWithErrors = TERM_FILE_INFO_ERROR,
             FileInfoReceivedWoErrors = TERM_FILE_INFO,
-            FileLoadedSuccessfully = 0x1026,
-            FileOnTerminalAlreadyHasSameDateSizeAndAttributesLoadingCanceled = 0x1027,
+            FileLoadedSuccessfully = SERV_SEND_FILE,
+            FileOnTerminalAlreadyHasSameDateSizeAndAttributesLoadingCanceled = SERV_FILES_IS_EQUAL,
             FileReceivedSuccessfully = TERM_COPY_FILE,
             FileSendComplete = 0x1029,
             FileSendErrorNoData = 0x102a,
@@ -755,7 +755,7 @@ namespace Melrevio.Common
             GetOscillogramFail = OSCILLOGRAM_E1_ERROR,
             GetOscillogramOk = OSCILLOGRAM_E1,
             ItCannotToOpenFile = 0x102f,
-            LoadingErrorFtp32768sizeExcess = 0x1030,
+            LoadingErrorFtp32768sizeExcess = SERV_FILE_SIZE_NOT_EQUAL,
             MSG_FROM_MEM_DATA_READ = TERM_GET_DATA, // the Gate's memory results are the codes the ARM reads them under (same payload)
             MSG_FROM_MEM_DATA_READ_ADDRESS_OR_SIZE_ERROR = TERM_GET_DATA_ERROR,
             MSG_TO_MEM_DATA_WRITE = TERM_SET_DATA,

@@ -329,7 +329,7 @@ namespace Melrevio.Gate
 
         internal void LeaveClient(ClientConnectionObj clientConnection)
         {
-            Log.Debug(Resources.Gate_LeaveClient_1, clientConnection.Protocol.Client.Client.RemoteEndPoint.ToString());
+            Log.Debug(Resources.Gate_LeaveClient_1, clientConnection.Protocol.Client.Client.RemoteEndPoint);
             try
             {
                 // Each device drops the leaving client first, and only then is the client removed

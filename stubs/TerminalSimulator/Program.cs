@@ -165,6 +165,8 @@ namespace TerminalSimulator
         public string Name = string.Empty;
         /// <summary>Register of the settings re-init block (reinit key), if any.</summary>
         public uint? ReinitRegister;
+        /// <summary>Register of the workstation's identification block (ident key), if any.</summary>
+        public uint? IdentRegister;
 
         public static Terminal Load(string path)
         {
@@ -190,7 +192,12 @@ namespace TerminalSimulator
                             terminal._holding[at + i] = (ushort)Number(parts[3 + (int)(i % (parts.Length - 3))]);
                         break;
                     case "reinit": terminal.ReinitRegister = Number(parts[1]); break;
-                    case "files": terminal.FilesRoot = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(path)), line.Substring(5).Trim()); break;
+                    case "ident": terminal.IdentRegister = Number(parts[1]); break;
+                    case "files":
+                        terminal.FilesRoot = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(path)), line.Substring(5).Trim());
+                        // a terminal's C:\tmp\ and C:\Config\, where the workstation's settings write puts its file
+                        foreach (var folder in new[] { "tmp", "Config" }) Directory.CreateDirectory(Path.Combine(terminal.FilesRoot, folder));
+                        break;
                     case "gin": terminal.GenericData[((byte)Number(parts[1]), (byte)Number(parts[2]))] = string.Join(" ", parts.Skip(3)); break;
                     case "point": terminal.Points.Add(((byte)Number(parts[1]), (byte)Number(parts[2]), parts[3].ToLowerInvariant() == "on")); break;
                     case "hr":
@@ -307,13 +314,16 @@ namespace TerminalSimulator
 
         /// <summary>
         /// The settings re-init: 1 written to the first register of the re-init block starts it, and
-        /// the block's status word (byte 4, which the workstation's SettingsWriterObject polls) turns
-        /// to 2, settings applied.
+        /// that register, the block's status word (byte 4 of the read's answer, after its 4-byte
+        /// address, which the workstation's SettingsWriterObject polls), turns to 2, settings applied.
         /// </summary>
         private void AfterWrite(uint start, int count)
         {
             if (ReinitRegister is uint reinit && reinit >= start && reinit < start + count && _holding[reinit] == 1)
-                _holding[reinit + 2] = 2;
+                _holding[reinit] = 2;
+            // the workstation's identification (command, version, user, computer, address) written
+            // from the block's start is accepted: its first word, read back, is 1
+            if (IdentRegister is uint ident && ident == start) _holding[ident] = 1;
         }
 
         private static ushort Word(byte[] data, int at)

@@ -120,7 +120,7 @@ namespace Melrevio.Tests
         /// a packed .aNN record the native archiver): the records of C:\Oscill\ listed and their
         /// info read through 012's TermConnection client, the record downloaded by
         /// TermConnection.DownloadFile with the extended file function (as GetDescription sets it
-        /// for a 7.1.1.2 terminal with the setting's default) keeping the terminal's date, and
+        /// for a 7.1.0.9 terminal with the setting's default) keeping the terminal's date, and
         /// converted to COMTRADE as the download converts it.
         /// </summary>
         [Fact]

@@ -169,6 +169,7 @@ namespace Melrevio.Gate.TaskManager
                 case Commands.CLIENT_SEND_FILE_PART:
                     _gateFileMngr.AddTask(task, GateFileCommand.ClientSendFilePart);
                     break;
+                case Commands.SET_FILE_INFO: // the ARM's attributes, DOS date and time, then the names
                 case Commands.SERVER_SET_FILE_INFO_UNIX:
                     _gateFileMngr.AddTask(task, GateFileCommand.ServerSetFileInfoUnix);
                     break;
@@ -229,8 +230,8 @@ namespace Melrevio.Gate.TaskManager
                 case Commands.GET_DATA:
                     _gateMemMngr.AddTask(task, GateMemCommand.GetData);
                     break;
-                case Commands.SEND_FILE:
-                    _gateFileMngr.AddTask(task, GateFileCommand.SendFile);
+                case Commands.SEND_FILE: // the ARM's file, its parts already in the Gate's tmp folder
+                    _gateFileMngr.AddTask(task, GateFileCommand.SendFileTcpIP);
                     break;
                 case Commands.RECV_FILE:
                     _gateFileMngr.AddTask(task, GateFileCommand.RecvFile);
@@ -391,7 +392,7 @@ namespace Melrevio.Gate.TaskManager
                 case Commands.CLIENT_COPY_FILE_TCP_IP:
                     break;
                 case Commands.SEND_FILE_TCP_IP:
-                    _gateFileMngr.AddTask(task, GateFileCommand.SendFileTcpIP);
+                    _gateFileMngr.AddTask(task, GateFileCommand.SendFile);
                     break;
                 case Commands.CHANGE_FILE_TIME:
                     _gateFileMngr.AddTask(task, GateFileCommand.ChangeFileTime);

@@ -131,8 +131,10 @@ namespace Melrevio.ARM
             this.m_Terminal = terminal;
             if (m_Terminal != null)
             {
+                // the file CreateSettingFile makes and GetSettingsFilePathForSettingsWrite checks:
+                // the dzg up to configuration 4.0.2.0, the czg after it
                 if (m_Terminal.Config != null)
-                    WaitObjects = m_Terminal.Config.Versions.GetVersion(Melrevio.CZGLib.CZG.Version.CZGVersionType.CZG) <= "4.0.2.0" ? WaitFiles.CzgFile : WaitFiles.DzgFile;
+                    WaitObjects = m_Terminal.Config.Versions.GetVersion(Melrevio.CZGLib.CZG.Version.CZGVersionType.CZG) <= "4.0.2.0" ? WaitFiles.DzgFile : WaitFiles.CzgFile;
             }
         }
 

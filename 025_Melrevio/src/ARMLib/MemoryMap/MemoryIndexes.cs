@@ -26,7 +26,7 @@ namespace Melrevio.ARMLib.MemoryMap
 
     public static class ARMMemAdress
     {
-        public const int WriteCommand = 3;
+        public const int WriteCommand = 110;  // идентификатор АРМ, Arm4's ArmIdentificator 111
         public const int Measures = MemMapIndex.NotShown;
     }
 
