@@ -57,89 +57,89 @@ namespace Melrevio.ARM {
             // Each file is queued only when its name is non-empty; a terminal that lacks a given
             // file just contributes fewer tasks to the same wait object.
             if (terminal.FullCzgName != String.Empty) {
-                terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.Recieve, terminal.FullCzgName, terminal.FullCzgName, waitObject);
+                terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.File2Database, terminal.FullCzgName, terminal.FullCzgName, waitObject);
             }
 
             //Начиная с версии 4.0.3.0 настройки вычисляются динамически
             if (terminal.FullDzgName != String.Empty && version < "4.0.3.0") {
-                terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.Recieve, terminal.FullDzgName, terminal.FullDzgName, waitObject);
+                terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.File2Database, terminal.FullDzgName, terminal.FullDzgName, waitObject);
             }
 
             if (terminal.FullLzgName != String.Empty) {
-                terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.Recieve, terminal.FullLzgName, terminal.FullLzgName, waitObject);
+                terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.File2Database, terminal.FullLzgName, terminal.FullLzgName, waitObject);
             }
 
             if (version < "4.1.0.0") {
 
                 if (terminal.FullMainRunName != String.Empty) {
-                    terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.Recieve, terminal.FullMainRunName, terminal.FullMainRunName, waitObject);
+                    terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.File2Database, terminal.FullMainRunName, terminal.FullMainRunName, waitObject);
                 }
 
                 if (terminal.FullMainMapName != String.Empty) {
-                    terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.Recieve, terminal.FullMainMapName, terminal.FullMainMapName, waitObject);
+                    terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.File2Database, terminal.FullMainMapName, terminal.FullMainMapName, waitObject);
                 }
 
                 if (terminal.FullMnuName != String.Empty) {
-                    terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.Recieve, terminal.FullMnuName, terminal.FullMnuName, waitObject);
+                    terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.File2Database, terminal.FullMnuName, terminal.FullMnuName, waitObject);
                 }
 
                 if (terminal.FullMvnName != String.Empty) {
-                    terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.Recieve, terminal.FullMvnName, terminal.FullMvnName, waitObject);
+                    terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.File2Database, terminal.FullMvnName, terminal.FullMvnName, waitObject);
                 }
 
                 if (terminal.FullShName != String.Empty && terminal.Config.Versions[CZGVersionType.CZG] < "4.0.3.0") {
-                    terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.Recieve, terminal.FullShName, terminal.FullShName, waitObject);
+                    terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.File2Database, terminal.FullShName, terminal.FullShName, waitObject);
                 }
 
                 if (terminal.FullAdcBnmName != String.Empty) {
-                    terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.Recieve, terminal.FullAdcBnmName, terminal.FullAdcBnmName, waitObject);
+                    terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.File2Database, terminal.FullAdcBnmName, terminal.FullAdcBnmName, waitObject);
                 }
 
                 if (terminal.FullLoadAdcRunName != String.Empty) {
-                    terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.Recieve, terminal.FullLoadAdcRunName, terminal.FullLoadAdcRunName, waitObject);
+                    terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.File2Database, terminal.FullLoadAdcRunName, terminal.FullLoadAdcRunName, waitObject);
                 }
 
                 if (terminal.FullStartlcdName != String.Empty) {
-                    terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.Recieve, terminal.FullStartlcdName, terminal.FullStartlcdName, waitObject);
+                    terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.File2Database, terminal.FullStartlcdName, terminal.FullStartlcdName, waitObject);
                 }
             }
 
             if (terminal.FullShRtbName != String.Empty) {
-                terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.Recieve, terminal.FullShRtbName, terminal.FullShRtbName, waitObject);
+                terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.File2Database, terminal.FullShRtbName, terminal.FullShRtbName, waitObject);
             }
 
             if (terminal.FullLsfName != String.Empty) {
-                terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.Recieve, terminal.FullLsfName, terminal.FullLsfName, waitObject);
+                terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.File2Database, terminal.FullLsfName, terminal.FullLsfName, waitObject);
             }
 
             if (terminal.FullLogName != String.Empty) {
-                terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.Recieve, terminal.FullLogName, terminal.FullLogName, waitObject);
+                terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.File2Database, terminal.FullLogName, terminal.FullLogName, waitObject);
             }
 
 
             if (terminal.FullLsfName != String.Empty) {
-                terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.Recieve, terminal.FullLsfName, terminal.FullLsfName, waitObject);
+                terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.File2Database, terminal.FullLsfName, terminal.FullLsfName, waitObject);
             }
 
             if (terminal.FullLsfName != String.Empty) {
-                terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.Recieve, terminal.FullLsfName, terminal.FullLsfName, waitObject);
+                terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.File2Database, terminal.FullLsfName, terminal.FullLsfName, waitObject);
             }
 
             if (terminal.FullXmlName != String.Empty) {
-                terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.Recieve, terminal.FullXmlName, terminal.FullXmlName, waitObject);
+                terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.File2Database, terminal.FullXmlName, terminal.FullXmlName, waitObject);
             }
 
             if (terminal.FullMainPrjName != String.Empty) {
-                terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.Recieve, terminal.FullMainPrjName, terminal.FullMainPrjName, waitObject);
+                terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.File2Database, terminal.FullMainPrjName, terminal.FullMainPrjName, waitObject);
             }
 
             if (version >= "4.1.0.0") {
-                terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.Recieve, terminal.FullCoreArhName, terminal.FullCoreArhName, waitObject);
+                terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.File2Database, terminal.FullCoreArhName, terminal.FullCoreArhName, waitObject);
             }
 
             if (version >= "4.5.0.9" && version != "5.0.0.0" && version != "5.0.0.1") {
-                terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.Recieve, terminal.FullRsxXmlName, terminal.FullRsxXmlName, waitObject);
-                terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.Recieve, terminal.FullLzgXmlName, terminal.FullLzgXmlName, waitObject);
+                terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.File2Database, terminal.FullRsxXmlName, terminal.FullRsxXmlName, waitObject);
+                terminal.fileManager.AddTask((Int32)AskFileTasks.ReadTerminalFile, 0, FileOperationType.File2Database, terminal.FullLzgXmlName, terminal.FullLzgXmlName, waitObject);
             }
         }
 

@@ -411,11 +411,11 @@ namespace Melrevio.ARM {
                                           terminal.Config.ConfigurationSettings.Settings.Client.Name + "_" + glepv;
                             var fullDirProd = ((Terminal)terminal).FullConfigDir + Path.DirectorySeparatorChar + terminal.ConfigurationName + " " +
                                           terminal.Config.ConfigurationSettings.Settings.Client.Name + "_" + glepv + System.IO.Path.DirectorySeparatorChar + Resources.MainForm_SettingsReport + " (" + terminal.PureDeviceName.Replace(":", "") + ")_" + 0.ToString();
-                            // This throws DirectoryNotFoundException if the "_0" production folder
-                            // is missing, even when glepv is not 0.
-                            var dirProd = Directory.GetFiles(fullDirProd);
+                            // The "_0" production folder is made where it is missing, even when glepv is not 0.
+                            var dirProd = Directory.CreateDirectory(fullDirProd).GetFiles();
 
                             if (glepv == 0) {
+                                Directory.CreateDirectory(Path.Combine(((Terminal)terminal).FullConfigDir, terminal.ConfigurationName));
                                 var generator1 = new IntermidateUstavkaExportReportGenerator((Terminal)terminal, true);
                                 generator1.GenerateReport(Path.Combine(
                                     ((Terminal)terminal).FullConfigDir, terminal.ConfigurationName,

@@ -23,7 +23,8 @@ namespace Melrevio.ARMLib.FileManager
         RenameFile,
         // the forms' names for operations FileManager runs
         GetFileInfo = FileInfoOnly,
-        DownloadFile = Recieve
+        DownloadFile = Recieve,
+        File2Database = FileInfoOnly // the settings report asks only the files' size and time
     }
 
     /// <summary>

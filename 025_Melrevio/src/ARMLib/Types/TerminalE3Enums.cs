@@ -103,11 +103,11 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
         MinDspIdle = 1 << 18,
         DspIdleTimes = 1 << 19,
         HardwareConfigurationOfBlocks = 1 << 20,
-        /// <summary>All files of a terminal whose description is the older XML (with its .dzg file).</summary>
-        ReportAllObjectsE22 = MainPrj | ShExe | ShRtb | ShLib | MainRun | MainMap | Mnu | Mvn | Log | Lsf | Xml | Czg | Dzg |
-                              AdcBnm | LoadADCRun | StartLcdExe | CoreArh,
-        /// <summary>All files of a terminal whose description is the newer XML (no .dzg file).</summary>
-        ReportAllObjectsE24 = ReportAllObjectsE22 & ~Dzg
+        /// <summary>All files the settings report asks of a terminal whose logic is a .log file (with its .lsf, and its .dzg file).</summary>
+        ReportAllObjectsE22 = MainPrj | ShExe | ShRtb | ShLib | MainRun | MainMap | Mnu | Mvn | Log | Lsf | Czg | Dzg |
+                              AdcBnm | LoadADCRun | StartLcdExe,
+        /// <summary>All files the settings report asks of a terminal whose logic is an .xml file (no .log, .lsf, .dzg; its core.arh).</summary>
+        ReportAllObjectsE24 = ReportAllObjectsE22 & ~(Log | Lsf | Dzg) | Xml | CoreArh
     }
 
     /// <summary>
