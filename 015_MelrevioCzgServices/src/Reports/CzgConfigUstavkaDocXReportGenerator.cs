@@ -1630,7 +1630,7 @@ namespace Melrevio.CzgServices.Reports
 						{
 							"I" + (imosIndex + 1),
 							EncodingHelper.ConvertTerminalEncodingToUnicode(imos.Name, config.Versions.CzgEncoding),
-							imos.RegistratorEvent.RegistrationState.GetRegistration() ? "+" : " ",
+							imos.RegistratorEvent?.RegistrationState.GetRegistration() == true ? "+" : " ",
 							imos.Oscillography_Param.OldValue ? "+" : " ",
 							imos.OscillographyStart0to1_Param.OldValue ? "+" : " ",
 							imos.TransferingToAsu_Param.OldValue ? "+" : " ",

@@ -294,7 +294,7 @@ namespace Melrevio.ARMLib.Classes
                 adr = (ulong)task.ID;
                 param.AddRange(Utils.ToByteArray((Int32)adr));
 
-                ARMTask t = CreateTask(e.Terminal, SysTasks.MeasReaderStop, 0, Commands.STOP_ONE_COMMAND, param, 0,
+                ARMTask t = CreateTask(e.Terminal, SysTasks.MeasReaderStop, 0, Commands.STOP_ONE_COMMAND_BY_CLIENT, param, 0,
                     String.Format(Resources.Core_GINDataReader_RemoveReaderHandler_TaskStop, adr));
                 // зависимая задача - сама активная задача
                 t.DependedRemoveTasks = TaskList.GetTasksBySysTaskID(e.Terminal, (Int32)SysTasks.MeasReader + e.ReaderInfo.ID);
