@@ -219,7 +219,7 @@ namespace Melrevio.Common.Dialogs
             Width = new[] {width, titleWidth, btnsWidth, Width}.Max();
         }
 
-        private void ResizeFormHeight(int height) => Height = height;
+        private void ResizeFormHeight(int height) => Height = Math.Min(Math.Max(height, MinimumSize.Height), MaximumSize.Height);
 
         /// <summary>
         /// val is the icon column width, 0 when there is no icon. With val 0 the icon margins give
@@ -249,6 +249,8 @@ namespace Melrevio.Common.Dialogs
                     - armLabel.Margin.Left - armLabel.Margin.Right - 10;
                 // The label gets what is left after the button row and the title bar.
                 armLabel.Height = (int)Math.Round(Height - armLabel.Margin.Top - armLabel.Margin.Bottom - mainTable.RowStyles[1].Height - shadowSize);
+                // Mono does not dock the table into an auto-sized form, so it is given the client area.
+                mainTable.Size = ClientSize;
             }
         }
 
