@@ -2,7 +2,7 @@
 // line talks to it (DeviceConnectionObj builds a TCPPort for it; 002's TransportLayer and
 // ApplicationLayer frame the requests). FT1.2 frames with a one-byte link address: reset, line
 // status, user data with reply, class 1 and class 2 polls. Answers go out as class 1 data: the
-// generic read (ASDU 21) is answered with generic data (ASDU 10) from the data file's gin lines,
+// generic read (ASDU 21) is answered with generic data (ASDU 10) from the data file's gin and gin16 lines,
 // a general interrogation (ASDU 7) with the data file's points (ASDU 1) and its termination (ASDU 8).
 using System;
 using System.Collections.Generic;
@@ -18,6 +18,8 @@ namespace TerminalSimulator
     {
         /// <summary>Generic data by GIN (group, entry) answered to a generic read (gin key).</summary>
         public readonly Dictionary<(byte, byte), string> GenericData = new Dictionary<(byte, byte), string>();
+        /// <summary>Generic data by GIN answered as a 16-bit unsigned integer (gin16 key).</summary>
+        public readonly Dictionary<(byte, byte), ushort> GenericNumbers = new Dictionary<(byte, byte), ushort>();
         /// <summary>Double-point signals (function type, information number, on) sent in a general interrogation (point key).</summary>
         public readonly List<(byte, byte, bool)> Points = new List<(byte, byte, bool)>();
     }
@@ -134,6 +136,8 @@ namespace TerminalSimulator
                             units.AddRange(new byte[] { 1, 1, (byte)bytes.Length, 1 }); // actual value, string of bytes.Length, one
                             units.AddRange(bytes);
                         }
+                        else if (terminal.GenericNumbers.TryGetValue(gin, out var number))
+                            units.AddRange(new byte[] { 1, 3, 2, 1, (byte)number, (byte)(number >> 8) }); // actual value, unsigned integer of 2 bytes, one
                         else
                         {
                             known = false;

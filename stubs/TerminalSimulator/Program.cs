@@ -199,6 +199,7 @@ namespace TerminalSimulator
                         foreach (var folder in new[] { "tmp", "Config" }) Directory.CreateDirectory(Path.Combine(terminal.FilesRoot, folder));
                         break;
                     case "gin": terminal.GenericData[((byte)Number(parts[1]), (byte)Number(parts[2]))] = string.Join(" ", parts.Skip(3)); break;
+                    case "gin16": terminal.GenericNumbers[((byte)Number(parts[1]), (byte)Number(parts[2]))] = (ushort)Number(parts[3]); break;
                     case "point": terminal.Points.Add(((byte)Number(parts[1]), (byte)Number(parts[2]), parts[3].ToLowerInvariant() == "on")); break;
                     case "hr":
                     case "ir":

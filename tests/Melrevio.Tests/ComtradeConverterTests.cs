@@ -132,5 +132,27 @@ namespace Melrevio.Tests
                 Directory.Delete(dir, true);
             }
         }
+
+        [Fact]
+        public void TerminalOscillogramConvertedAsTheGateDoesGetsItsTextPart()
+        {
+            // the stand-in terminal's oscillogram, converted as the Gate's GateOscillManager converts it
+            var dir = Path.Combine(Path.GetTempPath(), "osc-txt-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                var osc = Path.Combine(dir, "bay1.o01");
+                File.Copy(Path.Combine(Path.GetDirectoryName(typeof(ComtradeConverterTests).Assembly.Location), "disk", "OSCILL", "bay1.o01"), osc);
+                OscillConverter.ServerConvert(osc, dir, out var config, null, null);
+                config.Dispose();
+                var txt = File.ReadAllLines(Path.Combine(dir, "bay1_o01.txt"), Encoding.GetEncoding(1251));
+                Assert.Equal("Дата, время, условия пуска", txt[0]);
+                Assert.Contains("Перечень дискретных сигналов, изменивших свое состояние:", txt);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
     }
 }

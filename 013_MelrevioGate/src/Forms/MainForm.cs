@@ -1602,7 +1602,6 @@ namespace Melrevio.Gate.Forms
             this.toolStripMenuItemRenameGroup,
             this.toolStripMenuItemUnGroup,
             this.toolStripMenuItemDelGroup,
-            this.ToolStripMenuItemProvideDcf,
             this.ToolStripMenuItemDeleteAll,
             this.MoveToGroupMenuItem});
             this.contextMenuStrip.Name = "contextMenuStrip1";
@@ -2052,7 +2051,8 @@ namespace Melrevio.Gate.Forms
             // 
             resources.ApplyResources(this.contextMenuStripTerminal, "contextMenuStripTerminal");
             this.contextMenuStripTerminal.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.toolStripMenuItemСheckConnectionLink});
+            this.toolStripMenuItemСheckConnectionLink,
+            this.ToolStripMenuItemProvideDcf});
             this.contextMenuStripTerminal.Name = "contextMenuStripTerminal";
             // 
             // toolStripMenuItemСheckConnectionLink

@@ -303,15 +303,17 @@ namespace Melrevio.Gate.TaskManager
                             }
                         }
 
-                        // The task is stopped but OnTaskExecuted is not raised here, so the result
-                        // is reported when DoWork next handles the stopped task.
-                        if( t.Command == Commands.CmdRawGeneral && asd.DataUnits.Count == 1 )
+                        // The 0x78/0x0b value (the factory number of a GetFactoryNumber task) stops
+                        // the task, which is reported and removed.
+                        if( ( t.Command == Commands.CmdRawGeneral || t.Command == Commands.GetFactoryNumber ) && asd.DataUnits.Count == 1 )
                         {
                             if( asd.DataUnits[0].Gin.Equals( new GIN( 0x78, 0x0b ) ) )
                             {
                                 t.TaskResult.AddRange( asd.DataUnits[0].Data );
                                 t.State = TaskState.Stopped;
                                 _lastCmdMsg = ProtocolMsg.CommandExecuted;
+                                OnTaskExecuted( new TaskExecuteEventArgs( t, _lastCmdMsg ) );
+                                RemoveTask( t );
                             }
                         }
                     }
@@ -671,6 +673,7 @@ namespace Melrevio.Gate.TaskManager
                     g0.Command = TypeOfGenericCommand.ReadValueOrAttrib;
                     net.slaveByAdr( (byte)task.Address ).pushAsdu( g0 );
                     break;
+                case Commands.GetFactoryNumber:
                 case Commands.CmdRawGeneral:
                     if( net.slaveByAdr( (byte)task.Address ) == null )
                     {

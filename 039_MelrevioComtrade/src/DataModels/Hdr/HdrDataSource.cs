@@ -57,6 +57,7 @@ namespace Melrevio.Comtrade.DataModels.Hdr
             // Trigger infos are built last, after the config, layout and trigger point fields are
             // set.
             ImosInfos   =   GetTriggerInfos();
+            ChangedImoses = ImosInfos.Where(i => i.ApvChangedImoses != null).SelectMany(i => i.ApvChangedImoses);
         }
 
         /// <summary>
@@ -391,7 +392,8 @@ namespace Melrevio.Comtrade.DataModels.Hdr
 
             builder.AppendLine("Перечень дискретных сигналов, изменивших свое состояние:");
 
-            // ChangedImoses is not set in the constructors and must be assigned before this call.
+            // ChangedImoses holds the trigger infos' changed signals after the two-argument
+            // constructor; after the one-argument one it must be assigned before this call.
             foreach (var changedImosDigitalChannel in ChangedImoses)
             {
                 builder.AppendLine(changedImosDigitalChannel.ToShortString());
