@@ -8,7 +8,8 @@ namespace Melrevio.Base
     /// Arm4 connects USB ports with Usb and TermConnection makes the USB RTU client for Com, and the
     /// Modbus RTU client reports ModbusRtuUsb, which NeedToScan treats as USB;
     /// Arm4 hands COM to the HF terminal, whose connection factory takes Serial;
-    /// File is the RTU-over-gateway link that TermConnection serves with the RTU-by-TCP client (PacketModem).
+    /// File is the RTU-over-gateway link that TermConnection serves with the RTU-by-TCP client (PacketModem),
+    /// which Arm4's connect window saves its scanned terminals under and its settings list as UdpMoxa (HealthMonitor's as Moxa).
     /// </summary>
     public enum ConnectionType
     {
@@ -30,11 +31,11 @@ namespace Melrevio.Base
         PacketModem = 3,
         File = PacketModem,
         ModbusRtuWiFi = PacketModem,
+        UdpMoxa = PacketModem,
+        Moxa = PacketModem,
 
         Local = 4,
         UdpGate = 5,
-        UdpMoxa = 6,
-        Moxa = UdpMoxa,
         Can = 7,
         CAN = Can,
         ModBus = 8,

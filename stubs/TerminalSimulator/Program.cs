@@ -217,7 +217,7 @@ namespace TerminalSimulator
         /// Report-slave-ID data laid out as a terminal's identity block (what the Gate decodes as
         /// a terminal record; offsets count from the byte count that precedes the data):
         /// configuration name at 1, then from 14: functional code at +1,
-        /// caption at +5, name at +37, number (2 bytes, low first) at +57, half at +59, version
+        /// caption at +5, name at +37, number (2 bytes, high first) at +57, half at +59, version
         /// at +60, protected object at +68. Fields are key=value separated by '|'.
         /// </summary>
         public static byte[] TermInfoBlock(string fields)
@@ -237,8 +237,8 @@ namespace TerminalSimulator
             put(get("caption"), at + 5, 32);
             put(get("name"), at + 37, 20);
             var num = Number(get("num") == string.Empty ? "0" : get("num"));
-            block[at + 57] = (byte)(num & 0xFF);
-            block[at + 58] = (byte)(num >> 8);
+            block[at + 57] = (byte)(num >> 8);
+            block[at + 58] = (byte)(num & 0xFF);
             block[at + 59] = (byte)Number(get("half") == string.Empty ? "0" : get("half"));
             put(get("version"), at + 60, 8);
             put(get("object"), at + 68, 12);

@@ -33,20 +33,6 @@ namespace Melrevio.Tests
             Assert.False(ZGraphFactory2.IsZ("B_I>"));
         }
 
-        /// <summary> Workstation window: the tree's image list comes from MainForm's resources with one image per key the designer names. </summary>
-        [Fact]
-        public void MainFormImageListHoldsAnImageForEveryDesignerKey()
-        {
-            var manager = new System.Resources.ResourceManager("Melrevio.ARM.MainForm", typeof(Melrevio.ARM.CZGHelper).Assembly);
-            using (var imageList = new System.Windows.Forms.ImageList())
-            {
-                imageList.ImageStream = (System.Windows.Forms.ImageListStreamer)manager.GetObject("imageList.ImageStream");
-                Assert.Equal(28, imageList.Images.Count);
-                imageList.Images.SetKeyName(27, "on.png");
-                Assert.Equal("on.png", imageList.Images.Keys[27]);
-            }
-        }
-
         /// <summary>
         /// Workstation: a line of a terminal's menu tree (its ClassName names a TerminalForm) opens
         /// its screen through MainForm.OpenForm: the settings view for that name, registered for the

@@ -109,7 +109,7 @@ namespace Melrevio.Tests
             reply[2 + 14 + 1] = (byte)FunctionalityCode.UPASK;
             Encoding.UTF8.GetBytes("Cell 5").CopyTo(reply, 2 + 14 + 5);
             Encoding.UTF8.GetBytes("PS Nord").CopyTo(reply, 2 + 14 + 37);
-            BitConverter.GetBytes((ushort)701).CopyTo(reply, 2 + 14 + 57);
+            Cfg.Modbus.BitConv.GetBytes((ushort)701).CopyTo(reply, 2 + 14 + 57);
             reply[2 + 14 + 59] = 2;
             Encoding.ASCII.GetBytes("7.1.0.9").CopyTo(reply, 2 + 14 + 60);
             var info = new TermInfo();

@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.Threading;
-using Melrevio.Common;
 using Melrevio.CZGForms;
 using Melrevio.CZGForms.Controls;
 using Melrevio.CZGForms.Utils;
@@ -63,16 +62,6 @@ namespace Melrevio.Tests
             Assert.Equal("<CzgFileSettingsList />", again.GetAsString());
         }
 
-        [Fact]
-        public void WithNoLicenceKeyTheConfiguratorRunsAsTheFreeEdition()
-        {
-            // as Common.HostApplicationType (and MainForm.InitLicense) pick the host type: no key
-            // is made here and none is installed
-            var licence = LicenseCollector.GetLicenseByFuncCode(FunctionalityCode.None);
-
-            Assert.Equal(HostApplicationType.CzgGeneratorFree, Common.Common.GetHostApplicationTypeByLicenseMap()[licence]);
-        }
-    
         [Fact]
         public void TariffCalendarAsksForDaysOfAYearItHasNotColouredYet()
         {

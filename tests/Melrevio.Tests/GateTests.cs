@@ -103,7 +103,7 @@ namespace Melrevio.Tests
                 data[at + 1] = 7;
                 Encoding.ASCII.GetBytes("Feeder 1").CopyTo(data, at + 5);
                 Encoding.ASCII.GetBytes("REL").CopyTo(data, at + 37);
-                BitConverter.GetBytes((ushort)42).CopyTo(data, at + 57);
+                Cfg.Modbus.BitConv.GetBytes((ushort)42).CopyTo(data, at + 57);
                 data[at + 59] = 2;
                 Encoding.ASCII.GetBytes("7.1.0.9").CopyTo(data, at + 60);
                 Encoding.ASCII.GetBytes("Line").CopyTo(data, at + 68);

@@ -83,6 +83,34 @@ namespace Melrevio.Tests
         }
 
         [Fact]
+        public void TerminalDescriptionGivesTheNumberOfTheIdentityBlock()
+        {
+            // connect to a terminal (the stand-in's terminal 7 over Modbus TCP): its description, as
+            // GetDescription makes it (whose log line needs WPF), numbers it from the identity block's
+            // mFacilitySerialNo, high byte first
+            var data = Path.GetTempFileName();
+            File.WriteAllText(data, "unit 7\nterminfo czg=bay1.czg|caption=Substation 1|name=Bay 7|num=7|version=7.1.0.9\n");
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            var server = Task.Run(() => Program.Serve(listener.AcceptTcpClient(), Terminal.Load(data), false));
+            try
+            {
+                using (var connection = new TermConnection(ConnectionType.Tcp, "127.0.0.1", 7, 0, port))
+                {
+                    Assert.True(connection.Client.Connect(false));
+                    Assert.Equal("7", new TermDescription(connection.Client, connection.Client.GetTermInfo()).Num);
+                }
+                Assert.True(server.Wait(5000));
+            }
+            finally
+            {
+                listener.Stop();
+                File.Delete(data);
+            }
+        }
+
+        [Fact]
         public void NetworkDiagnosticsCounterValuesFollowTheirType()
         {
             // network diagnostics: a protocol counter is read from its words in the block by its type key

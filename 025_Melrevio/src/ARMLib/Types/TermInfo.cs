@@ -121,7 +121,7 @@ namespace Melrevio.Common
         /// zero-ended string from byte 1; the identity block starts at 34 when the byte count is 133 or
         /// 155, else at 14
         /// (interface, functional code, protection level, caption[32] at +5, facility name[20] at +37,
-        /// serial number at +57, half at +59, version at +60, protected object at +68).
+        /// serial number (high byte first) at +57, half at +59, version at +60, protected object at +68).
         /// </summary>
         public static void ParseTerminalInfo(byte[] data, ref TermInfo info)
         {
@@ -147,7 +147,7 @@ namespace Melrevio.Common
             info.NAME_ = GetString(data, addr + 37, encoding);
             if (data.Length > addr + 59)
             {
-                info.NUM_ = BitConverter.ToUInt16(data, addr + 57);
+                info.NUM_ = Cfg.Modbus.BitConv.GetUInt16(data, addr + 57);
                 info.HALF_ = data[addr + 59];
             }
             info.PROTECT_OBJ_ = GetString(data, addr + 68, encoding);
