@@ -355,6 +355,37 @@ namespace Melrevio.Tests
         }
 
         /// <summary>
+        /// A Modbus TCP line polling an address that never answers (9) beside its terminal (1): each
+        /// read of 9 ends in the socket's receive timeout (under Mono SocketError.WouldBlock), which
+        /// the line takes as that terminal's timeout, so the port stays open and terminal 1 stays found.
+        /// </summary>
+        [Fact]
+        public void LineWithASilentAddressKeepsItsTerminal()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "gate-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "terminal.txt"), "unit 1\nterminfo czg=0001.dcf|func=1|caption=Stand-in|name=SIM|num=1|half=0|version=7.1.0.9|object=Line 1\n");
+            var terminal = Terminal.Load(Path.Combine(dir, "terminal.txt"));
+            var device = ServeStandIn(c => TerminalSimulator.Program.Serve(c, terminal, false), out var devicePort);
+            var gate = ConnectGate(dir, 1, devicePort, s => s.LineSettingList.Single().TeminalListStr = "1,9");
+            try
+            {
+                var line = gate.DeviceConnections.Single();
+                for (var i = 0; i < 100 && !line.HasTerminals; i++) Thread.Sleep(100);
+                Assert.True(line.HasTerminals);
+                // two 3 s timeouts of address 9 a poll: 10 s see several of them
+                for (var i = 0; i < 100; i++, Thread.Sleep(100))
+                    Assert.True(line.DevicePort.IsOpen && line.HasTerminals);
+            }
+            finally
+            {
+                gate.Dispose();
+                device.Stop();
+                Directory.Delete(dir, true);
+            }
+        }
+
+        /// <summary>
         /// The TCP auto-search (AutoAddingTerminalForm's TerminalIPScaner on an interface) on this
         /// machine's loopback interface finds the shipped terminal stand-in: its address, its Modbus
         /// address and its name, read from its t_find answer.

@@ -192,6 +192,9 @@ namespace Melrevio.Gate.DeviceConnection
         {
             switch (e.Task.Command)
             {
+                case Commands.AskVersion: // the login steps its task manager answers (GateTaskManager.HandleCommand)
+                case Commands.AskGateSaltID:
+                case Commands.RegistrationRequest:
                 case Commands.ReadTeamResultLevel:
                 case Commands.ModbusCommand:
                 case Commands.ReadRegistratorE1:

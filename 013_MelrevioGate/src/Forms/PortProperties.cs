@@ -73,7 +73,9 @@ namespace Melrevio.Gate.Forms
             checkBoxEnable.Checked = _lineSettings.Enabled.Value;
             checkBoxTimeSync.Checked = _lineSettings.SyncEnable.Value;
             numericUpDown2.Value = _lineSettings.SyncRequestPeiod.Value;
-            comboBoxDeviceProtocol.SelectedItem = _lineSettings.ProtocolType.Value;
+            // A protocol not in the list keeps the first item, as .NET's ComboBox does (Mono's clears it).
+            if (comboBoxDeviceProtocol.Items.Contains(_lineSettings.ProtocolType.Value))
+                comboBoxDeviceProtocol.SelectedItem = _lineSettings.ProtocolType.Value;
             comboBoxSyncMethod.SelectedItem = _lineSettings.SyncTime.Value.ToString();
             checkBoxOscillDownload.Checked = _lineSettings.OscLoadEnable.Value;
             // The stored download date is kept here so that loading the form does not move it

@@ -176,6 +176,8 @@ namespace Melrevio.Gate.DeviceConnection.PhysicalPort.Ethernet
                     case SocketError.ConnectionRefused:
                         ((IPort)this).Close();
                         break;
+                    // Mono reports a receive timeout as WouldBlock.
+                    case SocketError.WouldBlock:
                     case SocketError.TimedOut:
                         throw new System.TimeoutException(exc.Message, exc);
                     default:
