@@ -47,6 +47,8 @@ namespace LogicEditor
 
         private LogicType _logicType = default(LogicType);
         private Melrevio.CZGLib.CZG.Version.CZGVersion _configVersion;
+        /// <summary>Версия конфигурации, для которой показываются элементы (см. SetLogicLibrary).</summary>
+        public Melrevio.CZGLib.CZG.Version.CZGVersion ConfigVersion => _configVersion;
         private LogicLibraryGroupItem m_SelectedLibraryGroupItem;
         private LogicLibraryElementItem m_SelectedLibraryElementItem;
         public bool HardLogicProVersionEnabled;

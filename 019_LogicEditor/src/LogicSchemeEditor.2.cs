@@ -466,6 +466,10 @@ namespace LogicEditor
 
         protected void ShowConnChoosePanel(IEnumerable<PrimConnector> connectors)
         {
+            // The tick handler is detached while the rows are filled and reattached after, so
+            // only the user's ticks reach it (Mono raises CellValueChanged for a row being
+            // added, before its Tag holds the connector).
+            dataGridViewNotUseConnectors.CellValueChanged -= dataGridViewNotUseConnectors_CellValueChanged;
             dataGridViewNotUseConnectors.Rows.Clear();
             // Only block connectors are listed; each row keeps its connector in Tag so that it can
             // be found again from the grid.
@@ -484,6 +488,7 @@ namespace LogicEditor
                 int rowIndex = dataGridViewNotUseConnectors.Rows.Add(conn.NotUsedInCompile, strInOutNumber);
                 dataGridViewNotUseConnectors.Rows[rowIndex].Tag = conn;
             }
+            dataGridViewNotUseConnectors.CellValueChanged += dataGridViewNotUseConnectors_CellValueChanged;
             // The panel is opened through its menu handler only when there are rows to show and it
             // is hidden, so an empty result does not open it.
             if (dataGridViewNotUseConnectors.RowCount > 0 && !panelNotConnectedConnectors.Visible)

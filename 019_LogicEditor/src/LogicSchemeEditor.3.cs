@@ -50,8 +50,10 @@ namespace LogicEditor
     {
       while (toolStripProgressBarScheme.Visible)
       {
-        statusStripScheme.Invalidate();
-        Application.DoEvents();
+        // The strip is invalidated on its own (UI) thread, and this thread pumps no messages:
+        // Mono's X11 driver is not thread-safe, and Invalidate and DoEvents from here corrupted
+        // its native heap (SIGSEGV during a compile or an emulation start).
+        statusStripScheme.BeginInvoke(new MethodInvoker(statusStripScheme.Invalidate));
         // The bounds margin constant is reused here as the sleep interval in milliseconds between
         // repaints.
         Thread.Sleep(BoundsUsedByLogicSchemeElementsMargin);

@@ -148,7 +148,7 @@ namespace LogicEditor
                 return false;
             }
 
-            if (elements.OfType<RealLogicSchemeElement>().Any(e => e.ConfigVersion > czgConfig.CzgVersion))
+            if (elements.OfType<RealLogicSchemeElement>().Any(e => e.ConfigVersion > (czgConfig?.CzgVersion ?? ConfigVersion)))
             {
                 errorMsg = ElementsNotSupportedStr;
                 return false;

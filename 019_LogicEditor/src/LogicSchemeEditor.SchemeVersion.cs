@@ -20,6 +20,12 @@ namespace LogicEditor
         };
 
         /// <summary>
+        /// Версия конфигурации схемы, когда конфигурации нет (автономный редактор): та, для
+        /// которой программа показывает библиотеку элементов.
+        /// </summary>
+        public Melrevio.CZGLib.CZG.Version.CZGVersion ConfigVersion { get; set; }
+
+        /// <summary>
         /// Спрашивает у пользователя версию логической схемы и задаёт её главной схеме.
         /// </summary>
         public void SelectSchemeVersionByAskingUser()

@@ -52,12 +52,16 @@ namespace LogicEditor
                         for (int y = clip.Top - clip.Top % stepY; y <= clip.Bottom; y += stepY)
                             g.FillRectangle(grid, x, y, 1, 1);
             }
+            // g lives only for this painting (the paint buffer's, the printer's, an image's): each
+            // element gets its own canvas back afterwards, so no element keeps a disposed surface.
             foreach (var element in Elements.Where(el => el.Bounds.IntersectsWith(clip)).ToList())
             {
+                var canvas = element.Canvas;
                 element.SetCanvas(g);
                 element.Draw(clip);
                 if (_selectedElements.Contains(element))
                     element.DrawSelectDecoration();
+                element.SetCanvas(canvas);
             }
         }
 

@@ -508,6 +508,8 @@ namespace LogicEditor
                 ToolStripManager.Merge((this.ActiveMdiChild as LogicSchemeEditor).toolStripElementEditor, toolStripMain);
                 // the library lists the elements the active scheme's kind may use
                 logicLibraryControl.SetUsageInScheme((this.ActiveMdiChild as LogicSchemeEditor).LogicType);
+                // and the scheme takes the elements of the configuration version the library shows
+                (this.ActiveMdiChild as LogicSchemeEditor).ConfigVersion = logicLibraryControl.ConfigVersion;
             }
         }
 

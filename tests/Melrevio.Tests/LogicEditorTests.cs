@@ -52,11 +52,13 @@ namespace Melrevio.Tests
             return new CommonElement(new Point(x, 20), new Size(40, 40)) { CommonElementType = type };
         }
 
-        /// <summary>The editor (019) with its command of adding elements reachable from the test.</summary>
+        /// <summary>The editor (019) with its command of adding elements and its canvas reachable from the test.</summary>
         private sealed class Editor : LogicEditor.LogicSchemeEditor
         {
             public Editor() { LogicScheme = new LogicEditor.MainLogicScheme(); }
             public void AddElements(params LogicSchemeElement[] elements) { AddElementsIntoLogicSchemeCommand_Execute(elements); }
+            /// <summary>The scheme drawn on the screen (the canvas' paint handler, through its buffer).</summary>
+            public void Redraw() { SchemeCanvas.Refresh(); }
         }
 
         [Fact]
@@ -165,11 +167,15 @@ namespace Melrevio.Tests
         /// <summary>
         /// Two outputs of a protection feed an AND, whose output passes through an OR (its other
         /// input a third protection output) to the matrix inputs, so the AND's output takes a temp
-        /// buffer bit. Flex logic is off, as the editor compiles without a configuration.
+        /// buffer bit. Flex logic is off, as the editor compiles without a configuration. Made in a
+        /// shown editor, it goes the user's way: the elements are placed and drawn, then wired a
+        /// line at a time, the editor updating and redrawing the scheme after each.
         /// </summary>
-        private static LogicEditor.MainLogicScheme SmallScheme(LogicEditor.LogicSchemeVersion version)
+        private static LogicEditor.MainLogicScheme SmallScheme(LogicEditor.LogicSchemeVersion version, Editor editor = null)
         {
-            var scheme = new LogicEditor.MainLogicScheme { LogicSchemeVersion = version, EnabledFlexLogic = false };
+            var scheme = editor == null ? new LogicEditor.MainLogicScheme() : (LogicEditor.MainLogicScheme)editor.LogicScheme;
+            scheme.LogicSchemeVersion = version;
+            scheme.EnabledFlexLogic = false;
             var protect = new ProtectElement(new Point(20, 20), new Size(40, 60)) { Word = 1 };
             protect.AddOutput();
             protect.AddOutput();
@@ -179,10 +185,17 @@ namespace Melrevio.Tests
             and.Name = "AND1";
             or.Name = "OR1";
             var matrix = new MatrixInputs(new Point(320, 20), new Size(40, 40));
-            scheme.Elements.AddRange(new LogicSchemeElement[] { protect, and, or, matrix });
+            var elements = new LogicSchemeElement[] { protect, and, or, matrix };
+            if (editor == null) scheme.Elements.AddRange(elements);
+            else { editor.AddElements(elements); editor.Redraw(); }
             foreach (var link in new[] { Tuple.Create(protect.Outputs[0], and.Inputs[0]), Tuple.Create(protect.Outputs[1], and.Inputs[1]),
                 Tuple.Create(and.Outputs[0], or.Inputs[0]), Tuple.Create(protect.Outputs[2], or.Inputs[1]), Tuple.Create(or.Outputs[0], matrix.Inputs[0]) })
+            {
                 scheme.Elements.Add(ComplexLine.CreateVisibleConnection(link.Item1, link.Item2, scheme.GenerateComplexLineID()));
+                if (editor == null) continue;
+                editor.UpdateSchemeView();
+                editor.Redraw();
+            }
             return scheme;
         }
 
@@ -190,12 +203,14 @@ namespace Melrevio.Tests
         public void SmallSchemeCompilesToDspTextAtEachVersionTheEditorOffers()
         {
             foreach (var version in LogicEditor.LogicSchemeEditor.SchemeVersions)
-            {
-                var result = SmallScheme(version).CompileLogicScheme(false);
-                Assert.True(result.ErrorCount == 0, version + ": " + result.ErrorCount + " errors");
-                Assert.Contains("{ AND1 -", result.DspFormattedLogic);
-                Assert.Contains("{ OR1 -", result.DspFormattedLogic);
-            }
+                using (var editor = new Editor())
+                {
+                    editor.Show();
+                    var result = SmallScheme(version, editor).CompileLogicScheme(false);
+                    Assert.True(result.ErrorCount == 0, version + ": " + result.ErrorCount + " errors");
+                    Assert.Contains("{ AND1 -", result.DspFormattedLogic);
+                    Assert.Contains("{ OR1 -", result.DspFormattedLogic);
+                }
         }
 
         [Fact]
