@@ -113,5 +113,46 @@ namespace Melrevio.Tests
             Assert.True(new Parser(new ParameterExpressionGrammar()).Parse("2*").HasErrors());
             Assert.Throws<ScriptException>(() => Evaluate("siC1*2"));
         }
+        [Fact]
+        public void IcdOfOneIedYieldsItsGooseDataSetAndSignals()
+        {
+            // an ICD as the IEC 61850 signal report and the GOOSE import read it: one IED, its
+            // GOOSE control block with address and data set, a GGIO with named signals
+            var icd = Path.Combine(_dir, "bay.icd");
+            File.WriteAllText(icd, @"<SCL xmlns=""http://www.iec.ch/61850/2003/SCL"">
+  <Communication><SubNetwork name=""W1""><ConnectedAP iedName=""BAY7"" apName=""AP1"">
+    <GSE ldInst=""PROT"" cbName=""gcb01""><Address><P type=""MAC-Address"">01-0C-CD-01-00-07</P><P type=""APPID"">0007</P><P type=""VLAN-ID"">00A</P><P type=""VLAN-PRIORITY"">4</P></Address></GSE>
+  </ConnectedAP></SubNetwork></Communication>
+  <IED name=""BAY7""><AccessPoint name=""AP1""><Server><LDevice inst=""PROT"">
+    <LN0 lnClass=""LLN0"" inst="""" lnType=""LLN0_T"">
+      <DataSet name=""ds01""><FCDA ldInst=""PROT"" lnClass=""GGIO"" lnInst=""1"" doName=""Ind1"" daName=""stVal"" fc=""ST""/><FCDA ldInst=""PROT"" lnClass=""GGIO"" lnInst=""1"" doName=""AnIn1"" fc=""MX""/></DataSet>
+      <GSEControl name=""gcb01"" datSet=""ds01"" appID=""BAY7/gcb01"" confRev=""3""/>
+    </LN0>
+    <LN lnClass=""GGIO"" inst=""1"" lnType=""GGIO_T"">
+      <DOI name=""Ind1""><DAI name=""dU""><Val>Trip</Val></DAI></DOI>
+      <DOI name=""AnIn1""><DAI name=""dU""><Val>U A</Val></DAI><SDI name=""mag""><DAI name=""f""/></SDI></DOI>
+    </LN>
+  </LDevice></Server></AccessPoint></IED>
+  <DataTypeTemplates>
+    <LNodeType id=""GGIO_T"" lnClass=""GGIO""><DO name=""Ind1"" type=""SPS_T""/><DO name=""AnIn1"" type=""MV_T""/></LNodeType>
+    <DOType id=""SPS_T"" cdc=""SPS""><DA name=""stVal"" bType=""BOOLEAN"" fc=""ST""/></DOType>
+    <DOType id=""MV_T"" cdc=""MV""><DA name=""mag"" bType=""Struct"" type=""AV_T"" fc=""MX""/></DOType>
+    <DAType id=""AV_T""><BDA name=""f"" bType=""FLOAT32""/></DAType>
+  </DataTypeTemplates>
+</SCL>");
+            var parser = new Melrevio.CZGLib.Export.IcdParser();
+            var emptyType = true;
+            Assert.True(parser.Parse(icd, ref emptyType));
+            Assert.False(emptyType);
+            var gse = parser.GSEList.Single();
+            Assert.Equal(new object[] { "01-0C-CD-01-00-07", 7, 10, 4, "ds01", "BAY7/gcb01", 3 },
+                new object[] { gse.MacAddress, gse.AppId, gse.VLanId, gse.VLanPriority, gse.DataSet, gse.GooseId, gse.GooseConfigVersion });
+            Assert.Equal(new[] { "GGIO1.Ind1.stVal BOOLEAN", "GGIO1.AnIn1 FLOAT32" }, gse.PacketData.Select(d => d.Name + " " + d.Type).ToArray());
+
+            parser.ParseSignals(icd);
+            Assert.Equal("BAY7", parser.IedName);
+            Assert.Equal("Trip GGIO1.Ind1", parser.DiscreteSignals.Select(s => s.Name + " " + s.Address).Single());
+            Assert.Equal("U A GGIO1.AnIn1", parser.AnalogueSignals.Select(s => s.Name + " " + s.Address).Single());
+        }
     }
 }

@@ -970,7 +970,9 @@ namespace Melrevio.CZGLib.CZG2.Blocks
         /// </summary>
         public CzgBlock2 Add(LzgBlock2 lzgBlock)
         {
-            var block = CreateBlock(lzgBlock);
+            // A module gets its name (its section in the CZG file), cassette, address and circuits
+            // as the configurator adds it; virtual blocks are named by their callers.
+            var block = lzgBlock.IsPhysical ? GetAppendAddBlock(lzgBlock) : CreateBlock(lzgBlock);
             Add(block);
             return block;
         }

@@ -131,10 +131,8 @@ namespace Melrevio.ARMLib.Classes
                                 }
                                 terminal.Buf = 0;
                                 var czgFileName = Path.GetFileName(Path.ChangeExtension(configFiles[0], Features.CzgFileExtension));
-                                // czgFileName holds a bare file name with no directory, so
-                                // File.Exists checks it against the process working directory, not
-                                // termDir.
-                                if (!File.Exists(czgFileName) && iniReader != null)
+                                // An archive configuration takes its name from the ini; a czg one keeps its own.
+                                if (!configFiles[0].EndsWith(Features.CzgFileExtension, StringComparison.OrdinalIgnoreCase) && iniReader != null)
                                     czgFileName = Path.ChangeExtension(iniReader.ReadString("Project", "CzgFileName", "").Split(new[] { ';' })[0], Features.ArhFileExtension);
                                 terminal.TerminalInfo.CZG_NAME_ = czgFileName;
                                 terminal.ConfigFileName = Path.GetFileName(configFiles[0]);
