@@ -1,5 +1,6 @@
 // Stand-in for the Excel interop Range: a rectangle of a ClosedXML worksheet (cells, whole rows or
-// whole columns). Values, formulas, formats, merging, inserting, deleting and copying go to ClosedXML.
+// whole columns) that moves with rows and columns inserted or deleted before it, as an Excel range does.
+// Values, formulas, formats, merging, inserting, deleting and copying go to ClosedXML.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -15,22 +16,22 @@ namespace Microsoft.Office.Interop.Excel
         internal Range(Worksheet sheet, int row, int column, int lastRow, int lastColumn, RangeKind kind = RangeKind.Cells)
         {
             Worksheet = sheet;
-            Row = row;
-            Column = column;
-            LastRow = lastRow;
-            LastColumn = lastColumn;
+            // ClosedXML moves its range as rows and columns are inserted or deleted before it, so
+            // this range keeps naming the same cells, as an Excel range does
+            cells = sheet.Xl.Range(row, column, lastRow, lastColumn);
             Kind = kind;
         }
 
+        private readonly IXLRange cells;
         public Worksheet Worksheet { get; }
         public Application Application => Worksheet.Application;
         /// <summary>First row and column, 1-based.</summary>
-        public int Row { get; }
-        public int Column { get; }
-        internal int LastRow { get; }
-        internal int LastColumn { get; }
+        public int Row => cells.RangeAddress.FirstAddress.RowNumber;
+        public int Column => cells.RangeAddress.FirstAddress.ColumnNumber;
+        internal int LastRow => cells.RangeAddress.LastAddress.RowNumber;
+        internal int LastColumn => cells.RangeAddress.LastAddress.ColumnNumber;
         internal RangeKind Kind { get; }
-        internal IXLRange Xl => Worksheet.Xl.Range(Row, Column, LastRow, LastColumn);
+        internal IXLRange Xl => cells;
         private int RowCount => LastRow - Row + 1;
         private int ColumnCount => LastColumn - Column + 1;
         private bool WholeRows => Column == 1 && LastColumn == XLHelper.MaxColumnNumber;
@@ -312,7 +313,8 @@ namespace Microsoft.Office.Interop.Excel
                 return;
             }
             if (value == null) cell.Value = Blank.Value;
-            else if (text != null) cell.Value = text;
+            // a leading apostrophe marks a text, as Excel takes it, and is not part of the value
+            else if (text != null) cell.Value = text.StartsWith("'", StringComparison.Ordinal) ? text.Substring(1) : text;
             else if (value is bool) cell.Value = (bool)value;
             else if (value is DateTime) cell.Value = (DateTime)value;
             else if (value is IConvertible && !(value is char) && !(value is Enum)) cell.Value = Convert.ToDouble(value);
