@@ -73,11 +73,11 @@ namespace Microsoft.Office.Interop.Excel
         public int Count => items.Count;
         public Workbook this[int index] => items[index - 1];
 
-        /// <summary>A new workbook: empty with one sheet, or a copy of the template file (not bound to it).</summary>
+        /// <summary>A new workbook: empty with one sheet, or a copy of the template file (not bound to it; .xlsx content, whatever the extension).</summary>
         public Workbook Add(object Template = null)
         {
             var path = Template as string;
-            var xl = string.IsNullOrEmpty(path) ? new XLWorkbook() : new XLWorkbook(path);
+            var xl = string.IsNullOrEmpty(path) ? new XLWorkbook() : new XLWorkbook(new MemoryStream(File.ReadAllBytes(path)));
             if (xl.Worksheets.Count == 0) xl.AddWorksheet("Sheet1");
             // named as Excel names it: Book1, Book2 ... or the template's name and a number
             var name = string.IsNullOrEmpty(path) ? "Book" : Path.GetFileNameWithoutExtension(path);

@@ -161,7 +161,9 @@ namespace Microsoft.Office.Interop.Excel
         public string RightFooter { get { return Text(xl.PageSetup.Footer.Right); } set { Set(xl.PageSetup.Footer.Right, value); } }
         public string RightHeader { get { return Text(xl.PageSetup.Header.Right); } set { Set(xl.PageSetup.Header.Right, value); } }
 
-        private static string Text(IXLHFItem item) => item.GetText(XLHFOccurrence.AllPages);
+        // Excel's header or footer is that of odd pages (all pages unless odd and even differ); ClosedXML keeps one
+        // read from a file, and one set for all pages, under its odd pages.
+        private static string Text(IXLHFItem item) => item.GetText(XLHFOccurrence.OddPages);
 
         private static void Set(IXLHFItem item, string text)
         {

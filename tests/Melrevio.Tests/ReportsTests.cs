@@ -6,10 +6,12 @@ using System.Linq;
 using System.Xml;
 using ClosedXML.Excel;
 using Melrevio.CzgServices.DocxGenerator;
+using Melrevio.CzgServices.Protocols;
 using Melrevio.CzgServices.Reports;
 using Melrevio.CzgServices.Reports_v6;
 using Melrevio.CzgServices.TransactionService;
 using Melrevio.CZGLib.CZG;
+using Melrevio.CZGLib.CZG.Protects;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG2;
 using Xunit;
@@ -240,6 +242,59 @@ namespace Melrevio.Tests
                 var rows = body.Elements<DocumentFormat.OpenXml.Wordprocessing.Table>().First().Elements<DocumentFormat.OpenXml.Wordprocessing.TableRow>().Select(r => r.InnerText).ToArray();
                 Assert.Equal(new[] { "TransformerRatio", "ТТ Phase", "ТТ Linear" }, rows);
             }
+        }
+
+        [Fact]
+        public void TestProtocolsReportOfAFirstSeriesConfigurationWritesAProtocolSheetForEachProtection()
+        {
+            // a first-series configuration made as New makes it from the library 005 ships, its protection added
+            // twice as the protections form adds it, saved and reopened
+            const CzgConfigType type = CzgConfigType.v04_Cf_Target_FreqIndependent;
+            var config = (CZGConfig)new CzgConfigFactory().Create(type, CZGVersionsRegistry.GetAdvVersionsFor(type).Last(), CzgConfigLanguage.Russian, null);
+            config.Client.Name = "Bay 5";
+            config.Client.Num = 7;
+            foreach (var name in new[] { "MTZ-1", "MTZ-2" })
+            {
+                var protect = new CZGProtect(null, config.LZGConfig.ProtectList[0], name);
+                protect.LibProtect = config.ProtectList.GetFirstLibProtect(protect);
+                config.ProtectList.AddProtectWithAddingProtectVectors(protect);
+            }
+            config.Save(Path.Combine(dir, "bay5.czg"));
+            config = (CZGConfig)new CzgConfigFactory().Open(Path.Combine(dir, "bay5.czg"), CzgConfigLanguage.Russian);
+
+            // the generator reads its base beside the exe it runs as (here the test runner): it is put there for the test
+            var source = Path.Combine(Path.GetDirectoryName(typeof(CabinetTestProtocolsGenerator).Assembly.Location), "ProtocolTemplate");
+            var target = Path.Combine(System.Windows.Forms.Application.StartupPath, "ProtocolTemplate");
+            var copied = !Directory.Exists(target);
+            if (copied)
+                foreach (var file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
+                {
+                    var to = Path.Combine(target, file.Substring(source.Length + 1));
+                    Directory.CreateDirectory(Path.GetDirectoryName(to));
+                    File.Copy(file, to);
+                }
+            try
+            {
+                // as the handler runs it
+                var generator = new CabinetTestProtocolsGenerator();
+                Assert.False(generator.DirectoryContainsProtectsTestProtocolFiles(dir, config));
+                generator.Run(config, dir);
+                Assert.True(generator.DirectoryContainsProtectsTestProtocolFiles(dir, config));
+            }
+            finally
+            {
+                if (copied) Directory.Delete(target, true);
+            }
+
+            // the base's four leading sheets, then the protocol once per protection, its pages numbered on
+            // from its one-page description, which is copied beside it
+            using (var xl = new XLWorkbook(new MemoryStream(File.ReadAllBytes(Path.Combine(dir, "Bay 5 №7.xls")))))
+            {
+                var protocols = xl.Worksheets.Skip(4).ToArray();
+                Assert.Equal(new[] { "MTZ-1", "MTZ-2" }, protocols.Select(sheet => sheet.Name));
+                Assert.Equal(new int?[] { 2, 3 }, protocols.Select(sheet => sheet.PageSetup.FirstPageNumber));
+            }
+            Assert.True(File.Exists(Path.Combine(dir, "Тексты протоколов", "1.docx")));
         }
 
         private class OneParagraphDocx : DocxCreator
