@@ -836,7 +836,7 @@ namespace Melrevio.Common
             FileSize = 0x1073,
             FileSizeError = 0x1074,
             GetFileExceptionNotFound = 0x1075,
-            MBRO_TERM_INFO = 0x1076,
+            MBRO_TERM_INFO = SERV_TERMINAL_INFO, // the Gate's answer to GET_TERMINAL_INFO (ParamEthernetArr), which the filter reads
             MSG_KEEP_ALIVE = 0x1077,
             MemoryCheck = 0x1078,
             ModbusError = 0x1079,
@@ -847,7 +847,7 @@ namespace Melrevio.Common
             SERV_FILES_COMPARE_ERROR = 0x107e,
             SERV_FILE_OPEN_ERROR = 0x107f,
             SERV_FILE_SIZE_TOO_LARGE = 0x1080,
-            SERV_FILTER_NOTIFY = 0x1081,
+            SERV_FILTER_NOTIFY = SERV_TERMINAL_INFO, // the same answer, which the core hands the filter
             SERV_GET_TERM_INFO = SERV_PRESENT_TERMS,
             SERV_GET_TERM_INFO_EXT = SERV_PRESENT_TERMS_NEW, // the Gate's answer to GET_TERM_LIST_NEW
             SERV_NOT_ENOUGH_SPACE = 0x1084,

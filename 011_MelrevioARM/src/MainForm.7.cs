@@ -86,19 +86,12 @@ namespace Melrevio.ARM
                                     ApplicationCore.
                                         LoginedAddresses.
                                         Add(IPAddress.Parse(connection.RemoteIPAddress));
+                                }
 
-                                    this.EnterToSystem(connection);
-                                }
-                                else if ((CZGVersion)connection.ServVersion > old_version)
-                                {
-                                    connection.Send(PutModBusPacket.ToArray(0, Commands.ClientIdentificatian,
-                                                                            10000, 0, null), 0);
-                                }
-                                else
-                                {
-                                    connection.Send(PutModBusPacket.ToArray(0, Commands.PingHostApp,
-                                                                            10000, 0, null), 0);
-                                }
+                                // The Gate authorizes each client connection (one a line), so a
+                                // second line of a Gate already logged in to logs in too; the
+                                // terminal list is asked once it is authorized (AuthorizationAllowed).
+                                this.EnterToSystem(connection);
                             }
                             else
                             {

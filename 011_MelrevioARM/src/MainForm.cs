@@ -93,6 +93,7 @@ namespace Melrevio.ARM
 				}
 
 				CurrentSettingsProfile = settingsPath;
+				Core.UserTerminalNames = LoadUserTerminalNamesSettings(UserTerminalNamesFile);
 
 				var licBuffer = ResourceHelper.GetParameter(CommonParamType.License).ToString();
 

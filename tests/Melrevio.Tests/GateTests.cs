@@ -550,6 +550,65 @@ namespace Melrevio.Tests
             }
         }
 
+        /// <summary>
+        /// Get Logs (AppLogsMaker) asks each Gate for the DALBEZA folder as a zipped folder under the
+        /// workstation's folder kind DIR_DALBEZA: the core's request reaches the Gate's DALBEZA folder
+        /// (GatePathes.GetFolderByDirType), whose files come back in the archive.
+        /// </summary>
+        [Fact]
+        public void GetLogsFolderKindReachesTheGatesDalbezaFolder()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "gate-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "terminal.txt"), "unit 1\n");
+            var terminal = Terminal.Load(Path.Combine(dir, "terminal.txt"));
+            var device = ServeStandIn(c => TerminalSimulator.Program.Serve(c, terminal, false), out var devicePort);
+            var gate = ConnectGate(dir, 1, devicePort, s => s.CommonSettingsObj.AuthorizationDisable.Value = true);
+            var marker = Path.Combine(gate.GatePathSettings.DalbeZaFolder, "getlogs-" + Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllText(marker, "DALBEZA");
+            Melrevio.ARMLib.Classes.Core core = null;
+            var variables = new Melrevio.ARMLib.Classes.CoreVariables
+            {
+                ServerList = "127.0.0.2:" + gate.DeviceConnections.Single().ListenerTCPPort + ":1",
+                UsableTerminals = new List<int>(),
+                UsableTerminalInfos = new List<Melrevio.ARMLib.Classes.UsableTerminalInfo>(),
+                PacketDelegate = (sender, e) => core.HandleData(sender, e)
+            };
+            try
+            {
+                for (var i = 0; i < 100 && !gate.DeviceConnections.Single().HasTerminals; i++) Thread.Sleep(100);
+                using (core = new Melrevio.ARMLib.Classes.Core(variables, null, Melrevio.ARMLib.Terminals.TerminalE3.TerminalHostApp.ARM))
+                {
+                    core.ConnectToServers();
+                    var armTerminal = new Melrevio.ARMLib.Terminals.TerminalE3.Terminal(core.tcpConnections.Single(),
+                        Melrevio.ARMLib.Terminals.TerminalE3.TerminalHostApp.ARM, Melrevio.CZGLib.CZG.CzgConfigLanguage.Russian)
+                    { TerminalInfo = new TermInfo { TERM_ID_ = 1 } };
+                    // the core's handlers, joined as HandleData joins them for each terminal the Gate lists
+                    armTerminal.fileManager.CreateTaskEvent += core.fileManager_CreateTaskEvent;
+                    armTerminal.fileManager.RecieveArhDirFromServerCommandEvent += (EventHandler<Melrevio.ARMLib.FileManager.DoCommandHandleEventArgs>)Delegate.CreateDelegate(
+                        typeof(EventHandler<Melrevio.ARMLib.FileManager.DoCommandHandleEventArgs>), core,
+                        typeof(Melrevio.ARMLib.Classes.Core).GetMethod("fileManager_RecieveArchDirFromServerCommandEvent", BindingFlags.NonPublic | BindingFlags.Instance));
+                    var received = new FileWaiter();
+                    var dest = Path.Combine(dir, "logs", "dalbeza.zip");
+                    Directory.CreateDirectory(Path.GetDirectoryName(dest));
+                    armTerminal.fileManager.AddTask(1, 0, Melrevio.ARMLib.FileManager.FileOperationType.RecieveArchDirFromServ, "", dest, received,
+                        Melrevio.ARMLib.FileManager.DIR.DIR_DALBEZA, null);
+
+                    Assert.True(received.Done.Wait(20000));
+                    Assert.True(received.Handled);
+                    using (var zip = System.IO.Compression.ZipFile.OpenRead(dest))
+                        Assert.Contains(zip.Entries, entry => entry.Name == Path.GetFileName(marker));
+                }
+            }
+            finally
+            {
+                File.Delete(marker);
+                gate.Dispose();
+                device.Stop();
+                Directory.Delete(dir, true);
+            }
+        }
+
         private sealed class FileWaiter : IFileWaitObject
         {
             public readonly ManualResetEventSlim Done = new ManualResetEventSlim();

@@ -30,6 +30,8 @@ namespace Melrevio.ARMForms.User
             _userAdminForm.ChangeUserHandler += group => _accessRightsForm.UserGroup = group;
             _accessRightsForm.Show(dockPanel, DockState.Document);
             _userAdminForm.Show(dockPanel, DockState.DockLeft);
+            // Mono's ShowDialog disables every form already open, these two docked ones too.
+            Load += (sender, e) => _userAdminForm.Enabled = _accessRightsForm.Enabled = true;
             // The group selected while the tree was filled reaches the accesses now.
             if (_userAdminForm.SelectedNode != null)
                 _userAdminForm.SelectedNode = _userAdminForm.SelectedNode;

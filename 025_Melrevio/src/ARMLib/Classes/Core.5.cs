@@ -231,7 +231,7 @@ namespace Melrevio.ARMLib.Classes
                                     Terminals.Add(terminalE1);
                                 }
                                 var removedE1Terminals = Terminals.E1TerminalsArray()
-                                    .Where(t => terminalDatas.All(td => td.CheckSum != t.TerminalInfo.CheckSum))
+                                    .Where(t => t.tcpConnection == tcpConnection && terminalDatas.All(td => td.CheckSum != t.TerminalInfo.CheckSum))
                                     .ToArray();
                                 foreach (var removedTerminal in removedE1Terminals)
                                     DeleteTerminal(removedTerminal);
@@ -367,8 +367,10 @@ namespace Melrevio.ARMLib.Classes
                                     else
                                         Terminals.Add(terminal);
                                 }
+                                // Each line's connection lists its own terminals: only those of this
+                                // connection that it no longer lists are lost.
                                 var removedTerminals = Terminals.E3TerminalsArray()
-                                    .Where(t => terminalDatas.All(td => td.CheckSum != t.TerminalInfo.CheckSum))
+                                    .Where(t => t.tcpConnection == tcpConnection && terminalDatas.All(td => td.CheckSum != t.TerminalInfo.CheckSum))
                                     .ToArray();
                                 foreach (var removedTerminal in removedTerminals)
                                     DeleteTerminal(removedTerminal);

@@ -1,4 +1,4 @@
-using System.Threading;
+using Melrevio.Common;
 
 namespace Melrevio.ARMLib.Data
 {
@@ -33,14 +33,14 @@ namespace Melrevio.ARMLib.Data
         }
 
         /// <summary>
-        /// The menu XML of the current UI language: "en" English, "es" Spanish, any other Russian
-        /// (the rule of CommFunc.GetCurrentLanguage).
+        /// The menu XML of the language chosen for the programs (the common Language parameter, the
+        /// same on every thread): "en" English, "es" Spanish, any other Russian.
         /// </summary>
         public string CurrentLanguageMenu
         {
             get
             {
-                switch (Thread.CurrentThread.CurrentUICulture.Name)
+                switch (ResourceHelper.GetParameter(CommonParamType.Language).ToString())
                 {
                     case "en":
                         return XmlMenuEnglish;
@@ -52,7 +52,7 @@ namespace Melrevio.ARMLib.Data
             }
             set
             {
-                switch (Thread.CurrentThread.CurrentUICulture.Name)
+                switch (ResourceHelper.GetParameter(CommonParamType.Language).ToString())
                 {
                     case "en":
                         XmlMenuEnglish = value;

@@ -66,16 +66,18 @@ namespace Melrevio.ARMLib.FileManager
     }
 
     /// <summary>
-    /// Server folder a ServerFileTask names; sent to the server as a ushort before the file name.
+    /// Server folder a ServerFileTask names; sent to the server as a ushort before the file name,
+    /// in the Gate's numbering (013 DIR, GatePathes.GetFolderByDirType): 10 is the Gate's kind for a
+    /// name that is a full path, the terminal's own kinds are the Gate's folder of that terminal.
     /// </summary>
     public enum DIR : ushort
     {
-        DIR_ABSOLUTE,
-        DIR_ARC,
-        DIR_CONFIG,
-        DIR_DALBEZA,
-        DIR_ETC,
-        DIR_LOG,
-        FILE_MANAGER
+        DIR_ABSOLUTE = 10,
+        DIR_ARC = 1,
+        DIR_CONFIG = 14,
+        DIR_DALBEZA = 9,
+        DIR_ETC = 4,
+        DIR_LOG = 5,
+        FILE_MANAGER = 14
     }
 }
