@@ -2346,7 +2346,7 @@ namespace Melrevio.ARM
             listViewTerm.Items.Clear();
             TreeDirList.Clear();
 
-            TreeDirList.Add(new TermTreeNode(0, 0, _Term.HDD[0].Split(new char[] { Path.DirectorySeparatorChar })[0]));
+            TreeDirList.Add(new TermTreeNode(0, 0, _Term.HDD[0].Split(new char[] { '\\' })[0]));
 
 
             if (File.Exists(_Term.FullLocalTreeDirName))
@@ -2370,7 +2370,7 @@ namespace Melrevio.ARM
 
             for (int i = 0; i < _Term.HDD.Length; i++)
             {
-                ListViewItem HDDItem = listViewTerm.Items.Add(terminal.HDD[0].Split(new char[] { Path.DirectorySeparatorChar })[0]);
+                ListViewItem HDDItem = listViewTerm.Items.Add(terminal.HDD[0].Split(new char[] { '\\' })[0]);
                 HDDItem.StateImageIndex = 4;
                 HDDItem.ImageIndex = 4;
                 HDDItem.Tag = TreeDirList[0];

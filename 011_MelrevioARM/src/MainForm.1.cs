@@ -270,8 +270,19 @@ namespace Melrevio.ARM
             if (form is EmulLogicForm2) ((EmulLogicForm2)form).EmulFlagChangeHandler += emulForm_EmulFlagChangeHandler;
 
             _forms.Add(form);
-            if (form is ITerminalSupport)
-                ((ITerminalSupport)form).Term = terminal as Terminal;
+            try
+            {
+                if (form is ITerminalSupport)
+                    ((ITerminalSupport)form).Term = terminal as Terminal;
+            }
+            catch
+            {
+                // A screen that fails to take its terminal has no window yet, so closing it
+                // raises no BeforeDestroy: it leaves _forms (with its tasks) here, as a closed one.
+                childForm_BeforeDestroyHandler(form, new BeforeDestroyEventArgs(form.FormID));
+                form.Dispose();
+                throw;
+            }
             form.Show(dockPanelMain, DockState.Document);
             AddFormToNavigate(form);
             AppendLastActiveForm(form);
@@ -336,7 +347,7 @@ namespace Melrevio.ARM
                 case TerminalForm.TerminalBlockStateForm:
                 case TerminalForm.BlockState: return new DiagnosticBlocksForm(profile);
                 case TerminalForm.SwitchRegistratorForm: return new SwitchRegForm(profile);
-                case TerminalForm.GraphMatrixForm: return new GraphMatrixForm(profile);
+                case TerminalForm.GraphMatrixForm: return second ? null : new GraphMatrixForm(profile);
                 case TerminalForm.ProgramLiningsForm:
                 case TerminalForm.eProgramLinings:
                     return second ? new ProgramLiningsSettingsForm(profile) : ConfigView(new ARMProgramLiningsForm(), terminal);

@@ -421,6 +421,22 @@ namespace Melrevio.ARM
             WriteSettings(CurrTreeSelTerminal);
         }
 
+        private void ConfigureOutputWindow()
+        {
+            // Sends the log messages at Info level and above to the event log list box.
+            OutputWindowTarget target = new OutputWindowTarget(listBoxEventLog)
+                                            {
+                                                Name = "ArmOutputWindow",
+                                                Layout =
+                                                    "${date:format=dd.MM.yyyy HH\\:mm\\:ss} [${level:uppercase=true}] ${message}${newline}"
+                                            };
+
+            LogManager.Configuration.AddTarget("ArmOutputWindow", target);
+            var rule = new NLog.Config.LoggingRule("*", LogLevel.Info, target);
+            LogManager.Configuration.LoggingRules.Add(rule);
+            LogManager.ReconfigExistingLoggers();
+        }
+
         private void listBoxEventLog_DrawItem(object sender, DrawItemEventArgs e)
         {
             // The index is -1 when the list is empty but still asks for a focus item to be drawn.

@@ -251,7 +251,9 @@ namespace Melrevio.ARM {
                         Log.Warn(ARMForms.Properties.Resources.ADCServiceFormNew_Handle_OperationFailed);
                     }
                 }
-            } else {
+            } else if (!m_ExitFlag) {
+                // A packet still queued when the exit flag is up is dropped: pumping messages then
+                // would take the quit message of the closing main form (Mono's DoEvents keeps it).
                 if (ApplicationCore != null) {
                     ApplicationCore.HandleData(sender, e);
                 }

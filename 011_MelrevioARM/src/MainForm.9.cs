@@ -144,10 +144,11 @@ namespace Melrevio.ARM
                 }
                 forms.Each(x =>
                                {
-                                   // Each form is disabled before it closes so no further input
-                                   // reaches a form whose terminal is going away.
-                                   x.Enabled = false;
+                                   // Each form is closed before it is disabled: Mono's Close
+                                   // ignores a disabled form (no closing events), which left it
+                                   // in _forms and made Exit loop on it.
                                    x.Close();
+                                   x.Enabled = false;
                                });
 
                 // The terminal reference is cleared before each dependent form closes, and ToArray

@@ -36,6 +36,7 @@ namespace Melrevio.ARM
 		public MainForm()
 		{
 			InitializeComponent();
+			ConfigureOutputWindow();
 			InitializeSystem();
 		}
 

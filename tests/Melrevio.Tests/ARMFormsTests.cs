@@ -55,5 +55,32 @@ namespace Melrevio.Tests
                 Assert.Equal(5u, panel.GetUintValue(0));
             }
         }
+
+        private sealed class ReadSubscriber : Melrevio.ARMLib.MemoryMap.ISubscriber
+        {
+            public List<byte> Data;
+            public void Handle(List<byte> data, Melrevio.ARMLib.MemoryMap.MemReaderInfo memreaderinfo, int clientid) { Data = data; }
+            public void HandleError(List<byte> data, Melrevio.ARMLib.MemoryMap.MemReaderInfo memreaderinfo, int clientid) { }
+        }
+
+        /// <summary> Состояние блоков and another screen on one periodic read (the inputs' block, client 2): each keeps the whole answer, its 4-byte head included. </summary>
+        [Fact]
+        public void BlocksScreenLeavesTheSharedReadWhole()
+        {
+            NeedDisplay();
+            var reader = new Melrevio.ARMLib.MemoryMap.TermMemReader(null);
+            Melrevio.ARMLib.MemoryMap.TermMemReader.NewReaderEventArgs request = null;
+            reader.NewReaderHandler += (s, e) => request = e;
+            var other = new ReadSubscriber();
+            var terminal = new Melrevio.ARMLib.Terminals.TerminalE3.Terminal(null, Melrevio.ARMLib.Terminals.TerminalE3.TerminalHostApp.ARM, Melrevio.CZGLib.CZG.CzgConfigLanguage.Russian);
+            using (var blocks = new Melrevio.ARMForms.E3.Measures.Discretes.BlocksForm2(System.IO.Path.GetTempPath()) { Term = terminal })
+            {
+                reader.Add(new Melrevio.ARMLib.MemoryMap.MemReaderInfo(0x105DC, 2, 1000), blocks, 2);
+                reader.Add(new Melrevio.ARMLib.MemoryMap.MemReaderInfo(0x105DC, 2, 1000), other, 1);
+                reader.Handle(new List<byte> { 0xDC, 0x05, 2, 0, 0, 0, 5, 0 }, request.ReaderInfo.ID);
+
+                Assert.Equal(new byte[] { 0xDC, 0x05, 2, 0, 0, 0, 5, 0 }, other.Data);
+            }
+        }
     }
 }

@@ -55,6 +55,8 @@ namespace Melrevio.Tests
         [Fact]
         public void MenuLineOpensItsSettingsScreenForTheTerminal()
         {
+            // NLog's configuration, which the exe reads from the NLog.config beside it.
+            NLog.LogManager.Configuration = new NLog.Config.LoggingConfiguration();
             using (var main = new MainForm())
             {
                 var terminal = new Terminal(null, TerminalHostApp.ARM, CzgConfigLanguage.Russian);

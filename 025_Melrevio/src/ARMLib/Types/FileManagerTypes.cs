@@ -15,7 +15,6 @@ namespace Melrevio.ARMLib.FileManager
         RecieveFromServ,
         RecieveArchDirFromServ,
         DirEntry,
-        ChangeDir,
         FileDelete,
         DeleteFile,
         UploadFile,
@@ -23,6 +22,7 @@ namespace Melrevio.ARMLib.FileManager
         RenameFile,
         // the forms' names for operations FileManager runs
         GetFileInfo = FileInfoOnly,
+        ChangeDir = DirEntry, // the file managers' directory listing
         DownloadFile = Recieve,
         File2Database = FileInfoOnly // the settings report asks only the files' size and time
     }

@@ -195,15 +195,14 @@ namespace Melrevio.ARMForms.E3.Measures.Discretes
                 //опрос потока ПРЦ по входам
                 case PrcBufferID:
                     // The PRC and output matrix buffers also carry a 4-byte header before the
-                    // states; this trims the caller's list in place.
-                    data.RemoveRange(0, 4);
-                    UpdateInputsBlocksPanels(data);
+                    // states; the states are taken from a copy, since the read's other
+                    // subscribers get the same list.
+                    UpdateInputsBlocksPanels(data.Skip(4).ToList());
                     break;
 
                 //опрос потока ПРЦ по выходам
                 case OutMatrixBufferID:
-                    data.RemoveRange(0, 4);
-                    UpdateIndicationAndOutputsBlocksPanels(data);
+                    UpdateIndicationAndOutputsBlocksPanels(data.Skip(4).ToList());
                     break;
             }
         }
