@@ -23,7 +23,9 @@ namespace Melrevio.ARMForms.Controls
         protected int m_firstLedYPos;
         protected int m_ledHeight;
 
-        public Panel ScrollPanel = new Panel {Height = 0, Dock = DockStyle.None};
+        // A marker without size at the bottom edge: it sets the scrolled height only (a panel's
+        // default width would add a horizontal scroll bar over the last row).
+        public Panel ScrollPanel = new Panel {Size = Size.Empty, Dock = DockStyle.None};
 
         public SignalsPanel1()
         {
