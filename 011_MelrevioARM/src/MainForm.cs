@@ -36,6 +36,7 @@ namespace Melrevio.ARM
 		public MainForm()
 		{
 			InitializeComponent();
+			ConfigureOutputWindow();
 			InitializeSystem();
 		}
 
@@ -93,6 +94,7 @@ namespace Melrevio.ARM
 				}
 
 				CurrentSettingsProfile = settingsPath;
+				Core.UserTerminalNames = LoadUserTerminalNamesSettings(UserTerminalNamesFile);
 
 				var licBuffer = ResourceHelper.GetParameter(CommonParamType.License).ToString();
 
