@@ -768,9 +768,13 @@ namespace Melrevio.Common
                 if (Directory.Exists(tempDir))
                     Directory.Delete(tempDir, true);
             }
+            // The question is asked on the UI thread (the first open form's): called from the zip
+            // thread, a dialog of that thread hangs under Mono beside the UI thread's painting.
+            var owner = Application.OpenForms.Count > 0 ? Application.OpenForms[0] : null;
+            Func<DialogResult> ask = () => ShowInfoYesNo(Properties.Resources.Melrevio_ARM_ReportStr53 + Environment.NewLine + archFileName + Environment.NewLine +
+                                  Properties.Resources.OpenArchiveDirectoryQuestion);
             if (showOpenDialog)
-                if (ShowInfoYesNo(Properties.Resources.Melrevio_ARM_ReportStr53 + Environment.NewLine + archFileName + Environment.NewLine +
-                                  Properties.Resources.OpenArchiveDirectoryQuestion) == DialogResult.Yes)
+                if ((owner != null && owner.InvokeRequired ? (DialogResult)owner.Invoke(ask) : ask()) == DialogResult.Yes)
                 {
                     // Explorer selects the archive if it exists; otherwise it opens the archive's
                     // folder.

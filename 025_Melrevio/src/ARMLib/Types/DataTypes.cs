@@ -32,6 +32,12 @@ namespace Melrevio.ARMLib.Data
             XmlMenuSpanish = xmlMenuSpanish;
         }
 
+        /// <summary>The menu's name, as the options' menu list shows it.</summary>
+        public override string ToString()
+        {
+            return MenuName;
+        }
+
         /// <summary>
         /// The menu XML of the language chosen for the programs (the common Language parameter, the
         /// same on every thread): "en" English, "es" Spanish, any other Russian.
