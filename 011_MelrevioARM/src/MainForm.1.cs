@@ -325,7 +325,15 @@ namespace Melrevio.ARM
                 case TerminalForm.GraphDiscreteSignals:
                     return second ? (BaseForm)new GraphDiscreteSignalsForm2(profile) : new GraphDiscreteSignalsForm(profile);
                 case TerminalForm.LogicForm:
-                    return second ? (BaseForm)new ARMCZGLogicForm2() : new ARMCZGLogicForm();
+                {
+                    // The logic screen asks for the terminal's logic file when it gets its terminal, and
+                    // only in the mode set before; the scheme goes into the configuration it was given.
+                    var logic = second ? (Melrevio.CZGForms.LogicViewForm)new ARMCZGLogicForm2 { LogMode = ARMCZGLogicForm2.LogicMode.Status }
+                        : new ARMCZGLogicForm { LogMode = ARMCZGLogicForm.LogicMode.Status };
+                    if (terminal != null && terminal.Config != null)
+                        logic.Initialize(terminal.Config);
+                    return logic;
+                }
                 case TerminalForm.DiscreteSignals:
                 case TerminalForm.eDiscrets: return new DiscreteSignalsForm(profile);
                 case TerminalForm.MemoryMap: return new MemMapForm(profile);
