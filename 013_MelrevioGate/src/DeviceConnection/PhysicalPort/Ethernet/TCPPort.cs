@@ -132,8 +132,7 @@ namespace Melrevio.Gate.DeviceConnection.PhysicalPort.Ethernet
         }
 
         /// <summary>
-        /// Reads exactly count bytes, blocking on Receive up to the socket ReceiveTimeout for each
-        /// chunk.
+        /// Reads exactly count bytes, blocking on Receive up to TimeOut for each chunk.
         /// </summary>
         protected internal override int Read(int count)
         {
@@ -141,6 +140,9 @@ namespace Melrevio.Gate.DeviceConnection.PhysicalPort.Ethernet
             if (!IsOpen) throw new InvalidOperationException("Port is not opened.");
 
             ReadData.Clear();
+            // The port's TimeOut, as its users set it (the IEC 103 link layer's TimeoutRate, the
+            // link test), not the socket's timeout of the line's opening.
+            _tcpClient.Client.ReceiveTimeout = TimeOut;
 
             try
             {
