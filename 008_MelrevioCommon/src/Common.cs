@@ -770,11 +770,12 @@ namespace Melrevio.Common
             }
             // The question is asked on the UI thread (the first open form's): called from the zip
             // thread, a dialog of that thread hangs under Mono beside the UI thread's painting.
-            var owner = Application.OpenForms.Count > 0 ? Application.OpenForms[0] : null;
-            Func<DialogResult> ask = () => ShowInfoYesNo(Properties.Resources.Melrevio_ARM_ReportStr53 + Environment.NewLine + archFileName + Environment.NewLine +
+            var answer = DialogResult.None;
+            Action ask = () => answer = ShowInfoYesNo(Properties.Resources.Melrevio_ARM_ReportStr53 + Environment.NewLine + archFileName + Environment.NewLine +
                                   Properties.Resources.OpenArchiveDirectoryQuestion);
             if (showOpenDialog)
-                if ((owner != null && owner.InvokeRequired ? (DialogResult)owner.Invoke(ask) : ask()) == DialogResult.Yes)
+                if (Application.OpenForms.Count > 0) Melrevio.UUtils.ControlUtils.InvokeControlAction(Application.OpenForms[0], ask); else ask();
+            if (answer == DialogResult.Yes)
                 {
                     // Explorer selects the archive if it exists; otherwise it opens the archive's
                     // folder.
