@@ -377,10 +377,7 @@ namespace Melrevio.Gate.Forms
                        deviceConnectionObj.AllPacketsReceivedCount).ToString(Features.DoubleParameterFormatN4)
                     : "0");
 
-            dataGridViewTermProps.Columns[0].Width =
-                dataGridViewTermProps.Columns[0].GetPreferredWidth(DataGridViewAutoSizeColumnMode.AllCells, false);
-            dataGridViewTermProps.Columns[1].Width =
-                dataGridViewTermProps.Columns[1].GetPreferredWidth(DataGridViewAutoSizeColumnMode.AllCells, false);
+            dataGridViewTermProps.AutoResizeColumns(DataGridViewAutoSizeColumnsMode.AllCells);
         }
 
         private void UpdateTerminalInfo(GateTerminal gateTerminal)
@@ -450,10 +447,7 @@ namespace Melrevio.Gate.Forms
             dataGridViewTermProps.Rows[rowIndex++].SetValues(
                 Resources.MainForm_UpdateTerminalInfo_Functionality_Code, gateTerminal.TerminalInfo.GetFuncCodeCaption());
 
-            dataGridViewTermProps.Columns[0].Width =
-                dataGridViewTermProps.Columns[0].GetPreferredWidth(DataGridViewAutoSizeColumnMode.AllCells, false);
-            dataGridViewTermProps.Columns[1].Width =
-                dataGridViewTermProps.Columns[1].GetPreferredWidth(DataGridViewAutoSizeColumnMode.AllCells, false);
+            dataGridViewTermProps.AutoResizeColumns(DataGridViewAutoSizeColumnsMode.AllCells);
         }
 
         /// <summary>
