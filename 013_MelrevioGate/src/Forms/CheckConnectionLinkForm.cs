@@ -70,29 +70,32 @@ namespace Melrevio.Gate.Forms
         /// </summary>
         private void ConnectionTestProcessHandler(object sender, ConnectionTestTerminalsEventArgs e)
         {
-            dataGridViewProcessTest.Rows[0].Cells[1].Value = e.TestPacketsSentCount.ToString();
-            dataGridViewProcessTest.Rows[1].Cells[1].Value = e.TestPacketsReceivedCount.ToString();
+            ControlUtils.InvokeControlAction(this, () =>
+                {
+                    dataGridViewProcessTest.Rows[0].Cells[1].Value = e.TestPacketsSentCount.ToString();
+                    dataGridViewProcessTest.Rows[1].Cells[1].Value = e.TestPacketsReceivedCount.ToString();
 
-            if (e.DisconnectFlag)
-            {
-                UpdateControlAfterTest();
-                dataGridViewProcessTest.Rows[2].Cells[1].Value = Resources.ConnectionTestBreak;
-                Common.Common.ShowInfo(Resources.ConnectionTestBreak);
-            }
-            else if (e.EndFlag)
-            {
-                UpdateControlAfterTest();
-                if (e.TestPacketsReceivedCount == e.TestPacketsSentCount)
-                {
-                    dataGridViewProcessTest.Rows[2].Cells[1].Value = Resources.ConnectionTestSuccess;
-                    Common.Common.ShowInfo(Resources.ConnectionTestSuccess);
-                }
-                else
-                {
-                    dataGridViewProcessTest.Rows[2].Cells[1].Value = Resources.ConnectionTestFails;
-                    Common.Common.ShowInfo(Resources.ConnectionTestFails);   
-                }
-            }
+                    if (e.DisconnectFlag)
+                    {
+                        UpdateControlAfterTest();
+                        dataGridViewProcessTest.Rows[2].Cells[1].Value = Resources.ConnectionTestBreak;
+                        Common.Common.ShowInfo(Resources.ConnectionTestBreak);
+                    }
+                    else if (e.EndFlag)
+                    {
+                        UpdateControlAfterTest();
+                        if (e.TestPacketsReceivedCount == e.TestPacketsSentCount)
+                        {
+                            dataGridViewProcessTest.Rows[2].Cells[1].Value = Resources.ConnectionTestSuccess;
+                            Common.Common.ShowInfo(Resources.ConnectionTestSuccess);
+                        }
+                        else
+                        {
+                            dataGridViewProcessTest.Rows[2].Cells[1].Value = Resources.ConnectionTestFails;
+                            Common.Common.ShowInfo(Resources.ConnectionTestFails);   
+                        }
+                    }
+                });
         }
 
         /// <summary>
