@@ -680,7 +680,8 @@ namespace Melrevio.ARM.Forms2
 
 		private void listViewMeasures_ColumnWidthChanged(object sender, ColumnWidthChangedEventArgs e)
 		{
-			if (SelectedColumns.Contains(e.ColumnIndex))
+			// Widths set before the list has its handle (LoadSettings' saved widths) raise this only under Mono.
+			if (SelectedColumns.Contains(e.ColumnIndex) || !listViewMeasures.IsHandleCreated)
 				return;
 			listViewMeasures.Columns[e.ColumnIndex].Width = 0;
 		}
