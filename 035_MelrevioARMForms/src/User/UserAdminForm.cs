@@ -94,7 +94,7 @@ namespace Melrevio.ARMForms.User
 
         private void toolStripMenuItemAddUser_Click(object sender, EventArgs e)
         {
-            UserForm userForm = new UserForm(_connection) {Owner = this};
+            UserForm userForm = new UserForm(_connection) {Owner = ParentForm};
             try
             {
                 userForm.Style = FormStyle.Add;
@@ -149,7 +149,7 @@ namespace Melrevio.ARMForms.User
             // button state is checked here to apply the same rule to every entry point.
             if (!toolStripButtonModUser.Enabled)
                 return;
-            UserForm userForm = new UserForm(_connection) {Owner = this};
+            UserForm userForm = new UserForm(_connection) {Owner = ParentForm};
             try
             {
                 userForm.Style = FormStyle.Mod;
@@ -189,7 +189,7 @@ namespace Melrevio.ARMForms.User
 
         private void toolStripMenuItemDelUser_Click(object sender, EventArgs e)
         {
-            UserForm userForm = new UserForm(_connection) {Owner = this};
+            UserForm userForm = new UserForm(_connection) {Owner = ParentForm};
             try
             {
                 userForm.Style = FormStyle.Del;
