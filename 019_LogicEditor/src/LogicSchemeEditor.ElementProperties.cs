@@ -73,7 +73,6 @@ namespace LogicEditor
             else if (element is ReceptionChain) form = new ReceptionChainsPropertiesForm { ReceptionChain = (ReceptionChain)element };
             else if (element is MatrixInputs) form = new MatrixInputsPropertiesForm { MatrixInputs = (MatrixInputs)element };
             else if (element is CounterElement) form = new CounterElementPropertiesForm { CounterElement = (CounterElement)element };
-            else if (element is CommonElement) form = new CommonElementPropertiesForm { CommonElement = (CommonElement)element, LogicScheme = editor };
             else if (element is DTElement) form = new DTElementPropertiesForm { DTElement = (DTElement)element };
             else if (element is RSTriggerElement)
                 using (var rst = new RSTElementPropertiesForm())
@@ -81,6 +80,7 @@ namespace LogicEditor
                     initializeForm?.Invoke(rst);
                     return rst.Execute(editor, (RSTriggerElement)element) ? DialogResult.OK : DialogResult.Cancel;
                 }
+            else if (element is CommonElement) form = new CommonElementPropertiesForm { CommonElement = (CommonElement)element, LogicScheme = editor };
             else if (element is LogicalFunction)
                 using (var function = new ElementPropertiesForm())
                 {
