@@ -506,6 +506,11 @@ namespace Melrevio.ARM
             {
                 case FileOperationType.GetFileInfo:
 
+                    // сведения о файле каталога, из которого уже ушли, в загрузку текущего не входят
+                    if (Path.GetDirectoryName(filetask.SourceFileName) != CurrentTermDir &&
+                        Path.GetDirectoryName(filetask.SourceFileName) + Path.DirectorySeparatorChar != CurrentTermDir)
+                        return;
+
                     if (filetask.ParamForWaitObject != null &&
                         filetask.ParamForWaitObject is FileInfoObject)
                     {
@@ -727,11 +732,11 @@ namespace Melrevio.ARM
                     listViewTerm.Sort();
                     return;
 
-                // если получен список файлов запрошенного каталога
+                // если получен список файлов запрошенного каталога (список каталога, из которого уже ушли, не нужен)
                 case FileOperationType.ChangeDir:
 
                     List<string> dirs = filetask.ParamForWaitObject as List<string>;
-                    if (dirs != null)
+                    if (dirs != null && filetask.SourceFileName == CurrentTermDir)
                     {
                         IEnumerable<string> filesTerm = dirs.Distinct().Where(fname => fname != string.Empty && fname != "." && fname != "..");
 
