@@ -25,7 +25,7 @@ namespace Melrevio.IEC103.IO.Iec60870Part5.Protocol103.Sybenor
         private readonly NLog.Logger _log = NLog.LogManager.GetCurrentClassLogger();
 
         /// <summary>
-        /// Starts signalled; pushAsdu resets it after queuing, and the worker sets it on dequeue,
+        /// Starts signalled; pushAsdu resets it before queuing, and the worker sets it on dequeue,
         /// so at most one ASDU waits at a time.
         /// </summary>
         private ManualResetEventSlim push = new ManualResetEventSlim(true);
@@ -113,11 +113,11 @@ namespace Melrevio.IEC103.IO.Iec60870Part5.Protocol103.Sybenor
             asdu.Address = al.Address;
             // Blocks until the worker has taken the previous ASDU from the queue.
             push.Wait();
+            push.Reset();
             lock (inputQueue)
             {
                 inputQueue.Enqueue(asdu);                
             }
-            push.Reset();            
         }
 
         /// <summary>
