@@ -89,7 +89,7 @@ namespace Melrevio.Tests
             // GetDescription makes it (whose log line needs WPF), numbers it from the identity block's
             // mFacilitySerialNo, high byte first
             var data = Path.GetTempFileName();
-            File.WriteAllText(data, "unit 7\nterminfo czg=bay1.czg|caption=Substation 1|name=Bay 7|num=7|version=7.1.0.9\n");
+            File.WriteAllText(data, "unit 7\nterminfo czg=bay1.arh|caption=Substation 1|name=Bay 7|num=7|version=7.1.0.9\n");
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             var port = ((IPEndPoint)listener.LocalEndpoint).Port;
