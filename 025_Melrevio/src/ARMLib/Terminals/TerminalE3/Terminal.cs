@@ -2499,7 +2499,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
                                 }
                             }
                         }
-                        if (!string.IsNullOrEmpty(logicSchemeFileName) && File.Exists(logicSchemeFileName)) File.Copy(logicSchemeFileName, tempDir + Path.GetFileName(logicSchemeFileName), true);
+                        if (!string.IsNullOrEmpty(logicSchemeFileName)) File.Copy(logicSchemeFileName, tempDir + Path.GetFileName(logicSchemeFileName), true);
 
                         var preferedVersion = Config.GetPreferredArhVersion();
                         var version = ArhFile.GetArchiveVersion(preferedVersion);
