@@ -491,7 +491,7 @@ namespace Melrevio.ARM {
                     });
 
                 }
-            }));
+            })).ContinueWith(task => terminal.ReportWaitObject = null);
         }
 
         private void toolStripMenuItemModbusReport_Click(object sender, EventArgs e) {
