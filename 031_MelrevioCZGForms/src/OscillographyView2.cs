@@ -1499,9 +1499,9 @@ namespace Melrevio.CZGForms {
                         {
                             message = newValue > maxOscillogrammsCount
                                                           ? Resources.OscillView_ValueCannotBeGreaterMaximum
-                                                          : string.Format(
+                                                          : string.Format(CultureInfo.CurrentCulture,
                                                               Resources.ValueMustBeEqual,
-                                                              maxOscillogrammsCount, CultureInfo.CurrentCulture);
+                                                              maxOscillogrammsCount);
                         }
                         else if (newValue > maxOscillogrammsCount ||
                             newValue < minOscillogrammsCount)
