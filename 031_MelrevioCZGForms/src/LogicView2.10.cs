@@ -77,7 +77,7 @@ namespace Melrevio.CZGForms
 							}
 
 							receptCircuitsLogicElement.Config = CZGConfig; // на случай, если префикс устройства поменялся, заново отображаем кастомный шильдик
-							receptCircuitsLogicElement.Tag = string.Format(Resources.SignalConsoleEck, receptCircuitsLogicElement.ESwitchKeysBlock?.ConsoleAddress ?? 1, CultureInfo.CurrentCulture);
+							receptCircuitsLogicElement.Tag = string.Format(CultureInfo.CurrentCulture, Resources.SignalConsoleEck, receptCircuitsLogicElement.ESwitchKeysBlock?.ConsoleAddress ?? 1);
 
 							if (receptCircuitsLogicElement.Outputs.Count < eswitchs.Count)
 							{

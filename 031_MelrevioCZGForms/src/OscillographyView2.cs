@@ -1506,10 +1506,9 @@ namespace Melrevio.CZGForms {
                         else if (newValue > maxOscillogrammsCount ||
                             newValue < minOscillogrammsCount)
                         {
-                            message = string.Format(
+                            message = string.Format(CultureInfo.CurrentCulture,
                                 Resources.OscillographyView2_dtGrdVwOscillographyParameters_CellValidating_IntegerAndInRange,
-                                minOscillogrammsCount, maxOscillogrammsCount,
-                                CultureInfo.CurrentCulture);
+                                minOscillogrammsCount, maxOscillogrammsCount);
                         }
                     }
                     break;
