@@ -415,6 +415,7 @@ namespace Melrevio.ARM.Forms2
 			row.Cells[dgColumnName.Index].Value = fileName;
 			row.Cells[dgColumnSize.Index].Value = fileInfoObject.Size.ToString();
 			row.Cells[dgColumnDateTime.Index].Value = fileInfoObject.Date;
+			dgViewOscills.AutoResizeColumns();
 
 			//ctrdeleted true для полноценной работы с файлами осциллограмм 4.3-
 			bool ctrdeleted = (_oscillBuffer == null || _oscillBuffer.Length <= oscIndex || !_oscillBuffer[oscIndex]) && !exceptionOccurred;
@@ -489,6 +490,7 @@ namespace Melrevio.ARM.Forms2
 			row.Cells[dgColumnName.Index].Value = fileName;
 			row.Cells[dgColumnSize.Index].Value = fileInfoObject.Size.ToString();
 			row.Cells[dgColumnDateTime.Index].Value = fileInfoObject.Date;
+			dgViewOscills.InvokeControlAction(control => control.AutoResizeColumns());
 
 			bool ctrdeleted = (_oscillBuffer == null || _oscillBuffer.Length <= oscIndex || !_oscillBuffer[oscIndex]) && !exceptionOccurred;
             bool oscillIsProtected = !ctrdeleted; // флаг защиты от записи
