@@ -1249,6 +1249,9 @@ namespace Melrevio.Common
         public static bool CheckFileOrFolderNameForInvalidChars(string filename)
         {
             string root = Path.GetPathRoot(filename);
+            // Mono gives no root for a drive such as "C:"; it is taken as Windows takes it.
+            if (string.IsNullOrEmpty(root) && filename != null)
+                root = System.Text.RegularExpressions.Regex.Match(filename, @"^[A-Za-z]:\\?").Value;
             // The drive root is stripped so its ':' and '\' pass the test. A bare root counts as
             // valid.
             if (!string.IsNullOrEmpty(root))
