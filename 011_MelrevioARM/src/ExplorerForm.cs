@@ -1476,12 +1476,15 @@ namespace Melrevio.ARM
             dragFromTerm = false;
             dragFromLocal = false;
             var itm = listViewLocalHDD.GetItemAt(e.X, e.Y);
+            // A click on a selected row starts its label edit; Mono's ListView fails when BeforeLabelEdit cancels it, so only a file's row starts one
+            listViewLocalHDD.LabelEdit = itm != null && itm.ImageIndex == FileImageIndex;
             if (itm != null && itm.ImageIndex == FileImageIndex && buttonF5.Enabled) dragFromLocal = true;
         }
 
         private void listViewLocalHDD_MouseUp(object sender, MouseEventArgs e)
         {
             dragFromLocal = false;
+            listViewLocalHDD.LabelEdit = true;
             SetDeleteEnabled(listViewLocalHDD);
         }
 
@@ -1605,12 +1608,14 @@ namespace Melrevio.ARM
             dragFromTerm = dragFromLocal = false;
             lastListView = listViewTerm;
             var itm = listViewTerm.GetItemAt(e.X, e.Y);
+            listViewTerm.LabelEdit = itm != null && itm.ImageIndex == FileImageIndex;
             if (itm != null && itm.ImageIndex == FileImageIndex && buttonF5.Enabled) dragFromTerm = true;
         }
 
         private void listViewTerm_MouseUp(object sender, MouseEventArgs e)
         {
             dragFromTerm = false;
+            listViewTerm.LabelEdit = true;
             SetDeleteEnabled(listViewTerm);
         }
 
