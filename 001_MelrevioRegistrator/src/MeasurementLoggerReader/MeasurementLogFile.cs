@@ -95,11 +95,14 @@ namespace Melrevio.Registrator.MeasurementLoggerReader
         /// <param name="path"></param>
         public virtual void Load(string path)
         {
-            // Load only reads the header and entries; the trigger, measurement and last-index
-            // loaders are not called here.
-            using (var br = new BinaryReader(File.Open(path, FileMode.Open)))
+            // Load reads the header, the trigger and measurement tables, the last index and the
+            // entries.
+            using (var br = new BinaryReader(File.Open(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
             {
                 LoadHeader(br);
+                LoadTriggersSettings(br);
+                LoadMeasurementsSettings(br);
+                LoadLastLogDataIndex(br);
                 LoadMeasurementLogData(br);
             }
         }
