@@ -95,7 +95,7 @@ namespace Melrevio.Registrator.TermainalRegistratorReader
 
             using (
                 var streamEventLog =
-                    new FileStream(regFilePath, FileMode.Open))
+                    new FileStream(regFilePath, FileMode.Open, FileAccess.Read))
             {
                 using (
                     var binaryReaderEventLog = new BinaryReader(streamEventLog, Encoding.ASCII))
@@ -333,8 +333,8 @@ namespace Melrevio.Registrator.TermainalRegistratorReader
                     {
                         if ((bitmask & changedBitMask) != 0)
                         {
-                            if (dwordOffset + i > _groupsMaxBitIndex[(int) regEvent.GroupType])
-                                _groupsMaxBitIndex[(int) regEvent.GroupType] = dwordOffset + i;
+                            if (dwordOffset + (31 - i) > _groupsMaxBitIndex[(int) regEvent.GroupType])
+                                _groupsMaxBitIndex[(int) regEvent.GroupType] = dwordOffset + (31 - i);
                             break;
                         }
 
