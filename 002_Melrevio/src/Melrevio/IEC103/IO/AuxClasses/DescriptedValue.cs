@@ -104,7 +104,7 @@ namespace Melrevio.IEC103.IO.AuxClasses
         {
             if ((object)left == (object)right) return true;
             if ((object)left == null || (object)right == null) return false;
-            return left.Equals(right);
+            return Equals(left.value, right.value) && left.Description == right.Description;
         }
 
         /// <summary>
@@ -132,7 +132,7 @@ namespace Melrevio.IEC103.IO.AuxClasses
         {
             if ((object)left == (object)right) return true;
             if (left == (DescriptedValue<T>)null || (object)right == null) return false;
-            return left.Equals(right);
+            return Equals(left.value, right);
         }
 
         /// <summary>
