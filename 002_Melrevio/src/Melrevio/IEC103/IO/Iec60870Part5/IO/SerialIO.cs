@@ -45,6 +45,7 @@ namespace Melrevio.IEC103.IO.Iec60870Part5.IO
 
         public byte Receive()
         {
+            _port.ReadData.Clear();
             var r = _port.Read(1);
             if (r == 1)
                 return _port.ReadData[0];
