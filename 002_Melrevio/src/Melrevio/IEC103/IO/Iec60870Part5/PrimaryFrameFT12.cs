@@ -38,7 +38,7 @@ namespace Melrevio.IEC103.IO.Iec60870Part5
 			{
 				throw new ArgumentException("Конфликт значений аргументов.");
 			}
-			else if (Type != FrameFT12Type.Auto &&
+			else if (Type != FrameFT12Type.SingleSign &&
 				(Function == PrimaryFunction.E5 || Function == PrimaryFunction.A2))
 			{
 				throw new ArgumentException("Конфликт значений аргументов.");
