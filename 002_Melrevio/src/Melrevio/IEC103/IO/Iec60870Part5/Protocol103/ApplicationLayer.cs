@@ -276,7 +276,7 @@ namespace Melrevio.IEC103.IO.Iec60870Part5.Protocol103
                         OnAsduReceived(new AsduEventArgs(asdu));
                         // With maxCount -1, count stays 0 and can never reach -1, so only the
                         // station or a subscriber ends the loop.
-                        end = count >= maxCount;
+                        end = maxCount != InfiniteReceivingAsdu && count >= maxCount;
                     }
                     catch (StopAsduReceivingException ex)
                     {
