@@ -121,7 +121,7 @@ namespace Melrevio.IEC103.IO.Iec60870Part5.Protocol103
 
 		private void DataUnits_BeforeInsertItem(object sender, ChangingCollectionItemEventArgs<GenericDataUnit> e)
 		{
-			CheckNewLengthOfBinaryData(GetLengthOfBinaryDataUnits(), e.Item);
+			CheckNewLengthOfBinaryData(GetLengthOfBinaryDataUnits() + 6, e.Item);
 			var item = e.Item;
 			PrepareGenericDataUnit(ref item);
 			e.Item = item;
