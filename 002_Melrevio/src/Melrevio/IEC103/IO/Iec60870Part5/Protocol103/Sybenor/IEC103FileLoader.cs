@@ -54,6 +54,27 @@ namespace Melrevio.IEC103.IO.Iec60870Part5.Protocol103.Sybenor
                 }
             }
 
+            public bool TryDequeue(int millisecondsTimeout, out T item)
+            {
+                lock (_queue)
+                {
+                    var start = Environment.TickCount;
+                    while (_count <= 0)
+                    {
+                        var remaining = millisecondsTimeout - (Environment.TickCount - start);
+                        if (remaining <= 0)
+                        {
+                            item = default(T);
+                            return false;
+                        }
+                        Monitor.Wait(_queue, remaining);
+                    }
+                    --_count;
+                    item = _queue.Dequeue();
+                    return true;
+                }
+            }
+
             public void Enqueue(T data)
             {
                 lock (_queue)
@@ -102,29 +123,35 @@ namespace Melrevio.IEC103.IO.Iec60870Part5.Protocol103.Sybenor
             // Subscribe before SelectFile sends its request so the reply cannot arrive before the
             // handler is attached.
             slave.AsduRecieved += slave_GotPacket;
-            var state = new LoadFileState(fileId, slave, progress);
-            if (state.Progress != null) state.Progress.Set("Загрузка файла...");
-            SelectFile(state);
-
             try
             {
-                if (token.IsCancellationRequested)
-                    return null;
-                CallFile(state);
-                if (token.IsCancellationRequested)
-                    return null;
-                CallSection(state);
+                var state = new LoadFileState(fileId, slave, progress);
+                if (state.Progress != null) state.Progress.Set("Загрузка файла...");
+                SelectFile(state);
+
+                try
+                {
+                    if (token.IsCancellationRequested)
+                        return null;
+                    CallFile(state);
+                    if (token.IsCancellationRequested)
+                        return null;
+                    CallSection(state);
+                }
+                catch
+                {
+                    // Tell the slave the transfer was aborted (code 2) before rethrowing, so it does
+                    // not wait for an acknowledgement.
+                    AckFileTransmitted(state, false);
+                    throw;
+                }
+                AckFileTransmitted(state, true);
+                return state.FileContent.ToArray();
             }
-            catch
+            finally
             {
-                // Tell the slave the transfer was aborted (code 2) before rethrowing, so it does
-                // not wait for an acknowledgement.
-                AckFileTransmitted(state, false);
-                throw;
+                slave.AsduRecieved -= slave_GotPacket;
             }
-            AckFileTransmitted(state, true);
-            slave.AsduRecieved -= slave_GotPacket;
-            return state.FileContent.ToArray();
         }
         
         private void AckFileTransmitted(LoadFileState state, bool success)
@@ -236,10 +263,12 @@ namespace Melrevio.IEC103.IO.Iec60870Part5.Protocol103.Sybenor
             var start = Environment.TickCount;
             while (!flg)
             {
-                var asdu = que.Dequeue();
+                AsduBase asdu;
+                if (!que.TryDequeue(Math.Max(0, 10*1000 - (Environment.TickCount - start)), out asdu))
+                    break;
                 var timer = Environment.TickCount;
-                // The 10 second limit is checked only after a packet is dequeued, so with no
-                // incoming traffic Dequeue blocks with no limit.
+                // The 10 second limit also bounds the wait for a packet, so with no incoming
+                // traffic the wait ends when the limit passes.
                 if (timer-start > 10*1000)
                 {
                     flg = true;
