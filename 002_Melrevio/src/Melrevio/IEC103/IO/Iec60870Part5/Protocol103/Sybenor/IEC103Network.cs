@@ -25,9 +25,9 @@ namespace Melrevio.IEC103.IO.Iec60870Part5.Protocol103.Sybenor
 
         public void newSlave(byte adress)
         {
-            // Replaces any slave at the same address; the old one is dropped without Dispose, so
-            // its worker task keeps running.
-            slaves.Remove(slaveByAdr(adress));
+            // Replaces any slave at the same address; the old one is disposed so
+            // its worker task stops.
+            removeSlave(adress);
             slaves.Add(new IEC103Slave(io, adress));
         }
 
