@@ -130,6 +130,14 @@ namespace Melrevio.IEC103.IO.Iec60870Part5.Protocol103.Sybenor
                     if (state.Oscillogram.AnalogChannels.Count == state.ChannelsCount)
                         break;
 
+                    var channelEnd = state.Response as AsduOfEndOfTransmission;
+                    if (channelEnd == null ||
+                        channelEnd.OrderType != TypeOfOrder.EndOfChannelWithoutAbortion &&
+                        channelEnd.OrderType != TypeOfOrder.EndOfDisturbanceWithoutAbortion)
+                    {
+                        throw new OscillogramException("Загрузка осциллограммы завершена с ошибкой.");
+                    }
+
                     ChannelTransmittedSuccessfully(state);
                 }
 
