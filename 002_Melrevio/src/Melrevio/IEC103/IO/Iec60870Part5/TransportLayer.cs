@@ -504,7 +504,7 @@ namespace Melrevio.IEC103.IO.Iec60870Part5
             _serialIO.Send(buffer);
             if (!fcbUpdated)
             {
-                _fcb = !_fcb;
+                if (frame.Type != FrameFT12Type.SingleSign && _fcv.Items[(int)frame.Function]) _fcb = !_fcb;
                 // After a reset the station expects the next FCB to be set, so it is forced to
                 // true, not toggled.
                 if (frame.Function == PrimaryFunction.Reset) _fcb = true;
