@@ -77,7 +77,14 @@ namespace Melrevio.IEC103.IO.TransportLayer
                 // blocking mode.
                 socket.Blocking = true;
                 int readed = socket.Receive(buffer);
-                // Any successful receive, including one of 0 bytes, restores the full fault count.
+                // A receive of 0 bytes into a non-empty buffer means the remote side closed the
+                // connection, so it is rebuilt like any other error.
+                if (readed == 0 && buffer.Length > 0)
+                {
+                    ConnectToServer();
+                    return -1;
+                }
+                // Any other successful receive restores the full fault count.
                 _faultCount = _maxFaultCount;
                 return readed;
             }
@@ -125,6 +132,8 @@ namespace Melrevio.IEC103.IO.TransportLayer
             {
                 socket.Blocking = true;
                 int readed = socket.Receive(buffer, offset, count, SocketFlags.None);
+                if (readed == 0 && count > 0)
+                    return ConnectToServer() ? 0 : -1;
                 _faultCount = _maxFaultCount;
                 return readed;
             }
