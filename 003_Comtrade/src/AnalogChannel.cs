@@ -770,8 +770,8 @@ namespace Comtrade
                 return;
 
             // The data extremes are converted back to the raw scale with this channel's A and B.
-            var dataMax = (AValues.Max() / A) - B;
-            var dataMin = (AValues.Min() / A) - B;
+            var dataMax = (AValues.Max() - B) / A;
+            var dataMin = (AValues.Min() - B) / A;
 
             // Only one branch runs. A is stretched by the overshoot ratio so the larger excess
             // fits within Max or Min. Example: dataMax 200 with Max 100 doubles A.
