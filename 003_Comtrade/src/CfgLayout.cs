@@ -46,6 +46,8 @@ namespace Comtrade
             GeneralInfo = new GeneralInfo { RevYear = DefaultVersion };
             Version = DefaultVersion;
             TotalChannels = new TotalChannels();
+            AnalogChannels = new AnalogChannel[0];
+            DigitalChannels = new DigitalChannel[0];
             
             LineFrequency = new LineFrequency { Lf = DefaultLineFrequency };
             SamplingFrequency = new SamplingFrequency();
@@ -510,9 +512,10 @@ namespace Comtrade
                     if (rmsValues.Any())
                     {
                         // The minimum and maximum are taken across channels. A channel that
-                        // returned NaN does not lower or raise the result, since NaN comparisons
-                        // are false.
-                        minRmsValue = rmsValues.Min(min => min.Item1);
+                        // returned NaN does not lower or raise the result, since NaN values
+                        // are skipped.
+                        minRmsValue = rmsValues.Select(min => min.Item1).Where(v => !double.IsNaN(v))
+                            .DefaultIfEmpty(double.NaN).Min();
                         maxRmsValue = rmsValues.Max(max => max.Item2);
                     }
                 }
