@@ -102,10 +102,11 @@ namespace Comtrade
                         }
                         else
                         {
-                            // File timestamps are in the base time unit, so they are divided to
-                            // give seconds; for example 2500 in microseconds becomes 0.0025. A
-                            // missing timestamp stays null.
-                            times.Add(dataSample.Timestamp != null ? (dataSample.Timestamp.HasValue ? (decimal)dataSample.Timestamp.Value : (decimal?)null) / (isNanoSeconds ? 1000000000m : 1000000) : (decimal?)null);
+                            // File timestamps are in the base time unit scaled by the time
+                            // multiplier, so they are multiplied by it and divided to give
+                            // seconds; for example 2500 in microseconds with a multiplier of 1
+                            // becomes 0.0025. A missing timestamp stays null.
+                            times.Add(dataSample.Timestamp != null ? (dataSample.Timestamp.HasValue ? (decimal)dataSample.Timestamp.Value : (decimal?)null) * (_cfgLayout.TimestampMultiplicationFactor?.Timemult ?? 1m) / (isNanoSeconds ? 1000000000m : 1000000) : (decimal?)null);
                         }
 
                         for (int i = 0; i < _cfgLayout.AnalogChannels.Length; i++)
@@ -240,9 +241,9 @@ namespace Comtrade
                         double val = channel.AValues[i];
                         val -= channel.B;
                         val /= channel.A;
-                        // The cast to short truncates toward zero, and values outside the short
-                        // range do not keep their size. NaN is written as short.MinValue.
-                        output.Write(BitConverter.GetBytes((short)val), 0, 2);
+                        // The value is rounded before the cast to short, and values outside the
+                        // short range do not keep their size. NaN is written as short.MinValue.
+                        output.Write(BitConverter.GetBytes((short)Math.Round(val)), 0, 2);
                     }
                     else
                     {
@@ -299,7 +300,7 @@ namespace Comtrade
                         val /= channel.A;
                         // The 32-bit layout matches the 16-bit one except that analog values are
                         // written as 4-byte ints; int.MinValue marks NaN.
-                        output.Write(BitConverter.GetBytes((int)val), 0, 4);
+                        output.Write(BitConverter.GetBytes((int)Math.Round(val)), 0, 4);
                     }
                     else
                     {
