@@ -83,8 +83,8 @@ namespace Comtrade
                     throw new InvalidOperationException(string.Format(Resources.InvalidOperation_BadFileDirectory, _datFileName));
                 }
                 // Every file matching the base name and the numbered-extension filter is opened,
-                // in the order Directory.GetFiles returns them.
-                fileNames = Directory.GetFiles(directoryPath, fileNameFilter);                
+                // in name order.
+                fileNames = Directory.GetFiles(directoryPath, fileNameFilter).OrderBy(f => f, StringComparer.OrdinalIgnoreCase).ToArray();                
             }
             else if (cff)
             {
@@ -221,17 +221,13 @@ namespace Comtrade
             }
 
             var reader = _fileReaders[_currentStreamIndex];
-            var line = reader.ReadLine();
-            // At the end of a file the index moves on, and the recursive call reads and drops the
-            // first line of the next file, because its result is ignored.
+            // At the end of a file the index moves on, and the sample is read from the next file.
             if (reader.EndOfStream)
             {
                 _currentStreamIndex++;
-                if (_currentStreamIndex < _fileStreams.Length)
-                {
-                    ReadNextSample();
-                }
+                return ReadNextSample();
             }
+            var line = reader.ReadLine();
             // A blank line, or a line ending in character 26, the end-of-file marker, ends the
             // read with null.
             if (string.IsNullOrWhiteSpace(line) || (byte)line[line.Length - 1] == 26) return null;  //конец файла или пустая строка
