@@ -306,10 +306,10 @@ namespace Comtrade
                 return false;
             }
 
-            // Ph or Ccbm being null here (the three-field form) makes this throw
-            // NullReferenceException. GetHashCode is not overridden to match.
-            return Dn.Equals(other.Dn) && ChId.Equals(other.ChId) && Ph.Equals(other.Ph) &&
-                Ccbm.Equals(other.Ccbm) && Y.Equals(other.Y);
+            // Ph or Ccbm may be null here (the three-field form), so they are compared with the
+            // static string.Equals. GetHashCode is not overridden to match.
+            return Dn.Equals(other.Dn) && ChId.Equals(other.ChId) && string.Equals(Ph, other.Ph) &&
+                string.Equals(Ccbm, other.Ccbm) && Y.Equals(other.Y);
         }
         #endregion Methods
 
