@@ -45,7 +45,7 @@ namespace Comtrade
                 }
             }
 
-            // A line with only one field leaves LocalCode null, and Equals then throws on it.
+            // A line with only one field leaves LocalCode null.
             if (parts.Length > 1)
             {
                 LocalCode = parts[1].Trim();
@@ -265,8 +265,8 @@ namespace Comtrade
             }
 
             return
-                TimeCode.Equals(other.TimeCode) && TimeHours.Equals(other.TimeHours) && TimeMinutes.Equals(other.TimeMinutes) &&
-                LocalCode.Equals(other.LocalCode) && LocalHours.Equals(other.LocalHours) && LocalMinutes.Equals(other.LocalMinutes) &&
+                string.Equals(TimeCode, other.TimeCode) && TimeHours.Equals(other.TimeHours) && TimeMinutes.Equals(other.TimeMinutes) &&
+                string.Equals(LocalCode, other.LocalCode) && LocalHours.Equals(other.LocalHours) && LocalMinutes.Equals(other.LocalMinutes) &&
                 IsLocalNotUsed.Equals(other.IsLocalNotUsed);
         }
         #endregion Methods
