@@ -32,9 +32,9 @@ namespace Comtrade
             : this()
         {
             var parts = cfgLine.Split(',');
-            if (parts.Length > 0)
+            if (parts.Length > 0 && !string.IsNullOrWhiteSpace(cfgLine))
             {
-                // Fields are read as hexadecimal, for example "A" gives 10. An empty field throws,
+                // Fields are read as hexadecimal, for example "A" gives 10. An empty line keeps the defaults, otherwise an empty field throws,
                 // and the byte value is cast without checking that it is a defined enum member.
                 TmqCode = (TimeQualityRecordingDevice)byte.Parse(parts[0].Trim(), NumberStyles.HexNumber, CultureInfo.InvariantCulture);
             }
