@@ -169,6 +169,10 @@ namespace Comtrade
 					throw new ArgumentOutOfRangeException("hour",
 						string.Format(Resources.ArgumentOutOfRange_HoursCannotBeMoreThen, HourMaxValue));
 			}
+			else
+			{
+				throw new FormatException(string.Format(Resources.Format_UnknownTimestampFormat, cfgLine));
+			}
 
 			if (int.TryParse(timeParts[1].Trim(), NumberStyles.Any, CultureInfo.InvariantCulture, out var minutes))
 			{
@@ -178,6 +182,10 @@ namespace Comtrade
 				if (minutes > 59)
 					throw new ArgumentOutOfRangeException("minute",
 						string.Format(Resources.ArgumentOutOfRange_MinutesCannotBeMoreThen, MinuteMaxValue));
+			}
+			else
+			{
+				throw new FormatException(string.Format(Resources.Format_UnknownTimestampFormat, cfgLine));
 			}
 
 			var secondsPartParts = timeParts[timeParts.Length - 1].Split('.');
@@ -191,9 +199,10 @@ namespace Comtrade
 			_basicTimeUnit = secondsFractPartLength == 9 ? BasicTimeUnit.Nanoseconds : BasicTimeUnit.Microseconds;
 
 
-			if (decimal.TryParse(timeParts[timeParts.Length - 1].Trim(), NumberStyles.Any, CultureInfo.InvariantCulture,
+			if (!decimal.TryParse(timeParts[timeParts.Length - 1].Trim(), NumberStyles.Any, CultureInfo.InvariantCulture,
 					out var seconds))
 			{
+				throw new FormatException(string.Format(Resources.Format_UnknownTimestampFormat, cfgLine));
 			}
 
 			// The shape is checked only after all fields are parsed, so out-of-range values report
@@ -264,10 +273,10 @@ namespace Comtrade
 		{
 			get
 			{
-				// Counts whole seconds since DateTime.MinValue; in microsecond mode only
+				// Counts seconds since DateTime.MinValue; in microsecond mode only
 				// milliseconds of the fraction are kept.
 				return (BasicTimeUnit == BasicTimeUnit.Nanoseconds) ?
-					(decimal)(_dateTime.Ticks / TicksPerSecond) + (decimal)_nanoseconds / NanosecondsFactor
+					(decimal)_dateTime.Ticks / TicksPerSecond + (decimal)_nanoseconds / NanosecondsFactor
 					: (decimal)(_dateTime.Ticks / TicksPerSecond) + (decimal)_dateTime.Millisecond / 1000;
 			}
 		}
@@ -301,21 +310,22 @@ namespace Comtrade
 
 			var minutesCount = (long)secondsPart / 60;
 
+			var dateTime = _dateTime;
+
 			if (secondsPart >= 60)
 			{
-				// This changes this instance's own field, which only matters where the struct is
-				// stored in a variable and not used as a temporary copy.
-				_dateTime = _dateTime.AddMinutes(minutesCount);
+				// This changes a local copy, so this instance keeps its own value.
+				dateTime = dateTime.AddMinutes(minutesCount);
 				secondsPart -= 60 * minutesCount;
 			}
 
 			if (secondsPart < 0)
 			{
 				secondsPart -= 60 * minutesCount;
-				_dateTime = _dateTime.AddMinutes(minutesCount);
+				dateTime = dateTime.AddMinutes(minutesCount);
 			}
 
-            return new Timestamp(_dateTime.Year, _dateTime.Month, _dateTime.Day, _dateTime.Hour, _dateTime.Minute,
+            return new Timestamp(dateTime.Year, dateTime.Month, dateTime.Day, dateTime.Hour, dateTime.Minute,
 				secondsPart, BasicTimeUnit);
 		}
 
@@ -445,7 +455,9 @@ namespace Comtrade
 		        var t1Nanoseconds = t1.Seconds % Nanoseconds100Part;
 		        var t2Nanoseconds = t2.Seconds % Nanoseconds100Part;
 
-		        remainderTicksPart += t1Nanoseconds - t2Nanoseconds;
+		        remainderTicksPart += t1.ToDateTime().Ticks >= t2.ToDateTime().Ticks
+			        ? t1Nanoseconds - t2Nanoseconds
+			        : t2Nanoseconds - t1Nanoseconds;
 
 				if (remainderTicksPart < 0)
 		        {
