@@ -126,8 +126,8 @@ public struct BLOCK_BASE_INFO {
 	public UInt32 ADDR2;
 	public UInt32 ADDR3;
 	public UInt32 ADDR4;
-	public unsafe BLOCK_BASE_DATA * PARAM;
-	public unsafe BLOCK_BASE_PARAM * DATA;
+	public unsafe BLOCK_BASE_PARAM * PARAM;
+	public unsafe BLOCK_BASE_DATA * DATA;
 }
 
 [Serializable()]
