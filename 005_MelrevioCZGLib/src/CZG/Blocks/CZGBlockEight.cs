@@ -39,9 +39,9 @@ namespace Melrevio.CZGLib.CZG.Blocks
 
     public bool Contains(CZGBlockCircuit circuit)
     {
-      // Group membership is index modulo 8, so with EightIndex 2 the circuits 2, 10, 18 and 26
+      // Group membership is index divided by 8, so with EightIndex 2 the circuits 16 to 23
       // match.
-      return (Block != null) && (EightIndex != -1) && ReferenceEquals(circuit.Owner.Owner, Block) &&(circuit.Index % 8 == EightIndex);
+      return (Block != null) && (EightIndex != -1) && ReferenceEquals(circuit.Owner.Owner, Block) &&(circuit.Index / 8 == EightIndex);
     }
   }
 }
