@@ -470,7 +470,8 @@ namespace Melrevio.CZGLib.CZG.Blocks
             this.m_OutputCircuits.Clear();
             this.m_OutputCircuits.AddRange(this.GetOutputCircuits());
 
-            this.BlockAddressChanged(this, new CzgElementEventArgs<CZGBlock>(block));
+            if (this.BlockAddressChanged != null)
+                this.BlockAddressChanged(this, new CzgElementEventArgs<CZGBlock>(block));
         }
 
         [field: NonSerialized]
