@@ -77,8 +77,8 @@ namespace Melrevio.CZGLib.CZG
         /// <param name="freqGroupNumber">Number of frequency group to remove.</param>
         public void Remove(int freqGroupNumber)
         {
-            // Later groups shift down after the removal; real channels are reset only for the
-            // removed number, so channels of higher groups keep their old numbers.
+            // Later groups shift down after the removal; real channels of the removed number are
+            // reset, and channels of higher groups are renumbered to follow the shift.
             if (freqGroupNumber < 0 || freqGroupNumber >= Count)
                 throw new ArgumentOutOfRangeException("freqGroupNumber");
             if (freqGroupNumber == 0)
@@ -135,6 +135,7 @@ namespace Melrevio.CZGLib.CZG
                     var realChain = (CZGRealChain)chain;
                     // Channels of the removed group fall back to the zero group.
                     if (realChain.FrequencyGroup == freqGroupNumber) realChain.FrequencyGroup = 0;
+                    else if (realChain.FrequencyGroup > freqGroupNumber) realChain.FrequencyGroup--;
                 }
         }
         #endregion Обработчики событий
