@@ -259,7 +259,7 @@ namespace Melrevio.CZGLib.CZG
         public override string ToString()
         {
             // Prints group 0 even when another group is active.
-            if (typeof(T).IsValueType || Value != null)
+            if (typeof(T).IsValueType || m_Values[0] != null)
                 return m_Values[0].ToString();
             else
                 return "<null>"; // если Т == string, то !typeof(T).IsValueType
@@ -341,7 +341,7 @@ namespace Melrevio.CZGLib.CZG
         /// <returns>   The old value. </returns>
         public T GetOldValue(int i)
         {
-            return i >= 0 && i < ValuesCount ? m_OldValues[i] : m_OldValues[0];
+            return i >= 0 && i < m_OldValues.Length ? m_OldValues[i] : m_OldValues[0];
         }
 
         /// <summary>   Установить значение. </summary>
