@@ -25,13 +25,13 @@ namespace Melrevio.CZGLib.CZG.Chains
 			{
 				// Only a Sample first operand has a frequency group; numeric or absent operands
 				// give 0, and writes to them are dropped.
-				if (Function.OperandsCount > 0 && Function.GetOperand(0).OperandType == ChainFunctionOperandType.Sample)
+				if (Function.OperandsCount > 0 && Function.GetOperand(0).OperandType == ChainFunctionOperandType.Sample && Function.GetOperand(0).Value != null)
 					return ((CZGChain) Function.GetOperand(0).Value).FrequencyGroup;
 				return 0;
 			}
 			set
 			{
-				if (Function.OperandsCount > 0 && Function.GetOperand(0).OperandType == ChainFunctionOperandType.Sample)
+				if (Function.OperandsCount > 0 && Function.GetOperand(0).OperandType == ChainFunctionOperandType.Sample && Function.GetOperand(0).Value != null)
 					((CZGChain) Function.GetOperand(0).Value).FrequencyGroup = value;
 			}
 		}
