@@ -94,11 +94,18 @@ namespace Melrevio.CZGLib.CZG.Chains
 
         public override int GetHashCode()
         {
-            // XORing hashes that come from boxed numbers is consistent with Equals only when equal
-            // numbers are boxed as the same type.
+            // Number operands are hashed by their parsed value, as Equals compares them, so the
+            // boxed type of a number does not affect the hash.
             int ret = m_LZGFunction.Index;
             for (int i = 0; i < m_Operands.Length; i++)
-                ret ^= (m_Operands[i].Value != null ? m_Operands[i].Value.GetHashCode() : 0) ^ (int) m_Operands[i].OperandType;
+            {
+                object value = m_Operands[i].Value;
+                double num;
+                if (m_Operands[i].OperandType == ChainFunctionOperandType.Number && value != null
+                    && double.TryParse(value.ToString(), out num))
+                    value = num == 0 ? 0.0 : num;
+                ret ^= (value != null ? value.GetHashCode() : 0) ^ (int) m_Operands[i].OperandType;
+            }
             return ret;
         }
 	    #endregion
