@@ -212,7 +212,14 @@ namespace Melrevio.CZGLib.CZG.Chains
                     && GetChain(i + 2).ChainType == CZGChainType.Real)
             {
                 var chain1 = (CZGRealChain)GetChain(i);
-                // A name shorter than two characters makes Substring throw.
+                // A name shorter than two characters matches no triple.
+                if (chain1.Name.Length < 2
+                    || ((CZGRealChain)GetChain(i + 1)).Name.Length < 2
+                    || ((CZGRealChain)GetChain(i + 2)).Name.Length < 2)
+                {
+                    i++;
+                    continue;
+                }
                 string syllabe1 = chain1.Name.Substring(chain1.Name.Length - 2, 2);
                 string chain1base = chain1.Name.Substring(0, chain1.Name.Length - 2).Trim();
 
