@@ -34,8 +34,7 @@ namespace Melrevio.CZGLib.CZG.Chains
 				// A missing type parameter defaults to a real chain.
 				CZGChainType chainType = (CZGChainType)czgLoader.ReadElementParameterAsInt(componentName, chainKey, (int)RealChainParameter.ChainType, (int)CZGChainType.Real);
 				
-				// An unrecognised type adds no chain, so later chains shift down by one index and
-				// every 1-based reference after it points one element further on.
+				// An unrecognised type stops loading, so later chains never shift down by one index.
 				switch (chainType)
 				{
 					case CZGChainType.Real:
@@ -47,6 +46,9 @@ namespace Melrevio.CZGLib.CZG.Chains
 					case CZGChainType.Decimation:
 						chainList.AddDecimationChain(chainName);
 						break;
+					default:
+						throw new CzgElementParameterOutOfRangeLoadExcepton(componentName, chainKey, (int)RealChainParameter.ChainType,
+						                                                    string.Format(CultureInfo.CurrentCulture, "Incorrect chain type {0}", (int)chainType));
 				}
 			}
 		}
