@@ -95,9 +95,9 @@ namespace Melrevio.CZGLib.CZG.Chains
 		
 		protected virtual void SaveDecimationChain(IETALWriter saver, string componentName, string chainKey, CZGDecimationChain chain)
 		{
-			// Throws if DecimationChain is null, for example after a load that rejected the
-			// reference.
-			saver.WriteElementParameter(componentName, chainKey, (int)DecimationChainParameter.DecimationChain, chain.DecimationChain.Index + 1);
+			// A null DecimationChain, for example after a load that rejected the reference,
+			// is written as 0.
+			saver.WriteElementParameter(componentName, chainKey, (int)DecimationChainParameter.DecimationChain, chain.DecimationChain != null ? chain.DecimationChain.Index + 1 : 0);
 			saver.WriteElementParameter(componentName, chainKey, (int)DecimationChainParameter.DecimationValue, chain.DecimationCount);
 		}
 		
