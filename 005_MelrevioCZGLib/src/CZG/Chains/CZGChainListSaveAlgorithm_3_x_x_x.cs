@@ -76,9 +76,8 @@ namespace Melrevio.CZGLib.CZG.Chains
                 else if (chain.Function.GetOperand(i).OperandType == ChainFunctionOperandType.Sample)
                 {
                     CZGChainFunctionOperand operand = chain.Function.GetOperand(i);
-                    // A channel operand is cast and dereferenced, so a null operand value cannot
-                    // be saved here, although the load accepts 0 as null.
-                    saver.WriteElementParameter(componentName, chainKey, 10 + i, ((CZGChain)operand.Value).Index + 1);
+                    // A null channel operand is saved as 0, which the load reads back as null.
+                    saver.WriteElementParameter(componentName, chainKey, 10 + i, operand.Value == null ? 0 : ((CZGChain)operand.Value).Index + 1);
                 }
 
             #endregion Сохраняем параметры рассчитываемого канала
