@@ -53,6 +53,8 @@ namespace Melrevio.CZGLib.CZG.Chains
 
 		public override VectorMeasurandType MeasurandType {
 			get {
+				if (SourceChain == null)
+					return VectorMeasurandType.None;
 				switch (GetSensorType()) {
 					case SensorInputType.Current:
 						return VectorMeasurandType.Current;
