@@ -92,7 +92,15 @@ namespace Melrevio.CZGLib.CZG.Chains
         {
             int ret = m_LZGFunction.Index;
             for (int i = 0; i < m_Operands.Length; i++)
-                ret ^= (m_Operands[i].Value != null ? m_Operands[i].Value.GetHashCode() : 0) ^ (int)m_Operands[i].OperandType;
+            {
+                object value = m_Operands[i].Value;
+                double number;
+                // Numbers hash by their parsed value, matching how Equals compares them.
+                if (m_Operands[i].OperandType == VectorFunctionOperandType.Number && value != null
+                    && double.TryParse(value.ToString(), out number))
+                    value = number + 0.0;
+                ret ^= (value != null ? value.GetHashCode() : 0) ^ (int)m_Operands[i].OperandType;
+            }
             return ret;
         }
 	    #endregion
