@@ -126,9 +126,10 @@ namespace Melrevio.CZGLib.CZG.Chains
                                     && (vectorWS.IsSamplesMustBeCopiedFrom(prot)))
                                 {
                                     foreach (CZGVectorWithSamples innerVector in GetVectorsWithSamples(vectorWS))
-                                        SetVectorSample(innerVector, 22, true);
+                                        foreach (CZGProtectSample sample in prot.SampleList)
+                                            SetVectorSample(innerVector, sample.Value, true);
                                     // Only the first matching protection is used, so a vector that
-                                    // qualifies for several protections gets the slot once.
+                                    // qualifies for several protections gets the samples of one only.
                                     break;
                                 }
                         }
