@@ -38,9 +38,9 @@ namespace Melrevio.CZGLib.CZG
             // the written count matches the rows that follow.
             var _l = component.Where(x => x.SettingCount > 0).ToList();
 
-            // The count mixes main-list elements, one each, with block-element settings. A
-            // main-list pulse generator with two settings counts once here but writes two rows.
-            w.WriteElementParameter(secName, countParamName, 0, _l.Count + fbCollectSettings);
+            // The count adds main-list settings to block-element settings. A main-list pulse
+            // generator with two settings counts twice here and writes two rows.
+            w.WriteElementParameter(secName, countParamName, 0, _l.Sum(x => x.SettingCount) + fbCollectSettings);
 
             w.NewComponentPart(secName, "CpLESettings");
             // Must run after the settings part is opened, so the alignment applies to that part.
