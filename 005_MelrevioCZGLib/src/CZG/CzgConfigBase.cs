@@ -777,9 +777,9 @@ namespace Melrevio.CZGLib.CZG
                 var isNewRsxFormat = CzgVersion >= (CZGVersion)"4.5.0.9" && CzgVersion != (CZGVersion)"5.0.0.0" && CzgVersion != (CZGVersion)"5.0.0.1";
                 if (isNewRsxFormat)
                 {
-                    // Here the rsx name is the whole fileName, path and extension included, with
-                    // Rsx_Xml appended.
-                    string resourcesRsxFileName = fileName + Features.Rsx_Xml;
+                    // Here the rsx name follows the czg entry: the base name without the index
+                    // suffix, with Rsx_Xml appended.
+                    string resourcesRsxFileName = noIndexName + Features.Rsx_Xml;
                     saver.SaveResourcesToArh(fileName, resourcesRsxFileName, GetPreferredArhVersion());
                 }
             }
@@ -805,7 +805,7 @@ namespace Melrevio.CZGLib.CZG
         {
             var saver = new CZGWriter(this.CzgVersion, this._loadedCzgFile, this.Versions.CzgEncoding);
             SaveTo(saver);
-            using (var fs = new FileStream(czgFileName, FileMode.OpenOrCreate))
+            using (var fs = new FileStream(czgFileName, FileMode.Create))
             {
                 saver.Save(fs, true);
             }
@@ -826,7 +826,7 @@ namespace Melrevio.CZGLib.CZG
         {
             var saver = new CZGWriter(this.CzgVersion, this._loadedCzgFile, this.Versions.CzgEncoding);
             SaveTo(saver);
-            using (var fs = new FileStream(dstFilePath, FileMode.OpenOrCreate))
+            using (var fs = new FileStream(dstFilePath, FileMode.Create))
             {
                 saver.Save(fs, isFullFormat);
             }
