@@ -37,7 +37,7 @@ namespace Melrevio.CZGLib.CZG
 
         private static CzgConfigBase CreateConfigCopyByNewLzg(CzgConfigBase srcConfig, string lzgFileName)
         {
-            var czgFileName = srcConfig.CzgFileName;
+            var czgFileName = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName, srcConfig.CzgFileName);
 
             var rsxnFileName = string.Empty;
             // The rsx file is written only for these template versions; otherwise the empty name
@@ -47,7 +47,7 @@ namespace Melrevio.CZGLib.CZG
 
             CzgConfigBase config;
             // The configuration is saved and reopened against the new template under the source's
-            // own file name, and the temporary files are deleted even if opening fails.
+            // file name in a temp folder, and the temporary files are deleted even if opening fails.
             try
             {
                 srcConfig.SaveTo(czgFileName, rsxnFileName);
@@ -57,6 +57,7 @@ namespace Melrevio.CZGLib.CZG
             {
                 if (File.Exists(czgFileName)) File.Delete(czgFileName);
                 if (!string.IsNullOrEmpty(rsxnFileName) && File.Exists(rsxnFileName)) File.Delete(rsxnFileName);
+                Directory.Delete(Path.GetDirectoryName(czgFileName), true);
             }
 
             var lzgConfig = config.LZGConfig;
@@ -117,23 +118,23 @@ namespace Melrevio.CZGLib.CZG
                 // Protections absent from the reloaded configuration are skipped.
                 var protect = dstConfig.ProtectList.GetProtectByLzgName(protectChanges.ProtectName);
                 if (protect != null)
-                    ApplyProtectChanges(protectChanges, protect);
+                    ApplyProtectChanges(protectChanges, protect, srcConfig.ProtectList.GetProtectByLzgName(protectChanges.ProtectName) ?? protect);
             }
         }
 
-        private static void ApplyProtectChanges(LzgProtectChanges protectChanges, CZGProtect protect)
+        private static void ApplyProtectChanges(LzgProtectChanges protectChanges, CZGProtect protect, CZGProtect srcProtect)
         {
             // Inputs and settings are remapped independently, each from its own snapshot.
-            ApplyProtectInputsChanges(protectChanges, protect);
-            ApplyProtectSettingsChanges(protectChanges, protect);
+            ApplyProtectInputsChanges(protectChanges, protect, srcProtect);
+            ApplyProtectSettingsChanges(protectChanges, protect, srcProtect);
         }
 
-        private static void ApplyProtectInputsChanges(LzgProtectChanges protectChanges, CZGProtect protect)
+        private static void ApplyProtectInputsChanges(LzgProtectChanges protectChanges, CZGProtect protect, CZGProtect srcProtect)
         {
             // The bindings are snapshotted before any are reassigned, so a Moved entry reads the
             // binding that sat at PreviousIndex before this pass, not one another entry has
             // already overwritten.
-            var srcBinding = protect.InputList.Select(input => input.Binding).ToArray();
+            var srcBinding = srcProtect.InputList.Select(input => input.Binding == null ? null : protect.Owner.Owner.VectorList[input.Binding.Index]).ToArray();
             foreach (var itemChange in protectChanges.InputsChanges)
             {
                 switch (itemChange.ItemChange)
@@ -149,12 +150,12 @@ namespace Melrevio.CZGLib.CZG
             }
         }
 
-        private static void ApplyProtectSettingsChanges(LzgProtectChanges protectChanges, CZGProtect protect)
+        private static void ApplyProtectSettingsChanges(LzgProtectChanges protectChanges, CZGProtect protect, CZGProtect srcProtect)
         {
             // Setting values are snapshotted first for the same reason: with reordered settings,
             // reading the live list would pick up values that earlier Moved entries had already
             // written.
-            var srcValues = protect.UstavkaList.Select(setting => setting.Value).ToArray();
+            var srcValues = srcProtect.UstavkaList.Select(setting => setting.Value).ToArray();
             foreach (var itemChange in protectChanges.SettingsChanges)
             {
                 switch (itemChange.ItemChange)
