@@ -267,8 +267,8 @@ namespace Melrevio.CZGLib.CZG
                 int Ui_index = srcProtect.InputList[0].Binding.Index;
                 int Ii_index = srcProtect.InputList[1].Binding.Index;
 
-                var opU = dstConfig.VectorList[Ii_index];
-                var opI = dstConfig.VectorList[Ui_index];
+                var opU = dstConfig.VectorList[Ui_index];
+                var opI = dstConfig.VectorList[Ii_index];
 
                 var DivCalcVector = (CZGCalculatedVector)FindDivCalcVector(dstConfig, opU, opI);
 
@@ -295,7 +295,7 @@ namespace Melrevio.CZGLib.CZG
                     // A three-phase protect reuses an existing vector only when it was created
                     // here as the first of a phase triple. Otherwise a fresh AB/BC/CA triple is
                     // built.
-                    if (DivCalcVector == null || divVectorsCounts[DivCalcVector] != 3)
+                    if (DivCalcVector == null || !divVectorsCounts.ContainsKey(DivCalcVector) || divVectorsCounts[DivCalcVector] != 3)
                     {
                         var phasesPostfix = new[] { "AB", "BC", "CA" };
                         for (int i = 0; i < 3; i++)
@@ -303,8 +303,8 @@ namespace Melrevio.CZGLib.CZG
                             // The three phases are taken from consecutive vector positions
                             // starting at each bound index. For example, if the bound index is 10,
                             // positions 10, 11 and 12 give AB, BC and CA.
-                            opU = dstConfig.VectorList[Ii_index + i];
-                            opI = dstConfig.VectorList[Ui_index + i];
+                            opU = dstConfig.VectorList[Ui_index + i];
+                            opI = dstConfig.VectorList[Ii_index + i];
                             var phaseDivCalcVector =
                                 dstConfig.VectorList.CreateCalculatedVector(Resources.CZGConfigConverter_ConvertZProtects_Zвх_ +
                                                                             dstProtect.LZGProtect.Name + " " + phasesPostfix[i]);
@@ -714,12 +714,14 @@ namespace Melrevio.CZGLib.CZG
                 var chain = dstCzgConfig.ChainList[chainIndex];
                 if (chain.ChainType == CZGChainType.Decimation && chain.FrequencyGroup != 0)
                 {
-                    // Only chains after the removed one are scanned, and each of them is cast to
-                    // CZGDecimationChain. A non-decimation chain at such a position throws
-                    // InvalidCastException.
+                    // Only chains after the removed one are scanned, and only decimation chains
+                    // among them are rebound.
                     for (int i = chainIndex + 1; i < dstCzgConfig.ChainList.Count; i++)
-                        if (((CZGDecimationChain) dstCzgConfig.ChainList[i]).DecimationChain == chain)
-                            ((CZGDecimationChain) dstCzgConfig.ChainList[i]).DecimationChain = chain.GetSourceChain();
+                    {
+                        var laterDecChain = dstCzgConfig.ChainList[i] as CZGDecimationChain;
+                        if (laterDecChain != null && laterDecChain.DecimationChain == chain)
+                            laterDecChain.DecimationChain = chain.GetSourceChain();
+                    }
 
                     foreach (CZGVector vector in dstCzgConfig.VectorList)
                     {
@@ -752,12 +754,12 @@ namespace Melrevio.CZGLib.CZG
                     case CZGProtectType.Protect:
                         var lzgProtect = srcProtect.LZGProtect;
                         if (lzgProtect.IsRe || lzgProtect.IsUf || lzgProtect.IsF)
-                            return;
+                            continue;
                         break;
                     case CZGProtectType.ReactingBody:
                         var reactingBody = (CZGReactingBody) srcProtect;
                         if (reactingBody.ROType == CZGReactingBodyType.PROF || reactingBody.ROType == CZGReactingBodyType.TROF)
-                            return;
+                            continue;
                         break;
                     default:
                         // Any protect type other than Protect or ReactingBody aborts the
@@ -874,14 +876,14 @@ namespace Melrevio.CZGLib.CZG
                 if (srcProtect.ProtectType == CZGProtectType.Protect)
                 {
                     if (!srcProtect.LZGProtect.IsUf)
-                        return;
+                        continue;
                 }
                 else if (srcProtect.ProtectType == CZGProtectType.ReactingBody)
                 {
                     var reactingBody = (CZGReactingBody) srcProtect;
                     if (!(reactingBody.ROType == CZGReactingBodyType.PROF ||
                           reactingBody.ROType == CZGReactingBodyType.TROF))
-                        return;
+                        continue;
                 }
 
                 foreach (var input in dstProtect.InputList)
@@ -928,7 +930,7 @@ namespace Melrevio.CZGLib.CZG
                         // преобразуем установку по двум условиям для ИМОС в две установки по одному условию
                         // так как ИМОС имел два параметра: Ксраб и Kотп - для "меньш" и "больш"
 
-                        object[] Ks = switchCondition.Parameters.Union(Enumerable.Repeat("0", 4-switchCondition.ParamCount)).ToArray();
+                        object[] Ks = switchCondition.Parameters.Concat(Enumerable.Repeat("0", 4-switchCondition.ParamCount)).ToArray();
                         phase.SwitchConditions[0] = new CZGSwitchCondition(phase.SwitchConditions, SwitchConditionType.ImosAnalyzing,  Ks);
                     }
                 }
@@ -1177,18 +1179,17 @@ namespace Melrevio.CZGLib.CZG
             // correction unchanged.
             if (int.TryParse(_srcSntpProtocol.AdditionalParameters[4].Value.ToString(), out _correctionTimeOfUzg))
             {
-                if ((int)srcCzgConfig.Soft.SoftTimeSyncSettings.TimeCorrection.TotalSeconds != _correctionTimeOfUzg)
+                if ((int)dstCzgConfig.Soft.SoftTimeSyncSettings.TimeCorrection.TotalSeconds != _correctionTimeOfUzg)
                 {
-                    // This writes to the source configuration's soft settings, not to the
-                    // destination.
-                    srcCzgConfig.Soft.SoftTimeSyncSettings.TimeCorrection = new TimeSpan(0, 0, _correctionTimeOfUzg);
+                    // This writes to the destination configuration's soft settings.
+                    dstCzgConfig.Soft.SoftTimeSyncSettings.TimeCorrection = new TimeSpan(0, 0, _correctionTimeOfUzg);
                     _correctionChanged = true;
                 }
             }
             // Any value other than "0" after trimming turns automatic season time on.
             bool _sezon = _srcSntpProtocol.AdditionalParameters[5].Value.ToString().Trim() != "0";
-            _correctionChanged |= srcCzgConfig.Soft.SoftTimeSyncSettings.AutomaticSeasonTime != _sezon;
-            srcCzgConfig.Soft.SoftTimeSyncSettings.AutomaticSeasonTime = _sezon;
+            _correctionChanged |= dstCzgConfig.Soft.SoftTimeSyncSettings.AutomaticSeasonTime != _sezon;
+            dstCzgConfig.Soft.SoftTimeSyncSettings.AutomaticSeasonTime = _sezon;
             // A change is logged only when the correction or the season flag actually differed.
             if (_correctionChanged)
                 LogInfo(Resources.CorrectionTimeWasChanged);
