@@ -238,9 +238,8 @@ namespace Melrevio.CZGLib.CZG
 			config.Load(lzgFile, czgFileName, true);
 
             #region Загрузка DZG-файла
-            // The cast to CZGConfig throws InvalidCastException when loadDzg is true for a
-            // CzgConfig2 file type.
-            if (loadDzg)
+            // The dzg file is loaded only for CZGConfig; CzgConfig2 file types skip it.
+            if (loadDzg && config is CZGConfig)
 				LoadDzgFile((CZGConfig)config);
             #endregion
 
