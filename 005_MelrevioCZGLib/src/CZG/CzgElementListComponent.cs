@@ -147,14 +147,13 @@ namespace Melrevio.CZGLib.CZG
 			if (!Contains(element))
 				throw new ArgumentException("The list does not contain the element.", "element");
 
-			// Index Count is accepted, but after the Remove the list is one shorter, so the Insert
-			// then throws for that value.
+			// Index Count is accepted and puts the element at the end, after the removal.
 			if (index < 0 || index > Count)
 				throw new ArgumentOutOfRangeException("index", index, Resources.CZGElementListComponent_RemoveAt_Индекс_за_пределами_диапазона_списка_);
 
 			// A move raises only the reorder notification, not removed and added notifications.
 			_elementList.Remove(element);
-			_elementList.Insert(index, element);
+			_elementList.Insert(Math.Min(index, Count), element);
 		    OnElementsReordered();
         }
 
