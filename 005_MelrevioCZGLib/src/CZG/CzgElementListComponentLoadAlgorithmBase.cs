@@ -45,9 +45,9 @@ namespace Melrevio.CZGLib.CZG
         {
             // Elements must exist before data is read, because loading walks component.Elements
             // and uses each index as the key.
-            CreateElements(czgLoader, component.ComponentName, component);
-            // component.ComponentName is used, not the componentName argument.
-            LoadElementsFromBaseComponent(czgLoader, component.ComponentName, component);
+            CreateElements(czgLoader, componentName, component);
+            // The componentName argument is used, as in LoadElements.
+            LoadElementsFromBaseComponent(czgLoader, componentName, component);
             LoadElementsFromAdditionalComponents(czgLoader, component);
             // Corrections run only after the base and additional sections are read, so they see
             // fully loaded elements.
