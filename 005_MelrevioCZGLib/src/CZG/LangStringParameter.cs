@@ -151,16 +151,22 @@ namespace Melrevio.CZGLib.CZG
             string tmpString;
             switch (Thread.CurrentThread.CurrentUICulture.Name)
             {
-                // Copies the current UI language's text into the other two languages, overwriting
-                // them even when they are non-empty.
+                // Copies the current UI language's text into the other two languages, only
+                // where they are empty.
                 case @"en":
-                    Ru = Es = tmpString = En;
+                    tmpString = En;
+                    if (string.IsNullOrEmpty(Ru)) Ru = tmpString;
+                    if (string.IsNullOrEmpty(Es)) Es = tmpString;
                     break;
                 case @"es":
-                    Ru = En = tmpString = Es;
+                    tmpString = Es;
+                    if (string.IsNullOrEmpty(Ru)) Ru = tmpString;
+                    if (string.IsNullOrEmpty(En)) En = tmpString;
                     break;
                 default:
-                    En = Es = tmpString = Ru;
+                    tmpString = Ru;
+                    if (string.IsNullOrEmpty(En)) En = tmpString;
+                    if (string.IsNullOrEmpty(Es)) Es = tmpString;
                     break;
             }
         }
