@@ -105,7 +105,7 @@ namespace Melrevio.CZGLib.CZG.Matrix
 		public CZGOffMatrixValue GetValue(ICzgImos imos, CZGOffMatrixOutput offOutput)
 		{
 			bool ored = false;
-			bool anded = true;
+			bool anded = offOutput.BlockCircuits.Any();
 			foreach (ICzgOutputBlockCircuit circuit in offOutput.BlockCircuits)
 			{
 				bool matrixVal = Matrix.GetMatrixValue(imos, circuit);
@@ -121,7 +121,7 @@ namespace Melrevio.CZGLib.CZG.Matrix
 		public CZGOffMatrixValue GetValue(ICzgImos imos, CZGOffMatrixOutput offOutput, int group)
 		{
 			bool ored = false;
-			bool anded = true;
+			bool anded = offOutput.BlockCircuits.Any();
 			foreach (ICzgOutputBlockCircuit circuit in offOutput.BlockCircuits)
 			{
 				bool matrixVal = Matrix.GetMatrixValue(imos, circuit, group);
