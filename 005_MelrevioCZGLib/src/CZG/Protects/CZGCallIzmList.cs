@@ -225,14 +225,14 @@ namespace Melrevio.CZGLib.CZG.Protects
     public CZGAnalogCallIzm AddAnalogCallIzm(CZGVector vector)
     {
       CZGAnalogCallIzm callIzm = new CZGAnalogCallIzm(this, vector);
-      Add(callIzm);
+      Insert(GetCallIzmInsertPos(callIzm), callIzm);
       return callIzm;
     }
 
     public CZGAnalogCallIzm AddAnalogCallIzm(CZGVector vector, CzgCallIzmVectorMeasuringType vectorMeasuringType)
     {
       CZGAnalogCallIzm callIzm = new CZGAnalogCallIzm(this, vector, vectorMeasuringType);
-      Add(callIzm);
+      Insert(GetCallIzmInsertPos(callIzm), callIzm);
       return callIzm;
     }
 
@@ -244,14 +244,14 @@ namespace Melrevio.CZGLib.CZG.Protects
     public CzgProtectOutputCallIzm AddProtectCallIzm(CZGProtectOutput protectOutput)
     {
       CzgProtectOutputCallIzm callIzm = new CzgProtectOutputCallIzm(this, protectOutput);
-      Add(callIzm);
+      Insert(GetCallIzmInsertPos(callIzm), callIzm);
       return callIzm;
     }
 
     public CzgProtectOutputCallIzm AddProtectOuputPlusesCallIzm(CZGProtect protect)
     {
       CzgProtectOutputCallIzm callIzm = new CzgProtectOutputCallIzm(this, protect);
-      Add(callIzm);
+      Insert(GetCallIzmInsertPos(callIzm), callIzm);
       return callIzm;      
     }
 
@@ -263,7 +263,7 @@ namespace Melrevio.CZGLib.CZG.Protects
     public CzgProtectMeasuringCallIzm AddProtectCallIzm(CZGProtectMeasuring protectMeasuring)
     {
       CzgProtectMeasuringCallIzm callIzm = new CzgProtectMeasuringCallIzm(this, protectMeasuring);
-      Add(callIzm);
+      Insert(GetCallIzmInsertPos(callIzm), callIzm);
       return callIzm;
     }
 
@@ -273,7 +273,7 @@ namespace Melrevio.CZGLib.CZG.Protects
     public CzgProtectInputCallIzm AddProtectInputCallIzm(CZGProtect protect, int measureIndex)
     {
       CzgProtectInputCallIzm callIzm = new CzgProtectInputCallIzm(this, protect, measureIndex);
-      Add(callIzm);
+      Insert(GetCallIzmInsertPos(callIzm), callIzm);
       return callIzm;
     }
 
@@ -282,7 +282,7 @@ namespace Melrevio.CZGLib.CZG.Protects
     {
       CzgProtectInputCallIzm callIzm =
         new CzgProtectInputCallIzm(this, protectInput, phaseIndex, protectInputMeasuringType);
-      Add(callIzm);
+      Insert(GetCallIzmInsertPos(callIzm), callIzm);
       return callIzm;
     }
 
