@@ -242,8 +242,8 @@ namespace Melrevio.CZGLib.CZG.Protects
 
         public bool EditingAllowed
         {
-            // Reading this property calls itself, with no base case.
-            get { return EditingAllowed; }
+            // Editing is always allowed for a protect.
+            get { return true; }
         }
 
         #region implements ICzgProtect
