@@ -606,7 +606,7 @@ namespace Melrevio.CZGLib.CZG.Protects
         {
             // A value that is not a CZGProtect throws InvalidCastException. Null is passed through
             // as is.
-            return Contains((CZGProtect) protect);
+            return base.Contains((CZGProtect) protect);
         }
 
         /// <summary>
