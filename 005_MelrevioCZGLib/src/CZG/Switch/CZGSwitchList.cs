@@ -47,12 +47,11 @@ namespace Melrevio.CZGLib.CZG.Switch
         }
 
         /// <summary>
-        /// Removes through the base, so unlike Remove this leaves the switch's phases in the phase
-        /// list.
+        /// Removes through Remove, so the switch's phases are removed from the phase list as well.
         /// </summary>
         public new void RemoveAt(int index)
         {
-            base.Remove(this[index]);
+            Remove(this[index]);
         }
 
         /// <summary>
