@@ -89,11 +89,14 @@ namespace Melrevio.CZGLib.CZG.Switch
 
             // Параметры условия на ТУ/ТС
             var readyParameters = new System.Collections.Generic.List<object>();
-            // Writes at most the declared count; if the condition has fewer parameters, fewer
-            // values than the written count are stored.
-            for (int i = 0; i < System.Math.Min(conditionParamsCount, switchCondition.Parameters.Count); i++)
+            // Writes exactly the declared count; if the condition has fewer parameters, the
+            // missing values are stored as null.
+            for (int i = 0; i < conditionParamsCount; i++)
             {
-                readyParameters.Add(switchCondition.Parameters[i]);
+                if (i < switchCondition.Parameters.Count)
+                    readyParameters.Add(switchCondition.Parameters[i]);
+                else
+                    readyParameters.Add(null);
             }
 
             foreach (var switchConditionParameter in readyParameters)
