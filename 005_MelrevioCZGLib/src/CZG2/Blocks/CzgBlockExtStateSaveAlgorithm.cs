@@ -20,7 +20,7 @@ namespace Melrevio.CZGLib.CZG2.Blocks
             documentWriter.WriteElementParameter(sectionName, elementKey, 0, element.Name);
             // The file stores block numbers from 1, so index 0 is written as 1; the loader
             // subtracts 1 again.
-            documentWriter.WriteElementParameter(sectionName, elementKey, 1, element.BlockType.Index + 1);
+            documentWriter.WriteElementParameter(sectionName, elementKey, 1, element.BlockType != null ? element.BlockType.Index + 1 : 0);
             documentWriter.WriteElementParameter(sectionName, elementKey, 2, element.UseInLogic);
             documentWriter.WriteElementNamedParameterToResource(sectionName, elementKey, 0, element.Name_Param);
         }
