@@ -19,7 +19,7 @@ namespace Melrevio.CZGLib.CZG2.Blocks
             documentWriter.SetElementParameterAlignment(elementWriter.SectionName, 0, ETALParameterAlignment.Left);
             documentWriter.WriteElementParameter(sectionName, elementKey, 0, element.Name);
             // Stored one-based, e.g. block index 3 is written as 4; the loader undoes this.
-            documentWriter.WriteElementParameter(sectionName, elementKey, 1, element.BlockType.Index + 1);
+            documentWriter.WriteElementParameter(sectionName, elementKey, 1, element.BlockType != null ? element.BlockType.Index + 1 : 0);
             documentWriter.WriteElementParameter(sectionName, elementKey, 2, element.UseInLogic);
             documentWriter.WriteElementNamedParameterToResource(sectionName, elementKey, 0, element.Name_Param);
         }
