@@ -614,6 +614,7 @@ namespace Melrevio.CZGLib.CZG2.Blocks
             var list =
                 GetBlocksWithDigitalOutputCircuits()
                     .SelectMany(x=> new[] { x }.Concat(x.ExtendedBlocks))
+                    .Distinct()
                     .ToList();
             
             // The list is rebuilt in full every time. Each block's extended blocks follow straight
@@ -855,7 +856,8 @@ namespace Melrevio.CZGLib.CZG2.Blocks
                                 var inputBlock =
                                     Config.BlockList.GetAppendAddBlock(
                                         Config.LZGConfig.DigitalInputsBlocks[twflBlock.InputBlockNumber - 1]);
-                                Config.BlockList.Add(inputBlock);
+                                if (inputBlock != null)
+                                    Config.BlockList.Add(inputBlock);
                                 di.InputBlock = inputBlock as CzgDigitalInputsBlock;
                             }
                             if (twflBlock.OutputBlockNumber > 0)
@@ -863,7 +865,8 @@ namespace Melrevio.CZGLib.CZG2.Blocks
                                 var outputBlock =
                                     Config.BlockList.GetAppendAddBlock(
                                         Config.LZGConfig.DigitalOutputsBlocks[twflBlock.OutputBlockNumber - 1]);
-                                Config.BlockList.Add(outputBlock);
+                                if (outputBlock != null)
+                                    Config.BlockList.Add(outputBlock);
                                 di.OutputBlock = outputBlock as CzgDigitalOutputsBlock;
                             }
                             if (Config.Client.IsWaveFault)
@@ -1495,7 +1498,7 @@ namespace Melrevio.CZGLib.CZG2.Blocks
                       Config.BlockList.GetAppendAddBlock(
                           Config.LZGConfig.ESwitchKeyBlocksList.OfType<LzgESwitchKeyBlock>().ToList()[
                               block.LzgBlock.OperationalKey - 1]) as CzgESwitchKeysBlock) != null &&
-                  Config.Matrix.ImosList.Any(
+                  !Config.Matrix.ImosList.Any(
                       x => x.DiscreteSignal?.SignalType == CzgDiscreteSignalType.ButtonLcdEckKeySignal)))
                 return;
 
@@ -1932,7 +1935,7 @@ namespace Melrevio.CZGLib.CZG2.Blocks
                     c.ReturnDt_Param.Values.CopyTo(c.ReturnDt_Param.OldValues, 0);
                 });
             var twfl = Owner.BlockList.WaveFaultBlock;
-            if (twfl != null)
+            if (twfl?.OutputBlock != null)
                 twfl.OutputBlock.Circuits.Each(c => c.Allowed = false);
             UpdateReceptCircuitList(true);
         }
@@ -1969,7 +1972,7 @@ namespace Melrevio.CZGLib.CZG2.Blocks
         {
             if (extendedBlock == null)
                 return null;
-            return ElementList.FirstOrDefault(x => x.ExtendedBlocks.Any(y => y.OwnerBlock?.Equals(extendedBlock) ?? false));
+            return ElementList.FirstOrDefault(x => x.ExtendedBlocks.Any(y => y?.Equals(extendedBlock) ?? false));
         }
 
         /// <summary>
