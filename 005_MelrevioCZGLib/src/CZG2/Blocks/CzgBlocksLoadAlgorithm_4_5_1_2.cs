@@ -61,7 +61,7 @@ namespace Melrevio.CZGLib.CZG2.Blocks
 				var sensorIndex = elementReader.ParameterAsInt(3) - 1;
 				// Wave fault rows go to the wave fault block only when that block exists;
 				// otherwise they are created as ordinary blocks.
-				if ((isWfIconBlock || config.LZGConfig.SensorList[sensorIndex].IsTwflSensor) && component.WaveFaultBlock != null)
+				if (component.WaveFaultBlock != null && (isWfIconBlock || config.LZGConfig.SensorList.ElementAtOrDefault(sensorIndex)?.IsTwflSensor == true))
 					LoadWaveFaultSensorBlock(elementReader, config);
 				else
 				{
@@ -200,19 +200,21 @@ namespace Melrevio.CZGLib.CZG2.Blocks
 						continue;
 					}
 
+					var extRowKey = (elementKey + extBlockIndex - 1).ToString(CultureInfo.InvariantCulture);
+
 					// When the row has no value, the parent's address, name or cassette is used as
 					// the fallback.
 					block.ExtendedBlocks[extBlockIndex - 1].BlockAddress = elementReader.DocumentReader
-						.ReadElementParameterAsInt(elementReader.SectionName, elementKey.ToString(CultureInfo.InvariantCulture), 7,
+						.ReadElementParameterAsInt(elementReader.SectionName, extRowKey, 7,
 						                           block.BlockAddress);
 
 					block.ExtendedBlocks[extBlockIndex - 1].Name = elementReader.DocumentReader.ReadElementParameterAsString(
-						elementReader.SectionName, elementKey.ToString(CultureInfo.InvariantCulture), 0,
+						elementReader.SectionName, extRowKey, 0,
 						block.Name);
 
 					block.ExtendedBlocks[extBlockIndex - 1].Cassette = block.CzgComponent.Owner.LZGConfig.CassetteList
 						.GetCassetteByBusAddress(EtalConverter.ToInt(elementReader.DocumentReader.ReadElementParameterAsString(
-							elementReader.SectionName, elementKey.ToString(CultureInfo.InvariantCulture), 4,
+							elementReader.SectionName, extRowKey, 4,
 							block.Name)));
 				}
 
