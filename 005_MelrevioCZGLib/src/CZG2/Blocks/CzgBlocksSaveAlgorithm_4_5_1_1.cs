@@ -28,9 +28,9 @@ namespace Melrevio.CZGLib.CZG2.Blocks
                 // Запись параметров для циркуляра выдержки времени
                 for (int i = 0; i < block.Circuits.OfType<CzgReceptBlockCircuit2>().Where(x => !x.Relay).Count(); i++)
                 {
-                    CzgReceptBlockCircuit2 circuit = block.Circuits[i] as CzgReceptBlockCircuit2;
+                    CzgReceptBlockCircuit2 circuit = block.Circuits.OfType<CzgReceptBlockCircuit2>().Where(x => !x.Relay).ElementAt(i);
                     // Element keys are 1-based: circuit 0 is element 1.
-                    int index = i + 1;
+                    int index = circuit.Index + 1;
 
                     // Delays are stored as whole milliseconds; a 1.5 ms delay becomes 1.
                     etalSaver.WriteElementParameter(sectionName, index, 9, (int)circuit.WorkDt.TotalMilliseconds);
@@ -45,8 +45,8 @@ namespace Melrevio.CZGLib.CZG2.Blocks
                 // Запись параметров для циркуляра ПрогЦ1
                 for (int i = 0; i < block.Circuits.OfType<CzgReceptBlockCircuit2>().Where(x => !x.Relay).Count(); i++)
                 {
-                    int index = i + 1;
-                    CzgReceptBlockCircuit2 circuit = block.Circuits[i] as CzgReceptBlockCircuit2;
+                    CzgReceptBlockCircuit2 circuit = block.Circuits.OfType<CzgReceptBlockCircuit2>().Where(x => !x.Relay).ElementAt(i);
+                    int index = circuit.Index + 1;
 
                     etalSaver.WriteElementParameter(sectionName, index, 9, (int)circuit.WorkDt.TotalMilliseconds);
                     etalSaver.WriteElementParameter(sectionName, index, 10, (int)circuit.ReturnDt.TotalMilliseconds);
