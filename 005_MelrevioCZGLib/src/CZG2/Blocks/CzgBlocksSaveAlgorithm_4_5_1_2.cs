@@ -53,9 +53,9 @@ namespace Melrevio.CZGLib.CZG2.Blocks
 		{
 			var etalSaver = componentWriter.DocumentWriter;
 			var sectionName = componentWriter.SectionName;
-			// Wave fault rows come after all block rows and digital extension rows. For example, 3
+			// Wave fault rows come after all block rows and extension rows. For example, 3
 			// blocks plus 2 extensions start at key 6.
-			var elementKey = waveFaultBlock.Owner.Count + waveFaultBlock.Owner.Sum(x => (x as CzgDigitalBlock)?.ExtendedBlocks.Count ?? 0) + 1;
+			var elementKey = waveFaultBlock.Owner.Count + waveFaultBlock.Owner.Sum(x => ((x as CzgDigitalBlock)?.ExtendedBlocks.Count ?? 0) + ((x as CzgSensorBlock2)?.ExtendedBlocks.Count() ?? 0)) + 1;
 			foreach (var waveIzmerBlock in waveFaultBlock.Blocks)
 			{
 				bool isWfIconBlock = waveIzmerBlock.LzgBlock.BlockType == LzgBlockType2.Module_AnalogInput;
