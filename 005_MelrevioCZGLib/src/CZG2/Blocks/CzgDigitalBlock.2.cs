@@ -140,9 +140,9 @@ namespace Melrevio.CZGLib.CZG2.Blocks
             {
               if (Owner.Owner.LZGConfig.ESwitchKeyBlocksList.GroupedSections.Count >= indiBlock.LzgBlock.OperationalKey)
               {
-                // The previous check passes when both counts are zero, so an empty section list is
-                // guarded here.
-                if (Owner.Owner.LZGConfig.ESwitchKeyBlocksList.GroupedSections.Count > 0)
+                // The previous check passes when both counts are zero, so an empty section list and
+                // a zero key are guarded here.
+                if (Owner.Owner.LZGConfig.ESwitchKeyBlocksList.GroupedSections.Count > 0 && indiBlock.LzgBlock.OperationalKey > 0)
                 {
                   // With OperationalKey zero the index becomes -1, which the list indexer would
                   // reject.
