@@ -120,7 +120,7 @@ namespace Melrevio.CZGLib.CZG2.Blocks
                 .Where(x => (x.LzgBlock as LzgESwitchKeyBlock)?.ID != _eckID).ToList();
 
             if (eswBlockList == null)
-                return;
+                eswBlockList = new List<CzgESwitchKeysBlock>();
 
             // The next free address is one past the number of other blocks, e.g. two existing
             // blocks give 3.
