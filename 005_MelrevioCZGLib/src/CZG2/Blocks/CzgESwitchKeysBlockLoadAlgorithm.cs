@@ -198,7 +198,7 @@ namespace Melrevio.CZGLib.CZG2.Blocks
                     int indexChildButton = 0;
                     // Key i of the electronic key list is paired with the i-th key section in
                     // order, so the list must hold at least as many entries.
-                    var keyFromEk = config.ElectronicKeysSettings.ElectronicKeyList[indexKeyStates - 1];
+                    var keyFromEk = config.ElectronicKeysSettings.ElectronicKeyList[indexKeyPosition - 1];
                     keyButton.PositionRadioButton = czgLoader.ReadElementParameterAsInt(czgSectionETKBLK, indexKeyPosition++, 10, 0);
                     keyButton.SectionButtonKeyName_Param = new LangStringParameter(keyFromEk.EKeyName_param.Ru, keyFromEk.EKeyName_param.En, keyFromEk.EKeyName_param.Es);
                     foreach (var child in keyButton.Buttons)
