@@ -239,26 +239,25 @@ namespace Melrevio.CZGLib.CZG2.Blocks
             eSwitchKeys.ESwitchKeysButton[indexSection].Buttons.Each(
                 x =>
                     {
-                        // The indication column offset counts only the enabled buttons of earlier
-                        // sections, unlike the overload that takes a button, which counts all
-                        // buttons.
+                        // The indication column offset counts all buttons of earlier sections,
+                        // as in the overload that takes a button.
                         var previousEckLcd =
                             eSwitchKeys.ESwitchKeysButton.Take(indexSection)
                                 .Sum(
                                     s =>
                                     s
-                                        .CountButtonsEnable);
+                                        .Buttons.Count);
 
                         // The indication value is read before the row is removed, so it can be put
                         // back when the signal is enabled again.
                         var matrixRow = this.Config.Matrix[this.Config.Matrix.ImosList[index].Index];
 
                         x.InpOutPosition = false;
-                        // The binding column is one-based, so 1 is subtracted. Every button of the
-                        // section stores the value from the same column.
+                        // The binding column and button ID are one-based, so 2 is subtracted. Each
+                        // button of the section stores the value from its own column.
                         x.IndicationMatrixValue =
                             matrixRow.GetBlockMatrixValues(this.Config.BlockList.IndicationBlock)
-                            [indicationBinding.TypeElementWhichBindingLCD + previousEckLcd - 1];
+                            [indicationBinding.TypeElementWhichBindingLCD + previousEckLcd + x.ID - 2];
                     });
 
             this.Config.Matrix.RemoveRow(this.Config.Matrix.ImosList[index]);
