@@ -120,11 +120,10 @@ namespace Melrevio.CZGLib.CZG2.Blocks
             set 
             {
                 // The source type is stored next to the source so that the equality checks can
-                // tell how to compare it; a null source leaves the previous type in place.
+                // tell how to compare it; a null source resets the type to None.
                 SetCzgParameterValue(Source_Param, value);
 
-                if (value != null)
-                    SetCzgParameterValue(SignalSourceType_Param, value.SourceType);
+                SetCzgParameterValue(SignalSourceType_Param, value != null ? value.SourceType : SignalSourceType.None);
             }
         }
 
