@@ -64,9 +64,10 @@ namespace Melrevio.CZGLib.CZG2.Blocks
         /// </summary>
         public void CreateReturnDt_Param(double val)
         {
-            // The new parameter gets no millisecond-string handler, and the old parameter is
+            // The new parameter gets the millisecond-string handler, and the old parameter is
             // replaced rather than updated.
             ReturnDt_Param = this.CreateCzgParameter<TimeSpan>(TimeSpan.FromMilliseconds(val));
+            ReturnDt_Param.ChangedCZGParameterEvent += GetDt;
         }
     }
 }
