@@ -36,10 +36,10 @@ namespace Melrevio.CZGLib.CZG2.Blocks {
             // InterfacesMask refers to this combined order.
             var b = (CzgConfig.InterfaceList.EnabledInterfaces.Concat(CzgConfig.WaveFaultLocationParameters.InterfaceList)).ToList();
             var index = 0;
-            // The index counter advances once per item in order, so bit n of InterfacesMask
+            // Each item's position in the list picks its bit, so bit n of InterfacesMask
             // selects the nth interface, e.g. a mask of 5 selects items 0 and 2. An empty list or
             // a missing LzgBlock yields nothing.
-            var enumerable = b.Any() && LzgBlock != null ? b.Where(item => (LzgBlock.InterfacesMask & (1 << index++)) != 0) : Enumerable.Empty<CZGInterface>();
+            var enumerable = b.Any() && LzgBlock != null ? b.Where((item, i) => (LzgBlock.InterfacesMask & (1 << (index + i))) != 0) : Enumerable.Empty<CZGInterface>();
             return enumerable;
         }
 
