@@ -790,12 +790,10 @@ namespace Melrevio.CZGLib.CZG2.Blocks.SV
         }
 
         /// <summary>
-        /// This disposes the shared config found through the owner chain, not just this stream's
-        /// own resources.
+        /// The shared config found through the owner chain is not disposed here.
         /// </summary>
         public void Dispose()
         {
-            _czgConfig2?.Dispose();
         }
 
         #endregion
