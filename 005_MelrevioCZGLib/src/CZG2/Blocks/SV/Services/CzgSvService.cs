@@ -350,7 +350,7 @@ namespace Melrevio.CZGLib.CZG2.Blocks.SV.Services
                 }
 
                 if (dspFrequency.In(Features.DspFrequency600, Features.DspFrequency1200)
-                    && asdu.DataSetType != SVDataSetType.Three_I && _config.IsCpSvVersion())
+                    && _config.IsCpSvVersion())
                     asdu.DataSetType = SVDataSetType.Three_I;
                 else
                     if (dspFrequency.In(Features.DspFrequency500, Features.DspFrequency1000)
