@@ -207,7 +207,7 @@ namespace Melrevio.CZGLib.CZG2.Chains
 				var assignedIchainObj = this as CzgRealChain2;
 				var assignedCalcChainObj = this as CzgCalculatedChain2;
 				return assignedIchainObj != null && assignedIchainObj.SensorInputMode == InputSensorMode.DC ||
-                    assignedCalcChainObj != null && assignedCalcChainObj.SourceChain.SensorInputMode == InputSensorMode.DC;
+                    assignedCalcChainObj != null && assignedCalcChainObj.SourceChain?.SensorInputMode == InputSensorMode.DC;
 			}
 		}
 
