@@ -98,22 +98,22 @@ namespace Melrevio.CZGLib.CZG2.Chains
             var hash = _lzgFunction.Index;
 
             for (var i = 0; i < _operands.Count; i++)
-                hash ^= (int)_operands[i].Value ^ (int)_operands[i].OperandType;
+                hash ^= (int)_operands[i].OperandType;
 
             return hash;
         }
 
         public static bool operator ==(CzgChainFunction2 f1, CzgChainFunction2 f2)
         {
-            // A null left side gives false for both == and !=, including null compared with null.
-            if ((object)f1 == null) return false;
+            // A null left side is equal only to a null right side.
+            if ((object)f1 == null) return (object)f2 == null;
 
             return f1.Equals(f2);
         }
 
         public static bool operator !=(CzgChainFunction2 f1, CzgChainFunction2 f2)
         {
-            if ((object)f1 == null) return false;
+            if ((object)f1 == null) return (object)f2 != null;
 
             return !f1.Equals(f2);
         }
