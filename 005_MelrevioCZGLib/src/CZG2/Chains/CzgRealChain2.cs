@@ -138,6 +138,8 @@ namespace Melrevio.CZGLib.CZG2.Chains
             if (SensorOutput is CzgSensorOutput2)
                 AnalogInputs.LzgSensorAnalogInputs =
                     (SensorOutput as CzgSensorOutput2).LzgAnalogInputs;
+            else
+                AnalogInputs.LzgSensorAnalogInputs = null;
             // The range index is reset to 0 when there is no output or the index is past the new
             // output's ranges. Without this, the range getter would index out of bounds.
             if (SensorOutput == null || SensorOutputDiapasonIndex >= SensorOutput.Diapasons.Count)
