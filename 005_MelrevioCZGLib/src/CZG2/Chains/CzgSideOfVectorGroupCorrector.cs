@@ -120,6 +120,7 @@ namespace Melrevio.CZGLib.CZG2.Chains
                     return;
 
                 SetCzgParameterValue(Grounding_Param, value);
+                SyncOutputChainOperands();
             }
         }
         public bool GroundingTT
