@@ -122,10 +122,17 @@ namespace Melrevio.CZGLib.CZG2.Chains
             var hash = 17;
             hash = hash * 23 + G.GetHashCode();
             hash = hash * 23 + A0.GetHashCode();
-            // Uses the list references, so two equal instances with different lists usually hash
-            // differently.
-            hash = hash * 23 + CoeffNoms.GetHashCode();
-            hash = hash * 23 + CoeffsDenoms.GetHashCode();
+            // Uses the coefficient values compared by Equals, so equal instances hash alike.
+            foreach (var c in CoeffNoms)
+            {
+                hash = hash * 23 + c.n.GetHashCode();
+                hash = hash * 23 + c.b.GetHashCode();
+            }
+            foreach (var c in CoeffsDenoms)
+            {
+                hash = hash * 23 + c.m.GetHashCode();
+                hash = hash * 23 + c.a.GetHashCode();
+            }
 
             return hash;
         }
