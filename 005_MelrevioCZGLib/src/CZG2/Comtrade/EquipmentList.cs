@@ -129,14 +129,16 @@ namespace Melrevio.CZGLib.CZG2.Comtrade
         {
             base.OnElementAdded(element);
 
-            EquipmentAdded(this, new CzgElementEventArgs<Equipment>(element));
+            if (EquipmentAdded != null)
+                EquipmentAdded(this, new CzgElementEventArgs<Equipment>(element));
         }
 
         protected override void OnElementRemoved(Equipment element)
         {
             base.OnElementRemoved(element);
 
-            EquipmentRemoved(this, new CzgElementEventArgs<Equipment>(element));
+            if (EquipmentRemoved != null)
+                EquipmentRemoved(this, new CzgElementEventArgs<Equipment>(element));
         }
     }
 
