@@ -98,8 +98,8 @@ namespace Melrevio.CZGLib.CZG2
                     if (key != null)
                     {
                         key.Name = Resources.ControlModeSource_ECU1ReservedName;
-                        key.DescActive = Resources.ControlModeSource_ECU1ReservedDescPassive;
-                        key.DescPassive = Resources.ControlModeSource_ECU1ReservedDescActive;
+                        key.DescActive = Resources.ControlModeSource_ECU1ReservedDescActive;
+                        key.DescPassive = Resources.ControlModeSource_ECU1ReservedDescPassive;
                     }
 
                     // Authorization is required in ECK1 mode unless the functionality code matches
