@@ -31,7 +31,7 @@ namespace Melrevio.CZGLib.CZG2
                 : Path.Combine(Path.GetDirectoryName(czgFileName), modelFileName);
             // For an archive file the model is read from inside the archive, and only when the
             // archive exists and contains the model file.
-            if (czgFileName.EndsWith("arh"))
+            if (!string.IsNullOrEmpty(czgFileName) && czgFileName.EndsWith("arh"))
             {
                 if (File.Exists(czgFileName) && ArhFile.ArhContainsFiles(czgFileName, modelFileName))
                 {
