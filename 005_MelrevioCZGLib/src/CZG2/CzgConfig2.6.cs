@@ -156,7 +156,7 @@ namespace Melrevio.CZGLib.CZG2
 
                         // ВЛС
                         signalForConfig.AddRange(Matrix.ImosList
-                                                                                    .Where(item => item != null && (!item.IsCPSignal || !item.IsSlowLogicOutput))
+                                                                                    .Where(item => item != null && !item.IsCPSignal && !item.IsSlowLogicOutput)
                                                                                     .Select(imos =>
                         {
                             if (string.IsNullOrEmpty(imos.SourceSignal))
@@ -388,7 +388,7 @@ namespace Melrevio.CZGLib.CZG2
                             return imos;
                         }));
                         // Вычисляемые измерения
-                        signalForConfig.AddRange(CalculatedMeasuringList.Where(x => !x.IsLogic)
+                        signalForConfig.AddRange(CalculatedMeasuringList.Where(x => x != null && !x.IsLogic)
                                                                                     .Select(calculatedMeasuring =>
                         {
                             if (string.IsNullOrEmpty(calculatedMeasuring.SourceSignal))
@@ -399,7 +399,7 @@ namespace Melrevio.CZGLib.CZG2
 
                             return calculatedMeasuring;
                         }));
-                        signalForConfig.AddRange(CalculatedMeasuringList.Where(x => x.IsLogic)
+                        signalForConfig.AddRange(CalculatedMeasuringList.Where(x => x != null && x.IsLogic)
                                                                                     .Select(calculatedMeasuring =>
                         {
                             if (string.IsNullOrEmpty(calculatedMeasuring.SourceSignal))
