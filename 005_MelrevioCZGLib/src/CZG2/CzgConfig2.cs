@@ -357,12 +357,11 @@ namespace Melrevio.CZGLib.CZG2
             get { return IEDContainerParam?.Value; }
             set
             {
-                // Assigning the value the parameter already holds, or assigning before the
-                // parameter exists, only drops the IEDDataProvider reference; no unlink and no
-                // provider registration happen on that path.
-                if (IEDContainerParam == null || IEDContainerParam.Value == value)
+                // Assigning before the parameter exists only drops the IEDDataProvider reference;
+                // assigning the value the parameter already holds changes nothing.
+                if (IEDContainerParam == null)
                     IEDDataProvider = null;
-                else
+                else if (IEDContainerParam.Value != value)
                 {
                     // A new non-null model gets a fresh IEDDataProvider built on its DevContainer;
                     // the old provider is unlinked first so the container never holds two
@@ -503,8 +502,8 @@ namespace Melrevio.CZGLib.CZG2
 
         public override void AcceptChanges()
         {
-            // The base state is committed first, then the model; the MMS client's state is not
-            // committed here.
+            // The base state is committed first, then the model; the MMS client is committed by
+            // its settings component inside the base call.
             base.AcceptChanges();
             IEDContainer?.AcceptChanges();
         }
