@@ -128,14 +128,14 @@ namespace Melrevio.CZGLib.CZG2
             }
 
             // With more keys than operational keys the list is rebuilt from scratch, so each key
-            // gets the circuit at its own index.
+            // gets the circuit at its own index, or the last circuit once circuits run short.
             if (opKeys.Count < eKeysCount)
             {
                 czgConfig.ElectronicKeysSettings.ElectronicKeyList.RemoveAll();
 
                 while (opKeys.Count > czgConfig.ElectronicKeysSettings.ElectronicKeyList.Count)
                 {
-                    var receptIndex = czgConfig.ElectronicKeysSettings.ElectronicKeyList.Count;
+                    var receptIndex = Math.Min(targetRecepts.Count - 1, czgConfig.ElectronicKeysSettings.ElectronicKeyList.Count);
 
                     czgConfig.ElectronicKeysSettings.ElectronicKeyList.Add(new ElectronicKey(targetRecepts[receptIndex]));
                 }
