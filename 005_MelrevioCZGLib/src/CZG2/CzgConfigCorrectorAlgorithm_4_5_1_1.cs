@@ -45,12 +45,16 @@ namespace Melrevio.CZGLib.CZG2
                         Resources.BlocksView2_AddBlock_Reset,
                     };
 
-                // Only unnamed circuits are filled, in turn; once the default names run out, the
-                // rest stay empty. For example, with four defaults and six unnamed circuits, the
-                // last two get an empty name.
+                // Only unnamed circuits are filled, each with the default name for its position;
+                // circuits past the default names stay empty. For example, with four defaults and six
+                // unnamed circuits, the last two get an empty name.
                 var idx = 0;
-                foreach (var circuit in scBlock.Circuits.Where(x => string.IsNullOrEmpty(x.Name)))
-                    circuit.Name = idx < names.Length ? names[idx++] : string.Empty;
+                foreach (var circuit in scBlock.Circuits)
+                {
+                    if (string.IsNullOrEmpty(circuit.Name))
+                        circuit.Name = idx < names.Length ? names[idx] : string.Empty;
+                    idx++;
+                }
             }
         }
     }
