@@ -262,7 +262,7 @@ namespace Melrevio.CZGLib.CZG2
 				return;
 
 			var eckSignalsToRemove = config.Matrix.ImosList.Where ( x => x.DiscreteSignal?.SignalType == CzgDiscreteSignalType.ButtonLcdEckKeySignal || 
-								x.DiscreteSignal?.SignalType == CzgDiscreteSignalType.ButtonEckKeySignal );
+								x.DiscreteSignal?.SignalType == CzgDiscreteSignalType.ButtonEckKeySignal ).ToList ();
 
 			config.Matrix.BegindEndBathchChangingAction ( () =>
 			{
