@@ -198,7 +198,7 @@ namespace Melrevio.CZGLib.CZG2
         public static bool IsRemoteControlRightSupported(this CzgConfig2 config)
             => config.CzgVersion >= "4.5.1.1" &&
                bool.TryParse(config.EthernetProtocols.Iec61850?.AdditionalParameters.ElementAtOrDefault(10)?.Value
-                   .ToString(), out bool value) && value;
+                   ?.ToString(), out bool value) && value;
 
         public static bool IsUserDataEnabled(this CzgConfig2 config2)
         {
