@@ -738,7 +738,7 @@ namespace Melrevio.CZGLib.CZG2
                 // This mirrors the insertion done when a block is added. It removes
                 // EthernetPortsCount-1 entries, walking backward from before the last port, and
                 // before the indication port when that block has Ethernet.
-                int portCount = ethernetPortSettings.Count - 1;
+                int portCount = ethernetPortSettings.Count - 2;
                 var indBlock = CzgConfig.BlockList.IndicationBlock;
                 if (indBlock != null && indBlock.LzgBlock.HasEthernet) portCount--;
 
@@ -1068,11 +1068,11 @@ namespace Melrevio.CZGLib.CZG2
        {
           var protectOutput = e.Element;
           var czgMatrix = CzgConfig.Matrix;
-          czgMatrix.BeginBatchChanging();
           var imosList = czgMatrix.ImosList;
           var protect = protectOutput.Protect;
-          // Returning here leaves the batch opened above unclosed.
+          // Returning here happens before the batch is opened.
           if (protect == null) return;
+          czgMatrix.BeginBatchChanging();
           if (protectOutput.Used)
           {
              var imos =
