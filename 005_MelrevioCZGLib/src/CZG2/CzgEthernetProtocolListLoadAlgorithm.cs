@@ -68,9 +68,9 @@ namespace Melrevio.CZGLib.CZG2
               break;
             case LzgLimitType.FlagsSet:
               var limit = additionalParam.Limit as LzgLimitFlagsSet;
-              // The value must be a decimal unsigned number; an empty value with no default makes
-              // ulong.Parse throw.
-              ulong mask = ulong.Parse(paramValue);
+              // The value must be a decimal unsigned number; an empty value with no default reads
+              // as no flags set.
+              ulong mask = string.IsNullOrEmpty(paramValue) ? 0 : ulong.Parse(paramValue);
               string retValue = string.Empty;
               if (limit != null)
               {
