@@ -21,10 +21,10 @@ namespace Melrevio.CZGLib.CZG2
 
             if (element.IsIec104)
             {
-                // The client count goes in the slot right after the additional parameters plus
-                // eight fixed slots. For example, with 3 additional parameters the count is
-                // written at index 11. The loader must read it from the same position.
-                int count = element.AdditionalParameters.Count + 8;
+                // The client count goes in the slot right after the eight fixed slots, the
+                // parameter-count slot and the additional parameters. For example, with 3 additional
+                // parameters the count is written at index 12. The loader must read it from the same position.
+                int count = element.AdditionalParameters.Count + 9;
                 // The path is protocol, then its owner, then the configuration that owns that. So
                 // an entry saved without both owners set would fail here.
                 elementWriter.DocumentWriter.WriteElementParameter(elementWriter.SectionName, elementWriter.ElementKey, count,
