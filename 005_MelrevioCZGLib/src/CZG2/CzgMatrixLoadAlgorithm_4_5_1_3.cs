@@ -178,16 +178,16 @@ namespace Melrevio.CZGLib.CZG2
                             case 2:
                                 // If settings[0] is null, the lifted comparison is false, so the
                                 // range check does not reject the item.
-                                if (innerIndex < 1 || innerIndex > settings[0]?.Signals.Count + 1) 
+                                if (innerIndex < 1 || innerIndex > settings[0]?.Signals.Count) 
                                     break;
 
-                                // The bound allows Count+1, but the index here is innerIndex-1, so
-                                // the top item is one past the end of the list.
+                                // The bound allows Count, and the index here is innerIndex-1, so
+                                // the top item is the last entry of the list.
                                 signal = new CzgReceiverLineIface1DiscreteSignal(czgConfig.UpaskInterfaceSettings.LineInterfaces.FirstOrDefault()?.GeneralParams.Signals[innerIndex - 1]);
                                 break;
 
                             case 3:
-                                if (innerIndex < 1 || innerIndex > settings[0]?.Signals.Count + 1) 
+                                if (innerIndex < 1 || innerIndex > settings[0]?.Signals.Count) 
                                     break;
 
                                 signal = new CzgTransmitterLineIface1DiscreteSignal(czgConfig.UpaskInterfaceSettings.LineInterfaces.FirstOrDefault()?.GeneralParams.Signals[innerIndex - 1]);
@@ -205,14 +205,14 @@ namespace Melrevio.CZGLib.CZG2
 						        break;
 
                             case 5:
-                                if (innerIndex < 1 || innerIndex > settings[1]?.Signals.Count + 1)
+                                if (innerIndex < 1 || innerIndex > settings[1]?.Signals.Count)
                                     break;
 
                                 signal = new CzgReceiverLineIface2DiscreteSignal(czgConfig.UpaskInterfaceSettings.LineInterfaces.LastOrDefault()?.GeneralParams.Signals[innerIndex - 1]);
                                 break;
 
                              case 6:
-                                if (innerIndex < 1 || innerIndex > settings[1]?.Signals.Count + 1)
+                                if (innerIndex < 1 || innerIndex > settings[1]?.Signals.Count)
                                     break;
 
                                 signal = new CzgTransmitterLineIface2DiscreteSignal(czgConfig.UpaskInterfaceSettings.LineInterfaces.LastOrDefault()?.GeneralParams.Signals[innerIndex - 1]);
