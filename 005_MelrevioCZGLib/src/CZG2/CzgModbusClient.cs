@@ -531,6 +531,14 @@ namespace Melrevio.CZGLib.CZG2
             RegisterChildEntities(new CzgEntity[] { DataSource, DataReceiver });
         }
 
+        private static bool TryParseHex(string text, out int value)
+        {
+            try { value = Convert.ToInt32(text, 16); return true; }
+            catch (FormatException) { value = 0; return false; }
+            catch (OverflowException) { value = 0; return false; }
+            catch (ArgumentException) { value = 0; return false; }
+        }
+
         public bool ValidateDestinationAddress()
         {
             // The value passes when it contains "0x" followed by 1 to 6 hex digits anywhere in the
@@ -560,7 +568,8 @@ namespace Melrevio.CZGLib.CZG2
                         // virtual input blocks belong to the whole configuration.
                         var owner = OwnerHelper.GetOwner<CzgConfig2>(this);
                         if (string.IsNullOrEmpty(DataReceiver.Param1)) return false;
-                        var ostrNom = Convert.ToInt32(DataReceiver.Param1, 16);
+                        int ostrNom;
+                        if (!TryParseHex(DataReceiver.Param1, out ostrNom)) return false;
                         if (ostrNom <= 0 || ostrNom > owner.BlockList.Count) return false;
 
                         var vInputModbusBlocks = owner.BlockList.OfType<CzgVirtualInputsBlock>()
@@ -571,9 +580,11 @@ namespace Melrevio.CZGLib.CZG2
 
                         // Param2 is a 1-based circuit number, also read as hex, within the chosen
                         // block. For example, "0x3" needs at least 3 circuits.
+                        int circuitNom;
                         if (string.IsNullOrEmpty(DataReceiver.Param2) ||
-                            Convert.ToInt32(DataReceiver.Param2, 16) <= 0 ||
-                            Convert.ToInt32(DataReceiver.Param2, 16) > ostrVInputBlock.Circuits.Count)
+                            !TryParseHex(DataReceiver.Param2, out circuitNom) ||
+                            circuitNom <= 0 ||
+                            circuitNom > ostrVInputBlock.Circuits.Count)
                             return false;
                     }
                     if (DataReceiver.Type == 4) //Аналоговый тип данных
