@@ -113,12 +113,12 @@ namespace Melrevio.CZGLib.CZG2
 
 						// Whatever address, mask and gateway the primary has are copied onto the
 						// secondary, so both interfaces end with identical settings.
-						var primaryInterface = etherInterfaces[PrimaryInterfaceIndex];
-						var primarySettings = primaryInterface.LinkedSetting as CzgTerminalTcpIpSettings;
-						if ((primaryInterface.LinkedSetting as CzgTerminalTcpIpSettings) != null)
+						var primaryInterface = etherInterfaces.ElementAtOrDefault(PrimaryInterfaceIndex);
+						var primarySettings = primaryInterface?.LinkedSetting as CzgTerminalTcpIpSettings;
+						if ((primarySettings) != null)
 						{
-							var secondaryInterface = etherInterfaces[SecondaryInterfaceIndex];
-							var secondarySettings = secondaryInterface.LinkedSetting as CzgTerminalTcpIpSettings;
+							var secondaryInterface = etherInterfaces.ElementAtOrDefault(SecondaryInterfaceIndex);
+							var secondarySettings = secondaryInterface?.LinkedSetting as CzgTerminalTcpIpSettings;
 							if ((secondarySettings) != null)
 							{
 								this.SetCzgParameterValue(secondarySettings.Address_Param,
@@ -295,12 +295,12 @@ namespace Melrevio.CZGLib.CZG2
 							this.SetCzgParameterValue(LanBIndex_Param, etherInterfaces.IndexOf(nonServiceInterfaces[1]));
 						}
 
-						var lan_a_tmp = etherInterfaces[LanAIndex];
-						var lan_a_tmp_settings = lan_a_tmp.LinkedSetting as CzgTerminalTcpIpSettings;
-						if ((lan_a_tmp.LinkedSetting as CzgTerminalTcpIpSettings) != null)
+						var lan_a_tmp = etherInterfaces.ElementAtOrDefault(LanAIndex);
+						var lan_a_tmp_settings = lan_a_tmp?.LinkedSetting as CzgTerminalTcpIpSettings;
+						if ((lan_a_tmp_settings) != null)
 						{
-							var lan_b_tmp = etherInterfaces[LanBIndex];
-							var lan_b_tmp_settings = lan_b_tmp.LinkedSetting as CzgTerminalTcpIpSettings;
+							var lan_b_tmp = etherInterfaces.ElementAtOrDefault(LanBIndex);
+							var lan_b_tmp_settings = lan_b_tmp?.LinkedSetting as CzgTerminalTcpIpSettings;
 							if ((lan_b_tmp_settings) != null)
 							{
 								// The copy goes through the settings' property setters, whereas
