@@ -146,7 +146,7 @@ namespace Melrevio.CZGLib.CZG2
             // Used when the flash list gives no positive maximum.
             int maxSize = 13824000;
             CompactFlashList compactFlash = Owner.Owner.LZGConfig.CompactFlashList;
-            if (compactFlash.OscillogrammParams.MaximumOscillSliceSizeInBytes > 0)
+            if (compactFlash.OscillogrammParams?.MaximumOscillSliceSizeInBytes > 0)
                 maxSize = compactFlash.OscillogrammParams.MaximumOscillSliceSizeInBytes;
 
             return maxSize;
