@@ -34,9 +34,9 @@ namespace Melrevio.CZGLib.CZG2
       element.RestartImpulseVoltage      = elementReader.ParameterAsInt   ( 8 );
       element.CurrentDuration            = elementReader.ParameterAsInt   ( 9 );
       element.CurrentAmp                 = elementReader.ParameterAsInt   ( 10 );
-      // Slots 11 and 12 are read as int even though the properties are double.
-      element.TriggeredCurrent           = elementReader.ParameterAsInt   ( 11 );
-      element.UnTriggeredCurrent         = elementReader.ParameterAsInt   ( 12 );
+      // Slots 11 and 12 are read as double to match the properties.
+      element.TriggeredCurrent           = elementReader.ParameterAsDouble( 11 );
+      element.UnTriggeredCurrent         = elementReader.ParameterAsDouble( 12 );
       // The template type sits at parameter 20, leaving slots 13 to 19 unused.
       element.Type                       = (TemplateType)elementReader.ParameterAsInt( 20 );
     }
