@@ -74,6 +74,7 @@ namespace Melrevio.CZGLib.CZG2
 				oscillographySettings.OscillogramsWrittingDebugAddresses.Add(Convert.ToInt32(text, 16));
 			}
 			int num3 = czgLoader.ReadElementParameterAsInt(componentName, elementKey, num++, 0);
+			oscillographySettings.OscillogramsReadingDebugAddresses.Clear();
 			for (int j = 0; j < num3; j++)
 			{
 				string text = czgLoader.ReadElementParameterAsString(componentName, elementKey, num++, "0x0");
