@@ -379,7 +379,7 @@ namespace Melrevio.CZGLib.CZG2
         public void OnStateSourceTypeChanged()
         {
             // While the configuration is loading, stored signal bindings must not be cleared.
-            if (OwnerHelper.GetOwner<CzgConfig2>(Switch)?.ConfigState == CzgConfigState.Loading) return;
+            if ((OwnerHelper.GetOwner<CzgConfig2>(Switch) ?? OwnerHelper.GetOwner<CzgConfig2>(this))?.ConfigState == CzgConfigState.Loading) return;
             // Only the whole-device slot 0 is cleared. Per-phase slots 1 to 3 keep their sources.
             ResetStateWithoutPhase();
             SynchronizationBindingStartSignalsSwitch();
