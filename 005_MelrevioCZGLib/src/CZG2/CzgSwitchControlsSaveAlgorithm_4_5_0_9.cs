@@ -25,11 +25,11 @@ namespace Melrevio.CZGLib.CZG2
                 for (var j = 0; j < 4; j++)
                 {
                     var tempElementIndex = elementIndex + j;
-                    // All four slots of a switch receive the value from entry 0, while the loader
-                    // reads each slot into its own entry.
-                    documentWriter.WriteElementParameter(sectionName, "SubstitutionSignIdx", tempElementIndex, czgComponent[sw].SubstitutionSignIndexes[0] is CzgImos2 ? (czgComponent[sw].SubstitutionSignIndexes[0] as CzgImos2).Index + 1 : 0);
-                    documentWriter.WriteElementParameter(sectionName, "EnableOpenIdx", tempElementIndex, czgComponent[sw].EnableOpenIndexes[0] is CzgImos2 ? (czgComponent[sw].EnableOpenIndexes[0] as CzgImos2).Index + 1 : 0);
-                    documentWriter.WriteElementParameter(sectionName, "EnableCloseIdx", tempElementIndex, czgComponent[sw].EnableCloseIndexes[0] is CzgImos2 ? (czgComponent[sw].EnableCloseIndexes[0] as CzgImos2).Index + 1 : 0);
+                    // Each of the four slots of a switch receives the value from its own entry,
+                    // as the loader reads each slot into its own entry.
+                    documentWriter.WriteElementParameter(sectionName, "SubstitutionSignIdx", tempElementIndex, czgComponent[sw].SubstitutionSignIndexes[j] is CzgImos2 ? (czgComponent[sw].SubstitutionSignIndexes[j] as CzgImos2).Index + 1 : 0);
+                    documentWriter.WriteElementParameter(sectionName, "EnableOpenIdx", tempElementIndex, czgComponent[sw].EnableOpenIndexes[j] is CzgImos2 ? (czgComponent[sw].EnableOpenIndexes[j] as CzgImos2).Index + 1 : 0);
+                    documentWriter.WriteElementParameter(sectionName, "EnableCloseIdx", tempElementIndex, czgComponent[sw].EnableCloseIndexes[j] is CzgImos2 ? (czgComponent[sw].EnableCloseIndexes[j] as CzgImos2).Index + 1 : 0);
                 }
             }
         }
