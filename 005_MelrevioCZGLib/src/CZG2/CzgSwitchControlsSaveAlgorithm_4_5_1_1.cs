@@ -131,8 +131,9 @@ namespace Melrevio.CZGLib.CZG2
 						break;
 					}
 					}
-					// offIndex is reused here; for a source type with no case it keeps the value
-					// left from the state step and is written as SubstitutionSignIdx.
+					// offIndex is reused here; for a source type with no case it is reset to 0
+					// and written as SubstitutionSignIdx.
+					offIndex = 0;
 					sourceType = czgComponent[i].SubstitutionSignSourceType;
 					documentWriter.WriteElementParameter(sectionName, "SubstitutionSignSrc", baseIndex + j, (int)sourceType);
 					switch (sourceType)
@@ -159,6 +160,7 @@ namespace Melrevio.CZGLib.CZG2
 					documentWriter.WriteElementParameter(sectionName, "SubstitutionSignIdx", baseIndex + j, offIndex);
 					// Local control follows the same slot-0-common, phase-slots-1-to-3 split as
 					// the state source.
+					offIndex = 0;
 					sourceType = ((j == 0) ? czgComponent[i].LocalControlSourceType : czgComponent[i].PhaseLocalControlSourceType);
 					documentWriter.WriteElementParameter(sectionName, "LocalSrc", baseIndex + j, (int)sourceType);
 					switch (sourceType)
