@@ -317,7 +317,7 @@ namespace Melrevio.CZGLib.CZG2
         public void ResetAddressParams()
         {
             SetCzgParameterValue(Address_Param, GetFreeAddress());
-            SetCzgParameterValue(GatewayAddress_Param, Address);
+            SetCzgParameterValue(GatewayAddress_Param, BuildGateway(Address));
         }
         #endregion
 
@@ -332,7 +332,7 @@ namespace Melrevio.CZGLib.CZG2
             // A mask whose ones are not contiguous gives -1, and /30 or longer leaves too few
             // hosts to pick from, so in both cases the current address is kept.
             int prefix = GetPrefixLength(NetworkMask);
-            if (prefix < 0 || prefix >= MaxHostPrefix)
+            if (prefix <= MinValidPrefix || prefix >= MaxHostPrefix)
                 return Address; // Size < 4, no host address
 
             // Block size of one subnet at this prefix, e.g. /24 gives 1 << 8 = 256 addresses.
