@@ -79,17 +79,17 @@ namespace Melrevio.CZGLib.CZG2
 
 		private void ProtectListOnElementRemovedTrigger(object sender, CzgElementEventArgs<CzgProtect2> e)
 		{
-		    ClearItems(e.Element.Id);
+		    ClearItems(4, e.Element.Id);
 		}
 
 		private void ChainListOnElementRemovedTrigger(object sender, CzgElementEventArgs<CzgChain2> e)
 		{
-		    ClearItems(e.Element.Id);
+		    ClearItems(7, e.Element.Id);
 		}
 
 		private void CalculatedMeasuringListOnElementRemovedTrigger(object sender, CzgElementEventArgs<CalculatedMeasuring> e)
 		{
-		    ClearItems(e.Element.Id);
+		    ClearItems(6, e.Element.Id);
 		}
 
 		/// <summary>
@@ -98,7 +98,7 @@ namespace Melrevio.CZGLib.CZG2
 		/// </summary>
 		private void MatrixOnElementRemovedTrigger(object sender, CzgElementEventArgs<CzgMatrixRow2> e)
 		{
-		    ClearItems(e.Element.Imos.Index + 1);
+		    ClearItems(2, e.Element.Imos.Index + 1);
 		}
 
 		/// <summary>
@@ -114,20 +114,20 @@ namespace Melrevio.CZGLib.CZG2
                     ExtendedBlocks.SelectMany(x => x.Circuits)).
                     OfType<CzgReceptBlockCircuit2>().
                     Select(x => x.Id).ToArray();
-			ClearItems(ids);
+			ClearItems(3, ids);
 		}
 
         /// <summary>
-        /// Items are matched by Id alone, regardless of their group; an empty or null list clears
+        /// Items are matched by group and Id; an empty or null list clears
         /// nothing.
         /// </summary>
-        private void ClearItems(params int[] indexes)
+        private void ClearItems(int group, params int[] indexes)
         {
             if (indexes == null || indexes.IsEmpty()) return;
             var indexesHash = new HashSet<int>(indexes);
 
             DataItems.
-                Where(x => indexesHash.Contains(x.Id)).
+                Where(x => x.Group == group && indexesHash.Contains(x.Id)).
                 Each(x => x.Clear());
         }
 
