@@ -189,8 +189,8 @@ namespace Melrevio.CZGLib.CZG2.ElectricityMetering
         {
           var tariffZoneNode = doc.CreateElement($"{"Tariff_zone"}_{tariffZone.Index + 1}");
           categoryElemNode.AppendChild(tariffZoneNode);
-          // ToShortTimeString depends on the current culture, so a file written under one culture
-          // is parsed back with DateTime.TryParse under whatever culture imports it.
+          // ToShortTimeString depends on the current culture; import tries the invariant culture
+          // first, then the culture that imports it.
           AddAttr(doc, tariffZoneNode, "start", tariffZone.TimeStart.ToShortTimeString());
           AddAttr(doc, tariffZoneNode, "end", tariffZone.TimeEnd.ToShortTimeString());
           AddAttr(doc, tariffZoneNode, "tariff", tariffZone.TariffNumber.ToString(CultureInfo.InvariantCulture));
@@ -340,15 +340,15 @@ namespace Melrevio.CZGLib.CZG2.ElectricityMetering
                 DateTime timeStart;
                 // Start, end and tariff each default to DateTime.MinValue or 0 when missing or
                 // unparsable, so a bad attribute gives a default zone instead of an error. Parsing
-                // uses the current culture, as ToShortTimeString did on export.
-                if (DateTime.TryParse(param.Value, out timeStart)) loadTimeStart = timeStart;
+                // tries the invariant culture first, then the current culture.
+                if (DateTime.TryParse(param.Value, CultureInfo.InvariantCulture, DateTimeStyles.None, out timeStart) || DateTime.TryParse(param.Value, out timeStart)) loadTimeStart = timeStart;
                 break;
               case "end":
                 DateTime timeEnd;
                 // An end time of 00:00 is read as the end of the day and replaced by
                 // TariffZoneList.GetDate(). A zone such as 22:00–00:00 therefore does not collapse
                 // to zero length.
-                if (DateTime.TryParse(param.Value, out timeEnd)) loadTimeEnd = (timeEnd.Hour == 0) && (timeEnd.Minute == 0) ? TariffZoneList.GetDate() : timeEnd;
+                if (DateTime.TryParse(param.Value, CultureInfo.InvariantCulture, DateTimeStyles.None, out timeEnd) || DateTime.TryParse(param.Value, out timeEnd)) loadTimeEnd = (timeEnd.Hour == 0) && (timeEnd.Minute == 0) ? TariffZoneList.GetDate() : timeEnd;
                 break;
               case "tariff":
                 int tier;
