@@ -49,7 +49,7 @@ namespace Melrevio.CZGLib.CZG2.ElectricityMetering
                 ? Path.Combine(Path.GetDirectoryName(czgFileName), empFileName) 
                 : string.Empty;
 
-            if (czgFileName.EndsWith("arh"))
+            if (!string.IsNullOrEmpty(czgFileName) && czgFileName.EndsWith("arh"))
             {
                 if (File.Exists(czgFileName) && ArhFile.ArhContainsFiles(czgFileName, empFileName))
                     using (var arhFile = new ArhFile(czgFileName, ArhVersion.None))
