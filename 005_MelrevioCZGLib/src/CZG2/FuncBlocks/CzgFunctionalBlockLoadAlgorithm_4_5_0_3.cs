@@ -12,8 +12,9 @@ namespace Melrevio.CZGLib.CZG2.FuncBlocks
         {
             base.LoadLogicElement(logicElements, indexLE, elementReader);
 
-            // Runs after the base load and uses the logic element without a null check, unlike the
-            // base.
+            // Runs after the base load and, like the base, skips a logic element that is null.
+            if (logicElements[indexLE].LogicElement == null)
+                return;
             logicElements[indexLE].LogicElement.MinSettingValue = elementReader.ParameterAsDouble(3, logicElements[indexLE].LogicElement.MinSettingValueDefault);
             logicElements[indexLE].LogicElement.MaxSettingValue = elementReader.ParameterAsDouble(4, logicElements[indexLE].LogicElement.MaxSettingValueDefault);
         }
