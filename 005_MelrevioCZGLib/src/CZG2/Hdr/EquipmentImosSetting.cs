@@ -228,8 +228,7 @@ namespace Melrevio.CZGLib.CZG2.Hdr
 
 		/// <summary>
 		/// Resolved from ImosNumber at load time and not kept in a parameter; saving reads
-		/// Imos.Index, so a record whose input was not found on load cannot be saved unless it is
-		/// skipped.
+		/// Imos.Index, and falls back to ImosNumber when the input was not found on load.
 		/// </summary>
 		public CzgImos2 Imos { get; set; }
 
@@ -287,7 +286,7 @@ namespace Melrevio.CZGLib.CZG2.Hdr
 
 		/// <summary>
 		/// A record counts as default only when no trigger is set, NormalState is off and no signal
-		/// type is chosen; such records get no key and, with no equipment, are not written.
+		/// type is chosen; such records with no equipment get no key and are not written.
 		/// </summary>
 		public bool IsSettingsDefault
 		{
@@ -517,12 +516,12 @@ namespace Melrevio.CZGLib.CZG2.Hdr
 		EquipmentImosSettingList, EquipmentImosSetting>
 	{
 		/// <summary>
-		/// The key is the one-based position among non-default records only, so with records
-		/// [default, set, set] the keys are 0, 1 and 2; a default record gets key 0.
+		/// The key is the one-based position among written records only, so with records
+		/// [skipped, set, set] the keys are 0, 1 and 2; a skipped record gets key 0.
 		/// </summary>
 		protected override string GetElementKey(EquipmentImosSetting element)
 		{
-			return (element.Owner.Where(x => !x.IsSettingsDefault).ToList().IndexOf(element) + 1).ToString(CultureInfo.InvariantCulture);
+			return (element.Owner.Where(x => !(x.IsSettingsDefault && x.IsSettingsToBeCleared)).ToList().IndexOf(element) + 1).ToString(CultureInfo.InvariantCulture);
 		}
 
 		protected override void SaveElementData(IETALElementWriter elementWriter, EquipmentImosSetting element)
@@ -531,7 +530,7 @@ namespace Melrevio.CZGLib.CZG2.Hdr
 			// left them out of the numbering.
 			if (element.IsSettingsDefault && element.IsSettingsToBeCleared) return;
 			elementWriter.DocumentWriter.WriteElementParameter(elementWriter.SectionName,
-				elementWriter.ElementKey, 0, element.Imos.Index);
+				elementWriter.ElementKey, 0, element.Imos != null ? element.Imos.Index : element.ImosNumber);
 			elementWriter.DocumentWriter.WriteElementParameter(elementWriter.SectionName,
 				elementWriter.ElementKey, 1, element.EquipmentNumber);
 			// Writes the first set flag as codes 1 to 24, in the order the loader expects, and 0
