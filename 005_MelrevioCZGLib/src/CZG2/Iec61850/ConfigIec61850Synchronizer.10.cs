@@ -34,7 +34,9 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
                     var linkLockey = devContainer.GetObjects(bay.LockeyType, null, 0);
                     // LockeyIndex is a position in the value list of all objects of the bay's lock
                     // key type.
-                    bay.Lockey = linkLockey.GetValues()[bay.LockeyIndex];
+                    var lockeyValues = linkLockey.GetValues();
+                    if (bay.LockeyIndex < lockeyValues.Count())
+                        bay.Lockey = lockeyValues[bay.LockeyIndex];
                 }
                 if (bay.ApIndex < 0 || bay.LogicalDeviceIndex < 0)
                     continue;
@@ -215,7 +217,10 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
 
                 logicalDevice = ldeviceList[dataSet.LogicalDeviceIndex];
                 // LogicalNodeIndex is a position among all nodes of the chosen logical device.
-                logicalNode = logicalDevice.GetAllSubElements<AnyLN>().ToArray()[dataSet.LogicalNodeIndex];
+                var logicalNodes = logicalDevice.GetAllSubElements<AnyLN>().ToArray();
+                if (dataSet.LogicalNodeIndex < 0 || logicalNodes.Length <= dataSet.LogicalNodeIndex)
+                    continue;
+                logicalNode = logicalNodes[dataSet.LogicalNodeIndex];
                 dataSet.LogicalDevice = logicalDevice;
                 dataSet.LogicalNode = logicalNode;
 
@@ -281,7 +286,7 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
             var lDevices = dev?.GetElements<LogicalDevice>() ?? new List<LogicalDevice>();
             // Collects, across all logical devices, the links whose attribute is a linked DA. Each
             // DO is later matched to the first of these that points at one of its sub-elements.
-            var noPublishLattrs = lDevices?.SelectMany(y => y.GetAllSubElements<LinkPrivate>() ?? new LinkPrivate[0]
+            var noPublishLattrs = lDevices?.SelectMany(y => (y.GetAllSubElements<LinkPrivate>() ?? new LinkPrivate[0])
             .Where(x => x.Attribute?.Node61850Type == Node61850Type.Attribute_Linked)
             .Where(j => j.Attribute?.IsLinked ?? false))
             .ToArray();
