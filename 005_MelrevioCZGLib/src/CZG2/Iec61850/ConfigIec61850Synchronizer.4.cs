@@ -116,25 +116,26 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
             {
                 var rsStat = lphdLn.GetAllSubElements<DO>().FirstOrDefault(x => x.Name == "RsStat");
                 var stVal = rsStat?.GetAllSubElements<Attribute61850>().FirstOrDefault(x => x.IsStVal);
-                // When a reset module exists but RsStat has no stVal, the method returns here.
-                // That also skips the Sim control model, the I/O unit entries and the nameplate.
-                if (stVal == null)
-                    return;
-                var link = lphdLn.SignalsContainer?.GetAllSubElements<LinkPrivate>().FirstOrDefault(x => x.Attribute == stVal);
-                if (link == null)
+                // When a reset module exists but RsStat has no stVal, only the reset link is skipped.
+                // The Sim control model, the I/O unit entries and the nameplate are still synced.
+                if (stVal != null)
                 {
-                    link = new Signal
+                    var link = lphdLn.SignalsContainer?.GetAllSubElements<LinkPrivate>().FirstOrDefault(x => x.Attribute == stVal);
+                    if (link == null)
                     {
-                        AttrType = AttrType.stVal,
-                        Attribute = stVal,
-                    };
-                    lphdLn.AddElement(link);
-                }
+                        link = new Signal
+                        {
+                            AttrType = AttrType.stVal,
+                            Attribute = stVal,
+                        };
+                        lphdLn.AddElement(link);
+                    }
 
-                if (link.ObjectValue != resetModule)
-                {
-                    link.Type = ObjectTypesEnum.Imos;
-                    link.ObjectValue = resetModule;
+                    if (link.ObjectValue != resetModule)
+                    {
+                        link.Type = ObjectTypesEnum.Imos;
+                        link.ObjectValue = resetModule;
+                    }
                 }
             }
 
