@@ -69,7 +69,7 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
                 var ins = new List<CZGInterface>();
                 // CPU interfaces count as redundant channels only when the CPU block offers more
                 // than one Ethernet interface. Otherwise none are taken.
-                var inCpus = _config.BlockList.CpuBlock?.SupportedInterfaces().Count(x => x.IsEthernet) > 1 ? _config.BlockList.CpuBlock?.SupportedInterfaces() : new CZGInterface[0];
+                var inCpus = _config.BlockList.CpuBlock?.SupportedInterfaces().Count(x => x.IsEthernet) > 1 ? _config.BlockList.CpuBlock?.SupportedInterfaces().Where(x => x.IsEthernet).ToArray() : new CZGInterface[0];
                 var inSvs = _config.InterfaceList.ElementList.Where(x => x.IsSmvInputBlock);
                 ins.AddRange(inCpus);
                 if (_config.BlockList.SvBlock != null) ins.AddRange(inSvs);
