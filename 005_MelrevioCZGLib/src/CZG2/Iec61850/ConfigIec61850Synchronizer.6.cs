@@ -115,9 +115,8 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
                 for (int i = 0; i < _config.BlockList.ESwitchKeysBlocksNotInd.FirstOrDefault()?.CountAllCircust; i++)
                 {
                     LN ln25 = CreateLnInSys(ILED, lNodeTypeIled, ILED, i);
-                    // Indexes the matrix list directly by circuit number, so fewer outputs than
-                    // circuits throws rather than returning.
-                    CzgImos2 imos3 = _config.Matrix.ImosList[i];
+                    // Looks up the matrix output by circuit number; a missing output yields null.
+                    CzgImos2 imos3 = _config.Matrix.ImosList.ElementAtOrDefault(i);
                     EDAttribute attribLedSt = ln25.GetAllSubElements<EDAttribute>()?
                         .FirstOrDefault(x => x.Parent.Name.Equals("LedSt"));
                     LinkPrivate link = ln25.GetAllSubElements<LinkPrivate>().FirstOrDefault(x => x.Attribute.Equals(attribLedSt));
