@@ -173,19 +173,21 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
         /// <summary>
         /// Finds an existing node of this class and creates one if none is found. The node is
         /// reused when name is blank, when its name is prefix+name+(index+1), when it has no prefix
-        /// and its name is name+(index+1), or when its Tag matches.
+        /// and its name is name+(index+1), or when its Tag matches. LSVS nodes use index in place
+        /// of index+1.
         /// </summary>
         private LN CreateLnInSys(string type, Lib61850LNodeType nodeType = null, string name = "", int index = -1, object tag = null, string prefix = "", int insertIndex = 0)
         {
             bool isNotPrefix = string.IsNullOrEmpty(prefix);
 
             var lnType = nodeType ?? Melrevio.CZGLib.IEC61850Model.IEDContainer.Library.LnTypes.FirstOrDefault(x => x.LnClass.Equals(type));
+            var lookupIndex = lnType?.LnClass == LSVS ? index : index + 1;
 
             var ln = _sys.GetAllSubElements<LN>().FirstOrDefault(x =>
                 x.LnClass.Equals(type) &&
                 (string.IsNullOrWhiteSpace(name) ||
-                x.Name?.Equals($"{prefix + name}{index + 1}") == true ||
-                isNotPrefix && x.Name?.Equals($"{name}{index + 1}") == true ||
+                x.Name?.Equals($"{prefix + name}{lookupIndex}") == true ||
+                isNotPrefix && x.Name?.Equals($"{name}{lookupIndex}") == true ||
                 x.Tag == tag));
 
             if (ln == null)
