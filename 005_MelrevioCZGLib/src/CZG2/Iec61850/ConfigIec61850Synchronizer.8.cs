@@ -22,7 +22,6 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
             // Only data sets bound to a logical node count as existing; one without a node is
             // dropped from the model here and skipped below, so its model copy is removed rather
             // than kept.
-            var exitingDataSets = dataSets.Where(x => x.LogicalNode != null).Select(x => x.Name).ToArray();
             // With no IED the removal pass does nothing, but the loop over configured data sets
             // still runs.
             foreach (var logicalDevice in logicalDevices ?? new List<LogicalDevice>())
@@ -32,7 +31,7 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
                 {
                     foreach (var dataSet in anyLN.GetAllSubElements<DS>().ToArray())
                     {
-                        if(!exitingDataSets.Contains(dataSet.Name))
+                        if(!dataSets.Any(x => x.LogicalNode == anyLN && x.Name == dataSet.Name))
                             anyLN.RemoveElement(dataSet);
                     }
                 }
