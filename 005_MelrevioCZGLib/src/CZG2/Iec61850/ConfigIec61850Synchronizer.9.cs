@@ -19,7 +19,7 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
                 return;
 
             // The control blocks must be created or pruned first, so that the lookup by
-            // ControlBlockName below finds a block for each setting.
+            // binding or ControlBlockName below finds a block for each setting.
             CorrectElementDataModel(_config, device);
 
             var subnetwork = _config.IEDContainer.DevContainer.Communication.GetAllSubElements<SubNetwork>().FirstOrDefault();
@@ -40,7 +40,9 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
                         continue;
 
                     var gseControl = ln.GetElements<GseControl>()
-                        .FirstOrDefault(x => x.Name.Equals(goose.ControlBlockName));
+                        .FirstOrDefault(x =>
+                            x.GooseIndexBindingDataModel == goose.GooseIndexBindingDataModel ||
+                            x.Name == goose.ControlBlockName);
 
                     gseControl.Name = goose.ControlBlockName;
                     gseControl.DatSet = ln.GetAllSubElements<DS>()
@@ -207,7 +209,7 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
                             x.Name == goose.ControlBlockName);
 
                 if (ln == null)
-                    return;
+                    continue;
 
                 // A matched block is taken out of the list so it survives the removal pass. It
                 // also cannot be claimed by a second setting.
