@@ -170,10 +170,10 @@ namespace Melrevio.CZGLib.CZG2.Iec61850 {
 
 			foreach (var control in _config.SwitchControls) {
 				var ld = control.CzgBay?.LogicalDevice;
-				// A switching device whose bay has no logical device ends the whole pass, not just
-				// this device. Devices later in the list are neither built nor linked, but the
-				// removal of orphaned nodes below still runs.
-				if (ld == null) return;
+				// A switching device whose bay has no logical device is skipped. Devices later in
+				// the list are still built and linked, and the removal of orphaned nodes below
+				// still runs.
+				if (ld == null) continue;
 
 				// Snapshot of the logical node children before any are created, so nodes added in
 				// this pass are not counted as existing ones.
