@@ -220,11 +220,12 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
                 foreach (var item in m_receiversPath.ToList())
                     if (!extRefs.Contains(item.Path))
                         Remove(item.Path);
-                // Missing paths are inserted at their index in extRefs. Paths already present are
+                // Missing paths are inserted at their index in extRefs, or at the end when that index
+                // is past the list. Paths already present are
                 // not moved, so the final order follows extRefs only for newly inserted entries.
                 for (var i = 0; i < extRefs.Count; i++)
                     if (!m_receiversPath.Any(x => x.Path == extRefs[i]))
-                        Insert(i, extRefs[i]);
+                        Insert(Math.Min(i, m_receiversPath.Count), extRefs[i]);
             }
         }
 
