@@ -97,9 +97,6 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
             set { SetCzgParameterValue(LnInst_Param, value); }
         }
 
-        /// <summary>
-        /// Ied61850_Param is not created in the constructor, unlike every other parameter here.
-        /// </summary>
         public ICzgParameter<ConnectedAP> ConnectedAp61850_Param { get; private set; }
         /// <summary>
         /// ConnectedAP в конфигураторе 61850 для загрузки из него данных
@@ -157,6 +154,7 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
             LnInst_Param = CreateCzgParameter(string.Empty);
             Desc_Param = CreateCzgParameter(string.Empty);
             ConnectedAp61850_Param = CreateCzgParameter<ConnectedAP>();
+            Ied61850_Param = CreateCzgParameter<IED>();
         }
     }
 }
