@@ -49,6 +49,8 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
                     continue;
 
                 var logicalDeviceIndex = logicalDevices.IndexOf(dataSet.LogicalDevice);
+                if (logicalDeviceIndex < 0)
+                    continue;
                 // The node index is counted within that data set's own logical device, not across
                 // the whole IED.
                 var logicalNodeIndex = logicalDevices[logicalDeviceIndex].GetAllSubElements<AnyLN>().ToList().IndexOf(dataSet.LogicalNode);
