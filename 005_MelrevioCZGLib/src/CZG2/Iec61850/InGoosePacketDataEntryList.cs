@@ -464,11 +464,12 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
         /// <param name="tO">End index</param>
         public void MoveFromTo(int from, int tO)
         {
-            // tO is applied to the list after the entry is taken out. Only the change event fires,
-            // with no address resync.
+            // tO is applied to the list after the entry is taken out. Addresses are resynced, then
+            // the change event fires.
             var dataEntry = this[from];
             base.RemoveAt(from);
             base.Insert(tO, dataEntry);
+            SyncIntAddresses();
             OnDataEntryChanged(dataEntry);
         }
 
