@@ -352,11 +352,10 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
 
             bool isLzgVersion_4_5_0_9 = _config.CzgVersion >= (CZGVersion)"4.5.0.9";
 
-            // This takes the two hex digits at positions 12 and 13, which is the last octet of a
-            // 17-character dashed address. An even octet marks an even address. An undashed
-            // 12-character address throws here, because it passes the format check in
-            // ValidatingMacAddress but is too short for this substring.
-            bool isGroupNecessary = long.Parse(address.Substring(12, 2), NumberStyles.HexNumber,
+            // This takes the two hex digits at positions 8 and 9 once dashes are removed, which are
+            // positions 12 and 13 of a 17-character dashed address. An even octet marks an even
+            // address. Dashed and undashed addresses give the same octet.
+            bool isGroupNecessary = long.Parse(address.Replace("-", string.Empty).Substring(8, 2), NumberStyles.HexNumber,
                     CultureInfo.CurrentCulture) % 2 == 0;
 
             string message = string.Empty;
