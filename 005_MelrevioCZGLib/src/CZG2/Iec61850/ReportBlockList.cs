@@ -67,7 +67,7 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
             int sumBcbr = reportBlockList.Where(x => IsBuffered(x.ReportType)).Sum(x => x.CountOfCopyReportBlock);
 
             // в случае переполнения
-            if (sumBcbr + sumUrcb == maxCount)
+            if (sumBcbr + sumUrcb >= maxCount)
             {
                 return;
             }
