@@ -101,9 +101,9 @@ namespace Melrevio.CZGLib.CZG2.Inf
 		/// <param name="element">Объект для вычисления его номера.</param>
 		protected override string GetElementKey(EquipmentImosSetting element)
 		{
-			// The key counts only settings that are not default, from 1, so saved keys stay
-			// consecutive; a default setting gets key 0, since IndexOf gives -1.
-			return (element.Owner.Where(x => !x.IsSettingsDefault).ToList().IndexOf(element) + 1).ToString(System.Globalization.CultureInfo.InvariantCulture);
+			// The key counts only settings that are saved, from 1, so saved keys stay
+			// consecutive; a skipped setting gets key 0, since IndexOf gives -1.
+			return (element.Owner.Where(x => !(x.IsSettingsDefault && x.IsSettingsToBeCleared)).ToList().IndexOf(element) + 1).ToString(System.Globalization.CultureInfo.InvariantCulture);
 		}
     
         /// <summary>
@@ -120,9 +120,9 @@ namespace Melrevio.CZGLib.CZG2.Inf
             string sectionName = elementWriter.SectionName;
             string elementName = elementWriter.ElementKey;
 			
-            // If Imos is null this line throws; the IMOS index is written as is, with no offset of
+            // If Imos is null the stored ImosNumber is written; the IMOS index is written as is, with no offset of
             // 1.
-            document.WriteElementParameter(sectionName, elementName, 0, element.Imos.Index); // Сохранение ИМОС (информация об ИМОС).
+            document.WriteElementParameter(sectionName, elementName, 0, element.Imos != null ? element.Imos.Index : element.ImosNumber); // Сохранение ИМОС (информация об ИМОС).
             document.WriteElementParameter(sectionName, elementName, 1, element.EquipmentNumber); // Сохранение нумерации добавленного оборудования.
             // Сохранение назначения.
 			
