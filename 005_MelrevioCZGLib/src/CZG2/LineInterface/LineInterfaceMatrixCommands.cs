@@ -26,11 +26,12 @@ namespace Melrevio.CZGLib.CZG2.LineInterface
         public LineInterfaceMatrixCommands(CzgConfig2 config)
             : base(config)
         {
-            // ReceiverCommands is not created here and stays null until it is assigned.
+            // ReceiverCommands is created here together with the other command lists.
             this.RegisterChildEntities(UserCommands = new MatrixCommandList(Owner));
 
             this.RegisterChildEntitiesCollection(TransmitterCommands = new List<CzgImos2>());
             this.RegisterChildEntitiesCollection(ImosCommands = new List<CzgImos2>());
+            this.RegisterChildEntitiesCollection(ReceiverCommands = new List<CzgImos2>());
         }
 
         /// <summary>
