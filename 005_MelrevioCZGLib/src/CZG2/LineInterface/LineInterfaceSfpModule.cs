@@ -146,9 +146,11 @@ namespace Melrevio.CZGLib.CZG2.LineInterface
                     // FS address numbering continues after the existing rows: with 3 rows the
                     // first new row gets the suffix 4.
                     int fsCounter = index + 1;
-                    // New rows go at the first existing signal of this line interface, or at the
+                    // New rows go after the last existing signal of this line interface, or at the
                     // logical signal position if it has none.
-                    int discSignalInd = System.Linq.Enumerable.FirstOrDefault(Melrevio.CZGLib.CZG2.Matrix.CzgDiscreteSignal.GetListStartedByType(listImos, signalType))?.Index
+                    int discSignalInd = listCftImos.Count > 0
+                                        ? listCftImos.Max(x => x.Index) + 1
+                                        : System.Linq.Enumerable.FirstOrDefault(Melrevio.CZGLib.CZG2.Matrix.CzgDiscreteSignal.GetListStartedByType(listImos, signalType))?.Index
                                         ?? LogicalSignalIndex;
                     var listLifSignals = servLifSignals.Where(x => x.EnabledOnlySFPModule);
                     foreach (ServiceTranceiverSignal signal in listLifSignals)
