@@ -224,11 +224,15 @@ namespace Melrevio.CZGLib.CZG2.LineInterface
                 // new rows, not just the added ones.
                 var interfaceCreated = !withConfig.Matrix.ImosList.Any(r => r.DiscreteSignal is CzgReceiverLineInterfaceSignal);
                 var matrixChanged = !withConfig.Matrix.ImosList.Any(r => r.DiscreteSignal is CzgTransmitterLineInterfaceSignal);
+                var initialInterfaceCreated = interfaceCreated;
+                var initialMatrixChanged = matrixChanged;
 
 
                 foreach (var lineInterface in LineInterfaces)
                 {
                     var isFirstInterface = lineInterface.Index == 0;
+                    interfaceCreated = initialInterfaceCreated;
+                    matrixChanged = initialMatrixChanged;
                     
                     var signals = lineInterface.GeneralParams.Signals;
 
@@ -302,11 +306,9 @@ namespace Melrevio.CZGLib.CZG2.LineInterface
                         
                         
                         // This trims the list down to signalCount. When the list is already
-                        // shorter or equal, the range count is zero or negative. A negative count
-                        // makes Enumerable.Range throw, so this line relies on the guard above
-                        // having ensured signals.Count >= signalCount, or on the allreadyInserted
-                        // branch.
-                        Enumerable.Range(0, signals.Count - signalCount).ToList().ForEach(x => signals.RemoveLast());
+                        // shorter or equal, the range count is clamped to zero, so nothing is
+                        // removed.
+                        Enumerable.Range(0, Math.Max(0, signals.Count - signalCount)).ToList().ForEach(x => signals.RemoveLast());
                         // The removal set is captured before deleting, because each RemoveRow
                         // shifts matrix indexes and changes the lazy imosList query.
                         var deleteItems =
