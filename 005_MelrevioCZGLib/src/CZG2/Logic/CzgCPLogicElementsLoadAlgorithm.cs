@@ -48,23 +48,32 @@ namespace Melrevio.CZGLib.CZG2.Logic
             // records.
             var reader = elementReader.DocumentReader.Section(element.Owner.ComponentName);
             var elCount = reader.GetElementsCount() - 1;
-            // The map from index to record positions is built once and reused for later elements;
-            // records with no index go under -1.
+            // The map from element position to record positions is built once and reused for later
+            // elements; records are grouped and analog records skipped as in CreateElements.
             if (_indexMap == null)
             {
                 _indexMap = new Dictionary<int, List<int>>();
+                int pos = 0;
+                int last = -1;
                 for (int i = 1; i <= elCount; i++)
                 {
                     var el = reader.Element(i);
+                    if (el.ParameterAsInt(12, 0) != 0)
+                        continue;
                     int index = el.ParameterAsInt(1, -1);
-                    if (!_indexMap.ContainsKey(index))
-                        _indexMap.Add(index, new List<int>());
-                    var l = _indexMap[index];
+                    if (index != last)
+                    {
+                        pos++;
+                        last = index;
+                    }
+                    if (!_indexMap.ContainsKey(pos))
+                        _indexMap.Add(pos, new List<int>());
+                    var l = _indexMap[pos];
                     l.Add(i);
                 }
             }
             int valInd = 0;
-            // Stored indexes start at 1 and element indexes at 0, so element 2 looks for key 3;
+            // Map keys count elements from 1 and element indexes from 0, so element 2 looks for key 3;
             // with no records nothing is loaded.
             if (!_indexMap.ContainsKey(element.Index + 1))
                 return;
