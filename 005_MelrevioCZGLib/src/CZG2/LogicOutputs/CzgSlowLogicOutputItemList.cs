@@ -195,7 +195,19 @@ namespace Melrevio.CZGLib.CZG2.LogicOutputs
 		{
 			if (slowLogicOutput.SignalType == signalType) return;
 
+			Remove(slowLogicOutput);
 			slowLogicOutput.SignalType = signalType;
+
+			// The output goes to its new group, before that group's service items unless it is one.
+			var pos = 0;
+			foreach (var type in signalTypesOrder)
+			{
+				pos += this.Count(x => x.SignalType == type && (type != signalType || !x.IsService || slowLogicOutput.IsService));
+				if (type == signalType)
+					break;
+			}
+
+			Insert(pos, slowLogicOutput);
 
 			OnOutputListChanged();
 		}
