@@ -301,8 +301,8 @@ namespace Melrevio.CZGLib.CZG2.Matrix
         private void AddImosEck(object sender, CzgElementEventArgs<CzgBlock2> e)
         {
             var eSwitchBlock = e.Element as CzgESwitchKeysBlock;
-            // Only keypad blocks that are not IND blocks, and are either IND or have ID 99, reach
-            // this point; ID 99 produces oscilloscope key signals instead of LCD key signals.
+            // Only keypad blocks that are neither IND blocks nor ID 99 reach this point; ID 99
+            // blocks get their key rows with the indication block (AddingDigitalBlockWithEck).
             if(eSwitchBlock?.Owner.Owner == null || !(eSwitchBlock.LzgBlock as LzgESwitchKeyBlock).NotIsNull(x => !x.IsINDBlock && x.ID != 99))
                 return;
             var czgConfig2 = eSwitchBlock.Owner.Owner;
@@ -541,12 +541,11 @@ namespace Melrevio.CZGLib.CZG2.Matrix
 
         public void RemoveRangeRowAt(int index, int count)
         {
-            BeginBatchChanging();
-            // This early return leaves the batch that was begun just above still open, so callers
-            // must not rely on EndBatchChanging having run when count exceeds Count or index is
-            // -1.
+            // The check runs before the batch is begun, so an early return leaves no batch open
+            // when count exceeds Count or index is -1.
             if (Count - count < 0 || index == -1)
                 return;
+            BeginBatchChanging();
             // Each removal shifts the later rows up by one, so removing at the same index count
             // times takes away count consecutive rows.
             for (var i = 0; i < count; i++)
@@ -1020,10 +1019,18 @@ namespace Melrevio.CZGLib.CZG2.Matrix
         public void GetMatrixValueEx(ICzgImos imos, ICzgOutputBlockCircuit blockCircuit,
             out bool value, out bool changed, out bool equals, int group, out bool[] values)
         {
-            // Unlike GetMatrixValue, this does not check OutputIndex against BitsCount, and
-            // blockValue is dereferenced even when it is null.
+            // Unlike GetMatrixValue, this does not check OutputIndex against BitsCount; when the
+            // row has no values for the block, value and changed are false and the empty values
+            // count as all equal.
             var blockValue = this[imos.Index].GetBlockMatrixValues((CzgDigitalBlock)blockCircuit.Block);
             int bitIndex = blockCircuit.OutputIndex;
+            if (blockValue == null)
+            {
+                value = changed = false;
+                equals = true;
+                values = new bool[0];
+                return;
+            }
             value = blockValue != null && blockValue[group, bitIndex];
             changed = blockValue.BitValueChanged(bitIndex, group);
             equals = blockValue.BitValueIsAllEquals(bitIndex, out values);
