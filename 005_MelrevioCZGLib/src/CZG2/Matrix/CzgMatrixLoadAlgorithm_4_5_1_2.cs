@@ -113,7 +113,7 @@ namespace Melrevio.CZGLib.CZG2.Matrix
             imos.DiscreteSignal = new CzgIec104ServerDiscreteSignal(iec104Client);
             iec104Client.ServerConnectionSignal.Imos = imos;
           }
-          else if (iec104Signal != null && (string.Equals(words[2].TrimStart(), "spi", StringComparison.OrdinalIgnoreCase)
+          else if (iec104Signal != null && (words.Length < 3 || string.Equals(words[2].TrimStart(), "spi", StringComparison.OrdinalIgnoreCase)
                                             || string.Equals(words[2].TrimStart(), "val", StringComparison.OrdinalIgnoreCase)))
           {
             imos.DiscreteSignal = new CzgIec104ServerSignalDiscreteSignal(iec104Signal);
