@@ -306,9 +306,9 @@ namespace Melrevio.CZGLib.CZG2.Measurings
             IsVisible_Param = CreateCzgParameter(cm.IsVisible);
             EnableInFree_Param = CreateCzgParameter(cm.EnableInFree);
             
-            // Copies the array but not its elements, so the copy shares the same range-limit
-            // parameter objects as the source. Changing a limit on one changes it on the other.
-            RangeLimits_Params = cm.RangeLimits_Params.ToArray();
+            // Creates new range-limit parameters holding the source's values, so the copy and the
+            // source can be edited independently.
+            RangeLimits_Params = cm.RangeLimits_Params.Select(p => CreateCzgParameter(GetCzgParameterValue(p))).ToArray();
             RangeLimitsEnabled_Param = CreateCzgParameter(cm.RangeLimitsEnabled);
             OscillChannelName_Param = CreateLangStringParameter(cm.OscillChannelName, "", "", null);
             Allowed = cm.Allowed;
