@@ -266,9 +266,8 @@ namespace Melrevio.CZGLib.CZG2.Measurings
 
             foreach (var item in this)
             {
-                // This is an unquoted substring replace, so any text in the formula that contains
-                // the old full name is changed.
-                item.SmartFormula = item.SmartFormula.Replace(parentGroupPhaseName, elementPhaseName);
+                // Only a quoted reference that equals the old full name is changed.
+                item.SmartFormula = item.SmartFormula.Replace("\"" + parentGroupPhaseName + "\"", "\"" + elementPhaseName + "\"");
             }
         }
 
@@ -315,8 +314,8 @@ namespace Melrevio.CZGLib.CZG2.Measurings
                         else
                         {
                             // A formula without ReadIMOS, or one with no grammar available, is
-                            // saved exactly as displayed.
-                            item.Formula = item.DisplayFormula;
+                            // saved as displayed with only its addresses mapped.
+                            item.Formula = regexRealImos.Replace(item.DisplayFormula, ImosCode);
                         }
                     }
 
