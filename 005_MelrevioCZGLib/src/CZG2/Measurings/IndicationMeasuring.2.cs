@@ -236,9 +236,9 @@ namespace Melrevio.CZGLib.CZG2.Measurings
         {
             get
             {
-                // The Russian name is passed as the format string, so braces in it are parsed as
-                // format items.
-                return string.Format(System.Globalization.CultureInfo.InvariantCulture, CalculatedMeasuring.Name_Param.Ru).Trim();
+                // The Russian name is passed as a format argument, so braces in it are kept as
+                // text.
+                return string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}", CalculatedMeasuring.Name_Param.Ru).Trim();
             }
         }
 
@@ -249,9 +249,9 @@ namespace Melrevio.CZGLib.CZG2.Measurings
         {
             get
             {
-                // The English name is passed as the format string, so braces in it are parsed as
-                // format items.
-                return string.Format(System.Globalization.CultureInfo.InvariantCulture, CalculatedMeasuring.Name_Param.En).Trim();
+                // The English name is passed as a format argument, so braces in it are kept as
+                // text.
+                return string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}", CalculatedMeasuring.Name_Param.En).Trim();
             }
         }
 
