@@ -239,13 +239,14 @@ namespace Melrevio.CZGLib.CZG2.Measurings
         }
 
         /// <summary>
-        /// Creating elements indexes into ChainList and CalculatedMeasuringList, so both must
-        /// already have their elements created before this component is built.
+        /// Creating elements indexes into ChainList, ProtectList and CalculatedMeasuringList, so
+        /// all must already have their elements created before this component is built.
         /// </summary>
         protected override void DefineComponentsRequiredForCreate(CzgConfig2 czgConfig, IRequiredComponentForLoadAccepter required)
         {
             base.DefineComponentsRequiredForCreate(czgConfig, required);
             required.ComponentWithState(czgConfig.ChainList, CzgComponentLoadState.ElementsCreated);
+            required.ComponentWithState(czgConfig.ProtectList, CzgComponentLoadState.ElementsCreated);
             required.ComponentWithState(czgConfig.CalculatedMeasuringList, CzgComponentLoadState.ElementsCreated);
         }
 
