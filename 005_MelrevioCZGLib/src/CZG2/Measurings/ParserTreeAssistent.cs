@@ -24,7 +24,7 @@ namespace Melrevio.CZGLib.CZG2.Measurings
             // caret lands on an argument. The parentNode parameter is only passed down the
             // recursion and is never read.
             if (node == null) return null;
-            if (((pos >= node.Span.EndPosition - node.Span.Length) && (pos <= node.Span.EndPosition)) && !node.ChildNodes.Any() && (node.Token.Text != ","))
+            if (((pos >= node.Span.EndPosition - node.Span.Length) && (pos <= node.Span.EndPosition)) && !node.ChildNodes.Any() && (node.Token != null && node.Token.Text != ","))
                 return node;
             foreach (var e in node.ChildNodes)
             {
