@@ -42,23 +42,22 @@ namespace Melrevio.CZGLib.CZG2.MnemoScheme.ElementImages.Figures
         private static Image LoadImageFromFile(String fileName)
         {
             Image originalImage;
+            Bitmap currentImage;
             try
             {
                 // The file is read fully into memory, so the file is not kept open once the image
                 // is loaded.
                 using (MemoryStream stream = new MemoryStream(File.ReadAllBytes(fileName)))
-                    originalImage = Image.FromStream(stream);
+                using (originalImage = Image.FromStream(stream))
+                    // Copied into a new Bitmap while the stream is still open, so the result no
+                    // longer depends on the stream once it is closed.
+                    currentImage = new Bitmap(originalImage);
             }
             catch (Exception)
             {
                 // Any read or decode failure falls back to the same blank 50×80 bitmap.
                 return new Bitmap(50, 80);
             }
-
-            // Copied into a new Bitmap so the result no longer depends on the stream that has just
-            // been closed.
-            Bitmap currentImage = new Bitmap(originalImage);
-            originalImage.Dispose();
 
             return currentImage;
         }
