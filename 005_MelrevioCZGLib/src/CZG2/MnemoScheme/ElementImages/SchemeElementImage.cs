@@ -105,13 +105,14 @@ namespace Melrevio.CZGLib.CZG2.MnemoScheme.ElementImages
                 {
                     continue;
                 }
-                // Only UserFigure instances are disposed; the cached lists remain in the array
-                // afterwards, so GetShapes keeps returning the same shapes.
+                // Only UserFigure instances are disposed; the cached lists are then cleared,
+                // so GetShapes rebuilds the shapes on the next read.
                 foreach (var figure in shapes.SelectMany(sh => sh.Figures.OfType<UserFigure>()))
                 {
                     figure.Dispose();
                 }
             }
+            Array.Clear(_shapes, 0, _shapes.Length);
         }
 
         /// <summary>
