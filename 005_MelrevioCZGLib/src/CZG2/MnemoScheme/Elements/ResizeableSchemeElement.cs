@@ -17,7 +17,7 @@ namespace Melrevio.CZGLib.CZG2.MnemoScheme.Elements
         /// <summary>
         /// Integer width kept as a CZG parameter, 10 by default.
         /// </summary>
-        public int Width
+        public override int Width
         {
             get { return GetCzgParameterValue(Width_Param); }
             set { SetCzgParameterValue(Width_Param, value); }
@@ -29,7 +29,7 @@ namespace Melrevio.CZGLib.CZG2.MnemoScheme.Elements
 
         public ICzgParameter<int> Height_Param { get; private set; }
 
-        public int Height
+        public override int Height
         {
             get { return GetCzgParameterValue(Height_Param); }
             set { SetCzgParameterValue(Height_Param, value); }
