@@ -76,9 +76,10 @@ namespace Melrevio.CZGLib.CZG2.MnemoScheme.Elements
                 return;
 
             // InitState is assigned through its setter, so the clone's StateIndex follows.
-            // SignalInfluence is not copied here.
+            // SignalInfluence is copied here as well.
             InitState = switchElementBase.InitState;
             CalculatedMeasuring = switchElementBase.CalculatedMeasuring;
+            SignalInfluence = switchElementBase.SignalInfluence;
         }
     }
 }
