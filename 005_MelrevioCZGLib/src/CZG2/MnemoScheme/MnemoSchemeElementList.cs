@@ -34,8 +34,8 @@ namespace Melrevio.CZGLib.CZG2.MnemoScheme
         public MnemoSchemePageList Pages { get; private set; }
 
         /// <summary>
-        /// Handlers are not serialized, so after deserialization this field is null and raising the
-        /// event would throw until a handler is attached.
+        /// Handlers are not serialized, so after deserialization this field is null until a handler
+        /// is attached; raising the event skips it while null.
         /// </summary>
         [field: NonSerialized]
         public event EventHandler<CzgElementEventArgs<MnemoSchemeElement>> MnemoElementAdded = (a, b) => { };
@@ -157,12 +157,14 @@ namespace Melrevio.CZGLib.CZG2.MnemoScheme
 
         protected virtual void OnMnemoElementAdded(MnemoSchemeElement element)
         {
-            this.MnemoElementAdded(this, new CzgElementEventArgs<MnemoSchemeElement>(element));
+            var handler = this.MnemoElementAdded;
+            if (handler != null) handler(this, new CzgElementEventArgs<MnemoSchemeElement>(element));
         }
 
         protected virtual void OnMnemoElementRemoved(MnemoSchemeElement element)
         {
-            this.MnemoElementRemoved(this, new CzgElementEventArgs<MnemoSchemeElement>(element));
+            var handler = this.MnemoElementRemoved;
+            if (handler != null) handler(this, new CzgElementEventArgs<MnemoSchemeElement>(element));
         }
 
         [field: NonSerialized]
