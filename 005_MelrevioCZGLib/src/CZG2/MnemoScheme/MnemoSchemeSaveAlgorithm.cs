@@ -45,6 +45,8 @@ namespace Melrevio.CZGLib.CZG2.MnemoScheme
 		private void SaveTerminalMnemoScheme(ETAL.IETALSectionWriter componentWriter, MnemoSchemeElementList mnemoSchemeElements)
 		{
 			int elementIndex = 1;
+			_dlgIndex = 1;
+			_allDialogs.Clear();
 
 			CzgIndicationBlock indicationBlock = mnemoSchemeElements.Owner.Maybe(x => x.BlockList).Maybe(x => x.IndicationBlock);
 			if (mnemoSchemeElements.Any() &&
@@ -137,7 +139,7 @@ namespace Melrevio.CZGLib.CZG2.MnemoScheme
 			// The first pass over symbols records dialog names in state order. The second pass in
 			// WriteUserDynamicElementParameters must walk the same order from the same starting
 			// index.
-			_dlgIndex = 1;
+			int firstDlgIndex = _dlgIndex;
 			foreach (UserDynamicElement userDynamicElement in userDynamicElements)
 			{
 				foreach (UserDynamicElementState state in userDynamicElement.States)
@@ -186,7 +188,7 @@ namespace Melrevio.CZGLib.CZG2.MnemoScheme
 			}
 
 			// Reset so that symbol states look up the same D names recorded in the first pass.
-			_dlgIndex = 1;
+			_dlgIndex = firstDlgIndex;
 
 			foreach (UserDynamicElement userDynamicElement in userDynamicElements)
 			{
@@ -482,12 +484,12 @@ namespace Melrevio.CZGLib.CZG2.MnemoScheme
 											.WriteNamedParameter("LocationY", dialogElement.LocationY);
 											// Key entries are written only when the dialog holds a
 											// child tagged Button1 or Button2. A child with a null
-											// Tag throws here.
-											if (dialogElement.Elements.FirstOrDefault(x => x.Tag.Equals("Button1")) != null)
+											// Tag matches neither.
+											if (dialogElement.Elements.FirstOrDefault(x => x.Tag == "Button1") != null)
 											{
 												elementWriter.WriteNamedParameter("Key1", dialogElement.Key1 != null ? dialogElement.Key1.Index : -1);
 											}
-											if (dialogElement.Elements.FirstOrDefault(x => x.Tag.Equals("Button2")) != null)
+											if (dialogElement.Elements.FirstOrDefault(x => x.Tag == "Button2") != null)
 											{
 												elementWriter.WriteNamedParameter("Key2", dialogElement.Key2 != null ? dialogElement.Key2.Index : -1);
 											}
