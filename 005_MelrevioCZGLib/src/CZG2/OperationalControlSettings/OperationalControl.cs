@@ -82,9 +82,9 @@ namespace Melrevio.CZGLib.CZG2.OperationalControlSettings
             boolBufferList.AddRange(VirtualKeys.GetStateBufferBits());
             if (boolBufferList.Count > 0) // надо кратное 16 (возможно баг ПМО 505 и 504 платформ, которые всегда отправляют данные длиной в 16)
             {
-                // When the count is already a multiple of 16 this adds 16 more false bits; 20 bits
-                // become 32, and 16 become 32.
-                var missingCount = 16 - boolBufferList.Count % 16;
+                // When the count is already a multiple of 16 nothing is added; 20 bits
+                // become 32, and 16 stay 16.
+                var missingCount = (16 - boolBufferList.Count % 16) % 16;
                 if (missingCount > 0)
                     boolBufferList.AddRange(new bool[missingCount]);
             }
