@@ -138,7 +138,7 @@ namespace Melrevio.CZGLib.CZG2.OperationalControlSettings
             if (Outputs.Count == 1)
                 return;
             Outputs.Remove(item);
-            if(! Outputs.Contains(item))
+            if(! Outputs.Contains(DefaultActiveOutput))
                 DefaultActiveOutput = Outputs.FirstOrDefault();
         }
         public override int OccupiedSpaceInBuffer => OutputsCnt;
