@@ -74,7 +74,7 @@ namespace Melrevio.CZGLib.CZG2
             Protocol_Param = CreateCzgParameter<Int32>(5);
 
             Protocol_Param.ChangedCZGParameterEvent += GetProtocol;
-            var lzgProgramProtocol = _protocolList.FirstOrDefault(p => p.Interfaces.Contains(Interface_Param.Value) && p.Index + 1 == Interface_Param.Value);
+            var lzgProgramProtocol = _protocolList.FirstOrDefault(p => p.Interfaces.Contains(Interface_Param.Value) && p.Index + 1 == Protocol_Param.Value);
             if (lzgProgramProtocol != null) ((CZGParameter<Int32>)Protocol_Param).ValueString = lzgProgramProtocol.Name;
 
             // Subscribed last, so the initial protocol setup above never runs the handler.
@@ -105,12 +105,12 @@ namespace Melrevio.CZGLib.CZG2
 
         /// <summary>
         /// When the protocol moves away from an IEC 61850 one, a GOOSE double-point state source is
-        /// reset to Imos; the bounds check skips 0 and out-of-range old values.
+        /// reset to Imos; 0 and unknown old values are skipped.
         /// </summary>
         private void ProtocolChangedHandler(object sender, CzgSwitchProtocolChangedEventArgs e)
         {
-            if (Owner.StateSignalSourceType == SwitchSignalSourceType.InGoose_Dp && e.OldProtocol > 0 && e.OldProtocol - 1 < _protocolList.Count &&
-                _protocolList[e.OldProtocol - 1].IsIec61850)
+            if (Owner.StateSignalSourceType == SwitchSignalSourceType.InGoose_Dp && e.OldProtocol > 0 &&
+                _protocolList.Any(p => p.Index + 1 == e.OldProtocol && p.IsIec61850))
             {
                 Owner.StateSignalSourceType = SwitchSignalSourceType.Imos;
             }
