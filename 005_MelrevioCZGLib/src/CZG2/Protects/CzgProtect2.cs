@@ -322,8 +322,8 @@ namespace Melrevio.CZGLib.CZG2.Protects
 
         public override string GetPath()
         {
-            // Throws when the protect belongs to no group, because ProtectGroup is then null.
-            return ProtectGroup.Name ?? string.Empty;
+            // Empty when the protect belongs to no group, because ProtectGroup is then null.
+            return ProtectGroup?.Name ?? string.Empty;
         }
 
         public void UpdateVersion()
