@@ -417,8 +417,8 @@ namespace Melrevio.CZGLib.CZG2.Protects
 
             UnitMode_Param = CreateCzgParameter(lzgSetting.UnitMode);
             Value_Param = CreateCzgParameter(DefaultValue);
-            // The per-unit copy starts with the same unconverted default as Value.
-            NominalValue_Param = CreateCzgParameter(DefaultValue);
+            // The per-unit copy starts with the default converted to per-unit.
+            NominalValue_Param = CreateCzgParameter(ValueInNominal(DefaultValue));
             Value_Param.DisableUniqueValues = lzgSetting.DisableUniqueValues;
             // Group counts must match, or UpdateSettingValue and CorrectNominalValuesCount
             // misalign.
@@ -574,7 +574,7 @@ namespace Melrevio.CZGLib.CZG2.Protects
             get
             {
                 double step = ValueStep;
-                int precFromStep = step > 0.0d ? (int)Math.Floor(Math.Log10(step)) : 4;
+                int precFromStep = step > 0.0d ? (int)Math.Floor(Math.Log10(step)) : -4;
                 precFromStep = precFromStep > 0 ? 0 : -precFromStep;
                 // Выравнить для числел вида 0,000000000000001
                 int precFromMin = (int)Math.Floor(Math.Log10(Minimum));
