@@ -76,11 +76,12 @@ namespace Melrevio.CZGLib.CZG2.Protocols.Iec103Master
         public void Add(CzgIec103Slave element)
         {
             base.Add(element);
+            SyncIec103ProtocolAdditionalParameters();
             SubscribeElementHandlers(element);
         }
 
         /// <summary>
-        /// The mask is rebuilt only on removal, from the count left after removal.
+        /// The mask is rebuilt on removal too, from the count left after removal.
         /// </summary>
         public bool Remove(CzgIec103Slave element)
         {
