@@ -46,7 +46,7 @@ namespace Melrevio.CZGLib.CZG2.Protocols.Iec103Master
             // Remove comes before Insert, so the index is read against the list without the item:
             // moving from position 0 to index 2 in a list of 3 leaves it last.
             base.Remove(element);
-            Insert(index, element);
+            Insert(Math.Min(index, Count), element);
 
             OnVariableItemMoved(element);
         }
