@@ -93,7 +93,7 @@ namespace Melrevio.CZGLib.CZG2.Protocols.Iec103Master
             Initialize();
             // Defaults are assigned only for the first address type; other types keep their limit
             // defaults.
-            if (AddressType.AddressType.Index == 0)
+            if (AddressType?.AddressType?.Index == 0)
             {
                 switch (VarType)
                 {
@@ -140,6 +140,8 @@ namespace Melrevio.CZGLib.CZG2.Protocols.Iec103Master
         /// </summary>
         public void Initialize()
         {
+            if (AddressType == null)
+                return;
             AddressType.ParameterChangedHandler += AddressType_ParameterChangedHandler;
             Owner?.BusinessRule.Apply(this);
         }
