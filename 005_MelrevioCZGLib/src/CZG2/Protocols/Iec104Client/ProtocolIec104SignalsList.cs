@@ -65,7 +65,7 @@ namespace Melrevio.CZGLib.CZG2.Protocols.Iec104Client
       // for example, index 5 moving to 2 is a move up.
       var isMoveUp = signal.Index > index;
       base.Remove(signal);
-      Insert(index, signal);
+      Insert(Math.Min(index, Count), signal);
       OnSignalMoved(signal, isMoveUp);
     }
 
