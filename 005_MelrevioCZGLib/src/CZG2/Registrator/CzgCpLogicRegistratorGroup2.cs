@@ -91,7 +91,7 @@ namespace Melrevio.CZGLib.CZG2.Registrator
         {
             if (e.Element.Imos.IsCPSignal &&
                 e.Element.Imos.DiscreteSignal.SignalType.In(SignalTypes))
-                InsertRegistratorEvent(e.Element.Index, new CzgImosRegistratorEvent2(this, e.Element.Imos));
+                InsertRegistratorEvent(e.Element.Owner.ImosList.Where(x => x.IsCPSignal && x.DiscreteSignal.SignalType.In(SignalTypes)).ToList().IndexOf(e.Element.Imos), new CzgImosRegistratorEvent2(this, e.Element.Imos));
         }
 
         private void m_Matrix_RowRemoved(object sender, CzgElementEventArgs<CzgMatrixRow2> e)
