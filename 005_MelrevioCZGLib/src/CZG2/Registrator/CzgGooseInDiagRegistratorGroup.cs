@@ -63,7 +63,8 @@ namespace Melrevio.CZGLib.CZG2.Registrator
                 var imosList = e.Element.Owner.ImosList.Where(x => x.IsCPSignal && x.DiscreteSignal.SignalType.In(SignalTypes)).ToList();
                 InsertRegistratorEvent(imosList.IndexOf(e.Element), new CzgImosRegistratorEvent2(this, e.Element));
             }
-            else if (!e.Element.IsCPSignal && imosEvent != null)
+            else if (imosEvent != null &&
+                (!e.Element.IsCPSignal || !e.Element.DiscreteSignal.SignalType.In(SignalTypes)))
                 RemoveRegistratorEvent(imosEvent);
         }
 
@@ -71,7 +72,10 @@ namespace Melrevio.CZGLib.CZG2.Registrator
         {
             if (e.Element.Imos.IsCPSignal &&
                 e.Element.Imos.DiscreteSignal.SignalType.In(SignalTypes))
-                InsertRegistratorEvent(e.Element.Index, new CzgImosRegistratorEvent2(this, e.Element.Imos));
+            {
+                var imosList = e.Element.Owner.ImosList.Where(x => x.IsCPSignal && x.DiscreteSignal.SignalType.In(SignalTypes)).ToList();
+                InsertRegistratorEvent(imosList.IndexOf(e.Element.Imos), new CzgImosRegistratorEvent2(this, e.Element.Imos));
+            }
         }
 
         private void m_Matrix_RowRemoved(object sender, CzgElementEventArgs<CzgMatrixRow2> e)
