@@ -118,7 +118,7 @@ namespace Melrevio.CZGLib.CZG2.Registrator
 
     private void m_BlocksList_BlockRemoved(object sender, CzgElementEventArgs<CzgBlock2> e)
     {
-      if (e.Element.ContainsDigitalOutputCircuits)
+      if (e.Element.ContainsDigitalOutputCircuits || e.Element.ExtendedBlocks.Any())
       {
         ReadOnlyCollection<CzgDigitalOutputBlockCircuit> allOutCircuits = m_BlocksList.DigitalOutputCircuits;
 
@@ -177,7 +177,7 @@ namespace Melrevio.CZGLib.CZG2.Registrator
           // list and the events being kept in the same order.
           int regEventIndex = allOutCircuits.IndexOf(outCircuit); //индекс регистратор-события
           CzgMatrixOutputRegistratorEvent2 regEvent = (CzgMatrixOutputRegistratorEvent2)GetRegistratorEvent(regEventIndex);
-          regEvent.Name = CzgMatrixOutputRegistratorEvent2.GetEventName(regEvent.Circuit, null);
+          regEvent.Name = GetRegistratorEventName(regEvent);
         }
       }
     }
@@ -203,7 +203,7 @@ namespace Melrevio.CZGLib.CZG2.Registrator
             for (int i = blockFirstOutCircuitIndex; i < blockFirstOutCircuitIndex + blockCircuits.Count; i++)
             {
               var regEvent = (CzgMatrixOutputRegistratorEvent2)GetRegistratorEvent(i);
-              regEvent.Name = CzgMatrixOutputRegistratorEvent2.GetEventName(regEvent.Circuit, null);
+              regEvent.Name = GetRegistratorEventName(regEvent);
             }
           }
           finally
