@@ -67,10 +67,10 @@ namespace Melrevio.CZGLib.CZG2
                         case LzgLimitType.FlagsSet:
                             ulong mask;
 
-                            // A non-numeric mask falls back to the default, and ulong.Parse throws
-                            // if the default is not numeric either.
+                            // A non-numeric mask falls back to the default; an empty default reads as
+                            // no flags set, and ulong.Parse throws if the default is not numeric.
                             if (!ulong.TryParse(paramValue, out mask)) // если текущее значение не число (не успел сохраниться проект), берем значение по default
-                                mask = ulong.Parse(additionalParameter.Limit.DefaultValue);
+                                mask = string.IsNullOrEmpty(additionalParameter.Limit.DefaultValue) ? 0 : ulong.Parse(additionalParameter.Limit.DefaultValue);
 
                             if (additionalParameter.Limit is LzgLimitFlagsSet) additionalParameter.Value = ((LzgLimitFlagsSet)additionalParameter.Limit).GetStringValueByMask(mask);
                             break;
