@@ -12,6 +12,8 @@ namespace Melrevio.CZGLib.CZG2.FuncBlocks
         {
             base.LoadLogicElement(logicElements, indexLE, elementReader);
 
+            if (logicElements[indexLE].LogicElement == null)
+                return;
             elementReader.ReadNamedParameterFromResource(1, string.Empty, logicElements[indexLE].LogicElement.Name_Param);
         }
 
