@@ -783,7 +783,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.Iec61850DataSetViewModels
             }
 
             // берется выделенный сигнал из набора данных Prefix + LDevice + LNode = .Attribute from linkPrivate
-            var linkPrivate = logicDevice?.SelectMany(y => y.GetAllSubElements<LinkPrivate>() ?? new LinkPrivate[0].Where(x => x.Attribute?.Node61850Type == Node61850Type.Attribute_Linked).Where(j => j.Attribute?.IsLinked ?? false))
+            var linkPrivate = logicDevice?.SelectMany(y => (y.GetAllSubElements<LinkPrivate>() ?? new LinkPrivate[0]).Where(x => x.Attribute?.Node61850Type == Node61850Type.Attribute_Linked).Where(j => j.Attribute?.IsLinked ?? false))
                 .ToArray();
             
             // распарсинг списка
