@@ -145,5 +145,36 @@ namespace Melrevio.Tests
             var ex = Assert.Throws<ArgumentException>(() => new bool[17].ToShort());
             Assert.Contains("16", ex.Message);
         }
+
+        [Fact]
+        public void Numbered_text_data_files_are_read_in_turn_without_losing_a_sample()
+        {
+            var cfg = Path.Combine(_dir, "rec.cfg");
+            File.WriteAllText(cfg, "Sub A,Rec 9,1999\r\n2,1A,1D\r\n1,Ua,A,,kV,1,0,0,-32767,32767,110,0.1,P\r\n1,Open,,,0\r\n50\r\n1\r\n1000,4\r\n" +
+                                   "01/02/2024,10:00:00.000000\r\n01/02/2024,10:00:00.000000\r\nASCII\r\n1\r\n");
+            File.WriteAllText(Path.Combine(_dir, "rec.d00"), "1,0,10,0\r\n2,1000,20,1\r\n");
+            File.WriteAllText(Path.Combine(_dir, "rec.d01"), "3,2000,30,1\r\n4,3000,40,0\r\n");
+
+            using (var record = new global::Comtrade.Comtrade(cfg, Path.Combine(_dir, "rec.d00")))
+            {
+                Assert.Equal(new[] { 10.0, 20.0, 30.0, 40.0 }, record.CfgLayout.AnalogChannels[0].AValues.ToArray());
+                Assert.Equal(new bool?[] { false, true, true, false }, record.CfgLayout.DigitalChannels[0].DValues.ToArray());
+            }
+        }
+
+        [Fact]
+        public void Data_file_times_are_scaled_by_the_time_multiplier()
+        {
+            var cfg = Path.Combine(_dir, "mult.cfg");
+            File.WriteAllText(cfg, "Sub A,Rec 9,1999\r\n2,1A,1D\r\n1,Ua,A,,kV,1,0,0,-32767,32767,110,0.1,P\r\n1,Open,,,0\r\n50\r\n0\r\n0,3\r\n" +
+                                   "01/02/2024,10:00:00.000000\r\n01/02/2024,10:00:00.000000\r\nASCII\r\n2\r\n");
+            File.WriteAllText(Path.ChangeExtension(cfg, ".dat"), "1,0,1,0\r\n2,500,2,1\r\n3,1000,3,1\r\n");
+
+            using (var record = new global::Comtrade.Comtrade(cfg))
+            {
+                // no rate in the file: times come from the dat column, in µs times 2
+                Assert.Equal(new decimal?[] { 0m, 0.001m, 0.002m }, record.CfgLayout.Timestamps.ToArray());
+            }
+        }
     }
 }

@@ -1,10 +1,13 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading;
 using Melrevio.CZGLib.CZG;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG2;
+using Melrevio.CZGLib.CZG2.Logic;
 using Melrevio.CZGLib.CzgVerification;
 using Melrevio.CZGLib.DZG;
 using Melrevio.CZGLib.ETAL;
@@ -192,6 +195,119 @@ namespace Melrevio.Tests
                 Assert.Equal(75, file.ReadRecord().ReadUInt16());
                 Assert.True(file.EOF);
             }
+        }
+
+        [Fact]
+        public void PhaseGroupsAreSettledPastAChainWithAOneLetterName()
+        {
+            const CzgConfigType oldType = CzgConfigType.v03_Cf_Target_FreqIndependent;
+            var adv = CZGVersionsRegistry.GetAdvVersionsFor(oldType).Last();
+            WriteLzg(adv, oldType);
+            var config = (CZGConfig)_factory.Create(oldType, adv, CzgConfigLanguage.Russian, null);
+            config.ChainList.AddRealChain("I");
+            var a = config.ChainList.AddRealChain("U A");
+            var b = config.ChainList.AddRealChain("U B");
+            var c = config.ChainList.AddRealChain("U C");
+
+            // as CZGChainListLoadAlgorithm.OnLoaded does after a load
+            config.ChainList.SettleChainsPhaseGroups();
+
+            Assert.NotEqual(0, a.PhaseGroup);
+            Assert.Equal(a.PhaseGroup, b.PhaseGroup);
+            Assert.Equal(a.PhaseGroup, c.PhaseGroup);
+        }
+
+        [Fact]
+        public void MoveToTheCountPutsTheElementLast()
+        {
+            const CzgConfigType oldType = CzgConfigType.v03_Cf_Target_FreqIndependent;
+            var adv = CZGVersionsRegistry.GetAdvVersionsFor(oldType).Last();
+            WriteLzg(adv, oldType);
+            var config = (CZGConfig)_factory.Create(oldType, adv, CzgConfigLanguage.Russian, null);
+            var first = config.ChainList.AddRealChain("U A");
+            config.ChainList.AddRealChain("U B");
+            var count = config.ChainList.Count;
+
+            config.ChainList.MoveTo(config.ChainList.Count, first);
+
+            Assert.Equal(count, config.ChainList.Count);
+            Assert.Same(first, config.ChainList.Last());
+        }
+
+        [Fact]
+        public void CheckLanguageKeepsAnExistingTranslationAndFillsOnlyTheEmptyOne()
+        {
+            var saved = Thread.CurrentThread.CurrentUICulture;
+            try
+            {
+                Thread.CurrentThread.CurrentUICulture = new CultureInfo("ru");
+                var name = new LangStringParameter("Вход 1", "Input 1", string.Empty);
+
+                name.CheckLanguage();
+
+                Assert.Equal("Вход 1", name.Ru);
+                Assert.Equal("Input 1", name.En);
+                Assert.Equal("Вход 1", name.Es);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentUICulture = saved;
+            }
+        }
+
+        [Fact]
+        public void ProgrammableValueTemplateKeepsFractionalCurrentsThroughSaveAndOpen()
+        {
+            var created = Create(Adv);
+            var template = new CzgProgrammableValue();
+            template.Name_Param.Ru = "Шаблон 1";
+            template.Name_Param.En = "Template 1";
+            template.TriggeredCurrent = 2.5;
+            template.UnTriggeredCurrent = 1.25;
+            created.ProgrammableValues.AddValue(template);
+            var arh = Path.Combine(_dir, "templates.arh");
+            created.Save(arh);
+
+            var opened = (CzgConfig2)_factory.Open(arh, CzgConfigLanguage.Russian);
+            var loaded = opened.ProgrammableValues.Last();
+            Assert.Equal(2.5, loaded.TriggeredCurrent, 3);
+            Assert.Equal(1.25, loaded.UnTriggeredCurrent, 3);
+        }
+
+        [Fact]
+        public void RemovingAMatrixRowClearsOnlyTheUserDataOfTheMatrixGroup()
+        {
+            var config = ReportsTests.CreateConfig();
+            var row = config.Matrix.AddRow();
+            var key = row.Imos.Index + 1;
+            var matrixItem = new CzgUserDataItem(config.UserData);
+            var protectItem = new CzgUserDataItem(config.UserData);
+            config.UserData.DataItems.Add(matrixItem);
+            config.UserData.DataItems.Add(protectItem);
+            matrixItem.Group = 2;   // MatrixIMOS
+            matrixItem.Id = key;
+            protectItem.Group = 4;  // ProtectList: a protect that has the same number
+            protectItem.Id = key;
+
+            config.Matrix.RemoveRow(row);
+
+            Assert.Equal(0, matrixItem.Id);
+            Assert.Equal(key, protectItem.Id);
+        }
+
+        [Fact]
+        public void CpLogicTimerAfterATriggerKeepsItsDelayAfterSaveAndOpen()
+        {
+            var config = Create(Adv);
+            config.LogicElementsCP.Add(new Trigger(TriggerType.FTrig));
+            var delay = new Delay(DelayType.Work);
+            config.LogicElementsCP.Add(delay);
+            delay.DelayValue = 2.5;
+            var arh = Path.Combine(_dir, "cplogic.arh");
+            config.Save(arh);
+
+            var opened = (CzgConfig2)_factory.Open(arh, CzgConfigLanguage.Russian);
+            Assert.Equal(2.5, opened.LogicElementsCP.OfType<Delay>().Last().DelayValue);
         }
     }
 }

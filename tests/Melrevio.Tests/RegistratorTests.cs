@@ -163,5 +163,37 @@ namespace Melrevio.Tests
                 Directory.Delete(dir, true);
             }
         }
+
+        [Fact]
+        public void MeasurementJournalTablesAndLastIndexAreRead()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "RegistratorTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                using (var bw = new BinaryWriter(File.Create(Path.Combine(dir, "log1.bin"))))
+                {
+                    bw.Write(Encoding.ASCII.GetBytes("MeasurementLog".PadRight(16)));
+                    bw.Write(Encoding.ASCII.GetBytes("1.0.0.0\0"));
+                    bw.Write(1);                              // one trigger table
+                    bw.Write(2);                              // two measurements per entry
+                    bw.Write(new byte[] {1, 2, 3, 4, 0, 5, 6, 0, 0, 0}); // trigger table
+                    bw.Write(new byte[] {7, 8, 9, 10, 11, 12, 13, 14}); // measurement tables
+                    bw.Write((short) 3);                      // last entry index
+                }
+                var reader = new MeasurementLoggerReader(new[] {"log1.bin"}, Path.Combine(dir, "x"));
+
+                reader.LoadJournals();
+
+                var journal = reader.Journals[0];
+                Assert.Single(journal.TriggerSettings);
+                Assert.Equal(2, journal.MeasurementSettings.Count);
+                Assert.Equal(3, journal.LastLogDataIndex);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
     }
 }
