@@ -445,10 +445,14 @@ namespace Melrevio.CZGLib.CZG2.Registrator
                 return;
             }
 
-            // The carries are not reset between interfaces. The second interface's first word
-            // therefore starts with the last high half of the previous interface.
+            // The carries are reset for each interface, so every interface's first word starts
+            // with an empty carry.
             foreach (var face in Owner.Owner.InterfaceList)
             {
+                remained = 0;
+                registrationMaskremained = 0;
+                displayMaskremained = 0;
+
                 // The conversion reads masks[type][k] for every k below Mask32Count. Each mask
                 // array must hold at least that many words.
                 for (int k = 0; k < this.Mask32Count; k++)
