@@ -150,9 +150,9 @@ namespace Melrevio.CZGLib.CZG2.Registrator {
         /// <param name="regGroup">Группа регистратора.</param>
         /// <param name="mask32Count">Количество 32-разрядных масок события.</param>
         protected virtual void LoadRegistratorGroup(IETALReader czgLoader, string componentName, CZGRegistratorGroup regGroup, int mask32Count) {
-            // The bound is inclusive, so mask32Count + 1 masks are read; with the default 5, masks
-            // 0 to 5 are read.
-            for (int i = 0; i <= mask32Count; i++) { // =="RegistrationEnableMask"
+            // The bound is exclusive, so mask32Count masks are read; with the default 5, masks
+            // 0 to 4 are read.
+            for (int i = 0; i < mask32Count; i++) { // =="RegistrationEnableMask"
                 string regEnableMask32 = czgLoader
                     .ReadElementParameterAsString("RegMaskAllow", i + 1, regGroup.Index, "0x00000000");
                 uint regGroupEnableMask = Convert.ToUInt32(regEnableMask32, 16);
