@@ -56,8 +56,8 @@ namespace Melrevio.CZGLib.CZG2.Registrator
       {
         documentWriter.WriteElementParameter(registratorParameters.ComponentName, "MaskDwordCount", idx++, regGroup.Mask32Count);
         // For GooseInRaw, the masks are read from the GooseIn group, but the word count and key
-        // still come from GooseInRaw. If no GooseIn group exists, null is passed.
-        SaveRegistratorGroup(documentWriter, "RegMaskSignals", czgInterfaceList, regGroup.Name.Equals("GooseInRaw") ? registrator.FirstOrDefault(x => x.Name.Equals("GooseIn")) : regGroup, regGroup.Mask32Count, regGroup.Index);
+        // still come from GooseInRaw. If no GooseIn group exists, GooseInRaw's own masks are used.
+        SaveRegistratorGroup(documentWriter, "RegMaskSignals", czgInterfaceList, regGroup.Name.Equals("GooseInRaw") ? (registrator.FirstOrDefault(x => x.Name.Equals("GooseIn")) ?? regGroup) : regGroup, regGroup.Mask32Count, regGroup.Index);
       }
     }
 
