@@ -755,6 +755,8 @@ namespace Melrevio.CZGLib.CZG2.SettlementCycle
 						ClearIec61850Syncs(cycleSignal);
 						continue;
 					}
+					if (lapnuCalcCycleFSignal == null)
+						continue;
 					if (!config.EthernetProtocols.Iec61850IsPresent)
 					{
 						var lp61850 = config.LZGConfig.ProgramProtocols.FirstOrDefault(x => x.IsIec61850);
@@ -900,6 +902,7 @@ namespace Melrevio.CZGLib.CZG2.SettlementCycle
 									: Resources.SettlementCycle_Iec61850_Mac_01_0c_cd_01_01__0_;
 								var fm = GetFreeMacNum(format);
 								gp.MulticastMacAddress = string.Format(CultureInfo.InvariantCulture, format, fm.ToString("x2"));
+								gp.ApplicationId = SyncRole == SCSyncRole.Primary ? PrimaryAppId : SecondaryAppId;
 								var nDataEntry = new InGoosePacketDataEntry(gp) { DataType = InGoosePacketDataEntryType.@float, PacketName = lapnuCalcCycleFSignal.Name };
 								gp.DataEntries.Add(nDataEntry);
 
@@ -919,6 +922,7 @@ namespace Melrevio.CZGLib.CZG2.SettlementCycle
 									? Resources.SettlementCycle_Iec61850_Mac_01_0c_cd_01_01__0_
 									: Resources.SettlementCycle_Iec61850_Mac_01_0c_cd_01_02__0_;
 								og.MulticastMacAddress = string.Format(CultureInfo.InvariantCulture, format1, fm.ToString("x2"));
+								og.ApplicationId = SyncRole == SCSyncRole.Primary ? SecondaryAppId : PrimaryAppId;
 								og.MessageGooseMinPeriodCount = 1;
 								og.DoubleIncreasePeriodEnabled = false;
 								og.MessageGooseDoubleIncreasePeriodCount = 0;
