@@ -991,7 +991,7 @@ namespace Melrevio.CZGLib.CZG2.TWFL
                 var analogInputs = parameters.Owner.ChainList.Where(x => x.Oscillography).ToList();
                 // Stored Value numbers are 1-based positions into these lists, so they must be
                 // built in the same order the indices were written.
-                var discretes = parameters.Owner.Matrix.ImosList.Where(x => x.Oscillography && !x.IsCPSignal && !x.IsFlex).ToList();
+                var discretes = parameters.Owner.Matrix.ImosList.Where(x => x.Oscillography).ToList();
 
                 if (lines.Count > 0)
                 {
