@@ -47,11 +47,15 @@ namespace Melrevio.CZGLib.CZG2.TWFL
 				{
 					try
 					{
-						// Searches subfolders too and takes the first match. When there is none, a
-						// null file name is passed on to Load.
-						string fileName2 = (from name in Directory.EnumerateFiles(directoryName, "*_" + Features.TwflXmlFile, SearchOption.AllDirectories)
+						// Searches subfolders too for this configuration's file and takes the nearest
+						// match. When there is none, the file data is left untouched.
+						string fileName2 = (from name in Directory.EnumerateFiles(directoryName, Path.GetFileNameWithoutExtension(fileName) + "_" + Features.TwflXmlFile, SearchOption.AllDirectories)
+						orderby Path.GetDirectoryName(name).Length
 						select name).FirstOrDefault<string>();
-						component.Owner.WaveFaultLocationParameters.Load(fileName2, text);
+						if (fileName2 != null)
+						{
+							component.Owner.WaveFaultLocationParameters.Load(fileName2, text);
+						}
 					}
 					catch (Exception ex)
 					{
