@@ -60,11 +60,11 @@ namespace Melrevio.CZGLib.CZG2.UPASK
         {
             this.config = owner;
 
-            // The block type is passed only to the signal list. InitData runs with its default, so
-            // the parameters always start with the Upask values.
+            // The block type is passed to the signal list and to InitData, so the parameters start
+            // with the values for that block type.
             Signals = new UpaskReceiverSignalList(owner, this, blockType);
 
-            InitData();
+            InitData(blockType == UPASKTypeBlock.Upask);
         }
 
         /// <summary>
