@@ -205,6 +205,9 @@ namespace Melrevio.CZGLib.CZG2.VerificationRules
                     var firstDiapason = firstChain.SensorOutput.Diapasons[firstChain.SensorOutputDiapasonIndex];
                     var differentDiapasons = !firstChain.ChainGroup.Chains.OfType<CzgRealChain2>().All(realChain =>
                     {
+                        if (realChain.SensorOutput == null ||
+                            realChain.SensorOutput.Diapasons.Count <= realChain.SensorOutputDiapasonIndex)
+                            return true;
                         var secondDiapason = realChain.SensorOutput.Diapasons[realChain.SensorOutputDiapasonIndex];
                         return Math.Abs(firstDiapason.MaxInputValue - secondDiapason.MaxInputValue) < double.Epsilon &&
                                Math.Abs(firstDiapason.MinInputValue - secondDiapason.MinInputValue) < double.Epsilon;
