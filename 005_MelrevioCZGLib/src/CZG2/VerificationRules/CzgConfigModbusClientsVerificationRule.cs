@@ -62,10 +62,12 @@ namespace Melrevio.CZGLib.CZG2.VerificationRules
             // 1 условие - проверяем, есть ли в конфигурации клиент Modbus
             if (
                 !czgCfg.EthernetProtocols.Any(
-                    x => x.LzgProgramProtocol.IsModbusTcpClient))
+                    x => x.LzgProgramProtocol.IsModbusTcpClient) &&
+                !czgCfg.SerialProtocols.Any(
+                    x => x.LzgProgramProtocol.IsModbusRTUClient))
             {
-                // Without any Modbus TCP client protocol the rule reports nothing, even when
-                // Modbus clients or RTU clients are configured.
+                // Without any Modbus TCP or RTU client protocol the rule reports nothing, even when
+                // Modbus clients are configured.
                 return;
             }
 
@@ -121,7 +123,7 @@ namespace Melrevio.CZGLib.CZG2.VerificationRules
                             else
                             {
                                 // The protocol check can only fail when typeData is null, because
-                                // the rule already returned without a TCP client.
+                                // the rule already returned without a Modbus client protocol.
                                 if (typeData == null || !czgCfg.EthernetProtocols.Any(x => x.LzgProgramProtocol.IsModbusTcpClient) && !czgCfg.SerialProtocols.Any(x => x.LzgProgramProtocol.IsModbusRTUClient)) { continue; }
                                 string indexes = "";
                                 int id = request.ModbusFunction;
@@ -168,12 +170,11 @@ namespace Melrevio.CZGLib.CZG2.VerificationRules
                                     // 2000, so only the address spread is checked.
                                     if (id.In((int)ModbusFunction.GET_MODBUS_READ_REGISTERS, (int)ModbusFunction.GET_MODBUS_READ_INPUT_REGISTERS))
                                     {
-                                        // The element type comes from the highest-indexed type in
-                                        // the list, not from the element at the highest address.
+                                        // The element type comes from the element at the highest
+                                        // address.
                                         dlina = (int)Math.Ceiling(dataSize[
                                                     (request.DataList.OrderByDescending(x => x.DataSource.Param1)
                                                         .Select(x => x.ElementType))
-                                                        .OrderByDescending(x => x)
                                                         .First()] / 16d);
                                         max = 125; //максимальная граница размера запроса обмена контроллер-хост по протоколу Modbus для Fc3,4
                                     }
@@ -196,12 +197,12 @@ namespace Melrevio.CZGLib.CZG2.VerificationRules
                                     else
                                     {
                                         max = 123; //максимальная граница размера запроса обмена контроллер-хост по протоколу Modbus для Fc16 и Fc19
-                                        // Unlike the read branch, this takes the smallest element
-                                        // type among the items that have a receiver address.
+                                        // This takes the element type at the highest receiver
+                                        // address among the items that have one.
                                         dlina = (int)Math.Ceiling(dataSize[
                                                     ((request.DataList.Where(
                                                         x => !string.IsNullOrEmpty(x.DataReceiver.Param1))
-                                                        .OrderByDescending(x => x.DataReceiver.Param1)).Select(x => x.ElementType)).OrderBy(x => x).First()] / 16d);
+                                                        .OrderByDescending(x => x.DataReceiver.Param1)).Select(x => x.ElementType)).First()] / 16d);
                                     }
 
                                     // First throws InvalidOperationException if no item in a
