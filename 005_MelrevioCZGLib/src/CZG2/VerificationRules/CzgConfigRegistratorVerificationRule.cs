@@ -234,7 +234,7 @@ namespace Melrevio.CZGLib.CZG2.VerificationRules
                 {
                     if (!registratorEvent.RegistrationAllowed)
                         notRegisterAllowGoose.Add(GetImosName(registratorEvent));
-                    else if (!registratorEvent.RegistrationState.GetRegistration(inter) || (!registratorEvent.RegistrationState.GetAnyValueTrueJournal() && CzgConfigExtension.IsRegJournalEnabled(conf)))
+                    else if (CzgConfigExtension.IsRegJournalEnabled(conf) ? !registratorEvent.RegistrationState.GetAnyValueTrueJournal() : !registratorEvent.RegistrationState.GetRegistration(inter))
                         notRegisterGoose.Add(GetImosName(registratorEvent));
                 }
             }
@@ -384,7 +384,7 @@ namespace Melrevio.CZGLib.CZG2.VerificationRules
                         if  (CzgConfigExtension.IsRegJournalEnabled(czgConfig))
                         {
                             if (@event.RegistrationAllowed && !@event.RegistrationState.GetRegistrationEnable() && @event.RegistrationState.GetAnyValueTrueJournal())
-                                @event.RegistrationState.SetJournalRegistration(true, 0);
+                                @event.RegistrationState.SetRegistrationEnable(true);
                         }
                         else
                         {
