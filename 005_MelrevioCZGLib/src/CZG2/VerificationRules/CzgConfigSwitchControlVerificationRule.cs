@@ -207,9 +207,9 @@ namespace Melrevio.CZGLib.CZG2.VerificationRules
                 var errorMessage = new List<string>();
                 foreach (var sw in czg.SwitchControls)
                 {
-                    // A protocol number past the end of the list is skipped; a number of 0 is not
-                    // and gives index -1.
-                    if (czg.LZGConfig.ProgramProtocols.Count <= sw.Originator.Protocol - 1) continue;
+                    // A protocol number past the end of the list is skipped, and so is a number
+                    // of 0.
+                    if (sw.Originator.Protocol == 0 || czg.LZGConfig.ProgramProtocols.Count <= sw.Originator.Protocol - 1) continue;
                     var protocol = czg.LZGConfig.ProgramProtocols[sw.Originator.Protocol - 1];
                     // The control's interface must be one the chosen protocol allows.
                     if (protocol.Interfaces.All(x => x != sw.Originator.Interface))
