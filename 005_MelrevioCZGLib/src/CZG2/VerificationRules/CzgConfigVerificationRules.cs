@@ -48,9 +48,9 @@ namespace Melrevio.CZGLib.CZG2.VerificationRules
             // Index 3 is the last octet of an IPv4 address.
             subnetBytes[3]++;
             var address = new IPAddress(subnetBytes);
-            // This compares the port address with the current gateway, not with the proposed one.
+            // This compares the port address with the proposed gateway.
             // On a match the next address is used instead, e.g. 192.168.1.2.
-            if (_port.Address.Equals(_port.GatewayAddress))
+            if (_port.Address.Equals(address))
             {
                 subnetBytes[3]++;
                 address = new IPAddress(subnetBytes);
