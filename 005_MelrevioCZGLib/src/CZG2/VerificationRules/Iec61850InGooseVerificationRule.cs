@@ -96,10 +96,10 @@ namespace Melrevio.CZGLib.CZG2.VerificationRules
 
                 // Counts include the current packet, so a count above 1 means another packet
                 // shares the value. A packet is flagged only when both its MAC and its application
-                // id are repeated, and these may be repeated in two different packets. The MAC is
+                // id are repeated together in one other packet. The MAC is
                 // compared ignoring case.
-                if (packettSettings.Count(s => s.MulticastMacAddress.Equals(packetSettings.MulticastMacAddress, StringComparison.OrdinalIgnoreCase)) > 1 &&
-                    packettSettings.Count(s => s.ApplicationId.Equals(packetSettings.ApplicationId)) > 1)
+                if (packettSettings.Count(s => s.MulticastMacAddress.Equals(packetSettings.MulticastMacAddress, StringComparison.OrdinalIgnoreCase) &&
+                    s.ApplicationId.Equals(packetSettings.ApplicationId)) > 1)
                     listPackageWhichNotValidDifferentMacAddressOrDifferentAppId.Add(packetSettings);
                 else
                     listPackageNotDuplicateOrValidMacAddressAndAppId.Add(packetSettings);
