@@ -135,7 +135,8 @@ namespace Melrevio.CZGLib.CZG2.VerificationRules
                     return;
                 foreach (var serial in serialProtocols)
                 {
-                    var limitFlagsSet = (LzgLimitFlagsSet)serial.AdditionalParameters[0].Limit;
+                    if (!(serial.AdditionalParameters[0].Limit is LzgLimitFlagsSet limitFlagsSet))
+                        continue;
                     var flags = limitFlagsSet.GetMaskByStringValue(serial.AdditionalParameters[0].Value.ToString());
                     for (var j = 0; j < limitFlagsSet.Values.Count; j++)
                     {
