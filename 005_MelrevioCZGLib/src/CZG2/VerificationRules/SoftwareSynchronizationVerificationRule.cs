@@ -71,10 +71,10 @@ namespace Melrevio.CZGLib.CZG2.VerificationRules
             {
                 // With no sync protocol, a sync interface that is disabled is reported under the
                 // name of the serial protocol matched by its 1-based SerialProtocolIndex; if none
-                // matches, findedprotocol is null and reading Name throws.
+                // matches, the interface name is reported instead.
                 var allprotocols = czgConfig2.SerialProtocols;
                 var findedprotocol = allprotocols.FirstOrDefault(x => x.Index + 1 == syncInterface.SerialProtocolIndex);
-                verificationResult.AddErrorMessage(string.Format(Properties.Resources.SoftwareSynchronizationVerificationRule_Verify_SoftTimeSyncWrongProtocol, findedprotocol.Name));
+                verificationResult.AddErrorMessage(string.Format(Properties.Resources.SoftwareSynchronizationVerificationRule_Verify_SoftTimeSyncWrongProtocol, findedprotocol != null ? findedprotocol.Name : syncInterface.Name));
             }
         }
 
