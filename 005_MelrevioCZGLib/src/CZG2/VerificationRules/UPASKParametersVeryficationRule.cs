@@ -135,7 +135,7 @@ namespace Melrevio.CZGLib.CZG2.VerificationRules
                     if (lineInterface.GeneralParams.IsTimeSlotUpdateSupported)
                         context.Each(r =>
                         {
-                            LineInterfaceTimeSlot t = timeSlot[r];
+                            LineInterfaceTimeSlot t = r > 0 ? timeSlot[r - 1] : null;
 
                             if (r > 0 &&
                                 !t.FirstReservCommands_Param.Any(x => x.Value) &&
@@ -174,7 +174,7 @@ namespace Melrevio.CZGLib.CZG2.VerificationRules
             {
                 // The list is materialized first, so the removal does not enumerate the collection
                 // it modifies.
-                var errCommandImos = czg.UpaskInterfaceSettings.MatrixCommand.UserCommands.Where(x => x.UserCommand.IsCPSignal || x.UserCommand.DiscreteSignal is CzgTransmitterLineInterfaceSignal || x.UserCommand.DiscreteSignal is CzgLineInterfaceSignal).ToList();
+                var errCommandImos = czg.UpaskInterfaceSettings.MatrixCommand.UserCommands.Where(x => x.UserCommand != null && (x.UserCommand.IsCPSignal || x.UserCommand.DiscreteSignal is CzgTransmitterLineInterfaceSignal || x.UserCommand.DiscreteSignal is CzgLineInterfaceSignal)).ToList();
                 czg.UpaskInterfaceSettings.MatrixCommand.UserCommands.RemoveItems(errCommandImos);
                 
             }, Resources.CorrectMatrixErrorImosBindings);
