@@ -185,14 +185,13 @@ namespace Melrevio.CZGLib.DZG
         protected virtual void SaveChecks(DZGFile dzgFile, CZGConfig czgConfig)
         {
             BinaryWriter bufferWriter = dzgFile.AddRecord(4);
-            // A 16-bit mask inside a 4-byte record, so at most 16 checks fit. The (byte) cast
-            // drops bits at i ≥ 8.
+            // A 16-bit mask inside a 4-byte record, so at most 16 checks fit.
             ushort val = 0;
 
             for (int i = 0; i < czgConfig.CheckList.Count; i++)
             {
                 CZGCheck check = czgConfig.CheckList[(CZGCheckType)i];
-                if (check.Enabled) val |= (byte)(1 << i); else val &= (byte)~(1 << i);
+                if (check.Enabled) val |= (ushort)(1 << i); else val &= (ushort)~(1 << i);
             }
 
             bufferWriter.Write(val);
