@@ -131,9 +131,8 @@ namespace Melrevio.CZGLib.ETAL
 
         public void SaveFileResources(string rsxFileName)
         {
-            // FileMode.Truncate requires the file to already exist. A missing file throws instead
-            // of being created.
-            using (var stream = new FileStream(rsxFileName, FileMode.Truncate, FileAccess.Write))
+            // FileMode.Create truncates an existing file. A missing file is created.
+            using (var stream = new FileStream(rsxFileName, FileMode.Create, FileAccess.Write))
             {
                 this.SaveResources(stream);
             }
