@@ -162,7 +162,7 @@ namespace Melrevio.CZGLib.Export
             {
                 if (typeName.Equals(Resources.IcdParser_BOOLEAN)) return InGoosePacketDataEntryType.@bool;
                 if (typeName.Equals(Resources.IcdParser_Dbpos)) return InGoosePacketDataEntryType.bitstring2;
-                if (typeName.IndexOf(Resources.IcdParser_INT, StringComparison.Ordinal) > 0) return InGoosePacketDataEntryType.@int;
+                if (typeName.IndexOf(Resources.IcdParser_INT, StringComparison.Ordinal) >= 0) return InGoosePacketDataEntryType.@int;
                 if (typeName.Equals(Resources.IcdParser_FLOAT32)) return InGoosePacketDataEntryType.@float;
                 if (typeName.Equals(Resources.IcdParser_Quality)) return InGoosePacketDataEntryType.quality;
                 if (typeName.Equals(Resources.IcdParser_Timestamp)) return InGoosePacketDataEntryType.timestamp;
