@@ -95,7 +95,7 @@ namespace Melrevio.CZGLib.Export
                 // block's logical node zero, by the control block's data set name. Without one,
                 // any data set in the file whose name equals gse.DataSet is used. Since DataSet is
                 // unset in that branch, this depends on how the extension treats a null.
-                var elements = (gseControl != null ? gseControl.Ancestors(ns + Resources.IcdParser_LN0).FirstOrDefault()?.Descendants(ns + Resources.IcdParser_Parse_DataSet).FirstOrDefault(x => x.Attribute(Resources.IcdParser_name).Value.Equals(gseControl.Attribute(Resources.IcdParser_datSet).Value))?.Descendants(ns + Resources.IcdParser_FCDA).ToArray() : root.Descendants(ns + Resources.IcdParser_Parse_DataSet).Where(x => ((string)x.Attribute(Resources.IcdParser_name)).Equals(gse.Maybe(g => g.DataSet, null))).Elements(ns + Resources.IcdParser_FCDA).ToArray());
+                var elements = (gseControl != null ? gseControl.Ancestors(ns + Resources.IcdParser_LN0).FirstOrDefault()?.Descendants(ns + Resources.IcdParser_Parse_DataSet).FirstOrDefault(x => x.Attribute(Resources.IcdParser_name).Value.Equals(gseControl.Attribute(Resources.IcdParser_datSet).Value))?.Descendants(ns + Resources.IcdParser_FCDA).ToArray() : root.Descendants(ns + Resources.IcdParser_Parse_DataSet).Where(x => ((string)x.Attribute(Resources.IcdParser_name)).Equals(gse.Maybe(g => g.DataSet, null))).Elements(ns + Resources.IcdParser_FCDA).ToArray()) ?? new XElement[0];
                 // Index is the zero-based position of the item within its data set, in document
                 // order.
                 int cnt = 0;
@@ -163,7 +163,7 @@ namespace Melrevio.CZGLib.Export
                         root.Descendants(ns + Resources.IcdParser_DOType).FirstOrDefault(x => x.Attribute(Resources.IcdParser_id).Value == logicaltype);
                     // Only one level of sub data object is resolved here. Deeper parts of the data
                     // object name are not followed.
-                    if (doNameArray.Length > 1)
+                    if (doNameArray.Length > 1 && doTypElement != null)
                     {
 
                         var sdoType = doTypElement.Descendants(ns + Resources.IcdParser_SDO).FirstOrDefault(x => ((string)x.Attribute(Resources.IcdParser_name)).Maybe(a => a.Equals(doNameArray[1]), false));
@@ -179,7 +179,7 @@ namespace Melrevio.CZGLib.Export
                         dataElement.IsStructureType = true;
                         // Ordinal EndsWith matches on any suffix of the path, so the order in
                         // which GetDas yields paths decides which value attribute is chosen.
-                        var attributeData = GetDas(doTypElement, dataElement.fc).FirstOrDefault(x => valueAttributes.Any(va => x.Path.EndsWith(va, StringComparison.Ordinal)));
+                        var attributeData = doTypElement != null ? GetDas(doTypElement, dataElement.fc).FirstOrDefault(x => valueAttributes.Any(va => x.Path.EndsWith(va, StringComparison.Ordinal))) : null;
                         if (attributeData != null)
                         {
                             dataElement.daName = attributeData.Path;
