@@ -131,7 +131,7 @@ namespace Melrevio.CZGLib.Export
               }
               else if (packet.Type.Equals(Resources.IcdParser_BitString2))
                 dataEntry.DataType = InGoosePacketDataEntryType.bitstring2;
-              else if (packet.Type.IndexOf(Resources.IcdParser_INT, StringComparison.Ordinal) > 0)
+              else if (packet.Type.IndexOf(Resources.IcdParser_INT, StringComparison.Ordinal) >= 0)
                 dataEntry.DataType = InGoosePacketDataEntryType.@int;
               else if (packet.Type.Equals(Resources.IcdParser_SPS))
                 dataEntry.DataType = InGoosePacketDataEntryType.sps;
