@@ -81,15 +81,16 @@ namespace Melrevio.CZGLib.Export
                     // including its Osc flag.
                     if (chainNode.GetParamValue("Nominal", "") != null && chainNode.GetParamValue("KT", "") != null)
                     {
-                        double nominal = double.Parse(chainNode.GetParamValue("Nominal", ""),
-                            CultureInfo.InvariantCulture);
+                        bool nominalParsed = double.TryParse(chainNode.GetParamValue("Nominal", ""),
+                            NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double nominal);
                         // An out-of-range nominal is reported but does not stop KT and Osc from
                         // being applied.
-                        if (nominal >= chain.MinMeasureValue && nominal <= chain.MaxMeasureValue)
+                        if (nominalParsed && nominal >= chain.MinMeasureValue && nominal <= chain.MaxMeasureValue)
                             chain.Nominal = nominal;
                         else msgList.Add(string.Format(Resources.ChainNominalNotValid, i + 1));
-                        double kt = double.Parse(chainNode.GetParamValue("KT", ""), CultureInfo.InvariantCulture);
-                        if (kt >= 1 && kt <= 10000)
+                        bool ktParsed = double.TryParse(chainNode.GetParamValue("KT", ""),
+                            NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double kt);
+                        if (ktParsed && kt >= 1 && kt <= 10000)
                             chain.Transformation = kt;
                         else msgList.Add(string.Format(Resources.ChainKTNotValid, i + 1));
                         chain.Oscillography = chainNode.GetParamValue("Osc", "") == "1";
