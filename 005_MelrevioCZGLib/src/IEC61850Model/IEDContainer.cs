@@ -275,7 +275,10 @@ namespace Melrevio.CZGLib.IEC61850Model
                                 var dataEntries = inGoosePacketSettingse.DataEntries.Where(x => x.DataType.In(gooseTypes)).ToArray();
 
                                 if (dataEntries.IsEmpty())
+                                {
+                                    index += inGoosePacketSettingse.DataEntries.Count;
                                     continue;
+                                }
 
                                 // If every considered entry of a packet already falls outside the
                                 // attribute's matching types, the packet is not listed. Its entry
@@ -333,7 +336,7 @@ namespace Melrevio.CZGLib.IEC61850Model
                         var circuitCount = 0;
 
                         // Each input's index is a running offset plus its InputIndex. When the
-                        // owning block changes, the offset grows by that new block's
+                        // owning block changes, the offset grows by the previous block's
                         // InputsWordsCount × WordBitsCount. For example, with 2 words of 16 bits,
                         // it grows by 32.
                         circuits.Where(item => item != null).Each(x =>
@@ -341,7 +344,7 @@ namespace Melrevio.CZGLib.IEC61850Model
                             var curBlock = x.Owner;
                             if (curBlock != firstBlock)
                             {
-                                circuitCount += curBlock.InputsWordsCount * Features.WordBitsCount;
+                                circuitCount += firstBlock.InputsWordsCount * Features.WordBitsCount;
                                 firstBlock = curBlock;
                             }
                             digitalInputsList.Add(new ObjectItem(x, circuitCount + x.InputIndex, -1));
