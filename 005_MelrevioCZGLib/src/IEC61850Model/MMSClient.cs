@@ -380,10 +380,10 @@ namespace Melrevio.CZGLib.IEC61850Model
                             });
                             // The first removed row gives the reinsert position. A position of 0
                             // later means "append after the last MMS row".
-                            newSartImosIdx = imosArrayRemove?.First()?.Index ?? 0;
+                            newSartImosIdx = imosArrayRemove?.FirstOrDefault()?.Index ?? 0;
 
                             var mmsImosArrayRemove = imosArrayRemove.Select(mmsImos => (CzgMmsFcdaSignal)mmsImos.DiscreteSignal).ToList();
-                            newStartClientVarIdx = mmsImosArrayRemove.First().MmsClientOfVariableTable.Id;
+                            newStartClientVarIdx = mmsImosArrayRemove.FirstOrDefault()?.MmsClientOfVariableTable.Id ?? 0;
                             foreach (var signalImosRemove in mmsImosArrayRemove)
                             {
                                 MmsClientModalList.Remove(signalImosRemove.MmsClientOfVariableTable);
