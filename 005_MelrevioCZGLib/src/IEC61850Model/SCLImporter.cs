@@ -621,10 +621,10 @@ namespace Melrevio.CZGLib.IEC61850Model
                     switch (p.Type)
                     {
                         case "APPID":
-                            // APPID is parsed as decimal while VLAN-ID is parsed as hex, so
+                            // APPID and VLAN-ID are both parsed as hex, so
                             // VLAN-ID "00A" gives 10. Any value that fails to parse becomes 0. P
                             // types are matched case-sensitively.
-                            goosePacket.ApplicationId = int.TryParse(p.Value, out int xAppId) ? xAppId : 0;
+                            goosePacket.ApplicationId = int.TryParse(p.Value, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out int xAppId) ? xAppId : 0;
                             break;
                         case "VLAN-ID":
                             goosePacket.VLanID = int.TryParse(p.Value, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out int xVlanID) ? xVlanID : 0;
@@ -694,7 +694,7 @@ namespace Melrevio.CZGLib.IEC61850Model
                         // functional constraint; Dbpos maps to dps and BOOLEAN to sps, and other
                         // types keep the default.
                         Attribute61850 attr = fcda.Node.GetAllSubElements<Attribute61850>().FirstOrDefault(x => x.Fc == fcda.Fc);
-                        switch (attr.bType)
+                        switch (attr?.bType)
                         {
                             case BType.Dbpos:
                                 dataEntry.DataType = InGoosePacketDataEntryType.dps;
