@@ -32,7 +32,7 @@ namespace Melrevio.CZGLib.LIB61850
             {
                 SetCzgParameterValue(Prefix_Param, value);
                 // Prefix feeds Title, so a change marks the configuration for a terminal restart;
-                // LnClass below does not.
+                // LnClass below does the same.
                 NotifyAboutRestart(this);
             }
         }
@@ -46,6 +46,7 @@ namespace Melrevio.CZGLib.LIB61850
             set
             {
                 SetCzgParameterValue(LnClass_Param, value);
+                NotifyAboutRestart(this);
             }
         }
 
