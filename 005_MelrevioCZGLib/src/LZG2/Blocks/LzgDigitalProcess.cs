@@ -106,7 +106,7 @@ namespace Melrevio.CZGLib.LZG2.Blocks
  + @"             6 = Прием РЗ 2                                     ; Reception of RP1     ; 0x0008; 0; 1" + "\r\n"
  + @"             7 = Прием КС 1                                     ; Reception of CS 1    ; 0x0008; 0; 1" + "\r\n"
  + @"             8 = Прием КС 2                                     ; Reception of CS 1    ; 0x0008; 0; 1" + "\r\n"
- + @"             8 = Прием команды {0} (канал 1)                    ; Reception of HF_1 SC ; 0x0008; 5; 1" + "\r\n"
+ + @"             9 = Прием команды {0} (канал 1)                    ; Reception of HF_1 SC ; 0x0008; 5; 1" + "\r\n"
  + @"            10 = Прием команды {0} (канал 2)                    ; Reception of HF_1 SC ; 0x0008; 5; 1" + "\r\n"
  + @"             " + "\r\n"
  + @"            # ВЧ команды передатчика" + "\r\n"
