@@ -58,6 +58,7 @@ namespace Melrevio.CZGLib.LZG2
                     eckMenuItem1.Name_Param.En = string.Format(CultureInfo.InvariantCulture, "{0} {1}\"", lzgLoader.ReadElementParameterAsString(componentName, index, 1, string.Empty).TrimEnd('\"'), i + 1);
                     eckMenuItem1.AllowClickCallButton = lzgLoader.ReadElementParameterAsBool(componentName, index, 2, false);
                     eckMenuItem1.ElementsCount = lzgLoader.ReadElementParameterAsInt(componentName, index, 3);
+                    eckMenuItem1.TerminalFunctionalityCode = lzgLoader.ReadElementParameterAsInt(componentName, index, 4);
                     eckMenuItem1.IndexInLzg = index;
                     eckMenuItem1.IndexInECKMenuItemGroup = i + 1;
                 }
