@@ -16,8 +16,9 @@ namespace Melrevio.CZGLib.LZG2
     }
 
     /// <summary>
-    /// The element type is not marked [Serializable], unlike its list.
+    /// The element type is marked [Serializable], like its list.
     /// </summary>
+    [Serializable]
     public class LzgGroupsSwitchingSource : LzgElement<LzgGroupsSwitchingSourceList>
     {
     }
