@@ -6,7 +6,7 @@ namespace Melrevio.CZGLib.LZG2
 {
     /// <summary>
     /// Adds resource-backed names to the limits after the base pass. It assumes the base pass added
-    /// one limit per key in order.
+    /// one limit per key of a known limit type in order.
     /// </summary>
     internal class LzgLimitListLoadAlgorithm_4_1_0_9 : LzgLimitListLoadAlgorithm
     {
@@ -16,13 +16,17 @@ namespace Melrevio.CZGLib.LZG2
             string componentName = limitsList.ComponentName;
             var keys = lzgLoader.GetElementsKeys(componentName);
             int count = lzgLoader.GetElementsCount(componentName);
+            int listIndex = 0;
             for (int i = 0; i < count; i++)
             {
                 string key = keys[i];
                 LzgLimitType limitType = (LzgLimitType)lzgLoader.ReadElementParameterAsInt(componentName, key, 12, 0);
-                // The base pass skips unknown limit types and adds nothing for them, so after such
-                // a type the list index no longer matches the key index.
-                LzgLimitBase lzgLimitBase = limitsList[i];
+                // The base pass adds a limit only for the types Range to RadioButton and nothing for
+                // others, so those are skipped here too and the list index advances only for added
+                // limits.
+                if (limitType < LzgLimitType.Range || limitType > LzgLimitType.RadioButton)
+                    continue;
+                LzgLimitBase lzgLimitBase = limitsList[listIndex++];
                 switch (limitType)
                 {
                     case LzgLimitType.EnumWithValue:
