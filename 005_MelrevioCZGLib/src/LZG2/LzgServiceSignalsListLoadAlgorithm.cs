@@ -16,9 +16,9 @@ namespace Melrevio.CZGLib.LZG2
         protected virtual void Load(IETALReader lzgReader, LzgServiceSignalList serviceSignalList)
         {
             string componentName = serviceSignalList.ComponentName;
-            // The flag columns exist only if parameter 7 of element 1 is above zero. The default
+            // The flag columns exist only if parameter 7 of element 1 is zero or above. The default
             // -1 makes a missing value count as no flags, and the result is kept on the list too.
-            bool isLZGFlagsExist = serviceSignalList.IsLZGFlagsExist = lzgReader.ReadElementParameterAsInt(componentName, 1, 7, -1) > 0;
+            bool isLZGFlagsExist = serviceSignalList.IsLZGFlagsExist = lzgReader.ReadElementParameterAsInt(componentName, 1, 7, -1) >= 0;
             int count = lzgReader.GetElementsCount(componentName);
             for (int idx = 0; idx < count; idx++)
             {
