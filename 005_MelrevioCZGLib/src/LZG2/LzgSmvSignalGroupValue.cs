@@ -32,9 +32,9 @@ namespace Melrevio.CZGLib.LZG2
 
                 signalGroup.GroupId = lzgReader.ReadElementParameterAsInt(ComponentName, recordIndex, 0, 0);
                 signalGroup.CountOfValue = lzgReader.ReadElementParameterAsInt(ComponentName, recordIndex, 1, 0);
-                // Reads parameters 1 to 4 as value names and keeps only the non-empty ones, so
+                // Reads parameters 2 to 5 as value names and keeps only the non-empty ones, so
                 // Values holds at most four entries and may have fewer than CountOfValue.
-                for (var i = 1; i < 5; i++)
+                for (var i = 2; i < 6; i++)
                 {
                     var value = lzgReader.ReadElementParameterAsString(ComponentName, recordIndex, i, string.Empty);
                     if (value.IsNotEmpty()) signalGroup.Values.Add(value);
