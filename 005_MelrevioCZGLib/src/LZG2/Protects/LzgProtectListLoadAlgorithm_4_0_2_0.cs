@@ -33,12 +33,12 @@ namespace Melrevio.CZGLib.LZG2.Protects
                 {
                     // When the setting allows Nominal and Percent, the nominal name is replaced by
                     // the percent-of-nominal unit name. That happens for "In" or "Un", or for any
-                    // name when the UI culture is not exactly "ru" (e.g. "ru-RU" also counts as
-                    // not "ru"). Otherwise the name is kept.
+                    // name when the UI culture language is not "ru" (any region, e.g. "ru-RU",
+                    // counts as "ru"). Otherwise the name is kept.
                     var unitNominalName =
                         (settingValue.Unit.NominalName.Equals("In") ||
                          settingValue.Unit.NominalName.Equals("Un") ||
-                         Thread.CurrentThread.CurrentUICulture.Name != "ru"
+                         Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName != "ru"
                          ) && settingValue.AvailableUnitModes == Melrevio.CZGLib.LZG.Units.UnitMode.NominalOrAbsolute
                             ? units[(int)Melrevio.CZGLib.LZG.Units.Unit.DimensionlessQuantity].Name
                             : settingValue.Unit.NominalName;
