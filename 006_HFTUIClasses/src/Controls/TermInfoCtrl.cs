@@ -207,9 +207,11 @@ namespace HFTUIClasses.Controls
                 });
                 
             }
-            catch
+            catch (Exception ex)
             {
-
+                Terminal.UseCfgDataModel = true;
+                WaitingForm.Hide();
+                MessageBox.Show(this, ex.Message);
             }
         }
 
@@ -398,10 +400,11 @@ namespace HFTUIClasses.Controls
             DateTime dt = Terminal.LocalDataModel.Settings.HftInfo.WorkDate;
             int value;
             if (!int.TryParse(tbStartDay.Text, out value) || dt.Day == value) return;
+            if (value > DateTime.DaysInMonth(dt.Year, dt.Month)) { tbStartDay.Text = dt.Day.ToString("00"); return; }
             TransactionServer.StartTransaction(true);
             // The day is combined with the stored year and month, so a day that passed the 1..31
-            // check can still be invalid for that month: day 31 with month 4 makes the DateTime
-            // constructor throw ArgumentOutOfRangeException.
+            // check can still be invalid for that month: day 31 with month 4 is reverted above
+            // to the stored day.
             Terminal.LocalDataModel.Settings.HftInfo.WorkDate = new DateTime(dt.Year, dt.Month, value);
             TransactionServer.Commit("");
             OnSnapshot();
@@ -412,9 +415,10 @@ namespace HFTUIClasses.Controls
             DateTime dt = Terminal.LocalDataModel.Settings.HftInfo.WorkDate;
             int value;
             if (!int.TryParse(tbStartMonth.Text, out value) || dt.Month == value) return;
+            if (dt.Day > DateTime.DaysInMonth(dt.Year, value)) { tbStartMonth.Text = dt.Month.ToString("00"); return; }
             TransactionServer.StartTransaction(true);
             // Changing the month keeps the stored day, so a stored day of 31 with a new month of 2
-            // throws here. The same holds for the other Month handlers that keep the day.
+            // is reverted above. The same holds for the other Month handlers that keep the day.
             Terminal.LocalDataModel.Settings.HftInfo.WorkDate = new DateTime(dt.Year, value, dt.Day);
             TransactionServer.Commit("");
             OnSnapshot();
@@ -425,9 +429,10 @@ namespace HFTUIClasses.Controls
             DateTime dt = Terminal.LocalDataModel.Settings.HftInfo.WorkDate;
             int value;
             if (!int.TryParse(tbStartYear.Text, out value) || dt.Year == value) return;
+            if (dt.Day > DateTime.DaysInMonth(value, dt.Month)) { tbStartYear.Text = dt.Year.ToString("0000"); return; }
             TransactionServer.StartTransaction(true);
-            // Changing only the year can also fail: a stored date of 29 February with a new year
-            // of 2001 is rejected by the DateTime constructor.
+            // Changing only the year can also give an invalid date: a stored date of 29 February
+            // with a new year of 2001 is reverted above.
             Terminal.LocalDataModel.Settings.HftInfo.WorkDate = new DateTime(value, dt.Month, dt.Day);
             TransactionServer.Commit("");
             OnSnapshot();
@@ -486,6 +491,7 @@ namespace HFTUIClasses.Controls
             DateTime dt = Terminal.LocalDataModel.Settings.HftInfo.LastUpdateDate;
             int value;
             if (!int.TryParse(tbLastUpdateDay.Text, out value) || dt.Day == value) return;
+            if (value > DateTime.DaysInMonth(dt.Year, dt.Month)) { tbLastUpdateDay.Text = dt.Day.ToString("00"); return; }
             TransactionServer.StartTransaction(true);
             Terminal.LocalDataModel.Settings.HftInfo.LastUpdateDate = new DateTime(dt.Year, dt.Month, value);
             TransactionServer.Commit("");
@@ -497,6 +503,7 @@ namespace HFTUIClasses.Controls
             DateTime dt = Terminal.LocalDataModel.Settings.HftInfo.LastUpdateDate;
             int value;
             if (!int.TryParse(tbLastUpdateMonth.Text, out value) || dt.Month == value) return;
+            if (dt.Day > DateTime.DaysInMonth(dt.Year, value)) { tbLastUpdateMonth.Text = dt.Month.ToString("00"); return; }
             TransactionServer.StartTransaction(true);
             Terminal.LocalDataModel.Settings.HftInfo.LastUpdateDate = new DateTime(dt.Year, value, dt.Day);
             TransactionServer.Commit("");
@@ -508,6 +515,7 @@ namespace HFTUIClasses.Controls
             DateTime dt = Terminal.LocalDataModel.Settings.HftInfo.LastUpdateDate;
             int value;
             if (!int.TryParse(tbLastUpdateYear.Text, out value) || dt.Year == value) return;
+            if (dt.Day > DateTime.DaysInMonth(value, dt.Month)) { tbLastUpdateYear.Text = dt.Year.ToString("0000"); return; }
             TransactionServer.StartTransaction(true);
             Terminal.LocalDataModel.Settings.HftInfo.LastUpdateDate = new DateTime(value, dt.Month, dt.Day);
             TransactionServer.Commit("");
@@ -519,6 +527,7 @@ namespace HFTUIClasses.Controls
             DateTime dt = Terminal.LocalDataModel.Settings.HftInfo.LastChangeParamDate;
             int value;
             if (!int.TryParse(tbLastChangeDay.Text, out value) || dt.Day == value) return;
+            if (value > DateTime.DaysInMonth(dt.Year, dt.Month)) { tbLastChangeDay.Text = dt.Day.ToString("00"); return; }
             TransactionServer.StartTransaction(true);
             Terminal.LocalDataModel.Settings.HftInfo.LastChangeParamDate = new DateTime(dt.Year, dt.Month, value);
             TransactionServer.Commit("");
@@ -530,6 +539,7 @@ namespace HFTUIClasses.Controls
             DateTime dt = Terminal.LocalDataModel.Settings.HftInfo.LastChangeParamDate;
             int value;
             if (!int.TryParse(tbLastChangeMonth.Text, out value) || dt.Month == value) return;
+            if (dt.Day > DateTime.DaysInMonth(dt.Year, value)) { tbLastChangeMonth.Text = dt.Month.ToString("00"); return; }
             TransactionServer.StartTransaction(true);
             Terminal.LocalDataModel.Settings.HftInfo.LastChangeParamDate = new DateTime(dt.Year, value, dt.Day);
             TransactionServer.Commit("");
@@ -541,6 +551,7 @@ namespace HFTUIClasses.Controls
             DateTime dt = Terminal.LocalDataModel.Settings.HftInfo.LastChangeParamDate;
             int value;
             if (!int.TryParse(tbLastChangeYear.Text, out value) || dt.Year == value) return;
+            if (dt.Day > DateTime.DaysInMonth(value, dt.Month)) { tbLastChangeYear.Text = dt.Year.ToString("0000"); return; }
             TransactionServer.StartTransaction(true);
             Terminal.LocalDataModel.Settings.HftInfo.LastChangeParamDate = new DateTime(value, dt.Month, dt.Day);
             TransactionServer.Commit("");
