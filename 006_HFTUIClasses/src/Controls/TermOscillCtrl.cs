@@ -140,6 +140,11 @@ namespace HFTUIClasses.Controls
                 // has returned, so the try/catch here does not cover it.
                 Terminal.CommandManager.ReadOscill((byte)index, delegate (HFTModbusCommand cmd, bool result)
                 { 
+                    if (!result)
+                    {
+                        CmdCompletedCallBack(cmd, result);
+                        return;
+                    }
                     //Если получили записываем
                     oscPath = SaveOscLocal(oscill);
                     if (!File.Exists(oscPath))
@@ -267,7 +272,7 @@ namespace HFTUIClasses.Controls
                         if (result)
                         {
                             Terminal.SaveOscillToComtrade(oscill, sd.FileName);
-                            UpdateView();
+                            this.Invoke(new Action(UpdateView));
                         }
                     });
                 }
