@@ -351,6 +351,7 @@ namespace HFTUIClasses.Controls
             // The device-number list depends on the line type, so it is rebuilt inside the same
             // transaction before Commit.
             UpdateDeviceNumber(); //должны обновлять номер устройства
+            UpdateACParams();
             TransactionServer.Commit(Properties.Resources.HFTMonitor_ChangingLineType);
             OnSnapshot();
         }
