@@ -36,8 +36,14 @@ namespace ProjectDataProvider.Classes
         {
             var provs = providers.Distinct().Where(x => x != null).ToList();
             // Joins the first existing group sharing any provider with the list; other groups that
-            // also share one are not merged.
-            var res = ProviderLinkList.FirstOrDefault(x => x.Any(y => provs.Contains(y)));
+            // also share one are merged into it.
+            var groups = ProviderLinkList.Where(x => x.Any(y => provs.Contains(y))).ToList();
+            var res = groups.FirstOrDefault();
+            foreach (var other in groups.Skip(1))
+            {
+                res.AddRange(other.Where(y => !res.Contains(y)));
+                ProviderLinkList.Remove(other);
+            }
             if (res == null)
             {
                 res = new List<IDataProvider>();
