@@ -37,9 +37,9 @@ namespace Melrevio.Common
 
     public override bool Equals(object obj)
     {
-      // The result depends on the other object's hash code being equal to this key's numeric
-      // value.
-      if (obj.GetHashCode() == (int)key_)
+      // The result depends on the other object being an accelerator key holding the same
+      // key.
+      if (obj is AcceleratorKey && ((AcceleratorKey)obj).key_ == key_)
         return true;
       return false;
     }
