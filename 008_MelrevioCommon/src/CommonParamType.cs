@@ -40,18 +40,18 @@ namespace Melrevio.Common
     /// <summary>
     /// Primary or Secondary display mode
     /// </summary>
-    PrimaryDisplayMode = 33,
+    PrimaryDisplayMode = 64,
     /// <summary>
     /// Logging settings
     /// </summary>
-    IsLogging = 34,
+    IsLogging = 128,
     /// <summary>
     /// Czg compression
     /// </summary>
-    SaveCzgCompressed = 35,
+    SaveCzgCompressed = 256,
     /// <summary>
     /// Everything that was produced above
     /// </summary>
-    All = 63
+    All = 511
   }
 }
