@@ -24,9 +24,10 @@ namespace Melrevio.Common
 
             for (int i = 0; i < dirTemplateStrs.Length; i++)
             {
-                // A segment is a template only if it equals one whole entry of templates.
+                // A segment is a template if it equals one whole entry of templates (as the Gate
+                // passes them, e.g. "yyyy_MM_dd") or each of its '_' parts does (e.g. "yyyy", "MM").
                 // Otherwise it must match the origin segment exactly.
-                if (templates.FirstOrDefault(templ => templ.Equals(dirTemplateStrs[i])) != null)
+                if (templates.Contains(dirTemplateStrs[i]) || dirTemplateStrs[i].Split(new[] { '_' }).All(part => templates.Contains(part)))
                 {
                     // A template segment needs the same count of '_' parts, each a valid Int32.
                     // Digit count is not checked, so "2012_1_01" fits "yyyy_MM_dd".
