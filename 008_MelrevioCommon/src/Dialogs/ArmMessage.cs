@@ -37,6 +37,8 @@ namespace Melrevio.Common.Dialogs
             InitializeComponent();
 
             Forms.Add(this);
+            FormClosed += (s, e) => Forms.Remove(this);
+            Disposed += (s, e) => Forms.Remove(this);
         }
 
         public ArmMessage(string message) : this()
@@ -183,7 +185,7 @@ namespace Melrevio.Common.Dialogs
         public static void CloseArmMessage()
         {
             if (Forms == null) return;
-            foreach (var form in Forms)
+            foreach (var form in Forms.ToList())
             {
                 if (form.InvokeRequired)
                 {
