@@ -20,7 +20,7 @@ namespace Melrevio.Common
             {
                 tmpFilenameNoExt = filenameNoExt;
                 if (counter > 0) tmpFilenameNoExt += $"_({counter})";
-                tmpFilenameNoExt = Path.Combine(dir, Path.ChangeExtension(tmpFilenameNoExt, ext));
+                tmpFilenameNoExt = Path.Combine(dir, tmpFilenameNoExt + ext);
 
                 if (!File.Exists(tmpFilenameNoExt))
                 {
