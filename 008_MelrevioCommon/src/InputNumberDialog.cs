@@ -27,7 +27,7 @@ namespace Melrevio.Common
             lblCaption.Text = caption;
             udValue.Minimum = min;
             udValue.Maximum = max;
-            udValue.Value = 1;
+            udValue.Value = Math.Max(udValue.Minimum, Math.Min(udValue.Maximum, 1m));
         }
 
         public static DialogResult Show(string title, string caption, int min, int max, out decimal value)
