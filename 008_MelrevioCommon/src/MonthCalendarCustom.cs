@@ -27,10 +27,9 @@ namespace Melrevio.Common
 
         private void button1_Click_1(object sender, EventArgs e)
         {
-            // EventButtonOk is queued on the UI thread and runs after this handler returns, after
-            // isError has already been read.
-            this.BeginInvoke(EventButtonOk);
-            if (!isError) DialogResult = DialogResult.OK;
+            // EventButtonOk runs before isError is read, so it can keep the dialog open.
+            if (EventButtonOk != null) EventButtonOk();
+            DialogResult = isError ? DialogResult.None : DialogResult.OK;
         }
 
         #region Windows Form Designer generated code
