@@ -334,6 +334,8 @@ namespace Melrevio.Common
           // комментарий справа от имени секции
           if (m_SectionComments.ContainsKey(sectionName))
               textWriter.WriteLine(GetWinStr(m_SectionComments[sectionName].RightSide));
+          else
+              textWriter.WriteLine();
 
           // пишем ключи и комментарии для них
           foreach (XmlNode xmlkeyvalue in xmlsection.ChildNodes)
@@ -354,6 +356,8 @@ namespace Melrevio.Common
             // пишем комментарий справа к ключу
             if (m_SectionKeyComments.ContainsKey(keyFullName))
                 textWriter.WriteLine(GetWinStr(m_SectionKeyComments[keyFullName].RightSide));
+            else
+                textWriter.WriteLine();
           }
 
           // WriteLine of NewLine leaves two line breaks after each section.
