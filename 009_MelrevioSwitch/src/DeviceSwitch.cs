@@ -261,7 +261,7 @@ namespace Melrevio.Switch
 
                 if (Version == SwitchVersion.Sw_1_1_0_0)
                 {
-                    testSwitchCountOn = _czgSwitchPhases.Count > 0 ? _czgSwitchPhases.Sum<SwitchPhaseInfo>(switchInfo => switchInfo.StartSwitchOffCount) : 0;
+                    testSwitchCountOn = _czgSwitchPhases.Count > 0 ? _czgSwitchPhases.Sum<SwitchPhaseInfo>(switchInfo => switchInfo.StartSwitchOnCount) : 0;
                     testSwitchCountOn += SwitchEvents.Where<SwitchEvent>(ev => ev.IsTestEvent).Count<SwitchEvent>(e => e.State == SwitchState.TestOn);
                 }
                 else
