@@ -234,7 +234,7 @@ namespace Melrevio.Switch
 		{
 			var header = new SwitchHeaderInfo { NSwitch = _deviceSwitches.Count };
 
-			using (var fileStream = new FileStream(rswFile, FileMode.Open))
+			using (var fileStream = new FileStream(rswFile, FileMode.Open, FileAccess.Read))
 			using (var binaryReader = new BinaryReader(fileStream, Encoding.ASCII))
 			{
 				byte[] signatureData = new byte[0x17];
@@ -371,7 +371,7 @@ namespace Melrevio.Switch
 
 				fileStream.Position = headerSize;
 
-				while (fileStream.Position < lastEventOffset)
+				while (fileStream.Position <= lastEventOffset)
 				{
 					ReadEvent(binaryReader, eventSize);
 				}
