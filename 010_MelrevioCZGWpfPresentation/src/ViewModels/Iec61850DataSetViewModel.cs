@@ -73,7 +73,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
 			// The name also stays editable for a set that is not otherwise editable when a
 			// settlement-cycle signal uses it as its status or inauthenticity data set. The
 			// comparison is by reference.
-			get { return EditEnabled || CzgConfig.SettlementCycle.SettlementCycleSignals.Any(x => (object)x.StatusIecSignal?.DataSet == (object)CurrentDataSetItem.DataSet || (object)x.InauthenticitIecSignal?.DataSet == (object)CurrentDataSetItem.DataSet); }
+			get { return EditEnabled || CurrentDataSetItem != null && CzgConfig.SettlementCycle.SettlementCycleSignals.Any(x => (object)x.StatusIecSignal?.DataSet == (object)CurrentDataSetItem.DataSet || (object)x.InauthenticitIecSignal?.DataSet == (object)CurrentDataSetItem.DataSet); }
 		}
 
 		/// <summary>
@@ -164,12 +164,13 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
 			}
 			var dataSetItem = _currentDataSetItem.Maybe(item => item.DataSet);
 			// In user-data mode DataSetList is filtered to mixed sets, so its indexes no longer
-			// line up with DataSets and the first entry is taken. Otherwise both lists hold the
+			// line up with DataSets and the entry wrapping the previous data set is searched for.
+			// Otherwise both lists hold the
 			// same items in the same order, and the index of the previously selected data set in
 			// DataSets picks its new wrapper. This keeps the selection across a rebuild. If that
 			// data set is gone, the first entry is used, or null on an empty list.
 			CurrentDataSetItem = isUserMode 
-				? DataSetList.FirstOrDefault() 
+				? DataSetList.FirstOrDefault(x => Equals(x.DataSet, dataSetItem)) ?? DataSetList.FirstOrDefault() 
 				: dataSetItem.In(modalDataSets) 
 					? DataSetList[modalDataSets.IndexOf(dataSetItem)] 
 					: DataSetList.FirstOrDefault();
