@@ -260,9 +260,9 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
             get { return Do.Instance; }
             set
             {
-                // Looks up clashing instances among the owner's top-level nodes, matching Name
-                // against this object's Type.
-                var same = Owner.Nodes.OfType<IeDoNodeVm>().FirstOrDefault(n => n.Do.Name == Do.Type && n.Inst == value);
+                // Looks up clashing instances among the sibling data objects under the parent,
+                // matching Name against this object's Name.
+                var same = Parent.Nodes.OfType<IeDoNodeVm>().Except(new[] { this }).FirstOrDefault(n => n.Do.Name == Do.Name && n.Inst == value);
                 if (same != null)
                     throw new ValidationException(Resources.IeLNodeVm_Inst_Узел_с_таким_номером_уже_есть_в_списке_ + same.Title);
                 if (value < LibDo.SInst || value > LibDo.FInst) 
