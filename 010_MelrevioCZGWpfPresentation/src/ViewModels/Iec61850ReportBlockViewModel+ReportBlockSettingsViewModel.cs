@@ -548,6 +548,8 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
 				{
 					if (value == CountOfPreConfiguredClients)
 						return;
+					if (value < 0)
+						throw new ValidationException(Resources.ReportBlockSettingsViewModel_ReportTransferPeriodInMs_Значение_должно_быть_неотрицательным_);
 
 					// With the automatic data model, preconfigured clients cannot exceed the
 					// number of instances.
