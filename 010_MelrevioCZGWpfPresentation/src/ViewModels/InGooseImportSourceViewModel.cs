@@ -71,9 +71,15 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
 
         public void ProcessResult()
         {
-            // Walks the tree in the order it was built and keeps a running packet index, so the
-            // tree order must match the order of PacketSettingsList.
+            // Walks the tree in the order it was built and keeps a running packet index into the
+            // packets listed in the same order as the tree.
             ResultPacketSettingsList.Clear();
+            var treePackets = PacketSettingsList
+                .Where(x => x.DataEntries.Any())
+                .Select(x => x.DataEntries.FirstOrDefault()?.ExternalReference.IedName)
+                .Distinct()
+                .SelectMany(ied => PacketSettingsList.Where(x => x.DataEntries.FirstOrDefault()?.ExternalReference.IedName.Equals(ied) ?? false))
+                .ToList();
             var packetIndex = 0;
             foreach (var root in Nodes)
             {
@@ -89,15 +95,15 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
                         ++packetIndex;
                         continue;
                     }
-                    ResultPacketSettingsList.Add(PacketSettingsList[packetIndex]);
+                    ResultPacketSettingsList.Add(treePackets[packetIndex]);
                     for (var j = 0; j < node.Children.Count; j++)
                     {
                         var input = node.Children[j];
                         // Entry j of the packet maps to child j of the node, since children were
                         // added in DataEntries order.
-                        PacketSettingsList[packetIndex].DataEntries[j].IsAddedToSl = this.IsAddedToSl;
+                        treePackets[packetIndex].DataEntries[j].IsAddedToSl = this.IsAddedToSl;
                         // An entry whose check state is partial or null is treated as not bound.
-                        PacketSettingsList[packetIndex].DataEntries[j].IsImportBindingBlock = input.IsChecked ?? false;
+                        treePackets[packetIndex].DataEntries[j].IsImportBindingBlock = input.IsChecked ?? false;
                     }
                     ++packetIndex;
                 }
