@@ -61,10 +61,10 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
 		/// of its entries for status or inauthenticity. The second check dereferences CzgConfig
 		/// without a null test.
 		/// </summary>
-		public bool IsEnableFixedEncoding => (GoosePacketSettings != null && GoosePacketSettings.AllowedToEditOrRemove)
+		public bool IsEnableFixedEncoding => GoosePacketSettings != null && (GoosePacketSettings.AllowedToEditOrRemove
 			|| CzgConfig.SettlementCycle.SettlementCycleSignals.Any(x =>
 				x.StatusInGooseDataEntry?.Owner == GoosePacketSettings
-				|| x.InauthenticityInGooseDataEntry?.Owner == GoosePacketSettings);
+				|| x.InauthenticityInGooseDataEntry?.Owner == GoosePacketSettings));
 
 		/// <summary>
 		/// Reads 0 when no packet is attached. The value is one of the DataBehaviourTypes values
