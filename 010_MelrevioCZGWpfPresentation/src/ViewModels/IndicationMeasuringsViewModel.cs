@@ -108,10 +108,10 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
                                            {
                                                if (button.Enabled && !button.EnabledTemp)
                                                {
-                                                   var measuring = CzgConfig.IndicationMeasurings.FirstOrDefault(x => IsIndicationMeasuringOfButton(x, button));
+                                                   var measurings = CzgConfig.IndicationMeasurings.Where(x => IsIndicationMeasuringOfButton(x, button)).ToList();
 
-                                                   if (measuring != null)
-                                                       CzgConfig.IndicationMeasurings.Remove(measuring);
+                                                   if (measurings.Any())
+                                                       CzgConfig.IndicationMeasurings.RemoveRange(measurings);
                                                }
 
                                                button.Enabled = button.EnabledTemp;
