@@ -47,7 +47,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.MatrixInGoose
         }
         public List<MatrixRowViewModel> NotAllowedBindingRows => Rows.Where(r => !r.IsAllowedBinding).ToList();
         public double IndexRowHeight => 14 + UserFont.Instance.Height;
-        public List<MatrixColumnViewModel> AssignedInGoosesColumns => IsActiveColumnsFlag ? Columns.ToList() : Columns.Where(c => c.IsAssignedInGoose).ToList();
+        public List<MatrixColumnViewModel> AssignedInGoosesColumns => IsActiveColumnsFlag ? Columns.Where(c => c.IsAssignedInGoose).ToList() : Columns.ToList();
         public bool IsActiveColumnsFlag;
         public bool ValiditySupported => Config?.InGooseValiditySupported() ?? false;
         private int _changedColumnCount;
