@@ -74,10 +74,9 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.MatrixInGoose
             var addCircuits = circuits.Except(Columns5000.Select(a => a.Circuit5000)).ToArray();
             if (addCircuits.Any())
             {
-                // New column numbers come from the position in the filtered list, while
-                // InitColumns uses Index + 1. The two can differ when circuits with other source
-                // types are filtered out.
-                var addColumns = addCircuits.Select(c => new MatrixColumnViewModel_5000(this, c, VInputBlock.Name, circuits.IndexOf(c) + 1)).ToList();
+                // New column numbers use Index + 1, the same as in InitColumns, so they do not
+                // depend on which circuits with other source types are filtered out.
+                var addColumns = addCircuits.Select(c => new MatrixColumnViewModel_5000(this, c, VInputBlock.Name, c.Index + 1)).ToList();
                 addColumns.ForEach(c => Columns.Add(c));
             }
 
