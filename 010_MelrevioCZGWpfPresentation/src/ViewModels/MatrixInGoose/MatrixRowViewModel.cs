@@ -10,6 +10,7 @@ using Melrevio.CZGWpfPresentation.Views;
 using Melrevio.Common;
 using Melrevio.CZGLib;
 using System.Collections.Generic;
+using System.Globalization;
 using Melrevio.CZGLib.Properties;
 using Melrevio.CZGLib.CZG2;
 
@@ -214,10 +215,11 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.MatrixInGoose
                     if (DataType == InGoosePacketDataEntryType.@float)
                     {
                         float res;
-                        // Dots are turned into commas before parsing, so this parse expects a
-                        // culture whose decimal separator is a comma. On failure the stored value
+                        // Commas are turned into dots before parsing with the invariant culture,
+                        // so either separator is accepted. On failure the stored value
                         // is kept and the allowed range is shown.
-                        if (!float.TryParse(value.ToString().Replace(".", ","), out res))
+                        if (!float.TryParse(value.ToString().Replace(",", "."), NumberStyles.Float,
+                                CultureInfo.InvariantCulture, out res))
                         {
                             Common.Common.ShowError(string.Format(Properties.Resources.ValueMustBeInRange, float.MinValue,
                                 float.MaxValue));
@@ -655,6 +657,14 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.MatrixInGoose
             {
                 DataType = dataEntry.DataType;
                 PacketName = dataEntry.PacketName;
+                foreach (var name in new[]
+                         {
+                             "ToolTip", "DefaultValue", "IsEnabled", "IsValidity", "BgBrush", "ExtRef", "PServT",
+                             "VisibilityByValidity", "IndName", "IedName", "LdInst", "Prefix", "LnClass", "LnInst",
+                             "DoName", "DaName", "IntAddr", "Desc", "ServiceType", "SrcLdInst", "SrcPrefix",
+                             "SrcLnClass", "SrcLnInst", "SrcCbName", "PLn", "PDo", "PDa"
+                         })
+                    NotifyPropertyChanged(name);
             }
         }
     }
