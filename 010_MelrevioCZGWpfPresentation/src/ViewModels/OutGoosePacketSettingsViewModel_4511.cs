@@ -30,8 +30,8 @@ public class OutGoosePacketSettingsViewModel_4511 : OutGoosePacketSettingsViewMo
         // Inserted at index 0 so the class is shown before every inherited field.
         PropertyItems.Insert(0, _classGoosePropertyModel);
 
-        // This row is found by its localized title. If no title matches, the field stays null.
-        _messageGooseMinPeriodProperty = PropertyItems.FirstOrDefault(x => x.Title?.Equals(Properties.Resources.MessageGooseDoubleIncreasePeriod) ?? false);
+        // This row is the min-period property model created by the base class.
+        _messageGooseMinPeriodProperty = _messageGooseMinPeriodPropertyModel;
     }
 
     public int GooseClass
