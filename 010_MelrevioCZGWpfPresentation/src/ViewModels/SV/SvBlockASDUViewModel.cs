@@ -560,12 +560,16 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.SV
             {
                 block.AddASDU(SVBlockASDU.OwnerReservationSv);
                 SVBlockASDU.OwnerReservationSv.OwnerBlock.RemoveASDU(SVBlockASDU.OwnerReservationSv);
+                SVBlockASDU.OwnerReservationSv.OwnerBlock = block;
+                SVBlockASDU.OwnerReservationSv.SensorOutputs.ForEach(x => x.Sensor = block);
             }
 
             if (SVBlockASDU.ChildReservationSv != null)
             {
                 block.AddASDU(SVBlockASDU.ChildReservationSv);
                 SVBlockASDU.ChildReservationSv.OwnerBlock.RemoveASDU(SVBlockASDU.ChildReservationSv);
+                SVBlockASDU.ChildReservationSv.OwnerBlock = block;
+                SVBlockASDU.ChildReservationSv.SensorOutputs.ForEach(x => x.Sensor = block);
             }
 
             #endregion // Удаление резервных SV потоков из блоков.
