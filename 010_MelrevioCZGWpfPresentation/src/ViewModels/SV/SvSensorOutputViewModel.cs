@@ -256,7 +256,9 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.SV
             {
                 // The display string is turned into the stored value before the command is
                 // recorded, so the command body only assigns.
-                var val = _czgSvService.LsbIDictionary[value];
+                var val = _czgSvService.Amperage.Contains(TypeOfIndex)
+                    ? _czgSvService.LsbIDictionary[value]
+                    : _czgSvService.LsbUDictionary[value];
                 ExecuteCommand(CZGProperties.ChangingValueDataSetType).Action(() =>
                                                                               {
                                                                                   // The current-or-voltage decision is made when the
