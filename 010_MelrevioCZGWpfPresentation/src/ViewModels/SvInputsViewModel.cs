@@ -396,6 +396,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
                                                                     LibraryResources.TheMaximumNetworkTrafficForBlockHasBeenExceeded,
                                                                     block.Name,
                                                                     CzgFeaturesSv.MaxNetworkTrafficInBlock));
+                                return;
                             }
 
                             if (CzgConfig.IsCpSvVersion() && !_czgSvValidationService.ValidationMaxAsdu(AllSvBlocks))
@@ -520,9 +521,8 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
                         continue;
                     }
 
-                    var svVM = CreateElementToSvList(asdu, index + 1);
+                    var svVM = CreateElementToSvList(asdu, System.Threading.Interlocked.Increment(ref index));
                     asdus.Add(svVM);
-                    index++;
                 }
             });
 
