@@ -35,6 +35,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
                 // added to this list.
                 NotifyPropertyChanged("UserFontForm");
                 NotifyPropertyChanged("Height");
+                NotifyPropertyChanged("FontSize");
                 NotifyPropertyChanged("RectMatrixInGooseControl");
                 NotifyPropertyChanged("GmCheckBoxMatrixInGooseControl");
             }
