@@ -219,6 +219,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
         //-------------------------------------------------------------------
         private void ExecuteAddVarCommand(int vartype = 0)
         {
+            if (CurrentSlave == null) return;
             ExecuteCommand(Properties.Resources.AddVarCommand).
                 WithArguments(CurrentSlave).
                 Action(args =>
