@@ -52,7 +52,8 @@ namespace Melrevio.CZGWpfPresentation.Views.Controls
 		    var grid = depObj as DataGrid;
             if (grid == null) return;
             grid.PreviewKeyDown -= dataGrid_PreviewKeyDown;
-            grid.PreviewKeyDown += dataGrid_PreviewKeyDown;
+            if ((bool)e.NewValue)
+                grid.PreviewKeyDown += dataGrid_PreviewKeyDown;
             // Keeps the view's current item in step with the selected row, so each move starts
             // from that row.
             grid.IsSynchronizedWithCurrentItem = true;
