@@ -84,7 +84,7 @@ namespace Melrevio.CZGWpfPresentation.Views.Controls
                 // Snaps the offset to a whole row in the direction of travel: with row height 20,
                 // going from 40 to 47 gives delta 7, so the offset becomes (2 + 1) * 20 = 60; a
                 // jump of a full row or more snaps down to the row start.
-                this._mainScrollVerticalOffsetOld = (rowsOffset + (delta > 0 && delta < scrollYHeight ? 1 : (delta < 0 && delta > -scrollYHeight ? -1 : 0))) * scrollYHeight;
+                this._mainScrollVerticalOffsetOld = (rowsOffset + (delta > 0 && delta < scrollYHeight ? 1 : 0)) * scrollYHeight;
                 // Setting the offset raises ScrollChanged again; the snapped value is a multiple
                 // of the row height, so the next pass takes the aligned branch and stops.
                 this.ScrollPane.ScrollToVerticalOffset(this._mainScrollVerticalOffsetOld);
