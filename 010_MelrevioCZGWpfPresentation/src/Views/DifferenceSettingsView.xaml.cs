@@ -13,6 +13,8 @@ namespace Melrevio.CZGWpfPresentation.Views
     {
         private DifferenceSettingsViewModel _differenceSettingsViewModel;
 
+        private bool _groupColumnsBuilt;
+
         private CzgConfig2 czgConfig { get; set; }
 
         public DifferenceSettingsView()
@@ -40,8 +42,9 @@ namespace Melrevio.CZGWpfPresentation.Views
         {
             var czgConfig2 = _differenceSettingsViewModel.CzgConfig;
 
-            // With zero or one settings group the columns from the XAML stay as they are.
-            if (czgConfig2 == null || czgConfig2.SettingsGroupCount <= 1)
+            // With zero or one settings group the columns from the XAML stay as they are, unless
+            // group columns were built earlier.
+            if (czgConfig2 == null || (czgConfig2.SettingsGroupCount <= 1 && !_groupColumnsBuilt))
                 return;
 
             // Walks backwards from the column just before Units down to index 1, so each RemoveAt
@@ -53,6 +56,8 @@ namespace Melrevio.CZGWpfPresentation.Views
                     TextBox.TextProperty);
                 DifferenceSettingsDataGrid.Columns.RemoveAt(i);
             }
+
+            _groupColumnsBuilt = true;
 
             for (int i = 0; i < czgConfig2.SettingsGroupCount; i++)
             {
