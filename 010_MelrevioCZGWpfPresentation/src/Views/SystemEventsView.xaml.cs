@@ -37,6 +37,8 @@ namespace Melrevio.CZGWpfPresentation.Views
         /// </summary>
         private void DataGridKeyboard_Loaded(object sender, RoutedEventArgs e)
         {
+            if (_nameStyle.Setters.Count > 0)
+                return;
             _nameStyle.Setters.Add(new Setter(BackgroundProperty, Brushes.LightGray));
             ColumnNameExtStatusBlock.CellStyle = ColumnNameDiagErrBlock.CellStyle = ColumnNameEventKp.CellStyle = ColumnNameEventFp.CellStyle = _nameStyle;
             _valueStyle.Setters.Add(new Setter(BackgroundProperty, (this.GridName.IsReadOnly ? Brushes.LightGray : Brushes.White)));
