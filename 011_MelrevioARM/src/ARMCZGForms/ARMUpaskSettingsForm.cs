@@ -207,6 +207,7 @@ namespace Melrevio.ARM.ARMCZGForms {
                 // The manage control gets the same terminal even when it is null, so both stay in
                 // step.
                 this.upaskManageControl.Term = _term = value;
+                btnMeasurerCorrection.Enabled = _term != null && (_term.WorkMode == TerminalWorkMode.Factory || _term.WorkMode == TerminalWorkMode.Control);
 
                 if (_term == null || _term.MemMapManager == null) {
                     return;
