@@ -247,7 +247,7 @@ namespace Melrevio.ARM.ARMCZGForms
             {
                 if (Term.Config91.CzgVersion < "4.5.0.2")
                 {
-                    var match = Regex.Match(f.Name, @"^(?<fileName>\w+).(a|A|o|O)(?<num>\d*)$", RegexOptions.IgnoreCase);
+                    var match = Regex.Match(f.Name, @"^(?<fileName>\w+).(a|A|o|O)(?<num>\d+)$", RegexOptions.IgnoreCase);
                     return match.Success && !(int.Parse(match.Groups["num"].Value, System.Globalization.CultureInfo.InvariantCulture) < maxOscillCount);
                 }
                 // IndexOf scans the list for each file, making this quadratic in the number of
