@@ -71,6 +71,8 @@ namespace Melrevio.ARM.ARMGraph
                         value.LZGProtect.Index == IdTCHIndex || value.LZGProtect.Index == IdBTIndex)
                     {
                         this.m_czgProtect = value;
+                        m_NegIndexes.Clear();
+                        m_PosIndexes.Clear();
 
                         // The sign of each coefficient K1..K3 puts arm 0..2 into the negative or
                         // the positive list. A zero coefficient leaves that arm out of both lists,
@@ -530,7 +532,7 @@ namespace Melrevio.ARM.ARMGraph
             {
                 double U_Isr0 = 0, U_Ktmin = 0, U_B = 0, U_int = 0, U_IOts = 0;
 
-                var ib = czgprotect.InputList.Count > 0 ? czgprotect.InputList[0].Binding.Nominal : 1;
+                var ib = czgprotect.InputList.Count > 0 && czgprotect.InputList[0].Binding != null ? czgprotect.InputList[0].Binding.Nominal : 1;
                 if (czgprotect.UstavkaList.Count > Isr0Index)
                     U_Isr0 = czgprotect.UstavkaList[Isr0Index].UnitType == ProtectUstavkaUnitType.Absolute
                                ? czgprotect.UstavkaList[Isr0Index].Value
