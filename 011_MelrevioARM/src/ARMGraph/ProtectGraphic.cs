@@ -51,7 +51,7 @@ namespace Melrevio.ARM.ARMGraph
     protected List<ProtVectPair> m_Vectors = new List<ProtVectPair>();
 
     public ProtectGraphic(System.Windows.Forms.Control c, CZGConfig czgconfig) : base(c) {
-      
+      m_czgConfig = czgconfig;
     }
 
     public virtual void CalculateData(){}
