@@ -51,6 +51,8 @@ namespace Melrevio.ARM.ARMGraph
                     if (m_czgProtect != null)
                     {
                         czgReactingBody = m_czgProtect as CZGReactingBody;
+                        if (czgReactingBody == null)
+                            return;
                         // For "Средние_кВ" the setting is already in kV; otherwise it is per unit
                         // and is multiplied by the nominal of the first input's binding, e.g. 1.2
                         // * 10 = 12.
@@ -60,7 +62,7 @@ namespace Melrevio.ARM.ARMGraph
                             m_U_Srab = uSrabPU;
                         else
                         {
-                            if (czgReactingBody.InputList[0] != null)
+                            if (czgReactingBody.InputList[0] != null && czgReactingBody.InputList[0].Binding != null)
                                 m_U_Srab = uSrabPU * czgReactingBody.InputList[0].Binding.Nominal;
                         }
                         // The return level is the pickup times the return coefficient, e.g. 12 *
@@ -115,7 +117,7 @@ namespace Melrevio.ARM.ARMGraph
                             MaxY = m_czgProtect.UstavkaList[SrabIndex].Max + 1;
                             // Primary kV settings scale the maximum by the nominal of the first
                             // input's binding, so the axis is in the same units as the pickup.
-                            if (czgReactingBody.UstavkaList[SrabIndex].UnitType == ProtectUstavkaUnitType.Absolute)
+                            if (czgReactingBody.UstavkaList[SrabIndex].UnitType == ProtectUstavkaUnitType.Absolute && czgReactingBody.InputList[0].Binding != null)
                             {
                                 m_U_Max = (czgReactingBody.UstavkaList[SrabIndex].Max) * (czgReactingBody.InputList[0].Binding.Nominal);
                                 MaxY = m_U_Max;
