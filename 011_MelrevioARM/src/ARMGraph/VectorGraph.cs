@@ -588,6 +588,7 @@ namespace Melrevio.ARM.ARMGraph
                 if (ampl == 3.4028234663852886E+38) ampl = 0;
 
                 Pen myPen = Vectors[i].Pen;
+                if (myPen == Pens.Black) myPen = Vectors[i].Pen = new Pen(Color.Black);
                 // This changes the vector's pen object itself, so the width stays 2 wherever that
                 // pen is used.
                 myPen.Width = 2;
