@@ -79,6 +79,7 @@ namespace Melrevio.ARM.ARMGraph
 								m_MaxChar = Math.Abs(newPoint.Y);
 							}
 						}
+						ReCalcPoints();
 						m_Vectors.Clear();
 						for (int i = 0; i < m_czgProtect.InputList.Count; ++i)
 						{
