@@ -64,6 +64,7 @@ namespace Melrevio.ARM.ARMGraph
               }
             }
 
+            ReCalcPoints();
             m_Vectors.Clear();
             for (int i = 0; i < m_czgProtect.InputList.Count; i++)
             {
@@ -91,7 +92,7 @@ namespace Melrevio.ARM.ARMGraph
                   // The offset into the sampled data is computed from the source vector, so a
                   // virtual vector reads its source's samples.
                   vData.Offset = CommFunc.CalcXYIndex(m_czgConfig, 0, m_czgConfig.VectorList.Count - 1, sourcevect.Index);
-                  m_Vectors.Add(new ProtVectPair(sourcevect, vData));
+                  m_Vectors.Add(new ProtVectPair(vect, vData));
                   // Stepping stops at the end of VectorList, so if fewer than three vectors
                   // follow, the last one is added again.
                   if ((m_czgConfig.VectorList.IndexOf(vect) + 1) < m_czgConfig.VectorList.Count)
