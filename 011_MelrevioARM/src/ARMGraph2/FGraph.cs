@@ -107,6 +107,8 @@ namespace Melrevio.ARM.ARMGraph2
                     }
                 }
             }
+
+            ReCalcPoints();
         }
         
         /// <summary>
