@@ -127,13 +127,12 @@ namespace Melrevio.ARM.ARMGraph2
         // Расчет масштабных коэффициентов
         private void CalcMax()
         {
-            // Max throws on an empty sequence, so a point count of zero in the settings makes this
-            // fail.
-            MaxX = (from t in _characteristic from x in t.Points select x.X).Max();
+            // With a point count of zero in the settings the maxima default to zero.
+            MaxX = (from t in _characteristic from x in t.Points select x.X).DefaultIfEmpty().Max();
             // A small fixed negative minimum keeps the axes and the origin visible.
             MinX = -0.1;
 
-            MaxY = (from t in _characteristic from x in t.Points select x.Y).Max();
+            MaxY = (from t in _characteristic from x in t.Points select x.Y).DefaultIfEmpty().Max();
             MinY = -0.1;
         }
 
