@@ -199,7 +199,7 @@ namespace Melrevio.ARM.ARMGraph2
             for (int i = 0; i < Vectors.Count; i++)
             {
                 float val = Math.Abs(GetVector(Vectors[i]).Value);
-                if (Vectors[i].ChainInputType == ChainInputType.Current && val >= maxDrawValue)
+                if (Vectors[i].ChainInputType == ChainInputType.Current && val >= maxDrawValue && val != float.MaxValue)
                 {
                     maxDrawValue = val;
                 }
@@ -525,7 +525,7 @@ namespace Melrevio.ARM.ARMGraph2
         public int VectorPosition = 0;
 
         public string Name = string.Empty;
-        public Pen Pen = Pens.Black;
+        public Pen Pen = (Pen)Pens.Black.Clone();
 
         public string ProtectName = string.Empty;
 
