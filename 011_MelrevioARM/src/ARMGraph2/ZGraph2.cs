@@ -48,6 +48,11 @@ namespace Melrevio.ARM.ARMGraph2
 
         private readonly System.Collections.Generic.List<PointF> m_ZPoint = new System.Collections.Generic.List<PointF>();
 
+        /// <summary>
+        /// Номер фазы для каждого построенного вектора
+        /// </summary>
+        private readonly System.Collections.Generic.List<int> m_ZPhase = new System.Collections.Generic.List<int>();
+
         private double m_MaxChar = 0.0;
 
         private int m_PhaseCount = 1;
@@ -260,10 +265,10 @@ namespace Melrevio.ARM.ARMGraph2
                  nCount ++;
                 if (nCount%3 == 0)
                 {
-                    // If a phase was skipped as NaN, the labels shift onto the wrong vectors, and
-                    // an index beyond m_Labels throws here. That exception is caught and logged in
-                    // OnPaint.
-                    g.DrawString(m_Labels[nCount/3-1], GraphControl.Font, Brushes.Black, ptVect);
+                    // Each vector keeps the phase it was built from, so a skipped phase does not
+                    // move labels. An index beyond m_Labels throws here. That exception is caught
+                    // and logged in OnPaint.
+                    g.DrawString(m_Labels[m_ZPhase[nCount/3-1]], GraphControl.Font, Brushes.Black, ptVect);
                 }
             }
         }
@@ -314,10 +319,12 @@ namespace Melrevio.ARM.ARMGraph2
         {
             int nIndex = m_FirstIndex;
             m_ZPoint.Clear();
+            m_ZPhase.Clear();
             for (int i = 0; i < m_PhaseCount; i++)
             {
                 if (m_AnalogueData.Count > (nIndex + i) && !(float.IsNaN(m_AnalogueData[nIndex + i].Value) || float.IsInfinity(m_AnalogueData[nIndex + i].Value)))
                 {
+                    m_ZPhase.Add(i);
                     m_ZPoint.Add(new PointF(cx, cy));
                     double Arg = m_AnalogueData[nIndex + i].Angle*Math.PI/180.0;
                     // Screen Y points downward, so the reactance part is subtracted from cy.
