@@ -1002,14 +1002,13 @@ namespace Melrevio.ARM
                             FreqString = "  " + string.Format("{0:F1}", _freqRes);
                             // The average value and frequency are written into the row of the
                             // source vector, since average vectors get no row of their own.
-                            ListViewItem innerItem = listViewMeasures.Items[_averageVector.SourceVector.ARMVisibleIndex];
+                            ListViewItem innerItem = _averageVector.SourceVector.ARMVisibleIndex >= 0 ? listViewMeasures.Items[_averageVector.SourceVector.ARMVisibleIndex] : null;
                             if (innerItem != null)
                             {
                                 innerItem.SubItems[6].Text = AveryegeString;
                                 innerItem.SubItems[5].Text = FreqString;
                             }
 
-                            dataOffset += 12;
                         }
                     }
                     #endregion
