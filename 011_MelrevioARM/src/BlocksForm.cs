@@ -194,13 +194,12 @@ namespace Melrevio.ARM
                     uint purebits = Utils.ByteArrayToUInt(data, offset + ind * sizeof(UInt32));
                     uint allbits = 0;
                     int number = (ind << 5);
-                    // The loop runs to the end of ProtectList rather than stopping after 32
-                    // protects, so a protect past this word's range tests a shift count of 32 or
-                    // more. C# masks an int shift count to its low five bits, so such a protect
-                    // reads a lower bit of the same word again.
-                    for (int j = number; j < _Term.Config81.ProtectList.Count; j++)
+                    // The loop stops after the 32 protects of this word, and only protects owned
+                    // by this block set bits in its panel.
+                    for (int j = number; j < _Term.Config81.ProtectList.Count && j < number + 32; j++)
                     {
                         if (_Term.Config81.ProtectList[j].OnOffIndicationVD != null &&
+                            _Term.Config81.ProtectList[j].OnOffIndicationVD.Owner.Owner == m_InOutProtectBlocks[i] &&
                             (purebits & (1 << (j - number))) > 0)
                         {
                             allbits |= (uint) (1 << _Term.Config81.ProtectList[j].OnOffIndicationVD.Index);
