@@ -487,8 +487,11 @@ namespace Melrevio.ARM
 			lzgMemoryBlockTmpLogic = terminal.MemMapManager[12];
 			lzgMemoryBlockInOutProtect = terminal.MemMapManager[1];
 			lzgMemoryBlockOutLogic = terminal.MemMapManager[5];
-			// Restores the view saved in the settings by simulating a click on its button.
-			switch (LoadDV)
+			// Rebuilds the view shown now, or at first the one saved in the settings, for this
+			// configuration by simulating a click on its button.
+			var dv = m_DiscreteValue != DiscreteValues.None ? m_DiscreteValue : LoadDV;
+			m_DiscreteValue = DiscreteValues.None;
+			switch (dv)
 			{
 				case DiscreteValues.RecCircuits:
 					toolStripButton1_Click(toolStripButtonRC, EventArgs.Empty);
