@@ -216,11 +216,14 @@ namespace Melrevio.ARM
                         break;
                     case SettingBlock.Oscillograph:
                         ApplyOscillographBlock(oldConfig, newOldConfig);
-                        // For the old format, applying oscillography also replaces the whole
-                        // matrix reference with the loaded configuration's matrix object. After
-                        // that the current configuration shares that matrix instance and does not
-                        // hold a copy of it.
-                        oldConfig.Matrix = newOldConfig.Matrix;
+                        // For the old format, applying oscillography also copies the per-row
+                        // oscillography flags of the matrix when the row counts match.
+                        if (oldConfig.Matrix.Count == newOldConfig.Matrix.Count)
+                            for (int j = 0; j < oldConfig.Matrix.Count; j++)
+                            {
+                                oldConfig.Matrix[j].OscillographyEnable = newOldConfig.Matrix[j].OscillographyEnable;
+                                oldConfig.Matrix[j].OscillographyStart = newOldConfig.Matrix[j].OscillographyStart;
+                            }
                         break;
                     case SettingBlock.Protection:
                         ApplyProtectionBlock(oldConfig,
@@ -574,7 +577,7 @@ namespace Melrevio.ARM
                 cImos.Oscillography = newConf.Matrix.ImosList[i].Oscillography;
                 cImos.OscillographyStartEnabled = newConf.Matrix.ImosList[i].OscillographyStartEnabled;
                 cImos.OscillographyStart0to1 = newConf.Matrix.ImosList[i].OscillographyStart0to1;
-                cImos.OscillographyStart0to1 = newConf.Matrix.ImosList[i].OscillographyStart0to1;
+                cImos.OscillographyStart1to0 = newConf.Matrix.ImosList[i].OscillographyStart1to0;
                 i++;
             }
             return true;
