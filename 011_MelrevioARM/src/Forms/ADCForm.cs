@@ -145,12 +145,15 @@ namespace Melrevio.ARM.Forms
             {
                 if (_Term != value)
                 {
+                    if (_Term != null)
+                        _Term.MemoryReader.ExplicitRemove(this);
+
                     _Term = value;
 
                     if (_Term != null)
                     {
-                        // Reassigning the same terminal does nothing, and setting null leaves the
-                        // existing memory subscription in place.
+                        // Reassigning the same terminal does nothing, and setting null drops the
+                        // existing memory subscription.
                         InitializeConfig(_Term, _Term.Config81);
                     }
                 }
@@ -579,6 +582,8 @@ namespace Melrevio.ARM.Forms
                 //не отображать дополнительный блок ¬ывода есил его нет ни в конфигурации
                 if (moreChaId <= 1)
                     groupBoxADC2.Visible=false;
+                else
+                    groupBoxADC2.Visible=true;
             }
         }
 
