@@ -1260,6 +1260,7 @@ namespace Melrevio.ARM.Forms
                 }
 
                 //В начале блока эмуляции - блок с пользовательскими кнопками	
+                MaxEmulExitCmdCount = 4;
                 if (terminal != null)
                 {
                     m_lzgMemoryBlockUserBuffer = terminal.MemMapManager[56];
