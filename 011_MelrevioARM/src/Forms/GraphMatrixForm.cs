@@ -321,9 +321,17 @@ namespace Melrevio.ARM.Forms
                     m_InOutProtectBlocks.Sort(new BlockComparerByNum<CZGBlock>());
                 }
 
-                // Resets to the first mode after each load; if the index is already 0 no change
-                // event fires and the mode stays as it was.
-                toolStripComboBoxMode.SelectedIndex = 0;
+                // Resets to the first mode after each load and applies it to the newly built panels,
+                // also when the index is already 0.
+                m_Mode = default(GraphMatrixMode);
+                if (toolStripComboBoxMode.SelectedIndex == 0)
+                {
+                    toolStripComboBoxMode_SelectedIndexChanged(toolStripComboBoxMode, EventArgs.Empty);
+                }
+                else
+                {
+                    toolStripComboBoxMode.SelectedIndex = 0;
+                }
 			}
 		}
 
