@@ -177,6 +177,7 @@ namespace Melrevio.ARM.Forms
             catch (Exception ex)
             {
                 Melrevio.Common.Common.ShowError(Melrevio.Common.Properties.Resources.Melrevio_ARM_MemMapErrorMapSaving, ex);
+                return;
             }
             document.Save(fileName);
         }
@@ -188,9 +189,8 @@ namespace Melrevio.ARM.Forms
             document.XmlResolver = null;
             try
             {
-                // The list is cleared before the file is read. When loading fails the list stays
-                // empty while the tree keeps its old nodes.
-                m_Divisions.Clear();
+                // The list is cleared together with the tree, only once a MemoryMap element has
+                // been read. When loading fails both keep their old contents.
                 document.Load(fileName);
                 // Only the first MemoryMap element is read; each of its child nodes becomes one
                 // division.
@@ -198,6 +198,7 @@ namespace Melrevio.ARM.Forms
                 if (node != null)
                 {
                     // The tree is rebuilt only when a MemoryMap element exists.
+                    m_Divisions.Clear();
                     treeViewDivisions.Nodes.Clear();
                     for (int i = 0; i < node.ChildNodes.Count; i++)
                     {
@@ -222,12 +223,12 @@ namespace Melrevio.ARM.Forms
                         }
                     }
                 }
+                document.Save(fileName);
             }
             catch (Exception ex)
             {
                 Melrevio.Common.Common.ShowError(Melrevio.Common.Properties.Resources.Melrevio_ARM_MemMapErrorMapLoading, ex);
             }
-            document.Save(fileName);
         }
 
         private void toolStripButtonAddDiv_Click(object sender, EventArgs e)
