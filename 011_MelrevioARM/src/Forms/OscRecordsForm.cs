@@ -263,6 +263,11 @@ namespace Melrevio.ARM.Forms
 
         private void ConvertCompleteMethod(ConvertCompleteEventArgs e)
         {
+            if (InvokeRequired)
+            {
+                if (!Disposing) Invoke(new Action<ConvertCompleteEventArgs>(ConvertCompleteMethod), e);
+                return;
+            }
             // Only conversions started for viewing open the viewer; batch downloads convert
             // without it.
             if (!m_RealShowOscills.Contains(e.OscFileName)) return;
@@ -380,9 +385,9 @@ namespace Melrevio.ARM.Forms
             if (Directory.Exists(this._oscillsDir))
             {
                 var osdir = new DirectoryInfo(this._oscillsDir);
-                // Matches extensions of three characters starting with 'o', case-insensitively on
+                // Matches extensions of three characters starting with 'o' or 'a', case-insensitively on
                 // Windows.
-                FileInfo[] files = osdir.GetFiles("*.o??");
+                FileInfo[] files = osdir.GetFiles("*.o??").Concat(osdir.GetFiles("*.a??")).ToArray();
                 foreach (FileInfo fi in files)
                 {
                     string filename = fi.Name;
@@ -808,10 +813,9 @@ namespace Melrevio.ARM.Forms
                         string o = string.Empty;
                         if (osctag != null && osctag.Length >= 4)
                             o = osctag.Substring(2);
-                        // Here an empty number falls back to record 0 rather than being skipped,
-                        // and a non-numeric one throws.
-                        if (o != string.Empty)
-                            tag = Convert.ToInt32(o);
+                        // Items whose extension holds no record number are skipped.
+                        if (!int.TryParse(o, out tag))
+                            continue;
 
                         // Clearing bit tag%16 of word tag/16 in an all-ones mask marks just the
                         // checked records; record 35 clears bit 3 of word 2. A record number of
@@ -1124,12 +1128,14 @@ namespace Melrevio.ARM.Forms
                 // chosen in LoadOscill.
                 archfilename = Path.Combine(Path.GetDirectoryName(m_filesToArchieve.First()), archfilename);
 
+                bool zipped = false;
                 try
                 {
                     using (var zipper = new ZipPacker(archfilename, 0))
                     {
                         zipper.AddFiles(m_filesToArchieve).Zip();
                     }
+                    zipped = true;
                     Log.Info(Resources.OscRecordsForm2_AddFileToArchieve_Success + archfilename);
                 }
                 catch (Exception ex)
@@ -1138,11 +1144,13 @@ namespace Melrevio.ARM.Forms
                     Common.Common.ShowError(Resources.OscRecordsForm2_AddFileToArchieve_Error + ex.Message);
                 }
 
-                // The loose files are deleted whether or not the zip succeeded, so after a failed
-                // zip the downloads are gone too.
-                foreach (var file in m_filesToArchieve)
+                // The loose files are deleted only when the zip succeeded.
+                if (zipped)
                 {
-                    File.Delete(file);
+                    foreach (var file in m_filesToArchieve)
+                    {
+                        File.Delete(file);
+                    }
                 }
                 m_filesToArchieve.Clear();
                 // Clearing the flag here ends archive mode, so later downloads are converted
