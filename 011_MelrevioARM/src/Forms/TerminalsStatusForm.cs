@@ -103,7 +103,10 @@ namespace Melrevio.ARM.Forms
                         // panel of the same terminal.
                         splitContainer1.Panel1.Controls.RemoveAt(replaceablePanelIndex);
                         splitContainer1.Panel2.Controls.RemoveAt(replaceablePanelIndex);
-                        replaceablePanel.Dispose();
+                        if (!ReferenceEquals(replaceablePanel, terminal.TerminalStatusPanel))
+                        {
+                            replaceablePanel.Dispose();
+                        }
                         replaceablePanel = null;
                     }
                     //Добавление панели в Panel2
@@ -211,6 +214,7 @@ namespace Melrevio.ARM.Forms
             }
             if (_terminals.Contains(terminal))
             {
+                terminal = _terminals[_terminals.IndexOf(terminal)];
                 if (splitContainer1.Panel2.Controls.Contains(terminal.TerminalStatusPanel))
                 {
                     splitContainer1.Panel2.Controls.Remove(terminal.TerminalStatusPanel);
