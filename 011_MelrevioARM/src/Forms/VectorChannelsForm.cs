@@ -279,6 +279,7 @@ namespace Melrevio.ARM.Forms
                 // Setting the user font also sets the form font, and the grid inherits it unless
                 // its own cell style sets a font.
                 Font = value;
+                dataGridViewChanells.DefaultCellStyle.Font = value;
             }
         }
 
@@ -511,7 +512,11 @@ namespace Melrevio.ARM.Forms
             ((ISettingsSupport)this).SaveSettings(FormSettingsFileName);
 
             // Прячем вместо закрытия
-            e.Cancel = true;
+            if (e.CloseReason == CloseReason.UserClosing)
+            {
+                e.Cancel = true;
+                Hide();
+            }
         }
 #endregion Обработка событий формы
 
