@@ -656,20 +656,21 @@ namespace Melrevio.ARM.Forms
                     {
                         foreach (VectorData vd in graph.Vectors)
                         {
-                            Vectors[vd.VectorID].Graph = graph;
-                            tempList.Add(Vectors[vd.VectorID]);
+                            VectorData newvd = Vectors.First(t => t.VectorID == vd.VectorID);
+                            newvd.Graph = graph;
+                            tempList.Add(newvd);
                         }
                         graph.Vectors.Clear();
                         graph.Vectors.AddRange(tempList.ToArray());
-                        if (graph.U1 != null) graph.U1 = Vectors[graph.U1.VectorID];
-                        if (graph.U2 != null) graph.U2 = Vectors[graph.U2.VectorID];
+                        if (graph.U1 != null) graph.U1 = Vectors.First(t => t.VectorID == graph.U1.VectorID);
+                        if (graph.U2 != null) graph.U2 = Vectors.First(t => t.VectorID == graph.U2.VectorID);
                         tempList.Clear();
                     }
 
                     // Keep the previous selection by ID, again mapped onto the new objects.
                     foreach (var oldVectorID in oldVectorIDs)
                     {
-                        SelectedVectors.Add(Vectors[oldVectorID]);
+                        SelectedVectors.Add(Vectors.First(t => t.VectorID == oldVectorID));
                     }
                 }
 
@@ -708,6 +709,7 @@ namespace Melrevio.ARM.Forms
                 vectorChannelsForm.GraphicCount = 6;
                 vectorChannelsForm.Vectors = SelectedVectors;
                 vectorChannelsForm.Config = config;
+                vectorChannelsForm.GraphicChanellParamChangedHandler -= vectorChannelsForm_GraphicChanellParamChangedHandler;
                 vectorChannelsForm.GraphicChanellParamChangedHandler += vectorChannelsForm_GraphicChanellParamChangedHandler;
             }
             if (vectorGraphParamsForm != null)
@@ -717,6 +719,7 @@ namespace Melrevio.ARM.Forms
                 vectorGraphParamsForm.GraphicCount = 0;
                 vectorGraphParamsForm.Vectors = Vectors;
                 vectorGraphParamsForm.GraphicCount = 6;
+                vectorGraphParamsForm.GraphicParamChangedHandler -= vectorsForm_GraphicParamChangedHandler;
                 vectorGraphParamsForm.GraphicParamChangedHandler += vectorsForm_GraphicParamChangedHandler;
             }
         }
