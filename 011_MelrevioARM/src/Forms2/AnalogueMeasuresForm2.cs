@@ -746,8 +746,8 @@ namespace Melrevio.ARM.Forms2
 					// Rows tagged with an arccosine-mode chain have no meaningful angle, so a dash
 					// is shown in place of it.
 					var flag = listViewMeasures.Items[index].Tag != null &&
-					           ((CzgChain2) ((object[]) listViewMeasures.Items[index].Tag)[1]).SensorInputMode.Equals(
-						           InputSensorMode.Arccosine);
+					           ((object[]) listViewMeasures.Items[index].Tag)[1] is CzgChain2 tagChain &&
+					           tagChain.SensorInputMode.Equals(InputSensorMode.Arccosine);
 					listViewItem.SubItems[1].Text = primary;
 					listViewItem.SubItems[2].Text = chAmpAbs;
 					listViewItem.SubItems[3].Text = chAmp;
