@@ -110,8 +110,11 @@ namespace Melrevio.ARM.Forms2
 					// Merges the block-name cell across all of the block's rows. Example: a first
 					// block with 3 circuits fills rows 0–2, then no = 4, RowSpan = 4 − 1 − 0 = 3,
 					// and iStart = 3.
-					var cell = (DataGridViewTextBoxCellEx) this.dataGridViewDelays[1, iStart];
-					cell.RowSpan = no - 1 - iStart;
+					if (no - 1 > iStart)
+					{
+						var cell = (DataGridViewTextBoxCellEx) this.dataGridViewDelays[1, iStart];
+						cell.RowSpan = no - 1 - iStart;
+					}
 					iStart = no - 1;
 				}
 			}
