@@ -51,8 +51,9 @@ namespace Melrevio.ARM.Forms2
 				    m_terminal = value;
 					if(m_terminal != null)
                     {
-                        InitializeConfig(m_terminal, m_terminal.Config81);
                         SamplesCount = m_terminal.Config.WorkingFrequency.CountSamples;
+                        InitializeForm();
+                        InitializeConfig(m_terminal, m_terminal.Config81);
                     }
 				}
 			}
@@ -123,9 +124,8 @@ namespace Melrevio.ARM.Forms2
 
 		private void InitializeForm()
 		{
-			// Runs from the constructor, before Term is assigned, so the column count always comes
-			// from the default of 24; a different CountSamples only changes how many columns the
-			// handler fills.
+			// Runs from the constructor with the default of 24 columns, and again when Term is
+			// assigned so the column count follows the terminal's CountSamples.
 			dataGridView.ColumnCount = SamplesCount;
 			// Twenty section rows, then the minimum-time row (20), a thin black separator (21) and
 			// the interrupt-time row (22); later code indexes these rows by number, so AreaCount
