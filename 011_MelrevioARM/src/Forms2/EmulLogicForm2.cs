@@ -154,11 +154,13 @@ namespace Melrevio.ARM.Forms2
         public Terminal Term
         {
             // The configuration is rebuilt only when a different terminal is assigned. Setting
-            // null just clears the reference.
+            // null just clears the reference after detaching the handler from the old terminal.
             set
             {
                 if (_term != value)
                 {
+                    if (_term != null)
+                        _term.Emulator.EmulatorCommandHandler -= Emulator_EmulatorCommandHandler;
                     _term = value;
                     if (_term != null)
                         InitializeConfig(_term, _term.Config as CzgConfig2);
@@ -582,10 +584,11 @@ namespace Melrevio.ARM.Forms2
                         }
                         groupBoxService.Visible = checkedListBoxService.Items.Count > 0;
                         // The height fits the item count plus two extra rows. It reads the
-                        // rectangle of item 0, so it assumes at least one item remains.
-                        groupBoxService.Height = groupBoxService.PreferredSize.Height +
-                                                 checkedListBoxService.GetItemRectangle(0).Height*
-                                                 (checkedListBoxService.Items.Count + 2);
+                        // rectangle of item 0, so it is set only when at least one item remains.
+                        if (checkedListBoxService.Items.Count > 0)
+                            groupBoxService.Height = groupBoxService.PreferredSize.Height +
+                                                     checkedListBoxService.GetItemRectangle(0).Height*
+                                                     (checkedListBoxService.Items.Count + 2);
                     }
 
                     //Готовность виртуальных входных сигналов
@@ -797,8 +800,9 @@ namespace Melrevio.ARM.Forms2
                         gbSettingGroups.Visible = false;
                 }
             }
-            // The handler is added on every call, including each UpdateConfig and each change of
-            // Term. FormClosing removes it once. Term is used here even when config is null.
+            // Any earlier subscription is removed first, so the handler is attached once.
+            // FormClosing removes it. Term is used here even when config is null.
+            Term.Emulator.EmulatorCommandHandler -= Emulator_EmulatorCommandHandler;
             Term.Emulator.EmulatorCommandHandler += Emulator_EmulatorCommandHandler;
             Term.Emulator.Init();
         }
@@ -1077,7 +1081,7 @@ namespace Melrevio.ARM.Forms2
             foreach (ItemData item in checkedListBoxProtects.Items)
             {
                 Term.Emulator.WriteBit(EmulBufferType.Logic, item.Index, false,
-                    item.Index == checkedListBoxProtects.Items.Count - 1);
+                    item == checkedListBoxProtects.Items[checkedListBoxProtects.Items.Count - 1]);
             }
             // Unchecking the items afterwards fires checkedListBoxProtects_ItemCheck, which can
             // write each output again.
