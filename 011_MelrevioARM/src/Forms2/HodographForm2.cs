@@ -632,9 +632,9 @@ namespace Melrevio.ARM.Forms2
 
                                 zLocus.czgProtect = protect;
                                 // All phases of one protection share a colour; colorIndex only
-                                // advances per Z protection. Past sixteen such protections this
-                                // indexing leaves the VectorColors array.
-                                zLocus.Color = VectorColors[colorIndex];
+                                // advances per Z protection. Past sixteen such protections the
+                                // colours repeat from the start of VectorColors.
+                                zLocus.Color = VectorColors[colorIndex % VectorColors.Length];
                                 zLocus.EndType = toolStripButtonPoint.Checked ? VectEndType.Point : VectEndType.Arrow;
                                 zLocus.IsZVect = terminal.Config91.Versions[CZGVersionType.CZG] >= "4.2.0.0";
 
