@@ -215,10 +215,11 @@ namespace Melrevio.ARM.Forms2
         {
             try
             {
-                // The handler is attached each time a config is applied, including through
-                // UpdateConfig, but FormClosed detaches it only once. Term must already hold the
+                // The handler is detached and attached again each time a config is applied,
+                // including through UpdateConfig, so it is held once. Term must already hold the
                 // terminal at this point, because the handler is attached through Term rather than
                 // the terminal parameter.
+                Term.TestRelayManager.CompleteHandler -= TestRelayManager_CompleteHandler;
                 Term.TestRelayManager.CompleteHandler += TestRelayManager_CompleteHandler;
 
                 // Without a test relay output nothing can be written, so the error icon is placed
