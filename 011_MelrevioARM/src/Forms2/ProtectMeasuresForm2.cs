@@ -409,7 +409,9 @@ namespace Melrevio.ARM.Forms2
         {
             // The combo index is 1-based while Protects is 0-based. When the description is not
             // loaded yet, the timer is re-enabled and the build is retried later.
-            if (((ProtectItem)toolStripComboBoxProtects.SelectedItem).Index - 1 >= m_Terminal.MapMeasurements.ProtectsDescription.Protects.Count || czgprotect == null)
+            if (czgprotect == null)
+                return;
+            if (SelectIndexProtect - 1 >= m_Terminal.MapMeasurements.ProtectsDescription.Protects.Count)
             {
                 timerUpdate.Enabled = true;
                 return;
@@ -579,6 +581,7 @@ namespace Melrevio.ARM.Forms2
 
             // The first input becomes the base vector by default. With no inputs, the base is
             // cleared.
+            m_BaseNum = -1;
             BaseNum = listViewInput.Items.Count > 0 ? 0 : -1;
         }
 
@@ -1294,9 +1297,9 @@ namespace Melrevio.ARM.Forms2
             // count is then reset for the next configuration change.
             if (TimerCount >= 2)
             {
-                CreateProtectParams_4_x_x_x(CzgProtect);
                 timerUpdate.Enabled = false;
                 TimerCount = 0;
+                CreateProtectParams_4_x_x_x(CzgProtect);
 
                 EndBatchChanging();
             }
@@ -1607,7 +1610,7 @@ namespace Melrevio.ARM.Forms2
                 foreach (CzgChain2 phaseChain in phChainGr.Chains)
                 {
                     AnalogueData currData = analogueDataList.FirstOrDefault(anData => anData.Phase == phaseChain);
-                    if (currData != null)
+                    if (currData != null && ind < listViewInput.Items.Count)
                     {
                         string abs = "  " + string.Format("{0:F" + Settings.Default.Digits + "}", currData.Ch_amp_abs);
                         string rel = "  " + string.Format("{0:F" + Settings.Default.Digits + "}", currData.Ch_amp);
@@ -1697,7 +1700,11 @@ namespace Melrevio.ARM.Forms2
             // not rotated.
             if (BaseNum != -1 && BaseNum < 1000)
             {
-                baseValue = analogueInputs[this.protectDesc.AnalogueInputs[BaseNum].Number - 1].Angle;
+                var baseInput = protectDesc.AnalogueInputs.Where(input => input.Number >= 1 && input.Number <= analogueInputs.Count &&
+                    (m_Terminal.MapMeasurements.ConfigDescription.DescriptionBuffersVersion < 2 || input.Visible) &&
+                    m_Terminal.MapMeasurements.AnaloguesDescription.AnalogueInputs.Count > input.Number - 1).ElementAtOrDefault(BaseNum);
+                if (baseInput != null)
+                    baseValue = analogueInputs[baseInput.Number - 1].Angle;
             }
 
             string val = string.Empty;
