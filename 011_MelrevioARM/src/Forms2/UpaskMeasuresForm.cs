@@ -62,9 +62,12 @@ namespace Melrevio.ARM.Forms2 {
                 _term = value;
                 if (_term != null) {
                     // Block 143 is the measurement memory that RequestState reads; setting null
-                    // leaves the old block and timer in place.
+                    // stops the timer and clears the block.
                     lzgMemoryBlock = _term.MemMapManager[143];
                     InitializeConfig(_term, _term.Config91);
+                } else {
+                    DisposeTimer();
+                    lzgMemoryBlock = null;
                 }
             }
         }
