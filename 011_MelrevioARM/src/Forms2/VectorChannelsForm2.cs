@@ -67,8 +67,8 @@ namespace Melrevio.ARM.Forms2 {
 
                                 m_Vectors.Add(vector);
 
-                                // The row is added in list order, so row index i matches
-                                // m_Vectors[i]; UpdateVectorMeasures relies on this. Graph.ID is
+                                // The row's Tag holds its vector; UpdateVectorMeasures finds
+                                // rows by it. Graph.ID is
                                 // used directly as the combo index, since index 0 is "no graph"
                                 // and graphic N sits at index N.
                                 int idx = dataGridViewChanells.Rows.Add(new object[]
@@ -209,10 +209,11 @@ namespace Melrevio.ARM.Forms2 {
         #endregion
         #region Публичные/внутренние методы
         public void UpdateVectorMeasures() {
-            // Row i is assumed to show m_Vectors[i], which holds while the grid is unsorted; after
-            // sorting by another column, values can land in the wrong rows.
+            // Each vector's row is found by its Tag, so values stay in the right rows after
+            // sorting by another column.
             for (int i = 0; i < m_Vectors.Count; i++) {
                 if (m_Vectors[i] != null) {
+                    int rowIdx = FindVectorRow(m_Vectors[i], i);
                     double U1angle = 0;
                     double U2angle = 0;
 
@@ -230,8 +231,8 @@ namespace Melrevio.ARM.Forms2 {
                     }
 
                     // Обновляем значения в таблице
-                    if ((dataGridViewChanells.Rows.Count > i)) {
-                        dataGridViewChanells.Rows[i].Cells[ColumnValue.Index].Value =
+                    if ((dataGridViewChanells.Rows.Count > rowIdx)) {
+                        dataGridViewChanells.Rows[rowIdx].Cells[ColumnValue.Index].Value =
                             $"{GetVector(m_Vectors[i]).Value:F5}";
                     }
                     else {
@@ -260,11 +261,20 @@ namespace Melrevio.ARM.Forms2 {
                         angle = 0;
                     }
 
-                    if ((dataGridViewChanells.Rows.Count > i)) {
-                        dataGridViewChanells.Rows[i].Cells[ColumnAngle.Index].Value = $"{angle:F2}";
+                    if ((dataGridViewChanells.Rows.Count > rowIdx)) {
+                        dataGridViewChanells.Rows[rowIdx].Cells[ColumnAngle.Index].Value = $"{angle:F2}";
                     }
                 }
             }
+        }
+
+        private int FindVectorRow(VectorData2 vector, int fallback) {
+            foreach (DataGridViewRow row in dataGridViewChanells.Rows) {
+                if (ReferenceEquals(row.Tag, vector)) {
+                    return row.Index;
+                }
+            }
+            return fallback;
         }
 
         /// <summary>
