@@ -94,6 +94,9 @@ namespace Melrevio.ARM.Forms2
                 {
                     _GraphicCount = value;
 
+                    _fillingRows = true;
+                    try
+                    {
                     dataGridView.Rows.Clear();
                     for (int i = 0; i < _GraphicCount; i++)
                     {
@@ -124,6 +127,11 @@ namespace Melrevio.ARM.Forms2
                                 dataGridView.Rows[item.ID - 1].Cells[2].Value = ColumnU2.Items[item.U2.VectorID + 1];
                         }
                     }
+                    }
+                    finally
+                    {
+                        _fillingRows = false;
+                    }
 
                 }
             }
@@ -145,6 +153,8 @@ namespace Melrevio.ARM.Forms2
         private const string BackgroundColorArgb = "BackgroundColorArgb";
 
         public int columnsU_SelectedIndex = -1;
+
+        private bool _fillingRows = false;
 
         /// <summary>
         /// Конструктор
@@ -183,7 +193,7 @@ namespace Melrevio.ARM.Forms2
 
         private void dataGridView_CellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
-            if (e.RowIndex >= 0)
+            if (e.RowIndex >= 0 && !_fillingRows && (e.ColumnIndex == BaseU1ColumnIndex || e.ColumnIndex == BaseU2ColumnIndex))
             {
                 var isSelectedBaseU1 = e.ColumnIndex == BaseU1ColumnIndex;
                 // BaseU1 and BaseU2 are sent as combo index minus one, so the first vector is 0
