@@ -637,7 +637,7 @@ namespace Melrevio.ARM.Forms2
                     }
                     // After the first graph is filled, every input vector is added to the
                     // selection, whether it is on a graph or not.
-                    SelectedVectors.AddRange(Vectors.Where(vector => vector.VectorType == MeasureVectorType.Input));
+                    SelectedVectors.AddRange(Vectors.Where(vector => vector.VectorType == MeasureVectorType.Input && !SelectedVectors.Contains(vector)).ToList());
                     #endregion
 
                     #region Поще графиков с пользовательскими векторными величинами
@@ -741,6 +741,7 @@ namespace Melrevio.ARM.Forms2
                 vectorChannelsForm.GraphicCount = 6;
                 vectorChannelsForm.Vectors = SelectedVectors;
                 vectorChannelsForm.Config = config;
+                vectorChannelsForm.GraphicChanellParamChangedHandler -= vectorChannelsForm_GraphicChanellParamChangedHandler;
                 vectorChannelsForm.GraphicChanellParamChangedHandler += vectorChannelsForm_GraphicChanellParamChangedHandler;
             }
 
@@ -753,6 +754,7 @@ namespace Melrevio.ARM.Forms2
                 vectorGraphParamsForm.Vectors = Vectors;
                 vectorGraphParamsForm.VectorGraphParamsLoad(Path.GetDirectoryName(FormSettingsFileName));
                 vectorGraphParamsForm.GraphicCount = 6;
+                vectorGraphParamsForm.GraphicParamChangedHandler -= vectorsForm_GraphicParamChangedHandler;
                 vectorGraphParamsForm.GraphicParamChangedHandler += vectorsForm_GraphicParamChangedHandler;
             }
         }
@@ -992,10 +994,10 @@ namespace Melrevio.ARM.Forms2
             int heightLine = 0;
             using (Graphics formGraphics = Graphics.FromImage(new Bitmap(width, graph.GraphControl.Height)))
             {
-                // Max on graph.Vectors throws on an empty sequence, so the graph must hold at
-                // least one vector.
+                // An empty graph.Vectors gives a name width of 0, so the column header sets the
+                // width.
                 var maxLength1 = Math.Max(formGraphics.MeasureString(Resources.VectorsForm2_Vector, Font).Width,
-                    graph.Vectors.Max(x => formGraphics.MeasureString(x.Name, Font).Width));
+                    graph.Vectors.Select(x => formGraphics.MeasureString(x.Name, Font).Width).DefaultIfEmpty(0f).Max());
 
                 width3 = Math.Max((int)formGraphics.MeasureString(NOStr, Font).Width, 30);
 
