@@ -124,6 +124,8 @@ namespace Melrevio.ARM
                 // subscriptions already in place.
                 if (_Term != value)
                 {
+                    if (_Term != null && value != null)
+                        _Term.MemoryReader.ExplicitRemove(this);
                     _Term = value;
                     if (_Term != null)
                     {
