@@ -1006,6 +1006,8 @@ namespace Melrevio.ARM
                 // null keeps the current data.
                 if (_Term != value)
                 {
+                    if (_Term != null)
+                        _Term.MemoryReader.ExplicitRemove((ISubscriber)this);
                     _Term = value;
                     if (_Term != null)
                         InitializeConfig(_Term, _Term.Config as CZGConfig);
