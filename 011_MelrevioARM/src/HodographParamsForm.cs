@@ -92,6 +92,9 @@ namespace Melrevio.ARM
                 if (m_czgConfig == null)
                     return;
 
+                comboBoxProtects.Items.Clear();
+                dataGridViewUst.Rows.Clear();
+
                 // Only protections of type PS whose graph index is a Z graph are listed.
                 foreach (CZGProtect czgProtect in m_czgConfig.ProtectList.Where(t => t.ProtectType == CZGProtectType.Protect &&
                                                ZGraphFactory.IsZ(t.LZGProtect.Index)))
