@@ -137,10 +137,15 @@ namespace Melrevio.ARM {
 
     void DownLoadFilesManager_LoadCompleteHandler(object sender, EventArgs e) {
       // The terminal is re-read from the current tree selection when loading completes, not taken
-      // from the one that started the download. If nothing is selected, this returns before the
-      // cleanup at the end, so the manager stays non-null and blocks later downloads.
+      // from the one that started the download. If nothing is selected, the shared state is reset
+      // and nothing is archived.
       var terminal = CurrTreeSelTerminal as Terminal;
-      if (terminal == null) return;
+      if (terminal == null) {
+        _firmwareFiles.Clear();
+        _firmwareDownloadManager.LoadCompleteHandler -= DownLoadFilesManager_LoadCompleteHandler;
+        _firmwareDownloadManager = null;
+        return;
+      }
       Log.Info(ARM.Properties.Resources.MainForm_DownLoadFilesManager_LoadCompleteHandler_ArchivingFirmware, terminal.GetCaption());
 
       // Only files that were actually downloaded into the local firmware directory are archived.
@@ -203,7 +208,12 @@ namespace Melrevio.ARM {
 
     void ConfigDownLoadFilesManager_LoadCompleteHandler(object sender, EventArgs e) {
       var terminal = CurrTreeSelTerminal as Terminal;
-      if (terminal == null) return;
+      if (terminal == null) {
+        _configFiles.Clear();
+        _configDownloadFileManager.LoadCompleteHandler -= ConfigDownLoadFilesManager_LoadCompleteHandler;
+        _configDownloadFileManager = null;
+        return;
+      }
 
       var localPaths = _configFiles.Select(x => Path.Combine(terminal.FullTerminalConfigBackupDir, Path.GetFileName(x))).Where(File.Exists).ToList();
       var saveFileDialog = new SaveFileDialog();
@@ -241,10 +251,11 @@ namespace Melrevio.ARM {
             Log.Info(
               ARM.Properties.Resources.MainForm_ConfigDownLoadFilesManager_LoadCompleteHandler_ConfigSaved, terminal.GetCaption());
           } catch (Exception exc) {
-            // Unlike the firmware path, an archiving error here is only logged and not shown to
-            // the user.
+            // An archiving error is logged and shown to the user.
             Log.Error(ARM.Properties.Resources.MainForm_DownLoadFilesManager_LoadCompleteHandler_ErrorArchiving +
               exc.Message);
+            Melrevio.Common.Common.ShowError(ARM.Properties.Resources.MainForm_DownLoadFilesManager_LoadCompleteHandler_ErrorArchiving,
+              exc.Message.TrimEnd(Environment.NewLine.ToCharArray()));
           }
         }
       }
