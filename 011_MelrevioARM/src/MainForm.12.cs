@@ -370,9 +370,9 @@ namespace Melrevio.ARM
                             {
                                 var fnameGroup = string.Empty;
                                 GetGroupFileName(settings, fileToOpen, fpreffix, fextension, out fnameGroup);
-                                // Unlike the text path, Word group files are not added to
-                                // fileNamesGroupReports. Printing therefore falls back to the
-                                // single file name.
+                                // As on the text path, Word group files are added to
+                                // fileNamesGroupReports, so printing uses the group files.
+                                fileNamesGroupReports.Add(fnameGroup);
                                 gen.GenerateReport2(terminal.Config91, fnameGroup, settings);
                                 if (!File.Exists(fnameGroup))
                                 {
@@ -489,6 +489,10 @@ namespace Melrevio.ARM
                         // Later steps, such as selection, act on the node that is really in the
                         // tree.
                         treeNode = tn;
+                    }
+                    else
+                    {
+                        tree.Nodes.Insert(i, treeNode);
                     }
                 }
                 else
