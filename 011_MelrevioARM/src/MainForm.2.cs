@@ -369,9 +369,8 @@ namespace Melrevio.ARM
                                        && !m_CurrTreeSelTerminal.Emulation
                                        && m_CurrTreeSelTerminal.WorkMode == TerminalE3.TerminalWorkMode.Online &&
                                         !BaseTerminal.FormADCOpened;
-            // A direct cast, so a selected terminal of another type throws here; null passes
-            // through.
-            var terminal = (TerminalE3.Terminal)m_CurrTreeSelTerminal;
+            // A selected terminal of another type gives null here, as does no selection.
+            var terminal = m_CurrTreeSelTerminal as TerminalE3.Terminal;
             // The null-conditional chain compared with true treats a missing config file or empty
             // set list as false.
             toolStripMenuItemWriteSet.Enabled = actWriteSettings.Enabled && terminal?.ShConfigFile?.SettingSetList.Any() == true &&
