@@ -441,18 +441,18 @@ namespace Melrevio.ARM
                            Features.PngFileExtension;
             }
 
-            // The clipboard contents are read here, ahead of the capture. The save below works
-            // only on this object, so the order of these three steps decides which image ends up
-            // in the file.
-            var tempC = Clipboard.GetDataObject();
+            // The clipboard contents are read after the capture. The save below works only on
+            // that object, so the order of these three steps decides which image ends up in the
+            // file.
             // Shift+PrintScreen is sent to the foreground window, so focus must still be on this
             // form when the keystroke lands. SendWait only waits for the keystroke to be
             // processed. It does not wait for the clipboard to be filled, so the fixed pause gives
             // the capture time to arrive before the image is read.
             SendKeys.SendWait("+{PRTSC}");
             Thread.Sleep(2000);
+            var tempC = Clipboard.GetDataObject();
 
-            // The bitmap is taken from the data object read before the keystroke. If the clipboard
+            // The bitmap is taken from the data object read after the pause. If the clipboard
             // held no bitmap then, nothing is saved. If fileName stayed empty because no branch
             // above matched, the capture is also dropped without a message.
             if (tempC != null && tempC.GetDataPresent(DataFormats.Bitmap))
@@ -478,14 +478,15 @@ namespace Melrevio.ARM
             try
             {
                 bool isE1 = terminal is TerminalE1;
-                // The password is read before the dialog is shown. For E1 terminals the value must
+                // The password is read after the dialog is closed. For E1 terminals the value must
                 // parse as a 16-bit unsigned number, 0 to 65535, or the write is refused.
-                string password = pass.SimplePassword;
+                string password = null;
                 pass.BringToFront();
                 if (isE1)
                 {
                     if (pass.ShowDialog() != DialogResult.OK)
                         return;
+                    password = pass.SimplePassword;
                     ushort flasherPass;
                     if (!ushort.TryParse(password, out flasherPass))
                     {
