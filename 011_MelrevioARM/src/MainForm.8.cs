@@ -173,20 +173,22 @@ namespace Melrevio.ARM
                         // Nodes are added through InvokeControlAction because this handler may run
                         // off the UI thread. Later RemoveFormFromTreeNode calls then edit a node
                         // that is already in the tree.
+                        SetMenuFormProps(ref xmlMenuFormModes, treeNode);
+
+                        // The root's Tag is replaced after SetMenuFormProps, so the root itself
+                        // carries FormMode.None and a reference to the terminal.
+                        treeNode.Tag = new ARMMenuInfo(treeNode.Tag as XmlCommon, FormMode.None, actTerm);
+
                         ControlUtils.InvokeControlAction(treeViewTerminalMenu, tree =>
                         {
                             tree.BeginUpdate();
                             tree.Nodes.Add(treeNode);
                             tree.EndUpdate();
                         });
-
-                        SetMenuFormProps(ref xmlMenuFormModes, treeNode);
-
-                        // The root's Tag is replaced after SetMenuFormProps, so the root itself
-                        // carries FormMode.None and a reference to the terminal.
-                        treeNode.Tag = new ARMMenuInfo(treeNode.Tag as XmlCommon, FormMode.None, actTerm);
                     }
 
+                    ControlUtils.InvokeControlAction(treeViewTerminalMenu, tree =>
+                    {
                     // Mini-logic work mode uses its own pruning, and none of the format-based
                     // rules below apply to it.
                     if (actTerm.WorkMode == TerminalE3.TerminalWorkMode.eMiniLogic)
@@ -580,6 +582,7 @@ namespace Melrevio.ARM
 
                         RemoveEmptyGroupsFromTreeNode(treeNode);//удаление пустых кнопок
                     }
+                    });
 
                     //передача списка форм терминалу!
                     actTerm.TermForms.Clear();
@@ -594,7 +597,7 @@ namespace Melrevio.ARM
                     // the terminal's list.
                     if (actTerm.WorkMode == TerminalE3.TerminalWorkMode.DebugSh)
                     {
-                        DeleteNodesForDebugSh(actTerm);
+                        ControlUtils.InvokeControlAction(treeViewTerminalMenu, tree => DeleteNodesForDebugSh(actTerm));
                     }
 
                     bool currentTerminalNeedUpdate = false;
