@@ -52,6 +52,7 @@ namespace Melrevio.ARM
                 // the mutex, before reporting that another instance is running.
                 for (int i = 0; i < 3; i++)
                 {
+                    mutex.Dispose();
                     Thread.Sleep(1000);
                     mutex = new Mutex(true, @"Melrevio.ARM.Mutex{94C628C9-A87B-4F3D-BC71-2C5153A1D8CF}", out createdNew);
                     if (createdNew)
