@@ -224,7 +224,7 @@ namespace Melrevio.ARM
             if (e.RowIndex >= 0)
             {
                 DataGridViewRow row = dataGridView.Rows[e.RowIndex];
-                this.OnGraphicParamChanged(new GraphicParamChangedEventArgs(e.RowIndex + 1, ColumnU1.Items.IndexOf(row.Cells[BaseU1ColumnIndex].Value) - 1, ColumnU2.Items.IndexOf(row.Cells[BaseU2ColumnIndex].Value) - 1));
+                this.OnGraphicParamChanged(new GraphicParamChangedEventArgs(Convert.ToInt32(row.Cells[ColumnNoGraph.Index].Value), ColumnU1.Items.IndexOf(row.Cells[BaseU1ColumnIndex].Value) - 1, ColumnU2.Items.IndexOf(row.Cells[BaseU2ColumnIndex].Value) - 1));
             }
         }
 
