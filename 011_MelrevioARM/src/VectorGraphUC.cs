@@ -78,6 +78,10 @@ namespace Melrevio.ARM
                     break;
                   case 3:
                     newHeight = (panelResolution - 6 * margin ) / 3;
+                    // One row of three is capped by the short side; the 2+1 layout is used when it
+                    // gives larger squares.
+                    if (newHeight > panelResolutionAux - 2 * margin)
+                        newHeight = panelResolutionAux - 2 * margin;
                     if (newHeight < (panelResolutionAux - 2 * margin * 2) / 2)
                         newHeight = (panelResolutionAux - 2 * margin * 2) / 2;
                     break;
