@@ -459,7 +459,11 @@ namespace Arm4.Model
                     }
                     actions.Add(action.ActionMessage);
                 }
-                SendRequest(AclCommand.AMC_EXIT_APPLY_CHANGES);
+                if (!SendRequest(AclCommand.AMC_EXIT_APPLY_CHANGES).IsSuccess())
+                {
+                    AmcClose();
+                    throw new InfoException(Cfg.Properties.Resources.ErrorSaving);
+                }
                 return true;
             }
             catch { actions.Clear(); return false; }
