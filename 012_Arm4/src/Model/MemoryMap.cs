@@ -186,6 +186,8 @@ namespace Arm4.Model
             if (protectLevel > Melrevio.Common.ModbusProtectLevel.None && client.ProtectMaster == null)
                 return false;
             //получение адресов буферов до добавления микрооффста
+            if (BinarySlowLogicBuffer == null || DoublePointSlowLogicBuffer == null || AnalogSlowLogicBuffer == null)
+                return false;
             var binBufAddress = BinarySlowLogicBuffer.Address;
             var dblBufAddress = DoublePointSlowLogicBuffer.Address;
             var anlBufAddress = AnalogSlowLogicBuffer.Address;
