@@ -1,6 +1,7 @@
 using Cfg.Properties;
 using System;
 using System.ComponentModel.DataAnnotations;
+using System.Globalization;
 using System.Text;
 using System.Xml;
 
@@ -23,12 +24,12 @@ namespace Arm4.Model.Mini
         public DoubleSettingDesc(MiniCfg miniCfg, XmlElement element) :
             base(miniCfg, element, SettingType.@double)
         {
-            // Dots become commas so "0.5" parses as "0,5" under a culture with a comma separator.
-            // Convert uses the current culture.
-            Default = Convert.ToDouble(element.Attributes["default"].Value.Replace('.', ','));
-            Min = Convert.ToDouble(element.Attributes["min"].Value.Replace('.', ','));
-            Max = Convert.ToDouble(element.Attributes["max"].Value.Replace('.', ','));
-            Step = Convert.ToDouble(element.Attributes["step"].Value.Replace('.', ','));
+            // Commas become dots so "0,5" parses as "0.5".
+            // Convert uses the invariant culture.
+            Default = Convert.ToDouble(element.Attributes["default"].Value.Replace(',', '.'), CultureInfo.InvariantCulture);
+            Min = Convert.ToDouble(element.Attributes["min"].Value.Replace(',', '.'), CultureInfo.InvariantCulture);
+            Max = Convert.ToDouble(element.Attributes["max"].Value.Replace(',', '.'), CultureInfo.InvariantCulture);
+            Step = Convert.ToDouble(element.Attributes["step"].Value.Replace(',', '.'), CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -48,9 +49,9 @@ namespace Arm4.Model.Mini
 
         public override object ValidData(object data)
         {
-            // Uses the same dot-to-comma step: "1.25" becomes "1,25". The range check is
+            // Uses the same comma-to-dot step: "1,25" becomes "1.25". The range check is
             // inclusive.
-            double val = double.Parse(((string)data).Replace('.', ','));
+            double val = double.Parse(((string)data).Replace(',', '.'), CultureInfo.InvariantCulture);
             if ((val < Min) || (val > Max))
                 throw new ValidationException(string.Format(Resources.TheValueMustBeInTheRange, Min, Max));
             return val;
