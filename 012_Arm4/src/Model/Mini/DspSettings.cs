@@ -3,6 +3,7 @@ using Melrevio.Base.Extensions;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -54,10 +55,10 @@ namespace Arm4.Model.Mini
             switch (element.Attributes["type"].Value)
             {
                 case "float":
-                    // The dot is turned into a comma, so parsing succeeds only under a culture
-                    // whose decimal separator is a comma; "0.5" becomes "0,5".
-                    float minFloat = float.Parse(element.Attributes["min"].Value.Replace('.', ','));
-                    float maxFloat = float.Parse(element.Attributes["max"].Value.Replace('.', ','));
+                    // Commas become dots and the invariant culture is used, so "0.5" and "0,5"
+                    // both parse as 0.5 under any culture.
+                    float minFloat = float.Parse(element.Attributes["min"].Value.Replace(',', '.'), CultureInfo.InvariantCulture);
+                    float maxFloat = float.Parse(element.Attributes["max"].Value.Replace(',', '.'), CultureInfo.InvariantCulture);
                     var floatSettingDesc = new FloatSettingDesc(Owner, minFloat, maxFloat);
                     foreach (var set in _list)
                         set.Add(new Setting<float>(this, element, floatSettingDesc));
@@ -82,8 +83,8 @@ namespace Arm4.Model.Mini
                         set.Add(new Setting<uint>(this, element, uintSettingDesc));
                     break;
                 case "double":
-                    double minDouble = double.Parse(element.Attributes["min"].Value.Replace('.', ','));
-                    double maxDouble = double.Parse(element.Attributes["max"].Value.Replace('.', ','));
+                    double minDouble = double.Parse(element.Attributes["min"].Value.Replace(',', '.'), CultureInfo.InvariantCulture);
+                    double maxDouble = double.Parse(element.Attributes["max"].Value.Replace(',', '.'), CultureInfo.InvariantCulture);
                     var doubleSettingDesc = new DoubleSettingDesc(Owner, minDouble, maxDouble);
                     foreach (var set in _list)
                         set.Add(new Setting<double>(this, element, doubleSettingDesc));
