@@ -206,7 +206,7 @@ namespace Arm4.Model.Mini
             {
                 // Raises the change event only on a real change, so setting the same value again
                 // stays quiet.
-                if (!_dataParam.Value.Equals(value))
+                if (!EqualityComparer<T>.Default.Equals(_dataParam.Value, value))
                 {
                     _dataParam.Value = value;
                     _owner.OnConfigChanged?.Invoke(this, null);
