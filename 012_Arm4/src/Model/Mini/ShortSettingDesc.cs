@@ -38,7 +38,10 @@ namespace Arm4.Model.Mini
         public override object ValidData(object data)
         {
             // short.Parse rejects text outside -32768..32767.
-            return short.Parse((string)data);
+            short value = short.Parse((string)data);
+            if (value < Min || value > Max)
+                throw new ValidationException(string.Format(Resources.TheValueMustBeInTheRange, Min, Max));
+            return value;
         }
 
         public override byte[] ConvertToBytes(object data)
