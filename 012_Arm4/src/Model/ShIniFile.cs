@@ -18,7 +18,7 @@ namespace Arm4.Model
 
         public string ActiveSettingGroupTitle
         {
-            get { return SettingsGroups.Any() ? SettingsGroups[ActiveSettingsGroup].Description : null; }
+            get { return ActiveSettingsGroup >= 0 && ActiveSettingsGroup < SettingsGroups.Count ? SettingsGroups[ActiveSettingsGroup].Description : null; }
         }
 
         public List<SettingSet> SettingsGroups { get; } = new List<SettingSet>();
@@ -57,7 +57,7 @@ namespace Arm4.Model
             {
                 ActiveSettingsGroup = GetIntParameterValue(groupList, "UseSet") - 1;
                 foreach (var record in groupList.Records.Where(record => record.Key.StartsWith("S")))
-                    SettingsGroups.Add(new SettingSet(record.Parameters[0], string.IsNullOrEmpty(record.Parameters[1]) ? record.Key.Substring(1) : record.Parameters[1]));
+                    SettingsGroups.Add(new SettingSet(record.Parameters[0], record.Parameters.Count < 2 || string.IsNullOrEmpty(record.Parameters[1]) ? record.Key.Substring(1) : record.Parameters[1]));
             }
 
             var project = doc.GetSection("Project");
