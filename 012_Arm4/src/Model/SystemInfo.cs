@@ -79,6 +79,7 @@ namespace Arm4.Model
             CfgAndHdrFileSize += BitConverter.ToInt32(data, offset);
             if (isPowerViewer)
             {
+                int savedOffset = offset;
                 offset += 4;
                 TempAmplifierBlock.Clear();
                 czgConfig.BlockList.PowerAmplifierBlock.ToList().ForEach(bl =>
@@ -86,7 +87,7 @@ namespace Arm4.Model
                     TempAmplifierBlock.Add($"{bl.Name}: {BitConverter.ToInt16(data, offset)}{Resources.Celsiy}");
                     offset += 2;
                 });
-                offset -= 8;
+                offset = savedOffset;
             }
             if (is4513dNot5000)
             {
