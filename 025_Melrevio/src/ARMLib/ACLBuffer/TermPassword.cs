@@ -99,7 +99,7 @@ namespace Arm4.Model
 
         public static string GeneratePassword(string password)
         {
-            return GetHexString(Crypt(FillZeros(password, PasswordMaxSize), PasswordMaxSize));
+            return GetHexString(Crypt(FillZeros(string.IsNullOrEmpty(password) ? new string('\0', PasswordMaxSize) : password, PasswordMaxSize), PasswordMaxSize));
         }
 
         public static string GetPassword(string password)
