@@ -234,7 +234,7 @@ namespace Arm4.View
                 }
 
                 foreach (var chain in chains)
-                    chain.Deadband = (int)Math.Round(value * chain.Nominal / chain.MaxMeasureValue * 1000, 2);
+                    chain.Deadband = (int)Math.Round(value * chain.Nominal / chain.MaxMeasureValue * 1000);
 
                 UpdateDeadband();
             }
