@@ -263,7 +263,7 @@ namespace Arm4.View
 
         /// <summary>
         /// Selecting a frequency writes through SliceFrequency, which may refuse the change on
-        /// traffic grounds. The field is still set to the selection afterward.
+        /// traffic grounds. After a refusal the field keeps the previous selection.
         /// </summary>
         public Arm4.View.Settings.System.SliceFrequencyViewModel SelectedFrequency
         {
@@ -278,6 +278,12 @@ namespace Arm4.View
                 try
                 {
                     SliceFrequency = value.SliceCount;
+                    if (SliceFrequency != value.SliceCount)
+                    {
+                        OnPropertyChanged(nameof(SelectedFrequency));
+                        return;
+                    }
+
                     _selectedFrequency = value;
 
                     OnPropertyChanged(nameof(SelectedFrequency));
@@ -454,11 +460,14 @@ namespace Arm4.View
                 // Dashes typed by the user are removed before storing, so the model keeps the
                 // plain form that the getter expects.
                 var newMacAddress = value.Replace("-", string.Empty);
-                if (SVBlockASDU.SVID.MAC_Address == value)
+                if (SVBlockASDU.SVID.MAC_Address == newMacAddress)
                     return;
 
-                if (SVBlockASDU.VerifyAsduMac(value, out string errorMessage, Owner.AllSvBlocks))
+                if (!SVBlockASDU.VerifyAsduMac(newMacAddress, out string errorMessage, Owner.AllSvBlocks))
+                {
                     Message.Error(errorMessage);
+                    return;
+                }
 
                 SVBlockASDU.SVID.MAC_Address = newMacAddress;
                 OnPropertyChanged(nameof(Mac));
