@@ -148,9 +148,8 @@ namespace Arm4.View
             set
             {
                 _displayMethod = value;
-                // The raised name is the field name rather than the property name, so bindings to
-                // DisplayMethod get no notice.
-                OnPropertyChanged("_displayMethod");
+                // The raised name is the property name, so bindings to DisplayMethod get notice.
+                OnPropertyChanged("DisplayMethod");
             }
         }
 
