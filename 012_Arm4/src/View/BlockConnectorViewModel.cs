@@ -282,7 +282,7 @@ namespace Arm4.View
 				case "DPU_StateFlagBuffer":
 				case "DPU_StateFlagBufferTwo":
 					var flags = (int)data[0];
-					if(BufferType == "DPU_StateFlagBufferTwo") flags >>= 8;
+					if(BufferType == "DPU_StateFlagBufferTwo") flags = BitConverter.ToUInt16(data, 0) >> 8;
 					// When IsHFTK is set, masks above 16 are shifted by 2 before matching.
 					var mask = IsHFTK && _bitMask > 16 ? _bitMask << 2 : _bitMask;
 					State = (mask & flags) > 0 ? 1 : 0;
