@@ -96,6 +96,7 @@ namespace Arm4.View
                                    {Enabled = false}
                            };
 			OnPropertyChanged(() => Values);
+			OnPropertyChanged(() => Settings);
 		}
 
         public bool AllowSmoothEditing { get { return MainViewModel.AllowUserPermission(Terminal200Permissions.S_Smooth); } }
