@@ -25,7 +25,7 @@ namespace Arm4.View.Classes
             // A file name, unlike a path, may not hold separators, so they are replaced as well,
             // e.g. "a/b" becomes "a_b".
             fname = RemoveInvalidPathChars(fname);
-            var invalid = "\\/|".ToCharArray();
+            var invalid = Path.GetInvalidFileNameChars();
 
             foreach (var charRmv in invalid)
             {
