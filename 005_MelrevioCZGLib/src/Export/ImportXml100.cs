@@ -56,10 +56,12 @@ namespace Melrevio.CZGLib.Export
                     // KT is bounded to 1..10000.
                     if (chainNode.GetParamValue("Nominal", "") != null && chainNode.GetParamValue("KT", "") != null)
                     {
-                        double nominal = double.Parse(chainNode.GetParamValue("Nominal", ""), CultureInfo.InvariantCulture);
-                        vector.Nominal = nominal;
-                        double kt = double.Parse(chainNode.GetParamValue("KT", ""), CultureInfo.InvariantCulture);
-                        if (kt >= 1 && kt <= 10000)
+                        double nominal;
+                        if (double.TryParse(chainNode.GetParamValue("Nominal", ""), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out nominal))
+                            vector.Nominal = nominal;
+                        else msgList.Add("Chain nominal not valid: " + (i + 1));
+                        double kt;
+                        if (double.TryParse(chainNode.GetParamValue("KT", ""), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out kt) && kt >= 1 && kt <= 10000)
                             vector.Transformation = kt;
                         else msgList.Add("Chain KT not valid: " + (i + 1));
                         var realChain = vector.SourceRealChain;
