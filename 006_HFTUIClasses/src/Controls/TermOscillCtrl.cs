@@ -307,7 +307,8 @@ namespace HFTUIClasses.Controls
                     {
                         // The file goes to the program's waveform folder under its default name,
                         // not to a user-chosen path.
-                        this.SaveOscLocal(oscill);
+                        if (result)
+                            this.SaveOscLocal(oscill);
                         if (--oscCount == 0)
                             CmdCompletedCallBack(null, result);
                     });
