@@ -717,16 +717,21 @@ private void ChangeSelectedBlock(Melrevio.CZGLib.CZG2.Blocks.SV.CzgSvBlock block
             {
                 block.AddASDU(SVBlockASDU.OwnerReservationSv);
                 SVBlockASDU.OwnerReservationSv.OwnerBlock.RemoveASDU(SVBlockASDU.OwnerReservationSv);
+                SVBlockASDU.OwnerReservationSv.OwnerBlock = block;
+                SVBlockASDU.OwnerReservationSv.SensorOutputs.ForEach(x => x.Sensor = block);
             }
 
             if (SVBlockASDU.ChildReservationSv != null)
             {
                 block.AddASDU(SVBlockASDU.ChildReservationSv);
                 SVBlockASDU.ChildReservationSv.OwnerBlock.RemoveASDU(SVBlockASDU.ChildReservationSv);
+                SVBlockASDU.ChildReservationSv.OwnerBlock = block;
+                SVBlockASDU.ChildReservationSv.SensorOutputs.ForEach(x => x.Sensor = block);
             }
 
             // Set last, because the removals above look up the old owner through OwnerBlock.
             SVBlockASDU.OwnerBlock = block;
+            SVBlockASDU.SensorOutputs.ForEach(x => x.Sensor = block);
         }
 
         /// <summary>
