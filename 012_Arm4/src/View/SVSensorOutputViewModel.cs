@@ -299,7 +299,9 @@ namespace Arm4.View
             {
                 // The value is the display string chosen from LeastSignificantBitTypeItems. It is
                 // looked up to get the stored code.
-                var valueByKeyLsbType = _czgSvService.LsbIDictionary[value];
+                var valueByKeyLsbType = _czgSvService.Amperage.Contains(TypeOfIndex)
+                    ? _czgSvService.LsbIDictionary[value]
+                    : _czgSvService.LsbUDictionary[value];
 
                 if (_czgSvService.Amperage.Contains(TypeOfIndex))
                 {
