@@ -286,10 +286,11 @@ namespace Melrevio.CZGWpfPresentation.Views.Controls.Iec61850DataSetControls
 
                 // The layout must be updated first so the container exists. Without it,
                 // ContainerFromItem may return null and Focus would throw.
+                listView.ScrollIntoView(listView.Items[oldIndex]);
                 listView.UpdateLayout();
                 var listBoxItem =
                     (ListBoxItem)listView.ItemContainerGenerator.ContainerFromItem(listView.SelectedItem);
-                listBoxItem.Focus();
+                listBoxItem?.Focus();
             }
         }
     }
