@@ -115,9 +115,9 @@ namespace Arm4.View
                 double delta = verticalOffset - mainScrollVerticalOffsetOld;
                 int intPart = (int)(verticalOffset / cellHeight);
                 // Snaps a partial offset to a row boundary in the direction of travel: 47 reached
-                // from 40 gives (2 + 1) * 20 = 60, reached from 50 gives (2 - 1) * 20 = 20. No
+                // from 40 gives (2 + 1) * 20 = 60, reached from 60 gives 2 * 20 = 40. No
                 // movement, or a jump of more than one row, rounds down to 40.
-                mainScrollVerticalOffsetOld = (intPart + (Math.Abs(delta) < double.Epsilon || Math.Abs(delta) > cellHeight ? 0 : Math.Sign(delta))) * cellHeight;
+                mainScrollVerticalOffsetOld = (intPart + (Math.Abs(delta) < double.Epsilon || Math.Abs(delta) > cellHeight ? 0 : Math.Max(0, Math.Sign(delta)))) * cellHeight;
 
                 // The snapped offset raises ScrollChanged again, and that aligned pass ends in the
                 // last branch, which syncs the grid.
