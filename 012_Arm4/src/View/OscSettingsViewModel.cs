@@ -153,7 +153,7 @@ namespace Arm4.View
                     {
                         if (!protectionEnabled)
                         {
-                            var match = Regex.Match(f.Key, @"^(?<fileName>\w+).(a|A|o|O)(?<num>\d*)$", RegexOptions.IgnoreCase);
+                            var match = Regex.Match(f.Key, @"^(?<fileName>\w+).(a|A|o|O)(?<num>\d+)$", RegexOptions.IgnoreCase);
                             // Without protection data, a recording whose extension number is at or
                             // above the new limit goes in the list.
                             return match.Success && int.Parse(match.Groups["num"].Value, CultureInfo.InvariantCulture) >= maxOscillCount;
