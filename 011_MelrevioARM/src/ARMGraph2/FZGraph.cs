@@ -24,6 +24,7 @@ namespace Melrevio.ARM.ARMGraph2
 		private readonly List<string> m_Labels = new List<string>();
 		private readonly List<List<PointF>> m_ScaledCirclePoints = new List<List<PointF>>();
 		private readonly List<PointF> m_ZPoint = new List<PointF>();
+		private readonly List<int> m_ZPhase = new List<int>();
 		private int m_FirstIndex;
 		private double m_MaxChar;
 		private int m_PhaseCount = 1;
@@ -201,7 +202,7 @@ namespace Melrevio.ARM.ARMGraph2
 				g.DrawLine(Pens.Black, m_ZPoint[i], m_ZPoint[i + 1]);
 				j++;
 				if (j % 3 == 0)
-					g.DrawString(m_Labels[j / 3 - 1], GraphControl.Font, Brushes.Black, pointF);
+					g.DrawString(m_Labels[m_ZPhase[j / 3 - 1]], GraphControl.Font, Brushes.Black, pointF);
 			}
 		}
 
@@ -251,6 +252,7 @@ namespace Melrevio.ARM.ARMGraph2
 		public override void CalculateData()
 		{
 			m_ZPoint.Clear();
+			m_ZPhase.Clear();
 
 			for (int i = 0; i < m_PhaseCount; i++)
 			{
@@ -265,6 +267,7 @@ namespace Melrevio.ARM.ARMGraph2
 
 						// Each valid phase adds six points, i.e. three line segments: shaft, then
 						// two barbs. Draw depends on this grouping of three.
+						m_ZPhase.Add(i);
 						m_ZPoint.Add(new PointF(cx, cy));
 
 						PointF pointZ = new PointF((float) (cx + ScaleX*m_AnalogueData[m_FirstIndex + i].Value*Math.Cos(angle)),
