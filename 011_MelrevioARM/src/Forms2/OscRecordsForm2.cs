@@ -235,6 +235,11 @@ namespace Melrevio.ARM.Forms2
 
 		private void ConvertCompleteMethod(ConvertCompleteEventArgs e)
 		{
+			if (InvokeRequired)
+			{
+				if (!Disposing) Invoke(new Action<ConvertCompleteEventArgs>(ConvertCompleteMethod), e);
+				return;
+			}
 			string realOscFileName = e.OscFileName;
 
 			if (!m_RealShowOscills.Contains(realOscFileName) && e.CZGVersion >= "4.3.0.0")
@@ -786,8 +791,8 @@ namespace Melrevio.ARM.Forms2
 		{
 			m_filesToArchieve.Add(destFileName);
 			// The archive is built when the last queued file arrives, since this file has not been
-			// removed from the queue yet; the downloaded copies are then deleted even if zipping
-			// failed.
+			// removed from the queue yet; the downloaded copies are then deleted only if zipping
+			// succeeded.
 			if (m_ShowOscills.Count == 1)
 			{
 				string archName = String.Format("Oscill_{0}_{1}_{2}.zip",
@@ -800,6 +805,7 @@ namespace Melrevio.ARM.Forms2
 			    string archiveFileName = Path.Combine(Path.GetDirectoryName(m_filesToArchieve.First()), archName);
 				
 
+				bool zipped = false;
 				try
 				{
 				    using (var zp = new ZipPacker(archiveFileName))
@@ -807,6 +813,7 @@ namespace Melrevio.ARM.Forms2
 				        zp.AddFiles(m_filesToArchieve)
                             .Zip();
 				    }
+					zipped = true;
 					Log.Info(Resources.OscRecordsForm2_AddFileToArchieve_Success + archiveFileName);
 				}
 				catch (Exception exception)
@@ -814,6 +821,7 @@ namespace Melrevio.ARM.Forms2
 					Log.Error(Resources.OscRecordsForm2_AddFileToArchieve_Error + exception.Message);
 					Common.Common.ShowError(Resources.OscRecordsForm2_AddFileToArchieve_Error + exception.Message);
 				}
+				if (zipped)
 				foreach (string  fileName in m_filesToArchieve)
 				{
 					File.Delete(fileName);
@@ -1161,7 +1169,7 @@ namespace Melrevio.ARM.Forms2
 					extNumber = extension.Substring(2);
 				}
 
-				bool exceptionOccurred = false;
+				bool exceptionOccurred = extNumber == string.Empty;
 				if (extNumber != string.Empty)
 				{
 					try
