@@ -1274,7 +1274,7 @@ namespace Melrevio.ARM.Forms2
 
             if (!timerUpdate.Enabled)
             {
-                BaseNum = protectMeasures.BaseNum;
+                UpdateBaseNum(protectMeasures.BaseNum);
             }
             else
             {
@@ -1307,7 +1307,9 @@ namespace Melrevio.ARM.Forms2
 
         public void UpdateBaseNum(int baseNum)
         {
-            BaseNum = baseNum;
+            // An equal value would toggle the base off, so a restored base is only set when it differs.
+            if (BaseNum != baseNum)
+                BaseNum = baseNum;
         }
 
         private void OnProtectChange(ProtectChangeEventArgs e)
