@@ -391,6 +391,8 @@ namespace Melrevio.ARM.Forms
             for (int i = 0; i < m_Vectors.Count; i++)
             {
                 {
+                    // The row is found by its Tag, since the grid may be sorted by another column.
+                    int rowIdx = FindVectorRow(m_Vectors[i], i);
                     #region Расчет базового вектора
 
                     double u1x = 0;
@@ -422,12 +424,12 @@ namespace Melrevio.ARM.Forms
                     #region Обработка результатов расчета и вывод в интерфейс
 
                     // Амплитуда
-                    if (dataGridViewChanells.Rows.Count > i && m_Vectors[i] != null)
+                    if (dataGridViewChanells.Rows.Count > rowIdx && m_Vectors[i] != null)
                     {
                         // Amplitude is divided by K before display; a zero K gives infinity or NaN
                         // in the cell rather than an exception, because the division is done in
                         // double.
-                        dataGridViewChanells.Rows[i].Cells[ColumnValue.Index].Value =
+                        dataGridViewChanells.Rows[rowIdx].Cells[ColumnValue.Index].Value =
                             string.Format("{0:F5}", m_Vectors[i].Amplitude/m_Vectors[i].K);
                     } else
                     {
@@ -447,12 +449,22 @@ namespace Melrevio.ARM.Forms
                     // Values within 0.01 degrees of zero are shown as exactly 0, so rounding noise
                     // in the base vector never prints as "-0.00" or "359.99".
                     if (Math.Abs(angle) < 0.01) angle = 0;
-                    if (dataGridViewChanells.Rows.Count > i)
-                        dataGridViewChanells.Rows[i].Cells[ColumnAngle.Index].Value = string.Format("{0:F2}", angle);
+                    if (dataGridViewChanells.Rows.Count > rowIdx)
+                        dataGridViewChanells.Rows[rowIdx].Cells[ColumnAngle.Index].Value = string.Format("{0:F2}", angle);
 
                     #endregion Обработка результатов расчета и вывод в интерфейс
                 }
             }
+        }
+
+        private int FindVectorRow(VectorData vector, int fallback)
+        {
+            foreach (DataGridViewRow row in dataGridViewChanells.Rows)
+            {
+                if (ReferenceEquals(row.Tag, vector))
+                    return row.Index;
+            }
+            return fallback;
         }
 
         /// <summary>
