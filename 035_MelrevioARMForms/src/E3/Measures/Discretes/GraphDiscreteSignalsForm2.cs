@@ -226,6 +226,8 @@ namespace Melrevio.ARMForms.E3.Measures.Discretes
                 // rebuilding the panels.
                 if (_Term != value)
                 {
+                    if (_Term != null && value != null)
+                        _Term.MemoryReader.ExplicitRemove(this);
                     _Term = value;
                     if (_Term != null)
                     {
