@@ -201,7 +201,8 @@ namespace Melrevio.ARM.Forms2
                 // it unchanged. For example, picking combo item 3 in the U1 column of row 2 sends
                 // (2, 2, -2). columnsU_SelectedIndex is the index recorded by
                 // ComboBoxSelectionChangeCommitted, not the cell's own value.
-                OnGraphicParamChanged(new GraphicParamChangedEventArgs(e.RowIndex + 1, isSelectedBaseU1 ? columnsU_SelectedIndex - 1 : -2, isSelectedBaseU1 ? -2 : columnsU_SelectedIndex - 1));                
+                var graphicId = System.Convert.ToInt32(dataGridView.Rows[e.RowIndex].Cells[ColumnNoGraph.Index].Value);
+                OnGraphicParamChanged(new GraphicParamChangedEventArgs(graphicId, isSelectedBaseU1 ? columnsU_SelectedIndex - 1 : -2, isSelectedBaseU1 ? -2 : columnsU_SelectedIndex - 1));                
             }
         }
         private void VectorGraphParamsForm_FormClosing(object sender, FormClosingEventArgs e)
@@ -418,13 +419,15 @@ namespace Melrevio.ARM.Forms2
                 return;
             if (cmb.ColumnIndex.Equals(GraphColorsIndex))
             {
+                // The row may be sorted away from ID - 1, so the graph ID is read from its number cell.
+                var graphId = System.Convert.ToInt32(dataGridView.Rows[cmb.RowIndex].Cells[ColumnNoGraph.Index].Value);
                 if (combo.SelectedIndex == ComboGraphColorIndex)
                 {
                     if (colorDialog.ShowDialog() == DialogResult.OK)
                     {
                         // A new graph colour is applied to every vector whose graph ID equals this
                         // row's one-based number. If the dialog is cancelled, nothing changes.
-                        Vectors.Where(v => v.Graph != null && v.Graph.ID.Equals(cmb.RowIndex + 1)).ToList().ForEach(v => v.Graph.GraphColor = colorDialog.Color);
+                        Vectors.Where(v => v.Graph != null && v.Graph.ID.Equals(graphId)).ToList().ForEach(v => v.Graph.GraphColor = colorDialog.Color);
                     }
                 }
 
@@ -432,13 +435,13 @@ namespace Melrevio.ARM.Forms2
                 {
                     if (colorDialog.ShowDialog() == DialogResult.OK)
                     {
-                        Vectors.Where(v => v.Graph != null && v.Graph.ID.Equals(cmb.RowIndex + 1)).ToList().ForEach(v => v.Graph.FontColor = colorDialog.Color);
+                        Vectors.Where(v => v.Graph != null && v.Graph.ID.Equals(graphId)).ToList().ForEach(v => v.Graph.FontColor = colorDialog.Color);
                     }
                 }
 
                 if (combo.SelectedIndex == ComboDefaultIndex)
                 {
-                    Vectors.Where(v => v.Graph != null && v.Graph.ID.Equals(cmb.RowIndex + 1)).ToList().ForEach(v =>
+                    Vectors.Where(v => v.Graph != null && v.Graph.ID.Equals(graphId)).ToList().ForEach(v =>
                     {
                         // The Default option resets only the graph and font colours; the
                         // background colour is left as it is.
