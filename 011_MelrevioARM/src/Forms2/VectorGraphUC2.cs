@@ -90,8 +90,12 @@ namespace Melrevio.ARM.Forms2
                     break;
                 case 3://3x1 - при левом расположении больше (width / 3)... объединим в едином сегменте
                     maxWidth = (int)(visibleWidth - (margin * 6)) / 3;
-                    // Here the larger of the one-row third and the two-row half is kept, unlike
-                    // the five and six cases, which keep the smaller.
+                    // The one-row third is capped by the short side. Then the larger of it and the
+                    // two-row half is kept, unlike the five and six cases, which keep the smaller.
+                    if (maxWidth > visibleHeigth - (margin * 2))
+                    {
+                        maxWidth = (int)visibleHeigth - (margin * 2);
+                    }
                     if (maxWidth < ((visibleHeigth - (margin * 4)) / 2))
                     {
                         maxWidth = (int)(visibleHeigth - (margin * 4)) / 2;
