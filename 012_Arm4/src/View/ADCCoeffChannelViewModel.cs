@@ -111,9 +111,9 @@ namespace Arm4.View
             set
             {
                 float d;
-                // The comma replacement makes a dot-typed value parse only under a culture whose
-                // decimal separator is a comma.
-                if (float.TryParse(value.Replace('.', ','), out d))
+                // Commas become dots and the invariant culture is used, so "0.9" and "0,9" both
+                // parse under any culture.
+                if (float.TryParse(value.Replace(',', '.'), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out d))
                 {
                     // The range check runs before any write, so an out-of-range value never
                     // reaches the device.
