@@ -457,11 +457,9 @@ namespace Arm4.View
             float value = 0f;
             if (!import)
             {
-                // Accepts either '.' or ',' as the separator by forcing ',', so parsing follows a
-                // culture that uses a comma; under a culture with '.' as the separator the value
-                // may be misread or rejected. The upper limit here is 1, the same as
-                // MaxCoeffValue.
-                value = float.Parse(val.Replace(".", ","));
+                // Accepts either '.' or ',' as the separator by forcing '.' and parsing with the
+                // invariant culture. The upper limit here is 1, the same as MaxCoeffValue.
+                value = float.Parse(val.Replace(",", "."), CultureInfo.InvariantCulture);
                 ValidateRange(value, MinCoeffValue, 1, 0);
             }
             var t200 = MainViewModel.T200Static;
