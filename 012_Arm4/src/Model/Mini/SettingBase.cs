@@ -32,10 +32,7 @@ namespace Arm4.Model.Mini
             set { _value = value; }
         }
 
-        /// <summary>
-        /// Throws when the current value of a reference type is null.
-        /// </summary>
-        public bool IsChanged => !_value.Equals(_oldValue);
+        public bool IsChanged => !EqualityComparer<T>.Default.Equals(_value, _oldValue);
 
         public void ApplyChanged() { _oldValue = _value; }
     }
