@@ -37,7 +37,10 @@ namespace Arm4.Model.Mini
         public override object ValidData(object data)
         {
             // ushort.Parse itself rejects text outside 0..65535.
-            return ushort.Parse((string)data);
+            ushort value = ushort.Parse((string)data);
+            if (value < Min || value > Max)
+                throw new ValidationException(string.Format(Resources.TheValueMustBeInTheRange, Min, Max));
+            return value;
         }
 
         public override byte[] ConvertToBytes(object data)
