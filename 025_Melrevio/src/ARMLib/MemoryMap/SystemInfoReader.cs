@@ -347,8 +347,8 @@ namespace Melrevio.ARMLib.MemoryMap
             if (chzg && (this.Terminal.Config.CzgVersion >= "4.5.0.9") && this.Terminal.Config.Client.IsUPASK && ((CzgConfig2)this.Terminal.Config).BlockList.PowerAmplifierBlock.Any())
             {
               // First move past the HDR size. Each amplifier then takes 2 bytes and offset drops
-              // by 8. For example, with 2 amplifiers on 4.4: 4 + 2*2 + (56 - 8) = 56 bytes, the
-              // same total as without amplifiers.
+              // by all bytes skipped. For example, with 2 amplifiers on 4.4: 4 + 2*2 + (56 - 8) =
+              // 56 bytes, the same total as without amplifiers.
               buffer = buffer.Skip(4).ToList();
               var state = TermStates.AmplifierTemp;
               var powerAmplifierBlocks = ((CzgConfig2)this.Terminal.Config).BlockList.PowerAmplifierBlock.ToList();
@@ -362,7 +362,7 @@ namespace Melrevio.ARMLib.MemoryMap
                 // TwoAmplifierTemp.
                 state = TermStates.TwoAmplifierTemp;
               });
-              offset -= 8;
+              offset -= 4 + 2 * powerAmplifierBlocks.Count;
             }
 
             // we need to use zero-relative byte for checking ACL version
