@@ -52,6 +52,26 @@ namespace Melrevio.Tests
         }
 
         [Fact]
+        public void IniReaderSavesEachAddedKeyAndSectionOnItsOwnLine()
+        {
+            var file = Path.Combine(dir, "c.ini");
+            File.WriteAllLines(file, new[] { "[Main]", "Port=502" });
+
+            var ini = new XmlINIReader(file, false);
+            Assert.True(ini.WriteInt("Main", "Count", 7, true));
+            Assert.True(ini.WriteInt("Main", "Speed", 9600, true));
+            Assert.True(ini.WriteInt("Extra", "Mode", 3, true));
+            var copy = Path.Combine(dir, "d.ini");
+            ini.SaveIni(copy);
+
+            var again = new XmlINIReader(copy, false);
+            Assert.Equal(502, again.ReadInt("Main", "Port", 0));
+            Assert.Equal(7, again.ReadInt("Main", "Count", 0));
+            Assert.Equal(9600, again.ReadInt("Main", "Speed", 0));
+            Assert.Equal(3, again.ReadInt("Extra", "Mode", 0));
+        }
+
+        [Fact]
         public void IniReaderRefusesMissingFile()
         {
             Assert.Throws<FileNotFoundException>(() => new XmlINIReader(Path.Combine(dir, "none.ini"), false));

@@ -111,6 +111,21 @@ namespace Melrevio.Tests
         }
 
         [Fact]
+        public void GatewayResolverDoesNotOfferThePortsOwnAddress()
+        {
+            // the verifier offers this resolver when the gateway lies outside the port's subnet
+            var config = Create(Adv);
+            var port = config.Soft.TerminalNetworkSettings.EthernetPorts[0];
+            port.Address = System.Net.IPAddress.Parse("192.168.1.1");
+            port.NetworkMask = System.Net.IPAddress.Parse("255.255.255.0");
+            port.GatewayAddress = System.Net.IPAddress.Parse("10.0.0.1");
+
+            new Melrevio.CZGLib.CZG2.VerificationRules.GatewayResolver(port, "Ethernet 1").Resolve(config);
+
+            Assert.Equal(System.Net.IPAddress.Parse("192.168.1.2"), port.GatewayAddress);
+        }
+
+        [Fact]
         public void ExportedXmlImportsBackTheOscillographyTimes()
         {
             // the library's oscillograph start, recorded in the oscillograms, gives the record its size

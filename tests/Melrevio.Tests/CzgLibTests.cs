@@ -154,5 +154,31 @@ namespace Melrevio.Tests
             Assert.Equal("Trip GGIO1.Ind1", parser.DiscreteSignals.Select(s => s.Name + " " + s.Address).Single());
             Assert.Equal("U A GGIO1.AnIn1", parser.AnalogueSignals.Select(s => s.Name + " " + s.Address).Single());
         }
+
+        [Fact]
+        public void IcdWhoseDataObjectHasNoTypeStillYieldsItsGooseData()
+        {
+            // a data set entry on a whole data object the templates do not describe: its type
+            // stays unknown, and the rest of the file is still read
+            var icd = Path.Combine(_dir, "untyped.icd");
+            File.WriteAllText(icd, @"<SCL xmlns=""http://www.iec.ch/61850/2003/SCL"">
+  <Communication><SubNetwork name=""W1""><ConnectedAP iedName=""BAY7"" apName=""AP1"">
+    <GSE ldInst=""PROT"" cbName=""gcb01""><Address><P type=""APPID"">0007</P></Address></GSE>
+  </ConnectedAP></SubNetwork></Communication>
+  <IED name=""BAY7""><AccessPoint name=""AP1""><Server><LDevice inst=""PROT"">
+    <LN0 lnClass=""LLN0"" inst="""" lnType=""LLN0_T"">
+      <DataSet name=""ds01""><FCDA ldInst=""PROT"" lnClass=""GGIO"" lnInst=""1"" doName=""Alm1"" fc=""ST""/></DataSet>
+      <GSEControl name=""gcb01"" datSet=""ds01"" appID=""BAY7/gcb01"" confRev=""1""/>
+    </LN0>
+    <LN lnClass=""GGIO"" inst=""1"" lnType=""GGIO_T""/>
+  </LDevice></Server></AccessPoint></IED>
+  <DataTypeTemplates><LNodeType id=""GGIO_T"" lnClass=""GGIO""/></DataTypeTemplates>
+</SCL>");
+            var parser = new Melrevio.CZGLib.Export.IcdParser();
+            var emptyType = false;
+            Assert.True(parser.Parse(icd, ref emptyType));
+            Assert.True(emptyType);
+            Assert.Equal("GGIO1.Alm1", parser.GSEList.Single().PacketData.Single().Name);
+        }
     }
 }

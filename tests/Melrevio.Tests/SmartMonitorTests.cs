@@ -133,5 +133,26 @@ namespace Melrevio.Tests
             Assert.Equal("43200", Read(1, 1, data));            // unsigned word 0xA8C0
             Assert.Equal(string.Empty, Read(8, 1, data));       // two bytes are no address: empty, no exception
         }
+
+        [Fact]
+        public void MiniConfigDoubleSettingReadsDotDecimalsUnderEnglishCulture()
+        {
+            // device description (Arm.xml) opened with the English interface: limits and the typed value use a dot
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.GetCultureInfo("en-US");
+            try
+            {
+                var doc = new System.Xml.XmlDocument();
+                doc.LoadXml("<SettingDesc settingDescIndex=\"1\" name=\"k\" settingType=\"double\" default=\"0.5\" min=\"0\" max=\"1.5\" step=\"0.1\" />");
+                var desc = new global::Arm4.Model.Mini.DoubleSettingDesc(new global::Arm4.Model.MiniCfg(), doc.DocumentElement);
+                Assert.Equal(0.5, (double)desc.Default);
+                Assert.Equal(1.5, desc.Max);
+                Assert.Equal(1.25, (double)desc.ValidData("1.25"));
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
     }
 }
