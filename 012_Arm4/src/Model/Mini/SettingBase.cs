@@ -32,10 +32,7 @@ namespace Arm4.Model.Mini
             set { _value = value; }
         }
 
-        /// <summary>
-        /// Throws when the current value of a reference type is null.
-        /// </summary>
-        public bool IsChanged => !_value.Equals(_oldValue);
+        public bool IsChanged => !EqualityComparer<T>.Default.Equals(_value, _oldValue);
 
         public void ApplyChanged() { _oldValue = _value; }
     }
@@ -206,7 +203,7 @@ namespace Arm4.Model.Mini
             {
                 // Raises the change event only on a real change, so setting the same value again
                 // stays quiet.
-                if (!_dataParam.Value.Equals(value))
+                if (!EqualityComparer<T>.Default.Equals(_dataParam.Value, value))
                 {
                     _dataParam.Value = value;
                     _owner.OnConfigChanged?.Invoke(this, null);
