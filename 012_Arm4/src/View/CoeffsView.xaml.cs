@@ -152,8 +152,8 @@ namespace Arm4.View
             // button; until then _viewModel is null.
             _viewModel = (CoeffsViewModel)DataContext;
             _viewModel.Start(MainViewModel.T200Static.Config);
-            // InitColumns only adds groups and columns and never clears them, so each call appends
-            // another full set of six range groups.
+            // InitColumns first removes the range groups and their columns from an earlier call,
+            // then adds a full set of six range groups.
             InitColumns();
         }
 
@@ -163,6 +163,11 @@ namespace Arm4.View
             // number plus one, so 1 to 6.
             for (var i = 0; i < 6; i++)
             {
+                var groupName = string.Format("D{0}", i);
+                for (var c = ChannelsList.Columns.Count - 1; c >= 0; c--)
+                    if (ChannelsList.Columns[c].ColumnGroupName == groupName) ChannelsList.Columns.RemoveAt(c);
+                for (var g = ChannelsList.ColumnGroups.Count - 1; g >= 0; g--)
+                    if (ChannelsList.ColumnGroups[g].Name == groupName) ChannelsList.ColumnGroups.RemoveAt(g);
                 var cg = new GridViewColumnGroup
                 {
                     Name = string.Format("D{0}", i),
