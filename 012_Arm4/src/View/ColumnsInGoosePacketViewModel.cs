@@ -207,7 +207,7 @@ namespace Arm4.View
 
 		/// <summary>
 		/// Series 300 configs have at most one block, the VInputBlock; if it is absent, _blocks
-		/// stays unset. Other configs get every discrete block first, then every analog block.
+		/// stays empty. Other configs get every discrete block first, then every analog block.
 		/// </summary>
 		public void InitColumn(CzgConfig2 config)
 		{
@@ -216,6 +216,7 @@ namespace Arm4.View
 			if(this._is300)
 			{
 				var vInputsBlock = config.BlockList.VInputBlock;
+				this._blocks = new List<VInputBlockEntryViewModel>();
 				if (vInputsBlock != null)
 				{
 					this._blocks = new List<VInputBlockEntryViewModel>
@@ -228,13 +229,13 @@ namespace Arm4.View
 			{
 				int index = 0;
 				this._blocks = new List<VInputBlockEntryViewModel>();
-				// AsOrdered keeps the blocks in config order, so the running index follows that
-				// order even though the query runs in parallel.
+				// AsOrdered keeps the blocks in config order, and the running index is assigned
+				// sequentially after the parallel filter, so it follows that order.
 				var res0 = from x in config.BlockList.AsParallel().AsOrdered()
 					where x.LzgName.Equals("VInput_GOOSE")
 					select x;
 
-				var list0 = from block in res0.OfType<CzgVirtualInputsBlock>()
+				var list0 = from block in res0.AsSequential().OfType<CzgVirtualInputsBlock>()
 							select new VInputBlockEntryViewModel(this, block, index++);
 				this._blocks.AddRange(list0);
 
@@ -242,7 +243,7 @@ namespace Arm4.View
 					where x.LzgName.Equals("VAnalogInput_GOOSE")
 					select x;
 
-				var list1 = from block in res1.OfType<CzgVirtualAnalogInputBlock>()
+				var list1 = from block in res1.AsSequential().OfType<CzgVirtualAnalogInputBlock>()
 							select new VInputBlockEntryViewModel(this, block, index++);
 
 				this._blocks.AddRange(list1);
