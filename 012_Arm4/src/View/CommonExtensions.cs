@@ -99,7 +99,7 @@ namespace Arm4.View
 				double indicatorTop = (asduLeft - txt.Height) * 0.5;
 				// The rotation is about the text origin, so these coordinates are chosen in the
 				// rotated frame rather than as plain x and y.
-				double indicatorLeft = asduDataHeigth * i + (asduDataHeigth + txt.Width) * 0.5;
+				double indicatorLeft = leftRow + asduDataHeigth * i + (asduDataHeigth + txt.Width) * 0.5;
 				dc.PushTransform(new System.Windows.Media.RotateTransform(-90, indicatorTop, indicatorLeft));
 				dc.DrawText(txt, new System.Windows.Point(indicatorTop, indicatorLeft));
 				dc.Pop();
