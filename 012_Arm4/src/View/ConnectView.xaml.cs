@@ -228,7 +228,7 @@ namespace Arm4.View
             TermDescription terminal = Arm4UserSettings.Inst.Terminals.FirstOrDefault(t => t.Address == address);
             // For example, a saved terminal at this address with TermAddr 5, reached by Tcp with
             // termAddress 0, connects to unit 5; the same call with ConnectionType.Com keeps 0.
-            int termPort = connectionType != ConnectionType.Com && terminal != null ? terminal.TermAddr : termAddress;
+            int termPort = connectionType != ConnectionType.Com && termAddress == 0 && terminal != null ? terminal.TermAddr : termAddress;
             Connect(connectionType, new TermConnection(connectionType, address, termPort, comSpeed, tcpPort));
         }
 
@@ -692,7 +692,8 @@ namespace Arm4.View
             {
                 // The client is created with unit address 0, which is used only for the scan. The
                 // addresses found are taken from the TermInfo results.
-                var client = new ModbusRtuByTcpClient(moxaIpAddressViewModel.Value, int.Parse(_moxaPortViewModel.Value), 0);
+                using (var client = new ModbusRtuByTcpClient(moxaIpAddressViewModel.Value, int.Parse(_moxaPortViewModel.Value), 0))
+                {
                 if (!client.Connect(false))
                 {
                     Message.Error(String.Format(Cfg.Properties.Resources.CouldNotConnectToTerminal, client.Address + ":" + client.Port + " " + client.Addr));
@@ -711,6 +712,7 @@ namespace Arm4.View
                 );
 
                 progressView.ShowDialog();
+                }
             }
             catch (Exception)
             {
