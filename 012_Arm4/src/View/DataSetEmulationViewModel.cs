@@ -239,7 +239,8 @@ namespace Arm4.View
             }
 
             MainViewModel.WriteUserAction(!TestMode ? Cfg.Properties.Resources.MatrixInputEmulationEnabled : Cfg.Properties.Resources.MatrixInputsEmulationDisabled, null);
-            // Writes only the flag for the selected type; the other type's flag is untouched.
+            // Enabling writes only the flag for the selected type; disabling clears both flags.
+            if (TestMode) t200.Connection.Client.WriteWord(IsImosType ? t200.MemoryMap.LogicEmulFlag.Address : t200.MemoryMap.LogicOutEmulFlag.Address, 0);
             t200.Connection.Client.WriteWord(IsImosType ? t200.MemoryMap.LogicOutEmulFlag.Address : t200.MemoryMap.LogicEmulFlag.Address, TestMode ? 0 : 1);
             AutoMode = false;
             UpdateData();
