@@ -46,6 +46,7 @@ namespace Arm4.View.DigitalInterfaceUnit
             // Index is still unassigned at this point.
             UpdateTooltip();
             Index = index;
+            _index = index;
         }
 
         public void UpdateTooltip()
