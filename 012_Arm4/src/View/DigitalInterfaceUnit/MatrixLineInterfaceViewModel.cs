@@ -211,6 +211,7 @@ namespace Arm4.View.DigitalInterfaceUnit
                 ReadOnlyCells.Add(new MatrixLineInterfaceCellViewModel(index1, index2, Columns[index2].Group, ""));
           }
 
+          OnPropertyChanged("ColumnGroups");
           OnPropertyChanged("Cells");
           OnPropertyChanged("ChangedCells");
           OnPropertyChanged("ReadOnlyCells");
