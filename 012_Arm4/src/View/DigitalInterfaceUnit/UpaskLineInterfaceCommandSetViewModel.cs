@@ -43,6 +43,8 @@ namespace Arm4.View.DigitalInterfaceUnit
             // interfaces side by side.
             var firstInterfaceEnabled = lineInterfacesSettings[0].GeneralParams.EnableLineInterface;
             var secondInterfaceEnabled = lineInterfacesSettings[1].GeneralParams.EnableLineInterface;
+            FirstEnabledLineInterface = firstInterfaceEnabled;
+            SecondEnabledLineInterface = secondInterfaceEnabled;
 
             // list0 and list1 must have at least partSignalCount entries, or indexing by i inside
             // the loop throws.
