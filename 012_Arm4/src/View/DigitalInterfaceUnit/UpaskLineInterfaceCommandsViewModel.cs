@@ -85,7 +85,14 @@ namespace Arm4.View.DigitalInterfaceUnit
                 Message.Error(TransferFirstDelayViewModel.Error);
                 return;
             }
-            SetTransferDuration(TransferFirstDelayViewModel.ValueToUshort, 0);
+            try
+            {
+                SetTransferDuration(TransferFirstDelayViewModel.ValueToUshort, 0);
+            }
+            catch (System.ComponentModel.DataAnnotations.ValidationException ex)
+            {
+                Message.Error(ex.Message);
+            }
         }
         public void SetTransferDurationCommandSecondLi(object obj)
         {
@@ -94,7 +101,14 @@ namespace Arm4.View.DigitalInterfaceUnit
                 Message.Error(TransferSecondDelayViewModel.Error);
                 return;
             }
-            SetTransferDuration(TransferSecondDelayViewModel.ValueToUshort, 1);
+            try
+            {
+                SetTransferDuration(TransferSecondDelayViewModel.ValueToUshort, 1);
+            }
+            catch (System.ComponentModel.DataAnnotations.ValidationException ex)
+            {
+                Message.Error(ex.Message);
+            }
         }
 
         /// <summary>
