@@ -75,12 +75,12 @@ namespace Arm4.View.DigitalInterfaceUnit
                     AfterChange = (value, index) =>
                     {
                         config.UpaskInterfaceSettings.LineInterfaces[index].GeneralParams.OnTypeLineInterfaceChanged(null, null);
-                        // Both entries test the single changed value, so the other interface's
-                        // state follows that value.
+                        // Each entry tests its own interface's current type, so the other
+                        // interface's state is unaffected.
                         byteShiftSettings.EnabledList = new List<bool>
                         {
-                            firstGeneralParams.EnableLineInterface && value != LineInterfaceData.TypeLineInterface.Emulation,
-                            secondGeneralParams.EnableLineInterface && value != LineInterfaceData.TypeLineInterface.Emulation
+                            firstGeneralParams.EnableLineInterface && firstGeneralParams.TypeLineInterface != LineInterfaceData.TypeLineInterface.Emulation,
+                            secondGeneralParams.EnableLineInterface && secondGeneralParams.TypeLineInterface != LineInterfaceData.TypeLineInterface.Emulation
                         };
                         byteShiftSettings.UpdateEnabled();
                     }
