@@ -411,10 +411,10 @@ namespace Arm4.View.DigitalProcessUnit
         public void UpdateState()
         {
             var state = MainViewModel.T200Static.MemoryMap.DigitalControlModeState;
-            MainViewModel.T200Static.Connection.ReadMemoryIntoBlock(state);
+            if (state != null) MainViewModel.T200Static.Connection.ReadMemoryIntoBlock(state);
             // The mode counts as on only when the first byte read is exactly 1; empty or missing
             // data means off.
-            ControlMode = (state.Data?.Any() ?? false) && state.Data[0] == 1 && IsEnabled;
+            ControlMode = (state?.Data?.Any() ?? false) && state.Data[0] == 1 && IsEnabled;
             OnPropertyChanged("ControlMode");
             OnPropertyChanged("ControlModeMsg");
             OnPropertyChanged("ControlModeBtn");
@@ -424,7 +424,7 @@ namespace Arm4.View.DigitalProcessUnit
         {
             // Called when the page is left, so control mode is switched off and the commands are
             // cleared.
-            ControlModeFunction(null);
+            if (ControlMode) ControlModeFunction(null);
         }
 
         protected override void Dispose(bool disposing)
