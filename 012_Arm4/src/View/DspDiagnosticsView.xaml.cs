@@ -12,6 +12,7 @@ namespace Arm4.View
     public partial class DspDiagnosticsView
     {
         private DspDiagnosticsViewModel ViewModel { get { return (DspDiagnosticsViewModel)DataContext; } }
+        private bool _sampleColumnsAdded;
         /// <summary>Диагностика ЦОС</summary>
         public DspDiagnosticsView()
         {
@@ -22,6 +23,9 @@ namespace Arm4.View
         {
             // One column per sample, headed from 1, each bound to the matching element of the
             // row's Values list.
+            if (_sampleColumnsAdded)
+                return;
+            _sampleColumnsAdded = true;
             for (int i = 0; i < ViewModel.SamplesCount; i++)
             {
                 DataGrid.Columns.Add(new GridViewDataColumn
