@@ -64,7 +64,7 @@ namespace Arm4.View
         protected override void OnUpdateTimer(TermConnection connection, MemoryMap memoryMap)
         {
             // No rows means nothing to refresh, so the device is not read.
-            if (Items.Count == 0)
+            if (Items == null || Items.Count == 0)
                 return;
 
             // The block is read again on every tick; on a failed read the old states stay on
