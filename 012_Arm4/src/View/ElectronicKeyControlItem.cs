@@ -13,6 +13,9 @@ namespace Arm4.View
     {
          bool _state;
 
+        private const int ConfirmationTimeoutMs = 5000;
+        private const int ConfirmationPollMs = 50;
+
         public ElectronicKeyControlItem(EckPageViewModel owner, ElectronicKey eKey, int numeric = -1) : base(owner)
         {
             ElectronicKey = eKey;
@@ -128,14 +131,19 @@ namespace Arm4.View
                     throw new InfoException(errorMessage);
 
                 // Clears the cached status so the loop below waits for a new, non-zero reply from
-                // the device; there is no timeout.
+                // the device, for at most ConfirmationTimeoutMs.
                 term.MemoryMap.EckControl.Data[0] = 0;
 
                 //waiting confirmation
+                var waitTimer = System.Diagnostics.Stopwatch.StartNew();
                 while (term.MemoryMap.EckControl.Data[0] == 0)
                 {
+                    if (waitTimer.ElapsedMilliseconds > ConfirmationTimeoutMs)
+                        throw new InfoException(errorMessage);
                     if (!term.Connection.ReadMemoryIntoBlock(term.MemoryMap.EckControl))
                         throw new InfoException(errorMessage);
+                    if (term.MemoryMap.EckControl.Data[0] == 0)
+                        System.Threading.Thread.Sleep(ConfirmationPollMs);
                 }
 
                 //lets lock again
