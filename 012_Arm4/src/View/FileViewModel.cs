@@ -167,7 +167,7 @@ namespace Arm4.View
                     return;
                 }
                 if(!string.IsNullOrEmpty(ext))
-                    fileList = fileList.Where(x => x.EndsWith(Features.FlrFileExtension)).ToList();
+                    fileList = fileList.Where(x => x.EndsWith(ext)).ToList();
                 // Set from the raw listing here, then reset from Files once the background pass
                 // ends, since filters can leave nothing to show.
                 EmptyDirectory = fileList.Count == 0;
@@ -186,6 +186,7 @@ namespace Arm4.View
                 }
                 // A fresh source on every call; Cancel only reaches the pass started last.
                 _cts = new CancellationTokenSource();
+                var token = _cts.Token;
 
                 var dirs = new List<FileViewModel>();
                 // The loop runs off the UI thread, so Files, AllFiles and the progress values are
@@ -197,7 +198,7 @@ namespace Arm4.View
                                                                 // Checked once per entry, so a cancelled pass stops
                                                                 // before the next device request and skips the final
                                                                 // updates and AfterChange.
-                                                                if(_cts.Token.IsCancellationRequested) return;
+                                                                if(token.IsCancellationRequested) return;
                                                                 var fileInfo = MainViewModel.Instance.TerminalBase?.Connection.Client.GetFileInfo(Path + file);
                                                                 if(fileInfo != null)
                                                                 {
@@ -251,9 +252,9 @@ namespace Arm4.View
 
         public void RecoveryFiles()
         {
-            // Files becomes the same collection as AllFiles, so later changes to one show in the
+            // Files becomes a copy of AllFiles, so later changes to one do not show in the
             // other.
-            Files = AllFiles;
+            Files = new ObservableCollection<FileViewModel>(AllFiles);
             EmptyDirectory = AllFiles.Count == 0;
         }
 
