@@ -126,7 +126,7 @@ namespace Arm4.View
                 KeyValuePair<List<SettingsEnums.RemoteDeviceCodes>, List<KeyValuePair<byte, string>>>
                     acWorkModeStateDatasource =
                         HFTransceiverClasses.ControlEnums.ACWorkModeStateDatasources.FirstOrDefault(x => x.Key.Contains(terminal.DataModel.Settings.HftParameters.RemoteDevice));
-                AcWorkMode = acWorkModeStateDatasource.Value.FirstOrDefault(x => x.Key == terminal.States.ACWorkMode).Value;
+                AcWorkMode = acWorkModeStateDatasource.Value?.FirstOrDefault(x => x.Key == terminal.States.ACWorkMode).Value;
 
                 // Shown as hours:minutes:seconds; 3725 seconds gives "01:02:05".
                 ushort timeSeconds = terminal.States.TimeBeforeNextACCicle;
