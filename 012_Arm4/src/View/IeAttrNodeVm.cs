@@ -39,6 +39,7 @@ namespace Arm4.View
                 // nothing in another.
                 Attr.LinkValue = string.Empty;
                 OnPropertyChanged(@"LinkType");
+                OnPropertyChanged(@"ValueText");
                 OnPropertyChanged(@"TextVisibility");
                 OnPropertyChanged(@"ComboBoxVisibility");
                 // Rebuilds Values for the new link type, then raises SelValue so the combo box
