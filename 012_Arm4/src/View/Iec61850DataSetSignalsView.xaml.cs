@@ -54,7 +54,7 @@ namespace Arm4.View
         {
             // Signals are added in the same order as the grouped source list, by group and then by
             // index within the group, not in the order of the underlying collection.
-            ViewModel.Add(ViewModel.Signals.OrderBy(s => s.Group).ThenBy(s => s.GroupIndex).ToList());
+            ViewModel.Add(ViewModel.Signals.OrderBy(s => s.TypeIndex).ThenBy(s => s.Group).ThenBy(s => s.GroupIndex).ToList());
         }
 
         private void RemoveAllClick(object sender, RoutedEventArgs e)
