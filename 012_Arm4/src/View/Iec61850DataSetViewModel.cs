@@ -64,7 +64,7 @@ namespace Arm4.View
 					{
 						OnPropertyChanged(() => Name);
                         //Заменеям в исходящих GOOSE пакетах имя старого датасета на новое имя
-                        var packet = MainViewModel.T200Static.Config.Iec61850Settings.OutGooseSettings.PacketSettingsList.FirstOrDefault(outPacket => outPacket.DataSetName == null || outPacket.DataSetName.Equals(oldName));
+                        var packet = MainViewModel.T200Static.Config.Iec61850Settings.OutGooseSettings.PacketSettingsList.FirstOrDefault(outPacket => outPacket.DataSetName != null && outPacket.DataSetName.Equals(oldName));
                         if (packet != null)
                             packet.DataSetName = val;
 
