@@ -218,6 +218,8 @@ namespace Arm4.View
                 _vlanID.SetValue(0, defaultVal);
                 OnPropertyChanged("VLanEnabled");
                 OnPropertyChanged("VLanEnabledChanged");
+                OnPropertyChanged("VlanID");
+                OnPropertyChanged("VlanIDChanged");
             }
         }
 
