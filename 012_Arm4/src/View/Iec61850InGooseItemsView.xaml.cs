@@ -249,37 +249,40 @@ namespace Arm4.View
                     VLANIDColumn.IsVisible = false;
                 }
             }
-            ScrollToNewItemBehavior.Attach(InGooseList);
-            ClipboardRadGridViewSettings.Attach(InGooseList);
-            InGooseList.PreparingCellForEdit += ClipboardRadGridViewSettings.ControlOnPreparingCellForEdit;
-
-            // An existing context menu is reused, so the three items are added after whatever it
-            // already holds.
-            RadContextMenu radMenu = RadContextMenu.GetContextMenu(InGooseList) ?? new RadContextMenu { Tag = InGooseList };
-            TemplateFactory.AttachScaleControl(radMenu);
-
-            _replaceRadMenuItem = new RadMenuItem
+            if (_replaceRadMenuItem == null)
             {
-                Header = Cfg.Properties.Resources.Replace,
-                Command = RadGridViewCommands.Paste,
-            };
-            _copyGooseRadMenuItem = new RadMenuItem
-            {
-                Header = Cfg.Properties.Resources.CopyGooseWithSignals,
-                Command = new DelegateCommand(o => CopyGooseWithSignals())
-            };
-            _pasteGooseRadMenuItem = new RadMenuItem
-            {
-                Header = Cfg.Properties.Resources.PasteGooseWithSignals,
-                Command = new DelegateCommand(o => PasteGooseWithSignals())
-            };
+                ScrollToNewItemBehavior.Attach(InGooseList);
+                ClipboardRadGridViewSettings.Attach(InGooseList);
+                InGooseList.PreparingCellForEdit += ClipboardRadGridViewSettings.ControlOnPreparingCellForEdit;
 
-            radMenu.Items.Add(_replaceRadMenuItem);
-            radMenu.Items.Add(_copyGooseRadMenuItem);
-            radMenu.Items.Add(_pasteGooseRadMenuItem);
+                // An existing context menu is reused, so the three items are added after whatever it
+                // already holds.
+                RadContextMenu radMenu = RadContextMenu.GetContextMenu(InGooseList) ?? new RadContextMenu { Tag = InGooseList };
+                TemplateFactory.AttachScaleControl(radMenu);
 
-            RadContextMenu.SetContextMenu(InGooseList, radMenu);
-            radMenu.Opening += Menu_Opening;
+                _replaceRadMenuItem = new RadMenuItem
+                {
+                    Header = Cfg.Properties.Resources.Replace,
+                    Command = RadGridViewCommands.Paste,
+                };
+                _copyGooseRadMenuItem = new RadMenuItem
+                {
+                    Header = Cfg.Properties.Resources.CopyGooseWithSignals,
+                    Command = new DelegateCommand(o => CopyGooseWithSignals())
+                };
+                _pasteGooseRadMenuItem = new RadMenuItem
+                {
+                    Header = Cfg.Properties.Resources.PasteGooseWithSignals,
+                    Command = new DelegateCommand(o => PasteGooseWithSignals())
+                };
+
+                radMenu.Items.Add(_replaceRadMenuItem);
+                radMenu.Items.Add(_copyGooseRadMenuItem);
+                radMenu.Items.Add(_pasteGooseRadMenuItem);
+
+                RadContextMenu.SetContextMenu(InGooseList, radMenu);
+                radMenu.Opening += Menu_Opening;
+            }
 
             InGooseList.SelectionUnit = GridViewSelectionUnit.FullRow;
             // Selecting the first row fills the parameters panel through the selection timer.
