@@ -727,7 +727,7 @@ namespace Arm4.View
                          && ((row > 0 && !this.ColumnManager[col]
                                                .GetToolTip()
                                                .Contains("GOOSE_IN_0:"))
-                             || (row == 0 && !isBusy && !this.ColumnManager[row].GetIsAssignedInGoose))
+                             || (row == 0 && !isBusy && !this.ColumnManager[col].GetIsAssignedInGoose))
                          && (dataEntry.Block1 == null || dataEntry.BitIndex1 < 1)
                          && (dataEntry.Block2 != circuit.Owner || dataEntry.BitIndex2 != (circuit.Index + 1))
                          && !this.ColumnManager[col].IsAnalog)
@@ -742,7 +742,7 @@ namespace Arm4.View
                     if (dataEntry.DataType
                          .In(InGoosePacketDataEntryType.TwoBitField, InGoosePacketDataEntryType.quality)
                         && (all.Any(x => x.BitIndex1 == circuit.Index + 1 && x.Block1 != null)
-                            || this.ColumnManager[row].GetIsAssignedInGoose)
+                            || this.ColumnManager[col].GetIsAssignedInGoose)
                         || all
                            .Where(x => x.DataType.In(InGoosePacketDataEntryType.TwoBitField,
                                                      InGoosePacketDataEntryType.quality))
