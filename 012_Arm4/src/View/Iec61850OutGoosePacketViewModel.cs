@@ -95,7 +95,7 @@ namespace Arm4.View
             }
         }
 
-        public bool NetWorkInterfaceChanged => _networkInterfaceIndex.IsChanged[0];
+        public bool NetWorkInterfaceChanged => _networkInterfaceIndex?.IsChanged[0] ?? false;
 
         public int NetworkInterface
         {
@@ -133,7 +133,7 @@ namespace Arm4.View
             }
         }
 
-        public IEnumerable NetworkInterfaceIndexItems => _networkInterfaceIndex.Values;
+        public IEnumerable NetworkInterfaceIndexItems => _networkInterfaceIndex?.Values;
 
         public GooseClassType СlassGoose
         {
