@@ -54,7 +54,7 @@ namespace Arm4.View
         public Iec61850ReportBlockViewModel(ReportBlock reportBlock)
         {
             // ReportBlock is still null at this point, so this always takes the type of the passed
-            // block. The lambdas below capture this value, and it is never updated afterwards.
+            // block. The lambdas below capture this value, and it is updated after each type change.
             ReportType oldReportType = ReportBlock == null ? reportBlock.ReportType : ReportBlock.ReportType;
             ReportBlock = reportBlock;
             string groupName = Cfg.Properties.Resources.Iec61850ReportBlockViewModel_ReportBlock;
@@ -94,10 +94,10 @@ namespace Arm4.View
                 CorrectionValue = val => CheckSelectedReportType(ReportBlock, val),
                 AfterChange =  val =>
                 {
-                    // The type is compared with the one captured at construction, not with the
-                    // previous choice. Going back to the original type therefore keeps the data
-                    // set unless it is null.
+                    // The type is compared with the previous choice, so any change of type
+                    // replaces the data set.
                     bool deleteDataset = oldReportType != val;
+                    oldReportType = val;
                     List<string> dataSetsettings = MainViewModel.T200Static.Config.Iec61850Settings.OutGooseSettings.PacketSettingsList.Select(x => x.DataSetName).Distinct().ToList();
                     if ((ReportBlock.DataSet == null) || deleteDataset)
                     {
@@ -122,8 +122,8 @@ namespace Arm4.View
                 },
                 AfterChange = val =>
                 {
-                    // Choosing "none" leaves DataSetName as it was.
-                    if (val != null) ReportBlock.DataSetName = val.Name;
+                    // Choosing "none" clears DataSetName.
+                    ReportBlock.DataSetName = val?.Name;
                 }
             });
 
