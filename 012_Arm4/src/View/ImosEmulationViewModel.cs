@@ -230,7 +230,7 @@ namespace Arm4.View
         public void Deactivate()
         {
             // Leaving the page switches off emulation this page switched on.
-            if (this.TestMode) this.ChangeTestMode();
+            if (this.TestMode && !this.AlreadyRunning) this.ChangeTestMode();
         }
 
         public void OffEmulation()
