@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using System.Net;
+using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using Telerik.Windows.Controls;
 
@@ -31,7 +32,8 @@ namespace Arm4.View
             if (string.IsNullOrEmpty(str))
                 return false;
             IPAddress address;
-            return IPAddress.TryParse(Regex.Replace(str, "0*([0-9]+)", "${1}"), out address);
+            return IPAddress.TryParse(Regex.Replace(str, "0*([0-9]+)", "${1}"), out address)
+                && (address.AddressFamily != AddressFamily.InterNetwork || str.Split('.').Length == 4);
         }
     }
 }
