@@ -37,9 +37,9 @@ namespace Arm4.View
             set
             {
                 // Null is accepted only when the current item is no longer in the list, so a grid
-                // clearing its selection cannot drop a still-valid item. Items must be set before
-                // this setter runs.
-                if (value != null || !Items.Contains(_selectedItem)) _selectedItem = value;
+                // clearing its selection cannot drop a still-valid item. With no list yet, the value
+                // is taken as it is.
+                if (value != null || Items == null || !Items.Contains(_selectedItem)) _selectedItem = value;
                 OnPropertyChanged(() => SelectedItem);
                 SelectedItem?.Update();
                 OnPropertyChanged(() => DeleteEnabled);
