@@ -114,7 +114,7 @@ namespace Arm4.View
                 // The flag is then raised and each console mode word is set to 1 to match.
                 for (var i = 0; i < LedsConsoleEck.Count; i++)
                 {
-                    LedsConsoleEck[i].Reset(EckBlocks[i]);
+                    LedsConsoleEck[i].Reset(EckBlocks.OrderBy(x => x.ConsoleAddress).ElementAt(i));
                 }
 
                 device.Connection.Client.WriteWord(device.MemoryMap.BlockTest.Address, 1);
@@ -302,6 +302,7 @@ namespace Arm4.View
                 if (Index > Owner.Block.LzgBlock.Columns[i].LedsCount)
                 {
                     Columns.Add(new LedDiagColViewModel(Owner, -1, i));
+                    ioffset += Owner.Block.LzgBlock.Columns[i].LedsCount;
                     continue;
                 }
                 // For example, with columns of 8 and 6 LEDs, row 3 gets offsets 2 and 10.
