@@ -40,6 +40,8 @@ namespace Arm4.View
             if ((selectedCell?.Column.DisplayIndex != LedColumnIndex) || (e.Key != Key.Space))
                 return;
             var led = (LedViewModel)selectedCell.Item;
+            if (!led.Enabled)
+                return;
             // Cycles through the first three enum values, so with 0→1→2→0 the setter still maps
             // yellow to green when unsupported.
             led.Color = (IndicationBlockLedColor)(((int)led.Color + 1) % 3);
