@@ -21,7 +21,7 @@ namespace Arm4.View.Logic.LogicElements
             : base(element)
         {
             // The block is matched by name to the scheme element; if none matches the field stays
-            // null and Render will throw on its first loop.
+            // null and Render draws only the base element.
             ESwitchKeysBlock = (CzgESwitchKeysBlock)MainViewModel.T200Static?.Config
                 .BlockList.GetBlocksOfType(Melrevio.CZGLib.LZG2.Blocks.LzgBlockType2.ESwitchKeysLcd).FirstOrDefault(x => x.Name.Equals(element.LogicSchemeName));
             
@@ -33,6 +33,8 @@ namespace Arm4.View.Logic.LogicElements
         public override void Render(DrawingContext dc, DrawTools tools)
         {
             base.Render(dc, tools);
+            if (ESwitchKeysBlock == null)
+                return;
             double albaHeight = Size.Height / _outCount;
             int albaCount = 0;
             double albaPositionY = System.Math.Round(albaCount * albaHeight) + 0.5; // откуда отрисовываем линию у буквы
