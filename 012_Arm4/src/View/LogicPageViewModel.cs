@@ -129,7 +129,7 @@ namespace Arm4.View
         Logging.TraceUser("Page selected: " + Title);
         // Skips rebuilding when already built, not forced to refresh, and the scheme reports no
         // element changes.
-        if (IsUpdated && !IsAlwaysUpdate && !_scheme.HasElementChanged)
+        if (IsUpdated && !IsAlwaysUpdate && !(_scheme?.HasElementChanged ?? false))
           return;
 
         // Remembers the zoom before OnUpdate replaces Logic, then restores it on the new instance;
@@ -142,7 +142,8 @@ namespace Arm4.View
 
         // Reset only after a successful rebuild, so a failure leaves the flag set and the next
         // Update retries.
-        _scheme.HasElementChanged = false;
+        if (_scheme != null)
+          _scheme.HasElementChanged = false;
       }
       catch (Exception e)
       {
