@@ -141,10 +141,11 @@ namespace Arm4.View
                     _gridMouseDownLeftFlag = true;
                     TheGrid.Cursor = GrabbingCursor.Grabbing;
 
-                    // Mouse-up is also handled on this control so a release is caught after the
-                    // pointer leaves the grid, ending the pan.
+                    // Mouse-up is also handled on this control, and the grid captures the mouse,
+                    // so a release is caught after the pointer leaves the grid, ending the pan.
                     _mGlobalHook = Hook.GlobalEvents();
                     Mouse.AddMouseUpHandler(this, MGlobalHookOnMouseUp);
+                    TheGrid.CaptureMouse();
                 }
             }
             else
@@ -174,6 +175,7 @@ namespace Arm4.View
             UpdateCursorMode();
 
             Mouse.RemoveMouseUpHandler(this, MGlobalHookOnMouseUp);
+            TheGrid.ReleaseMouseCapture();
             _mGlobalHook.Dispose();
         }
 
