@@ -233,7 +233,7 @@ namespace Arm4.View
             }
 
             // Добавляем само сообщение которое проверяем
-            AddElement(element, null, element.Subscheme);
+            AddElement(element, scheme, element.Subscheme);
 
             // Устанавливаем смещение для точного позиционирования по центру
             var conn = Elements[0].Pos;
