@@ -344,6 +344,7 @@ namespace Arm4.View
 			terminal.InitConnection(Melrevio.Base.ConnectionType.COM, new List<object> { port, speed });
 			if (terminal.Connect())
 			{
+				var connectedTerminal = terminal;
 				var progress = new ProgressView {Owner = this, Title = Properties.Resources.Connecteding };
 				// If reading the passwords fails, terminal is set to null, which skips ReadAll and
 				// the save to the recent list, and the method returns null.
@@ -352,7 +353,7 @@ namespace Arm4.View
 					if (!result)
 					{
 						terminal = null;
-						progress.Dispatcher.Invoke(() => { progress.DialogResult = true; });
+						progress.Dispatcher.Invoke(() => { if (progress.DialogResult == null) progress.DialogResult = true; });
 					}
 
 				});
@@ -362,11 +363,19 @@ namespace Arm4.View
 				// they may run on another thread.
 				terminal?.CommandManager.ReadAll(delegate (HFTModbusCommand cmd, bool result)
 				{
-					terminal.TermDataModel.Settings.Copy(terminal.LocalDataModel.Settings);
-					progress.Dispatcher.Invoke(() => { progress.DialogResult = true; });
+					var readTerminal = terminal;
+					if (readTerminal == null) return;
+					readTerminal.TermDataModel.Settings.Copy(readTerminal.LocalDataModel.Settings);
+					progress.Dispatcher.Invoke(() => { if (progress.DialogResult == null) progress.DialogResult = true; });
 				});
 
 				progress.ShowDialog();
+
+				if (terminal == null)
+				{
+					connectedTerminal.Disconnect();
+					connectedTerminal.Dispose();
+				}
 
 				if (terminal != null)
 					Arm4UserSettings.Inst.AddTerminalHFT(new TermDescription
@@ -428,7 +437,7 @@ namespace Arm4.View
 					// After a protected session, or when the mini terminal reports a changed
 					// configuration, the configuration is fully reloaded. Otherwise the user is
 					// signed out and a configuration-change check is run at once.
-					if (ViewModel.TerminalBase.Connection.Client.UseProtectedSession || (ViewModel.TerminalMini?.CheckConfigHasChanged() ?? false))
+					if (ViewModel.TerminalBase?.Connection.Client.UseProtectedSession == true || (ViewModel.TerminalMini?.CheckConfigHasChanged() ?? false))
 					{
 						ViewModel.TerminalBase.Logout();
 						ViewModel.TerminalBase.Connection.Dispose();
@@ -835,10 +844,14 @@ namespace Arm4.View
 
 						if (!t200.RequestCheckPassword(Properties.Resources.WritingSettingsToTheTerminal)) return;
 						ShowChangedConfigWarning();
-						// The early return after VerifyConfig below leaves IsUpdating set to true.
+						// The early return after VerifyConfig below clears IsUpdating first.
 						MainViewModel.T200Static.IsUpdating = true;
 
-						if (!MainViewModel.T200Static.VerifyConfig()) return;
+						if (!MainViewModel.T200Static.VerifyConfig())
+						{
+							MainViewModel.T200Static.IsUpdating = false;
+							return;
+						}
 						// Turned off so that the write itself does not trigger the "configuration
 						// changed" reload prompt.
 						MainViewModel.T200Static.EnabledCheckConfigurationChanged = false;
@@ -1749,7 +1762,11 @@ namespace Arm4.View
 					Message.Error(string.Format(Properties.Resources.FileUploadError,
 						Features.LzgFileName));
 					if (File.Exists(backupFilePath))
+					{
+						if (File.Exists(fileName))
+							File.Delete(fileName);
 						File.Move(backupFilePath, fileName);
+					}
 				}
 				else if (File.Exists(backupFilePath))
 				{
@@ -2252,7 +2269,7 @@ namespace Arm4.View
 		{
 			if (ViewModel.TerminalBase != null)
 			{
-				if (ViewModel.T200.Cfg08AndDisabledInterface)
+				if (ViewModel.T200?.Cfg08AndDisabledInterface == true)
 				{
 					Message.Info(Properties.Resources.AuthorizationNotAvailable_Cfg08AndDisabledInterface);
 					return;
@@ -2369,10 +2386,12 @@ namespace Arm4.View
 		private void OnActiveGroupTimer(object state)
 		{
 			Model.Utility.SetCurrentCulture(Arm4UserSettings.Inst.Language);
-			// This returns without re-arming the timer, so after the first tick that finds a
-			// reload in progress, the check stops for good.
+			// While a reload is in progress the check is skipped and the timer is re-armed.
 			if (MainViewModel.T200Static?.IsUpdating == true) // Если конфиг перезаливается
+			{
+				_timerActiveGroupChange.Change(TimerActiveGroupInterval, Timeout.Infinite);
 				return;
+			}
 
 			if (ViewModel.IsClosed || DialogManager.HasOpenDialog || ProgressView.IsProcessing || !ViewModel.IsActiveSettingsGroupChanged())			
 				_timerActiveGroupChange.Change(TimerActiveGroupInterval, Timeout.Infinite);
