@@ -145,10 +145,10 @@ namespace Arm4.View
 
 
           Rows = new List<MatrixRowViewModel>();
-          // ColumnsReadonly is reset here and refilled only by an InitColumns override. Because
-          // InitColumns runs only once, later updates leave ColumnsReadonly empty.
+          // ColumnsReadonly is created here once and filled only by an InitColumns override. Because
+          // InitColumns runs only once, later updates keep the existing ColumnsReadonly.
           RowsReadonly = [];
-          ColumnsReadonly = [];
+          ColumnsReadonly ??= [];
 
           // Columns and groups are built only on the first update and then kept. A later update
           // rebuilds rows and cells against the same columns, and InitColumns is never called
