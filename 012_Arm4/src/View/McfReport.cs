@@ -120,7 +120,7 @@ namespace Arm4.View
                     if (i >= Settings.Count)
                         break;
                     // F4 prints four decimals; e.g. 1.5 is written as 1.5000.
-                    sw.WriteLine(string.Format("U{0}({1})={2:F4} {3}", (i + 1), NProtect.Settings[i].Name, Settings[i].Value, Settings[i].IsNominal ? NProtect.Settings[i].Unit.Name : NProtect.Settings[i].Unit.NominalName));
+                    sw.WriteLine(string.Format("U{0}({1})={2:F4} {3}", (i + 1), NProtect.Settings[i].Name, Settings[i].Value, Settings[i].IsNominal ? NProtect.Settings[i].Unit.NominalName : NProtect.Settings[i].Unit.Name));
                 }
 
                 sw.WriteLine();
