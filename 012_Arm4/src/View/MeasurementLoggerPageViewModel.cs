@@ -315,7 +315,7 @@ namespace Arm4.View
                                                         // concatenated in config order.
                                                         string trigger = allTriggers[entry.TriggerIndex].Name;
                                                         Dictionary<string, float> values =
-                                                            entry.Data.ToDictionary(
+                                                            entry.Data.GroupBy(
                                                                 x => measurementSettingDictionary[i]
                                                                          .TryGetValue(x.MeasIndex,out MeasurementSetting temp) 
                                                                     ? temp
@@ -323,7 +323,8 @@ namespace Arm4.View
                                                                     ? $"{temp.Name}, {temp.Unit.Name}"
                                                                     : temp.Name
                                                                     : string.Empty,
-                                                                x => x.EntryData);
+                                                                x => x.EntryData)
+                                                            .ToDictionary(g => g.Key, g => g.First());
                                                         // Records are stored by entry position j because
                                                         // parallel completion order is arbitrary.
                                                         records[j] = new LogRecordViewModel(j, entry.Date, trigger, values);
