@@ -46,7 +46,7 @@ namespace Arm4.View.Measurings
 
             // Dsignal rows can link to logic, DSP, SSF or LED pages, so Dsignal also triggers
             // creation of each of those four pages.
-            if (ds61850Config.Any(item => item.DsSignals.Any(s => s.Type == IecSignalType.Gsignal || s.Type == IecSignalType.Dsignal)))
+            if (ds61850Config.Any(item => item.DsSignals.Any(s => s.Type == IecSignalType.Gsignal || s.Type == IecSignalType.Dsignal || s.Type == IecSignalType.ReceptCircuitMcp)))
             {
                 _logicSignalsVM = new LogicSignalsViewModel(MainViewModel.T200Static);
                 _logicSignalsVM.OnUpdate(config);
@@ -59,8 +59,8 @@ namespace Arm4.View.Measurings
             }
 
             // The LED page is also skipped when the config has no indication block. An Led or
-            // Dsignal row then has no LED page to look up, so its lookup below depends on that
-            // block being present.
+            // Dsignal row then has no LED page to look up, so its lookup below leaves SourceValue
+            // null.
             if (ds61850Config.Any(item => item.DsSignals.Any(s => s.Type == IecSignalType.Led || s.Type == IecSignalType.Dsignal)) && config.BlockList.IndicationBlock != null)
             {
                 _ledsVM = new LedsViewModel();
@@ -141,7 +141,7 @@ namespace Arm4.View.Measurings
                             // LED group indexes are zero-based while the configured GroupIndex is
                             // one-based. For example, configured 3 matches the LED with GroupIndex
                             // 2.
-                            vm.SourceValue = _ledsVM.Signals.FirstOrDefault(s => s.GroupIndex + 1 == signal.GroupIndex);
+                            vm.SourceValue = _ledsVM?.Signals.FirstOrDefault(s => s.GroupIndex + 1 == signal.GroupIndex);
                             break;
                         case IecSignalType.Reserve:
                             // Reserve signals get no row at all, because continue skips the
@@ -176,13 +176,13 @@ namespace Arm4.View.Measurings
                                         vm.SourceValue = _ssfSignalsVM.Signals.FirstOrDefault(s => (s.LzgStateSSFSignal.Index + 1).ToString() == iec61850Object.GetLinkIndex());
                                         break;
                                     case 4:
-                                        vm.SourceValue = _ledsVM.Signals.FirstOrDefault(s => (s.GroupIndex + 1).ToString() == iec61850Object.LinkValue);
+                                        vm.SourceValue = _ledsVM?.Signals.FirstOrDefault(s => (s.GroupIndex + 1).ToString() == iec61850Object.LinkValue);
                                         break;
                                 }
                             }
                             break;
                         // Reads the logic page, which this method creates only when there are
-                        // Gsignal or Dsignal rows. This case matches a logic signal either by the
+                        // Gsignal, Dsignal or ReceptCircuitMcp rows. This case matches a logic signal either by the
                         // same reception circuit object or by a service signal with the same name
                         // as the reception block circuit.
                         case IecSignalType.ReceptCircuitMcp:
