@@ -160,7 +160,7 @@ namespace Arm4.View
             var result = new List<KeyValuePair<string, bool>>();
             for (var j = 0; j < wordCount; j++)
             {
-                result.Add(new KeyValuePair<string, bool>((Address + (j << 4)).ToString("X8") + ":", false));
+                result.Add(new KeyValuePair<string, bool>((Address + (j << 3)).ToString("X8") + ":", false));
                 for (var i = 0; i < 4; i++)
                 {
                     // Each row holds four 4-byte floats (16 bytes); an incomplete trailing value
