@@ -281,14 +281,16 @@ namespace Arm4.View
                                     page.Add(new DigitalInterfaceUnitControlModel(t200)
                                     {
                                         Title = Cfg.Properties.Resources.DigitalInterfaceControl,
-                                        IsAlwaysUpdate = true
+                                        IsAlwaysUpdate = true,
+                                        IsAutorization = true
                                     });
 
                                 if (t200.Config.BlockList.DigitalProcessBlock != null)
                                     page.Add(new DigitalProcessUnitControlModel(t200)
                                     {
                                         Title = Cfg.Properties.Resources.DigitalProcessControl,
-                                        IsAlwaysUpdate = true
+                                        IsAlwaysUpdate = true,
+                                        IsAutorization = true
                                     });
                             }
                         }
