@@ -44,7 +44,7 @@ namespace Arm4.View.Mini
         {
             Term = terminalMini;
 
-            Oscills.Clear();
+            System.Windows.Application.Current.Dispatcher.Invoke(new Action(() => Oscills.Clear()));
             // Subscribes on every refresh, so repeated refreshes add repeated handlers to the same
             // collection.
             Oscills.CollectionChanged += Oscills_CollectionChanged;
@@ -64,7 +64,7 @@ namespace Arm4.View.Mini
                     if(cfgFileInfo == null) continue;
 
                     var OscilsTmp = new OscMiniListItemViewModel(cfgFileInfo);
-                    Oscills.Add(OscilsTmp);
+                    System.Windows.Application.Current.Dispatcher.Invoke(new Action(() => Oscills.Add(OscilsTmp)));
                 }
             }
 
