@@ -133,7 +133,7 @@ namespace Arm4.View.Mini
 
 		private bool _relTimeColumnVisible;				   // Флаг, по которому определяется, отображается ли столбец относительного времени
 		private DateTime _dateStart;					   // Дата начала
-		private DateTime _dateEnd;						   // Дата окончания
+		private DateTime _dateEnd = DateTime.MaxValue;	   // Дата окончания
 		private string _filterText;						   // Текст, содержащийся в наименовании события
 		public RegistratorValueType _valueTypeCurrent;     // Тип показываемых значений
 		public TimeSortingType _timeSortingCurrent;        // Сортировка по времени
@@ -558,7 +558,16 @@ namespace Arm4.View.Mini
 	{
 		public int Index { get; set; }						// Номер события
 		public DateTime Time { get; set; }					// Время события
-		public string RelTime { get; set; }					// Относительное время события
+		private string _relTime;
+		public string RelTime								// Относительное время события
+		{
+			get => _relTime;
+			set
+			{
+				_relTime = value;
+				OnPropertyChanged("RelTime");
+			}
+		}
 		public string Name { get; set; }					// Наименование события
 		public string Type { get; set; }					// Тип события
 		public string SecondaryValue { get; set; }			// Вторичное значение
