@@ -61,12 +61,16 @@ namespace Arm4.View.Modals
             {
                 if (Password.Password == _pwd)
                 {
-                    // Assumes a terminal is set here; with a null Terminal the lockout check above
-                    // yields 0 and this line throws.
-                    term.FailedAutorizationCount = 0;
-                    term.NextAllowedAuthorizationTime = DateTime.Now; // Сделать время, когда можно начать использовать программирование
+                    // A terminal may be absent; the counters are reset only when one is set.
+                    if (term != null)
+                    {
+                        term.FailedAutorizationCount = 0;
+                        term.NextAllowedAuthorizationTime = DateTime.Now; // Сделать время, когда можно начать использовать программирование
+                    }
                     DialogResult = true;
                 }
+                else if (term == null)
+                    Message.Error(Cfg.Properties.Resources.WrongPassword);
                 else
                 {
                     term.ActionTerminalLog.Write(Cfg.Properties.Resources.T200_UnsuccessfulAttemptToConfirmPassword);
