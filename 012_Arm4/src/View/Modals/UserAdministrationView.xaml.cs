@@ -108,6 +108,9 @@ namespace Arm4.View.Modals
                 catch (ThreadAbortException) { }
                 catch (Exception ex)
                 {
+                    // Cleared before Close so the closing handler does not abort this thread while
+                    // it waits on the UI thread.
+                    _loadDataThread = null;
                     // Dispatcher is null-checked because the load may fail after the window has
                     // gone; Close runs on the UI thread before the error is shown.
                     Dispatcher?.Invoke(new Action(() =>
