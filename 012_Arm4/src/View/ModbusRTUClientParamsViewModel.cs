@@ -97,9 +97,13 @@ namespace Arm4.View
             var tcpClients = MainViewModel.T200Static.Config.EthernetProtocols.Where(protocol =>
                protocol.LzgProgramProtocol.IsModbusTcpClient
                && protocol.AdditionalParameters.Any()).ToList();
-            // TCP clients store one server number, 1-based, so a plain integer comparison is
-            // enough here.
-            return tcpClients.Any(tcpClient => serverId == Convert.ToInt32(tcpClient.AdditionalParameters[0].Value));
+            // TCP clients store one server number, 1-based, as decimal or "0x"-prefixed hex text;
+            // an empty value names no server.
+            return tcpClients.Any(tcpClient =>
+            {
+                var text = Convert.ToString(tcpClient.AdditionalParameters[0].Value);
+                return !string.IsNullOrEmpty(text) && serverId == Convert.ToInt32(text, text.Contains("0x") ? 16 : 10);
+            });
         }
     }
 }
