@@ -557,7 +557,7 @@ namespace Arm4.View
             czg.BeginBatchChanging();
 
             // The model order is made to match OutputSource position by position. New outputs are
-            // appended, and existing ones are moved to index i. Everything beyond the view list's
+            // inserted at index i, and existing ones are moved to index i. Everything beyond the view list's
             // length ends up at the tail.
             for (var i = 0; i < OutputSource.Count; i++)
             {
@@ -567,7 +567,7 @@ namespace Arm4.View
                 {
                     offMatrixOutput = new CZGOffMatrixOutput(czg);
                     outputViewModel.CZGOffMatrixOutput = offMatrixOutput;
-                    czg.Add(offMatrixOutput);
+                    czg.Insert(i, offMatrixOutput);
                 }
                 else
                 {
