@@ -418,8 +418,8 @@ namespace Arm4.View
             get
             {
                 // Flexible outputs need S_MatrixA, all others S_MatrixR.
-                return CZGOffMatrixOutput.IsFlex && MainViewModel.AllowUserPermission(Terminal200Permissions.S_MatrixA) ||
-                    !CZGOffMatrixOutput.IsFlex && MainViewModel.AllowUserPermission(Terminal200Permissions.S_MatrixR);
+                return CZGOffMatrixOutput?.IsFlex == true && MainViewModel.AllowUserPermission(Terminal200Permissions.S_MatrixA) ||
+                    CZGOffMatrixOutput?.IsFlex != true && MainViewModel.AllowUserPermission(Terminal200Permissions.S_MatrixR);
             }
         }
     }
