@@ -154,9 +154,11 @@ namespace Arm4.View
                         foreach (var osc in twflOscList)
                         {
                             var fileAttrs = term.Connection.Client.GetFileInfo(Path.Combine(oscDir, osc));
+                            if (fileAttrs == null)
+                                continue;
                             // The constructor used here takes the plain file name from the path,
-                            // not the part after OscPath. A null fileAttrs is not skipped here,
-                            // unlike in the archive loop.
+                            // not the part after OscPath. A null fileAttrs is skipped here,
+                            // as in the archive loop.
                             Oscills.Add(new OscListItemViewModel(this, fileAttrs, false)
                             {
                                 IsTwflOsc = true,
@@ -168,6 +170,8 @@ namespace Arm4.View
                     twflCorruptedOscList?.Each(osc =>
                     {
                         var fileAttrs = term.Connection.Client.GetFileInfo(Path.Combine(corruptedOscDir, osc));
+                        if (fileAttrs == null)
+                            return;
                         Oscills.Add(new OscListItemViewModel(this, fileAttrs, false)
                         {
                             IsTwflOsc = true,
