@@ -229,12 +229,12 @@ namespace Arm4.View
         private void UpdateParameterProperty(CZGParameter<T> param)
         {
             // With Cfg07 the parameter is common when it has no groups at all; otherwise it is
-            // common when all groups hold the same value. Each parameter overwrites the result, so
-            // only the last one in the list decides.
-            IsCommon = MainViewModel.T200Static.Cfg07 ? !param.HasGroups : param.IsAllEquals;
+            // common when all groups hold the same value. The result covers every parameter in the
+            // list, so all of them must be common for the combined one to be common.
+            IsCommon = _parameters.All(p => MainViewModel.T200Static.Cfg07 ? !p.HasGroups : p.IsAllEquals);
             // IsDifferent is set only for non-common parameters whose groups really differ; a
             // Cfg07 parameter with groups but equal values is neither common nor different.
-            IsDifferent = !IsCommon && !param.IsAllEquals;
+            IsDifferent = !IsCommon && _parameters.Any(p => !p.IsAllEquals);
         }
 
         protected T Conv(object v)
