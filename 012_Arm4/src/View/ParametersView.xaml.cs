@@ -39,8 +39,10 @@ namespace Arm4.View
             get { return _isLogicElements; }
             set
             {
-                // The constructor removes this column while the flag is still false, so it is
-                // added back before its visibility can take effect.
+                // The constructor removes both columns while the flag is still false, so they are
+                // added back, in markup order, before their visibility can take effect.
+                if (!SettingsList.Columns.Contains(LogicElBelongingColumn))
+                    SettingsList.Columns.Add(LogicElBelongingColumn);
                 if (!SettingsList.Columns.Contains(LogicElDescColumn))
                     SettingsList.Columns.Add(LogicElDescColumn);
                 _isLogicElements = value;
@@ -248,11 +250,10 @@ namespace Arm4.View
            if (e.EditingElement is TextBox textBox)
            {
               // Editors are reused across rows, so handlers are removed before adding to avoid
-              // doubling, and removed for non-address rows so they stop filtering.
+              // doubling, and removed for non-IP rows so they stop filtering.
               if (e.Row.DataContext?.GetType().IsGenericType == true && 
                  (e.Row.DataContext.GetType().GetGenericTypeDefinition() == typeof(IpAddrParameterViewModel<>) ||
-                  e.Row.DataContext.GetType().GetGenericTypeDefinition() == typeof(MaskIpAddrParameterViewModel<>) ||
-                  e.Row.DataContext.GetType().GetGenericTypeDefinition() == typeof(MacAddrParameterViewModel<>)))
+                  e.Row.DataContext.GetType().GetGenericTypeDefinition() == typeof(MaskIpAddrParameterViewModel<>)))
               {
                  textBox.TextChanged -= TextBoxIpMaskGatewey_TextChanged;
                  textBox.PreviewTextInput -= TextBoxIpMaskGatewey_PreviewTextInput;
