@@ -28,11 +28,10 @@ namespace Arm4.View
             var portManageEnabled = MainViewModel.AllowUserPermission(Terminal200Permissions.S_ControlPort);
 
             var addressLimit = config.LZGConfig.LimitsList["TerminalAddress_0"] as LzgLimitRange;
+            Settings = new List<ParameterViewModelBase>();
             if (addressLimit != null)
             {
-                // The list is rebuilt only when the address limit exists. Without it, the previous
-                // Settings remain and the methods below add to them.
-                Settings = new List<ParameterViewModelBase>();
+                // The address row is added only when the address limit exists.
                 if (!_isAbove4509 || !_isBelow5000)
                     Settings.Add(new ParameterRangeViewModel<int>(ns.NetworkAddress_Param, addressLimit, Resources.AddressModbus));
             }
@@ -79,11 +78,12 @@ namespace Arm4.View
             var ethPorts = ns.EthernetPorts.Where(port => lzgEthernetInterfaces.Count > czgEnableIndex && lzgEthernetInterfaces[czgEnableIndex++].IsIpAvailable)
                                            .ToList();
 
-            for (int i = 0; i < ethPorts.Count; i++)
+            for (int i = 0; i < ns.EthernetPorts.Count; i++)
             {
-                // Skips disabled interfaces and positions that have no interface. A skipped i
-                // still uses up its index, so ns.EthernetPorts[i] stays aligned with czgInters[i].
-                if (czgInters.Count <= i || !czgInters[i].Enable)
+                // Skips disabled interfaces, positions that have no interface and ports left out
+                // of ethPorts. A skipped i still uses up its index, so ns.EthernetPorts[i] stays
+                // aligned with czgInters[i].
+                if (czgInters.Count <= i || !czgInters[i].Enable || !ethPorts.Contains(ns.EthernetPorts[i]))
                     continue;
 
                 var port = ns.EthernetPorts[i];
@@ -198,9 +198,8 @@ namespace Arm4.View
                 var interf = config.InterfaceList[i];
 
                 // SerialProtocolIndex is 1-based and 0 means none, while spa_busIndex is 0-based
-                // and is -1 when absent. A port with no protocol therefore matches when no SPA-bus
-                // protocol exists.
-                bool isSPA_bus = (interf.SerialProtocolIndex - 1 == spa_busIndex);
+                // and is -1 when absent, so a missing SPA-bus protocol never matches.
+                bool isSPA_bus = spa_busIndex >= 0 && (interf.SerialProtocolIndex - 1 == spa_busIndex);
 
                 var interfaceNum = config.InterfaceList[i].SerialProtocolIndex;
                 var portName = port.Type == Terminal.Port.Port485 ? ("RS-485-" + (i + 1)) : "USB";
