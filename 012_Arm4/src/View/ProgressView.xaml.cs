@@ -308,12 +308,20 @@ namespace Arm4.View
                                 return progressView._cancel;
                             };
 
-                            result = isUpload
-                                ? conn.UploadFile(srcPath, dstPath, handler)
-                                : conn.DownloadFile(srcPath, dstPath, isInAdm: true, progressHandler: handler);
+                            try
+                            {
+                                result = isUpload
+                                    ? conn.UploadFile(srcPath, dstPath, handler)
+                                    : conn.DownloadFile(srcPath, dstPath, isInAdm: true, progressHandler: handler);
 
-                            if (isUpload && !result && conn.IsFileExist(dstPath))
-                                conn.Client.DeleteFile(dstPath);
+                                if (isUpload && !result && conn.IsFileExist(dstPath))
+                                    conn.Client.DeleteFile(dstPath);
+                            }
+                            catch (Exception inner)
+                            {
+                                result = false;
+                                Logging.Error(inner.ToString());
+                            }
 
                             // The error message and the close run on the UI thread; DialogResult
                             // is set last so the message appears first.
