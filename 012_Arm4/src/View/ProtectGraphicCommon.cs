@@ -12,9 +12,8 @@ namespace Arm4.View
         public static double GetAngle(double a, double b)
         {
             if (a == 0 && b == 0) return 0;
-            // For a == 0 the angle is π/2 even when b is negative, so (0, -1) yields π/2, not
-            // 3π/2.
-            double alpha = a == 0 ? Math.PI / 2 : Math.Atan(b / a);  //если знаменатель равен нулю
+            // For a == 0 the angle is π/2 when b is positive and 3π/2 when b is negative.
+            double alpha = a == 0 ? (b > 0 ? Math.PI / 2 : 3 * Math.PI / 2) : Math.Atan(b / a);  //если знаменатель равен нулю
             if (a < 0) alpha += Math.PI;
             // Moves fourth-quadrant results from (-π/2, 0) up into (3π/2, 2π) so the range stays
             // non-negative.
@@ -145,8 +144,7 @@ namespace Arm4.View
                     // nodes give h = 0 and divide by zero.
                     Array.Sort(oy);
                     Array.Sort(ox);
-                    // Requires count ≥ 2; with 0 or 1 points the unsigned countPoint - 1 wraps or
-                    // the indexing leaves the arrays.
+                    // With 0 points calcKoefApprox leaves the arrays untouched.
                     calcKoefApprox(ref aa, ref bb, ref cc, ref dd, oy, ox, count);
                     approxCoeff = new ApproxCoeff[count];
 
@@ -176,6 +174,7 @@ namespace Arm4.View
         public static void calcKoefApprox(ref double[] aa, ref double[] bb, ref double[] cc, ref double[] dd,
             double[] M, double[] T, uint countPoint)
         {
+            if (countPoint == 0) return;
             uint N = countPoint;
             double[] h = new double[N];
             double[] A = new double[N];
