@@ -108,10 +108,14 @@ namespace Arm4.View
             OnPropertyChanged(nameof(HasGraphProtectPanel));
 
             // Добавляем входы для каждой защиты
+            var addedChainGroups = new HashSet<object>();
             foreach (var chain in _protectList.SelectMany(p => p.Inputs).Select(i => i.Binding).Where(c => c != null).Distinct())
             {
                 if (chain.ChainGroup != null && chain.ChainGroup.Chains.Count > 1)
-                    Signals.AddRange(chain.ChainGroup.Chains.Select(chain1 => new ProtectInputViewModel(chain1)));
+                {
+                    if (addedChainGroups.Add(chain.ChainGroup))
+                        Signals.AddRange(chain.ChainGroup.Chains.Select(chain1 => new ProtectInputViewModel(chain1)));
+                }
                 else
                     Signals.Add(new ProtectInputViewModel(chain));
 
@@ -126,7 +130,7 @@ namespace Arm4.View
                 var c = MainViewModel.T200Static.ConfigDescription;
                 // Vector descriptions are looked up by protect.Index; only visible vectors are
                 // listed.
-                if (c.Protects.Any())
+                if (c.Protects.Count > protect.Index)
                 {
                     var protectDescrs = MainViewModel.T200Static.ConfigDescription.Protects[protect.Index].ProtectVectors;
                     Signals.AddRange(protectDescrs.Where(v => v.Visibility > 0)
