@@ -227,7 +227,7 @@ namespace Arm4.View
                     Melrevio.CZGLib.LZG2.LzgLimitEnumWithValue) != null)
             {
                 // Enum-valued settings show the name of the matching entry instead of the number.
-                Value = limit.Values.FirstOrDefault(d => d.Value == setting.Value.ToString()).Name;
+                Value = limit.Values.FirstOrDefault(d => d.Value == setting.Value.ToString())?.Name ?? setting.Value.ToString();
             }
             else
             {
