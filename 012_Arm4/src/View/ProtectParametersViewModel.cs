@@ -253,17 +253,16 @@ namespace Arm4.View
                     regps.Add(new ParameterRangeDoubleToIntViewModel(chRom.NStart_Param,
                         () =>
                         {
-                            // NStart must lie between NMin and NMax; the lower bound is the larger
-                            // of these candidates capped by the limit maximum, taken through
-                            // Math.Min as written.
+                            // NStart must lie between NMin and NMax; the lower bound is NMin capped
+                            // by the limit maximum, raised to the largest NMin of any group.
                             var maxValue = Math.Min(cfg.LZGConfig.LimitsList.LeChromNmin.Max, chRom.NMin);
                             if (!chRom.NStart_Param.HasGroups && (chRom.NMax_Param.HasGroups ||
                                                                     chRom.DeadLevels_Param.HasGroups ||
                                                                     chRom.NMin_Param.HasGroups))
                             {
                                 var maxValGroup = cfg.SettingSuiteList.Select(s => chRom.NMin_Param.GetValue(s.Index))
-                                    .Min();
-                                maxValue = Math.Min(maxValue, maxValGroup);
+                                    .Max();
+                                maxValue = Math.Max(maxValue, maxValGroup);
                             }
                             return maxValue;
                         },
@@ -310,9 +309,9 @@ namespace Arm4.View
                                             maxValGroups = Math.Max(maxValGroups, int.Parse(dl));
                                         });
 
-                                    // The smallest of these per-group values, capped by the limit
-                                    // and by NStart, becomes the lower bound shown for NMax.
-                                    if (maxValGroups < maxValue)
+                                    // The largest of these per-group values, together with the
+                                    // capped NStart, becomes the lower bound shown for NMax.
+                                    if (maxValGroups > maxValue)
                                         maxValue = maxValGroups;
                                 }
                             }
