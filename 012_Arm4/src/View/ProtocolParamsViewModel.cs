@@ -29,8 +29,8 @@ namespace Arm4.View
                 case Melrevio.CZGLib.LZG2.LzgLimitType.Range:
                     return new ParameterRangeObjectToDoubleViewModel(param, (Melrevio.CZGLib.LZG2.LzgLimitRange)limit, group) { Enabled = enabled };
                 case Melrevio.CZGLib.LZG2.LzgLimitType.EnableBool:
-                    // This EnableBool case and the EnumBool case below ignore enabled, so such
-                    // editors stay editable even when enabled is false.
+                    // This EnableBool case and the EnumBool case below pass enabled on to the
+                    // editor.
                     return new BoolObjParamCheckBoxViewModel(param, group, limit.ParamName) { Enabled = enabled };
                 case Melrevio.CZGLib.LZG2.LzgLimitType.EnumWithValue:
                     ParameterViewModel<object> p;
@@ -57,7 +57,7 @@ namespace Arm4.View
                     else
                         return new ParameterFlagsSetComboBoxViewModel(param, limit as Melrevio.CZGLib.LZG2.LzgLimitFlagsSet, group, null, "");
                 case Melrevio.CZGLib.LZG2.LzgLimitType.EnumBool:
-                    return new BoolObectRadioButtonViewModel(param, group, limit.ParamName);
+                    return new BoolObectRadioButtonViewModel(param, group, limit.ParamName) { Enabled = enabled };
 
                 default:
                     return null;
@@ -170,18 +170,22 @@ namespace Arm4.View
                     if (syslogReadOnly) editable = false;
 
                     string addParamName = additionalParam.Limit.Name.Trim();
+                    ParameterViewModelBase parameter = null;
                     Melrevio.CZGLib.LZG2.LzgLimitEnumWithValue enumWithValue;
                     if (addParamName == "EthernetProtocols_Syslog_2"
                         && (enumWithValue = additionalParam.Limit as Melrevio.CZGLib.LZG2.LzgLimitEnumWithValue) != null)
                     {
                         var deleteInterfaces = MainViewModel.T200Static.Config.InterfaceList.GetEthernetInterfaces().Where(e => !e.Enable).Select(e => e.Name);
-                        // This removes disabled interfaces from the shared limit itself, not from
-                        // a copy. A removed interface does not come back on the next rebuild, even
-                        // after it is enabled again.
-                        enumWithValue.Values.RemoveAll(x => deleteInterfaces.Contains(x.Name));
+                        // Disabled interfaces are left out of the choices shown, while the shared
+                        // limit keeps them, so they return once enabled again.
+                        if (editable)
+                            parameter = new ParameterComboBoxViewModel<object>(additionalParam.Value_Param,
+                                enumWithValue.Values.Where(x => !deleteInterfaces.Contains(x.Name)).Select(v => new { Value = v.Name, Name = v.Name }).ToList(),
+                                group, additionalParam.Limit.ParamName, null, "");
                     }
 
-                    var parameter = CreateParameter(additionalParam.Value_Param, additionalParam.Limit, group, editable);
+                    if (parameter == null)
+                        parameter = CreateParameter(additionalParam.Value_Param, additionalParam.Limit, group, editable);
 
                     ParameterViewModel<object> p;
                     if (addParamName == "EthernetProtocols_61850_5"
