@@ -142,6 +142,8 @@ namespace Arm4.View
                                 czgLanguageInterface.SerialProtocolIndex = MainViewModel.T200Static.Config.SerialProtocols.IndexOf(protocol)+1;
                         }
                         MainViewModel.T200Static.Config.SerialProtocols.Remove(SelectedProtocol.SerialProtocol);
+                        foreach (CZGInterface czgLanguageInterface in MainViewModel.T200Static.Config.InterfaceList.Where(i => i.SerialProtocolIndex > serialIndex))
+                            czgLanguageInterface.SerialProtocolIndex--;
                     }
                     else
                     {
