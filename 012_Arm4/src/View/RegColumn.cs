@@ -105,15 +105,16 @@ namespace Arm4.View
       };
       radGridView.ColumnGroups.Add(viewColumnGroup);
       // The index counts disabled journals too, so binding paths follow the JournalItems position;
-      // with journals 0 and 2 enabled, column 2 goes at display+2.
+      // enabled journals are placed in list order right after DisplayColumn.
+      int inserted = 0;
       for (int index = 0; index < config2.RegistratorParameters.JournalItems.Count; ++index)
       {
         if (config2.RegistratorParameters.JournalItems[index].EnabledJournal)
         {
           string CzgJournalName = config2.RegistratorParameters.JournalItems[index].Name;
-          // The insert position is recomputed each pass because earlier inserts can shift
-          // DisplayColumn.
-          radGridView.Columns.Insert(radGridView.Columns.IndexOf((GridViewColumn) displayColumn) + index, (GridViewColumn) new CustomGridViewCheckBoxColumn()
+          // The insert position is recomputed each pass from DisplayColumn plus the journal
+          // columns already inserted.
+          radGridView.Columns.Insert(radGridView.Columns.IndexOf((GridViewColumn) displayColumn) + 1 + inserted++, (GridViewColumn) new CustomGridViewCheckBoxColumn()
           {
             DataMemberBinding = new Binding(string.Format("{0}[{1}]", (object) "RegJournalValue", (object) index)),
             HeaderText = CzgJournalName,
