@@ -49,7 +49,7 @@ namespace Arm4.View
 
             else if (propertyChangedEventArgs.PropertyName.Equals("ScrollChangedProperty"))
             {
-                // The grid keeps the current event in view. It scrolls to two rows above it, so
+                // The grid keeps the current event in view. It scrolls to two rows above it (or the first row), so
                 // the event sits a little below the top edge.
                 if (_viewModel.CurrentDisplayedEvent == null) return;
                 var currentDispIndex = _viewModel.DisplayedFilterEvents
@@ -58,7 +58,7 @@ namespace Arm4.View
                 // nothing scrolls.
                 if(currentDispIndex !=null)
                     DataGridEvents.ScrollIndexIntoView(
-                    (_viewModel.DisplayedFilterEvents.IndexOf(currentDispIndex) - 2));
+                    Math.Max(0, _viewModel.DisplayedFilterEvents.IndexOf(currentDispIndex) - 2));
             }
         }
 
