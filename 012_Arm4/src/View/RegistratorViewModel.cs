@@ -104,20 +104,14 @@ namespace Arm4.View
             }
             set
             {
+                // An IMOS event whose discrete signal refuses registration ignores the change,
+                // but the notifications below still fire so the checkbox snaps back.
+                var jrn = _regEvent as CzgImosRegistratorEvent2;
                 //если на полном уровне включен регистратор и со всех интерфейсов его можно выключить на уровне пользователя - включаем/выключаем
-                if (RegEnabled)
+                if (RegEnabled
+                    && !(jrn != null && jrn.Imos.DiscreteSignal != null
+                         && !jrn.Imos.DiscreteSignal.RegistrationEnabled()))
                 {
-                    // An IMOS event whose discrete signal refuses registration ignores the change,
-                    // but the notifications below still fire so the checkbox snaps back.
-                    var jrn = _regEvent as CzgImosRegistratorEvent2;
-                    if (jrn != null && jrn.Imos.DiscreteSignal != null)
-                    {
-                        if (!jrn.Imos.DiscreteSignal.RegistrationEnabled())
-                        {
-                            return;
-                        }
-                    }
-
                     // Writes only when at least one enabled interface allows registration; code 2
                     // (mixed) also passes. An indeterminate value writes false.
                     if (GetRegistrationEnableByAllEnabledInterfaces(_regEvent) != 0)
@@ -218,6 +212,11 @@ namespace Arm4.View
         {
             // Same tri-state scheme as above but over the registration value, not over permission
             // to register.
+            if (null == _interfaceList)
+            {
+                return 0;
+            }
+
             bool boolIntVal = true; //пока инициализация до сих пор true
             bool atLeastOneTrue = false;
             foreach (CZGInterface interf in _interfaceList.EnabledInterfaces)
@@ -276,6 +275,11 @@ namespace Arm4.View
         /// </summary>
         private int GetDisplayByAllEnabledInterfaces(ICZGRegistratorEvent regEvent)
         {
+            if (null == _interfaceList)
+            {
+                return 0;
+            }
+
             bool boolIntVal = true;
             bool atLeastOneTrue = false;
             foreach (CZGInterface interf in _interfaceList.EnabledInterfaces)
