@@ -334,7 +334,7 @@ namespace Arm4.View
                                                                                                                                                           .ToList();
             // Existing reports are renamed to the cfg extension so they can be matched against
             // oscillogram names.
-            var omkCfgExistFiles = MainViewModel.Instance.TerminalBase.Connection.Client.GetFilesList(FactoryPath).Select(x => Path.ChangeExtension(x, Features.CfgFileExtension)).ToList();
+            var omkCfgExistFiles = MainViewModel.Instance.TerminalBase.Connection.Client.GetFilesList(FactoryPath)?.Select(x => Path.ChangeExtension(x, Features.CfgFileExtension)).ToList() ?? new List<string>();
 
             var isCriticalErrCfgOmpFile = false;
             List<string> cfgOmpFileList = new List<string>();
