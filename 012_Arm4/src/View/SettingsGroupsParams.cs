@@ -112,7 +112,7 @@ namespace Arm4.View
                     Groups = config.SettingSuiteList.Select(s => new SettingGroupViewModel(s, dataSourceImos)).ToList();
                     OnPropertyChanged("Groups");
                     break;
-                // Decoder and Groups are rebuilt here without raising property changes for them.
+                // Decoder and Groups are rebuilt here and property changes are raised for them.
                 case CzgSwitchGroupSourceMode.DecoderSignal:
                     Decoder = new List<SettingDecoderViewModel>();
                     // Each decoder signal doubles the number of addressable groups: 1 or 2 groups
@@ -125,6 +125,8 @@ namespace Arm4.View
                     Groups = config.SettingSuiteList.Select(s => new SettingGroupViewModel(s)).ToList();
                     var dataSource1 = GetImosDataSource(config);
                     for (int i = 0; i < decoderCount; i++) Decoder.Add(new SettingDecoderViewModel(dataSource1, i));
+                    OnPropertyChanged("Groups");
+                    OnPropertyChanged("Decoder");
                     break;
                 // No grid data is built here, so Groups and Decoder keep whatever they held
                 // before.
