@@ -314,17 +314,17 @@ namespace Arm4.View
             UpdateConfigTableDown4507();
           }
 
-          // RemoveAt(1) is repeated while i counts up from the original length, so only row 0
+          // RemoveAt(1) is repeated once for each row after row 0, so only row 0
           // remains. For example, 4 rows lead to 3 removals.
           if (CfgRows[0].CzgVersion >= (CZGVersion)"4.5.0.7")
           {
-            for (int i = 1; i < CfgRows.Count; i++)
+            for (int i = CfgRows.Count - 1; i >= 1; i--)
               CfgRows.RemoveAt(1);
           }
         }
         else
         {
-          if (CfgRows[_currentActiveSettingsGroup].IsUp7107)
+          if (CfgRows.Count > _currentActiveSettingsGroup && CfgRows[_currentActiveSettingsGroup].IsUp7107)
           {
             for (int i = 0; i < CfgRows.Count; i++)
             {
@@ -334,7 +334,7 @@ namespace Arm4.View
           }
 
           // Choosing an older file for the active group shows all groups again.
-          if (CfgRows[_currentActiveSettingsGroup].HasFile
+          if (CfgRows.Count > _currentActiveSettingsGroup && CfgRows[_currentActiveSettingsGroup].HasFile
             && CfgRows[_currentActiveSettingsGroup].CzgVersion < (CZGVersion)"4.5.0.7"
             && CfgRows.Any(r => !r.IsVisible)) CfgRows.ToList().ForEach(r => r.IsVisible = true);
         }
@@ -357,7 +357,7 @@ namespace Arm4.View
 
           if (CoreRow.HasFile && CoreRow.LzgVersion >= (CZGVersion)"4.1.0.7")
           {
-            for (int i = 1; i < CfgRows.Count; i++)
+            for (int i = CfgRows.Count - 1; i >= 1; i--)
               CfgRows.RemoveAt(1);
           }
         }
