@@ -53,7 +53,7 @@ namespace Arm4.View
 			SwitchSignalSourceType.VirtualImos
 		};
 		public readonly CzgSwitchControl SwitchControl;
-		public readonly DeviceSwitch DeviceSwitch;
+		public DeviceSwitch DeviceSwitch;
 		private SwitchEventViewModel _selectedItem;
 
 		public List<SwitchEventViewModel> Events { get; private set; }
@@ -230,8 +230,10 @@ namespace Arm4.View
 					SwitchControl.Switch = value == 0
 						? null
 						: SwitchControl.Owner.Owner.SwitchList[value - 1];
-					// The resource view is rebuilt for the new switch. DeviceSwitch stays readonly
-					// and keeps the switch from construction.
+					// The device switch and the resource view are rebuilt for the new switch.
+					DeviceSwitch = SwitchControl.Switch != null
+						? new DeviceSwitch(SwitchControl.Owner.Owner, SwitchControl.Switch)
+						: null;
 					SwitchResource = new SwitchResourceViewModel(this);
 					OnPropertyChanged("HasDeviceSwitch");
 					OnPropertyChanged("HasSwitchResource");
@@ -545,8 +547,7 @@ namespace Arm4.View
 				Events.FirstOrDefault(e => e.Event.SwitchPhaseNo == 1)?.Event;
 			var lastEventC = Events.LastOrDefault(e => e.Index - 1 <= Events.IndexOf(SelectedItem) && e.Event.SwitchPhaseNo == 2)?.Event ??
 				Events.FirstOrDefault(e => e.Event.SwitchPhaseNo == 2)?.Event;
-			// DeviceSwitch must be non-null here, which holds only when a switch was assigned at
-			// construction.
+			// DeviceSwitch must be non-null here, which holds only when a switch is assigned.
 			Values = new List<SwitchRowViewModel>
 			{
 				new SwitchRowViewModel
@@ -942,7 +943,7 @@ namespace Arm4.View
 			bool protocol61850UseMb = owner.CzgVersion >= "4.5.0.9"
 									  && owner.CzgVersion != "5.0.0.0"
 									  && owner.CzgVersion != "5.0.0.1"
-									  && owner.LZGConfig.ProgramProtocols[SwitchControl.Originator.Protocol - 1].IsIec61850;
+									  && owner.LZGConfig.ProgramProtocols.FirstOrDefault(p => p.Index + 1 == SwitchControl.Originator.Protocol)?.IsIec61850 == true;
 			bool is4511NotSubtype0 = SubType == SwitchControlSubType.PhaseControl;
 			// Both phase subtypes show per-phase state rows. PhaseControl additionally drives the
 			// per-phase permission and local control rows.
