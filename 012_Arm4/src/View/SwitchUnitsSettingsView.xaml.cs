@@ -55,10 +55,11 @@ namespace Arm4.View
                 SignalsDelayGroupBox.Header = Cfg.Properties.Resources.SignalsDelayGroupBoxHeader;
             }
 
-            if (MainViewModel.T200Static?.Cfg7109And8002 == true)
+            if (MainViewModel.T200Static?.Cfg7109And8002 == true
+                && !this.ParamsRadGridView.GroupDescriptors.OfType<GroupDescriptor>().Any(d => d.Member == "Group"))
             {
-                // The descriptor is added on every Loaded event, so a view that is loaded again
-                // gets one more grouping by "Group".
+                // The descriptor is added only once, so a view that is loaded again keeps a
+                // single grouping by "Group".
                 this.ParamsRadGridView.GroupDescriptors.Add(new GroupDescriptor
                 {
                     Member = "Group"
