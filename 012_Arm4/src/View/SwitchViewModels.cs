@@ -344,8 +344,9 @@ namespace Arm4.View
         /// non-numeric value throws here.
         /// </summary>
         public List<KeyValuePair<StartResourceCalcType, string>> StartResourceCalcModes => Owner.SwitchControl.Owner.Owner
-            .LZGConfig.LimitsList.SwitchResurs4.Values
-            .Select(x => new KeyValuePair<StartResourceCalcType, string>((StartResourceCalcType) Convert.ToInt32(x.Value), x.Name)).ToList();
+            .LZGConfig.LimitsList.SwitchResurs4?.Values
+            .Select(x => new KeyValuePair<StartResourceCalcType, string>((StartResourceCalcType) Convert.ToInt32(x.Value), x.Name)).ToList()
+            ?? new List<KeyValuePair<StartResourceCalcType, string>>();
 
         public StartResourceCalcType StartResourceCalcMode => Switch?.StartResourceCalcMode ?? StartResourceCalcType.ResourseByTable;
 
