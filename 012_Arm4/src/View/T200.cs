@@ -843,7 +843,7 @@ namespace Arm4.View
                 if (i == ActiveGroup)
                     continue;
 
-                var fileName = ConfigFileName.Replace(".", $"_{i + 1}.").ToLower(CultureInfo.CurrentCulture);
+                var fileName = Path.Combine(Path.GetDirectoryName(ConfigFileName), Path.GetFileName(ConfigFileName).Replace(".", $"_{i + 1}.").ToLower(CultureInfo.CurrentCulture));
 
                 //Ставка на запись группы с номером 1
                 if (i > 0)
@@ -1439,9 +1439,8 @@ namespace Arm4.View
                 });
             }
 
-            // The indexer throws when there are five or fewer parameters; the null-conditional
-            // only protects against a null list.
-            var iedName = Config?.EthernetProtocols?.Iec61850?.AdditionalParameters?[5]?.Value ?? null;
+            // The IED name is null when there are five or fewer parameters or the list is null.
+            var iedName = Config?.EthernetProtocols?.Iec61850?.AdditionalParameters?.ElementAtOrDefault(5)?.Value ?? null;
             var reportName = string.Format(Resources.ReportProtocolData, "61850-8-1");
 
             if (IConnection != null && iedName != null && Config.CzgVersion >= (CZGVersion)"4.5.0.6")
@@ -1556,7 +1555,7 @@ namespace Arm4.View
                 var isExportForceCidFile = iecPrototocls?.AdditionalParameters.FirstOrDefault(param => param.Name == (Config.Is5003 ? "EthernetProtocols_61850_12" : "EthernetProtocols_61850_10"));
                 var isExportForceCidFileValue = isExportForceCidFile != null && (bool)isExportForceCidFile.Value;
                 var srcFileName = isExportForceCidFileValue
-                    ? (Config.IEDContainer?.DevContainer?.IEDs?.FirstOrDefault()?.Name + ".cid") ?? String.Empty
+                    ? (Config.IEDContainer?.DevContainer?.IEDs?.Any() == true ? LocalDisk + Config.IEDContainer.DevContainer.IEDs.First().Name + ".cid" : String.Empty)
                     : Config.CzgVersion >= (CZGVersion)"4.5.0.6" ? FullCidName : FullIcdName;
                 var tempFileName = Path.Combine(tempFolderName, Path.GetFileName(srcFileName));
 
@@ -2006,8 +2005,8 @@ namespace Arm4.View
                 {
                     //Выбираем только нужные файлы для сбора диагностической информации
                     fileList = fileList.Where(f => f.EndsWith(Features.XmlFileExtension, StringComparison.InvariantCultureIgnoreCase) || f.EndsWith(".dir") || f.EndsWith(".txt")).ToList();
-                    var ind = 0;
-                    fileList.ForEach(file => fileList[ind++] = @"C:\" + file);
+                    for (var ind = 0; ind < fileList.Count; ind++)
+                        fileList[ind] = @"C:\" + fileList[ind];
                     result.AddRange(fileList);
                 }
 
@@ -2015,8 +2014,8 @@ namespace Arm4.View
                 fileList = Connection.Client.GetFilesList(@"C:\LOG");
                 if (fileList != null && fileList.Any())
                 {
-                    var ind = 0;
-                    fileList.ForEach(file => fileList[ind++] = @"C:\LOG\" + file);
+                    for (var ind = 0; ind < fileList.Count; ind++)
+                        fileList[ind] = @"C:\LOG\" + fileList[ind];
                     result.AddRange(fileList);
                 }
             }
