@@ -364,7 +364,7 @@ namespace Arm4.View.TWFL
                 // Compares only the bare file name against names stored in every line and settings
                 // group, so the same file name cannot be assigned twice even if picked from
                 // another folder.
-                if (Owner.Config.WaveFaultLocationParameters.ParametersLines.SelectMany(x => x.FileNameConfigFlc).Any(x => x.Equals(Path.GetFileName(openFile.FileName))))
+                if (Owner.Config.WaveFaultLocationParameters.ParametersLines.SelectMany(x => x.FileNameConfigFlc).Any(x => string.Equals(Path.GetFileName(x), Path.GetFileName(openFile.FileName))))
                 {
                     Message.Error(Resources.TWFL_FileExistInArhFile);
                     return;
@@ -401,9 +401,9 @@ namespace Arm4.View.TWFL
                 {
                     var tempPath = Utility.CreateTempFolder();
                     ArhFile.UnPack(MainViewModel.T200Static.ConfigFileName, tempPath, ArhPasswordType.Default);
-                    // An existing path is passed as is; otherwise Value is taken as a name
-                    // relative to the locator folder in the archive unpacked into tempPath.
-                    Process.Start(pathLocator, File.Exists(Value) ? Value : Path.Combine(tempPath, Features.FolderNameOmp, Value));
+                    // An existing path is passed as is; otherwise the file name of Value is looked
+                    // up in the locator folder of the archive unpacked into tempPath.
+                    Process.Start(pathLocator, File.Exists(Value) ? Value : Path.Combine(tempPath, Features.FolderNameOmp, Path.GetFileName(Value)));
                     // The pause gives the started process time to open its file before the
                     // temporary folder is deleted; a slower start would find the file gone.
                     Thread.Sleep(3000);
