@@ -24,9 +24,9 @@ internal class WaveFaultLocationSyncTimeViewModel : ParametersViewModelBase
         CZGInterface synchroTimeInterface = config.WaveFaultLocationParameters.InterfaceList.FirstOrDefault(x => x.IsWaveSyncTimeMode);
         Settings.Add(new ParameterViewModel(softwareSyncGroupName, Resources.Interface, synchroTimeInterface));
         // The protocol is matched by the interface index shifted by the count of the main
-        // interface list. If no interface has sync mode, synchroTimeInterface is null and this
-        // line throws.
-        Settings.Add(new ParameterViewModel(softwareSyncGroupName, Resources.Protocol, config.WaveFaultLocationParameters.ProtocolList.FirstOrDefault(x => x.LzgProgramProtocol.Interfaces.Contains(synchroTimeInterface.Index + config.InterfaceList.Count))));
+        // interface list. If no interface has sync mode, synchroTimeInterface is null and no
+        // protocol is shown.
+        Settings.Add(new ParameterViewModel(softwareSyncGroupName, Resources.Protocol, config.WaveFaultLocationParameters.ProtocolList.FirstOrDefault(x => synchroTimeInterface != null && x.LzgProgramProtocol.Interfaces.Contains(synchroTimeInterface.Index + config.InterfaceList.Count))));
         // Time correction is shown in hours within -24..24.
         Settings.Add(new TimeSpanParamViewModel(config.WaveFaultLocationParameters.SoftTimeSettings.TimeCorrection_Param, TimeSpanParamViewModel.Component.Hours, -24, 24, softwareSyncGroupName, Resources.TimeCorrectionName, Resources.UnitHour));
         Settings.Add(new BoolParameterCheckBoxViewModel(config.WaveFaultLocationParameters.SoftTimeSettings.AutomaticSeasonTime_Param, softwareSyncGroupName, Resources.AutomaticSeasonTimeName));
