@@ -62,7 +62,7 @@ namespace Arm4.View
 
             // Additional-info rows are only added when none carry this group name yet, so repeated
             // data context changes do not duplicate them.
-            bool hasAdditionalInfo = PropertyGrid.PropertyDefinitions
+            bool hasAdditionalInfo = GridAdditionalInfo.PropertyDefinitions
                 .Where(pr => pr.GroupName == Cfg.Properties.Resources.AdditionalInfo).Any();
 			if (!hasAdditionalInfo)
 			{
