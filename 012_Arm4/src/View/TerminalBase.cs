@@ -435,9 +435,9 @@ namespace Arm4.View
             try
             {
                 // Opens or creates the file in isolated storage and reads its real path from a
-                // private field. The stream is not closed here.
-                var isoFileStream = new IsolatedStorageFileStream($@"{terminal.Connection?.Description.ConnTypeWithoutInvalidPathChar}.txt", FileMode.OpenOrCreate);
-                return isoFileStream.GetType().GetField("m_FullPath", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(isoFileStream).ToString();
+                // private field. The stream is closed once the path is read.
+                using (var isoFileStream = new IsolatedStorageFileStream($@"{terminal.Connection?.Description.ConnTypeWithoutInvalidPathChar}.txt", FileMode.OpenOrCreate))
+                    return isoFileStream.GetType().GetField("m_FullPath", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(isoFileStream).ToString();
             }
             catch
             {
