@@ -357,7 +357,7 @@ namespace Arm4.View
                                 using (var entry = zipArchive.CreateEntry(getFileName))
                                 {
                                     var writer = entry.Open();
-                                    using (var fileRead = new FileStream(fileName, FileMode.Open))
+                                    using (var fileRead = new FileStream(fileName, FileMode.Open, FileAccess.Read))
                                     {
                                         fileRead.CopyTo(writer);
                                         writer.Flush();
@@ -370,9 +370,10 @@ namespace Arm4.View
                     {
                         Message.Error(String.Format(Resources.TerminalDocumentsView_ErrorArchivingFile, fileName));
                         Logging.ErrorVisible((String.Format(Resources.TerminalDocumentsView_ErrorArchivingFile, fileName)), ex);
+                        Utility.DeleteRecursiveFolder(dir, true);
+                        continue;
                     }
-                    // If zipping failed, this still reads the size of whatever archive file was
-                    // left behind.
+                    // Zipping succeeded here, so this reads the size of the finished archive.
                     var fileSize = new FileInfo(file).Length;
                     var findFile = Path.GetFileName(file);
                     bool rewriteFile = false;
