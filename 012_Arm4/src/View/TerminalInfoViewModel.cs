@@ -297,10 +297,10 @@ namespace Arm4.View
             TerminalWorkTime = SystemInfo.TurnOnTime.HasValue ? (_termDateTime - SystemInfo.TurnOnTime.Value).ToString(@"dd\.hh\:mm\:ss") : string.Empty;
             OnPropertyChanged(nameof(TerminalWorkTime));
 
-            TemperatureCPU = SystemInfo.BoardTemperature.ToString(CultureInfo.InvariantCulture);
+            TemperatureCPU = SystemInfo.CPUTemperature.ToString(CultureInfo.InvariantCulture);
             OnPropertyChanged(nameof(TemperatureCPU));
 
-            TemperatureBoard = SystemInfo.CPUTemperature.ToString(CultureInfo.InvariantCulture);
+            TemperatureBoard = SystemInfo.BoardTemperature.ToString(CultureInfo.InvariantCulture);
             OnPropertyChanged(nameof(TemperatureBoard));
 
             // Byte counts are shown in megabytes: 1048576 bytes is 1.000.
