@@ -154,8 +154,8 @@ namespace Arm4.View
                 // one bit is ever set; the reverse of IndexOffset, e.g. Count 8, Offset 3, word 6
                 // gives (6-1+3)%8 = 0.
                 State = _cmdWord1 != 0
-                        ? new BitArray(Features.MaxControlSignalNameLength) { [(_cmdWord1 - 1 + Offset) % Commands.Count] = true }
-                        : new BitArray(Features.CommandSetSignalsCount);
+                        ? new BitArray(Commands.Count) { [(_cmdWord1 - 1 + Offset) % Commands.Count] = true }
+                        : new BitArray(Commands.Count);
             }
 
             foreach (var command in Commands)
