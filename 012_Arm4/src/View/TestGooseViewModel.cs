@@ -76,6 +76,8 @@ namespace Arm4.View
             else
             {
                 var testMode = BitConverter.ToInt16(_mb.Data, 0);
+                TestModeBtnEnabled = true;
+                OnPropertyChanged("TestModeBtnEnabled");
                 TestMode = testMode == OnTestModeIndex;
                 OnPropertyChanged("TestMode");
                 OnPropertyChanged("TestModeMsg");
