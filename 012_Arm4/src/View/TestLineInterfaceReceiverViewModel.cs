@@ -84,8 +84,10 @@ namespace Arm4.View
 
         public void Clear()
         {
-            // Throws if called before the first successful UpdateData, since State is only created
+            // Nothing to clear before the first successful UpdateData, since State is only created
             // there.
+            if (State == null)
+                return;
             State.SetAll(false);
             if (IsStateCommands)
                 foreach (var item in ReceiverCommands)
