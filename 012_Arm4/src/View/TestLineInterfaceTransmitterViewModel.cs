@@ -62,6 +62,8 @@ namespace Arm4.View
                 }
             }
             OnPropertyChanged(() => TransmitterCommands);
+            OnPropertyChanged(() => FirstTransmitterCommands);
+            OnPropertyChanged(() => SecondTransmitterCommands);
             State.SetAll(false);
         }
         
@@ -76,7 +78,7 @@ namespace Arm4.View
                 return;
             // Byte 1 holds one 4-bit state number per interface, low nibble for the first and high
             // nibble for the second; zero means no state is set.
-            int lineInterface = block.Data[1] >> (4 * LineInterface);
+            int lineInterface = (block.Data[1] >> (4 * LineInterface)) & 0x0F;
             BitArray state;
             if (!IsStateCommands)
                 state = new BitArray(block.Data.ToArray());
@@ -134,10 +136,10 @@ namespace Arm4.View
                 // the written value.
                 MainViewModel.T200Static.Connection.ReadMemoryIntoBlock(block);
 				byte status = block.Data[1];
-                // Clearing a state writes zero for the whole byte; setting it stores BitIndex+1 in
+                // Clearing a state writes zero to this interface's nibble; setting it stores BitIndex+1 in
                 // this interface's nibble, e.g. index 2 on the second interface gives 0x3 in the
                 // high nibble.
-                int val = !value ?  0 : LineInterface == 1 ? (ushort)((status & 0x0F) | ((r.BitIndex + 1) << 4)) : 
+                int val = !value ? (LineInterface == 1 ? status & 0x0F : status & 0xF0) : LineInterface == 1 ? (ushort)((status & 0x0F) | ((r.BitIndex + 1) << 4)) : 
                     (ushort)((status & 0xF0) | (r.BitIndex + 1));
                 if (!t200.Connection.WriteMemoryLaddr(block.Address,
                         new List<byte> {
