@@ -136,10 +136,10 @@ namespace Arm4.View
             System.Threading.Thread.Sleep(100);
             MainViewModel.T200Static.Connection.Client.WriteWord(memoryMap.LineInterfaceTerminalModeState.Address, 0x00);
             System.Threading.Thread.Sleep(100);
-            // These two calls assume both sub-models exist. With a receiver-only or
+            // Either sub-model may be missing. With a receiver-only or
             // transmitter-only function, one of them is never created.
-            TestReceiver.ClearValues();
-            TestTransmitter.ClearValues();
+            TestReceiver?.ClearValues();
+            TestTransmitter?.ClearValues();
         }
 
         public void ChangeTestMode()
@@ -162,8 +162,8 @@ namespace Arm4.View
                     !TestMode ? 0x80 : 0x00))
                 Message.Error(Resources.ErrorWritingToBuffer);
 
-            TestTransmitter.UpdateData();
-            TestReceiver.UpdateData();
+            TestTransmitter?.UpdateData();
+            TestReceiver?.UpdateData();
         }
 
         public void UpdateState()
@@ -177,8 +177,8 @@ namespace Arm4.View
 
             if (!TestMode)
             {
-                TestReceiver.ClearValues();
-                TestTransmitter.ClearValues();
+                TestReceiver?.ClearValues();
+                TestTransmitter?.ClearValues();
             }
 
             OnPropertyChanged(nameof(TestMode));
@@ -308,10 +308,13 @@ namespace Arm4.View
             // with 4 commands and Offset 1, bits [a,b,c,d] become [d,a,b,c]. bit0 must be saved
             // before the loop because the loop overwrites it. With Offset other than 1 the loop
             // would read a negative index.
-            var bit0 = State[Commands.Count - 1]; //смещение
-            for (int i = Commands.Count - 1; i > 0; i--)
-                State[i] = State[i - Offset];  // смещение
-            State[0] = bit0; //смещение
+            if (Commands.Count > 0 && Commands.Count <= State.Length)
+            {
+                var bit0 = State[Commands.Count - 1]; //смещение
+                for (int i = Commands.Count - 1; i > 0; i--)
+                    State[i] = State[i - Offset];  // смещение
+                State[0] = bit0; //смещение
+            }
 
             foreach (var command in Commands) command.NotifyUpdate();
         }
