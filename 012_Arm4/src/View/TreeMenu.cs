@@ -145,6 +145,8 @@ namespace Arm4.View
     /// <param name="sender"></param>
     /// <param name="e"></param>
     private static void OpenNewWindowOnClick(object sender, RadRoutedEventArgs e) {
+      if (MainViewModel.Instance.TerminalBase?.Connection == null || MainViewModel.Instance.SelectedMenuItem == null)
+        return;
       // Settings are saved first so the new process starts with the current ones.
       BaseUserSettings.Save();
 
