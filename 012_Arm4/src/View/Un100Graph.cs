@@ -109,11 +109,11 @@ namespace Arm4.View
 
         private void CalcMax()
         {
-            // Max throws on an empty sequence, so a zero point count makes Initialize and painting
-            // fail.
-            MaxX = _characteristic.SelectMany(t => t.Points).Max(x => x.X);
+            // An empty point list yields a maximum of zero, so a zero point count still lets
+            // Initialize and painting run.
+            MaxX = _characteristic.SelectMany(t => t.Points).Select(x => x.X).DefaultIfEmpty().Max();
             MinX = -0.1;
-            MaxY = _characteristic.SelectMany(t => t.Points).Max(x => x.Y);
+            MaxY = _characteristic.SelectMany(t => t.Points).Select(x => x.Y).DefaultIfEmpty().Max();
             MinY = -0.1;
         }
 
@@ -137,7 +137,8 @@ namespace Arm4.View
                         morePoints.Add(new PointF(points[points.Length - 1].X, points[0].Y));
                         Brush b = Brushes.Thistle;
                         g.FillPolygon(b, morePoints.ToArray(), FillMode.Winding);
-                        g.DrawLines(Pens.Blue, points);
+                        if (points.Length > 1)
+                            g.DrawLines(Pens.Blue, points);
                         break;
                 }
 
