@@ -220,8 +220,9 @@ namespace Arm4.View
                     ? int.Parse(UpaskStaticData.TransferDurationWithTrackingCmdLimit.DefaultValue)
                     : Signal.Owner.Owner.UpaskSettings.Transmitter.TransferDurationAllCommand;
                 // The change notification goes to every command, not only this one. TrackingCmd
-                // also raises nothing for TransferDuration, so a bound duration field refreshes
-                // only when it is next read.
+                // also raises the duration notifications for this command.
+                OnPropertyChanged(nameof(TransferDuration));
+                OnPropertyChanged(nameof(TransferDurationChanged));
                 foreach (var item in Owner.TransmitterSignals)
                 {
                     item.UpdateTrackingCmd();
