@@ -93,13 +93,13 @@ namespace Arm4.View
             // Indices are removed in descending order so that earlier removals do not shift later
             // ones.
             var deleted = SelectedItems.Select(x => x.Index).OrderByDescending(ind => ind).ToList();
-            // The last element is the smallest selected index; throws if nothing is selected.
-            var selindex = deleted[deleted.Count - 1];
+            // The last element is the smallest selected index, made zero-based; throws if nothing is selected.
+            var selindex = deleted[deleted.Count - 1] - 1;
             // Index is one-based, so one is subtracted for the config list.
             deleted.ForEach(ind => MainViewModel.T200Static.Config.UserData.RemoveUserDataItem(ind - 1));
             ForceUpdate();
             // Selects the row that took the place of the lowest deleted one, e.g. deleting rows 3
-            // and 5 selects Items[3], the old row 5 shifted; otherwise the last row.
+            // and 5 selects Items[2], the old row 4 shifted; otherwise the last row.
             if (Items.Any())
                 _selectedItems.Add(selindex < Items.Count ? Items[selindex] : Items.LastOrDefault());
         }
