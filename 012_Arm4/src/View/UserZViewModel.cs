@@ -54,8 +54,8 @@ namespace Arm4.View
                     Items.Select(item => new UserZItemInfo
                     {
                         IndexZ = item.Index,
-                        CurrentNameZ = item.Current.Name,
-                        VoltageNameZ = item.Voltage.Name,
+                        CurrentNameZ = item.Current?.Name,
+                        VoltageNameZ = item.Voltage?.Name,
                         ValueZ = item.ZValue,
                         AngleZ = item.Angle,
                         P = item.P,
