@@ -211,7 +211,7 @@ namespace Arm4.View
 				string str = "";
 				str += goInPack.Index + 1 + ", ";
 
-				this.AssignedInGooses += String.Format("\n  GOOSE_IN_{0}: ", goInPack.Index + 1) + str.Substring(0, str.Length - 2 );
+				this.AssignedInGooses += String.Format("\n  GOOSE_IN_{0}: ", goInPack.Owner.Index + 1) + str.Substring(0, str.Length - 2 );
 
 			}
 			return this.Name + this.AssignedInGooses;
@@ -233,6 +233,7 @@ namespace Arm4.View
 	{
 		public VInputBlockCircuitIs300ViewModel(VInputBlockEntryViewModel owner, CzgReceptBlockCircuit2 circuit) : base(owner, circuit)
 		{
+			this.GetToolTip();
 		}
 
 		public override string GetBitValue(InGoosePacketDataEntry entry)
