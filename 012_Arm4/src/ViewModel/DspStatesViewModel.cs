@@ -59,9 +59,9 @@ namespace Arm4.ViewModel
         /// <param name="config">Конфигурация устройства</param>
         public void OnUpdate(CzgConfig2 config)
         {
-            // The read size comes from the SSFStates count, not from the number of shown signals.
+            // The read size comes from the DspStates count, not from the number of shown signals.
             // Every bit index used by UpdateValue must therefore fall inside these words.
-            _countWords = WordsCount(config.SSFStates.Count);
+            _countWords = WordsCount(config.DspStates.Count);
             // Both lists share one instance, so hidden states are never read. The numbering counts
             // only the signals allowed for display: with three states and the second hidden, the
             // rows are numbered 1 and 2.
