@@ -68,7 +68,7 @@ namespace Arm4.ViewModel
 
             var skipButton = Owner.CurrentBlock.GetSectionNoTypeButtonCount / 2;
             // The word holding the button keys comes after this block's keys without buttons.
-            int sendAddress = term.MemoryMap.EckControl.Address + Owner.SkipCountByte / 2 + (skipButton / 2);
+            int sendAddress = term.MemoryMap.EckControl.Address + (Owner.SkipCountByte + skipButton) / 2;
             var word = memoryBlock.Data.Skip(((Owner.SkipCountByte + skipButton) / 2) * 2).Take(2).ToArray();
             var itemWord = Utility.GetPositionButtonsFromBits(BitConverter.ToUInt16(word, 0));
             if (IsPressedButton)
