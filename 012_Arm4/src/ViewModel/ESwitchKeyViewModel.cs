@@ -89,7 +89,7 @@ namespace Arm4.ViewModel
                 }
                 // The start is rounded down to a word. For an odd start, each word is read one
                 // byte later, e.g. SkipCountByte 3 skips 2 bytes and reads from offset 1.
-                var byteBuffer = Data.Skip(SkipCountByte - SkipCountByte % 2).Take(bufSkip).ToArray();
+                var byteBuffer = Data.Skip(SkipCountByte - SkipCountByte % 2).Take(bufSkip + SkipCountByte % 2).ToArray();
                 var buffer = new List<byte>();
                 for (var i = 0; i < bufSkip >> 1; i++)
                     buffer.AddRange(Utility.GetPositionButtonsFromBits(BitConverter.ToUInt16(byteBuffer, i * 2 + SkipCountByte % 2)));
