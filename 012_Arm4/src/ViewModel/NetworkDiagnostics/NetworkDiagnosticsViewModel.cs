@@ -75,7 +75,8 @@ namespace Arm4.ViewModel.NetworkDiagnostics
             {
                 // The index is the position among SV input interfaces only; it is -1 when the
                 // selected interface is not in that list.
-                diagnosticsProtocol.NumSelectEthernet = _config.InterfaceList.Where(x => x.IsSmvInputBlock).ToList().IndexOf(_selectedEthernetTypes.CZGInterface);
+                if (_selectedEthernetTypes != null)
+                    diagnosticsProtocol.NumSelectEthernet = _config.InterfaceList.Where(x => x.IsSmvInputBlock).ToList().IndexOf(_selectedEthernetTypes.CZGInterface);
                 VisibilityEthernetTypes = Visibility.Visible;
             }
             else
@@ -150,6 +151,7 @@ namespace Arm4.ViewModel.NetworkDiagnostics
                 if (ethernets.IsEmpty()) throw new ArgumentOutOfRangeException(nameof(ethernets));
 
                 EthernetTypes = ethernets;
+                OnPropertyChanged(nameof(EthernetTypes));
                 // Setting this recomputes NumSelectEthernet for the current protocol.
                 SelectedEthernetTypes = ethernets.FirstOrDefault();
 
@@ -163,7 +165,7 @@ namespace Arm4.ViewModel.NetworkDiagnostics
         {
             // Reading stops after an error until the protocol is selected again, which resets the
             // flag.
-            if (SelectedProtocol.ProtocolEnable && !SelectedProtocol.IsReadDataErrorState)
+            if (SelectedProtocol != null && SelectedProtocol.ProtocolEnable && !SelectedProtocol.IsReadDataErrorState)
                 SelectedProtocol.Update(connection, memoryMap);
         }
 
