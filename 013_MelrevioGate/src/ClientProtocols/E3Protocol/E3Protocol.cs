@@ -143,9 +143,16 @@ namespace Melrevio.Gate.ClientProtocols.E3Protocol
 
                     if (size > 0)
                     {
-                        if (GetSize && size == 4)
+                        if (GetSize && fromdata.Count + size < 4)
                         {
-                            var info = new[] { frombuf[0], frombuf[1], frombuf[2], frombuf[3] };
+                            for (int i = 0; i < size; i++)
+                                fromdata.Add(frombuf[i]);
+                            client.Client.BeginReceive(frombuf, 0, 4 - fromdata.Count, SocketFlags.None, RecieveCallback, client);
+                            return;
+                        }
+                        if (GetSize)
+                        {
+                            var info = fromdata.Concat(frombuf.Take(size)).ToArray();
                             CurrentCount = BitConverter.ToInt32(info, 0);
                             GetSize = false;
                         }
@@ -183,7 +190,7 @@ namespace Melrevio.Gate.ClientProtocols.E3Protocol
                     }
                     else
                     {
-                        if (fromdata.Count > 1)
+                        if (GetPacketsQueue.Count > 0)
                         {
                             HandlePacket();                            
                         }
@@ -205,6 +212,8 @@ namespace Melrevio.Gate.ClientProtocols.E3Protocol
             {
                 Gate.Log.ErrorException(
                     Resources.E3Protocol_RecieveCallback_Err + Environment.NewLine + ex.Message + Environment.NewLine + ex.StackTrace, ex);
+                CurrentCount = 0;
+                receiveInProgress.Set();
             }
         }
 
@@ -243,10 +252,10 @@ namespace Melrevio.Gate.ClientProtocols.E3Protocol
 
         public void AddPacketToQueue(List<byte> packet)
         {
-            Monitor.Enter(GetPacketsQueue);
             var length = BitConverter.ToInt32(packet.ToArray(), 0);
             if (length != packet.Count - 4)
                 throw new GateException("[E3Protocol.cs:]" + Melrevio.Common.Properties.Resources.Melrevio_ARM_TCPConnWrongPacketSize);
+            Monitor.Enter(GetPacketsQueue);
             GetPacketsQueue.Enqueue(packet);
             Monitor.Exit(GetPacketsQueue);
         }
