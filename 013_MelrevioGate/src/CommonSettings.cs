@@ -52,7 +52,7 @@ namespace Melrevio.Gate
 
         public ChangableParameter<bool> AuthorizationDisable = new ChangableParameter<bool>(Resources.CommonSettings_AuthorizationDisable, false);
 
-        public ChangableParameter<int> ModbusSyncMillisecond = new ChangableParameter<int>(Resources.ModbusSyncMillisecond, 0);
+        public ChangableParameter<int> ModbusSyncMillisecond = new ChangableParameter<int>(Resources.ModbusSyncMillisecond, 100);
         // Параметры для сервиса опроса событий
         public ChangableParameter<int> EventServicePort = new ChangableParameter<int>(Resources.CommonSettings_EventServicePort_Порт_сервиса_опроса_событий, 7499); 
         public ChangableParameter<bool> EventServiceEnable = new ChangableParameter<bool>(Resources.CommonSettings_EventServiceEnable_Опрашивать_событий, false); 
@@ -108,8 +108,8 @@ namespace Melrevio.Gate
                 // These attributes are optional; a file without them keeps the field defaults.
                 if (element.HasAttribute("AuthorizationDisable"))
                     AuthorizationDisable.Value = Convert.ToBoolean(element.GetAttribute("AuthorizationDisable"));
-                // Set to 100 on every load; the saved ModbusSyncMs attribute is not read.
-                ModbusSyncMillisecond.Value = 100; 
+                // Set to 100 when the ModbusSyncMs attribute is absent.
+                ModbusSyncMillisecond.Value = element.HasAttribute("ModbusSyncMs") ? Convert.ToInt32(element.GetAttribute("ModbusSyncMs")) : 100;
                 if (element.HasAttribute("EventServiceTCPPort"))
                     EventServicePort.Value = Convert.ToInt32(element.GetAttribute("EventServiceTCPPort"));
                 if (element.HasAttribute("EventServiceEnable"))
@@ -134,7 +134,7 @@ namespace Melrevio.Gate
         }
 
         /// <summary>
-        /// Writes the same attribute names Load reads, except ModbusSyncMs, and marks all values as
+        /// Writes the same attribute names Load reads and marks all values as
         /// accepted, so callers should save the returned element.
         /// </summary>
         public XmlElement Save(XmlDocument document)
