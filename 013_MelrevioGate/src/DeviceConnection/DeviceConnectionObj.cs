@@ -923,6 +923,13 @@ namespace Melrevio.Gate.DeviceConnection
         /// </summary>
         private void UpdateDeviceProtocol(LineSettings lineSettings)
         {
+            if (GateTaskManager != null)
+            {
+                GateTaskManager.TaskExecutedHandler -= GateTaskManager_TaskExecutedHandler;
+                GateTaskManager.TaskExecutedHandler -= IEC103GateTaskManager_TaskExecutedHandler;
+                GateTaskManager.TaskExecutedHandler -= BE2704GateTaskManager_TaskExecutedHandler;
+                GateTaskManager.Dispose();
+            }
             switch (lineSettings.ProtocolType.Value)
             {
                 case DevProtocolType.ModbusRTU:
