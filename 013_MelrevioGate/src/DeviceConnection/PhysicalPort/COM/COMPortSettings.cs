@@ -77,6 +77,7 @@ namespace Melrevio.Gate.DeviceConnection.PhysicalPort.COM
         /// Sets only the typed fields; Parameters gets these values when InternalSave runs.
         /// </summary>
         public COMPortSettings(string name, int baudrate, Parity parity, int databits, StopBits stopbits, int timeout)
+            : this()
         {
             Name.Value = name;
             Baudrate.Value = baudrate;
