@@ -116,7 +116,10 @@ namespace Melrevio.Gate.DeviceConnection.PhysicalPort.USB
             if (!IsOpen)
                 return;
             if (ConnectionAborted)
+            {
                 ((IPort)this).Close();
+                return;
+            }
             Int32 countWritten = 0;
             FTD2XX.FT_W32_WriteFile(_usbHandle, data.ToArray(), data.Count, ref countWritten, IntPtr.Zero);
             if (countWritten > 0) _lastReadWriteTime = DateTime.Now; // Connection active if any data sent successfully
@@ -139,7 +142,7 @@ namespace Melrevio.Gate.DeviceConnection.PhysicalPort.USB
                 uint dwErrors;
                 if (FTD2XX.FT_W32_ClearCommError(_usbHandle, out dwErrors, ref commErrors))
                 {
-                    var sizeRead = commErrors.cbInQue;
+                    var sizeRead = (int) Math.Min((long) commErrors.cbInQue, buff.Length);
                     if (sizeRead != 0)
                     {
                         var res = FTD2XX.FT_W32_ReadFile(_usbHandle,
@@ -298,7 +301,7 @@ namespace Melrevio.Gate.DeviceConnection.PhysicalPort.USB
                 if (FTD2XX.FT_W32_ClearCommError(_usbHandle, out dwErrors, ref commErrors))
                 {
                     //сколько можно считать
-                    var sizeRead = commErrors.cbInQue;
+                    var sizeRead = (int) Math.Min((long) commErrors.cbInQue, buff.Length);
                     if (sizeRead != 0)
                     {
                         var res = FTD2XX.FT_W32_ReadFile(_usbHandle,
