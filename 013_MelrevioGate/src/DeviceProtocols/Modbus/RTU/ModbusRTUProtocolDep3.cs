@@ -38,8 +38,8 @@ namespace Melrevio.Gate.DeviceProtocols.Modbus.RTU
                 // check still drops the bad frame instead of leaving it for the next read.
                 removeFirstPacket();
 
-                // Output is assigned before the CRC check, so on a CRC error the caller still
-                // receives the unverified payload.
+                // Output is assigned before the CRC check; on a CRC error the handler below
+                // resets it to null.
                 output = buffer;
 
                 if (!buffer.IsEqual(CRC))
@@ -60,6 +60,7 @@ namespace Melrevio.Gate.DeviceProtocols.Modbus.RTU
             }
             catch (CrcException)
             {
+                output = null;
                 Message = ProtocolMsg.CommandCrcError;
                 AllPacketsWithCRCErrorCount++;
             }
@@ -146,7 +147,7 @@ namespace Melrevio.Gate.DeviceProtocols.Modbus.RTU
             {
              ReceiveResponseWithKnownAnswerLength(out output);
              
-                HandleCommandErrors(slaveAddress, modbusCommand, input);
+                HandleCommandErrors(slaveAddress, modbusCommand, output);
             }
           return output;
         }
