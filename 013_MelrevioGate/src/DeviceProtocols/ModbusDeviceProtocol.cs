@@ -215,7 +215,7 @@ namespace Melrevio.Gate.DeviceProtocols
         {
             byte[] output;
             byte[] input = new byte[] { (byte)(address >> 8), (byte)(address & 0x00FF), (byte)(data >> 8), (byte)(data & 0x00FF) };
-            ExecuteCommandWithKnownByteCountInResponse(slaveAddress, modbusCommand, input, input.Length, out output);
+            ExecuteCommandWithKnownByteCountInResponse(slaveAddress, modbusCommand, input, input.Length + 2, out output);
         }
 
         protected void HandleCommandErrors(byte slaveAddress, MODBUS_COMMANDS command, byte[] output)
@@ -262,6 +262,7 @@ namespace Melrevio.Gate.DeviceProtocols
                 case MODBUS_COMMANDS.GET_MODBUS_REPORT_SLAVE_ID:
                     answerLength = (_responseBuffer[2] + 5);
                     break;
+                case MODBUS_COMMANDS.GET_MODBUS_WRITE_REGISTERS:
                 case MODBUS_COMMANDS.GET_MODBUS_FORCE_MULTIPLE_REGISTERS:
                 case MODBUS_COMMANDS.GET_MODBUS_FORCE_MULTIPLE_REGISTERS_MY:
                     answerLength = 8;
