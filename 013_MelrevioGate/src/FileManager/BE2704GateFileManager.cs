@@ -177,6 +177,7 @@ namespace Melrevio.Gate.FileManager
                             (EncodingHelper.GetZeroBazedByteArrayFromString(_taskParams[task].GateFileName));
                         task.Task.State = TaskState.ErrorStop;
                         task.State = GateFileOpState.Quit;
+                        RecvConfigFromServBusy = null;
                     }
                     break;
                 case GateFileOpState.SendNextSocketData:
@@ -212,6 +213,7 @@ namespace Melrevio.Gate.FileManager
                                     (EncodingHelper.GetZeroBazedByteArrayFromString(_taskParams[task].GateFileName));
                                 task.Task.State = TaskState.ErrorStop;
                                 task.State = GateFileOpState.Quit;
+                                RecvConfigFromServBusy = null;
                             }
                             else if (readCnt == 0)
                             {
@@ -232,6 +234,7 @@ namespace Melrevio.Gate.FileManager
                             (EncodingHelper.GetZeroBazedByteArrayFromString(_taskParams[task].GateFileName));
                         task.Task.State = TaskState.ErrorStop;
                         task.State = GateFileOpState.Quit;
+                        RecvConfigFromServBusy = null;
                     }
                     break;
                 case GateFileOpState.EndSocketSend:
