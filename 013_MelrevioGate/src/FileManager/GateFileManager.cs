@@ -570,7 +570,7 @@ namespace Melrevio.Gate.FileManager
       switch (task.State)
       {
         case GateFileOpState.Idle:
-          RecvFileTcpIPCommandBusy = task;
+          DeleteFileCommandBusy = task;
           TaskParams.Add(task, new FileOpParams());
           TaskParams[task].TerminalFileName = EncodingHelper.GetStringFromZeroBasedByteArray(task.Task.TaskParams, 0);
           task.State = GateFileOpState.SetFileInfo;
@@ -655,7 +655,7 @@ namespace Melrevio.Gate.FileManager
           break;
         case GateFileOpState.Quit:
           task.Task.State = TaskState.Stopped;
-          RenameFileCommandBusy = null;
+          DeleteFileCommandBusy = null;
           break;
         case GateFileOpState.GetFileInfo:
         case GateFileOpState.Rename:
@@ -1360,8 +1360,8 @@ namespace Melrevio.Gate.FileManager
           }
           FileAttributes fileAttributes = File.GetAttributes(TaskParams[task].GateFileName);
           var directoryName = ((fileAttributes & FileAttributes.Directory).Equals(FileAttributes.Directory)
-              ? TaskParams[task].GateFileName
-              : Path.GetDirectoryName(TaskParams[task].GateFileName));
+              ? Path.GetFullPath(TaskParams[task].GateFileName)
+              : Path.GetDirectoryName(Path.GetFullPath(TaskParams[task].GateFileName)));
           string[] splitValue = null;
           if (directoryName != null && clientPathesInfo != null)
           {
@@ -1394,6 +1394,7 @@ namespace Melrevio.Gate.FileManager
           {
             task.Task.ReturnMessage = Messages.ServerPathNotExists;
             task.Task.TaskResult.AddRange(EncodingHelper.GetZeroBazedByteArrayFromString(TaskParams[task].GateFileName));
+            TaskParams[task].GateFileName = null;
             task.Task.State = TaskState.ErrorStop;
             task.State = GateFileOpState.Quit;
             break;
@@ -1685,6 +1686,7 @@ namespace Melrevio.Gate.FileManager
               case ProtocolMsg.CommandExecuted:
                 Owner.Owner.AppendToLog(NLog.LogLevel.Debug, string.Format(Resources.GateFileManager_ExecuteSendFile___3, task.Command, TaskParams[task].TerminalFileName));
                 task.State = GateFileOpState.SetData;
+                TaskParams[task].TerminalFIO.Size = 0;
                 break;
               case ProtocolMsg.CommandTimeout:
                 task.Task.TimeOuts += 1;
