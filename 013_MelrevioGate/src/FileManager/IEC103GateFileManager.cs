@@ -159,6 +159,7 @@ namespace Melrevio.Gate.FileManager
                     {
                         Owner.Owner.AppendToLog(LogLevel.Error,
                             string.Format(Resources.IEC103GateFileManager_ExecuteRecvConfigFromServ___2, task.Command, TaskParams[task].GateFileName));
+                        RecvConfigFromServBusy = null;
                         task.Task.ReturnMessage = Messages.CannotFindFile;
                         task.Task.TaskResult.AddRange(EncodingHelper.GetZeroBazedByteArrayFromString(TaskParams[task].GateFileName));
                         task.Task.State = TaskState.ErrorStop;
@@ -205,6 +206,7 @@ namespace Melrevio.Gate.FileManager
                     catch (Exception)
                     {
                         Owner.Owner.AppendToLog(LogLevel.Error, string.Format(Resources.IEC103GateFileManager_ExecuteRecvConfigFromServ___2, task.Command, TaskParams[task].GateFileName));
+                        RecvConfigFromServBusy = null;
                         task.Task.ReturnMessage = Messages.CannotFindFile;
                         task.Task.TaskResult.AddRange(EncodingHelper.GetZeroBazedByteArrayFromString(TaskParams[task].GateFileName));
                         task.Task.State = TaskState.ErrorStop;
