@@ -302,8 +302,10 @@ namespace Melrevio.Gate.Forms
         private void checkBoxTimeSync_CheckedChanged(object sender, EventArgs e)
         {
             // All sync controls follow the main sync checkbox. The address box also stays disabled
-            // while broadcast is on.
-            numericUpDown2.Enabled = comboBoxSyncMethod.Enabled = checkBoxSyncBroadcast.Enabled = checkBoxTimeSync.Checked;
+            // while broadcast is on, and the method combo stays disabled for IEC 103.
+            numericUpDown2.Enabled = checkBoxSyncBroadcast.Enabled = checkBoxTimeSync.Checked;
+            comboBoxSyncMethod.Enabled = checkBoxTimeSync.Checked &&
+                !Equals(comboBoxDeviceProtocol.SelectedValue, DevProtocolType.Iec103);
             textBoxSyncTerminalAddress.Enabled = !checkBoxSyncBroadcast.Checked && checkBoxTimeSync.Checked;
 
         }
