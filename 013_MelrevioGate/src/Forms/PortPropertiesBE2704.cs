@@ -40,11 +40,14 @@ namespace Melrevio.Gate.Forms
       // Only files whose extension ends in "cf" in this folder are offered. The key is the file
       // name without its extension.
       var path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "SYBENOR", "Common", "Devices");
+      DcfFiles.Clear();
+      comboBox1.Items.Clear();
       if (Directory.Exists(path))
       {
         foreach (var file in Directory.EnumerateFiles(path, "*.*cf"))
         {
           var name = Path.GetFileNameWithoutExtension(file);
+          if (DcfFiles.ContainsKey(name)) continue;
           DcfFiles.Add(name, file);
           comboBox1.Items.Add(name);
         }
@@ -146,7 +149,7 @@ namespace Melrevio.Gate.Forms
             {
               if (regDevice != null)
               {
-                string num = regDevice.GetValue("Number").ToString();
+                string num = Convert.ToString(regDevice.GetValue("Number"));
                 if (num == selected)
                 {
                   using (var regConnect = Registry.CurrentUser.OpenSubKey(@"Software\Sybenor\SMS\2.0\Server\Configuration 1\Devices".Replace("Devices", "Connections") + Path.DirectorySeparatorChar + sb))
