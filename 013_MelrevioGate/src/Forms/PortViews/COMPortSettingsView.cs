@@ -22,7 +22,8 @@ namespace Melrevio.Gate.Forms.PortViews
             {
                 // Writes the current selections back into the object the setter stored, so the
                 // setter must run first; the same instance is returned every time.
-                m_Settings.Name.Value = comboBoxPorts.SelectedValue.ToString();
+                if (comboBoxPorts.SelectedValue != null)
+                    m_Settings.Name.Value = comboBoxPorts.SelectedValue.ToString();
                 m_Settings.Baudrate.Value = Convert.ToInt32(comboBoxSpeed.SelectedItem);
                 // Parity and stop bits are listed by enum name, so they are parsed back by name
                 // here and turned into names in the setter.
