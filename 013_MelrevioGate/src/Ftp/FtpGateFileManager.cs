@@ -195,9 +195,9 @@ namespace Melrevio.Gate.Ftp
                         // default.
                         if (parts.Length > 1)
                         {
-                            // Keeps the text before the first dot as yyyyMMddHHmmss. A timestamp
-                            // with no dot makes Substring throw, so the method returns null.
-                            modifiedDate = DateTime.ParseExact(parts[1].Substring(0, parts[1].IndexOf('.')), "yyyyMMddHHmmss", CultureInfo.InvariantCulture);
+                            // Keeps the text before the first dot, or the whole value when there is
+                            // no dot, as yyyyMMddHHmmss.
+                            modifiedDate = DateTime.ParseExact(parts[1].Split('.')[0].Trim(), "yyyyMMddHHmmss", CultureInfo.InvariantCulture);
                         }
                     }
                     else throw new GateException(string.Format(Melrevio.Gate.Properties.Resources.FtpGateFileManager_GetFileInfo_ErrorDateTimeReading, source, response.Code));
@@ -240,7 +240,7 @@ namespace Melrevio.Gate.Ftp
                     // case, from the parent of source with its first two characters dropped.
                     if (!_ftpClient.GetWorkingDirectory(_timeout).Equals(Path.GetDirectoryName(source).Remove(0, 2).Replace("\\", "/"), StringComparison.OrdinalIgnoreCase))
                     {
-                        _ftpClient.ChangeDirectory(_timeout, Path.GetDirectoryName(source).Remove(0, 2));
+                        _ftpClient.ChangeDirectory(_timeout, Path.GetDirectoryName(source).Remove(0, 2).Replace("\\", "/"));
                     }
                     FtpItem[] dirlist = _ftpClient.GetDirectoryList(_timeout);
                     return dirlist;
