@@ -534,7 +534,14 @@ namespace Melrevio.Gate
                         (DeviceConnectionObj deviceConnection) =>
                             {
                                 Settings.ApplyLanguage();
-                                deviceConnection.DevicePort.Open();
+                                try
+                                {
+                                    deviceConnection.DevicePort.Open();
+                                }
+                                catch (Exception ex)
+                                {
+                                    Log.Info(ex.Message);
+                                }
                             });
             }
         }
