@@ -154,14 +154,6 @@ namespace Melrevio.Gate.OscMailManager
                         }
                     }
 
-                    // Cleanup runs only after a successful send. If sending throws, the zip and
-                    // its temp folder are left in place, and the next attempt zips again into a
-                    // new folder.
-                    if (File.Exists(zippedFile)) File.Delete(zippedFile);
-                    string dir = Path.GetDirectoryName(zippedFile);
-                    // This is a non-recursive delete, so it succeeds only because the zip was the
-                    // only file in this per-task folder.
-                    if (Directory.Exists(dir)) Directory.Delete(dir);
                     task.State = OscMailState.Quit;
                     Owner.Owner.AppendToLog(LogLevel.Trace, string.Format(Resources.OscMailGateManager_SendMail__OscillAutoSendMail__OscFileHasBeenSent, task.OscName));
                 }
@@ -174,6 +166,26 @@ namespace Melrevio.Gate.OscMailManager
                 string message = ex.Message;
                 if (ex.InnerException != null) message += " " + ex.InnerException.Message;
                 Owner.Owner.AppendToLog(LogLevel.Error, string.Format(Resources.OscMailGateManager_SendMail__OscillAutoSendMail__OscSendingMailError, task.OscName, message));
+            }
+            finally
+            {
+                // Cleanup runs whether or not the send succeeded, so the next attempt zips again
+                // into a new folder without leaving the earlier one behind.
+                if (!string.IsNullOrEmpty(zippedFile))
+                {
+                    try
+                    {
+                        if (File.Exists(zippedFile)) File.Delete(zippedFile);
+                        string dir = Path.GetDirectoryName(zippedFile);
+                        // This is a non-recursive delete, so it succeeds only because the zip was the
+                        // only file in this per-task folder.
+                        if (Directory.Exists(dir)) Directory.Delete(dir);
+                    }
+                    catch (Exception cleanupError)
+                    {
+                        Owner.Owner.AppendToLog(LogLevel.Warn, cleanupError.Message);
+                    }
+                }
             }
         }
 
