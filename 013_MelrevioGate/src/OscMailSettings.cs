@@ -102,11 +102,15 @@ namespace Melrevio.Gate
                 {
                     if (node.Attributes != null)
                     {
+                        paramName = string.Empty;
                         if (node.Attributes[AttributeParameterName] != null)
                             paramName = node.Attributes[AttributeParameterName].Value;
 
                         if (node.Attributes[AttributeValueName] != null)
                             paramValue = node.Attributes[AttributeValueName].Value;
+
+                        if (!OscMailParameters.ContainsKey(paramName))
+                            continue;
 
                         if (OscMailParameters[paramName] is ChangableParameter<string>)
                             (OscMailParameters[paramName] as ChangableParameter<string>).Value = paramValue;
