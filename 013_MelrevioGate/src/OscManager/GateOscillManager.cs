@@ -90,9 +90,9 @@ namespace Melrevio.Gate.OscManager {
             OscillLoadTask.Task.ReturnMessage = Messages.ErrorReadingFile;
             OscillLoadTask.Task.TaskResult.AddRange(EncodingHelper.GetZeroBazedByteArrayFromString(ftpOperationCompleteEventArgs.Filename));
             OscillLoadTask.Task.State = TaskState.ErrorStop;
-            // Even after an error the state moves to OscFileAsyncDownloaded, so SaveOscillogram
-            // still runs. Its exception handler logs any failure on the partial file.
-            OscillLoadTask.State = OscillLoadOpState.OscFileAsyncDownloaded;
+            // After an error the state moves to LoadNextFile, so the partial file is deleted
+            // rather than saved.
+            OscillLoadTask.State = OscillLoadOpState.LoadNextFile;
             Owner.UninitializeFtp();
               Owner.Owner.AppendToLog(LogLevel.Error, string.Format(Resources.ErrorFileLoadingOnFtp, ftpOperationCompleteEventArgs.Filename));
           }
@@ -397,7 +397,7 @@ namespace Melrevio.Gate.OscManager {
         case OscillLoadOpState.GetData:
           // ================================================
           // операция Чтение файла осциллограммы
-          CZGVersion cver=(CZGVersion) Protocol.PortObj.Owner.TerminalList[0].TerminalInfo.CVER_;
+          CZGVersion cver=(CZGVersion) terminal.TerminalInfo.CVER_;
           bool extFncs = cver >= "4.3.0.5" && Protocol.PortObj.Owner.LineOptions.ExtendedFileFuncs;
           int fnameLen = EncodingHelper.GetLengthDosByteArrayOfString(TaskParams[task].TerminalFileName, terminal.Encoding);
           // The request is the 4-byte offset, then the length field (1 byte classic, 2 bytes
@@ -657,7 +657,9 @@ namespace Melrevio.Gate.OscManager {
           
           if (Owner.EnableMailOscReport)
           {
-            List<string> filenames = new List<string>{cfgfile, datfile};
+            List<string> filenames = terminal.Owner.LineOptions.OscFileFormat == OscFileFormat.Default
+                                       ? new List<string>{cfgfile, datfile}
+                                       : new List<string>{cffFile};
             if (File.Exists(hdrfile))
               filenames.Add(hdrfile);
             if (File.Exists(inffile))
@@ -879,7 +881,15 @@ namespace Melrevio.Gate.OscManager {
                 // next pass.
                 if (TaskParams[task].TerminalFIO != null)
                 {
-                  if (TaskParams[task].GateFIO == null || !TaskParams[task].TerminalFIO.Date.Equals(TaskParams[task].GateFIO.Date) ||
+                  bool fileNotExist;
+                  string oscdir, oscillFolder;
+                  GetOscillogramfilename(task, terminal, out fileNotExist, out oscdir, out oscillFolder);
+                  if (!fileNotExist || TaskParams[task].TerminalFIO.Date <= (DateTime)terminal.Owner.LineOptions.OscLoadDate)
+                  {
+                    // осциллограмма уже есть в архиве, загружаем следующую
+                    task.State = OscillLoadOpState.LoadNextFile;
+                  }
+                  else if (TaskParams[task].GateFIO == null || !TaskParams[task].TerminalFIO.Date.Equals(TaskParams[task].GateFIO.Date) ||
                       !TaskParams[task].TerminalFIO.Size.Equals(TaskParams[task].GateFIO.Size))
                   {
                     try
