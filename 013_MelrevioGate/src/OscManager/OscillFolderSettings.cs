@@ -262,13 +262,12 @@ namespace Melrevio.Gate.OscManager
 
 
         /// <summary>
-        /// Only characters from Path.GetInvalidPathChars are replaced with an underscore.
-        /// Characters that are valid in paths but not in file names, such as a backslash or a
-        /// colon, are kept.
+        /// Characters from Path.GetInvalidPathChars and Path.GetInvalidFileNameChars are replaced
+        /// with an underscore, so separators such as a backslash or a colon are replaced too.
         /// </summary>
         public static string ReplaceInvalidChars(string path)
         {
-            char[] invalidChars = Path.GetInvalidPathChars();
+            char[] invalidChars = Path.GetInvalidPathChars().Union(Path.GetInvalidFileNameChars()).ToArray();
             invalidChars.ToList().ForEach(ch => { path = path.Replace(ch, '_'); });
             return path;
         }
