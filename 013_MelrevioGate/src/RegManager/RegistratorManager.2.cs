@@ -57,8 +57,8 @@ namespace Melrevio.Gate.RegManager
         private ModbusDeviceProtocol Protocol;
 
         /// <summary>
-        /// Each entry is created when a task leaves REG_IDLE. The entry is cleared of all other
-        /// tasks at that moment, so only the most recently started task has parameters.
+        /// Each entry is created when a task leaves REG_IDLE. Entries of tasks that are no longer
+        /// registered are removed at that moment.
         /// </summary>
         private readonly Dictionary<GateRegTask, RegOpParams> TaskParams =
             new Dictionary<GateRegTask, RegOpParams>();
@@ -198,8 +198,7 @@ namespace Melrevio.Gate.RegManager
                 // The batch is limited to what is still unread, so the last read is no longer than
                 // the remaining records. AllSlicesSize is in bytes, hence the /2.
                 if (count > TaskParams[task].AllSlicesSize/2) count = (ushort)(TaskParams[task].AllSlicesSize/2);
-                // The offset is advanced before the read itself, by the requested count.
-                TaskParams[task].CurrentSlicesOffset += count;
+                // The offset is advanced only after a successful read, by the requested count.
                 // Addresses of 65536 or more do not fit the 16-bit Modbus address field, so only
                 // the 3001 path switches to the long-address read. The CmdGetReg path always
                 // truncates to ushort.
@@ -212,6 +211,7 @@ namespace Melrevio.Gate.RegManager
                     case ProtocolMsg.CommandExecuted:
                         if (output2 != null)
                         {
+                            TaskParams[task].CurrentSlicesOffset += count;
                             var bytes = Utils.UShortArrayToByteArray(output2);
                             int pos = 0;
                             // Records are taken whole, from the start of the buffer. The loop also
@@ -270,9 +270,8 @@ namespace Melrevio.Gate.RegManager
             GateTerminal gateTerminal = Owner.Owner.GetTerminalByAddress(task.Task.Address);
             if (task.State == GateRegOpState.REG_IDLE)
             {
-                // Starting a task drops the parameters of every other task, including a 3001 task
-                // that may still be in progress.
-                TaskParams.Clear();
+                // Starting a task drops the parameters of tasks that are no longer registered.
+                foreach (var key in TaskParams.Keys.Where(k => !Tasks.Contains(k)).ToList()) TaskParams.Remove(key);
                 TaskParams.Add(task, new RegOpParams());
                 GetRegCommandBusy = task;
 
@@ -317,8 +316,10 @@ namespace Melrevio.Gate.RegManager
                 // sends.
                 Command.reg_info_size = 32;
 
-                // When the terminal is unknown, Registrator is never assigned, so this line relies
-                // on a terminal being found.
+                // When the terminal is unknown, Registrator is never assigned, so these lines run
+                // only when a terminal is found.
+                if (gateTerminal != null)
+                {
                 TaskParams[task].Registrator.EventSize = RegEventStruct.RegEventSize;
                 TaskParams[task].Registrator.RegAddr = Command.reg_begin_addr;
                 TaskParams[task].Registrator.NewEventsCountAddr = Command.new_slice_count_addr;
@@ -328,6 +329,7 @@ namespace Melrevio.Gate.RegManager
                 //Команда cmd_get_reg обрабатывает параметр slice_pos как размер регистратора полученный последним.
                 if (Command.slice_pos != 0)
                     Command.slice_pos = (uint)TaskParams[task].Registrator.Header.readed_events_count;
+                }
 
                 // The first exchange in every run compares the device's read counter with the
                 // local one.
@@ -710,7 +712,7 @@ namespace Melrevio.Gate.RegManager
             GateTerminal gateTerminal = Owner.Owner.GetTerminalByAddress(task.Task.Address);
             if (task.State == GateRegOpState.REG_IDLE)
             {
-                TaskParams.Clear();
+                foreach (var key in TaskParams.Keys.Where(k => !Tasks.Contains(k)).ToList()) TaskParams.Remove(key);
                 TaskParams.Add(task, new RegOpParams());
                 // Unlike CmdGetReg, this path stores a newly created registrator on the terminal,
                 // so later runs reuse it.
@@ -752,8 +754,10 @@ namespace Melrevio.Gate.RegManager
                     TaskParams[task].Registrator = gateTerminal.GateRegistrator;
                 }
 
-                // When the terminal is unknown, Registrator is never assigned, so this line relies
-                // on a terminal being found.
+                // When the terminal is unknown, Registrator is never assigned, so these lines run
+                // only when a terminal is found.
+                if (gateTerminal != null)
+                {
                 TaskParams[task].Registrator.EventSize = RegEventStruct.RegEventSize;
                 TaskParams[task].Registrator.RegAddr = Command3001.reg_begin_addr;
                 TaskParams[task].Registrator.NewEventsCountAddr = Command3001.new_slice_count_addr;
@@ -768,6 +772,7 @@ namespace Melrevio.Gate.RegManager
                 // get_all_slices is 0, so here it only records the value.
                 if (Command3001.slice_pos == 0)
                     Command3001.slice_pos = (uint)TaskParams[task].Registrator.Header.readed_events_count;
+                }
 
                 // Clears any info block left over, so the first chunk read starts at offset 0.
                 TaskParams[task].RegInfoCurrentPos = 0;
@@ -1398,7 +1403,7 @@ namespace Melrevio.Gate.RegManager
 
         /// <summary>
         /// Removes the task at once, without running REG_QUIT. Its TaskParams entry stays until
-        /// another task starts and clears the dictionary.
+        /// another task starts and removes it.
         /// </summary>
         internal void TryStopTask(BaseTask delTask)
         {
