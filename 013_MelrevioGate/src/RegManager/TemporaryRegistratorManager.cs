@@ -223,6 +223,10 @@ namespace Melrevio.Gate.RegManager
                                     Owner.Owner.AppendToLog(NLog.LogLevel.Info, Resources.IEC103RegistratorManager_ExecuteGetRegCmdTask_EndRequest);
                                     task.State = GateIEC103RegOpState.Quit;
                                 }
+                                else if ((DateTime.Now - _lastActiveTime).TotalSeconds > 25)
+                                {
+                                    task.State = GateIEC103RegOpState.Quit;
+                                }
                             }
                             else if ((DateTime.Now - _lastActiveTime).TotalSeconds > 25)
                             {
