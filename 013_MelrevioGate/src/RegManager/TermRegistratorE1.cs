@@ -53,12 +53,15 @@ namespace Melrevio.Gate.RegManager
 		}
 
 		/// <summary>
-		/// Wait then Reset is not atomic, so two threads can both pass between the two calls.
+		/// Wait then Reset run under a monitor, so only one thread can pass between the two calls.
 		/// </summary>
 		public void Lock()
 		{
-			this._shared.Wait();
-			this._shared.Reset();
+			lock (this._shared)
+			{
+				this._shared.Wait();
+				this._shared.Reset();
+			}
 		}
 
 		public void UnLock()
