@@ -93,6 +93,8 @@ namespace Melrevio.Gate.ScanerService
         /// </summary>
         public void Start(NetworkInterface networkInterface)
         {
+            if (_udp != null)
+                _udp.Close();
             _findedTerminalIPs.Clear();
             IsWork = true;
 
@@ -120,14 +122,14 @@ namespace Melrevio.Gate.ScanerService
             Settings.ApplyLanguage();
 
             // The scan ends when it is cancelled or when MaxTerminalCount terminals are found. A
-            // 1.5 second gap with no datagram also cancels the scan, so it stops once the answers
+            // 1.5 second gap with no datagram also ends the scan, so it stops once the answers
             // stop coming.
             while (!token.IsCancellationRequested && _findedTerminalIPs.Distinct().Count() < Features.MaxTerminalCount)
             {
                 UdpRecieved.Reset();
                 _udp.BeginReceive(RecieveCallback, null);
                 if (!UdpRecieved.WaitOne(1500))
-                     _ctSource.Cancel();
+                     break;
             }
             IsWork = false;
         }
@@ -182,10 +184,9 @@ namespace Melrevio.Gate.ScanerService
                         IPAddress.TryParse(from.Address.ToString(), out ipAddres) &&
                             netAddress >= Features.MinTerminalAddress && netAddress <= Features.MaxTerminalAddress)
                         {
-                            // TerminalAddrInfo does not override Equals, so Contains compares
-                            // references. This check never finds a new instance, and a terminal
-                            // that answers twice is added twice.
-                            if (!_findedTerminalIPs.Contains(new TerminalAddrInfo(ipAddres, netAddress, from.Port, ansStr)))
+                            // TerminalAddrInfo does not override Equals, so entries are compared
+                            // by their fields, and a terminal that answers twice is added once.
+                            if (!_findedTerminalIPs.Any(t => t.IP.Equals(ipAddres) && t.NetAddress == netAddress && t.Port == from.Port && t.Name == ansStr))
                             {
                                 _findedTerminalIPs.Add(new TerminalAddrInfo(ipAddres, netAddress, from.Port, ansStr) { DataIsReady = dataIsReady });
                                 Gate.Log.Info(Properties.Resources.TerminalIPScanerFoundTerminalString, ipAddres);
