@@ -109,7 +109,7 @@ namespace Melrevio.Gate.SettingManager
                         case GenericDataType.UnsignedInteger:
                         case GenericDataType.SignedInteger:
                         case GenericDataType.BinaryTime:
-                            tData.AddRange(IEC103BitConverter.ToGenericDataType(dataUnit.Data, 1, dataUnit.DataType, (int)dataUnit.DataSize)
+                            tData.AddRange(IEC103BitConverter.ToGenericDataType(new ReadOnlyCollection<byte>(dataUnit.Data.Skip(j * (dataLength / dataUnit.Number)).Take(dataLength / dataUnit.Number).ToList()), 1, dataUnit.DataType, (int)dataUnit.DataSize)
                                 .Cast<object>()
                                 .ToArray());
                             break;
