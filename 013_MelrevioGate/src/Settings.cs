@@ -532,6 +532,7 @@ namespace Melrevio.Gate
             // The language is read after CommonSettings are loaded, because the parameter comes
             // from them.
             Language = CultureInfo.GetCultureInfo(ResourceHelper.GetParameter(CommonParamType.Language).ToString());
+            ApplyLanguage();
 
             LineSettingList = new List<LineSettings>();
             if (xmlElemLineSettingList != null)
@@ -571,8 +572,8 @@ namespace Melrevio.Gate
 
                 if (LineSettingList != null)
                 {
-                    // Pending removals are applied before pending additions. Both lists stay
-                    // filled, so a later Save applies them again.
+                    // Pending removals are applied before pending additions. Both lists are
+                    // cleared by the Changed handler that Apply raises below.
                     foreach (var lineSet in RemovedLineSettingList)
                     {
                         LineSettingList.Remove(lineSet);
