@@ -350,6 +350,12 @@ namespace Melrevio.Gate.TaskManager
                     catch (Exception ex)
                     {
                         Owner.AppendToLog(LogLevel.Error, string.Format(Resources.ModbusGateTaskManager_HandleCommand_TerminalAskingError, task.Address), ex);
+                        // A periodic poll stays queued and is tried again in its next period.
+                        if (!task.IsPeriodic)
+                        {
+                            task.ReturnMessage = Messages.DoneWithError;
+                            task.State = TaskState.ErrorStop;
+                        }
                     }
                     break;
                 case Commands.DOWNLOAD_OSCILL:
