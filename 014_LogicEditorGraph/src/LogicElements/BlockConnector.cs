@@ -188,6 +188,9 @@ namespace LogicEditor.Graph.LogicElements
             this.LogicElementType = LogicPersistingHelper.ReadAttribute(xmlNode, XmlAttributeLogicElementTypeType)?.AsEnum<DPU_LogicSignals>(default(DPU_LogicSignals)) ?? default(DPU_LogicSignals);
 
             SetAddress((int)(long)LogicPersistingHelper.ReadAttribute(xmlNode, XmlAttributeWord));
+            SubBufferType = (int)(long)LogicPersistingHelper.ReadAttribute(xmlNode, XmlAttributeSubBufferType);
+            Address = (int)(long)LogicPersistingHelper.ReadAttribute(xmlNode, XmlAttributeAddress);
+            IndexSwitchPosition = (int)(long)LogicPersistingHelper.ReadAttribute(xmlNode, XmlAttributeSwitchPosition);
             // The mask is loaded as a raw mask, not a bit number, so SetMask keeps only its low 16
             // bits.
             SetMask((long)LogicPersistingHelper.ReadAttribute(xmlNode, XmlAttributeBitMask), false);
