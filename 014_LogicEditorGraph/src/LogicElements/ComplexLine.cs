@@ -670,13 +670,15 @@ namespace LogicEditor.Graph.LogicElements
 					switch (GetLineDirection(pbegin, pend))
 					{
 						case LineDirectionType.Horizontal:
-							if (r.Left >= pbegin.Y && r.Right <= pbegin.Y)
+							if (r.Top <= pbegin.Y && r.Bottom >= pbegin.Y
+								&& Math.Min(pbegin.X, pend.X) <= r.Left && Math.Max(pbegin.X, pend.X) >= r.Right)
 							{
 								return true;
 							}
 							break;
 						case LineDirectionType.Vertical:
-							if (r.Top >= pbegin.X && r.Bottom <= pbegin.X)
+							if (r.Left <= pbegin.X && r.Right >= pbegin.X
+								&& Math.Min(pbegin.Y, pend.Y) <= r.Top && Math.Max(pbegin.Y, pend.Y) >= r.Bottom)
 							{
 								return true;
 							}
