@@ -56,7 +56,7 @@ namespace LogicEditor.Graph.LogicElements
             {
                 for (var j = 0; j < u1Arr.Length; j++)
                 {
-                    if (u1Arr[j].ShowInArm)
+                    if (u1Arr[j].ShowInArm && u1Arr[j].Group > 0)
                     {
                         Outputs[outcnt++].BitNumber = firstU1;
                     }
@@ -252,7 +252,7 @@ namespace LogicEditor.Graph.LogicElements
             newElement.ReceptionChainElement = ReceptionChainElement;
             newElement.Word = Word;
             // Assigned last because the setter rebuilds outputs from the block.
-            newElement.CpuSvBlock = CpuSvBlock;
+            if (CpuSvBlock != null) newElement.CpuSvBlock = CpuSvBlock;
             return newElement;
         }
 
