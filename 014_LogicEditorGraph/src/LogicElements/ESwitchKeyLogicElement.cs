@@ -96,19 +96,20 @@ namespace LogicEditor.Graph.LogicElements
                     }
                 }
                 //Слева от кнопок
-                var separatedCount = ESwitchKeysBlock.SectionButton.SelectMany(section => section.ESwitchKeysButton).Count();
+                var separatedButtons = ESwitchKeysBlock.SectionButton.SelectMany(section => section.ESwitchKeysButton).ToList();
+                var separatedCount = separatedButtons.Count;
                 // Rows for section buttons follow the regular keys; only buttons whose first
                 // button is flagged get a row.
                 for (var i = 0; i < separatedCount; i++)
                 {
-                    // Indexes only the first section button group, while the count spans all
-                    // groups, so it relies on there being one group.
-                    if (ESwitchKeysBlock.SectionButton[0].ESwitchKeysButton[i].Buttons[0].InpOutPosition)
+                    // Indexes the keys of all section button groups in order, matching the
+                    // count.
+                    if (separatedButtons[i].Buttons[0].InpOutPosition)
                     {
                         var firstDrawlineepsilon = startCella2 - outputStepY;
                         var firstDrawline = outputStepY / 4;
                         Canvas.DrawLine(Pen, x, startCella2, lineStartX, startCella2);
-                        Canvas.DrawString(ESwitchKeysBlock.SectionButton[0].ESwitchKeysButton[i].KeyName, Font, Pen.Brush,
+                        Canvas.DrawString(separatedButtons[i].KeyName, Font, Pen.Brush,
                             x + dp / 2, firstDrawlineepsilon + ((startCella2 - firstDrawlineepsilon - firstDrawline > sizea.Height) ? firstDrawline : 0));
                         startCella2 += outputStepY;
                     }
