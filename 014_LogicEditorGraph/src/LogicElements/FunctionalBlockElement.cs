@@ -116,11 +116,11 @@ namespace LogicEditor.Graph.LogicElements
                 _outputs.Clear();
 
                 // Width is guessed as 10 pixels per character of the longest input name plus the
-                // longest output name; e.g. 6 and 4 characters give 100. Max throws if the block
-                // has no inputs or no outputs.
+                // longest output name; e.g. 6 and 4 characters give 100. A side with no
+                // connectors counts as 0.
                 var longestName =
-                    (FunctionalBlock.LzgFB.Inputs.Select(connector => connector.Name.Length).Max() +
-                     FunctionalBlock.LzgFB.Outputs.Select(connector => connector.Name.Length).Max()) * 10;
+                    (FunctionalBlock.LzgFB.Inputs.Select(connector => connector.Name.Length).DefaultIfEmpty(0).Max() +
+                     FunctionalBlock.LzgFB.Outputs.Select(connector => connector.Name.Length).DefaultIfEmpty(0).Max()) * 10;
                 var spaceWidth = BoxBorderLogicalElement.SpaceValue * 2;
                 var newSize =
                     new Size(
