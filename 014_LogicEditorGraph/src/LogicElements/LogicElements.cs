@@ -175,7 +175,7 @@ namespace LogicEditor.Graph.LogicElements
         public AnalogSignalElement() : base()
         {
             Name = "Signal";
-            CommonElementType = CommonElementType.DPSignal;
+            CommonElementType = CommonElementType.AnalogSignal;
         }
 
         public override LogicSchemeObject Copy()
