@@ -95,13 +95,14 @@ namespace LogicEditor.Graph.LogicElements
 
         public string GetValue()
         {
-            // Spanish falls back to the English text; every culture except exactly "en" and "es"
+            // Spanish reads the Spanish text; every culture except exactly "en" and "es"
             // uses Russian, so "en-US" reads Ru.
             switch (System.Threading.Thread.CurrentThread.CurrentUICulture.Name)
             {
                 case "en":
-                case "es":
                     return this.En;
+                case "es":
+                    return this.Es;
 
                 default:
                     return this.Ru;
@@ -111,12 +112,14 @@ namespace LogicEditor.Graph.LogicElements
         public void SetValue(string value)
         {
             // Follows the same culture mapping as GetValue, so setting a value under "es"
-            // overwrites the English text.
+            // writes the Spanish text.
             switch (System.Threading.Thread.CurrentThread.CurrentUICulture.Name)
             {
                 case "en":
-                case "es":
                     this.En = value;
+                    break;
+                case "es":
+                    this.Es = value;
                     break;
                 default:
                     this.Ru = value;
