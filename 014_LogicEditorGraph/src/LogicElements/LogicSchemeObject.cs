@@ -71,6 +71,7 @@ namespace LogicEditor.Graph.LogicElements
         protected Rectangle[] _corners;
 
         private bool _boundsChanged = true;      // Необходимость перерасчета Bounds и Region
+        private bool _translating;
 
         /// <summary>
         /// Параметр "Название"
@@ -806,7 +807,7 @@ namespace LogicEditor.Graph.LogicElements
                 throw new InvalidOperationException("Class has no default constructor.");
             }
 
-            return (LogicSchemeObject) Activator.CreateInstance(type, false);
+            return (LogicSchemeObject) Activator.CreateInstance(type, true);
         }
 
         // ---------------------------------------------
@@ -947,7 +948,11 @@ namespace LogicEditor.Graph.LogicElements
             // Only a top-level element gathers the offset. EndTranslate then copies it into
             // Location.
             if (Parent == null)
+            {
+                if (!_translating) EmulationLocation = Location;
+                _translating = true;
                 EmulationLocation = Point.Add(EmulationLocation, new Size(dx, dy));
+            }
         }
 
         /// <summary>
@@ -963,6 +968,7 @@ namespace LogicEditor.Graph.LogicElements
             // A child keeps its Location relative to its parent.
             if (Parent == null)
                 Location = EmulationLocation;
+            _translating = false;
 
             // A move past the left or top edge is clamped to zero, and EmulationLocation is reset
             // to match so the next Translate starts from the clamped point.
