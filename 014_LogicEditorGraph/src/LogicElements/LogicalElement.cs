@@ -54,8 +54,9 @@ namespace LogicEditor.Graph.LogicElements
         {
             get
             {
-                // A zero Size width or height divides by zero here. Unlike EndResize, this getter
-                // has no guard.
+                // With a zero Size width or height the factors cannot be computed, so, as in
+                // EndResize, no scaling is applied.
+                if (Size.Width == 0 || Size.Height == 0) return base.BoundsEmulation;
                 Double scaleX = EmulationSize.Width / (Size.Width * ScaleX);
                 Double scaleY = EmulationSize.Height / (Size.Height * ScaleY);
                 ScaleX *= scaleX;
