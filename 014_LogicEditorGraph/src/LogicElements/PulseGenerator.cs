@@ -136,9 +136,9 @@ namespace LogicEditor.Graph.LogicElements
                 {
                     Output.InternalSignal = 1;
                 }
-                // The end of the period is not scaled, and when it is reached the period restarts
+                // The end of the period is scaled the same way, and when it is reached the period restarts
                 // with the output low.
-                if (ts >= Period)
+                if (ts.TotalSeconds >= (Period.TotalSeconds * TimeScaleEmulation))
                 {
                     periodStartTime = dt;
                     Output.InternalSignal = 0;
