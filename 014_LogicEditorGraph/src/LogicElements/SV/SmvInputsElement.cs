@@ -458,7 +458,7 @@ namespace LogicEditor.Graph.LogicElements.SV
                 {
                     Outputs[idx++].BitNumber = bitNumber;
                     bitNumber++;
-                    if ((bitNumber % 16) == 0)
+                    if ((idx % 16) == 0)
                         bitNumber += 4;
                 }
             }
@@ -814,6 +814,7 @@ namespace LogicEditor.Graph.LogicElements.SV
             newElement.ReceptionChainElement = ReceptionChainElement;
             // Word is copied alongside the block, because ParamsEqual compares it.
             newElement.Word = Word;
+            newElement.SmvAllBlocks = SmvAllBlocks;
             // Setting SmvBlock through the property also sets the config and rebuilds the copy's
             // outputs.
             newElement.SmvBlock = SmvBlock;
