@@ -205,7 +205,7 @@ namespace LogicEditor.Graph.LogicElements
                         {
                             var inputLine = logicElement.Inputs[inputIndex].ConnectedLine.RootLine;
                             //убедимс€ что подключенную линию можно добавить ( ее исходного коннектора нет в списке новосоздаваемых элементов )
-                            if (inputLine.OutConnector == null && elements.Contains(inputLine) && !inputElements.Contains(inputLine))
+                            if ((inputLine.OutConnector == null || !elements.Contains(inputLine.OutConnector.Parent)) && elements.Contains(inputLine) && !inputElements.Contains(inputLine))
                             {
                                 //если у сложной линии нет визуальных сегментов добавл€ем ее в список
                                 if (logicElement.Inputs[inputIndex].ConnectedLine.Visible)
