@@ -346,13 +346,13 @@ namespace LogicEditor.Graph
 			}
 
 			/// <summary>
-			/// Both ',' and '.' become the current thread's decimal separator, so files written
+			/// Both ',' and '.' become the stored culture's decimal separator, so files written
 			/// under either convention load. For example, with separator ",", "2.5" becomes "2,5"
 			/// and parses as 2.5.
 			/// </summary>
 			public static double ToDouble(string value)
 			{
-				string decSeparator = Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+				string decSeparator = _cultureInfo.NumberFormat.NumberDecimalSeparator;
 				return System.Convert.ToDouble(value.Replace(",", decSeparator).Replace(".", decSeparator), _cultureInfo);
 			}
 
