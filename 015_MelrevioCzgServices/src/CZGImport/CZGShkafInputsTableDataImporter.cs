@@ -299,9 +299,9 @@ namespace Melrevio.CzgServices.CZGImport
 					else
 					{
 						// Function chain
-						var chain = (CZGCalculatedChain)existingChain;
-						bool needAddNewChain = false;
-						if (chain.Name != item.Name)
+						var chain = existingChain as CZGCalculatedChain;
+						bool needAddNewChain = chain == null;
+						if (chain != null && chain.Name != item.Name)
 						{
 							chainList.RemoveChain(existingChain);
 							needAddNewChain = true;
