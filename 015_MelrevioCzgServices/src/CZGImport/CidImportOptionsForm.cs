@@ -173,9 +173,10 @@ namespace Melrevio.CzgServices.CZGImport
         #endregion
         private void CidImportOptionsForm_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // Validation runs on every close, including cancel, because the form passes the
+            // Validation runs only when the user confirms the import; the form passes the
             // closing event straight to ValidateInputs.
-            ValidateInputs(sender, e);
+            if (DialogResult == DialogResult.OK)
+                ValidateInputs(sender, e);
         }
     }
 }
