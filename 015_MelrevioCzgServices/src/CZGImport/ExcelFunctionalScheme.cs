@@ -251,6 +251,7 @@ namespace Melrevio.CzgServices.CZGImport
 			}
 
 			_offMatrixData.OutputCircuits.Clear();
+			var outputCircuitColumns = new List<int>();
 			for (var i = 0;; ++i)
 			{
                 var outputCircuitColumnIndex = ColIndex_MatrixTableDataStart + i;
@@ -270,6 +271,7 @@ namespace Melrevio.CzgServices.CZGImport
 				var outputCircuitName = outputType + outputSuffix;
 				var outputCircuitTitle = ExcelHelper.GetCell(offMatrixSheet, outputCircuitColumnIndex, RowIndex_MatrixOuputCircuitTitle).Text.ToString().Trim();
 				_offMatrixData.OutputCircuits.Add(new OffMatrixOutputCircuitData(outputCircuitName, outputCircuitTitle));
+				outputCircuitColumns.Add(outputCircuitColumnIndex);
 			}
 
 			// Cells are read only inside the range of used boards by output circuits. Any
@@ -283,7 +285,7 @@ namespace Melrevio.CzgServices.CZGImport
 				var imosNumber = _offMatrixData.UsedIMOSs[iImos];
 				for (var iOut = 0; iOut < outCount; iOut++)
 				{
-					var outColIndex = ColIndex_MatrixTableDataStart + iOut;
+					var outColIndex = outputCircuitColumns[iOut];
 					var rngInputSignal = ExcelHelper.GetCell(offMatrixSheet, outColIndex, imosRowIndex);
 					var isSignalTurnedOn = !string.IsNullOrEmpty(rngInputSignal.Text.ToString());
 
