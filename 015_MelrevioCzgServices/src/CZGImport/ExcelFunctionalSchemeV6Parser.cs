@@ -674,13 +674,13 @@ namespace Melrevio.CzgServices.CZGImport
                 DataStartColumn = 4;
 
             var columnIndex = DataStartColumn;
+            var circuitColumns = new List<int>();
             while (columnIndex <= worksheet.UsedRange.Columns.Count)
             {
                 var column = worksheet.GetColumns(columnIndex, 1);
                 // Hidden columns and columns with an empty short name are not added as circuits.
-                // Matrix cells are still read from consecutive columns starting at
-                // DataStartColumn, so a skipped column shifts the positions of the circuits that
-                // follow it.
+                // The sheet column of each added circuit is remembered, so matrix cells are read
+                // from the same column as the circuit they belong to.
                 if (!(bool)column.Hidden &&
                     !string.IsNullOrEmpty(worksheet.GetCell(columnIndex, OffCircuitShortNamesRow).GetTrimmedText()))
                 {
@@ -688,6 +688,7 @@ namespace Melrevio.CzgServices.CZGImport
                         new OffMatrixOutputCircuitData(
                             worksheet.GetCell(columnIndex, OffCircuitShortNamesRow).GetTrimmedText(),
                             worksheet.GetCell(columnIndex, OffCircuitNamesRow).GetTrimmedText()));
+                    circuitColumns.Add(columnIndex);
                 }
                 ++columnIndex;
             }
@@ -706,7 +707,7 @@ namespace Melrevio.CzgServices.CZGImport
                 {
                     Matrix[matrixRowIndex, circuitIndex] =
                         !string.IsNullOrEmpty(
-                            worksheet.GetCell(DataStartColumn + circuitIndex, rowIndex).GetTrimmedText());
+                            worksheet.GetCell(circuitColumns[circuitIndex], rowIndex).GetTrimmedText());
                 }
 
                 ++matrixRowIndex;
