@@ -324,7 +324,7 @@ namespace Melrevio.CzgServices.Protocols
 
         private const int FirstProtectSheetIndex = 5;
 
-        private const string regex = @"^(?<docFilePrefix>\d+([.]\d+)?)";
+        private const string regex = @"^(?<docFilePrefix>\d+([.]\d+)*)";
 
         private static Regex reg = new Regex(
             regex,
