@@ -22,6 +22,7 @@ namespace Melrevio.CzgServices.Reports
         private const int MaxSheetCount = 9;
 
         private AsyncOperation _asyncOp;
+        private volatile bool _cancelRequested;
         private Application _appl;
 
         // Этот делегат вызывает делегат завершения, ассоциированный с AsyncOperation.
@@ -117,6 +118,8 @@ namespace Melrevio.CzgServices.Reports
 
                 for (int i = 0; i < maxSheetCount; i++)
                 {
+                    if (asyncOp != null && _cancelRequested)
+                        throw new OperationCanceledException();
                     generators[i].Generate((Worksheet)wb.Sheets[i + 1], rptOptions);
                     if (asyncOp != null)
                         asyncOp.Post(ProgressChangedCallback,
@@ -150,6 +153,7 @@ namespace Melrevio.CzgServices.Reports
         public void GenerateReportAsync(CZGConfig czgConfig, ReportOptions rptOptions)
         {
             // Создание AsyncOperation для отслеживания текущего состояния.
+            _cancelRequested = false;
             _asyncOp = AsyncOperationManager.CreateOperation(null);
 
             // Построение отчета на пуле потоков.
@@ -159,10 +163,9 @@ namespace Melrevio.CzgServices.Reports
         // Отмена отчета.
         public void GenerateReportCancelAsync()
         {
-            // Only reports cancellation to subscribers; the worker keeps running. The same
-            // AsyncOperation gets a second PostOperationCompleted when the worker ends.
-            _asyncOp.PostOperationCompleted(ReportGenerationCompletedCallback,
-                new AsyncCompletedEventArgs(null, true, null));
+            // Requests cancellation; the worker stops before the next sheet and reports
+            // completion once on the AsyncOperation.
+            _cancelRequested = true;
         }
 
         // Переход события ProgressChanged в поток пользовательского интерфейса.
@@ -198,7 +201,8 @@ namespace Melrevio.CzgServices.Reports
                 e = ex;
             }
 
-            AsyncCompletedEventArgs completedArgs = new AsyncCompletedEventArgs(e, false, asyncOp.UserSuppliedState);
+            bool cancelled = e is OperationCanceledException;
+            AsyncCompletedEventArgs completedArgs = new AsyncCompletedEventArgs(cancelled ? null : e, cancelled, asyncOp.UserSuppliedState);
 
             // End the task. The asyncOp object is responsible 
             // for marshaling the call.
