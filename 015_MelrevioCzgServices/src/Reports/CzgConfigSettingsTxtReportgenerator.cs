@@ -171,11 +171,18 @@ namespace Melrevio.CzgServices.Reports
 
                         // The row format depends on SystemInfo. The version-aware format is used
                         // only when system info is present.
-                        foreach (var file in Data)
-                            tw.WriteLine(
-                                        (SystemInfo != null) ? Melrevio.CzgServices.Properties.Resources.TerminalSettingsDocXReportGenerator_GenerateReport2_FileinfoReport 
-                                                            : Melrevio.CzgServices.Properties.Resources.Melrevio_ARM_ReportStr4, 
+                        if (Data != null)
+                        {
+                            foreach (var file in Data)
+                            {
+                                if (SystemInfo != null)
+                                    tw.WriteLine(Melrevio.CzgServices.Properties.Resources.TerminalSettingsDocXReportGenerator_GenerateReport2_FileinfoReport,
                                                             file.Name, file.Version, file.Size, file.ModifyTime.ToString());
+                                else
+                                    tw.WriteLine(Melrevio.CzgServices.Properties.Resources.Melrevio_ARM_ReportStr4,
+                                                            file.Name, file.Size, file.ModifyTime.ToString());
+                            }
+                        }
                         // Values here are already scaled, so they are printed without the 1/32
                         // factor. All elements from index 0 are listed.
                         if (IsLzgMemoryBlockDspIdleTimes && DspIdleTimes91 != null)
