@@ -154,20 +154,20 @@ namespace Melrevio.CzgServices.Reports
 					// by position, 0 through 3, matching the header columns.
 					CzgList<object> parameters = item.GetPhase(i).SwitchConditions[0].Parameters;
 
-					// Any() and Count > 0 guarantee only index 0. Reading parameters[1] relies on
-					// the list holding at least two entries whenever it is non-empty.
+					// Each index is read only when the list is long enough to hold it. A missing
+					// entry gives an empty cell.
 					tableData.Add(new string[]{
 						item.GetPhase(i).Name,
 						(parameters.Any() && parameters[0] != null)
 							? ((ICzgImos)parameters[0]).Name
 							: string.Empty,
-						(parameters.Count > 0 && parameters[1] != null)
+						(parameters.Count > 1 && parameters[1] != null)
 							? ((ICzgImos)parameters[1]).Name
 							: string.Empty,
-						(switchConditionTypeCount == 4 && parameters[2] != null)
+						(switchConditionTypeCount == 4 && parameters.Count > 2 && parameters[2] != null)
 							? ((ICzgImos)parameters[2]).Name
 							: string.Empty,
-						(switchConditionTypeCount == 4 && parameters[3] != null)
+						(switchConditionTypeCount == 4 && parameters.Count > 3 && parameters[3] != null)
 							? ((ICzgImos)parameters[3]).Name
 							: string.Empty
 					});
@@ -1545,7 +1545,7 @@ namespace Melrevio.CzgServices.Reports
 			}
 
 			// When all setting groups share one matrix, group 0 is read for the per-block tables.
-			// The combined table below still reads groupIndex.
+			// The combined table below reads the same group.
 			int matrixGroup = config.SettingSuiteList.CommonMatrixForAllSettingGroups ? 0 : groupIndex;
 
 			tableData.Clear();
@@ -1649,7 +1649,7 @@ namespace Melrevio.CzgServices.Reports
 
 							CzgOutputBlockMatrixRowValues blockMatrixValuers = config.Matrix[imosIndex].GetBlockMatrixValues(block);
 
-							List<bool> matrixBits = 0.UpTo(blockMatrixValuers.BitsCount - 1).Select(x => blockMatrixValuers[groupIndex, x]).ToList();
+							List<bool> matrixBits = 0.UpTo(blockMatrixValuers.BitsCount - 1).Select(x => blockMatrixValuers[matrixGroup, x]).ToList();
 
 							for (int columnIndex = 0; columnIndex < columnsCount; columnIndex++)
 							{
@@ -1679,7 +1679,7 @@ namespace Melrevio.CzgServices.Reports
 							var blockValues = config.Matrix[imosIndex].GetBlockMatrixValues(matrixBlock as CzgDigitalBlock);
 							// A combined block is shown as a single 16-bit word of the selected
 							// group.
-							row.Add("0x" + blockValues.GetUInt16(0, groupIndex).ToString("X4"));
+							row.Add("0x" + blockValues.GetUInt16(0, matrixGroup).ToString("X4"));
 						}
 					}
 					tableData.Add(row);
@@ -1753,11 +1753,10 @@ namespace Melrevio.CzgServices.Reports
 									Properties.Resources.TerminalSettingsDocXReportGenerator_GenerateReport_Fixation
 								};
 
-								// The circuit range assumes every column has this column's LED
-								// count, while the bit offset below sums the real counts. The two
-								// agree only when all columns are the same size. Indices past
+								// The circuit range starts after the LEDs of all earlier columns,
+								// like the bit offset below. Indices past
 								// CircuitCount get a blank header.
-								for (int i1 = columnIndex * numLedsPerColumn; i1 < (columnIndex + 1) * numLedsPerColumn; i1++)
+								for (int i1 = previousColumnsLedCount; i1 < previousColumnsLedCount + numLedsPerColumn; i1++)
 								{
 									if (i1 > indicationBlock.CircuitCount - 1)
 									{
@@ -2302,9 +2301,9 @@ namespace Melrevio.CzgServices.Reports
 						EncodingHelper.ConvertTerminalEncodingToUnicode(parameters[i].Name, encoding)
 					};
 
-					// Boolean values are shown as 1 or 0. The index is the position within the
-					// chunk, not the group's overall number.
-					row.AddRange(tempColumnNames.Select((c, index) => parameters[i].GetValue(index) is bool ? (((bool)parameters[i].GetValue(index)) ? "1" : "0") : parameters[i].GetValue(index).ToString()));
+					// Boolean values are shown as 1 or 0. The index is the group's overall number,
+					// not the position within the chunk.
+					row.AddRange(tempColumnNames.Select((c, index) => parameters[i].GetValue(columnsCount * number + index) is bool ? (((bool)parameters[i].GetValue(columnsCount * number + index)) ? "1" : "0") : parameters[i].GetValue(columnsCount * number + index).ToString()));
 					row.Add(parameters[i].Unit);
 					row.Add(parameters[i].Description);
 					tableData.Add(row);
