@@ -400,7 +400,7 @@ namespace Melrevio.CzgServices.Reports
 				{
 					var chain = config.ChainList[chainIndex];
 					textWriter.WriteLine(string.Format(rowFormat,
-						(chainIndex + 1) + ". " + chain.ChainGroup.Name + " " + chain.Name_Param.OldValue,
+						(chainIndex + 1) + ". " + ConvertTerminalEncodingToUnicode(chain.ChainGroup.Name, encoding) + " " + chain.Name_Param.OldValue,
 						chain.Nominal.ToString("F4"),
 						chain.Transformation.ToString("F2")));
 				}
@@ -436,7 +436,7 @@ namespace Melrevio.CzgServices.Reports
 						if (!currentChains.Contains(chain))
 							continue;
 						textWriter.WriteLine(string.Format(rowFormat,
-							(chainIndex + 1) + ". " + chain.ChainGroup.Name + " " + chain.Name_Param.OldValue,
+							(chainIndex + 1) + ". " + ConvertTerminalEncodingToUnicode(chain.ChainGroup.Name, encoding) + " " + chain.Name_Param.OldValue,
 							((CzgSensorOutput2)chain.SensorOutput).ReverseCurrent_Param.OldValue ? "1" : "0"));
 					}
 					textWriter.WriteLine(tableLine);
@@ -801,13 +801,10 @@ namespace Melrevio.CzgServices.Reports
 								}
 								for (int circuit = 0; circuit < outputsBlock.CircuitCount; circuit++)
 								{
-									// Only the first 16-bit word of the block's row is read, so
-									// circuits at index 16 and above always test against bits of
-									// that word only. When the block has no row values the
-									// nullable result makes the test false, and every cell prints
-									// empty.
-									ushort? rowBits = config.Matrix[rowIndex].GetBlockMatrixValues(outputsBlock)?.GetUInt16(0, matrixGroup);
-									line += (rowBits & (1 << circuit)) > 0 ? "_+_|" : "___|";
+									// Each circuit tests its own bit of the block's row. When the
+									// block has no row values every cell prints empty.
+									CzgOutputBlockMatrixRowValues rowValues = config.Matrix[rowIndex].GetBlockMatrixValues(outputsBlock);
+									line += rowValues != null && circuit < rowValues.BitsCount && rowValues[matrixGroup, circuit] ? "_+_|" : "___|";
 								}
 								textWriter.WriteLine(line);
 							}
