@@ -245,6 +245,7 @@ namespace Arm4.View
             if (MainViewModel.T200Static.Cfg12AndNot8000)
                 ProgressView.Execute(Cfg.Properties.Resources.Processing, () =>
                 {
+                    Result = 0;
                     // Polls every 2 s for a nonzero status byte. numReadStatus is a byte, so
                     // Features.MaxTimeWaitTerminal must stay below 255 or the count wraps and the
                     // loop never ends on a silent device.
