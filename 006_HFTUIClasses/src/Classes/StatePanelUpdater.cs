@@ -52,11 +52,11 @@ namespace HFTUIClasses.Classes
             node.Text = string.Format("{0}, {1}", workMode, state);
 
             // The data source is chosen by the first key containing the remote device; if none
-            // matches, the default pair has a null Value and the next line throws.
+            // matches, the default pair has a null Value and the mode text is left null.
             var currentModeValue = ControlEnums.ACWorkModeStateDatasources.FirstOrDefault(x =>
                 x.Key.Contains(terminal.DataModel.Settings.HftParameters.RemoteDevice));
             var acMode =
-                currentModeValue.Value.FirstOrDefault(x => x.Key == terminal.States.ACWorkMode).Value;
+                currentModeValue.Value?.FirstOrDefault(x => x.Key == terminal.States.ACWorkMode).Value;
             node = tree.GetNodeByName("acWorkMode");
             node.Text = acMode;
 
