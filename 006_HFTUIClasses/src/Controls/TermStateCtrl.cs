@@ -72,7 +72,7 @@ namespace HFTUIClasses.Controls
                 // Picks the mode names for the remote device in the settings, then the name of the
                 // current ACWorkMode; a mode not in that list leaves no name to show.
                 string acMode = ControlEnums.ACWorkModeStateDatasources.FirstOrDefault(x => x.Key.Contains(Terminal.DataModel.
-                    Settings.HftParameters.RemoteDevice)).Value.FirstOrDefault(x => x.Key == states.ACWorkMode).Value;
+                    Settings.HftParameters.RemoteDevice)).Value?.FirstOrDefault(x => x.Key == states.ACWorkMode).Value;
                 tbACMode.Text = acMode;
 
                 // A UInt16 tops out at 65535 s, shown as 18:12:15, so hours stay two digits; 3725
