@@ -1009,7 +1009,7 @@ namespace Melrevio.Common
             if (a != 0.0)
                 result = (Math.Atan(b / a));
             else
-                result = (Math.PI / 2);
+                result = (b > 0 ? Math.PI / 2 : 3 * Math.PI / 2);
 
             if (a < 0) result += Math.PI;
 
