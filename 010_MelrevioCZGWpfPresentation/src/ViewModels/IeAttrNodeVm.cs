@@ -53,6 +53,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
                     this.Attr.LinkValue = string.Empty;
                 });
                 this.RaisePropertyChanged(() => this.LinkType);
+                this.RaisePropertyChanged(() => this.ValueText);
                 this.RaisePropertyChanged(() => this.TextVisibility);
                 this.RaisePropertyChanged(() => this.ComboBoxVisibility);
                 // The value list depends on the link type, so it is rebuilt after the change.
