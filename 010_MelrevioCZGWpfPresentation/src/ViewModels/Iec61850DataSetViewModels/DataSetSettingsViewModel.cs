@@ -183,10 +183,10 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.Iec61850DataSetViewModels
                     {
                         // Packets are renamed before args._dataSet.Name is reassigned, because the
                         // match uses the data set's old name. Swapping these two steps would leave
-                        // the packets pointing at a name that no longer exists. Packets with a
-                        // null DataSetName are also given the new name.
+                        // the packets pointing at a name that no longer exists. Packets with no
+                        // data set keep none.
                         CzgConfig.Iec61850Settings.OutGooseSettings.PacketSettingsList.Where(
-                            outPacket => outPacket.DataSetName == null ||   
+                            outPacket => outPacket.DataSetName != null &&
                             outPacket.DataSetName.Equals(args._dataSet.Name)).Where(x => x != null).ToList().ForEach(x => x.DataSetName = args._name);
                         args._dataSet.Name = args._name;
 
