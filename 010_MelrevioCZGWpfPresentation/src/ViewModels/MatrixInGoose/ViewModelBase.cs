@@ -291,7 +291,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.MatrixInGoose
                 str = str + (e.Index + 1) + ", ";
                 AssignedInGooses = AssignedInGooses 
                     + Environment.NewLine 
-                    + string.Format("GOOSE_IN_{0}: ", e.Index + 1) 
+                    + string.Format("GOOSE_IN_{0}: ", e.Owner.Index + 1) 
                     + str.Substring(0, str.Length - 2);
             }
             // The name is refreshed from the model after each rebuild, which makes IsChange false
