@@ -163,7 +163,8 @@ namespace Melrevio.ARM.ARMGraph2
                             // along a horizontal line back to the start.
                             pointsList.Add(new PointF(points[points.Length - 1].X, points[0].Y));
                             g.FillPolygon(Brushes.Thistle, pointsList.ToArray(), FillMode.Winding);
-                            g.DrawLines(Pens.Blue, points);
+                            if (points.Length > 1)
+                                g.DrawLines(Pens.Blue, points);
                         }
                         break;
                 }
