@@ -574,8 +574,8 @@ namespace Arm4.View
 
         public void Deactivate()
         {
-            // Leaving the page switches emulation off if it is on.
-            if (TestMode)
+            // Leaving the page switches off emulation this page switched on.
+            if (TestMode && !AlreadyRunning)
                 ChangeTestMode();
         }
 
