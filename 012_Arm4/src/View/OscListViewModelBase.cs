@@ -80,7 +80,7 @@ namespace Arm4.View
             ProtectionEnabled = term.Config.CzgVersion >= (CZGVersion)"4.5.0.2" & isLoadProtectFlag;
             V07 = term.Config.CzgVersion >= (CZGVersion)"4.5.0.7";
             OnPropertyChanged("ProtectionEnabled");
-            Oscills.Clear();
+            System.Windows.Application.Current.Dispatcher.Invoke(new Action(() => Oscills.Clear()));
             // The handler is added again on every call and never removed, so after several
             // refreshes one change raises the Count notification several times.
             Oscills.CollectionChanged += Oscills_CollectionChanged;
@@ -130,7 +130,7 @@ namespace Arm4.View
                         // list contains its offset.
                         item.Protected = state == -1 || states.Contains(state);
                     }
-                    Oscills.Add(item);
+                    System.Windows.Application.Current.Dispatcher.Invoke(new Action(() => Oscills.Add(item)));
                 }
 
                 // читаем осциллограммы ПАРН и СЗПА
@@ -159,12 +159,12 @@ namespace Arm4.View
                             // The constructor used here takes the plain file name from the path,
                             // not the part after OscPath. A null fileAttrs is skipped here,
                             // as in the archive loop.
-                            Oscills.Add(new OscListItemViewModel(this, fileAttrs, false)
+                            System.Windows.Application.Current.Dispatcher.Invoke(new Action(() => Oscills.Add(new OscListItemViewModel(this, fileAttrs, false)
                             {
                                 IsTwflOsc = true,
                                 IsCorruptedTwflOsc = false,
                                 Protected = false
-                            });
+                            })));
                         }
 
                     twflCorruptedOscList?.Each(osc =>
@@ -172,12 +172,12 @@ namespace Arm4.View
                         var fileAttrs = term.Connection.Client.GetFileInfo(Path.Combine(corruptedOscDir, osc));
                         if (fileAttrs == null)
                             return;
-                        Oscills.Add(new OscListItemViewModel(this, fileAttrs, false)
+                        System.Windows.Application.Current.Dispatcher.Invoke(new Action(() => Oscills.Add(new OscListItemViewModel(this, fileAttrs, false)
                         {
                             IsTwflOsc = true,
                             IsCorruptedTwflOsc = true,
                             Protected = false
-                        });
+                        })));
                     });
                 }
             }
