@@ -55,7 +55,7 @@ namespace Arm4.View
                     if (t != null && t.Protocol.LzgProgramProtocol.IsIec103Master)
                         return new ParameterIec103MasterFlagsSetComboBoxViewModel(MainViewModel.T200Static.Config, param, limit as Melrevio.CZGLib.LZG2.LzgLimitFlagsSet, group, null, "");
                     else
-                        return new ParameterFlagsSetComboBoxViewModel(param, limit as Melrevio.CZGLib.LZG2.LzgLimitFlagsSet, group, null, "");
+                        return new ParameterFlagsSetComboBoxViewModel(param, limit as Melrevio.CZGLib.LZG2.LzgLimitFlagsSet, group, null, "") { Enabled = enabled };
                 case Melrevio.CZGLib.LZG2.LzgLimitType.EnumBool:
                     return new BoolObectRadioButtonViewModel(param, group, limit.ParamName) { Enabled = enabled };
 
