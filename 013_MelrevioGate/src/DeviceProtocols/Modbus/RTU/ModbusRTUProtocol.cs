@@ -252,6 +252,7 @@ namespace Melrevio.Gate.DeviceProtocols.Modbus.RTU
             }
             catch (CrcException)
             {
+                output = null;
                 Message = ProtocolMsg.CommandCrcError;
                 AllPacketsWithCRCErrorCount++;
             }
@@ -309,6 +310,7 @@ namespace Melrevio.Gate.DeviceProtocols.Modbus.RTU
             }
             catch (CrcException)
             {
+                output = null;
                 Message = ProtocolMsg.CommandCrcError;
                 AllPacketsWithCRCErrorCount++;
             }
