@@ -944,7 +944,7 @@ namespace Melrevio.Gate.FileManager
         case GateFileOpState.GetData:
           try
           {
-            CZGVersion terminalVersion = (CZGVersion) Protocol.PortObj.Owner.TerminalList[0].TerminalInfo.CVER_;
+            CZGVersion terminalVersion = (CZGVersion) terminalByAddress.TerminalInfo.CVER_;
             bool extended = terminalVersion >= (CZGVersion) "4.3.0.5" && (bool) Protocol.PortObj.Owner.LineOptions.ExtendedFileFuncs;
             int fileNameLength = EncodingHelper.GetLengthDosByteArrayOfString(TaskParams[task].TerminalFileName, terminalByAddress.Encoding);
             byte[] request = new byte[(extended ? 7 : 6) + fileNameLength];
@@ -1997,7 +1997,7 @@ namespace Melrevio.Gate.FileManager
             {
               try
               {
-                CZGVersion terminalVersion = (CZGVersion) Protocol.PortObj.Owner.TerminalList[0].TerminalInfo.CVER_;
+                CZGVersion terminalVersion = (CZGVersion) terminalByAddress.TerminalInfo.CVER_;
                 bool extended = terminalVersion >= (CZGVersion) "4.3.0.5" && (bool) Protocol.PortObj.Owner.LineOptions.ExtendedFileFuncs;
                 fileStream.Position = TaskParams[task].CurLen;
                 byte[] buffer = new byte[extended ? 20480 : MaxSendByteCount];
