@@ -182,6 +182,7 @@ namespace Melrevio.Gate.FileManager
                                     task.Task.TaskResult.AddRange(EncodingHelper.GetZeroBazedByteArrayFromString(TaskParams[task].GateFileName));
                                     task.Task.State = TaskState.ErrorStop;
                                     task.State = GateFileOpState.Quit;
+                                    RecvConfigFromServBusy = null;
                                 }
                                 else
                                 {
