@@ -1890,9 +1890,9 @@ namespace Melrevio.CzgServices.Reports
 
 									for (int i1 = 0; i1 < digitalBlock.CircuitCount; i1++)
 									{
-										// Only bits 0–15 exist in the 16-bit word, so circuits
-										// beyond 16 always print blank.
-										if ((config.Matrix[imosIndex].GetBlockMatrixValues(digitalBlock as CzgDigitalBlock).GetUInt16(0, matrixGroup) & (1 << i1)) > 0) row.Add("+");
+										// Each circuit tests its own bit of the block's row.
+										var blockValues = config.Matrix[imosIndex].GetBlockMatrixValues(digitalBlock as CzgDigitalBlock);
+										if (i1 < blockValues.BitsCount && blockValues[matrixGroup, i1]) row.Add("+");
 
 										else
 											row.Add(" ");
