@@ -680,10 +680,10 @@ namespace Melrevio.CzgServices.Reports
 								textWriter.WriteLine(separator);
 
 								tableLine = "| N".PadRight(8, ' ') + "|" + Resources.Melrevio_ARM_ReportStr43.PadRight(imosNameWidth, ' ') + Resources.Melrevio_ARM_ReportStr30;
-								// Circuits are walked as column * ledCount, which assumes every
-								// column has the current column's LED count. Indices past the
-								// block's circuit count print a blank cell instead of failing.
-								for (int circuit = column * ledCount; circuit < (column + 1) * ledCount; circuit++)
+								// Circuits start after the LEDs of all earlier columns, like the
+								// header numbers. Indices past the block's circuit count print a
+								// blank cell instead of failing.
+								for (int circuit = firstLed; circuit < firstLed + ledCount; circuit++)
 								{
 									if (circuit > indicationBlock.CircuitCount - 1)
 										tableLine += "   |";
