@@ -151,7 +151,7 @@ namespace Melrevio.CzgServices.Reports
                     var paramGroup = new List<string> {param.Name.ConvertTerminalEncodingToUnicode(encoding)};
                     paramGroup.AddRange(columnNames.Select((a, index) =>
                                                                {
-                                                                   var val = param.GetValue(index);
+                                                                   var val = param.GetValue(columnsPerTable * i + index);
                                                                    // Boolean values print as "1" or "0", and a null
                                                                    // value gives an empty cell so the row keeps one
                                                                    // cell per column.
