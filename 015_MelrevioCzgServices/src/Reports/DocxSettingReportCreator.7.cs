@@ -151,7 +151,7 @@ namespace Melrevio.CzgServices.Reports
                          Resources.TerminalSettingsDocXReportGenerator_GenerateReport_Input,
                          Resources.TerminalSettingsDocXReportGenerator_GenerateReport_Fixation
                      };
-            for ( int i = columnIndex * blockCount; i < ( columnIndex + 1 ) * blockCount; i++ )
+            for ( int i = ledsCount; i < ledsCount + blockCount; i++ )
             {
                 // Columns with no matching circuit stay blank. A latched circuit shows S, a
                 // self-resetting one shows R, and X means the mode cannot be changed.
@@ -240,10 +240,9 @@ namespace Melrevio.CzgServices.Reports
                     imos.TransferingToAsu_Param.OldValue ? "+" : " ",
                     imos.FixingInAsu_Param.OldValue ? "+" : " "
                 };
-                ushort formRegisterValue = _config.Matrix[i].GetBlockMatrixValues( block ).GetUInt16( 0, matrixGroup );
-                // Bit j of the register is circuit j+1. A value of 0x0005 marks circuits 1 and 3.
-                // Because the value is a ushort, circuits past the sixteenth are never marked.
-                for ( int j = 0; j < block.CircuitCount; row.Add( ( formRegisterValue & 1 << j ) > 0 ? "+" : " " ), j++ )
+                CzgOutputBlockMatrixRowValues values = _config.Matrix[i].GetBlockMatrixValues( block );
+                // Bit j of the row is circuit j+1, so bits 0 and 2 mark circuits 1 and 3.
+                for ( int j = 0; j < block.CircuitCount; row.Add( j < values.BitsCount && values[ matrixGroup, j ] ? "+" : " " ), j++ )
                     ;
 
                 yield return row;
