@@ -276,13 +276,18 @@ namespace Melrevio.ARMLib
 
                 if (recieved > 0)
                 {
-                    if (m_GetSize && recieved == 4)
+                    if (m_GetSize && fromdata.Count + recieved < 4)
+                    {
+                        for (int i = 0; i < recieved; i++)
+                            fromdata.Add(frombuf[i]);
+                        client.Client.BeginReceive(frombuf, 0, 4 - fromdata.Count, SocketFlags.None, RecieveCallback, client);
+                        return;
+                    }
+                    if (m_GetSize)
                     {
                         var size = new byte[4];
-                        size[0] = frombuf[0];
-                        size[1] = frombuf[1];
-                        size[2] = frombuf[2];
-                        size[3] = frombuf[3];
+                        fromdata.CopyTo(size);
+                        Array.Copy(frombuf, 0, size, fromdata.Count, recieved);
                         m_CurrentCount = BitConverter.ToInt32(size, 0);
                         m_GetSize = false;
                     }
@@ -335,6 +340,8 @@ namespace Melrevio.ARMLib
             catch (Exception ex)
             {
                 DebugManager.AppendDebugMessageWithLevel(Resources.TCPConnection_Recieve_Error + Environment.NewLine + ex.Message + Environment.NewLine + ex.StackTrace, DebugLevel.ServerMessage);
+                m_CurrentCount = 0;
+                receiveInProgress.Set();
             }
         }
 
