@@ -298,7 +298,7 @@ namespace Melrevio.CZGForms.ViewModels
             // under the archive's temporary folder. A name that exists on disk is passed as is.
             using (ArhFile arh = new ArhFile(CzgConfig.FileName))
             {
-                string strFile = "/f: \"" + (File.Exists(file) ? file : Path.Combine(arh.TempDir, Features.FolderNameOmp, file)) +
+                string strFile = "/f: \"" + (File.Exists(file) ? file : Path.Combine(arh.TempDir, Features.FolderNameOmp, Path.GetFileName(file))) +
                                  "\"";
 
                 p.StartInfo = new ProcessStartInfo(pathSybenor, strFile);
