@@ -375,7 +375,8 @@ namespace HealthMonitor.Model
             // Each run of digits loses its leading zeros but keeps at least one digit, so "000"
             // becomes "0".
             string s = Regex.Replace(str, "0*([0-9]+)", "${1}");
-            return IPAddress.TryParse(s, out address);
+            return IPAddress.TryParse(s, out address)
+                && (address.AddressFamily != System.Net.Sockets.AddressFamily.InterNetwork || str.Split('.').Length == 4);
         }
 
         /// <summary>
