@@ -325,9 +325,8 @@ namespace LogicEditor.Graph.LogicElements
 
             if (ConnectorType == ConnectorType.Out)
             {
-                // Outputs are editable unless the parent is one of the listed element kinds, or an
-                // InOutElement whose twin connector is itself editable. A ProtectLogicSim parent
-                // overrides all of these and is always editable.
+                // Only outputs of the listed element kinds are editable, and an InOutElement's
+                // output when its twin connector is. A ProtectLogicSim parent is always editable.
                 if (
                     !(!(Parent is ProtectElement) &&
                     !(Parent is ROElement) &&
