@@ -187,5 +187,13 @@ namespace Melrevio.Tests
             Assert.Equal(0, bytes.Last());
             Assert.Equal("ABC", EncodingHelper.GetStringFromZeroBasedByteArray(bytes, 0));
         }
+
+        [Fact]
+        public void GetAngleOfVectorStraightDownIsThreeHalvesPi()
+        {
+            // vector diagrams / hodograph: X = 0, Y < 0 points straight down, 270°
+            Assert.Equal(3 * Math.PI / 2, global::Melrevio.Common.Common.GetAngle(0, -1), 12);
+            Assert.Equal(Math.PI / 2, global::Melrevio.Common.Common.GetAngle(0, 1), 12);
+        }
     }
 }

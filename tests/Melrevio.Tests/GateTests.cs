@@ -640,6 +640,83 @@ namespace Melrevio.Tests
             }
         }
 
+        /// <summary>
+        /// A client's setting-write request (IEC103SettingManager parses it with
+        /// WriteSettingCommandInfo.Parse) with an unsigned integer setting of two 2-byte elements
+        /// keeps each element's own value in TypedData, which is what is written to the device.
+        /// </summary>
+        [Fact]
+        public void SettingWriteRequestKeepsEachElementOfAnIntegerSetting()
+        {
+            var data = new List<byte>();
+            data.AddRange(BitConverter.GetBytes((ushort)7));        // password
+            data.AddRange(BitConverter.GetBytes(1));                 // one setting
+            data.AddRange(BitConverter.GetBytes((ushort)Melrevio.IEC103.IO.Iec60870Part5.Protocol103.GenericDataType.UnsignedInteger));
+            data.Add(2);                                             // 2 bytes per element
+            data.AddRange(BitConverter.GetBytes(2));                 // two elements
+            data.AddRange(new byte[] { 0x02, 0x01, 0x04, 0x03 });    // 0x0102, 0x0304
+            data.AddRange(new byte[] { 5, 6 });                      // GIN
+
+            var info = Melrevio.Gate.SettingManager.WriteSettingCommandInfo.Parse(data.ToArray());
+
+            Assert.Equal(new object[] { (ushort)0x0102, (ushort)0x0304 }, info.DataUnits.Single().TypedData.ToArray());
+        }
+
+        /// <summary>
+        /// A request for a server file outside the Gate's allowed folders is refused, and the
+        /// refused file stays where it is: the task's cleanup deletes only the Gate's own copies.
+        /// </summary>
+        [Fact]
+        public void RefusedServerFileRequestLeavesTheFileInPlace()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "gate-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "terminal.txt"), "unit 1\n");
+            var victim = Path.Combine(dir, "keep.txt");
+            File.WriteAllText(victim, "keep");
+            var terminal = Terminal.Load(Path.Combine(dir, "terminal.txt"));
+            var device = ServeStandIn(c => TerminalSimulator.Program.Serve(c, terminal, false), out var devicePort);
+            var gate = ConnectGate(dir, 1, devicePort, s => s.CommonSettingsObj.AuthorizationDisable.Value = true);
+            Melrevio.ARMLib.Classes.Core core = null;
+            var variables = new Melrevio.ARMLib.Classes.CoreVariables
+            {
+                ServerList = "127.0.0.2:" + gate.DeviceConnections.Single().ListenerTCPPort + ":1",
+                UsableTerminals = new List<int>(),
+                UsableTerminalInfos = new List<Melrevio.ARMLib.Classes.UsableTerminalInfo>(),
+                PacketDelegate = (sender, e) => core.HandleData(sender, e)
+            };
+            try
+            {
+                for (var i = 0; i < 100 && !gate.DeviceConnections.Single().HasTerminals; i++) Thread.Sleep(100);
+                using (core = new Melrevio.ARMLib.Classes.Core(variables, null, Melrevio.ARMLib.Terminals.TerminalE3.TerminalHostApp.ARM))
+                {
+                    core.ConnectToServers();
+                    var armTerminal = new Melrevio.ARMLib.Terminals.TerminalE3.Terminal(core.tcpConnections.Single(),
+                        Melrevio.ARMLib.Terminals.TerminalE3.TerminalHostApp.ARM, Melrevio.CZGLib.CZG.CzgConfigLanguage.Russian)
+                    { TerminalInfo = new TermInfo { TERM_ID_ = 1 } };
+                    armTerminal.fileManager.CreateTaskEvent += core.fileManager_CreateTaskEvent;
+                    armTerminal.fileManager.RecieveFromServerCommandEvent += (EventHandler<Melrevio.ARMLib.FileManager.DoCommandHandleEventArgs>)Delegate.CreateDelegate(
+                        typeof(EventHandler<Melrevio.ARMLib.FileManager.DoCommandHandleEventArgs>), core,
+                        typeof(Melrevio.ARMLib.Classes.Core).GetMethod("fileManager_RecieveFromServerCommandEvent", BindingFlags.NonPublic | BindingFlags.Instance));
+                    var received = new FileWaiter();
+                    var dest = Path.Combine(dir, "got", "keep.txt");
+                    Directory.CreateDirectory(Path.GetDirectoryName(dest));
+                    armTerminal.fileManager.AddTask(1, 0, Melrevio.ARMLib.FileManager.FileOperationType.RecieveFromServ, victim, dest, received,
+                        Melrevio.ARMLib.FileManager.DIR.DIR_ABSOLUTE, null);
+
+                    received.Done.Wait(20000); // the refusal (or, at worst, the wait) ends the request
+                    Assert.False(received.Handled);
+                    Assert.True(File.Exists(victim));
+                }
+            }
+            finally
+            {
+                gate.Dispose();
+                device.Stop();
+                Directory.Delete(dir, true);
+            }
+        }
+
         private sealed class FileWaiter : IFileWaitObject
         {
             public readonly ManualResetEventSlim Done = new ManualResetEventSlim();

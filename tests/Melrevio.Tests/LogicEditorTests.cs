@@ -275,5 +275,42 @@ namespace Melrevio.Tests
             Assert.InRange(upper.Location.X, 50, 55); // the leftmost element, snapped to the grid
             Assert.Equal(120, lower.Location.Y);
         }
+
+        [Fact]
+        public void ConnectorKeepsItsSubBufferAddressAndSwitchPositionThroughSaveAndLoad()
+        {
+            var scheme = SmallScheme(LogicEditor.LogicSchemeVersion.Version_5_0);
+            var compiled = scheme.CompileLogicScheme(false);
+            var output = scheme.Elements.OfType<ProtectElement>().Single().Outputs.Single(c => c.BitNumber == 2);
+            output.SubBufferType = 2;
+            output.Address = 77;
+            output.IndexSwitchPosition = 3;
+
+            var file = Path.Combine(Path.GetTempPath(), "logic-" + Guid.NewGuid().ToString("N") + ".xml");
+            try
+            {
+                scheme.Save(file, "1.0", compiled.DspFormattedLogic, compiled.TempAddressMap);
+                var loaded = new LogicEditor.MainLogicScheme();
+                loaded.Load(file);
+
+                var back = loaded.Elements.OfType<ProtectElement>().Single().Outputs.Single(c => c.BitNumber == 2);
+                Assert.Equal(2, back.SubBufferType);
+                Assert.Equal(77, back.Address);
+                Assert.Equal(3, back.IndexSwitchPosition);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void AnalogSignalElementAndItsCopyAreTypedAnalog()
+        {
+            var element = new AnalogSignalElement();
+
+            Assert.Equal(CommonElementType.AnalogSignal, element.CommonElementType);
+            Assert.Equal(CommonElementType.AnalogSignal, ((AnalogSignalElement)element.Copy()).CommonElementType);
+        }
     }
 }
