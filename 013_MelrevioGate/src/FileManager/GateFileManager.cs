@@ -570,7 +570,7 @@ namespace Melrevio.Gate.FileManager
       switch (task.State)
       {
         case GateFileOpState.Idle:
-          RecvFileTcpIPCommandBusy = task;
+          DeleteFileCommandBusy = task;
           TaskParams.Add(task, new FileOpParams());
           TaskParams[task].TerminalFileName = EncodingHelper.GetStringFromZeroBasedByteArray(task.Task.TaskParams, 0);
           task.State = GateFileOpState.SetFileInfo;
@@ -655,7 +655,7 @@ namespace Melrevio.Gate.FileManager
           break;
         case GateFileOpState.Quit:
           task.Task.State = TaskState.Stopped;
-          RenameFileCommandBusy = null;
+          DeleteFileCommandBusy = null;
           break;
         case GateFileOpState.GetFileInfo:
         case GateFileOpState.Rename:
@@ -944,7 +944,7 @@ namespace Melrevio.Gate.FileManager
         case GateFileOpState.GetData:
           try
           {
-            CZGVersion terminalVersion = (CZGVersion) Protocol.PortObj.Owner.TerminalList[0].TerminalInfo.CVER_;
+            CZGVersion terminalVersion = (CZGVersion) terminalByAddress.TerminalInfo.CVER_;
             bool extended = terminalVersion >= (CZGVersion) "4.3.0.5" && (bool) Protocol.PortObj.Owner.LineOptions.ExtendedFileFuncs;
             int fileNameLength = EncodingHelper.GetLengthDosByteArrayOfString(TaskParams[task].TerminalFileName, terminalByAddress.Encoding);
             byte[] request = new byte[(extended ? 7 : 6) + fileNameLength];
@@ -1360,8 +1360,8 @@ namespace Melrevio.Gate.FileManager
           }
           FileAttributes fileAttributes = File.GetAttributes(TaskParams[task].GateFileName);
           var directoryName = ((fileAttributes & FileAttributes.Directory).Equals(FileAttributes.Directory)
-              ? TaskParams[task].GateFileName
-              : Path.GetDirectoryName(TaskParams[task].GateFileName));
+              ? Path.GetFullPath(TaskParams[task].GateFileName)
+              : Path.GetDirectoryName(Path.GetFullPath(TaskParams[task].GateFileName)));
           string[] splitValue = null;
           if (directoryName != null && clientPathesInfo != null)
           {
@@ -1394,6 +1394,7 @@ namespace Melrevio.Gate.FileManager
           {
             task.Task.ReturnMessage = Messages.ServerPathNotExists;
             task.Task.TaskResult.AddRange(EncodingHelper.GetZeroBazedByteArrayFromString(TaskParams[task].GateFileName));
+            TaskParams[task].GateFileName = null;
             task.Task.State = TaskState.ErrorStop;
             task.State = GateFileOpState.Quit;
             break;
@@ -1685,6 +1686,7 @@ namespace Melrevio.Gate.FileManager
               case ProtocolMsg.CommandExecuted:
                 Owner.Owner.AppendToLog(NLog.LogLevel.Debug, string.Format(Resources.GateFileManager_ExecuteSendFile___3, task.Command, TaskParams[task].TerminalFileName));
                 task.State = GateFileOpState.SetData;
+                TaskParams[task].TerminalFIO.Size = 0;
                 break;
               case ProtocolMsg.CommandTimeout:
                 task.Task.TimeOuts += 1;
@@ -1995,7 +1997,7 @@ namespace Melrevio.Gate.FileManager
             {
               try
               {
-                CZGVersion terminalVersion = (CZGVersion) Protocol.PortObj.Owner.TerminalList[0].TerminalInfo.CVER_;
+                CZGVersion terminalVersion = (CZGVersion) terminalByAddress.TerminalInfo.CVER_;
                 bool extended = terminalVersion >= (CZGVersion) "4.3.0.5" && (bool) Protocol.PortObj.Owner.LineOptions.ExtendedFileFuncs;
                 fileStream.Position = TaskParams[task].CurLen;
                 byte[] buffer = new byte[extended ? 20480 : MaxSendByteCount];

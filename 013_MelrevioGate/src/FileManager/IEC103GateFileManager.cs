@@ -159,6 +159,7 @@ namespace Melrevio.Gate.FileManager
                     {
                         Owner.Owner.AppendToLog(LogLevel.Error,
                             string.Format(Resources.IEC103GateFileManager_ExecuteRecvConfigFromServ___2, task.Command, TaskParams[task].GateFileName));
+                        RecvConfigFromServBusy = null;
                         task.Task.ReturnMessage = Messages.CannotFindFile;
                         task.Task.TaskResult.AddRange(EncodingHelper.GetZeroBazedByteArrayFromString(TaskParams[task].GateFileName));
                         task.Task.State = TaskState.ErrorStop;
@@ -181,6 +182,7 @@ namespace Melrevio.Gate.FileManager
                                     task.Task.TaskResult.AddRange(EncodingHelper.GetZeroBazedByteArrayFromString(TaskParams[task].GateFileName));
                                     task.Task.State = TaskState.ErrorStop;
                                     task.State = GateFileOpState.Quit;
+                                    RecvConfigFromServBusy = null;
                                 }
                                 else
                                 {
@@ -205,6 +207,7 @@ namespace Melrevio.Gate.FileManager
                     catch (Exception)
                     {
                         Owner.Owner.AppendToLog(LogLevel.Error, string.Format(Resources.IEC103GateFileManager_ExecuteRecvConfigFromServ___2, task.Command, TaskParams[task].GateFileName));
+                        RecvConfigFromServBusy = null;
                         task.Task.ReturnMessage = Messages.CannotFindFile;
                         task.Task.TaskResult.AddRange(EncodingHelper.GetZeroBazedByteArrayFromString(TaskParams[task].GateFileName));
                         task.Task.State = TaskState.ErrorStop;
