@@ -1030,7 +1030,7 @@ namespace Melrevio.CzgServices.Reports
                      columnsString[1 + (sourcePosition - columnIndex - 1) * ( 73) + 2 + 1 + 1] = ' ';
                      columnsString[1 + (sourcePosition - columnIndex - 1) * ( 73) + 2 + 1 + 1 + 1] = '1';
                   }
-                  else if (k + 1 == firstEmptyColumn || (k == 0 || (!block.Rows[k + 1].General && block.Rows[k].General)))
+                  else if (k + 1 == firstEmptyColumn || (k == 0 || (block.Rows[k].General && (k + 1 == block.Rows.Length || !block.Rows[k + 1].General))))
                   {
                      // This branch marks the end of a run of general rows. It writes the source
                      // number, the previous index + 1 and the three-digit systemStr, yields the
