@@ -121,7 +121,7 @@ namespace Melrevio.CzgServices.Reports
         {
             // The value is read before unmerging, because after UnMerge only the top-left cell
             // keeps it.
-            object value = rngCell.FormulaR1C1;
+            object value = ((Range)rngCell.MergeArea.Cells[1, 1]).FormulaR1C1;
 
             int rowCount = rngCell.MergeArea.Rows.Count;
             int row = rngCell.MergeArea.Row;
