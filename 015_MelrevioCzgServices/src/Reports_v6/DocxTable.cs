@@ -135,7 +135,7 @@ namespace Melrevio.CzgServices.Reports_v6
             // The first row of the range gets vMerge with val "restart", which opens the merged
             // block.
             XElement lastTcPr2 = null;
-            if(columnIndex > rows[startRow].Cells.Count)
+            if(columnIndex >= rows[startRow].Cells.Count)
                 lastTcPr2 = rows[startRow].Cells[rows[startRow].Cells.Count - 1].Xml.Element(XName.Get("tcPr", w.NamespaceName));
             else
                 lastTcPr2 = rows[startRow].Cells[columnIndex].Xml.Element(XName.Get("tcPr", w.NamespaceName));
