@@ -70,9 +70,9 @@ namespace Melrevio.CzgServices.Reports_v6.ModbusDataDescription
                         ExcelHelper.GetCell(worksheet, blockModbusAddressColumnIndex, rowIndex + outCircuitIndex).Value2 = GetModBusAddress(modBusAddress);
                         ExcelHelper.GetCell(worksheet, blockPLCColumnIndex, rowIndex + outCircuitIndex).Value2 = GetPLCAddress(modBusAddress);
 
-                        // The limit is compared against the index inside the block, not the total
-                        // word count across blocks.
-                        if (sheetModel.CzgConfig.CzgVersion >= "4.5.0.8" && outCircuitIndex < (sheetModel.OpcServerOutMatrSize << 4))
+                        // The limit is compared against the total word count across blocks, not the
+                        // index inside the block.
+                        if (sheetModel.CzgConfig.CzgVersion >= "4.5.0.8" && processedOutCiRowCount < sheetModel.OpcServerOutMatrSize)
                         {
                             int modBusAddressOpc = sheetModel.ModBusAddrssOpc + processedOutCiRowCount;
                             ExcelHelper.GetCell(worksheet, blockModbusAddressOpcColumnIndex, rowIndex + outCircuitIndex).Value2 = GetModBusAddress(modBusAddressOpc);
