@@ -27,9 +27,8 @@ namespace Melrevio.CzgServices.Reports_v6.ModbusDataDescription
         public override void Initialize(CzgConfig2 czgConfig)
         {
             CzgConfig = czgConfig;
-            // The count is one less than the total number of groups, so one group is left out of
-            // the count.
-            RegistratorGroupCount = czgConfig.LZGConfig.Registrator.Count - 1;
+            // The count is the total number of groups.
+            RegistratorGroupCount = czgConfig.LZGConfig.Registrator.Count;
 
             // Rounds each group's event count up to whole words: 17 events take 2 words, and 0
             // events take 0.
