@@ -100,6 +100,7 @@ namespace Melrevio.CzgServices.Reports_v6
             int baseAddr = 0;
 
             int generalSignalEventLastIndex = index;
+            int firstInputNumber = generalSignalEventLastIndex;
             var w103Protocol = czgConfig.SerialProtocols.FirstOrDefault(p => p.LzgProgramProtocol.IsIec103);
             bool isVersionLess710 = czgConfig.CzgVersion >= (Melrevio.CZGLib.CZG.Version.CZGVersion)"4.5.0.3";
             Boolean verCore7100 = czgConfig.LZGConfig.VerCore >= (Melrevio.CZGLib.CZG.Version.CZGVersion)"7.1.0.0" && w103Protocol != null && w103Protocol.AdditionalParameters.Count > 6;
@@ -122,6 +123,7 @@ namespace Melrevio.CzgServices.Reports_v6
                 var currentRow = templateRow.Row + index;
                 if (isVersionLess710 && CzgConfigExtension.SkipEventFor103And104Reports(czgConfig, imos))
                 {
+                    generalSignalEventLastIndex++;
                     continue;
                 }
                 WriteSignalRow(currentRow, "'" + imos.Name);
@@ -143,12 +145,13 @@ namespace Melrevio.CzgServices.Reports_v6
 
                 ExcelHelper.GetCell(worksheet, discreteSignalDescriptionColumn, currentRow).Value2 = blockImosDescription;
                 index++;
+                generalSignalEventLastIndex++;
             }
 
           
             // The running number continues from the count of transferred inputs. Inputs skipped by
             // the version check are still included in this count.
-            generalSignalEventLastIndex = generalSignalEventLastIndex +
+            generalSignalEventLastIndex = firstInputNumber +
                                           czgConfig.Matrix.ImosList.Count(i => i.TransferingToAsu);
 
             // This copies the header of the output-block group under the last input row and merges
