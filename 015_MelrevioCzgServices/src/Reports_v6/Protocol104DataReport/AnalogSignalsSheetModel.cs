@@ -26,11 +26,11 @@ namespace Melrevio.CzgServices.Reports_v6.Protocol104DataReport
 		}
 		public int StartMeasuresInfNumber
 		{
-			get { return VerCore7100 ? BaseAddr(10) : 3073; }
+			get { return VerCore7100 && _config.EthernetProtocols.Iec104.AdditionalParameters.Count > 10 ? BaseAddr(10) : 3073; }
 		}
 		public int StartVectorsInfNumber
 		{
-			get { return VerCore7100 ? BaseAddr(11) : 3329; }
+			get { return VerCore7100 && _config.EthernetProtocols.Iec104.AdditionalParameters.Count > 11 ? BaseAddr(11) : 3329; }
 		}
 
 		public override string SheetName
@@ -78,8 +78,8 @@ namespace Melrevio.CzgServices.Reports_v6.Protocol104DataReport
 
 		public bool VerCore7100
 		{
-			// Requires more than 9 additional parameters, so that indexes 9–11 read by BaseAddr
-			// exist.
+			// Requires more than 9 additional parameters, so that index 9 read by BaseAddr
+			// exists.
 			get { return _config.EthernetProtocols.Iec104 != null && _config.LZGConfig.VerCore >= (CZGVersion)"7.1.0.0" && _config.EthernetProtocols.Iec104.AdditionalParameters.Count > 9; }
 		}
 
