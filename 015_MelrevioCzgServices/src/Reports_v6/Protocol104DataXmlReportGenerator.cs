@@ -917,10 +917,10 @@ namespace Melrevio.CzgServices.Reports_v6
         /// <param name="worksheet">ссылка на xml-страницу xls-документа</param>
         private void LoadBinarySignals(XmlDocument xmlDocument, XmlElement worksheet)
         {
-            bool newMek104 = _config.EthernetProtocols.Iec104 != null && _config.LZGConfig.VerCore >= "7.1.0.0";
+            bool newMek104 = _config.EthernetProtocols.Iec104 != null && _config.LZGConfig.VerCore >= "7.1.0.0" && _config.EthernetProtocols.Iec104.AdditionalParameters.Count > 8;
 
-			int startInfNumDiscr = BaseAddr(7);
-			int startInfNumDiscrOnly = BaseAddr(8);
+			int startInfNumDiscr = newMek104 ? BaseAddr(7) : 0;
+			int startInfNumDiscrOnly = newMek104 ? BaseAddr(8) : 0;
 
             XmlElement table = CreateTable(xmlDocument, 4, 6, 1, 1, 15);
             worksheet.AppendChild(table);
@@ -976,7 +976,7 @@ namespace Melrevio.CzgServices.Reports_v6
 
             table.AppendChild(row);
 
-            // With the newer core and IEC 104 present, discrete addresses start at the configured
+            // With the newer core and IEC 104 present with parameters 7 and 8, discrete addresses start at the configured
             // base in parameter 7; otherwise they start at the fixed StartInfNumber.
             int addressForCount = newMek104 ? startInfNumDiscr : StartInfNumber;
             int inputSignalNumber = 1;
