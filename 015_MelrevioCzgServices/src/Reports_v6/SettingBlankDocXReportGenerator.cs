@@ -110,7 +110,7 @@ namespace Melrevio.CzgServices.Reports_v6
                     // the suffix goes before the extension in the same folder, so "blank.docx" for
                     // group 2 becomes "blank_2.docx".
                     var fileName = string.IsNullOrEmpty(SaveFileName) 
-                        ? (SaveFileName ?? GetFileName(czgConfig, groupIndex + 1)) 
+                        ? GetFileName(czgConfig, groupIndex + 1) 
                         : Path.Combine(Path.GetDirectoryName(SaveFileName), string.Format("{0}_{1}{2}", Path.GetFileNameWithoutExtension(SaveFileName), groupIndex + 1, Docx));
                     // groupIndex stays 0-based here because it selects the parameter values for
                     // the group. Only the file name uses groupIndex + 1.
@@ -376,10 +376,10 @@ namespace Melrevio.CzgServices.Reports_v6
 				            programLiningNotePragraph.ReplaceText("*", "");
                         }
                         if (logicElements.PulseGeneratorList.Any())
-                            programLiningNoteRow.Cells[0].Paragraphs.Last().Append(Environment.NewLine + new string('*', ++programLiningNoteNum) + Properties.Resources.SettingBlankDocXReportGenerator_PulseGeneratorSpecifiedFormat)
+                            programLiningNoteRow.Cells[0].Paragraphs.Last().Append(Environment.NewLine + new string('*', 3) + Properties.Resources.SettingBlankDocXReportGenerator_PulseGeneratorSpecifiedFormat)
                                     .SetFontStyle(SettingBlankFontStyle.tableContentsLeft);
                         if (logicElements.ChRomList.Any())
-                            programLiningNoteRow.Cells[0].Paragraphs.Last().Append(Environment.NewLine + new string('*', ++programLiningNoteNum) + Properties.Resources.SettingBlankDocXReportGenerator_ChRomSpecifiedFormat)
+                            programLiningNoteRow.Cells[0].Paragraphs.Last().Append(Environment.NewLine + new string('*', 4) + Properties.Resources.SettingBlankDocXReportGenerator_ChRomSpecifiedFormat)
                                     .SetFontStyle(SettingBlankFontStyle.tableContentsLeft);
 
                         blankTable.SetLineBorder();
@@ -435,7 +435,7 @@ namespace Melrevio.CzgServices.Reports_v6
                         
                         Paragraph table3HeaderParagraph = documentSwitch.InsertParagraph();
                         table3HeaderParagraph.Append(string.Format(Properties.Resources.SettingBlankDocXReportGenerator_SwitchTable3Name, tableNum++)).SetFontStyle(SettingBlankFontStyle.tableName);
-                        table3HeaderParagraph.InsertTableAfterSelf(switchControl_ManufacturerData).SetLineBorder();
+                        table3HeaderParagraph.InsertTableAfterSelf(switchControl_SignalPropagationTimes).SetLineBorder();
 
                         documentSwitch.InsertParagraph(Properties.Resources.SettingBlankDocXReportGenerator_SwitchTable3Comment).SetFontStyle(SettingBlankFontStyle.commentSwitchTable);
                         
