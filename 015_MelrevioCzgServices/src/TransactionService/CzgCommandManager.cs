@@ -332,6 +332,7 @@ namespace Melrevio.CzgServices.TransactionService
             _undoRestorePoints.Clear();
             _redoCommands.Clear();
             _redoRestorePoints.Clear();
+            _currentPoint = null;
         }
     }
 }
