@@ -13,7 +13,7 @@ namespace Syrotec.WpfLibrary.Converters
         /// </summary>
         public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
         {
-            if (string.IsNullOrEmpty((string) values[0]) || values[1] == null)
+            if (string.IsNullOrEmpty(values[0] as string) || values[1] == null)
                 return string.Empty;
             return string.Format((string)values[0], values[1]);
         }
