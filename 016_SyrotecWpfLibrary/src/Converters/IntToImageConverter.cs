@@ -11,9 +11,9 @@ namespace Syrotec.WpfLibrary.Converters
 
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // The value is cast to string, so a boxed int here throws; anything other than "0" or
+            // The value is converted to its string form; anything other than "0" or
             // "1" gives no image.
-            switch ((string)value)
+            switch (System.Convert.ToString(value, CultureInfo.InvariantCulture))
             {
                 case "0":
                     return Image0;
