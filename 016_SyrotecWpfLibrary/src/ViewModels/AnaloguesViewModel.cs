@@ -141,7 +141,7 @@ namespace Syrotec.WpfLibrary.ViewModels
         protected override void InternalInitialize()
         {
             // With no terminal of this type, no rows are built and no reading starts.
-            var terminal = (Terminal)Terminal;
+            var terminal = Terminal as Terminal;
             if (terminal == null)
                 return;
             this.E3Terminal = terminal;
