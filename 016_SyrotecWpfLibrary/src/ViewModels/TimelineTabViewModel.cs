@@ -43,6 +43,7 @@ namespace Syrotec.WpfLibrary.ViewModels
       }
       set
       {
+        if (!value) return;
         _visibility = 1;
         LayoutChanged(_visibility, null);
       }
