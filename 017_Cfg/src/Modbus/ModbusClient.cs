@@ -262,8 +262,10 @@ namespace Cfg.Modbus
 
 		public void SetProtectionLevel(ModbusProtectLevel pl)
 		{
+			var login = Login;
+			var password = Password;
 			RemoveProtectMaster();
-			InitProtectMaster(Login, Password, pl);
+			InitProtectMaster(login, password, pl);
 		}
 
 		public bool IsAutorized
@@ -531,7 +533,10 @@ namespace Cfg.Modbus
 			}
 			// удаляем старый файл
 			if (File.Exists(dstPath))
+			{
+				File.SetAttributes(dstPath, 0);
 				File.Delete(dstPath);
+			}
 			try
 			{
 				//проверяем достаточно ли памяти для файла
@@ -1065,7 +1070,7 @@ namespace Cfg.Modbus
 						Buffer.BlockCopy(BitConverter.GetBytes((uint)(offset + rawSum)), 0, _request, 2, 4);
 						Buffer.BlockCopy(bytes, rawSum, _request, 6, rawLength);
 						rawSum += rawLength;
-						result = Execute(ModbusCommands.GET_MODBUS_WRITE_OPERATION_CONTROL_VAL, rawLength, UseProtectedSession);
+						result = Execute(ModbusCommands.GET_MODBUS_WRITE_OPERATION_CONTROL_VAL, rawLength + 6, UseProtectedSession);
 						
 						if (result == false)
 							return false;
