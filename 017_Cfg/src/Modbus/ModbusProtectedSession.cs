@@ -64,7 +64,7 @@ namespace Cfg.Modbus
 
         public bool InitSession(ModbusProtectLevel qop = ModbusProtectLevel.Low)
         {
-            sessionStarted = true;
+            sessionStarted = false;
             Qop = qop;
             using (var rng = new RNGCryptoServiceProvider())
                 rng.GetBytes(CNonce);
@@ -88,10 +88,12 @@ namespace Cfg.Modbus
             Nonce = serverHello.Nonce;
             Uid = serverHello.Uid;
             Nonce_count = 0;
+            if (qop == ModbusProtectLevel.High && serverHello.Qop != ModbusProtectLevel.High) return false;
             Qop = serverHello.Qop;
             ErrorCode = serverHello.ErrorCode;
             BlockingDelay = serverHello.BlockDelay;
-            return ErrorCode == ClientMsgResultCodes.Ok;
+            sessionStarted = ErrorCode == ClientMsgResultCodes.Ok;
+            return sessionStarted;
         }
 
         void CallFeedback(ClientMsgResultCodes code, object obj = null)
