@@ -116,7 +116,12 @@ namespace Cfg.Modbus
                 
                 int dataLength = 0;
                 while (dataLength < GetRtuAnswerLength(dataLength))
-                    dataLength += TCPClient.Client.Receive(_data, dataLength, GetRtuAnswerLength(dataLength) - dataLength, SocketFlags.None);
+                {
+                    var received = TCPClient.Client.Receive(_data, dataLength, GetRtuAnswerLength(dataLength) - dataLength, SocketFlags.None);
+                    if (received == 0)
+                        throw new Exception("Connection closed by remote side");
+                    dataLength += received;
+                }
                 if (_data[0] != Addr)
                     throw new Exception("Modbus wrong address");
                 if (_data[1] != (byte)command)
@@ -201,7 +206,12 @@ namespace Cfg.Modbus
                         {
                             int dataLength = 0;
                             while (dataLength < GetRtuAnswerLength(dataLength))
-                                dataLength += TCPClient.Client.Receive(_data, dataLength, GetRtuAnswerLength(dataLength) - dataLength, SocketFlags.None);
+                            {
+                                var received = TCPClient.Client.Receive(_data, dataLength, GetRtuAnswerLength(dataLength) - dataLength, SocketFlags.None);
+                                if (received == 0)
+                                    throw new Exception("Connection closed by remote side");
+                                dataLength += received;
+                            }
                             Addr = _data[0];
                             Crc.CheckAndRemoveCRC(_data, dataLength);
                             var term = ParseTermInfo();
