@@ -63,6 +63,7 @@ namespace Cfg.Modbus
                     return true;
                 }
                 LogMessage("Terminal not found");
+                Close();
                 return false;
             }
             catch (Exception e)
