@@ -23,7 +23,7 @@ namespace ToolsAndServices
                 if (Value is bool)
                     return ((bool)Value) ? "1" : "0";
 
-                return Value.ToString();
+                return Convert.ToString(Value, System.Globalization.CultureInfo.InvariantCulture);
             }
         }
     }
