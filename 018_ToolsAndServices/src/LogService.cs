@@ -91,7 +91,7 @@ namespace ToolsAndServices
             {
                 cnt0 = Logs.Count;
                 res =
-                       Logs.GetRange(Math.Min(firstRecNum, cnt0 - 1), Math.Min(Logs.Count - firstRecNum, cnt))
+                       Logs.GetRange(Math.Min(firstRecNum, cnt0), Math.Max(0, Math.Min(cnt0 - firstRecNum, cnt)))
                    .Select(
                        x => string.Format(Thread.CurrentThread.CurrentUICulture, "#{0}|{1}|{2}|{3}", firstRecNum++, x.LogLevel,              x.Time, x.Message))
                    .ToList();
