@@ -142,6 +142,10 @@ namespace ToolsAndServices
             AddAttr(xmlDoc, operateElem, "Width", WinSize.Width);
             AddAttr(xmlDoc, operateElem, "Height", WinSize.Height);
 
+            operateElem = AddNode(xmlDoc, xmlRoot, "WinPos");
+            AddAttr(xmlDoc, operateElem, "X", WinPos.X);
+            AddAttr(xmlDoc, operateElem, "Y", WinPos.Y);
+
             operateElem = AddNode(xmlDoc, xmlRoot, "Language");
             AddAttr(xmlDoc, operateElem, "Value", CurrentLanguage);
 
