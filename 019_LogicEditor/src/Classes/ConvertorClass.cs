@@ -183,14 +183,13 @@ namespace LogicEditor.Classes
                     string temp = tr.ReadLine();
                     if (temp == null) break;
                     temp = temp.Trim();
-                    // Substring throws on any trimmed line shorter than 4 characters, or shorter
-                    // than 5 when the block test runs.
-                    if (temp.Substring(0, 4).Equals(LSFText.TextNameString))
+                    // Lines too short for a prefix test skip that test.
+                    if (temp.Length >= 4 && temp.Substring(0, 4).Equals(LSFText.TextNameString))
                     {
                         Scheme.LSFTexts.Add(temp, LSFText.ReadText(tr));
                     }
                     else
-                        if (temp.Substring(0, 5).Equals(LSFBlock.BlockNameString))
+                        if (temp.Length >= 5 && temp.Substring(0, 5).Equals(LSFBlock.BlockNameString))
                         {
                             LSFBlock bl = LSFBlock.ReadBlock(tr, Scheme.LSFOption);
                             Scheme.LSFBlocks.Add(temp, bl);
@@ -199,7 +198,7 @@ namespace LogicEditor.Classes
                                 mainBlock = bl;
                         }
                     else
-                        if (temp.Substring(0, 4).Equals(LSFLine.LineNameString))
+                        if (temp.Length >= 4 && temp.Substring(0, 4).Equals(LSFLine.LineNameString))
                         {
                             Scheme.LSFLines.Add(temp, LSFLine.ReadLSFLine(tr));
                         }
