@@ -49,9 +49,8 @@ namespace LogicEditor.Classes
                 while (!s.Trim().Equals(EndObjectString))
                 {
                     // The length check keeps Substring(0, 6) from throwing on short lines. It
-                    // tests the untrimmed length, so an indented short line can still throw after
-                    // Trim.
-                    if (s.Length > 6 && s.Trim().Substring(0, 6).Equals("Branch"))
+                    // tests the trimmed length, so indentation does not matter.
+                    if (s.Trim().Length >= 6 && s.Trim().Substring(0, 6).Equals("Branch"))
                     {
                         lsfline.LSFLines.Add(ReadLSFLine(textReader));
                     }
