@@ -50,20 +50,20 @@ namespace LogicEditor.Classes
         public string      TextFontStyle      = "";
 
         /// <summary>
-        /// Reads exactly OptionPropertyCount - 1 lines (37), with no start or end marker. Each line
+        /// Reads exactly OptionPropertyCount lines (38), with no start or end marker. Each line
         /// is matched by name. A line with an empty name falls back to its position in
         /// PropertyNames.
         /// </summary>
         public static LSFOptions ReadOptions(TextReader textReader)
         {
             LSFOptions lsfoptions = new LSFOptions();
-            string s = textReader.ReadLine();
-            // The loop reads one line fewer than there are names, so with 38 names a positional
-            // file never reaches the last entry, TextFontStyle.
-            for (int i = 0; i < OptionPropertyCount - 1; i++)
+            string s;
+            // The loop reads and parses one line per name, so a positional file reaches the last
+            // entry, TextFontStyle.
+            for (int i = 0; i < OptionPropertyCount; i++)
             {
-                SetProperty(ref lsfoptions, s, i);
                 s = textReader.ReadLine();
+                SetProperty(ref lsfoptions, s, i);
             }
             return lsfoptions;
         }
