@@ -58,7 +58,7 @@ namespace LogicEditor.Classes
         /// </summary>
         public static void SetProperty(ref LSFText lsftext, string value, int index)
         {
-            string[] split = value.Trim().Split(new string[] { "=" }, StringSplitOptions.None);
+            string[] split = value.Trim().Split(new string[] { "=" }, 2, StringSplitOptions.None);
             if (!split[0].Equals(string.Empty))
                 index = GetIndexByName(split[0]);
             if (index < 0)
