@@ -41,10 +41,11 @@ namespace LogicEditor.Classes
             if (srcCpuSvStatesList.Count < dstCpuSvStatesList.Count)
             {
                 var newDataNames = srcCpuSvStatesList.Select(a => a.DataName);
-                // Indexes of target states whose data name the source lacks, apart from
-                // "noSmpSync". The query is lazy and is rerun on each Contains call in the loop
-                // below.
+                // Indexes, among target states of type CURRENT, of those whose data name the source
+                // lacks, apart from "noSmpSync". The query is lazy and is rerun on each Contains call
+                // in the loop below.
                 var insertedIndexes = dstCpuSvStatesList
+                    .Where(s => s.Type == Common.SV_VALUE_NUMBER.CURRENT)
                     .Select((item, index) => new { item, index })
                     .Where(n => (!newDataNames.Contains(n.item.DataName)) && (n.item.DataName != noSmpSyncDataName))
                     .Select(a => a.index);
