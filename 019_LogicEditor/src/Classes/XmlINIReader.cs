@@ -86,9 +86,9 @@ namespace LogicEditor.Classes
                             // starts the next section from it without reading again.
                             if (str != null && str[0] != '[')
                             {
-                                // Splitting on every "=" keeps only the first two parts, so
-                                // "a=b=c" stores the value "b".
-                                string[] values = str.Split('=');
+                                // Splitting on the first "=" only, so "a=b=c" stores the
+                                // value "b=c".
+                                string[] values = str.Split(new char[] { '=' }, 2);
                                 XmlNode nodeKey = xmlDocument.CreateElement(XmlTagNameKey);
                                 attribute = xmlDocument.CreateAttribute(XmlAttributeNameKeyName);
                                 attribute.Value = values[0];
