@@ -181,7 +181,8 @@ namespace LogicEditor
                     // Only sender lists are split. Lines 0 and 1 are the header and the count, and
                     // the body is split into groups of 4 lines. Each part is written under a copy
                     // of header line 0, followed by its own count.
-                    for (int start = 2, part = 1; start < strings.Length; )
+                    int part = 1;
+                    for (int start = 2; start < strings.Length; )
                     {
                         int maxPartFunctions = (strings.Length - start)/4;
                         // Three lines are kept free for the part header, the count and the closing
@@ -208,9 +209,9 @@ namespace LogicEditor
                         segmentFuncs += curFunctionCount;
                     }
 
-                    // This adds the running segment number minus one, not the number of parts
-                    // made, and the total is added to functionCount at the end.
-                    splitFuncs += segment - 1;
+                    // This adds the number of parts made beyond the first, and the total is added
+                    // to functionCount at the end.
+                    splitFuncs += part - 2;
                 }
             }
 
