@@ -451,11 +451,11 @@ namespace LogicEditor
                       GetFunctionName(CommonElementType.Invertor) +
                       "  #" +
                       functionNumber + " }" + Environment.NewLine;
-            result += LogicLineGenerator.GetWordAddress(elementOutput.realBufferCode, elementOutput.RealInvertAddress) +
-                      output_param_string + Environment.NewLine;
-            result += LogicLineGenerator.GetBitMask(elementOutput.RealInvertMask) + Environment.NewLine;
-            result += LogicLineGenerator.GetData(1) + " 1-входовой" + Environment.NewLine;
             result += LogicLineGenerator.GetWordAddress(elementOutput.BufferCode, elementOutput.GetAddress(0)) +
+                      output_param_string + Environment.NewLine;
+            result += LogicLineGenerator.GetBitMask(elementOutput.GetMask()) + Environment.NewLine;
+            result += LogicLineGenerator.GetData(1) + " 1-входовой" + Environment.NewLine;
+            result += LogicLineGenerator.GetWordAddress(elementOutput.realBufferCode, elementOutput.RealInvertAddress) +
                       input_param_string + 0 + Environment.NewLine;
             result += LogicLineGenerator.GetBitMask(elementOutput.GetMask()) + Environment.NewLine;
             return result;
