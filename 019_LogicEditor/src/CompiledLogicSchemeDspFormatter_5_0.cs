@@ -72,7 +72,7 @@ namespace LogicEditor
         /// </summary>
         protected virtual int GetCodeByIndex(int index)
         {
-            if (LzgConfig == null || LzgConfig.LogicFuncsList == null || LzgConfig.LogicFuncsList.Count <= 0 || LzgConfig.LogicFuncsList.Count <= index)
+            if (index == -1 || LzgConfig == null || LzgConfig.LogicFuncsList == null || LzgConfig.LogicFuncsList.Count <= 0 || LzgConfig.LogicFuncsList.Count <= index)
             {
                 return -1;
             }
