@@ -22,6 +22,8 @@ namespace LogicEditor
 		public override string GetWordAddress(LogicBufferType logicBufferType, int wordAddress)
 		{
 			int bufferCode = DspLogicBufferCode.OfLogicBuffer(logicBufferType);
+			if (bufferCode < 0)
+				return base.GetWordAddress(logicBufferType, wordAddress);
 
             // The whole 4-digit word is kept, unlike the base format. For example, code 49 with
             // word 0x12 gives "GN0012".
