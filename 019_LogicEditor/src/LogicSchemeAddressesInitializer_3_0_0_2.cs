@@ -45,10 +45,13 @@ namespace LogicEditor
 					{
 						var no = LogicSchemeAddressesInitializer.GetDTBitNumber(dtItem, dtBufferOffset);
 						if (no < 0)
+						{
 							MessageBox.Show(@"Порядковый номер элемента DT " + dtItem.Name + @" неизвестен.",
 								@"Ошибка компиляции!", MessageBoxButtons.OK, MessageBoxIcon.Error);
-						// When the number is unknown the error is only shown; the addresses below
-						// are still set from the negative number.
+							continue;
+						}
+						// When the number is unknown the error is shown and no addresses are set
+						// for this element.
 						SetBlockConnectorAddress(dtItem.Inputs[0], LogicBufferType.TRIGGER_01, no / DspBitNumber, no % DspBitNumber);
 						SetBlockConnectorAddress(dtItem.Outputs[0], LogicBufferType.TRIGGER_02, no / DspBitNumber, no % DspBitNumber);
 					}
