@@ -500,6 +500,7 @@ namespace LogicEditor
 				int bitNum = pl.GetAbsNumberFromName() - 1;
 				if (bitNum < 0)
 					throw new System.ArgumentOutOfRangeException("bitNum", "Порядковый номер элемента программной накладки " + pl.Name + " неизвестен.");
+				SetBlockConnectorAddress(connector, LogicBufferType.Temp, ProgramLiningsOffsetInTheTempBuffer + bitNum / DspBitNumber, bitNum % DspBitNumber, 0, 0);
 			}
 		}
 		protected override void InitLogicConstantsAddresses(IEnumerable<LogicalConstantElement> logicConstants)
