@@ -47,7 +47,7 @@ namespace LogicEditor
 			if (FlexContainer != null && elementsAtMousePosition.Contains(FlexContainer))
 			{
 				int correctionCoefficient = 5;
-				if (new Rectangle(FlexContainer.Bounds.X - correctionCoefficient, FlexContainer.Bounds.Y - correctionCoefficient, FlexContainer.Bounds.Width + BoundsUsedByLogicSchemeElementsMargin, FlexContainer.Bounds.Height + BoundsUsedByLogicSchemeElementsMargin).Contains(_mouseDownX, _mouseDownY) == false)
+				if (new Rectangle(FlexContainer.Bounds.X - correctionCoefficient, FlexContainer.Bounds.Y - correctionCoefficient, FlexContainer.Bounds.Width + BoundsUsedByLogicSchemeElementsMargin, FlexContainer.Bounds.Height + BoundsUsedByLogicSchemeElementsMargin).Contains(coordX, coordY) == false)
 					elementsAtMousePosition.Remove(FlexContainer);
 			}
 			// Already selected elements under the cursor win over unselected ones, and within each
