@@ -70,7 +70,7 @@ namespace LogicEditor
             // Fetched again only after the one-shot loop above has run, because binding marks a
             // slot used when the element is flex. A slot just taken by a constant one-shot is then
             // left out. Moving this query earlier would hand the same slots to both kinds.
-            var interruptedMonostables = GetFreeFlexElements<Czg.MonostableConstant>();
+            var interruptedMonostables = GetFreeFlexElements<Czg.MonostableConstant>().Except(monostables.Take(index)).ToList();
             index = 0;
             foreach (var monostable in schemeElements.OfType<MonostableConstantInterrupted>())
             {
