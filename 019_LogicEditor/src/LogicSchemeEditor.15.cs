@@ -88,9 +88,9 @@ namespace LogicEditor
 			MatrixInputs mxInputs = GetMatrixInputs();
 			// Per-data-set labels start at pList[2]. Group 1 uses pList[2 + l]. Later groups skip
 			// the group-1 labels, so they use pList[2 + stateCounterOffset + l]. For SMV that
-			// gives pList[6 + l], which is noValue.
+			// gives pList[4 + l], which is noValue.
 			var defCounterOffset = 2;
-			var stateCounterOffset = isSmv ? 4 : 6;
+			var stateCounterOffset = isSmv ? 2 : 4;
 			// The stream-level outputs come first in Outputs, one per entry of inData. Outputs
 			// must hold at least that many plus every per-data-set state, or indexing throws.
 			for (int i = 0; i < inDataSize; i++)
@@ -318,7 +318,7 @@ namespace LogicEditor
 			var curInEl = inElList.FirstOrDefault(
 				item => (item.Label?.Trim() ?? string.Empty) == labelName.Trim());      // Ищем среди выходов то, которое можно заменить
 			var ctFor = string.IsNullOrEmpty(oldLabelName) ? null : inElList.FirstOrDefault(
-				item => item.Label.Trim() == oldLabelName.Trim());      // Ищем среди выходов имя, на которое будем менять
+				item => (item.Label?.Trim() ?? string.Empty) == oldLabelName.Trim());      // Ищем среди выходов имя, на которое будем менять
 			// Both conditions must hold. First, an output already named labelName must be absent,
 			// share the flex flag, or (for a flex label) be usable in compile and connected or
 			// allowed by hard logic. Second, the output with the old name must be absent, flex,
