@@ -53,6 +53,8 @@ namespace LogicEditor
             var elementsCopyOfsmaller = elementsAndCopies.Values.OfType<RealLogicSchemeElement>()
                 .ToList();
 
+            if (!elementsCopyOfsmaller.Any()) return;
+
             // Min throws on an empty sequence, so at least one real element copy must exist here.
             var minElementsCopyOfX = elementsCopyOfsmaller.Min(x => x.X);
             var minElementsCopyOfY = elementsCopyOfsmaller.Min(x => x.Y);
