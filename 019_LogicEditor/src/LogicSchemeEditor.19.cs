@@ -127,8 +127,8 @@ namespace LogicEditor
                     }
                     break;
                 case Keys.PageUp:
-                    // Min throws on a scheme with no elements.
-                    var minY = Elements.Min(element => element.Bounds.Y);
+                    // A scheme with no elements has nothing to scroll to.
+                    var minY = Elements.Select(element => element.Bounds.Y).DefaultIfEmpty().Min();
                     var minElement = Elements.FirstOrDefault(element => element.Bounds.Y == minY);
                     if (minElement != null)
                         ScrollToElement(minElement);
@@ -255,7 +255,7 @@ namespace LogicEditor
                         // Wraps in both directions. With 3 hits, next from index 2 gives 0 and
                         // previous from 0 gives 2. A current item missing from the list (IndexOf =
                         // -1) gives 0 going forward and the last item going back.
-                        pos = forward ? (++pos % _foundElements.Count) : --pos < 0 ? pos + _foundElements.Count : pos;
+                        pos = forward ? (++pos % _foundElements.Count) : pos <= 0 ? _foundElements.Count - 1 : pos - 1;
                         searchSelected = _foundElements[pos] as LogicSchemeElement;
                         SelectElement(searchSelected, false, true);
                         ScrollToElement(searchSelected);
@@ -270,7 +270,7 @@ namespace LogicEditor
                         searchCurrentConnector.IsSelected = false;
 
                         var pos = _foundConnectors.IndexOf(searchCurrentConnector);
-                        pos = forward ? (++pos % _foundConnectors.Count) : --pos < 0 ? pos + _foundConnectors.Count : pos;
+                        pos = forward ? (++pos % _foundConnectors.Count) : pos <= 0 ? _foundConnectors.Count - 1 : pos - 1;
                         searchCurrentConnector = _foundConnectors[pos];
 
                         // Gives the previous owner back its colour before the next owner is
