@@ -168,7 +168,8 @@ namespace LogicEditor
                 // copying between different subsystems breaks ancestor path computation. If this
                 // scheme has only InOut elements, firstElement is null.
                 userElements.RemoveAll(us => !GetAllElementsOfType<LogicSchemeElement>(us.Subscheme.Elements).ToList().Exists(elem =>
-                elem.Location.Equals(firstElement.Location)
+                firstElement != null
+                && elem.Location.Equals(firstElement.Location)
                 && elem.Name.Equals(firstElement.Name)));
 
 
