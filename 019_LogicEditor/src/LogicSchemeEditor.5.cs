@@ -394,11 +394,12 @@ namespace LogicEditor
             {
                 var currentElementBounds = LogicScheme.GetBounds(e);
                 // This is a single pass in enumeration order. Y is pushed below each element that
-                // overlaps horizontally and lies lower than the current proposal, so an element
+                // overlaps the proposed position horizontally and vertically, so an element
                 // met earlier in the pass may still overlap after a later push. Touching edges
                 // count as overlap.
                 if (
                     proposedLocation.Y < currentElementBounds.Bottom &&
+                    proposedLocation.Y + elementBounds.Height >= currentElementBounds.Top &&
                     elementBounds.Left <= currentElementBounds.Right &&
                     elementBounds.Right >= currentElementBounds.Left)
                         proposedLocation.Y = currentElementBounds.Bottom;
