@@ -165,7 +165,7 @@ namespace LogicEditor
                     ToList();
             var lblInt = 1;
             if (all.Any())
-                lblInt = all.Max(elem => int.TryParse(elem.Label.Remove(0, elem.Label.IndexOf("_", StringComparison.CurrentCulture)+1), out cnt) ? cnt + 1 : 1);
+                lblInt = all.Max(elem => int.TryParse(elem.Label.Trim().Remove(0, label.Trim().Length + 1), out cnt) ? cnt + 1 : 1);
             return label + "_" + lblInt;
         }
 
