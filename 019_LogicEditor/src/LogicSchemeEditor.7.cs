@@ -308,12 +308,11 @@ namespace LogicEditor
                 {
                     logicScheme.Save(FileName, Application.ProductVersion, logicFormat, mangle, false);
                     // The flex file goes into the same directory as the scheme file under the flex
-                    // entry's file name, and is saved with the same logic text and map as the hard
-                    // file.
+                    // entry's file name, and is saved with the flex logic text and flex map.
                     if (EnabledFlexLogic && !String.IsNullOrEmpty(LogicFileModelInArh.FlexFileName))
                         logicScheme.Save(Path.Combine(Path.GetDirectoryName(FileName), Path.GetFileName(LogicFileModelInArh.FlexFileName)), Application.ProductVersion,
-                                         logicFormat,
-                                         mangle,
+                                         logicFlexFormat,
+                                         flexMangle,
                                          true);
                 }
             }
