@@ -175,7 +175,7 @@ namespace LogicEditor
                                     compiledChanged ? MessageBoxIcon.Warning : MessageBoxIcon.Information);
                 else
                     MessageHelper.ShowError(null, $"{Resources.LogicSchemeEditor_Logic_not_Compile_Count}{compileResult.ErrorCount}");
-                return true;
+                return compileResult.ErrorCount == 0;
             }
             finally
             {
