@@ -92,12 +92,14 @@ namespace LogicEditor
         /// <param name="fileName">Имя файла</param>
         private void OpenFile(string fileName)
         {
-            // A missing file throws an exception here, not an error message. Callers such as the
-            // constructor and the recent-files handler do not catch it.
+            // A missing file shows an error message and nothing is opened.
             if (fileName == null)
                 throw new ArgumentNullException("filename");
             if (!File.Exists(fileName))
-                throw new FileNotFoundException();
+            {
+                MessageHelper.ShowError(null, "Файл " + fileName + " не найден.");
+                return;
+            }
 
             FileInfo fInfo = new FileInfo(fileName);
             string extension = fInfo.Extension.Trim();
