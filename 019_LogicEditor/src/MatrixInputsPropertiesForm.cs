@@ -337,7 +337,7 @@ namespace LogicEditor
 
 				// The block grows in proportion to the inputs added. For example, 4 inputs, a
 				// bounds height of 80, 2 added and a ScaleY of 1 add 2 * 80 / 4 = 40.
-				if (_matrixInputs.Inputs.Count > endpoints)
+				if (endpoints > 0 && _matrixInputs.Inputs.Count > endpoints)
 					_matrixInputs.Height = _matrixInputs.Size.Height +
 										   (int)((_matrixInputs.Inputs.Count - endpoints) *
 												 _matrixInputs.Bounds.Height / endpoints / _matrixInputs.ScaleY);
@@ -496,6 +496,7 @@ namespace LogicEditor
 			{ 
 				// длина хардварного имени входа ограничена
 				if (CZGConfig != null
+					&& e.RowIndex < CZGConfig.Matrix.ImosList.Count()
 					&& CZGConfig.Matrix.ImosList[e.RowIndex].OscillographyControlSignalName != string.Empty
 					&& value.Length > Features.MaxSignalNameLength)
 				{
