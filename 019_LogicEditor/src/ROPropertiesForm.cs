@@ -173,22 +173,22 @@ namespace LogicEditor
                     }
 
                     // Проверка TRO
-                    if (m_RoElement.Name.Substring(0, 3).ToUpper().Equals("TRO"))
+                    if (m_RoElement.Name.ToUpper().StartsWith("TRO", StringComparison.Ordinal))
                     {
                         checkBoxTRO.Checked = m_RoElement.Outputs.Count > 1;
                         // Удаление невозможных для этого режима типов элементов
                         if (!string.IsNullOrEmpty(comboBoxElements.Text))
                             for (var i = 0; i < comboBoxElements.Items.Count; )
-                                if (!comboBoxElements.Items[i].ToString().Substring(0, 3).ToUpper().Equals("TRO"))
+                                if (!comboBoxElements.Items[i].ToString().ToUpper().StartsWith("TRO", StringComparison.Ordinal))
                                     comboBoxElements.Items.RemoveAt(i);
                                 else i++;
                     }
-                    else if (m_RoElement.Name.Substring(0, 2).ToUpper().Equals("RO"))
+                    else if (m_RoElement.Name.ToUpper().StartsWith("RO", StringComparison.Ordinal))
                     {
                         // Удаление невозможных для этого режима типов элементов
                         if (!comboBoxElements.Text.Equals(string.Empty))
                             for (var i = 0; i < comboBoxElements.Items.Count; )
-                                if (comboBoxElements.Items[i].ToString().Substring(0, 3).ToUpper().Equals("TRO"))
+                                if (comboBoxElements.Items[i].ToString().ToUpper().StartsWith("TRO", StringComparison.Ordinal))
                                     comboBoxElements.Items.RemoveAt(i);
                                 else i++;
 
@@ -341,7 +341,8 @@ namespace LogicEditor
             if (m_RoElement != null)
             {
                 // Изменение имени
-                m_RoElement.Name = comboBoxElements.Text.Trim();
+                if (comboBoxElements.SelectedIndex >= 0)
+                    m_RoElement.Name = comboBoxElements.Text.Trim();
 
                 // Изменение имен входных параметров
                 m_RoElement.InParamNamesText = textBoxInParamsString.Text.Trim();
@@ -389,9 +390,10 @@ namespace LogicEditor
                     if (!row.IsNewRow)
                     {
                         var number = (int?)row.Cells[OutputNumberIndex].Value ?? -1;
-                        // Convert.ToInt32 accepts both int cells and text typed by the user. A
-                        // missing bit becomes -1.
-                        var bit = Convert.ToInt32(row.Cells[OutputBitNumberIndex].Value ?? -1);
+                        // int.TryParse accepts both int cells and text typed by the user. A
+                        // missing or non-numeric bit becomes -1.
+                        int bit;
+                        if (!int.TryParse(Convert.ToString(row.Cells[OutputBitNumberIndex].Value), out bit)) bit = -1;
                         var label = (row.Cells[OutputLabelIndex].Value ?? string.Empty).ToString();
                         var name = (row.Cells[OutputNameIndex].Value ?? string.Empty).ToString();
                         m_RoElement.AddOutput(label, bit, name, number);
@@ -430,9 +432,9 @@ namespace LogicEditor
                     var name = string.Empty;
                     if (dataGridViewOutputs.RowCount > 0)
                     {
-                        // The direct cast needs the cell to hold a boxed int, as it does after
-                        // loading or after a combo selection.
-                        bit = dataGridViewOutputs.Rows[0].Cells[OutputBitNumberIndex].Value != null ? (int)dataGridViewOutputs.Rows[0].Cells[OutputBitNumberIndex].Value : 0;
+                        // The cell may hold a boxed int or text typed by the user; anything
+                        // that does not parse gives 0.
+                        bit = dataGridViewOutputs.Rows[0].Cells[OutputBitNumberIndex].Value != null && int.TryParse(dataGridViewOutputs.Rows[0].Cells[OutputBitNumberIndex].Value.ToString(), out bit) ? bit : 0;
                         label = dataGridViewOutputs.Rows[0].Cells[OutputLabelIndex].Value != null ? dataGridViewOutputs.Rows[0].Cells[OutputLabelIndex].Value.ToString().Trim() : string.Empty;
                         name = dataGridViewOutputs.Rows[0].Cells[OutputNameIndex].Value != null ? dataGridViewOutputs.Rows[0].Cells[OutputNameIndex].Value.ToString().Trim() : string.Empty;
                         labelIsDef = true;
