@@ -202,6 +202,7 @@ namespace LogicEditor
 			textBoxName.ReadOnly				  = ReadOnly;
 			dataGridViewInputs.ReadOnly			  = ReadOnly;
 			dataGridViewOutputs.ReadOnly		  = ReadOnly;
+			comboBoxCommonElemTypes.Enabled		  = !ReadOnly;
 		}
 
 
