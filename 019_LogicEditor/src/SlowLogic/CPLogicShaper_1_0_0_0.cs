@@ -174,9 +174,9 @@ namespace LogicEditor.SlowLogic
 			var outLinks = so.SelectMany(o => o.OutLinks).ToArray();
 			try
 			{
-				// Lines are processed in parallel, so Connect on shared OutLinks may be called
+				// Lines are processed one at a time, so Connect on shared OutLinks is never called
 				// concurrently from several threads.
-				lines.AsParallel().ForAll(line =>
+				lines.ToList().ForEach(line =>
 				{
 					var l = line;
 					// Branch segments carry no OutConnector of their own. The walk climbs to the
@@ -382,8 +382,9 @@ namespace LogicEditor.SlowLogic
 
         protected virtual void InitBuffers()
         {
-            // Each call Adds keys to Buffers, so a second Build on the same instance throws on the
-            // duplicate key. The exception is caught in Build and reported as a compile error.
+            // Buffers is cleared first, so a second Build on the same instance starts from empty
+            // buffers.
+            Buffers.Clear();
             var links = new Dictionary<SchemeSignalType, List<InOutLink>>();
             if (inputBuffer != null)
             {
@@ -437,7 +438,7 @@ namespace LogicEditor.SlowLogic
 			// Unconnected inputs inside the subscheme are mapped to the sub-diagram's input
 			// element. They are then wired straight to whatever fed the parent block's matching
 			// input, by InOutNumber. Out-of-range numbers are ignored.
-			inLinks.AsParallel().ForAll(lnk =>
+			inLinks.ForEach(lnk =>
 			{
 				var line = lines.FirstOrDefault(l => l.InConnector == lnk.Connector && lnk.Connector != null);
 				while (line != null && line.OutConnector == null) line = line.ParentLine;
