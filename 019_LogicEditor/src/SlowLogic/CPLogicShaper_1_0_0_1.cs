@@ -155,18 +155,17 @@ namespace LogicEditor.SlowLogic
 				{
 					saveInputImoses.Add(sEl.Signal);
 
-					// The config's input list and the input buffer are only changed when allowed;
-					// otherwise the new link is still created but the buffer may stay null, which
-					// would fail at AddOut.
+					// The config's input list is only changed when allowed; the input buffer is
+					// created when missing either way so the new link can be added to it.
 					if (allowModifyConfig)
 					{
 						config.SlowLogicInputs.AddInputByImos(sEl.Signal, true);
+					}
 
-						if (inputBuffer == null)
-						{
-							var le = logicScheme.Elements.FirstOrDefault(e => e is SlowLogicInputsElement) as LogicalElement;
-							inputBuffer = new LogicObject(le, schemeObject, true);
-						}
+					if (inputBuffer == null)
+					{
+						var le = logicScheme.Elements.FirstOrDefault(e => e is SlowLogicInputsElement) as LogicalElement;
+						inputBuffer = new LogicObject(le, schemeObject, true);
 					}
 
 
@@ -181,14 +180,15 @@ namespace LogicEditor.SlowLogic
 			});
 
 			schemeObject.Remove(lo);
+			subSchemeObject.Remove(lo);
 
 			subSchemeObject.AddRange(so);
 
-			// Nested containers are unfolded recursively; failures are collected so LateLink still
-			// runs before the exception.
+			// Nested containers are unfolded recursively into the sub-scheme list, where they now
+			// sit; failures are collected so LateLink still runs before the exception.
 			so.Where(obj => obj.HasSubScheme).ToList().ForEach(x =>
 			{
-				if (!ExtractAndLinkSubscheme(schemeObject, x, allowModifyConfig)) flag = true;
+				if (!ExtractAndLinkSubscheme(subSchemeObject, x, allowModifyConfig)) flag = true;
 			});
 
 			LateLink(subSchemeObject);
