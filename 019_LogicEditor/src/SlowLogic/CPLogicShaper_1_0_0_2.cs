@@ -146,7 +146,7 @@ namespace LogicEditor.SlowLogic
 			opListElm.ForEach(x =>
 			{
 				var vv = x.LogicalElement as OpVariableElement;
-				if (vv == null) return;
+				if (vv == null || vv.Variable == null) return;
 
 				var outs3 = ocsBuffer.OutLinks.Where(l => l.SignalType == SchemeSignalType.@float).ToList();
 				if (x.OutLinks.Count == 0 || outs3.Count == 0) return;
