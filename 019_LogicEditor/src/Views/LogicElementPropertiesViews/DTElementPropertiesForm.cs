@@ -170,9 +170,9 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
             var max = _dtElement.CzgLogicalElement != null
                 ? Math.Min(_dtElement.CzgLogicalElement.MaxSettingValue, _dtElement.CzgLogicalElement.MaxSettingValueDefault)
                 : LzgLimit != null ? LzgLimit.Max : 0;
-            // Without LzgLimit, the value is checked against Delay.SettingRange rather than
-            // against min and max.
-            if (!Utils.TryParseDouble(textBoxUstavka.Text, out val) || (LzgLimit == null ? val.NotInRange(Delay.SettingRange) : val.NotInRange(new RealRange(min, max))))
+            // Without LzgLimit and without a CzgLogicalElement, the value is checked against
+            // Delay.SettingRange rather than against min and max.
+            if (!Utils.TryParseDouble(textBoxUstavka.Text, out val) || (LzgLimit == null && _dtElement.CzgLogicalElement == null ? val.NotInRange(Delay.SettingRange) : val.NotInRange(new RealRange(min, max))))
             {
                 // Cancelling keeps focus in the box, so the value must be corrected before focus
                 // can leave it.
