@@ -372,7 +372,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
 
         private void PasteData()
         {
-            if (dataGridViewPaste == null)
+            if (dataGridViewPaste == null || dataGridViewPaste.ReadOnly)
                 return;
 
             // Paste only works with exactly one selected cell, and only in the name or label
