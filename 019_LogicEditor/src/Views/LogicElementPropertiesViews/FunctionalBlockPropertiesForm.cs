@@ -150,9 +150,9 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
         {
             if (dataGridViewPaste == null || dataGridViewPaste.SelectedCells.Count == 0) return;
 
-            // The first entry of the selection is the anchor, and rows fill downward from it in
+            // The topmost selected row is the anchor, and rows fill downward from it in
             // that one column.
-            var curRow = dataGridViewPaste.SelectedCells[0].RowIndex; //номер текущей ячейки в таблице параметров функциионального блока
+            var curRow = dataGridViewPaste.SelectedCells.Cast<DataGridViewCell>().Min(c => c.RowIndex); //номер текущей ячейки в таблице параметров функциионального блока
 
             var curCol = dataGridViewPaste.SelectedCells[0].ColumnIndex;
 
