@@ -115,6 +115,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
         {
             if (_receptionChain != null)
             {
+                _receptionChain.Name = textBoxName.Text;
                 var groups = _receptionChain.RecChainStruct.Groups;
                 // Positive diff means the blocks hold more bits than the element has outputs.
                 // Example: 2 blocks of 16 bits each and 20 outputs gives diff = 12, so 12 outputs
