@@ -86,7 +86,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
             // Matrix elements keep two leading outputs that are not matrix columns, so output
             // index N maps to grid row N-2; the same offset is used when saving labels back in the
             // OK handler.
-            for (int index = 2; index < this._element.Outputs.Count; ++index)
+            for (int index = 2; index < this._element.Outputs.Count && index - 2 < this.dgvOutputs.RowCount; ++index)
               this.dgvOutputs[this.clmnAddress.Index, index - 2].Value = (object)((PrimConnector)this._element.Outputs[index]).Label;
             break;
           case ReceptionChainElementType.OpCtrlVirtualKey:
