@@ -102,6 +102,15 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
                 return false;
             }
 
+            string outLabel = (txtBxOutputLabel.Text ?? string.Empty).Trim();
+            if (_pulseGenerator.LgcSchemeEditor != null && outLabel != _pulseGenerator.Outputs[0].Label.Trim()
+                && !string.IsNullOrEmpty(outLabel) && _pulseGenerator.LgcSchemeEditor.LabelAlreadyExistInScheme(outLabel, _pulseGenerator))
+            {
+                errorMsg = string.Format(Resources.LabelAlreadyExistInScheme, outLabel);
+                txtBxOutputLabel.Focus();
+                return false;
+            }
+
             errorMsg = string.Empty;
             return true;
         }
