@@ -65,7 +65,7 @@ namespace IEC61850.Cid
             {
                 // The stored attribute still belongs to the loaded document, and SetAttributeNode
                 // needs one from the target document or it throws.
-                var cloneAttr = (XmlAttribute)attr.CloneNode(true);
+                var cloneAttr = (XmlAttribute)doc.ImportNode(attr, true);
                 ret.SetAttributeNode(cloneAttr);
             }
 
@@ -485,14 +485,19 @@ namespace IEC61850.Cid
             return _document;
         }
 
+        private sealed class Utf8StringWriter : System.IO.StringWriter
+        {
+            public override Encoding Encoding => new UTF8Encoding(false);
+        }
+
         public void Save(System.IO.Stream stream)
         {
             var doc = GetDocument();
             _root = doc.DocumentElement;
             Save(doc, _root);
-            // The text is built in memory and then encoded as UTF-8. A StringWriter reports
-            // UTF-16, so the declaration says utf-16 while the bytes are UTF-8.
-            using (var sw = new System.IO.StringWriter())
+            // The text is built in memory and then encoded as UTF-8. The writer reports
+            // UTF-8, so the declaration matches the bytes.
+            using (var sw = new Utf8StringWriter())
             {
                 using (var xw = XmlWriter.Create(sw, new XmlWriterSettings() { Indent = true }))
                 {
