@@ -22,7 +22,7 @@ namespace IEC61850.Cid {
       var elm = xmlElement;
       iedName = GetAttrValue(elm, ()=>iedName, string.Empty);
       apName = GetAttrValue(elm, ()=>apName, string.Empty);
-      // redProt is loaded here but not written back by Save.
+      // redProt is loaded here and written back by Save when set.
       redProt = GetAttrValue(elm, ()=>redProt, string.Empty);
       // Only the first Address child is kept; any later ones are dropped.
       Address = elm.ChildNodes.OfType<XmlElement>().Where(x => x.Name == "Address").Select(x => new CidAddress(x)).FirstOrDefault();
@@ -34,9 +34,10 @@ namespace IEC61850.Cid {
 
     public override XmlElement Save(XmlDocument doc, XmlElement xmlElement) {
       var res = base.Save(doc, xmlElement);
-      // Only iedName and apName are written here; children are saved through the base class.
+      // iedName, apName and a set redProt are written here; children are saved through the base class.
       AddAttr(doc, res, ()=>iedName);
       AddAttr(doc, res, ()=>apName);
+      if (!string.IsNullOrEmpty(redProt)) AddAttr(doc, res, ()=>redProt);
       return res;
     }
 
