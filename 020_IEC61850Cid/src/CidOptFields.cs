@@ -64,6 +64,7 @@ namespace IEC61850.Cid
             if (dataRef) AddAttr(doc, node, () => dataRef);
             if (entryID) AddAttr(doc, node, () => entryID);
             if (configRef) AddAttr(doc, node, () => configRef);
+            if (segmentation) AddAttr(doc, node, () => segmentation);
             // bufOvfl is always written, whatever its value.
             AddAttr(doc, node, () => bufOvfl);
 
