@@ -13,7 +13,7 @@ namespace IEC61850.Cid
 		/// <summary>
 		/// gi is the only trigger option that defaults to true.
 		/// </summary>
-		public bool gi; // = true;
+		public bool gi = true;
 		public bool includeAll; // = false;
 
         public CidTrgOps(XmlElement xmlElement=null) : base(CidEnums.CidNodeTypes.TrgOps, xmlElement)
