@@ -30,6 +30,20 @@ namespace IEC61850.Types
             message = string.Format("Значение должно быть в диапазоне [{0},{1}]", this.MinValue, this.MaxValue);
             return false;
         }
+
+        public override bool CheckForMatch(string value, out string message)
+        {
+            object parsed;
+            try
+            {
+                parsed = Convert.ChangeType(value, typeof(T));
+            }
+            catch (Exception)
+            {
+                parsed = null;
+            }
+            return this.Verify(parsed, out message);
+        }
     }
 
     /// <summary>
