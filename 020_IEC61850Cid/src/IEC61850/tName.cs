@@ -25,12 +25,14 @@ namespace IEC61850
 
 
         /// <summary>
-        /// Accepts everything and never calls base, so even tabs and line breaks pass.
+        /// Accepts only the empty string and never calls base.
         /// </summary>
         public class tEmpty : normalizedString
         {
             public override bool CheckForMatch(string value, out string message)
             {
+                if (!string.IsNullOrEmpty(value))
+                { message = "Значение должно быть пустой строкой"; return false; }
                 message = string.Empty;
                 return true;
             }
