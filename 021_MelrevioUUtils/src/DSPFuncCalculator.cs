@@ -100,8 +100,8 @@ namespace Melrevio.UUtils
 
         private static double CalculateFunc19(short exp, Int32 mant)
         {
-            // Divides by 2^47 because the Int32 holds the top 32 bits of a 48-bit mantissa.
-            return mant / Math.Pow(2, 47) * Math.Pow(2, exp);
+            // Divides by 2^31 because the Int32 holds the top 32 bits of a 48-bit Q47 mantissa.
+            return mant / Math.Pow(2, 31) * Math.Pow(2, exp);
         }
 
         private static double CalculateFunc1(short exp, Int16 mant)
