@@ -33,9 +33,9 @@ namespace Melrevio.UUtils
             // Adds the tick offset of a fixed epoch plus whole days to the time-of-day built
             // above.
             var dNow1 = dNow.AddTicks(630822816000000000 + (days*10000000L*(60*60*24)));
-            // timecorrect is in samples and is scaled by 50/frequency only, without the factor of
+            // timecorrect is in samples and is scaled by 50/frequency with the factor of
             // 20 used above.
-            dNow1 = dNow1.AddMilliseconds(timecorrect*mul);
+            dNow1 = dNow1.AddMilliseconds(timecorrect*mul*20);
             return dNow1;
         }
     }
