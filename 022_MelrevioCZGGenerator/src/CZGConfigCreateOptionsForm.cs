@@ -83,7 +83,11 @@ namespace Melrevio.CZGGenerator
 			{
 				_libraryConfigs = value;
 				bool isConfigLibraryAvailable = _libraryConfigs.Any();
-				comboBoxLibraryConfigs.Visible = checkBoxHasLibraryConfig.Visible = labelHasLibraryConfig.Visible = false;
+				comboBoxLibraryConfigs.Visible = checkBoxHasLibraryConfig.Visible = labelHasLibraryConfig.Visible = isConfigLibraryAvailable;
+				// A hidden check box must not keep an earlier tick, or IsConfigLibrary would ask for a
+				// library item that is not listed.
+				if (!isConfigLibraryAvailable)
+					checkBoxHasLibraryConfig.Checked = false;
 				comboBoxLibraryConfigs.Enabled = checkBoxHasLibraryConfig.Checked;
 				comboBoxLibraryConfigs.DataSource = value;
 			}
