@@ -100,7 +100,7 @@ namespace Melrevio.CZGGenerator
                 return chkBxConvertCzgConfig.Checked && comboBoxTargetCore.SelectedItem != null
                     ? TargetConfigType >= CzgConfigType.v06_Cf_Target_FreqIndependent
                     ? (CZGVersion)comboBoxTargetCore.SelectedItem
-                    : CZGVersionsRegistry.GetCoreVersionByAdv(_currentConfigType, (CZGVersion)comboBoxTargetCore.SelectedItem)
+                    : CZGVersionsRegistry.GetCoreVersionByAdv(TargetConfigType, (CZGVersion)comboBoxTargetCore.SelectedItem)
                     : CurrentVersion;
             }
         }
