@@ -70,11 +70,11 @@ namespace Melrevio.CZGGenerator
         #endregion
 
         /// <summary>
-        /// Every call appends entries again without clearing Configs, so calling it twice lists
-        /// each file twice.
+        /// Every call clears Configs and reads both folders again, so each file is listed once.
         /// </summary>
         public void Update()
         {
+            Configs.Clear();
             AddConfigsLibraryFromFolder(StandardFolderPath, true);
             AddConfigsLibraryFromFolder(UserFolderPath, false);
         }
