@@ -487,7 +487,8 @@ namespace Melrevio.CZGGenerator
 
             usNode = FindByType(documentNode, CzgDocumentViewTypes2.ElectronicKeysControlsView);
 
-            if (czgDocument.CzgConfig.CzgVersion >= (Version.CZGVersion)"4.5.0.7" && czgDocument.CzgConfig.BlockList.IndicationBlock != null && czgDocument.CzgConfig.BlockList.IndicationBlock.LzgBlock.OperationalKey != 0 && czgDocument.CzgConfig.ElectronicKeysSettings.ElectronicKeyList.Any())
+            if ((czgDocument.CzgConfig.CzgVersion >= (Version.CZGVersion)"4.5.0.7" && czgDocument.CzgConfig.BlockList.IndicationBlock != null && czgDocument.CzgConfig.BlockList.IndicationBlock.LzgBlock.OperationalKey != 0 && czgDocument.CzgConfig.ElectronicKeysSettings.ElectronicKeyList.Any())
+                || (czgDocument.CzgConfig.ECKPasswordSupported() && czgDocument.CzgConfig.BlockList.ESwitchKeysBlocksLcd?.Any() == true))
             {
                 var switches = FindByType(documentNode, CzgDocumentViewTypes2.SwitchControlsView);
                 if (usNode == null && switches != null)
