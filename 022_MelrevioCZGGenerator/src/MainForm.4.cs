@@ -196,6 +196,10 @@ namespace Melrevio.CZGGenerator {
 					}
 					ArhFile.AddFilesToArh(archiveFiles, fileNameArh, czgDocument.CzgConfig.GetPreferredArhVersion());
 					czgDocument.FileName = fileNameArh;
+					if (prevConfigs.ContainsKey(fileName)) {
+						prevConfigs[fileNameArh] = prevConfigs[fileName];
+						prevConfigs.Remove(fileName);
+					}
 					LogInfoAndNotifyUser(Log, Resources.MainForm_OpenDocument_Выполнено_преобразование_формата_файла_конфигурации__czg____arh__Создан_файл_конфигурации_ + fileNameArh + ".");
 				}
 				CzgFileSettingsManager.LoadCzgFileSettings(czgDocument.CzgConfig);
