@@ -70,9 +70,13 @@ namespace Melrevio.CZGGenerator
         private void shkafInputsTableImportService_ExecuteCompleted(object sender, ShkafInputsTableImportCompletedEventArgs e)
         {
             if (e.Exception == null)
+            {
                 if (_isLogging) Log.Info(Resources.MainForm_shkafInputsTableImportService_ExecuteCompleted_Импортирование_таблицы_входов_шкафа_выполнено_успешно_);
+            }
+            else
+                LogErrorAndNotifyUser(Log, Resources.MainForm_Application_ThreadException_Ошибка_в_приложении_, e.Exception);
             // The view is refreshed and the progress display closed whether or not the import
-            // failed; only success is logged.
+            // failed; a failure is logged and shown to the user.
             var activeDocument = ActiveDocument;
             activeDocument.UpdateView();
             EndProcessProgressShowing();
@@ -386,9 +390,9 @@ namespace Melrevio.CZGGenerator
             // gone; if any protocol still has IsIec61850 set, nothing changes.
             if (!(ActiveDocument is CzgDocument2 document) || cfg.EthernetProtocols.Any(p => p.IsIec61850)) return;
 
-            // The MMS client is dropped together with the protocol when
-            // MustHaveMMSClientAnd61850DataModel reports it.
-            if (cfg.MustHaveMMSClientAnd61850DataModel())
+            // The MMS client is dropped together with the protocol unless
+            // MustHaveMMSClientAnd61850DataModel reports it must be kept.
+            if (!cfg.MustHaveMMSClientAnd61850DataModel())
                 cfg.MmsClientSettings.MMSClient = null;
 
             ICzgDocumentView subView = document.GetOpenedDocumentView(CzgDocumentViewTypes2.Iec61850OutGooseSettingsView);
