@@ -238,7 +238,7 @@ namespace Melrevio.CZGGenerator
         /// </summary>
         private void actExecuteCzgConfigDiagnosticBitsEditor_Execute(object sender, EventArgs e)
         {
-            ((CzgDocument)ActiveDocument).ExecuteCzgConfigDiagnosticBitsEditor();
+            (ActiveDocument as CzgDocument)?.ExecuteCzgConfigDiagnosticBitsEditor();
         }
 
         /// <summary>
@@ -255,7 +255,7 @@ namespace Melrevio.CZGGenerator
         /// </summary>
         private void actExecuteCzgConfigCallIzmEditor_Execute(object sender, EventArgs e)
         {
-            ((CzgDocument)ActiveDocument).ExecuteCzgConfigCallIzmEditor();
+            (ActiveDocument as CzgDocument)?.ExecuteCzgConfigCallIzmEditor();
         }
 
         /// <summary>
