@@ -403,8 +403,14 @@ namespace Melrevio.CZGGenerator
                     // The form is disabled and the wait cursor shown around each autosave, so no
                     // edits can land in the document while it is being written.
                     InSaveUiUpdate(true);
-                    openedDocument.AutoSaveAs(openedDocument.FileName, toolStripProgressBar);
-                    InSaveUiUpdate(false);
+                    try
+                    {
+                        openedDocument.AutoSaveAs(openedDocument.FileName, toolStripProgressBar);
+                    }
+                    finally
+                    {
+                        InSaveUiUpdate(false);
+                    }
                     LogInfoFormat(Properties.Resources.MainForm_timer1_Tick_Автосохранение_конфигурации_выполнено_, Path.GetFileName(openedDocument.FileName));
                 }
             }
