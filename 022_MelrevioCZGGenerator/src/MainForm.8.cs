@@ -252,7 +252,8 @@ namespace Melrevio.CZGGenerator
 			if (config.Iec104ServerSupported())
 			{
 				mnuItem104.Enabled = mnuItem104.Visible = false;
-				tsmiIec104ReportInXml.Enabled = tsmiIec104ReportInXml.Visible = true;
+				tsmiIec104ReportInXml.Visible = true;
+				tsmiIec104ReportInXml.Enabled = !_iec104XmlReportRunning;
 			}
 			else
 			{
@@ -260,6 +261,8 @@ namespace Melrevio.CZGGenerator
 				tsmiIec104ReportInXml.Enabled = tsmiIec104ReportInXml.Visible = false;
 			}
 		}
+
+		private bool _iec104XmlReportRunning;
 
 		private void tsmiIec104ReportInXml_Click(object sender, EventArgs e)
 		{
@@ -295,12 +298,14 @@ namespace Melrevio.CZGGenerator
 					// The menu item is re-enabled on completion whether or not the run failed.
 					// This is the only place that undoes the disable below, so a second report
 					// cannot start while one is running.
+					_iec104XmlReportRunning = false;
 					tsmiIec104ReportInXml.Enabled = true;
 				};
 			}
 			_iec104XmlReportGenerator.SetFileName(fileName);
 			// The item is disabled before the async start. Completed re-enables it.
 			tsmiIec104ReportInXml.Enabled = false;
+			_iec104XmlReportRunning = true;
 			BeginProcessProgressShowing();
 			UpdateProcessProgressShowing(0, Resources.Iec104S_ReportGenerating);
 			// The report is generated in the current UI language taken from the shared parameters.
