@@ -367,7 +367,7 @@ namespace Melrevio.ConvertToComtrade
                 currentTime += sampleInterval;
                 buf.Append(sa.PadLeft(10, ' '));
 
-                readCount = filestream.Read(readBuffer, noChannels ? offset : 0, size_buf);
+                readCount = filestream.Read(readBuffer, 0, size_buf);
 
                 offset += readCount;
                 if (readCount == size_buf)
@@ -583,7 +583,7 @@ namespace Melrevio.ConvertToComtrade
                 cfgLayout.Timestamps.Add(Math.Round(currentTime, isMicrosec ? 9 : 6));
                 currentTime += sampleInterval;
 
-                readCount = filestream.Read(readBuffer, noChannels ? offset : 0, size_buf);
+                readCount = filestream.Read(readBuffer, 0, size_buf);
 
                 offset += readCount;
                 if (readCount == size_buf)
@@ -1159,7 +1159,7 @@ namespace Melrevio.ConvertToComtrade
                     x => x.LogicBufferNumber == 48 && !x.SignalName.Equals(Melrevio.CZGLib.Properties.Resources.Reserv))
                 : 0;
 
-            cfgLayout.TotalChannels.Tt = countAnalog + countD + analogCalcChainCount + digitalCalcChainsCount + digitalCalcChainsTotalSize + internalCircuitCnt;
+            cfgLayout.TotalChannels.Tt = countAnalog + countD + analogCalcChainCount + digitalCalcChainsCount + digitalCalcChainsTotalSize + internalCircuitCnt + header.CountAnalogHFPPWords + header.CountHFPPSignals;
             cfgLayout.TotalChannels.CountA = countAnalog + digitalCalcChainsCount + analogCalcChainCount + internalCircuitCnt + header.CountAnalogHFPPWords;
             cfgLayout.TotalChannels.CountD = countD + digitalCalcChainsTotalSize + header.CountHFPPSignals;
 
@@ -1498,7 +1498,7 @@ namespace Melrevio.ConvertToComtrade
                 bool sampleState = header.DoubleFrequencyFlag > 0 && i % 2 > 0;
                 if (!sampleState)
                 {
-                    readCount = filestream.Read(readBuffer, noChannels ? offset : 0, bufferSize);
+                    readCount = filestream.Read(readBuffer, 0, bufferSize);
 
                     offset += readCount;
                 }
@@ -2099,7 +2099,7 @@ namespace Melrevio.ConvertToComtrade
                 : config.Soft.WorkingFrequency.Frequency;
 
             //кол-во элементов в буфере bufferPos для совместимости с 4.4 и ниже
-            int countbp = noChannels ? config.Soft.WorkingFrequency.CountSamples : realCalcAnalogSize / 2 + header.CountDigital + header.CountDebug + header.CountCalculatedAnalog + header.CountCalculatedDigital;
+            int countbp = noChannels ? config.Soft.WorkingFrequency.CountSamples : realCalcAnalogSize / analogSize + header.CountDigital + header.CountDebug + header.CountRxTxData + header.CountCalculatedAnalog + header.CountCalculatedDigital;
 
             int sizeToRead = countbp * analogSize;
             byte[] readBuffer = new byte[sizeToRead];
@@ -2127,7 +2127,7 @@ namespace Melrevio.ConvertToComtrade
                 bool sampleState = header.DoubleFrequencyFlag > 0 && i % 2 > 0;
                 if (!sampleState)
                 {
-                    readCount = filestream.Read(readBuffer, noChannels ? offset : 0, sizeToRead);
+                    readCount = filestream.Read(readBuffer, 0, sizeToRead);
 
                     offset += readCount;
                 }
