@@ -41,6 +41,7 @@ namespace Melrevio.Archiver
             return code;
         }
 
+        [HandleProcessCorruptedStateExceptions]
         private static int SendCommandLineWindows(string comLine, string workDirectory = "")
         {
             int code = -1;
@@ -149,11 +150,11 @@ namespace Melrevio.Archiver
             var noTempDir = string.IsNullOrEmpty(folder);
             var errMsg = string.Empty;
             // Without a given folder the archive name without extension is used as a temporary
-            // folder, created relative to the current directory while extraction and search use
-            // the archive's folder.
+            // folder, created in the archive's folder, where extraction and search also take place.
             var tempDir = noTempDir ? Path.GetFileNameWithoutExtension(archiveFile) : folder;
-            if (!Directory.Exists(tempDir))
-                Directory.CreateDirectory(tempDir);
+            var tempDirPath = Path.Combine(Path.GetDirectoryName(archiveFile), tempDir);
+            if (!Directory.Exists(tempDirPath))
+                Directory.CreateDirectory(tempDirPath);
             var com = string.Format("-n \"{0}\" -xt \"{1}\" -p {2} ", Path.GetFileName(archiveFile), tempDir,
                                     password);
             try
@@ -167,7 +168,7 @@ namespace Melrevio.Archiver
                     if (noTempDir)
                         foreach (string fileName in files)
                             if (File.Exists(fileName))
-                                File.Copy(fileName, Path.Combine(Path.GetDirectoryName(archiveFile), Path.GetFileName(fileName)));
+                                File.Copy(fileName, Path.Combine(Path.GetDirectoryName(archiveFile), Path.GetFileName(fileName)), true);
                 }
                 else
                     errMsg = err;
@@ -179,8 +180,8 @@ namespace Melrevio.Archiver
             }
             finally
             {
-                if (noTempDir && Directory.Exists(tempDir))
-                    Directory.Delete(tempDir, true);
+                if (noTempDir && Directory.Exists(tempDirPath))
+                    Directory.Delete(tempDirPath, true);
                 if (errMsg != string.Empty)
                     throw new ArhException(errMsg);
             }
@@ -222,7 +223,7 @@ namespace Melrevio.Archiver
                 //-n - не выводить подтверждений на консоль
                 //-xt - извлечение в определенный каталог
                 //-p - пароль
-                var com = string.Format("-n {0} -xt {1} -p ", Path.GetFileName(archiveFile), tempDirName);
+                var com = string.Format("-n \"{0}\" -xt \"{1}\" -p ", Path.GetFileName(archiveFile), tempDirName);
                 string err;
                 int code = SendCommandLine(com, out err, arhFogderName);
                 if (code == 0)
@@ -251,7 +252,8 @@ namespace Melrevio.Archiver
                         else
                         {
                             foreach (string fileName in files)
-                                File.Copy(fileName, Path.Combine(Path.GetDirectoryName(fileName), oscillFileName), true);
+                                if (!string.Equals(Path.GetFileName(fileName), oscillFileName, StringComparison.OrdinalIgnoreCase))
+                                    File.Copy(fileName, Path.Combine(Path.GetDirectoryName(fileName), oscillFileName), true);
                         }
                     }
                     else
