@@ -117,7 +117,7 @@ namespace Melrevio.ARM
             if (this.Done)
             {
                 this.Done = false;
-                this.Count = 0;
+                this.Count = (this.lzgMemoryBlockTimeLabel == null ? 1 : 0) + (this.lzgMemoryBlockMinVal == null ? 1 : 0) + (this.lzgMemoryBlockNint == null ? 1 : 0);
                 if (this.lzgMemoryBlockTimeLabel != null)
                     this.Terminal.MemoryReader.Add(new MemoryMap.MemReaderInfo(this.lzgMemoryBlockTimeLabel.Address, this.lzgMemoryBlockTimeLabel.Size, 0, null), this, TimeLabelID);
                 if (this.lzgMemoryBlockMinVal != null)
@@ -202,7 +202,7 @@ namespace Melrevio.ARM
                     break;
             }
             // Three replies, one per client, make a full cycle. A block that was never queued
-            // means Count never reaches 3 and Done stays false, so no new cycle starts.
+            // is counted in advance by ReadDataMethod.
             if (this.Count == 3)
                 this.OnComplete(System.EventArgs.Empty);
         }
