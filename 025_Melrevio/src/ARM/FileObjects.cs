@@ -154,11 +154,11 @@ namespace Melrevio.ARM
 				if (filetask.SourceFileName == m_CurrentElem.SourceFile && !Current.HasFlag(m_CurrentElem.Type))
 					Current |= m_CurrentElem.Type;
 			}
-			else if (filetask.State == FileState.Error)
+			else if (filetask.State == FileState.Error && filetask.SourceFileName == m_CurrentElem.SourceFile)
 				OnFileError(new FileErrorHandleEventArgs(filetask));
 			// WaitObjects is the current element's type. Completion fires once Current holds that
 			// flag, which happens on the first matching Done.
-			if (Current == WaitObjects)
+			if (InProcess && Current == WaitObjects)
 			{
 				OnWaitComplete();
 				OnSingleWaitComplete();
@@ -425,7 +425,7 @@ namespace Melrevio.ARM
 				OnFileError(new FileErrorHandleEventArgs(filetask));
 
 			// End current wait
-			if (Current == WaitObjects)
+			if (InProcess && Current == WaitObjects)
 			{
 				// The multi-complete check runs before OnWaitComplete calls Shedule and dequeues
 				// the next file, so it sees the queue as it was when this file finished.
