@@ -115,7 +115,7 @@ namespace Melrevio.ARM.OscillFS
                                         if(nameatoms.Length > 1)
                                             msec = Int32.Parse(nameatoms[1]);
                                         date = date.AddMilliseconds(msec);
-                                        if(Directory.GetFiles(folder).Length > 0)
+                                        if(Directory.GetFiles(folder).Length > 0 && !File.Exists(Path.Combine(folder, "comtrade.tmp")))
                                             m_Dates.Add(date);
                                     }
                                 }
@@ -137,6 +137,7 @@ namespace Melrevio.ARM.OscillFS
                             catch (Exception ex)
                             {
                                 DebugManager.AppendDebugMessageWithLevel(Resources.Melrevio_ARM_OMInitError, ex, DebugLevel.OscillMessage);
+                                _available = false;
                             }
                         }
                         else
@@ -170,6 +171,10 @@ namespace Melrevio.ARM.OscillFS
                 else
                 {
                     m_State = OscillStep.None;
+                    if (timer != null)
+                        timer.Dispose();
+                    if (timer2 != null)
+                        timer2.Dispose();
                 }
             }
         }
@@ -220,6 +225,7 @@ namespace Melrevio.ARM.OscillFS
                                         String filename = String.Format("{0}{1}.{2}{3}", m_OscillDirName, m_CurrentOscillTime.ToString("yyyy_MM_dd_HH_mm_ss"), m_CurrentOscillTime.Millisecond, Path.DirectorySeparatorChar);
                                         if (!Directory.Exists(filename)) Directory.CreateDirectory(filename);
                                         m_CurrentTmpFile = filename + "comtrade.tmp";
+                                        File.Delete(m_CurrentTmpFile);
                                         haveanewfile = true;
                                         break;
                                     }
@@ -291,9 +297,8 @@ namespace Melrevio.ARM.OscillFS
                     case OscillInfoZoneID:
                     case OscillReaderZoneID:
                         Int32 addr = Utils.ByteArrayToInt(data, 0);
-                        // Only the info zone address is checked, so a failed read of the reader
-                        // zone leaves polling running but stalled.
-                        if (addr == m_lzgMemoryBlockOscillInfoZone.Address)
+                        // A failed read of either zone stops polling.
+                        if (addr == m_lzgMemoryBlockOscillInfoZone.Address || addr == m_lzgMemoryBlockOscillReaderZone.Address)
                         {
                             DebugManager.AppendDebugMessageWithLevel(Resources.Melrevio_ARM_OMLoadError + Environment.NewLine + Resources.Melrevio_ARM_OMStopping, DebugLevel.OscillMessage);
                             Enabled = false;
@@ -387,7 +392,7 @@ namespace Melrevio.ARM.OscillFS
                             }
                         }
                         // The date is recorded only after a successful split; if splitting fails
-                        // the state stays SeparateFile and nothing reschedules it.
+                        // polling waits and the recording is requested again.
                         File.Delete(m_CurrentTmpFile);
                         m_Dates.Add(m_CurrentOscillTime);
                         m_State = OscillStep.Wait;
@@ -397,6 +402,8 @@ namespace Melrevio.ARM.OscillFS
                     catch (Exception ex)
                     {
                         DebugManager.AppendDebugMessageWithLevel(Resources.Melrevio_ARM_OMSeparateError, ex, DebugLevel.OscillMessage);
+                        m_State = OscillStep.Wait;
+                        HandleNextStep();
                     }
                     break;
                 case OscillStep.Wait:
