@@ -596,6 +596,7 @@ namespace Melrevio.ARM.Registrator
                                 currentevent.slice = evslice;
                                 currentevent.Owner = this;
                                 Events.Add(currentevent);
+                                currentevent = null;
                                 for (int i = 8; i < 32; i++)
                                 {
                                     // XOR with the previous record leaves only the bits that
@@ -625,10 +626,9 @@ namespace Melrevio.ARM.Registrator
                                                 // changed but produce no per-signal event.
                                                 if (currentRegIndex < RegDatas.Count)
                                                 {
-                                                    // After the first changed bit the event has been
-                                                    // added and cleared, so each further changed bit
-                                                    // gets its own event sharing the same time and
-                                                    // slice.
+                                                    // The slice event above has been added and
+                                                    // cleared, so each changed bit gets its own event
+                                                    // sharing the same time and slice.
                                                     if (currentevent == null)
                                                     {
                                                         currentevent = new RegEvent_1_2();
