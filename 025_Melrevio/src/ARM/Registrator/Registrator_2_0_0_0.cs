@@ -169,9 +169,9 @@ namespace Melrevio.ARM.Registrator
 							}
 							else
 							{
-								// SliceStart is still 0 here, so this branch always takes
-								// SliceStart - SliceSize. rhdr.Position is never used to pick the
-								// starting slot.
+								// A full ring is read starting from the slot given by
+								// rhdr.Position.
+								SliceStart = rhdr.Position;
 								LastIndexMax = (SliceStart==HeaderSize) ? 
 									SliceEnd-SliceSize : 
 									SliceStart - SliceSize;
