@@ -106,8 +106,8 @@ namespace Melrevio.ARM.Registrator
 						}
 					}
 					// The snapshot holds one bit per row. If the count is not a multiple of 8, the
-					// trailing rows have no byte and AddEvent would index past the array.
-					m_CurrentSlice = new byte[RegDatas.Count / 8];
+					// trailing rows share a final, partly used byte.
+					m_CurrentSlice = new byte[(RegDatas.Count + 7) / 8];
 				}
 			}
 			else
