@@ -174,13 +174,12 @@ namespace Melrevio.ARM
                                         OscillFiles.Add(new OscillFileItem(fileName, isMcf, mcffilename, fileInfo));
                                     }
                                     
-                                    // Directory entries do not advance currOsc, so a record name
-                                    // that turns out to be a directory keeps the count below
-                                    // oscCount.
-                                    currOsc++;
+                                    // Every file-info task advances currOsc, whether or not the
+                                    // record name turns out to be a directory.
                                 }
                             }
                         }
+                        currOsc++;
                         break;
                     case FileOperationType.Recieve:
                         if (Path.GetExtension(ftask.DestFileName) == ".mcf")
@@ -212,7 +211,11 @@ namespace Melrevio.ARM
             }
             else
                 if (ftask.State == FileState.Error)
+                {
                     LastOscillFilesOperationError = true;
+                    if (ftask.FileOperation == FileOperationType.FileInfoOnly)
+                        currOsc++;
+                }
             // Checked after every callback, including receives and errors. With oscCount 0, every
             // completion raises the list-complete event.
             if (currOsc >= oscCount)
@@ -306,7 +309,7 @@ namespace Melrevio.ARM
                 DateTime lastOscillDateTime = new DateTime(0);
                 string extoscill = Terminal.Config.CzgVersion >= "4.3.0.0" ? ".a" : ".o";
                 foreach (OscillFileItem item in OscillFiles)
-                    if ((item.FileInfo.Date.Ticks > lastOscillDateTime.Ticks) && Path.GetExtension(item.Name).Contains(extoscill))
+                    if ((item.FileInfo.Date.Ticks > lastOscillDateTime.Ticks) && Path.GetExtension(item.Name).ToLower().Contains(extoscill))
                     {
                         lastOscillDateTime = item.FileInfo.Date;
                         lastOsc = item;
