@@ -77,8 +77,8 @@ namespace Melrevio.ARM
             // always made.
             if (cfg.HasCPUTempSensor)
             {
-                PROCTEMPTag = new TermTagInfo<object>(string.Format("{0}.[{1}]", SysInfoFolder, ProcTemperatureName), 0, default(bool))
-                      { Category = 128, Date = dt, IsReadOnly = true, MeasureUnit = string.Empty, TagType = (int)SubsTagType.BoolSubsTagType };
+                PROCTEMPTag = new TermTagInfo<object>(string.Format("{0}.[{1}]", SysInfoFolder, ProcTemperatureName), 0, 0)
+                      { Category = 128, Date = dt, IsReadOnly = true, MeasureUnit = string.Empty, TagType = (int)SubsTagType.FloatSubsTagType };
                 tags.Add(PROCTEMPTag);
             }
             if (cfg.HasBoardTempSensor)
