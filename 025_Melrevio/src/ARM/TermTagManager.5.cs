@@ -120,7 +120,7 @@ namespace Melrevio.ARM
                 // and above the SSF block is read under SSFClietnID; below it, the OPC area is
                 // read under SSFClietnOpcID. CreateDiscreteSSFTags2 caps its tag count by the same
                 // OPC area size.
-                if (m_Terminal.Config91.CzgVersion >= "4.5.0.8")
+                if (m_Terminal.Config91 != null && m_Terminal.Config91.CzgVersion >= "4.5.0.8")
                 {
                     if (lzgMemoryBlockSSF == null)
                         throw new NullReferenceException("lzgMemoryBlockSSF is null");
