@@ -356,7 +356,7 @@ namespace Melrevio.ARM
                         if (!m_Terminal.IsADSP2191)
                         {
                             bool b = Convert.ToUInt16(DIGINPUTSREADValueTag.Value) > 0;
-                            // With 65 blocks or fewer, no completion is reported in this branch.
+                            // With 65 blocks or fewer, an error is reported.
                             if (m_Terminal.MemMapManager.CountBlocks > 65)
                             {
                                 // Turns cyclic reading of the PRC block on or off at a 1000
@@ -368,6 +368,8 @@ namespace Melrevio.ARM
                                     m_Terminal.MemoryReader.Remove(new MemReaderInfo(m_Terminal.MemMapManager.OPCServerPrcBlockAddress, m_Terminal.MemMapManager.OPCServerPrcBlockSize, 1000), this, 7);
                                 WriteSettingsComplete(SettingsWriteStatusCode.Ok);
                             }
+                            else
+                                WriteSettingsComplete(SettingsWriteStatusCode.Error);
                         }
                         else
                         {
@@ -406,12 +408,15 @@ namespace Melrevio.ARM
                                 m_Terminal.MemoryWriter.Add(new MemWriterInfo(block.Address, block.Size, data, 0), this, 5);
                             }
                             else
+                            {
                                 DebugManager.AppendDebugMessageWithLevel(Resources.TermTagManager_WriteSettings_Error1, DebugLevel.AutoMessage);
+                                WriteSettingsComplete(SettingsWriteStatusCode.Error);
+                            }
                         }
                         else
                             if (m_Terminal.Config.Versions[CZGVersionType.CZG] >= (CZGVersion)"4.0.5.0")
                         {
-                            // On pre-4.1 maps no completion is reported in this branch if the
+                            // On pre-4.1 maps an error is reported in this branch if the
                             // block is missing or the map version is below 4.0.5.0. The same holds
                             // in the 4.1 branch when no block is found.
                             if (m_Terminal.MemMapManager.CountBlocks > 63)
@@ -426,7 +431,11 @@ namespace Melrevio.ARM
                                 //отправка данных             
                                 m_Terminal.MemoryWriter.Add(new MemWriterInfo(block.Address, block.Size, data, 0), this, 5);
                             }
+                            else
+                                WriteSettingsComplete(SettingsWriteStatusCode.Error);
                         }
+                        else
+                            WriteSettingsComplete(SettingsWriteStatusCode.Error);
                         break;
                     case SWFLAG.BlockTestingBuffer:
                         WriteTestBlockBuffer(null, true);
@@ -461,8 +470,8 @@ namespace Melrevio.ARM
                             LoadLastOscillTag.Value = false;
                             LoadLastOscillTag.Save();
                             string folderPath = (string)OscillFolderPathTag.Value;
-                            // If the folder is valid but there is no oscillography object, no
-                            // completion is reported.
+                            // If the folder is valid but there is no oscillography object, an
+                            // error is reported.
                             if (!Directory.Exists(folderPath))
                             {
                                 WriteSettingsComplete(SettingsWriteStatusCode.Error);
@@ -476,6 +485,8 @@ namespace Melrevio.ARM
                                 m_Terminal.TermOscillography.ReadLastOscFilesCompleteHandler += TermOscillographyOnOscReadLastOscillCompleteHandler;
                                 m_Terminal.TermOscillography.ReadLastOscill(folderPath);
                             }
+                            else
+                                WriteSettingsComplete(SettingsWriteStatusCode.Error);
                         }
                         else
                             WriteSettingsComplete(SettingsWriteStatusCode.Ok);
@@ -496,9 +507,10 @@ namespace Melrevio.ARM
             }
             catch(Exception ex)
             {
-                // Any exception is only logged, so no completion status is reported for this
+                // Any exception is logged and an error status is reported for this
                 // write.
                 DebugManager.AppendDebugMessageWithLevel(ex.Message + Environment.NewLine + ex.StackTrace, DebugLevel.ServiceMessage);
+                WriteSettingsComplete(SettingsWriteStatusCode.Error);
             }
         }
 
