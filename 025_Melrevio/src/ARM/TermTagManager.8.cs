@@ -193,12 +193,13 @@ namespace Melrevio.ARM
 
     #region WriteLogicBuffers
     /// <summary>
-    /// Dereferences Emulator without the null check that WriteTagsToLogicBuffers makes.
+    /// Sends the buffers only when the terminal has an emulator, as WriteTagsToLogicBuffers does.
     /// </summary>
     public void WriteLogicBuffers(List<TermTagInfo<object>> lst = null)
     {
        WriteTagsToLogicBuffers();
-       m_Terminal.Emulator.WriteEmulationBuffers(32); 
+       if (m_Terminal != null && m_Terminal.Emulator != null)
+           m_Terminal.Emulator.WriteEmulationBuffers(32); 
     }
      
 		public void WriteTagsToLogicBuffers(List<TermTagInfo<object>> lst = null)
@@ -400,7 +401,8 @@ namespace Melrevio.ARM
                 if (m_Terminal.SettingsWriterObject.InProcess)
                     WriteSettingsComplete(SettingsWriteStatusCode.Error);
 
-        m_Terminal.Emulator.EmulatorCommandHandler -= Emulator_EmulatorCommandHandler;
+        if (m_Terminal.Emulator != null)
+            m_Terminal.Emulator.EmulatorCommandHandler -= Emulator_EmulatorCommandHandler;
 		
 
     }
