@@ -339,7 +339,7 @@ namespace Melrevio.ARM.TerminalStatus
                 if ((m_LEDs & ServiceLEDType.Online) == ServiceLEDType.Online)
                 {
                     ServiceLED serviceLED = new ServiceLED(null,
-                        m_Terminal.tcpConnection == null ? ServiceLEDState.Bad : ServiceLEDState.Good, ServiceLEDType.Online);
+                        m_Terminal == null || m_Terminal.tcpConnection == null ? ServiceLEDState.Bad : ServiceLEDState.Good, ServiceLEDType.Online);
                     serviceLED.ChangeFontSizeHandler += serviceLED_ChangeFontSizeHandler;
                     Controls.Add(serviceLED);
                     m_ServiceLEDs.Add(serviceLED);
@@ -391,7 +391,7 @@ namespace Melrevio.ARM.TerminalStatus
                         // PSWIndex is moved to the end of the out matrix only when the memory map
                         // has the commissioning output block; otherwise it keeps its earlier
                         // value.
-                        PanelEnabled = (m_Terminal.MemMapManager[MemoryIndexes.UI_NaladkaPCOut_86] != null);
+                        PanelEnabled = (m_Terminal.MemMapManager != null && m_Terminal.MemMapManager[MemoryIndexes.UI_NaladkaPCOut_86] != null);
 
                         if (PanelEnabled)
                             PSWIndex = outMatrSize;
@@ -443,7 +443,7 @@ namespace Melrevio.ARM.TerminalStatus
             // вычисление левой границы для выравнивания светодиодов по правому краю статусной панели
             Int32 ledWidth = Width / m_ServiceLEDs.Count;
             // выравнивает смещение первого светодиода
-            Int32 left = Width - (ledWidth << 2) + 1;
+            Int32 left = Width - (ledWidth * m_ServiceLEDs.Count) + 1;
             using (Graphics g = CreateGraphics())
             {
                 foreach (ServiceLED led in m_ServiceLEDs)
