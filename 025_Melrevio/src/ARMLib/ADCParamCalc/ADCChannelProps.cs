@@ -105,6 +105,10 @@ namespace Melrevio.ARMLib.ADCParamCalc
                 case ADCMeasureID:  // ADC_MEAS
                     #region Measure
 
+                    // Samples that arrive after the current mode has reached its limit are ignored.
+                    if (counter >= (Mode == CheckMode.Rought ? MaxRoughtICount : MaxCount))
+                        break;
+
                     // получаем отсчеты АЦП
                     Int32 ind = 4 + (SensorBlockIndexInModules * 32 + SensorOutputIndex * 2) * 4;
                     // In precise mode the pair is 4 bytes further on, so precise and coarse
@@ -198,6 +202,7 @@ namespace Melrevio.ARMLib.ADCParamCalc
                                 }
                                 else
                                 {
+                                    counter = MaxRoughtICount;
                                     OnComplete(new Melrevio.Common.CompleteEventArgs(
                                         Melrevio.Common.CompleteState.Ok));
                                 }
