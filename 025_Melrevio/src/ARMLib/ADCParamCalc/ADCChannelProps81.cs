@@ -276,14 +276,13 @@ namespace Melrevio.ARMLib.ADCParamCalc
                                 {
                                     // The operator declined the coarse stage or the chain has no
                                     // coarse channel; the run ends Ok with only PreciseValue set.
+                                    readMethod.Dispose();
                                     OnComplete(new Melrevio.Common.CompleteEventArgs(
                                         Melrevio.Common.CompleteState.Ok));
                                 }
                                 break;
                             case CheckMode.Rought:
-                                // Only this branch stops the timer; after a declined coarse stage
-                                // the counter stays at its limit, so RunReading just stops queuing
-                                // reads.
+                                // The coarse stage is done, so the timer is stopped here.
                                 readMethod.Dispose();
                                 RoughtValue = RoughtValueAcc / MaxCounter;
                                 OnComplete(new Melrevio.Common.CompleteEventArgs(
@@ -341,6 +340,8 @@ namespace Melrevio.ARMLib.ADCParamCalc
             if (okResult)
             {
                 counter = 0;
+                PreciseValueAcc = 0;
+                RoughtValueAcc = 0;
 
                 readMethod = new System.Threading.Timer(RunReading, null, 1000, 200);
             }
