@@ -155,6 +155,12 @@ namespace Melrevio.ARMLib.ADCParamCalc
         public void Run()
         {
 
+            if (curChannelIndex >= channells.Count)
+            {
+                OnProgress(new ProgressEventArgs(1, Resources.ADCCoeffCalculater_SettingsWriterObject_WaitCompleteHandler_ProceccingComplete));
+                OnCompleteProcess(new CompleteEventArgs(CompleteState.Ok));
+                return;
+            }
             // взять регулируемую фазу из параметров
             curChannel = channells[curChannelIndex];
             //показать сообщение о текущей фазе и об ожидании
@@ -184,9 +190,9 @@ namespace Melrevio.ARMLib.ADCParamCalc
                     {
                         saveOscills.Add(chain.Oscillography);
                         var realChain = chain as CzgRealChain2;
-                        // Only filter chains are recorded, or every real chain when the current
-                        // step is the DC-mode group.
-                        chain.Oscillography = realChain != null && (realChain.SensorOutput.LzgSensorOutput.Parameters.IsFilter || curChannel is ADCDCModeChannelsProps);
+                        // Only filter chains are recorded, or every real chain when the channel
+                        // list holds the DC-mode group.
+                        chain.Oscillography = realChain != null && (realChain.SensorOutput.LzgSensorOutput.Parameters.IsFilter || channells.Any(x => x is ADCDCModeChannelsProps));
                     }
                     IsChainsOscillographyRestored = false;
                     Terminal.SettingsWriterObject.WaitCompleteHandler += SettingsWriterObject_WaitCompleteHandler;
