@@ -87,8 +87,8 @@ namespace Melrevio.ARMLib.ADCParamCalc
 			bool isExternal = Output.LzgSensorOutput.Parameters != null && Output.LzgSensorOutput.Parameters.InputMode == InputSensorMode.Ext;
 			float extVal = 1f;
 			bool fixRough = Output.RoughAdcChannelExists && DiapasonsP[i].Fix;
-			// Unlike the two lines above, this does not check Parameters for null.
-			bool isFilter = Output.LzgSensorOutput.Parameters.IsFilter;
+			// Like the two lines above, this treats missing Parameters as false.
+			bool isFilter = Output.LzgSensorOutput.Parameters != null && Output.LzgSensorOutput.Parameters.IsFilter;
 			// For external inputs the shown value is scaled: x3 for current when the rough channel
 			// is locked, x0.2 for unfiltered voltage when rough is not locked. Example: 0.5 V
 			// becomes 0.1000 V.
