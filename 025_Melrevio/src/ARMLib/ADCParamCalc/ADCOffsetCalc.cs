@@ -117,8 +117,8 @@ namespace Melrevio.ARMLib.ADCParamCalc
 
         /// <summary>
         /// Called when the write to memory block 93 succeeds. After the precise pass Rought is
-        /// already true, so it moves to SettingsRestore; after the coarse pass Rought is false
-        /// again, so it returns to CalcOffset.
+        /// already true, so it returns to CalcOffset; after the coarse pass Rought is false
+        /// again, so it moves to SettingsRestore.
         /// </summary>
         public void Handle(List<byte> data, MemWriterInfo memwriterinfo, int clientid)
         {
@@ -127,7 +127,7 @@ namespace Melrevio.ARMLib.ADCParamCalc
                 case ADCModeWriteClientID:
                     // With this toggle, CalcOffset runs twice on the same recording: first the
                     // precise pass into zeroOffsets, then the coarse pass into zeroOffsetsRought.
-                    State = !Rought ? OffsetAlgState.CalcOffset : OffsetAlgState.SettingsRestore;
+                    State = Rought ? OffsetAlgState.CalcOffset : OffsetAlgState.SettingsRestore;
                     // Clearing Busy lets the next DoWork call run the state chosen above.
                     Busy = false;
                     break;
@@ -308,8 +308,8 @@ namespace Melrevio.ARMLib.ADCParamCalc
                         // zeroOffsetsRought stays empty.
                         if (Terminal.MemMapManager[93] != null)
                         {
-                            // Set before the write is queued, so Handle sees true and moves to
-                            // SettingsRestore.
+                            // Set before the write is queued, so Handle sees true and returns to
+                            // CalcOffset for the coarse pass.
                             Rought = true;
                             // установка значения
                             LZGMemoryBlock memoryCell = Terminal.MemMapManager[93];
@@ -328,7 +328,7 @@ namespace Melrevio.ARMLib.ADCParamCalc
                     }
                     else
                     {
-                        // Reset before the write, so Handle sends the machine back to CalcOffset;
+                        // Reset before the write, so Handle moves the machine on to SettingsRestore;
                         // the branch never reaches SettingsRestore on its own.
                         Rought = false;
                         zeroOffsetsRought.Clear();
