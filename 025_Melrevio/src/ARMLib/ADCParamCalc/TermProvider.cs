@@ -18,6 +18,7 @@ namespace Melrevio.ARMLib.ADCParamCalc
 		private const int TimeoutResponse = 25000;
 		public readonly Terminal Term;
 		private byte[] _data;
+		private bool _writeFailed;
 		private readonly AutoResetEvent _event = new AutoResetEvent(false);
 		private readonly Logger _log = LogManager.GetLogger("Melrevio.ARM");
 
@@ -39,16 +40,18 @@ namespace Melrevio.ARMLib.ADCParamCalc
 		}
 
 		/// <summary>
-		/// Write completion, whether success or error, only releases the waiter. So
-		/// WriteMemoryLaddr reports a timeout, not a device error.
+		/// Write completion, whether success or error, releases the waiter. An error makes
+		/// WriteMemoryLaddr return false.
 		/// </summary>
 		public void Handle(List<byte> data, MemWriterInfo memwriterinfo, int clientid)
 		{
+			_writeFailed = false;
 			SetEvent();
 		}
 
 		public void HandleError(List<byte> data, MemWriterInfo memwriterinfo, int clientid)
 		{
+			_writeFailed = true;
 			SetEvent();
 		}
 		private bool WaitEvent()
@@ -103,13 +106,13 @@ namespace Melrevio.ARMLib.ADCParamCalc
 			// The length is given in words, so data must have an even byte count; an odd last byte
 			// is not counted.
 			Term.MemoryWriter.Add(new MemWriterInfo(block.Address, data.Length / 2, data.ToList(), 0, null), this, 1);
-			return WaitEvent();
+			return WaitEvent() && !_writeFailed;
 		}
 		public bool WriteWord(int bufIdx, int data)
 		{
 			var block = Term.MemMapManager[bufIdx];
 			Term.MemoryWriter.Add(new MemWriterInfo(block.Address, 1, BitConverter.GetBytes((ushort)data).ToList(), 0, null), this, 1);
-			return WaitEvent();
+			return WaitEvent() && !_writeFailed;
 		}
 		public void Dispose()
 		{
