@@ -245,9 +245,8 @@ namespace Melrevio.ARMLib.ADCParamCalc
 			var bufL = new List<byte>();
 			bufL.AddRange(BitConverter.GetBytes((short)(isP ? CmdSetOffsetsP : CmdSetOffsetsR)));
 			bufL.AddRange(BitConverter.GetBytes((short)d));
-			// The count written is all channels, while only selected channels are appended after
-			// it.
-			bufL.AddRange(BitConverter.GetBytes((short)Channels.Count));
+			// The count written is the number of selected channels, which are appended after it.
+			bufL.AddRange(BitConverter.GetBytes((short)Channels.Count(c => c.IsSelected)));
 			for(int bidx = 0; bidx < _sensorBlocks.Count; ++bidx)
 			{
 				foreach(var chan in Channels.Where(c => c.BlockIndex == bidx && c.IsSelected))
