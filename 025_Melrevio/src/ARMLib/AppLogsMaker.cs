@@ -33,6 +33,7 @@ namespace Melrevio.ARMLib
         public event EventHandler<SaveProgressEventArgs> ArchProgressHandler = null;
 
         List<BaseTerminal> terminalList = new List<BaseTerminal>();
+        HashSet<string> failedFiles = new HashSet<string>();
         public bool InProcess = false;
 
         private string tempFolder
@@ -165,6 +166,8 @@ namespace Melrevio.ARMLib
         public void GetLogFiles()
         {
             this.InProcess = true;
+            lock (failedFiles)
+                failedFiles.Clear();
             resultArchFileName = ShowSaveFileDialog();
             // Cancelling the dialog returns here, leaving InProcess true.
             if (string.IsNullOrEmpty(resultArchFileName))
@@ -195,14 +198,17 @@ namespace Melrevio.ARMLib
             {
                 if (!Directory.Exists(Path.Combine(tempFolder, term)))
                     return false;
-                // Three matches the number of archive names; a name equal to the failed task's
-                // file is treated as present so one failed download does not stall archiving.
+                // Three matches the number of archive names; a file whose download failed is
+                // treated as present so one failed download does not stall archiving.
                 for (int i = 0; i < 3; i++)
                 {
-                    if (!string.IsNullOrEmpty(destFileName) &&
-                        Path.GetFileName(destFileName) == archFileNames[i])
+                    var filePath = Path.Combine(tempFolder, term, archFileNames[i]);
+                    bool failed;
+                    lock (failedFiles)
+                        failed = failedFiles.Contains(filePath);
+                    if (failed || (!string.IsNullOrEmpty(destFileName) && destFileName == filePath))
                         continue;
-                    if (!File.Exists(Path.Combine(tempFolder, term, archFileNames[i])))
+                    if (!File.Exists(filePath))
                         return false;
                 }
             }
@@ -230,6 +236,9 @@ namespace Melrevio.ARMLib
                 return;
             // Archiving starts once every expected file exists, counting a failed download as
             // finished.
+            if (task.State == FileState.Error)
+                lock (failedFiles)
+                    failedFiles.Add(task.DestFileName);
             if ((task.State == FileState.Done && FilesAreLoaded()) || (task.State == FileState.Error && FilesAreLoaded(task.DestFileName)))
             {
                 StartArchDir();
