@@ -74,6 +74,7 @@ namespace Melrevio.ARMLib
                             {
                                 FreeObject();
                                 DebugManager.AppendDebugMessageWithLevel(Resources.Melrevio_ARM_ArhRequestsOverflow, DebugLevel.FileOperationMessage);
+                                OnArhOperationComplete(new ArhOperationCompleteEventArgs(Resources.Melrevio_ARM_ArhRequestsOverflow));
                             }
                         }
                         else
@@ -234,6 +235,11 @@ namespace Melrevio.ARMLib
         {
             if (m_Terminal != null)
             {
+                if (m_Busy)
+                {
+                    OnArhOperationComplete(new ArhOperationCompleteEventArgs(Resources.Melrevio_ARM_ArhObjectBusy));
+                    return;
+                }
                 // File name and type are stored now because Write() runs later from the
                 // identification callback.
                 _fileName = fileName;
@@ -262,6 +268,10 @@ namespace Melrevio.ARMLib
             {
                 if (m_Terminal != null)
                 {
+                    m_Terminal.FileReaderObject.WaitCompleteHandler -= FileReaderObject_WaitCompleteHandler;
+                    m_Terminal.FileReaderObject.FileErrorHandler -= FileReaderObject_FileErrorHandler;
+                    m_Terminal.FileReaderObject.WaitCompleteHandler += FileReaderObject_WaitCompleteHandler;
+                    m_Terminal.FileReaderObject.FileErrorHandler += FileReaderObject_FileErrorHandler;
                     switch (type)
                     {
                         case ArhType.Config:
@@ -296,6 +306,7 @@ namespace Melrevio.ARMLib
         {
             m_Terminal.FileReaderObject.WaitCompleteHandler -= FileReaderObject_WaitCompleteHandler;
             m_Terminal.FileReaderObject.FileErrorHandler -= FileReaderObject_FileErrorHandler;
+            FreeObject();
             OnArhOperationComplete(new ArhOperationCompleteEventArgs(Resources.Melrevio_ARM_ArhReadSuccess));
         }
 
