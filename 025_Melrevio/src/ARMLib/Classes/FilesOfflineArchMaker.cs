@@ -150,10 +150,11 @@ namespace Melrevio.ARMLib.Classes
         }
 
         /// <summary>
-        /// Errors do not advance the chain; a failed download stops it and no archive is made.
+        /// Errors advance the chain like a finished download; the failed file is skipped in the archive.
         /// </summary>
         public void HandleError(object filetask_)
         {
+            LoadNextFile();
         }
     }
 }
