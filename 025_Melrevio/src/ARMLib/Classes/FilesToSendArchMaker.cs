@@ -58,7 +58,6 @@ namespace Melrevio.ARMLib.Classes
             {
                 Term.MailCompleteFilesHandler += MailCompleteFilesHandler;
                 Term.MailMakerWaitObject.ReInit();
-                RequestReadingDiagnostic(Term);
             }
         }
 
@@ -150,7 +149,10 @@ namespace Melrevio.ARMLib.Classes
             if (ArchFilesProccess)
                 return;
             if (DownloadFileMailMakerList.Any(loader => loader.Term == terminal) && !DownloadFileMailMakerList.Find(loader => loader.Term == terminal).IsDownload)
+            {
+                DownloadFileMailMakerList.Remove(DownloadFileMailMakerList.Find(loader => loader.Term == terminal));
                 TerminalList.Remove(terminal);
+            }
             // Find returns null for a terminal without a loader, so every remaining terminal must
             // have one here.
             if (!TerminalList.Any(term => !DownloadFileMailMakerList.Find(loader => loader.Term == term).IsDownload))
