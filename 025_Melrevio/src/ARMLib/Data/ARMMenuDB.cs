@@ -269,7 +269,7 @@ namespace Melrevio.ARMLib.Data
 
         /// <summary>
         /// Source columns are the bare names, as GetEditTable returns them. Insert and update share
-        /// one parameter set.
+        /// one parameter set, with id first for insert and last for update.
         /// </summary>
         public static void SetParams(ref OleDbCommand command, CommandType commandType)
         {
@@ -279,13 +279,16 @@ namespace Melrevio.ARMLib.Data
             {
                 case CommandType.CommandTypeInsert:
                 case CommandType.CommandTypeUpdate:
-                    command.Parameters.Add(Param_ID, OleDbType.Integer, 0, Field_ID.Split(new char[] { '.' })[1]);
+                    if (commandType == CommandType.CommandTypeInsert)
+                        command.Parameters.Add(Param_ID, OleDbType.Integer, 0, Field_ID.Split(new char[] { '.' })[1]);
                     command.Parameters.Add(Param_MenuName, OleDbType.VarChar, 0, Field_MenuName.Split(new char[] { '.' })[1]);
                     command.Parameters.Add(Param_XmlMenuName, OleDbType.VarChar, 0, Field_XmlMenuName.Split(new char[] { '.' })[1]);
                     command.Parameters.Add(Param_XmlMenuEnglish, OleDbType.VarChar, 0, Field_XmlMenuEnglish.Split(new char[] { '.' })[1]);
                     command.Parameters.Add(Param_MenuNameEnglish, OleDbType.VarChar, 0, Field_MenuNameEnglish.Split(new char[] { '.' })[1]);
-                    command.Parameters.Add(Param_MenuNameSpanish, OleDbType.VarChar, 0, Field_MenuNameSpanish.Split(new char[] { '.' })[1]);
                     command.Parameters.Add(Param_XmlMenuSpanish, OleDbType.VarChar, 0, Field_XmlMenuSpanish.Split(new char[] { '.' })[1]);
+                    command.Parameters.Add(Param_MenuNameSpanish, OleDbType.VarChar, 0, Field_MenuNameSpanish.Split(new char[] { '.' })[1]);
+                    if (commandType == CommandType.CommandTypeUpdate)
+                        command.Parameters.Add(Param_ID, OleDbType.Integer, 0, Field_ID.Split(new char[] { '.' })[1]);
                     break;
 
                 case CommandType.CommandTypeDelete:
