@@ -186,14 +186,13 @@ namespace Melrevio.ARMLib.Data
         }
 
         /// <summary>
-        /// Joins the rights table to limit rows to rights belonging to one right group. UserGroup
-        /// and RightGroup appear in the FROM list, but no condition in the WHERE clause refers to
-        /// them.
+        /// Joins the rights table to limit rows to rights belonging to one right group. Only the
+        /// rights table is joined; both group ids are matched through parameters.
         /// </summary>
         public static AccessRightsRecord[] GetAccessRightsByGroupIDForRightGroup(OleDbConnection connection, AccessRightFields fields, int usergroupid, int rightgroupid)
         {
             string sqlString = "select " + GetSelectFields(fields)
-                             + " from " + Table_AccessRight + ", " + UserGroup.Table_UserGroup + ", " + RightGroup.Table_RightGroup + ", " + Right.Table_Right
+                             + " from " + Table_AccessRight + ", " + Right.Table_Right
                              + " where " + Field_UserGroupID + "=" + Param_UserGroupID
                              + " and " + Field_RightID + "=" + Right.Field_ID
                              + " and " + Right.Field_RightGroupID + "=" + Param_RightGroupID;
@@ -367,11 +366,17 @@ namespace Melrevio.ARMLib.Data
             switch (commandType)
             {
                 case CommandType.CommandTypeInsert:
-                case CommandType.CommandTypeUpdate:
                     command.Parameters.Add(Param_ID, OleDbType.Integer, 0, Field_ID.Split(new char[] { '.' })[1]);
                     command.Parameters.Add(Param_RightID, OleDbType.VarChar, 0, Field_RightID.Split(new char[] { '.' })[1]);
                     command.Parameters.Add(Param_UserGroupID, OleDbType.Integer, 0, Field_UserGroupID.Split(new char[] { '.' })[1]);
                     command.Parameters.Add(Param_Access, OleDbType.Boolean, 0, Field_Access.Split(new char[] { '.' })[1]);
+                    break;
+
+                case CommandType.CommandTypeUpdate:
+                    command.Parameters.Add(Param_RightID, OleDbType.VarChar, 0, Field_RightID.Split(new char[] { '.' })[1]);
+                    command.Parameters.Add(Param_UserGroupID, OleDbType.Integer, 0, Field_UserGroupID.Split(new char[] { '.' })[1]);
+                    command.Parameters.Add(Param_Access, OleDbType.Boolean, 0, Field_Access.Split(new char[] { '.' })[1]);
+                    command.Parameters.Add(Param_ID, OleDbType.Integer, 0, Field_ID.Split(new char[] { '.' })[1]);
                     break;
 
                 case CommandType.CommandTypeDelete:
