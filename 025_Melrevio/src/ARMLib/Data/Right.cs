@@ -447,7 +447,6 @@ namespace Melrevio.ARMLib.Data
 					command.Parameters.Add(Param_LongNameSpanish, OleDbType.VarChar, 0, Field_LongNameSpanish.Split('.')[1]);
 					break;
 				case CommandType.CommandTypeUpdate:
-					command.Parameters.Add(Param_ID, OleDbType.Integer, 0, Field_ID.Split('.')[1]);
 					command.Parameters.Add(Param_Name, OleDbType.VarChar, 0, Field_Name.Split('.')[1]);
 					command.Parameters.Add(Param_RightGroupID, OleDbType.Integer, 0, Field_RightGroupID.Split('.')[1]);
 					command.Parameters.Add(Param_LongName, OleDbType.VarChar, 0, Field_LongName.Split('.')[1]);
@@ -457,11 +456,14 @@ namespace Melrevio.ARMLib.Data
 					command.Parameters.Add(Param_LongNameEnglish, OleDbType.VarChar, 0, Field_LongNameEnglish.Split('.')[1]);
 					command.Parameters.Add(Param_NameSpanish, OleDbType.VarChar, 0, Field_NameSpanish.Split('.')[1]);
 					command.Parameters.Add(Param_LongNameSpanish, OleDbType.VarChar, 0, Field_LongNameSpanish.Split('.')[1]);
+					command.Parameters.Add(Param_ID, OleDbType.Integer, 0, Field_ID.Split('.')[1]);
 					break;
 				case CommandType.CommandTypeDelete:
 					command.Parameters.Add(Param_ID, OleDbType.Integer, 0, Field_ID.Split('.')[1]);
 					break;
 			}
+			foreach (OleDbParameter parameter in command.Parameters)
+				parameter.SourceColumn = parameter.SourceColumn.Trim('[', ']');
 		}
 		#endregion
 
