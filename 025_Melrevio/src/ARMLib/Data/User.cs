@@ -405,12 +405,19 @@ namespace Melrevio.ARMLib.Data
             {
                 case CommandType.CommandTypeSelect: break;
                 case CommandType.CommandTypeInsert:
-                case CommandType.CommandTypeUpdate:
                     {
                         command.Parameters.Add(Param_ID, OleDbType.Integer, 0, Field_ID.Split('.')[1]);
                         command.Parameters.Add(Param_Name, OleDbType.VarChar, 0, Field_Name.Split('.')[1]);
                         command.Parameters.Add(Param_Password, OleDbType.VarChar, 0, Field_Password.Split('.')[1]);
                         command.Parameters.Add(Param_GroupID, OleDbType.Integer, 0, Field_GroupID.Split('.')[1]);
+                        break;
+                    };
+                case CommandType.CommandTypeUpdate:
+                    {
+                        command.Parameters.Add(Param_Name, OleDbType.VarChar, 0, Field_Name.Split('.')[1]);
+                        command.Parameters.Add(Param_Password, OleDbType.VarChar, 0, Field_Password.Split('.')[1]);
+                        command.Parameters.Add(Param_GroupID, OleDbType.Integer, 0, Field_GroupID.Split('.')[1]);
+                        command.Parameters.Add(Param_ID, OleDbType.Integer, 0, Field_ID.Split('.')[1]);
                         break;
                     };
                 case CommandType.CommandTypeDelete:
