@@ -112,6 +112,7 @@ namespace Melrevio.ARMLib.Data
                 Common.Common.ShowError(
                     Common.Properties.Resources.Melrevio_ARM_DBAddError + Table_UserGroup,
                     exc);
+                return -1;
             };
 
             //добавляем запись в таблицу прав доступа
@@ -134,9 +135,9 @@ namespace Melrevio.ARMLib.Data
                     connection,
                     trans
                     );
-                command.Parameters.Add(Param_Name, OleDbType.VarChar, 0, Field_Name).Value = userGroupRecord.NameCurrentLanguage;
-                command.Parameters.Add(Param_NameEnglish, OleDbType.VarChar, 0, Field_NameEnglish).Value = userGroupRecord.NameCurrentLanguage;
-                command.Parameters.Add(Param_NameSpanish, OleDbType.VarChar, 0, Field_NameSpanish).Value = userGroupRecord.NameCurrentLanguage;
+                command.Parameters.Add(Param_Name, OleDbType.VarChar, 0, Field_Name).Value = userGroupRecord.Name;
+                command.Parameters.Add(Param_NameEnglish, OleDbType.VarChar, 0, Field_NameEnglish).Value = userGroupRecord.NameEnglish;
+                command.Parameters.Add(Param_NameSpanish, OleDbType.VarChar, 0, Field_NameSpanish).Value = userGroupRecord.NameSpanish;
                 command.Parameters.Add(Param_ID, OleDbType.Integer, 0, Field_ID).Value = userGroupRecord.Id;
                 command.ExecuteNonQuery();
                 trans.Commit();
@@ -178,6 +179,7 @@ namespace Melrevio.ARMLib.Data
                     Common.Common.ShowError(
                         Common.Properties.Resources.Melrevio_ARM_DBDelError + Table_UserGroup,
                         exc);
+                    return false;
                 };
 
                 return true;
@@ -322,17 +324,24 @@ namespace Melrevio.ARMLib.Data
             {
                 case CommandType.CommandTypeSelect: break;
                 case CommandType.CommandTypeInsert:
+                    {
+                        command.Parameters.Add(Param_ID, OleDbType.Integer, 0, Field_ID.Split('.')[1].Trim('[', ']'));
+                        command.Parameters.Add(Param_Name, OleDbType.VarChar, 0, Field_Name.Split('.')[1].Trim('[', ']'));
+                        command.Parameters.Add(Param_NameEnglish, OleDbType.VarChar, 0, Field_NameEnglish.Split('.')[1].Trim('[', ']'));
+                        command.Parameters.Add(Param_NameSpanish, OleDbType.VarChar, 0, Field_NameSpanish.Split('.')[1].Trim('[', ']'));
+                        break;
+                    };
                 case CommandType.CommandTypeUpdate:
                     {
-                        command.Parameters.Add(Param_ID, OleDbType.Integer, 0, Field_ID.Split('.')[1]);
-                        command.Parameters.Add(Param_Name, OleDbType.VarChar, 0, Field_Name.Split('.')[1]);
-                        command.Parameters.Add(Param_NameEnglish, OleDbType.VarChar, 0, Field_NameEnglish.Split('.')[1]);
-                        command.Parameters.Add(Param_NameSpanish, OleDbType.VarChar, 0, Field_NameSpanish.Split('.')[1]);
+                        command.Parameters.Add(Param_Name, OleDbType.VarChar, 0, Field_Name.Split('.')[1].Trim('[', ']'));
+                        command.Parameters.Add(Param_NameEnglish, OleDbType.VarChar, 0, Field_NameEnglish.Split('.')[1].Trim('[', ']'));
+                        command.Parameters.Add(Param_NameSpanish, OleDbType.VarChar, 0, Field_NameSpanish.Split('.')[1].Trim('[', ']'));
+                        command.Parameters.Add(Param_ID, OleDbType.Integer, 0, Field_ID.Split('.')[1].Trim('[', ']'));
                         break;
                     };
                 case CommandType.CommandTypeDelete:
                     {
-                        command.Parameters.Add(Param_ID, OleDbType.Integer, 0, Field_ID.Split('.')[1]);
+                        command.Parameters.Add(Param_ID, OleDbType.Integer, 0, Field_ID.Split('.')[1].Trim('[', ']'));
                         break;
                     };
             }
