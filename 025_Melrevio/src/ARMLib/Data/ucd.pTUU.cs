@@ -335,7 +335,7 @@ namespace Melrevio.ARMLib.Data
         {
             var list = new List<GroupRightsRecord>();
             for (var j = 0; j < MaxRightGroups; j++)
-                list.Add(new GroupRightsRecord(1, RightGroupNames[j]));
+                list.Add(new GroupRightsRecord(j + 1, RightGroupNames[j]));
             return list.ToArray();
         }
 
