@@ -211,7 +211,7 @@ namespace Melrevio.ARMLib.Discretes.BlockStates
                         foreach (var bl in Leds)
                         {
                             if (bl.BufferType == BitBufferType.MatrixOut)
-                                bl.Value = (data[index + (bl.BitNumber / 8)] & (1 << (bl.BitNumber % 8))) > 0;
+                                bl.Value = (data[index + ((bl.BlockAddress - 1) << 2) + (bl.BitNumber / 8)] & (1 << (bl.BitNumber % 8))) > 0;
                         }
                         break;
                 }
