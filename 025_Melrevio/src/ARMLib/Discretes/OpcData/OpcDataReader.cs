@@ -198,7 +198,7 @@ namespace Melrevio.ARMLib.Discretes.OpcData
         {
             // The memory read is restarted only when a new data type widens the requested span; a
             // second subscriber for a type that is already read only adds its handler.
-            if ((OpcType & opcDataType) == 0)
+            if ((opcDataType & ~OpcType) != 0)
             {
                 OpcType |= opcDataType;
                 Stop();
@@ -221,11 +221,12 @@ namespace Melrevio.ARMLib.Discretes.OpcData
             {
                 DataReadHandler -= sub.Delegate;
                 RegisteredSubscribers.Remove(sub);
-                // The bit is cleared only when no remaining subscriber asks for exactly the same
-                // type value; when none remain, reading stops and is not restarted.
-                if (RegisteredSubscribers.All(s => (s.OpcType != sub.OpcType)))
+                // Only the bits that no remaining subscriber asks for are cleared; when none
+                // remain, reading stops and is not restarted.
+                var stillNeeded = RegisteredSubscribers.Aggregate(OpcDataType.None, (acc, s) => acc | s.OpcType);
+                if ((sub.OpcType & ~stillNeeded) != 0)
                 {
-                    OpcType &= ~sub.OpcType;
+                    OpcType &= ~(sub.OpcType & ~stillNeeded);
                     Stop();
                     if (RegisteredSubscribers.Any())
                     {
