@@ -169,8 +169,8 @@ namespace Melrevio.ARMLib.Engine
 
         public void RunEventsReader()
         { 
-            // Each timer tick runs RequestRegistratorEvents on a thread-pool thread that may block
-            // up to RequestEventsTimeout seconds, so ticks every 15 s can pile up; later ticks
+            // Each timer tick runs RequestRegistratorEvents on a thread-pool thread that blocks up
+            // to RequestEventsTimeout seconds only while a started refresh runs; later ticks
             // return early while _regRequestSend is true.
             _timerEventsReader = new Timer(RequestRegistratorEvents, null, 1000, 15000);
         }
@@ -404,8 +404,8 @@ namespace Melrevio.ARMLib.Engine
             var trmnl = terminal as Terminals.TerminalE3.Terminal;
             if (trmnl == null) return;
 
-            // Unlike the config-loaded path, there is no null check on Registrator here.
-            if ((CZGVersion)trmnl.tcpConnection.ServVersion >= new CZGVersion(3, 0, 0, 0))
+            // As in the config-loaded path, a terminal without a registrator is skipped.
+            if ((CZGVersion)trmnl.tcpConnection.ServVersion >= new CZGVersion(3, 0, 0, 0) && trmnl.Registrator != null)
                 trmnl.Registrator.ProcessDoneHandler += Registrator_ProcessDoneHandler;
             
             OnConfigUpdated(terminal);
@@ -506,7 +506,7 @@ namespace Melrevio.ARMLib.Engine
 
             // Key event for new event requests
             // Запуск автоматического обновления следующих записей
-            if (_regRequestSend)
+            if (!_regRequestSend)
                 _requestReadEvents.Set();
         }
 
@@ -552,6 +552,10 @@ namespace Melrevio.ARMLib.Engine
                 DebugManager.AppendDebugMessageWithLevel(Properties.Resources.BaseApplication_RequestRegistratorEvents_Ошибка_при_запросе_регистратора_, e,
                     DebugLevel.OscillMessage);
             }
+
+            // No refresh was started, so there is nothing to wait for.
+            if (!_regRequestSend)
+                return;
 
             // permanent checks timeout events 
             var timeoutTimer = new Timer(RequestEventsTimeoutTimerMethod, null, 0, 3000);
