@@ -190,11 +190,11 @@ namespace Melrevio.ARMLib.FileManager
             switch (operation)
             {
                 case FileOperationType.Send:
-                    // The local destination file supplies both the name under c:\tmp\ and the
-                    // FileInfoObject that is read at this moment, so destfile must exist when the
-                    // task is queued.
+                    // The destination file name gives the name under c:\tmp\, and the local source
+                    // file supplies the FileInfoObject that is read at this moment, so sourcefile
+                    // must exist when the task is queued.
                     task.TmpFileName = TmpPath + IOPath.GetFileName(destfile);
-                    task.TmpFileNameFileInfoObject = FileInfoObject.FromFile(destfile);
+                    task.TmpFileNameFileInfoObject = FileInfoObject.FromFile(sourcefile);
                     break;
                 case FileOperationType.Recieve:
                     // Received files are first placed in the terminal's temp config directory,
@@ -520,9 +520,12 @@ namespace Melrevio.ARMLib.FileManager
                                         }
                                         catch (Exception ex)
                                         {
-                                            // A copy failure is shown to the user, but the task is
-                                            // still marked Done with FileOperationDone below.
+                                            // A copy failure is shown to the user, and the task is
+                                            // marked as failed.
                                             Common.Common.ShowError(ex.Message);
+                                            task.State = FileState.Error;
+                                            task.CompleteCode = FileCompleteCode.FileOperationError;
+                                            break;
                                         }
                                     }
                                     else
