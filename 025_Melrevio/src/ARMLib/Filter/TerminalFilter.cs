@@ -123,8 +123,8 @@ namespace Melrevio.ARMLib.Filter
 
         private void TimeOutMethod(object state)
         {
-            // If no connection answered at all, the timeout completes nothing.
-            if (_count < 1)
+            // If every connection has already answered, completion was raised there.
+            if ((_tcpConnections != null) && (_count >= _tcpConnections.Count))
                 return;
             OnTerminalInfoComplete(new EventArgs());
         }
@@ -159,7 +159,7 @@ namespace Melrevio.ARMLib.Filter
                     }
             }
             // Once every connection has answered the event fires and the timer is dropped; the
-            // timer may still fire afterwards and raise the event twice.
+            // timer may still fire afterwards, but then raises nothing.
             if ((_tcpConnections == null) || (_count >= _tcpConnections.Count))
             {
                 OnTerminalInfoComplete(new EventArgs());
