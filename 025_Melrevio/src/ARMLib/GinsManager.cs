@@ -27,6 +27,11 @@ namespace Melrevio.ARMLib
         /// </summary>
         private readonly Dictionary<string, VariablePack> handlers = new Dictionary<string, VariablePack>();
 
+        /// <summary>
+        /// Items subscribed by the settings request, kept so Stop can remove all of them.
+        /// </summary>
+        private List<ConfigElem> settingsItems;
+
         public GinsManager(TerminalE1 owner)
         {
             Owner = owner;
@@ -47,9 +52,10 @@ namespace Melrevio.ARMLib
             if (handlers.ContainsKey(GetsettingsName))
                 Stop(GetsettingsName);
 
-            // Only items[0] is stored for later Close, while every item in the list is subscribed;
+            // items[0] is stored in the pack and the whole list is kept for later removal;
             // an empty list throws here.
             handlers[GetsettingsName] = new VariablePack(GetId(), delegat, items[0]);
+            settingsItems = new List<ConfigElem>(items);
             // Settings are read once (period 0), not polled.
             RunForAllSubItems(items, true, handlers[GetsettingsName].Id, delegat);
         }
@@ -128,7 +134,8 @@ namespace Melrevio.ARMLib
             {
                 // Unsubscribe before removing the entry, because Close needs the pack's id and
                 // delegate.
-                Close(handlers[title]);
+                if (title == GetsettingsName) CloseSettings(handlers[title]);
+                else Close(handlers[title]);
                 handlers.Remove(title);
             }
         }
@@ -183,8 +190,17 @@ namespace Melrevio.ARMLib
         {
             if (variablePack == null || variablePack.Item == null) return;
 
-            // Iterates over the element's children even when it has a group GIN; in that case the
-            // same group GIN is removed once per child.
+            // A header with a group GIN was subscribed once as a group by Run, so it is removed
+            // once here.
+            GIN groupGin = (variablePack.Item as BaseHeader)?.GroupGin;
+            if (groupGin != null)
+            {
+                Owner.GINDataReader.Remove(
+                    new GinDataManager.VariableInfo(groupGin, variablePack.Item.IsSetting ? Owner.ConfigUpdatePeriod * 1000 : Owner.TerminalMeasuresPeriod), variablePack.Delegate,
+                    variablePack.Id);
+                return;
+            }
+
             foreach (var el in variablePack.Item.Items)
             {
                 GIN gin = (variablePack.Item as BaseHeader)?.GroupGin;
@@ -232,6 +248,24 @@ namespace Melrevio.ARMLib
                     new GinDataManager.VariableInfo(gin, period),
                     variablePack.Delegate, variablePack.Id);
             }
+        }
+
+        /// <summary>
+        /// Removes every settings item subscribed once (period 0) by Start(items, delegat).
+        /// </summary>
+        private void CloseSettings(VariablePack variablePack)
+        {
+            if (variablePack == null || settingsItems == null) return;
+
+            foreach (var ce in settingsItems)
+            {
+                GIN gin = ce is AnalogChanelString ? (ce as AnalogChanelString).Gin : ce is AnalogValueString ? (ce as AnalogValueString).Gin : ce is BaseHeader ? (ce as BaseHeader).GroupGin : null;
+                if (gin == null) continue;
+
+                Owner.GINDataReader.Remove(new GinDataManager.VariableInfo(gin, 0), variablePack.Delegate, variablePack.Id);
+            }
+
+            settingsItems = null;
         }
 
         /// <summary>
