@@ -145,7 +145,7 @@ namespace Melrevio.ARMLib.MemoryMap
             // One buffer holds up to three names separated by NUL characters; RemoveEmptyEntries
             // drops padding, so an all-padding name yields no entries.
             var names = TerminalEncoding.GetString(array, offset + sizeof (short), anInput.NameLength*2).Split(new[] {"\0"}, StringSplitOptions.RemoveEmptyEntries);
-            anInput.RuName = names[0];
+            anInput.RuName = names.Length > 0 ? names[0] : string.Empty;
             // English and Spanish names are used only from description buffer version 1; older
             // buffers hold just the Russian name.
             if ((names.Length > 1) && (Terminal.MapMeasurements.ConfigDescription.DescriptionBuffersVersion >= 1))
