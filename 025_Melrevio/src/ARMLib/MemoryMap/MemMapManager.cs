@@ -340,7 +340,6 @@ namespace Melrevio.ARMLib.MemoryMap
 							_memoryBlocks.Clear();
 							for (int i = 0; i < _terminal.Config.LZGConfig.ARMCodeLibMap.CodeBlocksCount; i++)
 								_memoryBlocks.Add(_terminal.Config.LZGConfig.ARMCodeLibMap.GetCodeBlock(i));
-							MemMapInitialized = true;
 							// Размеры блоков данных для версий ниже 4.1
 							_opcServerDateTimeBlockSize = 4;
 							_opcServerIMOSBlockSize = 16;
@@ -349,6 +348,7 @@ namespace Melrevio.ARMLib.MemoryMap
 							_opcServerOutMatrSize = 24;
 							_opcServerPSWSize = 4;
 							_opcServerPrcBlockSize = 16;
+							MemMapInitialized = true;
 						}
 					}
 				}
@@ -374,10 +374,13 @@ namespace Melrevio.ARMLib.MemoryMap
 				case MemMapHeaderClientID:
 					{
 						byte[] d = data.ToArray();
-						// Replies shorter than 12 bytes are ignored without calling HandleError,
-						// so no error event is raised and the map read stops here.
+						// Replies shorter than 12 bytes are reported through HandleError,
+						// and the map read stops here.
 						if (d.Length < 12)
+						{
+							HandleError(data, memreaderinfo, clientid);
 							break;
+						}
 						Header.Version = BitConverter.ToUInt32(d, 4);
 						Header.CountRecord = BitConverter.ToUInt16(d, 8);
 						Header.SizeRecord = BitConverter.ToUInt16(d, 10);
@@ -408,6 +411,7 @@ namespace Melrevio.ARMLib.MemoryMap
 								offset += sizeBlock;
 							}
 
+							ErrorMap = false;
 							MemMapInitialized = true;
 						}
 						break;
