@@ -405,12 +405,12 @@ namespace Melrevio.ARMLib.MemoryMap
                 int vectorSize = 0;
                 var vector = new ProtectVectorInfo {Owner = prot, VectorIndex = BitConverter.ToInt16(data.ToArray(), vectorsOffset), VectorNameLen = BitConverter.ToInt16(data.ToArray(), vectorsOffset + 2)};
                 names = TerminalEncoding.GetString(data.ToArray(), vectorsOffset + 4, vector.VectorNameLen * 2).Split(new[] { "\0" }, StringSplitOptions.RemoveEmptyEntries);
-                // Vectors never set a Spanish name here, so VectorName can return null in Spanish
-                // mode.
+                // A missing Spanish vector name falls back to English.
                 if (names.Any())
                 {
                     vector.VectorRuName =  names[0];
                     vector.VectorEnName = names.Length > 1 ? names[1] : names[0];
+                    vector.VectorEsName = names.Length > 2 ? names[2] : vector.VectorEnName;
                 }
                 vector.VectorNominal = BitConverter.ToSingle(data.ToArray(), vectorsOffset + ( 2+ vector.VectorNameLen)*2);
                 vector.VectorTransformation = BitConverter.ToSingle(data.ToArray(), vectorsOffset + (4 + vector.VectorNameLen) * 2);
@@ -432,11 +432,13 @@ namespace Melrevio.ARMLib.MemoryMap
                 int outSize = 0;
                 var output = new ProtectOutputInfo {Owner = prot, BitIndex = BitConverter.ToInt16(data.ToArray(), outsOffset), NameLen = BitConverter.ToInt16(data.ToArray(), outsOffset + 2)};
                 names = TerminalEncoding.GetString(data.ToArray(), outsOffset + 4, output.NameLen * 2).Split(new[] { "\0" }, StringSplitOptions.RemoveEmptyEntries);
-                // No empty check: a name buffer with no text throws IndexOutOfRangeException and
-                // stops the whole parse.
-                output.RuName = names[0];
-                output.EnName = names.Length > 1 ? names[1] : names[0];
-                output.EsName = names.Length > 2 ? names[2] : output.EnName;
+                // A name buffer with no text leaves the output names unset.
+                if (names.Any())
+                {
+                    output.RuName = names[0];
+                    output.EnName = names.Length > 1 ? names[1] : names[0];
+                    output.EsName = names.Length > 2 ? names[2] : output.EnName;
+                }
                 outSize = 2 + output.NameLen;
                 if (descriptionBuffersVersion >= 2)
                 {
@@ -485,9 +487,12 @@ namespace Melrevio.ARMLib.MemoryMap
                 int diginSize = 0;
                 var diginput = new ProtectDigitInputInfo {Owner = prot, ImosIndex = BitConverter.ToInt16(data.ToArray(), diginOffset), NameLen = BitConverter.ToInt16(data.ToArray(), diginOffset + 2)};
                 names = TerminalEncoding.GetString(data.ToArray(), diginOffset + 4, diginput.NameLen * 2).Split(new[] { "\0" }, StringSplitOptions.RemoveEmptyEntries);
-                diginput.RuName = names[0];
-                diginput.EnName = names.Length > 1 ? names[1] : names[0];
-                diginput.EsName = names.Length > 2 ? names[2] : diginput.EnName;
+                if (names.Any())
+                {
+                    diginput.RuName = names[0];
+                    diginput.EnName = names.Length > 1 ? names[1] : names[0];
+                    diginput.EsName = names.Length > 2 ? names[2] : diginput.EnName;
+                }
                 diginSize = 2 + diginput.NameLen;
                 if (descriptionBuffersVersion >= 2)
                 {
