@@ -228,12 +228,18 @@ namespace Melrevio.ARMLib.MemoryMap
       // Timer callbacks run on pool threads that do not inherit the UI culture, so it is set again
       // on every tick.
       Thread.CurrentThread.CurrentUICulture = this._lang;
-      this.Terminal.MemoryReader.Add(new MemReaderInfo(this._lzgMemoryBlockSystemInfo.Address, this._lzgMemoryBlockSystemInfo.Size), this, sysInfoID);
+      var terminal = this.Terminal;
+      if (terminal == null)
+      {
+        return;
+      }
+
+      terminal.MemoryReader.Add(new MemReaderInfo(this._lzgMemoryBlockSystemInfo.Address, this._lzgMemoryBlockSystemInfo.Size), this, sysInfoID);
       // The transceiver state is requested only for UPASK clients whose config has a transceiver
       // block; otherwise only the system info block is polled.
-      if (this.Terminal.Config91 != null && this.Terminal.Config91.BlockList != null && this.Terminal.Config91.BlockList.TransceiverBlock != null && this.Terminal.Config91.Client.IsUPASK)
+      if (terminal.Config91 != null && terminal.Config91.BlockList != null && terminal.Config91.BlockList.TransceiverBlock != null && terminal.Config91.Client.IsUPASK)
       {
-        this.Terminal.MemoryReader.Add(new MemReaderInfo(this._lzgMemoryBlockTrancieverBlockState.Address, this._lzgMemoryBlockTrancieverBlockState.Size), this, upaskStateID);
+        terminal.MemoryReader.Add(new MemReaderInfo(this._lzgMemoryBlockTrancieverBlockState.Address, this._lzgMemoryBlockTrancieverBlockState.Size), this, upaskStateID);
       }
     }
 
