@@ -195,6 +195,7 @@ namespace Melrevio.ARMLib.MemoryMap
 
             foreach (var sub in mrinfo.Subscribers.Keys.ToArray())
             {
+                if (!mrinfo.Subscribers.ContainsKey(sub)) continue;
                 sub.Handle(data, mrinfo, mrinfo.Subscribers[sub]);
             }
 
@@ -215,6 +216,7 @@ namespace Melrevio.ARMLib.MemoryMap
 
             foreach (var sub in mrinfo.Subscribers.Keys.ToArray())
             {
+                if (!mrinfo.Subscribers.ContainsKey(sub)) continue;
                 sub.HandleError(data, mrinfo, mrinfo.Subscribers[sub]);
             }
 
