@@ -74,9 +74,9 @@ namespace Melrevio.ARMLib.OscillFS
             IsCalc = reader.ReadBool(OMPSectionName, IsCalcKeyName, false);
             ErrCode = reader.ReadInt(OMPSectionName, ErrCodeKeyName, 0);
             NProtectCzg = reader.ReadInt(OMPSectionName, NProtectKeyName, 0);
-            // NProtectCzg is 1-based. Zero (the default when the key is absent) passes this check
-            // and then indexes -1, which throws.
-            if (NProtectCzg - 1 >= _terminal.Config91.ProtectList.Count)
+            // NProtectCzg is 1-based. Zero (the default when the key is absent) leaves the lists
+            // empty, like a number beyond the protection list.
+            if (NProtectCzg < 1 || NProtectCzg - 1 >= _terminal.Config91.ProtectList.Count)
                 return;
             var prot = _terminal.Config91.ProtectList[NProtectCzg - 1];
 
