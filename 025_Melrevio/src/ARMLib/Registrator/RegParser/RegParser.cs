@@ -677,6 +677,7 @@ namespace Melrevio.ARMLib.Registrator.RegParser
         {
             try
             {
+                Header.next_pos = nextpos;
                 using (var fs = new FileStream(_reg_file, FileMode.Open, FileAccess.ReadWrite))
                 {
                     fs.Seek(4, SeekOrigin.Begin);
