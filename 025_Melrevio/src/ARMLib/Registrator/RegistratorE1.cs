@@ -51,7 +51,29 @@ namespace Melrevio.ARMLib.Registrator
                 var name = new AssemblyName(assemblyName).Name;
                 if (name != "mscorlib" && name != "System" && name != typeof(BE2704Events).Assembly.GetName().Name)
                     throw new SerializationException(typeName);
-                return null;
+                Type type = Type.GetType(typeName + ", " + assemblyName, false);
+                if (type == null || !IsAllowed(type))
+                    throw new SerializationException(typeName);
+                return type;
+            }
+
+            private static bool IsAllowed(Type type)
+            {
+                if (type.IsArray)
+                    return IsAllowed(type.GetElementType());
+                if (type.Assembly == typeof(BE2704Events).Assembly)
+                    return true;
+                if (type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(DateTime)
+                    || type == typeof(decimal) || type == typeof(TimeSpan) || type == typeof(Guid))
+                    return true;
+                if (type.IsGenericType && (type.Namespace == "System.Collections.Generic" || type.GetGenericTypeDefinition() == typeof(Nullable<>)))
+                {
+                    foreach (Type arg in type.GetGenericArguments())
+                        if (!IsAllowed(arg))
+                            return false;
+                    return true;
+                }
+                return false;
             }
         }
     }
