@@ -75,6 +75,7 @@ namespace Melrevio.ARMLib.Switch
                 {
                     this.m_Terminal = value;
                     this.m_DeviceSwitches.Clear();
+                    this.MaxCountPoints = 10;
 
                     if (this.CompleteHandler != null)
                     {
