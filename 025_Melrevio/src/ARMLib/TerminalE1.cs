@@ -338,8 +338,8 @@ namespace Melrevio.ARMLib
                                     // the old value where it was not changed.
                                     if(item.Count()==2)
                                     {
-                                        if(first.NewValue.Count<1)
-                                            first.NewValue.Add(null);
+                                        if(first.NewValue.Count<2)
+                                            first.NewValue.AddRange(Enumerable.Repeat<Object>(null,2-first.NewValue.Count));
                                         if(first.OnlyFirst)
                                             first.NewValue[0] = first.IsChanged ? first.NewValue[0] : first.Value1;
                                         else if(first.OnlySecond)
