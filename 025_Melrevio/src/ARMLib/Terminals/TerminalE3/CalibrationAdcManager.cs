@@ -250,6 +250,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
                     {
                         if (IsAdcMode)
                             CoeffsViewModel.ReleaseBuffer();
+                        IsAdcMode = false;
 
                         OnAdcManagerStatusChanged(AdcManagerStatusCode.TagsWrited);
                         return;
