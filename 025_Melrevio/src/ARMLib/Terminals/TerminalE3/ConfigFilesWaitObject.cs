@@ -91,7 +91,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
 				if (filetask.SourceFileName == _terminal.FullLzgName) _current |= WaitFiles.LzgFile;
 				if (filetask.SourceFileName == _terminal.FullLzgXmlName) _current |= WaitFiles.LzgXmlFile;
 				if (filetask.SourceFileName == _terminal.FullRsxXmlName) _current |= WaitFiles.RsxXmlFile;
-				if (_terminal.fileManager.Terminal_ != null && _terminal.fileManager.Terminal_.TerminalInfo != null && CZGVersion.TryParse(_terminal.fileManager.Terminal_.TerminalInfo.CVER_, out version) && version >= "4.0.3.0") _current |= WaitFiles.DzgFile;
+				if (_terminal.fileManager.Terminal_ != null && _terminal.fileManager.Terminal_.TerminalInfo != null && CZGVersion.TryParse(_terminal.fileManager.Terminal_.TerminalInfo.CVER_, out version) && version >= "4.0.3.0") _current |= _waitObjects & WaitFiles.DzgFile;
 				else if (filetask.SourceFileName == _terminal.FullDzgName) {
 				    if (_terminal.DzgFileExistsInTerminal)
 				    {
@@ -131,7 +131,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
 				// expected set.
 				if (filetask.SourceFileName == _terminal.FullRsxXmlName) _terminal.CheckRsxFileName(filetask, 3038, ref _current, ref _waitObjects);
 				// Same version rule as in HandleError: newer firmware always marks Dzg as arrived.
-				if (_terminal.fileManager.Terminal_ != null && _terminal.fileManager.Terminal_.TerminalInfo != null && CZGVersion.TryParse(_terminal.fileManager.Terminal_.TerminalInfo.CVER_, out version) && version >= "4.0.3.0") _current |= WaitFiles.DzgFile;
+				if (_terminal.fileManager.Terminal_ != null && _terminal.fileManager.Terminal_.TerminalInfo != null && CZGVersion.TryParse(_terminal.fileManager.Terminal_.TerminalInfo.CVER_, out version) && version >= "4.0.3.0") _current |= _waitObjects & WaitFiles.DzgFile;
 				else if (filetask.SourceFileName == _terminal.FullDzgName) {
 					if (_terminal.DzgFileExistsInTerminal)
 				    {
