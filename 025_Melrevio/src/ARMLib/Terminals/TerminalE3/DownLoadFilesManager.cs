@@ -56,7 +56,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
 
             // Checked on every callback, so the event can fire again for each later callback once
             // all are received.
-            if (_files.Keys.All(@file => _filesRecived.Contains(@file)))
+            if (_files.Keys.All(@file => _filesRecived.Contains(@file.Trim())))
                 OnLoadComplete(EventArgs.Empty);
         }
 
