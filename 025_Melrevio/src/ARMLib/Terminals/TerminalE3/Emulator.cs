@@ -139,8 +139,8 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
 
         /// <summary>
         /// This becomes true when a detection read finds a nonzero flag word or an autotest start
-        /// is acknowledged. It becomes false only when an end flag write is acknowledged, or in the
-        /// autotest check.
+        /// is acknowledged. It becomes false when an end flag write is acknowledged, or when the
+        /// IMOS detection read or the autotest check reads zero.
         /// </summary>
         private bool _emulationFlag = false;
 
@@ -1039,10 +1039,9 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
             switch (clientid)
             {
                 case CheckEmulIMOSFlagClientID:
-                    // Here _emulationFlag is OR-ed, so once it is set it stays true until an end
-                    // flag write is acknowledged. A later detection then reports the mode again
-                    // even if the terminal word reads zero.
-                    _emulationFlag = (_emulationFlag || BitConverter.ToUInt16(data.ToArray(), 4) != 0);          
+                    // Here _emulationFlag is assigned from the terminal word, so a zero read
+                    // clears any earlier state before the logic flag is checked.
+                    _emulationFlag = BitConverter.ToUInt16(data.ToArray(), 4) != 0;
                     if (_emulationFlag)
                     {
                         _emulationMode = EmulatorResult.EmulationImos;
@@ -1288,9 +1287,9 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
         /// <param name="clientid">Имя считанного буфера</param>
         void ISubscriber.HandleError(List<byte> data, MemReaderInfo memreaderinfo, int clientid)
         {
-            // Only detection reads and the settings group read raise an event on failure. An
-            // InOutProtect failure is ignored, and any other buffer read failure raises nothing.
-            // In both cases its wait flag is never set, so the read step never completes.
+            // Detection reads and every buffer read of ReadLogicBuffers raise an event on
+            // failure, so the caller is told instead of waiting for a read step that never
+            // completes.
             switch (clientid)
             {
                 case CheckEmulIMOSFlagClientID:
@@ -1299,9 +1298,19 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
                 case CheckEmulLogicFlagClientID:
                 case SettingsGroupBufferID:
                 case CheckEmulLogicFlagClientForAutotestID:
-                    OnEmulatorCommand(EmulatorResult.EmulationLogicError);
-                    break;
                 case InOutProtectClientID:
+                case VXNBufferClientID:
+                case VXNFlexBufferClientID:
+                case ServiceBufferClientID:
+                case KeybdBufferClientID:
+                case SwitchBufferClientID:
+                case PermMatrixBufferClientID:
+                case SmvPropertiesBufferID:
+                case DspStatesBufferID:
+                case SsfStatesBufferID:
+                case SwitchResBufferID:
+                case VirtualInputReadyBufferID:
+                    OnEmulatorCommand(EmulatorResult.EmulationLogicError);
                     break;
             }
         }
@@ -1397,14 +1406,14 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
                 // that order and skips absent ones, so a missing block does not stop the chain.
                 case WriteEndRecCircBufferID:
                     List<byte> l3 = new List<byte>();
-                    // The Save values are added to l3 before it is known whether the I/O block is
-                    // written. The VXN and later branches add to the same list, so in those
-                    // branches the I/O values come before the other buffer's data.
-                    foreach (ushort b in m_InOutProtSaveBuffer)
-                        l3.AddRange(BitConverter.GetBytes(b));
-
+                    // The Save values are added to l3 only when the I/O block is written, so the
+                    // VXN and later branches start from an empty list.
                     if (m_lzgMemoryBlockInOutProtBufferWrite != null && m_lzgMemoryBlockInOutProtBufferWrite.Size > 0)
+                    {
+                        foreach (ushort b in m_InOutProtSaveBuffer)
+                            l3.AddRange(BitConverter.GetBytes(b));
                         _term.MemoryWriter.Add(new MemWriterInfo(m_lzgMemoryBlockInOutProtBufferWrite.Address, m_lzgMemoryBlockInOutProtBufferWrite.Size, l3, 0), this, WriteEndInOutBufferID);
+                    }
                     else if (m_lzgMemoryBlockVXNBuffer != null && m_lzgMemoryBlockVXNBuffer.Size > 0)
                     {
                         foreach (ushort b in m_VXNSaveBuffer)
