@@ -207,9 +207,8 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
 			}
 
 			Current |= ReportWaitType.DspIdleTimes;
-			// This uses an ordering comparison rather than the bitmask test used in the other
-			// handlers.
-			if (Current >= WaitObjects)
+			// Fires only when every expected flag is set, as in the other handlers.
+			if ((Current & WaitObjects) == WaitObjects)
 			{
 				Done = true;
 				OnWaitComplete();
@@ -371,8 +370,9 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
 						// The value starts right after the address, at byte 4.
 						MinDspTime = Utils.ByteArrayToUShort(data, 4);
 						DspIdleTimes.Add(MinDspTime);
-						Current |= ReportWaitType.MinDspIdle;
 					}
+
+					Current |= ReportWaitType.MinDspIdle;
 
 					break;
 
