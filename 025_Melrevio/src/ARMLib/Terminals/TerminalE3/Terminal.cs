@@ -862,7 +862,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
         public void UpdateIsCurrentInterfaceDisabledAndWriteEnable()
         {
             var cfg91 = Config91;
-            if (cfg91 != null && TerminalInfo != null)
+            if (cfg91 != null && TerminalInfo != null && cfg91.InterfaceList.Count > TerminalInfo.PORT_TYPE)
             {
                 var configIface = cfg91.InterfaceList[TerminalInfo.PORT_TYPE];
                 var isProtocolForCurrIfaceDisabled = false;
@@ -2138,7 +2138,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
 
                 if (fileManager.Terminal_ != null && fileManager.Terminal_.TerminalInfo != null &&
                     ((CZGVersion.TryParse(fileManager.Terminal_.TerminalInfo.CVER_, out var cfgVersion) && cfgVersion >= "4.0.3.0")
-                    || string.IsNullOrEmpty(fileManager.Terminal_.TerminalInfo.CVER_.Trim())))
+                    || string.IsNullOrWhiteSpace(fileManager.Terminal_.TerminalInfo.CVER_)))
 
                         Current |= WaitFiles.DzgFile;
                     else if (task.SourceFileName == FullDzgName && DzgFileExistsInTerminal)
@@ -2516,7 +2516,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
                                 commandLine2 = string.Format("-n {0} {1} -p {3} -w \"{2} \" -f .", Path.GetFileName(resFile), version, tempDir, CZGLib.Features.ConfPass);
 
                             }
-                            else if (File.Exists(MnemoFileName) && Config91 != null)
+                            else if (File.Exists(mnemoFile) && Config91 != null)
                             {
                                 commandLine2 = $"-n {Path.GetFileName(resFile)} {version} -p {CZGLib.Features.ConfPass} -f {Path.GetFileName(czgFileName)} {Path.GetFileName(lzgFile)} {MnemoFileName}";
                             }
