@@ -145,7 +145,12 @@ namespace HFTProtocols.Classes
         public override void Disconnect()
         {
             if(sender != null && sender.Connected)
+            {
                 sender.Disconnect(false);
+                // A disconnected socket cannot Connect again, so a new one takes its place.
+                sender.Close();
+                InitConnnection(IpAddress.ToString(), Port);
+            }
         }
     }
 }
