@@ -127,9 +127,9 @@ namespace Melrevio.MnemoArt.MnemoSchemeDrawing
                             generatedSwitchElements.Add(fileName);
 
                             bool result = Crc32Helper.GetFileCRC(path, out crc32Value);
-                            // Dictionary.Add throws on a duplicate key, so a checksum that is
-                            // already present raises an exception here.
-                            if (result)
+                            // A checksum that is already present keeps the file it was first
+                            // registered with.
+                            if (result && !crcFiles.ContainsKey(crc32Value))
                                 crcFiles.Add(crc32Value,path);
                         }
                     }
