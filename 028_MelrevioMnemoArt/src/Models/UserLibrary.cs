@@ -38,7 +38,7 @@ namespace Melrevio.MnemoArt.Models
 			if (!File.Exists(filePath)) throw new FileNotFoundException();
 
 			// FileMode.Open fails if the file disappears after the Exists check.
-			using (var stream = new FileStream(filePath, FileMode.Open))
+			using (var stream = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.Read))
 			{
 				Load(stream);
 			}
@@ -98,8 +98,8 @@ namespace Melrevio.MnemoArt.Models
 		{
 			Elements.Clear();
 			// An empty document leaves the library empty. Element names not found in the registry
-			// come back as null and are still added to the list.
-			xDocument.Root.IfNotNull((XElement xRoot) => Elements.AddItems(xRoot.Elements().Select(LoadElement)));
+			// come back as null and are skipped.
+			xDocument.Root.IfNotNull((XElement xRoot) => Elements.AddItems(xRoot.Elements().Select(LoadElement).Where(x => x != null)));
 		}
 
 		private static MnemoSchemeElement LoadElement(XElement xElement)
@@ -284,8 +284,8 @@ namespace Melrevio.MnemoArt.Models
 				var xElements = new XElement("Elements");
 				xElement.Add(xElements);
 				// DialogElement children with an empty Tag are removed from the live object during
-				// save, not only left out of the XML. A null Tag here throws.
-				if (element is DialogElement) (element as DialogElement).Elements.RemoveAll(x => x.Tag.Equals(String.Empty));
+				// save, not only left out of the XML. A child with a null Tag is kept.
+				if (element is DialogElement) (element as DialogElement).Elements.RemoveAll(x => String.Empty.Equals(x.Tag));
 				foreach (var element2 in userElement.Elements)
 				{
 					xElements.Add(SaveElement(element2));
