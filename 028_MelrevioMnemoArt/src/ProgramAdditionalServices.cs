@@ -60,7 +60,9 @@ namespace Melrevio.MnemoArt
                 var czgFileName = archive.GetFiles(Features.AllCzgFilter).First<string>();
                 using (var stream = archive.OpenFile(czgFileName, FileMode.Open, FileAccess.Read))
                 {
-                    inputStream = archive.OpenFile("Mnemo.bmp", FileMode.Open, FileAccess.Read);
+                    inputStream = new MemoryStream();
+                    using (var bmpStream = archive.OpenFile("Mnemo.bmp", FileMode.Open, FileAccess.Read))
+                        bmpStream.CopyTo(inputStream);
                     document.Load(stream);
                     stream.Close();
                 }
@@ -78,6 +80,7 @@ namespace Melrevio.MnemoArt
                 {
                     using (var graphics = System.Drawing.Graphics.FromImage(resultBitmap))
                     {
+                        inputStream.Position = 0;
                         using (var backgroundBitmap = new Bitmap(inputStream))
                         {
                             // The background is drawn 40 pixels down, leaving the top strip of the
