@@ -99,6 +99,7 @@ namespace Melrevio.MnemoArt.SchemeElementVisuals.Decorators
             }
             else if (e.Key == Key.Escape)
             {
+                _textBox.Text = DecoratedElement.Text;
                 _textBoxAdorner.Visibility = Visibility.Collapsed;
                 DecoratedElement.Visibility = Visibility.Visible;
                 Selector.SetIsSelected(DecoratedElement, true);
