@@ -17,6 +17,7 @@ namespace Melrevio.MnemoArt.SchemeElementVisuals.Decorators
         private double _newX;
         private double _newY;
         private int _oldLength;
+        private double _angleRemainder;
         public LineVisual DecoratedVisual { get; set; }
 
         [Flags]
@@ -69,14 +70,17 @@ namespace Melrevio.MnemoArt.SchemeElementVisuals.Decorators
             else
             {
                 // dx divided by ActualHeight is treated as radians. For example, with dx 5 and
-                // height 100 the angle is 0.05 rad, which truncates to 2 degrees. The bottom
-                // handles turn the opposite way.
+                // height 100 the angle is 0.05 rad: 2 whole degrees are applied and the remaining
+                // 0.86 is carried into the next step. The bottom handles turn the opposite way.
                 var angle = dx/ActualHeight;
 
                 if (thumbType == ThumbType.Bottom)
                     angle = -angle;
 
-                var degrAngle = DecoratedVisual.RotationAngle + (int)(angle / Math.PI * 180);
+                var totalDegrees = angle / Math.PI * 180 + _angleRemainder;
+                var wholeDegrees = (int)totalDegrees;
+                _angleRemainder = totalDegrees - wholeDegrees;
+                var degrAngle = DecoratedVisual.RotationAngle + wholeDegrees;
 
                 // % keeps the angle's sign, so the stored value lies in the range -359..359.
                 var angleToStore = degrAngle%360;
@@ -91,6 +95,7 @@ namespace Melrevio.MnemoArt.SchemeElementVisuals.Decorators
             _newX = ((MnemoSchemeElement)DecoratedVisual.SchemeElement).X;
             _newY = ((MnemoSchemeElement)DecoratedVisual.SchemeElement).Y;
             _oldLength = (int) DecoratedVisual.Length;
+            _angleRemainder = 0;
         }
 
         private void topThumb_DragDelta(object sender, System.Windows.Controls.Primitives.DragDeltaEventArgs e)
