@@ -74,10 +74,12 @@ namespace Melrevio.MnemoArt.SchemeElementVisuals.Decorators
                 v = (int) (newHeight - DecoratedVisual.ElementHeight);
             }
                 
-            // Shift forces a square using the smaller side. h and v are not updated to match.
+            // Shift forces a square using the smaller side. h and v are updated to match.
             if (Keyboard.Modifiers == ModifierKeys.Shift)
             {
                 newHeight = newWidth = Math.Min(newWidth, newHeight);
+                h = (int) (newWidth - DecoratedVisual.ElementWidth);
+                v = (int) (newHeight - DecoratedVisual.ElementHeight);
             }
 
             bool widthIsCorrect = true;
