@@ -380,6 +380,7 @@ namespace Melrevio.MnemoArt.SchemeElementVisuals
             this.ElementName = elementDialog.ElementName;
             this.LocationX = elementDialog.LocationX;
             this.LocationY = elementDialog.LocationY;
+            this.FSize = elementDialog.FSize;
             this.Next = elementDialog.Next;
             this.Key1 = elementDialog.Key1;
             this.Key2 = elementDialog.Key2;
