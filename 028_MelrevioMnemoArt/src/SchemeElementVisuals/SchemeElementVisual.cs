@@ -259,13 +259,13 @@ namespace Melrevio.MnemoArt.SchemeElementVisuals
             {
                 newPoint.X = -rectS.X - vectorBL.X;
                 // rectE.Left is negative here, so the width shrinks by the part lying beyond the
-                // left edge.
-                newSize.Width += (float)(rectE.Left - vectorBL.X);
+                // allowed overhang past the left edge.
+                newSize.Width += (float)(rectE.Left + vectorBL.X);
             }
             if (rectE.Top < -vectorBL.Y)
             {
                 newPoint.Y = -rectS.Y - vectorBL.Y;
-                newSize.Height += (float)(rectE.Top - vectorBL.Y);
+                newSize.Height += (float)(rectE.Top + vectorBL.Y);
             }
             if (rectE.Right > SchemeElementVisualSelector.ViewModel.WCells)
                 newSize.Width += (float)(SchemeElementVisualSelector.ViewModel.WCells - rectE.Right);
