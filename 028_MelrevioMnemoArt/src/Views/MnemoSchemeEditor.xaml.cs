@@ -58,10 +58,10 @@ namespace Melrevio.MnemoArt.Views
             DataContext = _viewModel;
             _selectionRectangle = new Rectangle { Visibility = Visibility.Collapsed, Stroke = Brushes.Blue, StrokeThickness = 1};
             // Only runs when earlier editors have already filled the shared static copy buffer: if
-            // its first element belongs to the same configuration as the selector's current view
+            // its first element belongs to a different configuration than the selector's current view
             // model, the buffer is emptied. This check reads the selector's view model before line
             // 113 points it at this editor's view model.
-            if (_copiedMnemoSchemeElements.Any() && OwnerHelper.GetOwner<CzgConfig2>(_copiedMnemoSchemeElements[0]) == SchemeElementVisualSelector.ViewModel.MnemoSchemeElements.CzgConfig)
+            if (_copiedMnemoSchemeElements.Any() && OwnerHelper.GetOwner<CzgConfig2>(_copiedMnemoSchemeElements[0]) != SchemeElementVisualSelector.ViewModel.MnemoSchemeElements.CzgConfig)
                 _copiedMnemoSchemeElements.Clear();
             selectionCanvas.Children.Add(_selectionRectangle);
             SchemeElementVisualSelector.ViewModel = _viewModel;
