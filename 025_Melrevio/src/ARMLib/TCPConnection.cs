@@ -336,6 +336,9 @@ namespace Melrevio.ARMLib
                     Close();
                     return;
                 }
+                DebugManager.AppendDebugMessageWithLevel(Resources.TCPConnection_Recieve_Error + Environment.NewLine + se.Message + Environment.NewLine + se.StackTrace, DebugLevel.ServerMessage);
+                m_CurrentCount = 0;
+                receiveInProgress.Set();
             }
             catch (Exception ex)
             {

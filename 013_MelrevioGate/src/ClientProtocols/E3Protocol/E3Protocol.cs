@@ -207,6 +207,13 @@ namespace Melrevio.Gate.ClientProtocols.E3Protocol
                 var code = soc.SocketErrorCode;
                 if (code == SocketError.ConnectionAborted || code == SocketError.ConnectionReset || code == SocketError.ConnectionRefused)
                     OnDisconnect(new DisconnectEventArgs(soc));
+                else
+                {
+                    Gate.Log.ErrorException(
+                        Resources.E3Protocol_RecieveCallback_Err + Environment.NewLine + soc.Message + Environment.NewLine + soc.StackTrace, soc);
+                    CurrentCount = 0;
+                    receiveInProgress.Set();
+                }
             }
             catch (Exception ex)
             {
