@@ -428,7 +428,7 @@ namespace Melrevio.CzgServices.Reports_v6
             get
             {
                 // Parameter 3 is read only when there are more than nine extra parameters, the
-                // same guard VerCore7100_analog uses for the base addresses in parameters 9 to 11.
+                // same guard VerCore7100_analog uses for the base address in parameter 9.
                 if (_config.EthernetProtocols.Iec104 != null && _config.EthernetProtocols.Iec104.AdditionalParameters.Count > 9)
                     if (_config.EthernetProtocols.Iec104.AdditionalParameters[3].Limit is LzgLimitEnumWithValue)
                     {
@@ -473,9 +473,9 @@ namespace Melrevio.CzgServices.Reports_v6
         
 		public int StartInfNumber_analog => VerCore7100_analog ? BaseAddr(9) : 0xA01;
 
-		public int StartMeasuresInfNumber_analog => VerCore7100_analog ? BaseAddr(10) : 0xC01;
+		public int StartMeasuresInfNumber_analog => VerCore7100_analog && _config.EthernetProtocols.Iec104.AdditionalParameters.Count > 10 ? BaseAddr(10) : 0xC01;
 
-		public int StartVectorsInfNumber_analog => VerCore7100_analog ? BaseAddr(11) : 0xD01;
+		public int StartVectorsInfNumber_analog => VerCore7100_analog && _config.EthernetProtocols.Iec104.AdditionalParameters.Count > 11 ? BaseAddr(11) : 0xD01;
 
 		public bool VerCore7100_analog => _config.EthernetProtocols.Iec104 != null && _config.LZGConfig.VerCore >= "7.1.0.0" && _config.EthernetProtocols.Iec104.AdditionalParameters.Count > 9;
 
