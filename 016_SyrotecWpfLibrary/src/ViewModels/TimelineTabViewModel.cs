@@ -57,6 +57,7 @@ namespace Syrotec.WpfLibrary.ViewModels
       }
       set
       {
+        if (!value) return;
         _visibility = 2;
         LayoutChanged(_visibility, null);
       }
@@ -70,6 +71,7 @@ namespace Syrotec.WpfLibrary.ViewModels
       }
       set
       {
+        if (!value) return;
         _visibility = 3;
         LayoutChanged(_visibility, null);
       }
