@@ -406,23 +406,23 @@ namespace Melrevio.ARMLib.Data
                 case CommandType.CommandTypeSelect: break;
                 case CommandType.CommandTypeInsert:
                     {
-                        command.Parameters.Add(Param_ID, OleDbType.Integer, 0, Field_ID.Split('.')[1]);
-                        command.Parameters.Add(Param_Name, OleDbType.VarChar, 0, Field_Name.Split('.')[1]);
-                        command.Parameters.Add(Param_Password, OleDbType.VarChar, 0, Field_Password.Split('.')[1]);
-                        command.Parameters.Add(Param_GroupID, OleDbType.Integer, 0, Field_GroupID.Split('.')[1]);
+                        command.Parameters.Add(Param_ID, OleDbType.Integer, 0, Field_ID.Split('.')[1].Trim('[', ']'));
+                        command.Parameters.Add(Param_Name, OleDbType.VarChar, 0, Field_Name.Split('.')[1].Trim('[', ']'));
+                        command.Parameters.Add(Param_Password, OleDbType.VarChar, 0, Field_Password.Split('.')[1].Trim('[', ']'));
+                        command.Parameters.Add(Param_GroupID, OleDbType.Integer, 0, Field_GroupID.Split('.')[1].Trim('[', ']'));
                         break;
                     };
                 case CommandType.CommandTypeUpdate:
                     {
-                        command.Parameters.Add(Param_Name, OleDbType.VarChar, 0, Field_Name.Split('.')[1]);
-                        command.Parameters.Add(Param_Password, OleDbType.VarChar, 0, Field_Password.Split('.')[1]);
-                        command.Parameters.Add(Param_GroupID, OleDbType.Integer, 0, Field_GroupID.Split('.')[1]);
-                        command.Parameters.Add(Param_ID, OleDbType.Integer, 0, Field_ID.Split('.')[1]);
+                        command.Parameters.Add(Param_Name, OleDbType.VarChar, 0, Field_Name.Split('.')[1].Trim('[', ']'));
+                        command.Parameters.Add(Param_Password, OleDbType.VarChar, 0, Field_Password.Split('.')[1].Trim('[', ']'));
+                        command.Parameters.Add(Param_GroupID, OleDbType.Integer, 0, Field_GroupID.Split('.')[1].Trim('[', ']'));
+                        command.Parameters.Add(Param_ID, OleDbType.Integer, 0, Field_ID.Split('.')[1].Trim('[', ']'));
                         break;
                     };
                 case CommandType.CommandTypeDelete:
                     {
-                        command.Parameters.Add(Param_ID, OleDbType.Integer, 0, Field_ID.Split('.')[1]);
+                        command.Parameters.Add(Param_ID, OleDbType.Integer, 0, Field_ID.Split('.')[1].Trim('[', ']'));
                         break;
                     };
             }
