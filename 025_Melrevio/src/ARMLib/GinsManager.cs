@@ -231,6 +231,15 @@ namespace Melrevio.ARMLib
         {
             if (variablePack == null) return;
 
+            // A header with a group GIN was subscribed once as a group by Run, so it is removed
+            // once here.
+            GIN groupGin = (variablePack.Item as BaseHeader)?.GroupGin;
+            if (groupGin != null)
+            {
+                Owner.GINDataReader.Remove(new GinDataManager.VariableInfo(groupGin, period), variablePack.Delegate, variablePack.Id);
+                return;
+            }
+
             // Unlike the overload without a period, a null Item is not checked here and throws.
             foreach (var el in variablePack.Item.Items)
             {
