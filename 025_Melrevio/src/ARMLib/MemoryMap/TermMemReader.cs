@@ -311,6 +311,7 @@ namespace Melrevio.ARMLib.MemoryMap
 				{
 					foreach (var subscriber in reader.Subscribers.Keys)
 					{
+						if (!reader.Subscribers.ContainsKey(subscriber)) continue;
 						// A valid reply must hold at least Count * 2 + 4 bytes, e.g. Count 8 needs
 						// 20 bytes; shorter replies are logged instead of delivered.
 						if (data.Count >= (reader.Count << 1) + 4)
@@ -356,6 +357,7 @@ namespace Melrevio.ARMLib.MemoryMap
 			{
 				foreach (var subscriber in reader.Subscribers.Keys)
 				{
+					if (!reader.Subscribers.ContainsKey(subscriber)) continue;
 					subscriber.HandleError(data, reader, reader.Subscribers[subscriber]);
 				}
 				// Periodic reads stay queued after an error and are retried on the next cycle.
