@@ -104,7 +104,6 @@ namespace Melrevio.ARMLib.OscillFS
         /// </summary>
         public string GetReportStrings()
         {
-            var prot = _terminal.Config91.ProtectList[NProtectCzg - 1];
             string result = Resources.McfReport_GetReportStrings_Отчет_ОМП + Environment.NewLine;
             result += Resources.McfReport_GetReportStrings_Файл_осциллограммы__ + _fileItem.Name + Environment.NewLine;
             result += Resources.McfReport_GetReportStrings_Дата_создания_осциллограммы__ + _fileItem.FileInfo.Date.ToString("HH:mm:ss dd.MM.yyyy") + Environment.NewLine;
@@ -112,6 +111,11 @@ namespace Melrevio.ARMLib.OscillFS
             result += Resources.McfReport_GetReportStrings_Рассчет_алгоритма_ОМП__ + (IsCalc ? Resources.McfReport_GetReportStrings_выполнен : Resources.McfReport_GetReportStrings_не_выполнен) + Environment.NewLine;
             // An ErrCode outside 0 to 5 throws here.
             result += Resources.McfReport_GetReportStrings_Код_ошибки__ + string.Format("{0}", ErrCodeDescription[ErrCode]) + Environment.NewLine;
+            // As in Parse, a protection number of zero or beyond the protection list gives no
+            // protection sections.
+            if (NProtectCzg < 1 || NProtectCzg - 1 >= _terminal.Config91.ProtectList.Count)
+                return result;
+            var prot = _terminal.Config91.ProtectList[NProtectCzg - 1];
             
             result += Environment.NewLine + Resources.McfReport_GetReportStrings_Уставки + Environment.NewLine;
             
