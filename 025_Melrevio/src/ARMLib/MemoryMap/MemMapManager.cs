@@ -348,6 +348,7 @@ namespace Melrevio.ARMLib.MemoryMap
 							_opcServerOutMatrSize = 24;
 							_opcServerPSWSize = 4;
 							_opcServerPrcBlockSize = 16;
+							ErrorMap = false;
 							MemMapInitialized = true;
 						}
 					}
