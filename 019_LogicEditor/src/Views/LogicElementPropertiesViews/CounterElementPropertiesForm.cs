@@ -108,6 +108,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
         {
             textBoxName.ReadOnly = ReadOnly;
             numericUpDownCountValue.Enabled = !ReadOnly;
+            comboBoxCommonElemTypes.Enabled = !ReadOnly;
 
             dataGridViewInputs.ReadOnly = ReadOnly;
             dataGridViewOutputs.ReadOnly = ReadOnly;
