@@ -104,7 +104,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
             this.UpdateVKeyOutputs();
             // Virtual-key elements reserve one leading output, so output index N maps to grid row
             // N-1; the OK handler writes back with the matching +1 offset.
-            for (int index = 1; index < this._element.Outputs.Count; ++index)
+            for (int index = 1; index < this._element.Outputs.Count && index - 1 < this.dgvOutputs.RowCount; ++index)
               this.dgvOutputs[this.clmnAddress.Index, index - 1].Value = (object)((PrimConnector)this._element.Outputs[index]).Label;
             break;
           case ReceptionChainElementType.OpCtrlVariable:
