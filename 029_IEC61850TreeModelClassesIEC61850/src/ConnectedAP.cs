@@ -19,8 +19,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
       string ApName;
 
       /// <summary>
-      /// Read-only; it is set only when loading from the file and is not written back by PackToCid
-      /// here.
+      /// Read-only; it is set only when loading from the file and is written back by PackToCid.
       /// </summary>
       public string RedProt { get; }
 
@@ -131,6 +130,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
          // An unlinked IED or AP is written as an empty string.
          cap.iedName = ConnectedIed != null ? ConnectedIed.Name : "";
          cap.apName = Ap != null ? Ap.Name : "";
+         cap.redProt = RedProt;
 
          return base.PackToCid(cid);
       }

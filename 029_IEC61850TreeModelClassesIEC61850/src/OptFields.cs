@@ -176,10 +176,6 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
             return rtn;
         }
 
-        /// <summary>
-        /// Segmentation is not written to the CID element here, so it only survives through the
-        /// project XML.
-        /// </summary>
         public override CidBase PackToCid(CidBase cid)
         {
             var optf = cid as CidOptFields;
@@ -193,6 +189,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
             optf.entryID = EntryId;
             optf.configRef = ConfigRef;
             optf.bufOvfl = BufOvfl;
+            optf.segmentation = Segmentation;
 
             return base.PackToCid(cid);
         }
