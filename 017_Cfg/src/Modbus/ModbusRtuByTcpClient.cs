@@ -166,7 +166,12 @@ namespace Cfg.Modbus
                             continue;
                         int dataLength = 0;
                         while (dataLength < GetRtuAnswerLength(dataLength))
-                            dataLength += TCPClient.Client.Receive(_data, dataLength, GetRtuAnswerLength(dataLength) - dataLength, SocketFlags.None);
+                        {
+                            var received = TCPClient.Client.Receive(_data, dataLength, GetRtuAnswerLength(dataLength) - dataLength, SocketFlags.None);
+                            if (received == 0)
+                                throw new Exception("Connection closed by remote side");
+                            dataLength += received;
+                        }
                         Addr = _data[0];
                         Thread.Sleep(100);
                         return true;
