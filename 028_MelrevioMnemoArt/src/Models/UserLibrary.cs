@@ -145,9 +145,8 @@ namespace Melrevio.MnemoArt.Models
 					// the saved ones instead of being duplicated. Reload runs only after all
 					// children are added.
 					if (userElement is DialogElement) userElement.Elements.RemoveAll(x => true);
-					// Unknown child names yield null entries, which are added as well. SaveImage
-					// skips nulls, but SaveElement does not.
-					foreach (var element2 in xElements.Elements().Select(LoadElement))
+					// Unknown child names yield null entries, which are skipped.
+					foreach (var element2 in xElements.Elements().Select(LoadElement).Where(x => x != null))
 						userElement.Elements.Add(element2);
 
 					userElement.IfIs((DialogElement dialogElement) => dialogElement.Reload());
@@ -186,7 +185,7 @@ namespace Melrevio.MnemoArt.Models
 					{
 						var state = userDynamicElement.AddState();
 						xState.Element("Elements").IfNotNull((XElement xElements) =>
-							xElements.Elements().Select(LoadElement).Each(state.AddElement));
+							xElements.Elements().Select(LoadElement).Where(x => x != null).Each(state.AddElement));
 						xState.Element("ActivationCondition").IfNotNull((XElement xActivationCondition) =>
 							xActivationCondition.Elements("Signal").Each((XElement xSignal) =>
 							{
