@@ -222,6 +222,10 @@ namespace Melrevio.ARMLib.ADCParamCalc
                 case ADCMeasureID: // ADC_MEAS
                     #region Measure
 
+                    // Samples that arrive after the current mode has reached its limit are ignored.
+                    if (counter >= (Mode == CheckMode.Rought ? MaxRoughtICount : MaxCount))
+                        break;
+
                     // получаем отсчеты АЦП
                     int ind = 4;
                     if (Mode == CheckMode.Precise)
@@ -277,6 +281,7 @@ namespace Melrevio.ARMLib.ADCParamCalc
                                     // The operator declined the coarse stage or the chain has no
                                     // coarse channel; the run ends Ok with only PreciseValue set.
                                     readMethod.Dispose();
+                                    counter = MaxRoughtICount;
                                     OnComplete(new Melrevio.Common.CompleteEventArgs(
                                         Melrevio.Common.CompleteState.Ok));
                                 }
