@@ -295,6 +295,8 @@ namespace Melrevio.ARMLib.Data
                     command.Parameters.Add(Param_ID, OleDbType.Integer, 0, Field_ID.Split(new char[] { '.' })[1]);
                     break;
             }
+            foreach (OleDbParameter parameter in command.Parameters)
+                parameter.SourceColumn = parameter.SourceColumn.Trim('[', ']');
         }
 
         /// <summary>
