@@ -217,6 +217,13 @@ namespace Melrevio.ARMLib
 
         void IFileWaitObject.HandleError(object filetask_)
         {
+            FileTask task = filetask_ as FileTask;
+            if (task == null)
+                return;
+            lock (failedFiles)
+                failedFiles.Add(task.DestFileName);
+            if (FilesAreLoaded())
+                StartArchDir();
         }
 
         private void StartArchDir()
