@@ -291,7 +291,7 @@ namespace Melrevio.CZGGenerator
         /// </summary>
         private void actExecuteCzgConfigImosListEditor_Execute(object sender, EventArgs e)
         {
-            ((CzgDocument)ActiveDocument).ExecuteCzgConfigImosListEditor();
+            (ActiveDocument as CzgDocument)?.ExecuteCzgConfigImosListEditor();
         }
 
         private void testProtecolGenerator_ProgressChanged(object sender, ProgressChangedEventArgs e)
