@@ -1841,7 +1841,7 @@ namespace Melrevio.ConvertToComtrade
                 ? config.LZGConfig.DigitalProcessBlock.ProtectServiceSignals.Count(x => x.LogicBufferNumber == 48 && !x.SignalName.Equals(Melrevio.CZGLib.Properties.Resources.Reserv))
                 : 0;
 
-            cfgWriter.WriteLine((countAnalog + countD + analogCalcChainCount + digitalCalcChainsCount + digitalCalcChainsTotalSize + internalCircuitCnt) + ","
+            cfgWriter.WriteLine((countAnalog + countD + analogCalcChainCount + digitalCalcChainsCount + digitalCalcChainsTotalSize + internalCircuitCnt + header.CountHFPPSignals) + ","
                 + (countAnalog + digitalCalcChainsCount + analogCalcChainCount + internalCircuitCnt) + "A," + (countD + digitalCalcChainsTotalSize + header.CountHFPPSignals) + "D");
             int analogId = 0, realChannelIndiksatorAddCount = 0;
             countAnalog = 0;
