@@ -230,6 +230,63 @@ namespace Melrevio.Tests
             }
         }
     
+        /// <summary>
+        /// Renaming a user group as UserGroupForm does (through NameCurrentLanguage) changes only
+        /// the name of the current language; the other two translations stay as stored.
+        /// </summary>
+        [Fact]
+        public void RenamingAUserGroupKeepsItsOtherTranslations()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "armdb-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            var file = Path.Combine(dir, "ARMDB.mdb");
+            File.WriteAllBytes(file, new byte[0]);
+            var connection = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Jet OLEDB:Database Password=;Data Source=\"" + file + "\";");
+            connection.Open();
+            try
+            {
+                var group = UserGroup.GetUserGroupByID(connection, 748068744);
+                group.NameCurrentLanguage = "Renamed";
+                UserGroup.Mod(connection, group);
+
+                var stored = UserGroup.GetUserGroupByID(connection, 748068744);
+                var names = new[] { stored.Name, stored.NameEnglish, stored.NameSpanish };
+                Assert.Equal("Renamed", stored.NameCurrentLanguage);
+                Assert.Equal(new[] { group.Name, group.NameEnglish, group.NameSpanish }, names);
+                Assert.Equal(3, names.Distinct().Count());
+            }
+            finally
+            {
+                connection.Close();
+                Directory.Delete(dir, true);
+            }
+        }
+
+        /// <summary>
+        /// An analogue input whose name length is zero is parsed with empty names; its fixed
+        /// fields are still read and the table is reported as updated.
+        /// </summary>
+        [Fact]
+        public void AnalogueInputWithAnEmptyNameIsStillParsed()
+        {
+            // 4-byte prefix, count word 1 at byte 6, first record at byte 36: name length 0, then
+            // the fixed part (vector flag, oscillography flag, nominal, transformation, type).
+            var data = new byte[52];
+            BitConverter.GetBytes((short)1).CopyTo(data, 6);
+            BitConverter.GetBytes(100f).CopyTo(data, 42);
+            BitConverter.GetBytes(2f).CopyTo(data, 46);
+            var description = new AnaloguesDescription(null);
+            var updated = false;
+            description.AnalogueInputsUpdateHandler += (s, e) => updated = true;
+
+            description.Handle(data.ToList(), null, 1);
+
+            Assert.True(updated);
+            var input = Assert.Single(description.AnalogueInputs);
+            Assert.Equal(string.Empty, input.RuName);
+            Assert.Equal(100f, input.Nominal);
+            Assert.Equal(2f, input.Transformation);
+        }
 
         private sealed class ReadSubscriber : ISubscriber
         {

@@ -209,6 +209,42 @@ namespace Melrevio.Tests
             }
         }
 
+        [Fact]
+        public void OperationControlBufferWriteSendsTheHeaderAndEveryDataByte()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            byte[] body = null;
+            var server = Task.Run(() =>
+            {
+                using (var tcp = listener.AcceptTcpClient())
+                using (var stream = tcp.GetStream())
+                {
+                    // MBAP header (the length counts unit, function and data), then function and data
+                    var head = ReadExactly(stream, 7);
+                    body = ReadExactly(stream, ((head[4] << 8) | head[5]) - 1);
+                    var answer = new byte[] { head[0], head[1], 0, 0, 0, 3, head[6], 0x46, 1 };
+                    stream.Write(answer, 0, answer.Length);
+                }
+            });
+            try
+            {
+                using (var client = new ModbusTcpClient("127.0.0.1", port))
+                {
+                    Assert.True(client.Connect(false));
+                    Assert.True(client.WriteOpControlBufferState(Melrevio.CZGLib.CZG2.LogicOutputs.LogicSignalType.dp, 16, new byte[] { 0xA1, 0xB2, 0xC3 }));
+                }
+                Assert.True(server.Wait(5000));
+                // function, op 1, buffer type, offset 16 (low byte first), then the three data bytes
+                Assert.Equal(new byte[] { 0x46, 1, 1, 16, 0, 0, 0, 0xA1, 0xB2, 0xC3 }, body);
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
+
         private static byte[] ReadExactly(Stream stream, int count)
         {
             var buffer = new byte[count];

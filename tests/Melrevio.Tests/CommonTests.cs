@@ -195,5 +195,14 @@ namespace Melrevio.Tests
             Assert.Equal(3 * Math.PI / 2, global::Melrevio.Common.Common.GetAngle(0, -1), 12);
             Assert.Equal(Math.PI / 2, global::Melrevio.Common.Common.GetAngle(0, 1), 12);
         }
+
+        [Fact]
+        public void DspFunc19ReadsTopMantissaBitsAsQ47()
+        {
+            // Exponent 0, then the 48-bit mantissa 0x4000_0000_0000 (0.5 in Q47), low byte first.
+            var data = new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x40 };
+
+            Assert.Equal(0.5, DSPFuncCalculator.Calculate(19, 0, data, 1.0), 9);
+        }
     }
 }
