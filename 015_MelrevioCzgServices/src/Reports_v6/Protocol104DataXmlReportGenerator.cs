@@ -428,7 +428,7 @@ namespace Melrevio.CzgServices.Reports_v6
             get
             {
                 // Parameter 3 is read only when there are more than nine extra parameters, the
-                // same guard VerCore7100_analog uses for the base addresses in parameters 9 to 11.
+                // same guard VerCore7100_analog uses for the base address in parameter 9.
                 if (_config.EthernetProtocols.Iec104 != null && _config.EthernetProtocols.Iec104.AdditionalParameters.Count > 9)
                     if (_config.EthernetProtocols.Iec104.AdditionalParameters[3].Limit is LzgLimitEnumWithValue)
                     {
@@ -473,9 +473,9 @@ namespace Melrevio.CzgServices.Reports_v6
         
 		public int StartInfNumber_analog => VerCore7100_analog ? BaseAddr(9) : 0xA01;
 
-		public int StartMeasuresInfNumber_analog => VerCore7100_analog ? BaseAddr(10) : 0xC01;
+		public int StartMeasuresInfNumber_analog => VerCore7100_analog && _config.EthernetProtocols.Iec104.AdditionalParameters.Count > 10 ? BaseAddr(10) : 0xC01;
 
-		public int StartVectorsInfNumber_analog => VerCore7100_analog ? BaseAddr(11) : 0xD01;
+		public int StartVectorsInfNumber_analog => VerCore7100_analog && _config.EthernetProtocols.Iec104.AdditionalParameters.Count > 11 ? BaseAddr(11) : 0xD01;
 
 		public bool VerCore7100_analog => _config.EthernetProtocols.Iec104 != null && _config.LZGConfig.VerCore >= "7.1.0.0" && _config.EthernetProtocols.Iec104.AdditionalParameters.Count > 9;
 
@@ -917,10 +917,10 @@ namespace Melrevio.CzgServices.Reports_v6
         /// <param name="worksheet">ссылка на xml-страницу xls-документа</param>
         private void LoadBinarySignals(XmlDocument xmlDocument, XmlElement worksheet)
         {
-            bool newMek104 = _config.EthernetProtocols.Iec104 != null && _config.LZGConfig.VerCore >= "7.1.0.0";
+            bool newMek104 = _config.EthernetProtocols.Iec104 != null && _config.LZGConfig.VerCore >= "7.1.0.0" && _config.EthernetProtocols.Iec104.AdditionalParameters.Count > 8;
 
-			int startInfNumDiscr = BaseAddr(7);
-			int startInfNumDiscrOnly = BaseAddr(8);
+			int startInfNumDiscr = newMek104 ? BaseAddr(7) : 0;
+			int startInfNumDiscrOnly = newMek104 ? BaseAddr(8) : 0;
 
             XmlElement table = CreateTable(xmlDocument, 4, 6, 1, 1, 15);
             worksheet.AppendChild(table);
@@ -976,7 +976,7 @@ namespace Melrevio.CzgServices.Reports_v6
 
             table.AppendChild(row);
 
-            // With the newer core and IEC 104 present, discrete addresses start at the configured
+            // With the newer core and IEC 104 present with parameters 7 and 8, discrete addresses start at the configured
             // base in parameter 7; otherwise they start at the fixed StartInfNumber.
             int addressForCount = newMek104 ? startInfNumDiscr : StartInfNumber;
             int inputSignalNumber = 1;

@@ -38,7 +38,7 @@ namespace Melrevio.MnemoArt.Models
 			if (!File.Exists(filePath)) throw new FileNotFoundException();
 
 			// FileMode.Open fails if the file disappears after the Exists check.
-			using (var stream = new FileStream(filePath, FileMode.Open))
+			using (var stream = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.Read))
 			{
 				Load(stream);
 			}
@@ -98,8 +98,8 @@ namespace Melrevio.MnemoArt.Models
 		{
 			Elements.Clear();
 			// An empty document leaves the library empty. Element names not found in the registry
-			// come back as null and are still added to the list.
-			xDocument.Root.IfNotNull((XElement xRoot) => Elements.AddItems(xRoot.Elements().Select(LoadElement)));
+			// come back as null and are skipped.
+			xDocument.Root.IfNotNull((XElement xRoot) => Elements.AddItems(xRoot.Elements().Select(LoadElement).Where(x => x != null)));
 		}
 
 		private static MnemoSchemeElement LoadElement(XElement xElement)
@@ -145,9 +145,8 @@ namespace Melrevio.MnemoArt.Models
 					// the saved ones instead of being duplicated. Reload runs only after all
 					// children are added.
 					if (userElement is DialogElement) userElement.Elements.RemoveAll(x => true);
-					// Unknown child names yield null entries, which are added as well. SaveImage
-					// skips nulls, but SaveElement does not.
-					foreach (var element2 in xElements.Elements().Select(LoadElement))
+					// Unknown child names yield null entries, which are skipped.
+					foreach (var element2 in xElements.Elements().Select(LoadElement).Where(x => x != null))
 						userElement.Elements.Add(element2);
 
 					userElement.IfIs((DialogElement dialogElement) => dialogElement.Reload());
@@ -186,7 +185,7 @@ namespace Melrevio.MnemoArt.Models
 					{
 						var state = userDynamicElement.AddState();
 						xState.Element("Elements").IfNotNull((XElement xElements) =>
-							xElements.Elements().Select(LoadElement).Each(state.AddElement));
+							xElements.Elements().Select(LoadElement).Where(x => x != null).Each(state.AddElement));
 						xState.Element("ActivationCondition").IfNotNull((XElement xActivationCondition) =>
 							xActivationCondition.Elements("Signal").Each((XElement xSignal) =>
 							{
@@ -284,8 +283,8 @@ namespace Melrevio.MnemoArt.Models
 				var xElements = new XElement("Elements");
 				xElement.Add(xElements);
 				// DialogElement children with an empty Tag are removed from the live object during
-				// save, not only left out of the XML. A null Tag here throws.
-				if (element is DialogElement) (element as DialogElement).Elements.RemoveAll(x => x.Tag.Equals(String.Empty));
+				// save, not only left out of the XML. A child with a null Tag is kept.
+				if (element is DialogElement) (element as DialogElement).Elements.RemoveAll(x => String.Empty.Equals(x.Tag));
 				foreach (var element2 in userElement.Elements)
 				{
 					xElements.Add(SaveElement(element2));

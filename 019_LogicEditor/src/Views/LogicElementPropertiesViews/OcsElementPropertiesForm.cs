@@ -86,7 +86,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
             // Matrix elements keep two leading outputs that are not matrix columns, so output
             // index N maps to grid row N-2; the same offset is used when saving labels back in the
             // OK handler.
-            for (int index = 2; index < this._element.Outputs.Count; ++index)
+            for (int index = 2; index < this._element.Outputs.Count && index - 2 < this.dgvOutputs.RowCount; ++index)
               this.dgvOutputs[this.clmnAddress.Index, index - 2].Value = (object)((PrimConnector)this._element.Outputs[index]).Label;
             break;
           case ReceptionChainElementType.OpCtrlVirtualKey:
@@ -104,7 +104,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
             this.UpdateVKeyOutputs();
             // Virtual-key elements reserve one leading output, so output index N maps to grid row
             // N-1; the OK handler writes back with the matching +1 offset.
-            for (int index = 1; index < this._element.Outputs.Count; ++index)
+            for (int index = 1; index < this._element.Outputs.Count && index - 1 < this.dgvOutputs.RowCount; ++index)
               this.dgvOutputs[this.clmnAddress.Index, index - 1].Value = (object)((PrimConnector)this._element.Outputs[index]).Label;
             break;
           case ReceptionChainElementType.OpCtrlVariable:
