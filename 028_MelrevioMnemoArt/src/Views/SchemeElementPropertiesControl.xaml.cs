@@ -327,9 +327,9 @@ namespace Melrevio.MnemoArt.Views
             if (SelectElements != null)
                 foreach (var item in SelectElements)
                 {
-                    if (!(item.ElementVisualScheme is UserDynamicElementVisual)) return;
+                    if (!(item.ElementVisualScheme is UserDynamicElementVisual)) continue;
                     var udev = (UserDynamicElementVisual) item.ElementVisualScheme;
-                    if (udev.IsEdited) return;
+                    if (udev.IsEdited) continue;
                     // The argument true is passed for every element that reaches this point.
                     udev.CorrectElementStates(true);
                 }            
