@@ -552,8 +552,8 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
                         {
                             // A comma is turned into a point and invariant culture is used, so
                             // "1,5" and "1.5" both give 1.5 on any system locale. A null value
-                            // throws here rather than falling back.
-                            float val = float.TryParse(dai.ValList[i].value.Replace(',','.'), NumberStyles.Float, CultureInfo.InvariantCulture, out float v) ? v : 0f;
+                            // falls back to the default.
+                            float val = float.TryParse(dai.ValList[i].value?.Replace(',','.'), NumberStyles.Float, CultureInfo.InvariantCulture, out float v) ? v : 0f;
                             newDa.SetValue(val,i);
                         }
                     }
