@@ -52,11 +52,11 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
         public AttributeQuality(AttributeQuality attr) : base(attr)
         {
             Name = "Quality";
-            AddAttribute(new AttributeValidity(attr_validity));
-            AddAttribute(new AttributeDetailQual(attr_detailQual));
-            AddAttribute(new AttributeSourсe(attr_source));
-            AddAttribute(new AttributeBool(attr_test));
-            AddAttribute(new AttributeBool(attr_operatorBlocked));
+            AddAttribute(attr_validity = new AttributeValidity(attr.attr_validity));
+            AddAttribute(attr_detailQual = new AttributeDetailQual(attr.attr_detailQual));
+            AddAttribute(attr_source = new AttributeSourсe(attr.attr_source));
+            AddAttribute(attr_test = new AttributeBool(attr.attr_test));
+            AddAttribute(attr_operatorBlocked = new AttributeBool(attr.attr_operatorBlocked));
             // Each child's constraint is set from the copied attribute's Fc.
             attr_validity.Fc = attr_detailQual.Fc = attr_source.Fc = attr_test.Fc = attr_operatorBlocked.Fc = attr.Fc;
             UpdateProperties();
