@@ -88,14 +88,19 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
         }
 
         /// <summary>
-        /// The copy constructor makes fresh empty parameters rather than copying the source values.
-        /// Any field values must be set after construction.
+        /// The copy constructor makes fresh parameters and then copies the source values into them.
         /// </summary>
         public ClientLN(ClientLN node)
             : base(node)
         {
             CreateParams();
             UpdateProperties();
+            ApRef = node.ApRef;
+            Prefix = node.Prefix;
+            LnClass = node.LnClass;
+            LnInst = node.LnInst;
+            IedName = node.IedName;
+            LdInst = node.LdInst;
         }
 
         /// <summary>
