@@ -71,6 +71,8 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
             NameParam.ValueVerifyer = Veryfyers.tDataName;
             Ix = node.Ix;
             AccessControl = node.AccessControl;
+            Cdc = node.Cdc;
+            LibType = node.LibType;
         }
 
         public override BaseElement61850 Clone()
@@ -86,7 +88,8 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
             Name = doi?.name ?? _do.name;
             // With no DOI, the index defaults to 0 and the name comes from the type's DO.
             Ix = (uint)(doi?.ix ?? 0);
-            Cdc = _do.DOType.cdc;
+            if (_do.DOType != null)
+                Cdc = _do.DOType.cdc;
             AccessControl = doi?.accessControl ?? string.Empty;
         }
 
