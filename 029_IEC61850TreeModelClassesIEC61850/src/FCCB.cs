@@ -51,11 +51,22 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
 
         public static FCCB GetFCCB(CidFccb elem)
         {
-            // bool.Parse accepts only "True" or "False", in any case and with surrounding spaces.
-            // A null or empty value, or "1", throws, so a document without the attribute cannot be
-            // read here.
-            FCCB fccb = new FCCB() { LdInst = elem.ldInst, Prefix = elem.prefix, LnClass = elem.lnClass, LnInst = elem.lnInst, CbName = elem.cbName, DaName = elem.daName, Fc = elem.fc, MustUnderstand = bool.Parse(elem.mustUnderstand) };
+            // ParseMustUnderstand accepts "True" or "False" in any case, and "1" or "0", with surrounding spaces.
+            // A null or empty value reads as false, the same default CidFccb gives a missing attribute.
+            FCCB fccb = new FCCB() { LdInst = elem.ldInst, Prefix = elem.prefix, LnClass = elem.lnClass, LnInst = elem.lnInst, CbName = elem.cbName, DaName = elem.daName, Fc = elem.fc, MustUnderstand = ParseMustUnderstand(elem.mustUnderstand) };
             return fccb;
+        }
+
+        private static bool ParseMustUnderstand(string text)
+        {
+            if (string.IsNullOrWhiteSpace(text))
+                return false;
+            string t = text.Trim();
+            if (t == "1")
+                return true;
+            if (t == "0")
+                return false;
+            return bool.Parse(t);
         }
     }
 }
