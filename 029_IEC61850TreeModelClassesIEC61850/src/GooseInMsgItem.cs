@@ -507,13 +507,14 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
         }
 
         /// <summary>
-        /// Copy constructor. CreateParams is not called here, so the setters below write through
-        /// parameters that must already exist. The loaded values pass through the public
+        /// Copy constructor. CreateParams is called first, so the setters below write through
+        /// this item's own parameters. The loaded values pass through the public
         /// properties.
         /// </summary>
         public GooseInMsgItem(GooseInMsgItem node)
             : base(node)
         {
+            CreateParams();
             // Values pass through the property setters, so any change hook on a Parameter runs for
             // each field.
             num             = node.num;
