@@ -65,10 +65,13 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
             ln.SubElements.OfType<DO>().ToList().ForEach(dO =>
             {
                 var hash = dO.GetTypeHash(true);
-                // Every DO under a logical node was grouped by the same hash above, so the key is
-                // present. Each list holds at least one element, so FirstOrDefault does not yield
-                // null here.
-                var dotype = cdcMap[hash].FirstOrDefault();
+                // DOs with an undefined CDC were left out of the grouping above, so they are
+                // skipped here. Each list holds at least one element, so FirstOrDefault does not
+                // yield null here.
+                List<BaseElement61850> group;
+                if (!cdcMap.TryGetValue(hash, out group))
+                    return;
+                var dotype = group.FirstOrDefault();
                 CidDo cidDo = null;
                 switch (dotype.Node61850Type)
                 {
@@ -171,7 +174,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
             {
                 name = sdi.Name,
                 bType = BType.Struct,
-                type = sdi.Type,
+                type = sdi.FinalType,
                 fc = sdi.Fc,
                 dchg = sdi.Dchg,
                 qchg = sdi.Qchg,
