@@ -104,8 +104,9 @@ namespace IEC61850TreeModel.Classes
         {
             CidLink link = cid as CidLink;
             if (link==null) throw new ArgumentException();
-            // The saved path is this element's Path, not AttributePath read at load time.
-            link.path = Path;
+            // The saved path is this element's Path, kept current by OnRecalcParams; a loaded link
+            // whose Path was never set keeps the AttributePath read at load time.
+            link.path = string.IsNullOrEmpty(Path) ? AttributePath ?? Path : Path;
             link.index = Index;
             link.subIndex = SubIndex;
             link.type = Type.ToString();
