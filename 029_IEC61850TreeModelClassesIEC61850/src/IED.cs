@@ -373,8 +373,8 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
         }
 
         /// <summary>
-        /// Copies the file attributes onto a fresh default device. The element's owner value is not
-        /// copied here, although PackToCid writes Owner back out.
+        /// Copies the file attributes onto a fresh default device. The element's owner value is
+        /// copied too, and PackToCid writes Owner back out.
         /// </summary>
         public IED(CidIed elem) : this()
         {
@@ -387,6 +387,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
             OriginalSclRevision = elem.originalSclRevision;
             OriginalSclRelease = elem.originalSclRelease;
             EngRight = elem.engRight;
+            Owner = elem.owner;
             CidDataTypeTemplates = elem.CidScl.DataTypeTemplates;
         }
 
