@@ -55,9 +55,9 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
 
         private void DevContainerOnOnLnPathChangedEvent(object sender, AddingNewEventArgs e)
         {
-            // Unlike the other handlers this one has no null check, so it throws
-            // NullReferenceException when nothing is subscribed to DataProviderHandler.
-            DataProviderHandler.Invoke(
+            // Like the other handlers, this raises nothing when nothing is subscribed to
+            // DataProviderHandler.
+            DataProviderHandler?.Invoke(
                 this,
                 new DataProviderMessage(
                     MessageType.@event,
