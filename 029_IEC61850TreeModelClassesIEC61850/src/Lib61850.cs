@@ -287,11 +287,12 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
                 return null;
             var doc1 = lib._libXml;
             var dt = lib._libXml.CreateElement("DataTypeTemplates");
-            // Copies every grandchild of the document node, i.e. the elements inside each section
+            // Copies every grandchild of the root element, i.e. the elements inside each section
             // such as EnumType and DOType, flattened into one DataTypeTemplates element.
             foreach (
                     var lntypes in
-                        doc1.ChildNodes.OfType<XmlElement>().SelectMany(x => x.ChildNodes.OfType<XmlElement>()))
+                        doc1.ChildNodes.OfType<XmlElement>().SelectMany(x => x.ChildNodes.OfType<XmlElement>())
+                            .SelectMany(x => x.ChildNodes.OfType<XmlElement>()))
             {
                 dt.AppendChild(lntypes.CloneNode(true));
             }
