@@ -18,7 +18,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
             Lib = lib;
             var nodes = ied.GetAllSubElements().OfType<AnyLN>();
             foreach (var ln in nodes)
-                Link(ln,Lib61850.Library.LnTypes.FirstOrDefault(x => x.LnClass == ln.LnClass));
+                Link(ln,Lib.LnTypes.FirstOrDefault(x => x.LnClass == ln.LnClass));
         }
 
         private static void Link(AnyLN ln, Lib61850LNodeType lnType)
