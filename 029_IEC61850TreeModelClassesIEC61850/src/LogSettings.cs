@@ -102,7 +102,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
         {
             // Packing needs a CidLogSettings. If this object is not one, the override below throws
             // ArgumentException.
-            CidServiceWithMaxAndMaxAttributes cidLogSettings = new CidServiceWithMaxAndMaxAttributes(CidNodeTypes.LogSettings);
+            CidLogSettings cidLogSettings = new CidLogSettings(null);
             return this.PackToCid(cidLogSettings);
         }
 
