@@ -109,8 +109,8 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
         {
             this.CreateParams();
             this.Inst = node.Inst;
-            // LdName is copied from the source's Name, which is its Inst and not its LdName.
-            this.LdName = node.Name;
+            // LdName is copied from the source's LdName.
+            this.LdName = node.LdName;
             this.UpdateProperties();
         }
 
