@@ -142,7 +142,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
         {
             get
             {
-                var tmp = ParentPath.Split('$').ToList();
+                var tmp = (ParentPath ?? string.Empty).Split('$').ToList();
                 // A single-segment path is not trimmed, so the report hangs directly under it.
                 if (tmp.Count > 1)
                     tmp.Remove(tmp.Last());
