@@ -143,9 +143,9 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
         {
             CreateParams();
             Ix = node.Ix;
-            // Copies the derived Type, which for structs already includes "_TypeID". TypeID is
-            // copied separately, so Type on the clone may repeat the suffix.
-            Type = node.Type;
+            // Copies only the base part of the type. TypeID is copied separately, so the clone's
+            // Type matches the original.
+            Type = node.TypeParam.Value;
             Cdc = node.Cdc;
             // The flags are set before CloneChilds adds the children, so the cascade reaches
             // nothing here.
@@ -315,6 +315,11 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
                 Type = bda.type,
                 Cdc = CDCEnum.Data
             };
+            string[] name = bda.type.Split('_');
+            int lastNumber;
+            int.TryParse(name.Last(), out lastNumber);
+            res.Type = lastNumber == 0 ? bda.type : string.Join("_", name.Take(name.Length - 1));
+            res.TypeID = lastNumber > 0 ? lastNumber : 1;
             if (sdi != null) res.Ix = sdi.ix;
             var cid = bda.GetParent<Cid>();
             var type = cid?.DataTypeTemplates.DaTypes.FirstOrDefault(x => x.id == bda.type);
