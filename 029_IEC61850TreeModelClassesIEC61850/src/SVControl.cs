@@ -128,6 +128,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project {
             DataSetParam = CreateParameter(false);
             SecurityParam = CreateParameter(false);
             DataRefParam = CreateParameter(false);
+            SampleSynchronizedParam = CreateParameter(false);
             SampleRateParam = CreateParameter(true);
         }
 
