@@ -52,9 +52,8 @@ namespace IEC61850TreeModel.Classes.IEC61850Project {
             // Starts at 1 group; the verifier rejects 0.
             NumOfSGsParam = CreateParameter<uint>(1, new MinMaxVerifyer<uint>(1, uint.MaxValue));
             NumOfSGsParam.Name = "NumOfSGs";
-            // Default 0 is the first group in zero-based form, while the verifier's lower bound of
-            // 1 applies to assigned values.
-            ActSGParam = CreateParameter<uint>(0, new MinMaxVerifyer<uint>(1, uint.MaxValue));
+            // Default 0 is the first group in zero-based form, and the verifier accepts it.
+            ActSGParam = CreateParameter<uint>(0, new MinMaxVerifyer<uint>(0, uint.MaxValue));
             ActSGParam.Name = "ActSG";
         }
 
@@ -97,9 +96,9 @@ namespace IEC61850TreeModel.Classes.IEC61850Project {
             AddReplaceProperty(new PropParameter(this, "NumOfSGs",
                 o => {
                     try {
-                        // This checks the current count, not the incoming one, against
-                        // MaxGroupsCount; a failed cast makes the setter return false.
-                        if (NumOfSGs > NumOfSGsParam.MaxGroupsCount) return false;
+                        // This checks the incoming count against MaxGroupsCount; a failed cast
+                        // makes the setter return false.
+                        if ((uint) o > NumOfSGsParam.MaxGroupsCount) return false;
                         NumOfSGs = (uint) o;
                     } catch (Exception) {
                         return false;
