@@ -88,6 +88,10 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
             // Parameters must exist before Value is copied, since the setter writes to ValueParam.
             CreateParams();
             this.ValType = typeof(T);
+            ValueParam.ValuesCount = attr.ValueParam.ValuesCount;
+            for (int i = 0; i < attr.ValueParam.ValuesCount; i++)
+                ValueParam.SetValue(i, attr.ValueParam.GetValue(i));
+            ValueParam.ActiveValueIndex = attr.ValueParam.ActiveValueIndex;
             this.Value = attr.Value;
         }
 
