@@ -34,7 +34,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project {
                     // Turning it off removes the child before its property entries are taken out
                     // of this control's list.
                     SubElements.Remove(top);
-                    if (TrgOps!=null) top.PropertiesParam.ForEach(RemoveProperty);
+                    if (top!=null) top.PropertiesParam.ForEach(RemoveProperty);
                 }
 
                 // Raised in both branches so editors refresh after the child list changes.
