@@ -177,7 +177,7 @@ namespace HFTransceiverClasses
             { Group3ParamsFlags.SmothSens, " Чувствительность точно" },
             { Group3ParamsFlags.AdjOutVoltage, " Коррекция Uвых" },
             { Group3ParamsFlags.CorrectVoltage, " Коррекция Iвых" },
-            { Group3ParamsFlags.CorrectCurrent, " Задержка на линии" },
+            { Group3ParamsFlags.CorrectCurrent, " Коррекция Iвых" },
             { Group3ParamsFlags.RecTime, " Время осц. общее" },
             { Group3ParamsFlags.PreRecTime, " Время осц. предварительное" },
             { Group3ParamsFlags.ACMode, " Режим АК" },
