@@ -486,8 +486,7 @@ namespace HFTransceiverClasses
                     TotalTime = (ushort)(total * 10),
                     PreTime = (ushort)(pre * 10)
                 };
-                // Inserts rather than replaces, so the list grows each time the parameters are
-                // read again.
+                // Insert sets the record's slot, so reading the parameters again replaces it.
                 terminal.Oscillograms.Insert(num, osc);
             }
             return true;
