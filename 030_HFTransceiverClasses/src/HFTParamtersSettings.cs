@@ -291,7 +291,7 @@ namespace HFTransceiverClasses
             // DeviceNumber accepts 1..3. The LineType setter narrows this to 1..2 for every line
             // type except LineType_0x03.
             DeviceNumberParam = CreateParameter<byte>(1, (object value, out string str) => DiapasonVerify(value, out str, (byte)3, (byte)1, (byte)1));
-            ClockHFSynchronizationParam = CreateParameter<bool>(false, (object value, out string str) => DiapasonVerify(value, out str, (byte)1, (byte)0, (byte)1));
+            ClockHFSynchronizationParam = CreateParameter<bool>(false, (IValueVerifyer)null);
 
             ProtectionTypeParam = CreateParameter<SettingsEnums.ProtectTypes>(SettingsEnums.ProtectTypes.Type_0x00, Enum.GetValues(typeof(SettingsEnums.ProtectTypes)).OfType<SettingsEnums.ProtectTypes>());
             RemoteDeviceParam = CreateParameter(SettingsEnums.RemoteDeviceCodes.Code_0x00, Enum.GetValues(typeof(SettingsEnums.RemoteDeviceCodes)).OfType<SettingsEnums.RemoteDeviceCodes>());
@@ -436,6 +436,9 @@ namespace HFTransceiverClasses
             XmlElement nodeLineDelay = AddXmlNode(doc, xmlNodeSettingsHFT, "LineDelay");
             AddXmlAttr(doc, nodeLineDelay, NameOfAttribute, LineDelay);
 
+            XmlElement nodeManipulationType = AddXmlNode(doc, xmlNodeSettingsHFT, "ManipulationType");
+            AddXmlAttr(doc, nodeManipulationType, NameOfAttribute, ManipulationType);
+
             XmlElement nodeACWarningLevel = AddXmlNode(doc, xmlNodeSettingsHFT, "ACWarningLevel");
             AddXmlAttr(doc, nodeACWarningLevel, NameOfAttribute, ACWarningLevel);
 
@@ -462,6 +465,9 @@ namespace HFTransceiverClasses
 
             XmlElement nodeDefaultPassword = AddXmlNode(doc, xmlNodeSettingsHFT, "DefaultPassword");
             AddXmlAttr(doc, nodeDefaultPassword, NameOfAttribute, DefaultPassword);
+
+            XmlElement nodeACWorkMode = AddXmlNode(doc, xmlNodeSettingsHFT, "ACWorkMode");
+            AddXmlAttr(doc, nodeACWorkMode, NameOfAttribute, ACWorkMode);
 
             XmlElement nodeParameterAC1 = AddXmlNode(doc, xmlNodeSettingsHFT, "ParameterAC1");
             AddXmlAttr(doc, nodeParameterAC1, NameOfAttribute, ParameterAC1);
@@ -537,6 +543,9 @@ namespace HFTransceiverClasses
                     case "LineDelay":
                         LineDelay = Convert.ToByte(node.Attributes?[NameOfAttribute].Value, System.Globalization.CultureInfo.InvariantCulture);
                         break;
+                    case "ManipulationType":
+                        ManipulationType = Convert.ToByte(node.Attributes?[NameOfAttribute].Value, System.Globalization.CultureInfo.InvariantCulture);
+                        break;
                     case "ACWarningLevel":
                         ACWarningLevel = Convert.ToByte(node.Attributes?[NameOfAttribute].Value, System.Globalization.CultureInfo.InvariantCulture);
                         break;
@@ -562,6 +571,9 @@ namespace HFTransceiverClasses
                         break;
                     case "UserPassword":
                         UserPassword = Convert.ToUInt16(node.Attributes?[NameOfAttribute].Value, System.Globalization.CultureInfo.InvariantCulture);
+                        break;
+                    case "ACWorkMode":
+                        ACWorkMode = Convert.ToByte(node.Attributes?[NameOfAttribute].Value, System.Globalization.CultureInfo.InvariantCulture);
                         break;
                     case "ParameterAC1":
                         ParameterAC1 = Convert.ToByte(node.Attributes?[NameOfAttribute].Value, System.Globalization.CultureInfo.InvariantCulture);
@@ -617,6 +629,8 @@ namespace HFTransceiverClasses
             // PreRecordTime. Doing it in the other order could truncate the copied pre-record.
             RecordTime = sett.RecordTime;
             PreRecordTime = sett.PreRecordTime;
+            ManipulationType = sett.ManipulationType;
+            ACWorkMode = sett.ACWorkMode;
             ParameterAC1 = sett.ParameterAC1;
             ParameterAC2 = sett.ParameterAC2;
             ParameterAC3 = sett.ParameterAC3;
