@@ -59,10 +59,14 @@ namespace HFTransceiverClasses {
 
         /// <summary>
         /// Registering SubUnits ties the child list to this unit; TagParam, NameParam and
-        /// CommentParam are not created here.
+        /// CommentParam are created here.
         /// </summary>
         protected HFTSettingsUnit() {
             this.ParentParam = new Parameter<HFTSettingsUnit>((IValueVerifyer)null);
+            this.TagParam = new Parameter<object>((IValueVerifyer)null);
+            this.NameParam = new Parameter<string>((IValueVerifyer)null);
+            this.NameParam.Value = string.Empty;
+            this.CommentParam = new Parameter<string>((IValueVerifyer)null);
             this.RegisterSubParticle(this.SubUnits);
         }
 
