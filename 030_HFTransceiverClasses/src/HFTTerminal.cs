@@ -320,7 +320,7 @@ namespace HFTransceiverClasses
             Logout();
             Disconnect(false);
 
-            Dispose();
+            if (isConnectionDispose) Dispose();
         }
 
         public void SaveOscillToComtrade(Oscillogram oscill, string path)
@@ -367,7 +367,7 @@ namespace HFTransceiverClasses
                     }
                     var sample = new Sample { Microseconds = ms * 100 };
                     sample.Values.Add(new SampleValue { Value = currentSlice != null ? currentSlice.Level : (sbyte)0 });
-                    foreach (var j in Enumerable.Range(0, 7))
+                    foreach (var j in Enumerable.Range(0, 5))
                     {
                         sample.Values.Add(new SampleValue
                         {
