@@ -111,7 +111,9 @@ namespace HFTransceiverClasses {
             // serialized.
             ev.RtcDT = FuncHelper.FromJulianDate(ev.RtcJD, ev.Millis);
 
+            if (bytes.Length < index + 1) return null;
             var l = bytes[index++];
+            if (bytes.Length < index + l) return null;
             if (l > 0) {
                 ev.Device = Encoding.UTF8.GetString(bytes, index, l);
                 index += l;
