@@ -176,7 +176,7 @@ namespace Melrevio.CZGForms
                 }
                 // The current protection is chosen here only when none is set, using the row that
                 // was selected before the reload.
-                if (CurrentProtect == null && CZGConfig.ProtectList.Count > 0)
+                if (CurrentProtect == null && CZGConfig.ProtectList.Count > oldRow)
                 {
                     CurrentProtect = CZGConfig.ProtectList[oldRow];
                 }
@@ -643,7 +643,7 @@ namespace Melrevio.CZGForms
                 DataGridView changedDgv = (DataGridView)sender;
 
                 int inputIndex = e.RowIndex;
-                CzgProtectInput2 protectInput = CurrentProtect.Inputs[inputIndex];
+                CzgProtectInput2 protectInput = CurrentProtect.Inputs.Where(x => x.Visible).ToList()[inputIndex];
 
                 if (e.ColumnIndex == ProtectInputsColumnIndex_InputBinding)
                 {
