@@ -148,8 +148,8 @@ namespace Melrevio.CZGForms
                                 
                     }
                     // The nominal is checked against the sensor's own input range from the row's
-                    // chain. The negative check in the else branch covers transformation and
-                    // sampling values, which have no upper limit here.
+                    // chain. The negative check in the else branch covers transformation
+                    // values, which have no upper limit here.
                     if (string.IsNullOrEmpty(err) && e.ColumnIndex == VectorNominal_ColIndex)
                     {
                         var chain = (CzgChain2)(sender as DataGridView)?.Rows[e.RowIndex].Tag;
@@ -158,7 +158,7 @@ namespace Melrevio.CZGForms
                                 Resources.ARMVectorsForm2_dtGrdVectors_CellValidating_Введено_неверное_значение_номинал_должен_быть_не_меньше_0_05_и_не_больше_40_номинала_датчика__0___1___,
                                         chain.SensorMinInputValue, chain.SensorMaxInputValue);
                     }
-                    else if (val < 0)
+                    else if (val < 0 && e.ColumnIndex != VectorSampleMul_ColIndex)
                         err = Resources.ARMVectorsForm2_dtGrdVectors_CellValidating_Введено_неверное_значение__введено_отрицательное_число_;
                 }
                 else
