@@ -152,8 +152,8 @@ namespace Melrevio.CZGForms
 
                 cmbBxChain1.SelectedIndex = _chainGroups.IndexOf(ChainGroup1);
                 cmbBxChain2.SelectedIndex = _chainGroups.IndexOf(ChainGroup2);
-                Chain1 = _chains.ItemAtOrDefault(cmbBxChain1.SelectedIndex);
-                Chain2 = _chains.ItemAtOrDefault(cmbBxChain2.SelectedIndex);
+                Chain1 = ChainGroup1.Maybe(x => x.Chains.FirstOrDefault());
+                Chain2 = ChainGroup2.Maybe(x => x.Chains.FirstOrDefault());
             }
         }
 
