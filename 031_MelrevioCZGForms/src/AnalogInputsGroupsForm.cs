@@ -130,7 +130,7 @@ namespace Melrevio.CZGForms
                         var operandChain = config.ChainList.FirstOrDefault(chs => chs.FullName == op.Value.ToString());
                         // Only operands that sit after the current insertion point are moved.
                         if (operandChain != null && operandChain.GroupIndex > firstIndex + funcChainCount)
-                            funcChainCount += MoveChains(operandChain, firstIndex, phaseIndex, funcChainCount, true);
+                            funcChainCount = MoveChains(operandChain, firstIndex, phaseIndex, funcChainCount, true);
                     });
 
                 if (function)
@@ -277,8 +277,8 @@ namespace Melrevio.CZGForms
 
         
         /// <summary>
-        /// Returns true only when the dialog is confirmed and the top-level nodes differ from the
-        /// snapshot. Nodes are compared by reference. The allNodes query is evaluated again after
+        /// Returns true only when the dialog is confirmed and the top-level nodes or the chains'
+        /// groups and positions differ from the snapshot. Nodes are compared by reference. The allNodes query is evaluated again after
         /// the dialog closes.
         /// </summary>
         public bool Execute(CzgConfigBase czgConfig)
@@ -287,9 +287,12 @@ namespace Melrevio.CZGForms
             var oldTreeNodes = new TreeNode[treeViewGroups.Nodes.Count];
             var allNodes= treeViewGroups.Nodes.OfType<TreeNode>();
             allNodes.ToList().CopyTo(oldTreeNodes);
+            var oldChainPlaces = allNodes.SelectMany(g => g.Nodes.OfType<TreeNode>())
+                .ToDictionary(n => n, n => Tuple.Create(n.Parent, n.Index));
             int countGroup = 0;
             if (this.ShowDialog() == DialogResult.OK && 
-                !allNodes.All(gr => gr.Equals(oldTreeNodes[countGroup++])))
+                (oldChainPlaces.Any(p => p.Key.Parent != p.Value.Item1 || p.Key.Index != p.Value.Item2) ||
+                 !allNodes.All(gr => gr.Equals(oldTreeNodes[countGroup++]))))
             {
                 // The whole regrouping runs as one command so it can be undone in one step.
                 // Without a CommandManager it runs directly.
