@@ -668,7 +668,7 @@ namespace Melrevio.CZGForms
 
             // The command runs, and its AfterExecute handler reselects the block and refreshes the
             // view.
-            command.Execute();
+            ExecuteCommand(command);
         }
 
         private void ChangeCurrentBlockCircuitName(int circuitIndex, string newName)
