@@ -39,11 +39,11 @@ namespace Melrevio.CZGForms
 				{
 					// Extended block names embed the owner name, so they are renamed by replacing
 					// the old owner name inside them before the owner itself is renamed.
-					CurrentBlock.ExtendedBlocks.Each(x =>
+					argBlock.ExtendedBlocks.Each(x =>
 					{
 						// Owner link is reset here so each extended block points at the renamed
 						// block.
-						x.OwnerBlock = CurrentBlock;
+						x.OwnerBlock = argBlock;
 						x.Name = x.Name.Replace(argBlock.Name, argNewName);
 					});
 					argBlock.Name = argNewName;
@@ -77,10 +77,8 @@ namespace Melrevio.CZGForms
 				.WithArguments(block, newCassette, newAddress)
 				.Action((argBlock, argNewCassette, argNewAddress) =>
 					{
-						// The extended blocks of the current block are moved, not those of the
-						// block argument, so these match only when the block passed in is the
-						// current one.
-						CurrentBlock.ExtendedBlocks.Each(x =>
+						// The extended blocks of the block argument are moved together with it.
+						argBlock.ExtendedBlocks.Each(x =>
 						{
 							x.Cassette = argNewCassette;
 							// An extended block takes the partner address of its pair: an even
@@ -193,10 +191,10 @@ namespace Melrevio.CZGForms
 			}
 			LzgSensorSmv2 newSV;
 			// A sensor library block is refused when another block of the same type already uses a
-			// sensor whose software compatibility flag differs; the first matching block in the
-			// list is skipped before checking.
+			// sensor whose software compatibility flag differs; the block being edited is
+			// excluded before checking.
 			if ((newSV = lzgBlock as LzgSensorSmv2) != null &&
-			    CZGConfig.BlockList.Where(x => x.BlockType == lzgBlock.BlockType).Skip(1).Any(
+			    CZGConfig.BlockList.Where(x => x.BlockType == lzgBlock.BlockType && x != block).Any(
 				    x => x.BlockType == lzgBlock.BlockType && x.LzgBlock is LzgSensorSmv2 smv &&
 				         newSV.IsSoftwareCompatibility != smv.IsSoftwareCompatibility))
 			{
