@@ -130,8 +130,8 @@ namespace Melrevio.CZGForms
       var swith =  (switchgearBlock != null) ? Resources.BlocksView2_Changing_the_name_of_a_module : Resources.BlocksView2_SetCircuitsName_Execute;
       // Row indexes past the block's own circuits address the extended blocks, assuming each has
       // the same circuit count as the block: with 8 own circuits, row 19 gives restart 11, so
-      // extended block 1, circuit 3. Throws if no editable cell is selected, because index 0 of an
-      // empty list is read.
+      // extended block 1, circuit 3. Nothing is renamed if no editable cell is selected.
+      if (blockBitIndexes.Count == 0) return;
       var restartBase = blockBitIndexes[0] - circuits.Length;
       using (var bc = new ImosClone
         {
