@@ -213,7 +213,7 @@ namespace Melrevio.CZGForms
                     var receptCircuits = gridView.SelectedCells
                         .Cast<DataGridViewCell>()
                         .Where(item => item.ColumnIndex == e.ColumnIndex)
-                        .Select(item => block.Circuits[bitIndex])
+                        .Select(item => GetCircuitByRowIndex(firstExtendedBlock, item.RowIndex))
                         .OfType<CzgReceptBlockCircuit2>()
                         .ToArray();
                     // With several cells selected in this column, all of their circuits receive
@@ -232,7 +232,7 @@ namespace Melrevio.CZGForms
                 List<CzgDigitalBlockCircuit> circuits = gridView.SelectedCells
                     .Cast<DataGridViewCell>()
                     .Where(item => item.ColumnIndex == e.ColumnIndex)
-                    .Select(item => block.Circuits[bitIndex])
+                    .Select(item => GetCircuitByRowIndex(firstExtendedBlock, item.RowIndex))
                     .ToList();
                 if (circuit is CzgRelayBlockCircuit)
                 {
@@ -259,11 +259,11 @@ namespace Melrevio.CZGForms
             else if (e.ColumnIndex == clmnPulse.Index)
             {
                 // Pulse flags apply only when the current block itself is a virtual inputs block.
-                // Extended blocks are not consulted here.
+                // The circuit is taken from the block that holds the edited row.
                 var digitalBlock = CurrentBlock as CzgVirtualInputsBlock;
                 if (digitalBlock != null)
                 {
-                    var circuit = digitalBlock.Circuits[bitIndex];
+                    var circuit = block.Circuits[bitIndex] as CzgReceptBlockCircuit2;
                     if (circuit != null)
                     {
                         ChangeReceptCircuitsImpulse(circuit, (bool)dgCell.Value);
@@ -272,49 +272,49 @@ namespace Melrevio.CZGForms
             }
             else if (e.ColumnIndex == clmnThreshold.Index)
             {
-                // The threshold, voltage, current and preset columns index the block by the full
-                // row index, not by bitIndex. On the first block both values are equal.
-                var circuit = block.Circuits[e.RowIndex];
+                // The threshold, voltage, current and preset columns index the block by bitIndex,
+                // like the columns above.
+                var circuit = block.Circuits[bitIndex];
                 ChangeReceptCircuitsThreshold(circuit, (int)dgCell.Value);
             }
             else if (e.ColumnIndex == clmnReleaseThreshold.Index)
             {
-                var circuit = block.Circuits[e.RowIndex];
+                var circuit = block.Circuits[bitIndex];
                 ChangeReceptCircuitsReleaseThreshold(circuit, (int)dgCell.Value);
             }
             else if (e.ColumnIndex == clmnStartImpulsVoltage.Index)
             {
-                var circuit = block.Circuits[e.RowIndex];
+                var circuit = block.Circuits[bitIndex];
                 ChangeReceptCircuitsStartImpulsVoltage(circuit, (int)dgCell.Value);
             }
             else if (e.ColumnIndex == clmnRestartImpulsVoltage.Index)
             {
-                var circuit = block.Circuits[e.RowIndex];
+                var circuit = block.Circuits[bitIndex];
                 ChangeReceptCircuitsRestartImpulsVoltage(circuit, (int)dgCell.Value);
             }
             else if (e.ColumnIndex == clmnCurrentDuration.Index)
             {
-                var circuit = block.Circuits[e.RowIndex];
+                var circuit = block.Circuits[bitIndex];
                 ChangeReceptCircuitsCurrentDuration(circuit, (int)dgCell.Value);
             }
             else if (e.ColumnIndex == clmnCurrentAmp.Index)
             {
-                var circuit = block.Circuits[e.RowIndex];
+                var circuit = block.Circuits[bitIndex];
                 ChangeReceptCircuitsCurrentAmp(circuit, (int)dgCell.Value);
             }
             else if (e.ColumnIndex == clmnTriggeredCurrent.Index)
             {
-                var circuit = block.Circuits[e.RowIndex];
+                var circuit = block.Circuits[bitIndex];
                 ChangeReceptCircuitsTriggeredCurrent(circuit, (double)dgCell.Value);
             }
             else if (e.ColumnIndex == clmnUnTriggeredCurrent.Index)
             {
-                var circuit = block.Circuits[e.RowIndex];
+                var circuit = block.Circuits[bitIndex];
                 ChangeReceptCircuitsUnTriggeredCurrent(circuit, (double)dgCell.Value);
             }
             else if (e.ColumnIndex == columnPresetDIBlocks.Index)
             {
-                var circuit = block.Circuits[e.RowIndex];
+                var circuit = block.Circuits[bitIndex];
                 ChangeReceptCircuitsSettingsTemplateCurrent(circuit, (CzgProgrammableValue)dgCell.Value);
             }
         }
