@@ -601,7 +601,7 @@ namespace Melrevio.CZGForms
         {
             // Only the value column (index 1) is coloured. Row 0 holds the block name, and row 4
             // shows the changed state of e-switch key blocks only.
-            if (!((CurrentBlock != null) && e.ColumnIndex == 1) || !(sender is DataGridView d))
+            if (e.RowIndex < 0 || !((CurrentBlock != null) && e.ColumnIndex == 1) || !(sender is DataGridView d))
             {
                 return;
             }
