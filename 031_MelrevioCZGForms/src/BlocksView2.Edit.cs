@@ -28,7 +28,7 @@ namespace Melrevio.CZGForms
             }
 
             // The button stays disabled while the removal runs, so it cannot be started a second
-            // time from the toolbar. Only the two cancel paths below turn it back on.
+            // time from the toolbar. Every early return below turns it back on.
             actRemoveBlocks.Enabled = false;
 
             var delBlocks = GetSelectedBlocks().ToList();
@@ -50,6 +50,7 @@ namespace Melrevio.CZGForms
 
             if (delBlocks.Count == 0)
             {
+                actRemoveBlocks.Enabled = true;
                 return;
             }
 
@@ -84,6 +85,7 @@ namespace Melrevio.CZGForms
                             delBlocks.Add(ind);
             }
 
+            CzgWaveFaultCalcBlock waveFaultToClear = null;
             if (CZGConfig.CzgVersion >= (CZGLib.CZG.Version.CZGVersion) "4.5.0.7")
             {
                 //   if cpu === and sv === in lz4 then add cpu_sv to cpu and sv blocks to delete
@@ -114,7 +116,7 @@ namespace Melrevio.CZGForms
                     var waveFaultBlock = delBlocks.OfType<CzgWaveFaultCalcBlock>().FirstOrDefault();
                     if (waveFaultBlock != null)
                     {
-                        waveFaultBlock.Clear();
+                        waveFaultToClear = waveFaultBlock;
 
                         var inputBlock = CZGConfig.BlockList.FirstOrDefault(x => x.Equals(waveFaultBlock.InputBlock));
                         var outputBlock = CZGConfig.BlockList.FirstOrDefault(x => x.Equals(waveFaultBlock.OutputBlock));
@@ -143,6 +145,7 @@ namespace Melrevio.CZGForms
                     CZGConfig.BlockList.CpuBlock.HasControlBlock)
                 {
                     MessageBox.Show(Resources.BlocksView2_RemoveSelectedBlocks_Невозможно_удалить_блок_питания, Resources.BlocksView2_RemoveSelectedBlocks_Удаление_блоков__0_.Replace("{0}", ""), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    actRemoveBlocks.Enabled = true;
                     return;
                 }
                 if (delBlocks.Any(block => block is CzgSyncBlock) &&
@@ -150,6 +153,7 @@ namespace Melrevio.CZGForms
                 {
                     MessageBox.Show(Resources.BlocksView2_RemoveSelectedBlocks_Невозможно_удалить_блок_синхронизации, Resources.BlocksView2_RemoveSelectedBlocks_Удаление_блоков__0_.Replace("{0}", ""),
                         MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    actRemoveBlocks.Enabled = true;
                     return;
                 }
 
@@ -158,6 +162,7 @@ namespace Melrevio.CZGForms
                 {
                     MessageBox.Show(Resources.BlocksView2_RemoveSelectedBlocks_IndicationBlockCanNotRemoved, Resources.BlocksView2_RemoveSelectedBlocks_Удаление_блоков__0_.Replace("{0}", ""),
                         MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    actRemoveBlocks.Enabled = true;
                     return;
                 }
                 if (delBlocks.Any(block => block is CzgCpuSvBlock) &&
@@ -165,12 +170,14 @@ namespace Melrevio.CZGForms
                 {
                     MessageBox.Show(Resources.BlocksView2_RemoveSelectedBlocks_SVBlockCanNotRemoved, Resources.BlocksView2_RemoveSelectedBlocks_Удаление_блоков__0_.Replace("{0}", ""),
                         MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    actRemoveBlocks.Enabled = true;
                     return;
                 }
             }
 
             // Removing the digital process block also removes every power amplifier block and
             // drops the power-signal DSP states.
+            var dropPowerSignalStates = false;
             if (CZGConfig.DIUSupported())
             {
                 var z = CZGConfig.BlockList.DigitalProcessBlock;
@@ -180,12 +187,13 @@ namespace Melrevio.CZGForms
                     {
                         delBlocks.AddRange(CZGConfig.BlockList.PowerAmplifierBlock);
 
-                        CZGConfig.DspStates.Where(state => state.IsPowerSignal).ToList().Each(x => CZGConfig.DspStates.Remove(x));
+                        dropPowerSignalStates = true;
                     }
                     else if (delBlocks.Any(block => (block is CzgPowerAmplifierBlock && block.LzgBlock.Index == z.LzgBlock.PowerBlockIndex - 1)))
                     {
                         Common.Common.ShowError(Resources.BlocksView2_RemoveSelectedBlocks_PowerBlockCanNotRemoved, Resources.BlocksView2_RemoveSelectedBlocks_Удаление_блоков__0_.Replace("{0}", ""),
                             MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        actRemoveBlocks.Enabled = true;
                         return;
                     }
                 }
@@ -237,6 +245,7 @@ namespace Melrevio.CZGForms
             if (!delBlocks.OfType<CzgWaveFaultCalcBlock>().Any() && delBlocks.OfType<CzgDigitalBlock>().Any(x => x.LzgBlock.Index.In((((CzgWaveFaultCalcBlock)CZGConfig.BlockList.WaveFaultBlock)?.LzgBlock.InputBlockNumber ?? 0) - 1, (((CzgWaveFaultCalcBlock)CZGConfig.BlockList.WaveFaultBlock)?.LzgBlock.OutputBlockNumber ?? 0) - 1)))
             {
                 Common.Common.ShowError(Resources.BlocksView2_RemoveSelectedBlocks_WaveFaultInputsOutputBlocksDeleteError, new string[] { Resources.BlocksView2_RemoveSelectedBlocks_Удаление_блоков__0_.Replace("{0}", "") });
+                actRemoveBlocks.Enabled = true;
                 return;
             }
             #endregion
@@ -355,6 +364,10 @@ namespace Melrevio.CZGForms
             ExecuteCommand(Resources.BlocksView2_RemoveSelectedBlocks_Удаление_блоков__0_, new[] { name }).WithArguments(res)
                 .Action(_ =>
                 {
+                    waveFaultToClear?.Clear();
+                    if (dropPowerSignalStates)
+                        CZGConfig.DspStates.Where(state => state.IsPowerSignal).ToList().Each(x => CZGConfig.DspStates.Remove(x));
+
                     #region Блок циклограммы
                     foreach (var block in delBlocks)
                     {
