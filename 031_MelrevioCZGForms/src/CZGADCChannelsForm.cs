@@ -296,9 +296,9 @@ namespace Melrevio.CZGForms
                          }
                      };
 
-                // Only AfterExecute refreshes the grid here, unlike the other commands that also
-                // refresh after undo.
+                // Both execute and undo refresh the grid here, like the other commands.
                 command.AfterExecute += (sender, e) => { UpdateView(); };
+                command.AfterUndo += (sender, e) => { UpdateView(); };
 
                 ExecuteCommand(command);
             }
