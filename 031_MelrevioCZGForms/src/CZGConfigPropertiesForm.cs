@@ -342,6 +342,7 @@ namespace Melrevio.CZGForms
             dtGrdVwInterfaces.ReadOnly = UserAccessMode == CzgViewUserAccessMode.ReadOnly;
             cmbBxSoftwareSyncInterface.Enabled = UserAccessMode != CzgViewUserAccessMode.ReadOnly;
             numUpDnSoftwareSyncCorrection.Enabled = UserAccessMode != CzgViewUserAccessMode.ReadOnly;
+            numUpDownSoftSyncTimeCorrectionInSeconds.Enabled = UserAccessMode != CzgViewUserAccessMode.ReadOnly;
 
             chkBxHardwareSyncEnabled.Enabled = UserAccessMode != CzgViewUserAccessMode.ReadOnly;
             cmbBxHardwareSyncReceptCircuit.Enabled = UserAccessMode != CzgViewUserAccessMode.ReadOnly;
