@@ -458,13 +458,10 @@ namespace Melrevio.CZGForms
 				if (row.Index < minIndexOfRemainingItem)
 					minIndexOfRemainingItem = row.Index;
 			}
-			// Rows are removed from the highest index down, so each removal happens after every
-			// row below it is already gone. The removal goes straight to CZGConfig.DTList, not
-			// through ExecuteCommand, so it makes no undo entry.
+			// The selected delays are removed through RemoveDts as one command, so the removal
+			// makes one undo entry.
 			rows.Sort((row1, row2) => row2.Index - row1.Index);
-			foreach (DataGridViewRow row in rows)
-				if (!row.IsNewRow)
-					CZGConfig.DTList.Remove((CZGDT)row.Tag);
+			RemoveDts(rows.Where(row => !row.IsNewRow).Select(row => (CZGDT)row.Tag).ToArray());
 			dtGrdVwDTList.ClearSelection();
 			// After deleting from the end, the old lowest index can be past the last row, so the
 			// selection moves to the new-row slot.
