@@ -788,14 +788,14 @@ namespace Melrevio.CZGForms
 
             if (!isCircuitAllowedToChange)
             {
-                e.CellStyle.ForeColor = DisabledCellBackColor;
+                e.CellStyle.BackColor = DisabledCellBackColor;
             }
 
             // The changed colour is applied after the disabled colour, so it takes precedence over
             // it.
             if (isValueChanged)
             {
-                e.CellStyle.ForeColor = ChangedCellBackColor;
+                e.CellStyle.BackColor = ChangedCellBackColor;
             }
 
             ICzgImos imosDiagnostic = (Matrix is Melrevio.CZGLib.CZG2.Matrix.CzgMatrix2) ? (Matrix as Melrevio.CZGLib.CZG2.Matrix.CzgMatrix2).GetImosDiagnosticLEDs() : null;
