@@ -1657,7 +1657,7 @@ namespace Melrevio.CZGForms
                     {
                         protectOutput.Explotable = outputUsing;
                     }
-                    else if (CurrentProtect.ProtectType == CZGProtectType.ReactingBody)
+                    else if (currentProtect.ProtectType == CZGProtectType.ReactingBody)
                     {
                         var currentRo = (CZGReactingBody)currentProtect;
                         // The output that carries the RO's own srab bit always stays in use. Any
