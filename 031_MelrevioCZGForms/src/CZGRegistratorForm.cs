@@ -744,7 +744,7 @@ namespace Melrevio.CZGForms
 			CzgCommand command = null;
 			// The index into the group's event list must line up with the rows built from
 			// GetDiplayRegEvents, including its per-subgroup cut at Mask32Size × 32.
-			ICZGRegistratorEvent regEvent = SelectedRegistratorGroup?.DisplayRegistratorEvents[realRowIndex];
+			ICZGRegistratorEvent regEvent = SelectedRegistratorGroup == null ? null : GetDiplayRegEvents(SelectedRegistratorGroup)[realRowIndex];
 
 			if (regEvent == null)
 				return;
@@ -968,7 +968,7 @@ namespace Melrevio.CZGForms
 				//номер клиента, если выбранная строка - данные клиента(а не по всем клиентам):
 				int clientIndex = (e.ColumnIndex - 1) / 2;
 
-				ICZGRegistratorEvent regEvent = SelectedRegistratorGroup.DisplayRegistratorEvents[realRowIndex];
+				ICZGRegistratorEvent regEvent = GetDiplayRegEvents(SelectedRegistratorGroup)[realRowIndex];
 
 				if (clientIndex < _interfaceList.EnabledInterfaces.Count && InterfEnabled)
 				{
@@ -1132,7 +1132,7 @@ namespace Melrevio.CZGForms
 				//номер клиента, если выбранная строка - данные клиента(а не по всем клиентам):
 				int clientIndex = (e.ColumnIndex - 1) / 2;
 
-				ICZGRegistratorEvent regEvent = SelectedRegistratorGroup.DisplayRegistratorEvents[realRowIndex];
+				ICZGRegistratorEvent regEvent = GetDiplayRegEvents(SelectedRegistratorGroup)[realRowIndex];
 
 				int eventState = 0;
 
