@@ -194,9 +194,9 @@ namespace Melrevio.CZGForms
             });
             if (tsmAdd.DropDownItems.Count > 0)
                 cmTree.Items.Add(tsmAdd);
-            // DO nodes can be deleted even when CanBeRemoved refuses; structural roots, ExtRef and
-            // Subscription never get a delete item.
-            if (CurrentNode.Node61850Type == Node61850Type.DO || IEC61850StructureBuilder.CanBeRemoved(CurrentNode))
+            // Delete is offered only when CanBeRemoved allows it, the same check RemoveElement
+            // makes; structural roots, ExtRef and Subscription never get a delete item.
+            if (IEC61850StructureBuilder.CanBeRemoved(CurrentNode))
             {
                 if (CurrentNode.Node61850Type != Node61850Type.IED && CurrentNode.Node61850Type != Node61850Type.Header &&
                     CurrentNode.Node61850Type != Node61850Type.Server && CurrentNode.Node61850Type != Node61850Type.ExtRef &&  CurrentNode.Node61850Type != Node61850Type.Subscription)
