@@ -140,10 +140,10 @@ namespace Melrevio.CZGForms.Commands
             return CreateCommand(Resources.CzgChainsCommands2_RemoveChainPhases_CreateCommand_Удаление_цепей, () =>
             {
                 var chainList = CzgConfig.ChainList;
-                // The SV block is taken from the first chain in the list, before any groups are
-                // removed. If that chain is not bound to an SV sensor output, svBlock stays null
-                // and no ASDU refresh happens, even if later chains are bound to one.
-                var svBlock = chainList.Select(x => x.SensorOutput is CzgSvSensorOutput ? (x.SensorOutput as CzgSvSensorOutput).ASDU.OwnerBlock : null).FirstOrDefault();
+                // All phases of the groups being removed are collected before any groups are
+                // removed, together with the SV blocks they are bound to.
+                var removingChains = removingChainPhases.SelectMany(x => x.ChainGroup.Chains.Cast<CzgChain2>()).Distinct().ToArray();
+                var svBlocks = removingChains.Select(x => x.SensorOutput is CzgSvSensorOutput ? (x.SensorOutput as CzgSvSensorOutput).ASDU.OwnerBlock : null).Where(x => x != null).Distinct().ToArray();
                 // Удаляем группы
                 foreach (var chain in removingChainPhases)
                 {
@@ -157,13 +157,13 @@ namespace Melrevio.CZGForms.Commands
                 {
                     foreach (var sideCorrector in vgCorrector.SidesCorrectors)
                     {
-                        if (removingChainPhases.Contains(sideCorrector.OutputChain)) sideCorrector.OutputChain = null;
-                        if (removingChainPhases.Contains(sideCorrector.InputChain)) sideCorrector.InputChain = null;
-                        if (removingChainPhases.Contains(sideCorrector.ZeroSequenceCurrent)) sideCorrector.ZeroSequenceCurrent = null;
+                        if (removingChains.Contains(sideCorrector.OutputChain)) sideCorrector.OutputChain = null;
+                        if (removingChains.Contains(sideCorrector.InputChain)) sideCorrector.InputChain = null;
+                        if (removingChains.Contains(sideCorrector.ZeroSequenceCurrent)) sideCorrector.ZeroSequenceCurrent = null;
                     }
                 }
 
-                svBlock?.AsduDelete(null, EventArgs.Empty);
+                foreach (var svBlock in svBlocks) svBlock.AsduDelete(null, EventArgs.Empty);
             });
         }
 
