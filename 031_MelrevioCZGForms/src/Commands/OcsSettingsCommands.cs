@@ -193,10 +193,10 @@ namespace Melrevio.CZGForms.Commands
                 var indxes = (moveUp
                                   ? indexes.OrderBy(i => i)
                                   : indexes.OrderByDescending(i => i)).ToList();
-                // An empty selection does nothing. The whole move is also skipped when the last
-                // sorted index is Count - 1. For a downward move that index is the smallest
-                // selected one.
-                if (!indxes.Any() || indxes.LastOrDefault() == itemList.Count - 1)
+                // An empty selection does nothing. The whole move is also skipped when the first
+                // sorted index is already at the edge it moves toward: 0 for an upward move,
+                // Count - 1 for a downward move.
+                if (!indxes.Any() || indxes.First() == (moveUp ? 0 : itemList.Count - 1))
                     return;
                 indxes.ForEach(x =>
                 {
