@@ -28,9 +28,11 @@ namespace Melrevio.CZGForms.Commands
             return CreateCommand(Resources.CzgWaveFaultLocation_ChangeParamLine_AddControlLine,
                 () =>
                 {
-                    // The new line's index equals the current count, so indices stay 0..n-1 while
-                    // lines are only appended.
-                    var line = new ParametersLinesModel(CzgConfig.WaveFaultLocationParameters.ParametersLines.Count, CzgConfig);
+                    // The new line takes the lowest index no remaining line uses, so indices stay
+                    // within 0..n-1.
+                    int newIndex = 0;
+                    while (CzgConfig.WaveFaultLocationParameters.ParametersLines.Any(l => l.LineIndex == newIndex)) newIndex++;
+                    var line = new ParametersLinesModel(newIndex, CzgConfig);
                     // The line is added before the notification so handlers see it in the list.
                     CzgConfig.WaveFaultLocationParameters.ParametersLines.Add(line);
                     CzgConfig.WaveFaultLocationParameters.OnParametersLinesAdded();
@@ -45,8 +47,14 @@ namespace Melrevio.CZGForms.Commands
             return CreateCommand(Resources.CzgWaveFaultLocation_ChangeParamLine_RemoveControlLine,
                 () =>
                 {
-                    // Removal does not renumber the remaining lines, and the matrix columns and
-                    // usage flags of the removed line's signals are not cleared here.
+                    // Removal does not renumber the remaining lines; the matrix columns of the
+                    // removed line's signals are cleared below, their usage flags are not.
+                    var fhOscillographyBlock = CzgConfig.BlockList.WaveFaultBlock?.OutputBlock;
+                    if (fhOscillographyBlock != null && CzgConfig.Client.IsWaveFault)
+                    {
+                        if (item.StartVFLSelectItemImos != null) CzgConfig.Matrix[item.StartVFLSelectItemImos.Index].GetBlockMatrixValues(fhOscillographyBlock)[2 * item.LineIndex + 1] = false;
+                        if (item.SignalRPVSelectItemImos != null) CzgConfig.Matrix[item.SignalRPVSelectItemImos.Index].GetBlockMatrixValues(fhOscillographyBlock)[2 * item.LineIndex + 2] = false;
+                    }
                     CzgConfig.WaveFaultLocationParameters.ParametersLines.Remove(item);
                     // Called after removal so handlers see the shortened list.
                     CzgConfig.WaveFaultLocationParameters.OnParametersLinesRemoved();
