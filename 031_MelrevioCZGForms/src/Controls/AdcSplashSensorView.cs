@@ -65,9 +65,9 @@ namespace Melrevio.CZGForms.Controls
             var prevRowIndex = dgvChannels.CurrentCell?.RowIndex ?? 0;
 
             bindingSource.Clear();
-            // Row models are rebuilt on every refresh, each given UpdateView so that an edit in
-            // the grid redraws the panel.
-            block.Outputs.Select(x => new DgViewModel(CzgCommandManager, x, UpdateView)).ToList()
+            // Row models are rebuilt on every refresh, each given a posted call of UpdateView so
+            // that an edit in the grid redraws the panel after the grid's commit ends.
+            block.Outputs.Select(x => new DgViewModel(CzgCommandManager, x, () => BeginInvoke(new UpdateDelegate(UpdateView)))).ToList()
                 .ForEach(x => bindingSource.Add(x));
 
             dgvChannels.ReadOnly = !block.AdcSensorEnabled;
