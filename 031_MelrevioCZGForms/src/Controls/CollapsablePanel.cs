@@ -305,7 +305,8 @@ namespace Melrevio.CZGForms.Controls
             base.ScaleControl (factor, specified);
             // Keeps the remembered expanded height in step with DPI or font scaling. For example,
             // 200 at a factor of 1.25 becomes 250.
-            m_CollapsableHeight = (int)(m_CollapsableHeight * factor.Height);
+            if (m_Collapsed)
+                m_CollapsableHeight = (int)(m_CollapsableHeight * factor.Height);
         }
     }
 }
