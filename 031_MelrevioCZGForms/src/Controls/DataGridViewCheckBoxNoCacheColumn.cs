@@ -42,7 +42,7 @@ namespace Melrevio.CZGForms.Controls
                                    valueTypeConverter, formattedValueTypeConverter,
                                    context);
             // Returns the bool rather than text for clipboard copying; a null value gives false.
-            return Convert.ToBoolean(value);
+            return value is DBNull ? false : Convert.ToBoolean(value);
         }
 
         protected override void OnContentClick(DataGridViewCellEventArgs e)
