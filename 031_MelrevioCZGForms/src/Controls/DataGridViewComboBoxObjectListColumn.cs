@@ -52,6 +52,12 @@ namespace Melrevio.CZGForms.Controls
         public DataGridViewComboBoxObjectListCell()
             : base()
         { }
+        public override object Clone()
+        {
+            DataGridViewComboBoxObjectListCell cell = (DataGridViewComboBoxObjectListCell)base.Clone();
+            cell.m_ObjectList = new List<object>(m_ObjectList);
+            return cell;
+        }
         public void AddItem(string text, object obj)
         {
             // Empty text is ignored and its object is not stored, so both lists stay aligned.
