@@ -491,17 +491,20 @@ namespace Melrevio.CZGForms.Controls
                                 // characters long gets the full text as a tooltip and is cut to
                                 // that many characters plus "...". The loop runs from row 1 so
                                 // that the column caption row is skipped.
-                                Parallel.For(1, rowsCount, z =>
+                                for (int z = 1; z < rowsCount; z++)
                                 {
-                                    // Value is read directly, not FormattedValue, so a data row
-                                    // with no caption value fails here.
-                                    string rowCaption = dataGridView[0, z].Value.ToString();
+                                    // A data row with no caption value is read as empty. A caption
+                                    // that was cut before keeps its full text in the tooltip.
+                                    string rowCaption = dataGridView[0, z].Value?.ToString() ?? string.Empty;
+                                    string fullCaption = dataGridView[0, z].ToolTipText;
+                                    if (!string.IsNullOrEmpty(fullCaption) && rowCaption.EndsWith("...") && fullCaption.StartsWith(rowCaption.Substring(0, rowCaption.Length - 3)))
+                                        rowCaption = fullCaption;
                                     if (rowCaption.Length >= ceilSearchIndex)
                                     {
                                         dataGridView[0, z].ToolTipText = rowCaption;
                                         dataGridView[0, z].Value = rowCaption.Substring(0, ceilSearchIndex) + "...";
                                     }
-                                });
+                                }
                                 break;
                             }
                             else
@@ -570,7 +573,7 @@ namespace Melrevio.CZGForms.Controls
                                 // and keep the full text as their tooltip.
                                 Parallel.For(1, rowsCount, z =>
                                 {
-                                    string rowCaption = dataGridView[ControlSignalNameIndex_RowHeader, z].Value.ToString();
+                                    string rowCaption = dataGridView[ControlSignalNameIndex_RowHeader, z].Value?.ToString() ?? string.Empty;
                                     if (rowCaption.Length >= ceilSearchIndex)
                                     {
                                         dataGridView[ControlSignalNameIndex_RowHeader, z].ToolTipText = rowCaption;
@@ -785,11 +788,10 @@ namespace Melrevio.CZGForms.Controls
             DataGridView dgv = (DataGridView)sender;
             int colIndex = dgv.CurrentCellAddress.X;
             int rowIndex = dgv.CurrentCellAddress.Y;
-            // Space reports a click only on a data cell. Shift reports the current cell's grid
-            // indexes whatever they are.
+            // Space and Shift report a click only on a data cell.
             if (e.KeyCode == Keys.Space && colIndex >= ColIndex_DataStart && rowIndex >= RowIndex_DataStart)
                 OnMatrixCellClick(colIndex, rowIndex);
-            if (e.KeyCode == Keys.ShiftKey)
+            if (e.KeyCode == Keys.ShiftKey && colIndex >= ColIndex_DataStart && rowIndex >= RowIndex_DataStart)
                 OnMatrixCellClick(colIndex, rowIndex);
         }
 
