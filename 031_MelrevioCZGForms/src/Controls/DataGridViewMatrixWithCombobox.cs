@@ -32,7 +32,6 @@ namespace Melrevio.CZGForms.Controls
             DataGridView[index, 0].Value = columnHeader;
             DataGridView[index, 0].Style = DataGridView.Columns[index].HeaderCell.InheritedStyle;
             MatrixColumnsCount++;
-            _comboBoxColumnIndexes.Add(MatrixColumnsCount);
             OnMatrixCoulumnsCountChanged();
             return combo;
         }
