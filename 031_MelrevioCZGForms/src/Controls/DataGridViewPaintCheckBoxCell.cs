@@ -128,8 +128,8 @@ namespace Melrevio.CZGForms.Controls
                 !ReadOnly
             )
             {
-                // The cast throws if the stored value is not a bool.
-                bool CurrentValue = (bool)GetValue(rowIndex);
+                // A stored value that is not a bool counts as false.
+                bool CurrentValue = (GetValue(rowIndex) as bool?) ?? false;
                 SetValue(rowIndex, !CurrentValue);
             }
         }
@@ -140,12 +140,13 @@ namespace Melrevio.CZGForms.Controls
         /// <param name="e"></param>
         protected override void OnMouseDown(DataGridViewCellMouseEventArgs e)
         {
-            // Example: in a 40x20 current cell, a click at X 25 gives |20 - 25| = 5, under 12, so
+            // Example: in a 40x20 cell, a click at X 25 gives |20 - 25| = 5, under 12, so
             // it counts as a hit.
             if (DataGridView == null || DataGridView.CurrentCell == null) return;
             // Нажали ли по изображению ?
-            if (Math.Abs(DataGridView.CurrentCell.Size.Width / 2.0 - e.X) < 12.0
-                && Math.Abs(DataGridView.CurrentCell.Size.Height / 2.0 - e.Y) < 12.0)
+            Size cellSize = GetSize(e.RowIndex);
+            if (Math.Abs(cellSize.Width / 2.0 - e.X) < 12.0
+                && Math.Abs(cellSize.Height / 2.0 - e.Y) < 12.0)
                 // Инвертируем данное значение
                 InvertValue(e.RowIndex);
         }
