@@ -13,7 +13,7 @@ namespace Melrevio.CZGForms.Controls
             // selection are drawn before the radio button.
             base.Paint(graphics, clipBounds, cellBounds, rowIndex, elementState,
                 value, formattedValue, errorText, cellStyle,
-                advancedBorderStyle, paintParts & ~DataGridViewPaintParts.ContentBackground);
+                advancedBorderStyle, paintParts & ~(DataGridViewPaintParts.ContentBackground | DataGridViewPaintParts.ContentForeground));
 
             // Convert.ToBoolean turns a null value into false, so an empty cell is drawn
             // unchecked.
