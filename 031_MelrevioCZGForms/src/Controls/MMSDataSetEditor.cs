@@ -225,6 +225,7 @@ namespace Melrevio.CZGForms.Controls
                 if (control != null)
                     control.Dispose();
             }
+            base.Dispose();
         }
 
         #region Inner Events
@@ -251,20 +252,23 @@ namespace Melrevio.CZGForms.Controls
             // The new point goes above the first selected row. With no selection it is appended
             // and lastPosition becomes true.
             var sr = dgvFcda.SelectedRows.OfType<DataGridViewRow>().FirstOrDefault();
+            var selFcda = sr != null ? FcdaListFiltered[sr.Index] : null;
+            int insertIndex = FcdaList.IndexOf(selFcda);
+            int elementIndex = MmsDs.SubElements.IndexOf(selFcda);
             MMS_Fcda fcda = CreateMMSFcda();
             _czgCommandManager.Execute(new CzgCommand(Melrevio.CZGForms.Properties.Resources.MMSClientSettingsForm_Snapshot, () =>
             {
                 if (sr != null)
-                    MmsDs.InsertElement(fcda, sr.Index);
+                    MmsDs.InsertElement(fcda, elementIndex);
                 else
                 {
                     MmsDs.AddElement(fcda);
                     lastPosition = true;
                 }
 
-                // For an insert, the selected row index is passed in place of the last Id. That
-                // index counts rows in the filtered view.
-                idLastModelOrIndexTable = lastPosition ? idLastModelOrIndexTable : sr.Index;
+                // For an insert, the selected point's position among all points of the dataset is
+                // passed in place of the last Id.
+                idLastModelOrIndexTable = lastPosition ? idLastModelOrIndexTable : insertIndex;
                 MmsClient.SyncImosMmsClient(fcda, idLastModelOrIndexTable, lastPosition, idStartModel);
             }));
             UpdateView();
