@@ -65,7 +65,7 @@ namespace Melrevio.CZGForms.Controls
         {
             // Skipping when the stored value already matches keeps undo and redo, which set the
             // same value back into the control, from logging a second command.
-            if ((decimal) _sensorBlock.NetworkSensorBlockParams.CurrentScaleFactor == numericCurrentScaleFactror.Value ||
+            if (_sensorBlock == null || (decimal) _sensorBlock.NetworkSensorBlockParams.CurrentScaleFactor == numericCurrentScaleFactror.Value ||
                 initBlock) return;
 
             ExecuteCommand(new CzgCommand(Resources.NetworkSensorBlock_numericCurrentScaleFactror_ValueChanged_Изменение_токового_множителя)
@@ -82,7 +82,7 @@ namespace Melrevio.CZGForms.Controls
 
         private void numericVoltageScaleFactror_ValueChanged(object sender, EventArgs e)
         {
-            if ((decimal) _sensorBlock.NetworkSensorBlockParams.VoltageScaleFactor == numericVoltageScaleFactror.Value ||
+            if (_sensorBlock == null || (decimal) _sensorBlock.NetworkSensorBlockParams.VoltageScaleFactor == numericVoltageScaleFactror.Value ||
                 initBlock) return;
 
             ExecuteCommand(new CzgCommand(Resources.NetworkSensorBlock_numericVoltageScaleFactror_ValueChanged_Изменение_множителя_напряжения)
@@ -97,7 +97,7 @@ namespace Melrevio.CZGForms.Controls
 
         private void comboBoxEthernetPortsMode_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (_sensorBlock.NetworkSensorBlockParams.EthernetPortsMode == comboBoxEthernetPortsMode.SelectedIndex + 1 ||
+            if (_sensorBlock == null || _sensorBlock.NetworkSensorBlockParams.EthernetPortsMode == comboBoxEthernetPortsMode.SelectedIndex + 1 ||
                 initBlock) return;
 
             ExecuteCommand(new CzgCommand(Resources.NetworkSensorBlock_comboBoxEthernetPortsMode_SelectedIndexChanged_Изменение_режима)
@@ -132,7 +132,7 @@ namespace Melrevio.CZGForms.Controls
         /// </summary>
         private void textBoxMacAdress_TextChanged(object sender, EventArgs e)
         {
-            if (_sensorBlock.NetworkSensorBlockParams.MAC_Adress == textBoxMacAdress.Text || initBlock)
+            if (_sensorBlock == null || _sensorBlock.NetworkSensorBlockParams.MAC_Adress == textBoxMacAdress.Text || initBlock)
                 return;
             
             ExecuteCommand(new CzgCommand(Resources.NetworkSensorBlock_textBoxMacAdress_TextChanged_Изменение_MAC_адреса)
@@ -146,7 +146,7 @@ namespace Melrevio.CZGForms.Controls
 
         private void textBoxSMV_ID_TextChanged(object sender, EventArgs e)
         {
-            if (_sensorBlock.NetworkSensorBlockParams.SMV_ID.Equals(textBoxSMV_ID.Text) || initBlock)
+            if (_sensorBlock == null || _sensorBlock.NetworkSensorBlockParams.SMV_ID.Equals(textBoxSMV_ID.Text) || initBlock)
                 return;
             
             ExecuteCommand(new CzgCommand(Resources.NetworkSensorBlock_textBoxSMV_ID_TextChanged_Изменение_идентификатора)
