@@ -171,12 +171,13 @@ namespace Melrevio.CZGForms.Controls
             }
             else if (e.ColumnIndex > 0 && e.RowIndex > 0 && e.ColumnIndex < dgvBits.ColumnCount && e.RowIndex < dgvBits.RowCount)
             {
-                // The new value is read from the grid when the command runs, not captured when the
-                // event fires.
+                // The new value is captured when the event fires, not read from the grid when the
+                // command runs.
+                // A cell whose value is not a bool (for example null) is stored as false.
+                bool newBit = dgvBits.Rows[e.RowIndex].Cells[e.ColumnIndex].Value is bool && (bool)dgvBits.Rows[e.RowIndex].Cells[e.ColumnIndex].Value;
                 CommandManager.Execute(new CzgCommand(Properties.Resources.OcsParameterChanging, () =>
                     {
-                        // A cell whose value is not a bool (for example null) is stored as false.
-                        _matrix.SetBit(e.RowIndex - 1, e.ColumnIndex - 1, dgvBits.Rows[e.RowIndex].Cells[e.ColumnIndex].Value is bool && (bool)dgvBits.Rows[e.RowIndex].Cells[e.ColumnIndex].Value);
+                        _matrix.SetBit(e.RowIndex - 1, e.ColumnIndex - 1, newBit);
                     }));
             }
         }
