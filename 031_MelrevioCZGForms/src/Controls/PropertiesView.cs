@@ -630,10 +630,8 @@ namespace Melrevio.CZGForms.Controls
             {
                 try
                 {
-                    // IndexOf returns the first match, so when the clipboard holds repeated
-                    // values, each repeat moves to the selected cell of the first occurrence.
-                    int indexOfValue = copiedValues.IndexOf(copiedValue);
-                    if (indexOfValue < selectedCells.Count) dataGridView1.CurrentCell = selectedCells[indexOfValue];
+                    // Each value goes to the value cell of the row being filled.
+                    dataGridView1.CurrentCell = dataGridView1[PROPERTY_VALUE_COLUMN_INDEX, rowIndex];
                     PropertiesViewItem item = Items[rowIndex];
                     PropertyInfo propertyInfo = m_SelectedObject.GetType().GetProperty(item.DataPropertyName);
                     if (propertyInfo != null && propertyInfo.CanWrite && !item.ReadOnly)
@@ -646,7 +644,7 @@ namespace Melrevio.CZGForms.Controls
                         if (dataGridView1.EditingControl == null) { break; }
                         dataGridView1.EditingControl.Text = copiedValue.Trim();
                         dataGridView1.CurrentCell = null;
-                        if (indexOfValue < selectedCells.Count) dataGridView1.CurrentCell = selectedCells[indexOfValue];
+                        dataGridView1.CurrentCell = dataGridView1[PROPERTY_VALUE_COLUMN_INDEX, rowIndex];
                     }
                 }
                 catch (Exception ex)
