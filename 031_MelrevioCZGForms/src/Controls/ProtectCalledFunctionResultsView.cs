@@ -240,9 +240,9 @@ namespace Melrevio.CZGForms.Controls
 
         private void dataGridView_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
         {
-            // Indexes CalledFunctions by RowIndex, so a protect must be set before any rows are
-            // present.
-            if (e.RowIndex < 0 || e.ColumnIndex != clmnOscillography.Index)
+            // Indexes CalledFunctions by RowIndex, so rows shown before a protect is set are
+            // skipped.
+            if (_protect == null || e.RowIndex < 0 || e.ColumnIndex != clmnOscillography.Index)
                 return;
 
             bool isChanged = _protect.CalledFunctions[e.RowIndex].Oscillography_Param.IsChanged;
