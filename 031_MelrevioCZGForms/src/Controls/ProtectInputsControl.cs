@@ -398,9 +398,9 @@ namespace Melrevio.CZGForms.Controls
                     }
                 }
             };
-            // Only AfterExecute refreshes the view here, while the phase-use command also
-            // refreshes on undo.
+            // The view is refreshed after execute and after undo, as in the phase-use command.
             command.AfterExecute += (sender, e) => UpdateView();
+            command.AfterUndo += (sender, e) => UpdateView();
 
             ExecuteCommand(command);
         }
@@ -495,15 +495,15 @@ namespace Melrevio.CZGForms.Controls
 
                 // Returns false for a null entry, a zero group, or a selection that has fewer than
                 // two list entries after it. In those cases the three-phase check rejects the
-                // choice. An index of -1 means the cell value is not among the items. That case
-                // reaches the indexer and throws ArgumentOutOfRangeException from the null test,
-                // before the try block.
-                var inGroup = IsInSameGroup(availVectorsForCell, newBindigCell.Items.IndexOf(newBindigCell.Value));
+                // choice. An index of -1 means the cell value is not among the items, and that
+                // case also counts as not in the same group.
+                var inGroup = newBindigCell.Items.IndexOf(newBindigCell.Value) >= 0 &&
+                              IsInSameGroup(availVectorsForCell, newBindigCell.Items.IndexOf(newBindigCell.Value));
 
-                // In three-phase mode a binding is accepted only when it starts a run of three
+                // In three-phase mode a vector is accepted only when it starts a run of three
                 // vectors in one non-zero group. Otherwise the cell is set back to the current
-                // binding and no command is created.
-                if (protectInput.PhaseUsing == ProtectInputPhaseUsingType.PhaseABC && (newVector.NominalGroup == 0 || !inGroup))
+                // binding and no command is created. Clearing the binding (no vector) is not checked.
+                if (protectInput.PhaseUsing == ProtectInputPhaseUsingType.PhaseABC && newVector != null && (newVector.NominalGroup == 0 || !inGroup))
                 {
                     Common.Common.ShowInfo(Properties.Resources.AllPhasesInSameGroup);
 
@@ -547,7 +547,8 @@ namespace Melrevio.CZGForms.Controls
                 var cell = (DataGridViewComboBoxCell)dtGrdVwProtectInputs.CurrentCell;
                 // Writes the selection into the cell right away, so CellEndEdit and the redraw
                 // read the value the user just picked.
-                cell.Value = cell.Items[cmb.SelectedIndex];
+                if (cmb.SelectedIndex >= 0)
+                    cell.Value = cell.Items[cmb.SelectedIndex];
             }
         }
     }
