@@ -170,7 +170,7 @@ namespace Melrevio.CZGForms.Controls
         private void dataGridView1_CellEndEdit(object sender, DataGridViewCellEventArgs e)
         {
             // A negative row index means a header cell, and only the recording column is handled.
-            if (e.RowIndex >= 0 && e.ColumnIndex == clmnOscillography.Index)
+            if (_protect != null && e.RowIndex >= 0 && e.ColumnIndex == clmnOscillography.Index)
             {
                 // The new value is put on the model only long enough to ask the configuration
                 // whether the oscillogram slice would become too large. The old value is restored
@@ -199,7 +199,7 @@ namespace Melrevio.CZGForms.Controls
 
         private void dataGridView_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
         {
-            if (e.RowIndex < 0 || e.ColumnIndex != clmnOscillography.Index)
+            if (_protect == null || e.RowIndex < 0 || e.ColumnIndex != clmnOscillography.Index)
                 return;
             // Highlighting follows the parameter's IsChanged flag, not the current cell value.
             var param = (ICzgParameter)_protect.InternalCircuits[e.RowIndex].Oscillography_Param;
