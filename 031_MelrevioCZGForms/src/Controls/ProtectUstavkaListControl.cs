@@ -282,12 +282,11 @@ namespace Melrevio.CZGForms.Controls
                 var ustavka = Protect.UstavkaList[settingIndex];
                 dtGrdVwProtectUstavka[ProtectUstavkaName_ColumnIndex, settingIndex].Value = ustavka.Name;
                 var format = Features.DoubleParameterFormatN4;
-                if (ustavka.LZGUstavka != null )
+                if (ustavka.LZGUstavka != null && ustavka.Step != 0)
                 {
                     // The number of decimals shown is taken from the step: a step of 0.01 gives
                     // Floor(Log10) = -2, so the format is "N2". Steps of 1 or more give "N0". A
-                    // step of zero gives Log10 = -infinity, and casting that to int gives an
-                    // undefined large value.
+                    // step of zero keeps "N4".
                     var n = (int) Math.Floor(Math.Log10(ustavka.Step));
                     if (n > 0) n = 0;
                     if (n < 0) n = -n;
@@ -435,9 +434,9 @@ namespace Melrevio.CZGForms.Controls
             var Mstep = ustavkaList[4].Value;
             var Ipusk = ustavkaList[0].Value;
             // Spacing of the curve points: the gaps grow geometrically by Mstep, and difM is
-            // chosen so the n gaps together span Mmin to Mmax. Example: Mmin=1, Mmax=4, Mstep=2,
-            // n=3 gives difM=(3*1)/4=0.75, so M runs 1, 1.75, 3.25.
-            var difM = (Mmax - Mmin)*(Mstep - 1)/Math.Pow(Mstep, n - 1);
+            // chosen so the n-1 gaps together span Mmin to Mmax. Example: Mmin=1, Mmax=4, Mstep=2,
+            // n=3 gives difM=(3*1)/3=1, so M runs 1, 2, 4.
+            var difM = (Mmax - Mmin)*(Mstep - 1)/(Math.Pow(Mstep, n - 1) - 1);
             var M = Mmin;
             for (var i = 0; i < n; i++)
             {
@@ -483,7 +482,7 @@ namespace Melrevio.CZGForms.Controls
                     var alllvisibleCount = 8 + npoints * 2;
 
                     for (var i = 0; i < Protect.UstavkaList.Count; ++i)
-                        dtGrdVwProtectUstavka.Rows[i].Visible = i < alllvisibleCount;
+                        visibleMap[i] = visibleMap[i] && i < alllvisibleCount;
 
                     // With a formula selected, the point rows are computed values and are made
                     // read-only. This matches the recompute done in OnIdmtSettingValueChanged.
@@ -996,7 +995,7 @@ namespace Melrevio.CZGForms.Controls
                     {
                         var step = ustavka.LZGUstavka.Step;
                         if (step != 0)
-                            overallvalue = Math.Truncate(overallvalue / step) * step; //по возможности округлить до кратности шагу
+                            overallvalue = Math.Round(overallvalue / step, MidpointRounding.AwayFromZero) * step; //по возможности округлить до кратности шагу
                     }
                     if (ustavka.ValueDiapasonUsing && !(overallvalue >= min && overallvalue <= max))
                     {
@@ -1120,6 +1119,11 @@ namespace Melrevio.CZGForms.Controls
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing && m_ProtectList != null)
+            {
+                m_ProtectList.ProtectUstavkaParametersChanged -= ProtectList_ProtectUstavkaParametersChanged;
+                m_ProtectList.ProtectInputBindingChanged -= m_ProtectList_ProtectInputBindingChanged;
             }
             base.Dispose(disposing);
         }
