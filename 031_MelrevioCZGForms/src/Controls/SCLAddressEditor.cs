@@ -69,11 +69,12 @@ namespace Melrevio.CZGForms.Controls
 
         public void Dispose()
         {
-            foreach (Control c in Controls)
+            foreach (Control c in Controls.Cast<Control>().ToList())
             {
                 if (c != null)
                     c.Dispose();
             }
+            base.Dispose();
         }
 
         public List<P> PList
