@@ -118,8 +118,9 @@ namespace Melrevio.CZGForms.Controls
 
         public void Dispose()
         {
-            foreach (Control c in Controls)
+            foreach (Control c in Controls.Cast<Control>().ToList())
                 c?.Dispose();
+            base.Dispose();
         }
         #endregion
 
