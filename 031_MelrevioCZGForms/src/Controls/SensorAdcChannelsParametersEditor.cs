@@ -149,6 +149,16 @@ namespace Melrevio.CZGForms.Controls
             if (_sensorBlock == null || adcChannel == null)
                 return false;
 
+            // Coefficients and offsets that will be written are parsed first, so bad text throws
+            // before any value changes.
+            int k = -1;
+            foreach (string coef in adcChannel.AdcChannelCoeffs.Take(_sensorBlock.Outputs.Count * 2))
+                if (++k % 2 != 0 || _sensorBlock.Outputs[k / 2].RoughAdcChannelExists)
+                    DataParser.ParseDouble(coef);
+            k = -1;
+            foreach (string offset in adcChannel.AdcChannelZeroOffset.Take(_sensorBlock.Outputs.Count * 2))
+                if (++k % 2 != 0 || _sensorBlock.Outputs[k / 2].RoughAdcChannelExists)
+                    int.Parse(offset);
             // All coefficients and offsets from the file are written inside one command, so the
             // whole load is logged as a single step rather than one per value.
             ExecuteCommand(new CzgCommand {Action = delegate
@@ -173,9 +183,8 @@ namespace Melrevio.CZGForms.Controls
                         else
                             _sensorBlock.Outputs[i / 2].PreciseAdcChannelCoeff = DataParser.ParseDouble(coef);                       
                     }
-                    // The zero offsets use the same paired layout and their own counter. int.Parse
-                    // throws on text that is not an integer, and the exception escapes from inside
-                    // the command action.
+                    // The zero offsets use the same paired layout and their own counter. They were
+                    // already parsed above, so int.Parse does not throw here.
                     i = -1;
                     foreach (string offset in adcChannel.AdcChannelZeroOffset)
                     {
@@ -372,6 +381,10 @@ namespace Melrevio.CZGForms.Controls
                 }
             }
             catch (ARMException exc)
+            {
+                Melrevio.Common.Common.ShowError(exc.Message);
+            }
+            catch (FormatException exc)
             {
                 Melrevio.Common.Common.ShowError(exc.Message);
             }
