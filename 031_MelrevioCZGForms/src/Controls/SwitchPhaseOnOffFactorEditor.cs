@@ -205,6 +205,16 @@ namespace Melrevio.CZGForms.Controls
                     Melrevio.CZGForms.Properties.Resources.StartSignalStatusOn
                 };
             }
+            else
+            {
+                Condition0ParamNames = new string[]
+                {
+                    Melrevio.CZGForms.Properties.Resources.SwitchPhaseOnOffFactorEditor_Condition0ParamNames_IMOS_Отключения, 
+                    Melrevio.CZGForms.Properties.Resources.SwitchPhaseOnOffFactorEditor_Condition0ParamNames_IMOS_Включения,
+                    Melrevio.CZGForms.Properties.Resources.SwitchPhaseOnOffFactorEditor_Condition0ParamNames_IMOS_команды_отключения,
+                    Melrevio.CZGForms.Properties.Resources.SwitchPhaseOnOffFactorEditor_Condition0ParamNames_IMOS_команды_включения,
+                };
+            }
         }
 
         /// <summary>
@@ -404,7 +414,7 @@ namespace Melrevio.CZGForms.Controls
                 // The popup is as wide as the longest title but never narrower than 100 pixels.
                 // For example, a 140-pixel title gives 160 once the 20-pixel margin is added.
                 var width = (int)Math.Max(
-                    this.imosList.Max(item => g.MeasureString(GetImosTitle(item), this.Font).Width),
+                    this.imosList.Select(item => g.MeasureString(GetImosTitle(item), this.Font).Width).DefaultIfEmpty(0f).Max(),
                     100);
                 g.Dispose();
                 Rectangle r = dataGridView1.GetCellDisplayRectangle(column, row, true);
