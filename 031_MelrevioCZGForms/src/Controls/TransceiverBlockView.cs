@@ -374,7 +374,7 @@ namespace Melrevio.CZGForms.Controls
 
             // Only the transfer method is committed here. Function, signal count and location band
             // are committed through SelectionChangeCommitted, hooked in EditingControlShowing.
-            if (e.RowIndex == methodIndex && e.ColumnIndex == 1)
+            if (isTransceiverBlock && e.RowIndex == methodIndex && e.ColumnIndex == 1)
             {
                 var newValue = ((DataGridView)sender)[e.ColumnIndex, e.RowIndex].Value;
                 ChangeTransferMethod((TransferMethod)newValue);
