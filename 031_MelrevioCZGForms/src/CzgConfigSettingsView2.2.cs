@@ -412,9 +412,9 @@ namespace Melrevio.CZGForms
             }
         private void ChangeVoltageClass(int newValue)
             {
-                // Index 0 in the combo stores class 0. Any other index is looked up in
+                // Index 0 in the combo stores class 0. Any positive index is looked up in
                 // VoltageClass, and the stored number is compared with the client's current class.
-                int value = newValue != 0 ? (int) VoltageClass[newValue] : 0;
+                int value = newValue > 0 ? (int) VoltageClass[newValue] : 0;
             // A negative index, meaning nothing is selected, and an unchanged class are both
             // ignored, so no undo entry is recorded.
             if (newValue < 0 || value == (int) CZGConfig.Client.VoltageClass) return;
