@@ -303,7 +303,7 @@ namespace Melrevio.CZGForms
             var version = ((MainLogicSchemeCore)this.LogicViewFP.LogicScheme).LogicSchemeVersion;
 
             var czgVersion = this.CzgConfig.CzgVersion;
-            if (czgVersion >= "5.0.0.0")
+            if (czgVersion >= "4.5.1.1")
                 version = LogicSchemeVersion.Version_4_5_1_1;
             else if (czgVersion >= "4.5.0.8")
                 version = LogicSchemeVersion.Version_4_5_0_8;
@@ -1055,6 +1055,8 @@ namespace Melrevio.CZGForms
                         string[] inArhFiles = arhFile.GetFiles(CZGLib.Features.AllXmlFilter).ToArray();
                         foreach (var inArhFile in inArhFiles)
                         {
+                            if (inArhFile.Equals(CzgConfig.Project.Iec61850ModelFileName, StringComparison.InvariantCultureIgnoreCase) || (inArhFile.Equals(CzgConfig.Project.LogicFile.HardFileName, StringComparison.InvariantCultureIgnoreCase) && !LogicViewFP.EnabledHardLogic))
+                                continue;
                             arhFile.Delete(inArhFile);
                         }
                     }
