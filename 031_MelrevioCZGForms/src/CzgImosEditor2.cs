@@ -87,9 +87,8 @@ namespace Melrevio.CZGForms
             using (var g = CreateGraphics())
             {
                 // The name column fits the widest name plus 2 pixels, clamped to 100..400; names
-                // measuring 250 give 252, names measuring 50 give 100. Max throws if the list is
-                // empty.
-                int newWidth =(int) Math.Min( Math.Max(imosList.Select(x => g.MeasureString(x.Name, dtGrdVwIMOS.Font).Width).Max() + 2 , 100) ,400);
+                // measuring 250 give 252, names measuring 50 give 100. An empty list gives 100.
+                int newWidth =(int) Math.Min( Math.Max(imosList.Select(x => g.MeasureString(x.Name, dtGrdVwIMOS.Font).Width).DefaultIfEmpty(0f).Max() + 2 , 100) ,400);
                 // The form grows or shrinks by the same amount the column changes, so other
                 // columns keep their width.
                 Width += newWidth - dtGrdVwIMOS.Columns[1].Width;
@@ -131,7 +130,10 @@ namespace Melrevio.CZGForms
                         // and the matrix row line up again; this relies on grid order matching
                         // prevList order.
                         while (prevList[i] != (CzgImos2) imosesObjects[i])
+                        {
                             czgConfig.Matrix.RemoveRowAt(i);
+                            prevList.RemoveAt(i);
+                        }
                         prevList[i].Name = imosName;
                     }
                     else
@@ -157,7 +159,10 @@ namespace Melrevio.CZGForms
                 // Leftover trailing rows are removed, stopping at the first line-interface signal
                 // so those rows are kept.
                 while (prevList.Count > imosesCount && !(prevList[imosesCount].DiscreteSignal is CzgLineInterfaceDiscreteSignal))
+                {
                     czgConfig.Matrix.RemoveRowAt(imosesCount);
+                    prevList.RemoveAt(imosesCount);
+                }
             }
             finally
             {
