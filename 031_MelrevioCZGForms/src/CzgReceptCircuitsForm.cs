@@ -427,7 +427,7 @@ namespace Melrevio.CZGForms
                 var blockCategotyCell = (DataGridViewTextBoxCellEx)dtGrdVwReceptCircuits[clmnBlockCategory.Index, prevBlockCategoryStartRow];
                 blockCategotyCell.RowSpan = 1;
                 blockCategotyCell.IsVerticalTextOrientation = true;
-                var backplateDigitalInputsBlock = digitalBlock == wfBlock?.InputBlock;
+                var backplateDigitalInputsBlock = digitalBlock != null && digitalBlock == wfBlock?.InputBlock;
 
                 // A new block starts here. The previous block's name cell gets its final span, and
                 // rows past the operational key count are hidden for it.
