@@ -339,7 +339,7 @@ namespace Melrevio.CZGForms
             int timeOut;
             // Validated follows only a Validating that was not cancelled. The range is checked
             // again here, and an unchanged timeout records no command.
-            if (int.TryParse(textBoxTimeOut.Text, out timeOut) && timeOut >= _minTimeOut && timeOut <= _maxTimeOut && CurrentProtocol.TimeOut != timeOut)
+            if (CurrentProtocol != null && int.TryParse(textBoxTimeOut.Text, out timeOut) && timeOut >= _minTimeOut && timeOut <= _maxTimeOut && CurrentProtocol.TimeOut != timeOut)
             {
                 ExecuteCommand(Resources.DDTSensorsView_Changing_the_response_timeout_from_sensors,
                                () => { CurrentProtocol.TimeOut = timeOut; });
