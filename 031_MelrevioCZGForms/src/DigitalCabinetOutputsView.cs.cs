@@ -387,9 +387,9 @@ namespace Melrevio.CZGForms
                     e.ParsingApplied = true;
                 }
             }
-            else
+            else if (!(((DataGridView)sender).Columns[e.ColumnIndex] is DataGridViewComboBoxColumn))
             {
-                // Every other column stores trimmed text, and null becomes an empty string.
+                // Every other text column stores trimmed text, and null becomes an empty string.
                 e.Value = (e.Value ?? string.Empty).ToString().Trim();
                 e.ParsingApplied = true;
             }
