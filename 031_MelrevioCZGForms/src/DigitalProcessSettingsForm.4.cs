@@ -109,6 +109,7 @@ namespace Melrevio.CZGForms
                     if (!int.TryParse((string) e.Value, out res))
                     {
                         dtGrdViewReciverSignals.CancelEdit();
+                        return;
                     }
                     // Clamps the parsed delay into the allowed reaction-delay range: the lower
                     // bound comes from the configuration limits and the upper bound from the UPASK
