@@ -68,10 +68,10 @@ namespace Melrevio.CZGForms
             base.OnUpdatingView();
             var eckList = Config2.BlockList.ESwitchKeysBlocksNotLcd?.OrderBy(x => x.ConsoleAddress).ToList();
             if (eckList == null) return;
-            // Adds or removes at most one tab per call. Each tab change calls this method again.
-            if (eckList.Count > tabControl1.TabPages.Count)
+            // Adds all missing tabs, or removes at most one tab per call. Each tab change calls this method again.
+            while (eckList.Count > tabControl1.TabPages.Count)
                 tabControl1.TabPages.Add(String.Empty);
-            else if (eckList.Count < tabControl1.TabPages.Count)
+            if (eckList.Count < tabControl1.TabPages.Count)
                 tabControl1.TabPages.Remove(tabControl1.TabPages[tabControl1.TabPages.Count - 1]);
 
             if (eckList.Count == 1)
