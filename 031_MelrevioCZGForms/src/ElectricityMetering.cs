@@ -1086,12 +1086,12 @@ namespace Melrevio.CZGForms
 
                     XmlDocument doc = new XmlDocument();
                     // With the resolver cleared, the XML load does not fetch external entities or
-                    // DTDs. A file that fails to load throws here, before the try block.
+                    // DTDs. A file that fails to load is reported like any other import error.
                     doc.XmlResolver = null;
-                    doc.Load(openDialog.FileName);
 
                     try
                     {
+                        doc.Load(openDialog.FileName);
                         _viewModel.ImportSettings(emps, doc);
                     }
                     catch (Exception ex)
@@ -1426,7 +1426,7 @@ namespace Melrevio.CZGForms
 
             // Tariff data is shown only when tariff accounting is on; otherwise the tariff panel
             // is hidden.
-            if (_viewModel.CurrentEMP.TariffAccounting)
+            if (_viewModel.CurrentEMP?.TariffAccounting == true)
                 UpdateDataOnTheTariffPlan();
         }
 
