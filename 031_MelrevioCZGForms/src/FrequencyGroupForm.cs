@@ -156,10 +156,10 @@ namespace Melrevio.CZGForms
 
         protected virtual void CorrectBaseChannelsInFraquencyGroup(TreeNode trNFreqGroup, TreeNode trNLastChangedChain, bool isLinear = false)
         {
-	        // The group is left alone if it already has a phase base channel or has no chains.
+	        // The group is left alone if it already has a phase or linear base channel or has no chains.
 	        // Otherwise the last changed node, or failing that the first eligible chain, becomes
 	        // the base.
-	        if (trNFreqGroup.Nodes.Cast<TreeNode>().Any(trN => trN.ImageIndex == BaseChainImageIndex) || trNFreqGroup.Nodes.Count <= 0)
+	        if (trNFreqGroup.Nodes.Cast<TreeNode>().Any(trN => trN.ImageIndex == BaseChainImageIndex || trN.ImageIndex == BaseLinearChainImageIndex) || trNFreqGroup.Nodes.Count <= 0)
 		        return;
 
 	        foreach (var trNChain in trNFreqGroup.Nodes.Cast<TreeNode>().ToList())
