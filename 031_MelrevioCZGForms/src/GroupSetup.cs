@@ -83,7 +83,7 @@ namespace Melrevio.CZGForms
 
 
         /// <summary>
-        /// Runs for OK and Cancel alike. A non-numeric or out-of-range number shows an error and
+        /// Runs for OK and Cancel alike. On OK, a non-numeric or out-of-range number shows an error and
         /// cancels the close. The range check is inclusive.
         /// </summary>
         private void GroupSetup_FormClosing(object sender, FormClosingEventArgs e)
@@ -92,7 +92,7 @@ namespace Melrevio.CZGForms
             if (itmInt != null)
             {
                 int val = 0;
-                if (!int.TryParse(textBoxValue.Text, out val) || val < itmInt.MinValue || val > itmInt.MaxValue)
+                if ((!int.TryParse(textBoxValue.Text, out val) || val < itmInt.MinValue || val > itmInt.MaxValue) && DialogResult == DialogResult.OK)
                 {
                     Common.Common.ShowError(Properties.Resources.ValueMustBeInRange, itmInt.MinValue, itmInt.MaxValue);
                     e.Cancel = true;
