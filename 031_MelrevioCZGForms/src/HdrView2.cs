@@ -458,9 +458,8 @@ namespace Melrevio.CZGForms
                     if (!im.ManualStartEnabled) break;
                     im.ManualStart = !im.ManualStart;
                     break;
-                // Normal state toggles without any per-criterion enabled check. This differs from
-                // every other column.
                 case ImosesColumnIndexOfNormalState:
+                    if (!im.NormalStateEnabled) break;
                     im.NormalState = !im.NormalState;
                     break;
             }
