@@ -93,11 +93,11 @@ namespace Melrevio.CZGForms
                         ControlUtils.InvokeControlAction(treeView, () => ldTn.Text = ld.Inst);
                     }
 
-                    // This compares against direct SubElements, while datasets are found through
-                    // GetAllSubElements, so a dataset nested deeper is removed and added again on
-                    // every sync.
+                    // This compares against all datasets found through GetAllSubElements, the same
+                    // set the lookup below uses, so a dataset nested deeper keeps its node.
+                    var dsAll = ld.GetAllSubElements<DS>();
                     var tnsToRemove1 =
-                        ldTn.Nodes.OfType<TreeNode>().Where(tn => !ld.SubElements.Contains(tn.Tag))
+                        ldTn.Nodes.OfType<TreeNode>().Where(tn => !dsAll.Contains(tn.Tag))
                         .ToList();
                     tnsToRemove1.ForEach(
                         tn =>
