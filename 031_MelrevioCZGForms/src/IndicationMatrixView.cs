@@ -607,7 +607,8 @@ namespace Melrevio.CZGForms
 
                     // SelectedGroupIndex is -1 when group matrices are not shown, so the indexer
                     // is reached with -1 for a single common matrix.
-                    showCross = blockMatrixValues[SelectedGroupIndex, circuitIndex];
+                    if (blockMatrixValues != null)
+                        showCross = blockMatrixValues[SelectedGroupIndex, circuitIndex];
                 }
 
                 if (showCross)
@@ -714,8 +715,8 @@ namespace Melrevio.CZGForms
                                 // rescanning the whole matrix.
                                 if (flag)
                                     ActiveIndexes.Add(e.RowIndex);
-                                else if (ActiveIndexes.Contains(e.RowIndex))
-                                    ActiveIndexes.Remove(e.RowIndex);
+                                else
+                                    ActiveIndexes = GetActiveRowIndexList();
 
                                 // Grid cells are offset by one row and one column from matrix
                                 // coordinates because the grid's first row and column carry the
@@ -903,7 +904,7 @@ namespace Melrevio.CZGForms
             var rowIndexList = new List<int>();
             for (int imosIndex = 0; imosIndex < ImosList.Count; imosIndex++)
             {
-                for (int circuitIndex = 0; circuitIndex < dataGridViewMatrix.MatrixColumnsCount; circuitIndex++)
+                for (int circuitIndex = 0; circuitIndex < GetCurrentIndicationBlockCircuits().Count; circuitIndex++)
                 {
                     CzgMatrixRow2 matrixRow = CZGConfig.Matrix[imosIndex];
                     CzgOutputBlockMatrixRowValues blockMatrixValues = matrixRow.GetBlockMatrixValues(indBlock);
