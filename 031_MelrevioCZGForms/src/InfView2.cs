@@ -426,7 +426,7 @@ namespace Melrevio.CZGForms
 
     private void dgvChains_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
     {
-      if (!(sender is DataGridView dataGridView)) return;
+      if (!(sender is DataGridView dataGridView) || e.RowIndex < 0) return;
 
       // Chains whose dispatch name is disabled are greyed out.
       if (dataGridView.Rows[e.RowIndex].DataBoundItem is InfChainViewModel vm && !vm.DispatchNameEnabled)
@@ -734,7 +734,7 @@ namespace Melrevio.CZGForms
     {
       if (gridView == null || e == null) return;
 
-      var str = (string)gridView.Rows[e.RowIndex].Cells[e.ColumnIndex].FormattedValue;
+      var str = (string)gridView.Rows[e.RowIndex].Cells[e.ColumnIndex].EditedFormattedValue;
 
       if (str != null && str.Length > maxChars)
       {
