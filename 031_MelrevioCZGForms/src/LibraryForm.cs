@@ -335,6 +335,7 @@ namespace Melrevio.CZGForms
         /// </summary>
         public void UpdateView()
         {
+            OnDocumentViewChanging();
             OnDocumentViewChanged();
         }
 
@@ -468,7 +469,7 @@ namespace Melrevio.CZGForms
             }
             else
             {
-                blocks = blocks.Where(x => !(x is LzgCpuBlock) || !string.IsNullOrEmpty(((LzgCpuBlock)x).IsSupportedInCurrentVersion) || ((LzgCpuBlock)x).IsSupportedInCurrentVersion.Equals("1")).ToList();
+                blocks = blocks.Where(x => !(x is LzgCpuBlock) || string.IsNullOrEmpty(((LzgCpuBlock)x).IsSupportedInCurrentVersion) || ((LzgCpuBlock)x).IsSupportedInCurrentVersion.Equals("1")).ToList();
 
                 // для версии ПО МР ниже 1.10 в библиотке может быть 2 блока «Синхронизация» - первый для контроллера CPU, второй для версий без контроллера (кроме CPU), блоки отличаются ID
                 blocks = blocks.Where(x => !(x is LzgCpuSvBlock)).ToList();
