@@ -628,6 +628,7 @@ namespace Melrevio.CZGForms
             if (!int.TryParse((string)e.Value, NumberStyles.Number, CultureInfo.CurrentCulture, out number))
             {
                 dataGrid.CancelEdit();
+                return;
             }
             int MinValue = (int)_viewModel.CzgConfig.LZGConfig.LimitsList.TransferDurationWithTrackingCmdLimit.Min;
             int MaxValue = (int)_viewModel.CzgConfig.LZGConfig.LimitsList.TransferDurationWithTrackingCmdLimit.Max;
