@@ -25,7 +25,7 @@ namespace Melrevio.CZGForms
             // Header cells have negative indices and are left to default painting. Nothing is
             // drawn while there are no transmitter commands.
             if (!MatrixCommand.TransmitterCommands.Any() || e.ColumnIndex < 0 || e.RowIndex < 0 ||
-                e.RowIndex > MatrixCommand.ImosCommands.Count + 1) return;
+                e.RowIndex >= MatrixCommand.ImosCommands.Count) return;
             var gCheck = e.Graphics;
             var enableLineInterface = GeneralParams.All(x => x.EnableLineInterface);  
             var rectangleRect = e.CellBounds;
