@@ -33,8 +33,8 @@ namespace Melrevio.CZGForms
                     dt.Rows[y].Cells[x].ReadOnly = true;
                 }
             }
-            // Rows below 3 are left untouched; this pass can also re-enable cells in rows that the
-            // disabled-part pass just locked.
+            // Rows below 3 are left untouched; cells that the disabled-part pass just locked stay
+            // locked.
             foreach (var x in Enumerable.Range(3, dt.Rows.Count - 3))
             {
                 var ind = x;
@@ -42,7 +42,8 @@ namespace Melrevio.CZGForms
                 // false flag locks the whole row across all parts.
                 var isRowReadOnly = !parts.All(y => (bool)dt[y, ind].Value);
                 dt.Rows[ind].Cells[0].ReadOnly = true;                
-                parts.ForEach(y => dt.Rows[ind].Cells[y].ReadOnly = isRowReadOnly);
+                parts.ForEach(y => dt.Rows[ind].Cells[y].ReadOnly = isRowReadOnly ||
+                    (!enabledParts.Contains(y) && ind >= startIndex && ind < startIndex + 6));
             }
             int rowTelemehanic = -1;
             if (sett_parameter.SelectedSlotType == LineInterfaceTimeSlotType.TU || sett_parameter.SelectedSlotType == LineInterfaceTimeSlotType.TC)
@@ -66,10 +67,12 @@ namespace Melrevio.CZGForms
                 else if (sett_timeslots.Any(x => x.Commands_Param[e.ColumnIndex - 1].Value))
                     e.CellStyle.BackColor = System.Drawing.Color.LightGreen;
 
-                else if (sett_timeslots.Any(x => x.FirstReservCommands_Param[e.ColumnIndex - 2 - CzgConfig.UpaskInterfaceSettings.MaxPartCount].Value))
+                else if (e.ColumnIndex - 2 - CzgConfig.UpaskInterfaceSettings.MaxPartCount >= 0 &&
+                         sett_timeslots.Any(x => x.FirstReservCommands_Param[e.ColumnIndex - 2 - CzgConfig.UpaskInterfaceSettings.MaxPartCount].Value))
                     e.CellStyle.BackColor = System.Drawing.Color.GreenYellow;
 
-                else if (sett_timeslots.Any(x => x.SecondReservCommands_Param[e.ColumnIndex - 2 - 2 * CzgConfig.UpaskInterfaceSettings.MaxPartCount].Value))
+                else if (e.ColumnIndex - 2 - 2 * CzgConfig.UpaskInterfaceSettings.MaxPartCount >= 0 &&
+                         sett_timeslots.Any(x => x.SecondReservCommands_Param[e.ColumnIndex - 2 - 2 * CzgConfig.UpaskInterfaceSettings.MaxPartCount].Value))
                     e.CellStyle.BackColor = System.Drawing.Color.YellowGreen;
             }
             else
