@@ -207,7 +207,7 @@ namespace Melrevio.CZGForms
                 nbThresHoldDownErrList[i].Value = (decimal)SfpModules[itemIndex].SfpParameterList[paramIndex].ThresHoldDownErr;
 
                 nbThresHoldUpWarnList[i].Value = (decimal)SfpModules[itemIndex].SfpParameterList[paramIndex].ThresHoldUpWarn;
-                nbThresHoldDownWarnList[i].Value = (decimal)SfpModules[itemIndex].SfpParameterList[paramIndex].ThresHoldDownErr;
+                nbThresHoldDownWarnList[i].Value = (decimal)SfpModules[itemIndex].SfpParameterList[paramIndex].ThresHoldDownWarn;
             }
 
             // Handlers are attached after the values are filled in, so loading does not trigger
@@ -252,7 +252,7 @@ namespace Melrevio.CZGForms
             cbByteShiftTwo.Enabled = isSecondLineInterfaceEnabled && GeneralParams[1].TypeLineInterface != LineInterfaceData.TypeLineInterface.Emulation;
 
             // Even indices belong to the first interface and odd indices to the second.
-            Enumerable.Range(0, CzgConfig.UpaskInterfaceSettings.MaxPartCount)
+            Enumerable.Range(0, CzgConfig.UpaskInterfaceSettings.MaxPartCount * 2)
                       .Each(i => groupCommandList[i].Enabled = GeneralParams[i % 2].EnableLineInterface);
 
             dtGrdViewCommandsLineInterface.Visible = dtGrdVwFirstInterfaceTimeSlot.Visible = isLineInterfaceEnabled;
