@@ -130,7 +130,7 @@ namespace Melrevio.CZGForms
                 treeViewLocalizibleItems.Nodes.Add(Resources.LocalizationForm_LoadTree_Защиты).Tag = config2.ProtectList;
             if (config2.LogicElements.Any())
                 treeViewLocalizibleItems.Nodes.Add(Resources.LocalizationForm_LoadTree_Логические_элементы_ФП).Tag = config2.LogicElements;
-            if (config2.LogicElements.Any())
+            if (config2.LogicElementsCP.Any())
                 treeViewLocalizibleItems.Nodes.Add(Resources.LocalizationForm_LoadTree_Логические_элементы_КП).Tag = config2.LogicElementsCP;
             if (config2.Matrix.Any())
                 treeViewLocalizibleItems.Nodes.Add(Resources.LocalizationForm_LoadTree_Дискретные_входы).Tag = config2.Matrix;
@@ -455,11 +455,11 @@ namespace Melrevio.CZGForms
         {
             // The update is posted with BeginInvoke so it runs after the grid has finished ending
             // the edit, because the handler called below changes RowCount and rebuilds every row.
+            // An emptied cell is stored as an empty string, not null. Edits in the index
+            // column match no branch and only trigger the refresh.
+            var val = (dataGridViewLocilizebleStrings[e.ColumnIndex, e.RowIndex].Value?.ToString() ?? string.Empty);
             BeginInvoke(new MethodInvoker(() =>
             {
-                // An emptied cell is stored as an empty string, not null. Edits in the index
-                // column match no branch and only trigger the refresh.
-                var val = (dataGridViewLocilizebleStrings[e.ColumnIndex, e.RowIndex].Value?.ToString() ?? string.Empty);
                 
                 if (e.ColumnIndex == rusNameClmn.Index)
                     currentParams[e.RowIndex].Ru = val;
@@ -518,8 +518,11 @@ namespace Melrevio.CZGForms
                     return;
 
                 // Column 0 is the index column and never receives pasted text.
-                if (ic > 0) dataGridViewLocilizebleStrings[ic, ir].Value = ab.Val;
-                dataGridViewLocilizebleStrings_CellEndEdit(dataGridViewLocilizebleStrings, new DataGridViewCellEventArgs(ic, ir));
+                if (ic > 0 && !dataGridViewLocilizebleStrings[ic, ir].ReadOnly)
+                {
+                    dataGridViewLocilizebleStrings[ic, ir].Value = ab.Val;
+                    dataGridViewLocilizebleStrings_CellEndEdit(dataGridViewLocilizebleStrings, new DataGridViewCellEventArgs(ic, ir));
+                }
                 ir++;
             }
         }
