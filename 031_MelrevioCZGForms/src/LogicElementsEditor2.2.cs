@@ -395,8 +395,8 @@ namespace Melrevio.CZGForms
         {
             // A null step counter is ignored.
             if (chrom == null) return;
-            // Whether the parameter is shared is decided from NMin_Param, not NMax_Param.
-            var isGeneral = !chrom.NMin_Param.IsIndividual;
+            // Whether the parameter is shared is decided from NMax_Param.
+            var isGeneral = !chrom.NMax_Param.IsIndividual;
             if (isGeneral && chrom.NMax == value) return;
             if (!isGeneral && chrom.NMax_Param.GetValue(groupInd) == value) return;
             ExecuteCommand
