@@ -223,7 +223,7 @@ namespace Melrevio.CZGForms
             var idx = displayedElems.IndexOf(czgDt);
 
             // A negative idx means the element is not shown on this tab.
-            if (idx == displayedElems.Count || idx < 0) return;
+            if (idx >= displayedElems.Count - 1 || idx < 0) return;
 
             MoveElement(czgDt, displayedElems[idx + 1].Index);
         }
