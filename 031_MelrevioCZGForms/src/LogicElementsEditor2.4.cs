@@ -240,13 +240,13 @@ namespace Melrevio.CZGForms
             else if (sender == dgViewGroupSettings && e.ColumnIndex == this.clmnChRomNStart_Group.Index)
             {
                 // Despite its name, minValue holds the upper bound here and minValue2 the lower
-                // one; the upper bound becomes the group's max value capped by LE_CHrom_Nmax only
-                // when that limit exists, otherwise it stays elementVm.ChRomNMax.
+                // one; the upper bound becomes the group's max value, capped by LE_CHrom_Nmax
+                // when that limit exists.
                 int minValue = elementVm.ChRomNMax;
                 var maxLimit = limitsList["LE_CHrom_Nmax"] as LzgLimitRange;
                 var element = (ChRom)elementVm.LogicElement;
                 int maxValue = (int)element.NMax_Param.GetValue(e.RowIndex);
-                if (maxLimit != null) minValue = Math.Min((int)maxLimit.Max, maxValue);
+                minValue = maxLimit != null ? Math.Min((int)maxLimit.Max, maxValue) : maxValue;
                 double minValue2 = element.NMin_Param.GetValue(e.RowIndex);
                 var minLimit = limitsList["LE_CHrom_Nmin"] as LzgLimitRange;
                 if (minLimit != null) minValue2 = Math.Min((int)minLimit.Max, minValue2);
