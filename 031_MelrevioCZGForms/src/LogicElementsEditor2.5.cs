@@ -180,8 +180,8 @@ namespace Melrevio.CZGForms
                     continue;
                 }
 
-                // Rows after the first are compared with ToString, so a null value in a later row
-                // throws here, while the first row of a run is null-checked above.
+                // Rows after the first are compared as text, a null value reading as empty, while
+                // the first row of a run is null-checked above.
                 while (true)
                 {
                     ++i;
@@ -190,7 +190,7 @@ namespace Melrevio.CZGForms
                         break;
                     }
 
-                    var val2 = dtGrdVwLogicElements[clmnProtect.Index, i].Value.ToString();
+                    var val2 = Convert.ToString(dtGrdVwLogicElements[clmnProtect.Index, i].Value);
 
                     if (String.CompareOrdinal(val2, val) != 0)
                     {
