@@ -142,6 +142,8 @@ namespace Melrevio.CZGForms
             CzgLogicElement2 currElement = CurrentElement;
 
             if (currElement == null ||
+                e.ColumnIndex < 0 ||
+                e.RowIndex < 0 ||
                 e.ColumnIndex >= dgViewGroupSettings.Columns.Count ||
                 e.RowIndex >= dgViewGroupSettings.Rows.Count)
                 return;
