@@ -257,7 +257,7 @@ namespace Melrevio.CZGForms
             // 
             // clmnMaximum
             // 
-            dataGridViewCellStyle7.Format = "N0";
+            dataGridViewCellStyle7.Format = "N3";
             dataGridViewCellStyle7.NullValue = null;
             this.clmnMaximum.DefaultCellStyle = dataGridViewCellStyle7;
             resources.ApplyResources(this.clmnMaximum, "clmnMaximum");
