@@ -166,7 +166,7 @@ namespace Melrevio.CZGForms
             else
             {
                 var elem = e.Element.IsFlex ? GetFlexMatrixInputs() : GetMatrixInputs();
-                var concreteConnector = elem.Inputs.FirstOrDefault(item => item.CzgTag == e.Element);
+                var concreteConnector = elem?.Inputs.FirstOrDefault(item => item.CzgTag == e.Element);
                 if (concreteConnector == null) return;
 
                 UpdateLogicImosPropertiesByCzgImos(concreteConnector, e.Element);
