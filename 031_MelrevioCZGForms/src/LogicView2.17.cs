@@ -245,6 +245,9 @@ namespace Melrevio.CZGForms
             if (CZGConfig.OffMatrix.InBatchChanging) return;
 
             SyncMatrixOutputs();
+
+            if (CZGConfig.UseFlexLogic)
+                SyncFlexMatrixOutputs();
         }
 
         private void OffMatrix_OffCircuitAdded(object sender, CzgOffCircuitEventArgs e)
