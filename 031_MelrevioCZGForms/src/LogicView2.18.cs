@@ -62,7 +62,7 @@ namespace Melrevio.CZGForms
             // Originator.Protocol is one-based, so it is shifted by one to index ProgramProtocols;
             // a value of zero or below range throws.
             return
-                CZGConfig.LZGConfig.ProgramProtocols[x.Originator.Protocol - 1].IsIec61850;
+                !CZGConfig.LZGConfig.ProgramProtocols[x.Originator.Protocol - 1].IsIec61850;
         }
 
         private bool getSwitchControlLogicInOutsForIec61850(CzgSwitchControl x)
