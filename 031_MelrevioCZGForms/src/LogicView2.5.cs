@@ -369,9 +369,9 @@ namespace Melrevio.CZGForms
                 .Where(counter => counter.IsUseInFlexLogic).ToList() : LogicElements.GetCounters();
 
             // The positional fallback below indexes czgCounters by the scheme position. In flex
-            // mode, with fewer scheme counters than configuration counters, pairing therefore
-            // still works because the configuration list is the longer one.
-            if (logicCounters.Count < czgCounters.Count && !flex)
+            // mode, surplus configuration counters are only switched off for flex logic, while
+            // regular ones are removed from the configuration.
+            if (logicCounters.Count < czgCounters.Count)
             {
                 IEnumerable<CzgLogicElement2> list = czgCounters.Skip(logicCounters.Count);
                 foreach (CzgLogicElement2 elem in list)
@@ -379,7 +379,10 @@ namespace Melrevio.CZGForms
                     LogError(string.Format(
                         Resources.LogicView2_SyncDTs_Количество_элементов_в_конфигурации_превышает_количество_элементов_в_логике__Логический_элемент__0__будет_удален_из_конфигурации_,
                         elem.Name));
-                    LogicElements.Remove(elem);
+                    if (flex)
+                        elem.IsUseInFlexLogic = false;
+                    else
+                        LogicElements.Remove(elem);
                 }
             }
 
