@@ -100,7 +100,7 @@ namespace Melrevio.CZGForms
             {
                 var logicLELogicElementIndex = logicChroms[i].LogicElementIndex;
                 if (null == logicChroms[i].CzgLogicalElement)
-                    logicChroms[i].CzgLogicalElement = !(logicLELogicElementIndex != -1 && logicLELogicElementIndex < LogicElements.Count && (logicChroms[i].CzgLogicalElement is CzgChRom)) ?
+                    logicChroms[i].CzgLogicalElement = !(logicLELogicElementIndex != -1 && logicLELogicElementIndex < LogicElements.Count && (LogicElements[logicLELogicElementIndex] is CzgChRom)) ?
                         czgChRoms[i] :
                         LogicElements[logicLELogicElementIndex];
 
@@ -305,7 +305,7 @@ namespace Melrevio.CZGForms
             foreach (var i in Enumerable.Range(0, logicTriggers.Count()))
             {
                 if (null == logicTriggers[i].CzgLogicalElement)
-                    logicTriggers[i].CzgLogicalElement = !(logicTriggers[i].LogicElementIndex != -1 && logicTriggers[i].LogicElementIndex < LogicElements.Count && (logicTriggers[i].CzgLogicalElement is Trigger)) ?
+                    logicTriggers[i].CzgLogicalElement = !(logicTriggers[i].LogicElementIndex != -1 && logicTriggers[i].LogicElementIndex < LogicElements.Count && (LogicElements[logicTriggers[i].LogicElementIndex] is Trigger)) ?
                         czgTriggers[i] :
                         LogicElements[logicTriggers[i].LogicElementIndex];                
             }
