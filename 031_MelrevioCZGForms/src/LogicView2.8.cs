@@ -124,16 +124,16 @@ namespace Melrevio.CZGForms
             }
 
             // Triggers that are still unlinked are paired by position with the in-use
-            // configuration triggers. This relies on czgTriggers having at least as many entries
-            // as there are unlinked triggers.
+            // configuration triggers. A trigger with no configuration trigger at its position
+            // stays unlinked.
             foreach (var index in Enumerable.Range(0, logicTriggers.Count()))
             {
                 if (logicTriggers[index].CzgLogicalElement == null)
                     logicTriggers[index].CzgLogicalElement = (logicTriggers[index].LogicElementIndex != -1 &&
                                                               logicTriggers[index].LogicElementIndex < LogicElements.Count &&
-                                                              logicTriggers[index].CzgLogicalElement is Trigger)
+                                                              LogicElements[logicTriggers[index].LogicElementIndex] is Trigger)
                         ? LogicElements[logicTriggers[index].LogicElementIndex]
-                        : czgTriggers[index];
+                        : (index < czgTriggers.Count ? czgTriggers[index] : null);
             }
         }
 
