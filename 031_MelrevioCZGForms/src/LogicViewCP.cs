@@ -307,11 +307,13 @@ namespace Melrevio.CZGForms
             // constant linked to any configuration constant survives.
             if (logicAcCount > czgAconstCount)
             {
-                // The query is deferred: it is re-run by DeleteElementsRange and again by the loop
-                // below, so the log loop sees only elements whose CzgLogicalElement is still
-                // missing from czgAconsts after deletion.
-                var acElementsToDel = logicElements.Where(logicAC => !czgAconsts.Contains(logicAC.CzgLogicalElement));
+                // Linked constants are matched by reference; unlinked ones are kept by position
+                // only while a configuration constant exists at that position.
+                var acElementsToDel = logicElements.Where(logicAC => logicAC.CzgLogicalElement != null
+                    ? !czgAconsts.Contains(logicAC.CzgLogicalElement)
+                    : logicElements.IndexOf(logicAC) >= czgAconstCount).ToList();
                 DeleteElementsRange(acElementsToDel);
+                logicElements.RemoveAll(acElementsToDel.Contains);
                 foreach (var delAC in acElementsToDel)
                 {
                     LogError(string.Format(CultureInfo.CurrentUICulture,
@@ -320,7 +322,7 @@ namespace Melrevio.CZGForms
                 }
             }
 
-            // logicElements still holds any deleted elements, so they are updated too;
+            // Deleted elements were removed from logicElements above;
             // czgAconsts[i] is reached only when the loaded index does not point at an
             // AnalogConstant, and then assumes czgAconsts has at least i + 1 entries.
             for (var i = 0; i < logicElements.Count; i++)
@@ -718,9 +720,14 @@ namespace Melrevio.CZGForms
             var inputBuffer = GetInputsBuffer();
             if (inputBuffer == null || inputs == null)
                 return;
-            // Each input's address is copied from the output port at its Index, so the buffer is
-            // expected to hold a port for every input index.
-            inputs.ForEach(inp => inp.Address = inputBuffer.Outputs[inp.Index].Label);
+            // Each input's address is copied from the output port bound to it; inputs without a
+            // port keep their address.
+            inputs.ForEach(inp =>
+            {
+                var port = inputBuffer.Outputs.FirstOrDefault(x => (object)x.CzgTag == inp);
+                if (port != null)
+                    inp.Address = port.Label;
+            });
         }
 
         protected override void StartLogicSimulation()
