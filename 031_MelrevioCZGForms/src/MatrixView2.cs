@@ -507,10 +507,9 @@ namespace Melrevio.CZGForms
             dataGridViewMatrix.BeginUpdate();
             try
             {
-                // In this configuration version inputs flagged as CP signals are not shown.
-                ReadOnlyCollection<CzgImos2> imosList = CZGConfig.Is4511Not5000
-                    ? CZGConfig.Matrix.ImosList.Where(i => !i.IsCPSignal).ToList().AsReadOnly()
-                    : CZGConfig.Matrix.ImosList;
+                // In this configuration version inputs flagged as CP signals are kept as hidden
+                // rows, so grid rows stay aligned with matrix rows.
+                ReadOnlyCollection<CzgImos2> imosList = CZGConfig.Matrix.ImosList;
 
                 dataGridViewMatrix.MatrixRowsCount = RowCount_Header + imosList.Count;
 
@@ -542,6 +541,7 @@ namespace Melrevio.CZGForms
                 foreach (var imos in imosList)
                 {
                     dataGridViewMatrix.SetMatrixRowHeader(RowIndex_ImosStart + index, string.Format(System.Globalization.CultureInfo.CurrentCulture, "{0}: {1}", imos.Index + 1, imos.Name), "", 0);
+                    dataGridViewMatrix.GetMatrixRow(RowIndex_ImosStart + index).Visible = !IsImosRowHidden(RowIndex_ImosStart + index);
                     // The pre-increment moves the index to the next input and gives the +1 grid
                     // offset; for example input 0 gets its header on matrix row 3 and its tooltip
                     // on grid row 4.
@@ -703,7 +703,8 @@ namespace Melrevio.CZGForms
                 {
                     // Reads the value of the selected group; with -1 this is the index used when a
                     // single matrix is shown.
-                    if (CZGConfig.Matrix[imosIndex].GetBlockMatrixValues(CurrentOutputBlock)[SelectedGroupIndex, circuitIndex])
+                    var values = CZGConfig.Matrix[imosIndex].GetBlockMatrixValues(CurrentOutputBlock);
+                    if (values != null && values[SelectedGroupIndex, circuitIndex])
                         DataGridViewMatrix.DrawChecked(e.Graphics, e.CellBounds);
                 }
             }
@@ -923,7 +924,17 @@ namespace Melrevio.CZGForms
             List<Int32> rowIndexList = GetActiveRowIndexList();
 
             for (int i = 3; i < dataGridViewMatrix.MatrixRowsCount; i++)
-                dataGridViewMatrix.GetMatrixRow(i).Visible = !flag || rowIndexList.Any(index => i == index);
+                dataGridViewMatrix.GetMatrixRow(i).Visible = (!flag || rowIndexList.Any(index => i == index)) && !IsImosRowHidden(i);
+        }
+
+        /// <summary>
+        /// In this configuration version rows of inputs flagged as CP signals are not shown.
+        /// </summary>
+        private bool IsImosRowHidden(int rowIndex)
+        {
+            int imosIndex = rowIndex - RowCount_Header;
+            return CZGConfig.Is4511Not5000 && imosIndex >= 0 && imosIndex < CZGConfig.Matrix.Count &&
+                   CZGConfig.Matrix[imosIndex].Imos.IsCPSignal;
         }
 
         private void toolStripButtonModeActive_Click(object sender, EventArgs e)
