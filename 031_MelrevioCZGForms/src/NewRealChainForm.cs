@@ -428,6 +428,12 @@ namespace Melrevio.CZGForms
 
         private void btnRealAddChain_Click(object sender, EventArgs e)
         {
+            if (SelectedSensor == null)
+            {
+                errorProvider1.SetError(cmbBxSensor, Properties.Resources.NewRealChainForm_cmbBxSensor_Validated_Выберите_датчик_);
+                return;
+            }
+
             int selectedAdcBlock = SelectedADCBlock;
             if (selectedAdcBlock == -1)
                 LogErrorAndNotifyUser(Properties.Resources.NewRealChainForm_btnRealAddChain_Click_Ошибка_добавления_реальных_цепей__нет_свободных_каналов_АЦП_);
