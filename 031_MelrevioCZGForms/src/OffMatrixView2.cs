@@ -74,7 +74,7 @@ namespace Melrevio.CZGForms
         tabPages.Add(tabPage as TabPage);
       contextMenuStrip1.Items.Add(toolStripMenuItemApplyValueToAllGroups);
       contextMenuStrip1.Opening += ContextMenuStrip1OnOpening;
-      contextMenuStrip1.Click += ContextMenuStrip1OnClick;
+      toolStripMenuItemApplyValueToAllGroups.Click += ContextMenuStrip1OnClick;
     }
 
     protected override void OnWiringCzgEvents()
