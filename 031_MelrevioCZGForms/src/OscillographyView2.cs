@@ -820,9 +820,9 @@ namespace Melrevio.CZGForms {
             int index = e.RowIndex;
             // The control signal name is in grid column 1. The grid row is the matrix row plus
             // one, because row 0 is the frozen header row.
-            var controll = (string)dtGrdVwSignals.DataGridView[1, index].Value;
+            var controll = dtGrdVwSignals.DataGridView[1, index].Value as string;
             // Names longer than the allowed length are cut to that length before they are stored.
-            if (controll.Length > Features.MaxControlSignalNameLength)
+            if (controll != null && controll.Length > Features.MaxControlSignalNameLength)
                 dtGrdVwSignals.DataGridView[1, index].Value =
                     controll.Substring(0, Math.Min(controll.Length, Features.MaxControlSignalNameLength));
 
@@ -1163,9 +1163,17 @@ namespace Melrevio.CZGForms {
                     }
                     break;
                 case SignalsGroupIndex_SettlementCycleSignals:
-                    CzgImos2 imos2 = CZGConfig.Matrix?.ImosList?.Where(x => x.IsSettlementCycleSignal).ToList()[rowIndex];
-                    if (imos2 == null)
+                    var settlementSignals = CZGConfig.Matrix?.ImosList?.Where(x => x.IsSettlementCycleSignal).ToList();
+                    if (settlementSignals == null)
                         break;
+                    // A menu action (row -1) applies to the shift selection of this group, or else to
+                    // every settlement signal, as in the other groups.
+                    foreach (CzgImos2 imos2 in rowIndex >= 0 ? settlementSignals.GetRange(rowIndex, 1)
+                        : CheckStatuses() && currentRowIndexSignalsGroups == SignalsGroupIndex_SettlementCycleSignals ? shiftlist.Keys.Select(a => settlementSignals[a]).ToList()
+                        : settlementSignals)
+                    {
+                    if (imos2 == null)
+                        continue;
 
                     if (isShift)
                     {
@@ -1177,12 +1185,14 @@ namespace Melrevio.CZGForms {
                                               Resources.SizeOfOscillographySlice,
                                               CZGConfig.MaxOscillographySliceSize));
                             imos2.Oscillography = false;
+                            break;
                         }
                     }
                     else if (columnIndex == SignalsColumnIndex_OscillographyStart0to1)
                         imos2.OscillographyStart0to1 = newValue != null ? (bool)newValue : !imos2.OscillographyStart0to1;
                     else if (columnIndex == SignalsColumnIndex_OscillographyStart1to0)
                         imos2.OscillographyStart1to0 = newValue != null ? (bool)newValue : !imos2.OscillographyStart1to0;
+                    }
                     break;
             }
             // A row click repaints one row. A context menu action (sender is null) may change any
