@@ -68,7 +68,7 @@ namespace Melrevio.CZGForms
           // whole. Otherwise only its SubNetworks are moved, one by one.
           if (_sclContainer.DevContainer.Communication == null)
             _sclContainer.DevContainer.AddElement(value.DevContainer.Communication);
-          else
+          else if (value.DevContainer.Communication != null)
           {
             value.DevContainer.Communication.SubElements.OfType<SubNetwork>().ToList().ForEach(x =>
             {
@@ -109,18 +109,24 @@ namespace Melrevio.CZGForms
       InitializeComponent();
 
       SCLFileName = System.IO.Path.Combine(Common.Common.GetCommonComplexPath(), "SclContainer.scd");
-      // The library file is loaded on a background thread. The SclContainer setter therefore runs
-      // off the UI thread, and it ends in UpdateView, which touches tvSCL.
+      // The library file is loaded on a background thread. The SclContainer setter is then posted
+      // back to the UI thread, because it ends in UpdateView, which touches tvSCL.
+      var uiContext = SynchronizationContext.Current;
       new Thread(() =>
       {
+        CZGLib.IEC61850Model.SCLContainer loaded;
         try
         {
-          SclContainer = new CZGLib.IEC61850Model.SCLContainer(SCLFileName);
+          loaded = new CZGLib.IEC61850Model.SCLContainer(SCLFileName);
         }
         catch
         {
-          SclContainer = new CZGLib.IEC61850Model.SCLContainer("");
+          loaded = new CZGLib.IEC61850Model.SCLContainer("");
         }
+        if (uiContext != null)
+          uiContext.Post(_ => SclContainer = loaded, null);
+        else
+          SclContainer = loaded;
       })
       { Priority = ThreadPriority.Normal }.Start();
     }
