@@ -173,9 +173,13 @@ namespace Melrevio.CZGForms
                 }
             };
 
-            // Only AfterExecute refreshes the view here. No AfterUndo handler is attached, unlike
-            // the name and value commands.
+            // Both AfterExecute and AfterUndo refresh the view, as in the name and value commands.
             cmd.AfterExecute += (sender, e) =>
+            {
+                UpdateView();
+            };
+
+            cmd.AfterUndo += (sender, e) =>
             {
                 UpdateView();
             };
