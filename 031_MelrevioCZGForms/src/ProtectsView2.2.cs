@@ -118,6 +118,7 @@ public partial class ProtectsView2 : CzgDocumentView2
       comboBoxItem.Add(new ComboBoxItemModel(Resources.ProtectsView2_ProtectsView2__нет_, null));
       comboBoxItem.AddRange(CZGConfig.ProtectGroupList.Select(item => new ComboBoxItemModel(item.Name, item)).ToList());
 
+      comboBoxCell.Value = null;
       comboBoxCell.DataSource = comboBoxItem;
       // A group missing from the configuration list is not assigned, since the cell could not show
       // it.
