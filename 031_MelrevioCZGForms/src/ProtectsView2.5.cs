@@ -470,9 +470,10 @@ namespace Melrevio.CZGForms
             }
             else
             {
-                // SelectedIndices[0] is read before the Count check on the next line, so this
-                // branch relies on an item being selected.
-                oldLstVwProtectsSelectedItemsIndex = lstVwProtects.SelectedIndices[0];
+                // SelectedIndices[0] is read only when an item is selected; otherwise the
+                // remembered index is kept.
+                if (lstVwProtects.SelectedIndices.Count > 0)
+                    oldLstVwProtectsSelectedItemsIndex = lstVwProtects.SelectedIndices[0];
                 m_CurrentProtect = lstVwProtects.SelectedItems.Count > 0 ? (CzgProtect2)lstVwProtects.SelectedItems[0].Tag : null;
                 using (var formManager = new StatusFormManager((BaseTerminal)null))
                 {
@@ -482,7 +483,7 @@ namespace Melrevio.CZGForms
                         };
                     // The loading dialog thread starts only for protects with more than
                     // DisplayMaxInputLength settings; smaller ones refresh without it.
-                    if (CurrentProtect.Settings.Count > DisplayMaxInputLength)
+                    if (CurrentProtect != null && CurrentProtect.Settings.Count > DisplayMaxInputLength)
                         t.Start();
                     UpdateCurrentProtectView();
                     formManager.CloseForm();
