@@ -653,8 +653,8 @@ namespace Melrevio.CZGForms
                         .Select(a => SelectedRegistratorGroup.DisplayRegistratorAndHideEvents.ToList()[a.Key - FirstRegistrationDataRowIndex])
                         .Where(events => events.RegistrationAllowed).ToList()
                     : _shiftlist.Where(a => a.Value.Equals(columnIndex))
-                        .Select(a => SelectedRegistratorGroup.DisplayEnabledRegistratorEvents.ToList()[a.Key - FirstRegistrationDataRowIndex])
-                        .Where(events => events.RegistrationAllowed).ToList();
+                        .Select(a => SelectedRegistratorGroup.DisplayRegistratorEvents.ToList()[a.Key - FirstRegistrationDataRowIndex])
+                        .Where(events => events.RegistrationAllowed && (events.Enabled || isRegJournalEnabled || columnIndex == ShowOnDisplayColumnIndex)).ToList();
                 // A selection in another column leaves nothing to change, so the menu action is
                 // dropped rather than applied to the whole group.
                 if (!enabledRegEvents.Any())
