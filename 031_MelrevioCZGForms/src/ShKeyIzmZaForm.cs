@@ -289,7 +289,9 @@ namespace Melrevio.CZGForms {
       /// </summary>
       TreeNode GetCalIzmNode(TreeView trView, object callIzm) {
         CZGCallIzm czgcallIzm = callIzm as CZGCallIzm;
-        if (czgcallIzm != null)
+        if (czgcallIzm is CZGAnalogCallIzm)
+          return CallIzmLayoutManager.GetAnalogIzmNode(trView, (CZGAnalogCallIzm)czgcallIzm);
+        else if (czgcallIzm != null)
           return CallIzmLayoutManager.GetCallIzmNode(trView, czgcallIzm);
         else {
           CZGVector czgCallIzm = callIzm as CZGVector;
@@ -496,7 +498,7 @@ namespace Melrevio.CZGForms {
         foreach (CZGCabinetMeasurand rm_cMeas in rmCabinetMeas) czgConfig.CabinetMeasurands.RemoveMeasuring(rm_cMeas);
 
         foreach (TreeNode trN in callIzmForm.trVwSelectedCallIzms.Nodes) {
-          foreach (TreeNode trNMeas in trN.Nodes) {
+          foreach (TreeNode trNMeas in trN.Nodes.Cast<TreeNode>().SelectMany(trNList => trNList.Nodes.Cast<TreeNode>())) {
             CzgProtectMeasuringCallIzm pmIzm = (CzgProtectMeasuringCallIzm)trNMeas.Tag;
             // Only measurings not already held as measurands are added, so a kept measurand is
             // never duplicated.
@@ -533,7 +535,9 @@ namespace Melrevio.CZGForms {
         // Removal is done in two passes so the list is not changed while it is enumerated.
         List<CZGCallIzm> rmCallIzms = new List<CZGCallIzm>();
         foreach (CZGCallIzm callIzm in czgConfig.CallIzmList) {
-          if (CallIzmLayoutManager.GetCallIzmNode(callIzmForm.trVwSelectedCallIzms, callIzm) == null)
+          CZGAnalogCallIzm analogIzm = callIzm as CZGAnalogCallIzm;
+          if (analogIzm != null ? !IsCallIzmSelected(callIzmForm.trVwSelectedCallIzms, analogIzm) :
+            CallIzmLayoutManager.GetCallIzmNode(callIzmForm.trVwSelectedCallIzms, callIzm) == null)
             rmCallIzms.Add(callIzm);
         }
         foreach (CZGCallIzm callIzm in rmCallIzms) czgConfig.CallIzmList.Remove(callIzm);
@@ -925,23 +929,24 @@ namespace Melrevio.CZGForms {
     }
 
     /// <summary>
-    /// Moves a whole protect at level 0, or a single measuring at level 1, into the destination
-    /// tree.
+    /// Moves a whole protect at level 0 or through its measuring group at level 1, or a single
+    /// measuring at level 2, into the destination tree.
     /// </summary>
     void TransferIzmNode_ShKeyIzmZa(TreeNode trNode, TreeView trVwDst) {
       TreeView trVwSrc = trNode.TreeView;
-      if (trNode.Level == 0) {
-        foreach (TreeNode trN in trNode.Nodes) {
+      if (trNode.Level == 0 || trNode.Level == 1) {
+        TreeNode trNSrcProtect = trNode.Level == 0 ? trNode : trNode.Parent;
+        foreach (TreeNode trN in trNSrcProtect.Nodes.Cast<TreeNode>().SelectMany(trNList => trNList.Nodes.Cast<TreeNode>())) {
           CzgProtectMeasuringCallIzm pmIzm = (CzgProtectMeasuringCallIzm)trN.Tag;
           CallIzmLayoutManager.GetOrAddProtectMeasuringIzmNode(trVwDst, pmIzm);
         }
         trVwDst.Sort();
-        trVwDst.SelectedNode = CallIzmLayoutManager.GetProtectNode(trVwDst, (CZGProtect)trNode.Tag);
+        trVwDst.SelectedNode = CallIzmLayoutManager.GetProtectNode(trVwDst, (CZGProtect)trNSrcProtect.Tag);
         // The source node is removed only after its children have been copied, since the loop
         // reads them.
-        trNode.Remove();
+        trNSrcProtect.Remove();
       }
-      else if (trNode.Level == 1) {
+      else if (trNode.Level == 2) {
         CzgProtectMeasuringCallIzm pmIzm = (CzgProtectMeasuringCallIzm)trNode.Tag;
         CallIzmLayoutManager.GetOrAddProtectMeasuringIzmNode(trVwDst, pmIzm);
         // The protect node is fetched before the measuring is removed, so it can be dropped if
@@ -950,7 +955,9 @@ namespace Melrevio.CZGForms {
 
         trVwDst.Sort();
         trVwDst.SelectedNode = CallIzmLayoutManager.GetProtectMeasuringIzmNode(trVwDst, pmIzm);
+        TreeNode trNList = trNode.Parent;
         trNode.Remove();
+        if (trNList.Nodes.Count == 0) trNList.Remove();
         // Удаляем ненужную для отображения защиту
         if (trNProtect.Nodes.Count == 0) trNProtect.Remove();
       }
