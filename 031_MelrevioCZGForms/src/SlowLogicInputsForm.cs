@@ -615,9 +615,9 @@ namespace Melrevio.CZGForms
             if((item = dgvSignalsMap.Columns[cell.ColumnIndex].Tag as CzgSlowLogicInputItem) == null)
                 return;
             viewModel.Move(item, 1);
-            // The current cell follows the moved input into the next column. The target column
-            // must exist, so a move at the right edge depends on that neighbour column.
-            dgvSignalsMap.CurrentCell = dgvSignalsMap.Rows[0].Cells[cell.ColumnIndex + 1];
+            // The current cell follows the moved input into the next column. At the right edge
+            // it stays in the last visible column.
+            dgvSignalsMap.CurrentCell = dgvSignalsMap.Rows[0].Cells[Math.Min(cell.ColumnIndex + 1, dgvSignalsMap.ColumnCount - 1)];
             UpdateView();
         }
 
