@@ -47,6 +47,7 @@ namespace Melrevio.CZGForms
                 {
                     tableLayoutPanelParams.Visible = false;
                     splitContainer1.Panel2Collapsed = true;
+                    IsUpdating = false;
                     return;
                 }
 
