@@ -33,6 +33,7 @@ namespace Melrevio.CZGForms
                              null;
             if (selectedSw == null)
             {
+                IsUpdating = false;
                 tableLayoutPanelParams.Visible = false;
                 splitContainer1.Panel2Collapsed = true;
             }
@@ -50,6 +51,7 @@ namespace Melrevio.CZGForms
                 {
                     tableLayoutPanelParams.Visible = false;
                     splitContainer1.Panel2Collapsed = true;
+                    IsUpdating = false;
                     return;
                 }
 
