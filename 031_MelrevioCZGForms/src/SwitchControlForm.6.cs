@@ -449,12 +449,12 @@ namespace Melrevio.CZGForms
 
             public string InstanceLN4
             {
-                // With DoubleCoil, InstanceLN4 addresses slot 3, the same slot as InstanceLN3.
+                // With DoubleCoil, InstanceLN4 addresses slot 1.
                 // With any other subtype it addresses slot 0.
-                get { return _switchControl.SubType == SwitchControlSubType.DoubleCoil ? _switchControl.InstLN[3] : _switchControl.InstLN[0]; }
+                get { return _switchControl.SubType == SwitchControlSubType.DoubleCoil ? _switchControl.InstLN[1] : _switchControl.InstLN[0]; }
                 set
                 {
-                    int index = _switchControl.SubType == SwitchControlSubType.DoubleCoil ? 3 : 0;
+                    int index = _switchControl.SubType == SwitchControlSubType.DoubleCoil ? 1 : 0;
                     if (_switchControl.InstLN[index] == value) return;
 
                     _switchControlForm.ExecuteCommand(Resources.SwitchControlEditing).Action(() => _switchControl.InstLN[index] = value);
@@ -488,6 +488,8 @@ namespace Melrevio.CZGForms
                 // chosen. If no models are offered, the current model is kept.
                 if (ControlModels.Count > 0 && ControlModels.All(c => c.Key != CtlModel))
                     CtlModel = ControlModels.FirstOrDefault().Key;
+
+                _commandProgramProtokolExecuted = false;
             }
         }
 
