@@ -242,6 +242,11 @@
                   UpdateView();
               };
 
+              czgCommand.AfterUndo += (sender, e) =>
+              {
+                  UpdateView();
+              };
+
               ExecuteCommand(czgCommand);
           }
 
@@ -314,6 +319,7 @@
               };
 
               czgCommand.AfterExecute += (sender, e) => UpdateView();
+              czgCommand.AfterUndo += (sender, e) => UpdateView();
 
               ExecuteCommand(czgCommand);
           }
