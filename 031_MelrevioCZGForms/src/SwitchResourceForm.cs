@@ -396,14 +396,14 @@ namespace Melrevio.CZGForms
         }
 
         /// <summary>
-        /// Picks the node to reselect after a sync. A vector node is kept as is. A top-level node
+        /// Picks the node to reselect after a sync. A vector node, or any node still in the tree, is kept as is. A top-level node
         /// at index 1 falls back to index 0, and any other index is looked up again at the same
         /// index among the switches. If none matches, the last switch is used, or null when the
         /// tree is empty.
         /// </summary>
         private TreeNode GetPositionNode(TreeView treeView, TreeNode current)
         {
-            TreeNode result = (current?.Tag is ICzgProtectInputBinding) ? current : current?.Index == 1 ? treeView.Nodes.OfType<TreeNode>().FirstOrDefault(x => x.Index == 0) : treeView.Nodes.OfType<TreeNode>().FirstOrDefault(x => x.Index == current?.Index);
+            TreeNode result = (current?.Tag is ICzgProtectInputBinding || (current != null && current.TreeView == treeView)) ? current : current?.Index == 1 ? treeView.Nodes.OfType<TreeNode>().FirstOrDefault(x => x.Index == 0) : treeView.Nodes.OfType<TreeNode>().FirstOrDefault(x => x.Index == current?.Index);
             return result ?? treeView.Nodes.OfType<TreeNode>().LastOrDefault();
         }
 
