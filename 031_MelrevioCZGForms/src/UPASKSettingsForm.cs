@@ -326,12 +326,12 @@ namespace Melrevio.CZGForms
         private void UpdateTelemechanicValues()
         {
             var limit = CZGConfig.LZGConfig.LimitsList["RX_CONFIG_Telemechanics"];
-            // There are three outcomes. A missing limit falls back to the static table, a limit of
-            // another kind gives null, and an enum limit is converted to key/text pairs. Its Value
+            // There are two outcomes. A missing limit or a limit of another kind falls back to the
+            // static table, and an enum limit is converted to key/text pairs. Its Value
             // strings are parsed with the invariant culture, so the limit entry "3" always becomes
             // key 3 regardless of the user's locale.
             _telemechanicValues = limit == null ? UpaskStaticData.TelemechanicValues.ToList() :
-                                                    !(limit is LzgLimitEnumWithValue) ? null :
+                                                    !(limit is LzgLimitEnumWithValue) ? UpaskStaticData.TelemechanicValues.ToList() :
                                                     (limit as LzgLimitEnumWithValue).Values.ToList().Select(x => new KeyValuePair<int, string>(int.Parse(x.Value, CultureInfo.InvariantCulture), x.Name)).ToList();
         }
         private void UpdateReceiverSettings()
