@@ -21,6 +21,7 @@ namespace Microsoft.Office.Interop.Visio
     {
         public Application() : base(Activator.CreateInstance(Type.GetTypeFromProgID("Visio.Application", true))) { }
         public Documents Documents => new Documents(Get("Documents"));
+        public void Quit() => Call("Quit");
     }
 
     public class Documents : ComWrapper

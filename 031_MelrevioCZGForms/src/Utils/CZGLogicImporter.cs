@@ -300,12 +300,13 @@ namespace Melrevio.CZGForms.Utils
         public static void ImportLogic(string fileName, CzgDocument2 czgDoc, Action<string> messageTarget)
         {
             messageTarget(string.Format(Properties.Resources.CZGLogicImporter_ImportLogic_Выполняется_импорт_логики_из_файла__0_, fileName));
+            Microsoft.Office.Interop.Visio.Application visioApp = null;
             try
             {
                 var shapes = new List<VShape>();
                 var conns = new List<VShape>();
                 var eList = new List<LogicSchemeElement>();
-                Microsoft.Office.Interop.Visio.Application visioApp = new Microsoft.Office.Interop.Visio.Application();
+                visioApp = new Microsoft.Office.Interop.Visio.Application();
                 Microsoft.Office.Interop.Visio.Document doc = visioApp.Documents.OpenEx(fileName, 
                     (int)VisOpenSaveArgs.visOpenRO | (int)VisOpenSaveArgs.visOpenNoWorkspace | (int)VisOpenSaveArgs.visOpenDontList);
                 var pages = doc.Pages;
@@ -466,6 +467,21 @@ namespace Melrevio.CZGForms.Utils
                 // Errors are reported through messageTarget rather than rethrown. The completion
                 // message is sent even after a failure.
                 messageTarget(ex.ToString());
+            }
+            finally
+            {
+                if (visioApp != null)
+                {
+                    try
+                    {
+                        visioApp.Quit();
+                        Marshal.ReleaseComObject(visioApp);
+                    }
+                    catch (Exception ex)
+                    {
+                        Log.Info(ex.Message);
+                    }
+                }
             }
             messageTarget(Properties.Resources.CZGLogicImporter_ImportLogic_Импорт_логики_завершен_);
         }
