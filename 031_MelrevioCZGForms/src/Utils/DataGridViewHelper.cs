@@ -216,7 +216,7 @@ namespace Melrevio.CZGForms.Utils
 			if (rowIndex < 0 || dataGridView.RowCount <= rowIndex)
 				return;
 
-			// Height is taken from the widest measured text in the row, plus 5 pixels, with a
+			// Height is taken from the tallest measured text in the row, plus 5 pixels, with a
 			// minimum of 15.
 			float maxWidth = 10f;
 
@@ -230,7 +230,7 @@ namespace Melrevio.CZGForms.Utils
 					if (string.IsNullOrEmpty(value))
 						continue;
 
-					float width = graph.MeasureString(value, cell.InheritedStyle.Font).Width;
+					float width = graph.MeasureString(value, cell.InheritedStyle.Font).Height;
 					if (width > maxWidth)
 						maxWidth = width;
 				}
@@ -307,6 +307,8 @@ namespace Melrevio.CZGForms.Utils
 					{
 						var line = lines[lineIndex];
 						var splitLine = line.Split('\t');
+						if (ignoreTabs && tabNumber >= splitLine.Length)
+							break;
 						line = ignoreTabs ? splitLine[tabNumber] : line;
 
 						// Renaming to avoid duplicates applies only to a single pasted column or
@@ -426,9 +428,9 @@ namespace Melrevio.CZGForms.Utils
 					try
 					{
 						string clipboardText = Clipboard.GetText();
-						// Splitting on '\n' keeps any '\r' at the end of each line, so the last
-						// value of a line may include it.
-						string[] lines = clipboardText.Split('\n');
+						// CRLF line endings are turned into '\n' before splitting, so no '\r'
+						// stays at the end of the last value of a line.
+						string[] lines = clipboardText.Replace("\r\n", "\n").Split('\n');
 						int unchangedCount = 0;
 						int rowIndex = dataGrid.CurrentCell.RowIndex;
 						int columnIndex = dataGrid.CurrentCell.ColumnIndex;
