@@ -195,7 +195,8 @@ namespace Melrevio.CZGForms.ViewModels
                         // and raises MaxValue first if needed, so that MinValue <= Value <=
                         // MaxValue stays true. Each of these is applied as its own command before
                         // the minimum itself changes.
-                        if (Math.Abs(minSettingValue) < double.Epsilon && validValue > minSettingValue)
+                        if (Math.Abs(minSettingValue) < double.Epsilon && validValue > minSettingValue
+                            && validValue > CalculatedMeasuringSetting.Value)
                         {
                             if (validValue > CalculatedMeasuringSetting.MaxValue)
                                 MaxSettingValue = validValue.ToString();
@@ -322,10 +323,11 @@ namespace Melrevio.CZGForms.ViewModels
                 valForm.Type = ValueEditorForm.ValueType.AnyValue;
                 if (valForm.ShowDialog() != System.Windows.Forms.DialogResult.OK) return;
 
-                // The dialog accepts any value, so a non-numeric entry makes Convert.ToInt32 throw
-                // here, outside the try block.
-                int valFormValue = Convert.ToInt32(valForm.Value, CultureInfo.InvariantCulture);
-                if (valFormValue > freeCount || valFormValue < 1)
+                // The dialog accepts any value, so a non-numeric entry is reported as out of
+                // range.
+                int valFormValue;
+                if (!int.TryParse(Convert.ToString(valForm.Value, CultureInfo.InvariantCulture), NumberStyles.Integer, CultureInfo.InvariantCulture, out valFormValue)
+                    || valFormValue > freeCount || valFormValue < 1)
                 {
                     Common.Common.ShowError(Properties.Resources.AddCountProtect_Value, freeCount);
                     return;
