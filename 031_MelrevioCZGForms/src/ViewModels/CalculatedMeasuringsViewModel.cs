@@ -621,7 +621,7 @@ namespace Melrevio.CZGForms.ViewModels
 			if (calculatedMeasuring == null)
 				throw new ArgumentNullException("calculatedMeasuring");
 			// The allowed absolute dead band is 0..MaxValue. If MaxValue is 0, only 0 passes, and
-			// the division below then gives NaN.
+			// it is stored as 0 without the division below.
 			if (newDeadBandAbsolute < 0 || newDeadBandAbsolute > calculatedMeasuring.MaxValue)
 			{
 				Common.Common.ShowError(String.Format(Resources.CalculatedMeasuringsView_dtGrdVwCalculatedMeasurings_CellValidating_Deadband_Value_must_be_positive_number_in_range, 0, calculatedMeasuring.MaxValue));
@@ -630,7 +630,7 @@ namespace Melrevio.CZGForms.ViewModels
 			// The absolute value is scaled to the same thousandths-of-a-percent unit relative to
 			// MaxValue. Example: 5 at MaxValue 200 gives 5*100000/200 = 2500 (2.5 %). The range
 			// check above keeps the result between 0 and 100000.
-			int newDeadBand = (int)Math.Round((newDeadBandAbsolute * 100000.0) / calculatedMeasuring.MaxValue);
+			int newDeadBand = calculatedMeasuring.MaxValue == 0 ? 0 : (int)Math.Round((newDeadBandAbsolute * 100000.0) / calculatedMeasuring.MaxValue);
 			if (newDeadBand == calculatedMeasuring.DeadBand)
 				return;
 			//Создаем команду на изменение зоны нечувствительности в %.
