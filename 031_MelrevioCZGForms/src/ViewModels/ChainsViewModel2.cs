@@ -876,10 +876,9 @@ namespace Melrevio.CZGForms.ViewModels
     public IList<CzgChain2> GetDependedChainPhases(CzgChain2 chainPhase)
     {
       var dependedChainPhases = new List<CzgChain2>();
-      // Only chains after this one are scanned, so a calculated chain is assumed to reference only
-      // chains that come before it in the list. A calculated chain placed earlier than its operand
-      // would not be reported and could be removed from under it.
-      for (int i = chainPhase.Index + 1; i < CzgConfig.ChainList.Count; i++)
+      // The whole list is scanned, because a calculated chain can be moved above the chains it
+      // references.
+      for (int i = 0; i < CzgConfig.ChainList.Count; i++)
       {
         CzgChain2 nextChain = CzgConfig.ChainList[i];
         if (nextChain.ChainGroup.ChainType != CzgChainType2.Calculated)
