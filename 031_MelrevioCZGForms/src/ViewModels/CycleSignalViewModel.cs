@@ -253,7 +253,11 @@ namespace Melrevio.CZGForms.ViewModels
                     AddOutElement(calculatedSignal);                
             }));
            
+            var selected = SelectedCycleSignals.Select(x => x.SettlementCycleSignal).ToList();
+            var current = CurrentCycleSignal?.SettlementCycleSignal;
             UpdateSource();
+            SelectedCycleSignals = CycleSignals.Where(x => selected.Contains(x.SettlementCycleSignal)).ToList();
+            CurrentCycleSignal = current == null ? null : CycleSignals.FirstOrDefault(x => x.SettlementCycleSignal == current);
             SelectionChanged?.Invoke(this, EventArgs.Empty);
         }
 
