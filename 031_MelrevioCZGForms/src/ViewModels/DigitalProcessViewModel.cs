@@ -771,9 +771,8 @@ namespace Melrevio.CZGForms.ViewModels
             newValue = Math.Max(min, Math.Min(newValue, max));
             newValue = Math.Max(min, Math.Min(newValue, max));
             // The comparison uses the clamped value, so an input that clamps to the current
-            // duration creates no undo step. A tracking signal never gets a command here, whatever
-            // the input.
-            if (signal.TransferDuration == newValue || signal.TrackingCmd) return;
+            // duration creates no undo step.
+            if (signal.TransferDuration == newValue) return;
             ExecuteCommand(_settingsCommand.ChangeUpaskTransmitterSignalTransferDuration_CreateCommand(signal, newValue, 
                 string.Format(CultureInfo.CurrentCulture, Properties.Resources.UpaskSettingsCommand_ChangeUpaskTransmitterSignalTransferDuration, Resources.DigitalTransceiver)));
 
