@@ -167,7 +167,7 @@ namespace Melrevio.CZGForms.ViewModels
 
             // Returns when the node does not match a server with properties, or when it is already
             // the selected server, so the child view models are not rebuilt for nothing.
-            if (!(CzgIec104ClientSettings.Count >= node.Index && CzgIec104ClientSettings[node.Index].ServerProperties != null) ||
+            if (!(CzgIec104ClientSettings.Count > node.Index && CzgIec104ClientSettings[node.Index].ServerProperties != null) ||
                                 (SelectServer != null && SelectServer.Equals(CzgIec104ClientSettings[node.Index])))
                 return;
 
