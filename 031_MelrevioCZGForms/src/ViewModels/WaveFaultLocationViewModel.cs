@@ -290,6 +290,9 @@ namespace Melrevio.CZGForms.ViewModels
         {
             string pathSybenor = GetPathSybenorLocator();
 
+            if (!File.Exists(pathSybenor))
+                return;
+
             string file = CurrentLine.FileNameConfigFlc[row];
 
             Process p = new Process();
