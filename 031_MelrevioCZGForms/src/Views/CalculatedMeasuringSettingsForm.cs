@@ -112,8 +112,8 @@ namespace Melrevio.CZGForms.Views
             }
             if (CZGConfig.SettingSuiteList.Count == 1) valueColumns[0].HeaderText = clmnValue.HeaderText;
 
-            // This early return leaves isUpdating set to true, so later updates are skipped.
-            if (_viewModel == null || _viewModel.CalculatedMeasuringSettingItems == null) return;
+            // This early return clears isUpdating first, so later updates still run.
+            if (_viewModel == null || _viewModel.CalculatedMeasuringSettingItems == null) { isUpdating = false; return; }
             _viewModel.Update();
             var calculatedMeasuringsSettings = _viewModel.SelectedCalculatedMeasuringsSettings;
             // ToList binds a snapshot. Adding or removing items needs another UpdateView to appear
@@ -162,7 +162,7 @@ namespace Melrevio.CZGForms.Views
 
             clmnUnitBtn.Visible = IsInGenerator && !IsFreeGeneratorVersion;
 
-            clmnName.ReadOnly = clmnDescriptionEn.ReadOnly = clmnDescriptionRu.ReadOnly = clmnMinValue.ReadOnly = clmnMaxValue.ReadOnly = IsFreeGeneratorVersion;
+            clmnName.ReadOnly = clmnDescriptionEn.ReadOnly = clmnDescriptionRu.ReadOnly = clmnMinValue.ReadOnly = clmnMaxValue.ReadOnly = IsFreeGeneratorVersion || IsInArmOrArmLAPNU;
             // Background follows ReadOnly, so this must run after every ReadOnly assignment above.
             allCollumns.ForEach(x => x.DefaultCellStyle.BackColor = x.ReadOnly ? Color.LightGray : Color.White);
             clmnEditingInLAPNU.Visible = IsInGenerator && CZGConfig.Client.IsLAPNU;
@@ -351,14 +351,15 @@ namespace Melrevio.CZGForms.Views
                     if (string.IsNullOrEmpty(text)) return;
 
                     // One clipboard line per row, going down from the current cell. A "\r\n" line
-                    // ending leaves a trailing '\r', which Trim removes. A trailing newline gives
-                    // one extra empty entry, which is converted as well if a row is left for it.
-                    var strings = text.Split(new[] { '\n' });
+                    // ending leaves a trailing '\r', which Trim removes. A trailing line break is
+                    // dropped before splitting, so it gives no extra empty entry.
+                    var strings = text.TrimEnd('\r', '\n').Split(new[] { '\n' });
                     // The paste is clamped to the rows that remain. Example: 10 rows, current row
                     // 7, 5 lines gives n = min(3, 5) = 3. Extra lines are dropped.
                     int n = Math.Min(dgCMSettings.RowCount - dgCMSettings.CurrentCell.RowIndex, strings.Length);
                     for (int i = 0; i < n; i++)
-                        dgCMSettings[2, i + dgCMSettings.CurrentCell.RowIndex].Value = Convert.ChangeType(strings[i].Trim(), clmnValue.ValueType);
+                        if (!dgCMSettings.Rows[i + dgCMSettings.CurrentCell.RowIndex].ReadOnly)
+                            dgCMSettings[2, i + dgCMSettings.CurrentCell.RowIndex].Value = Convert.ChangeType(strings[i].Trim(), clmnValue.ValueType);
                 }
                 else ClipboardToDataGridViewInserter.InsertNamesFromClipBoard(dgCMSettings, null, index, true, true, index != 1, 1);
 
