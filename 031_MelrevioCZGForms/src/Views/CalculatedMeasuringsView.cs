@@ -83,6 +83,8 @@ namespace Melrevio.CZGForms.Views
 				.Select(item => new KeyValuePair<LZGUnit, string>(item, item.Name == "" ? " " : item.Name)).ToList();
 
 			// The parser is built per configuration; ValidateFormula and CellValidating use it.
+			if (grammar == null)
+				grammar = CalculatedMeasurandFormulaGrammar.GetNewInstance();
 			grammar.InitParser();
 		}
 
@@ -93,8 +95,9 @@ namespace Melrevio.CZGForms.Views
 		{
 			_viewModel.CzgConfig = null;
             _viewModel.CommandManager = null;
-			// The grammar is released here but is created only in the constructor, so the view
-			// cannot be initialised again after this.
+			// The grammar is released here and created again in OnInitalizing, so the view
+			// can be initialised again after this.
+			grammar?.Dispose();
 			grammar = null;
 			base.OnUninitalizing();
 		}
@@ -127,7 +130,7 @@ namespace Melrevio.CZGForms.Views
 				_viewModel.CalculatedMeasuringItems.ToList();
 			// Setting DataSource resets the scroll position, so the previous first visible row is
 			// put back straight away.
-			if (dtGrdVwCalculatedMeasurings.FirstDisplayedScrollingRowIndex != prevScrollRowIndex)
+			if (prevScrollRowIndex >= 0 && dtGrdVwCalculatedMeasurings.FirstDisplayedScrollingRowIndex != prevScrollRowIndex)
 				dtGrdVwCalculatedMeasurings.FirstDisplayedScrollingRowIndex = prevScrollRowIndex;
 
 			for (int i = 0; i < dtGrdVwCalculatedMeasurings.RowCount; i++)
@@ -144,7 +147,7 @@ namespace Melrevio.CZGForms.Views
 					bool setReadonly = true;
 					// Frequency rows may set only the FP-result and oscillography flags; every
 					// other unit may set only the oscillography flag. Columns left of clmnFPResult
-					// stay editable in both cases.
+					// are editable only for the other units.
 					if (unit.Unit == Unit.Hz)
 						setReadonly = j < clmnFPResult.Index;
 					else
