@@ -355,9 +355,9 @@ namespace Melrevio.CZGForms.Views
                     // When the key has more than one position, the next cell becomes a read-only
                     // empty text cell spanning the remaining rows, so the whole key shows a single
                     // flag.
-                    dgViewEkeys[clmnEckChangeState.Index, i].Dispose();
                     if (!(dgViewEkeys[clmnEckChangeState.Index, i] is DataGridViewCheckBoxCell))
                     {
+                        dgViewEkeys[clmnEckChangeState.Index, i].Dispose();
                         dgViewEkeys[clmnEckChangeState.Index, i] = new DataGridViewCheckBoxCell { Value = keysButton.ChangeState };
                         if (dgViewEkeys[clmnEckChangeState.Index, i+(keysButton.Buttons.Count>1 ? 1 : 0)] is DataGridViewTextBoxCellEx d1)
                         {
@@ -366,6 +366,7 @@ namespace Melrevio.CZGForms.Views
                             d1.ReadOnly = true;
                         }
                     }
+                    else dgViewEkeys[clmnEckChangeState.Index, i].Value = keysButton.ChangeState;
                     dgViewEkeys[clmnNumb.Index, i].Value = keysButton.SectionID;
                     dgViewEkeys[clmnKeyName.Index, i].Value = keysButton.SectionButtonKeyName;
 
@@ -484,7 +485,7 @@ namespace Melrevio.CZGForms.Views
             int sectionIndex, keysButtonIndex, buttonIndex;
             CzgESwitchKeysBlock block;
             GetCurrentPositionIndexDtGrd(e.RowIndex, out sectionIndex, out keysButtonIndex, out buttonIndex, out block);
-            block.Section[sectionIndex].ESwitchKeysButton[e.RowIndex].Buttons[buttonIndex].StateFirstTurned =
+            block.Section[sectionIndex].ESwitchKeysButton[keysButtonIndex].Buttons[buttonIndex].StateFirstTurned =
                 (bool)(sender as DataGridView)[e.ColumnIndex, e.RowIndex].Value;
         }
 
@@ -549,10 +550,10 @@ namespace Melrevio.CZGForms.Views
             {
                 CZGConfig.Matrix.BegindEndBathchChangingAction(() =>
                 {
-                    if (buttonKey.SectionButtonKeyName.Equals((string)grid[e.ColumnIndex, e.RowIndex].Value)) return;
+                    if (buttonKey.SectionButtonKeyName.Equals((string)(grid[e.ColumnIndex, e.RowIndex].Value ?? String.Empty))) return;
                     ExecuteCommand(string.Format(CultureInfo.CurrentCulture, ResourceRes.ChangeESwitchECK_KeyName, block.Name), () =>
                     {
-                        buttonKey.KeyName = buttonKey.SectionButtonKeyName = grid[e.ColumnIndex, e.RowIndex].Value.ToString();
+                        buttonKey.KeyName = buttonKey.SectionButtonKeyName = grid[e.ColumnIndex, e.RowIndex].Value?.ToString() ?? String.Empty;
                         string findStr = string.Format(CultureInfo.CurrentCulture, "PP{0}", buttonKey.SectionID);
                         var imos = CZGConfig.Matrix.ImosList.FirstOrDefault(x => x.FSAddress.StartsWith(findStr, StringComparison.CurrentCulture));
                         if (imos == null) return;
