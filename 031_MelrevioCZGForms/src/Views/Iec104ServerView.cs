@@ -1684,6 +1684,8 @@ namespace Melrevio.CZGForms.Views
 
         private void dgvCommands_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
         {
+            if (e.RowIndex < 0)
+                return;
             DataGridViewRow row = dgvCommands.Rows[e.RowIndex];
             // Read-only commands are locked for the whole row and shown greyed. Other rows get a
             // highlight only on the name cell, when the name has changed.
