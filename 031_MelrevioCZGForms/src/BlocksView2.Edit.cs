@@ -86,6 +86,7 @@ namespace Melrevio.CZGForms
             }
 
             CzgWaveFaultCalcBlock waveFaultToClear = null;
+            var lowerOscillFrequency = false;
             if (CZGConfig.CzgVersion >= (CZGLib.CZG.Version.CZGVersion) "4.5.0.7")
             {
                 //   if cpu === and sv === in lz4 then add cpu_sv to cpu and sv blocks to delete
@@ -96,11 +97,8 @@ namespace Melrevio.CZGForms
 
                     delBlocks.Add(cpu_svCzg);
                     // Once the CPU SV block is gone, an oscillography frequency of 2 is lowered to
-                    // 1. Other values stay as they are.
-                    if (CZGConfig.Soft.OscillFrequency == 2)
-                    {
-                        CZGConfig.Soft.OscillFrequency = 1;
-                    }
+                    // 1 inside the removal command. Other values stay as they are.
+                    lowerOscillFrequency = CZGConfig.Soft.OscillFrequency == 2;
                 }
                 //   if cpu_sv === and cpu 
                 if (cpu_sv_block != null && CZGConfig.BlockList.CpuBlock != null && CZGConfig.BlockList.CpuBlock.LzgBlock.CpuSVBlockIndex >= 0 &&
@@ -365,6 +363,8 @@ namespace Melrevio.CZGForms
                 .Action(_ =>
                 {
                     waveFaultToClear?.Clear();
+                    if (lowerOscillFrequency)
+                        CZGConfig.Soft.OscillFrequency = 1;
                     if (dropPowerSignalStates)
                         CZGConfig.DspStates.Where(state => state.IsPowerSignal).ToList().Each(x => CZGConfig.DspStates.Remove(x));
 
