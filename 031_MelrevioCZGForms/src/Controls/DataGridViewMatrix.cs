@@ -571,15 +571,18 @@ namespace Melrevio.CZGForms.Controls
                             {
                                 // Control signal names of data rows are cut to the prefix length
                                 // and keep the full text as their tooltip.
-                                Parallel.For(1, rowsCount, z =>
+                                for (int z = 1; z < rowsCount; z++)
                                 {
                                     string rowCaption = dataGridView[ControlSignalNameIndex_RowHeader, z].Value?.ToString() ?? string.Empty;
+                                    string fullCaption = dataGridView[ControlSignalNameIndex_RowHeader, z].ToolTipText;
+                                    if (!string.IsNullOrEmpty(fullCaption) && rowCaption.EndsWith("...") && fullCaption.StartsWith(rowCaption.Substring(0, rowCaption.Length - 3)))
+                                        rowCaption = fullCaption;
                                     if (rowCaption.Length >= ceilSearchIndex)
                                     {
                                         dataGridView[ControlSignalNameIndex_RowHeader, z].ToolTipText = rowCaption;
                                         dataGridView[ControlSignalNameIndex_RowHeader, z].Value = rowCaption.Substring(0, ceilSearchIndex) + "...";
                                     }
-                                });
+                                }
                                 break;
                             }
                             else
