@@ -526,7 +526,7 @@ namespace Melrevio.CZGForms
                     // - 1) / 2.
                     bool isReg = !RegMaskLCDEnabled || !HasHorizontalDisplay ? (e.ColumnIndex - 1) % 2 == 0 : e.ColumnIndex - 1 == 0;
                     int interfIndex = (e.ColumnIndex - 1) / 2;
-                    var regEvent = SelectedRegistratorGroup.DisplayRegistratorEvents[eventIndex];
+                    var regEvent = GetRegEvent(eventIndex);
                     if (InterfEnabled && interfIndex < _interfaceList.EnabledInterfaces.Count)
                     {
                         var interf = _interfaceList.EnabledInterfaces[interfIndex];
@@ -650,10 +650,10 @@ namespace Melrevio.CZGForms
                 // FirstRegistrationDataRowIndex, using the same list the grid shows in this mode.
                 // Only rows in the menu's column count.
                 enabledRegEvents = (isRegJournalEnabled && IsAllGeneratorVersion) ? _shiftlist.Where(a => a.Value.Equals(columnIndex))
-                        .Select(a => SelectedRegistratorGroup.DisplayRegistratorAndHideEvents.ToList()[a.Key - FirstRegistrationDataRowIndex])
+                        .Select(a => GetRegEvent(a.Key - FirstRegistrationDataRowIndex))
                         .Where(events => events.RegistrationAllowed).ToList()
                     : _shiftlist.Where(a => a.Value.Equals(columnIndex))
-                        .Select(a => SelectedRegistratorGroup.DisplayRegistratorEvents.ToList()[a.Key - FirstRegistrationDataRowIndex])
+                        .Select(a => GetRegEvent(a.Key - FirstRegistrationDataRowIndex))
                         .Where(events => events.RegistrationAllowed && (events.Enabled || isRegJournalEnabled || columnIndex == ShowOnDisplayColumnIndex)).ToList();
                 // A selection in another column leaves nothing to change, so the menu action is
                 // dropped rather than applied to the whole group.
@@ -1063,11 +1063,9 @@ namespace Melrevio.CZGForms
         /// <param name="eventIndex">Порядковый номер события.</param>
         private ICZGRegistratorEvent GetRegEvent(int eventIndex)
         {
-            // This must pick the same list as GetDiplayRegEvents and the menu handler, or rows
-            // would map to the wrong events.
-            return CZGConfig != null && CZGConfig.IsRegJournalEnabled() && IsAllGeneratorVersion ?
-                       SelectedRegistratorGroup.DisplayRegistratorAndHideEvents[eventIndex] :
-                       SelectedRegistratorGroup.DisplayRegistratorEvents[eventIndex];
+            // Rows are built from GetDiplayRegEvents, including its per-subgroup cut, so the
+            // index is looked up in that same list.
+            return GetDiplayRegEvents(SelectedRegistratorGroup)[eventIndex];
         }
 
         private void InitDynamicRegGroup<T>(string groupName, bool condition) where T : CZGRegistratorGroup
