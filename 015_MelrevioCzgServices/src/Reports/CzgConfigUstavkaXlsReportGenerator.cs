@@ -160,11 +160,11 @@ namespace Melrevio.CzgServices.Reports
         private static string GetSettingValueFormat(CZGProtect protect, CZGProtectUstavka setting)
         {
             var visibleDecimalPlacesCount = 4;
-            if (protect.ProtectType == CZGProtectType.Protect)
+            if (protect.ProtectType == CZGProtectType.Protect && setting.Step != 0)
             {
                 // For point-curve settings, the number of decimals follows the step: 0.01 gives
                 // log10 = -2, so "F2". A step of 5 or 100 gives a floor of 0 or more, so "F0". All
-                // other protects always show 4 decimals.
+                // other protects, and a step of zero, always show 4 decimals.
                 visibleDecimalPlacesCount = (int)Math.Floor(Math.Log10(setting.Step));
                 if (visibleDecimalPlacesCount > 0) visibleDecimalPlacesCount = 0; else if (visibleDecimalPlacesCount < 0) visibleDecimalPlacesCount = -visibleDecimalPlacesCount;
             }
