@@ -204,7 +204,7 @@ namespace Melrevio.CZGForms.Controls
         /// </summary>
         private void dataGridView1_CellEndEdit(object sender, DataGridViewCellEventArgs e)
         {
-            if (e.RowIndex >= 0 && e.ColumnIndex == clmnOscillography.Index)
+            if (_protect != null && e.RowIndex >= 0 && e.ColumnIndex == clmnOscillography.Index)
             {
                 // Assumes the protect is attached to a list whose owner is the device
                 // configuration. A null owner here throws.
