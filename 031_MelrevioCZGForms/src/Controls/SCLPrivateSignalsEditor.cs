@@ -249,6 +249,7 @@ namespace Melrevio.CZGForms.Controls
 			// Each child control is disposed directly.
 			foreach (var c in Controls)
 				(c as IDisposable)?.Dispose();
+			base.Dispose();
 		}
 
 		#region Binded

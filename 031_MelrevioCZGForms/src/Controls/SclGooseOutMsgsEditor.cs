@@ -125,6 +125,7 @@ namespace Melrevio.CZGForms.Controls
                 if (control != null)
                     control.Dispose();
             }
+            base.Dispose();
         }
 
         public List<GooseOutMsg> GooseOutMsgList
