@@ -10,6 +10,14 @@ namespace Melrevio.CZGForms.Controls
             {
                 components.Dispose();
             }
+            if (disposing && CzgConfig != null)
+            {
+                CzgConfig.ProtectList.ProtectUstavkaParametersChanged -= ProtectList_ProtectUstavkaParametersChanged;
+                CzgConfig.VectorList.VectorAdded -= VectorList_VectorAdded;
+                CzgConfig.VectorList.VectorRemoved -= VectorList_VectorRemoved;
+                CzgConfig.VectorList.VectorNameChanged -= VectorList_VectorNameChanged;
+                CzgConfig.VectorList.VectorMoved -= VectorList_VectorMoved;
+            }
             base.Dispose(disposing);
         }
 

@@ -10,6 +10,8 @@ namespace Melrevio.CZGForms.Controls
             {
                 components.Dispose();
             }
+            if (disposing && ProtectList != null)
+                ProtectList.ProtectUstavkaParametersChanged -= ProtectList_ProtectUstavkaParametersChanged;
             base.Dispose(disposing);
         }
  
