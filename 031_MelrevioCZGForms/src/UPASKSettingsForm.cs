@@ -808,11 +808,11 @@ namespace Melrevio.CZGForms
             // normally.
             if (!(e.ColumnIndex == clmnRSrabDelay.Index) || !(e.RowIndex < dtGrdViewReciverSignals.Rows.Count) || e.RowIndex < 0) return;
             int result;
-            // A failed parse leaves result at 0, which the clamp below then raises to the limit
-            // minimum.
+            // A failed parse cancels the edit, so the previous delay stays.
             if (!int.TryParse((string)e.Value, NumberStyles.Number, CultureInfo.CurrentCulture, out result))
             {
                 dtGrdViewReciverSignals.CancelEdit();
+                return;
             }
             // Entries are clamped into the configured reaction delay range. With a range of 0..20,
             // typing 35 stores 20.
