@@ -181,14 +181,16 @@ namespace Melrevio.CZGForms
             {
 
               // Each selected file goes through the SclContainer setter, so files are merged into
-              // the library one after another. If one file throws, the ForEach stops, and files
-              // later in the list are not merged.
+              // the library one after another. The file is parsed on the worker thread, and the
+              // setter, which ends in UpdateView, runs on the UI thread. If one file throws, the
+              // ForEach stops, and files later in the list are not merged.
               ofd.FileNames.ToList().ForEach(fn =>
               {
                 // fName is set before parsing, so the error message and the progress text name the
                 // file being processed when it fails.
                 fName = fn;         
-                SclContainer = new CZGLib.IEC61850Model.SCLContainer(fn);
+                var loaded = new CZGLib.IEC61850Model.SCLContainer(fn);
+                Invoke(new Action(() => SclContainer = loaded));
               });
             }
             catch
