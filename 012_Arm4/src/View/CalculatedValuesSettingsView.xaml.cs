@@ -262,9 +262,9 @@ namespace Arm4.View
             set
             {
                 PageViewModelBase.ValidateRange(value, 0, MaxValue, 0);
-                // Inverse of the getter: 5 with MaxValue 200 gives 2500. A MaxValue of 0 makes
-                // this a division by zero.
-                CalculatedMeasuring.DeadBand = (int)Math.Round(value * 100000 / MaxValue);
+                // Inverse of the getter: 5 with MaxValue 200 gives 2500. With a MaxValue of 0
+                // only 0 passes the range check, and it is stored as 0 without the division.
+                CalculatedMeasuring.DeadBand = MaxValue == 0 ? 0 : (int)Math.Round(value * 100000 / MaxValue);
                 OnPropertyChanged("DeadBandPercent");
                 OnPropertyChanged("DeadBandAbsolute");
                 OnPropertyChanged("DeadBandChanged");
