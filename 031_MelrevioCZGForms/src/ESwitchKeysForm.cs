@@ -465,7 +465,7 @@ namespace Melrevio.CZGForms
             CzgESwitchKeysBlock block;
             GetCurrentPositionIndexDtGrd(e.RowIndex, out sectionIndex, out keysButtonIndex, out buttonIndex, out block);
             var buttonState = ((DataGridView)sender)[e.ColumnIndex, e.RowIndex].Value;
-            block.Section[sectionIndex].ESwitchKeysButton[e.RowIndex].Buttons[buttonIndex].StateFirstTurned = (bool)buttonState;
+            block.Section[sectionIndex].ESwitchKeysButton[keysButtonIndex].Buttons[buttonIndex].StateFirstTurned = (bool)buttonState;
         }
 
         private void dtGrdECK_Buttons_CellEndEdit(object sender, DataGridViewCellEventArgs e)
