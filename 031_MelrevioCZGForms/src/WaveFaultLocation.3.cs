@@ -479,6 +479,8 @@ namespace Melrevio.CZGForms
         private void CreateConfiguration_Click(object sender, EventArgs e)
         {
             var pathSybenorLocator = _viewModel.GetPathSybenorLocator();
+            if (!File.Exists(pathSybenorLocator))
+                return;
             Process.Start(pathSybenorLocator);
         }
 
