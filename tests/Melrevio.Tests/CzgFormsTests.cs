@@ -1,9 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Threading;
 using Melrevio.CZGForms;
+using Melrevio.CZGForms.Commands;
 using Melrevio.CZGForms.Controls;
 using Melrevio.CZGForms.Utils;
+using Melrevio.CZGLib.CZG2.OperationalControlSettings;
 using IEC61850TreeModel.Classes;
 using Melrevio.CZGGenerator;
 using Xunit;
@@ -99,6 +103,19 @@ namespace Melrevio.Tests
             Assert.Equal(7, stored);
             Assert.Equal(1, changes);
             Assert.Equal(7, cells[1, 0].Value);
+        }
+
+        [Fact]
+        public void OcsMoveUpOfASelectionEndingAtTheLastVariableMovesIt()
+        {
+            var variables = new VariableOcsItemList(null);
+            var first = variables.Add();
+            var second = variables.Add();
+            var last = variables.Add();
+
+            new OcsSettingsCommands().MoveItems_CreateCommand<VariableOcsItemList, VariableOcsItem>(variables, new List<int> { 1, 2 }, true, "move").Execute();
+
+            Assert.Equal(new[] { second, last, first }, variables.ToArray());
         }
     }
 }

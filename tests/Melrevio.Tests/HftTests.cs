@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -218,6 +219,27 @@ namespace Melrevio.Tests
             Assert.False(terminal.CommandManager.CanChangeMode(StateEnums.WorkModeTypes.TestTransmitter));
             terminal.States.WorkMode = StateEnums.WorkModeTypes.Disabled;
             Assert.True(terminal.CommandManager.CanChangeMode(StateEnums.WorkModeTypes.TestTransmitter));
+        }
+
+        [Fact]
+        public void Manipulation_type_and_ac_work_mode_survive_a_settings_file()
+        {
+            var path = Path.Combine(Path.GetTempPath(), "hft-" + Guid.NewGuid().ToString("N") + ".xml");
+            var saved = new HFTSettings();
+            saved.HftParameters.ManipulationType = 1;
+            saved.HftParameters.ACWorkMode = 2;
+            saved.SaveToFile(path);
+            try
+            {
+                var loaded = new HFTSettings();
+                loaded.LoadFromFile(path);
+                Assert.Equal((byte)1, loaded.HftParameters.ManipulationType);
+                Assert.Equal((byte)2, loaded.HftParameters.ACWorkMode);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
         }
     }
 }

@@ -148,5 +148,37 @@ namespace Melrevio.Tests
             Assert.Equal("XCBR", ln.lnClass);
             Assert.Equal("XCBR", ln.LNodeType.lnClass);
         }
+
+        [Fact]
+        public void LogSettingsOfTheServicesReachTheGeneratedIcd()
+        {
+            File.WriteAllText(file, Scl.Replace("<AccessPoint ", "<Services><LogSettings logEna=\"Dyn\" trgOps=\"Conf\" /></Services>\n    <AccessPoint "));
+            var lib = Path.Combine(dir, "lib61850.xml");
+            File.WriteAllText(lib, "<lib><enums /><daTypes /><doTypes /><lnTypes /></lib>");
+            Lib61850.Library = new Lib61850(lib);
+            var container = (DevContainer)CidProjectConverter.ConvertProject(new Cid(file));
+
+            var icd = Path.Combine(dir, "out.icd");
+            ICDFileGenerator.GenerateICD(container).Save(icd);
+
+            var log = new Cid(icd).IedList.Single().Services.LogSettings;
+            Assert.Equal(IEC61850.CidEnums.ServiceSettingsEnum.Dyn, log.logEna);
+            Assert.Equal(IEC61850.CidEnums.ServiceSettingsEnum.Conf, log.trgOps);
+            Assert.Equal(IEC61850.CidEnums.ServiceSettingsEnum.Fix, log.intgPd);
+        }
+
+        [Fact]
+        public void ClonedAttributeKeepsEverySettingGroup()
+        {
+            var attr = new AttributeBool { GroupsCount = 3 };
+            attr.SetValue(true, 2);
+            attr.SetActiveGroup(1);
+
+            var copy = (AttributeBool)attr.Clone();
+
+            Assert.Equal(3, copy.GroupsCount);
+            Assert.Equal(true, copy.GetValue(2));
+            Assert.Equal(false, copy.GetValue(0));
+        }
     }
 }
