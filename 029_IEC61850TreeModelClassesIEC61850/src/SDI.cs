@@ -204,20 +204,25 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
             return base.PackToCid(cid);
         }
 
+        /// <summary>
+        /// Splits a trailing numeric suffix off the type id. For "Vec_3" the base is "Vec" and
+        /// TypeID is 3. "Vec" or "Vec_x" parse as 0, so the whole id is kept and TypeID becomes 1.
+        /// A suffix that parses to a negative number also yields 0-or-less and keeps the whole id.
+        /// </summary>
+        private static void SetTypeAndId(SDI res, string typeId)
+        {
+            string[] name = typeId.Split('_');
+            int lastNumber;
+            int.TryParse(name.Last(), out lastNumber);
+            res.Type = lastNumber == 0 ? typeId : string.Join("_", name.Take(name.Length - 1));
+            res.TypeID = lastNumber > 0 ? lastNumber : 1;
+        }
+
         public static SDI GetSDI(CidSdi sdi, CidDaType daType)
         {
             if (daType == null) return null;
             var res = new SDI() { Cdc = CDCEnum.Data };
-            // Splits a trailing numeric suffix off the type id. For "Vec_3" the base is "Vec" and
-            // TypeID is 3. "Vec" or "Vec_x" parse as 0, so the whole id is kept and TypeID becomes
-            // 1.
-            string[] name = daType.id.Split('_');
-            int lastNumber;
-            int.TryParse(name.Last(), out lastNumber);
-            // A suffix that parses to a negative number also yields 0-or-less and keeps the whole
-            // id.
-            res.Type = lastNumber == 0 ? daType.id : string.Join("_", name.Take(name.Length - 1));
-            res.TypeID = lastNumber > 0 ? lastNumber : 1;
+            SetTypeAndId(res, daType.id);
             var cid = daType.GetParent<Cid>();
             daType.BdaList.ForEach(bda =>
             {
@@ -259,11 +264,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
             };
             // Same suffix split as the DaType overload, e.g. "Vec_3" gives Type "Vec" and TypeID
             // 3.
-            string[] name = da.type.Split('_');
-            int lastNumber;
-            int.TryParse(name.Last(), out lastNumber);
-            res.Type = lastNumber == 0 ? da.type : string.Join("_", name.Take(name.Length - 1));
-            res.TypeID = lastNumber > 0 ? lastNumber : 1;
+            SetTypeAndId(res, da.type);
             if (sdi != null) res.Ix = sdi.ix;
             var cid = da.GetParent<Cid>();
             var type = cid?.DataTypeTemplates.DaTypes.FirstOrDefault(x => x.id == da.type);
@@ -315,11 +316,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
                 Type = bda.type,
                 Cdc = CDCEnum.Data
             };
-            string[] name = bda.type.Split('_');
-            int lastNumber;
-            int.TryParse(name.Last(), out lastNumber);
-            res.Type = lastNumber == 0 ? bda.type : string.Join("_", name.Take(name.Length - 1));
-            res.TypeID = lastNumber > 0 ? lastNumber : 1;
+            SetTypeAndId(res, bda.type);
             if (sdi != null) res.Ix = sdi.ix;
             var cid = bda.GetParent<Cid>();
             var type = cid?.DataTypeTemplates.DaTypes.FirstOrDefault(x => x.id == bda.type);
