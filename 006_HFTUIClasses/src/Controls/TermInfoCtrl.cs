@@ -211,7 +211,7 @@ namespace HFTUIClasses.Controls
             {
                 Terminal.UseCfgDataModel = true;
                 WaitingForm.Hide();
-                MessageBox.Show(this, ex.Message);
+                DialogService.ShowErrorMessage(ex.Message);
             }
         }
 
