@@ -22,6 +22,8 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
         public ObservableCollection<CheckBoxesTreeViewNode> Nodes { get; private set; }
         public List<InGoosePacketSettings> PacketSettingsList { get; set; }
         public List<InGoosePacketSettings> ResultPacketSettingsList { get; set; }
+        // The packets in the order CreateTree put them in the tree.
+        private readonly List<InGoosePacketSettings> _treePackets = new List<InGoosePacketSettings>();
 
         /// <summary>
         /// Конструктор
@@ -41,6 +43,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
         private void CreateTree()
         {
             Nodes.Clear();
+            _treePackets.Clear();
             // Only packets with at least one data entry appear, grouped by the IED name of their
             // first entry; a packet with no entries gets no tree node.
             var iedNames = PacketSettingsList
@@ -53,6 +56,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
                 var packets = PacketSettingsList.Where(x => x.DataEntries.FirstOrDefault()?.ExternalReference.IedName.Equals(ied) ?? false);
                 foreach (var packet in packets)
                 {
+                    _treePackets.Add(packet);
                     // The title uses the packet's position in the full list, which matches its
                     // index on the adapter.
                     CheckBoxesTreeViewNode settingsNode = new CheckBoxesTreeViewNode() { Text = packet.GetTitle(PacketSettingsList.IndexOf(packet)) };
@@ -74,12 +78,6 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
             // Walks the tree in the order it was built and keeps a running packet index into the
             // packets listed in the same order as the tree.
             ResultPacketSettingsList.Clear();
-            var treePackets = PacketSettingsList
-                .Where(x => x.DataEntries.Any())
-                .Select(x => x.DataEntries.FirstOrDefault()?.ExternalReference.IedName)
-                .Distinct()
-                .SelectMany(ied => PacketSettingsList.Where(x => x.DataEntries.FirstOrDefault()?.ExternalReference.IedName.Equals(ied) ?? false))
-                .ToList();
             var packetIndex = 0;
             foreach (var root in Nodes)
             {
@@ -95,15 +93,15 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
                         ++packetIndex;
                         continue;
                     }
-                    ResultPacketSettingsList.Add(treePackets[packetIndex]);
+                    ResultPacketSettingsList.Add(_treePackets[packetIndex]);
                     for (var j = 0; j < node.Children.Count; j++)
                     {
                         var input = node.Children[j];
                         // Entry j of the packet maps to child j of the node, since children were
                         // added in DataEntries order.
-                        treePackets[packetIndex].DataEntries[j].IsAddedToSl = this.IsAddedToSl;
+                        _treePackets[packetIndex].DataEntries[j].IsAddedToSl = this.IsAddedToSl;
                         // An entry whose check state is partial or null is treated as not bound.
-                        treePackets[packetIndex].DataEntries[j].IsImportBindingBlock = input.IsChecked ?? false;
+                        _treePackets[packetIndex].DataEntries[j].IsImportBindingBlock = input.IsChecked ?? false;
                     }
                     ++packetIndex;
                 }
