@@ -76,6 +76,7 @@ namespace Melrevio.Gate.FileManager
                 case TaskState.Stopped:
                 case TaskState.ErrorStop:
 
+                    FreeFromBusy(task);
                     _executedTasks.Add(task);
                     Owner.Owner.AppendToLog(LogLevel.Trace,
                                             string.Format(Melrevio.Gate.Properties.Resources.IEC103GateFileManager_DoWork, task.Task.GetClientTaskIDs(),
@@ -177,7 +178,6 @@ namespace Melrevio.Gate.FileManager
                             (EncodingHelper.GetZeroBazedByteArrayFromString(_taskParams[task].GateFileName));
                         task.Task.State = TaskState.ErrorStop;
                         task.State = GateFileOpState.Quit;
-                        RecvConfigFromServBusy = null;
                     }
                     break;
                 case GateFileOpState.SendNextSocketData:
@@ -213,7 +213,6 @@ namespace Melrevio.Gate.FileManager
                                     (EncodingHelper.GetZeroBazedByteArrayFromString(_taskParams[task].GateFileName));
                                 task.Task.State = TaskState.ErrorStop;
                                 task.State = GateFileOpState.Quit;
-                                RecvConfigFromServBusy = null;
                             }
                             else if (readCnt == 0)
                             {
@@ -234,7 +233,6 @@ namespace Melrevio.Gate.FileManager
                             (EncodingHelper.GetZeroBazedByteArrayFromString(_taskParams[task].GateFileName));
                         task.Task.State = TaskState.ErrorStop;
                         task.State = GateFileOpState.Quit;
-                        RecvConfigFromServBusy = null;
                     }
                     break;
                 case GateFileOpState.EndSocketSend:

@@ -84,6 +84,7 @@ namespace Melrevio.Gate.FileManager
             {
                 case TaskState.Stopped:
                 case TaskState.ErrorStop:
+					FreeFromBusy(task);
 					ExecutedTasks.Add(task);
 					Owner.Owner.AppendToLog(LogLevel.Trace, string.Format(Resources.IEC103GateFileManager_DoWork, task.Task.GetClientTaskIDs(), task.Command, task.State));
 					break;
@@ -159,7 +160,6 @@ namespace Melrevio.Gate.FileManager
                     {
                         Owner.Owner.AppendToLog(LogLevel.Error,
                             string.Format(Resources.IEC103GateFileManager_ExecuteRecvConfigFromServ___2, task.Command, TaskParams[task].GateFileName));
-                        RecvConfigFromServBusy = null;
                         task.Task.ReturnMessage = Messages.CannotFindFile;
                         task.Task.TaskResult.AddRange(EncodingHelper.GetZeroBazedByteArrayFromString(TaskParams[task].GateFileName));
                         task.Task.State = TaskState.ErrorStop;
@@ -182,7 +182,6 @@ namespace Melrevio.Gate.FileManager
                                     task.Task.TaskResult.AddRange(EncodingHelper.GetZeroBazedByteArrayFromString(TaskParams[task].GateFileName));
                                     task.Task.State = TaskState.ErrorStop;
                                     task.State = GateFileOpState.Quit;
-                                    RecvConfigFromServBusy = null;
                                 }
                                 else
                                 {
@@ -207,7 +206,6 @@ namespace Melrevio.Gate.FileManager
                     catch (Exception)
                     {
                         Owner.Owner.AppendToLog(LogLevel.Error, string.Format(Resources.IEC103GateFileManager_ExecuteRecvConfigFromServ___2, task.Command, TaskParams[task].GateFileName));
-                        RecvConfigFromServBusy = null;
                         task.Task.ReturnMessage = Messages.CannotFindFile;
                         task.Task.TaskResult.AddRange(EncodingHelper.GetZeroBazedByteArrayFromString(TaskParams[task].GateFileName));
                         task.Task.State = TaskState.ErrorStop;
