@@ -482,7 +482,7 @@ namespace Melrevio.ARM.ARMGraph2
             var result = new List<ProtCharacteristicData>();
             if (czgprotect!=null)
             {
-                double nom = (czgprotect.InputCount > 0 && czgprotect.Inputs[0].Binding != null) ? czgprotect.Inputs[0].Binding.Nominal : 1;
+                double nom = (czgprotect.InputCount > 0) ? czgprotect.Inputs[0].Nominal : 1;
                 double i0 = 0;
                 if (czgprotect.Settings.Count > Isr0Index)
                 {
@@ -529,7 +529,7 @@ namespace Melrevio.ARM.ARMGraph2
             var result = new List<ProtCharacteristicData>();
             if (czgprotect != null)
             {
-                double nom = (czgprotect.InputCount > 0 && czgprotect.Inputs[0].Binding != null) ? czgprotect.Inputs[0].Binding.Nominal : 1;
+                double nom = (czgprotect.InputCount > 0) ? czgprotect.Inputs[0].Nominal : 1;
                 double i0 = 0;
                 if (czgprotect.Settings.Count > Isr0Index)
                 {
