@@ -268,13 +268,21 @@ namespace Melrevio.ARMLib
 
             foreach (var ce in settingsItems)
             {
-                GIN gin = ce is AnalogChanelString ? (ce as AnalogChanelString).Gin : ce is AnalogValueString ? (ce as AnalogValueString).Gin : ce is BaseHeader ? (ce as BaseHeader).GroupGin : null;
+                GIN gin = GetGin(ce);
                 if (gin == null) continue;
 
                 Owner.GINDataReader.Remove(new GinDataManager.VariableInfo(gin, 0), variablePack.Delegate, variablePack.Id);
             }
 
             settingsItems = null;
+        }
+
+        /// <summary>
+        /// The GIN of one of the three GIN-bearing element types, or null for any other element.
+        /// </summary>
+        private static GIN GetGin(ConfigElem ce)
+        {
+            return ce is AnalogChanelString ? (ce as AnalogChanelString).Gin : ce is AnalogValueString ? (ce as AnalogValueString).Gin : ce is BaseHeader ? (ce as BaseHeader).GroupGin : null;
         }
 
         /// <summary>
@@ -289,7 +297,7 @@ namespace Melrevio.ARMLib
             foreach (var ce in elements)
             {
                 // Elements other than the three GIN-bearing types are skipped.
-                GIN gin = ce is AnalogChanelString ? (ce as AnalogChanelString).Gin : ce is AnalogValueString ? (ce as AnalogValueString).Gin : ce is BaseHeader ? (ce as BaseHeader).GroupGin : null;
+                GIN gin = GetGin(ce);
                 if (gin == null) continue;
 
                 // Once gives period 0 for a single read; otherwise the same period rule as Run
