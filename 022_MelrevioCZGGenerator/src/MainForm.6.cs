@@ -230,7 +230,7 @@ namespace Melrevio.CZGGenerator
         private void actExecuteCzgConfigDiagnosticBitsEditor_Update(object sender, EventArgs e)
         {
             var action = (Crad.Windows.Forms.Actions.Action)sender;
-            action.Enabled = ActiveDocument != null;
+            action.Enabled = ActiveDocument is CzgDocument;
         }
 
         /// <summary>
@@ -238,7 +238,7 @@ namespace Melrevio.CZGGenerator
         /// </summary>
         private void actExecuteCzgConfigDiagnosticBitsEditor_Execute(object sender, EventArgs e)
         {
-            (ActiveDocument as CzgDocument)?.ExecuteCzgConfigDiagnosticBitsEditor();
+            ((CzgDocument)ActiveDocument).ExecuteCzgConfigDiagnosticBitsEditor();
         }
 
         /// <summary>
@@ -247,7 +247,7 @@ namespace Melrevio.CZGGenerator
         private void actExecuteCzgConfigCallIzmEditor_Update(object sender, EventArgs e)
         {
             var action = (Crad.Windows.Forms.Actions.Action)sender;
-            action.Enabled = ActiveDocument != null;
+            action.Enabled = ActiveDocument is CzgDocument;
         }
 
         /// <summary>
@@ -255,7 +255,7 @@ namespace Melrevio.CZGGenerator
         /// </summary>
         private void actExecuteCzgConfigCallIzmEditor_Execute(object sender, EventArgs e)
         {
-            (ActiveDocument as CzgDocument)?.ExecuteCzgConfigCallIzmEditor();
+            ((CzgDocument)ActiveDocument).ExecuteCzgConfigCallIzmEditor();
         }
 
         /// <summary>
@@ -264,7 +264,7 @@ namespace Melrevio.CZGGenerator
         private void actExecuteCzgConfigImosListEditor_Update(object sender, EventArgs e)
         {
             var action = (Crad.Windows.Forms.Actions.Action)sender;
-            action.Enabled = ActiveDocument != null;
+            action.Enabled = ActiveDocument is CzgDocument;
         }
 
         /// <summary>
@@ -291,7 +291,7 @@ namespace Melrevio.CZGGenerator
         /// </summary>
         private void actExecuteCzgConfigImosListEditor_Execute(object sender, EventArgs e)
         {
-            (ActiveDocument as CzgDocument)?.ExecuteCzgConfigImosListEditor();
+            ((CzgDocument)ActiveDocument).ExecuteCzgConfigImosListEditor();
         }
 
         private void testProtecolGenerator_ProgressChanged(object sender, ProgressChangedEventArgs e)
