@@ -766,6 +766,8 @@ namespace Melrevio.CZGLib.CZG2.Blocks
         /// </summary>
         public void Add(CzgBlock2 block)
         {
+            // GetAppendAddBlock gives null once it has shown why the block cannot be added.
+            if (block == null) return;
             // A physical block that has no cassette is placed in the first cassette of the
             // configuration. The list must not be empty, or First throws.
             if (block.IsPhysical && block.Cassette == null)
@@ -856,8 +858,7 @@ namespace Melrevio.CZGLib.CZG2.Blocks
                                 var inputBlock =
                                     Config.BlockList.GetAppendAddBlock(
                                         Config.LZGConfig.DigitalInputsBlocks[twflBlock.InputBlockNumber - 1]);
-                                if (inputBlock != null)
-                                    Config.BlockList.Add(inputBlock);
+                                Config.BlockList.Add(inputBlock);
                                 di.InputBlock = inputBlock as CzgDigitalInputsBlock;
                             }
                             if (twflBlock.OutputBlockNumber > 0)
@@ -865,8 +866,7 @@ namespace Melrevio.CZGLib.CZG2.Blocks
                                 var outputBlock =
                                     Config.BlockList.GetAppendAddBlock(
                                         Config.LZGConfig.DigitalOutputsBlocks[twflBlock.OutputBlockNumber - 1]);
-                                if (outputBlock != null)
-                                    Config.BlockList.Add(outputBlock);
+                                Config.BlockList.Add(outputBlock);
                                 di.OutputBlock = outputBlock as CzgDigitalOutputsBlock;
                             }
                             if (Config.Client.IsWaveFault)
