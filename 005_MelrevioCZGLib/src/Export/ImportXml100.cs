@@ -59,7 +59,7 @@ namespace Melrevio.CZGLib.Export
                         double nominal;
                         if (double.TryParse(chainNode.GetParamValue("Nominal", ""), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out nominal))
                             vector.Nominal = nominal;
-                        else msgList.Add("Chain nominal not valid: " + (i + 1));
+                        else msgList.Add(string.Format(Properties.Resources.ChainNominalNotValid, i + 1));
                         double kt;
                         if (double.TryParse(chainNode.GetParamValue("KT", ""), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out kt) && kt >= 1 && kt <= 10000)
                             vector.Transformation = kt;
