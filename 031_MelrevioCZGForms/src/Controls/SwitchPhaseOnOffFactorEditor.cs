@@ -98,7 +98,12 @@ namespace Melrevio.CZGForms.Controls
         /// <summary>
         /// Перечень параметров условия включения/отключения фазы переключателя
         /// </summary>
-        private string[] Condition0ParamNames = new string[]
+        private string[] Condition0ParamNames = DefaultCondition0ParamNames;
+
+        /// <summary>
+        /// The undo-log names of the four signal columns, used in every layout but the two-column one.
+        /// </summary>
+        private static string[] DefaultCondition0ParamNames => new string[]
             {
                 Melrevio.CZGForms.Properties.Resources.SwitchPhaseOnOffFactorEditor_Condition0ParamNames_IMOS_Отключения, 
                 Melrevio.CZGForms.Properties.Resources.SwitchPhaseOnOffFactorEditor_Condition0ParamNames_IMOS_Включения,
@@ -207,13 +212,7 @@ namespace Melrevio.CZGForms.Controls
             }
             else
             {
-                Condition0ParamNames = new string[]
-                {
-                    Melrevio.CZGForms.Properties.Resources.SwitchPhaseOnOffFactorEditor_Condition0ParamNames_IMOS_Отключения, 
-                    Melrevio.CZGForms.Properties.Resources.SwitchPhaseOnOffFactorEditor_Condition0ParamNames_IMOS_Включения,
-                    Melrevio.CZGForms.Properties.Resources.SwitchPhaseOnOffFactorEditor_Condition0ParamNames_IMOS_команды_отключения,
-                    Melrevio.CZGForms.Properties.Resources.SwitchPhaseOnOffFactorEditor_Condition0ParamNames_IMOS_команды_включения,
-                };
+                Condition0ParamNames = DefaultCondition0ParamNames;
             }
         }
 
