@@ -74,6 +74,7 @@ namespace Melrevio.CZGForms.Views
                                 if (dgTemplates[i, j].Value.ToString() == value)
                                 {
                                     cbManual.Checked = udBeforeP.Enabled = udAfterP.Enabled = false;
+                                    dgTemplates.CurrentCell = dgTemplates[i, j];
                                     dgTemplates[i, j].Selected = true;
                                     return;
                                 }
@@ -122,6 +123,7 @@ namespace Melrevio.CZGForms.Views
                 else
                 {
                     // Leaving manual mode resets the choice to the first preset.
+                    dgTemplates.CurrentCell = dgTemplates[0, 0];
                     dgTemplates[0, 0].Selected = true;
                     outputFormat = dgTemplates.CurrentCell.Value.ToString();
                 }
