@@ -141,7 +141,10 @@ namespace Melrevio.CZGForms.Views.SettelemsCycle
             comboBoxInterface.DataSource = interfaces.Where(intrf => intrf.Enable).Select(item => new { Name = item.Name, Value = item }).ToList();
             comboBoxInterface.DisplayMember = "Name";
             comboBoxInterface.ValueMember = "Value";
-            comboBoxInterface.SelectedValue = CZGConfig.SettlementCycle.EthernetInterface;
+            if (CZGConfig.SettlementCycle.EthernetInterface == null)
+                comboBoxInterface.SelectedIndex = -1;
+            else
+                comboBoxInterface.SelectedValue = CZGConfig.SettlementCycle.EthernetInterface;
             comboBoxInterface.SelectedValueChanged += ComboBoxInterfaceOnSelectedValueChanged;
 
         
