@@ -79,8 +79,8 @@ namespace Melrevio.CZGForms.Views
 
         private void tvSignals_AfterSelect(object sender, TreeViewEventArgs e)
         {
-            btnOk.Enabled = tvSignals.SelectedNode?.Tag != null && (tvSignals.SelectedNode?.Tag as SignalTag)?.Value is ElectronicKey
-                                                                && !((tvSignals.SelectedNode?.Tag as SignalTag)?.Value as ElectronicKey).IsUsedDataModel;
+            btnOk.Enabled = tvSignals.SelectedNode?.Tag is SignalTag signalTag
+                                                                && !(signalTag.Value is ElectronicKey key && key.IsUsedDataModel);
         }
 
         private void BuildTree()
