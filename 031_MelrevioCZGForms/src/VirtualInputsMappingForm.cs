@@ -265,7 +265,7 @@ namespace Melrevio.CZGForms
             {
                 foreach (var index in indList)
                 {
-                    CZGConfig.BlockList.MoveVInputBit(VIBlock, index, index + step, circuitIndexes.Last() == index);
+                    CZGConfig.BlockList.MoveVInputBit(VIBlock, index, index + step, indList.Last() == index);
                 }
             });
             UpdateView();
@@ -297,10 +297,10 @@ namespace Melrevio.CZGForms
                 dlg.InitializeForm();
                 dlg.UpdateView();
                 if (dlg.ShowDialog() != DialogResult.OK) return;
+                List<TVItemTag> tags = dlg.CheckedItems.ToList();
                 Task.Factory.StartNew(() =>
                                           {
                                               Thread.CurrentThread.CurrentUICulture = ownerThreadCulture;
-                                              List<TVItemTag> tags = dlg.CheckedItems.ToList();
                                               int index = -1;
                                               ControlUtils.InvokeControlAction(this, () =>
                                                                                          {
