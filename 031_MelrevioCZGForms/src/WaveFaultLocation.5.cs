@@ -34,9 +34,9 @@ namespace Melrevio.CZGForms
 
 			public override bool Equals(object obj)
 			{
-				// Equality ignores Title and compares Value with object ==, which checks reference
-				// identity, so two separately boxed equal numbers are not equal.
-				return obj is TitledValue ? Value == ((TitledValue)obj).Value : false;
+				// Equality ignores Title and compares Value with object.Equals, so two separately
+				// boxed equal numbers are equal.
+				return obj is TitledValue ? object.Equals(Value, ((TitledValue)obj).Value) : false;
 			}
 
 			public override int GetHashCode()
