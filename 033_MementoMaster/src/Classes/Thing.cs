@@ -89,10 +89,9 @@ namespace MementoMaster.Classes
 
         protected void RegisterSubParticlesCollection(IEnumerable<Particle> subParticles)
         {
-            // Each item is registered through the params overload, which registers it again
-            // through this method; this recursion does not reach RegisterSubParticle.
+            // Each item is registered through RegisterSubParticle.
             foreach (var p in subParticles)
-                RegisterSubParticles(p);
+                RegisterSubParticle(p);
         }
 
         protected void RegisterSubParticle(Particle subParticle)
