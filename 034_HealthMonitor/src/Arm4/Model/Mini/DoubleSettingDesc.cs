@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel.DataAnnotations;
+using System.Globalization;
 using System.Xml;
 using Arm4.View;
 
@@ -41,16 +42,16 @@ namespace Arm4.Model.Mini
         #region Конструкторы
 
         /// <summary>
-        /// XML values use '.', and it is swapped for ',' before conversion. The conversion uses the
-        /// current culture, so "0.5" parses as 0.5 only where ',' is the decimal separator.
+        /// XML values may use either separator; ',' is swapped for '.' and the invariant culture
+        /// converts them, so "0.5" parses as 0.5 whatever the current culture.
         /// </summary>
         public DoubleSettingDesc(MiniCfg miniCfg, XmlElement element)
             : base(miniCfg, element, SettingType.@double)
         {
-            Default = Convert.ToDouble(element.Attributes["default"].Value.Replace('.', ','));
-            Min = Convert.ToDouble(element.Attributes["min"].Value.Replace('.', ','));
-            Max = Convert.ToDouble(element.Attributes["max"].Value.Replace('.', ','));
-            Step = Convert.ToDouble(element.Attributes["step"].Value.Replace('.', ','));
+            Default = Convert.ToDouble(element.Attributes["default"].Value.Replace(',', '.'), CultureInfo.InvariantCulture);
+            Min = Convert.ToDouble(element.Attributes["min"].Value.Replace(',', '.'), CultureInfo.InvariantCulture);
+            Max = Convert.ToDouble(element.Attributes["max"].Value.Replace(',', '.'), CultureInfo.InvariantCulture);
+            Step = Convert.ToDouble(element.Attributes["step"].Value.Replace(',', '.'), CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -75,12 +76,12 @@ namespace Arm4.Model.Mini
         }
 
         /// <summary>
-        /// Accepts either separator from the user by converting '.' to ','. Bounds are inclusive,
+        /// Accepts either separator from the user by converting ',' to '.'. Bounds are inclusive,
         /// for example 0.0..1.0 accepts "1.0".
         /// </summary>
         public override object ValidData(object data)
         {
-            var floatingPointValue = double.Parse(((string) data).Replace('.', ','));
+            var floatingPointValue = double.Parse(((string) data).Replace(',', '.'), CultureInfo.InvariantCulture);
 
             if (floatingPointValue < Min || floatingPointValue > Max)
                 throw new ValidationException(
