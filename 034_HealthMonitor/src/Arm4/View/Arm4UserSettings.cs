@@ -202,9 +202,9 @@ namespace Arm4.View
                 // 502.
                 Inst.CorrectionTerminalPort();
                 // Удаляем дубликаты написания ip адреса
-                Inst.Terminals = System.Linq.Enumerable.Union(Inst.Terminals.GroupBy(x => x.Address).Select(x => x.First()), Inst.Terminals.GroupBy(x => x.GateIpAddress).Select(x => x.First())).ToList();
-                // Throws if LastTermDescr is null, which puts the settings back to defaults.
-                if (!Inst.Terminals.Any(x => x.Address.Equals(Inst.LastTermDescr.Address) && x.GateIpAddress == Inst.LastTermDescr.GateIpAddress)) //последний подключенный аппарат не добавлен в список доступных
+                Inst.Terminals = Inst.Terminals.GroupBy(x => new { x.ConnectionType, x.Address, x.Port, x.TermAddr, x.GateIpAddress, x.GatePort, x.IsHft }).Select(x => x.First()).ToList();
+                // A missing last terminal is replaced by the first in the list.
+                if (Inst.LastTermDescr == null || !Inst.Terminals.Any(x => x.Address.Equals(Inst.LastTermDescr.Address) && x.GateIpAddress == Inst.LastTermDescr.GateIpAddress)) //последний подключенный аппарат не добавлен в список доступных
                     Inst.LastTermDescr = Inst.Terminals.FirstOrDefault();
             }
             catch (System.Exception)
