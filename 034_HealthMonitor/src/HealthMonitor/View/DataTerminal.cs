@@ -272,7 +272,7 @@ namespace HealthMonitor.View
                 if (!LoadDescription(connection, out exc))
                 {
                     // сообщить, что подключиться не удалось
-                    Logging.InfoVisible(string.Format(Resources.ErrorConnectingTo01, connection.Client.Address, exc.Message));
+                    Logging.InfoVisible(string.Format(Resources.ErrorConnectingTo01, connection != null ? (object) connection.Client.Address : Address, exc.Message));
                     State.ChangeState(ConnectedTerminalState.ErrorLoad);
                     return;
                 }
@@ -431,7 +431,8 @@ namespace HealthMonitor.View
             catch (Exception e)
             {
                 loadException = e;
-                connection.Dispose();
+                if (connection != null)
+                    connection.Dispose();
 
                 return false;
             }
