@@ -102,11 +102,12 @@ namespace HealthMonitor.View
 
         public void DisconnectAllTerminal()
         {
+            var terminals = Terminals.ToList();
             Utility.CreateAndStartThreadWithSaveCulture(() =>
             {
-                // Terminals is enumerated on a background thread. Changing the collection while
-                // this loop runs would throw.
-                foreach (var dataTerminal in Terminals)
+                // A copy of Terminals taken on the calling thread is enumerated here, so changes
+                // to the collection while this loop runs do not affect it.
+                foreach (var dataTerminal in terminals)
                 {
                     if (dataTerminal.State.DisconnectEnabled)
                         dataTerminal.DisconnectingCommand.Execute(null);
