@@ -17,9 +17,9 @@ namespace HealthMonitor.ViewModel
 
         public List<IpTerminalViewModel> Terminals { get; }
         /// <summary>
-        /// Returns false when the list of descriptions is null.
+        /// Returns false when the list of terminals is null.
         /// </summary>
-        public bool HasAnyConnectionHaveGate => _termDescriptions?.Any(t => t.HasGate) == true;
+        public bool HasAnyConnectionHaveGate => Terminals?.Any(t => t.TermDesc.HasGate) == true;
 
         public ConnectIpTerminalsViewModel(IEnumerable<TermDescription> termDescriptions)
         {
@@ -42,6 +42,7 @@ namespace HealthMonitor.ViewModel
         public void Add(TermDescription descr)
         {
             Terminals.Add(new IpTerminalViewModel(this, descr));
+            OnPropertyChanged("HasAnyConnectionHaveGate");
         }
 
         /// <summary>
