@@ -35,6 +35,8 @@ namespace HealthMonitor.ViewModel
 
         private bool _isCheckedGate;
 
+        private readonly object _terminalsLock = new object();
+
         /// <summary>
         /// Gets or sets a value indicating whether DialogResult.
         /// </summary>
@@ -85,7 +87,7 @@ namespace HealthMonitor.ViewModel
             // When the filter is on, only entries whose IsSelected is false are kept, because the
             // comparison is against the negation of a flag known to be true here; entries marked
             // as already connected are hidden.
-            get { return this.DoNotDisplayConnectedTerm ? this.Model.IpTerminals.Terminals.Where(x => x.IsSelected.Equals(!this._doNotDisplayConnectedTerm)).ToList() : this.Model.IpTerminals.Terminals.ToList(); }
+            get { lock (this._terminalsLock) { return this.DoNotDisplayConnectedTerm ? this.Model.IpTerminals.Terminals.Where(x => x.IsSelected.Equals(!this._doNotDisplayConnectedTerm)).ToList() : this.Model.IpTerminals.Terminals.ToList(); } }
         }
 
         /// <summary>
@@ -399,9 +401,10 @@ namespace HealthMonitor.ViewModel
                 this.Model.GatePort = 502.ToString();
             }
 
-            // Requires a selected IP entry; the gateway flag of the given description is copied
+            // When an IP entry is selected, the gateway flag of the given description is copied
             // onto it.
-            this.Model.TermListIpSelectedItem.TermDesc.HasGate = termDesc.HasGate;
+            if (this.Model.TermListIpSelectedItem != null)
+                this.Model.TermListIpSelectedItem.TermDesc.HasGate = termDesc.HasGate;
             this.OnPropertyChanged("HasGate");
         }
 
@@ -530,6 +533,8 @@ namespace HealthMonitor.ViewModel
                         if (connect.Client.Connected)
                         {
                             TermDescription termDescription = connect.GetDescription();
+                            lock (this._terminalsLock)
+                            {
                             // A device that is already listed is only marked as selected, so the
                             // list never holds two entries with the same address.
                             if (this.Model.IpTerminals.Terminals.Any(z => z.TermDesc.Address.Equals(termDescription.Address)))
@@ -544,6 +549,7 @@ namespace HealthMonitor.ViewModel
                             }
 
                             this.Model.IpTerminals.Add(termDescription);
+                            }
                         }
                     }
 
@@ -587,6 +593,8 @@ namespace HealthMonitor.ViewModel
                 try
                 {
                     var termDescription = connect.GetDescription();
+                    lock (this._terminalsLock)
+                    {
 
                     // A gateway device is a duplicate only when both the gateway address and the
                     // device address match an entry that also has a gateway.
@@ -628,6 +636,7 @@ namespace HealthMonitor.ViewModel
                     // added.
                     if (isSelected)
                         this.Model.IpTerminals.Terminals[this.Model.IpTerminals.Terminals.Count - 1].IsSelected = true;
+                    }
                 }
                 catch (Exception e)
                 {
