@@ -165,6 +165,11 @@ namespace Melrevio.ARMForms.ADCServices
         /// </summary>
         private void adcOffsetCalc_CompleteProcessHandler(object sender, EventArgs e)
         {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new EventHandler(adcOffsetCalc_CompleteProcessHandler), sender, e);
+                return;
+            }
             // The calculator may raise this event off the UI thread, so the status bar is reset
             // through the form's invoke helper.
             ControlUtils.InvokeControlAction(
@@ -276,8 +281,16 @@ namespace Melrevio.ARMForms.ADCServices
         
         public void ApplicationCore_BeforeDeleteTerminalHandler(object sender, BaseTerminal terminal)
         {
-            if (Term != null)
+            if (Term != null && this._adcParamsManager != null)
+            {
+                this._adcParamsManager.adcCoeffCalculater.ProgressHandler -= this.adcCoeffCalculater_ProgressHandler;
+                this._adcParamsManager.adcCoeffCalculater.CompleteProcessHandler -= this.adcCoeffCalculater_CompleteProcessHandler;
+                this._adcParamsManager.adcOffsetCalc.CompleteProcessHandler -= this.adcOffsetCalc_CompleteProcessHandler;
+                this._adcParamsManager.adcOffsetCalc.ProgressHandler -= this.adcOffsetCalc_ProgressHandler;
                 this._adcParamsManager = null;
+            }
+            _isOffsetCalculationInProgress = false;
+            _isAdcCalculationInProgress = false;
             // The form is closed through the invoke helper because the delete event may come from
             // another thread.
             ControlUtils.InvokeControlAction(this, (ADCServiceForm f) => f.Close());
@@ -839,10 +852,17 @@ namespace Melrevio.ARMForms.ADCServices
             catch (Exception ex)
             {
                 Common.ShowError(string.Format(Melrevio.ARMLib.Properties.Resources.ADCServiceForm_ErrorSavingFile, ex.Message));
-                // Removes a partly written file after a failure; this path still reaches the final
-                // return true.
-                if (File.Exists(filename))
-                    File.Delete(filename);
+                // Removes a partly written file after a failure and reports that the save failed.
+                try
+                {
+                    if (File.Exists(filename))
+                        File.Delete(filename);
+                }
+                catch (IOException)
+                {
+                    // The file stays when another program still holds it.
+                }
+                return false;
             }
             finally
             {
