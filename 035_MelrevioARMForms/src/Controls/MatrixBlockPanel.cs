@@ -51,10 +51,11 @@ namespace Melrevio.ARMForms.Controls
     public class MatrixBlockPanel : BlockPanel
     {
         /// <summary>
-        /// Holds one anchor point per drawn row, in the order the rows are drawn, so a list
-        /// position is used as the bit index in hit testing.
+        /// Holds one anchor point per drawn row, in the order the rows are drawn; the circuit
+        /// index of each row is kept at the same position in m_LEDIndexes for hit testing.
         /// </summary>
         private readonly List<Point> m_LEDCoords = new List<Point>();
+        private readonly List<int> m_LEDIndexes = new List<int>();
         private bool m_CoordsFilled;
 
         private uint m_CurrentState;
@@ -150,7 +151,7 @@ namespace Melrevio.ARMForms.Controls
             for (int i = 0; i < m_LEDCoords.Count; i++)
                 if (m_LEDCoords[i].X >= x && m_LEDCoords[i].X <= x + 2 * _len-4 &&
                     m_LEDCoords[i].Y >= y && m_LEDCoords[i].Y <= y + _len-2)
-                    return i;
+                    return m_LEDIndexes[i];
 
             return -1;
         }
@@ -236,7 +237,7 @@ namespace Melrevio.ARMForms.Controls
 
                 Len = rect_size;
                 // A font size change clears the anchors so they are recomputed this pass.
-                if (LenChanged) m_LEDCoords.Clear();
+                if (LenChanged) { m_LEDCoords.Clear(); m_LEDIndexes.Clear(); }
 
                 int receptBlockCounter = 0;
                 bool bAddInterval = false;
@@ -331,9 +332,12 @@ namespace Melrevio.ARMForms.Controls
                     }
                     // Anchors are added only on the first paint or after a size change, so
                     // repaints do not add duplicates. Rows hidden by "continue" get no anchor, so
-                    // list positions shift away from circuit indexes.
+                    // each anchor is stored with its circuit index.
                     if (!m_CoordsFilled || LenChanged)
+                    {
                         m_LEDCoords.Add(new Point(pos_x + 2, pos_y + 2 + ledWh));
+                        m_LEDIndexes.Add(Index);
+                    }
 
                     g.DrawString(m_Labels[Index], Font, brBl, pos_x, pos_y);
                     pos_y += (rect_size + 1);
