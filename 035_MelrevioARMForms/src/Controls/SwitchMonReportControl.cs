@@ -519,10 +519,10 @@ namespace Melrevio.ARMForms.Controls
                                 durationTicks += e.StateChangeTime.Ticks;
                             }
 
-                            var tmpDT = new DateTime(pauseTicks/3);
+                            var tmpDT = new DateTime(pauseTicks/list.Count);
                                 TestGrid.Rows[m_TestLastIndex].Cells[TimeColIndex].Value = tmpDT.ToString("ss") + "." + tmpDT.Millisecond.ToString().PadLeft(3, '0');
 
-                            tmpDT = new DateTime(durationTicks/3);
+                            tmpDT = new DateTime(durationTicks/list.Count);
                                 TestGrid.Rows[m_TestLastIndex].Cells[DurationColIndex].Value = tmpDT.ToString("dd-MM-yyyy HH:mm:ss") + "." + tmpDT.Millisecond.ToString().PadLeft(3, '0');
                         }
                             m_TestLastIndex++;
