@@ -610,8 +610,8 @@ namespace Melrevio.ARMForms.Controls
 			DataGridView testGrid = m_DeviceSwitch.Terminal.SwitchManager.TestMode ? dataGridView : TestGridVirtual;
 
 			//Раз таблица обновляется, зачистим её первым делом
-			while (testGrid.Rows.Count > 2)
-				testGrid.Rows.RemoveAt(2);
+			while (testGrid.Rows.Count > 1)
+				testGrid.Rows.RemoveAt(1);
 
 			switch (SwitchTableType)
 			{
