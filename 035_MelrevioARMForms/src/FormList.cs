@@ -36,9 +36,10 @@ namespace Melrevio.ARMForms
             // new one.
             if (Forms.Count + 1 > MaxFormCount)
             {
-                if (Forms[0] != null)
-                    Forms[0].Close();
-                Forms.RemoveAt(0);
+                BaseForm oldest = Forms[0];
+                if (oldest != null)
+                    oldest.Close();
+                Forms.Remove(oldest);
             }
 
             // The ID is taken before the form is added, so the form's own earlier FormID cannot
