@@ -87,11 +87,12 @@ namespace Melrevio.ARMForms.MenuEditor
             {
                 {
                     bool flag = state == RecordState.Added || state == RecordState.Deleted;
-                    mi.FlagUpdateMenuAddOrDeleteNode = flag; // Menu mi.FlagUpdateMenuAddOrDeleteNode == true to update menu in Database
+                    bool changedBefore = mi.State == RecordState.Changed && !mi.FlagUpdateMenuAddOrDeleteNode;
+                    mi.FlagUpdateMenuAddOrDeleteNode = flag && !changedBefore; // Menu mi.FlagUpdateMenuAddOrDeleteNode == true to update menu in Database
 
                     if (state == RecordState.Changed)
                         if ((nodeUp.Tag as MenuInfo).ListAddNode.IndexOf(node) != -1)
-                            mi.FlagUpdateMenuAddOrDeleteNode = true;
+                            mi.FlagUpdateMenuAddOrDeleteNode = !changedBefore;
 
                     if (flag)
                     {
@@ -232,6 +233,7 @@ namespace Melrevio.ARMForms.MenuEditor
                     {
                         mi.menuRecord.MenuName = (e.Label != null && e.Label.Trim() != String.Empty) ? e.Label : e.Node.Text;
                         mi.State = RecordState.Changed;
+                        mi.FlagUpdateMenuAddOrDeleteNode = false;
                     }
                 }
             }
