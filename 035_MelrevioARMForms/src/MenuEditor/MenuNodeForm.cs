@@ -130,11 +130,12 @@ namespace Melrevio.ARMForms.MenuEditor
                     XmlForm xmlForm = xmlData as XmlForm;
                     if (xmlForm != null)
                     {
-                        // Matching is by substring, so the first entry whose text contains the
-                        // class name wins. With no match, Find gives null, IndexOf gives -1, the
+                        // Matching is by the form name before " - ", so the first entry whose form
+                        // name equals the class name wins; an empty class name (a new entry) takes the
+                        // first entry. With no match, Find gives null, IndexOf gives -1, the
                         // selection is cleared and OK then refuses to close.
                         List<string> items = comboBoxLinkedForm.Items.Cast<string>().ToList();
-                        comboBoxLinkedForm.SelectedIndex = items.IndexOf(items.Find(elem => elem.Contains(xmlForm.ClassName)));
+                        comboBoxLinkedForm.SelectedIndex = items.IndexOf(items.Find(elem => xmlForm.ClassName.Length == 0 || elem.StartsWith(xmlForm.ClassName + " - ", StringComparison.Ordinal)));
                     }
                 }
             }
