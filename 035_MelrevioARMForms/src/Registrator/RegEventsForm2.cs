@@ -407,7 +407,10 @@ namespace Melrevio.ARMForms.Registrator
         {
           RegEvent regEvent = (RegEvent)listViewEvents.Items[i].Tag;
           if (regEvent.DateTime != currenttime)
+          {
             currenttime = regEvent.DateTime;
+            listViewEvents.Items[i].SubItems[e.Column].Text = GetRelDateTimeString(currenttime);
+          }
           else
             listViewEvents.Items[i].SubItems[e.Column].Text = "";
         }
