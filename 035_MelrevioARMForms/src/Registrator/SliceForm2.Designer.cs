@@ -59,7 +59,7 @@ namespace Melrevio.ARMForms.Registrator {
 	             foreach (Melrevio.ARM.Registrator.RegData data in regevent.Owner.RegDatas)
 	               data.SliceVisible = data.Enable && m_Filter.Contains(data.GroupNo);
 	           bool addItem = false;
-	           if ((this.LastEvent == null) || (this.LastEvent.Owner != regevent.Owner))
+	           if ((this.LastEvent == null) || (this.LastEvent.Owner != regevent.Owner) || (this.listView.Items.Count == 0))
 	           {
 	              this.listView.Items.Clear();
 	              addItem = true;
