@@ -666,7 +666,14 @@ namespace Melrevio.ARMForms.Switch
                     // caught above and leave the file untouched.
                     if (File.Exists(fn))
                     {
-                        File.Delete(fn);
+                        try
+                        {
+                            File.Delete(fn);
+                        }
+                        catch (IOException)
+                        {
+                            // The file stays when another program still holds it.
+                        }
                     }
                 }
             }
@@ -887,7 +894,16 @@ namespace Melrevio.ARMForms.Switch
                                         buf.Dispose();
                                         if (!match)
                                         {
-                                            this.m_ReportForm = ReportForm.SwitchOff;
+                                            if (this.m_SwitchRegEventSliceForm != null)
+                                            {
+                                                this.m_ReportForm = ReportForm.SwitchOff;
+                                            }
+                                            else
+                                            {
+                                                // No slice panel, so no tables: the next page starts the next switch.
+                                                this.imgHeight = 0;
+                                                e.HasMorePages = ++this.currSwitchIndex < this.Term.SwitchManager.DeviceSwitches.Count;
+                                            }
                                         }
                                         return;
 
@@ -1106,7 +1122,10 @@ namespace Melrevio.ARMForms.Switch
                         {
                             tw.WriteLine(Melrevio.Common.Properties.Resources.Melrevio_ARM_SwitchRepSwitch + sw.CZGSwitch.Name);
                             tw.WriteLine(m_SwitchReportForm.ReportControls[index].GetTestModeReport());
-                            tw.WriteLine(m_SwitchMonReportForm.ReportControls[index].GetTestModeReport());
+                            if (m_SwitchMonReportForm != null)
+                            {
+                                tw.WriteLine(m_SwitchMonReportForm.ReportControls[index].GetTestModeReport());
+                            }
                             tw.WriteLine(Melrevio.Common.Properties.Resources.Melrevio_ARM_SwitchRepTableOffs + sw.CZGSwitch.Name);
                             tw.WriteLine(m_SwitchRegEventSliceForm.SwitchTablesOff[index].GetTestModeReport());
 
