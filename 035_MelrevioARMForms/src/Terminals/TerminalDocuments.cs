@@ -244,19 +244,20 @@ namespace Melrevio.ARMForms.Terminals
         {
             // Block 117 holds the status data, so the map must contain at least 118 blocks before
             // it can be indexed.
-            if (_term.MemMapManager.CountBlocks < 118)
+            var term = this._term;
+            if (term == null || term.MemMapManager.CountBlocks < 118)
             {
                 return;
             }
 
-            LZGMemoryBlock block = this._term.MemMapManager[117];
+            LZGMemoryBlock block = term.MemMapManager[117];
             if (block == null)
             {
                 return;
             }
 
             // Читаем блок состояния системы
-            this._term.MemoryReader.Add(new ARMLib.MemoryMap.MemReaderInfo(block.Address, block.Size, 0, null), this, id);
+            term.MemoryReader.Add(new ARMLib.MemoryMap.MemReaderInfo(block.Address, block.Size, 0, null), this, id);
         }
 
         /// <summary>
