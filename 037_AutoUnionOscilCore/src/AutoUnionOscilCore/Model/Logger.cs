@@ -30,6 +30,8 @@ namespace AutoUnionOscilCore.Model
                         // the finalizer. Anything still queued at that point is not written.
                         foreach (var item in _blockingCollection.GetConsumingEnumerable(cancellationToken))
                         {
+                            try
+                            {
                             switch (item.Ltype)
                             {
                                 case Param.LogType.Info:
@@ -49,6 +51,11 @@ namespace AutoUnionOscilCore.Model
                                 default:
                                     File.AppendAllText(fileName, $"\r\n[{LogTimeStamp()}] {item.Message}");
                                     break;
+                            }
+                            }
+                            catch (IOException)
+                            {
+                                // A failed write drops this entry only; later entries are still written.
                             }
                         }
                     },
