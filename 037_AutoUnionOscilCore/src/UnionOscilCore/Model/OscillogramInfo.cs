@@ -74,16 +74,15 @@ namespace UnionOscilCore.Model
             get { return _prefix; }
             set
             {
-                // This setter dereferences Owner, so an instance built without an owner throws
-                // here.
-                Owner.IsValidOscills = false;
+                // Owner is notified only when this instance has one.
+                if (Owner != null) Owner.IsValidOscills = false;
 
                 if (_prefix == value) return;
 
                 // A prefix may hold only letters, digits and dots; spaces are rejected explicitly.
                 if (value.Contains(" ") || !value.StringContainsOnlyDigitalAndRusAndEngSymbolsExclusion(".".ToCharArray()))
                 {
-                    Owner.IsValidOscills = true;
+                    if (Owner != null) Owner.IsValidOscills = true;
                     throw new Exception(Resources.OnlyDiginalAndRusEngAndPointsAndCommaSymbols);
                 }
                 _prefix = value;
