@@ -57,11 +57,12 @@ namespace Melrevio.DcfParser {
         }
 
         /// <summary>
-        /// Inserted children keep their old Parent, and if before is not a child the index is -1
+        /// Inserted children take this entry as Parent, and if before is not a child the index is -1
         /// and InsertRange throws.
         /// </summary>
         public void InsertChilds(List<ConfigElem> e, ConfigElem before) {
             _childs.InsertRange(_childs.IndexOf(before), e); 
+            foreach (var configElem in e) configElem.Parent = this;
         }
 
         public void AddChilds(List<ConfigElem> e) {
