@@ -64,7 +64,6 @@ namespace Melrevio.DcfParser
             s = Regex.Replace(s, ReplName, string.Empty);
             // The ^ anchor means only one leading marker character is removed.
             s = Regex.Replace(s, HeaderStart, string.Empty);
-            s = Dequote(s);
 
             return s;
         }
