@@ -32,6 +32,7 @@ namespace parser {
         /// </summary>
         public override void Parse(string s) {
             string tempStr = s.Trim();
+            s = tempStr;
             if (s.Length > 0 && s[0] == '"') // определяем название измерения
             {
                 int index = s.IndexOf('"', 1);
