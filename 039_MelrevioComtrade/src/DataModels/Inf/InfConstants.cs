@@ -42,7 +42,7 @@ namespace Melrevio.Comtrade.DataModels.Inf
         /// <summary>
         /// Имя заголового элемента для <see cref="DataModels.Inf.RussianComtradeEditionAnalogChannelEquipment"/>
         /// </summary>
-        internal static string RussianComtradeEditionAnalogChannelEquipmentHeader { get; } = "[Russian_Comtrade_Edition_Analog_Channel_Equipment_#{0}_#{1}_#{2}]";
+        internal static string RussianComtradeEditionAnalogChannelEquipmentHeader { get; } = "[Russian_Comtrade_Edition Analog_Channel_Equipment_#{0}_#{1}_#{2}]";
         /// <summary>
         /// Имя заголового элемента для <see cref="DataModels.Inf.RussianComtradeEditionStatusChannel"/>
         /// </summary>
