@@ -157,9 +157,7 @@ namespace Melrevio.Comtrade.DataModels.Inf
 
             result.AppendLine(string.Format("Status_Channel_Count={0}", StatusChannelCount));
 
-            // Formatted with the current culture, unlike the channel fields, so the decimal
-            // separator follows the thread culture.
-            result.AppendLine(string.Format("Line_Frequency={0}", LineFrequency));
+            result.AppendLine(string.Format(CultureInfo.InvariantCulture, "Line_Frequency={0}", LineFrequency));
 
             result.AppendLine(string.Format("Sample_Rate_Count={0}", SampleRateCount));
 
@@ -177,7 +175,7 @@ namespace Melrevio.Comtrade.DataModels.Inf
 
             result.AppendLine(string.Format("File_Type={0}", FileType));
 
-            result.AppendLine(string.Format("Time_Multiplier={0}", TimeMultiplier));
+            result.AppendLine(string.Format(CultureInfo.InvariantCulture, "Time_Multiplier={0}", TimeMultiplier));
             
             return result.ToString();
         }
