@@ -128,10 +128,12 @@ namespace Melrevio.Comtrade.DataModels.Inf
                 }
             }
 
-            // Writes the chain index itself, not an analog channel number; 0 when no chain has
-            // that index.
-            EsChannelNumber = chainList.FirstOrDefault(i => i.Index == equipment.DirectVoltageStart)?.Index ?? 0;
-            OcsChannelNumber = chainList.FirstOrDefault(i => i.Index == equipment.DirectVoltageOperational)?.Index ?? 0;
+            // Writes the analog channel number resolved from the CFG layout; 0 when no chain has
+            // that index or its channel is not found.
+            var esChain = chainList.FirstOrDefault(i => i.Index == equipment.DirectVoltageStart);
+            EsChannelNumber = esChain != null ? GetAnalogChannel(config2, esChain, cfgLayout)?.An ?? 0 : 0;
+            var ocsChain = chainList.FirstOrDefault(i => i.Index == equipment.DirectVoltageOperational);
+            OcsChannelNumber = ocsChain != null ? GetAnalogChannel(config2, ocsChain, cfgLayout)?.An ?? 0 : 0;
 
             // Status channels are created only for settings whose signal resolves to a digital
             // channel in the layout, in the order of the settings.
