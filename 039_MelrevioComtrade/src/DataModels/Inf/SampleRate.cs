@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Text;
 
 namespace Melrevio.Comtrade.DataModels.Inf
@@ -28,9 +29,9 @@ namespace Melrevio.Comtrade.DataModels.Inf
         {
             StringBuilder result = new StringBuilder();
 
-            // The frequency uses the current culture, so a fractional rate may be written with a
-            // comma.
-            result.AppendLine(string.Format("Sample_Rate_#{0}={1}", _number, SampleFrequency));
+            // The frequency uses the invariant culture, so a fractional rate is written with a
+            // point.
+            result.AppendLine(string.Format(CultureInfo.InvariantCulture, "Sample_Rate_#{0}={1}", _number, SampleFrequency));
 
             // Each rate writes two lines and ends with a newline, letting the caller use Append.
             result.AppendLine(string.Format("End_Sample_Rate_#{0}={1}", _number, EndSampleRate));
