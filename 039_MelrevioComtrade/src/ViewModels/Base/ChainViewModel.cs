@@ -47,6 +47,8 @@ namespace Melrevio.Comtrade.ViewModels.Base
                     _selectedChainIndex = null;
                     _selectedChain = null;
                 }
+                RaisePropertyChanged("SelectedChain");
+                RaisePropertyChanged("SelectedChainIndex");
             }
         }
 
