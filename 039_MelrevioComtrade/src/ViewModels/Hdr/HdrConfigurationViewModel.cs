@@ -159,8 +159,8 @@ namespace Melrevio.Comtrade.ViewModels.Hdr
         }
 
         /// <summary>
-        /// Same rebuild as RefreshEquipmentsSettings, but it replaces the collection with a plain
-        /// List, so bindings on the old observable collection no longer see changes.
+        /// Same rebuild as RefreshEquipmentsSettings, but it builds the settings first and then
+        /// refills the existing collection, so bound views see the change.
         /// </summary>
         public void UpdateImosSettings()
         {
@@ -184,7 +184,9 @@ namespace Melrevio.Comtrade.ViewModels.Hdr
 
                 settings.Add(settingViewModel);
             }
-            EquipmentImosSettingViewModels = settings;
+            EquipmentImosSettingViewModels.Clear();
+            foreach (var settingViewModel in settings)
+                EquipmentImosSettingViewModels.Add(settingViewModel);
         }
 
         /// <summary>
