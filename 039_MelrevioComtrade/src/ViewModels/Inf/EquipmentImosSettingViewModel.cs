@@ -90,6 +90,7 @@ namespace Melrevio.Comtrade.ViewModels.Inf
         private void Imos_CzgParameterChanged(Object sender, CzgParameterEventArgs e)
         {
             CalcCheckBoxEnables();
+            InvalidateCheckBoxEnables();
         }
 
         #region ChackBoxes Enable/Disable Helpers
@@ -140,6 +141,7 @@ namespace Melrevio.Comtrade.ViewModels.Inf
             _loading = true;
             try
             {
+                EquipmentNumber = equipmentImosSetting.EquipmentNumber;
                 IsRelayProtection = equipmentImosSetting.IsRelayProtection;
                 IsEmergencyAutomation = equipmentImosSetting.IsEmergencyAutomation;
                 IsNetworkAutomation = equipmentImosSetting.IsNetworkAutomation;
