@@ -425,7 +425,7 @@ namespace Melrevio.Comtrade.ViewModels.Inf
                 // Text that does not parse leaves the value unchanged and raises nothing. The
                 // difference check skips a command when the parsed number equals the stored one;
                 // for example, setting "110" over 110.0 does nothing.
-                if (double.TryParse(value, out voltage) && Math.Abs(Equipment.VoltageClass - voltage) > 0)
+                if (double.TryParse(value?.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out voltage) && Math.Abs(Equipment.VoltageClass - voltage) > 0)
                 {
                     if (_commandManager != null)
                         _commandManager.Execute(new CzgCommand(Melrevio.Comtrade.Properties.Resources.EquipmentVoltageValueChanged, () => Equipment.VoltageClass = voltage));
