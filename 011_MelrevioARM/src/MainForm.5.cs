@@ -682,8 +682,15 @@ namespace Melrevio.ARM
                     Common.Common.ShowError(string.Format(ARMLib.Properties.Resources.ADCServiceForm_ErrorSavingFile, ex.Message));
                     // A partially written report file is removed after a general failure. An
                     // access-denied failure leaves the file as it is.
-                    if (File.Exists(tmpFile))
-                        File.Delete(tmpFile);
+                    try
+                    {
+                        if (File.Exists(tmpFile))
+                            File.Delete(tmpFile);
+                    }
+                    catch (IOException)
+                    {
+                        // The file stays when another program still holds it.
+                    }
                 }
             }
             saveFileDialog.Filter = tmpFilter;

@@ -493,8 +493,15 @@ namespace Melrevio.ARMForms.ADCServices
         {
           Common.Common.ShowError(string.Format(Melrevio.ARMLib.Properties.Resources.ADCServiceForm_ErrorSavingFile, exception.Message));
           // A partly written file is deleted so that a broken file is not left behind for Load.
-          if (File.Exists(fileName))
-            File.Delete(fileName);
+          try
+          {
+            if (File.Exists(fileName))
+              File.Delete(fileName);
+          }
+          catch (IOException)
+          {
+            // The file stays when another program still holds it.
+          }
         }
       }
     }

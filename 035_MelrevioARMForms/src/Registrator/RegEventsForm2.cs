@@ -504,8 +504,15 @@ namespace Melrevio.ARMForms.Registrator
       {
         Common.Common.ShowError(string.Format(Melrevio.ARMLib.Properties.Resources.ADCServiceForm_ErrorSavingFile, ex.Message));
         // A partly written report is removed after a failure.
-        if (File.Exists(filename))
-          File.Delete(filename);
+        try
+        {
+          if (File.Exists(filename))
+            File.Delete(filename);
+        }
+        catch (IOException)
+        {
+          // The file stays when another program still holds it.
+        }
       }
     }
 
