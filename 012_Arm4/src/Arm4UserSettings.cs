@@ -155,10 +155,8 @@ namespace Arm4
                 // Ports must be corrected before the de-duplication below, so that entries are
                 // compared after the fix.
                 Inst.CorrectionTerminalPort();
-                // Keeps the first terminal per Address united with the first per GateIpAddress;
-                // Union removes entries picked by both groupings.
-                Inst.Terminals = Inst.Terminals.GroupBy(x => x.Address).Select(x => x.First()).Union(
-                    Inst.Terminals.GroupBy(x => x.GateIpAddress).Select(x => x.First())).ToList();
+                // Keeps the first of the entries that match in every connection field.
+                Inst.Terminals = Inst.Terminals.GroupBy(x => new { x.ConnectionType, x.Address, x.Port, x.TermAddr, x.GateIpAddress, x.GatePort, x.IsHft }).Select(x => x.First()).ToList();
 
                 // Falls back to the first terminal, or null when the list is empty, if the last
                 // one no longer exists.
