@@ -120,13 +120,13 @@ namespace Melrevio.Comtrade.ViewModels.Hdr
         #region private
 
         /// <summary>
-        /// An Imos parameter change can flip OscillographyStartEnabled, so the gate is recomputed.
-        /// No notification is raised here, so bound enable states refresh only on the next
-        /// InvalidateCheckBoxEnables.
+        /// An Imos parameter change can flip OscillographyStartEnabled, so the gate is recomputed
+        /// and the enable states are raised again so bound checkboxes follow.
         /// </summary>
         private void Imos_CzgParameterChanged(object sender, CzgParameterEventArgs e)
         {
             CalcCheckBoxEnables();
+            InvalidateCheckBoxEnables();
         }
 
         /// <summary>
