@@ -285,8 +285,8 @@ namespace Melrevio.Comtrade.ViewModels.Inf
         }
 
         /// <summary>
-        /// Unlike RefreshEquipmentsSettings, this replaces the whole list with a plain List, so a
-        /// view still bound to the old collection gets no change notification.
+        /// Unlike RefreshEquipmentsSettings, this builds the settings first and then refills the
+        /// existing collection, so bound views see the change.
         /// </summary>
         public void UpdateImosSettings()
         {
@@ -307,7 +307,9 @@ namespace Melrevio.Comtrade.ViewModels.Inf
                 evms.Add(evm);
             }
 
-            EquipmentImosSettingViewModels = evms;
+            EquipmentImosSettingViewModels.Clear();
+            foreach (var evm in evms)
+                EquipmentImosSettingViewModels.Add(evm);
         }
 
         protected void RaiseSelectedEquipmentChanged(ElectricalEquipmentViewModel equipmentViewModel)
