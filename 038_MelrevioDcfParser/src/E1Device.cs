@@ -638,8 +638,8 @@ namespace Melrevio.DcfParser
 
             #region items - сменить родителей элементов, вложенных в BaseHeader на соответствующих братьев
             // Non-header leaves whose parent also has header children are moved into a new
-            // "<parent> - Прочие" header. Grouping is done before removal because removal changes
-            // the parents.
+            // "<parent> - Прочие" header. Removal leaves Parent set, so q still groups by the old
+            // parents.
             items = items.Where(x => (x.Parent != null) && !(x is BaseHeader) && (x.Parent.Items.Where(y => y is BaseHeader).Any())).ToList();
 
             var q = items.GroupBy(n => n.Parent).Select(g => new { g.Key, items = g });

@@ -17,8 +17,8 @@ namespace AutoUnionOscilCore
         public static System.Threading.Tasks.Task Delay(int milliseconds)
         {
             var tcs = new System.Threading.Tasks.TaskCompletionSource<object>();
-            // Nothing holds a reference to the timer, so it can be collected before it fires and
-            // leave the task incomplete.
+            // This constructor makes the timer its own callback state, so the runtime's timer queue
+            // holds it until it fires.
             new System.Threading.Timer(_ => tcs.SetResult(null)).Change(milliseconds, -1);
            
             return tcs.Task;
