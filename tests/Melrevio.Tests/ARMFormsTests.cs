@@ -82,5 +82,39 @@ namespace Melrevio.Tests
                 Assert.Equal(new byte[] { 0xDC, 0x05, 2, 0, 0, 0, 5, 0 }, other.Data);
             }
         }
+
+        /// <summary> Registrator slice panel: after an event without a slice, the next event of the same registrator still fills the list. </summary>
+        [Fact]
+        public void SlicePanelFillsAfterAnEventWithoutSlice()
+        {
+            NeedDisplay();
+            var owner = new Melrevio.ARM.Registrator.Registratorr();
+            owner.RegDatas.Add(new Melrevio.ARM.Registrator.RegData("A", true, 0, true));
+            using (var form = new Melrevio.ARMForms.Registrator.SliceForm2(System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.Guid.NewGuid().ToString("N"))))
+            {
+                form.SetSlice(new Melrevio.ARM.Registrator.RegEvent { Owner = owner });
+                form.SetSlice(new Melrevio.ARM.Registrator.RegEvent { Owner = owner, slice = new byte[] { 1 } });
+
+                var list = (System.Windows.Forms.ListView)typeof(Melrevio.ARMForms.Registrator.SliceForm2)
+                    .GetField("listView", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form);
+                Assert.Equal(1, list.Items.Count);
+            }
+        }
+
+        /// <summary> Documents screen: a size-timer tick before the screen has a terminal does nothing. </summary>
+        [Fact]
+        public void DocumentsScreenTickWithoutTerminalDoesNothing()
+        {
+            NeedDisplay();
+            var type = typeof(Melrevio.ARMForms.Terminals.TerminalDocuments);
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            using (var form = new Melrevio.ARMForms.Terminals.TerminalDocuments())
+            {
+                // the screen's own timer is stopped, so only this tick runs
+                ((System.Threading.Timer)type.GetField("updateSizeTimer", flags).GetValue(form)).Dispose();
+
+                Assert.Null(Record.Exception(() => type.GetMethod("TimerEvent", flags).Invoke(form, new object[] { null })));
+            }
+        }
     }
 }

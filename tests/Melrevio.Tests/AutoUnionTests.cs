@@ -192,5 +192,20 @@ namespace Melrevio.Tests
             Assert.Throws<ArgumentOutOfRangeException>(() => new Pattern { DeviceInfoCountToAdd = 0 });
             Assert.Throws<ArgumentOutOfRangeException>(() => new PatternSettings { PatternCountToAdd = 1000 });
         }
+
+        [Fact]
+        public void A_record_within_reach_of_two_trigger_windows_is_grouped_only_once()
+        {
+            // triggers at 0, 8 and 15 ms with a 10 ms tolerance: 8 joins the group of 0, 15 starts its own
+            var pattern = new Pattern { SignalDifferenceTime = 10 };
+            var t = new DateTime(2024, 2, 1, 10, 0, 0);
+            var records = new[] { 0, 8, 15 }.Select(ms => new OscilInfo { TriggerTime = new Timestamp(t.AddMilliseconds(ms)) }).ToList();
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            var type = typeof(UniteOscillsService).Assembly.GetType("AutoUnionOscilCore.Services.UniteOscilsTaskProducer");
+            var producer = Activator.CreateInstance(type, flags, null, new object[] { pattern }, null);
+            var groups = (System.Collections.Generic.IEnumerable<IGrouping<Timestamp, OscilInfo>>)type
+                .GetMethod("GroupByTriggerTime", flags).Invoke(producer, new object[] { records, pattern });
+            Assert.Equal(new[] { 2, 1 }, groups.Select(g => g.Count()).ToArray());
+        }
     }
 }

@@ -154,5 +154,28 @@ namespace Melrevio.Tests
                 Directory.Delete(dir, true);
             }
         }
+
+        [Fact]
+        public void InfFileDescriptionWritesItsNumbersWithAPointUnderARussianCulture()
+        {
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.GetCultureInfo("ru-RU");
+                using (var record = ComtradeTests.MakeRecord(FileType.Ascii))
+                {
+                    record.CfgLayout.LineFrequency.Lf = 16.7;
+                    record.CfgLayout.SamplingFrequency.Samplings[0].Samp = 1000.5;
+                    var lines = new PublicFileDescription(record.CfgLayout).ToString().Split(new[] { Environment.NewLine }, StringSplitOptions.None);
+                    Assert.Contains("Line_Frequency=16.7", lines);
+                    Assert.Contains("Sample_Rate_#1=1000.5", lines);
+                    Assert.Contains("Time_Multiplier=1.0", lines);
+                }
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
     }
 }

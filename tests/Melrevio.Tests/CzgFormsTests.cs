@@ -117,5 +117,24 @@ namespace Melrevio.Tests
 
             Assert.Equal(new[] { second, last, first }, variables.ToArray());
         }
+
+        [Fact]
+        public void OutputFormatDialogReturnsTheGivenPresetWhenOkIsPressedStraightAway()
+        {
+            // The forms need an X display under Mono; LogicEditorTests starts a private Xvfb if none is set.
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(LogicEditorTests).TypeHandle);
+            // as CalculatedMeasuringsView_4_5_0_3 does: a preset format is given and OK pressed with no click;
+            // the dialog is shown first, as Mono's grid makes its first cell current when it is shown
+            using (var dialog = new Melrevio.CZGForms.Views.OutputFormatDialog(false))
+            {
+                dialog.Show();
+                dialog.OutputFormat = "3.0";
+                typeof(Melrevio.CZGForms.Views.OutputFormatDialog)
+                    .GetMethod("btnOk_Click", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(dialog, new object[] { null, EventArgs.Empty });
+
+                Assert.Equal("3.0", dialog.OutputFormat);
+            }
+        }
     }
 }

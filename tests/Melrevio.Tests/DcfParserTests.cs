@@ -131,5 +131,14 @@ S1,Режим МТЗ,Режим МТЗ,,05,0,1,0,,0,,,0,""Выведено,Вв�
             var device = Parse(Dcf.Substring(0, Dcf.IndexOf("[Уставки]", StringComparison.Ordinal)));
             Assert.Throws<ArgumentNullException>(() => device.GetSettings());
         }
+
+        [Fact]
+        public void IndentedMeasureLineIsOfferedToTheResetSettings()
+        {
+            // a reset setting (conversion type 0x3B) chooses from the measures, here one indented line
+            var device = Parse(Dcf.Replace("S1,Режим", "S2,Сброс,Сброс,,3B,0,1,0,,0,,,0,,,0C02,,,,,\nS1,Режим") + "[Измерения]\n  \"Ia\",1,2,3,A\n");
+            var reset = device.Root.GetAllSubItems().OfType<AnalogValueString>().Single(v => v.SmsName == "Сброс");
+            Assert.Equal(new[] { "-", "2 \"Ia\"" }, reset.PossibleSettingValues.Select(p => p.Name));
+        }
     }
 }

@@ -163,5 +163,24 @@ namespace Melrevio.Tests
                 Directory.Delete(dir, true);
             }
         }
+
+        [Fact]
+        public void UsbConnectionIsAFailedDescriptionLoadAndNotACrash()
+        {
+            // DataTerminal builds no TermConnection for USB (nor COM); Connecting's worker thread
+            // hands that null to LoadDescription, which must report the failure, not throw
+            var line = new LineSettings();
+            line.TermConnectionData.ConnectionType = ConnectionType.USB;
+            line.TermConnectionData.Address = "COM3";
+            var terminal = new DataTerminal(line);
+            terminal.Dispose(); // stops its poll timer; LoadDescription does not need it
+            const System.Reflection.BindingFlags hidden = System.Reflection.BindingFlags.NonPublic
+                | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Instance;
+            var connection = typeof(DataTerminal).GetMethod("CreateTermConnection", hidden)
+                .Invoke(null, new object[] { line.TermConnectionData });
+            var args = new[] { connection, null };
+            Assert.False((bool)typeof(DataTerminal).GetMethod("LoadDescription", hidden).Invoke(terminal, args));
+            Assert.IsType<NullReferenceException>(args[1]);
+        }
     }
 }
