@@ -186,13 +186,14 @@ namespace Melrevio.ARMLib.Data
         }
 
         /// <summary>
-        /// Joins the rights table to limit rows to rights belonging to one right group. Only the
-        /// rights table is joined; both group ids are matched through parameters.
+        /// Joins the rights table to limit rows to rights belonging to one right group. UserGroup
+        /// and RightGroup appear in the FROM list, but no condition in the WHERE clause refers to
+        /// them.
         /// </summary>
         public static AccessRightsRecord[] GetAccessRightsByGroupIDForRightGroup(OleDbConnection connection, AccessRightFields fields, int usergroupid, int rightgroupid)
         {
             string sqlString = "select " + GetSelectFields(fields)
-                             + " from " + Table_AccessRight + ", " + Right.Table_Right
+                             + " from " + Table_AccessRight + ", " + UserGroup.Table_UserGroup + ", " + RightGroup.Table_RightGroup + ", " + Right.Table_Right
                              + " where " + Field_UserGroupID + "=" + Param_UserGroupID
                              + " and " + Field_RightID + "=" + Right.Field_ID
                              + " and " + Right.Field_RightGroupID + "=" + Param_RightGroupID;
