@@ -12,7 +12,7 @@ namespace Melrevio.CZGLib.CZG2.LogicOutputs
         @bool = 0,
         dp = 1,
         @float = 2,
-        // OUTPUT_*: compared on in CalcMeasServices.2.cs (GetSlOutputs/GetSlOutputsIndex filter SlowLogicOutputs by them)
+        // OUTPUT_*: compared on in CalcMeasServices.Variables.cs (GetSlOutputs/GetSlOutputsIndex filter SlowLogicOutputs by them)
         OUTPUT_SAIUS = 3,
         OUTPUT_SAIUS_PREPARED = 4,
         OUTPUT_SAR = 5,

@@ -261,7 +261,7 @@ namespace Melrevio.CZGLib.LZG2.CalcMeasuring
         ///</summary>      
         SettingType=49,
 
-        // OutSA, OutSP, OutSAR, OutFlex, Number: compared on in CalcMeasServices.2.cs (GetCalcMeasVariablesByType, GetIndexesByValue)
+        // OutSA, OutSP, OutSAR, OutFlex, Number: compared on in CalcMeasServices.Variables.cs (GetCalcMeasVariablesByType, GetIndexesByValue)
         OutSA = 50,
         OutSP = 51,
         OutSAR = 52,
