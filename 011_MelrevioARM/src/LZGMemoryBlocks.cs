@@ -21,7 +21,7 @@ namespace Melrevio.ARM
     /// <summary>
     /// Memory-map ranges MainForm's menu pruning asks MemMapManager for. No file shows the number of the
     /// external-inputs block, so it lies past any map: MemMapManager[eExtInput] reports it absent (null)
-    /// and the passive external signals screen is pruned (MainForm.8 prunes it for every terminal anyway).
+    /// and the passive external signals screen is pruned (MainForm.TerminalMenu prunes it for every terminal anyway).
     /// </summary>
     public static class MemMapRange
     {

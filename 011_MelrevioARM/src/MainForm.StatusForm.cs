@@ -6,8 +6,8 @@ namespace Melrevio.ARM
     public sealed partial class MainForm
     {
         /// <summary>
-        /// Puts a terminal whose menu has just loaded into the terminals status window (MainForm.8), as
-        /// MainForm.9 does for a terminal the window already lists.
+        /// Puts a terminal whose menu has just loaded into the terminals status window (MainForm.TerminalMenu), as
+        /// MainForm.TerminalEvents does for a terminal the window already lists.
         /// </summary>
         private void UpdateTerminalsStatusForm(TerminalE3.Terminal terminal)
         {

@@ -4,7 +4,7 @@ using Melrevio.ARMLib.Terminals;
 namespace Melrevio.ARM
 {
     /// <summary>
-    /// Asks for the name the user gives a terminal in the tree (MainForm.11, "set terminal name");
+    /// Asks for the name the user gives a terminal in the tree (MainForm.TerminalNames, "set terminal name");
     /// starts with the terminal's current caption.
     /// </summary>
     public class EditUserTerminalNameForm : Form

@@ -7,7 +7,7 @@ namespace Melrevio.ARM
 {
     /// <summary>
     /// "Files to send": picks the terminals whose files go into the archive (the current one is
-    /// checked) and whether offline terminals go in too (MainForm.5).
+    /// checked) and whether offline terminals go in too (MainForm.Toolbar).
     /// </summary>
     public class FilesToSendTerminalFilterForm : Form
     {

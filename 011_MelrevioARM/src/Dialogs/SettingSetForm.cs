@@ -6,7 +6,7 @@ namespace Melrevio.ARM
 {
     /// <summary>
     /// Chooses which setting set (group of settings) of the terminal's configuration is to be the
-    /// active one (MainForm.3, "write setting set").
+    /// active one (MainForm.Layout, "write setting set").
     /// </summary>
     public class SettingSetForm : Form
     {

@@ -214,8 +214,8 @@ namespace Melrevio.ARM
             }
         }
 
-        // SortTerminalTree: the fuller version in MainForm.6.cs (every TerminalSortType, as the
-        // callers in MainForm.6/.11 need); the one here took TerminalID only.
+        // SortTerminalTree: the fuller version in MainForm.MenuState.cs (every TerminalSortType, as the
+        // callers in MainForm.MenuState and MainForm.TerminalNames need); the one here took TerminalID only.
 
         private void toolStripMenuItemSortByTermID_Click(object sender, EventArgs e)
         {
