@@ -4,11 +4,11 @@ namespace Melrevio.ARM
 {
     // The OPC tag model that TermTagManager gives its tags. No part holds it; the members are the
     // ones TermTagManager names. A tag's TagType byte carries the SYS_TT codes of TagTypeEnum
-    // (TermTagManager.5 marks its discrete 0/1 tags TagType = 1, SYS_TT_Boolean), so the kinds
+    // (TermTagManager.DiscreteTags marks its discrete 0/1 tags TagType = 1, SYS_TT_Boolean), so the kinds
     // take the code of their SYS_TT match; kinds with no match take the next free code.
 
     /// <summary>
-    /// Value kinds of the tags built from the configuration (TermTagManager, TermTagManager.4).
+    /// Value kinds of the tags built from the configuration (TermTagManager, TermTagManager.ConfigTags).
     /// </summary>
     public enum TagTypes
     {
@@ -22,7 +22,7 @@ namespace Melrevio.ARM
     }
 
     /// <summary>
-    /// Value kinds of the subscriber (service) tags of TermTagManager.3.
+    /// Value kinds of the subscriber (service) tags of TermTagManager.ServiceTags.
     /// </summary>
     public enum SubsTagType
     {
@@ -34,7 +34,7 @@ namespace Melrevio.ARM
     }
 
     /// <summary>
-    /// Who a subscriber tag is for. Bit flags: TermTagManager.3 ORs them into one Category.
+    /// Who a subscriber tag is for. Bit flags: TermTagManager.ServiceTags ORs them into one Category.
     /// </summary>
     [Flags]
     public enum SubsTagCategory : uint

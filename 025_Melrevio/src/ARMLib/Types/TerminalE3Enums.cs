@@ -143,7 +143,7 @@ namespace Melrevio.ARMLib.Terminals.TerminalE3
         // Member(s) the 031 views name; no value shown anywhere, so the next free value(s).
         Autotest,
         Emulation,
-        // Members the ARM main form (011 MainForm.6/.8) names; no value shown anywhere, so the next free values.
+        // Members the ARM main form (011 MainForm.MenuState and MainForm.TerminalMenu) names; no value shown anywhere, so the next free values.
         Presentation,
         Backup,
         Manual,
