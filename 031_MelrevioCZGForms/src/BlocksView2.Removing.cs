@@ -10,7 +10,7 @@ using Melrevio.CZGLib.CZG2.Measurings;
 namespace Melrevio.CZGForms
 {
     /// <summary>
-    /// Условия, по которым RemoveBlocks (BlocksView2.10) чистит связанные с удаляемыми блоками настройки.
+    /// Условия, по которым RemoveBlocks (BlocksView2.RemoveBlocks) чистит связанные с удаляемыми блоками настройки.
     /// </summary>
     public partial class BlocksView2
     {
