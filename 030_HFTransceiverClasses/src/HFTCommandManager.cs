@@ -110,9 +110,9 @@ namespace HFTransceiverClasses
         {
             lock (cmbBuffLockObj)
             {
-                var elrovan = CmdBuffer.FirstOrDefault();
-                CmdBuffer.Remove(elrovan);
-                return elrovan;
+                var command = CmdBuffer.FirstOrDefault();
+                CmdBuffer.Remove(command);
+                return command;
             }
         }
         public bool UseCommandDelay { get; set; } = true;

@@ -186,16 +186,16 @@ namespace Melrevio.CZGForms
 		/// </summary>
 		private void Matrix_ImosFSAddressChanged(object sender, CzgObjectEventArgs<CzgImos2> e)
 		{
-            var mirix = e.Element.IsFlex ? this.GetFlexMatrixInputs() : this.GetMatrixInputs();
-            if (mirix != null)
+            var matrixInputs = e.Element.IsFlex ? this.GetFlexMatrixInputs() : this.GetMatrixInputs();
+            if (matrixInputs != null)
             {
-                var logicInputImos = mirix.Inputs.FirstOrDefault(item => item.CzgTag == e.Element);
+                var logicInputImos = matrixInputs.Inputs.FirstOrDefault(item => item.CzgTag == e.Element);
                 if (logicInputImos != null)
                 {
                     // On a flex input the address goes in through UpdateProperties, keeping bit
                     // number, name and number as they are; on a normal input only the label
                     // changes.
-                    if (mirix.IsFlex)
+                    if (matrixInputs.IsFlex)
                         logicInputImos.UpdateProperties(e.Element.FSAddress, logicInputImos.BitNumber,
                             logicInputImos.InOutName, logicInputImos.InOutNumber, null);
                     else

@@ -103,7 +103,7 @@ namespace Melrevio.CZGLib.CZG2.VerificationRules
             if (unicService != null && unicService.DefaultValue == "1" && czgEthernetProtocol.Enabled)
             {
                 List<string> listAdressPortString = new List<string>();
-                var uncoast = false;
+                var serverEnabled = false;
                 // Relies on parameter order: each true SNTP_4 flag opens a new entry, and the
                 // SNTP_0 address and SNTP_1 port after it fill that entry as "address:port".
                 // Servers whose flag is false are left out.
@@ -114,16 +114,16 @@ namespace Melrevio.CZGLib.CZG2.VerificationRules
                         if(parameter.Limit == czgConfig2.LZGConfig.LimitsList["EthernetProtocols_SNTP_4"])
                         {
                             // Throws if the value of the SNTP_4 parameter is not a boxed bool.
-                            uncoast = (bool)parameter.Value;
-                            if (uncoast)
+                            serverEnabled = (bool)parameter.Value;
+                            if (serverEnabled)
                                 listAdressPortString.Add(String.Empty);   
                         }
                     
                         // An address or port seen before any true flag would index -1 and throw;
-                        // one seen after a false flag is skipped because uncoast is false.
-                        if(parameter.Limit == czgConfig2.LZGConfig.LimitsList["EthernetProtocols_SNTP_0"] && uncoast)
+                        // one seen after a false flag is skipped because serverEnabled is false.
+                        if(parameter.Limit == czgConfig2.LZGConfig.LimitsList["EthernetProtocols_SNTP_0"] && serverEnabled)
                             listAdressPortString[listAdressPortString.Count - 1] = parameter.Value.ToString();
-                        if(parameter.Limit == czgConfig2.LZGConfig.LimitsList["EthernetProtocols_SNTP_1"] && uncoast)
+                        if(parameter.Limit == czgConfig2.LZGConfig.LimitsList["EthernetProtocols_SNTP_1"] && serverEnabled)
                             listAdressPortString[listAdressPortString.Count - 1] += ':' + parameter.Value.ToString();
                     }
                 }

@@ -72,10 +72,10 @@ namespace Melrevio.CZGLib.CZG2.Blocks.SV
             {
                 // Ceiling division by 9 over enabled owner outputs: adding 8 before dividing
                 // rounds up, so 0 outputs give 0 blocks, 1 to 9 give 1, and 10 give 2.
-                var sdfs =ASDUs
+                var paddedOutputCount =ASDUs
                         .Where(a => a.OwnerReservationSv == null)
                         .Sum(a => a.GetSensorOutputsEnableCountByTypeChannelMaskEnable()) + 8;
-                return sdfs/9;
+                return paddedOutputCount/9;
             }
         }
 
