@@ -16,8 +16,8 @@ using WeifenLuo.WinFormsUI.Docking;
 using Melrevio.CZGLib.CZG2;
 using Melrevio.CZGLib.CZG;
 using System.Collections.ObjectModel;
-using h = System.Collections.Generic.KeyValuePair<string, Melrevio.CZGLib.CZG2.CzgProgrammableValue>;
-using hh = System.Collections.Generic.KeyValuePair<string, Melrevio.CZGLib.CZG.IPhysicalValue>;
+using ProgrammableValueItem = System.Collections.Generic.KeyValuePair<string, Melrevio.CZGLib.CZG2.CzgProgrammableValue>;
+using PhysicalValueItem = System.Collections.Generic.KeyValuePair<string, Melrevio.CZGLib.CZG.IPhysicalValue>;
 using CZGVersion = Melrevio.CZGLib.CZG.Version.CZGVersion;
 
 namespace Melrevio.CZGForms
@@ -31,7 +31,7 @@ namespace Melrevio.CZGForms
 			// the edit logic.
 			dataGrdVwBlockBits.CellEndEdit -= dataGrdVwBlockBits_CellEndEdit;
 
-			columnPresetDIBlocks.DataSource = CZGConfig.ProgrammableValues.Select(x => new h(x.Name, x)).ToList();
+			columnPresetDIBlocks.DataSource = CZGConfig.ProgrammableValues.Select(x => new ProgrammableValueItem(x.Name, x)).ToList();
 			
 			dataGrdVwBlockBits.CellEndEdit += dataGrdVwBlockBits_CellEndEdit;
 		}
@@ -40,7 +40,7 @@ namespace Melrevio.CZGForms
 		{
 			dataGridViewSwitchgearControl.CellEndEdit -= dataGridViewSwitchgearControl_CellEndEdit;
 			
-			presetDIColumn.DataSource = CZGConfig.ProgrammableValues.Select(x => new h(x.Name, x)).ToList();
+			presetDIColumn.DataSource = CZGConfig.ProgrammableValues.Select(x => new ProgrammableValueItem(x.Name, x)).ToList();
 
 			dataGridViewSwitchgearControl.CellEndEdit += dataGridViewSwitchgearControl_CellEndEdit;
 		}
@@ -100,8 +100,8 @@ namespace Melrevio.CZGForms
 				// detached while this is done. The delay list is rebuilt for every module but
 				// holds only values in the owning block's unit, with "None" (null) placed first.
 				dataGridViewSwitchgearControl.CellEndEdit -= dataGridViewSwitchgearControl_CellEndEdit;
-				var list = CZGConfig.PhysicalValueList.Where(x => x.Value.Unit == module.Owner.Unit).Select(x => new hh(x.Value.Name, x.Value)).ToList();
-				list.Insert(0, new hh(Properties.Resources.BlocksView2_None, null));
+				var list = CZGConfig.PhysicalValueList.Where(x => x.Value.Unit == module.Owner.Unit).Select(x => new PhysicalValueItem(x.Value.Name, x.Value)).ToList();
+				list.Insert(0, new PhysicalValueItem(Properties.Resources.BlocksView2_None, null));
 				columnDelaysOutRelay.DataSource = list;
 				dataGridViewSwitchgearControl[columnDelaysOutRelay.Index, index].Value = module.DelaysOutRelay;
 				dataGridViewSwitchgearControl.CellEndEdit += dataGridViewSwitchgearControl_CellEndEdit;

@@ -8,14 +8,14 @@ namespace Melrevio.CZGForms
 {
 	public partial class BlocksView2 : CzgDocumentView2
 	{
-		private bool bxf(LzgBlock2 item)
+		private bool IsCompatibleWithCurrentBlock(LzgBlock2 item)
 		{
 			// When no block is selected, the null-conditional passes null to CompatibleWith, so
 			// the result depends on how it treats a null argument.
 			return item.CompatibleWith(CurrentBlock?.LzgBlock);
 		}
 
-		private bool bxg(CzgSvBlock x)
+		private bool IsNotCurrentBlock(CzgSvBlock x)
 		{
 			// Compares by reference, so only the selected instance itself is excluded.
 			return object.ReferenceEquals(x, CurrentBlock) == false;

@@ -324,7 +324,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
                 measurings.Add(new ECKMenuItemsMeasuringListTreeNode
                 {
                     ChildItems =
-                        si()
+                        CreateEckMenuItemNodes()
                 });
                 measurings.Add(new ECKCommandsMeasuringListTreeNode
                 {
@@ -978,7 +978,7 @@ namespace Melrevio.CZGWpfPresentation.ViewModels
 
 
         #region Буфер для назначения (с ЭКЛ в "5.0.0.5")
-        ObservableCollection<MeasuringTreeNode>  si()
+        ObservableCollection<MeasuringTreeNode>  CreateEckMenuItemNodes()
         {
             const int idPht = 13;
 

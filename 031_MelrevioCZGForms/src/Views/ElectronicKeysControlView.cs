@@ -231,7 +231,7 @@ namespace Melrevio.CZGForms.Views
         }
 
 
-        private bool clt(DataGridViewColumn c)
+        private bool IsNotChangeStateColumn(DataGridViewColumn c)
         {
             return c.Index.NotIn(new[] { clmnChangeState.Index, clmnEckChangeState.Index });
         }
