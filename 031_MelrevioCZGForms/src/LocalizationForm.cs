@@ -492,7 +492,7 @@ namespace Melrevio.CZGForms
             // Cells are grouped by source column and then ordered by row, which sets the paste
             // layout below.
             var bufferList = _buffer.OrderBy(x => x.col).ThenBy(x => x.row)
-                 .Select(x => new { Col = x.col, Row = x.row, Val = x.Value }).ToList();
+                 .Select(x => new CopiedCell<int, int, string>(x.col, x.row, x.Value)).ToList();
             if (!bufferList.Any())
                 return;
 
@@ -504,12 +504,12 @@ namespace Melrevio.CZGForms
             // up. Copying rows 0 and 2 of column 1 plus row 0 of column 2, then pasting at column
             // 2 row 5, writes rows 5 and 6 of column 2 and row 5 of column 3.
             var clName = bufferList[0].Col;
-            foreach (var ab in bufferList)
+            foreach (var cell in bufferList)
             {
-                if (clName != ab.Col)
+                if (clName != cell.Col)
                 {
                     ir = dataGridViewLocilizebleStrings.CurrentCell.RowIndex;
-                    clName = ab.Col;
+                    clName = cell.Col;
                     ic++;
                 }
                 // Pasting stops at the first cell beyond the grid, and the remaining copied values
@@ -520,7 +520,7 @@ namespace Melrevio.CZGForms
                 // Column 0 is the index column and never receives pasted text.
                 if (ic > 0 && !dataGridViewLocilizebleStrings[ic, ir].ReadOnly)
                 {
-                    dataGridViewLocilizebleStrings[ic, ir].Value = ab.Val;
+                    dataGridViewLocilizebleStrings[ic, ir].Value = cell.Val;
                     dataGridViewLocilizebleStrings_CellEndEdit(dataGridViewLocilizebleStrings, new DataGridViewCellEventArgs(ic, ir));
                 }
                 ir++;
@@ -679,12 +679,12 @@ namespace Melrevio.CZGForms
         /// <summary>
         /// A copied cell as the paste walks it: column, row and text.
         /// </summary>
-        class ab<TCol, TRow, TVal>
+        class CopiedCell<TCol, TRow, TVal>
         {
             public readonly TCol Col;
             public readonly TRow Row;
             public readonly TVal Val;
-            public ab(TCol col, TRow row, TVal val) { Col = col; Row = row; Val = val; }
+            public CopiedCell(TCol col, TRow row, TVal val) { Col = col; Row = row; Val = val; }
         }
     }
 }
