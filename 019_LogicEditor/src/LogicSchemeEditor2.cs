@@ -18,39 +18,39 @@ namespace LogicEditor
 {
     public partial class LogicSchemeEditor : BaseForm, ILogicSchemeEditor
     {
-        private sealed partial class ed
+        private sealed partial class ElementPropertiesEditing
         {
-            internal void avd()
+            internal void EditCurrentElementProperties()
             {
                 // Child connectors hanging off the current element's outputs are collected before
                 // any dialog opens. After confirmation they are relinked by label, because editing
                 // the element can change the labels they were matched by. Distinct keeps a
                 // connector reached through two outputs from being relinked twice.
                 List<PrimConnector> pirmConnectorList = new List<PrimConnector>();
-                LogicalElement logicalElement = avc.CurrentElement as LogicalElement;
+                LogicalElement logicalElement = editor.CurrentElement as LogicalElement;
                 if (logicalElement != null)
                     pirmConnectorList = logicalElement.Outputs.
                                                        SelectMany(x => ((PrimConnector)x).GetChildConnectors()).Distinct()
                                                       .ToList();
-                bool flag1 = false;
-                MatrixInputs matrixInputs = avc.GetMatrixInputs();
-                FlexMatrixInputs flexMatrixInputs = avc.GetFlexMatrixInputs();
-                IList<string> array1 = null;
-                IList<string> array2 = null;
-                IList<string> array3 = null;
+                bool accepted = false;
+                MatrixInputs matrixInputs = editor.GetMatrixInputs();
+                FlexMatrixInputs flexMatrixInputs = editor.GetFlexMatrixInputs();
+                IList<string> oldLabels = null;
+                IList<string> oldNames = null;
+                IList<string> oldSlowLogicLabels = null;
                 // Snapshot of the matrix inputs' labels and names, taken before the dialog. At the
                 // end it is compared with the state after editing to decide whether the
                 // matrix-inputs change event must be raised.
                 if (matrixInputs != null)
                 {
-                    array1 = ((LogicalElement)matrixInputs).Inputs.Select(item => ((PrimConnector)item).Label).ToArray();
-                    array2 = ((LogicalElement)matrixInputs).Inputs.Select(item => item.InOutName).ToArray();
+                    oldLabels = ((LogicalElement)matrixInputs).Inputs.Select(item => ((PrimConnector)item).Label).ToArray();
+                    oldNames = ((LogicalElement)matrixInputs).Inputs.Select(item => item.InOutName).ToArray();
                 }
 
                 // The element gets its editor reference before any dialog opens, so the dialog can
                 // reach the scheme through it.
-                avc.CurrentElement.LgcSchemeEditor = avc;
-                LzgConfig2 lzgConfig = avc.CZGConfig?.LZGConfig as LzgConfig2;
+                editor.CurrentElement.LgcSchemeEditor = editor;
+                LzgConfig2 lzgConfig = editor.CZGConfig?.LZGConfig as LzgConfig2;
                 LzgLimitBase lzgLimitBase = null;
                 // Labels of the current element's inputs followed by its outputs, in that order.
                 // They are read later by connector InOutNumber to tell which connectors got a new
@@ -62,59 +62,59 @@ namespace LogicEditor
                         ? new List<string>()
                         : logicalElement.Inputs.Union(logicalElement.Outputs)
                                         .Select(x => ((PrimConnector)x).Label).ToList();
-                if (avc.CurrentElement is ROElement)
+                if (editor.CurrentElement is ROElement)
                 {
                     using (ROPropertiesForm roPropertiesForm = new ROPropertiesForm())
                     {
                         // Read-only in subsystem mode under Logika rights, or always in the free
                         // version. The non-short-circuit | evaluates both sides, which makes no
                         // difference for plain bools.
-                        roPropertiesForm.ReadOnly = (avc.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.LogicSim) | isFreeVersion;
-                        LogicLibrary a = null;
+                        roPropertiesForm.ReadOnly = (editor.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.LogicSim) | isFreeVersion;
+                        LogicLibrary logicLibrary = null;
                         // A library from the MDI parent window takes precedence over the editor's
                         // own library. When neither is available, the form gets no library
                         // elements.
-                        if (((Form)avc).MdiParent is MainForm mdiParent)
-                            a = mdiParent.logicLibraryControl.LogicLibrary;
-                        else if (avc.LogicLibrary != null)
-                            a = avc.LogicLibrary;
-                        if (a != null)
-                            roPropertiesForm.LibraryElements = a.AllLibraryElements;
-                        roPropertiesForm.RO = (ROElement)avc.CurrentElement;
+                        if (((Form)editor).MdiParent is MainForm mdiParent)
+                            logicLibrary = mdiParent.logicLibraryControl.LogicLibrary;
+                        else if (editor.LogicLibrary != null)
+                            logicLibrary = editor.LogicLibrary;
+                        if (logicLibrary != null)
+                            roPropertiesForm.LibraryElements = logicLibrary.AllLibraryElements;
+                        roPropertiesForm.RO = (ROElement)editor.CurrentElement;
                         if (roPropertiesForm.ShowDialog() == DialogResult.OK)
-                            flag1 = true;
+                            accepted = true;
                     }
                 }
-                else if (avc.CurrentElement is ProtectElement)
+                else if (editor.CurrentElement is ProtectElement)
                 {
                     using (ProtectPropertiesForm protectPropertiesForm =
                         new ProtectPropertiesForm()
                         {
                             ReadOnly =
-                                (avc.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.LogicSim) |
+                                (editor.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.LogicSim) |
                                  isFreeVersion,
                             AllowUserToChangeOutputLabels = Commons.AppFormMode != FormRightsMode.LogicSim ||
-                                                            (int) avc.LogicSchemeVersion < 4,
-                            Protect = avc.CurrentElement as ProtectElement
+                                                            (int) editor.LogicSchemeVersion < 4,
+                            Protect = editor.CurrentElement as ProtectElement
                         })
-                        flag1 = protectPropertiesForm.ShowDialog() == DialogResult.OK;
+                        accepted = protectPropertiesForm.ShowDialog() == DialogResult.OK;
                 }
-                else if (avc.CurrentElement is OcsLogicalElement ocsLogicalElement)
+                else if (editor.CurrentElement is OcsLogicalElement ocsLogicalElement)
                 {
-                    OperationalControl operationalControl = (avc.CZGConfig as CzgConfig2)?.OperationalControlSettings;
+                    OperationalControl operationalControl = (editor.CZGConfig as CzgConfig2)?.OperationalControlSettings;
                     if (operationalControl != null)
                     {
                         // This form takes the whole element list, and it is created only when
                         // operational-control settings exist. Without them nothing opens.
-                        OcsElementPropertiesForm ocsElementPropertiesForm = new OcsElementPropertiesForm(ocsLogicalElement, operationalControl, (List<LogicSchemeElement>)avc.Elements)
+                        OcsElementPropertiesForm ocsElementPropertiesForm = new OcsElementPropertiesForm(ocsLogicalElement, operationalControl, (List<LogicSchemeElement>)editor.Elements)
                         {
                             ReadOnly = isFreeVersion
                         };
                         using (ocsElementPropertiesForm)
-                            flag1 = ocsElementPropertiesForm.ShowDialog() == DialogResult.OK;
+                            accepted = ocsElementPropertiesForm.ShowDialog() == DialogResult.OK;
                     }
                 }
-                else if (avc.CurrentElement is ReceptionChain receptionChain && !isFreeVersion)
+                else if (editor.CurrentElement is ReceptionChain receptionChain && !isFreeVersion)
                 {
                     // The LogicSim dialog is used only in LogicSim mode for a chain that has at
                     // least one group. Otherwise the chain is a slow-logic inputs element or a
@@ -126,21 +126,21 @@ namespace LogicEditor
                         {
                             propertiesForm.ReceptionChain = receptionChain;
                             if (propertiesForm.ShowDialog() == DialogResult.OK)
-                                flag1 = true;
+                                accepted = true;
                         }
                     }
-                    else if (avc.CurrentElement is SlowLogicInputsElement slowLogicInputsElement)
+                    else if (editor.CurrentElement is SlowLogicInputsElement slowLogicInputsElement)
                     {
                         using (SlowLogicInputsPropertiesForm inputsPropertiesForm = new SlowLogicInputsPropertiesForm())
                         {
                             inputsPropertiesForm.Element = slowLogicInputsElement;
-                            inputsPropertiesForm.Inputs = (avc.czgConfig as CzgConfig2)?.SlowLogicInputs;
-                            // Slow-logic input labels are snapshotted here. array3 stays null for
+                            inputsPropertiesForm.Inputs = (editor.czgConfig as CzgConfig2)?.SlowLogicInputs;
+                            // Slow-logic input labels are snapshotted here. oldSlowLogicLabels stays null for
                             // every other branch, so the slow-logic labels event is raised only
                             // after this dialog.
-                            array3 = ((LogicalElement)receptionChain).Outputs.Select(c => ((PrimConnector)c).Label).ToList();
+                            oldSlowLogicLabels = ((LogicalElement)receptionChain).Outputs.Select(c => ((PrimConnector)c).Label).ToList();
                             if (inputsPropertiesForm.ShowDialog() == DialogResult.OK)
-                                flag1 = true;
+                                accepted = true;
                         }
                     }
                     else
@@ -154,15 +154,15 @@ namespace LogicEditor
                             // Logika mode when the scheme version is 4 or above.
                             receptionChainsPropertiesForm.AllowUserToChangeOutputLabels =
                                 (receptionChain.ReceptionChainElement != ReceptionChainElementType.DiscDataDistribution
-                                 || Commons.AppFormMode != FormRightsMode.LogicSim || (int) avc.LogicSchemeVersion < 4)
+                                 || Commons.AppFormMode != FormRightsMode.LogicSim || (int) editor.LogicSchemeVersion < 4)
                                 && receptionChain.ReceptionChainElement != ReceptionChainElementType.UpaskPureFrequency
                                 && !receptionChain.IsReceptionChainUpaskBuffer;
-                            array1 = ((LogicalElement)receptionChain).Outputs.Select(c => ((PrimConnector)c).Label).ToList();
+                            oldLabels = ((LogicalElement)receptionChain).Outputs.Select(c => ((PrimConnector)c).Label).ToList();
                             if (receptionChainsPropertiesForm.ShowDialog() == DialogResult.OK)
                             {
-                                flag1 = true;
+                                accepted = true;
                                 CzgConfig2 czgConfig2;
-                                if ((czgConfig2 = avc.CZGConfig as CzgConfig2) != null)
+                                if ((czgConfig2 = editor.CZGConfig as CzgConfig2) != null)
                                 {
                                     if (receptionChain.ReceptionChainElement == ReceptionChainElementType.DigitalSensor)
                                     {
@@ -189,51 +189,51 @@ namespace LogicEditor
                                     }
                                     else if (receptionChain.ReceptionChainElement == ReceptionChainElementType.PureData)
                                     {
-                                        flag1 = true;
+                                        accepted = true;
                                     }
                                 }
                             }
                         }
                     }
                 }
-                else if (avc.CurrentElement is SlowLogicOutputsElement outputsElement && !isFreeVersion)
+                else if (editor.CurrentElement is SlowLogicOutputsElement outputsElement && !isFreeVersion)
                 {
                     using (SlowLogicOutputsPropertiesForm propertiesForm = new SlowLogicOutputsPropertiesForm())
                     {
                         propertiesForm.Element = outputsElement;
-                        propertiesForm.Outputs = (avc.CZGConfig as CzgConfig2)?.SlowLogicOutputs;
-                        array1 = ((LogicalElement)outputsElement).Inputs.Select(c => ((PrimConnector)c).Label).ToList();
-                        array2 = ((LogicalElement)outputsElement).Inputs.Select(c => ((LogicSchemeObject)c).Name).ToList();
+                        propertiesForm.Outputs = (editor.CZGConfig as CzgConfig2)?.SlowLogicOutputs;
+                        oldLabels = ((LogicalElement)outputsElement).Inputs.Select(c => ((PrimConnector)c).Label).ToList();
+                        oldNames = ((LogicalElement)outputsElement).Inputs.Select(c => ((LogicSchemeObject)c).Name).ToList();
                         // Labels and names of the slow-logic outputs element are snapshotted
                         // before the dialog, which is owned by the editor window.
-                        if (propertiesForm.ShowDialog(avc) == DialogResult.OK)
-                            flag1 = true;
+                        if (propertiesForm.ShowDialog(editor) == DialogResult.OK)
+                            accepted = true;
                     }
                 }
-                else if (avc.CurrentElement is MatrixInputs && !isFreeVersion)
+                else if (editor.CurrentElement is MatrixInputs && !isFreeVersion)
                 {
                     using (MatrixInputsPropertiesForm inputsPropertiesForm = new MatrixInputsPropertiesForm())
                     {
-                        inputsPropertiesForm.MatrixInputs = avc.CurrentElement as MatrixInputs;
-                        inputsPropertiesForm.CZGConfig = avc.CZGConfig as CzgConfig2;
+                        inputsPropertiesForm.MatrixInputs = editor.CurrentElement as MatrixInputs;
+                        inputsPropertiesForm.CZGConfig = editor.CZGConfig as CzgConfig2;
                         if (inputsPropertiesForm.ShowDialog() == DialogResult.OK)
-                            flag1 = true;
+                            accepted = true;
                     }
                 }
-                else if (avc.CurrentElement is RSTriggerElement)
+                else if (editor.CurrentElement is RSTriggerElement)
                 {
                     using (RSTElementPropertiesForm propertiesForm = new RSTElementPropertiesForm())
                     {
                         // Same read-only rule as above, except that a scheme whose parent is a
                         // UserLogicalElement stays editable in subsystem mode.
                         propertiesForm.ReadOnly =
-                                (avc.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.LogicSim &&
-                                 !(avc.SchemeParentElement is UserLogicalElement)) | isFreeVersion;
-                        if (propertiesForm.Execute(avc, avc.CurrentElement as RSTriggerElement))
-                            flag1 = true;
+                                (editor.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.LogicSim &&
+                                 !(editor.SchemeParentElement is UserLogicalElement)) | isFreeVersion;
+                        if (propertiesForm.Execute(editor, editor.CurrentElement as RSTriggerElement))
+                            accepted = true;
                     }
                 }
-                else if (avc.CurrentElement is CounterElement)
+                else if (editor.CurrentElement is CounterElement)
                 {
                     // The counter limit is looked up only when the LZG configuration is an
                     // LzgConfig2. Otherwise the form receives a null limit.
@@ -244,119 +244,119 @@ namespace LogicEditor
                         {
                             LzgLimit = (LzgLimitRange)lzgLimitBase,
                             ReadOnly =
-                                (avc.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.LogicSim &&
-                                 !(avc.SchemeParentElement is UserLogicalElement)) | isFreeVersion,
-                            CounterElement = avc.CurrentElement as CounterElement
+                                (editor.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.LogicSim &&
+                                 !(editor.SchemeParentElement is UserLogicalElement)) | isFreeVersion,
+                            CounterElement = editor.CurrentElement as CounterElement
                         })
-                        flag1 = propertiesForm.ShowDialog() == DialogResult.OK;
+                        accepted = propertiesForm.ShowDialog() == DialogResult.OK;
                 }
-                else if (avc.CurrentElement is OneVibrElement)
+                else if (editor.CurrentElement is OneVibrElement)
                 {
                     using (OneVibrElementPropertiesForm propertiesForm =
                         new OneVibrElementPropertiesForm()
                         {
                             ReadOnly =
-                                (avc.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.LogicSim &&
-                                 !(avc.SchemeParentElement is UserLogicalElement)) | isFreeVersion,
-                            OneVibrElement = avc.CurrentElement as OneVibrElement
+                                (editor.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.LogicSim &&
+                                 !(editor.SchemeParentElement is UserLogicalElement)) | isFreeVersion,
+                            OneVibrElement = editor.CurrentElement as OneVibrElement
                         })
-                        flag1 = propertiesForm.ShowDialog() == DialogResult.OK;
+                        accepted = propertiesForm.ShowDialog() == DialogResult.OK;
                 }
-                else if (avc.CurrentElement is InputSwitchElement)
+                else if (editor.CurrentElement is InputSwitchElement)
                 {
                     using (ElementPropertiesForm propertiesForm = new ElementPropertiesForm())
                     {
                         propertiesForm.ReadOnly =
-                                (avc.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.LogicSim &&
-                                 !(avc.SchemeParentElement is UserLogicalElement)) | isFreeVersion;
-                        if (propertiesForm.Execute(avc, (CommonElement)avc.CurrentElement))
-                            flag1 = true;
+                                (editor.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.LogicSim &&
+                                 !(editor.SchemeParentElement is UserLogicalElement)) | isFreeVersion;
+                        if (propertiesForm.Execute(editor, (CommonElement)editor.CurrentElement))
+                            accepted = true;
                     }
                 }
-                else if (avc.CurrentElement is LogicalConstantElement)
+                else if (editor.CurrentElement is LogicalConstantElement)
                 {
                     using (ConstantElementPropertiesForm propertiesForm =
                         new ConstantElementPropertiesForm()
                         {
                             ReadOnly =
-                                (avc.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.LogicSim &&
-                                 !(avc.SchemeParentElement is UserLogicalElement)) | isFreeVersion
+                                (editor.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.LogicSim &&
+                                 !(editor.SchemeParentElement is UserLogicalElement)) | isFreeVersion
                         })
-                        flag1 = propertiesForm.Execute(avc, avc.CurrentElement as LogicalConstantElement);
+                        accepted = propertiesForm.Execute(editor, editor.CurrentElement as LogicalConstantElement);
                 }
-                else if (avc.CurrentElement is ProgramLining)
+                else if (editor.CurrentElement is ProgramLining)
                     using (ProgramLiningPropertiesForm liningPropertiesForm = new ProgramLiningPropertiesForm()
                     {
                         ReadOnly =
-                                 (avc.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.LogicSim &&
-                                  !(avc.SchemeParentElement is UserLogicalElement)) | isFreeVersion
+                                 (editor.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.LogicSim &&
+                                  !(editor.SchemeParentElement is UserLogicalElement)) | isFreeVersion
                     })
                     {
-                        ProgramLining currentElement = (ProgramLining)avc.CurrentElement;
-                        if (liningPropertiesForm.Execute(avc, currentElement))
-                            flag1 = true;
+                        ProgramLining currentElement = (ProgramLining)editor.CurrentElement;
+                        if (liningPropertiesForm.Execute(editor, currentElement))
+                            accepted = true;
                     }
-                else if (avc.CurrentElement is BaseOutImpulseTrigger)
+                else if (editor.CurrentElement is BaseOutImpulseTrigger)
                 {
                     using (OutImpulseTriggerElementPropertiesForm propertiesForm = new OutImpulseTriggerElementPropertiesForm()
                     {
                         ReadOnly =
-                                 (avc.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.LogicSim &&
-                                  !(avc.SchemeParentElement is UserLogicalElement)) | isFreeVersion,
-                        OutImpulseTrigger = avc.CurrentElement as BaseOutImpulseTrigger
+                                 (editor.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.LogicSim &&
+                                  !(editor.SchemeParentElement is UserLogicalElement)) | isFreeVersion,
+                        OutImpulseTrigger = editor.CurrentElement as BaseOutImpulseTrigger
                     })
-                        flag1 = propertiesForm.ShowDialog() == DialogResult.OK;
+                        accepted = propertiesForm.ShowDialog() == DialogResult.OK;
                 }
-                else if (avc.CurrentElement is CommonElement commonElement)
+                else if (editor.CurrentElement is CommonElement commonElement)
                 {
                     using (CommonElementPropertiesForm propertiesForm =
                         new CommonElementPropertiesForm()
                         {
                             ReadOnly =
-                                (avc.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.LogicSim &&
-                                 !(avc.SchemeParentElement is UserLogicalElement)) | isFreeVersion,
+                                (editor.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.LogicSim &&
+                                 !(editor.SchemeParentElement is UserLogicalElement)) | isFreeVersion,
                             CommonElement = commonElement,
-                            LogicScheme = avc,
+                            LogicScheme = editor,
                         })
-                        flag1 = propertiesForm.ShowDialog() == DialogResult.OK;
+                        accepted = propertiesForm.ShowDialog() == DialogResult.OK;
                 }
-                else if (avc.CurrentElement is AConvElement && !isFreeVersion)
+                else if (editor.CurrentElement is AConvElement && !isFreeVersion)
                 {
                     using (AConvPropertiesForm propertiesForm = new AConvPropertiesForm()
                     {
-                        AConvElement = avc.CurrentElement as AConvElement
+                        AConvElement = editor.CurrentElement as AConvElement
                     })
-                        flag1 = propertiesForm.ShowDialog() == DialogResult.OK;
+                        accepted = propertiesForm.ShowDialog() == DialogResult.OK;
                 }
-                else if (avc.CurrentElement is AnalogConstElement && !isFreeVersion)
+                else if (editor.CurrentElement is AnalogConstElement && !isFreeVersion)
                 {
                     using (AnalogConstantPropertiesForm propertiesForm = new AnalogConstantPropertiesForm()
                     {
-                        Element = avc.CurrentElement as AnalogConstElement
+                        Element = editor.CurrentElement as AnalogConstElement
                     })
-                        flag1 = propertiesForm.ShowDialog() == DialogResult.OK;
+                        accepted = propertiesForm.ShowDialog() == DialogResult.OK;
                 }
-                else if (avc.CurrentElement is SignalElement && !isFreeVersion)
+                else if (editor.CurrentElement is SignalElement && !isFreeVersion)
                 {
                     using (SignalPropertiesForm signalPropertiesForm =
                         new SignalPropertiesForm()
                         {
-                            Imoses = (avc.czgConfig as CzgConfig2)?.Matrix.ImosList.Where(x => !x.IsSlowLogicOutput).ToList(),
-                            Element = avc.CurrentElement as SignalElement
+                            Imoses = (editor.czgConfig as CzgConfig2)?.Matrix.ImosList.Where(x => !x.IsSlowLogicOutput).ToList(),
+                            Element = editor.CurrentElement as SignalElement
                         })
                     {
-                        if (signalPropertiesForm.ShowDialog(avc) == DialogResult.OK)
+                        if (signalPropertiesForm.ShowDialog(editor) == DialogResult.OK)
                         {
-                            flag1 = true;
+                            accepted = true;
                             // This form does not write to the element itself. Its name, signal and
                             // size are copied back here, and only on OK.
-                            avc.CurrentElement.Name = signalPropertiesForm.ElementName;
-                            (avc.CurrentElement as SignalElement).Signal = signalPropertiesForm.Signal;
-                            (avc.CurrentElement as SignalElement).ResizeBySignalName();
+                            editor.CurrentElement.Name = signalPropertiesForm.ElementName;
+                            (editor.CurrentElement as SignalElement).Signal = signalPropertiesForm.Signal;
+                            (editor.CurrentElement as SignalElement).ResizeBySignalName();
                         }
                     }
                 }
-                else if (avc.CurrentElement is DTElement)
+                else if (editor.CurrentElement is DTElement)
                 {
                     if (lzgConfig != null)
                         lzgLimitBase = lzgConfig.LimitsList["LE_DT"];
@@ -365,18 +365,18 @@ namespace LogicEditor
                         {
                             LzgLimit = (LzgLimitRange)lzgLimitBase,
                             ReadOnly =
-                                (avc.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.LogicSim &&
-                                 !(avc.SchemeParentElement is UserLogicalElement)) | isFreeVersion
+                                (editor.Mode == SchemeMode.SubSystem && Commons.AppFormMode == FormRightsMode.LogicSim &&
+                                 !(editor.SchemeParentElement is UserLogicalElement)) | isFreeVersion
                         })
                     {
                         // Protect data is offered only for a MainLogicScheme of version 5 or
                         // above. Any other scheme falls back to the default version and gets none.
-                        LogicSchemeVersion schemeVersion = !(avc.LogicScheme is MainLogicScheme logicScheme)
+                        LogicSchemeVersion schemeVersion = !(editor.LogicScheme is MainLogicScheme logicScheme)
                                                                ? default(LogicSchemeVersion)
                                                                : logicScheme.LogicSchemeVersion;
                         if ((int)schemeVersion >= 5)
                         {
-                            IList<ProtectElement> list = avc.GetProtects();
+                            IList<ProtectElement> list = editor.GetProtects();
                             if (list.Count > 0
                                 && list[0].CzgProtect is CzgProtect2 czgProtect2)
                                 if (czgProtect2.Owner.Owner.CzgVersion >= (Melrevio.CZGLib.CZG.Version.CZGVersion)"4.3.0.0")
@@ -385,72 +385,72 @@ namespace LogicEditor
                                 else
                                     propertiesForm.Protects = czgProtect2.Owner.Owner.ProtectList;
                         }
-                        propertiesForm.DTElement = (DTElement)avc.CurrentElement;
-                        flag1 = propertiesForm.ShowDialog() == DialogResult.OK;
+                        propertiesForm.DTElement = (DTElement)editor.CurrentElement;
+                        accepted = propertiesForm.ShowDialog() == DialogResult.OK;
                     }
                 }
-                else if (avc.CurrentElement is InOutElement && !isFreeVersion)
+                else if (editor.CurrentElement is InOutElement && !isFreeVersion)
                 {
                     // In/out elements are editable only with full rights or inside a user logical
-                    // element. Otherwise no dialog opens and flag1 stays false.
-                    if (Commons.AppFormMode == FormRightsMode.Expert || avc.SchemeParentElement is UserLogicalElement)
+                    // element. Otherwise no dialog opens and accepted stays false.
+                    if (Commons.AppFormMode == FormRightsMode.Expert || editor.SchemeParentElement is UserLogicalElement)
                     {
-                        InOutElement currentElement = (InOutElement)avc.CurrentElement;
+                        InOutElement currentElement = (InOutElement)editor.CurrentElement;
                         using (LogicEditor.Forms.InOutElementPropertiesForm propertiesForm =
-                            new LogicEditor.Forms.InOutElementPropertiesForm(currentElement, avc.LogicType != LogicType.HIMONOBRAIN))
+                            new LogicEditor.Forms.InOutElementPropertiesForm(currentElement, editor.LogicType != LogicType.HIMONOBRAIN))
                         {
                             // Numbers already used by elements of the same kind and signal type
                             // are given to the form. Elements of other signal types are ignored.
                             if (currentElement.CommonElementType == CommonElementType.Input)
-                                propertiesForm.InOutNumberValues = avc.InElements
+                                propertiesForm.InOutNumberValues = editor.InElements
                                     .Where(x => x.Connector.SignalType == currentElement.Connector.SignalType)
                                     .Select(x => x.Connector.InOutNumber).ToList();
                             else if (currentElement.CommonElementType == CommonElementType.Output)
-                                propertiesForm.InOutNumberValues = avc.OutElements
+                                propertiesForm.InOutNumberValues = editor.OutElements
                                     .Where(x => x.Connector.SignalType == currentElement.Connector.SignalType)
                                     .Select(x => x.Connector.InOutNumber).ToList();
                             if (propertiesForm.ShowDialog() == DialogResult.OK)
                             {
-                                flag1 = true;
+                                accepted = true;
                                 // A nonzero dx means the number was moved. The other in/out
                                 // numbers above it are shifted by the same amount.
                                 if (propertiesForm.dx != 0)
-                                    avc.ChangeUpInOutNumbers(propertiesForm.InOutElement.Connector.InOutNumber,
+                                    editor.ChangeUpInOutNumbers(propertiesForm.InOutElement.Connector.InOutNumber,
                                         propertiesForm.dx);
                             }
                         }
                     }
                 }
-                else if (avc.CurrentElement is ProtectLogicSim && !isFreeVersion)
+                else if (editor.CurrentElement is ProtectLogicSim && !isFreeVersion)
                 {
                     using (ProtectLogicSimPropertiesForm propertiesForm = new ProtectLogicSimPropertiesForm())
                     {
-                        propertiesForm.Element = avc.CurrentElement as ProtectLogicSim;
+                        propertiesForm.Element = editor.CurrentElement as ProtectLogicSim;
                         if (propertiesForm.ShowDialog() == DialogResult.OK)
-                            flag1 = true;
+                            accepted = true;
                     }
                 }
-                else if (avc.CurrentElement is FunctionalBlockElement && !isFreeVersion)
+                else if (editor.CurrentElement is FunctionalBlockElement && !isFreeVersion)
                 {
                     using (FunctionalBlockPropertiesForm propertiesForm =
-                        new FunctionalBlockPropertiesForm(avc.CurrentElement as FunctionalBlockElement))
+                        new FunctionalBlockPropertiesForm(editor.CurrentElement as FunctionalBlockElement))
                     {
                         // Subscribers are notified before the dialog is shown, so they can place
                         // their windows into its dock panel first.
-                        avc.OpenFuncBlockPropsWindowsHandler?.Invoke(avc,
-                            new OpenFuncBlockPropsWindowsEventArgs(avc.CurrentElement as FunctionalBlockElement,
+                        editor.OpenFuncBlockPropsWindowsHandler?.Invoke(editor,
+                            new OpenFuncBlockPropsWindowsEventArgs(editor.CurrentElement as FunctionalBlockElement,
                                 propertiesForm.dockPanel));
                         if (propertiesForm.ShowDialog() == DialogResult.OK)
-                            flag1 = true;
+                            accepted = true;
                     }
                 }
-                else if (avc.CurrentElement is Frame frame && !isFreeVersion)
+                else if (editor.CurrentElement is Frame frame && !isFreeVersion)
                 {
                     using (FramePropertiesView framePropertiesView = new FramePropertiesView())
                     {
                         framePropertiesView.LogicSchemeElement = frame;
                         if (framePropertiesView.ShowDialog() == DialogResult.OK)
-                            flag1 = true;
+                            accepted = true;
                     }
                 }
                 else
@@ -460,7 +460,7 @@ namespace LogicEditor
                     if (isFreeVersion)
                         return;
                     using (ILogicSchemeElementPropertiesView propertiesView =
-                        LogicSchemeElementPropertiesViewFactory.GetLogicElementPropertiesView(avc.CurrentElement))
+                        LogicSchemeElementPropertiesViewFactory.GetLogicElementPropertiesView(editor.CurrentElement))
                     {
                         // Limit ranges are attached only for the view types listed here, and only
                         // with an LzgConfig2. Other views open without limits.
@@ -492,30 +492,30 @@ namespace LogicEditor
                         }
 
                         // The factory may return no view for an element. In that case nothing is
-                        // shown and flag1 stays false.
+                        // shown and accepted stays false.
                         if (propertiesView != null)
                         {
                             // User logical element views take the element through their own field
                             // rather than through the interface property.
                             if (propertiesView is UserLogicalElementPropertiesView userLogicalElementView)
-                                userLogicalElementView.logicSchemeElement = avc.CurrentElement;
+                                userLogicalElementView.logicSchemeElement = editor.CurrentElement;
                             else
-                                propertiesView.LogicSchemeElement = avc.CurrentElement;
-                            flag1 = propertiesView.ShowDialog() == DialogResult.OK;
+                                propertiesView.LogicSchemeElement = editor.CurrentElement;
+                            accepted = propertiesView.ShowDialog() == DialogResult.OK;
                         }
                     }
                 }
 
-                // A cancelled or read-only dialog leaves flag1 false. Nothing is relinked, marked
+                // A cancelled or read-only dialog leaves accepted false. Nothing is relinked, marked
                 // changed or reported.
-                if (!flag1)
+                if (!accepted)
                     return;
 
                 // Unused lines are removed before relinking, so the label matching below works on
                 // the scheme without them.
-                avc.LogicScheme.DeleteUnusedLines();
+                editor.LogicScheme.DeleteUnusedLines();
 
-                LogicalElement currentElement1 = avc.CurrentElement as LogicalElement;
+                LogicalElement currentElement1 = editor.CurrentElement as LogicalElement;
                 if (currentElement1 != null)
                 {
                     // A connector is relinked when its mask is -1, when it is not connected, or
@@ -531,22 +531,22 @@ namespace LogicEditor
                             return true;
                         return !object.Equals(oldInputLabels[conn.InOutNumber], ((PrimConnector)conn).Label);
                     }).ToList();
-                    avc.LogicScheme.LinkConnectorsOfElementByLabels(currentElement1, list);
+                    editor.LogicScheme.LinkConnectorsOfElementByLabels(currentElement1, list);
 
                     // The previously attached child connectors are relinked one by one, passing a
                     // null element list.
                     pirmConnectorList.Each<PrimConnector>(x =>
-                        avc.LogicScheme.LinkElementConnectorByLabel((BlockConnector)x,
+                        editor.LogicScheme.LinkElementConnectorByLabel((BlockConnector)x,
                             (List<LogicSchemeElement>) null));
                 }
 
-                avc.SchemeChanged = true;
+                editor.SchemeChanged = true;
 
-                avc.SetGuiEnableds();
+                editor.SetGuiEnableds();
 
-                avc.UpdateSchemeView();
+                editor.UpdateSchemeView();
 
-                avc.OnElementPropertiesChanged(avc.CurrentElement);
+                editor.OnElementPropertiesChanged(editor.CurrentElement);
 
                 if (matrixInputs != null)
                 {
@@ -556,9 +556,9 @@ namespace LogicEditor
                         ((LogicalElement)matrixInputs).Inputs.Select(item => item.InOutName);
                     // Either a changed label or a changed InOutName, compared position by
                     // position, counts as a change.
-                    if (!strings1.SequenceEqual(array1) ||
-                        !strings2.SequenceEqual(array2))
-                        avc.OnMatrixInputsPropertiesChanged();
+                    if (!strings1.SequenceEqual(oldLabels) ||
+                        !strings2.SequenceEqual(oldNames))
+                        editor.OnMatrixInputsPropertiesChanged();
 
                     // FlexMatrixInputs is compared against the same snapshot and raises the same
                     // event on a difference.
@@ -566,8 +566,8 @@ namespace LogicEditor
                     {
                         IEnumerable<string> strings3 = ((LogicalElement)flexMatrixInputs).Inputs.Select(item => ((PrimConnector)item).Label);
                         IEnumerable<string> strings4 = ((LogicalElement)flexMatrixInputs).Inputs.Select(item => item.InOutName);
-                        if (!strings3.SequenceEqual(array1) || !strings4.SequenceEqual(array2))
-                            avc.OnMatrixInputsPropertiesChanged();
+                        if (!strings3.SequenceEqual(oldLabels) || !strings4.SequenceEqual(oldNames))
+                            editor.OnMatrixInputsPropertiesChanged();
                     }
                 }
 
@@ -579,9 +579,9 @@ namespace LogicEditor
                 IEnumerable<string> strings5 = currentElement1.Outputs.Select(item => ((PrimConnector)item).Label);
                 // No event when no snapshot was taken or when the output labels are unchanged in
                 // order and value.
-                if (array3 == null || strings5.SequenceEqual(array3))
+                if (oldSlowLogicLabels == null || strings5.SequenceEqual(oldSlowLogicLabels))
                     return;
-                avc.OnSlowLogicInputsLabelsChanged();
+                editor.OnSlowLogicInputsLabelsChanged();
             }
         }
     }
