@@ -40,17 +40,17 @@ public partial class TermTagManager : ISubscriber, ISubscriberWrite, IAnMeasures
 		List<TermTagInfo<object>> list = new List<TermTagInfo<object>>();
 		if (m_Terminal?.Config != null && m_Terminal.IsADSP2191)
 		{
-			int num = 0;
-			int num2 = 0;
+			int paddingBits = 0;
+			int indicationCircuitCount = 0;
 			if (m_Terminal.Config91.BlockList.IndicationBlock != null)
 			{
-				num2 = ((LzgDigitalBlock)m_Terminal.Config91.BlockList.IndicationBlock.LzgBlock).CircuitsCount;
+				indicationCircuitCount = ((LzgDigitalBlock)m_Terminal.Config91.BlockList.IndicationBlock.LzgBlock).CircuitsCount;
 				// Events past the indication circuits are shifted so they start on the next 16-bit
-				// word. For example, 20 circuits leave 20 % 16 = 4 bits used, so num = 12 and
+				// word. For example, 20 circuits leave 20 % 16 = 4 bits used, so paddingBits = 12 and
 				// event 20 maps to bit BitIndex + 12.
-				if (num2 % 16 != 0)
+				if (indicationCircuitCount % 16 != 0)
 				{
-					num = 16 - num2 % 16;
+					paddingBits = 16 - indicationCircuitCount % 16;
 				}
 			}
 			foreach (CZGRegistratorGroup item in m_Terminal.Config91.Registrator)
@@ -64,7 +64,7 @@ public partial class TermTagManager : ISubscriber, ISubscriberWrite, IAnMeasures
 					// An event with a blank name is labelled by its position within a 32-event
 					// group, so i = 33 gives "2". Only the first group named "MatrixOut" is used
 					// because of the break below.
-					list.Add(new TermTagInfo<object>($"{"Discrete"}.{"MatrixOut"}.[{((item[i].Name.Trim() == string.Empty) ? ((i % 32 + 1).ToString()) : item[i].Name.Trim())}]", item[i].BitIndex + ((i >= num2) ? num : 0), 0));
+					list.Add(new TermTagInfo<object>($"{"Discrete"}.{"MatrixOut"}.[{((item[i].Name.Trim() == string.Empty) ? ((i % 32 + 1).ToString()) : item[i].Name.Trim())}]", item[i].BitIndex + ((i >= indicationCircuitCount) ? paddingBits : 0), 0));
 				}
 				break;
 			}
@@ -125,9 +125,9 @@ public partial class TermTagManager : ISubscriber, ISubscriberWrite, IAnMeasures
 			{
 			case 2:
 			{
-				int num = Utils.ByteArrayToInt(data, 0);
-				int num2 = 4;
-				if (num == lzgMemoryBlockAnaloguesData.Address)
+				int blockAddress = Utils.ByteArrayToInt(data, 0);
+				int offset = 4;
+				if (blockAddress == lzgMemoryBlockAnaloguesData.Address)
 				{
 					DateTime now = DateTime.Now;
 					lock (AnalogueTags)
@@ -138,14 +138,14 @@ public partial class TermTagManager : ISubscriber, ISubscriberWrite, IAnMeasures
 						// multiple of 3, or i + 1 runs past the end.
 						for (int i = 0; i < AnalogueTags.Count; i += 3)
 						{
-							AnalogueTags[i].Value = BitConverter.ToDouble(data.ToArray(), num2);
+							AnalogueTags[i].Value = BitConverter.ToDouble(data.ToArray(), offset);
 							AnalogueTags[i].Save();
 							AnalogueTags[i].Date = now;
-							num2 += 8;
-							AnalogueTags[i + 1].Value = BitConverter.ToDouble(data.ToArray(), num2);
+							offset += 8;
+							AnalogueTags[i + 1].Value = BitConverter.ToDouble(data.ToArray(), offset);
 							AnalogueTags[i + 1].Save();
 							AnalogueTags[i + 1].Date = now;
-							num2 += 8;
+							offset += 8;
 						}
 					}
 					Current |= TagWaitGroups.Analogue;
@@ -154,17 +154,17 @@ public partial class TermTagManager : ISubscriber, ISubscriberWrite, IAnMeasures
 			}
 			case 15:
 			{
-				int num = Utils.ByteArrayToInt(data, 0);
-				if (num == lzgMemoryBlockImos.Address)
+				int blockAddress = Utils.ByteArrayToInt(data, 0);
+				if (blockAddress == lzgMemoryBlockImos.Address)
 				{
-					DateTime now2 = DateTime.Now;
+					DateTime now = DateTime.Now;
 					foreach (TermTagInfo<object> imosTag in ImosTags)
 					{
 						// The tag Index is a bit offset after the 4-byte address. For example,
 						// Index 11 reads bit 3 of data[5].
 						imosTag.Value = (((data[4 + imosTag.Index / 8] & (1 << imosTag.Index % 8)) > 0) ? 1 : 0);
 						imosTag.Save();
-						imosTag.Date = now2;
+						imosTag.Date = now;
 					}
 				}
 				// The group is marked done even when the address does not match, so a mismatched
@@ -174,15 +174,15 @@ public partial class TermTagManager : ISubscriber, ISubscriberWrite, IAnMeasures
 			}
 			case 16:
 			{
-				int num = Utils.ByteArrayToInt(data, 0);
-				if (num == lzgMemoryBlockInOutProtect.Address)
+				int blockAddress = Utils.ByteArrayToInt(data, 0);
+				if (blockAddress == lzgMemoryBlockInOutProtect.Address)
 				{
-					DateTime now3 = DateTime.Now;
+					DateTime now = DateTime.Now;
 					foreach (TermTagInfo<object> inOutProtectTag in InOutProtectTags)
 					{
 						inOutProtectTag.Value = (((data[4 + inOutProtectTag.Index / 8] & (1 << inOutProtectTag.Index % 8)) > 0) ? 1 : 0);
 						inOutProtectTag.Save();
-						inOutProtectTag.Date = now3;
+						inOutProtectTag.Date = now;
 					}
 				}
 				Current |= TagWaitGroups.InOutProtect;
@@ -190,18 +190,18 @@ public partial class TermTagManager : ISubscriber, ISubscriberWrite, IAnMeasures
 			}
 			case 17:
 			{
-				int num = Utils.ByteArrayToInt(data, 0);
-				if (num == lzgMemoryBlockPrc.Address)
+				int blockAddress = Utils.ByteArrayToInt(data, 0);
+				if (blockAddress == lzgMemoryBlockPrc.Address)
 				{
-					DateTime now4 = DateTime.Now;
+					DateTime now = DateTime.Now;
 					// When supply-and-control holds no digital inputs, the PRC bits start 2 bytes
 					// later in the block.
-					int num3 = ((m_Terminal.Config91 != null && m_Terminal.Config91.BlockList.IsSupplyAndControlContainsDigitalInputs) ? 0 : 2);
+					int prcByteOffset = ((m_Terminal.Config91 != null && m_Terminal.Config91.BlockList.IsSupplyAndControlContainsDigitalInputs) ? 0 : 2);
 					foreach (TermTagInfo<object> prcTag in PrcTags)
 					{
-						prcTag.Value = (((data[4 + num3 + prcTag.Index / 8] & (1 << prcTag.Index % 8)) > 0) ? 1 : 0);
+						prcTag.Value = (((data[4 + prcByteOffset + prcTag.Index / 8] & (1 << prcTag.Index % 8)) > 0) ? 1 : 0);
 						prcTag.Save();
-						prcTag.Date = now4;
+						prcTag.Date = now;
 					}
 				}
 				Current |= TagWaitGroups.Prc;
@@ -209,15 +209,15 @@ public partial class TermTagManager : ISubscriber, ISubscriberWrite, IAnMeasures
 			}
 			case 18:
 			{
-				int num = Utils.ByteArrayToInt(data, 0);
-				if (num == lzgMemoryBlockMatrixOut.Address)
+				int blockAddress = Utils.ByteArrayToInt(data, 0);
+				if (blockAddress == lzgMemoryBlockMatrixOut.Address)
 				{
-					DateTime now5 = DateTime.Now;
+					DateTime now = DateTime.Now;
 					foreach (TermTagInfo<object> matrixOutTag in MatrixOutTags)
 					{
 						matrixOutTag.Value = (((data[4 + matrixOutTag.Index / 8] & (1 << matrixOutTag.Index % 8)) > 0) ? 1 : 0);
 						matrixOutTag.Save();
-						matrixOutTag.Date = now5;
+						matrixOutTag.Date = now;
 					}
 				}
 				Current |= TagWaitGroups.MatrixOut;
@@ -227,15 +227,15 @@ public partial class TermTagManager : ISubscriber, ISubscriberWrite, IAnMeasures
 			// groups, SSF is marked done only when the address matches.
 			case 19:
 			{
-				int num = Utils.ByteArrayToInt(data, 0);
-				if (num == m_Terminal.MemMapManager.OPCServerPSWBlockAddress)
+				int blockAddress = Utils.ByteArrayToInt(data, 0);
+				if (blockAddress == m_Terminal.MemMapManager.OPCServerPSWBlockAddress)
 				{
-					DateTime now6 = DateTime.Now;
-					foreach (TermTagInfo<object> sSFTag in SSFTags)
+					DateTime now = DateTime.Now;
+					foreach (TermTagInfo<object> ssfTag in SSFTags)
 					{
-						sSFTag.Value = (((data[4 + sSFTag.Index / 8] & (1 << sSFTag.Index % 8)) > 0) ? 1 : 0);
-						sSFTag.Save();
-						sSFTag.Date = now6;
+						ssfTag.Value = (((data[4 + ssfTag.Index / 8] & (1 << ssfTag.Index % 8)) > 0) ? 1 : 0);
+						ssfTag.Save();
+						ssfTag.Date = now;
 					}
 					Current |= TagWaitGroups.SSF;
 				}
@@ -243,15 +243,15 @@ public partial class TermTagManager : ISubscriber, ISubscriberWrite, IAnMeasures
 			}
 			case 20:
 			{
-				int num = Utils.ByteArrayToInt(data, 0);
-				if (num == lzgMemoryBlockSSF.Address)
+				int blockAddress = Utils.ByteArrayToInt(data, 0);
+				if (blockAddress == lzgMemoryBlockSSF.Address)
 				{
-					DateTime now7 = DateTime.Now;
-					foreach (TermTagInfo<object> sSFTag2 in SSFTags)
+					DateTime now = DateTime.Now;
+					foreach (TermTagInfo<object> ssfTag in SSFTags)
 					{
-						sSFTag2.Value = (((data[4 + sSFTag2.Index / 8] & (1 << sSFTag2.Index % 8)) > 0) ? 1 : 0);
-						sSFTag2.Save();
-						sSFTag2.Date = now7;
+						ssfTag.Value = (((data[4 + ssfTag.Index / 8] & (1 << ssfTag.Index % 8)) > 0) ? 1 : 0);
+						ssfTag.Save();
+						ssfTag.Date = now;
 					}
 					Current |= TagWaitGroups.SSF;
 				}
@@ -259,40 +259,40 @@ public partial class TermTagManager : ISubscriber, ISubscriberWrite, IAnMeasures
 			}
 			case 4:
 			{
-				int num = Utils.ByteArrayToInt(data, 0);
-				if (num == lzgMemoryBlockDC.Address)
+				int blockAddress = Utils.ByteArrayToInt(data, 0);
+				if (blockAddress == lzgMemoryBlockDC.Address)
 				{
 					// ProtectOutputTags is filled in the same order as these nested loops: all
 					// outputs of every protect on ADSP2191, and only Z3Zpp protect outputs
 					// otherwise. Adding or skipping an output here shifts every later tag.
-					int num4 = 0;
+					int protectOutputTagIndex = 0;
 					if (m_Terminal.IsADSP2191)
 					{
 						foreach (CzgProtect2 protect in m_Terminal.Config91.ProtectList)
 						{
 							foreach (CzgProtectOutput2 output in protect.Outputs)
 							{
-								ProtectOutputTags[num4].Value = (((data[4 + output.SrabBit / 8] & (1 << output.SrabBit % 8)) > 0) ? 1 : 0) != 0;
-								ProtectOutputTags[num4].Save();
-								ProtectOutputTags[num4].Date = DateTime.Now;
-								num4++;
+								ProtectOutputTags[protectOutputTagIndex].Value = (((data[4 + output.SrabBit / 8] & (1 << output.SrabBit % 8)) > 0) ? 1 : 0) != 0;
+								ProtectOutputTags[protectOutputTagIndex].Save();
+								ProtectOutputTags[protectOutputTagIndex].Date = DateTime.Now;
+								protectOutputTagIndex++;
 							}
 						}
 					}
 					else
 					{
-						foreach (CZGProtect protect2 in m_Terminal.Config81.ProtectList)
+						foreach (CZGProtect protect in m_Terminal.Config81.ProtectList)
 						{
-							if (protect2.ProtectType != CZGProtectType.Protect)
+							if (protect.ProtectType != CZGProtectType.Protect)
 							{
 								continue;
 							}
-							foreach (CZGProtectOutput output2 in protect2.OutputList)
+							foreach (CZGProtectOutput output in protect.OutputList)
 							{
-								ProtectOutputTags[num4].Value = (((data[4 + output2.SRAB_ZA_Bit / 8] & (1 << output2.SRAB_ZA_Bit % 8)) > 0) ? 1 : 0) != 0;
-								ProtectOutputTags[num4].Save();
-								ProtectOutputTags[num4].Date = DateTime.Now;
-								num4++;
+								ProtectOutputTags[protectOutputTagIndex].Value = (((data[4 + output.SRAB_ZA_Bit / 8] & (1 << output.SRAB_ZA_Bit % 8)) > 0) ? 1 : 0) != 0;
+								ProtectOutputTags[protectOutputTagIndex].Save();
+								ProtectOutputTags[protectOutputTagIndex].Date = DateTime.Now;
+								protectOutputTagIndex++;
 							}
 						}
 					}
@@ -305,27 +305,27 @@ public partial class TermTagManager : ISubscriber, ISubscriberWrite, IAnMeasures
 				{
 					// DIGINPUTWORKEDTag holds "any input set" and DIGINPUTALLWORKEDTag "all inputs
 					// set". An empty receptList gives 0 and 1.
-					bool flag = false;
+					bool inputWorked = false;
 					foreach (CZGReceptCircuit recept in receptList)
 					{
-						flag = (data[4 + recept.BitIndex / 8] & (1 << recept.BitIndex % 8)) > 0;
-						if (flag)
+						inputWorked = (data[4 + recept.BitIndex / 8] & (1 << recept.BitIndex % 8)) > 0;
+						if (inputWorked)
 						{
 							break;
 						}
 					}
-					DIGINPUTWORKEDTag.Value = (flag ? 1 : 0);
+					DIGINPUTWORKEDTag.Value = (inputWorked ? 1 : 0);
 					DIGINPUTWORKEDTag.Save();
-					flag = true;
-					foreach (CZGReceptCircuit recept2 in receptList)
+					inputWorked = true;
+					foreach (CZGReceptCircuit recept in receptList)
 					{
-						flag = (data[4 + recept2.BitIndex / 8] & (1 << recept2.BitIndex % 8)) > 0;
-						if (!flag)
+						inputWorked = (data[4 + recept.BitIndex / 8] & (1 << recept.BitIndex % 8)) > 0;
+						if (!inputWorked)
 						{
 							break;
 						}
 					}
-					DIGINPUTALLWORKEDTag.Value = (flag ? 1 : 0);
+					DIGINPUTALLWORKEDTag.Value = (inputWorked ? 1 : 0);
 					DIGINPUTALLWORKEDTag.Save();
 					WriteSettingsComplete(SettingsWriteStatusCode.Ok);
 				}
@@ -337,45 +337,45 @@ public partial class TermTagManager : ISubscriber, ISubscriberWrite, IAnMeasures
 			case 8:
 			case 9:
 			{
-				byte[] array = data.Skip(4).ToArray();
-				int num5 = array.Count();
+				byte[] payload = data.Skip(4).ToArray();
+				int byteCount = payload.Count();
 				// Buffer layout after the 4-byte address: one mode word, then LED words, relay
 				// words, virtual words, then a second LED section. A buffer shorter than
 				// _testBlockBufSizeInWords words is ignored, but the group is still marked done.
-				if (num5 / 2 >= _testBlockBufSizeInWords)
+				if (byteCount / 2 >= _testBlockBufSizeInWords)
 				{
-					TESTBLOCKMODETag.Value = BitConverter.ToInt16(array, 0);
+					TESTBLOCKMODETag.Value = BitConverter.ToInt16(payload, 0);
 					TESTBLOCKMODETag.Save();
-					int num7 = 2;
-					byte[] bytes = array.Skip(num7).Take(2 * _ledWordsCount).ToArray();
-					num7 += bytes.Count();
-					byte[] bytes2 = array.Skip(num7).Take(2 * _relayWordsCount).ToArray();
-					num7 += bytes2.Count();
-					byte[] bytes3 = array.Skip(num7).Take(2 * _virtualWordsCount).ToArray();
-					num7 += bytes3.Count();
-					BitArray bitArray = new BitArray(array.Skip(num7).Take(2 * _ledWordsCount).ToArray());
-					int num8 = 0;
-					int num9 = 0;
-					BitArray bitArray2 = new BitArray(bytes2);
+					int offset = 2;
+					byte[] ledBytes = payload.Skip(offset).Take(2 * _ledWordsCount).ToArray();
+					offset += ledBytes.Count();
+					byte[] relayBytes = payload.Skip(offset).Take(2 * _relayWordsCount).ToArray();
+					offset += relayBytes.Count();
+					byte[] virtualBytes = payload.Skip(offset).Take(2 * _virtualWordsCount).ToArray();
+					offset += virtualBytes.Count();
+					BitArray secondLedBits = new BitArray(payload.Skip(offset).Take(2 * _ledWordsCount).ToArray());
+					int relayBitIndex = 0;
+					int relayTagIndex = 0;
+					BitArray sectionBits = new BitArray(relayBytes);
 					// Each relay block occupies one word. Only its enabled outputs map to tags,
 					// and the remaining bits are skipped, so 5 enabled outputs skip 16 - 5 = 11
 					// bits when WordBitsCount is 16.
 					foreach (CzgDigitalBlock digitalOutputBlock in digitalOutputBlockList)
 					{
-						int num10 = digitalOutputBlock.Circuits.OfType<CzgDigitalOutputBlockCircuit>().Count((CzgDigitalOutputBlockCircuit circuit) => circuit.OutputEnabled);
-						for (int j = 0; j < num10; j++)
+						int enabledOutputCount = digitalOutputBlock.Circuits.OfType<CzgDigitalOutputBlockCircuit>().Count((CzgDigitalOutputBlockCircuit circuit) => circuit.OutputEnabled);
+						for (int j = 0; j < enabledOutputCount; j++)
 						{
-							RelayBitTags[num9].Value = bitArray2[num8++];
-							RelayBitTags[num9++].Save();
+							RelayBitTags[relayTagIndex].Value = sectionBits[relayBitIndex++];
+							RelayBitTags[relayTagIndex++].Save();
 						}
-						num8 += Features.WordBitsCount - num10;
+						relayBitIndex += Features.WordBitsCount - enabledOutputCount;
 					}
-					bitArray2 = new BitArray(bytes);
+					sectionBits = new BitArray(ledBytes);
 					for (int k = 0; k < LedBitTags.Count; k++)
 					{
 						// LED state: 0 when the first LED bit is clear; otherwise 1 or 2 depending
 						// on the second LED section's bit.
-						LedBitTags[k].Value = (LedState)(bitArray2[k] ? (bitArray[k] ? 1 : 2) : 0);
+						LedBitTags[k].Value = (LedState)(sectionBits[k] ? (secondLedBits[k] ? 1 : 2) : 0);
 						LedBitTags[k].Save();
 					}
 				}
@@ -384,25 +384,25 @@ public partial class TermTagManager : ISubscriber, ISubscriberWrite, IAnMeasures
 			}
 			case 12:
 			{
-				byte[] array = data.Skip(4).ToArray();
-				if (array.Count() > 1)
+				byte[] payload = data.Skip(4).ToArray();
+				if (payload.Count() > 1)
 				{
-					short num2 = BitConverter.ToInt16(array, 0);
+					short modeFlags = BitConverter.ToInt16(payload, 0);
 					// Bit 0 of the first word is the logic-buffer emulation flag and bit 1 is the
 					// oscillography-block flag. The mask bits start after that word. A mask
 					// flagged NotNeededMask always reads true.
-					LOGICBUFFEREMULFLAGTag.Value = (num2 & 1) != 0;
+					LOGICBUFFEREMULFLAGTag.Value = (modeFlags & 1) != 0;
 					LOGICBUFFEREMULFLAGTag.Save();
-					BLOCKOSCILLOGRAPHYFLAGTag.Value = (num2 & 2) != 0;
+					BLOCKOSCILLOGRAPHYFLAGTag.Value = (modeFlags & 2) != 0;
 					BLOCKOSCILLOGRAPHYFLAGTag.Save();
-					array = array.Skip(2).ToArray();
-					BitArray bitArray3 = new BitArray(array);
+					payload = payload.Skip(2).ToArray();
+					BitArray maskBits = new BitArray(payload);
 					// Masks are updated only when the buffer holds at least one bit per mask tag.
-					if (bitArray3.Count >= LogicEmulBufferMaskTags.Count)
+					if (maskBits.Count >= LogicEmulBufferMaskTags.Count)
 					{
 						for (int l = 0; l < LogicEmulBufferMaskTags.Count; l++)
 						{
-							LogicEmulBufferMaskTags[l].Value = bitArray3[l] || LogicBuffersTags[l].NotNeededMask;
+							LogicEmulBufferMaskTags[l].Value = maskBits[l] || LogicBuffersTags[l].NotNeededMask;
 							LogicEmulBufferMaskTags[l].Save();
 						}
 					}
@@ -417,38 +417,38 @@ public partial class TermTagManager : ISubscriber, ISubscriberWrite, IAnMeasures
 					IList<BlockHardwareConfigurationData> hardwareConfigurationOfBlocks = TerminalCodeMemoryDataParser.GetHardwareConfigurationOfBlocks(hardwareConfigurationData);
 					lock (HardwareModulesTags)
 					{
-						DateTime now8 = DateTime.Now;
+						DateTime now = DateTime.Now;
 						// Only modules present in both the tag list and the parsed data are
 						// updated; any extras on either side are left alone. Tag slots 2 to 8 hold
 						// barcode, code, type, subtype, card version, loader version in hex, and
 						// AK version.
-						for (int num11 = 0; num11 < HardwareModulesTags.Count; num11++)
+						for (int moduleIndex = 0; moduleIndex < HardwareModulesTags.Count; moduleIndex++)
 						{
-							if (num11 >= hardwareConfigurationOfBlocks.Count)
+							if (moduleIndex >= hardwareConfigurationOfBlocks.Count)
 							{
 								break;
 							}
-							HardwareModulesTags[num11][2].Value = hardwareConfigurationOfBlocks[num11].BarCode.ToString();
-							HardwareModulesTags[num11][2].Save();
-							HardwareModulesTags[num11][2].Date = now8;
-							HardwareModulesTags[num11][3].Value = hardwareConfigurationOfBlocks[num11].Code.ToString();
-							HardwareModulesTags[num11][3].Save();
-							HardwareModulesTags[num11][3].Date = now8;
-							HardwareModulesTags[num11][4].Value = hardwareConfigurationOfBlocks[num11].BlockType2.ToString();
-							HardwareModulesTags[num11][4].Save();
-							HardwareModulesTags[num11][4].Date = now8;
-							HardwareModulesTags[num11][5].Value = hardwareConfigurationOfBlocks[num11].BlockSubType2.ToString();
-							HardwareModulesTags[num11][5].Save();
-							HardwareModulesTags[num11][5].Date = now8;
-							HardwareModulesTags[num11][6].Value = hardwareConfigurationOfBlocks[num11].CardVersion.ToString();
-							HardwareModulesTags[num11][6].Save();
-							HardwareModulesTags[num11][6].Date = now8;
-							HardwareModulesTags[num11][7].Value = hardwareConfigurationOfBlocks[num11].BlockLoaderVersion.ToString("X");
-							HardwareModulesTags[num11][7].Save();
-							HardwareModulesTags[num11][7].Date = now8;
-							HardwareModulesTags[num11][8].Value = hardwareConfigurationOfBlocks[num11].BlockAKVersion.ToString();
-							HardwareModulesTags[num11][8].Save();
-							HardwareModulesTags[num11][8].Date = now8;
+							HardwareModulesTags[moduleIndex][2].Value = hardwareConfigurationOfBlocks[moduleIndex].BarCode.ToString();
+							HardwareModulesTags[moduleIndex][2].Save();
+							HardwareModulesTags[moduleIndex][2].Date = now;
+							HardwareModulesTags[moduleIndex][3].Value = hardwareConfigurationOfBlocks[moduleIndex].Code.ToString();
+							HardwareModulesTags[moduleIndex][3].Save();
+							HardwareModulesTags[moduleIndex][3].Date = now;
+							HardwareModulesTags[moduleIndex][4].Value = hardwareConfigurationOfBlocks[moduleIndex].BlockType2.ToString();
+							HardwareModulesTags[moduleIndex][4].Save();
+							HardwareModulesTags[moduleIndex][4].Date = now;
+							HardwareModulesTags[moduleIndex][5].Value = hardwareConfigurationOfBlocks[moduleIndex].BlockSubType2.ToString();
+							HardwareModulesTags[moduleIndex][5].Save();
+							HardwareModulesTags[moduleIndex][5].Date = now;
+							HardwareModulesTags[moduleIndex][6].Value = hardwareConfigurationOfBlocks[moduleIndex].CardVersion.ToString();
+							HardwareModulesTags[moduleIndex][6].Save();
+							HardwareModulesTags[moduleIndex][6].Date = now;
+							HardwareModulesTags[moduleIndex][7].Value = hardwareConfigurationOfBlocks[moduleIndex].BlockLoaderVersion.ToString("X");
+							HardwareModulesTags[moduleIndex][7].Save();
+							HardwareModulesTags[moduleIndex][7].Date = now;
+							HardwareModulesTags[moduleIndex][8].Value = hardwareConfigurationOfBlocks[moduleIndex].BlockAKVersion.ToString();
+							HardwareModulesTags[moduleIndex][8].Save();
+							HardwareModulesTags[moduleIndex][8].Date = now;
 						}
 					}
 				}

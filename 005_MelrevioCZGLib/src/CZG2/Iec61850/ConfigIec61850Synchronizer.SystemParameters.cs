@@ -47,49 +47,49 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
 			select x).ToArray();
 			// The primary access point is the first one that holds a Server. If none exists, one
 			// is created. It is always renamed AP1.
-			AP item = raps.FirstOrDefault((AP x) => x.SubElements.FirstOrDefault((BaseElement61850 s) => s is Server) != null);
-			if (item == null)
+			AP primaryAp = raps.FirstOrDefault((AP x) => x.SubElements.FirstOrDefault((BaseElement61850 s) => s is Server) != null);
+			if (primaryAp == null)
 			{
-				item = new AP(isSettingsApply: true);
-				ied.AddElement(item);
+				primaryAp = new AP(isSettingsApply: true);
+				ied.AddElement(primaryAp);
 			}
-			item.Name = "AP1";
+			primaryAp.Name = "AP1";
 			// The secondary access point is one whose ServerAt points at the primary from a
 			// different AP. It is removed when Ethernet 2 is absent or disabled.
-			AP item2 = raps.FirstOrDefault((AP x) => x.SubElements.FirstOrDefault((BaseElement61850 s) => s is ServerAt serverAt && serverAt.Ap != x && serverAt.Ap == item) != null);
+			AP secondaryAp = raps.FirstOrDefault((AP x) => x.SubElements.FirstOrDefault((BaseElement61850 s) => s is ServerAt serverAt && serverAt.Ap != x && serverAt.Ap == primaryAp) != null);
 			if (ethernet2?.Enable != true)
 			{
-				item2?.Remove();
+				secondaryAp?.Remove();
 			}
 			// Every other access point is dropped, so at most two remain: the primary and,
 			// optionally, the secondary.
-			foreach (AP item3 in (from x in ied.SubElements.OfType<AP>()
-				where x != item && x != item2
+			foreach (AP extraAp in (from x in ied.SubElements.OfType<AP>()
+				where x != primaryAp && x != secondaryAp
 				select x).ToList())
 			{
-				item3.Remove();
+				extraAp.Remove();
 			}
 			if (ethernet2?.Enable ?? false)
 			{
-				if (item2 == null)
+				if (secondaryAp == null)
 				{
 					// A new secondary takes the next unused indexed "AP" name, so it cannot clash
 					// with AP1.
 					string unusedIndexedName = ied.GetUnusedIndexedName("AP");
-					item2 = new AP(isSettingsApply: false);
-					item2.Name = unusedIndexedName;
-					ied.AddElement(item2);
+					secondaryAp = new AP(isSettingsApply: false);
+					secondaryAp.Name = unusedIndexedName;
+					ied.AddElement(secondaryAp);
 				}
-				ServerAt serverAt2 = (from x in item2.SubElements.OfType<ServerAt>()
+				ServerAt secondaryServerAt = (from x in secondaryAp.SubElements.OfType<ServerAt>()
 					select x).FirstOrDefault();
-				if (serverAt2 == null)
+				if (secondaryServerAt == null)
 				{
-					serverAt2 = new ServerAt();
-					item2.AddElement(serverAt2);
+					secondaryServerAt = new ServerAt();
+					secondaryAp.AddElement(secondaryServerAt);
 				}
 				// The ServerAt is re-pointed on every run, so the secondary always refers to the
 				// current primary even after it was recreated.
-				serverAt2.Ap = item;
+				secondaryServerAt.Ap = primaryAp;
 			}
 			Communication communication = _config.IEDContainer.DevContainer.Communication;
 			if (communication == null)
@@ -104,290 +104,290 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
 				// The primary's ConnectedAP is matched by AP first. Otherwise any existing
 				// ConnectedAP is reused and rebound below, and a new one is created only when none
 				// exist.
-				ConnectedAP item4 = _config.IEDContainer.DevContainer.Communication.GetAllSubElements<ConnectedAP>().FirstOrDefault((ConnectedAP x) => x.Ap == item);
-				if (item4 == null)
+				ConnectedAP primaryConnectedAp = _config.IEDContainer.DevContainer.Communication.GetAllSubElements<ConnectedAP>().FirstOrDefault((ConnectedAP x) => x.Ap == primaryAp);
+				if (primaryConnectedAp == null)
 				{
-					item4 = _config.IEDContainer.DevContainer.Communication.GetAllSubElements<ConnectedAP>().FirstOrDefault();
+					primaryConnectedAp = _config.IEDContainer.DevContainer.Communication.GetAllSubElements<ConnectedAP>().FirstOrDefault();
 				}
-				if (item4 == null)
+				if (primaryConnectedAp == null)
 				{
-					item4 = new ConnectedAP(isNew: true);
-					subNetwork.AddElement(item4);
+					primaryConnectedAp = new ConnectedAP(isNew: true);
+					subNetwork.AddElement(primaryConnectedAp);
 				}
-				item4.ConnectedIed = ied;
-				item4.Ap = item;
+				primaryConnectedAp.ConnectedIed = ied;
+				primaryConnectedAp.Ap = primaryAp;
 				// The Port, Address and selectors are written only when Ethernet 1 is enabled.
 				// Otherwise the ConnectedAP is kept but its earlier contents stay as they were.
 				if (czgInterface?.Enable ?? false)
 				{
-					PhysConn physConn = (from x in item4.SubElements.OfType<PhysConn>()
+					PhysConn physConn = (from x in primaryConnectedAp.SubElements.OfType<PhysConn>()
 						select x).FirstOrDefault();
 					if (physConn == null)
 					{
 						physConn = new PhysConn(isNew: true);
-						item4.AddElement(physConn);
+						primaryConnectedAp.AddElement(physConn);
 					}
-					P_PhysConn p_PhysConn = (from x in physConn.SubElements.OfType<P_PhysConn>()
+					P_PhysConn portParam = (from x in physConn.SubElements.OfType<P_PhysConn>()
 						where x.Type == "Port"
 						select x).FirstOrDefault();
-					if (p_PhysConn == null)
+					if (portParam == null)
 					{
-						p_PhysConn = new P_PhysConn
+						portParam = new P_PhysConn
 						{
 							Type = PredefinedPTypePhysConnEnum.Port.ToString(),
 							Value = czgInterface.Name
 						};
-						physConn.AddElement(p_PhysConn);
+						physConn.AddElement(portParam);
 					}
 					else
 					{
-						p_PhysConn.Value = czgInterface.Name;
+						portParam.Value = czgInterface.Name;
 					}
-					Address address = (from x in item4.SubElements.OfType<Address>()
+					Address address = (from x in primaryConnectedAp.SubElements.OfType<Address>()
 						select x).FirstOrDefault();
 					if (address == null)
 					{
 						address = new Address(isNew: false);
-						item4.AddElement(address);
+						primaryConnectedAp.AddElement(address);
 					}
-					P p = (from x in address.SubElements.OfType<P>()
+					P pselParam = (from x in address.SubElements.OfType<P>()
 						where x.Type == "OSI-PSEL"
 						select x).FirstOrDefault();
-					if (p == null)
+					if (pselParam == null)
 					{
-						p = new P
+						pselParam = new P
 						{
 							Type = "OSI-PSEL"
 						};
-						address.AddElement(p);
+						address.AddElement(pselParam);
 					}
 					// The OSI selectors are fixed values and are rewritten every run, even when
 					// the entries already exist.
-					p.Value = "00000001";
-					P p2 = (from x in address.SubElements.OfType<P>()
+					pselParam.Value = "00000001";
+					P sselParam = (from x in address.SubElements.OfType<P>()
 						where x.Type == "OSI-SSEL"
 						select x).FirstOrDefault();
-					if (p2 == null)
+					if (sselParam == null)
 					{
-						p2 = new P
+						sselParam = new P
 						{
 							Type = "OSI-SSEL"
 						};
-						address.AddElement(p2);
+						address.AddElement(sselParam);
 					}
-					p2.Value = "0001";
-					P p3 = (from x in address.SubElements.OfType<P>()
+					sselParam.Value = "0001";
+					P tselParam = (from x in address.SubElements.OfType<P>()
 						where x.Type == "OSI-TSEL"
 						select x).FirstOrDefault();
-					if (p3 == null)
+					if (tselParam == null)
 					{
-						p3 = new P
+						tselParam = new P
 						{
 							Type = "OSI-TSEL"
 						};
-						address.AddElement(p3);
+						address.AddElement(tselParam);
 					}
-					p3.Value = "0001";
+					tselParam.Value = "0001";
 					// The paired index starts as the port's own index. In switch mode the
 					// secondary port takes the primary port's settings, and under PRP LAN B takes
 					// LAN A's, so both ports of a pair publish one address. Pairing is skipped
 					// when HirschmannInstalled is set.
-					int num = ethernetInterfaces.IndexOf(czgInterface);
-					int num2 = num;
+					int ethernet1Index = ethernetInterfaces.IndexOf(czgInterface);
+					int ethernet1SettingsIndex = ethernet1Index;
 					if (!_config.HirschmannInstalled)
 					{
-						if (_config.Network.EnableSwitchMode && _config.Network.SecondaryInterfaceIndex == num)
+						if (_config.Network.EnableSwitchMode && _config.Network.SecondaryInterfaceIndex == ethernet1Index)
 						{
-							num2 = _config.Network.PrimaryInterfaceIndex;
+							ethernet1SettingsIndex = _config.Network.PrimaryInterfaceIndex;
 						}
-						else if (_config.Network.EnablePRP && _config.Network.LanBIndex == num)
+						else if (_config.Network.EnablePRP && _config.Network.LanBIndex == ethernet1Index)
 						{
-							num2 = _config.Network.LanAIndex;
+							ethernet1SettingsIndex = _config.Network.LanAIndex;
 						}
 					}
 					// An index beyond the LZG interface list counts as IP-available, so the
 					// address is written. Only under redundancy 5001 can an unavailable IP blank
 					// the IP, subnet and gateway.
-					bool flag = ((_config.LZGConfig.EthernetInterfaceList.Count <= num) ? true : _config.LZGConfig.EthernetInterfaceList[num].IsIpAvailable);
-					P p4 = (from x in address.SubElements.OfType<P>()
+					bool ethernet1IpAvailable = ((_config.LZGConfig.EthernetInterfaceList.Count <= ethernet1Index) ? true : _config.LZGConfig.EthernetInterfaceList[ethernet1Index].IsIpAvailable);
+					P ipParam = (from x in address.SubElements.OfType<P>()
 						where x.Type == "IP"
 						select x).FirstOrDefault();
-					if (p4 == null)
+					if (ipParam == null)
 					{
-						p4 = new P
+						ipParam = new P
 						{
 							Type = "IP"
 						};
-						address.AddElement(p4);
+						address.AddElement(ipParam);
 					}
 					// EthernetPorts is indexed by position in the full Ethernet list, remapped for
 					// pairing. The list of allowed ports was cut to EthernetPorts.Count, but the
 					// remapped index itself is not range-checked here.
-					p4.Value = ((!_config.IsRedundancy5001() || flag) ? _config.Soft.TerminalNetworkSettings.EthernetPorts[num2].Address.ToString() : string.Empty);
-					P p5 = (from x in address.SubElements.OfType<P>()
+					ipParam.Value = ((!_config.IsRedundancy5001() || ethernet1IpAvailable) ? _config.Soft.TerminalNetworkSettings.EthernetPorts[ethernet1SettingsIndex].Address.ToString() : string.Empty);
+					P subnetParam = (from x in address.SubElements.OfType<P>()
 						where x.Type == "IP-SUBNET"
 						select x).FirstOrDefault();
-					if (p5 == null)
+					if (subnetParam == null)
 					{
-						p5 = new P
+						subnetParam = new P
 						{
 							Type = "IP-SUBNET"
 						};
-						address.AddElement(p5);
+						address.AddElement(subnetParam);
 					}
-					p5.Value = ((!_config.IsRedundancy5001() || flag) ? _config.Soft.TerminalNetworkSettings.EthernetPorts[num2].NetworkMask.ToString() : string.Empty);
-					P p6 = (from x in address.SubElements.OfType<P>()
+					subnetParam.Value = ((!_config.IsRedundancy5001() || ethernet1IpAvailable) ? _config.Soft.TerminalNetworkSettings.EthernetPorts[ethernet1SettingsIndex].NetworkMask.ToString() : string.Empty);
+					P gatewayParam = (from x in address.SubElements.OfType<P>()
 						where x.Type == "IP-GATEWAY"
 						select x).FirstOrDefault();
-					if (p6 == null)
+					if (gatewayParam == null)
 					{
-						p6 = new P
+						gatewayParam = new P
 						{
 							Type = "IP-GATEWAY"
 						};
-						address.AddElement(p6);
+						address.AddElement(gatewayParam);
 					}
-					p6.Value = ((!_config.IsRedundancy5001() || flag) ? _config.Soft.TerminalNetworkSettings.EthernetPorts[num2].GatewayAddress.ToString() : string.Empty);
+					gatewayParam.Value = ((!_config.IsRedundancy5001() || ethernet1IpAvailable) ? _config.Soft.TerminalNetworkSettings.EthernetPorts[ethernet1SettingsIndex].GatewayAddress.ToString() : string.Empty);
 				}
 				// This stays null when Ethernet 2 is off, so the cleanup below also removes any
 				// stale ConnectedAP for the secondary.
-				ConnectedAP connectedAP = null;
+				ConnectedAP secondaryConnectedAp = null;
 				if (ethernet2?.Enable ?? false)
 				{
-					connectedAP = _config.IEDContainer.DevContainer.Communication.GetAllSubElements<ConnectedAP>().FirstOrDefault((ConnectedAP x) => x.Ap == item2);
-					if (connectedAP == null)
+					secondaryConnectedAp = _config.IEDContainer.DevContainer.Communication.GetAllSubElements<ConnectedAP>().FirstOrDefault((ConnectedAP x) => x.Ap == secondaryAp);
+					if (secondaryConnectedAp == null)
 					{
-						connectedAP = new ConnectedAP(isNew: true);
-						subNetwork.AddElement(connectedAP);
+						secondaryConnectedAp = new ConnectedAP(isNew: true);
+						subNetwork.AddElement(secondaryConnectedAp);
 					}
-					connectedAP.ConnectedIed = ied;
-					connectedAP.Ap = item2;
-					PhysConn physConn2 = (from x in connectedAP.SubElements.OfType<PhysConn>()
+					secondaryConnectedAp.ConnectedIed = ied;
+					secondaryConnectedAp.Ap = secondaryAp;
+					PhysConn secondaryPhysConn = (from x in secondaryConnectedAp.SubElements.OfType<PhysConn>()
 						select x).FirstOrDefault();
-					if (physConn2 == null)
+					if (secondaryPhysConn == null)
 					{
-						physConn2 = new PhysConn(isNew: true);
-						connectedAP.AddElement(physConn2);
+						secondaryPhysConn = new PhysConn(isNew: true);
+						secondaryConnectedAp.AddElement(secondaryPhysConn);
 					}
-					P_PhysConn p_PhysConn2 = (from x in physConn2.SubElements.OfType<P_PhysConn>()
+					P_PhysConn secondaryPortParam = (from x in secondaryPhysConn.SubElements.OfType<P_PhysConn>()
 						where x.Type == "Port"
 						select x).FirstOrDefault();
-					if (p_PhysConn2 == null)
+					if (secondaryPortParam == null)
 					{
-						p_PhysConn2 = new P_PhysConn
+						secondaryPortParam = new P_PhysConn
 						{
 							Type = PredefinedPTypePhysConnEnum.Port.ToString(),
 							Value = ethernet2.Name
 						};
-						physConn2.AddElement(p_PhysConn2);
+						secondaryPhysConn.AddElement(secondaryPortParam);
 					}
 					else
 					{
-						p_PhysConn2.Value = ethernet2.Name;
+						secondaryPortParam.Value = ethernet2.Name;
 					}
-					Address address2 = (from x in connectedAP.SubElements.OfType<Address>()
+					Address secondaryAddress = (from x in secondaryConnectedAp.SubElements.OfType<Address>()
 						select x).FirstOrDefault();
-					if (address2 == null)
+					if (secondaryAddress == null)
 					{
-						address2 = new Address(isNew: false);
-						connectedAP.AddElement(address2);
+						secondaryAddress = new Address(isNew: false);
+						secondaryConnectedAp.AddElement(secondaryAddress);
 					}
-					P p7 = (from p in address2.SubElements.OfType<P>()
+					P secondaryPselParam = (from p in secondaryAddress.SubElements.OfType<P>()
 						where p.Type == "OSI-PSEL"
 						select p).FirstOrDefault();
-					if (p7 == null)
+					if (secondaryPselParam == null)
 					{
-						p7 = new P
+						secondaryPselParam = new P
 						{
 							Type = "OSI-PSEL"
 						};
-						address2.AddElement(p7);
+						secondaryAddress.AddElement(secondaryPselParam);
 					}
-					p7.Value = "00000001";
-					P p8 = (from p in address2.SubElements.OfType<P>()
+					secondaryPselParam.Value = "00000001";
+					P secondarySselParam = (from p in secondaryAddress.SubElements.OfType<P>()
 						where p.Type == "OSI-SSEL"
 						select p).FirstOrDefault();
-					if (p8 == null)
+					if (secondarySselParam == null)
 					{
-						p8 = new P
+						secondarySselParam = new P
 						{
 							Type = "OSI-SSEL"
 						};
-						address2.AddElement(p8);
+						secondaryAddress.AddElement(secondarySselParam);
 					}
-					p8.Value = "0001";
-					P p9 = (from p in address2.SubElements.OfType<P>()
+					secondarySselParam.Value = "0001";
+					P secondaryTselParam = (from p in secondaryAddress.SubElements.OfType<P>()
 						where p.Type == "OSI-TSEL"
 						select p).FirstOrDefault();
-					if (p9 == null)
+					if (secondaryTselParam == null)
 					{
-						p9 = new P
+						secondaryTselParam = new P
 						{
 							Type = "OSI-TSEL"
 						};
-						address2.AddElement(p9);
+						secondaryAddress.AddElement(secondaryTselParam);
 					}
-					p9.Value = "0001";
+					secondaryTselParam.Value = "0001";
 					// The second access point follows the same pairing and IP-availability rules
 					// as the first, but uses the index of Ethernet 2.
-					int num3 = ethernetInterfaces.IndexOf(ethernet2);
-					int num4 = num3;
+					int ethernet2Index = ethernetInterfaces.IndexOf(ethernet2);
+					int ethernet2SettingsIndex = ethernet2Index;
 					if (!_config.HirschmannInstalled)
 					{
-						if (_config.Network.EnableSwitchMode && _config.Network.SecondaryInterfaceIndex == num3)
+						if (_config.Network.EnableSwitchMode && _config.Network.SecondaryInterfaceIndex == ethernet2Index)
 						{
-							num4 = _config.Network.PrimaryInterfaceIndex;
+							ethernet2SettingsIndex = _config.Network.PrimaryInterfaceIndex;
 						}
-						else if (_config.Network.EnablePRP && _config.Network.LanBIndex == num3)
+						else if (_config.Network.EnablePRP && _config.Network.LanBIndex == ethernet2Index)
 						{
-							num4 = _config.Network.LanAIndex;
+							ethernet2SettingsIndex = _config.Network.LanAIndex;
 						}
 					}
-					bool flag2 = ((_config.LZGConfig.EthernetInterfaceList.Count <= num3) ? true : _config.LZGConfig.EthernetInterfaceList[num3].IsIpAvailable);
-					P p10 = (from p in address2.SubElements.OfType<P>()
+					bool ethernet2IpAvailable = ((_config.LZGConfig.EthernetInterfaceList.Count <= ethernet2Index) ? true : _config.LZGConfig.EthernetInterfaceList[ethernet2Index].IsIpAvailable);
+					P secondaryIpParam = (from p in secondaryAddress.SubElements.OfType<P>()
 						where p.Type == "IP"
 						select p).FirstOrDefault();
-					if (p10 == null)
+					if (secondaryIpParam == null)
 					{
-						p10 = new P
+						secondaryIpParam = new P
 						{
 							Type = "IP"
 						};
-						address2.AddElement(p10);
+						secondaryAddress.AddElement(secondaryIpParam);
 					}
-					p10.Value = ((!_config.IsRedundancy5001() || flag2) ? _config.Soft.TerminalNetworkSettings.EthernetPorts[num4].Address.ToString() : string.Empty);
-					P p11 = (from p in address2.SubElements.OfType<P>()
+					secondaryIpParam.Value = ((!_config.IsRedundancy5001() || ethernet2IpAvailable) ? _config.Soft.TerminalNetworkSettings.EthernetPorts[ethernet2SettingsIndex].Address.ToString() : string.Empty);
+					P secondarySubnetParam = (from p in secondaryAddress.SubElements.OfType<P>()
 						where p.Type == "IP-SUBNET"
 						select p).FirstOrDefault();
-					if (p11 == null)
+					if (secondarySubnetParam == null)
 					{
-						p11 = new P
+						secondarySubnetParam = new P
 						{
 							Type = "IP-SUBNET"
 						};
-						address2.AddElement(p11);
+						secondaryAddress.AddElement(secondarySubnetParam);
 					}
-					p11.Value = ((!_config.IsRedundancy5001() || flag2) ? _config.Soft.TerminalNetworkSettings.EthernetPorts[num4].NetworkMask.ToString() : string.Empty);
-					P p12 = (from p in address2.SubElements.OfType<P>()
+					secondarySubnetParam.Value = ((!_config.IsRedundancy5001() || ethernet2IpAvailable) ? _config.Soft.TerminalNetworkSettings.EthernetPorts[ethernet2SettingsIndex].NetworkMask.ToString() : string.Empty);
+					P secondaryGatewayParam = (from p in secondaryAddress.SubElements.OfType<P>()
 						where p.Type == "IP-GATEWAY"
 						select p).FirstOrDefault();
-					if (p12 == null)
+					if (secondaryGatewayParam == null)
 					{
-						p12 = new P
+						secondaryGatewayParam = new P
 						{
 							Type = "IP-GATEWAY"
 						};
-						address2.AddElement(p12);
+						secondaryAddress.AddElement(secondaryGatewayParam);
 					}
-					p12.Value = ((!_config.IsRedundancy5001() || flag2) ? _config.Soft.TerminalNetworkSettings.EthernetPorts[num4].GatewayAddress.ToString() : string.Empty);
+					secondaryGatewayParam.Value = ((!_config.IsRedundancy5001() || ethernet2IpAvailable) ? _config.Soft.TerminalNetworkSettings.EthernetPorts[ethernet2SettingsIndex].GatewayAddress.ToString() : string.Empty);
 				}
 				// Only the ConnectedAPs bound above survive. Removal runs over a copied list
 				// because Remove changes SubElements during the loop.
-				foreach (ConnectedAP item5 in (from x in subNetwork.SubElements.OfType<ConnectedAP>()
-					where x != item4 && x != connectedAP
+				foreach (ConnectedAP staleConnectedAp in (from x in subNetwork.SubElements.OfType<ConnectedAP>()
+					where x != primaryConnectedAp && x != secondaryConnectedAp
 					select x).ToList())
 				{
-					item5.Remove();
+					staleConnectedAp.Remove();
 				}
 			}
 		}
