@@ -1629,8 +1629,8 @@ namespace Melrevio.ConvertToComtrade
                         if (cnt++ >= count * analogSize || !(iz * analogSize < bufferSize)) break;
                         int iy = i1 - iz * binSize;
                         int cnt2 = (header.CountDigital + iz) * analogSize;
-                        int num2 = header.IsBinary32 ? Utils.ByteArrayToInt(readBuffer, cnt2) : Utils.ByteArrayToShort(readBuffer, cnt2);
-                        cfgLayout.DigitalChannels[j].DValues.Add(System.Convert.ToBoolean((num2 & (1 << iy)) != 0 ? 1 : 0));
+                        int digitalWord = header.IsBinary32 ? Utils.ByteArrayToInt(readBuffer, cnt2) : Utils.ByteArrayToShort(readBuffer, cnt2);
+                        cfgLayout.DigitalChannels[j].DValues.Add(System.Convert.ToBoolean((digitalWord & (1 << iy)) != 0 ? 1 : 0));
                         j++;
                     }
 
@@ -1650,8 +1650,8 @@ namespace Melrevio.ConvertToComtrade
                                 int y = z0 - j1 * binSize;
                                 int cnt3 = (cnt2 + j1) * analogSize;
 
-                                int num2 = header.IsBinary32 ? Utils.ByteArrayToInt(readBuffer, cnt3) : Utils.ByteArrayToShort(readBuffer, cnt3);
-                                cfgLayout.DigitalChannels[j].DValues.Add(System.Convert.ToBoolean((num2 & (1 << y)) != 0 ? 1 : 0));
+                                int digitalWord = header.IsBinary32 ? Utils.ByteArrayToInt(readBuffer, cnt3) : Utils.ByteArrayToShort(readBuffer, cnt3);
+                                cfgLayout.DigitalChannels[j].DValues.Add(System.Convert.ToBoolean((digitalWord & (1 << y)) != 0 ? 1 : 0));
                                 j++;
                             }
                             int jj = (cnt2 + header.CountDiscHFPPWords) * analogSize;
@@ -1669,8 +1669,8 @@ namespace Melrevio.ConvertToComtrade
                                 break;
                             int y = i1 - z0 * bitsInAnalog;
                             int cnt2 = (cnt + z0) * analogSize;
-                            int num2 = header.IsBinary32 ? Utils.ByteArrayToInt(readBuffer, cnt2) : Utils.ByteArrayToShort(readBuffer, cnt2);
-                            cfgLayout.DigitalChannels[j].DValues.Add(System.Convert.ToBoolean((num2 & (1 << y)) != 0 ? 1 : 0));
+                            int digitalWord = header.IsBinary32 ? Utils.ByteArrayToInt(readBuffer, cnt2) : Utils.ByteArrayToShort(readBuffer, cnt2);
+                            cfgLayout.DigitalChannels[j].DValues.Add(System.Convert.ToBoolean((digitalWord & (1 << y)) != 0 ? 1 : 0));
                             j++;
                         }
                     }
@@ -2423,13 +2423,13 @@ namespace Melrevio.ConvertToComtrade
             List<List<int>> signalSamples = ExtractAnalogueSamples(fileName, ref channelIndexes, ref channelIsFreq, -1);
             if (signalSamples.Count > 0)
             {
-                int num = channelIndexes.IndexOf(indexOfChain);
-                if (num >= 0 && signalSamples.Count > num && channelIsFreq[num] != 0)
+                int channelIndex = channelIndexes.IndexOf(indexOfChain);
+                if (channelIndex >= 0 && signalSamples.Count > channelIndex && channelIsFreq[channelIndex] != 0)
                 {
-                    Furie furie = new Furie(channelIsFreq[num], workingFrequency);
-                    foreach (int num2 in signalSamples[num])
+                    Furie furie = new Furie(channelIsFreq[channelIndex], workingFrequency);
+                    foreach (int sample in signalSamples[channelIndex])
                     {
-                        furie.AddSample(num2);
+                        furie.AddSample(sample);
                     }
                     return furie.CalculateAmp(rcValue != null ? rcValue.RCValue : 0.00033);
                 }
@@ -2453,12 +2453,12 @@ namespace Melrevio.ConvertToComtrade
             {
                 foreach (var indexOfChain in indexesOfChains)
                 {
-                    int num = channelIndexes.IndexOf(indexOfChain);
+                    int channelIndex = channelIndexes.IndexOf(indexOfChain);
                     //Если индекс существует и не превышает необходимое значение
-                    if (num >= 0 && signalsSamples.Count > num)
+                    if (channelIndex >= 0 && signalsSamples.Count > channelIndex)
                     {
                         //Берем среднее арифметическое всех значений
-                        double qVsMaxValue = 1.0 * signalsSamples[num].Sum() / signalsSamples[num].Count;
+                        double qVsMaxValue = 1.0 * signalsSamples[channelIndex].Sum() / signalsSamples[channelIndex].Count;
                         //Вычисляем количество вольт
                         double qVsVoltage = 0.0048828125 * qVsMaxValue;
 

@@ -227,17 +227,17 @@ namespace Melrevio.CZGForms
             for (int i = 0; i < CzgConfig.UpaskInterfaceSettings.MaxPartCount * 2; i++)
             {
                 var commandSet = CommandSetParams[i % 2];
-                int num = i / 2;
-                cbEnablCmdTransmList[i].Checked = commandSet.EnableCmdTransm_Param[num].Value;
-                cbEnablCmdRecList[i].Checked = commandSet.EnableCmdRec_Param[num].Value;
-                nbTransmAddrList[i].Value = commandSet.TransmAddr_Param[num].Value;
-                nbRecAddrList[i].Value = commandSet.RecAddr_Param[num].Value;
+                int partIndex = i / 2;
+                cbEnablCmdTransmList[i].Checked = commandSet.EnableCmdTransm_Param[partIndex].Value;
+                cbEnablCmdRecList[i].Checked = commandSet.EnableCmdRec_Param[partIndex].Value;
+                nbTransmAddrList[i].Value = commandSet.TransmAddr_Param[partIndex].Value;
+                nbRecAddrList[i].Value = commandSet.RecAddr_Param[partIndex].Value;
                 // The combo box has only two entries, so any positive command count shows as index
                 // 1 and zero shows as index 0.
-                cbCmdCntList[i].SelectedIndex = commandSet.CmdCount_Param[num].Value > 0 ? 1 : 0;
-                cbCmdReservList[i].SelectedIndex = commandSet.CmdReserv_Param[num].Value;
-                nbTransmAddrReservList[i].Value = commandSet.TransAddrReserv_Param[num].Value;
-                nbRecAddrReservList[i].Value = commandSet.RecAddrReserv_Param[num].Value;
+                cbCmdCntList[i].SelectedIndex = commandSet.CmdCount_Param[partIndex].Value > 0 ? 1 : 0;
+                cbCmdReservList[i].SelectedIndex = commandSet.CmdReserv_Param[partIndex].Value;
+                nbTransmAddrReservList[i].Value = commandSet.TransAddrReserv_Param[partIndex].Value;
+                nbRecAddrReservList[i].Value = commandSet.RecAddrReserv_Param[partIndex].Value;
             }
             CommandSetParamVisible(false);
             UpdateEnableCommandSetParameters();
@@ -472,13 +472,13 @@ namespace Melrevio.CZGForms
             {
                 // The list layout is interleaved the same way as in the command sets: i % 2 picks
                 // the module and i / 2 picks the parameter.
-                int num1 = i % 2, num2 = i / 2;
-                cbControlList[i].Checked = SfpModules[num1].SfpParameterList[num2].Control;
-                cbSettingList[i].SelectedIndex = SfpModules[num1].SfpParameterList[num2].Setting;
-                nbThresHoldUpErrList[i].Value = (decimal)(SfpModules[num1].SfpParameterList[num2].ThresHoldUpErr);
-                nbThresHoldDownErrList[i].Value = (decimal)(SfpModules[num1].SfpParameterList[num2].ThresHoldDownErr);
-                nbThresHoldUpWarnList[i].Value = (decimal)(SfpModules[num1].SfpParameterList[num2].ThresHoldUpWarn);
-                nbThresHoldDownWarnList[i].Value = (decimal)(SfpModules[num1].SfpParameterList[num2].ThresHoldDownWarn);
+                int moduleIndex = i % 2, parameterIndex = i / 2;
+                cbControlList[i].Checked = SfpModules[moduleIndex].SfpParameterList[parameterIndex].Control;
+                cbSettingList[i].SelectedIndex = SfpModules[moduleIndex].SfpParameterList[parameterIndex].Setting;
+                nbThresHoldUpErrList[i].Value = (decimal)(SfpModules[moduleIndex].SfpParameterList[parameterIndex].ThresHoldUpErr);
+                nbThresHoldDownErrList[i].Value = (decimal)(SfpModules[moduleIndex].SfpParameterList[parameterIndex].ThresHoldDownErr);
+                nbThresHoldUpWarnList[i].Value = (decimal)(SfpModules[moduleIndex].SfpParameterList[parameterIndex].ThresHoldUpWarn);
+                nbThresHoldDownWarnList[i].Value = (decimal)(SfpModules[moduleIndex].SfpParameterList[parameterIndex].ThresHoldDownWarn);
             }
             InitializeSFPModuleControlEvents();
             UpdateEnableSfpModuleParameters();

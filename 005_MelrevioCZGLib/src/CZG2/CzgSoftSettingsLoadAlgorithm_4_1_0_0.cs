@@ -18,21 +18,21 @@ namespace Melrevio.CZGLib.CZG2
 			// Count of extra Ethernet ports beyond the first: each CPU port past the first, plus
 			// one if the indication block has Ethernet. Example: a CPU with 3 ports and an
 			// indication block with Ethernet gives 2 + 1 = 3 extra ports.
-			int num = 0;
+			int extraEthernetPortCount = 0;
 			if (owner.BlockList.CpuBlock != null && owner.BlockList.CpuBlock.LzgBlock.EthernetPortsCount > 1)
 			{
-				num += owner.BlockList.CpuBlock.LzgBlock.EthernetPortsCount - 1;
+				extraEthernetPortCount += owner.BlockList.CpuBlock.LzgBlock.EthernetPortsCount - 1;
 			}
 			if (owner.BlockList.IndicationBlock != null && owner.BlockList.IndicationBlock.LzgBlock.HasEthernet)
 			{
-				num++;
+				extraEthernetPortCount++;
 			}
 			this.LoadOscillographySettings(czgLoader, sectionName, "Oscill", czgComponent.OscillographySettings);
 			this.LoadTerminalTcpIpSettings(czgLoader, sectionName, "TCP_IP", czgComponent.TerminalNetworkSettings.TcpIpSettings);
 			// Extra ports are stored under keys TCP_IP1, TCP_IP2 and so on, and land at
 			// EthernetPorts[i + 1]. This assumes EthernetPorts already holds exactly one entry for
 			// the main port before the loop.
-			for (int i = 0; i < num; i++)
+			for (int i = 0; i < extraEthernetPortCount; i++)
 			{
 				czgComponent.TerminalNetworkSettings.EthernetPorts.Add(new CzgTerminalTcpIpSettings(czgComponent.TerminalNetworkSettings));
 				this.LoadTerminalTcpIpSettings(czgLoader, sectionName, "TCP_IP" + (i + 1), czgComponent.TerminalNetworkSettings.EthernetPorts[i + 1]);
@@ -63,22 +63,22 @@ namespace Melrevio.CZGLib.CZG2
 			// The running index carries from the first list into the second, so the read-address
 			// count sits right after the last write address. Example: two write addresses occupy 6
 			// and 7, and the read count is at 8.
-			int num = 5;
-			int num2 = czgLoader.ReadElementParameterAsInt(componentName, elementKey, num++, 0);
+			int paramIndex = 5;
+			int writeAddressCount = czgLoader.ReadElementParameterAsInt(componentName, elementKey, paramIndex++, 0);
 			oscillographySettings.OscillogramsWrittingDebugAddresses.Clear();
-			for (int i = 0; i < num2; i++)
+			for (int i = 0; i < writeAddressCount; i++)
 			{
 				// Convert.ToInt32 with base 16 accepts an optional "0x" prefix and throws on text
 				// that is not hex.
-				string text = czgLoader.ReadElementParameterAsString(componentName, elementKey, num++, "0x0");
-				oscillographySettings.OscillogramsWrittingDebugAddresses.Add(Convert.ToInt32(text, 16));
+				string writeAddressHex = czgLoader.ReadElementParameterAsString(componentName, elementKey, paramIndex++, "0x0");
+				oscillographySettings.OscillogramsWrittingDebugAddresses.Add(Convert.ToInt32(writeAddressHex, 16));
 			}
-			int num3 = czgLoader.ReadElementParameterAsInt(componentName, elementKey, num++, 0);
+			int readAddressCount = czgLoader.ReadElementParameterAsInt(componentName, elementKey, paramIndex++, 0);
 			oscillographySettings.OscillogramsReadingDebugAddresses.Clear();
-			for (int j = 0; j < num3; j++)
+			for (int j = 0; j < readAddressCount; j++)
 			{
-				string text = czgLoader.ReadElementParameterAsString(componentName, elementKey, num++, "0x0");
-				oscillographySettings.OscillogramsReadingDebugAddresses.Add(Convert.ToInt32(text, 16));
+				string readAddressHex = czgLoader.ReadElementParameterAsString(componentName, elementKey, paramIndex++, "0x0");
+				oscillographySettings.OscillogramsReadingDebugAddresses.Add(Convert.ToInt32(readAddressHex, 16));
 			}
 		}
 
@@ -125,8 +125,8 @@ namespace Melrevio.CZGLib.CZG2
 			// The file stores a 1-based receive-circuit number where 0 means none. After
 			// subtracting 1, a negative value gives null, and a number past the list end makes the
 			// indexer throw.
-			int num = czgLoader.ReadElementParameterAsInt(componentName, elementKey, 0, 0) - 1;
-			hardSync.SyncSignalSourceReceptCircuit = ((num < 0) ? null : hardSync.Owner.Owner.BlockList.ReceptCircuits[num]);
+			int syncSourceCircuitIndex = czgLoader.ReadElementParameterAsInt(componentName, elementKey, 0, 0) - 1;
+			hardSync.SyncSignalSourceReceptCircuit = ((syncSourceCircuitIndex < 0) ? null : hardSync.Owner.Owner.BlockList.ReceptCircuits[syncSourceCircuitIndex]);
 			hardSync.SyncSignalFixingEdge = (HardwareSyncSignalEdge)czgLoader.ReadElementParameterAsInt(componentName, elementKey, 1, 0);
 			hardSync.TimeDelay = TimeSpan.FromMilliseconds((double)czgLoader.ReadElementParameterAsInt(componentName, elementKey, 2, 0));
 			hardSync.Calibration = TimeSpan.FromMilliseconds((double)czgLoader.ReadElementParameterAsInt(componentName, elementKey, 3, 0));
@@ -174,9 +174,9 @@ namespace Melrevio.CZGLib.CZG2
 				{
 					// Only the lowest set bit of the 16-bit mask is used. Example: mask 0x0014
 					// selects output 2. A mask with set bits only above bit 15 makes First throw.
-					int index2 = Enumerable.Range(0, 16).First((int i) => (testRelayBitMask & 1 << i) != 0);
+					int testRelayOutputIndex = Enumerable.Range(0, 16).First((int i) => (testRelayBitMask & 1 << i) != 0);
 					// The cast yields null when that output is not a relay circuit.
-					czgRelayBlockCircuit = (digitalBlock.OutputBufferCircuits[index2] as CzgRelayBlockCircuit);
+					czgRelayBlockCircuit = (digitalBlock.OutputBufferCircuits[testRelayOutputIndex] as CzgRelayBlockCircuit);
 				}
 			}
 			czgSoft.TestRelay = czgRelayBlockCircuit;
@@ -199,11 +199,11 @@ namespace Melrevio.CZGLib.CZG2
 		protected virtual void LoadFlashMemorySettings(IETALReader czgLoader, string sectionName, string elementKey, CzgSoftSettings2 czgComponent)
 		{
 			// A 1-based card number, where 0 or an out-of-range value clears the selection.
-			int num = czgLoader.Section(sectionName).Element(elementKey).Parameter(0).AsInt(0) - 1;
+			int flashIndex = czgLoader.Section(sectionName).Element(elementKey).Parameter(0).AsInt(0) - 1;
 			CompactFlashList compactFlashList = czgComponent.Owner.LZGConfig.CompactFlashList;
-			if (num >= 0 && num < compactFlashList.Count)
+			if (flashIndex >= 0 && flashIndex < compactFlashList.Count)
 			{
-				czgComponent.Flash = compactFlashList[num];
+				czgComponent.Flash = compactFlashList[flashIndex];
 			}
 			else
 			{

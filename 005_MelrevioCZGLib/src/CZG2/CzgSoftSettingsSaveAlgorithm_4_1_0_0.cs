@@ -56,26 +56,26 @@ namespace Melrevio.CZGLib.CZG2
 			etalSaver.WriteElementParameter(componentName, elementKey, 4, oscillographySettings.OverwrittngOscillogramsAvailability);
 			// The same running-index layout as the loader: a count, then its addresses, then a
 			// second count.
-			int num = 5;
-			etalSaver.WriteElementParameter(componentName, elementKey, num++, oscillographySettings.OscillogramsWrittingDebugAddresses.Count);
-			foreach (int num2 in oscillographySettings.OscillogramsWrittingDebugAddresses)
+			int paramIndex = 5;
+			etalSaver.WriteElementParameter(componentName, elementKey, paramIndex++, oscillographySettings.OscillogramsWrittingDebugAddresses.Count);
+			foreach (int writeAddress in oscillographySettings.OscillogramsWrittingDebugAddresses)
 			{
 				// The format gives at least four hex digits with a "0x" prefix, for example
 				// 0x00A0. The loader's base-16 parse accepts this back.
-				string text = string.Format(CultureInfo.InvariantCulture, "0x{0:X4}", new object[]
+				string writeAddressHex = string.Format(CultureInfo.InvariantCulture, "0x{0:X4}", new object[]
 				{
-					num2
+					writeAddress
 				});
-				etalSaver.WriteElementParameter(componentName, elementKey, num++, text);
+				etalSaver.WriteElementParameter(componentName, elementKey, paramIndex++, writeAddressHex);
 			}
-			etalSaver.WriteElementParameter(componentName, elementKey, num++, oscillographySettings.OscillogramsReadingDebugAddresses.Count);
-			foreach (int num3 in oscillographySettings.OscillogramsReadingDebugAddresses)
+			etalSaver.WriteElementParameter(componentName, elementKey, paramIndex++, oscillographySettings.OscillogramsReadingDebugAddresses.Count);
+			foreach (int readAddress in oscillographySettings.OscillogramsReadingDebugAddresses)
 			{
-				string text2 = string.Format(CultureInfo.InvariantCulture, "0x{0:X4}", new object[]
+				string readAddressHex = string.Format(CultureInfo.InvariantCulture, "0x{0:X4}", new object[]
 				{
-					num3
+					readAddress
 				});
-				etalSaver.WriteElementParameter(componentName, elementKey, num++, text2);
+				etalSaver.WriteElementParameter(componentName, elementKey, paramIndex++, readAddressHex);
 			}
 		}
 
@@ -115,8 +115,8 @@ namespace Melrevio.CZGLib.CZG2
 		{
 			// Stored 1-based, with 0 for no source. IndexOf returns -1 for a circuit not in the
 			// list, which is also written as 0.
-			int num = (hardTimeSyncSettings.SyncSignalSourceReceptCircuit != null) ? hardTimeSyncSettings.Owner.Owner.BlockList.ReceptCircuits.IndexOf(hardTimeSyncSettings.SyncSignalSourceReceptCircuit) : -1;
-			etalSaver.WriteElementParameter(componentName, elementKey, 0, num + 1);
+			int syncSourceCircuitIndex = (hardTimeSyncSettings.SyncSignalSourceReceptCircuit != null) ? hardTimeSyncSettings.Owner.Owner.BlockList.ReceptCircuits.IndexOf(hardTimeSyncSettings.SyncSignalSourceReceptCircuit) : -1;
+			etalSaver.WriteElementParameter(componentName, elementKey, 0, syncSourceCircuitIndex + 1);
 			etalSaver.WriteElementParameter(componentName, elementKey, 1, (int)hardTimeSyncSettings.SyncSignalFixingEdge);
 			// The delay and calibration are truncated to whole milliseconds, since the loader
 			// reads them as integers.
@@ -150,16 +150,16 @@ namespace Melrevio.CZGLib.CZG2
 		{
 			// With no relay this writes block 0 and mask 0x0000, which the loader treats as no
 			// test relay.
-			int value = -1;
-			int value2 = 0;
+			int testRelayBlockIndex = -1;
+			int testRelayMask = 0;
 			if (czgSoft.TestRelay != null)
 			{
-				value = czgSoft.TestRelay.Owner.Index;
+				testRelayBlockIndex = czgSoft.TestRelay.Owner.Index;
 				// A single bit for the output. Example: output 2 gives 0x0004.
-				value2 = 1 << czgSoft.TestRelay.OutputIndex;
+				testRelayMask = 1 << czgSoft.TestRelay.OutputIndex;
 			}
-			etalSaver.WriteElementParameter(componentName, elementKey, 0, value + 1);
-			etalSaver.WriteElementParameter(componentName, elementKey, 1, "0x" + value2.ToString("X4"));
+			etalSaver.WriteElementParameter(componentName, elementKey, 0, testRelayBlockIndex + 1);
+			etalSaver.WriteElementParameter(componentName, elementKey, 1, "0x" + testRelayMask.ToString("X4"));
 		}
 
 		protected virtual void SaveTerminalTcpIpSettings(IETALWriter etalSaver, string componentName, string elementKey, CzgTerminalTcpIpSettings terminalTcpIpSettings)

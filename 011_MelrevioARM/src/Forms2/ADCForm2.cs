@@ -128,16 +128,16 @@ namespace Melrevio.ARM.Forms2
 		{
 			try
 			{
-				int num = 0;
-				uint num2 = Utils.ByteArrayToUInt(data, num);
-				num += 4;
+				int offset = 0;
+				uint blockAddress = Utils.ByteArrayToUInt(data, offset);
+				offset += 4;
 				// Replies for other memory blocks can reach this subscriber. Only the block
 				// registered in RunTask is decoded.
-				if (num2 != m_lzgMemoryBlockADC.Address)
+				if (blockAddress != m_lzgMemoryBlockADC.Address)
 				{
 					return;
 				}
-				int num3 = 0;
+				int gridIndex = 0;
 				List<ADCInfo> list = new List<ADCInfo>();
 				double r = czgConfig.LZGConfig.R;
 				double c = czgConfig.LZGConfig.C;
@@ -153,8 +153,8 @@ namespace Melrevio.ARM.Forms2
 				// the error.
 				for (int i = 0; i < 32 * m_Grids.Count; i++)
 				{
-					Common.Types.ADC_XY av = new Common.Types.ADC_XY((short)Utils.ByteArrayToUShort(data, num), (short)Utils.ByteArrayToUShort(data, num + 2));
-					num += 4;
+					Common.Types.ADC_XY av = new Common.Types.ADC_XY((short)Utils.ByteArrayToUShort(data, offset), (short)Utils.ByteArrayToUShort(data, offset + 2));
+					offset += 4;
 					double absolutevalue = Common.Common.GetAmplitude(av.X, av.Y);
 					double angleamplitude = Common.Common.GetAngleAmplitude(av.X, av.Y);
 					list.Add(new ADCInfo(absolutevalue * factor, angleamplitude));
@@ -162,9 +162,9 @@ namespace Melrevio.ARM.Forms2
 					// the Count check passes whenever a batch boundary is reached.
 					if ((i + 1) % 32 == 0 && list.Count >= 26)
 					{
-						m_Grids[num3].SetData(list);
+						m_Grids[gridIndex].SetData(list);
 						list.Clear();
-						num3++;
+						gridIndex++;
 					}
 				}
 				if (m_BaseChannel >= 0)
@@ -306,7 +306,7 @@ namespace Melrevio.ARM.Forms2
 			RunTask(terminal);
 			// The grid count equals the number of analog sensor blocks. A config without such
 			// blocks leaves the form empty.
-			int num = config.BlockList.Count((CzgBlock2 czgBlock) => czgBlock.BlockType == LzgBlockType2.Module_AnalogInput);
+			int analogBlockCount = config.BlockList.Count((CzgBlock2 czgBlock) => czgBlock.BlockType == LzgBlockType2.Module_AnalogInput);
 			List<CzgBlock2> list = config.BlockList.Where((CzgBlock2 czgBlock) => czgBlock.BlockType == LzgBlockType2.Module_AnalogInput).ToList();
 			// Dispose removes each control from Controls, so the loop ends once all old grids and
 			// splitters are gone.
@@ -317,19 +317,19 @@ namespace Melrevio.ARM.Forms2
 			m_Grids.Clear();
 			// Blocks are added in reverse order because each control docked Left is placed to the
 			// left of the ones added before it. Inserting at index 0 keeps m_Grids in block order.
-			for (int num2 = num - 1; num2 >= 0; num2--)
+			for (int blockIndex = analogBlockCount - 1; blockIndex >= 0; blockIndex--)
 			{
 				Splitter value = new Splitter
 				{
 					Dock = DockStyle.Left
 				};
 				Controls.Add(value);
-				string text = string.Format(CultureInfo.CurrentCulture, "{0} ({1})", list[num2].Name, list[num2].LzgName);
-				ADCUC2 aDCUC = new ADCUC2(num2, text);
+				string caption = string.Format(CultureInfo.CurrentCulture, "{0} ({1})", list[blockIndex].Name, list[blockIndex].LzgName);
+				ADCUC2 aDCUC = new ADCUC2(blockIndex, caption);
 				aDCUC.BaseAngleChangedHandler += adcuc2_BaseAngleChangedHandler;
 				// The tag holds the caption text. UpdateConfig compares it against the new config
 				// to decide whether the grids must be rebuilt.
-				aDCUC.Tag = text;
+				aDCUC.Tag = caption;
 				Controls.Add(aDCUC);
 				aDCUC.Dock = DockStyle.Left;
 				m_Grids.Insert(0, aDCUC);

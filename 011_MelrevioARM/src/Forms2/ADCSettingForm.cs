@@ -107,13 +107,13 @@ namespace Melrevio.ARM.Forms2
 				return;
 			}
 			m_ADCBlocks.Clear();
-			int num = 0;
-			int num2 = config.BlockList.GetBlocksOfType(LzgBlockType2.Module_AnalogInput).Count;
+			int addedPanelCount = 0;
+			int analogBlockCount = config.BlockList.GetBlocksOfType(LzgBlockType2.Module_AnalogInput).Count;
 			// The list is walked backwards so that Left docking and Insert(0) leave the panels in
 			// block order.
-			for (int num3 = config.BlockList.Count - 1; num3 >= 0; num3--)
+			for (int blockIndex = config.BlockList.Count - 1; blockIndex >= 0; blockIndex--)
 			{
-				CzgBlock2 czgBlock = config.BlockList[num3];
+				CzgBlock2 czgBlock = config.BlockList[blockIndex];
 				CzgSensorBlock2 czgSensorBlock = czgBlock as CzgSensorBlock2;
 				if (czgSensorBlock != null && czgSensorBlock.Outputs.Count > 0)
 				{
@@ -125,7 +125,7 @@ namespace Melrevio.ARM.Forms2
 					// Index counts down from the number of AnalogSensor blocks, because the block
 					// list is walked from the end. Only sensor blocks with outputs get a panel, so
 					// the two counts can differ and indices may not start at 0.
-					ADCSettingUC aDCSettingUC = new ADCSettingUC(num2 - num++ - 1, $"{czgSensorBlock.Name}:{czgSensorBlock.LzgName}", Term)
+					ADCSettingUC aDCSettingUC = new ADCSettingUC(analogBlockCount - addedPanelCount++ - 1, $"{czgSensorBlock.Name}:{czgSensorBlock.LzgName}", Term)
 					{
 						Dock = DockStyle.Left
 					};
@@ -141,15 +141,15 @@ namespace Melrevio.ARM.Forms2
 			{
 				return;
 			}
-			int num = 0;
+			int panelIndex = 0;
 			// Blocks are matched to panels by position. This skips sensor blocks without outputs
 			// differently from InitializeForm, so the pairing holds only when every sensor block
 			// has outputs.
 			foreach (CzgBlock2 block in config.BlockList)
 			{
-				if (block is CzgSensorBlock2 czgSensorBlock && m_ADCBlocks.Count > num)
+				if (block is CzgSensorBlock2 czgSensorBlock && m_ADCBlocks.Count > panelIndex)
 				{
-					m_ADCBlocks[num++].Block = czgSensorBlock;
+					m_ADCBlocks[panelIndex++].Block = czgSensorBlock;
 				}
 			}
 		}

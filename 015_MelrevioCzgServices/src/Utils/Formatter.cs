@@ -20,9 +20,9 @@ namespace Melrevio.CzgServices.Utils
             if (toPrintF)
             {
                 var result = res.Split('.');
-                int num1, num2;
-                if (result.Length == 2 && Int32.TryParse(result[0], out num1) && Int32.TryParse(result[1], out num2))
-                    return String.Format("%{0}.{1}f", num1 + num2 + 1, num2);
+                int integerDigits, fractionDigits;
+                if (result.Length == 2 && Int32.TryParse(result[0], out integerDigits) && Int32.TryParse(result[1], out fractionDigits))
+                    return String.Format("%{0}.{1}f", integerDigits + fractionDigits + 1, fractionDigits);
             }
             else
             {
@@ -31,9 +31,9 @@ namespace Melrevio.CzgServices.Utils
                 res = res.Replace("%", "").Replace("f", "");
 
                 var result = res.Split('.');
-                int num1, num2;
-                if (result.Length == 2 && Int32.TryParse(result[0], out num1) && Int32.TryParse(result[1], out num2))
-                    return (num1 - num2 - 1 >= 0) ? String.Format("{0}.{1}", num1 - num2 - 1, num2) : "";
+                int width, precision;
+                if (result.Length == 2 && Int32.TryParse(result[0], out width) && Int32.TryParse(result[1], out precision))
+                    return (width - precision - 1 >= 0) ? String.Format("{0}.{1}", width - precision - 1, precision) : "";
             }
 
             // Any input that is not exactly two integers separated by one dot yields an empty

@@ -14,36 +14,36 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
         {
             // Sections are numbered from 1 and read until the first missing number, so a gap in
             // the numbering silently ends the list.
-            int num = 1;
-            string str = component.ComponentName + "_";
+            int sectionNumber = 1;
+            string sectionNamePrefix = component.ComponentName + "_";
             while (true)
             {
-                string name = str + num;
+                string name = sectionNamePrefix + sectionNumber;
                 if (!czgLoader.SectionExists(name))
                 {
                     return;
                 }
-                IETALSectionReader reader2 = czgLoader.Section(name);
-                IETALElementReader reader3 = reader2.Element("Params");
-                string dataSetName = reader3.ParameterAsString(0);
-                IecDataSetType dataSetType = (IecDataSetType)reader3.ParameterAsInt(1);
+                IETALSectionReader sectionReader = czgLoader.Section(name);
+                IETALElementReader paramsReader = sectionReader.Element("Params");
+                string dataSetName = paramsReader.ParameterAsString(0);
+                IecDataSetType dataSetType = (IecDataSetType)paramsReader.ParameterAsInt(1);
                 // Parameter 3 holds the signal count; the Index and Type elements are read by
                 // position up to this count.
-                int num3 = reader3.ParameterAsInt(3);
-                IETALElementReader reader4 = reader2.Element("Index");
-                IETALElementReader reader5 = reader2.Element("Type");
-                IecDataSet item = new IecDataSet(dataSetType) {
+                int signalCount = paramsReader.ParameterAsInt(3);
+                IETALElementReader indexReader = sectionReader.Element("Index");
+                IETALElementReader typeReader = sectionReader.Element("Type");
+                IecDataSet dataSet = new IecDataSet(dataSetType) {
                     Name = dataSetName,
-                    DataSetStructureType = reader3.ParameterAsInt(2, 0)
+                    DataSetStructureType = paramsReader.ParameterAsInt(2, 0)
                 };
-                for (int i = 0; i < num3; i++)
+                for (int i = 0; i < signalCount; i++)
                 {
                     // Indices are stored 1-based; a stored 0 becomes -1 and that signal is
                     // skipped, e.g. stored 5 resolves to list position 4.
-                    int dataIndex = reader4.ParameterAsInt(i) - 1;
+                    int dataIndex = indexReader.ParameterAsInt(i) - 1;
                     if (dataIndex >= 0)
                     {
-                        IecSignalType signalType = (IecSignalType) reader5.ParameterAsInt(i);
+                        IecSignalType signalType = (IecSignalType) typeReader.ParameterAsInt(i);
                         IecSignal signal = this.CreateIecSignal(component.Owner, signalType, dataIndex);
                         // An unknown signal type is logged against the data set name and dropped,
                         // and loading carries on with the next signal.
@@ -53,14 +53,14 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
                         }
                         else
                         {
-                            signal.DataSet = item;
-                            item.Signals.Add(signal);
+                            signal.DataSet = dataSet;
+                            dataSet.Signals.Add(signal);
                         }
                     }
                 }
                 // The set is added even when some or all of its signals were dropped.
-                component.Add(item);
-                num++;
+                component.Add(dataSet);
+                sectionNumber++;
             }
         }
 

@@ -21,27 +21,27 @@ namespace Melrevio.CZGLib.CZG2.TWFL
 	{
 		protected override void LoadComponentData(IETALReader czgLoader, string componentName, CzgWaveFaultLocationParameters component)
 		{
-			string text = component.Owner.FileName ?? string.Empty;
+			string ownerFileName = component.Owner.FileName ?? string.Empty;
 			// For an archive, the parameters are loaded only if it contains a matching file and
 			// the configuration supports this feature. Otherwise the file data is left untouched.
-			if (text.ToLower(CultureInfo.CurrentCulture).EndsWith(".arh"))
+			if (ownerFileName.ToLower(CultureInfo.CurrentCulture).EndsWith(".arh"))
 			{
-				string text2 = string.Format("{0}_{1}", Path.GetFileNameWithoutExtension(component.Owner.FileName), Features.TwflXmlFile);
-				string text3 = "*" + Features.TwflXmlFile;
-				if (File.Exists(text) && ArhFile.ArhContainsFiles(text, text3) && component.Owner.VisibleOMPSupported())
+				string defaultTwflFileName = string.Format("{0}_{1}", Path.GetFileNameWithoutExtension(component.Owner.FileName), Features.TwflXmlFile);
+				string twflFileMask = "*" + Features.TwflXmlFile;
+				if (File.Exists(ownerFileName) && ArhFile.ArhContainsFiles(ownerFileName, twflFileMask) && component.Owner.VisibleOMPSupported())
 				{
-					using (ArhFile arhFile = new ArhFile(text, ArhVersion.None))
+					using (ArhFile arhFile = new ArhFile(ownerFileName, ArhVersion.None))
 					{
 						// If no entry matches, the name falls back to "<archive name>_" plus the
 						// file suffix.
-						string text4 = Path.Combine(arhFile.TempDir, arhFile.GetFiles(text3).FirstOrDefault<string>() ?? text2);
-						component.Owner.WaveFaultLocationParameters.Load(text4, arhFile.TempDir);
+						string twflFilePath = Path.Combine(arhFile.TempDir, arhFile.GetFiles(twflFileMask).FirstOrDefault<string>() ?? defaultTwflFileName);
+						component.Owner.WaveFaultLocationParameters.Load(twflFilePath, arhFile.TempDir);
 					}
 				}
 			}
 			else
 			{
-				string fileName = string.IsNullOrEmpty(text) ? component.Owner.CzgFileName : text;
+				string fileName = string.IsNullOrEmpty(ownerFileName) ? component.Owner.CzgFileName : ownerFileName;
 				string directoryName = Path.GetDirectoryName(fileName);
 				if (!string.IsNullOrEmpty(directoryName))
 				{
@@ -49,12 +49,12 @@ namespace Melrevio.CZGLib.CZG2.TWFL
 					{
 						// Searches subfolders too for this configuration's file and takes the nearest
 						// match. When there is none, the file data is left untouched.
-						string fileName2 = (from name in Directory.EnumerateFiles(directoryName, Path.GetFileNameWithoutExtension(fileName) + "_" + Features.TwflXmlFile, SearchOption.AllDirectories)
+						string nearestTwflFilePath = (from name in Directory.EnumerateFiles(directoryName, Path.GetFileNameWithoutExtension(fileName) + "_" + Features.TwflXmlFile, SearchOption.AllDirectories)
 						orderby Path.GetDirectoryName(name).Length
 						select name).FirstOrDefault<string>();
-						if (fileName2 != null)
+						if (nearestTwflFilePath != null)
 						{
-							component.Owner.WaveFaultLocationParameters.Load(fileName2, text);
+							component.Owner.WaveFaultLocationParameters.Load(nearestTwflFilePath, ownerFileName);
 						}
 					}
 					catch (Exception ex)
@@ -76,14 +76,14 @@ namespace Melrevio.CZGLib.CZG2.TWFL
 				// With travelling-wave fault location, one element holds the start-signal choice,
 				// so it is excluded from the line count. Each line then carries 4 input flags
 				// instead of 1.
-				int num = czgLoader.GetElementsCount(sectionName) - (isWaveFault ? 1 : 0);
-				int num2 = isWaveFault ? 4 : 1;
-				string text = "none";
+				int lineCount = czgLoader.GetElementsCount(sectionName) - (isWaveFault ? 1 : 0);
+				int inputFunctionCount = isWaveFault ? 4 : 1;
+				string defaultSelectItem = "none";
 				if (isWaveFault)
 				{
 					czgComponent.HFOscillography.StartSignalOscillSelect = czgLoader.ReadElementParameterAsString(sectionName, "InputSignalOsill", 0, string.Empty);
 				}
-				for (int i = 0; i < num; i++)
+				for (int i = 0; i < lineCount; i++)
 				{
 					if (czgComponent.ParametersLines.Count <= i)
 					{
@@ -91,16 +91,16 @@ namespace Melrevio.CZGLib.CZG2.TWFL
 						// file has a line to fill.
 						czgComponent.ParametersLines.Add(new ParametersLinesModel(i, czgComponent.Owner));
 					}
-					int num3 = 0;
-					while (num3 < num2)
+					int paramIndex = 0;
+					while (paramIndex < inputFunctionCount)
 					{
-						czgComponent.ParametersLines[i].InputFunction[num3].EditFromARMAndTerm = czgLoader.ReadElementParameterAsBool(sectionName, string.Format("{0} {1}", Resources.Line, i + 1), num3, false);
-						num3++;
+						czgComponent.ParametersLines[i].InputFunction[paramIndex].EditFromARMAndTerm = czgLoader.ReadElementParameterAsBool(sectionName, string.Format("{0} {1}", Resources.Line, i + 1), paramIndex, false);
+						paramIndex++;
 					}
 					// The two selections follow the input flags. For example, with 4 flags they
 					// are at parameters 4 and 5.
-					czgComponent.ParametersLines[i].StartVFLSelectItem = czgLoader.ReadElementParameterAsString(sectionName, string.Format("{0} {1}", Resources.Line, i + 1), num3++, text);
-					czgComponent.ParametersLines[i].SignalRPVSelectItem = czgLoader.ReadElementParameterAsString(sectionName, string.Format("{0} {1}", Resources.Line, i + 1), num3, text);
+					czgComponent.ParametersLines[i].StartVFLSelectItem = czgLoader.ReadElementParameterAsString(sectionName, string.Format("{0} {1}", Resources.Line, i + 1), paramIndex++, defaultSelectItem);
+					czgComponent.ParametersLines[i].SignalRPVSelectItem = czgLoader.ReadElementParameterAsString(sectionName, string.Format("{0} {1}", Resources.Line, i + 1), paramIndex, defaultSelectItem);
 				}
 			}
 		}

@@ -145,20 +145,20 @@ namespace Melrevio.CZGWpfPresentation.ViewModels.MatrixInGoose
             // follows it, the last column that has a circuit is used.
             if (col != null && col.IsAssignedInGoose)
             {
-                bool flag = false;
-                bool flag1 = false;
+                bool isCurrentPassed = false;
+                bool isFreeCircuitFound = false;
                 foreach (var column in Columns)
                 {
-                    if (flag && column.Circuit != null && !column.IsAssignedInGoose)
+                    if (isCurrentPassed && column.Circuit != null && !column.IsAssignedInGoose)
                     {
                         FirstAssignedDigitalBlockCircuitUser = column.Circuit;
-                        flag1 = true;
+                        isFreeCircuitFound = true;
                         break;
                     }
-                    if (column.Circuit == oldValue) flag = true;
+                    if (column.Circuit == oldValue) isCurrentPassed = true;
                 }
 
-                if (!flag1)
+                if (!isFreeCircuitFound)
                 {
                     var column =  Columns.LastOrDefault(c => c.Circuit != null);
                     if (column != null) FirstAssignedDigitalBlockCircuitUser = column.Circuit;

@@ -204,11 +204,11 @@ namespace Arm4.View.DigitalInterfaceUnit
               MatrixCellRows = Rows.Where(x => x.Group > 1).ToList()
             });
           ReadOnlyCells = new ObservableCollection<MatrixLineInterfaceCellViewModel>();
-          for (int index1 = 0; index1 < Rows.Count; ++index1)
+          for (int rowIndex = 0; rowIndex < Rows.Count; ++rowIndex)
           {
-            for (int index2 = 0; index2 < Columns.Count; ++index2)
-              if (GetMatrixCellReadOnly(index1, index2) && index1 < rowscreenCount && index2 < columnsScreenCount)
-                ReadOnlyCells.Add(new MatrixLineInterfaceCellViewModel(index1, index2, Columns[index2].Group, ""));
+            for (int columnIndex = 0; columnIndex < Columns.Count; ++columnIndex)
+              if (GetMatrixCellReadOnly(rowIndex, columnIndex) && rowIndex < rowscreenCount && columnIndex < columnsScreenCount)
+                ReadOnlyCells.Add(new MatrixLineInterfaceCellViewModel(rowIndex, columnIndex, Columns[columnIndex].Group, ""));
           }
 
           OnPropertyChanged("ColumnGroups");
@@ -244,15 +244,15 @@ namespace Arm4.View.DigitalInterfaceUnit
           .ToList());
       // Scrolling down exposes rows at the bottom edge of the window and scrolling up exposes rows
       // at the top; the range end is clamped to the row count.
-      int num1 = startY + (delta > 0 ? rowscreenCount : delta);
-      int num2 = Math.Min(num1 + Math.Abs(delta), Rows.Count);
-      int num3 = Math.Min(startX + columnsScreenCount, Columns.Count);
-      for (int index1 = num1; index1 < num2; ++index1)
+      int firstRow = startY + (delta > 0 ? rowscreenCount : delta);
+      int endRow = Math.Min(firstRow + Math.Abs(delta), Rows.Count);
+      int endColumn = Math.Min(startX + columnsScreenCount, Columns.Count);
+      for (int row = firstRow; row < endRow; ++row)
       {
-        for (int index2 = startX; index2 < num3; ++index2)
+        for (int column = startX; column < endColumn; ++column)
         {
-          if (GetMatrixCellReadOnly(index1, index2))
-            ReadOnlyCells.Add(new MatrixLineInterfaceCellViewModel(index1, index2, Columns[index2].Group, ""));
+          if (GetMatrixCellReadOnly(row, column))
+            ReadOnlyCells.Add(new MatrixLineInterfaceCellViewModel(row, column, Columns[column].Group, ""));
         }
       }
     }
@@ -266,15 +266,15 @@ namespace Arm4.View.DigitalInterfaceUnit
         : ReadOnlyCells
           .Where(x => x.Column < startX || !(x.Column < startX + columnsScreenCount + delta))
           .ToList());
-      int num1 = Math.Min(startY + rowscreenCount, Rows.Count);
-      int num2 = startX + (delta > 0 ? columnsScreenCount : delta);
-      int num3 = Math.Min(num2 + Math.Abs(delta), Columns.Count);
-      for (int index1 = startY; index1 < num1; ++index1)
+      int endRow = Math.Min(startY + rowscreenCount, Rows.Count);
+      int firstColumn = startX + (delta > 0 ? columnsScreenCount : delta);
+      int endColumn = Math.Min(firstColumn + Math.Abs(delta), Columns.Count);
+      for (int row = startY; row < endRow; ++row)
       {
-        for (int index2 = num2; index2 < num3; ++index2)
+        for (int column = firstColumn; column < endColumn; ++column)
         {
-          if (GetMatrixCellReadOnly(index1, index2))
-            ReadOnlyCells.Add(new MatrixLineInterfaceCellViewModel(index1, index2, Columns[index2].Group, ""));
+          if (GetMatrixCellReadOnly(row, column))
+            ReadOnlyCells.Add(new MatrixLineInterfaceCellViewModel(row, column, Columns[column].Group, ""));
         }
       }
     }
@@ -331,8 +331,8 @@ namespace Arm4.View.DigitalInterfaceUnit
       double left = groupBoxSize.Width + Math.Abs(GroupBoxMargin.Left);
       // When the group box would reach past the last column, it is moved left to open on the other
       // side of the cursor.
-      double num = left / 20.0 > Columns.Count - col ? 20.0 - left : 0.0;
-      GroupBoxMargin = new Thickness(num, 20.0, 0.0, 0.0);
+      double groupBoxLeft = left / 20.0 > Columns.Count - col ? 20.0 - left : 0.0;
+      GroupBoxMargin = new Thickness(groupBoxLeft, 20.0, 0.0, 0.0);
       OnPropertyChanged("GroupBoxMargin");
       for (int index = 0; index < CellGroups.Count; ++index)
         CellGroups[index].Value = Rows[row].Values[col][index];
@@ -343,22 +343,22 @@ namespace Arm4.View.DigitalInterfaceUnit
 
     public string GenerateChangeReport()
     {
-      string empty = string.Empty;
+      string report = string.Empty;
       if (ChangedCells.Any())
       {
-        empty += string.Format("\t{0}{1}", Resources.OutputsMatrix, Environment.NewLine);
+        report += string.Format("\t{0}{1}", Resources.OutputsMatrix, Environment.NewLine);
         foreach (var changedCell in ChangedCells)
         {
           MatrixLineInterfaceRowViewModel row = Rows[changedCell.Row];
           MatrixLineInterfaceColumnViewModel column = Columns[changedCell.Column];
-          bool flag = row[changedCell.Column];
+          bool isLinked = row[changedCell.Column];
           // Each line shows the old and new link state; the old state is always the negation of
           // the new one, because a cell is listed only when it differs from its loaded value.
-          empty += string.Format("\t\t[{0}. {1}]-[{2} {3}] {4} -> {5}{6}", row.Index, row.Name, column.Group, column.Name,
-            !flag, flag, Environment.NewLine);
+          report += string.Format("\t\t[{0}. {1}]-[{2} {3}] {4} -> {5}{6}", row.Index, row.Name, column.Group, column.Name,
+            !isLinked, isLinked, Environment.NewLine);
         }
       }
-      return empty;
+      return report;
     }
 
     public bool GetMatrixCellReadOnly(int receiverIndex, int transmitterIndex)
