@@ -415,7 +415,7 @@ namespace Melrevio.ARM {
                             var dirProd = Directory.CreateDirectory(fullDirProd).GetFiles();
 
                             if (glepv == 0) {
-                                Directory.CreateDirectory(Path.Combine(((Terminal)terminal).FullConfigDir, terminal.ConfigurationName));
+                                Directory.CreateDirectory(Path.Combine(terminal.FullConfigDir, terminal.ConfigurationName));
                                 var generator1 = new IntermidateUstavkaExportReportGenerator((Terminal)terminal, true);
                                 generator1.GenerateReport(Path.Combine(
                                     ((Terminal)terminal).FullConfigDir, terminal.ConfigurationName,

@@ -227,9 +227,9 @@ namespace Melrevio.CZGForms
 				// Only these function kinds get derived values: NormalComponent only when the
 				// vector is dimensionless, DifferenceModulo and SumVectors always. Any other
 				// function keeps the nominal and transformation typed by the user.
-				return ((indexOfFunction == (int)LZGVectorFunction.DivFunctionIndex && calcVector.MeasurandType == VectorMeasurandType.DimensionlessQuantity)
-					     || indexOfFunction == (int)LZGVectorFunction.SubFunctionIndex
-					     || indexOfFunction == (int)LZGVectorFunction.AddFunctionIndex);
+				return ((indexOfFunction == LZGVectorFunction.DivFunctionIndex && calcVector.MeasurandType == VectorMeasurandType.DimensionlessQuantity)
+					     || indexOfFunction == LZGVectorFunction.SubFunctionIndex
+					     || indexOfFunction == LZGVectorFunction.AddFunctionIndex);
 			}
 			return false;
 		}
@@ -238,8 +238,8 @@ namespace Melrevio.CZGForms
 		{
 			double nominal = calcVector.Nominal;
 			int indexOfFunction = calcVector.Function.LZGFunction.Index;
-			if (indexOfFunction == (int)LZGVectorFunction.SubFunctionIndex
-				|| indexOfFunction == (int)LZGVectorFunction.AddFunctionIndex)
+			if (indexOfFunction == LZGVectorFunction.SubFunctionIndex
+				|| indexOfFunction == LZGVectorFunction.AddFunctionIndex)
 			{
 				var sourceVector = (CZGVector)calcVector.Function.Operands[0].Value;
 				// The first operand's nominal is divided by the square root of 3, so a source
@@ -247,7 +247,7 @@ namespace Melrevio.CZGForms
 				// back to 1.
 				nominal = sourceVector != null ? sourceVector.Nominal / Math.Pow(3, 0.5) : 1;
 			}
-			else if (indexOfFunction == (int)LZGVectorFunction.DivFunctionIndex)
+			else if (indexOfFunction == LZGVectorFunction.DivFunctionIndex)
 			{
 				if (calcVector.MeasurandType == VectorMeasurandType.DimensionlessQuantity)
 				{
@@ -270,15 +270,15 @@ namespace Melrevio.CZGForms
 		{
 			var transformation = calcVector.Transformation;
 			int indexOfFunction = calcVector.Function.LZGFunction.Index;
-			if (indexOfFunction == (int)LZGVectorFunction.SubFunctionIndex
-				|| indexOfFunction == (int)LZGVectorFunction.AddFunctionIndex)
+			if (indexOfFunction == LZGVectorFunction.SubFunctionIndex
+				|| indexOfFunction == LZGVectorFunction.AddFunctionIndex)
 			{
 				var sourceVector = (CZGVector)calcVector.Function.Operands[0].Value;
 				// Here the transformation is copied from the first operand as it is, with no
 				// square-root-of-3 scaling. A missing source vector falls back to 1.
 				transformation = sourceVector != null ? sourceVector.Transformation : 1;
 			}
-			else if (indexOfFunction == (int)LZGVectorFunction.DivFunctionIndex)
+			else if (indexOfFunction == LZGVectorFunction.DivFunctionIndex)
 			{
 				if (calcVector.MeasurandType == VectorMeasurandType.DimensionlessQuantity)
 				{

@@ -286,7 +286,7 @@ namespace Melrevio.CZGForms
                 // computes from a removed block or an incoming GOOSE entry uses one as Block1.
                 if (delBlocks.Any(bl => bl is CzgVirtualAnalogInputBlock))
                 {
-                    test = CZGConfig.ChainList.Where(chain => chain is CzgTelemetryChain).Cast<CzgTelemetryChain>().FirstOrDefault(x => delBlocks.Any(z => (object)z == x.VAnalogInput?.Block)) != null;
+                    test = CZGConfig.ChainList.Where(chain => chain is CzgTelemetryChain).Cast<CzgTelemetryChain>().FirstOrDefault(x => delBlocks.Any(z => z == x.VAnalogInput?.Block)) != null;
 
                     foreach (var pack in CZGConfig.Iec61850Settings.InGooseSettings.PacketSettings)
                     {

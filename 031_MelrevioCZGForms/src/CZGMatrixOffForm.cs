@@ -40,7 +40,7 @@ namespace Melrevio.CZGForms
         /// concrete type.
         /// </summary>
         private CZGMatrix _matrix { get { return ((CZGConfig)CZGConfig).Matrix;}}
-        public new CzgConfigBase CZGConfig { get { return (CzgConfigBase)base.CZGConfig; } }
+        public new CzgConfigBase CZGConfig { get { return base.CZGConfig; } }
 
         /// <summary>
         /// Inputs shown as data rows, in display order. Grid row RowIndex_Data + i shows element i,

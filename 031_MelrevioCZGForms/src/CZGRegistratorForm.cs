@@ -147,7 +147,7 @@ namespace Melrevio.CZGForms
 			base.OnInitalizing();
 
 			_interfaceList = CZGConfig.GetComponent<CZGInterfaceList>();
-			InitializeEnabledRegistratorGroups((CzgConfigBase)CZGConfig);
+			InitializeEnabledRegistratorGroups(CZGConfig);
 
 			if (_interfaceList != null)
 				dtGrdVwRegistratorGroupEvents.ColumnCount =
@@ -1330,7 +1330,7 @@ namespace Melrevio.CZGForms
 				return;
 
 			// Bulk set and clear are available only when the configuration contains a CPU block.
-			menu.Enabled = ((CzgConfigBase)CZGConfig).ContainCpuBlock();
+			menu.Enabled = CZGConfig.ContainCpuBlock();
 		}
 
 		protected override void Dispose(bool disposing)

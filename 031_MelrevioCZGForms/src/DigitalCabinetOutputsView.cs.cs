@@ -56,7 +56,7 @@ namespace Melrevio.CZGForms
         {
             get
             {
-                return (CzgConfigBase)base.CZGConfig;
+                return base.CZGConfig;
             }
         }
         #endregion

@@ -542,7 +542,7 @@ namespace Melrevio.CZGForms
             // one-based (Index 0 shows as 1).
             inputs.ForEach(inp =>
             {
-                var portFTP = inSignalsBuffer.Outputs.FirstOrDefault(x => (object)x.CzgTag == inp);
+                var portFTP = inSignalsBuffer.Outputs.FirstOrDefault(x => x.CzgTag == inp);
                 if (portFTP != null)
                 {
                     portFTP.CzgTag = inp;
@@ -724,7 +724,7 @@ namespace Melrevio.CZGForms
             // port keep their address.
             inputs.ForEach(inp =>
             {
-                var port = inputBuffer.Outputs.FirstOrDefault(x => (object)x.CzgTag == inp);
+                var port = inputBuffer.Outputs.FirstOrDefault(x => x.CzgTag == inp);
                 if (port != null)
                     inp.Address = port.Label;
             });

@@ -22,7 +22,7 @@ namespace Melrevio.CZGForms
 {
     public partial class SwitchResourceForm : CzgDocumentViewBase
     {
-        public new CzgConfigBase CZGConfig { get { return (CzgConfigBase)base.CZGConfig; } }
+        public new CzgConfigBase CZGConfig { get { return base.CZGConfig; } }
 
         /// <summary>
         /// Indices into imageList1, whose keys are set in this same order: 1 Empty, 2 phase, 3

@@ -287,12 +287,12 @@ namespace Melrevio.CZGForms
         }
         private void actAdd_Execute(object sender, EventArgs e)
         {
-            if ((CzgDocument as CzgDocumentBase)?.HostApplication == null) return;
+            if (CzgDocument?.HostApplication == null) return;
             // The dialog result is handled on a task thread that is given the view's UI culture.
             // The circuits are then added back on the control's thread through
             // InvokeControlAction.
             var ownerThreadCulture = Thread.CurrentThread.CurrentUICulture; //культура контрола
-            using (var dlg = new Views.SignalSourceDialog(CZGConfig, true) { Logger = Logger, HostApplication = ((CzgDocumentBase)CzgDocument).HostApplication })
+            using (var dlg = new Views.SignalSourceDialog(CZGConfig, true) { Logger = Logger, HostApplication = CzgDocument.HostApplication })
             {
                 dlg.InitializeForm();
                 dlg.UpdateView();

@@ -157,7 +157,7 @@ namespace Microsoft.Office.Interop.Excel
             this.xl = xl;
         }
 
-        public int FirstPageNumber { get { return (int)(xl.PageSetup.FirstPageNumber ?? 1); } set { xl.PageSetup.FirstPageNumber = value; } }
+        public int FirstPageNumber { get { return xl.PageSetup.FirstPageNumber ?? 1; } set { xl.PageSetup.FirstPageNumber = value; } }
         public string RightFooter { get { return Text(xl.PageSetup.Footer.Right); } set { Set(xl.PageSetup.Footer.Right, value); } }
         public string RightHeader { get { return Text(xl.PageSetup.Header.Right); } set { Set(xl.PageSetup.Header.Right, value); } }
 

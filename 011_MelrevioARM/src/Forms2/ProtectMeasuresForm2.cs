@@ -1792,7 +1792,7 @@ namespace Melrevio.ARM.Forms2
                 var vect = (ProtectVectorInfo)item.Tag;
                 if (vect.VectorIndex < 0 || vect.VectorIndex >= protectMeasures.Count)
                     continue;
-                var data = protectMeasures[(int)vect.VectorIndex];
+                var data = protectMeasures[vect.VectorIndex];
                 float coeff = IsPrimaryDisplayMode ? vect.VectorTransformation : 1;
                 item.SubItems[MeasureAbsValueIndex].Text = "  " + string.Format("{0:F" + Settings.Default.Digits + "}", data.Value * coeff);
                 item.SubItems[MeasureRelValueIndex].Text = "  " + string.Format("{0:F" + Settings.Default.Digits + "}", data.Value / vect.VectorNominal);

@@ -53,7 +53,7 @@ namespace Melrevio.ARMForms.Switch
                 {
                     Controls.Add(new Splitter { Dock = DockStyle.Top });
                     var deviceSwitch = m_Terminal.SwitchManager.DeviceSwitches[i];
-                    var grid = new SwitchMonReportControl(((global::Melrevio.Switch.DeviceSwitch)deviceSwitch).CZGSwitch.Name, deviceSwitch);
+                    var grid = new SwitchMonReportControl(deviceSwitch.CZGSwitch.Name, deviceSwitch);
                     grid.Height = grid.PreferredSize.Height;
                     grid.Dock = DockStyle.Top;
                     Controls.Add(grid);

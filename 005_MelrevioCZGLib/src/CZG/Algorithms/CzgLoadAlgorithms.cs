@@ -295,7 +295,7 @@ namespace Melrevio.CZGLib.CZG.Algorithms
                         if (sourceObjIndex >= 0 && gooseIndex >= 0)
                         {
                             var gServer = czgConfig.CzgIec104ClientSettings[sourceObjIndex];
-                            receivingElement.SourceReceivingSignal = (ProtocolIec104SignalServer)gServer.SignalsItems[gooseIndex];
+                            receivingElement.SourceReceivingSignal = gServer.SignalsItems[gooseIndex];
                         }
                         break;
                     case TelealarmType.none:

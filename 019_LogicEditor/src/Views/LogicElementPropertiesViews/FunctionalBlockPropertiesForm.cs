@@ -64,7 +64,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
             #region Показ входов
             // Rows are numbered from 1 for display, while saving uses the zero-based row.Index.
             var index = 1;
-            foreach (var input in logic.Inputs.Select(blockInput => blockInput as BlockConnector))
+            foreach (var input in logic.Inputs)
             {
                 dataGridViewInputs.Rows.Add(index++, input.InOutName, input.Label);
             }
@@ -72,7 +72,7 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
 
             #region Показ выходов
             index = 1;
-            foreach (var output in logic.Outputs.Select(blockOutput => blockOutput as BlockConnector))
+            foreach (var output in logic.Outputs)
             {
                 dataGridViewOutputs.Rows.Add(index++, output.InOutName, output.Label);
             }

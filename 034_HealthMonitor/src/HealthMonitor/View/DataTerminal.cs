@@ -272,7 +272,7 @@ namespace HealthMonitor.View
                 if (!LoadDescription(connection, out exc))
                 {
                     // сообщить, что подключиться не удалось
-                    Logging.InfoVisible(string.Format(Resources.ErrorConnectingTo01, connection != null ? (object) connection.Client.Address : Address, exc.Message));
+                    Logging.InfoVisible(string.Format(Resources.ErrorConnectingTo01, connection != null ? connection.Client.Address : Address, exc.Message));
                     State.ChangeState(ConnectedTerminalState.ErrorLoad);
                     return;
                 }
