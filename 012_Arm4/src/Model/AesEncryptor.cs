@@ -8,8 +8,8 @@ namespace Arm4.Model
     /// <summary>
     /// AES encryption of single text lines (program log lines, the stored mail password): each result
     /// is one Base64 line holding the random IV and the cipher text, so DecryptData reads it back line
-    /// by line. The key belongs to this build (the original one is not in the tree), so files
-    /// encrypted elsewhere do not decrypt with it.
+    /// by line. The key is derived here from fixed strings, so lines encrypted with another key
+    /// do not decrypt with it.
     /// </summary>
     internal static class AesEncryptor
     {
