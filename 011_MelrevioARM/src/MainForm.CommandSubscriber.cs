@@ -129,7 +129,7 @@ namespace Melrevio.ARM
                         {
                             try
                             {
-                                var binFormatter = new BinaryFormatter();
+                                var binFormatter = new BinaryFormatter { Binder = new FormAllowsBinder() };
                                 FormAllowsModes = (FormAllows)binFormatter.Deserialize(bufferMemory);
 
                                 if (FormAllowsModes != null)
@@ -259,6 +259,37 @@ namespace Melrevio.ARM
                                var window = new CZGWpfPresentation.Views.SendBugWindow(GetCurrentTeminalConfigPath());
                                window.ShowDialog();
                            }));
+            }
+        }
+
+        /// <summary>
+        /// Lets the user's rights from the Gate bind only to the types of FormAllows and the mscorlib
+        /// generic collections of them (its Dictionary and the List of the group's rights).
+        /// </summary>
+        private sealed class FormAllowsBinder : SerializationBinder
+        {
+            private static readonly Type[] AllowedTypes =
+            {
+                typeof(FormAllows), typeof(MenuRecord), typeof(UserRecord), typeof(UserGroupRecord),
+                typeof(AccessRightsRecord), typeof(Belonging), typeof(FormMode), typeof(TerminalForm)
+            };
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                var type = Type.GetType(typeName + ", " + assemblyName, false);
+                if (type == null || !IsAllowed(type))
+                    throw new SerializationException("Type is not allowed: " + typeName);
+                return type;
+            }
+
+            private static bool IsAllowed(Type type)
+            {
+                while (type.HasElementType)
+                    type = type.GetElementType();
+                if (!type.IsGenericType)
+                    return AllowedTypes.Contains(type);
+                return type.Assembly == typeof(object).Assembly && type.Namespace == "System.Collections.Generic" &&
+                       type.GetGenericArguments().All(IsAllowed);
             }
         }
     }

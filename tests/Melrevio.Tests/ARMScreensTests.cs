@@ -67,5 +67,50 @@ namespace Melrevio.Tests
         {
             return owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
+
+        /// <summary>
+        /// Workstation login: MainForm.HandleResponse reads the user's rights from the Gate's
+        /// AuthorizationAllowed answer (FormAllows, BinaryFormatter); an answer of another type is
+        /// refused before anything of it is built.
+        /// </summary>
+        [Fact]
+        public void LoginAnswerReadsOnlyTheUsersRights()
+        {
+            NLog.LogManager.Configuration = new NLog.Config.LoggingConfiguration();
+            using (var main = new MainForm())
+            {
+                var connection = new Melrevio.ARMLib.TCPConnection(new byte[] { 127, 0, 0, 1 }, 7500) { tcpClient = null }; // sends are dropped
+                var allows = new FormAllows
+                {
+                    UserAdminMode = FormMode.All,
+                    MenuList = new[] { new MenuRecord(1, "Main", "<menu/>", "", "", "", "") },
+                    FormModes = new System.Collections.Generic.Dictionary<TerminalForm, FormMode> { { TerminalForm.ProtectUst, FormMode.All } },
+                    UserRec = new UserRecord(5, "admin", "p", BDIDs.AdminGroupId),
+                    UserGroup = new UserGroupRecord { Id = BDIDs.AdminGroupId, Name = "Admins", Accesses = { new AccessRightsRecord(1, 105, BDIDs.AdminGroupId, true) } },
+                    UserBelonging = Belonging.OwnAndOther
+                };
+
+                main.HandleResponse(connection, null, Answer(allows));
+                var read = (FormAllows)Field(main, "FormAllowsModes");
+                Assert.Equal("admin", read.UserRec.Name);
+                Assert.Equal(FormMode.All, read.FormModes[TerminalForm.ProtectUst]);
+                Assert.Equal(105, System.Linq.Enumerable.Single(read.UserGroup.Accesses).RightID);
+                Assert.Equal(Belonging.OwnAndOther, read.UserBelonging);
+
+                var tag = System.Guid.NewGuid().ToString();
+                main.HandleResponse(connection, null, Answer(new ArmLibTests.DeserializationProbe { Tag = tag }));
+                Assert.DoesNotContain(tag, ArmLibTests.DeserializationProbe.Built);
+            }
+        }
+
+        private static Melrevio.ARMLib.GetModBusPacket Answer(object payload)
+        {
+            // an 8-byte head makes a valid packet; message and data are then set as the Gate answers
+            return new Melrevio.ARMLib.GetModBusPacket(new System.Collections.Generic.List<byte> { 4, 0, 0, 0, 0, 0, 0, 0 })
+            {
+                Message = Messages.AuthorizationAllowed,
+                Data = new System.Collections.Generic.List<byte>(ArmLibTests.Image(payload))
+            };
+        }
     }
 }

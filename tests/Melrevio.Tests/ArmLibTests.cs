@@ -388,5 +388,77 @@ namespace Melrevio.Tests
                 listener.Stop();
             }
         }
+
+        /// <summary>A plain serializable type outside every allow list; records its Tag each time deserialization builds it.</summary>
+        [Serializable]
+        public class DeserializationProbe
+        {
+            public static readonly System.Collections.Concurrent.ConcurrentBag<string> Built = new System.Collections.Concurrent.ConcurrentBag<string>();
+            public string Tag;
+
+            [System.Runtime.Serialization.OnDeserialized]
+            private void OnDeserialized(System.Runtime.Serialization.StreamingContext context)
+            {
+                Built.Add(Tag);
+            }
+        }
+
+        internal static byte[] Image(object graph)
+        {
+            var stream = new MemoryStream();
+            new BinaryFormatter().Serialize(stream, graph);
+            return stream.ToArray();
+        }
+
+        /// <summary>
+        /// The terminal list from the Gate (a count, then for each terminal a 64-bit length and the
+        /// BinaryFormatter image of its TermInfo) is read by CommandParser; an image of another type is
+        /// refused before anything of it is built.
+        /// </summary>
+        [Fact]
+        public void TerminalListReadsOnlyTermInfoImages()
+        {
+            var tag = Guid.NewGuid().ToString();
+            var data = new List<byte>(BitConverter.GetBytes(2));
+            foreach (var image in new[] { Image(new TermInfo { TERM_ID_ = 3, CZG_NAME_ = "0001.dcf", FUNC_CODE_ = 1 }), Image(new DeserializationProbe { Tag = tag }) })
+            {
+                data.AddRange(BitConverter.GetBytes((long)image.Length));
+                data.AddRange(image);
+            }
+            var parse = typeof(IedDataReader).Assembly.GetType("Melrevio.ARMLib.CommandParser").GetMethod("ServTerminalInfo");
+
+            var terminals = (TermInfo[])parse.Invoke(null, new object[] { data.ToArray(), Melrevio.ARMLib.Terminals.TerminalE3.TerminalHostApp.ARM });
+
+            Assert.Equal("0001.dcf", terminals.Single().CZG_NAME_);
+            Assert.Equal((ushort)3, terminals.Single().TERM_ID_);
+            Assert.DoesNotContain(tag, DeserializationProbe.Built);
+        }
+
+        private class IedSink : IedSubscriber
+        {
+            public readonly List<IedData> Received = new List<IedData>();
+            public void Handle(IedData iedData, int clientid) { Received.Add(iedData); }
+        }
+
+        /// <summary>
+        /// The IED data the Gate answers with (IedData, BinaryFormatter) reaches the reader's subscriber;
+        /// data of another type is refused before anything of it is built and nothing is handed on.
+        /// </summary>
+        [Fact]
+        public void IedReaderReadsOnlyIedData()
+        {
+            var sink = new IedSink();
+            var reader = new IedDataReader(null);
+            reader.Add("SAMPLER/LLN0", sink, 1);
+            var iedData = new IedData { DeviceName = "SAMPLER", DataItems = { new IedDataItem { Name = "LLN0", Nodes = { new IedDataItem { Name = "Mod", Value = "on" } } } } };
+
+            reader.Handle(new List<byte>(Image(iedData)), 1);
+            Assert.Equal("on", sink.Received.Single().DataItems.Single().Nodes.Single().Value);
+
+            var tag = Guid.NewGuid().ToString();
+            reader.Handle(new List<byte>(Image(new DeserializationProbe { Tag = tag })), 1);
+            Assert.Single(sink.Received);
+            Assert.DoesNotContain(tag, DeserializationProbe.Built);
+        }
     }
 }

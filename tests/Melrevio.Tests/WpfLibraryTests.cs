@@ -1,10 +1,14 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using Melrevio.ARMLib.MemoryMap;
 using Melrevio.ARMLib.Terminals.TerminalE3;
 using Melrevio.CZGLib.CZG;
+using Syrotec.WpfLibrary.EventService;
 using Syrotec.WpfLibrary.ViewModels;
 using Xunit;
 
@@ -42,6 +46,45 @@ namespace Melrevio.Tests
             Assert.Equal(0.575, row.Relative, 3);
             Assert.Equal(30, row.Angle, 3);
             Assert.Equal(50, row.Frequency, 3);
+        }
+
+        /// <summary>
+        /// A timeline file as a tab saves it (EventContainer, BinaryFormatter) opens as a tab with its
+        /// events; a file holding another type is refused with a SerializationException.
+        /// </summary>
+        [Fact]
+        public void TimelineFileOpensOnlyAnEventContainer()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "timeline-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                var day = new DateTime(2015, 2, 9);
+                var file = Path.Combine(dir, "events.regx");
+                using (var fs = File.Create(file))
+                    new BinaryFormatter().Serialize(fs, new EventContainer
+                    {
+                        EventDevices = new[] { new Device { Id = 1, Name = "BE2704 021" } },
+                        EventCategories = new[] { new Category { Id = 2, Name = "D" } },
+                        Events = new[] { new Event { DeviceId = 1, SignalId = 73, CatId = 2, Name = "Alarm reset", Value = true, Time = day.AddHours(11) } },
+                        EventDates = new[] { day },
+                        StartDate = day,
+                        EndDate = day.AddDays(1).AddTicks(-1)
+                    });
+
+                var tab = new TimelineTabViewModel(null, file);
+                Assert.Equal("Alarm reset", tab.Events.Single().Name);
+                Assert.Equal(new[] { day }, tab.EventDates);
+
+                var other = Path.Combine(dir, "other.regx");
+                using (var fs = File.Create(other))
+                    new BinaryFormatter().Serialize(fs, new ArrayList { new DirectoryInfo(dir) });
+                Assert.Throws<SerializationException>(() => new TimelineTabViewModel(null, other));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
         }
     }
 }

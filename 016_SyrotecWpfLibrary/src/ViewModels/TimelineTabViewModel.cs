@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Configuration;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.ServiceModel.Configuration;
 using System.Windows;
@@ -329,7 +330,7 @@ namespace Syrotec.WpfLibrary.ViewModels
 
       using(var fs = new FileStream(_filePath, FileMode.Open, FileAccess.Read))
       {
-        var bf = new BinaryFormatter();
+        var bf = new BinaryFormatter { Binder = new EventContainerBinder() };
         var container = (EventContainer)bf.Deserialize(fs);
         EventDates = container.EventDates;
         _events = container.Events;
@@ -602,6 +603,25 @@ namespace Syrotec.WpfLibrary.ViewModels
         var container = GetEventContainer();
         var bf = new BinaryFormatter();
         bf.Serialize(fs, container);
+      }
+    }
+
+    /// <summary>
+    /// Lets a timeline file bind only to the types SaveToFile writes: EventContainer and its arrays of
+    /// devices, categories and events (its dates are DateTime).
+    /// </summary>
+    private sealed class EventContainerBinder : SerializationBinder
+    {
+      public override Type BindToType(string assemblyName, string typeName)
+      {
+        var type = Type.GetType(typeName + ", " + assemblyName, false);
+        var elementType = type;
+        while (elementType != null && elementType.HasElementType)
+          elementType = elementType.GetElementType();
+        if (elementType != typeof(EventContainer) && elementType != typeof(Device) &&
+            elementType != typeof(Category) && elementType != typeof(Event))
+          throw new SerializationException("Type is not allowed: " + typeName);
+        return type;
       }
     }
 

@@ -28,7 +28,7 @@ namespace Melrevio.ARMLib
                 {
                     try
                     {
-                        var serializer = new BinaryFormatter();
+                        var serializer = new BinaryFormatter { Binder = new TermInfoBinder() };
                         var info = (TermInfo)serializer.Deserialize(ms);
 
                         bool skip = hostApp == Terminals.TerminalE3.TerminalHostApp.ARMLAPNU && info.GetFuncCode() != FunctionalityCode.ECS_LAPNU ||
@@ -52,6 +52,20 @@ namespace Melrevio.ARMLib
             }
 
             return list.ToArray();
+        }
+
+        /// <summary>
+        /// Допускает при десериализации записи терминала от шлюза только TermInfo (её поля - простых типов).
+        /// </summary>
+        private sealed class TermInfoBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                var type = Type.GetType(typeName + ", " + assemblyName, false);
+                if (type != typeof(TermInfo))
+                    throw new SerializationException("Type is not allowed: " + typeName);
+                return type;
+            }
         }
     }
 }

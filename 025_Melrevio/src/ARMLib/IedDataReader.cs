@@ -84,7 +84,7 @@ namespace Melrevio.ARMLib
             {
                 try
                 {
-                    var serializer = new BinaryFormatter();
+                    var serializer = new BinaryFormatter { Binder = new IedDataBinder() };
                     var iedData = (IedData)serializer.Deserialize(ms);
                     _subscriber.Handle(iedData, id);
                 }
@@ -106,5 +106,23 @@ namespace Melrevio.ARMLib
         #endregion
 
         private readonly Logger _log = LogManager.GetLogger("Melrevio.ARM");
+
+        /// <summary>
+        /// Lets the IED data from the Gate bind only to IedData, IedDataItem and the List (with its
+        /// array) of items.
+        /// </summary>
+        private sealed class IedDataBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                var type = Type.GetType(typeName + ", " + assemblyName, false);
+                var elementType = type;
+                while (elementType != null && elementType.HasElementType)
+                    elementType = elementType.GetElementType();
+                if (elementType != typeof(IedData) && elementType != typeof(IedDataItem) && type != typeof(List<IedDataItem>))
+                    throw new SerializationException("Type is not allowed: " + typeName);
+                return type;
+            }
+        }
     }
 }
