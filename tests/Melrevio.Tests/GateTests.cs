@@ -724,5 +724,55 @@ namespace Melrevio.Tests
             public void Handle(object filetask) { Handled = true; Done.Set(); }
             public void HandleError(object filetask) { Done.Set(); }
         }
+
+        /// <summary>
+        /// A server-file request on the IEC 103 line naming a full path on the Gate (folder kind
+        /// WORK_GATE_TERM) is served when the file lies in the Gate's data folder, and refused
+        /// (GateException, which ExecuteCommand turns into ErrorStop) when it lies outside it.
+        /// </summary>
+        [Fact]
+        public void Iec103ServerFileRequestStaysInsideTheGatesFolder()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "gate-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "terminal.txt"), "unit 3\ngin 0x78 0x01 BAY1\n");
+            var outside = Path.Combine(dir, "outside.txt");
+            File.WriteAllText(outside, "outside");
+            var terminal = Terminal.Load(Path.Combine(dir, "terminal.txt"));
+            var device = ServeStandIn(c => Iec103Slave.Serve(c, terminal), out var devicePort);
+            var gate = ConnectGate(dir, 3, devicePort);
+            var inside = Path.Combine(gate.GatePathSettings.NetFolder, "work-" + Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllText(inside, "inside");
+            try
+            {
+                var line = gate.DeviceConnections.Single();
+                for (var i = 0; i < 100 && !line.HasTerminals; i++) Thread.Sleep(100);
+                Assert.True(line.HasTerminals); // GetDcfFileName needs terminal 3
+                var manager = (Melrevio.Gate.TaskManager.IEC103GateTaskManager)typeof(DeviceConnectionObj)
+                    .GetField("GateTaskManager", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(line);
+                Func<string, BaseTask> request = name =>
+                {
+                    var task = new BaseTask
+                    {
+                        Address = 3,
+                        Type = TaskType.System,
+                        TaskParams = BitConverter.GetBytes((ushort)Melrevio.Gate.DIR.WORK_GATE_TERM)
+                            .Concat(EncodingHelper.GetZeroBazedByteArrayFromString(name)).ToArray()
+                    };
+                    manager.GateFileMngr.AddTask(task, Melrevio.Gate.FileManager.GateFileCommand.RecvFileTcpIPFromServer);
+                    manager.GateFileMngr.DoWork(task);
+                    return task;
+                };
+                Assert.Throws<Melrevio.Gate.Exceptions.GateException>(() => request(outside));
+                Assert.Equal(TaskState.Work, request(inside).State);
+            }
+            finally
+            {
+                File.Delete(inside);
+                gate.Dispose();
+                device.Stop();
+                Directory.Delete(dir, true);
+            }
+        }
     }
 }

@@ -119,7 +119,7 @@ namespace Melrevio.Gate.FileManager
                     switch (dir)
                     {
                         case DIR.WORK_GATE_TERM:
-                            fileName = EncodingHelper.GetStringFromZeroBasedByteArray(task.Task.TaskParams, 2);
+                            fileName = CombineWithinFolder(Owner.Owner.Owner.GatePathSettings.BasePath, EncodingHelper.GetStringFromZeroBasedByteArray(task.Task.TaskParams, 2));
                             break;
                         case DIR.WORK_GATE_TERM_LOCAL:
                             fileName = CombineWithinFolder(Owner.Owner.GetTerminalByAddress(task.Task.Address).BasePath, EncodingHelper.GetStringFromZeroBasedByteArray(task.Task.TaskParams, 2));
