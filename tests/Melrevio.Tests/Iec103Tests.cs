@@ -372,5 +372,20 @@ namespace Melrevio.Tests
             // The range would run past the end: not equal, no exception.
             Assert.False(AuxIPAddress.Equals(ip, new byte[] { 0xFF, 10, 0, 0 }, 1));
         }
+
+        [Fact]
+        public void FixedPointItemsOfEightBytesKeepTheirScale()
+        {
+            // 0.25 at 8 bytes is 2^62: only the top byte is set, 0x40, as at one byte.
+            var ubytes = IEC103BitConverter.GetBytesOfGenericDataType(new List<object> { 0.25 }, GenericDataType.UnsignedFixed, 8);
+            Assert.Equal(new byte[] { 0, 0, 0, 0, 0, 0, 0, 0x40 }, ubytes);
+            Assert.Equal(0.25, (double)IEC103BitConverter.ToGenericDataType(ubytes, 1, GenericDataType.UnsignedFixed, 8)[0]);
+            // Zero is zero, not the all-ones saturation code.
+            Assert.Equal(0.0, (double)IEC103BitConverter.ToGenericDataType(new byte[8], 1, GenericDataType.UnsignedFixed, 8)[0]);
+            // Signed: 0.5 at 8 bytes is 2^62, 0x40 in the top byte, and reads back as 0.5.
+            var sbytes = IEC103BitConverter.GetBytesOfGenericDataType(new List<object> { 0.5 }, GenericDataType.SignedFixed, 8);
+            Assert.Equal(new byte[] { 0, 0, 0, 0, 0, 0, 0, 0x40 }, sbytes);
+            Assert.Equal(0.5, (double)IEC103BitConverter.ToGenericDataType(sbytes, 1, GenericDataType.SignedFixed, 8)[0]);
+        }
     }
 }

@@ -372,9 +372,8 @@ namespace Melrevio.IEC103.IO.Iec60870Part5.Protocol103
                             return ufixedBytes;
                         }
                         // Unsigned fraction scaled by 2^(8*dataSize). Example: 0.25 at one byte
-                        // gives 64 = 0x40. At dataSize 8 the shift 1UL << 64 wraps to 1, so the
-                        // scale factor becomes 1.
-                        var ufixedFullBytes = BitConverter.GetBytes((ulong)(dblUValue * (1UL << dataSize * 8)));
+                        // gives 64 = 0x40.
+                        var ufixedFullBytes = BitConverter.GetBytes((ulong)(dblUValue * Math.Pow(2, dataSize * 8)));
                         for (var i = 0; i < dataSize; ++i)
                             ufixedBytes[i] = ufixedFullBytes[i];
                         return ufixedBytes;
@@ -402,7 +401,7 @@ namespace Melrevio.IEC103.IO.Iec60870Part5.Protocol103
                         }
                         // Signed fraction scaled by 2^(8*dataSize-1). Example: -0.5 at one byte
                         // gives -64 = 0xC0.
-                        var sfixedFullBytes = BitConverter.GetBytes((long)(dblSValue * (1L << dataSize * 8 - 1)));
+                        var sfixedFullBytes = BitConverter.GetBytes((long)(dblSValue * (1UL << dataSize * 8 - 1)));
                         for (var i = 0; i < dataSize; ++i)
                             sfixedBytes[i] = sfixedFullBytes[i];
                         return sfixedBytes;
@@ -816,9 +815,8 @@ namespace Melrevio.IEC103.IO.Iec60870Part5.Protocol103
                                 result += (ulong)value[i] << (i * 8);
                             // All bits set is read as positive infinity, matching how the writer
                             // saturates values of 1 or more.
-                            if (result == (1UL << (value.Length * 8)) - 1) return double.PositiveInfinity;
-                            // At 8 bytes the shift 1UL << 64 wraps to 1 and the divisor becomes 1.
-                            return result / (double)(1UL << (value.Length * 8));
+                            if (result == ulong.MaxValue >> (64 - value.Length * 8)) return double.PositiveInfinity;
+                            return result / Math.Pow(2, value.Length * 8);
                         }
                     case GenericDataType.SignedFixed:
                         if (value.Length < 1 || value.Length > 8) throw new DataException();
