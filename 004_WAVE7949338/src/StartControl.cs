@@ -68,9 +68,9 @@ namespace WAVE_7949_3_3_8
         }
 
         /// <summary>
-        /// Only countUp_1 and the two Delay_21_Bool blocks report a status here. Each of them
-        /// returns -1 on failure and leaves any later triggers and latches as the constructor built
-        /// them.
+        /// Only countUp_1, the two Delay_21 and the two Delay_21_Bool blocks report a status here.
+        /// Each of them returns -1 on failure and leaves any later triggers and latches as the
+        /// constructor built them.
         /// </summary>
         public short Init()
         {
@@ -96,6 +96,18 @@ namespace WAVE_7949_3_3_8
             R_TRIG tmpVar_R_TRIG_2 = new R_TRIG();
             R_TRIG_2 = tmpVar_R_TRIG_2;
             tmpVar_R_TRIG_2.__Init();
+            Delay_21 tmpVar_Delay_21_1 = new Delay_21();
+            Delay_21_1 = tmpVar_Delay_21_1;
+            if (tmpVar_Delay_21_1.Init() != 0)
+            {
+                return -1;
+            }
+            Delay_21 tmpVar_Delay_21_2 = new Delay_21();
+            Delay_21_2 = tmpVar_Delay_21_2;
+            if (tmpVar_Delay_21_2.Init() != 0)
+            {
+                return -1;
+            }
             Delay_21_Bool tmpVar_Delay_21_Bool_2 = new Delay_21_Bool();
             Delay_21_Bool_2 = tmpVar_Delay_21_Bool_2;
             if (tmpVar_Delay_21_Bool_2.Init() != 0)
@@ -122,7 +134,7 @@ namespace WAVE_7949_3_3_8
 
         /// <summary>
         /// Only countUp_1 and the two Delay_21_Bool blocks are re-initialised. Delay_21_1 and
-        /// Delay_21_2 are never built by Init, never re-initialised, and never released by Destroy.
+        /// Delay_21_2 are built by Init but never re-initialised, and never released by Destroy.
         /// </summary>
         public short RInit()
         {

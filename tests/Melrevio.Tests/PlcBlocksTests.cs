@@ -132,5 +132,20 @@ namespace Melrevio.Tests
             Assert.Equal(2.5f, ABS_new.Exec(-2.5f));
             Assert.Equal(3f, ABS_new.Exec(3f));
         }
+
+        [Fact]
+        public void StartAndReturnControlInitClearTheirDelayLines()
+        {
+            var s = new StartControl();
+            s.Delay_21_1.OUT = 5f; s.Delay_21_2.i = 3;
+            Assert.Equal(0, s.Init());
+            Assert.Equal(0f, s.Delay_21_1.OUT);
+            Assert.Equal(0, s.Delay_21_2.i);
+            var r = new ReturnControl();
+            r.Delay_21_1.OUT = 5f; r.Delay_21_2.i = 3;
+            Assert.Equal(0, r.Init());
+            Assert.Equal(0f, r.Delay_21_1.OUT);
+            Assert.Equal(0, r.Delay_21_2.i);
+        }
     }
 }
