@@ -5,13 +5,20 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
 using Melrevio.CZGLib.CZG;
+using Melrevio.CZGLib.CZG.Switch;
 using Melrevio.CZGLib.CZG.Version;
 using Melrevio.CZGLib.CZG2;
+using Melrevio.CZGLib.CZG2.Blocks;
+using Melrevio.CZGLib.CZG2.ElectricityMetering;
+using Melrevio.CZGLib.CZG2.ElectronicKeys;
 using Melrevio.CZGLib.CZG2.Logic;
+using Melrevio.CZGLib.CZG2.Matrix;
 using Melrevio.CZGLib.CzgVerification;
 using Melrevio.CZGLib.DZG;
 using Melrevio.CZGLib.ETAL;
 using Melrevio.CZGLib.Export;
+using Melrevio.CZGLib.LZG2;
+using Melrevio.CZGLib.LZG2.Blocks;
 using Melrevio.CZGLib.Properties;
 using NLog;
 using Xunit;
@@ -323,6 +330,105 @@ namespace Melrevio.Tests
 
             var opened = (CzgConfig2)_factory.Open(arh, CzgConfigLanguage.Russian);
             Assert.Equal(2.5, opened.LogicElementsCP.OfType<Delay>().Last().DelayValue);
+        }
+
+        [Fact]
+        public void DisablingRegistrationOnOneInterfaceShowsTheEventsOverallState()
+        {
+            var config = Create(Adv);
+            var state = config.Matrix.AddRow().Imos.RegistratorEvent.RegistrationState;
+
+            state.SetRegistrationEnable(config.InterfaceList[0], false);
+
+            // the other interfaces are still enabled, so the changed parameter shows the event as enabled
+            var changed = state.m_ChildEntities.OfType<CZGParameter<bool>>().First(p => p.IsChanged);
+            Assert.False(changed.Value);
+            Assert.Equal("True", changed.ValueString);
+            Assert.Equal("False", changed.OldValueString);
+        }
+
+        [Fact]
+        public void StartSwitchesListsOfAPhaseHaveThatPhaseAsOwner()
+        {
+            var config = Create(Adv);
+            // a switch of this version takes its resource defaults from the library, which the shipped one lacks
+            foreach (var name in new[] { "SwitchResurs_5", "SwitchResurs_6" })
+                config.LZGConfig.LimitsList.Add(new LzgLimitRange { Name = name, DefaultValue = "0" });
+            var phase = config.SwitchList.CreateThreeSwitch().GetPhase(0);
+
+            Assert.Same(phase, phase.GetStartSwitchTable(SwitchTableInfoType.Off).Owner);
+            Assert.Same(phase, phase.GetStartSwitchTable(SwitchTableInfoType.On).Owner);
+        }
+
+        /// <summary>
+        /// The input-block step of the 4.5.1.2 corrector, which runs on opening a 4.5.1.2 file.
+        /// </summary>
+        private class BlockBICorrector : CzgConfigCorrectorAlgorithm_4_5_1_2
+        {
+            public void Run(CzgConfig2 config) => CorrectBlockBI(config);
+        }
+
+        [Fact]
+        public void ExtendedInputBlocksWithoutTheHeadPrefixAreNumberedOnFromTheHeadBlock()
+        {
+            var config = Create(Adv);
+            // an input block of 4 circuits with two extended blocks (AddedBlockCount counts the head)
+            var lzg = new LzgDigitalInputsBlock { CircuitsCount = 4, AddedBlockCount = 3 };
+            config.LZGConfig.DigitalInputsBlocks.Add(lzg);
+            var head = new CzgDigitalInputsBlock(lzg) { Cassette = config.LZGConfig.CassetteList.First() };
+            config.BlockList.Add(head);
+            // Add makes the extensions itself only where the version supports BI extensions
+            while (head.ExtendedBlocks.Count < 2)
+                config.BlockList.AddExtendedBlock(head, new CzgDigitalInputsBlock(lzg));
+
+            CzgImos2 ImosOf(CzgReceptBlockCircuit2 circuit)
+            {
+                var imos = circuit.GetImos;
+                if (imos != null) return imos;
+                imos = config.Matrix.AddRow().Imos;
+                imos.DiscreteSignal = new CzgReceptCircuitDirectDiscreteSignal(circuit);
+                return imos;
+            }
+            ImosOf(head.Circuits[0]).FSAddress = "P7.1";
+            // circuits of an old file: the extensions do not carry the head's prefix
+            var extended = head.ExtendedBlocks.SelectMany(b => b.Circuits).OfType<CzgReceptBlockCircuit2>().ToList();
+            for (var i = 0; i < extended.Count; i++)
+                ImosOf(extended[i]).FSAddress = "Q." + (i + 1);
+
+            new BlockBICorrector().Run(config);
+
+            Assert.Equal(Enumerable.Range(5, 8).Select(n => "P7." + n),
+                extended.Select(c => c.GetImos.FSAddress));
+        }
+
+        [Fact]
+        public void CopiedMeteringPointSettingsKeepTheirOwnTariffZones()
+        {
+            // as the "Copy settings" command does: CopySettingsOfEMP -> CopySettings -> DayCategoryList copy
+            var config = Create(Adv);
+            var source = new ElectricityMeteringPoint(config);
+            var copy = new ElectricityMeteringPoint(config);
+            copy.CopySettings(source);
+
+            var zones = copy.CategoryList[0].TariffZones;
+            zones[0].TariffNumber = 5;
+            zones.SplitTariffZone(zones[0]);
+
+            var sourceZones = source.CategoryList[0].TariffZones;
+            Assert.NotSame(sourceZones, zones);
+            Assert.Equal(2, sourceZones.Count);
+            Assert.Equal(0, sourceZones[0].TariffNumber);
+        }
+
+        [Fact]
+        public void SortKeyListKeepsEveryKeyOfAnOddCount()
+        {
+            // the order the settings-group key list in Arm4 shows: even indexes first, then odd
+            var list = new ElectronicKeyList(Create(Adv));
+            var keys = Enumerable.Range(0, 5).Select(i => new ElectronicKey(new CzgReceptBlockCircuit2())).ToArray();
+            foreach (var key in keys) list.Add(key);
+
+            Assert.Equal(new[] { keys[0], keys[2], keys[4], keys[1], keys[3] }, list.SortKeyList());
         }
     }
 }

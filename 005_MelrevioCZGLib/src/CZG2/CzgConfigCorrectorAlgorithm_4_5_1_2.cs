@@ -326,9 +326,6 @@ namespace Melrevio.CZGLib.CZG2
 
 			foreach ( var digitalBlock in digitalBlocksIter )
 			{
-				// Extended circuit numbers continue after the main block's circuits. With
-				// CircuitCount 16, numbering starts at 17.
-				int numFirstCircuit = digitalBlock.CircuitCount + 1;
 				var digitalExtendedBlocks = ( digitalBlock as CzgDigitalInputsBlock )?.ExtendedBlocks.ToList ();
 
 				var startReceptImos = config.Matrix.ImosList.FirstOrDefault ( x => x.FSAddress?.Equals ( ( digitalBlock.Circuits.FirstOrDefault () as CzgReceptBlockCircuit2 )?.GetImos?.FSAddress ) ?? false );
@@ -343,6 +340,9 @@ namespace Melrevio.CZGLib.CZG2
 
 				for ( Int32 extendedIndex = 0; extendedIndex < digitalExtendedBlocks.Count; extendedIndex++ )
 				{
+					// Extended circuit numbers continue after the main block's circuits. With
+					// CircuitCount 16, numbering starts at 17.
+					int numFirstCircuit = digitalBlock.CircuitCount + 1;
 					var receptCircuits = digitalExtendedBlocks [ extendedIndex ].Circuits.OfType<CzgReceptBlockCircuit2> ();
 
 					// A block whose circuit already carries this prefix counts as numbered and is
@@ -356,8 +356,8 @@ namespace Melrevio.CZGLib.CZG2
 						if ( imos == null )
 							continue;
 
-						// numFirstCircuit keeps counting across extended blocks. With CircuitCount
-						// 16, the first block gets 17..32 and the second gets 16+33 = 49 onward.
+						// numFirstCircuit starts anew for each extended block. With CircuitCount
+						// 16, the first block gets 17..32 and the second gets 16+17 = 33 onward.
 						imos.FSAddress = String.Format ( "{0}.{1}", prefixImosName, ( extendedIndex * digitalBlock.CircuitCount ) + numFirstCircuit++ );
 					}
 				}

@@ -520,27 +520,27 @@ namespace Melrevio.CZGLib.CZG.Registrator
         private void OnChangeRegistration(object sender, System.EventArgs e)
         {
             // Handlers are attached to bool parameters, so a sender that is not a
-            // CZGParameter<uint> is ignored here.
-            CZGParameter<uint> parameter = sender as CZGParameter<uint>;
+            // CZGParameter<bool> is ignored here.
+            CZGParameter<bool> parameter = sender as CZGParameter<bool>;
             if (parameter == null) return;
             ChangeParameter(parameter, GetRegistration() );
         }
 
         private void OnChangeDisplay(object sender, System.EventArgs e)
         {
-            CZGParameter<uint> parameter = sender as CZGParameter<uint>;
+            CZGParameter<bool> parameter = sender as CZGParameter<bool>;
             if (parameter == null) return;
             ChangeParameter(parameter, GetDisplay());
         }
 
          private void OnChangeRegistrationEnable(object sender, System.EventArgs e)
         {
-            CZGParameter<uint> parameter = sender as CZGParameter<uint>;
+            CZGParameter<bool> parameter = sender as CZGParameter<bool>;
             if (parameter == null) return;
             ChangeParameter(parameter, GetRegistrationEnable());
         }
 
-         private void ChangeParameter(CZGParameter<uint> parameter, bool val)
+         private void ChangeParameter(CZGParameter<bool> parameter, bool val)
          {
              // The old and new strings are set to opposite values, so the parameter always reports
              // a change between "True" and "False" matching the aggregated state.

@@ -25,13 +25,11 @@ namespace Melrevio.CZGLib.CZG.Switch
 		/// <summary>
 		/// Фаза выключателя, к которой относится данный список.
 		/// </summary>
-		public new CZGSwitch Owner
+		public new CZGSwitchPhase Owner
 		{
-			// The list is constructed with a phase as its owner, so this cast gives null when the
-			// owner is not a CZGSwitch.
 			get
 			{
-				return base.Owner as CZGSwitch;
+				return base.Owner as CZGSwitchPhase;
 			}
 		}
 

@@ -66,15 +66,15 @@ namespace Melrevio.CZGLib.CZG2.ElectronicKeys
         }
         /// <summary>
         /// Puts even indexes in the first half and odd indexes in the second. For 6 keys:
-        /// 0,2,4,1,3,5. With an odd count the middle slot is overwritten and the last slot stays
-        /// null, e.g. 5 keys give 0,2,1,3,null.
+        /// 0,2,4,1,3,5. With an odd count the first half holds the extra even index, e.g. 5 keys
+        /// give 0,2,4,1,3.
         /// </summary>
         public ElectronicKey[] SortKeyList()
         {
             ElectronicKey[] el = new ElectronicKey[Count];
 
             for (int i = 0, j = 0, k = 0; i < Count; i++)
-                if ((i % 2) == 0) el[j++] = this[i]; else el[k++ + Count / 2] = this[i];
+                if ((i % 2) == 0) el[j++] = this[i]; else el[k++ + (Count + 1) / 2] = this[i];
 
             return el;
         }

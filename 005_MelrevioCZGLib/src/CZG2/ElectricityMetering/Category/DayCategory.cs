@@ -65,14 +65,17 @@ namespace Melrevio.CZGLib.CZG2.ElectricityMetering.Category
         /// </summary>
         public DayCategory(DayCategory fromCopy)
         {
-            // Owner is not set here, and the tariff zone list is the same object as the source's,
-            // so changes to it reach both categories.
+            // Owner is not set here; the tariff zones are copied into a new list, so changes to
+            // them stay with this category.
             CategoryColor_Param = CreateCzgParameter(fromCopy.CategoryColor);
             Name_Param = CreateLangStringParameter("", "", "");
             Name_Param.Ru = fromCopy.Name_Param.Ru;
             Name_Param.Es = fromCopy.Name_Param.Es;
             Name_Param.En = fromCopy.Name_Param.En;
-            TariffZones_Param = CreateCzgParameter(fromCopy.TariffZones);
+            TariffZones_Param = CreateCzgParameter(new TariffZoneList(fromCopy.TariffZones.Owner));
+            TariffZones.ClearAll();
+            foreach (var zone in fromCopy.TariffZones)
+                TariffZones.Add(new TariffZone.TariffZone(zone.TimeStart, zone.TimeEnd, zone.TariffNumber));
         }
         private LangStringParameter CreateNames(string ru = "", string en = "", string es = "")
         {
