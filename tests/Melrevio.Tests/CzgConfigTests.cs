@@ -430,5 +430,108 @@ namespace Melrevio.Tests
 
             Assert.Equal(new[] { keys[0], keys[2], keys[4], keys[1], keys[3] }, list.SortKeyList());
         }
-    }
+    
+
+        [Fact]
+        public void EntryAddedByTheUserToA5000ListGetsAFreeVirtualInputBlockAndBit()
+        {
+            var config = ReportsTests.CreateConfig();
+            var vInput = new CzgVirtualInputsBlock(new LzgVirtualInputsBlock { Name = "VInput", CircuitsCount = 16 });
+            config.BlockList.Add(vInput);
+            // the shipped library has no GOOSE-in limits, so the packet is built unowned and then attached
+            var packet = new Melrevio.CZGLib.CZG2.Iec61850.InGoosePacketSettings(null) { Owner = config.Iec61850Settings.InGooseSettings };
+            var entries = new Melrevio.CZGLib.CZG2.Iec61850.InGoosePacketDataEntryList_5000(packet);
+            var dps = new Melrevio.CZGLib.CZG2.Iec61850.InGoosePacketDataEntry(packet) { DataType = Melrevio.CZGLib.CZG2.Iec61850.InGoosePacketDataEntryType.dps };
+
+            entries.AddByUser(dps);
+
+            Assert.Same(vInput, dps.Block1);
+            Assert.Same(vInput, dps.Block2);
+            Assert.NotEqual(dps.BitIndex1, dps.BitIndex2);
+        }
+
+        [Fact]
+        public void DotConnectorBreakerAndSwitchAreNamedByTheirOwnTexts()
+        {
+            Assert.Equal(Resources.DotConnector, new Melrevio.CZGLib.CZG2.MnemoScheme.Elements.DotConnector().Description);
+            Assert.Equal(Resources.Switch_Breaker, SwitchControlType.CurrentBreaker.GetName());
+            Assert.Equal(Resources.Switch_Switch, SwitchControlType.Switch.GetName());
+        }
+
+        [Fact]
+        public void PathOfAFreshProtectLogicalInputEndsWithItsOwnName()
+        {
+            var config = ReportsTests.CreateConfig();
+            var lzg = config.LZGConfig.ProtectList[0];
+            lzg.AddLogicInput().Name = "Block input";
+            var protect = new Melrevio.CZGLib.CZG2.Protects.CzgProtect2(lzg);
+            var input = protect.LogicalInputs[0];   // no signal bound yet
+
+            Assert.Equal(protect.LogicalInputs.GetPath() + Melrevio.CZGLib.Features.PathSeparationSymbol + "Block input", input.GetPath());
+        }
+
+        [Fact]
+        public void ConversionToTheUnifiedProtectKeepsTheOldProtectWhenTheLibraryLacksIt()
+        {
+            var config = ReportsTests.CreateConfig();            // the library has MTZ only, no "Id5"
+            var lzg = config.LZGConfig.ProtectList[0];
+            lzg.Name = "IdT_2";                                  // an old protect the conversion matches
+            var protect = new Melrevio.CZGLib.CZG2.Protects.CzgProtect2(lzg);
+            config.ProtectList.Add(protect);
+
+            config.ProtectList.ReplaceToIdT5();
+
+            Assert.Contains(protect, config.ProtectList);
+        }
+
+        [Fact]
+        public void BlockErrorEventTakesRegistrationFromAllowRegisterAndEditingFromAllowChangeRegister()
+        {
+            var config = ReportsTests.CreateConfig();
+            var group = config.Registrator.OfType<Melrevio.CZGLib.CZG2.Registrator.CzgRegistratorGroup2>().First();
+            var block = new CzgDigitalInputsBlock(new LzgDigitalInputsBlock { CircuitsCount = 4 });
+            var code = new LzgBlockErrorCode { AllowRegister = true, AllowChangeRegister = false };
+            var ev = new Melrevio.CZGLib.CZG2.Registrator.Events.CzgBlocksErrorsRegistratorEvent2(group, block, code, 1);
+
+            Assert.True(ev.RegistrationAllowed);
+            Assert.False(ev.EditingAllowed);
+        }
+
+        [Fact]
+        public void OldConfigurationExportedXmlImportsBackTheFaultTime()
+        {
+            const CzgConfigType oldType = CzgConfigType.v03_Cf_Target_FreqIndependent;
+            var adv = CZGVersionsRegistry.GetAdvVersionsFor(oldType).Last();
+            WriteLzg(adv, oldType);
+            var config = (CZGConfig)_factory.Create(oldType, adv, CzgConfigLanguage.Russian, null);
+            var oscill = config.Soft.OscillographParameters;
+            oscill.OscillographyTime = 1.5;
+            oscill.PreModeOscillographyTime = 0.3;
+            var xml = Path.Combine(_dir, "bay1.xml");
+            ExportXml100.Save(config, xml);
+
+            oscill.OscillographyTime = 3;
+            oscill.PreModeOscillographyTime = 0.5;
+            Assert.Empty(ImportXml100.Import(config, xml));
+            Assert.Equal(0.3, oscill.PreModeOscillographyTime, 3);
+            Assert.Equal(1.5, oscill.OscillographyTime, 3);
+        }
+
+        [Fact]
+        public void ProtectListOfA4112LibraryLoadsPhysicalValuesAndVersion()
+        {
+            var config = Create(Adv);
+            var lzg = Path.Combine(_dir, CzgConfigTypeManager.GetCZGConfigTypeTitle(Type), config.LZGConfig.LZGVersion.ToString(), "Shlib.lzg");
+            // the shipped library's protection МТЗ with a physical input, a physical output and a version
+            var text = File.ReadAllText(lzg).Replace("[MTZ]\n", "[MTZ]\nX1=Ток;Current;1\nM1=Сопротивление;Resistance;1\nver=2;3\n");
+            var list = new Melrevio.CZGLib.LZG2.Protects.LzgProtectsList2(config.LZGConfig);
+
+            list.Load(ETALReader.LoadString(text));
+
+            var mtz = Assert.Single(list);
+            Assert.Single(mtz.PhysInputs);
+            Assert.Single(mtz.PhysOutputs);
+            Assert.Equal((CZGVersion)"2.3.0.0", mtz.Version);
+        }
+}
 }

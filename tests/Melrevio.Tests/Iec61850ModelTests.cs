@@ -180,5 +180,37 @@ namespace Melrevio.Tests
             Assert.Equal(true, copy.GetValue(2));
             Assert.Equal(false, copy.GetValue(0));
         }
-    }
+    
+
+        [Fact]
+        public void DataSetEntryIsBoundToTheObjectItsSignalPathNamesInAnotherNode()
+        {
+            // as SyncConfigToDataModel runs its data-set step
+            var lib = Path.Combine(dir, "lib61850.xml");
+            File.WriteAllText(lib, "<lib><enums /><daTypes /><doTypes /><lnTypes /></lib>");
+            Melrevio.CZGLib.IEC61850Model.IEDContainer.Library = new Lib61850(lib);
+            var config = ReportsTests.CreateConfig();
+            config.CreateIEDContainer();
+            var ld = config.IEDContainer.DevContainer.IEDs.Single().GetAllSubElements<Server>().Single().AddLD("PROT");
+            var own = new LN { LnClass = "GGIO", Inst = "1" };
+            var other = new LN { LnClass = "GGIO", Inst = "2" };
+            ld.AddElement(own);
+            ld.AddElement(other);
+            var ownInd = new DO { Name = "Ind1" };
+            var otherInd = new DO { Name = "Ind1" };
+            own.AddElement(ownInd);
+            other.AddElement(otherInd);
+            var dataSet = new Melrevio.CZGLib.CZG2.Iec61850.IecDataSet(Melrevio.CZGLib.CZG2.Iec61850.IecDataSetType.Discrete) { Name = "ds1", LogicalNode = own };
+            config.Iec61850Settings.DataSets.Add(dataSet);
+            dataSet.Signals.Add(new Melrevio.CZGLib.CZG2.Iec61850.IecSignal(
+                new Melrevio.CZGLib.CZG2.Iec61850.SignalFromDO { SyncDataSet = { FullPathSignal = otherInd.Path } }));
+
+            typeof(Melrevio.CZGLib.CZG2.Iec61850.ConfigIec61850Synchronizer)
+                .GetMethod("SyncDataSet", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(new Melrevio.CZGLib.CZG2.Iec61850.ConfigIec61850Synchronizer(config), null);
+
+            var fcda = own.SubElements.OfType<DS>().Single(d => d.Name == "ds1").GetAllSubElements<FCDA>().Single();
+            Assert.Same(otherInd, fcda.Node);
+        }
+}
 }

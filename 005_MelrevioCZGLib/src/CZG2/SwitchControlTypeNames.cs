@@ -17,9 +17,9 @@ namespace Melrevio.CZGLib.CZG2
             switch (type)
             {
                 case SwitchControlType.CurrentBreaker:
-                    return Resources.Switch_Switch;
-                case SwitchControlType.Switch:
                     return Resources.Switch_Breaker;
+                case SwitchControlType.Switch:
+                    return Resources.Switch_Switch;
                 case SwitchControlType.Other:
                     return Resources.Switch_Other;
                 default:

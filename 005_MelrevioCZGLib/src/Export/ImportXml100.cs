@@ -122,13 +122,13 @@ namespace Melrevio.CZGLib.Export
         {
             XmlElement oscillParamsRootNode = _config.GetNodeWithId("OscillParams");
             if (oscillParamsRootNode == null) return;
-            // Only TimeBeforeCrash is read, and it is read twice.
+            // The two times ExportXml100 writes: the pre-fault time and the fault time.
             string pval = oscillParamsRootNode.GetParamValue("TimeBeforeCrash", "");
             if (!string.IsNullOrEmpty(pval))
                 _conf.Soft.OscillographParameters.PreModeOscillographyTime = double.Parse(pval, CultureInfo.InvariantCulture);
-            pval = oscillParamsRootNode.GetParamValue("TimeBeforeCrash", "");
+            pval = oscillParamsRootNode.GetParamValue("MaximumCrashTime", "");
             if (!string.IsNullOrEmpty(pval))
-                _conf.Soft.OscillographParameters.PreModeOscillographyTime = double.Parse(pval, CultureInfo.InvariantCulture);
+                _conf.Soft.OscillographParameters.OscillographyTime = double.Parse(pval, CultureInfo.InvariantCulture);
         }
 
         private static void ImportLogicSignalsParams()

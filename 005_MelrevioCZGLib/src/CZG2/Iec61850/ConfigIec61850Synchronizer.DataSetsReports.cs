@@ -68,9 +68,9 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
                                                    && a.DoName.Equals(fcda.DoName)))
                                 return;
                             dsElement.AddElement(fcda);
-                            // The entry is looked up by object name only under the data set's own
-                            // node; if none matches, Node stays null.
-                            fcda.Node = ds.LogicalNode.GetAllSubElements<DO>().FirstOrDefault(@do => @do.Name.Equals(pars[2]));
+                            // The entry is bound to the object whose path is the signal's path,
+                            // wherever it lies in the node's IED; if none matches, Node stays null.
+                            fcda.Node = ds.LogicalNode.GetElements<DO>().FirstOrDefault(@do => @do.Path == x.SyncDataSet.FullPathSignal);
                         });
                 }
                 else
@@ -96,7 +96,7 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
                                                    && a.DoName.Equals(fcda.DoName)))
                                 return;
                             dsElement.AddElement(fcda);
-                            fcda.Node = ds.LogicalNode.GetAllSubElements<DO>().FirstOrDefault(@do => @do.Name.Equals(pars[2]));
+                            fcda.Node = ds.LogicalNode.GetElements<DO>().FirstOrDefault(@do => @do.Path == x.SyncDataSet.FullPathSignal);
                         });
                     // The new data set is attached only after its entries are filled.
                     ds.LogicalNode.AddElement(dsElement);

@@ -50,22 +50,26 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
         return;
       }
 
-      // Block1 and, for two-bit types, Block2 are always set to null here, leaving every entry
-      // with no virtual input block assigned.
+      // Block1 and, for two-bit types, Block2 with their bit indices are taken from a free search;
+      // the second search runs after the first bit is set, so it gets a different bit.
       if (dataEntry.DataType == InGoosePacketDataEntryType.@float)
       {
-        CzgVirtualAnalogInputBlock czgVirtualAnalogInputBlock = null;
+        CzgVirtualAnalogInputBlock czgVirtualAnalogInputBlock;
+        this.SearchFreeIndex(czgConfig, out czgVirtualAnalogInputBlock);
         dataEntry.Block1 = czgVirtualAnalogInputBlock;
       }
       else
       {
-        CzgVirtualInputsBlock czgVirtualInputsBlock = null;
+        CzgVirtualInputsBlock czgVirtualInputsBlock;
+        var index = this.SearchFreeIndex(czgConfig, out czgVirtualInputsBlock, startCircuit);
         dataEntry.Block1 = czgVirtualInputsBlock;
+        dataEntry.BitIndex1 = index;
         if ((dataEntry.DataType == InGoosePacketDataEntryType.bitstring2) ||
           (dataEntry.DataType == InGoosePacketDataEntryType.dps))
         {
-          czgVirtualInputsBlock = null;
+          index = this.SearchFreeIndex(czgConfig, out czgVirtualInputsBlock, startCircuit);
           dataEntry.Block2 = czgVirtualInputsBlock;
+          dataEntry.BitIndex2 = index;
         }
       }
     }

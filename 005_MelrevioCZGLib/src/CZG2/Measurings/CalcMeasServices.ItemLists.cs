@@ -172,11 +172,11 @@ namespace Melrevio.CZGLib.CZG2.Measurings
             if (config?.ModBusClients is null) yield break;
             foreach (CzgModbusClient modbusClient in config.ModBusClients)
             {
-                // Stops the whole listing, not just this client, at the first client having any
-                // non-numeric data element name, so later clients are never listed.
+                // A client having any non-numeric data element name is skipped; later clients are
+                // still listed.
                 if (modbusClient.DataSetList.SelectMany(r => r.Requests).Distinct().SelectMany(r => r.DataList).Distinct().Any(r => uint.TryParse(r.DataElementName, out uint res) is false) is true)
                 {
-                    yield break;
+                    continue;
                 }
                 yield return modbusClient.ServerName;
             }

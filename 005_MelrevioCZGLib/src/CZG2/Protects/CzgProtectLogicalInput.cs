@@ -48,9 +48,7 @@ namespace Melrevio.CZGLib.CZG2.Protects
 
         public override string GetPath()
         {
-            // The path ends with the bound signal's name, not this element's Name, so IMOS must be
-            // set before the path is requested.
-            return Owner.GetPath() + Features.PathSeparationSymbol + IMOS.Name;
+            return Owner.GetPath() + Features.PathSeparationSymbol + Name;
         }
 
     }

@@ -293,6 +293,10 @@ namespace Melrevio.CZGLib.CZG2.Protects
                 bool isIdT_3 = idT3.Any(p => p == protect.LzgProtect.Name);
                 if (isIdT_2 || isIdT_3)
                 {
+                    LzgProtect2 lzgIdT5 = config.LZGConfig.ProtectList.FirstOrDefault(p => p.Name == "Id5");
+                    // Without the unified library protect the conversion stops before the old
+                    // protect is removed, so it stays with its settings.
+                    if (lzgIdT5 == null) return;
                     // Stepping back one keeps the next protect, which shifts into the freed slot,
                     // from being skipped after Remove.
                     i--;
@@ -306,10 +310,6 @@ namespace Melrevio.CZGLib.CZG2.Protects
 
                         if (!group.Protects.Any()) config.ProtectGroupList.Remove(group);
                     }
-                    LzgProtect2 lzgIdT5 = config.LZGConfig.ProtectList.FirstOrDefault(p => p.Name == "Id5");
-                    // Without the unified library protect the conversion stops; protects already
-                    // removed stay removed.
-                    if (lzgIdT5 == null) return;
                     // The new protect's name combines the library client name with the old
                     // protect's name.
                     string protectName = lzgIdT5.ClientName + "_" + protect.Name;

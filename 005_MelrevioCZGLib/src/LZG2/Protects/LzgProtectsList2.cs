@@ -26,7 +26,11 @@ namespace Melrevio.CZGLib.LZG2.Protects
 
         internal void Load(IETALReader lzgReader)
         {
-            var algorithm = this.Owner.LZGVersion >= (CZGVersion)"4.0.1.0"
+            var algorithm = this.Owner.LZGVersion >= (CZGVersion)"4.1.1.2" && this.Owner.LZGVersion < (CZGVersion)"5.0.0.0"
+                                ? new LzgProtectListLoadAlgorithm_4_1_1_2()
+                                : this.Owner.LZGVersion >= (CZGVersion)"4.1.1.0"
+                                ? new LzgProtectListLoadAlgorithm_4_1_1_0()
+                                : this.Owner.LZGVersion >= (CZGVersion)"4.0.1.0"
                                 ? (LzgProtectListLoadAlgorithm_4_0_0_0)new LzgProtectListLoadAlgorithm_4_0_1_0()
                                 : new LzgProtectListLoadAlgorithm_4_0_0_0();
             algorithm.Load(lzgReader, this);

@@ -8,7 +8,7 @@ namespace Melrevio.CZGLib.CZG2.MnemoScheme.Elements
 	public class DotConnector : SchemeElementWithImage
 	{
 		/// <summary>
-		/// Draws a circle image; the description below is the dialog window resource text.
+		/// Draws a circle image.
 		/// </summary>
 		public DotConnector()
 			: base(new CircleImage())
@@ -17,7 +17,7 @@ namespace Melrevio.CZGLib.CZG2.MnemoScheme.Elements
 
 		public override string Description
 		{
-			get { return Resources.DialogWindow; }
+			get { return Resources.DotConnector; }
 		}
 	}
 }

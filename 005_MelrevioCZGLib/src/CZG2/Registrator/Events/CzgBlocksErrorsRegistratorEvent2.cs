@@ -53,7 +53,7 @@ namespace Melrevio.CZGLib.CZG2.Registrator.Events
         /// </summary>
         public override bool RegistrationAllowed
         {
-            get { return _blockErrorCode?.AllowChangeRegister ?? false; }
+            get { return _blockErrorCode?.AllowRegister ?? false; }
         }
 
         /// <summary>
@@ -61,9 +61,9 @@ namespace Melrevio.CZGLib.CZG2.Registrator.Events
         /// </summary>
         public override bool EditingAllowed
         {
-            // Editing follows AllowRegister, while Enabled and RegistrationAllowed follow
-            // AllowChangeRegister.
-            get { return _blockErrorCode?.AllowRegister ?? false; }
+            // Editing follows AllowChangeRegister, as Enabled does; RegistrationAllowed follows
+            // AllowRegister.
+            get { return _blockErrorCode?.AllowChangeRegister ?? false; }
         }
 
         /// <summary>
