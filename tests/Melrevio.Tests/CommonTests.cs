@@ -204,5 +204,27 @@ namespace Melrevio.Tests
 
             Assert.Equal(0.5, DSPFuncCalculator.Calculate(19, 0, data, 1.0), 9);
         }
-    }
+    
+
+        [Fact]
+        public void AutoClosingDialogTickAfterCloseDoesNotThrow()
+        {
+            // The forms need an X display under Mono; LogicEditorTests starts a private Xvfb if none is set.
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(LogicEditorTests).TypeHandle);
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            var type = typeof(Melrevio.Common.Dialogs.AutoClosingDialog);
+            var dialog = (System.Windows.Forms.Form)Activator.CreateInstance(type, true);
+            dialog.Show();
+            System.Windows.Forms.Application.DoEvents();
+            dialog.Close();                     // FormClosed disposes the dialog, as OK does
+            System.Windows.Forms.Application.DoEvents();
+            Assert.True(dialog.IsDisposed);
+
+            // a countdown tick that was already running when the dialog closed
+            type.GetField("delaySec", flags).SetValue(dialog, 3);
+            var error = Record.Exception(() => type.GetMethod("TmrCloseTick", flags).Invoke(dialog, new object[] { null }));
+
+            Assert.Null(error);
+        }
+}
 }

@@ -53,14 +53,23 @@ namespace Melrevio.Common.Dialogs
         /// </summary>
         private void TmrCloseTick(object sender)
         {
-            if (delaySec <= 0)
+            // A tick already running when the form closes reaches Invoke after the handle is gone,
+            // or waits in it while the handle is destroyed; Invoke then throws
+            // InvalidOperationException (ObjectDisposedException is one), and the tick is dropped.
+            try
             {
-                Invoke(new Action(Close));
+                if (delaySec <= 0)
+                {
+                    Invoke(new Action(Close));
+                }
+                else
+                {
+                    Invoke(new Action(() => btnOk.Text = "Ok (" + delaySec + ")"));
+                    delaySec--;
+                }
             }
-            else
+            catch (InvalidOperationException)
             {
-                Invoke(new Action(() => btnOk.Text = "Ok (" + delaySec + ")"));
-                delaySec--;
             }
         }
 
@@ -73,8 +82,8 @@ namespace Melrevio.Common.Dialogs
 
         private void AutoClosingDialog_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // The timer is stopped before the form goes away, so a later tick does not Invoke on a
-            // closed form.
+            // The timer is stopped before the form goes away, so no new tick starts; Dispose does
+            // not wait for a tick already running, which TmrCloseTick drops itself.
             if (tmrClose != null)
             {
                 tmrClose.Dispose();
