@@ -183,7 +183,7 @@ namespace Melrevio.ARM
 
         private void SetAccessRights(FormMode mode)
         {
-            if ((mode & FormMode.Write) == FormMode.Write)
+            if ((mode & FormMode.Write) != FormMode.Write)
             {
                 buttonF5.Enabled = (lastListView == listViewTerm);
                 buttonF8.Enabled = (lastListView == listViewLocalHDD);

@@ -7,7 +7,7 @@ namespace Melrevio.ARM
     {
         /// <summary>
         /// Puts a terminal whose menu has just loaded into the terminals status window (MainForm.TerminalMenu), as
-        /// MainForm.TerminalEvents does for a terminal the window already lists.
+        /// MainForm.TerminalEvents does for a terminal that connects.
         /// </summary>
         private void UpdateTerminalsStatusForm(TerminalE3.Terminal terminal)
         {

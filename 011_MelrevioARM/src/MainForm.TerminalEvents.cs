@@ -76,8 +76,8 @@ namespace Melrevio.ARM
                                                         });
             
             toolStripCountTerm.InvokeControlAction(ts => UpdateTerminalsCountLabel());
-            // The status form only gets the terminal again if it already lists it.
-            if (m_TerminalsStatusForm != null && term != null && m_TerminalsStatusForm.ContainsTerminal(term))
+            // The status form gets the terminal unless it already lists it.
+            if (m_TerminalsStatusForm != null && term != null && !m_TerminalsStatusForm.ContainsTerminal(term))
             {
                 this.InvokeControlAction(() => m_TerminalsStatusForm.AddTerminal(term));
             }

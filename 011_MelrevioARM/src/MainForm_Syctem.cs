@@ -362,7 +362,7 @@ namespace Melrevio.ARM {
 
                             if (isFirstDutyLayer && flagUstavkaExport && ((Terminal)terminal).TerminalConfigEditor.ezcadConfiguration.WriteUCComtrade == 1) {
                                 var generator1 = new IntermidateUstavkaExportReportGenerator((Terminal)terminal, true);
-                                generator.GenerateReport(Path.Combine(
+                                generator1.GenerateReport(Path.Combine(
                                         ((Terminal)terminal).FullConfigDir, terminal.ConfigurationName,
                                         Resources.MainForm_SettingsReport) + " "
                                         + terminal.PureDeviceName.Replace(":", "") + Features.DocxFileExtension, typeReport);

@@ -112,5 +112,174 @@ namespace Melrevio.Tests
                 Data = new System.Collections.Generic.List<byte>(ArmLibTests.Image(payload))
             };
         }
-    }
+    
+
+        private static void SetField(object owner, string name, object value)
+        {
+            owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(owner, value);
+        }
+
+        /// <summary>
+        /// File manager: with write rights F5 (copy) and F8 (delete) keep what the selection gives them;
+        /// read-only, F5 only downloads from the terminal and F8 only deletes local files.
+        /// </summary>
+        [Fact]
+        public void FileManagerLimitsCopyAndDeleteOnlyWithoutWriteRights()
+        {
+            var dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ExplorerFormTest_" + System.Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(dir);
+            try
+            {
+                using (var form = new ExplorerForm(dir))
+                {
+                    var f5 = (Button)Field(form, "buttonF5");
+                    var f8 = (Button)Field(form, "buttonF8");
+                    var setAccessRights = typeof(ExplorerForm).GetMethod("SetAccessRights", BindingFlags.NonPublic | BindingFlags.Instance);
+                    SetField(form, "lastListView", Field(form, "listViewLocalHDD"));
+
+                    f5.Enabled = f8.Enabled = true;
+                    setAccessRights.Invoke(form, new object[] { FormMode.All });
+                    Assert.True(f5.Enabled);   // upload of the selected local files
+                    Assert.True(f8.Enabled);
+
+                    setAccessRights.Invoke(form, new object[] { FormMode.Read });
+                    Assert.False(f5.Enabled);
+                    Assert.True(f8.Enabled);   // local files only
+
+                    SetField(form, "lastListView", Field(form, "listViewTerm"));
+                    f5.Enabled = f8.Enabled = true;
+                    setAccessRights.Invoke(form, new object[] { FormMode.All });
+                    Assert.True(f8.Enabled);   // delete on the terminal
+                }
+            }
+            finally
+            {
+                System.IO.Directory.Delete(dir, true);
+            }
+        }
+
+        /// <summary>
+        /// Vector diagram: after the selection dialog (its own thread) is confirmed, the graphs are
+        /// pruned on the window's thread, which draws them, not on the dialog's.
+        /// </summary>
+        [Fact]
+        public void VectorSelectionPrunesTheGraphsOnTheWindowsThread()
+        {
+            NLog.LogManager.Configuration = new NLog.Config.LoggingConfiguration();
+            var dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "VectorsFormTest_" + System.Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(dir);
+            try
+            {
+                using (var form = new Melrevio.ARM.Forms.VectorsForm(dir))
+                {
+                    form.CreateControl();
+                    var handle = form.Handle;
+                    // no channel panel or diagram view: the dialog thread invokes nothing before the pruning
+                    SetField(form, "vectorChannelsForm", null);
+                    SetField(form, "vectorGraphForm", null);
+                    var graph = ((System.Collections.Generic.List<VectorGraph>)Field(form, "AvailableGraphs"))[0];
+                    var vector = new VectorData();
+                    graph.Vectors.Add(vector);
+                    vector.Graph = graph;
+
+                    typeof(Melrevio.ARM.Forms.VectorsForm).GetMethod("toolStripButtonSelectVectors_Click", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(form, new object[] { null, System.EventArgs.Empty });
+                    Form dialog = null;
+                    var watch = System.Diagnostics.Stopwatch.StartNew();
+                    while ((dialog == null || !dialog.IsHandleCreated || !dialog.Visible) && watch.ElapsedMilliseconds < 10000)
+                    {
+                        System.Threading.Thread.Sleep(50);
+                        dialog = (Form)Field(form, "selectVectorsForVectorsForm");
+                    }
+                    Assert.NotNull(dialog);
+                    dialog.Invoke(new System.Action(() => dialog.DialogResult = DialogResult.OK));   // nothing selected
+
+                    // the window's thread (this one) pumps nothing yet: the graph keeps its vector
+                    System.Threading.Thread.Sleep(1000);
+                    Assert.Same(graph, vector.Graph);
+                    Assert.Single(graph.Vectors);
+
+                    watch.Restart();
+                    while (graph.Vectors.Count > 0 && watch.ElapsedMilliseconds < 10000)
+                    {
+                        Application.DoEvents();
+                        System.Threading.Thread.Sleep(10);
+                    }
+                    Assert.Empty(graph.Vectors);
+                    Assert.Null(vector.Graph);
+                }
+            }
+            finally
+            {
+                System.IO.Directory.Delete(dir, true);
+            }
+        }
+
+        private class MeasuresForm : Melrevio.ARM.FormsBaseClasses.AnalogueMeasuresFormBase
+        {
+            public MeasuresForm()
+            {
+                listViewMeasures = new ListView();
+                for (int i = 0; i <= AverageColumnIndex; i++)
+                {
+                    listViewMeasures.Columns.Add("c" + i, 60);
+                    DictColWidths[i] = 70 + i;
+                }
+                listViewMeasures.Columns[AverageColumnIndex].Width = 0;   // Average hidden
+                toolStripButtonUseRC = new ToolStripButton();
+            }
+
+            public const string AverageAttribute = AverageColumnWidthAttributeName;
+        }
+
+        /// <summary>
+        /// Analogue measures: settings saved with no terminal chosen and the Average column hidden keep
+        /// that column's stored width.
+        /// </summary>
+        [Fact]
+        public void MeasuresSettingsWithoutATerminalKeepTheHiddenAverageWidth()
+        {
+            using (var form = new MeasuresForm())
+            {
+                var doc = new System.Xml.XmlDocument();
+                var root = doc.CreateElement("AnalogueMeasuresForm");
+                form.setValues(null, false);
+
+                form.SaveUserSettings(doc, root, doc.CreateAttribute("NameColumnWidth"));
+
+                Assert.Equal("76", root.Attributes[MeasuresForm.AverageAttribute].Value);
+            }
+        }
+
+        /// <summary>
+        /// Workstation: a terminal that connects while the terminals' status window is open is added
+        /// to that window.
+        /// </summary>
+        [Fact]
+        public void ConnectedTerminalJoinsTheOpenStatusWindow()
+        {
+            NLog.LogManager.Configuration = new NLog.Config.LoggingConfiguration();
+            var dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "StatusFormTest_" + System.Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(dir);
+            try
+            {
+                using (var main = new MainForm())
+                using (var status = new Melrevio.ARM.Forms.TerminalsStatusForm(dir))
+                {
+                    SetField(main, "m_TerminalsStatusForm", status);
+                    var terminal = new Terminal(null, TerminalHostApp.ARM, CzgConfigLanguage.Russian);
+
+                    typeof(MainForm).GetMethod("Terminals_AutonomicInitHandler", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(main, new object[] { null, new InitEventHandlerArgs(terminal) });
+
+                    Assert.True(status.ContainsTerminal(terminal));
+                    SetField(main, "m_TerminalsStatusForm", null);   // disposed by its own using
+                }
+            }
+            finally
+            {
+                System.IO.Directory.Delete(dir, true);
+            }
+        }
+}
 }

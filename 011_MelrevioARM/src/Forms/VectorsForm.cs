@@ -250,29 +250,34 @@ namespace Melrevio.ARM.Forms
                                            this.InvokeControlAction(() => vectorChannelsForm.Vectors = SelectedVectors);
                                        }
 
-                                       foreach (VectorGraph vgraph in AvailableGraphs)
+                                       // The graphs are pruned on the UI thread, which draws them and
+                                       // reads their vectors.
+                                       this.InvokeControlAction(() =>
                                        {
-                                           bool isValid = false;
+                                           foreach (VectorGraph vgraph in AvailableGraphs)
+                                           {
+                                               bool isValid = false;
 
-                                           for (int i = 0; i < vgraph.Vectors.Count; i++)
-                                           {
-                                               isValid = isValid || SelectedVectors.Contains(vgraph.Vectors[i]);
-                                               if (!SelectedVectors.Contains(vgraph.Vectors[i]))
-                                               {
-                                                   vgraph.Vectors[i].Graph = null;
-                                                   vgraph.Vectors.RemoveAt(i);
-                                                   i--;
-                                               }
-                                           }
-                                           if (!isValid)
-                                           {
                                                for (int i = 0; i < vgraph.Vectors.Count; i++)
                                                {
-                                                   vgraph.Vectors[i].Graph = null;
+                                                   isValid = isValid || SelectedVectors.Contains(vgraph.Vectors[i]);
+                                                   if (!SelectedVectors.Contains(vgraph.Vectors[i]))
+                                                   {
+                                                       vgraph.Vectors[i].Graph = null;
+                                                       vgraph.Vectors.RemoveAt(i);
+                                                       i--;
+                                                   }
                                                }
-                                               vgraph.Vectors.Clear();
+                                               if (!isValid)
+                                               {
+                                                   for (int i = 0; i < vgraph.Vectors.Count; i++)
+                                                   {
+                                                       vgraph.Vectors[i].Graph = null;
+                                                   }
+                                                   vgraph.Vectors.Clear();
+                                               }
                                            }
-                                       }
+                                       });
 
                                        if (vectorGraphForm != null)
                                        {

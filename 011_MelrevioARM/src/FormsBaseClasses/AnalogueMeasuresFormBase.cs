@@ -411,7 +411,7 @@ namespace Melrevio.ARM.FormsBaseClasses
             xmlRoot.Attributes.Append(xmlAttribute);
             xmlAttribute = xmlDocument.CreateAttribute(AverageColumnWidthAttributeName);
 
-            if (this.listViewMeasures.Columns[AverageColumnIndex].Width > 0 || Term.Config.Versions[CZGVersionType.CZG] >= "4.0.2.0" || DictColWidths.Count <= 6)
+            if (this.listViewMeasures.Columns[AverageColumnIndex].Width > 0 || Term != null && Term.Config.Versions[CZGVersionType.CZG] >= "4.0.2.0" || DictColWidths.Count <= 6)
             {
                 xmlAttribute.Value = this.listViewMeasures.Columns[AverageColumnIndex].Width.ToString();
             }
