@@ -1,11 +1,21 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Runtime.Serialization;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Arm4.Model;
+using Arm4.View;
 using Melrevio.Base;
+using Melrevio.CZGLib.CZG;
+using Melrevio.CZGLib.CZG.Version;
+using Melrevio.CZGLib.CZG2;
+using Melrevio.CZGLib.CZG2.Blocks;
+using Melrevio.CZGLib.LZG2;
+using Melrevio.CZGLib.LZG2.Blocks;
 using TerminalSimulator;
 using Xunit;
 
@@ -154,5 +164,58 @@ namespace Melrevio.Tests
                 System.Threading.Thread.CurrentThread.CurrentCulture = culture;
             }
         }
-    }
+    
+
+        [Fact]
+        public void LiveDiscreteInputsOfTheNextBlockStartAfterASwitchgearBlocksInputWords()
+        {
+            // live discrete inputs page (a configuration with two switchgear-control blocks of 10
+            // modules: 10 relay outputs, 20 inputs each): the first block's inputs take words 0-1,
+            // so the second block's inputs start at word 2 (bit 32), as the settings page counts them
+            const CzgConfigType type = CzgConfigType.v07_Cf_Target_FreqIndependent;
+            var adv = CZGVersionsRegistry.GetAdvVersionsFor(type).Last();
+            var lzgVersion = CZGVersionsRegistry.GetLzgVersionForCzg(CZGVersionsRegistry.GetCzgVersionForAdv(adv)).ToString();
+            var title = CzgConfigTypeManager.GetCZGConfigTypeTitle(type);
+            var shipped = Path.Combine(Path.GetDirectoryName(typeof(CzgConfigFactory).Assembly.Location), "LZG", title, lzgVersion);
+            var dir = Path.Combine(Path.GetTempPath(), "smartmonitor-inputs-" + Guid.NewGuid().ToString("N"));
+            var lib = Path.Combine(dir, title, lzgVersion);
+            Directory.CreateDirectory(lib);
+            var header = "[LIB]\nver=" + lzgVersion.Replace('.', ';') + "\nadv=" + adv + "\ncore=" + CZGVersionsRegistry.GetCoreVersionByAdv(type, adv) + "\n";
+            File.WriteAllText(Path.Combine(lib, "Shlib.lzg"), Regex.Replace(File.ReadAllText(Path.Combine(shipped, "Shlib.lzg")), @"\[LIB\][^\[]*", header));
+            File.Copy(Path.Combine(shipped, "shlib.xml"), Path.Combine(lib, "shlib.xml"));
+            try
+            {
+                var config = (CzgConfig2)new CzgConfigFactory(dir).Create(type, adv, CzgConfigLanguage.Russian, null);
+                for (var i = 0; i < 2; i++)
+                {
+                    var lzg = new LzgSwitchgearControlBlock { OutputBitCount = 10, SwitchgearControlName = new LzgSwitchgearControlName() };
+                    config.LZGConfig.SwitchgearControlBlocks.Add(lzg);
+                    config.BlockList.Add(new CzgSwitchgearControlBlock(lzg) { Cassette = config.LZGConfig.CassetteList.First() });
+                }
+
+                // the page reads the open terminal's configuration through MainViewModel
+                var main = (MainViewModel)FormatterServices.GetUninitializedObject(typeof(MainViewModel));
+                var terminal = (T200)FormatterServices.GetUninitializedObject(typeof(T200));
+                typeof(T200).GetProperty("Config").SetValue(terminal, config);
+                typeof(MainViewModel).GetProperty("ITerminal").SetValue(main, terminal);
+                typeof(MainViewModel).GetProperty("Instance").SetValue(null, main);
+                var page = (DiscreteInputsViewModel)FormatterServices.GetUninitializedObject(typeof(DiscreteInputsViewModel));
+                typeof(DiscreteInputsViewModelBase).GetField("DiscreteInputsRegGroup", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .SetValue(page, config.Registrator["Prc"]);
+                typeof(DiscreteInputsViewModel).GetMethod("OnUpdate", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(CzgConfig2) }, null)
+                    .Invoke(page, new object[] { config });
+
+                var bit = typeof(DiscreteInputViewModel).GetField("_bitIndex", BindingFlags.NonPublic | BindingFlags.Instance);
+                var bits = page.Signals.Select(s => (int)bit.GetValue(s)).ToList();
+                Assert.Equal(40, bits.Count);
+                Assert.Equal(Enumerable.Range(0, 20), bits.Take(20));
+                Assert.Equal(Enumerable.Range(32, 20), bits.Skip(20));
+            }
+            finally
+            {
+                typeof(MainViewModel).GetProperty("Instance").SetValue(null, null);
+                Directory.Delete(dir, true);
+            }
+        }
+}
 }

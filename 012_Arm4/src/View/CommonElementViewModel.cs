@@ -50,13 +50,15 @@ namespace Arm4.View
       size = Size;
       if (!string.IsNullOrEmpty(Name))
       {
-        // The name width is estimated at 8 px per character. Note that Y is shifted by this width,
-        // not by a text height.
+        // The name width is estimated at 8 px per character and its height at 16 px, the line
+        // height of the 12 px text.
         var nw = Name.Length*8;
+        var nh = 16;
         var dx = nw > Size.Width ? (nw - Size.Width)/2 : 0;
         pos.X -= dx;
-        pos.Y -= nw + 1;
+        pos.Y -= nh + 1;
         size.Width += dx;
+        size.Height += nh + 1;
       }
       if (!string.IsNullOrEmpty(Ust))
       {

@@ -52,10 +52,11 @@ namespace Arm4.View
                         });
                     }
 
-                    // This runs once per added block, not once per top-level block, so a block
-                    // with extended blocks advances the word several times.
+                    // This runs once per added block, so each added block starts after the words
+                    // of the input circuits of the one before it; a head block's input list also
+                    // holds its extended blocks' circuits, so only its own are counted.
                     if (block is CzgSupplyAndControlBlock) word = IsV300 ? 2 : 1;
-                    else word += WordsCount(block.OutputBufferCircuits.Count);
+                    else word += WordsCount(inputBlock.InputBufferCircuits.Count(c => c.Owner == inputBlock));
                 }
             }
 

@@ -57,9 +57,10 @@ namespace Arm4.View.Modals
             _group = group;
 
             // Looks up the permission named by FunctionName; when the buffer has no such entry,
-            // perm is null.
+            // one of that name is added to it, so every group's link shares it.
             PermissionTerminal perm = Owner.AclBuffer.Permissions
                 .FirstOrDefault(p => p.Name == function.FunctionName);
+            if (perm == null) Owner.AclBuffer.Permissions.Add(perm = new PermissionTerminal(function.FunctionName));
             PermissionTerminalViewModel vm = new PermissionTerminalViewModel(Owner, perm, function);
             _groupOfPermissionLink = new GroupOfPermissionLink(group, vm);
         }
