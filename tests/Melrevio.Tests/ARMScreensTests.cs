@@ -112,7 +112,6 @@ namespace Melrevio.Tests
                 Data = new System.Collections.Generic.List<byte>(ArmLibTests.Image(payload))
             };
         }
-    
 
         private static void SetField(object owner, string name, object value)
         {
@@ -281,5 +280,5 @@ namespace Melrevio.Tests
                 System.IO.Directory.Delete(dir, true);
             }
         }
-}
+    }
 }

@@ -204,7 +204,6 @@ namespace Melrevio.Tests
 
             Assert.Equal(0.5, DSPFuncCalculator.Calculate(19, 0, data, 1.0), 9);
         }
-    
 
         [Fact]
         public void AutoClosingDialogTickAfterCloseDoesNotThrow()
@@ -226,5 +225,5 @@ namespace Melrevio.Tests
 
             Assert.Null(error);
         }
-}
+    }
 }

@@ -430,7 +430,6 @@ namespace Melrevio.Tests
 
             Assert.Equal(new[] { keys[0], keys[2], keys[4], keys[1], keys[3] }, list.SortKeyList());
         }
-    
 
         [Fact]
         public void EntryAddedByTheUserToA5000ListGetsAFreeVirtualInputBlockAndBit()
@@ -533,5 +532,5 @@ namespace Melrevio.Tests
             Assert.Single(mtz.PhysOutputs);
             Assert.Equal((CZGVersion)"2.3.0.0", mtz.Version);
         }
-}
+    }
 }

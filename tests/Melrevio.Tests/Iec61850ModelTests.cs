@@ -180,7 +180,6 @@ namespace Melrevio.Tests
             Assert.Equal(true, copy.GetValue(2));
             Assert.Equal(false, copy.GetValue(0));
         }
-    
 
         [Fact]
         public void DataSetEntryIsBoundToTheObjectItsSignalPathNamesInAnotherNode()
@@ -212,5 +211,5 @@ namespace Melrevio.Tests
             var fcda = own.SubElements.OfType<DS>().Single(d => d.Name == "ds1").GetAllSubElements<FCDA>().Single();
             Assert.Same(otherInd, fcda.Node);
         }
-}
+    }
 }

@@ -164,7 +164,6 @@ namespace Melrevio.Tests
                 System.Threading.Thread.CurrentThread.CurrentCulture = culture;
             }
         }
-    
 
         [Fact]
         public void LiveDiscreteInputsOfTheNextBlockStartAfterASwitchgearBlocksInputWords()
@@ -217,5 +216,5 @@ namespace Melrevio.Tests
                 Directory.Delete(dir, true);
             }
         }
-}
+    }
 }

@@ -51,7 +51,7 @@ namespace Melrevio.CZGLib.CZG2.Iec61850
       }
 
       // Block1 and, for two-bit types, Block2 with their bit indices are taken from a free search;
-      // the second search runs after the first bit is set, so it gets a different bit.
+      // the second search runs after the first bit is set, so in a found block it gets another bit.
       if (dataEntry.DataType == InGoosePacketDataEntryType.@float)
       {
         CzgVirtualAnalogInputBlock czgVirtualAnalogInputBlock;
