@@ -292,9 +292,8 @@ namespace LogicEditor
         }
 
         /// <summary>
-        /// Collects runs of decimal digits as integers. A run at the very end of the string is
-        /// never added because the flush only happens on a non-digit. Example: "a12b3" gives [12],
-        /// and "12-" gives [12].
+        /// Collects runs of decimal digits as integers, including a run at the very end of the
+        /// string. Example: "a12b3" gives [12, 3], and "12-" gives [12].
         /// </summary>
         private static int[] SplitNumbers(string str)
         {
@@ -314,6 +313,7 @@ namespace LogicEditor
                     }
                 i++;
             }
+            if (!string.IsNullOrEmpty(sub)) lst.Add(int.Parse(sub));
             return lst.ToArray();
         }
 

@@ -43,13 +43,13 @@ namespace LogicEditor
                         switch (mPos)
                         {
                             case MousePos.LeftBottom:
-                                tl.X = dx; tl.Y = dy; sz.Width = -dx; sz.Height = -dy; break;
-                            case MousePos.RightBottom:
-                                tl.X = 0; tl.Y = dy; sz.Width = dx; sz.Height = -dy; break;
-                            case MousePos.LeftTop:
-                                tl.X = 0; tl.Y = 0; sz.Width = dx; sz.Height = dy; break;
-                            case MousePos.RightTop:
                                 tl.X = dx; tl.Y = 0; sz.Width = -dx; sz.Height = dy; break;
+                            case MousePos.RightBottom:
+                                tl.X = 0; tl.Y = 0; sz.Width = dx; sz.Height = dy; break;
+                            case MousePos.LeftTop:
+                                tl.X = dx; tl.Y = dy; sz.Width = -dx; sz.Height = -dy; break;
+                            case MousePos.RightTop:
+                                tl.X = 0; tl.Y = dy; sz.Width = dx; sz.Height = -dy; break;
                         }
                         elementEditor.CurrentElement.Translate(tl.X, tl.Y);
                         elementEditor.CurrentElement.Resize(sz);

@@ -55,9 +55,8 @@ namespace IEC61850.Cid
         public override System.Xml.XmlElement Save(XmlDocument doc, XmlElement xmlElement)
         {
             var ret = base.Save(doc, xmlElement);
-            // When any of pLN, pDO, pDA or pServT is set, only those are written and every address
-            // and source field is dropped, even if loaded. For example, an element with pLN and
-            // iedName saves with pLN only.
+            // pLN, pDO, pDA and pServT are written when set, and the address and source fields
+            // are written as well. For example, an element with pLN and iedName saves with both.
             if (!string.IsNullOrEmpty(pLN) || !string.IsNullOrEmpty(pDO) || !string.IsNullOrEmpty(pDA) || pServT != CidEnums.ServiceType.NotSpecified)
             {
                 if(!string.IsNullOrEmpty(pLN)) AddAttr(doc, ret, () => pLN);
@@ -66,9 +65,8 @@ namespace IEC61850.Cid
                 if (pServT != CidEnums.ServiceType.NotSpecified) AddAttr(doc, ret, () => pServT);
                 
             }
-            else
             {
-                // In this branch a null field is not equal to string.Empty and would still reach
+                // Here a null field is not equal to string.Empty and would still reach
                 // AddAttr; only empty strings are skipped.
                 if(iedName != string.Empty) AddAttr(doc,ret,()=>iedName);
                 if(ldInst!= string.Empty) AddAttr(doc,ret,()=>ldInst);
@@ -84,7 +82,7 @@ namespace IEC61850.Cid
                 if(srcLNInst != string.Empty) AddAttr(doc,ret,()=>srcLNInst);
                 if(srcCBName != string.Empty) AddAttr(doc,ret,()=>srcCBName);
             }
-            // intAddr and desc are written in both branches, after the addressing attributes.
+            // intAddr and desc are written last, after the addressing attributes.
             if(intAddr != string.Empty ) AddAttr(doc,ret,()=>intAddr);
             if(desc != string.Empty) AddAttr(doc, ret, () => desc);
             return ret;

@@ -58,7 +58,7 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
 
         public DS(DS node) : base(node)
         {
-            StructTypeParam = CreateParameter(DataSetStructType.Value);
+            StructTypeParam = CreateParameter(node.StructType);
             NameParam.ValueVerifyer = Veryfyers.tDataSetName;
             Desc = node.Desc;
             Name = node.Name;

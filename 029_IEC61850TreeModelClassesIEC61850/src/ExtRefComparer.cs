@@ -18,12 +18,12 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
 
 
         /// <summary>
-        /// The hash comes from the element itself, not from the fields Equals compares. A null
-        /// argument throws.
+        /// The hash comes from the reference path, built from fields Equals compares, so equal
+        /// elements hash alike. A null argument throws.
         /// </summary>
         public int GetHashCode(ExtRef extRef)
         {
-            return extRef.GetHashCode();
+            return extRef.ExtRefPath.GetHashCode();
         }
 
 

@@ -49,9 +49,8 @@ namespace IEC61850TreeModel.Classes.IEC61850Project
         {
             Name = CidBase.GetAttrValue<string>(node, "LDName", "");
             Inst = CidBase.GetAttrValue<string>(node, "Inst", "");
-            // Desc is only read from XML when it is already non-empty. On a new MMS_LD the saved
-            // Desc is therefore not loaded. A null Desc would throw here.
-            if (Desc.Trim() != "")
+            // Desc is read whenever the XML has it, whatever the current Desc is.
+            if (node.HasAttribute("Desc"))
                 Desc = CidBase.GetAttrValue<string>(node, "Desc", "");
             foreach (XmlElement attrDSElement in node.ChildNodes.OfType<XmlElement>().Where(x => x.Name == "DS")) {
 

@@ -92,14 +92,18 @@ namespace Melrevio.CZGForms
 
         protected override void OnUpdatingView()
         {
+            // Commits a pending edit before the rows are rebuilt and before the handler is
+            // detached, with IsUpdating cleared, so the edited value reaches the model first.
+            if (dataGrid.IsCurrentCellInEditMode)
+            {
+                IsUpdating = false;
+                dataGrid.EndEdit();
+                IsUpdating = true;
+            }
+
             // Detached while cells are filled from the model, so writing values here does not
             // raise change commands; it is re-attached at the end of the method.
             dataGrid.CellValueChanged -= dataGrid_CellValueChanged;
-
-            // Commits a pending edit before the rows are rebuilt, so the edited value reaches the
-            // model first.
-            if (dataGrid.IsCurrentCellInEditMode)
-                dataGrid.EndEdit();
             base.OnUpdatingView();
 
             // Identifiers are assigned before the rows are read, so every row shows an item that

@@ -194,11 +194,13 @@ namespace Melrevio.CZGForms
                     ZeroSequenceCurrent.Items.AddRange(chainList.Select(x => x.FullName).ToArray());
                 }
 
-                // As above, a missing selection maps to index 0, which is None.
+                // As above, a missing selection maps to index 0, which is None. The voltage combo
+                // holds only None when no current chain exists, so it stays at index 0 then.
                 ThreePhaseCurrent.SelectedIndex =
                     threePhaseCurrentChainGroups.ToList().IndexOf(currentLine.ThreePhaseCurrSelectAnalogInp) + 1;
-                ThreePhaseVoltage.SelectedIndex =
-                    threePhaseVoltageChainGroups.ToList().IndexOf(currentLine.ThreePhaseVoltSelectAnalogInp) + 1;
+                ThreePhaseVoltage.SelectedIndex = chainList.Any()
+                    ? threePhaseVoltageChainGroups.ToList().IndexOf(currentLine.ThreePhaseVoltSelectAnalogInp) + 1
+                    : 0;
                 ThreePhaseParallelCurrent.SelectedIndex = threePhaseCurrentChainGroups.ToList()
                     .IndexOf(currentLine.ThreePhaseParallCurrentAnalogInp) + 1;
                 ZeroSequenceCurrent.SelectedIndex =

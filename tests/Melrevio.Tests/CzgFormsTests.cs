@@ -136,5 +136,33 @@ namespace Melrevio.Tests
                 Assert.Equal("3.0", dialog.OutputFormat);
             }
         }
+
+        /// <summary>
+        /// A refresh of the user data view while a name cell is still being edited stores the
+        /// typed name in the item before the rows are read back from the model.
+        /// </summary>
+        [Fact]
+        public void UserDataViewRefreshedDuringANameEditKeepsTheTypedName()
+        {
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(LogicEditorTests).TypeHandle);
+            var config = ReportsTests.CreateConfig();
+            config.UserData.CreateUserDataItem().Name = "Old";
+            using (var view = new UserDataForm())
+            {
+                view.Initialize(config);
+                view.Show();
+                var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                var grid = (System.Windows.Forms.DataGridView)typeof(UserDataForm).GetField("dataGrid", flags).GetValue(view);
+                var name = (System.Windows.Forms.DataGridViewColumn)typeof(UserDataForm).GetField("clmnName", flags).GetValue(view);
+                grid.CurrentCell = grid[name.Index, 0];
+                grid.BeginEdit(true);
+                grid.EditingControl.Text = "New";
+
+                view.UpdateView();
+
+                Assert.Equal("New", config.UserData.DataItems[0].Name);
+                Assert.Equal("New", grid[name.Index, 0].Value);
+            }
+        }
     }
 }

@@ -211,5 +211,44 @@ namespace Melrevio.Tests
             var fcda = own.SubElements.OfType<DS>().Single(d => d.Name == "ds1").GetAllSubElements<FCDA>().Single();
             Assert.Same(otherInd, fcda.Node);
         }
+
+        /// <summary>
+        /// An input reference with both preconfigured attributes and its bound address saves both.
+        /// </summary>
+        [Fact]
+        public void ExtRefWithPreconfiguredAttributesSavesItsBoundAddressToo()
+        {
+            var source = new System.Xml.XmlDocument();
+            source.LoadXml("<ExtRef iedName=\"IED1\" ldInst=\"LD0\" lnClass=\"XCBR\" lnInst=\"1\" doName=\"Pos\" pLN=\"XCBR\" />");
+            var target = new System.Xml.XmlDocument();
+            var inputs = target.CreateElement("Inputs");
+            target.AppendChild(inputs);
+
+            var saved = new CidExtRef(source.DocumentElement).Save(target, inputs);
+            Assert.Equal("XCBR", saved.GetAttribute("pLN"));
+            Assert.Equal("IED1", saved.GetAttribute("iedName"));
+            Assert.Equal("Pos", saved.GetAttribute("doName"));
+        }
+
+        /// <summary>
+        /// Tree-model copies and reloads keep what they were given: a data set's layout, a logical
+        /// device's saved description, and equal input references hashing alike in a set.
+        /// </summary>
+        [Fact]
+        public void DataSetCopyLogicalDeviceLoadAndExtRefComparerKeepTheirValues()
+        {
+            Assert.Equal(IEC61850.CidEnums.DataSetStructType.ValueQuality, new DS(new DS(IEC61850.CidEnums.DataSetStructType.ValueQuality)).StructType);
+
+            var doc = new System.Xml.XmlDocument();
+            var ied = doc.CreateElement("IED");
+            doc.AppendChild(ied);
+            new MMS_LD("LD1") { Desc = "Main" }.Save(doc, ied);
+            var loaded = new MMS_LD();
+            loaded.Load((System.Xml.XmlElement)ied.FirstChild);
+            Assert.Equal("Main", loaded.Desc);
+
+            var refs = new[] { new ExtRef { IedName = "IED1", DoName = "Pos" }, new ExtRef { IedName = "IED1", DoName = "Pos" } };
+            Assert.Single(refs.Distinct(new ExtRefComparer()));
+        }
     }
 }

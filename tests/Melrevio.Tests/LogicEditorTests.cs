@@ -312,5 +312,64 @@ namespace Melrevio.Tests
             Assert.Equal(CommonElementType.AnalogSignal, element.CommonElementType);
             Assert.Equal(CommonElementType.AnalogSignal, ((AnalogSignalElement)element.Copy()).CommonElementType);
         }
+
+        /// <summary>
+        /// The DSP logic numbers counters in the order of the numbers in their names: C2 before C10.
+        /// </summary>
+        [Fact]
+        public void CountersAreOrderedByTheNumberAtTheEndOfTheirNames()
+        {
+            var compare = typeof(LogicEditor.LogicSchemeEditor).Assembly.GetType("LogicEditor.CompiledLogicSchemeDspFormatter")
+                .GetMethod("CompareCounterElementNames", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            Assert.True((int)compare.Invoke(null, new object[] { "C2", "C10" }) < 0);
+            Assert.True((int)compare.Invoke(null, new object[] { "C10", "C2" }) > 0);
+        }
+
+        /// <summary>
+        /// Dragging a top-level element by a corner (the corner GetCursorAt names) moves that corner
+        /// with the mouse and keeps the opposite one where it was.
+        /// </summary>
+        [Fact]
+        public void CornerDragMovesThatCornerAndKeepsTheOppositeOne()
+        {
+            const System.Reflection.BindingFlags hidden = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            var resize = typeof(LogicEditor.LogicSchemeEditor).GetNestedType("LogicElementsResizer", System.Reflection.BindingFlags.NonPublic)
+                .GetMethod("NotifyLogicSchemeMouseMove");
+            // element at (50, 20), 40 x 40; each corner dragged 10 px outwards
+            var drags = new[]
+            {
+                Tuple.Create(MousePos.LeftTop, -10, -10, new Rectangle(40, 10, 50, 50)),
+                Tuple.Create(MousePos.RightTop, 10, -10, new Rectangle(50, 10, 50, 50)),
+                Tuple.Create(MousePos.RightBottom, 10, 10, new Rectangle(50, 20, 50, 50)),
+                Tuple.Create(MousePos.LeftBottom, -10, 10, new Rectangle(40, 20, 50, 50)),
+            };
+            using (var editor = new Editor())
+                foreach (var drag in drags)
+                {
+                    // a frame off the canvas: it draws no rubber band
+                    var element = new Frame { Location = new Point(50, 20), EmulationSize = new Size(40, 40) };
+                    typeof(LogicEditor.LogicSchemeEditor).GetProperty("CurrentElement", hidden).SetValue(editor, element);
+                    typeof(LogicEditor.LogicSchemeEditor).GetField("_mousePosCursor", hidden).SetValue(editor, drag.Item1);
+
+                    Assert.True((bool)resize.Invoke(null, new object[] { editor, drag.Item2, drag.Item3 }));
+                    Assert.Equal(drag.Item4, new Rectangle(element.EmulationLocation, element.EmulationSize));
+                }
+        }
+
+        /// <summary>
+        /// A switch-key chain shows its bits one higher; OK on the unchanged dialog stores them as they were.
+        /// </summary>
+        [Fact]
+        public void SwitchKeyChainKeepsItsBitsWhenItsDialogIsConfirmedUnchanged()
+        {
+            var chain = new ReceptionChain(new Point(0, 0), new Size(40, 40), false) { ReceptionChainElement = ReceptionChainElementType.SwitchKeys };
+            chain.AddOutput("Key 1", 3, "K1", 0);
+            using (var form = new LogicEditor.Views.LogicElementPropertiesViews.ReceptionChainsPropertiesForm { ReceptionChain = chain })
+            {
+                form.GetType().GetMethod("buttonOK_Click", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(form, new object[] { null, EventArgs.Empty });
+                Assert.Equal(3, chain.Outputs[0].BitNumber);
+            }
+        }
     }
 }

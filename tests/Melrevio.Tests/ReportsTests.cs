@@ -431,5 +431,26 @@ namespace Melrevio.Tests
                 Assert.Equal(new[] { "Уставка|C|D", "Ток|3|4" }, read[1]);
             }
         }
+
+        /// <summary>
+        /// Phases written with Cyrillic letters give the same chain groups as Latin ones: В is a
+        /// one-channel group, ВС a two-channel one.
+        /// </summary>
+        [Fact]
+        public void FunctionalSchemeImportReadsCyrillicPhaseNames()
+        {
+            var config = CreateConfig();
+            var data = new Melrevio.CzgServices.CZGImport.FunctionalSchemeV6Data();
+            data.AnalogInputs.Add(new Melrevio.CzgServices.CZGImport.ChainData { Name = "Ub", Phase = "\u0412" });
+            data.AnalogInputs.Add(new Melrevio.CzgServices.CZGImport.ChainData { Name = "Ubc", Phase = "\u0412\u0421" });
+            using (var options = new Melrevio.CzgServices.CZGImport.ImportOptionsForm2
+            {
+                ImportAnalogInputs = true, ImportBlocks = false, ImportProtectsAndDiscreteInputs = false, ImportMatrix = false, ImportTerminalBlock = false
+            })
+                new Melrevio.CzgServices.CZGImport.CzgConfigFromFunctionalSchemeV6Constructor().BuildCzgConfig(data, config, options);
+
+            Assert.Equal(Melrevio.CZGLib.CZG2.Chains.CzgChainMode.Phase, config.ChainList.ChainGroups.Single(g => g.Name == "Ub").ChainMode);
+            Assert.Equal(Melrevio.CZGLib.CZG2.Chains.CzgChainMode.Linear, config.ChainList.ChainGroups.Single(g => g.Name == "Ubc").ChainMode);
+        }
     }
 }

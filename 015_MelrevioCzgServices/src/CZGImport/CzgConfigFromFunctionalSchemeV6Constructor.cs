@@ -431,9 +431,9 @@ namespace Melrevio.CzgServices.CZGImport
 				{
 					// Both Latin and Cyrillic letters are accepted for phase names; any other
 					// string yields a three-channel group.
-					var chainMode = phaseString == "A" || phaseString == "А" || phaseString == "B" || phaseString == "C"
+					var chainMode = phaseString == "A" || phaseString == "А" || phaseString == "B" || phaseString == "В" || phaseString == "C" || phaseString == "С"
 						? CzgChainMode.Phase
-						: (phaseString == "AB" || phaseString == "АВ" || phaseString == "BC" || phaseString == "CA")
+						: (phaseString == "AB" || phaseString == "АВ" || phaseString == "BC" || phaseString == "ВС" || phaseString == "CA" || phaseString == "СА")
 						? CzgChainMode.Linear
 						: CzgChainMode.Null;
 					czgRealChainGroupForCurrentName = (CzgRealChainGroup)czgChainsList.AddChainGroup(CzgChainType2.Real, chainMode);

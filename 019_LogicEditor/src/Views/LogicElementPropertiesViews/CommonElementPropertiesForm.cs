@@ -238,11 +238,25 @@ CommonElementType.ContactorDroppingDelay  };
       else
         if (_commonElement != null)
         {
+          // All output labels are checked before anything is applied, so a rejected label keeps
+          // the dialog open with the element left as it was.
+          foreach (DataGridViewRow dgvr in dataGridViewOutputs.Rows)
+            if (!dgvr.IsNewRow)
+            {
+              string inOutLabel = dgvr.Cells[2].Value != null ? dgvr.Cells[2].Value.ToString() : "";
+              string msg = ValidOutputLabel(inOutLabel, inOutLabel);
+              if (!string.IsNullOrEmpty(msg))
+              {
+                Common.ShowError(msg);
+                e.Cancel = true;
+                return;
+              }
+            }
           _commonElement.Name = textBoxName.Text.Trim();
           _commonElement.ElementNick = textBoxElemName.Text;
 
-          // Outputs are applied before inputs. A failed label check stops the loop and keeps the
-          // dialog open, but output rows before the failing one have already been applied.
+          // Outputs are applied before inputs. Their labels have passed the check above, so the
+          // check in this loop no longer stops it part way.
           foreach (DataGridViewRow dgvr in dataGridViewOutputs.Rows)
             if (!dgvr.IsNewRow)
             {

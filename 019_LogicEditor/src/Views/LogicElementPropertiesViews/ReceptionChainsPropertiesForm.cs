@@ -165,8 +165,8 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
 
         /// <summary>
         /// Filling the grid depends on the element type. SmvProperties gets two extra read-only
-        /// columns taken from the connector's Tag string array. InOut bit numbers are shown one
-        /// higher than stored, and the save step subtracts 1 again, e.g. stored bit 0 appears as 1.
+        /// columns taken from the connector's Tag string array. InOut and switch-key bit numbers are
+        /// shown one higher than stored, and the save step subtracts 1 again, e.g. stored bit 0 appears as 1.
         /// </summary>
         public ReceptionChain ReceptionChain
         {
@@ -510,8 +510,9 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
                                         ? Convert.ToInt32(row.Cells[OutputBitNumberIndex].Value)
                                         : -1;
 
-                        // Reverses the +1 applied when InOut bits were shown.
-                        if (_receptionChain.ReceptionChainElement == ReceptionChainElementType.ProtectInOut)
+                        // Reverses the +1 applied when InOut and switch-key bits were shown.
+                        if (_receptionChain.ReceptionChainElement == ReceptionChainElementType.ProtectInOut ||
+                            _receptionChain.ReceptionChainElement == ReceptionChainElementType.SwitchKeys)
                             bitNumber--;
 
                         if (row.Tag == null)
