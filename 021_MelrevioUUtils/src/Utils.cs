@@ -417,9 +417,7 @@ namespace Melrevio.UUtils
             }
             else if (System.Math.Abs(x) < 0.5)
             {
-                // The loop condition is x < 0.5, not Abs(x) < 0.5, so a negative x with magnitude
-                // under 0.5 never leaves this loop.
-                while (x < 0.5)
+                while (System.Math.Abs(x) < 0.5)
                 {
                     x *= 2.0;
                     expptr = expptr - 1;

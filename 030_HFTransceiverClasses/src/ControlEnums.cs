@@ -29,22 +29,21 @@ namespace HFTransceiverClasses
 					Resources.ControlEnums_TransmitterTest_0x03
 				},
 				{
-					// The resource suffix follows the enum value rather than the entry order:
-					// TransmissionSignalHfKch4 is 0x07, yet it sits fourth here and uses the 0x04
-					// resource.
-					TransmitterTestTypes.TransmissionSignalHfKch4,
+					// The resource suffix is the enum value: TransmissionSignalHfKch1 is 0x04 and
+					// uses the 0x04 resource.
+					TransmitterTestTypes.TransmissionSignalHfKch1,
 					Resources.ControlEnums_TransmitterTest_0x04
 				},
 				{
-					TransmitterTestTypes.TransmissionSignalHfKch1,
+					TransmitterTestTypes.TransmissionSignalHfKch2,
 					Resources.ControlEnums_TransmitterTest_0x05
 				},
 				{
-					TransmitterTestTypes.TransmissionSignalHfKch2,
+					TransmitterTestTypes.TransmissionSignalHfKch3,
 					Resources.ControlEnums_TransmitterTest_0x06
 				},
 				{
-					TransmitterTestTypes.TransmissionSignalHfKch3,
+					TransmitterTestTypes.TransmissionSignalHfKch4,
 					Resources.ControlEnums_TransmitterTest_0x07
 				}
 			};

@@ -225,5 +225,18 @@ namespace Melrevio.Tests
 
             Assert.Null(error);
         }
+
+        /// <summary>
+        /// frexp splits a small negative value like a positive one: -0.25 is -0.5 times 2 to the -1.
+        /// </summary>
+        [Fact]
+        public void FrexpOfASmallNegativeValueReturnsItsMantissaAndExponent()
+        {
+            int exponent = 0;
+            var mantissa = System.Threading.Tasks.Task.Run(() => Utils.frexp(-0.25, ref exponent));
+            Assert.True(mantissa.Wait(5000));
+            Assert.Equal(-0.5, mantissa.Result);
+            Assert.Equal(-1, exponent);
+        }
     }
 }

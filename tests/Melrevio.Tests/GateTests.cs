@@ -774,5 +774,27 @@ namespace Melrevio.Tests
                 Directory.Delete(dir, true);
             }
         }
+
+        /// <summary>
+        /// A mail server that takes the connection and never replies is given up after the wait,
+        /// by the Gate's and HealthMonitor's connectors alike, as a refused reply.
+        /// </summary>
+        [Fact]
+        public void SmtpConnectorsGiveUpOnAServerThatNeverReplies()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            using (var gate = new SmtpConnectorWithoutSsl("127.0.0.1", port))
+            using (var monitor = new HealthMonitor.Model.SmtpConnectorWithoutSsl("127.0.0.1", port))
+            {
+                gate.Connect();
+                monitor.Connect();
+                var replies = new[] { Task.Run(() => gate.CheckResponse(220)), Task.Run(() => monitor.CheckResponse(220)) };
+                Assert.True(Task.WaitAll(replies, 45000));
+                Assert.All(replies, reply => Assert.False(reply.Result));
+            }
+            listener.Stop();
+        }
     }
 }

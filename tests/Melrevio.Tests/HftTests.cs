@@ -241,5 +241,16 @@ namespace Melrevio.Tests
                 File.Delete(path);
             }
         }
+
+        /// <summary>
+        /// The transmitter test screen lists the names in order and sends row i as code i + 1, so
+        /// each name stands at its own code, the Kch tests included.
+        /// </summary>
+        [Fact]
+        public void Transmitter_test_names_stand_in_the_order_of_their_codes()
+        {
+            var names = ControlEnums.TransmitterTestTypesNames;
+            Assert.Equal(Enumerable.Range(1, names.Count), names.Keys.Select(k => (int)k));
+        }
     }
 }

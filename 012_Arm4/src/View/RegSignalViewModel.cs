@@ -110,11 +110,11 @@ var posStart = (curEvent.Time - Owner.DateStart).TotalMilliseconds * kscale;
 var w = (Owner.DateEnd - curEvent.Time).TotalMilliseconds * kscale;
 Rects.Add(new Rect(posStart, 9, w, 10));
 }
-
+}
 
 OnPropertyChanged(() => Rects);
 OnPropertyChanged(() => Width);
-}
+
 
 
 

@@ -629,19 +629,18 @@ namespace Arm4.View
         {
             if (scaleItem == null)
                 return 1;
-            // Ratio of the new scale to the old one. The marker is multiplied by it after the
-            // diagram is redrawn, so it stays at the same time.
+            // Ratio of the new scale to the old one. The marker is multiplied by it before the
+            // diagram is redrawn, so the clamp to the new width keeps it at the same time.
             var coeff = scaleItem.Value / Scale.Value;
             // The old item is unchecked before Scale is replaced, and the new one is checked
             // after, so only one item stays checked.
             Scale.Checked = false;
             Scale = scaleItem;
             OnPropertyChanged(() => ScaleString);
-
+            Marker *= coeff;
             UpdateDiagram();
 
             Scale.Checked = true;
-            Marker *= coeff;
 
             return coeff;
         }

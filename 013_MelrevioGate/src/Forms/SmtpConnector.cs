@@ -85,10 +85,13 @@ namespace Melrevio.Gate.Forms
 
         public override bool CheckResponse(int expectedCode)
         {
-            // Waits with no time limit; a server that accepts the connection but never replies
-            // blocks the calling thread.
+            // Waits up to 30 s; a server that accepts the connection but never replies is taken
+            // as a refused reply.
+            var waitStart = Environment.TickCount;
             while (_socket.Available == 0)
             {
+                if (Environment.TickCount - waitStart > 30000)
+                    return false;
                 System.Threading.Thread.Sleep(100);
             }
             byte[] responseInBytes = new byte[1024];

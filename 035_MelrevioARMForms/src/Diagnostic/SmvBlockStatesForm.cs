@@ -68,6 +68,7 @@ namespace Melrevio.ARMForms.Diagnostic
             if (_term != null)
                 _term.MemoryReader.ExplicitRemove(this);
 
+            _term = terminal;
             InitializeConfig(terminal, newconfig as CzgConfig2);
         }
 
@@ -188,7 +189,7 @@ namespace Melrevio.ARMForms.Diagnostic
             // Without this memory map, the flag states are never read.
             var memmapsblockstate = terminal.MemMapManager[118];
             if (memmapsblockstate != null)
-                Term.MemoryReader.Add(
+                terminal.MemoryReader.Add(
                     new MemReaderInfo(memmapsblockstate.Address, memmapsblockstate.Size,
                         terminal.TerminalMeasuresPeriod, null), this, SmvInputPropertiesId);
             diagnosticSVDataGridView.ResumeLayout();

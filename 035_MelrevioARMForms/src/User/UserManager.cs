@@ -89,6 +89,12 @@ namespace Melrevio.ARMForms.User
             _accesses = accesses.ToList();
         }
 
+        /// <summary> Adds a record written to the database after the list was read </summary>
+        public void Add(AccessRightsRecord access)
+        {
+            _accesses.Add(access);
+        }
+
         /// <summary> Accesses of a user group </summary>
         public AccessRightsRecord[] GetAccessRightsByGroupID(int userGroupId)
         {

@@ -247,6 +247,11 @@ namespace Melrevio.ARMForms.Users
                 {
                     var acc = new AccessRightsRecord(-1, newid, group.Id, false);
                     AccessRight.Add(_userManager.Connection, acc);
+                    // The new record goes into the cache and, for the shown group, into its list,
+                    // so the grid below finds it.
+                    _userManager.ARMUser.AccessRightsList.Add(acc);
+                    if (group.Id == _userGroup?.Id)
+                        _userGroup.Accesses.Add(acc);
                 }
 
                 // The rights list is reloaded before the grid is redrawn so new or renamed rights

@@ -60,13 +60,16 @@ namespace HealthMonitor.Model
         }
 
         /// <summary>
-        /// Waits with no timeout until some bytes arrive, then reads only what is there at that
-        /// moment, up to the buffer size.
+        /// Waits up to 30 s until some bytes arrive, and returns false if none do; then reads
+        /// only what is there at that moment, up to the buffer size.
         /// </summary>
         public override bool CheckResponse(int expectedCode)
         {
+            var waitStart = Environment.TickCount;
             while (_socket.Available == 0)
             {
+                if (Environment.TickCount - waitStart > 30000)
+                    return false;
                 Thread.Sleep(100);
             }
             var responseByteArray = new byte[1024];
