@@ -689,9 +689,10 @@ namespace Melrevio.Switch
             // same operation are only logged.
             if (switchEvent.VectorIndex == 0)
             {
+                switchEvent.Ktr = CZGSwitchPhases[switchEvent.SwitchPhaseNo].SwitchPhase.SwitchVectors.Count > 0 ? CZGSwitchPhases[switchEvent.SwitchPhaseNo].SwitchPhase.SwitchVectors[switchEvent.VectorIndex].Transformation : 1.0;
                 // Below the lowest table current an operation is not counted in the totals, except
                 // for Sw_1_1_0_0, which counts every one.
-                if (switchtable.Count > 0 && (switchEvent.Value >= switchtable[indexes[0]].SwitchValue || Version == SwitchVersion.Sw_1_1_0_0))
+                if (switchtable.Count > 0 && (switchEvent.Value >= 1000.0 * switchtable[indexes[0]].SwitchValue / switchEvent.Ktr || Version == SwitchVersion.Sw_1_1_0_0))
                 {
                     switch (switchEvent.State)
                     {
@@ -735,7 +736,6 @@ namespace Melrevio.Switch
 
                 var isnointersectiondata = 0.0;
                 var ratedvalue = switchEvent.Value;
-                switchEvent.Ktr = CZGSwitchPhases[switchEvent.SwitchPhaseNo].SwitchPhase.SwitchVectors.Count > 0 ? CZGSwitchPhases[switchEvent.SwitchPhaseNo].SwitchPhase.SwitchVectors[switchEvent.VectorIndex].Transformation : 1.0;
                 // The noise threshold is 5 % of the sensor input value. For example, an input of
                 // 200 gives a threshold of 10.
                 var noise = CZGSwitchPhases[switchEvent.SwitchPhaseNo].SwitchPhase.SwitchVectors.Count > 0 ? 5.0 * CZGSwitchPhases[switchEvent.SwitchPhaseNo].SwitchPhase.SwitchVectors[switchEvent.VectorIndex].SensorInputValue / 100.0 : 0.0;

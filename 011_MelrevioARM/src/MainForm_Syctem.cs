@@ -278,9 +278,8 @@ namespace Melrevio.ARM {
                                 ? new[] { terminal, newFileName, (object)true }
                                 : new[] { terminal, newFileName, (object)null };
 
-                            // In print mode, text output goes straight to the printer, while every
-                            // .docx name is added to the shared list and the whole list is printed
-                            // again each time.
+                            // In print mode, each finished report goes straight to the printer on
+                            // its own; PrintSettings deletes the file afterwards.
                             if (print) {
                                 // При печати без диалога - заранее не определяем формат
                                 if (generator.FileName.EndsWith(Features.TxtFileExtension)) {
@@ -288,7 +287,7 @@ namespace Melrevio.ARM {
                                 }
                                 if (generator.FileName.EndsWith(Features.DocxFileExtension)) {
                                     fileNamesGroupReports.Add(newFileName);
-                                    PrintSettings(fileNamesGroupReports);
+                                    PrintSettings(newFileName);
                                 }
                             } else if (saveReportDialog.FilterIndex == 1 &&
                                        newFileName.EndsWith(Features.TxtFileExtension)) {

@@ -470,7 +470,7 @@ namespace LogicEditor
                 case ConnectLineMode.Inverse:
                     // When the output is RWord, the trigger writes to the invert address, and a
                     // trailing output invertor copies the inverted value to the real output.
-                    result += LogicLineGenerator.GetConnectorLines(LogicLineGenerator.GetWordAddress(funcElement.Outputs[0].realBufferCode, funcElement.Outputs[0].RealInvertAddress), LogicLineGenerator.GetBitMask(funcElement.Outputs[0].GetMask()), "", "");
+                    result += LogicLineGenerator.GetConnectorLines(LogicLineGenerator.GetWordAddress(funcElement.Outputs[0].realBufferCode, funcElement.Outputs[0].RealInvertAddress), LogicLineGenerator.GetBitMask(funcElement.Outputs[0].RealInvertMask), "", "");
                     break;
             }
             function_count++;
@@ -502,7 +502,7 @@ namespace LogicEditor
                     result += GetFormattedOutputs(funcElement);
                     break;
                 case ConnectLineMode.Inverse:
-                    result += LogicLineGenerator.GetConnectorLines(LogicLineGenerator.GetWordAddress(funcElement.Outputs[0].realBufferCode, funcElement.Outputs[0].RealInvertAddress), LogicLineGenerator.GetBitMask(funcElement.Outputs[0].GetMask()), "", "");
+                    result += LogicLineGenerator.GetConnectorLines(LogicLineGenerator.GetWordAddress(funcElement.Outputs[0].realBufferCode, funcElement.Outputs[0].RealInvertAddress), LogicLineGenerator.GetBitMask(funcElement.Outputs[0].RealInvertMask), "", "");
                     break;
             }
             function_count++;

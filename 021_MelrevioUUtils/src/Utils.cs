@@ -404,9 +404,9 @@ namespace Melrevio.UUtils
         {
             expptr = 0;
             if (x == 0) return x;
-            // Only positive x of at least 1 is halved into [0.5, 1). Negative x from -0.5 down
-            // through -1 and beyond is returned unchanged with exponent 0.
-            if (x >= 1)
+            // x of magnitude 1 or more is halved, and of magnitude under 0.5 doubled, until its
+            // magnitude lies in [0.5, 1); the sign is kept.
+            if (System.Math.Abs(x) >= 1)
             {
                 while (System.Math.Abs(x) >= 1.0)
                 {

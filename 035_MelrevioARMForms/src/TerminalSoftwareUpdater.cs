@@ -1125,6 +1125,7 @@ namespace Melrevio.ARMForms
         private void FileWriterObject_MultiWriteCompleteHandler(object sender)
         {
             _terminal.FileWriterObject.MultiWaitCompleteHandler -= FileWriterObject_MultiWriteCompleteHandler;
+            _terminal.FileWriterObject.FileErrorHandler -= FileErrorCompleteHandler;
             if (_core7105)
             {
                 // Mode byte written to the status buffer tells the device what was uploaded: 3 =
@@ -1145,6 +1146,7 @@ namespace Melrevio.ARMForms
             // On a write error the dialog is only unlocked. It is marshalled to the UI thread, as
             // the error may come from another thread.
             _terminal.FileWriterObject.FileErrorHandler -= FileErrorCompleteHandler;
+            _terminal.FileWriterObject.MultiWaitCompleteHandler -= FileWriterObject_MultiWriteCompleteHandler;
             BeginInvoke(new MethodInvoker(() =>
             {
                 Enabled = true;

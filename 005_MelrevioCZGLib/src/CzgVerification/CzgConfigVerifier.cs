@@ -194,15 +194,14 @@ namespace Melrevio.CZGLib.CzgVerification
                 }
                 catch (Exception ex)
                 {
-                    // A rule that throws is only logged at Info level and the loop goes on; any
-                    // messages it added before failing remain in the result, and the failure
-                    // itself adds no message.
+                    // A rule that throws is logged and reported as an error, and the loop goes on;
+                    // any messages it added before failing remain in the result.
                     czgConfig.Logger.Info(verificationRule + ex.Message);
+                    result.AddErrorMessage(verificationRule + ex.Message);
                 }
             }
 
-            // An empty result means that no rule added anything, which includes the case where
-            // every rule threw.
+            // An empty result means that no rule added anything and none of them threw.
             return result;
         }
 

@@ -142,12 +142,11 @@ namespace Melrevio.ARM.Forms2
 				return;
 			}
 			int panelIndex = 0;
-			// Blocks are matched to panels by position. This skips sensor blocks without outputs
-			// differently from InitializeForm, so the pairing holds only when every sensor block
-			// has outputs.
+			// Blocks are matched to panels by position, skipping sensor blocks without outputs
+			// as InitializeForm does.
 			foreach (CzgBlock2 block in config.BlockList)
 			{
-				if (block is CzgSensorBlock2 czgSensorBlock && m_ADCBlocks.Count > panelIndex)
+				if (block is CzgSensorBlock2 czgSensorBlock && czgSensorBlock.Outputs.Count > 0 && m_ADCBlocks.Count > panelIndex)
 				{
 					m_ADCBlocks[panelIndex++].Block = czgSensorBlock;
 				}

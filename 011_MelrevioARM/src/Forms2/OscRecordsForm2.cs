@@ -424,7 +424,6 @@ namespace Melrevio.ARM.Forms2
 
 			//ctrdeleted true для полноценной работы с файлами осциллограмм 4.3-
 			bool ctrdeleted = (_oscillBuffer == null || _oscillBuffer.Length <= oscIndex || !_oscillBuffer[oscIndex]) && !exceptionOccurred;
-            ctrdeleted = Term.Config.Versions[CZGVersionType.CZG] < "4.5.0.1" ? ctrdeleted : !ctrdeleted;
             bool oscillIsProtected = !ctrdeleted; // флаг защиты от записи
 
 			int imageIndex;

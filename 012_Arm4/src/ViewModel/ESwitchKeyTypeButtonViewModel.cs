@@ -100,10 +100,12 @@ namespace Arm4.ViewModel
             {
                 SendSignal?.Abort();
                 // Polls until the terminal no longer reports 1 in the key's nibble before
-                // unlocking the buttons.
-                while (itemWord[NumberKey + ((Owner.SkipCountByte % 2 == 0) ? -1 : 1)] == 1)
+                // unlocking the buttons, for at most 5 s and only while the reads succeed.
+                var waitTimer = System.Diagnostics.Stopwatch.StartNew();
+                while (itemWord[NumberKey + ((Owner.SkipCountByte % 2 == 0) ? -1 : 1)] == 1 && waitTimer.ElapsedMilliseconds < 5000)
                 {
-                    term.Connection.ReadMemoryIntoBlock(memoryBlock);
+                    if (!term.Connection.ReadMemoryIntoBlock(memoryBlock))
+                        break;
                     word = memoryBlock.Data?.Skip(((Owner.SkipCountByte + skipButton) / 2) * 2).Take(2).ToArray();
                     itemWord = Utility.GetPositionButtonsFromBits(BitConverter.ToUInt16(word, 0));
                 }

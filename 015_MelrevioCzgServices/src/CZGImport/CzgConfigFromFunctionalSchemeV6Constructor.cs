@@ -362,13 +362,13 @@ namespace Melrevio.CzgServices.CZGImport
 				.DigitalOutputCircuitBlockList
 				.SelectMany(block => block.Circuits.OfType<ICzgOutputBlockCircuit>().Select(blockCircuit =>
 					{
-						// First() throws if a digital output block has no matching scheme block,
-						// for example one that was not imported in this run.
-						var czgOutputsBlockData = functionalSchemeData.Blocks.First(item => item.CzgBlock == block);
+						// A block not imported in this run is matched to its scheme block by name.
+						var czgOutputsBlockData = functionalSchemeData.Blocks.FirstOrDefault(item => item.CzgBlock == block)
+							?? functionalSchemeData.Blocks.FirstOrDefault(item => string.CompareOrdinal(item.Name, block.Name) == 0);
 						var circuitIndex = blockCircuit.Index;
-						// Circuits beyond the scheme data get an empty address and are dropped by
-						// the filter below.
-						var fsAddress = circuitIndex < czgOutputsBlockData.Circuits.Count ? czgOutputsBlockData.Circuits[circuitIndex].FSAddress : string.Empty;
+						// Circuits of a block with no scheme block, or beyond the scheme data, get an
+						// empty address and are dropped by the filter below.
+						var fsAddress = czgOutputsBlockData != null && circuitIndex < czgOutputsBlockData.Circuits.Count ? czgOutputsBlockData.Circuits[circuitIndex].FSAddress : string.Empty;
 						return new { BlockCircuit = blockCircuit, FSAddress = fsAddress};
 					}))
 				.Where(item => !string.IsNullOrEmpty(item.FSAddress))

@@ -295,10 +295,10 @@ namespace Melrevio.CzgServices.Reports_v6
         /// Устанавливает отступы для страниц, на которые добавляется содержимое документа
         /// </summary>
         /// <param name="document"></param>
-        /// <param name="marginLeft">Отступ, мм</param>
-        /// <param name="marginTop">Отступ, мм</param>
-        /// <param name="marginRight">Отступ, мм</param>
-        /// <param name="marginBottom">Отступ, мм</param>
+        /// <param name="marginLeft">Отступ, пт</param>
+        /// <param name="marginTop">Отступ, пт</param>
+        /// <param name="marginRight">Отступ, пт</param>
+        /// <param name="marginBottom">Отступ, пт</param>
         public static void SetDocumentMargins(DocX document, int marginLeft, int marginTop, int marginRight, int marginBottom)
         {
             // текущие значения зададутся секцией, которая расположена в корневом элементе

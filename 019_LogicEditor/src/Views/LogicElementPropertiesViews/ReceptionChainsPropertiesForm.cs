@@ -516,7 +516,10 @@ namespace LogicEditor.Views.LogicElementPropertiesViews
                             bitNumber--;
 
                         if (row.Tag == null)
-                            _receptionChain.AddOutput(labelName, bitNumber, name, number);
+                            _receptionChain.AddOutput(labelName, bitNumber,
+                                (_receptionChain.ReceptionChainElement == ReceptionChainElementType.AccessMatrixOutput || _receptionChain.ReceptionChainElement == ReceptionChainElementType.FlexMatrixOutput) && row.Cells[OutputNameIndex].Value != null
+                                    ? row.Cells[OutputNameIndex].Value.ToString()
+                                    : string.Empty, number);
                         else
                         {
                             var blockConnector = row.Tag as BlockConnector;

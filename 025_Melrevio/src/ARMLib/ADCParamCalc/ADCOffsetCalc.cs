@@ -192,6 +192,18 @@ namespace Melrevio.ARMLib.ADCParamCalc
             // Busy check, so a run stopped by an error can still be restarted.
             if (WState != WorkState.None)
             {
+                // An error after SettingsWrite leaves the times, chain flags and ADC settings
+                // changed in memory; they are put back as on the normal finish, so the next
+                // SettingsWrite saves the real values.
+                if (WState == WorkState.Error && State != OffsetAlgState.DisconnectClemms)
+                {
+                    int n = 0;
+                    Terminal.Config91.Soft.OscillographySettings.TimeBeforeCrash = SaveTimeBeforeCrash;
+                    Terminal.Config91.Soft.OscillographySettings.TimeAfterCrash = SaveTimeAfterCrash;
+                    foreach (var chain in Terminal.Config91.ChainList)
+                        chain.Oscillography = saveOscills[n++];
+                    Terminal.RestoreADCSettings();
+                }
                 WState = WorkState.None;
                 State = OffsetAlgState.DisconnectClemms;
             }

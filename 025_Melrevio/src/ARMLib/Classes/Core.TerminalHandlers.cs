@@ -269,11 +269,14 @@ namespace Melrevio.ARMLib.Classes
             {
                 List<Byte> param = new List<Byte>();
                 // The stop parameters start with the command code the periodic reader was started
-                // with. The choice here mirrors MemoryReader_NewReaderHandler: ReadMem below
-                // ADCAdress, ReadMemAdv above it, and ReadMemWithTranslation from version 4.1.0.0.
-                ulong adr = (ulong)(e.ReaderInfo.Adress < MemMapConst.ADCAdress
+                // with. The choice here mirrors MemoryReader_NewReaderHandler: ReadMem for a range
+                // wholly below ADCAdress, ReadMemAdv for one that reaches it, and
+                // ReadMemWithTranslation for that from version 4.1.0.0.
+                bool adcArea = e.ReaderInfo.Adress >= MemMapConst.ADCAdress ||
+                               e.ReaderInfo.Adress + e.ReaderInfo.Count >= MemMapConst.ADCAdress;
+                ulong adr = (ulong)(!adcArea
                    ? Commands.GET_DATA : Commands.GET_DATA_ADC);
-                if (e.Terminal.Config.Versions[CZGVersionType.CZG] >= "4.1.0.0" && e.ReaderInfo.Adress >= MemMapConst.ADCAdress)
+                if (e.Terminal.Config.Versions[CZGVersionType.CZG] >= "4.1.0.0" && adcArea)
                     adr = (ulong)Commands.GET_DATA_LADDR;
                 param.AddRange(Utils.ToByteArray((Int32)adr));
 
@@ -409,6 +412,7 @@ namespace Melrevio.ARMLib.Classes
         /// <param name="e">Параметры события</param>
         public void TerminalInitHandler(Object sender, TerminalE3.InitEventHandlerArgs e)
         {
+            bool semCaptured = false;
             try
             {
                 BeforeInitializeTerminal?.Invoke(sender, e);
@@ -431,6 +435,7 @@ namespace Melrevio.ARMLib.Classes
                             // handler sets SemEvent, then resets it for the next one.
                             SemEvent.WaitOne();
                             SemEvent.Reset();
+                            semCaptured = true;
 
                             DebugManager.AppendDebugMessageWithLevel(string.Format(Resources.Core_TerminalInitHandler_SemaphoreCaptured, terminalE3.TerminalInfo.TERM_ID_), DebugLevel.SystemMessage);
                         }
@@ -533,6 +538,14 @@ namespace Melrevio.ARMLib.Classes
             {
                 DebugManager.AppendDebugMessageWithLevel(Melrevio.Common.Properties.Resources.Melrevio_ARM_Debug_GetConfigRequestError, err,
                                                          DebugLevel.FileOperationMessage);
+                // The config timer retries the request later, and a captured OPC semaphore is
+                // released so the next terminal does not wait forever.
+                (e.terminal as Terminal)?.StartConfigTimer();
+                if (semCaptured)
+                {
+                    SemEvent.Set();
+                    DebugManager.AppendDebugMessageWithLevel(string.Format(Resources.Core_terminalE3_AfterLoadConfigHandler_EventSet), DebugLevel.SystemMessage);
+                }
             }
         }
 

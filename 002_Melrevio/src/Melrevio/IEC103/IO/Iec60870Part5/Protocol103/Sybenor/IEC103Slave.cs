@@ -101,6 +101,10 @@ namespace Melrevio.IEC103.IO.Iec60870Part5.Protocol103.Sybenor
                 {
                     _log.Info(ex.Message);
                 }
+                catch (StopAsduReceivingException ex)
+                {
+                    _log.Info(ex.Message);
+                }
             }
             
         }
