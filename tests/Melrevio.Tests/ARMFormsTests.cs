@@ -116,5 +116,33 @@ namespace Melrevio.Tests
                 Assert.Null(Record.Exception(() => type.GetMethod("TimerEvent", flags).Invoke(form, new object[] { null })));
             }
         }
+
+        /// <summary> Software update: a finished upload, and a failed one, take both their handlers off the terminal's file writer, so none is left for the closed dialog. </summary>
+        [Fact]
+        public void SoftwareUpdaterLeavesNoWriterHandlerAfterUpload()
+        {
+            NeedDisplay();
+            var type = typeof(Melrevio.ARMForms.TerminalSoftwareUpdater);
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            var terminal = new Melrevio.ARMLib.Terminals.TerminalE3.Terminal(null, Melrevio.ARMLib.Terminals.TerminalE3.TerminalHostApp.ARM, Melrevio.CZGLib.CZG.CzgConfigLanguage.Russian);
+            // the dialog's constructor needs a loaded configuration and a terminal folder; only its upload is run here
+            var form = System.Runtime.Serialization.FormatterServices.GetUninitializedObject(type);
+            System.GC.SuppressFinalize(form);
+            type.GetField("_terminal", flags).SetValue(form, terminal);
+            type.GetField("_copyCfgFileNames", flags).SetValue(form, new List<string>());
+            type.GetField("_copyCoreFileNames", flags).SetValue(form, new List<string>());
+            var writer = terminal.FileWriterObject;
+            System.Action upload = () => type.GetMethod("WriteFiles", flags).Invoke(form, new object[] { null, new Melrevio.ARMLib.MemoryMap.ARMIdentificatorEventArgs { CanWrite = true } });
+            System.Func<string, bool> formOn = name => ((System.Delegate)writer.GetType().GetField(name, flags).GetValue(writer))?.GetInvocationList().Any(d => d.Target == form) == true;
+
+            upload();
+            writer.GetType().GetMethod("OnMultiWaitComplete", flags).Invoke(writer, null);
+            Assert.False(formOn("FileErrorHandler"));
+
+            upload();
+            // the dialog's unlock is then posted to its window, which this one has not got
+            Record.Exception(() => writer.GetType().GetMethod("OnFileError", flags).Invoke(writer, new object[] { null }));
+            Assert.False(formOn("MultiWaitCompleteHandler"));
+        }
     }
 }

@@ -460,5 +460,115 @@ namespace Melrevio.Tests
             Assert.Single(sink.Received);
             Assert.DoesNotContain(tag, DeserializationProbe.Built);
         }
+
+        /// <summary>
+        /// In the OPC driver a terminal whose configuration request fails (its folder cannot be
+        /// made) still hands on the one-at-a-time turn, so the next terminal's request can go.
+        /// </summary>
+        [Fact]
+        public void FailedConfigRequestInTheOpcDriverHandsOnTheTurn()
+        {
+            var opc = Melrevio.ARMLib.Terminals.TerminalE3.TerminalHostApp.OpcDriver;
+            var variables = new Melrevio.ARMLib.Classes.CoreVariables { UsableTerminals = new List<int>(), UsableTerminalInfos = new List<Melrevio.ARMLib.Classes.UsableTerminalInfo>(), PacketDelegate = (s, e) => { } };
+            var turn = (System.Threading.ManualResetEvent)typeof(Melrevio.ARMLib.Classes.Core).GetField("SemEvent", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+            using (var terminal = new Melrevio.ARMLib.Terminals.TerminalE3.Terminal(null, opc, Melrevio.CZGLib.CZG.CzgConfigLanguage.Russian)
+                { TerminalInfo = new TermInfo { TERM_ID_ = 9, CZG_NAME_ = "0009.czg", PORT_NAME = Guid.NewGuid().ToString("N") } })
+            {
+                // a plain file stands where the terminal's folder should be
+                var folder = terminal.FullTerminalDir.TrimEnd(Path.DirectorySeparatorChar);
+                Directory.CreateDirectory(Path.GetDirectoryName(folder));
+                File.WriteAllText(folder, "");
+                try
+                {
+                    using (var core = new Melrevio.ARMLib.Classes.Core(variables, null, opc))
+                    {
+                        core.Terminals.Add(terminal);
+
+                        Assert.True(turn.WaitOne(0));
+                    }
+                }
+                finally
+                {
+                    File.Delete(folder);
+                    turn.Set();
+                }
+            }
+        }
+
+        /// <summary>
+        /// An ADC offset run that failed after it had shortened the oscillogram times puts the
+        /// terminal's own times back when it is started again, so the next run keeps those aside
+        /// and not the shortened ones.
+        /// </summary>
+        [Fact]
+        public void AdcOffsetRunRestartedAfterAnErrorPutsTheOscillogramTimesBack()
+        {
+            var config = ReportsTests.CreateConfig();
+            var settings = config.Soft.OscillographySettings;
+            var times = new[] { settings.TimeBeforeCrash, settings.TimeAfterCrash };
+            var calc = new Melrevio.ARMLib.ADCParamCalc.ADCOffsetCalc(new Melrevio.ARMLib.Terminals.TerminalE3.Terminal(null,
+                Melrevio.ARMLib.Terminals.TerminalE3.TerminalHostApp.ARM, Melrevio.CZGLib.CZG.CzgConfigLanguage.Russian) { Config = config, Config91 = config });
+            // the run as its settings write left it (the terminal's times kept aside, the recording
+            // shortened) when the manual oscillogram start then failed
+            Func<string, System.Reflection.FieldInfo> field = name => calc.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            field("SaveTimeBeforeCrash").SetValue(calc, times[0]);
+            field("SaveTimeAfterCrash").SetValue(calc, times[1]);
+            settings.TimeBeforeCrash = TimeSpan.Zero;
+            settings.TimeAfterCrash = TimeSpan.FromMilliseconds(100);
+            field("State").SetValue(calc, Melrevio.ARMLib.ADCParamCalc.OffsetAlgState.StartOscill);
+            field("wState").SetValue(calc, Melrevio.ARMLib.ADCParamCalc.WorkState.Error);
+            calc.Busy = true;
+
+            calc.DoWork();
+
+            Assert.Equal(times, new[] { settings.TimeBeforeCrash, settings.TimeAfterCrash });
+        }
+
+        /// <summary>
+        /// A periodic read that starts just below the ADC area and runs into it is started with the
+        /// ADC-area read command, and the stop the core sends when its last subscriber leaves names
+        /// that same command.
+        /// </summary>
+        [Fact]
+        public void PeriodicReadReachingTheAdcAreaIsStoppedWithTheCommandItStartedWith()
+        {
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Parse("127.0.0.2"), 0);
+            listener.Start();
+            var connection = new TCPConnection(new byte[] { 127, 0, 0, 2 }, ((System.Net.IPEndPoint)listener.LocalEndpoint).Port);
+            var variables = new Melrevio.ARMLib.Classes.CoreVariables { UsableTerminals = new List<int>(), UsableTerminalInfos = new List<Melrevio.ARMLib.Classes.UsableTerminalInfo>(), PacketDelegate = (s, e) => { } };
+            try
+            {
+                connection.Open();
+                using (var gateway = listener.AcceptTcpClient())
+                using (var core = new Melrevio.ARMLib.Classes.Core(variables, null, Melrevio.ARMLib.Terminals.TerminalE3.TerminalHostApp.ARM))
+                using (var terminal = new Melrevio.ARMLib.Terminals.TerminalE3.Terminal(connection, Melrevio.ARMLib.Terminals.TerminalE3.TerminalHostApp.ARM,
+                    Melrevio.CZGLib.CZG.CzgConfigLanguage.Russian) { Config = ReportsTests.CreateConfig(), Mode = Melrevio.ARMLib.Terminals.TerminalE3.TerminalMode.Ready })
+                {
+                    // the core's handlers, joined as HandleData joins them for each terminal the Gate lists
+                    foreach (var name in new[] { "NewReaderHandler", "RemoveReaderHandler" })
+                    {
+                        var handler = typeof(TermMemReader).GetEvent(name);
+                        handler.AddEventHandler(terminal.MemoryReader, Delegate.CreateDelegate(handler.EventHandlerType, core, typeof(Melrevio.ARMLib.Classes.Core)
+                            .GetMethod("MemoryReader_" + name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)));
+                    }
+                    var subscriber = new ReadSubscriber();
+                    terminal.MemoryReader.Add(new MemReaderInfo(MemMapConst.ADCAdress - 2, 4, 1000), subscriber);
+                    terminal.MemoryReader.ExplicitRemove(subscriber);
+
+                    gateway.ReceiveTimeout = 5000;
+                    var reader = new BinaryReader(gateway.GetStream());
+                    Func<PutModBusPacket> next = () => { var size = reader.ReadInt32(); return PutModBusPacket.FromByteArray(BitConverter.GetBytes(size).Concat(reader.ReadBytes(size)).ToArray()); };
+                    Assert.Equal(Commands.GET_DATA_LADDR, next().Command);
+                    var stop = next();
+                    Assert.Equal(Commands.STOP_ONE_COMMAND_BY_CLIENT, stop.Command);
+                    Assert.Equal((int)Commands.GET_DATA_LADDR, BitConverter.ToInt32(stop.Data.ToArray(), 0));
+                }
+            }
+            finally
+            {
+                connection.Close();
+                listener.Stop();
+            }
+        }
     }
 }

@@ -227,7 +227,8 @@ namespace Melrevio.Tests
         }
 
         /// <summary>
-        /// frexp splits a small negative value like a positive one: -0.25 is -0.5 times 2 to the -1.
+        /// frexp splits a negative value like a positive one: -0.25 is -0.5 times 2 to the -1, and -8
+        /// is -0.5 times 2 to the 4.
         /// </summary>
         [Fact]
         public void FrexpOfASmallNegativeValueReturnsItsMantissaAndExponent()
@@ -237,6 +238,8 @@ namespace Melrevio.Tests
             Assert.True(mantissa.Wait(5000));
             Assert.Equal(-0.5, mantissa.Result);
             Assert.Equal(-1, exponent);
+            Assert.Equal(-0.5, Utils.frexp(-8, ref exponent));
+            Assert.Equal(4, exponent);
         }
     }
 }

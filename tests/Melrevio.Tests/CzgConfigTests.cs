@@ -532,5 +532,29 @@ namespace Melrevio.Tests
             Assert.Single(mtz.PhysOutputs);
             Assert.Equal((CZGVersion)"2.3.0.0", mtz.Version);
         }
+
+        /// <summary>
+        /// A check rule that fails while verifying is reported as an error, so a configuration it
+        /// could not check is not passed as valid.
+        /// </summary>
+        [Fact]
+        public void VerificationReportsARuleThatFailsAsAnError()
+        {
+            var config = Create(Adv);
+            var verifier = new CzgConfigVerifier();
+            typeof(CzgConfigVerifier).GetField("m_VerificationRules_v06", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .SetValue(verifier, new CzgConfigVerificationRule[] { new FailingRule() });
+
+            var message = Assert.Single(verifier.Verify(config).Messages);
+            Assert.Equal(CzgConfigVerificationMessageLevel.Error, message.Level);
+        }
+
+        private sealed class FailingRule : CzgConfigVerificationRule
+        {
+            public override void Verify(ICzgConfig czgConfig, CzgConfigVerificationResult result)
+            {
+                throw new InvalidOperationException("rule failed");
+            }
+        }
     }
 }

@@ -387,5 +387,40 @@ namespace Melrevio.Tests
             Assert.Equal(new byte[] { 0, 0, 0, 0, 0, 0, 0, 0x40 }, sbytes);
             Assert.Equal(0.5, (double)IEC103BitConverter.ToGenericDataType(sbytes, 1, GenericDataType.SignedFixed, 8)[0]);
         }
+
+        /// <summary>A serial port with no terminal behind it: nothing ever comes back.</summary>
+        private class SilentPort : Melrevio.UUtils.IBasePort
+        {
+            public List<byte> ReadData { get; set; } = new List<byte>();
+            public List<byte> WriteData { get; set; } = new List<byte>();
+            public int TimeOut { get; set; }
+            public int Repeat { get; set; }
+            public bool MayLogMessage { get; set; }
+            public bool IsOpen { get { return true; } }
+            public int Read() { return 0; }
+            public int Read(int count) { return 0; }
+            public void Write(List<byte> data) { }
+        }
+
+        /// <summary>A slave keeps sending and reporting refusals after a subscriber's refusal handler throws.</summary>
+        [Fact]
+        public void SlaveKeepsWorkingAfterARefusalHandlerThrows()
+        {
+            var slave = new IEC103Slave(new SerialIO(new SilentPort()), 1);
+            var refused = 0;
+            slave.AsduRecieved += (s, e) =>
+            {
+                if (!e.NotAccepted) return;
+                System.Threading.Interlocked.Increment(ref refused);
+                throw new InvalidOperationException("the handler fails");
+            };
+            slave.pushAsdu(new AsduOfGeneralInterrogation { InfoId = 1 });
+            slave.pushAsdu(new AsduOfGeneralInterrogation { InfoId = 2 });
+            var until = DateTime.Now.AddSeconds(10);
+            while (System.Threading.Volatile.Read(ref refused) < 2 && DateTime.Now < until)
+                System.Threading.Thread.Sleep(20);
+            slave.Dispose();
+            Assert.Equal(2, refused);
+        }
     }
 }

@@ -371,5 +371,55 @@ namespace Melrevio.Tests
                 Assert.Equal(3, chain.Outputs[0].BitNumber);
             }
         }
+
+        /// <summary>
+        /// An RS trigger with an inverted output writes the bit its output invertor reads: the same
+        /// temp word and mask.
+        /// </summary>
+        [Fact]
+        public void RsTriggerWithAnInvertedOutputWritesTheBitItsInvertorReads()
+        {
+            const System.Reflection.BindingFlags hidden = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            var editorTypes = typeof(LogicEditor.LogicSchemeEditor).Assembly;
+            var formatter = editorTypes.GetType("LogicEditor.LogicSchemeCompilerFactory").GetMethod("CreateCompiledLogicSchemeDspFormatter")
+                .Invoke(null, new object[] { LogicEditor.LogicSchemeVersion.Version_3 });
+            var lineGenerator = formatter.GetType().GetProperty("LogicLineGenerator", hidden).GetValue(formatter);
+            var invertMaskLine = (string)lineGenerator.GetType().GetMethod("GetBitMask", new[] { typeof(long) }).Invoke(lineGenerator, new object[] { 4L });
+            foreach (var trigger in new RSTriggerElement[] { new RSTriggerByRElement(), new RSTriggerElement() })
+            {
+                foreach (var connector in trigger.Inputs.Concat(trigger.Outputs))
+                    connector.BufferCode = connector.realBufferCode = LogicBufferType.Temp;
+                var output = trigger.Outputs[0];
+                output.connectLineMode = ConnectLineMode.Inverse;
+                output.SetMask(1, false);
+                output.RealInvertAddress = 1;
+                output.RealInvertMask = 4;
+                var lines = ((string)formatter.GetType().GetMethod("GetFormattedFunction", hidden)
+                    .Invoke(formatter, new object[] { trigger, 0 })).Split('\n');
+                // the trigger's write and the invertor's read of the temp bit
+                Assert.Equal(2, lines.Count(line => line.Trim() == invertMaskLine));
+            }
+        }
+
+        /// <summary>
+        /// A row added to an access-matrix chain's grid becomes an output under the name typed in
+        /// its own name cell.
+        /// </summary>
+        [Fact]
+        public void NewChainRowTakesTheNameTypedInItsOwnCell()
+        {
+            const System.Reflection.BindingFlags hidden = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            var chain = new ReceptionChain(new Point(0, 0), new Size(40, 40), false) { ReceptionChainElement = ReceptionChainElementType.AccessMatrixOutput };
+            chain.AddOutput("L1", 0, "F1", 0);
+            using (var form = new LogicEditor.Views.LogicElementPropertiesViews.ReceptionChainsPropertiesForm { ReceptionChain = chain })
+            {
+                // the count spinner adds the row
+                ((System.Windows.Forms.NumericUpDown)form.GetType().GetField("numericUpDownOutputCount", hidden).GetValue(form)).Value = 2;
+                var grid = (System.Windows.Forms.DataGridView)form.GetType().GetField("dataGridViewOutputs", hidden).GetValue(form);
+                grid.Rows[1].Cells[2].Value = "F2";
+                form.GetType().GetMethod("buttonOK_Click", hidden).Invoke(form, new object[] { null, EventArgs.Empty });
+                Assert.Equal(new[] { "F1", "F2" }, chain.Outputs.Select(output => output.InOutName));
+            }
+        }
     }
 }

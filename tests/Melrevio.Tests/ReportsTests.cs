@@ -452,5 +452,32 @@ namespace Melrevio.Tests
             Assert.Equal(Melrevio.CZGLib.CZG2.Chains.CzgChainMode.Phase, config.ChainList.ChainGroups.Single(g => g.Name == "Ub").ChainMode);
             Assert.Equal(Melrevio.CZGLib.CZG2.Chains.CzgChainMode.Linear, config.ChainList.ChainGroups.Single(g => g.Name == "Ubc").ChainMode);
         }
+
+        /// <summary>
+        /// The matrix imported on its own joins each output circuit to the relay circuits of the
+        /// configuration's block of the same name.
+        /// </summary>
+        [Fact]
+        public void MatrixImportedWithoutBlocksJoinsOutputCircuitsToTheExistingRelayBlock()
+        {
+            var config = CreateConfig();
+            var lzg = new Melrevio.CZGLib.LZG2.Blocks.LzgDigitalOutputsBlock { CircuitsCount = 4 };
+            config.LZGConfig.DigitalOutputsBlocks.Add(lzg);
+            var relays = new Melrevio.CZGLib.CZG2.Blocks.CzgDigitalOutputsBlock(lzg) { Cassette = config.LZGConfig.CassetteList.First() };
+            config.BlockList.Add(relays);
+            relays.Name = "K1";
+            var data = new Melrevio.CzgServices.CZGImport.FunctionalSchemeV6Data();
+            var block = new Melrevio.CzgServices.CZGImport.BlockData("K1", lzg.Name);
+            block.Circuits[0].FSAddress = "A1";
+            data.SetBlocks(new[] { block });
+            data.Matrix.OutputCircuits.Add(new Melrevio.CzgServices.CZGImport.OffMatrixOutputCircuitData("A1", "Trip"));
+            using (var options = new Melrevio.CzgServices.CZGImport.ImportOptionsForm2
+            {
+                ImportAnalogInputs = false, ImportBlocks = false, ImportProtectsAndDiscreteInputs = false, ImportMatrix = true, ImportTerminalBlock = false
+            })
+                new Melrevio.CzgServices.CZGImport.CzgConfigFromFunctionalSchemeV6Constructor().BuildCzgConfig(data, config, options);
+
+            Assert.Same(relays.Circuits[0], Assert.Single(Assert.Single(config.OffMatrix).BlockCircuits));
+        }
     }
 }

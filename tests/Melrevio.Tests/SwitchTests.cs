@@ -1,5 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using Melrevio.CZGLib.CZG;
+using Melrevio.CZGLib.CZG.Switch;
+using Melrevio.CZGLib.CZG.Version;
 using Melrevio.Switch;
 using Xunit;
 
@@ -35,6 +39,29 @@ namespace Melrevio.Tests
             // the older table gives 0x01 another meaning, and an unknown code no test flag
             Assert.Equal(SwitchState.On, SwitchEvent.ParseEvent(Record(0x01, 3f), 0, 8, false).State);
             Assert.False(SwitchEvent.ParseEvent(Record(0x55, 3f), 0, 8, false).IsTestEvent);
+        }
+
+        /// <summary>An older switch leaves an operation below the lowest table current, taken in secondary amperes, out of the totals and counts it idle.</summary>
+        [Fact]
+        public void OperationBelowTheLowestTableCurrentInSecondaryAmperesIsIdleOnly()
+        {
+            // a first-series configuration made as New makes it: its switch library is 1.0.0.0
+            const CzgConfigType type = CzgConfigType.v04_Cf_Target_FreqIndependent;
+            var config = (CZGConfig)new CzgConfigFactory().Create(type,
+                CZGVersionsRegistry.GetAdvVersionsFor(type).Last(), CzgConfigLanguage.Russian, null);
+            var vector = config.VectorList.CreateProtectVector("Ia");
+            config.VectorList.Add(vector);
+            config.VectorList.SetVectorTransformation(vector, 200);
+            var sw = config.SwitchList.CreateThreeSwitch();
+            sw.GetPhase(0).SwitchVectors.Add(vector);
+            // lowest point 1 kA primary: 1000 * 1 / 200 = 5 A secondary
+            sw.SwitchTableOff.Add(new SwitchTableInfo(1, 10000));
+            var device = new DeviceSwitch(config, sw);
+            Assert.Equal(SwitchVersion.Sw_1_0_0_0, device.Version);
+
+            device.AddEvent(new SwitchEvent { State = SwitchState.Off, SwitchPhaseNo = 0, VectorIndex = 0, Value = 3.0 });
+            Assert.Equal(0, device.SwitchCountOff);
+            Assert.Equal(1, device.IdleSwitchCountOff);
         }
     }
 }
