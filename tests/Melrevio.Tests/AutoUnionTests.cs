@@ -100,6 +100,24 @@ namespace Melrevio.Tests
                 Assert.Equal(Enumerable.Range(0, samples).Select(i => (bool?)(i * 1000 / expectedRate >= 4)).ToArray(), channel.DValues.ToArray());
         }
 
+        /// <summary>
+        /// Waits until the service's producer watches its device folders, however late the thread
+        /// pool starts it: unreadable records are dropped into a device folder until the pattern's
+        /// log names one, as the producer logs each record it cannot read.
+        /// </summary>
+        internal static void WaitForWatchers(string deviceFolder, string logPath)
+        {
+            var watch = Stopwatch.StartNew();
+            for (var i = 0; watch.Elapsed < TimeSpan.FromSeconds(60); i++)
+            {
+                File.WriteAllText(Path.Combine(deviceFolder, "probe" + i + ".cfg"), string.Empty);
+                Thread.Sleep(500);
+                if (File.Exists(logPath) && File.ReadAllText(logPath).Contains("probe"))
+                    return;
+            }
+            throw new TimeoutException("No watcher on " + deviceFolder);
+        }
+
         [Fact]
         public void Service_unites_new_oscillograms_of_all_devices_of_a_pattern()
         {
@@ -119,10 +137,14 @@ namespace Melrevio.Tests
             var run = service.StartAsync(settings);
             try
             {
-                Thread.Sleep(2000); // the producer sets up its folder watchers when it starts
+                WaitForWatchers(dev1, Path.Combine(result, pattern.Name + ".log"));
                 var t = new DateTime(2024, 2, 1, 10, 0, 0, 2);
-                WriteRecord(Path.Combine(dev1, "r1.cfg"), "PS-1", t, new[] { 1.0, 2.0, 3.0, 4.0 });
-                WriteRecord(Path.Combine(dev2, "r2.cfg"), "PS-2", t.AddMilliseconds(100), new[] { 5.0, 6.0, 7.0, 8.0 });
+                // written aside and moved in, the .dat first, so the producer never reads a half-written record
+                WriteRecord(Path.Combine(_dir, "r1.cfg"), "PS-1", t, new[] { 1.0, 2.0, 3.0, 4.0 });
+                WriteRecord(Path.Combine(_dir, "r2.cfg"), "PS-2", t.AddMilliseconds(100), new[] { 5.0, 6.0, 7.0, 8.0 });
+                foreach (var record in new[] { Tuple.Create("r1", dev1), Tuple.Create("r2", dev2) })
+                    foreach (var ext in new[] { ".dat", ".cfg" })
+                        File.Move(Path.Combine(_dir, record.Item1 + ext), Path.Combine(record.Item2, record.Item1 + ext));
 
                 string[] united = new string[0];
                 var watch = Stopwatch.StartNew();

@@ -71,7 +71,7 @@ namespace Melrevio.Tests
             try
             {
                 HealthMonitorAutoUnionSettings.Inst.Run(true);
-                Thread.Sleep(2000); // the producer sets up its folder watchers when it starts
+                AutoUnionTests.WaitForWatchers(folders[0], Path.Combine(result, pattern.Name + ".log"));
                 for (var i = 0; i < 2; i++)
                 {
                     var temp = Directory.CreateDirectory(Path.Combine(dir, "temp" + i)).FullName;
